@@ -1,0 +1,10 @@
+namespace Integration.Ifc
+{
+    public interface IMidafenImportViewModelWrapper
+    {
+        /// <summary>
+        /// Shows the import view as a dialog.
+        /// </summary>
+        void ShowAsDialog();
+    }
+}

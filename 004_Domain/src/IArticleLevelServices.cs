@@ -1,0 +1,12 @@
+namespace Domain
+{
+    using System.Collections.Generic;
+
+    public interface IArticleLevelServices
+    {
+        /// <summary>
+        /// Reports whether the items may be moved into the given level.
+        /// </summary>
+        bool CanMoveItems(IEnumerable<Article> items, ArticleLevel itemGroup);
+    }
+}

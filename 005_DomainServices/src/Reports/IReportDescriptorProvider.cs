@@ -1,0 +1,12 @@
+namespace Domain.Services.Reports
+{
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// Descriptors for the report flag numbers passed in.
+    /// </summary>
+    public interface IReportDescriptorProvider
+    {
+        IEnumerable<ReportDescriptor> GetReports(string[] reportFlagNumbersToGet);
+    }
+}

@@ -1,0 +1,12 @@
+namespace Domain.Services.TemplateOccurrences
+{
+    using System.Collections.Generic;
+
+    public interface IDeleteTemplateOccurrenceService
+    {
+        /// <summary>
+        /// Deletes the given template occurrences as one call and reports success as a bool.
+        /// </summary>
+        bool DeleteTemplateOccurrences(IEnumerable<TemplateOccurrence> occurrences);
+    }
+}

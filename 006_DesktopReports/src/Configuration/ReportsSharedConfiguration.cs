@@ -1,0 +1,15 @@
+using Desktop.Reports.ExcelExport;
+using Frontend.Controls.WPF.Lists;
+using Frontend.Infrastructure.DI;
+
+namespace Desktop.Reports.Configuration
+{
+    public class ReportsSharedConfiguration : IoCModule
+    {
+        public override void Load()
+        {
+            // Each IListExporter request gets a new ListExporter.
+            Bind<IListExporter>().To<ListExporter>();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Ifc.Base.IfcClasses
+{
+    /// <summary>
+    /// Adds no members, and all behaviour is inherited.
+    /// </summary>
+    public class IfcAdvancedBrep : IfcManifoldSolidBrep
+    {
+    }
+}

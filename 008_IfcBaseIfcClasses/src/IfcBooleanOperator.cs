@@ -1,0 +1,10 @@
+namespace Ifc.Base.IfcClasses
+{
+    /// <summary>
+    /// Boolean operators, with no NOTDEFINED member.
+    /// </summary>
+    public enum IfcBooleanOperator
+    {
+        DIFFERENCE, INTERSECTION, UNION
+    }
+}

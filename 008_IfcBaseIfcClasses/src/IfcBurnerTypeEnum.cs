@@ -1,0 +1,10 @@
+namespace Ifc.Base.IfcClasses
+{
+    /// <summary>
+    /// Has only the user-defined and not-defined members.
+    /// </summary>
+    public enum IfcBurnerTypeEnum
+    {
+        USERDEFINED, NOTDEFINED
+    }
+}

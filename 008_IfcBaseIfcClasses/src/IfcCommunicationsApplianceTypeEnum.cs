@@ -1,0 +1,11 @@
+namespace Ifc.Base.IfcClasses
+{
+    /// <summary>
+    /// A long list of appliance kinds. Any member renamed here stops matching stored text, which
+    /// then reads back as null.
+    /// </summary>
+    public enum IfcCommunicationsApplianceTypeEnum
+    {
+        ANTENNA, AUTOMATON, COMPUTER, FAX, GATEWAY, INTELLIGENTPERIPHERAL, IPNETWORKEQUIPMENT, LINESIDEELECTRONICUNIT, MODEM, NETWORKAPPLIANCE, NETWORKBRIDGE, NETWORKHUB, OPTICALLINETERMINAL, OPTICALNETWORKUNIT, PRINTER, RADIOBLOCKCENTER, REPEATER, ROUTER, SCANNER, TELECOMMAND, TELEPHONYEXCHANGE, TRANSITIONCOMPONENT, TRANSPONDER, TRANSPORTEQUIPMENT, USERDEFINED, NOTDEFINED
+    }
+}

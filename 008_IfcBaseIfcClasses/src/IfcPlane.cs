@@ -1,0 +1,6 @@
+namespace Ifc.Base.IfcClasses
+{
+	public partial class IfcPlane : IfcElementarySurface
+	{
+	}
+}

@@ -1,0 +1,6 @@
+namespace Ifc.Base.IfcClasses
+{
+	public abstract partial class IfcPoint : IfcGeometricRepresentationItem, IfcGeometricSetSelect, ISelectClass, IInstance, IfcPointOrVertexPoint
+	{
+	}
+}

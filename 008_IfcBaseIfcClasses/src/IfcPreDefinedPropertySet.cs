@@ -1,0 +1,11 @@
+namespace Ifc.Base.IfcClasses
+{
+	/// <summary>
+	/// This abstract class has no members of its own.
+	/// </summary>
+	public abstract class IfcPreDefinedPropertySet : IfcPropertySetDefinition
+	{
+	}
+	// IFCPREDEFINEDPROPERTYSET
+
+}

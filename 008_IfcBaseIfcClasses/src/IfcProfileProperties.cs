@@ -1,0 +1,49 @@
+using System;
+using System.Data;
+using Ifc.Base.IfcDataTypes;
+using Ifc.Base.IfcEnumerations;
+using Ifc.Base.IfcEnums;
+using Ifc.Base.IfcInstance;
+using Ifc.Base.IfcInterfaces;
+using Ifc.Base.IfcLinear;
+using Ifc.Base.IfcListProperties;
+using Ifc.Base.IfcSchemas;
+using Ifc.Base.IfcSelects;
+
+namespace Ifc.Base.IfcClasses {
+	/// <summary>
+	/// Property set for a profile; it keeps only the id of the linked definition and resolves it on
+	/// each read.
+	/// </summary>
+	public class IfcProfileProperties : IfcExtendedProperties // ENTITY
+	{
+		private Unknown refProfileDefinition;
+		public IfcProfileDef ProfileDefinition
+		{
+			get
+			{
+				EnsureLoaded();
+				if (refProfileDefinition == null) return null;
+				return ObjectStore.Get<IfcProfileDef>(refProfileDefinition);
+			}
+			set
+			{
+				// The store returns the id it records for the value, and only that id is cached,
+				// never the object passed in.
+				long refId = ObjectStore.SetInstanceAttribute(this, "ProfileDefinition", value);
+				refProfileDefinition = new Unknown(refId);
+			}
+		}
+
+		protected override void LoadValues(System.Data.DataRow row) 
+		{
+			base.LoadValues(row);
+			System.Data.DataColumnCollection dataColumnCollection = row.Table.Columns; 
+			long? refIdProfileDefinition = (long?)null;
+			if (dataColumnCollection.Contains("ProfileDefinition"))
+				refIdProfileDefinition = row.Field<long?>("ProfileDefinition");
+			if (refIdProfileDefinition != null)
+				refProfileDefinition = new Unknown((long)refIdProfileDefinition);
+		}
+	}
+}

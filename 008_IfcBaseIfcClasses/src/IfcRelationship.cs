@@ -1,0 +1,13 @@
+using Ifc.Base;
+using Ifc.Base.Enums;
+
+namespace Ifc.Base.IfcClasses
+{
+    /// <summary>
+    /// Abstract base for relationship objects; it adds nothing to IfcRoot.
+    /// </summary>
+    public abstract class IfcRelationship : IfcRoot
+    {
+        protected IfcRelationship() : base() { }
+    }
+}

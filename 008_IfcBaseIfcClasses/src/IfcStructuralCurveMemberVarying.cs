@@ -1,0 +1,9 @@
+namespace Ifc.Base.IfcClasses
+{
+	/// <summary>
+	/// No extra attributes; shares everything with IfcStructuralCurveMember.
+	/// </summary>
+	public class IfcStructuralCurveMemberVarying : IfcStructuralCurveMember
+	{
+	}
+}

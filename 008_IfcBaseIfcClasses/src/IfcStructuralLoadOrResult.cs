@@ -1,0 +1,9 @@
+namespace Ifc.Base.IfcClasses
+{
+	public abstract class IfcStructuralLoadOrResult : IfcStructuralLoad
+	{
+		protected IfcStructuralLoadOrResult()
+		{
+		}
+	}
+}

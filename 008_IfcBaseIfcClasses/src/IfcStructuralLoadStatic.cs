@@ -1,0 +1,8 @@
+namespace Ifc.Base.IfcClasses
+{
+    using Ifc.Base;
+    using Ifc.Base.TypeHelpers;
+    public abstract partial class IfcStructuralLoadStatic: IfcStructuralLoadOrResult
+    {
+    }
+}

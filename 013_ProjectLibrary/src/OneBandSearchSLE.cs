@@ -1,0 +1,38 @@
+#pragma warning disable 1591
+using XSharp;
+using XSharp.Internal;
+using System.Windows.Forms;
+using VO;
+using System.Runtime.InteropServices;
+using Melnorio.Base;
+
+using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.Library;
+using StdFindReplace;
+
+using XSharp.RDD.Support;
+using XSharp.RDD.Enums;
+using Desktop;
+using XSharp.Core;
+using Functions = XSharp.RT.Functions;
+
+/// <summary>
+/// Search box that sends Enter to a stored owner object instead of its parent window.
+/// </summary>
+public class OneBandSearchSLE : SearchSingleLineEdit
+{
+	protected internal object oOwnerWindow;
+	protected internal uint dwLastMessage;
+	
+	[ClipperCallingConvention(new string[] { })]
+		public override int ProcessEnter(params __Usual[] _) {
+		
+		// Does nothing if the stored owner has no Search method.
+		if(Functions.IsMethod(oOwnerWindow, "Search"))
+		{
+			Functions.Send(oOwnerWindow, "Search", ((VO.Control) this).TextValue);
+		}
+		// Returns 1 whether or not Search was called.
+		return 1;
+	}
+}

@@ -1,0 +1,18 @@
+using System.Windows.Forms;
+using XSharp;
+using Torvoza.Galtenix.Classes; // Recommended to use to get access to Project and other pure C# classes
+namespace ProjectLibrary;
+
+public class SupplierTdbComponentOccurrencesListWindow : SupplierTdbOccurrencesListWindow
+{
+    /// <summary>
+    /// Lists the components delivered by the current supplier; Load must have set oSupplier first.
+    /// </summary>
+    public override void RefreshListView(params __Usual[] args)
+    {
+        var oTdbManager = (TdbManager)oProject.TdbManager;
+        aItems = oTdbManager.GetComponentsForSupplier(oSupplier);
+
+        base.RefreshListView();
+    }
+}

@@ -1,0 +1,76 @@
+#pragma warning disable 1591
+using XSharp;
+using XSharp.Internal;
+using System.Windows.Forms;
+using VO;
+using System.Runtime.InteropServices;
+using Domain = Domain.DynGui;
+
+using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.Library;
+using StdFindReplace;
+
+using CB = Melnorio.Base;
+using CC = Melnorio.Controls;
+using Languages;
+using Functions = XSharp.RT.Functions;
+
+/// <summary>
+/// Editable list of a supplier's contacts.
+/// </summary>
+public class SupplierContactsListWindow : DBRecordListWindow
+{
+	protected internal Supplier oSupplier;
+	
+	public override void Add(DBRecord oItem)
+	{
+		// The contact is created on the supplier before the new-record check, so it is created
+		// even when the add is refused.
+		SupplierContact oSupplierContact = oSupplier.AddContact();
+		// Contacts need a supplier ID, so an unsaved supplier is refused.
+		if (((DBRecord) this.oSupplier).IsNew)
+		{
+			Library_XSharp.Functions.InformationBox(Language.GetLang("LANG_CONTACT"), Language.GetLang("LANG_SAVE_SUPPLIER_FIRST"), (VO.Window) this);
+			return;
+		}
+		else
+		{
+			oSupplierContact = (SupplierContact) this.Properties(oSupplierContact);
+			// An empty result means the properties dialog was cancelled, so nothing is added.
+			if (!Functions.Empty((object) oSupplierContact))
+			{
+				base.Add(oSupplierContact);
+			}
+		}
+	}
+	
+	[ClipperCallingConvention(new string[] { })]
+		public virtual void AddMenuCommand(params __Usual[] _) {
+		Add(null);
+	}
+	
+	[ClipperCallingConvention(new string[] { })]
+		public virtual void PropertiesMenuCommand(params __Usual[] _) {
+		Properties(null);
+	}
+	
+	public override void DoOpen(DBRecord oItem)
+	{
+		Properties(oItem);
+	}
+	
+	public virtual bool Load(Supplier oSupplier, bool lForceReload)
+	{
+		if (Functions.Empty((object) oSupplier))
+		{
+			return (false);
+		}
+
+		// The list shows the supplier's own Contacts array rather than a copy of it.
+		this.aItems = oSupplier.Contacts;
+		this.oSupplier = oSupplier;
+		this.RefreshListView();
+		
+		return (true);
+	}
+}

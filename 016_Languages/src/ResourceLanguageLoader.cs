@@ -1,0 +1,37 @@
+using System.Resources;
+using System.Reflection;
+
+namespace Languages
+{
+    public class ResourceLanguageLoader : ILanguageLoader
+    {
+        private static readonly ResourceManager Resources = new ResourceManager("Language", typeof(ILanguageLoader).GetTypeInfo().Assembly);
+
+        public void SetCultureProvider(ICultureProvider newCultureProvider)
+        {
+            _cultureProvider = newCultureProvider;
+        }
+
+        private ICultureProvider CultureProvider => _cultureProvider;
+        private ICultureProvider _cultureProvider = new CurrentUICultureProvider();
+
+        public bool TryLoad(string name, out string translation)
+        {
+            try
+            {
+                // GetString can return null when the key is absent from otherwise found resources;
+                // only a missing resource set reaches the catch, so a true result may still carry
+                // a null translation.
+                translation = Resources.GetString(name, CultureProvider.GetCulture());
+                return true;
+            }
+            catch (MissingManifestResourceException)
+            {
+                // Falling back to the key keeps the interface showing text when no resources
+                // exist.
+                translation = name;
+                return false;
+            }
+        }
+    }
+}

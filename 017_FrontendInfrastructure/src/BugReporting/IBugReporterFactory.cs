@@ -1,0 +1,10 @@
+namespace Frontend.Infrastructure.BugReporting
+{
+    public interface IBugReporterFactory
+    {
+        /// <summary>
+        /// Gives a new bug reporter on each call.
+        /// </summary>
+        IBugReporter Create();
+    }
+}

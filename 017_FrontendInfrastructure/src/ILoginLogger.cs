@@ -1,0 +1,12 @@
+using Domain;
+
+namespace Frontend.Infrastructure
+{
+    public interface ILoginLogger
+    {
+        /// <summary>
+        /// Records a login to the given project.
+        /// </summary>
+        void LogProjectLogin(IProject project);
+    }
+}

@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace Frontend.Infrastructure.Identity
+{
+    internal interface ITokenFetcher
+    {
+        Task<TokenResult> FetchAsync();
+    }
+}

@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+using JetBrains.Annotations;
+
+namespace Frontend.Infrastructure.Identity
+{
+    [PublicAPI]
+    public interface ITokenHandler
+    {
+        Task<string> GetAsync();
+    }
+}

@@ -1,0 +1,11 @@
+using JetBrains.Annotations;
+
+namespace Frontend.Infrastructure.Identity
+{
+    [PublicAPI]
+    public interface IUserCredentials
+    {
+        string UserName { get; }
+        string PasswordHash { get; }
+    }
+}

@@ -1,0 +1,22 @@
+namespace Library_XSharp
+{
+	/// <summary>
+	/// A single-line edit that hands each key release to DialogFunctions._keyup before the base
+	/// handling runs.
+	/// </summary>
+	public class _DialogSingleLineEdit : VO.SingleLineEdit
+	{
+		#region Overridden Methods
+
+		[XSharp.Internal.ClipperCallingConventionAttribute(new string[] { "oE" })]
+		public override XSharp.__Usual KeyUp(params XSharp.__Usual[] _Args)
+		{
+			var e1 = (_Args == null || _Args.Length < 1) ? XSharp.__Usual._NIL : _Args[0];
+
+			DialogFunctions._keyup(e1, XSharp.__Usual.op_Implicit((object)this));
+			return base.KeyUp(e1);
+		}
+
+		#endregion Overridden Methods
+	}
+}

@@ -1,0 +1,18 @@
+using System.Windows.Controls;
+
+namespace Desktop.Logging.ValueDiff
+{
+    /// <summary>
+    /// Interaction logic for LogDialogPropertyRow.xaml
+    /// </summary>
+    public partial class LogDialogPropertyRow : UserControl
+    {
+        /// <summary>
+        /// Row showing a single labelled value.
+        /// </summary>
+        public LogDialogPropertyRow()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,65 @@
+using Desktop.Bimplus.Configuration;
+using Frontend.Infrastructure.DI;
+using Frontend.Infrastructure.Ninject;
+using Integration.Bimplus.AttributeConfigurations;
+using Integration.Bimplus.ConfigSettings;
+using Integration.Bimplus.Http;
+using Integration.Bimplus.Rooms;
+using Integration.Concepts.ExternalDataSources.Rooms;
+using Integration.Concepts.Syncing;
+using Microsoft.Extensions.Logging;
+using Microsoft.Extensions.Logging.Abstractions;
+using Microsoft.Extensions.Options;
+using Ninject.Activation;
+
+namespace Desktop.Bimplus.Configuration
+{
+    public class BimplusNinjectModule : IoCModule
+    {
+        public override void Load()
+        {
+            this.AddHttpClient("BimplusHttpClientFactory");
+
+            // Every requested logger resolves to a null logger, so output logged through this
+            // module is discarded.
+            Bind(typeof(ILogger<>)).To(typeof(NullLogger<>));
+            Bind<IOptions<BimplusConfiguration>>().To<BimplusConfigOptions>();
+            // Sync options are built by a factory method, so team, project and template start from
+            // the defaults.
+            Bind<IOptions<BimplusSyncOptions>>().ToMethod(GetSyncOptions);
+
+            // sync manager
+            Bind<ISyncManager<IExternalRoom, Domain.Room>>().To<SyncManager<IExternalRoom, Domain.Room>>();
+
+            // The HTTP client factory, token provider, token cache and attribute builder are
+            // singletons, so they are shared for the whole kernel lifetime.
+            Bind<IBimplusHttpClientFactory>().To<BimplusHttpClientFactory>()
+                .InSingletonScope();
+
+            Bind<ITokenProvider>().To<TokenProvider>()
+                .InSingletonScope();
+
+            Bind<ITokenCacheManager>().ToImplementation(true)
+                .InSingletonScope();
+
+            Bind<IBimplusRoomAttributeConfigurationBuilderWrite>().To<RoomAttributeConfigurationBuilder>()
+                .InSingletonScope();
+        }
+
+        /// <summary>
+        /// Returns a fresh options wrapper each time this binding is resolved. Changes made to one
+        /// instance are not seen by other consumers.
+        /// </summary>
+        private IOptions<BimplusSyncOptions> GetSyncOptions(IContext context)
+        {
+            var options = new BimplusSyncOptions
+            {
+                PropertyTemplateId = TempDefaults.CurrentPropertyTemplateId,
+                TeamSlug = TempDefaults.CurrentTeamSlug,
+                ProjectId = TempDefaults.ProjectId
+            };
+
+            return Microsoft.Extensions.Options.Options.Create(options);
+        }
+    }
+}

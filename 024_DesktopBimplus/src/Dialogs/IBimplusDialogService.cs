@@ -1,0 +1,16 @@
+using System.Windows;
+using Desktop.Common;
+using Frontend.WPF.Views.Converters;
+using Frontend.WPF.Views.Displays;
+
+namespace Desktop.Bimplus.Dialogs
+{
+    /// <summary>
+    /// Shows the modal login dialog and the team and project selection dialog.
+    /// </summary>
+    public interface IBimplusDialogService
+    {
+        LoginDialogResult ShowLoginDialog();
+        TeamProjectResult ShowTeamProjectSelectionDialog();
+    }
+}

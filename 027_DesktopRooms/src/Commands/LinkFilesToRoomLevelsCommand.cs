@@ -1,0 +1,93 @@
+using System;
+using System.Linq;
+using Desktop.Common;
+
+namespace Desktop.Rooms.Commands
+{
+    using System.Collections.Generic;
+    using Desktop.Common.Commands;
+    using Desktop.Common.Commands.StaticRules;
+    using Desktop.Common.Files;
+    using Desktop.Common.Lists;
+    using Domain;
+    using Domain.Services.Files;
+    using Frontend.Infrastructure.Notification;
+    using Infrastructure.Extensions;
+    using Infrastructure.ORM;
+    using Infrastructure.ORM.Property.Mapper;
+
+    /// <summary>
+    /// Links selected files to the selected room levels and saves each file.
+    /// </summary>
+    public class LinkFilesToRoomLevelsCommand : LinkFilesCommandBase<RoomLevel>
+    {
+        private readonly IUserPermission userPermission;
+        private readonly IFilePersisterServiceFactory filePersisterFactory;
+        private readonly SimpleFileProgress fileProgress;
+
+        public LinkFilesToRoomLevelsCommand(Mediator scope, IUserPermission userPermission, Lazy<IGenericFileService> genericFileService, 
+            IFilePersisterServiceFactory filePersisterFactory, 
+            IItemPropertyMapperFactory itemPropertyMapperFactory, 
+            IDbItemBuilderFactory itemMapperBuilderFactory, 
+            Lazy<IFileClassificationService> classificationService, 
+            Lazy<ILegacyDialog> legacyDialog,
+            SimpleFileProgress fileProgress)
+            : base(scope, genericFileService, classificationService, legacyDialog, itemPropertyMapperFactory, itemMapperBuilderFactory)
+        {
+            this.userPermission = userPermission;
+            this.filePersisterFactory = filePersisterFactory;
+            this.fileProgress = fileProgress;
+            // Re-evaluates CanExecute whenever the room level selection changes, so the button
+            // follows the selection.
+            RefreshCanExecuteWhenSelectionChange<RoomLevel>();
+        }
+
+        public override string Title => Languages.Language.GetLang("LANG_LINK_TO_FILES");
+
+        protected override bool CanExecuteCore(object parameter)
+        {
+            // Enabled only when the selection is editable for the current user's permissions.
+            return HaveEditableSelection(userPermission);
+        }
+
+        protected override void ExecuteCore(object parameter)
+        {
+            // The selection is materialized once so the same levels are used throughout.
+            var items = Scope.For<RoomLevel>().Selection.Get().AsList();
+            LinkFilesToEntities(items);
+        }
+
+        protected override IEnumerable<IStaticPermissionCheck> GetMinimumPermissions()
+        {
+            return new List<IStaticPermissionCheck>
+            {
+                new HasAtLeastWriteRoomPermission(userPermission),
+            };
+        }
+
+        /// <summary>
+        /// Each file is read, gains every level it lacks, and is saved before the next file.
+        /// </summary>
+        protected override void OnLinkFilesToEntities(IEnumerable<RoomLevel> roomLevels, IEnumerable<FileMeta> selectedFiles)
+        {
+            foreach (var file in selectedFiles)
+            {
+                // Null entries in the file selection are skipped.
+                if(file == null)
+                    continue;
+
+                var data = new FileData(GenericFileService.Value.ReadAs<RoomLevelFile>(file));
+                foreach (var roomLevel in roomLevels)
+                {
+                    // The Contains check prevents linking the same level twice to one file.
+                    if(!data.RoomLevels.Contains(roomLevel))
+                        data.RoomLevels.Add(roomLevel);
+                }
+                // Saves even when nothing was added, so every non-null file is written back.
+                filePersisterFactory.GetFor(file, data).Save(fileProgress);
+            }
+            // Fired once after all saves, so listeners refresh the edited levels together.
+            Scope.For<RoomLevel>().Edit.After.Fire(roomLevels.AsList());
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using VO;
+using Torvoza.Galtenix.Classes;
+
+   /// <summary>
+   /// General helper class for showing the name in bold if the record is a system.
+   /// </summary>
+   public class AbstractTdbListWindowWithBoldSystems : AbstractTdbListWindow
+   {
+      /// <summary>
+      /// Bold font used to draw names of records that are systems.
+      /// </summary>
+      protected Font ptrFontBold;
+
+      public virtual Torvoza.Galtenix.Classes.DBRecord __GetTdbItem(ListViewItem oLVI)
+      {
+         return GetDBRecord(oLVI);
+      }
+   }

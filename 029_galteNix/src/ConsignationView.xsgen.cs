@@ -1,0 +1,227 @@
+#pragma warning disable 1591
+using XSharp;
+using Torvoza.Galtenix.Classes;
+
+/// <summary>
+/// Order list window whose panes hold the order list and a tabbed editor for the selected order.
+/// The side-by-side or stacked layout is stored per user and class name.
+/// </summary>
+public class ConsignationViewWindow : ConsignationOrderListWindow
+{
+    private const int MenuTabFocus = 1123;
+    private const int MenuOverviewFocus = 1124;
+    private const int MenuNextTab = 1091;
+    private const int MenuPreviousTab = 1092;
+    private const int MenuSearchFocus = 1256;
+    private const int MenuSave = 1258;
+    private const int MenuSearchConsignationEquipment = 1257;
+    private const int MenuViewLog = 3004;
+    private const int MenuSwitchView = 1303;
+
+    protected ConsignationTabWindow oTabWindow;
+    protected VO.ComboBox oSearchCB;
+    protected SearchSingleLineEdit oSearchSLE;
+    protected VO.CheckBox oCB;
+
+    [XSharp.Internal.ClipperCallingConvention(new string[] { "oE" })]
+    public override unsafe __Usual Close(params __Usual[] args)
+    {
+        __Usual oEvent = (args != null ? args.Length : 0) >= 1 ? args[0] : __Usual._NIL;
+        string cClass;
+        FabRegistry oGaltenixReg;
+        oGaltenixReg = new FabRegistry("Software\\\\galteNix\\\\", VOWin32APILibrary.Functions.HKEY_CURRENT_USER);
+
+        cClass = "Windows\\" + XSharp.RT.Functions.Symbol2String((__Symbol)XSharp.RT.Functions.ClassName(this));
+        // Layout width 2 means the side-by-side arrangement from ShowLeft, so 1 is stored under
+        // ShowLeft. The stacked layout stores 0.
+        oGaltenixReg.WriteInt(cClass, "ShowLeft", XSharp.RT.Functions.IVarGet(__Usual.ToObject(this.Layout), "Width") == 2 ? 1 : 0);
+        return base.Close(oEvent);
+    }
+
+    /// <summary>
+    /// The inherited delete is replaced with no action, so deleting from this window does nothing.
+    /// </summary>
+    [XSharp.Internal.ClipperCallingConvention(new string[] { })]
+    public override void Delete(params __Usual[] args)
+    {
+    }
+
+    [XSharp.Internal.ClipperCallingConvention(new string[] { "oEvent" })]
+    public override __Usual ListViewSelectionChanged(params __Usual[] args)
+    {
+        __Usual oEvent = (args != null ? args.Length : 0) >= 1 ? args[0] : __Usual._NIL;
+        DBRecord dbRecord;
+        base.ListViewSelectionChanged(oEvent);
+        Library_XSharp.Functions.ShowWaitCursor();
+        dbRecord = this.GetSelectedDBRecord();
+        if (dbRecord != null)
+        {
+            // The editor gets its close check before a new order is loaded into it. If nothing is
+            // selected, it keeps the order it already shows.
+            oTabWindow.QueryClose();
+            oTabWindow.Load(new __Usual(dbRecord), false);
+        }
+        Library_XSharp.Functions.ShowNormalCursor();
+        return __Usual._NIL;
+    }
+
+    [XSharp.Internal.ClipperCallingConvention(new string[] { "oEvent" })]
+    public override __Usual MenuCommand(params __Usual[] args)
+    {
+        __Usual oEvent = (args != null ? args.Length : 0) >= 1 ? args[0] : __Usual._NIL;
+        __Usual itemId;
+        // The base handler runs first. Item ids not listed here get no extra handling.
+        base.MenuCommand(oEvent);
+        itemId = XSharp.RT.Functions.IVarGet(__Usual.ToObject(oEvent), "ItemId");
+        if (itemId == MenuTabFocus)
+        {
+            oTabWindow.TabControl.SetFocus();
+        }
+        else if (itemId == MenuOverviewFocus)
+        {
+            this.oListView.SetFocus();
+        }
+        else if (itemId == MenuNextTab)
+        {
+            oTabWindow.SelectNextTab(true);
+        }
+        else if (itemId == MenuPreviousTab)
+        {
+            oTabWindow.SelectNextTab(false);
+        }
+        else if (itemId == MenuSearchFocus)
+        {
+            oSearchSLE.SetFocus();
+        }
+        else if (itemId == MenuSave)
+        {
+            oTabWindow.Save();
+        }
+        else if (itemId == MenuSearchConsignationEquipment)
+        {
+            this.SearchConsignationEquipment();
+        }
+        else if (itemId == MenuViewLog)
+        {
+            this.ShowConsignationLog();
+        }
+        else if (itemId == MenuSwitchView)
+        {
+            this.SwitchView();
+        }
+        return __Usual._NIL;
+    }
+
+    [XSharp.Internal.ClipperCallingConvention(new string[] { "sEvent", "oItem" })]
+    public virtual __Usual Notify(params __Usual[] args)
+    {
+        int count = args != null ? args.Length : 0;
+        __Usual sEvent = count >= 1 ? args[0] : __Usual._NIL;
+        __Usual oItem = count >= 2 ? args[1] : __Usual._NIL;
+        DBRecord oDBRecord;
+        // Only a save of an ORDER item refreshes its list row, and NOFOCUS leaves the focus where
+        // it is.
+        if (XSharp.RT.Functions.IsInstanceOfUsual(oItem, "ORDER") && (__Symbol)sEvent == new __Symbol("SAVE"))
+        {
+            oDBRecord = (DBRecord)__Usual.ToObject(oItem);
+            this._UpdateItem(oDBRecord, new __Symbol("NOFOCUS"));
+        }
+        return __Usual._NIL;
+    }
+
+    [XSharp.Internal.ClipperCallingConvention(new string[] { "oEvent" })]
+    public override __Usual QueryClose(params __Usual[] args)
+    {
+        __Usual oEvent = (args != null ? args.Length : 0) >= 1 ? args[0] : __Usual._NIL;
+        // Returns true whatever the editor answers, so this window is always allowed to close.
+        oTabWindow.QueryClose(oEvent);
+        return true;
+    }
+
+    public virtual void Search(string cSearch)
+    {
+        ConsignationOrderLevelItemFactory oFactory;
+        __Array cFields;
+
+        cFields = new __Array(new __Usual[] { "o.no", "o.name", "a.no", "a.name", "s.name" });
+        oFactory = (ConsignationOrderLevelItemFactory)this.oFactory;
+        // The text is matched against order, a. and s. columns. The checkbox value is passed to
+        // the filter as well.
+        oFactory.SetFilter(cFields, cSearch, oCB.Value);
+        this.RefreshListView();
+        // When the filter leaves no rows, loading NIL empties the editor so it no longer shows a
+        // hidden order.
+        if (this.Empty)
+        {
+            oTabWindow.Load(__Usual._NIL, true);
+        }
+        this.oListView.SetFocus();
+    }
+
+    [XSharp.Internal.ClipperCallingConvention(new string[] { })]
+    public virtual void SearchConsignationEquipment(params __Usual[] args)
+    {
+        Order oOrder;
+        ConsignationEquipmentSearchWindowStarter oStarter;
+
+        oOrder = (Order)this.GetSelectedDBRecord();
+        oStarter = new ConsignationEquipmentSearchWindowStarter();
+        oStarter.Start(this.oProject, oOrder);
+    }
+
+    [XSharp.Internal.ClipperCallingConvention(new string[] { })]
+    public virtual unsafe void ShowAbove(params __Usual[] args)
+    {
+        // Redrawing stays locked while the panes are swapped and resized. Passing null unlocks it.
+        VOWin32APILibrary.Functions.LockWindowUpdate(this.Handle());
+        this.Layout = new __Usual(new VO.Dimension(1, 2));
+        this.SetPaneClient(new __Usual(oListView), 1);
+        this.SetPaneClient(new __Usual(oTabWindow), 2);
+        // The list pane takes the canvas height minus 520, leaving that height for the editor. A
+        // 900 high canvas gives a 380 high list.
+        this.SetPaneSize(new __Usual(new VO.Dimension(XSharp.RT.Functions.IVarGet(__Usual.ToObject(this.CanvasArea), "Width"), XSharp.RT.Functions.IVarGet(__Usual.ToObject(this.CanvasArea), "Height") - 520)), 1); // Editwindow height.
+        VOWin32APILibrary.Functions.LockWindowUpdate(null);
+    }
+
+    [XSharp.Internal.ClipperCallingConvention(new string[] { })]
+    public virtual void ShowConsignationLog(params __Usual[] args)
+    {
+        Order dbOrder;
+        LogViewWindowItemStarter oWindowStarter;
+        dbOrder = (Order)this.GetSelectedDBRecord();
+        if (dbOrder == null)
+        {
+            Library_XSharp.Functions.InformationBox(Languages.Language.GetLang("LANG_LOG"), Languages.Language.GetLang("LANG_MUST_CHOOSE_ORDER"), this);
+            return;
+        }
+        oWindowStarter = new LogViewWindowItemStarter();
+        oWindowStarter.Start(this.oProject, "ENUM_LOG_VIEW_TYPE_PURCHASE", dbOrder);
+    }
+
+    [XSharp.Internal.ClipperCallingConvention(new string[] { })]
+    public virtual unsafe void ShowLeft(params __Usual[] args)
+    {
+        VOWin32APILibrary.Functions.LockWindowUpdate(this.Handle());
+        this.Layout = new __Usual(new VO.Dimension(2, 1));
+        this.SetPaneClient(new __Usual(oListView), 1);
+        this.SetPaneClient(new __Usual(oTabWindow), 2);
+        // The list pane takes the canvas width minus 600, leaving that width for the editor. A
+        // 1400 wide canvas gives an 800 wide list.
+        this.SetPaneSize(new __Usual(new VO.Dimension(XSharp.RT.Functions.IVarGet(__Usual.ToObject(this.CanvasArea), "Width") - 600, XSharp.RT.Functions.IVarGet(__Usual.ToObject(this.CanvasArea), "Height"))), 1); // Editwindow width.
+        VOWin32APILibrary.Functions.LockWindowUpdate(null);
+    }
+
+    [XSharp.Internal.ClipperCallingConvention(new string[] { })]
+    public virtual void SwitchView(params __Usual[] args)
+    {
+        // Switches to the other of the two layouts.
+        if (XSharp.RT.Functions.IVarGet(__Usual.ToObject(this.Layout), "Width") == 2)
+        {
+            this.ShowAbove();
+        }
+        else
+        {
+            this.ShowLeft();
+        }
+    }
+}

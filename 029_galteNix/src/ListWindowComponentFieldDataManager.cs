@@ -1,0 +1,41 @@
+using XSharp;
+
+
+public class ListWindowComponentFieldDataManager : Torvoza.Galtenix.Classes.ListWindowFieldDataManager
+{
+    protected ListWindowUniqueComponentFieldDataManager oUniqueManager;
+    protected ListWindowStandardComponentFieldDataManager oStdManager;
+
+    public override Torvoza.Galtenix.Classes.DynamicFieldData Create(SQLQuery oIn)
+    {
+        // Each query row becomes field data for the component named by its component_id column.
+        return (Torvoza.Galtenix.Classes.DynamicFieldData)(new Torvoza.Galtenix.Classes.TdbComponentFieldData((SQLQuery)oIn, (Torvoza.Galtenix.Classes.Project)this.oProject, (Torvoza.Galtenix.Classes.DBItem)(new Torvoza.Galtenix.Classes.TdbComponent((int)oIn.FieldGetByName("component_id"), this.oProject))));
+    }
+
+    /// <summary>
+    /// Unique components use their own data. Standard components use the standard component's data.
+    /// Others use their own value if present, else the standard's. Non-components get "".
+    /// </summary>
+    public override __Usual Get(string cFieldId, Torvoza.Galtenix.Classes.DBItem oForItem)
+    {
+        if (!XSharp.RT.Functions.IsInstanceOfUsual((__Usual)oForItem, "TDBCOMPONENT"))
+        {
+            Library_XSharp.Functions.DebugOutput("Error: Trying to get data for non component", (__Usual)oForItem);
+            return "";
+        }
+        Torvoza.Galtenix.Classes.TdbComponent oComp = (Torvoza.Galtenix.Classes.TdbComponent)((object)oForItem);
+        if (oComp.IsUnique)
+        {
+            return this.oUniqueManager.Get(cFieldId, oForItem);
+        }
+        if (oComp.IsStandard)
+        {
+            return this.oStdManager.GetUsingId(cFieldId, oComp.StandardComponentId);
+        }
+        if ((bool)this.oUniqueManager.HasValue(cFieldId, oForItem))
+        {
+            return this.oUniqueManager.Get(cFieldId, oForItem);
+        }
+        return this.oStdManager.GetUsingId(cFieldId, oComp.StandardComponentId);
+    }
+}

@@ -1,0 +1,12 @@
+using XSharp;
+
+
+public class ListWindowSystemFieldDataManager : Torvoza.Galtenix.Classes.ListWindowFieldDataManager
+{
+    public override Torvoza.Galtenix.Classes.DynamicFieldData Create(SQLQuery oIn)
+    {
+        // Each query row becomes field data for a system built from system_id, with an empty
+        // second argument.
+        return (Torvoza.Galtenix.Classes.DynamicFieldData)(new Torvoza.Galtenix.Classes.TdbSystemFieldData((SQLQuery)oIn, (Torvoza.Galtenix.Classes.Project)this.oProject, (Torvoza.Galtenix.Classes.DBItem)(new Torvoza.Galtenix.Classes.TdbSystem(oIn.FieldGetByName("system_id"), "", (__Usual)this.oProject))));
+    }
+}

@@ -1,0 +1,486 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.XPath;
+using System.Xml.Xsl;
+
+using XSharp;
+using VO;
+
+using Domain.Services;
+using Domain.Interfaces.Providers;
+
+using Library;
+using Library_XSharp;
+using Languages;
+using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.Library;
+using static Library_XSharp.Functions;
+using VOGUIClasses;
+using Domain;
+
+public partial class RuleRunWindow : ListWindow
+{
+	protected Project oProject;
+	protected int nEditEquipmentAID;
+
+
+	public virtual void CheckProject(int nRuleId, bool lReverse)
+	{
+		ShowWaitCursor();
+
+		Caption = Language.GetLang("LANG_RESULT_FOR") + " " + Language.GetLang("LANG_SMALL_RULE") + " " +
+			AllTrim(Str(nRuleId)) + " " + Language.GetLang("LANG_ON_ALL_ROOMS") + " (" +
+			Lower(lReverse ? Language.GetLang("LANG_OVERPROGRAMMED") : Language.GetLang("LANG_UNDERPROGRAMMED")) + ")";
+
+		var oQuery = new SQLQuery(
+			"SELECT id FROM room_function_structure WHERE parent IS NULL AND project_id=?", oProject.Number);
+
+		var oDialog = new ProgressBarMLDialog(this, 320, 200, false, true);
+
+		// The progress range is the number of top-level nodes, so one step is one node.
+		oDialog.Range = new Range(0, oQuery.RowCount);
+		oDialog.EnableCancelButton();
+		oDialog.Show(AppearanceType.Modeless);
+
+		// ApplicationExec lets the modeless dialog paint and take the cancel click while the loop
+		// runs.
+		ApplicationExec(1);
+		while (!oQuery.EOF)
+		{
+			// Each top-level node (parent IS NULL) of the project's room function structure is
+			// checked on its own, and its breaches are added to the list before the next node is
+			// checked.
+			var oQueryAux = new SQLQuery("SELECT * FROM check_rule_in_level(?,?,?)",
+				oQuery.FieldGet(1), nRuleId, lReverse);
+
+			// A failed query closes both cursors and the dialog before returning, but it does not
+			// restore the normal cursor.
+			if (!oQueryAux.Success)
+			{
+				oQueryAux.Close();
+				oQuery.Close();
+				oDialog.EndDialog();
+
+				return;
+			}
+
+			oDialog.AppendProgress(AsString(oQueryAux.RowCount) + " " + Language.GetLang("LANG_ERRORS_FOUND"));
+			FillListView(oQueryAux, false);
+
+			ApplicationExec(1);
+
+			// Cancel is checked only after the current node's results are in the list, so a cancel
+			// still keeps that node's breaches.
+			if (oDialog.IsCanceled)
+			{
+				oQueryAux.Close();
+				break;
+			}
+
+			// The outer cursor moves before the inner query closes; AdvanceProgress runs once per
+			// node, which matches the range set from RowCount.
+			oQuery.Skip(1);
+			oQueryAux.Close();
+
+			oDialog.AdvanceProgress();
+		}
+
+		oQuery.Close();
+		oDialog.EndDialog();
+
+		ShowNormalCursor();
+	}
+
+
+	public virtual void CheckRoom(int nRoomId, string cRoomFuncNo)
+	{
+		ShowWaitCursor();
+
+		Caption = Language.GetLang("LANG_RESULT_FOR") +
+			" " + Language.GetLang("LANG_SMALL_RULE") + ": " + Language.GetLang("LANG_ROOM") +
+			" " + cRoomFuncNo;
+
+		// Ordering by article_id lets rows for the same article sit next to each other in the
+		// list.
+		var oQuery = new SQLQuery("SELECT * FROM check_rules_in_room2(?) ORDER BY article_id", nRoomId);
+
+		// On failure the window stays hidden and the wait cursor stays on.
+		if (!oQuery.Success)
+		{
+			oQuery.Close();
+
+			return;
+		}
+
+		FillListView(oQuery);
+
+		oQuery.Close();
+		Show();
+		ShowNormalCursor();
+	}
+
+
+	public virtual void EditArticle(params object[] args)
+	{
+		var oAM = new ArticleManager(oProject);
+		var itemNIL = GetSelectedItem();
+
+		if (!Empty(itemNIL))
+		{
+			var item = (ListViewItem)itemNIL;
+			// A row with no article gives an id of zero, and zero opens nothing.
+			var nArticleId = (int)Val(item.GetText(f._article_id));
+
+			if (!Empty(nArticleId))
+			{
+				oAM.OpenArticle(new Article(nArticleId, oProject, null, false), null);
+			}
+		}
+	}
+
+
+	public virtual void EditEquipmentInRoom(params object[] args)
+	{
+		RoomManager oRM = (RoomManager)oProject.RoomManager;
+		var itemNIL = GetSelectedItem();
+
+		if (!Empty(itemNIL))
+		{
+			var item = (ListViewItem)itemNIL;
+
+			var nRoomId = (int)Val(item.GetText(f._room_id));
+			var nArticleId = (int)Val(item.GetText(f._article_id));
+
+			// Both ids must be non-zero; a row that lacks either one opens no equipment window.
+			if (!Empty(nRoomId) && !Empty(nArticleId))
+			{
+				// GROUP BY gives one row for each equipment list type that holds the article, so
+				// at most one window opens per list.
+				var oQuery = new SQLQuery(
+					$@"SELECT equipment_list_type_id FROM article_occurence('room', ?) WHERE article_id = ? GROUP BY equipment_list_type_id",
+					nRoomId, nArticleId);
+
+				// The first equipment list that opens is passed false and every later one true;
+				// the flag flips after the first window opens.
+				var setNewEquipmentListAsCurrent = true;
+				if (oQuery.Success)
+				{
+					while (!oQuery.EOF)
+					{
+						var oEqListType = oProject.RoomPreferencesManager.EquipmentListTypeByID(oQuery.FieldGetIntByName("equipment_list_type_id"));
+
+						oRM.OpenRoomArticleQuantityWindow(new Room(nRoomId, oProject), this, oEqListType, !setNewEquipmentListAsCurrent);
+						setNewEquipmentListAsCurrent = false;
+
+
+						oQuery.Skip(1);
+					}
+				}
+				oQuery.Close();
+			}
+		}
+	}
+
+
+	public virtual void EditRFP(params object[] args)
+	{
+		RoomManager oRM = (RoomManager)oProject.RoomManager;
+		var itemNIL = GetSelectedItem();
+
+		if (!Empty(itemNIL))
+		{
+			var item = (ListViewItem)itemNIL;
+			var nRoomId = (int)Val(item.GetText(f._room_id));
+
+			if (!Empty(nRoomId))
+			{
+				oRM.EditRFP(new Room(nRoomId, oProject), null, true);
+			}
+		}
+	}
+
+
+
+	public virtual object ShowDialog(params object[] args)
+	{
+		return null;
+	}
+
+
+	public override object MenuInit(params object[] args)
+	{
+		// object oMenuEvent    StdWindowMenu
+		var oMenuEvent = args.Length >= 1 ? args[0] : null;
+
+		if (IsInstanceOfUsual(IVarGet(oMenuEvent, "Menu"), f._rulerunwindowmenu))
+		{
+			var oMenu = (RuleRunWindowMenu)IVarGet(oMenuEvent, "Menu");
+
+			DoBuildMenu(oMenu);
+		}
+		else if (IsInstanceOfUsual(IVarGet(oMenuEvent, "Menu"), f._rulerunwindowsubcontextmenu))
+		{
+			var oSubMenu = (RuleRunWindowSubContextMenu)IVarGet(oMenuEvent, "Menu");
+
+			DoBuildSubMenu(oSubMenu);
+		}
+		return null;
+	}
+
+	private void DoBuildMenu(RuleRunWindowMenu oMenu)
+	{
+		int nArticleID;
+		var itemNIL = GetSelectedItem();
+
+		// if no item under mouse don't build a menu
+		oMenu.ClearMenu();
+		if (Empty(itemNIL))
+		{
+			return;
+		}
+
+		oMenu.Add(Language.GetLang("LANG_RFP"), f._editrfp, 3, true, 3);
+
+		var nMenuEditArticle = oMenu.Add(Language.GetLang("LANG_ARTICLE"), f._editarticle, 3, true, 3);
+
+		var item = (ListViewItem)itemNIL;
+		nArticleID = (int)Val(item.GetText(f._article_id));
+		var aEquipmentListTypes = new Room((int)Val(item.GetText(f._room_id)), oProject).GetEquipmentLists();
+		// A row without an article disables the article item. The equipment item then depends on
+		// the room's lists: more than one list gives a submenu, exactly one gives a single item
+		// bound to that list, and none gives no equipment item.
+		if (Empty(nArticleID))
+		{
+			oMenu.DisableItem(nMenuEditArticle);
+			if (aEquipmentListTypes.Count > 1)
+			{
+				CreateEditEquipmentSubMenuForEquipmentListsNew(oMenu, aEquipmentListTypes);
+				return;
+			}
+			else
+			if (aEquipmentListTypes.Count == 1)
+			{
+				CreateSingleEditEquipmentContextMenuItemForEquipmentList(oMenu, aEquipmentListTypes[0]);
+				return;
+						// else, don't provide an edit equipment item.
+			}
+		}
+		else
+		{
+			// A row that has an article uses the plain equipment item, which finds the lists
+			// through article_occurence.
+			CreateSingleEditEquipmentContextMenuItem(oMenu);
+		}
+	}
+	private void DoBuildSubMenu(RuleRunWindowSubContextMenu oSubMenu)
+	{
+		oSubMenu.ClearMenu();
+
+		foreach (var sublevelItem in oSubMenu.EquipmentListsForRoom)
+		{
+			oSubMenu.AppendItemFor(f._multipleequipmentlists, sublevelItem.Name, sublevelItem, true, 3);
+		}
+	}
+	private void CreateSingleEditEquipmentContextMenuItem(_Menu oMenu)
+	{
+		// Add one item to the context menu
+		oMenu.Add(Language.GetLang("LANG_EQUIPMENT_IN_ROOM"), f._editequipmentinroom, 3, true, 3);
+	}
+	private void CreateSingleEditEquipmentContextMenuItemForEquipmentList(_Menu oMenu, EquipmentListType oListType)
+	{
+		// Add one item to the context menu
+		oMenu.AppendItemFor(f._editequipmentinequipentroom, Language.GetLang("LANG_EQUIPMENT_IN_ROOM"), oListType, true, 2);
+	}
+	private void CreateEditEquipmentSubMenuForEquipmentListsNew(RuleRunWindowMenu oMenu, List<EquipmentListType> equipmentListsForRoom)
+	{
+		// The submenu is looked up again by its caption when it is enabled, so the two language
+		// strings must match.
+		oMenu.AppendItem(new RuleRunWindowSubContextMenu(oProject, 2, equipmentListsForRoom), 3, Language.GetLang("LANG_EQUIPMENT_LISTS"));
+		oMenu.EnableSubMenu(Language.GetLang("LANG_EQUIPMENT_LISTS"), true);
+	}
+
+
+	public override object MenuCommand(params object[] args)
+	{
+		// object oEvent    ***MenuEvent  ***StdWindowMenuEvent
+		var oEvent = args.Length >= 1 ? args[0] : null;
+
+		// Only items whose id is above 2048 and that carry a hyper label are handled here; the
+		// room is read from the selected row, so the row must still be selected when the submenu
+		// item fires. Every event is then passed on to the base class.
+		if (IVarGet(oEvent, "ItemId") > 2048 && !Empty(IVarGet(oEvent, "HyperLabel")))
+		{
+
+			var item = GetSelectedItem(); // better: item as method parameter since it isn't selected when the submenu appears
+			// The menu item's cargo is the equipment list type that was attached when the item was
+			// built, either by DoBuildSubMenu or by the single-list menu item.
+			var oAggregatedLevel = (EquipmentListType)IVarGet(IVarGet(oEvent, "HyperLabel"), "Cargo");
+			var nRoomIDBecauseRoomCoreIsFirstColumnInThisWindow = (int)Val(item.GetText(f._room_id));
+
+
+			if (IVarGet(IVarGet(oEvent, "HyperLabel"), "NameSym") == f._multipleequipmentlistslisttype
+				|| IVarGet(IVarGet(oEvent, "HyperLabel"), "NameSym") == f._editequipmentinequipentroomlisttype)
+			{
+				OpenRoomArticleQuantityWindow(nRoomIDBecauseRoomCoreIsFirstColumnInThisWindow, oAggregatedLevel);
+			}
+		}
+		return base.MenuCommand(oEvent);
+	}
+
+	private void OpenRoomArticleQuantityWindow(int nRoomID, EquipmentListType oListType)
+	{
+		((RoomManager)oProject.RoomManager).OpenRoomArticleQuantityWindow(new Room(nRoomID, oProject), this, oListType, true);
+	}
+}
+public class RuleRunWindowSubContextMenu : ContextMenu
+{
+	private List<EquipmentListType> _equipmentListsForRoom;
+	public virtual List<EquipmentListType> EquipmentListsForRoom
+	{
+		get
+		{
+			return _equipmentListsForRoom;
+		}
+	}
+	/// <summary>
+	/// The empty array gives the base context menu no items of its own; the items are added later
+	/// by DoBuildSubMenu.
+	/// </summary>
+	public RuleRunWindowSubContextMenu(object oProject, object nGroup, List<EquipmentListType> equipmentListsForRoom) : base(new XSharp.__Array(), oProject, nGroup, 3)
+	{ // emtpy __Array allows the call of the derrived contextmenu class
+		_equipmentListsForRoom = equipmentListsForRoom;
+	}
+}
+public class RoomCoreChanged
+{
+	public RoomCoreChanged()
+	{
+	}
+}
+public class DynFlatTabPageWrapper : FixedSplitWindow
+{
+	protected FlatFlagWindow oFlatWindow;
+	protected Project oProject;
+	protected LevelItem oCurrentItem;
+	protected bool lToolbarAdded;
+
+	public virtual bool HasChanged
+	{
+		get
+		{
+			// With no flat window the wrapper reports no changes, and Save returns false.
+			return !Empty(oFlatWindow) && oFlatWindow.HasChanged;
+		}
+	}
+
+	public virtual void _AddToolbar(params object[] args)
+	{
+	} //nothing because dynflattabpage has its own toolbar
+
+	public virtual void Export2Excel()
+	{
+		if (!Empty(oFlatWindow))
+		{
+			oFlatWindow.ExportAll2Excel();
+		}
+	}
+
+	public virtual void Export2Word()
+	{
+		if (!Empty(oFlatWindow))
+		{
+			oFlatWindow.ExportAll2Word();
+		}
+	}
+
+	public override object QueryClose(params object[] args)
+	{
+		object rvValue = null;
+		// object oEvent    ***Event
+		var oEvent = args.Length >= 1 ? args[0] : null;
+
+		// With no flat window, closing is always allowed.
+		if (!Empty(oFlatWindow))
+		{
+			rvValue = oFlatWindow.QueryClose(oEvent);
+
+			return rvValue;
+		}
+		return true;
+	}
+
+	public virtual bool Save(params object[] args)
+	{
+		return !Empty(oFlatWindow) && oFlatWindow.Save();
+	}
+}
+public partial class FPAddItemDynMenu : DynamicMenu
+{
+	protected GUICacheContainerLevel oParentLI;
+	protected _Menu oMenuToRegisterWith;
+
+	public virtual GUICacheContainerLevel BuildAddMenuForItem
+	{
+		set
+		{
+			GUICacheContainerLevel oLIArgument = value;
+			oParentLI = oLIArgument;
+		}
+	}
+
+	public override void BuildMenu(__Array aAIDs)
+	{
+		if (Empty(oParentLI))
+		{
+			return;
+		}
+
+		uint i;
+		GUICacheContainerLevel oLI;
+		// An empty list of children not yet added builds no menu at all.
+		var n = ALen(oParentLI.ChildrenNotAdded);
+
+		if (n == 0)
+		{
+			return;
+		}
+
+		for (i = 1; i <= n; i++)
+		{
+			oLI = (GUICacheContainerLevel)oParentLI.ChildrenNotAdded[(int)i - 1];
+
+			// A child that has no children of its own of the same kind becomes a leaf item whose
+			// cargo is the level. Any other child becomes a nested menu of the same type, which
+			// builds itself from that child.
+			if (ALen(oLI.ChildrenNotAdded) == 0)
+			{
+				var nNewMenuId = _NextMenuId;
+
+				var oHyperLabel = new HyperLabelWithCargo(f._addfield, oLI.Label, oLI.Label, oLI.Label);
+				oHyperLabel.Cargo = oLI;
+
+
+				var oAction = new Torvoza.Galtenix.Classes.Action(nNewMenuId, 133, 0, "", 3, 2, oHyperLabel);
+
+				this.AppendItem(oAction);
+				this.EnableItem(nNewMenuId);
+
+				if (!Empty(oMenuToRegisterWith))
+				{
+					// Leaf items are registered with the outer menu so that its command handling
+					// can resolve the new ids.
+					oMenuToRegisterWith.RegisterItem(nNewMenuId, oHyperLabel);
+				}
+			}
+			else
+			{
+				var oSubMenu = new FPAddItemDynMenu(oProject, 2, oMenuToRegisterWith);
+
+				oSubMenu.BuildAddMenuForItem = oLI;
+				this.AppendItem(oSubMenu, 3, oLI.Label);
+				this.EnableSubMenu(oLI.Label, true);
+			}
+		}
+	}
+}

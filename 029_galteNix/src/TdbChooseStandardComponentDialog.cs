@@ -1,0 +1,22 @@
+using XSharp;
+using XSharp.Internal;
+using Torvoza.Galtenix.Midafen;
+
+   /// <summary>
+   /// Dialog that searches standard components and suggests the ones for the current component
+   /// type.
+   /// </summary>
+   public class TdbChooseStandardComponentDialog : TdbAbstractChooseTypeAndStandardCompDialog
+   {
+      [ClipperCallingConvention(new string[] { })]
+      public override __Array DoSearch(params __Usual[] args)
+      {
+         return this._SearchStandardComponents();
+      }
+
+      [ClipperCallingConvention(new string[] { })]
+      public override __Array DoShowSuggestions(params __Usual[] args)
+      {
+         return this._GetStandardComponentsForComponentType();
+      }
+   }

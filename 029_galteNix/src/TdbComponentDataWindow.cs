@@ -1,0 +1,89 @@
+using Torvoza.Galtenix.Classes;
+using VO;
+using UsualTypeAlias = global::XSharp.__Usual;
+
+using static XSharp.SysFunctions;
+using static XSharp.RT.Functions;
+using static Library_XSharp.Functions;
+using static Torvoza.Galtenix.Functions;
+
+public class TdbComponentDataWindow : TdbDataWindow
+{
+    /// <summary>
+    /// A derived component saves normally. For a standard component that has edits, the user is
+    /// asked whether to turn it into a derived one. Declining only notifies listeners with _saved,
+    /// so nothing is written. Always returns true, so closing continues.
+    /// </summary>
+    public override bool _QuerySave(params UsualTypeAlias[] args)
+    {
+        if (Empty(oFieldDataManager) || Empty(oFieldDataManager.Item))
+        {
+            return true;
+        }
+        if (!IsInstanceOfUsual(oFieldDataManager.Item, _TdbComponent))
+        {
+            DebugOutput("ERROR: Not a component!", oFieldDataManager.Item);
+            return true;
+        }
+        if (!((TdbComponent)oFieldDataManager.Item).IsStandard)
+        {
+            return base._QuerySave();
+        }
+        if (lEdited)
+        {
+            if (YesNoBox(Languages.Language.GetLang("LANG_CONFIRM_MAKE_DERIVED"), Languages.Language.GetLang("LANG_CONFIRM_MAKE_DERIVED_DESC") + "\r\n\r\n" + Languages.Language.GetLang("LANG_CONFIRM_MAKE_DERIVED"), this))
+            {
+                Save();
+            }
+            else
+            {
+                Notify(_saved);
+            }
+        }
+        return true;
+    }
+
+    public override bool Load(DBItem oItem, bool lSavingFirst)
+    {
+        TdbComponent oItemCasted;
+        if (!IsInstanceOfUsual(oItem, _TdbComponent))
+        {
+            if (!Empty(oItem))
+            {
+                DebugOutput("ERROR: not a component!", oItem);
+            }
+            return false;
+        }
+        if (base.Load(oItem, lSavingFirst))
+        {
+            oItemCasted = (TdbComponent)oItem;
+            Caption = oItemCasted.Number + " - " + oItemCasted.Name;
+            return true;
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// Declining the derived conversion reloads the component, which discards the edits, and
+    /// returns true so the caller goes on as if the save succeeded.
+    /// </summary>
+    public override bool Save(params UsualTypeAlias[] args)
+    {
+        TdbComponent oLastComponent;
+        if (!IsInstanceOfUsual(oFieldDataManager.Item, _TdbComponent))
+        {
+            if (!Empty(oFieldDataManager.Item))
+            {
+                DebugOutput("ERROR: Not a component!", oFieldDataManager.Item);
+            }
+            return true;
+        }
+        oLastComponent = (TdbComponent)oFieldDataManager.Item;
+        if ((lEdited && oLastComponent.IsStandard) && (!YesNoBox(Languages.Language.GetLang("LANG_CONFIRM_MAKE_DERIVED"), Languages.Language.GetLang("LANG_CONFIRM_MAKE_DERIVED_DESC") + "\r\n\r\n" + Languages.Language.GetLang("LANG_CONFIRM_MAKE_DERIVED"), this)))
+        {
+            Load((DBItem)oLastComponent, false);
+            return true;
+        }
+        return base.Save();
+    }
+} // TdbComponentDataWindow

@@ -1,0 +1,157 @@
+using Desktop.Common.Dialogs.Legacy;
+using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.Library;
+using VO;
+using static XSharp.RT.Functions;
+using static Library_XSharp.Functions;
+
+#nullable enable
+public class TdbMaintenanceView : ListAndTabWindow, IVulcanDialog
+{
+    System.EventHandler<int> eDialogClosingEvent;
+
+    public virtual System.EventHandler<int> DialogClosingEvent
+    {
+        set
+        {
+            System.EventHandler<int> aSub = value;
+            eDialogClosingEvent = aSub;
+        }
+        get
+        {
+            return eDialogClosingEvent;
+        }
+    }
+
+    /// <summary>
+    /// With lLimitToProject, only routines linked to a system or component of the current project
+    /// are kept. The project number is put into the SQL text with quotes doubled, so O'Neil becomes
+    /// O''Neil.
+    /// </summary>
+    public virtual void _FillListView(string cSearchQuery, bool lLimitToProject)
+    {
+        SQLQuery mquery;
+        var query = "";
+        var spesquery = " ";
+        TdbMaintenance maintenance;
+        Array items;
+
+        ShowWaitCursor();
+
+        query = @"SELECT m.*, tdb_get_maintenance_used(m.id) AS used_for FROM tdb_maintenance m ";
+
+        if (lLimitToProject)
+        {
+            var projectNumber = (this.oProject.Number ?? "").Replace("'", "''");
+            query += "WHERE (EXISTS ( \tSELECT * FROM tdb_maintenance_system sys_m JOIN tdb_system sys ON (sys.id = sys_m.system_id) \tWHERE sys_m.maintenance_id = m.id AND sys.project_id = '" + projectNumber + "') OR EXISTS ( \tSELECT * FROM tdb_maintenance_component comp_m JOIN tdb_component comp ON (comp.id = comp_m.component_id) \tWHERE comp_m.maintenance_id = m.id AND comp.project_id = '" + projectNumber + "') ) ";
+        }
+
+        spesquery = "used_for, maintenance_routine, maintenance_interval ";
+
+        // The search clause is joined with AND after the project WHERE, or starts its own WHERE.
+        if (!Empty(cSearchQuery))
+        {
+            if (lLimitToProject)
+            {
+                query += @" AND ";
+            }
+            else
+            {
+                query += @" WHERE ";
+            }
+            mquery = new SearchManager().GetSearch(query, 0, new Array("maintenance_routine", "maintenance_description", "responsible_staff"),
+            cSearchQuery, spesquery, this.oProject, this, null);
+            // An empty result from the search manager means no search ran, so the list is left
+            // unchanged.
+            if (Empty(mquery)) return;
+        }
+        else
+        {
+            query += @" ORDER BY " + spesquery;
+            mquery = new SQLQuery(query, new Array(), false);
+            if (!mquery.Success)
+            {
+                mquery.Close();
+                return;
+            }
+        }
+
+        items = new Array();
+
+        while (!mquery.EOF)
+        {
+            maintenance = new TdbMaintenance((int) mquery.FieldGetByName("id"), this.oProject);
+            maintenance.Load(mquery);
+            AAdd(items, maintenance);
+            mquery.Skip(1);
+        }
+        mquery.Close();
+
+        this.aItems = items;
+
+        base.RefreshListView();
+        // Clears the search text after every refill.
+        this.oSLE.TextValue = @"";
+        this.oPointer = new VO.Pointer(6);
+        this.oListView.SetFocus();
+    }
+
+    public virtual void Focus()
+    {
+        this.SetFocus();
+    }
+
+    public virtual unsafe nint GetHandle()
+    {
+        return this.Handle();
+    }
+
+    public virtual string GetCaption()
+    {
+        return this.Caption;
+    }
+
+    public virtual void AddMenuCommand()
+    {
+        // Id 0 marks a routine that is not yet stored.
+        TdbMaintenance maintenance = new TdbMaintenance(0, this.oProject);
+        base.Add(maintenance);
+    }
+
+    public virtual void LoadMaintenance(TdbMaintenance oM)
+    {
+        // Shows only the given routine, as when it is opened from a system or component list.
+        this.aItems = new Array(oM);
+        base.RefreshListView();
+        this.oListView.SetFocus();
+    }
+
+    public virtual void OpenLog(params Variant[] args)
+    {
+        var item = this.GetSelectedDBRecord();
+        if (Empty(item))
+        {
+            return;
+        }
+        ShowWaitCursor();
+        new LogViewWindowItemStarter().Start(this.oProject, "ENUM_LOG_VIEW_TYPE_MIDAFEN", item);
+        ShowNormalCursor();
+    }
+
+    /// <summary>
+    /// Searching always covers all routines, not only those of the project.
+    /// </summary>
+    public override void Search(string cSearch)
+    {
+        this._FillListView(cSearch, false);
+    }
+
+    public virtual void ShowAll(params Variant[] args)
+    {
+        this._FillListView("", false);
+    }
+    public virtual void ShowAllInProject(params Variant[] args)
+    {
+        this._FillListView("", true);
+    }
+}

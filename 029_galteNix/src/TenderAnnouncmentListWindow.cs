@@ -1,0 +1,57 @@
+using Torvoza.Galtenix.Classes;
+
+public class TenderAnnouncmentListWindow : DBRecordListWindow
+{
+    protected Tender oTender;
+
+    public override void Add(DBRecord oItem)
+    {
+        TenderAnnouncement oAnnouncment;
+
+        // Properties returns null when the dialog is cancelled, and then nothing is added.
+        oAnnouncment = new TenderAnnouncement(0, oTender.ID, oProject, oTender);
+        oAnnouncment = (TenderAnnouncement)Properties(oAnnouncment);
+        if (oAnnouncment != null)
+        {
+            base.Add(oAnnouncment);
+        }
+    }
+
+    public virtual void AddMenuCommand(params XSharp.__Usual[] args)
+    {
+        Add(null);
+    }
+
+    public virtual void PropertiesMenuCommand(params XSharp.__Usual[] args)
+    {
+        Properties(null);
+    }
+
+    public override void DoOpen(DBRecord oItem)
+    {
+        // Opening an item shows its properties only for users whose tender rights are Read.
+        if (oProject.User.TenderRights == Domain.PermissionLevel.Read)
+        {
+            Properties(oItem);
+        }
+    }
+
+    public virtual bool Load(Tender oItem, bool lForceReload)
+    {
+        // Asking again for the same tender does nothing unless a reload is forced.
+        if (oTender != null && !lForceReload && oTender == oItem)
+        {
+            return true;
+        }
+
+        // A null tender keeps the previous tender and items, and only the view is refreshed.
+        if (oItem != null)
+        {
+            oTender = oItem;
+            aItems = oTender.Announcements;
+        }
+
+        RefreshListView();
+        return true;
+    }
+}

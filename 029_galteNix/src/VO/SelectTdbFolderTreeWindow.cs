@@ -1,0 +1,121 @@
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+using Torvoza.Galtenix.Classes;
+using Domain;
+using VO;
+using XSharp;
+using XSharp.Internal;
+using static XSharp.RT.Functions;
+
+
+using Application = VO.Application;
+using Control = VO.Control;
+using DataBrowser = VO.DataBrowser;
+using DataColumn = VO.DataColumn;
+using DataDialog = VO.DataDialog;
+using Dimension = VO.Dimension;
+using Dimensionen = VO.Dimensionen;
+using Dimensions = VO.Dimensions;
+using DockingFrameHandler = VO.DockingFrameHandler;
+using Error = VO.Error;
+using File = VO.File;
+using Menu = VO.Menu;
+using MessageBox = VO.MessageBox;
+using ModalDialog = VO.ModalDialog;
+using MultiLineEdit = VO.MultiLineEdit;
+using ModelessMenu = VO.ModelessMenu;
+using Parent = VO.Parent;
+using Point = System.Drawing.Point;
+using PopUpButton = VO.PopUpButton;
+using PrintDialog = VO.PrintDialog;
+using PushButton = VO.PushButton;
+using ResourceID = VO.ResourceID;
+using RadioButton = VO.RadioButton;
+using RadioButtonGroup = VO.RadioButtonGroup;
+using SearchDialog = VO.SearchDialog;
+using Size = VO.Size;
+using SystemMenu = VO.SystemMenu;
+using TreeView = VO.TreeView;
+using TreeViewItem = VO.TreeViewItem;
+using Window = VO.Window;
+namespace VO
+{
+/// <summary>
+/// The SelectTdbFolderTreeWindow class.
+/// </summary>
+public class SelectTdbFolderTreeWindow : TdbFolderTreeWindow
+	{
+		/// <summary>
+		/// This window must be assigned before Add or a double-click. Chosen items are passed to
+		/// it.
+		/// </summary>
+		public SelectedLevelItemTreeWindow oSelectedWindow;
+
+
+		/// <summary>
+		/// The Add method.
+		/// </summary> 
+		public virtual void Add()
+		{
+			if (!Empty(oTreeView.GetSelectedItem()))
+			{
+				LevelItem oLI = (LevelItem)(object)IVarGet(oTreeView.GetSelectedItem(),"Value");
+
+				SelectLevelItem(oLI);
+			}
+		}
+
+		/// <summary>
+		/// The OnKey method.
+		/// </summary> 
+        [ClipperCallingConvention(new string[] { "oCon", "wKeyCode" })]
+		public override __Usual OnKey(params __Usual[] args)
+		{
+			// No key has an effect here, and the base key handling is not called.
+			int iCount = args != null ? args.Length : 0;
+			__Usual oCon =iCount>=1 ? args[0]:__Usual._NIL ;
+			__Usual wKeyCode = iCount>=2 ? args[1]:__Usual._NIL ;
+ 
+
+
+			return __Usual._NIL;
+		}
+
+		/// <summary>
+		/// The SelectLevelItem method.
+		/// </summary> 
+		public virtual void SelectLevelItem(LevelItem oLI)
+		{
+
+			// Only items without children can be selected. Selecting a folder that has children
+			// does nothing.
+			if (oLI.HasChildren)
+			{
+				return;
+			}
+			// The receiving window adds any missing ancestors and skips duplicates.
+			oSelectedWindow .AddLevelItem((LevelItem)oLI);
+		}
+
+		/// <summary>
+		/// The TreeViewMouseButtonDoubleClick method.
+		/// </summary> 
+        [ClipperCallingConvention(new string[] { "oEvent" })]
+		public override __Usual TreeViewMouseButtonDoubleClick(params __Usual[] args)
+		{
+			__Usual oEvent = (args != null ? args.Length : 0) >= 1 ? args[0] : __Usual._NIL;
+
+			// A double-click that hits no tree item does nothing.
+			if (!Empty(IVarGet(oEvent,"TreeViewItem")))
+			{
+				LevelItem oLI = (LevelItem)(object)IVarGet(IVarGet(oEvent,"TreeViewItem"),"Value"); 
+				SelectLevelItem(oLI);
+			}
+
+
+			return __Usual._NIL;
+		}
+	}
+
+}

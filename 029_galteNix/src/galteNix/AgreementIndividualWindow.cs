@@ -1,0 +1,45 @@
+namespace galteNix
+{
+	using XSharp;
+	using VO;
+	using System.Windows;
+	using System.Windows.Controls;
+	using Torvoza.Galtenix.Classes;
+	using Domain;
+	using Torvoza.Galtenix.Constants;
+	using Infrastructure;
+	using Languages;
+	using Galtenix.Frontend.WinForms;
+
+	public class AgreementIndividualWindow : IndividualWindow
+	{
+		/// <summary>
+		/// Deletion is refused while the agreement is locked; the user only gets an information
+		/// box.
+		/// </summary>
+		public override void Delete(params __Usual[] a)
+		{
+			if ((bool)XSharp.RT.Functions.IVarGet(oLevelItem, "Locked"))
+			{
+				Library_XSharp.Functions.InformationBox(Language.GetLang("LANG_AGREEMENT_IS_LOCKED"), Language.GetLang("LANG_AGREEMENT_IS_LOCKED_DESC"), this);
+				return;
+			}
+
+			base.Delete();
+		}
+
+		/// <summary>
+		/// Returns null when locked, so no edit dialog opens and no changed record is handed back.
+		/// </summary>
+		public override DBRecord Properties(DBRecord oItem)
+		{
+			if ((bool)XSharp.RT.Functions.IVarGet(oLevelItem, "Locked"))
+			{
+				Library_XSharp.Functions.InformationBox(Language.GetLang("LANG_AGREEMENT_IS_LOCKED"), Language.GetLang("LANG_AGREEMENT_IS_LOCKED_DESC"), this);
+				return null;
+			}
+
+			return base.Properties(oItem);
+		}
+	}
+}

@@ -1,0 +1,26 @@
+using System.Resources;
+using Desktop.Articles;
+using VO;
+using VO.Win32Utilities;
+using Vulcan.Services;
+using Vulcan.Services.Infrastructure;
+using Vulcan.Services.Infrastructure.SysData;
+using XSharp;
+using XSharp.Internal;
+using XSharp.RT;
+using XSharp.VO;
+
+
+namespace galteNix.XSharp
+{
+    public class TdbChooseSystemDialog : TdbAbstractChooseComponentOrSystemDialog
+    {
+        [ClipperCallingConvention(new string[] { })]
+        public override __Array DoSearch([CompilerGenerated] params __Usual[] a)
+        {
+            // Only systems are searched, by the number and name fields, limited to editable
+            // entries when lSearchOnlyEditable is set.
+            return ((Torvoza.Galtenix.Classes.TdbManager)this.oProject.TdbManager).SearchSystems((string)oSearchNumberSLE.CurrentText, (string)oSearchNameSLE.CurrentText, "", "", 0u, this.lSearchOnlyEditable, false);
+        }
+    }
+}

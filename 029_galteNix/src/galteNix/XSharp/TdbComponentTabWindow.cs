@@ -1,0 +1,82 @@
+using System;
+using System.Runtime.CompilerServices;
+using XSharp;
+using XSharp.Internal;
+using static XSharp.Internal.TypeFactory;
+using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.Constants;
+using Torvoza.Galtenix.Language;
+using VO;
+using Languages;
+
+namespace galteNix.XSharp
+{
+	/// <summary>
+	/// Tab form for a component; opens on the details tab the first time it is shown.
+	/// </summary>
+	public class TdbComponentTabWindow : TdbTabWindow
+	{
+		protected bool lFirstShow;
+		public override void LoadHeading(DBItem oItem)
+		{
+			if (!Functions.Empty(oItem))
+			{
+				TdbComponent oComp = (TdbComponent)oItem;
+				oHeading.TextValue = Language.GetLang("LANG_COMPONENT") + ": " + oComp.Number + " - " + oComp.Name;
+			}
+			else
+			{
+				// An empty item clears the heading instead of casting a null component.
+				oHeading.TextValue = "";
+			}
+		}
+		[ClipperCallingConvention(new string[] { })]
+		public override void ReloadSpesification([CompilerGenerated] params __Usual[] a)
+		{
+			// Reloads only when the specification tab or a dynamic tab, whose names start with
+			// "DynTab_" in any case, is in front.
+			if (oTabControl.SelectedTab == f._spec || Functions.Upper(Functions.Left(Functions.Symbol2String(oTabControl.SelectedTab), 7u)) == Functions.Upper("DynTab_"))
+			{
+				Load(new __Usual[] { oItem, true });
+			}
+		}
+		[ClipperCallingConvention(new string[] { })]
+		public override void ReloadStandardComponentData([CompilerGenerated] params __Usual[] a)
+		{
+			// Only the details page can hold the standard-component fields, and it is called only
+			// if it has the method.
+			if (oTabControl.SelectedTab == f._detail)
+			{
+				Window oWin = (Window)__Usual.ToObject(oTabControl.SelectedTabPage);
+				if (Functions.IsMethod(oWin, (string)f._reloadstandardcomponentdata))
+				{
+					Functions.Send(oWin, f._reloadstandardcomponentdata, Array.Empty<__Usual>());
+				}
+			}
+		}
+		[ClipperCallingConvention(new string[] { })]
+		public override bool SaveAll([CompilerGenerated] params __Usual[] a)
+		{
+			return base.SaveAll(Array.Empty<__Usual>());
+		}
+		[ClipperCallingConvention(new string[] { })]
+		public override __Usual Show([CompilerGenerated] params __Usual[] a)
+		{
+			// The first show forces the details tab; later shows keep the tab the user left open.
+			if (lFirstShow)
+			{
+				oTabControl.SelectTab(new __Usual(f._detail));
+				lFirstShow = false;
+			}
+			base.Show(Array.Empty<__Usual>());
+			return __Usual._NIL;
+		}
+		public virtual void UserViewTypeChanged(string cToType)
+		{
+			if (!Functions.Empty(oTabControl))
+			{
+				((TdbComponentDataWindow)__Usual.ToObject(oTabControl.GetTabPage(new __Usual(f._spec)))).UserViewTypeChanged(cToType);
+			}
+		}
+	}
+}

@@ -1,0 +1,31 @@
+using System.Resources;
+using Desktop.Articles;
+using Vulcan.Services;
+using Vulcan.Services.Infrastructure;
+using Vulcan.Services.Infrastructure.SysData;
+using VO;
+using VO.Group2;
+using VO.Win32Utilities;
+using XSharp;
+using XSharp.Internal;
+using XSharp.RT;
+using XSharp.VO;
+
+
+namespace galteNix.XSharp
+{
+    public class TdbDynFieldSelectorDialog : DynFieldSelectorDialog
+    {
+        public TdbDynFieldSelectorDialog(Window oOwner, Torvoza.Galtenix.Classes.Project oProject) : base(oOwner, oProject)
+        {
+        }
+
+        /// <summary>
+        /// The selection window is opened on "component", so only component attributes are offered.
+        /// </summary>
+        protected override DynamicGUIElemsTreeSelectionWindow CreateSelectionWindow()
+        {
+            return new Midafen2ExcelAttributeSelectionWindow(this, this.oProject, "component");
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System.Resources;
+using Desktop.Articles;
+using VO;
+using VO.Win32Utilities;
+using Vulcan.Services;
+using Vulcan.Services.Infrastructure;
+using Vulcan.Services.Infrastructure.SysData;
+using XSharp;
+using XSharp.Internal;
+using XSharp.RT;
+using XSharp.VO;
+
+
+namespace galteNix.XSharp
+{
+    public class TdbScopeSearchCB : ComboBox
+    {
+        [ClipperCallingConvention(new string[] { "oFCE" })]
+        public override __Usual FocusChange([CompilerGenerated] params __Usual[] a)
+        {
+            __Usual oFocusChangeEvent = (a != null ? a.Length : 0) >= 1 ? a[0] : __Usual._NIL;
+            if ((bool)global::XSharp.RT.Functions.IVarGet(oFocusChangeEvent, "GotFocus"))
+            {
+                // Gaining focus makes button 100 of the owning dialog the default, so Enter from
+                // the scope box acts on that button.
+                Library_XSharp.Functions.DialogWindow_ChangeDefaultPB((DialogWindow)__Usual.ToObject(this.Owner), 100u);
+            }
+
+            // The base handler runs for both gaining and losing focus.
+            base.FocusChange(oFocusChangeEvent);
+            return __Usual._NIL;
+        }
+    }
+}

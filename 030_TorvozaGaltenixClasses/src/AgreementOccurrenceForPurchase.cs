@@ -1,0 +1,58 @@
+#pragma warning disable 9025
+
+using XSharp;
+using XSharp.RT;
+using Microsoft.CSharp.RuntimeBinder;
+using Binder = Microsoft.CSharp.RuntimeBinder.Binder;
+namespace Torvoza.Galtenix.Classes
+{
+    using @__Usual = global::XSharp.__Usual;
+
+	/// <inheritdoc />
+    public class AgreementOccurrenceForPurchase : AgreementOccurrence
+    {
+
+        #region Variables
+        /// <summary>Whether the occurrence is included.</summary>
+        protected bool lInclude;
+        #endregion
+
+
+        #region Properties
+        /// <summary>Whether the occurrence is included; setting it also updates the parent AOA.</summary>
+        public virtual bool Include
+        {
+            get
+            {
+                return this.lInclude;
+            }
+
+            set
+            {
+                bool l;
+
+
+                l = value;
+                // The parent is told after this flag is set, so its check of remaining included
+                // rooms sees the new value.
+                this.lInclude = l;
+                ((Classes.AgreementOccurrenceAccumulatedToInclude) this.oItem).SetInclude(l , this);
+            }
+        }
+        #endregion
+
+
+        #region Methods
+        /// <inheritdoc cref="Classes.AgreementOccurrenceAccumulatedToInclude.Include" />
+        public virtual void SetInclude(bool l)
+        {
+            // Sets only the flag without calling back into the parent, which avoids a loop when
+            // the parent spreads Include.
+            this.lInclude = l;
+            return;
+        }
+        #endregion
+    }
+}
+
+#pragma warning restore 1591

@@ -1,0 +1,398 @@
+using XSharp;
+using VO;
+using static XSharp.RT.Functions;
+
+namespace Torvoza.Galtenix.Classes
+{
+	/// <summary>
+	/// Holds lookup maps, cached status options and SQL fragments for consignment orders and their
+	/// equipment.
+	/// </summary>
+	public class ConsignationManager : OldManager
+	{
+		// Arrays
+		protected __Array aConsignationEquipmentStatusOptions;
+		protected __Array aConsignationOrderStatusOptions;
+
+		// Strings
+		protected string cEquipmentOrderQuery;
+		protected string cEquipmentAdditionOrderQuery;
+		protected string cEquipmentOrderSearchQuery;
+		protected string cEquipmentAdditionOrderSearchQuery;
+
+		protected string _cEquipmentSelectPart;
+		protected string _cEquipmentFromPart;
+		protected string _cEquipmentSearchFromPart1;
+		protected string _cEquipmentSearchFromPart2;
+		protected string _cEquipmentSearchSelectPart;
+		protected string _cEquipmentOrderFromPart;
+		protected string _cEquipmentOrderJoinPart;
+		protected string _cEquipmentAdditionOrderFromPart;
+		protected string _cEquipmentAdditionOrderJoinPart;
+
+		protected string cOrderEquipmentAccumulatedQuery;
+		protected string cAdditionOrderEquipmentAccumulatedQuery;
+
+		protected string _cEquipmentAccumulatedSelectPart1;
+		protected string _cEquipmentAccumulatedSelectPart2;
+		protected string _cEquipmentAccumulatedSelectPart3;
+		protected string _cEquipmentAccumulatedFromPart;
+		protected string _cEquipmentAccumulatedGroupOrderPart;
+
+		// Hashmaps
+		protected HashMap oTenders;
+		protected HashMap oAgreements;
+		protected HashMap oOrders;
+
+		protected HashMap oSuppliers;
+
+		// Actions
+		public virtual __Array GetEquipmentWithFilter(ConsignationEquipmentFilter oFilter)
+		{
+			SQLQuery oQuery;
+			__Array aEquipment = new __Array(new __Usual[0]);
+
+			ConsignationOrderEquipment oConsignationOrderEquipment;
+			Room oRoom;
+
+			ConsignationManager oConsignationManager;
+
+			// Orders are looked up in the project's consignation manager, which may be a different
+			// instance from this one.
+			oConsignationManager = (ConsignationManager)oProject.ConsignationManager;
+			HashMap oOrders = oConsignationManager.Orders;
+
+			string cOrderEquipmentQuery = oConsignationManager.EquipmentOrderSearchQuery;
+
+			oFilter.Build();
+			string cWhere = oFilter.GetQuery();
+			string cWhereParams = "";
+
+			// Only locked orders are searched; the filter's own conditions are bracketed so their
+			// ORs cannot escape the locked test.
+			if (!Empty(cWhere))
+			{
+				cWhereParams += " WHERE o.locked IS TRUE AND (" + cWhere + ")";
+			}
+			else
+			{
+				cWhereParams += " WHERE o.locked IS TRUE";
+			}
+
+			// The same WHERE clause and parameters are applied to both halves of the UNION ALL, so
+			// the parameter array is merged with itself.
+			oQuery = new SQLQuery(cOrderEquipmentQuery + cWhereParams +
+				" UNION ALL " +
+				oConsignationManager.EquipmentAdditionOrderSearchQuery +
+				cWhereParams +
+				" ORDER BY article_func_no, room_func_no, article_individual_no ",
+				Library_XSharp.Functions.ArrayMerge(oFilter.GetParams(), oFilter.GetParams()));
+
+			if (!oQuery.Success)
+			{
+				oQuery.Close();
+				return aEquipment;
+			}
+
+			HashMap oOffered = new HashMap();
+
+			while (!oQuery.EOF)
+			{
+				// A row whose order is missing from the map is reported in an error box and
+				// skipped; the search still goes on.
+				if (!oOrders.ContainsKey((uint)Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("order_id"))))
+				{
+					new ErrorBox(__Usual._NIL, "ORDER NOT FOUND IN HASHMAP: " + AsString(oQuery.FieldGetByName("order_id"))).Show();
+				}
+				else
+				{
+					Order oOrder = (Order)__Usual.ToObject(oOrders.Get((uint)Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("order_id"))));
+					OfferedArticle oOfferedArticle;
+
+					// oOffered is only ever read here and never filled in, so every row builds a
+					// new offered article.
+					if (oOffered.ContainsKey((uint)oQuery.FieldGetByName("offered_article_id")))
+					{
+						oOfferedArticle = (OfferedArticle)__Usual.ToObject(oOffered.Get((uint)oQuery.FieldGetByName("offered_article_id")));
+					}
+					else
+					{
+						TenderArticle oTenderArticle;
+						oTenderArticle = new TenderArticle(oProject, oQuery, oOrder.Agreement.Tender, false);
+						oTenderArticle.Name = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("planned_article_name"));
+						oTenderArticle.ArticleNumber = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("article_func_no"));
+						oTenderArticle._BimID = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("bim_id"));
+
+						oOfferedArticle = new OfferedArticle((int)oQuery.FieldGetByName("offered_article_id"), oProject, oOrder.Agreement.Offer, oTenderArticle);
+						oOfferedArticle.Load(oQuery);
+						// The article is built from query data, not user edits, so it is marked
+						// unchanged.
+						oOfferedArticle.HasChanged = false;
+					}
+
+					oRoom = new Room((int)oQuery.FieldGetByName("room_id"), oProject, oQuery, false);
+					oRoom.Name = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("name"));
+					oRoom.RoomFunctionNumber = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("room_func_no"));
+					oRoom.ArcitectNumber = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("arcitect_no"));
+					oRoom.UserRoomNumber = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("user_room_no"));
+
+					oConsignationOrderEquipment = new ConsignationOrderEquipment(oOfferedArticle, oRoom, oProject, oQuery);
+
+					oConsignationOrderEquipment.Order = oOrder;
+
+					AAdd(aEquipment, oConsignationOrderEquipment);
+				}
+
+				oQuery.Skip(1);
+			}
+
+			oQuery.Close();
+
+			return aEquipment;
+		}
+
+		/// <summary>
+		/// Turns each remaining row of an accumulated query into one equipment entry for the given
+		/// order. The caller keeps ownership of oQuery, which is left at EOF and not closed.
+		/// </summary>
+		public virtual __Array BuildAccumulated(SQLQuery oQuery, Order oOrder)
+		{
+			ConsignationOrderEquipmentAccumulated oConsignationOrderEquipment;
+			TenderArticle oTenderArticle;
+			OfferedArticle oOfferedArticle;
+			__Array aData = new __Array(new __Usual[0]);
+
+			while (!oQuery.EOF)
+			{
+				oTenderArticle = new TenderArticle(oProject, oQuery, oOrder.Agreement.Tender, false);
+				oTenderArticle.Name = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("name"));
+				oTenderArticle.ArticleNumber = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("article_func_no"));
+				oTenderArticle._BimID = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("bim_id"));
+
+				oOfferedArticle = new OfferedArticle((int)oQuery.FieldGetByName("offered_article_id"), oProject, oOrder.Agreement.Offer, oTenderArticle);
+
+				oOfferedArticle.ModelNo = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("article_no"));
+				oOfferedArticle.Name = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("article_name"));
+				oOfferedArticle.ModelName = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("article_model"));
+
+				oOfferedArticle.Fabricate = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("fabricate"));
+				oOfferedArticle.ManufacturerName = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("manufacturer_name"));
+				oOfferedArticle.PartOfArticleNumber = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("part_of_func_no"));
+
+				oConsignationOrderEquipment = new ConsignationOrderEquipmentAccumulated(oOfferedArticle, oOrder, oProject);
+				oConsignationOrderEquipment.Load(oQuery);
+				AAdd(aData, oConsignationOrderEquipment);
+
+				oQuery.Skip(1);
+			}
+
+			return aData;
+		}
+
+		public virtual __Array GetConsignationOrderStatusOption(string cType)
+		{
+			// Options are stored as {type, statuses} pairs; AScanExact returns a 1-based position,
+			// or 0 when not found, which gives an empty array.
+			int nStart = (int)AScanExact(aConsignationOrderStatusOptions, cType);
+			if (nStart != 0)
+			{
+				return (__Array)aConsignationOrderStatusOptions[nStart - 1];
+			}
+			return new __Array(new __Usual[0]);
+		}
+
+		public virtual void LoadConsignationOrderStatus(params __Usual[] a)
+		{
+			SQLQuery oQuery;
+			string cStatusType = "";
+			__Array aArray = new __Array(new __Usual[0]);
+
+			// Loaded only once; a failed or empty load leaves the array empty, so the next call
+			// will query again.
+			if (!Empty(aConsignationOrderStatusOptions))
+			{
+				return;
+			}
+
+			// Rows are sorted by type position first, so all statuses of one type come together
+			// and can be grouped in a single pass.
+			oQuery = new SQLQuery("SELECT * FROM consignation_order_status_option o JOIN consignation_order_status_type t USING (type) ORDER BY t.position, o.position", (__Array)null, false);
+			if (oQuery.Success)
+			{
+				while (!oQuery.EOF)
+				{
+					// cStatusType starts empty, so the first row always opens a new group, and the
+					// group built so far is saved when the type changes.
+					if (Library_XSharp.Functions.StrEquals(cStatusType, Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("type"))))
+					{
+						AAdd(aArray, Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("status")));
+					}
+					else
+					{
+						if (!Empty(cStatusType))
+						{
+							AAdd(aConsignationOrderStatusOptions, new __Array(new __Usual[] { cStatusType, aArray }));
+						}
+
+						cStatusType = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("type"));
+						aArray = new __Array(new __Usual[] { Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("status")) });
+					}
+					oQuery.Skip(1);
+				}
+
+				// The last group has no following type change to save it, so it is added after the
+				// loop.
+				if (!Empty(cStatusType))
+				{
+					AAdd(aConsignationOrderStatusOptions, new __Array(new __Usual[] { cStatusType, aArray }));
+				}
+			}
+			oQuery.Close();
+		}
+
+		public virtual void PrintLabels(__Array aOrders, Window oWindow)
+		{
+		}
+
+		// Properties
+
+		public virtual string AdditionOrderAccumulatedQuery
+		{
+			get
+			{
+				// The grouping and ordering fragment is always appended last, after any extra
+				// conditions.
+				return cAdditionOrderEquipmentAccumulatedQuery + _cEquipmentAccumulatedGroupOrderPart;
+			}
+		}
+
+		public virtual HashMap Agreements
+		{
+			get
+			{
+				return oAgreements;
+			}
+		}
+
+		public virtual __Array ConsignationEquipmentStatusOptions
+		{
+			get
+			{
+				// This cache is filled only after a successful query; on failure, a new empty
+				// array is returned and the next access tries again.
+				if (!Empty(aConsignationEquipmentStatusOptions))
+				{
+					return aConsignationEquipmentStatusOptions;
+				}
+				SQLQuery oQuery = new SQLQuery("SELECT status FROM consignation_equipment_status_option ORDER BY position ASC", new __Array(new __Usual[0]), false);
+				if (!oQuery.Success)
+				{
+					oQuery.Close();
+					return new __Array(new __Usual[0]);
+				}
+				aConsignationEquipmentStatusOptions = new __Array(new __Usual[0]);
+				while (!oQuery.EOF)
+				{
+					AAdd(aConsignationEquipmentStatusOptions, oQuery.FieldGetByName("status"));
+					oQuery.Skip(1);
+				}
+				oQuery.Close();
+				return aConsignationEquipmentStatusOptions;
+			}
+		}
+
+		public virtual __Array ConsignationOrderStatusTypes
+		{
+			get
+			{
+				if (Empty(aConsignationOrderStatusOptions))
+				{
+					LoadConsignationOrderStatus();
+				}
+				return aConsignationOrderStatusOptions;
+			}
+		}
+
+		public virtual string EquipmentAdditionOrderQuery
+		{
+			get
+			{
+				return cEquipmentAdditionOrderQuery;
+			}
+		}
+
+		public virtual string EquipmentAdditionOrderSearchQuery
+		{
+			get
+			{
+				return cEquipmentAdditionOrderSearchQuery;
+			}
+		}
+
+		public virtual string EquipmentOrderQuery
+		{
+			get
+			{
+				return cEquipmentOrderQuery;
+			}
+		}
+
+		public virtual string EquipmentOrderSearchQuery
+		{
+			get
+			{
+				return cEquipmentOrderSearchQuery;
+			}
+		}
+
+		public virtual string OrderAccumulatedQuery
+		{
+			get
+			{
+				return cOrderEquipmentAccumulatedQuery + _cEquipmentAccumulatedGroupOrderPart;
+			}
+		}
+
+		public virtual HashMap Orders
+		{
+			get
+			{
+				return oOrders;
+			}
+		}
+
+		public virtual string SingleAdditionOrderAccumulatedQuery
+		{
+			get
+			{
+				// The extra condition sits before the grouping part and adds one ? parameter for
+				// the offered article ID.
+				return cAdditionOrderEquipmentAccumulatedQuery + " AND oa.offered_article_id=?" + _cEquipmentAccumulatedGroupOrderPart;
+			}
+		}
+
+		public virtual string SingleOrderAccumulatedQuery
+		{
+			get
+			{
+				return cOrderEquipmentAccumulatedQuery + " AND oa.offered_article_id=?" + _cEquipmentAccumulatedGroupOrderPart;
+			}
+		}
+
+		public virtual HashMap Suppliers
+		{
+			get
+			{
+				return oSuppliers;
+			}
+		}
+
+		public virtual HashMap Tenders
+		{
+			get
+			{
+				return oTenders;
+			}
+		}
+	}
+}

@@ -1,0 +1,30 @@
+using System;
+using XSharp;
+using static XSharp.Core.Functions;
+using static XSharp.RT.Functions;
+using static System.Windows.Visibility;
+using static Torvoza.Galtenix.Mapping.Constants;
+using static Library_XSharp.Functions;
+using static Languages.Language;
+using SQLServices;
+using SQLServices.Error;
+using Galtenix.Domain.DynGui;
+using Torvoza.Galtenix.Backend.Domain;
+using Torvoza.Galtenix.Backend.Domain.DynGui;
+using Torvoza.Galtenix.Backend.Domain.Exceptions;
+using Torvoza.Galtenix.Backend.Domain.Mapper.Json;
+using System.Windows;
+
+namespace Torvoza.Galtenix.Classes
+{
+    /**
+     * LevelItem containing a DB Object
+     */
+    public abstract partial class LevelItemDBItemWrapper : LevelItem
+    {
+        /// <summary>
+        /// The wrapped database object, typed as object so any kind of row object fits.
+        /// </summary>
+        public abstract object DBItem { get; }
+    }
+}

@@ -1,0 +1,21 @@
+using XSharp.Core;
+using Library_XSharp;
+using Domain.DynGui;
+
+namespace Torvoza.Galtenix.Classes
+{
+	/// <summary>
+	/// Room RFP data logs, using the RFP window cache for their labels.
+	/// </summary>
+	public class LogRecordManagerRoomRFP : LogRecordManagerRoomDynData
+	{
+		public override WindowCache WindowCache
+		{
+			get
+			{
+				return oProject.RFPWindowCache;
+			}
+		}
+
+	}
+}

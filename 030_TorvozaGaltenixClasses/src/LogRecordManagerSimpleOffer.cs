@@ -1,0 +1,30 @@
+using XSharp;
+using XSharp.Core;
+using Library_XSharp;
+using System.Windows;
+using Domain.DynGui;
+using Languages;
+using SearchDomain;
+
+namespace Torvoza.Galtenix.Classes
+{
+	/// <summary>
+	/// Offer logs, limited by tender and supplier.
+	/// </summary>
+	public class LogRecordManagerSimpleOffer : LogRecordManagerSimplePurchase
+	{
+		public override bool LimitToObject(object oLimitToObject, SearchViewWindowResult oRestriction, bool lRestrictionAdded)
+		{
+			if (XSharp.RT.Functions.IsInstanceOfUsual(oLimitToObject, (string)h._offer))
+			{
+				var oLimit = (Offer)oLimitToObject;
+				// The query must use the alias "t" for the tender table.
+				oRestriction.AddWhereCondition("AND", "t.tender_id=? AND t.supplier_id=?", new __Array(new __Usual[] { oLimit.TenderID, oLimit.SupplierID }),
+					Language.GetLang("LANG_OFFER"), Language.GetLang("LANG_SEARCH_EQUALS"), oLimit.Label);
+				return true;
+			}
+			return false;
+		}
+
+	}
+}

@@ -1,0 +1,28 @@
+using static XSharp.Core.Functions;
+using static XSharp.RT.Functions;
+using static System.Windows.Visibility;
+using static Torvoza.Galtenix.Mapping.Constants;
+using static Library_XSharp.Functions;
+using static Languages.Language;
+using SQLServices;
+using SQLServices.Error;
+using Galtenix.Domain.DynGui;
+using Torvoza.Galtenix.Backend.Domain;
+using Torvoza.Galtenix.Backend.Domain.DynGui;
+using Torvoza.Galtenix.Backend.Domain.Exceptions;
+using Torvoza.Galtenix.Backend.Domain.Mapper.Json;
+using System.Windows;
+
+namespace Torvoza.Galtenix.Classes
+{
+    /// <summary>
+    /// The values are fixed explicitly, so integer casts keep mapping to the same colour.
+    /// </summary>
+    public enum OccurrenceStatusColor
+    {
+        Black = 0,
+        Grey = 1,
+        Red = 2,
+        Orange = 3
+    }
+}

@@ -1,0 +1,40 @@
+using XSharp;
+using static XSharp.Core.Functions;
+using static XSharp.RT.Functions;
+using static System.Windows.Visibility;
+using static Torvoza.Galtenix.Mapping.Constants;
+using static Library_XSharp.Functions;
+using static Languages.Language;
+using SQLServices;
+using SQLServices.Error;
+using Galtenix.Domain.DynGui;
+using Torvoza.Galtenix.Backend.Domain;
+using Torvoza.Galtenix.Backend.Domain.DynGui;
+using Torvoza.Galtenix.Backend.Domain.Exceptions;
+using Torvoza.Galtenix.Backend.Domain.Mapper.Json;
+using System.Windows;
+
+namespace Torvoza.Galtenix.Classes
+{
+    public partial class TenderGroupWithInclude : TenderGroup
+    {
+        /// <summary>
+        /// Plain flag with no change tracking. Setting Include neither marks the group changed nor
+        /// raises PropertyChanged.
+        /// </summary>
+        protected bool lInclude;
+
+        public virtual bool Include
+        {
+            get
+            {
+                return lInclude;
+            }
+            set
+            {
+                bool lNewInclude = value;
+                lInclude = lNewInclude;
+            }
+        }
+    }
+} // Torvoza.Galtenix.Classes

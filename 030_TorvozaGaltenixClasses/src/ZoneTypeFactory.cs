@@ -1,0 +1,61 @@
+using XSharp;
+using static XSharp.Core.Functions;
+using static XSharp.RT.Functions;
+using static System.Windows.Visibility;
+using static Torvoza.Galtenix.Mapping.Constants;
+using static Library_XSharp.Functions;
+using static Languages.Language;
+using SQLServices;
+using SQLServices.Error;
+using Galtenix.Domain.DynGui;
+using Torvoza.Galtenix.Backend.Domain;
+using Torvoza.Galtenix.Backend.Domain.DynGui;
+using Torvoza.Galtenix.Backend.Domain.Exceptions;
+using Torvoza.Galtenix.Backend.Domain.Mapper.Json;
+using System.Windows;
+
+namespace Torvoza.Galtenix.Classes
+{
+    public partial class ZoneTypeFactory : LevelItemFactory
+    {
+        public override string Query
+        {
+            get
+            {
+                return "SELECT * FROM zone_type ORDER BY name";
+            }
+        }
+
+        public override LevelItem Create(SQLQuery oQuery, Project oProject)
+        {
+            // The id comes from the row's id column through String2Guid.
+            ZoneType oLevelItem = new ZoneType(String2Guid(FromDBToString(oQuery.FieldGetByName("id"))), FromDBToString(oQuery.FieldGetByName("name")), this.oProject);
+            oLevelItem.IsNew = false;
+            oLevelItem.Load(oQuery);
+            return oLevelItem;
+        }
+
+        public override LevelItem CreateChild(params __Usual[] args)
+        {
+            int nArgs = args != null ? args.Length : 0;
+            __Usual oParent = nArgs >= 1 ? args[0] : __Usual._NIL;
+            if (!IsInstanceOfUsual(oParent, "_levelitem"))
+            {
+                DebugOutput("ERROR - unable to add create child. parent is not LevelItem", oParent);
+                return null;
+            }
+            // args[0] must be a ZoneType, or this cast throws.
+            ZoneType oLevelItem = (ZoneType)__Usual.ToObject(oParent);
+            Zone oNewLevelItem = new Zone(0, "", oLevelItem.Name, oProject);
+            oNewLevelItem.Name = oLevelItem.GetValidChildName(GetLang("LANG_NEW") + " " + GetLang("LANG_GROUP"));
+            // The colour is generated while the new zone's key is still unset.
+            oNewLevelItem.GenerateColor();
+            oLevelItem.AppendChild(oNewLevelItem);
+            // Set after AppendChild, so the zone ends up new and unchanged and Save inserts it.
+            oNewLevelItem.HasChanged = false;
+            oNewLevelItem.IsNew = true;
+            return oNewLevelItem;
+        }
+    }
+
+} // Torvoza.Galtenix.Classes

@@ -1,0 +1,73 @@
+namespace Desktop.Common.Connection.Infrastructure {
+    using Frontend.Infrastructure.Data;
+    using Frontend.Infrastructure.Threads;
+    using Frontend.WPF.Services;
+    using global::Infrastructure.Data;
+    using global::Infrastructure.Extensions;
+    using Npgsql;
+    using System.Data.Common;
+    using System.Windows;
+
+    /// <summary>
+    /// Decides whether a database error is swallowed (true) or propagated (false), and in Normal
+    /// mode shows connection and timeout errors to the user.
+    /// </summary>
+    public abstract class SqlQueryErrorHandler : ISqlQueryErrorHandler {
+        private readonly IErrorDialogService errorDialogService;
+
+        protected SqlQueryErrorHandler(SqlQueryErrorHandling errorHandling, IErrorDialogService errorDialogService) {
+            ErrorHandling = errorHandling;
+            this.errorDialogService = errorDialogService;
+        }
+
+        public SqlQueryErrorHandling ErrorHandling { get; }
+
+        public bool HandleError(DbException exception) {
+            // In Rethrow mode every error propagates, so no dialog is ever shown.
+            if (ErrorHandling == SqlQueryErrorHandling.Rethrow) {
+                return false;
+            }
+
+            // A wrong password is always raised as an authentication exception, even in
+            // non-rethrow modes.
+            if (exception is PostgresException postgresException && postgresException.SqlState == PostgresErrorCodes.InvalidPassword) {
+                throw new SqlAuthenticationException("The user could not be authenticated.", postgresException);
+            }
+
+            var error = new Frontend.Infrastructure.Data.SqlExceptionHandler().HandleException(exception, QueryLegacy.GetExecuterUI());
+            switch (error.ErrorType) {
+                case SqlErrorType.NotConnected:
+                case SqlErrorType.LostConnection:
+                case SqlErrorType.Timeout:
+                    PresentError(error.ErrorMessage);
+                    return true;
+
+                // Deadlocks are swallowed without telling the user.
+                case SqlErrorType.TransactionDeadlock:
+                    return true;
+
+                case SqlErrorType.None:
+                case SqlErrorType.GenericError:
+                default:
+                    return false;
+            }
+        }
+
+        private void PresentError(SqlErrorMessage message) {
+            // Only Normal mode shows dialogs; other non-rethrow modes swallow the error silently.
+            if (ErrorHandling != SqlQueryErrorHandling.Normal) {
+                return;
+            }
+
+            var caption = Languages.Language.GetLang("LANG_ERROR");
+
+            // A plain message box is used when there is only a main description; the richer dialog
+            // is used when there is extra text.
+            if (string.IsNullOrEmpty(message.SmallText) && string.IsNullOrEmpty(message.DetailedDescription)) {
+                UiThread.Instance().Invoke(() => MessageBox.Show(message.MainDescription, caption, MessageBoxButton.OK, MessageBoxImage.Error));
+            } else {
+                UiThread.Instance().Invoke(() => errorDialogService.ShowSqlErrorMessageDialog(caption, message));
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Desktop.Common.Connection.Infrastructure {
+    using Frontend.Infrastructure.Data;
+    using Frontend.WPF.Services;
+
+    /// <summary>
+    /// Normal mode: connection and timeout errors are shown to the user and then swallowed.
+    /// </summary>
+    public class UISqlQueryErrorHandler : SqlQueryErrorHandler {
+        public UISqlQueryErrorHandler(IErrorDialogService errorDialogService) : base(SqlQueryErrorHandling.Normal, errorDialogService) {
+        }
+    }
+}

@@ -1,0 +1,21 @@
+namespace Desktop.Common.Events
+{
+    /// <summary>
+    /// Marker event types that carry no data; the type alone names which dialog is requested.
+    /// </summary>
+    public sealed class RequestImportRoomTemplateEquipmentDialog
+    {
+    }
+
+    public sealed class RequestImportExistingItemsDialog
+    {
+    }
+
+    public sealed class RequestIntegrityRuleDialog
+    {
+    }
+
+    public sealed class RequestRoomNameEditorDialog
+    {
+    }
+}

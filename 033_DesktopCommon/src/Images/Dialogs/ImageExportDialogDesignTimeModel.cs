@@ -1,0 +1,14 @@
+using Domain;
+
+namespace Desktop.Common.Images.Dialogs
+{
+    /// <summary>
+    /// Design-time model only; base services are all null, so it is not usable at runtime.
+    /// </summary>
+    public class ImageExportDialogDesignTimeModel : ImageExportDialogViewModel<Article, ArticleImage>
+    {
+        public ImageExportDialogDesignTimeModel() : base(null, null, null, null, null)
+        {
+        }
+    }
+}

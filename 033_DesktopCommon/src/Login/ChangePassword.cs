@@ -1,0 +1,40 @@
+using Frontend.WPF.Services;
+using Infrastructure.Extensions;
+using Infrastructure.Preferences;
+using Languages;
+using Frontend.Controls.WPF;
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Desktop.Common.Login
+{
+    /// <summary>
+    /// Opens the identity server profile page in the browser to change the password, then ends the
+    /// process.
+    /// </summary>
+    public sealed class ChangePassword
+    {
+        private const string Endpoint = "profile/";
+        private readonly IDbPreferenceService preferenceService;
+        private readonly IMessageBoxService messageBox;
+
+        public ChangePassword(IDbPreferenceService preferenceService, IMessageBoxService messageBox)
+        {
+            this.preferenceService = preferenceService;
+            this.messageBox = messageBox;
+        }
+
+        public async Task StartAsync(CancellationToken cancellationToken = default)
+        {
+            // The address comes from the "identity-server-address" preference with "profile/"
+            // appended.
+            var uri = preferenceService.GetPreference<string>("identity-server-address").UrlCombine(Endpoint);
+            await UriHandler.LaunchUriAsync(new Uri(uri), cancellationToken);
+            messageBox.Inform(Language.GetLang("LANG_CHANGE_PASSWORD_NOTICE"), Language.GetLang("LANG_CHANGE_PASSWORD"));
+            // The process ends with code 0 once the notice is closed, so the new password is used
+            // on the next login.
+            Environment.Exit(0);
+        }
+    }
+}

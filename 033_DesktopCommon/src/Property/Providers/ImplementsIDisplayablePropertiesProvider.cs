@@ -1,0 +1,24 @@
+using System;
+
+using Frontend.WPF.View;
+using Frontend.Controls.WPF.Property;
+using Frontend.Infrastructure.Notification;
+
+namespace Desktop.Common.Property.Providers {
+	/// <summary>
+	/// Fallback provider for any type that implements the displayable properties interface itself.
+	/// </summary>
+	public class ImplementsIDisplayablePropertiesProvider : PropertyPanelTypeViewModelProviderBase {
+		public ImplementsIDisplayablePropertiesProvider(Mediator scope) : base(scope) { }
+
+		public override bool CanProvideFor(Type type) {
+			return typeof(IDisplayablePropertiesProvider).IsAssignableFrom(type);
+		}
+
+		public override IDynamicPropertiesViewModel CreateViewModelForType(Type type, IView view) {
+			// The generic view model is built by reflection because the type is only known at run
+			// time.
+			return (IDynamicPropertiesViewModel)Activator.CreateInstance(typeof(DisplayablePropertyTypeViewModel<>).MakeGenericType(type), Scope);
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using Integration.Concepts.Components.DataModel;
+using Integration.Concepts.Syncing.ImpactAnalysis;
+
+namespace Integration.Concepts.Components.Matching
+{
+    /// <summary>
+    /// A modelled article carrying the planned article it is linked to.
+    /// </summary>
+    public interface ILinkedModelledArticle : IModelledArticle, IIdentifiable
+    {
+        IPlannedArticle LinkedTo { get; }
+    }
+}

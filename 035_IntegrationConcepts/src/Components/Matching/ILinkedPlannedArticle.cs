@@ -1,0 +1,14 @@
+using Integration.Concepts.Components.DataModel;
+using System;
+using Integration.Concepts.Syncing.ImpactAnalysis;
+
+namespace Integration.Concepts.Components.Matching
+{
+    /// <summary>
+    /// A planned article carrying the modelled article it is linked to.
+    /// </summary>
+    public interface ILinkedPlannedArticle : IPlannedArticle, IIdentifiable, IEquatable<IPlannedArticle>
+    {
+        IModelledArticle LinkedTo { get; }
+    }
+}

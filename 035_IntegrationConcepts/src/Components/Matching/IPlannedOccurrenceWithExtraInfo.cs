@@ -1,0 +1,15 @@
+using Integration.Concepts.Components.DataModel;
+using System;
+using Integration.Concepts.Syncing.ImpactAnalysis;
+
+namespace Integration.Concepts.Components.Matching
+{
+    /// <summary>
+    /// A planned occurrence with its article and that article's modelled link, and equality against
+    /// plain occurrences.
+    /// </summary>
+    public interface IPlannedOccurrenceWithExtraInfo : IPlannedOccurrence, IIdentifiable, IEquatable<IPlannedOccurrence>
+    {
+        ILinkedPlannedArticle Article { get; }
+    }
+}

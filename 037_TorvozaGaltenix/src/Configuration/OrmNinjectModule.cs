@@ -1,0 +1,52 @@
+using Frontend.Infrastructure.DI;
+using Infrastructure.ORM;
+using Infrastructure.ORM.Persistence;
+using Infrastructure.ORM.Property.Mapper;
+using Integration.Concepts.Import;
+using Integration.Concepts.Syncing;
+using Ninject;
+using Torvoza.Galtenix.ORM;
+using Torvoza.Galtenix.ViewModel;
+
+namespace Torvoza.Galtenix.Configuration
+{
+    public class OrmNinjectModule : IoCModule
+    {
+        public override void Load()
+        {
+            // Both the interface and the concrete open generic resolve through the builder
+            // factory, using the requested item type.
+            Bind(typeof(IDbItemBuilder<>))
+                .ToMethod<DbItemBuilder>(CreateBuilder);
+            Bind(typeof(DbItemBuilder<>))
+                .ToMethod<DbItemBuilder>(CreateBuilder);
+
+            // One mapper factory is kept for the whole kernel.
+            Bind<IItemPropertyMapperFactory>().ToMethod(c => ItemPropertyMapperFactory.CreateNew()).InSingletonScope();
+
+            Bind<IConfigurationAttributeDefinitionManager<Domain.Article>>().To<ArticleConfigurationAttributeDefinitionManager>();
+            Bind<IConfigurationAttributeDefinitionManager<Domain.Occurrence>>().To<OccurrenceConfigurationAttributeDefinitionManager>();
+            Bind<IConfigurationAttributeDefinitionManager<Domain.Room>>().To<RoomConfigurationAttributeDefinitionManager>();
+            Bind<IConfigurationAttributeDefinitionManager<Domain.System>>().To<SystemConfigurationAttributeDefinitionManager>();
+
+            Bind<IDbItemMapperFactory>().To<DbItemMapperFactory>().InSingletonScope();
+            // Item mappers come from the singleton factory, keyed by the requested generic
+            // argument.
+            Bind(typeof(IDbItemMapper<>)).ToMethod<IDbItemMapper>(CreateItemMapper);
+            Bind(typeof(IDbItemPersister<>)).To(typeof(DbItemPersisterBase<>));
+            // Importers receive the import persister, while every other consumer gets the base
+            // persister.
+            Bind(typeof(IDbItemPersister<>)).To(typeof(IImportPersister<>)).WhenInjectedExactlyInto(typeof(IImporterService<>));
+        }
+
+        private static IDbItemMapper CreateItemMapper(Ninject.Activation.IContext context)
+        {
+            return context.Kernel.Get<IDbItemMapperFactory>().Get(context.GenericArguments[0]);
+        }
+
+        private static DbItemBuilder CreateBuilder(Ninject.Activation.IContext context)
+        {
+            return context.Kernel.Get<IDbItemBuilderFactory>().Get(context.GenericArguments[0]);
+        }
+    }
+}

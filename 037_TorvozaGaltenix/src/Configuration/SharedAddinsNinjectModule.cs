@@ -1,0 +1,22 @@
+using Desktop.Common;
+using Desktop.Common.Files;
+using Frontend.Controls.WPF;
+using Frontend.Infrastructure.DI;
+using Frontend.Infrastructure.Documents;
+using Infrastructure.Data;
+
+namespace Torvoza.Galtenix.Configuration
+{
+    public class SharedAddinsNinjectModule : IoCModule
+    {
+        public override void Load()
+        {
+            // Also bound in DatabaseNinjectModule.
+            this.Bind<ISqlExceptionHandler>().To<Frontend.Infrastructure.Data.SqlExceptionHandler>();
+            this.Bind<IErrorPresenter>().To<ErrorPresenter>();
+
+            // File progress is a new simple instance per request.
+            this.Bind<IFileProgress>().To<SimpleFileProgress>();
+        }
+    }
+}

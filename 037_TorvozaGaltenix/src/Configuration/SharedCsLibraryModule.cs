@@ -1,0 +1,73 @@
+using System;
+using Domain;
+using Domain.Services;
+using Frontend.Infrastructure;
+using Frontend.Infrastructure.DI;
+using Frontend.Infrastructure.Notification;
+using Frontend.Infrastructure.Preferences;
+using Frontend.WPF.ClientConfiguration;
+using Infrastructure.Data;
+using Infrastructure.Preferences;
+using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.Integration;
+using Torvoza.Galtenix.SQL;
+using Torvoza.Galtenix.WPF;
+
+namespace Torvoza.Galtenix.Configuration
+{
+	/// <inheritdoc />
+	public class SharedCsLibraryModule : IoCModule
+	{
+		/// <inheritdoc />
+		public override void Load()
+		{
+
+			// Apart from the SQL accessor, these bindings resolve at each request, so they follow
+			// whichever project is current at that moment.
+			Bind<IUserClassificationEntriesCache>().ToMethod(GetClassificationEntriesCache);
+			Bind<ISqlContextAccessor>()
+				.ToMethod(_ => LegacySqlContextAccessor.Instance)
+				.InSingletonScope();
+			// Both the interface and the concrete type go through the null check, which throws
+			// when no project is set.
+			Bind<IProject>().ToMethod(GetProjectBase);
+			Bind<ProjectBase>().ToMethod(GetProjectBase);
+			// Both preference services resolve to the same AppData object of the current project.
+			Bind<IUserPreferenceService>().ToMethod(_ => GetUserPreferenceService());
+			Bind<IDbPreferenceService>().ToMethod(_ => GetDbPreferenceService());
+			Bind<IAppSettings>().To<AppSettings>();
+			// All five user interfaces return the same CurrentUser object. When no project is set,
+			// these throw a NullReferenceException rather than the clear message given below.
+			Bind<IUser>().ToMethod(c => ProjectBase.CurrentInstance.CurrentUser);
+			Bind<IUserPermission>().ToMethod(c => ProjectBase.CurrentInstance.CurrentUser);
+			Bind<IUserResponsibilities>().ToMethod(c => ProjectBase.CurrentInstance.CurrentUser);
+			Bind<IUserInfo>().ToMethod(c => ProjectBase.CurrentInstance.CurrentUser);
+			Bind<IUserIdentity>().ToMethod(c => ProjectBase.CurrentInstance.CurrentUser);
+			Bind<IItemCache>().ToMethod(GetItemCache);
+		}
+
+		/// <summary>
+		/// Unlike GetProjectBase, this has no null check for the current project.
+		/// </summary>
+		private static IUserClassificationEntriesCache GetClassificationEntriesCache(Ninject.Activation.IContext ct) => ProjectBase.CurrentInstance.ClassificationEntriesCache;
+		private static ProjectBase GetProjectBase(Ninject.Activation.IContext context)
+		{
+			var projectBase = ProjectBase.CurrentInstance;
+			if (projectBase == null)
+				throw new InvalidOperationException("No current project set");
+			return projectBase;
+		}
+
+		private static IUserPreferenceService GetUserPreferenceService()
+		{
+			return ProjectBase.CurrentInstance.AppData;
+		}
+
+		private static IDbPreferenceService GetDbPreferenceService()
+		{
+			return ProjectBase.CurrentInstance.AppData;
+		}
+
+		private static IItemCache GetItemCache(Ninject.Activation.IContext ct) => ProjectBase.CurrentInstance.Cache;
+	}
+}

@@ -1,0 +1,34 @@
+using Domain;
+using Infrastructure.ORM;
+using Infrastructure.ORM.Property.Mapper;
+using Integration.Concepts.Import;
+using Integration.Concepts.Syncing;
+using Torvoza.Galtenix.Addins.Syncing;
+using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.Library;
+
+namespace Torvoza.Galtenix.ORM
+{
+    /// <summary>
+    /// Definition manager for rooms.
+    /// </summary>
+    public class RoomConfigurationAttributeDefinitionManager : ConfigurationAttributeDefinitionManager<Room>
+    {
+        /// <summary>
+        /// The import factory receives delegates rather than values, so the user, the executer and
+        /// the project are read when they are used, not when this object is built.
+        /// </summary>
+        public RoomConfigurationAttributeDefinitionManager(IItemPropertyMapper<Room> roomPropertyMapper)
+            : base(
+                new RoomConfigurationAttributeTranslator(), 
+                roomPropertyMapper, 
+                new RoomImportAttributesFactory(
+                    roomPropertyMapper, 
+                    () => ProjectBase.CurrentInstance.CurrentUser, 
+                    () => QueryLegacy.GetExecuterUI(), 
+                    () => ProjectBase.CurrentInstance, 
+                    DbItemMapperFactory.Instance))
+        {
+        }
+    }
+}

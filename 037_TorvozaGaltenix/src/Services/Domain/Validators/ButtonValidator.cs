@@ -1,0 +1,17 @@
+using Infrastructure.ORM.Attribute;
+using Languages;
+using System.Windows.Controls;
+
+namespace Torvoza.Galtenix.Services.Domain.Validators
+{
+    /// <summary>
+    /// Rejects every value, because button-like fields cannot be updated.
+    /// </summary>
+    public class ButtonValidator
+    {
+        public ValidationResult Validate(AttributeDefinition property, object value)
+        {
+            return new ValidationResult(false, $"'{property.Label}' {Language.GetLang("LANG_CAN_NOT_UPDATE_PROPERTY")}");
+        }
+    }
+}

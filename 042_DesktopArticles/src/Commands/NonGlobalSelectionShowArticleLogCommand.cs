@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using Desktop.Common;
+using Desktop.Common.Commands;
+using Desktop.Common.Commands.StaticRules;
+using Desktop.Common.Events;
+using Desktop.Common.MainViews;
+using Desktop.Common.PerspectiveTransition;
+using Desktop.Common.Perspectives.Views;
+using Domain;
+using Frontend.Infrastructure.Navigation.Args;
+using Frontend.Infrastructure.Notification;
+using Frontend.Infrastructure.Notification.Messenger;
+using Infrastructure.ORM;
+
+namespace Desktop.Articles.Commands
+{
+	/// <summary>
+	/// Opens the change log of the first selected article.
+	/// </summary>
+	public class NonGlobalSelectionShowArticleLogCommand : AsyncDesktopCommand
+	{
+		public NonGlobalSelectionShowArticleLogCommand(Mediator scope) : base(scope) { }
+
+		public override string Title => Languages.Language.GetLang("LANG_SHOW_LOG");
+
+
+		protected override bool CanExecuteCore(object parameter)
+		{
+			// Requires a parameter whose exact runtime type is Article; subclasses do not qualify.
+			// The article shown, however, comes from the scope selection.
+			return parameter != null && parameter.GetType() == typeof(Article);
+		}
+
+		protected override Task ExecuteCoreAsync(object parameter, CancellationToken cancellationToken)
+		{
+			if (parameter == null)
+				return Task.CompletedTask;
+			var article = Scope.For<Article>().Selection.Get().FirstOrDefault();
+			if (article == null)
+				return Task.CompletedTask;
+
+			return DialogRequest.ShowArticleLogDialogAsync(article.Id, cancellationToken);
+		}
+
+		/// <summary>
+		/// No minimum permission is required.
+		/// </summary>
+		protected override IEnumerable<IStaticPermissionCheck> GetMinimumPermissions()
+		{
+			return EmptyPermissionChecks;
+		}
+
+		public static object VulcanWindowSource { get; set; }
+	}
+}

@@ -1,0 +1,15 @@
+namespace Integration.Components.Concepts
+{
+    /// <summary>
+    /// How a modelled item relates to its planned counterpart after matching.
+    /// </summary>
+    public enum RelationshipStatus
+    {
+        Unknown,
+        Error,
+        ModelledOnly,
+        PlannedOnly,
+        Linked,
+        LinkedWithMismatch
+    }
+}

@@ -1,0 +1,12 @@
+namespace Integration.Components.Concepts
+{
+    /// <summary>
+    /// Zero is Unknown, so an unset value reads as Unknown.
+    /// </summary>
+    public enum RequestStatus
+    {
+        Unknown = 0,
+        Missing,
+        Existing
+    }
+}

@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace Integration.Components.Grouping
+{
+    /// <summary>
+    /// Builds one article group from matched instance and occurrence pairs.
+    /// </summary>
+    public interface IArticleGroupFactory
+    {
+        ArticleGroup BuildFrom(IEnumerable<LinkedInstanceOccurrence> instances);
+    }
+}

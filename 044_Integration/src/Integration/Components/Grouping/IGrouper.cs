@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using Integration.Components.Commands;
+
+namespace Integration.Components.Grouping
+{
+    public interface IGrouper
+    {
+        /// <summary>
+        /// The groupBy value may combine several GroupBy flags.
+        /// </summary>
+        IEnumerable<LinkedInstancesGroup> Group(IEnumerable<LinkedInstanceOccurrence> candidates, GroupBy groupBy);
+
+        /// <summary>
+        /// Tells whether the given grouping applies before Group is called.
+        /// </summary>
+        bool ShouldGroup(GroupBy groupBy);
+    }
+}

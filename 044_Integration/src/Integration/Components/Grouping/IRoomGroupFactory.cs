@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace Integration.Components.Grouping
+{
+    /// <summary>
+    /// Builds one room group from matched pairs.
+    /// </summary>
+    public interface IRoomGroupFactory
+    {
+        RoomGroup BuildFrom(IEnumerable<LinkedInstanceOccurrence> instances);
+    }
+}

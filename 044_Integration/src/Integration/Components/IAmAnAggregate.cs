@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using Infrastructure.Framework.Commands;
+
+namespace Integration.Components
+{
+    /// <summary>
+    /// Extends IAmAggregatable with the commands of its children.
+    /// </summary>
+    public interface IAmAnAggregate : IAmAggregatable
+    {
+        IEnumerable<ICommand> ChildCommands { get; }
+    }
+}

@@ -1,0 +1,14 @@
+using Domain;
+using Infrastructure.ORM;
+using System.Collections.Generic;
+
+namespace Integration.Components
+{
+    public interface ICanLoadOccurrencesByFilter
+    {
+        /// <summary>
+        /// Returns domain Occurrence objects, not the native container types the loaders use.
+        /// </summary>
+        IEnumerable<Occurrence> LoadOccurrences(DbFilter filter);
+    }
+}

@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using Infrastructure.Syntax;
+using Integration.Components.Concepts;
+
+namespace Integration.Components
+{
+    public interface IModelledArticlesRepository
+    {
+        ModelledArticleRead GetByID(ModelledArticleId internalID);
+        
+        /// <summary>
+        /// Each returned item carries, in RelatedTo, the instance id it relates to.
+        /// </summary>
+        IEnumerable<IRelatedItem<ModelledArticleInfo, ModelledInstanceId>> GetRelatedTo(IEnumerable<ModelledInstanceId> instanceIDs);
+
+        IEnumerable<IRelatedItem<ModelledArticleInfo, PlannedArticleId>> GetLinkedTo(IEnumerable<PlannedArticleId> plannedIds);
+
+        /// <summary>
+        /// Unlike GetByID, the external-id lookup wraps its answer in a Result.
+        /// </summary>
+        Result<ModelledArticleInfo> GetByExtId(ModelledArticleExtId extId);
+
+        ModelledArticleKey ResolveToKey(ModelledArticleId id);
+
+        ModelledArticleExtId ResolveToExtId(ModelledArticleId id);
+    }
+}

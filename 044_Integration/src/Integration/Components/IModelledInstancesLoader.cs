@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using Integration.Components.Concepts;
+using Integration.Components.Loading.Modelled;
+
+namespace Integration.Components
+{
+    public interface IModelledInstancesLoader<out TNativeObject>
+    where TNativeObject : IModelledInstanceContainer
+    {
+        /// <summary>
+        /// Takes a raw string system id, unlike the typed ids of the other methods.
+        /// </summary>
+        IEnumerable<TNativeObject> GetFromSystem(string systemId);
+
+        /// <summary>
+        /// Planned keys find modelled instances here, while LoadByExtIds uses the modelled side's
+        /// own ids.
+        /// </summary>
+        IEnumerable<TNativeObject> LoadByKeys(IEnumerable<PlannedOccurrenceKey> keys);
+
+        IEnumerable<TNativeObject> LoadByExtIds(IEnumerable<ModelledInstanceExtId> extIds);
+
+        IEnumerable<TNativeObject> GetFromItem(ModelledArticleExtId itemId);
+    }
+}

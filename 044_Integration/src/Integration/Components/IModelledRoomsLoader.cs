@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using Infrastructure.Syntax;
+using Integration.Components.Loading.Modelled;
+
+namespace Integration.Components
+{
+    public interface IModelledRoomsLoader<TNativeObject>
+        where TNativeObject : IModelledRoomContainer
+    {
+        /// <summary>
+        /// Pairs each instance id with a Maybe result, so a miss can be reported per id.
+        /// </summary>
+        IEnumerable<System.Tuple<string, Maybe<TNativeObject>>> LoadByInstExtIds(IEnumerable<string> instances);
+    }
+}

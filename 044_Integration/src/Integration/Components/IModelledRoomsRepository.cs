@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using Integration.Components.Concepts;
+
+namespace Integration.Components
+{
+    public interface IModelledRoomsRepository
+    {
+        IEnumerable<IRelatedItem<ModelledRoomInfo, ModelledInstanceId>> GetRelatedTo(IEnumerable<ModelledInstanceId> instanceIds);
+
+        IEnumerable<IRelatedItem<ModelledRoomInfo, PlannedRoomId>> GetLinkedTo(IEnumerable<PlannedRoomId> plannedIds);
+
+        /// <summary>
+        /// Takes a ModelledRoomId, and the spaces repository resolves spaces to this same key type.
+        /// </summary>
+        ModelledRoomKey ResolveToKey(ModelledRoomId id);
+    }
+}

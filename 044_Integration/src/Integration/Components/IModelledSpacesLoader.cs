@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+using Infrastructure.Syntax;
+using Integration.Components.Loading.Modelled;
+
+namespace Integration.Components
+{
+    public interface IModelledSpacesLoader<TNativeObject>
+        where TNativeObject : IModelledSpaceContainer
+    {
+        /// <summary>
+        /// Same shape as the rooms loader, but bound to space containers.
+        /// </summary>
+        IEnumerable<Tuple<string, Maybe<TNativeObject>>> LoadByInstExtIds(IEnumerable<string> instances);
+    }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using Integration.Components.Concepts;
+
+namespace Integration.Components
+{
+    public interface IModelledSpacesRepository
+    {
+        IEnumerable<IRelatedItem<ModelledSpaceInfo, ModelledInstanceId>> GetRelatedTo(IEnumerable<ModelledInstanceId> instanceIds);
+
+        IEnumerable<IRelatedItem<ModelledSpaceInfo, PlannedRoomId>> GetLinkedTo(IEnumerable<PlannedRoomId> plannedIds);
+
+        /// <summary>
+        /// Returns ModelledRoomKey, not a space key, so rooms and spaces share one key type.
+        /// </summary>
+        ModelledRoomKey ResolveToKey(ModelledSpaceId spaceId);
+    }
+}

@@ -1,0 +1,15 @@
+using Integration.Components.Concepts;
+
+namespace Integration.Components
+{
+    public interface IModelledSystem : IIdentifiable
+    {
+        ModelledSystemId Id { get; }
+        /// <summary>
+        /// Settable, unlike IPlannedSystem.IsPrimary, which is get-only.
+        /// </summary>
+        bool IsPrimary { get; set; }
+        RequestStatus Status { get; }
+        string Description { get; }
+    }
+}

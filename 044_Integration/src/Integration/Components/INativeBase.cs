@@ -1,0 +1,12 @@
+using Integration.Concepts.Model;
+
+namespace Integration.Components
+{
+    public interface INativeBase : IReadOnlyExternalItem
+    {
+        /// <summary>
+        /// A string, unlike the typed external ids of the repositories.
+        /// </summary>
+        string UniqueId { get; }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using Integration.Components.Concepts;
+
+namespace Integration.Components
+{
+    /// <summary>
+    /// Same shape as the other planned items: Id, Status and Description.
+    /// </summary>
+    public interface IPlannedRoom : IIdentifiable, IEquatable<IPlannedRoom>
+    {
+        PlannedRoomId Id { get; }
+        RequestStatus Status { get; }
+        string Description { get; }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using Integration.Components.Concepts;
+
+namespace Integration.Components
+{
+    public interface IPlannedRoomsLoader<out TNativeObject>
+    {
+        IEnumerable<TNativeObject> LoadBy(IEnumerable<PlannedRoomExtId> roomExtIds);
+
+        /// <summary>
+        /// Both linked loads take RoomKey; one goes through rooms and the other through spaces.
+        /// </summary>
+        IEnumerable<TNativeObject> LoadLinkedToRooms(IEnumerable<RoomKey> roomKeys);
+
+        IEnumerable<TNativeObject> LoadLinkedToSpaces(IEnumerable<RoomKey> roomKeys);
+    }
+}

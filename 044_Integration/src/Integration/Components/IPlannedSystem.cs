@@ -1,0 +1,18 @@
+using System;
+using Infrastructure.Syntax;
+using Integration.Components.Concepts;
+
+namespace Integration.Components
+{
+    public interface IPlannedSystem : IIdentifiable, IEquatable<IPlannedSystem>
+    {
+        PlannedSystemId Id { get; }
+        bool IsPrimary { get; }
+        /// <summary>
+        /// This is a Maybe because a planned system need not have a system component.
+        /// </summary>
+        Maybe<PlannedOccurrenceInfo> SystemComponent { get; }
+        RequestStatus Status { get; }
+        string Description { get; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Integration.Components.Loading
+{
+    /// <summary>
+    /// External identifier; check IsEmpty before relying on Value.
+    /// </summary>
+    public interface IExtId
+    {
+        bool IsEmpty();
+
+        string Value { get; }
+    }
+}

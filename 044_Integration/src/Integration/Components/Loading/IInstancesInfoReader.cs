@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using Domain;
+
+namespace Integration.Components.Loading
+{
+    public interface IInstancesInfoReader<out TRead>
+    {
+        /// <summary>
+        /// Reads records for the given external id strings.
+        /// </summary>
+        IEnumerable<TRead> GetByExtId(IEnumerable<string> extIds);
+    }
+}

@@ -1,0 +1,26 @@
+using Integration.Components.Concepts;
+using Integration.Concepts;
+using Integration.Concepts.Attributes;
+
+namespace Integration.Components.Loading.Modelled
+{
+    /// <summary>
+    /// Modelled article with external id and a key used for matching.
+    /// </summary>
+    public interface IModelledArticleContainer
+    {
+        string Label { get; }
+
+        string UniqueId { get; }
+
+        ModelledArticleExtId ExtID { get; }
+
+        /// <summary>
+        /// Key used for matching; a planned cache can be searched by it.
+        /// </summary>
+        ModelledArticleKey Key { get; }
+
+        string Description { get; }
+
+    }
+}

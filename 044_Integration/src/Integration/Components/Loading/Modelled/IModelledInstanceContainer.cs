@@ -1,0 +1,26 @@
+using Integration.Components.Concepts;
+
+namespace Integration.Components.Loading.Modelled
+{
+    /// <summary>
+    /// Modelled instance with references to its article and system by external id.
+    /// </summary>
+    public interface IModelledInstanceContainer : IObjectContainer
+    {
+        string Label { get; }
+
+        ModelledInstanceExtId ExtId { get; }
+
+        ModelledInstanceKey Key { get; }
+
+        string Description { get; }
+
+        /// <summary>
+        /// The article and system are referenced by external id, not by object.
+        /// </summary>
+        ModelledArticleExtId ArticleExtId { get; }
+
+        ModelledSystemExtId SystemExtId { get; }
+
+    }
+}

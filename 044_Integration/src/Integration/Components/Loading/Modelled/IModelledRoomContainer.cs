@@ -1,0 +1,23 @@
+using Integration.Components.Concepts;
+using Integration.Concepts;
+using Integration.Concepts.Attributes;
+
+namespace Integration.Components.Loading.Modelled
+{
+    /// <summary>
+    /// Modelled room tied to a modelled instance by external id.
+    /// </summary>
+    public interface IModelledRoomContainer
+    {
+        ModelledRoomExtId ExtID { get; }
+
+        ModelledRoomKey Key { get; }
+
+        /// <summary>
+        /// Ties the room to its instance.
+        /// </summary>
+        ModelledInstanceExtId InstanceExtId { get; }
+
+        string Description { get; }
+    }
+}

@@ -1,0 +1,21 @@
+using Integration.Components.Concepts;
+using Integration.Concepts;
+using Integration.Concepts.Attributes;
+
+namespace Integration.Components.Loading.Modelled
+{
+    /// <summary>
+    /// Modelled system with its discipline.
+    /// </summary>
+    public interface IModelledSystemContainer
+    {
+        ModelledSystemExtId ExtID { get; }
+
+        ModelledSystemKey Key { get; }
+
+        Discipline Discipline { get; }
+
+        string Description { get; }
+
+    }
+}

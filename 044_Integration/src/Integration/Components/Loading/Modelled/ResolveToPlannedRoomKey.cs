@@ -1,0 +1,10 @@
+using System;
+using Integration.Components.Concepts;
+
+namespace Integration.Components.Loading.Modelled
+{
+    /// <summary>
+    /// Returns two keys for a planned room, matching the RoomKey and SpaceKey pair.
+    /// </summary>
+    public delegate Tuple<PlannedRoomKey, PlannedRoomKey> ResolveToPlannedRoomKey(PlannedRoomId id);
+}

@@ -1,0 +1,18 @@
+using Domain;
+using Integration.Components.Concepts;
+using Infrastructure.Framework.CodingTools.Debugging;
+
+namespace Integration.Components.Loading.Planned
+{
+    /// <summary>
+    /// Check raised when two planned system ids resolve to the same external id.
+    /// </summary>
+    public interface IDebugThrowHelper
+    {
+        /// <summary>
+        /// The name states that it throws only in debug builds.
+        /// </summary>
+        void ThrowIfMultiplePlannedSystemIdsResolveToSameExtIdInDebug(
+            PlannedSystemExtId extId, PlannedSystemId newSystemId, PlannedSystemId existingSystemId);
+    }
+}

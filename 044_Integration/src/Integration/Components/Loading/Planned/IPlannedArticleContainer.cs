@@ -1,0 +1,24 @@
+using Domain;
+using Integration.Components.Concepts;
+using Integration.Concepts;
+using Integration.Concepts.Attributes;
+
+namespace Integration.Components.Loading.Planned
+{
+    /// <summary>
+    /// Planned article together with its domain object.
+    /// </summary>
+    public interface IPlannedArticleContainer
+    {
+        PlannedArticleExtId ExtID { get; }
+
+        PlannedArticleKey Key { get; }
+
+        string Description { get; }
+
+        /// <summary>
+        /// The domain article this container wraps.
+        /// </summary>
+        Article Native { get; }
+    }
+}

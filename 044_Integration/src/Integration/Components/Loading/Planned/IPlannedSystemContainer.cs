@@ -1,0 +1,27 @@
+using Domain;
+using Integration.Components.Concepts;
+using Infrastructure.Syntax;
+
+namespace Integration.Components.Loading.Planned
+{
+    /// <summary>
+    /// Planned system whose key depends on the discipline.
+    /// </summary>
+    public interface IPlannedSystemContainer
+    {
+        PlannedSystemExtId ExtID { get; }
+
+        /// <summary>
+        /// May hold no value; a system need not have a system component.
+        /// </summary>
+        Maybe<PlannedOccurrenceExtId> SystemComponent { get; }
+
+        /// <summary>
+        /// The key depends on the discipline, so one system can have different keys.
+        /// </summary>
+        PlannedSystemKey GetKey(Discipline discipline);
+
+        string Description { get; } 
+       
+    }
+}

@@ -1,0 +1,12 @@
+namespace Integration.Components.Matching
+{
+    /// <summary>
+    /// Pair of a modelled instance and a planned occurrence.
+    /// </summary>
+    public interface IInstanceLink
+    {
+        ModelledInstanceInfo Modelled { get; }
+
+        PlannedOccurrenceInfo Planned { get; }
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+namespace Integration.Components.Matching
+{
+    /// <summary>
+    /// Modelled instances and planned occurrences in the current scope.
+    /// </summary>
+    public interface IInstancesAndOccurrencesScope
+    {
+        IEnumerable<ModelledInstanceInfo> GetModelledInstances();
+
+        IEnumerable<PlannedOccurrenceInfo> GetPlannedOccurrences();
+    }
+}

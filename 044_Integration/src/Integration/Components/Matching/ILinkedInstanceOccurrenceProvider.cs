@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace Integration.Components.Matching
+{
+    public interface ILinkedInstanceOccurrenceProvider<out TOut>
+    {
+        /// <summary>
+        /// Matched pairs within the current scope.
+        /// </summary>
+        IEnumerable<TOut> GetWithinScope();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Integration.Components.Matching
+{
+    /// <summary>
+    /// Modelled article with the planned article it is linked to.
+    /// </summary>
+    public interface ILinkedModelledArticle : IModelledArticle, IIdentifiable
+    {
+        IPlannedArticle LinkedTo { get; }
+    }
+}

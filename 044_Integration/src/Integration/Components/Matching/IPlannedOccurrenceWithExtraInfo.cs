@@ -1,0 +1,12 @@
+using System;
+
+namespace Integration.Components.Matching
+{
+    /// <summary>
+    /// Planned occurrence with its linked article.
+    /// </summary>
+    public interface IPlannedOccurrenceWithExtraInfo : IPlannedOccurrence, IIdentifiable, IEquatable<IPlannedOccurrence>
+    {
+        ILinkedPlannedArticle Article { get; }
+    }
+}

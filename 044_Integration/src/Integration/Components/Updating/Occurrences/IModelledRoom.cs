@@ -1,0 +1,16 @@
+using Integration.Components.Concepts;
+
+namespace Integration.Components.Updating.Occurrences
+{
+    /// <summary>
+    /// Modelled room used by occurrence updates, with whether it is missing or existing.
+    /// </summary>
+    public interface IModelledRoom : IIdentifiable
+    {
+        ModelledRoomId Id { get; }
+
+        RequestStatus Status { get; }
+
+        string Description { get; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Report.Contracts
+{
+    /// <summary>
+    /// Caption.None is the ImageLayoutSectionDto default.
+    /// </summary>
+    public enum Caption 
+    { 
+        None, 
+        Bottom 
+    }
+}

@@ -1,0 +1,11 @@
+namespace Report.Contracts
+{
+    [Newtonsoft.Json.JsonObjectAttribute]
+    public class FooterDto : HeaderFooterDtoBase
+    {
+        /// <summary>
+        /// The default None is stored as an empty string, which reads back as None.
+        /// </summary>
+        public EnumStringDto<HFBorder> Border { get; set; } = HFBorder.None;
+    }
+}

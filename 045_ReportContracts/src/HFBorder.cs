@@ -1,0 +1,12 @@
+namespace Report.Contracts
+{
+    /// <summary>
+    /// None is the Header and Footer default and is written as "".
+    /// </summary>
+    public enum HFBorder 
+    { 
+        None, 
+        Top, 
+        Bottom 
+    }
+}

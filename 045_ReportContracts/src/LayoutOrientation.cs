@@ -1,0 +1,11 @@
+namespace Report.Contracts
+{
+    /// <summary>
+    /// Vertical is the default member and is written as an empty string.
+    /// </summary>
+    public enum LayoutOrientation
+    {
+        Vertical,
+        Horizontal
+    }
+}

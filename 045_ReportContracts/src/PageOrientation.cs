@@ -1,0 +1,11 @@
+namespace Report.Contracts
+{
+    /// <summary>
+    /// Portrait is the ReportLayoutDto default.
+    /// </summary>
+    public enum PageOrientation
+    {
+        Portrait,
+        Landscape
+    }
+}

@@ -1,0 +1,17 @@
+using System.ComponentModel;
+
+namespace Report.Contracts
+{
+    /// <summary>
+    /// RepeatInfo is repeated on each page; ContentContainers is the body. Both are read by
+    /// ContentSectionDtoExtensions.
+    /// </summary>
+    [Newtonsoft.Json.JsonObjectAttribute]
+    [Description("Repeating page")]
+    public class PageRepeatSectionDto
+    {
+        public VerticalContentContainerDto[] RepeatInfo { get; set; }
+
+        public VerticalContentContainerDto[] ContentContainers { get; set; }
+    }
+}
