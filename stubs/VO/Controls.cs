@@ -1,0 +1,781 @@
+// Stand-in for the VO GUI controls (Control, TextControl, PushButton, CheckBox, RadioButton, GroupBox,
+// RadioButtonGroup, FixedText, FixedIcon, FixedBitmap, SingleLineEdit, MultiLineEdit, ListBox, ComboBox,
+// ComboBoxEx, ScrollBar, ProgressBar, DateTimePicker, CustomControl, StatusBar): each keeps its caption,
+// value, items, selection, size and enabled state as the code sets them. Nothing is drawn.
+using System;
+using System.Collections.Generic;
+using XSharp;
+
+namespace VO
+{
+    public class Control : VObject
+    {
+        public static implicit operator Control(__Usual u) => (Control)__Usual.ToObject(u);
+
+        private static long _nextHandle = 0x800000;
+        private readonly IntPtr _handle = (IntPtr)System.Threading.Interlocked.Increment(ref _nextHandle);
+        private __Usual _value;
+
+        public Control() { }
+
+        /// <summary>VO Control(oOwner, xID, oPoint, oDimension, kStyle, lDataAware).</summary>
+        public Control(object owner, object id = null, object point = null, object dimension = null, object style = null, object dataAware = null)
+        {
+            Owner = new __Usual(Arg(owner));
+            object i = Arg(id);
+            if (i is ResourceID r)
+                ControlID = r.ID is int n ? n : 0;
+            else if (i != null && !(i is string))
+                ControlID = (int)new __Usual(i);
+            Origin = Arg(point) as Point ?? new Point(0, 0);
+            Size = Arg(dimension) as Dimension ?? new Dimension(0, 0);
+            Style = (uint)ToInt(style);
+            (Arg(owner) as Window)?.Register(this);
+        }
+
+        public __Usual Owner { get; set; }
+        public int ControlID { get; set; }
+        public Point Origin { get; set; } = new Point(0, 0);
+        public Dimension Size { get; set; } = new Dimension(0, 0);
+        public BoundingBox BoundingBox => new BoundingBox(Origin, Size);
+        public uint Style { get; set; }
+        public uint ExStyle { get; set; }
+        public virtual string Caption { get; set; } = "";
+        public string ToolTipText { get; set; }
+        public Font Font { get; set; }
+        public Brush Background { get; set; }
+        public Color TextColor { get; set; }
+        public Menu ContextMenu { get; set; }
+        public Pointer Pointer { get; set; }
+        public __Usual OwnerAlignment { get; set; }
+        public FieldSpec FieldSpec { get; set; }
+        public string Status { get; set; }
+        public bool Modified { get; set; }
+        public bool ValueChanged { get; set; }
+        public bool IsVisible() => Visible;
+        public bool Visible { get; protected set; } = true;
+        public bool IsEnabled() => Enabled;
+        public bool Enabled { get; protected set; } = true;
+        public bool ReadOnly { get; set; }
+
+        /// <summary>Name of the control's window class (as VO registers it).</summary>
+        public string CtlHandleName => GetType().Name;
+
+        private HyperLabel _hyperLabel;
+
+        public HyperLabel HyperLabel
+        {
+            get => _hyperLabel;
+            set => _hyperLabel = value;
+        }
+
+        public __Symbol NameSym => _hyperLabel?.NameSym ?? default;
+        public string Name => NameSym.ToString();
+
+        /// <summary>The control's value (VO USUAL); setting it marks the control changed.</summary>
+        public virtual __Usual Value
+        {
+            get => _value;
+            set
+            {
+                _value = value;
+                ValueChanged = true;
+            }
+        }
+
+        /// <summary>The value as text.</summary>
+        public virtual string TextValue
+        {
+            get => _value.IsNil ? "" : XSharp.RT.Functions.AsString(_value);
+            set => Value = value;
+        }
+
+        public __Ptr Handle(params __Usual[] args) => _handle;
+        public Window GetParent() => __Usual.ToObject(Owner) as Window;
+
+        public virtual __Usual Show(params __Usual[] args)
+        {
+            Visible = true;
+            return __Usual._NIL;
+        }
+
+        public virtual __Usual Hide(params __Usual[] args)
+        {
+            Visible = false;
+            return __Usual._NIL;
+        }
+
+        public virtual __Usual Enable(params __Usual[] args)
+        {
+            Enabled = true;
+            return __Usual._NIL;
+        }
+
+        public virtual __Usual Disable(params __Usual[] args)
+        {
+            Enabled = false;
+            return __Usual._NIL;
+        }
+
+        public virtual __Usual SetFocus(params __Usual[] args)
+        {
+            VOGUIClasses.Functions.SetFocused(this);
+            return __Usual._NIL;
+        }
+        public virtual __Usual RePaint(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Create(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Dispatch(params __Usual[] args) => 0;
+        public virtual __Usual Default(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Resize(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Expose(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual KeyDown(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual KeyUp(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual MouseButtonDown(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual MouseButtonUp(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual FocusChange(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Notify(params __Usual[] args) => __Usual._NIL;
+
+        public __Usual SetStyle(object style, object enable = null)
+        {
+            uint s = (uint)ToInt(style);
+            object e = Arg(enable);
+            if (e == null || (e is bool b && b))
+                Style |= s;
+            else
+                Style &= ~s;
+            return __Usual._NIL;
+        }
+
+        public __Usual SetExStyle(object style, object enable = null)
+        {
+            uint s = (uint)ToInt(style);
+            object e = Arg(enable);
+            if (e == null || (e is bool b && b))
+                ExStyle |= s;
+            else
+                ExStyle &= ~s;
+            return __Usual._NIL;
+        }
+
+        public bool HasStyle(object style) => (Style & (uint)ToInt(style)) != 0;
+        public bool HasExStyle(object style) => (ExStyle & (uint)ToInt(style)) != 0;
+        public bool HasBorder() => HasStyle(0x00800000);
+
+        public override __Usual Destroy(params __Usual[] args)
+        {
+            (__Usual.ToObject(Owner) as Window)?.Controls.Remove(this);
+            return __Usual._NIL;
+        }
+
+        public override string ToString() => GetType().Name + " " + Name;
+    }
+
+    public class TextControl : Control
+    {
+        public TextControl() { }
+        public TextControl(object owner, object id = null, object point = null, object dimension = null, object text = null, object style = null)
+            : base(owner, id, point, dimension, style)
+        {
+            if (IsGiven(text))
+                Caption = ToText(text);
+        }
+
+        public override string TextValue
+        {
+            get => Caption ?? "";
+            set => Caption = value ?? "";
+        }
+
+        public override __Usual Value
+        {
+            get => Caption ?? "";
+            set
+            {
+                Caption = value.IsNil ? "" : value.IsString ? (string)value : XSharp.RT.Functions.AsString(value);
+                ValueChanged = true;
+            }
+        }
+    }
+
+    public class Button : TextControl
+    {
+        public Button() { }
+        public Button(object owner, object id = null, object point = null, object dimension = null, object text = null, object style = null)
+            : base(owner, id, point, dimension, text, style) { }
+
+        public object Image { get; set; }
+        public int ImageType { get; set; }
+        public bool Pressed { get; set; }
+        public __Usual Click(params __Usual[] args)
+        {
+            (__Usual.ToObject(Owner) as Window)?.ButtonClick(new ControlEvent(this));
+            return __Usual._NIL;
+        }
+    }
+
+    public class PushButton : Button
+    {
+        public PushButton() { }
+        public PushButton(object owner, object id = null, object point = null, object dimension = null, object text = null, object style = null)
+            : base(owner, id, point, dimension, text, style) { }
+    }
+
+    public class CheckBox : Button
+    {
+        public CheckBox() { }
+        public CheckBox(object owner, object id = null, object point = null, object dimension = null, object text = null, object style = null)
+            : base(owner, id, point, dimension, text, style) { }
+
+        public bool Checked { get; set; }
+
+        public override __Usual Value
+        {
+            get => Checked;
+            set
+            {
+                Checked = !value.IsNil && (value.IsLogic ? (bool)value : value.IsNumeric && (long)value != 0);
+                ValueChanged = true;
+            }
+        }
+
+        public override string TextValue
+        {
+            get => Checked ? ".T." : ".F.";
+            set => Checked = value == ".T." || string.Equals(value, "true", StringComparison.OrdinalIgnoreCase);
+        }
+    }
+
+    public class RadioButton : Button
+    {
+        public RadioButton() { }
+        public RadioButton(object owner, object id = null, object point = null, object dimension = null, object text = null, object style = null)
+            : base(owner, id, point, dimension, text, style) { }
+
+        public override __Usual Value
+        {
+            get => Pressed;
+            set
+            {
+                Pressed = !value.IsNil && value.IsLogic && (bool)value;
+                ValueChanged = true;
+            }
+        }
+    }
+
+    public class GroupBox : TextControl
+    {
+        public GroupBox() { }
+        public GroupBox(object owner, object id = null, object point = null, object dimension = null, object text = null, object style = null)
+            : base(owner, id, point, dimension, text, style) { }
+    }
+
+    /// <summary>A group of radio buttons; its value is the value of the pressed button.</summary>
+    public class RadioButtonGroup : GroupBox
+    {
+        private readonly List<(RadioButton Button, __Usual Value)> _buttons = new List<(RadioButton, __Usual)>();
+
+        public RadioButtonGroup() { }
+        public RadioButtonGroup(object owner, object id = null, object point = null, object dimension = null, object text = null, object style = null)
+            : base(owner, id, point, dimension, text, style) { }
+
+        /// <summary>FillUsing({{oRadioButton, uValue}, ...}).</summary>
+        public __Usual FillUsing(__Array buttons)
+        {
+            _buttons.Clear();
+            foreach (__Usual entry in buttons)
+            {
+                __Array pair = entry;
+                _buttons.Add(((RadioButton)__Usual.ToObject(pair[0]), pair[1]));
+            }
+            return __Usual._NIL;
+        }
+
+        public override __Usual Value
+        {
+            get
+            {
+                foreach (var b in _buttons)
+                    if (b.Button.Pressed)
+                        return b.Value;
+                return __Usual._NIL;
+            }
+            set
+            {
+                foreach (var b in _buttons)
+                    b.Button.Pressed = b.Value == value;
+                ValueChanged = true;
+            }
+        }
+
+        public override string TextValue
+        {
+            get => XSharp.RT.Functions.AsString(Value);
+            set => Value = value;
+        }
+    }
+
+    public class FixedText : TextControl
+    {
+        public FixedText() { }
+        public FixedText(object owner, object id = null, object point = null, object dimension = null, object text = null, object style = null)
+            : base(owner, id, point, dimension, text, style) { }
+
+        public __Usual SetStandardStyle(params __Usual[] args) => __Usual._NIL;
+
+        public uint DrawStyle { get; set; }
+        public Font ControlFont { get => Font; set => Font = value; }
+
+        /// <summary>Sets (lEnable true or missing) or clears DrawText flags for the text.</summary>
+        public __Usual SetDrawStyle(object style, object enable = null)
+        {
+            uint s = (uint)ToInt(style);
+            if (!(Arg(enable) is bool b) || b) DrawStyle |= s; else DrawStyle &= ~s;
+            return __Usual._NIL;
+        }
+    }
+
+    public class FixedIcon : Control
+    {
+        public FixedIcon() { }
+        public FixedIcon(object owner, object id = null, object point = null, object icon = null, object dimension = null)
+            : base(owner, id, point, dimension)
+        {
+            Icon = Arg(icon) as Icon;
+        }
+
+        public Icon Icon { get; set; }
+
+        public __Usual SetIcon(params __Usual[] args)
+        {
+            Icon = Arg(args, 0) as Icon;
+            return __Usual._NIL;
+        }
+    }
+
+    public class FixedBitmap : Control
+    {
+        public FixedBitmap() { }
+        public FixedBitmap(object owner, object id = null, object point = null, object bitmap = null, object dimension = null)
+            : base(owner, id, point, dimension)
+        {
+            Bitmap = Arg(bitmap) as Bitmap;
+        }
+
+        public Bitmap Bitmap { get; set; }
+    }
+
+    public class Edit : TextControl
+    {
+        public Edit() { }
+        public Edit(object owner, object id = null, object point = null, object dimension = null, object style = null)
+            : base(owner, id, point, dimension, null, style) { }
+
+        public int TextLimit { get; set; }
+        public string CurrentText { get => Caption ?? ""; set => Caption = value ?? ""; }
+        public Selection Selection { get; set; } = new Selection(0, 0);
+        public string Picture { get; set; }
+        public string SelectedText { get; set; } = "";
+        public bool Overwrite { get; set; }
+        public __Usual Clear(params __Usual[] args)
+        {
+            Caption = "";
+            return __Usual._NIL;
+        }
+
+        public __Usual SelectAll(params __Usual[] args)
+        {
+            Selection = new Selection(0, (Caption ?? "").Length);
+            return __Usual._NIL;
+        }
+
+        public __Usual Copy(params __Usual[] args) => __Usual._NIL;
+        public __Usual Cut(params __Usual[] args) => __Usual._NIL;
+        public __Usual Paste(params __Usual[] args) => __Usual._NIL;
+        public __Usual Undo(params __Usual[] args) => __Usual._NIL;
+        public __Usual ScrollHorizontal(params __Usual[] args) => __Usual._NIL;
+        public __Usual ScrollVertical(params __Usual[] args) => __Usual._NIL;
+    }
+
+    public class Selection : VObject
+    {
+        public Selection() { }
+
+        public Selection(object start, object finish)
+        {
+            Start = ToInt(start);
+            Finish = ToInt(finish);
+        }
+
+        public int Start { get; set; }
+        public int Finish { get; set; }
+    }
+
+    public class SingleLineEdit : Edit
+    {
+        public SingleLineEdit() { }
+        public SingleLineEdit(object owner, object id = null, object point = null, object dimension = null, object style = null)
+            : base(owner, id, point, dimension, style) { }
+
+        public bool AutoFocusChange { get; set; }
+        public string CueBanner { get; private set; } = "";
+
+        /// <summary>The grey hint text shown while the edit is empty.</summary>
+        public __Usual SetCueBanner(object text, object showWhenFocused = null)
+        {
+            CueBanner = ToText(text) ?? "";
+            return true;
+        }
+        public bool FocusSelect { get; set; }
+    }
+
+    public class MultiLineEdit : Edit
+    {
+        public MultiLineEdit() { }
+        public MultiLineEdit(object owner, object id = null, object point = null, object dimension = null, object style = null)
+            : base(owner, id, point, dimension, style) { }
+
+        public int LineCount => (Caption ?? "").Split('\n').Length;
+        public string GetLine(int line)
+        {
+            string[] lines = (Caption ?? "").Replace("\r", "").Split('\n');
+            return line >= 1 && line <= lines.Length ? lines[line - 1] : "";
+        }
+    }
+
+    /// <summary>A list of text items with values; positions are 1-based, 0 means no selection.</summary>
+    public class BaseListBox : TextControl
+    {
+        protected readonly List<(string Text, __Usual Value)> Items = new List<(string, __Usual)>();
+        private int _current;
+
+        public BaseListBox() { }
+        public BaseListBox(object owner, object id = null, object point = null, object dimension = null, object style = null)
+            : base(owner, id, point, dimension, null, style) { }
+
+        public int ItemCount => Items.Count;
+
+        public int AddItem(object text, object position = null, object value = null)
+        {
+            string t = ToText(text) ?? "";
+            __Usual v = IsGiven(value) ? new __Usual(Arg(value)) : (__Usual)t;
+            int pos = ToInt(position);
+            if (pos <= 0 || pos > Items.Count)
+            {
+                Items.Add((t, v));
+                return Items.Count;
+            }
+            Items.Insert(pos - 1, (t, v));
+            if (_current >= pos)
+                _current++;
+            return pos;
+        }
+
+        public bool DeleteItem(object position)
+        {
+            int pos = ToInt(position);
+            if (pos < 1 || pos > Items.Count)
+                return false;
+            Items.RemoveAt(pos - 1);
+            if (_current == pos)
+                _current = 0;
+            else if (_current > pos)
+                _current--;
+            return true;
+        }
+
+        public __Usual Clear(params __Usual[] args)
+        {
+            Items.Clear();
+            _current = 0;
+            return __Usual._NIL;
+        }
+
+        public __Usual DeleteAll(params __Usual[] args) => Clear();
+
+        /// <summary>Fills from an array of texts or of {text, value} pairs.</summary>
+        public virtual __Usual FillUsing(object contents, object textField = null, object valueField = null)
+        {
+            Clear();
+            object c = Arg(contents);
+            if (c is __Array a)
+            {
+                foreach (__Usual e in a)
+                {
+                    if (e.IsArray)
+                    {
+                        __Array pair = e;
+                        AddItem(pair.Length > 0 ? XSharp.RT.Functions.AsString(pair[0]) : "", null, pair.Length > 1 ? pair[1] : pair[0]);
+                    }
+                    else
+                    {
+                        AddItem(XSharp.RT.Functions.AsString(e), null, e);
+                    }
+                }
+            }
+            return __Usual._NIL;
+        }
+
+        public string GetItem(object position, object length = null)
+        {
+            int pos = ToInt(position);
+            return pos >= 1 && pos <= Items.Count ? Items[pos - 1].Text : "";
+        }
+
+        public __Usual GetItemValue(object position)
+        {
+            int pos = ToInt(position);
+            return pos >= 1 && pos <= Items.Count ? Items[pos - 1].Value : __Usual._NIL;
+        }
+
+        public bool SetItemValue(object value, object position)
+        {
+            int pos = ToInt(position);
+            if (pos < 1 || pos > Items.Count) return false;
+            Items[pos - 1] = (Items[pos - 1].Text, new __Usual(Arg(value)));
+            return true;
+        }
+
+        public int FindItem(object text, object exact = null, object start = null)
+        {
+            string t = ToText(text) ?? "";
+            bool ex = Arg(exact) is bool b && b;
+            for (int i = Math.Max(ToInt(start), 0); i < Items.Count; i++)
+            {
+                if (ex ? Items[i].Text == t : Items[i].Text.StartsWith(t, StringComparison.OrdinalIgnoreCase))
+                    return i + 1;
+            }
+            return 0;
+        }
+
+        public int FindItemValue(object value)
+        {
+            __Usual v = new __Usual(Arg(value));
+            for (int i = 0; i < Items.Count; i++)
+                if (Items[i].Value == v)
+                    return i + 1;
+            return 0;
+        }
+
+        public __Usual SelectItem(object position)
+        {
+            int pos = ToInt(position);
+            _current = pos >= 1 && pos <= Items.Count ? pos : 0;
+            return _current != 0;
+        }
+
+        public bool IsSelected(object position) => ToInt(position) == _current && _current != 0;
+
+        public int CurrentItemNo
+        {
+            get => _current;
+            set => SelectItem(value);
+        }
+
+        public string CurrentItem
+        {
+            get => _current == 0 ? "" : Items[_current - 1].Text;
+            set => _current = FindItem(value, true);
+        }
+
+        public virtual string CurrentText
+        {
+            get => CurrentItem;
+            set
+            {
+                int pos = FindItem(value, true);
+                if (pos != 0)
+                    _current = pos;
+            }
+        }
+
+        public override __Usual Value
+        {
+            get => _current == 0 ? __Usual._NIL : Items[_current - 1].Value;
+            set
+            {
+                _current = FindItemValue(value);
+                ValueChanged = true;
+            }
+        }
+
+        public override string TextValue
+        {
+            get => CurrentItem;
+            set => CurrentItem = value;
+        }
+
+        public int SelectedCount => _current == 0 ? 0 : 1;
+        public int FirstSelected() => _current;
+        public int NextSelected() => 0;
+    }
+
+    public class ListBox : BaseListBox
+    {
+        public ListBox() { }
+        public ListBox(object owner, object id = null, object point = null, object dimension = null, object style = null)
+            : base(owner, id, point, dimension, style) { }
+    }
+
+    public class ComboBox : ListBox
+    {
+        private string _editText;
+
+        public ComboBox() { }
+        public ComboBox(object owner, object id = null, object point = null, object dimension = null, object style = null)
+            : base(owner, id, point, dimension, style) { }
+
+        /// <summary>The text in the edit part: the selected item's text unless other text was typed.</summary>
+        public override string CurrentText
+        {
+            get => _editText ?? CurrentItem;
+            set
+            {
+                _editText = value;
+                int pos = FindItem(value, true);
+                if (pos != 0)
+                    SelectItem(pos);
+            }
+        }
+
+        public bool ShowDropDown(params __Usual[] args) => true;
+        public int TextLimit { get; set; }
+    }
+
+    public class ComboBoxEx : ComboBox
+    {
+        public ComboBoxEx() { }
+        public ComboBoxEx(object owner, object id = null, object point = null, object dimension = null, object style = null)
+            : base(owner, id, point, dimension, style) { }
+
+        public ImageList ImageList { get; set; }
+    }
+
+    public class ScrollBar : Control
+    {
+        public ScrollBar() { }
+        public ScrollBar(object owner, object id = null, object point = null, object dimension = null, object style = null)
+            : base(owner, id, point, dimension, style) { }
+
+        public Range Range { get; set; } = new Range(0, 100);
+        public int ThumbPosition { get; set; }
+        public int PageSize { get; set; }
+        public int UnitSize { get; set; } = 1;
+        public int BlockSize { get; set; } = 10;
+        public override __Usual Value
+        {
+            get => ThumbPosition;
+            set => ThumbPosition = value.IsNil ? 0 : (int)value;
+        }
+    }
+
+    public class HorizontalScrollBar : ScrollBar
+    {
+        public HorizontalScrollBar() { }
+        public HorizontalScrollBar(object owner, object id = null, object point = null, object dimension = null, object style = null)
+            : base(owner, id, point, dimension, style) { }
+    }
+
+    public class VerticalScrollBar : ScrollBar
+    {
+        public VerticalScrollBar() { }
+        public VerticalScrollBar(object owner, object id = null, object point = null, object dimension = null, object style = null)
+            : base(owner, id, point, dimension, style) { }
+    }
+
+    public class WindowVerticalScrollBar : VerticalScrollBar
+    {
+        public WindowVerticalScrollBar() { }
+        public WindowVerticalScrollBar(object owner) : base(owner) { }
+    }
+
+    public class WindowHorizontalScrollBar : HorizontalScrollBar
+    {
+        public WindowHorizontalScrollBar() { }
+        public WindowHorizontalScrollBar(object owner) : base(owner) { }
+    }
+
+    public class ProgressBar : Control
+    {
+        public ProgressBar() { }
+        public ProgressBar(object owner, object id = null, object point = null, object dimension = null, object style = null)
+            : base(owner, id, point, dimension, style) { }
+
+        public Range Range { get; set; } = new Range(0, 100);
+        public int Position { get; set; }
+        public int UnitSize { get; set; } = 1;
+
+        public __Usual Advance(params __Usual[] args)
+        {
+            int step = args != null && args.Length > 0 && !args[0].IsNil ? (int)args[0] : UnitSize;
+            Position = Math.Min(Range.Max, Position + step);
+            return Position;
+        }
+
+        public override __Usual Value
+        {
+            get => Position;
+            set => Position = value.IsNil ? 0 : (int)value;
+        }
+    }
+
+    public class DateTimePicker : TextControl
+    {
+        public DateTimePicker() { }
+        public DateTimePicker(object owner, object id = null, object point = null, object dimension = null, object style = null)
+            : base(owner, id, point, dimension, null, style) { }
+
+        public DateTime SelectedDate { get; set; } = DateTime.Today;
+        public DateTime SelectedTime { get; set; }
+        public string Format { get; set; }
+        public bool NullFormat { get; set; }
+
+        public override __Usual Value
+        {
+            get => new __Date(SelectedDate);
+            set
+            {
+                SelectedDate = value.IsNil ? DateTime.MinValue : value.IsDate ? ((__Date)value).ToDateTime() : (DateTime)value;
+                ValueChanged = true;
+            }
+        }
+
+        public override string TextValue
+        {
+            get => new __Date(SelectedDate).ToString();
+            set => SelectedDate = XSharp.RT.Functions.CToD(value).ToDateTime();
+        }
+    }
+
+    public class CustomControl : Control
+    {
+        public CustomControl() { }
+        public CustomControl(object owner, object id = null, object point = null, object dimension = null, object style = null)
+            : base(owner, id, point, dimension, style) { }
+    }
+
+    public class StatusBar : Control
+    {
+        private readonly Dictionary<int, string> _items = new Dictionary<int, string>();
+
+        public StatusBar() { }
+        public StatusBar(object owner, object id = null, object style = null) : base(owner, id, null, null, style) { }
+
+        public string Text { get; set; } = "";
+
+        public __Usual SetText(object text, object item = null)
+        {
+            int i = ToInt(item);
+            if (i == 0)
+                Text = ToText(text) ?? "";
+            else
+                _items[i] = ToText(text) ?? "";
+            return __Usual._NIL;
+        }
+
+        public string GetText(object item = null) => ToInt(item) == 0 ? Text : _items.TryGetValue(ToInt(item), out string t) ? t : "";
+        public __Usual AddItem(params __Usual[] args) => __Usual._NIL;
+        public __Usual SetMessage(params __Usual[] args) => SetText(args != null && args.Length > 0 ? __Usual.ToObject(args[0]) : "");
+        public __Usual DisplayKeyboard(params __Usual[] args) => __Usual._NIL;
+        public __Usual DisplayTime(params __Usual[] args) => __Usual._NIL;
+    }
+}

@@ -1,0 +1,796 @@
+// Stand-in for the VO GUI list controls: ListView with ListViewItem and ListViewColumn, TreeView with
+// TreeViewItem, and TabControl. They hold the columns, items, values, images and selection the code
+// sets; positions in a ListView are 1-based (0: none), TreeView items are named by symbol.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using XSharp;
+
+namespace VO
+{
+    public class ListViewColumn : VObject
+    {
+        public static implicit operator ListViewColumn(__Usual u) => (ListViewColumn)__Usual.ToObject(u);
+
+        public ListViewColumn() { }
+
+        /// <summary>VO ListViewColumn(nWidth, xColumnID, kAlignment).</summary>
+        public ListViewColumn(object width, object columnID = null, object alignment = null)
+        {
+            Width = ToInt(width, 10);
+            object id = Arg(columnID);
+            if (id is HyperLabel h)
+                HyperLabel = h;
+            else if (id is FieldSpec f)
+            {
+                FieldSpec = f;
+                HyperLabel = f.HyperLabel;
+            }
+            else if (id != null)
+                HyperLabel = new HyperLabel(id);
+            Alignment = ToInt(alignment);
+        }
+
+        public int Width { get; set; }
+        public int Alignment { get; set; }
+        public HyperLabel HyperLabel { get; set; }
+        public FieldSpec FieldSpec { get; set; }
+        public ListView Owner { get; internal set; }
+        public string Caption { get; set; } = "";
+
+        public __Symbol NameSym
+        {
+            get => HyperLabel?.NameSym ?? default;
+            set
+            {
+                if (HyperLabel == null)
+                    HyperLabel = new HyperLabel(value);
+                else
+                    HyperLabel.NameSym = value;
+            }
+        }
+
+        public string Name => NameSym.ToString();
+        public string TextValue { get => Caption; set => Caption = value; }
+    }
+
+    public class ListViewItem : VObject
+    {
+        public static implicit operator ListViewItem(__Usual u) => (ListViewItem)__Usual.ToObject(u);
+
+        private readonly Dictionary<__Symbol, string> _texts = new Dictionary<__Symbol, string>();
+        private readonly Dictionary<__Symbol, __Usual> _values = new Dictionary<__Symbol, __Usual>();
+        private readonly Dictionary<__Symbol, int> _images = new Dictionary<__Symbol, int>();
+
+        public ListViewItem() { }
+
+        /// <summary>Position in its list view, 1-based; 0 while it is in none.</summary>
+        public int ItemIndex { get; set; }
+        public int ImageIndex { get; set; }
+        public int StateImageIndex { get; set; }
+        public int OverlayImageIndex { get; set; }
+        public int Indent { get; set; }
+        public bool Selected { get; set; }
+        public bool Focused { get; set; }
+        public bool Checked { get; set; }
+        public bool Disabled { get; set; }
+        public bool DropTarget { get; set; }
+        public __Usual Lparam { get; set; }
+
+        private static __Symbol Col(object column) => Arg(column) is __Symbol s ? s : new __Symbol(ToText(column) ?? "");
+
+        public string GetText(object column = null) => _texts.TryGetValue(Col(column), out string t) ? t : "";
+
+        public __Usual SetText(object text, object column = null)
+        {
+            _texts[Col(column)] = ToText(text) ?? "";
+            return __Usual._NIL;
+        }
+
+        /// <summary>The value of a column; a column with text but no value gives its text.</summary>
+        public __Usual GetValue(object column = null)
+        {
+            __Symbol c = Col(column);
+            if (_values.TryGetValue(c, out __Usual v)) return v;
+            return _texts.TryGetValue(c, out string t) ? (__Usual)t : __Usual._NIL;
+        }
+
+        public __Usual SetValue(object value, object column = null)
+        {
+            __Symbol c = Col(column);
+            _values[c] = new __Usual(Arg(value));
+            if (!_texts.ContainsKey(c))
+                _texts[c] = XSharp.RT.Functions.AsString(_values[c]);
+            return __Usual._NIL;
+        }
+
+        public int GetImageIndex(object column = null) => _images.TryGetValue(Col(column), out int i) ? i : ImageIndex;
+
+        public __Usual SetImageIndex(object index, object column = null)
+        {
+            _images[Col(column)] = ToInt(index);
+            return __Usual._NIL;
+        }
+
+        internal ListViewItem CopyFrom(ListViewItem other)
+        {
+            foreach (var kv in other._texts) _texts[kv.Key] = kv.Value;
+            foreach (var kv in other._values) _values[kv.Key] = kv.Value;
+            foreach (var kv in other._images) _images[kv.Key] = kv.Value;
+            ImageIndex = other.ImageIndex;
+            StateImageIndex = other.StateImageIndex;
+            OverlayImageIndex = other.OverlayImageIndex;
+            Indent = other.Indent;
+            Selected = other.Selected;
+            Focused = other.Focused;
+            Checked = other.Checked;
+            Disabled = other.Disabled;
+            Lparam = other.Lparam;
+            return this;
+        }
+    }
+
+    public class ListView : TextControl
+    {
+        private readonly List<ListViewColumn> _columns = new List<ListViewColumn>();
+        private readonly List<ListViewItem> _items = new List<ListViewItem>();
+
+        public ListView() { }
+        public ListView(object owner, object id = null, object point = null, object dimension = null, object style = null)
+            : base(owner, id, point, dimension, null, style) { }
+
+        public ImageList LargeImageList { get; set; }
+        public ImageList SmallImageList { get; set; }
+        public ImageList StateImageList { get; set; }
+        public ImageList DragImageList { get; set; }
+        public __Symbol CurrentView { get; set; } = new __Symbol("REPORTVIEW");
+        public bool GridLines { get; set; }
+        public bool FullRowSelect { get; set; }
+        public bool CheckBoxes { get; set; }
+        public bool DragDropEnabled { get; private set; }
+        public __Usual SortRoutineName { get; set; }
+        public int ItemsPerPage => 20;
+        public int TopItem { get; set; } = 1;
+        public Color TextBackgroundColor { get; set; }
+        public Color BackgroundColor { get; set; }
+
+        public int ColumnCount => _columns.Count;
+        public int ItemCount => _items.Count;
+        public int SelectedCount => _items.Count(i => i.Selected);
+
+        private void Renumber()
+        {
+            for (int i = 0; i < _items.Count; i++)
+                _items[i].ItemIndex = i + 1;
+        }
+
+        public bool AddColumn(object column)
+        {
+            var c = (ListViewColumn)Arg(column);
+            c.Owner = this;
+            _columns.Add(c);
+            return true;
+        }
+
+        public bool InsertColumn(object column, object position = null)
+        {
+            var c = (ListViewColumn)Arg(column);
+            c.Owner = this;
+            int pos = ToInt(position);
+            if (pos <= 0 || pos > _columns.Count)
+                _columns.Add(c);
+            else
+                _columns.Insert(pos - 1, c);
+            return true;
+        }
+
+        public bool DeleteColumn(object column)
+        {
+            ListViewColumn c = GetColumn(column);
+            return c != null && _columns.Remove(c);
+        }
+
+        public __Usual DeleteAllColumns(params __Usual[] args)
+        {
+            _columns.Clear();
+            return __Usual._NIL;
+        }
+
+        /// <summary>The column by 1-based position or by name.</summary>
+        public ListViewColumn GetColumn(object column)
+        {
+            object c = Arg(column);
+            if (c is ListViewColumn lvc) return _columns.Contains(lvc) ? lvc : null;
+            if (c is __Symbol || c is string)
+            {
+                string n = ToText(c);
+                return _columns.FirstOrDefault(x => string.Equals(x.Name, n, StringComparison.OrdinalIgnoreCase));
+            }
+            int i = ToInt(c);
+            return i >= 1 && i <= _columns.Count ? _columns[i - 1] : null;
+        }
+
+        public int GetColumnIndex(object column)
+        {
+            ListViewColumn c = GetColumn(column);
+            return c == null ? 0 : _columns.IndexOf(c) + 1;
+        }
+
+        public int AddItem(object item)
+        {
+            var i = (ListViewItem)Arg(item);
+            _items.Add(i);
+            Renumber();
+            return i.ItemIndex;
+        }
+
+        public int InsertItem(object item, object position = null)
+        {
+            var i = (ListViewItem)Arg(item);
+            int pos = ToInt(position);
+            if (pos <= 0 || pos > _items.Count)
+                _items.Add(i);
+            else
+                _items.Insert(pos - 1, i);
+            Renumber();
+            return i.ItemIndex;
+        }
+
+        public bool DeleteItem(object position)
+        {
+            int pos = ToInt(position);
+            if (pos < 1 || pos > _items.Count) return false;
+            _items[pos - 1].ItemIndex = 0;
+            _items.RemoveAt(pos - 1);
+            Renumber();
+            return true;
+        }
+
+        public __Usual DeleteAll(params __Usual[] args)
+        {
+            foreach (ListViewItem i in _items) i.ItemIndex = 0;
+            _items.Clear();
+            return __Usual._NIL;
+        }
+
+        /// <summary>A copy of the item at the position (as VO builds a fresh item).</summary>
+        public ListViewItem GetItemAttributes(object position)
+        {
+            int pos = ToInt(position);
+            if (pos < 1 || pos > _items.Count) return null;
+            return new ListViewItem { ItemIndex = pos }.CopyFrom(_items[pos - 1]);
+        }
+
+        /// <summary>Stores the item's attributes at its ItemIndex.</summary>
+        public bool SetItemAttributes(object item)
+        {
+            var i = (ListViewItem)Arg(item);
+            if (i.ItemIndex < 1 || i.ItemIndex > _items.Count) return false;
+            if (!ReferenceEquals(_items[i.ItemIndex - 1], i))
+                _items[i.ItemIndex - 1].CopyFrom(i);
+            return true;
+        }
+
+        public ListViewItem GetSelectedItem(params __Usual[] args)
+        {
+            ListViewItem i = _items.FirstOrDefault(x => x.Selected);
+            return i == null ? null : GetItemAttributes(i.ItemIndex);
+        }
+
+        public __Array GetSelectedItems(params __Usual[] args)
+        {
+            var a = new __Array();
+            foreach (ListViewItem i in _items.Where(x => x.Selected))
+                a.Add(GetItemAttributes(i.ItemIndex));
+            return a;
+        }
+
+        /// <summary>The next item after the position (0: from the start) that is selected when asked for.</summary>
+        public int GetNextItem(object relation = null, object disabled = null, object dropTarget = null, object focused = null, object selected = null, object start = null)
+        {
+            bool wantSelected = Arg(selected) is bool b && b;
+            int from = ToInt(start);
+            for (int i = from; i < _items.Count; i++)
+                if (!wantSelected || _items[i].Selected)
+                    return i + 1;
+            return 0;
+        }
+
+        public int GetSelectedIndex() => _items.FindIndex(x => x.Selected) + 1;
+
+        public __Usual SelectItem(object position, object select = null)
+        {
+            int pos = ToInt(position);
+            bool sel = !(Arg(select) is bool b) || b;
+            if (pos < 1 || pos > _items.Count) return false;
+            if (sel)
+                foreach (ListViewItem i in _items) i.Selected = false;
+            _items[pos - 1].Selected = sel;
+            _items[pos - 1].Focused = sel;
+            return true;
+        }
+
+        public __Usual DeselectItem(object position) => SelectItem(position, false);
+
+        public __Usual DeselectAll(params __Usual[] args)
+        {
+            foreach (ListViewItem i in _items) i.Selected = false;
+            return __Usual._NIL;
+        }
+
+        public __Usual SelectAll(params __Usual[] args)
+        {
+            foreach (ListViewItem i in _items) i.Selected = true;
+            return __Usual._NIL;
+        }
+
+        public bool IsSelected(object position)
+        {
+            int pos = ToInt(position);
+            return pos >= 1 && pos <= _items.Count && _items[pos - 1].Selected;
+        }
+
+        /// <summary>The 1-based position of the first item whose column text starts with the text (0: none).</summary>
+        public int Seek(object text, object column = null, object exact = null)
+        {
+            string t = ToText(text) ?? "";
+            bool ex = Arg(exact) is bool b && b;
+            for (int i = 0; i < _items.Count; i++)
+            {
+                string s = _items[i].GetText(column);
+                if (ex ? s == t : s.StartsWith(t, StringComparison.OrdinalIgnoreCase))
+                    return i + 1;
+            }
+            return 0;
+        }
+
+        public __Usual EnsureVisible(params __Usual[] args) => true;
+        public __Usual Update(params __Usual[] args) => __Usual._NIL;
+        public __Usual ViewAs(object view)
+        {
+            CurrentView = new __Symbol(ToText(view) ?? "REPORTVIEW");
+            return __Usual._NIL;
+        }
+
+        public __Usual EnableDragDrop(params __Usual[] args)
+        {
+            DragDropEnabled = true;
+            return __Usual._NIL;
+        }
+
+        public __Usual EnableGridLines(params __Usual[] args)
+        {
+            GridLines = true;
+            return __Usual._NIL;
+        }
+
+        public __Usual EnableSort(params __Usual[] args) => __Usual._NIL;
+        public __Usual SetExLVStyle(params __Usual[] args) => __Usual._NIL;
+
+        /// <summary>Sorts the items by a column's value (ascending).</summary>
+        public __Usual SortItems(params __Usual[] args)
+        {
+            object column = args != null && args.Length > 0 ? __Usual.ToObject(args[0]) : null;
+            List<ListViewItem> sorted = _items.OrderBy(i => i.GetValue(column), Comparer<__Usual>.Create((a, b) => a < b ? -1 : a > b ? 1 : 0)).ToList();
+            _items.Clear();
+            _items.AddRange(sorted);
+            Renumber();
+            return true;
+        }
+
+        public ListViewItem GetItemAtPosition(params __Usual[] args) => null;
+
+        /// <summary>The first item whose value (of the first column) equals the value.</summary>
+        public ListViewItem FindByValue(object value, object column = null)
+        {
+            __Usual v = new __Usual(Arg(value));
+            for (int i = 0; i < _items.Count; i++)
+                if (_items[i].GetValue(column) == v)
+                    return GetItemAttributes(i + 1);
+            return null;
+        }
+
+        public __Array GetAllItems(params __Usual[] args)
+        {
+            var a = new __Array();
+            for (int i = 1; i <= _items.Count; i++)
+                a.Add(GetItemAttributes(i));
+            return a;
+        }
+    }
+
+    public class TreeViewItem : VObject
+    {
+        public static implicit operator TreeViewItem(__Usual u) => (TreeViewItem)__Usual.ToObject(u);
+
+        internal readonly List<TreeViewItem> Children = new List<TreeViewItem>();
+
+        public TreeViewItem() { }
+
+        /// <summary>VO TreeViewItem(symName, cText, uValue, nImageIndex, nSelectedImageIndex).</summary>
+        public TreeViewItem(object name, object text = null, object value = null, object imageIndex = null, object selectedImageIndex = null)
+        {
+            object n = Arg(name);
+            NameSym = n is __Symbol s ? s : new __Symbol(ToText(n) ?? "");
+            TextValue = ToText(text) ?? "";
+            Value = new __Usual(Arg(value));
+            ImageIndex = ToInt(imageIndex);
+            SelectedImageIndex = ToInt(selectedImageIndex);
+        }
+
+        public __Symbol NameSym { get; set; }
+        public string Name => NameSym.ToString();
+        public string TextValue { get; set; } = "";
+        public string Caption { get => TextValue; set => TextValue = value; }
+        public __Usual Value { get; set; }
+        public int ImageIndex { get; set; }
+        public int SelectedImageIndex { get; set; }
+        public int StateImageIndex { get; set; }
+        public int OverlayImageIndex { get; set; }
+        public bool Expanded { get; set; }
+        public bool Bold { get; set; }
+        public bool Selected { get; set; }
+        public bool Focused { get; set; }
+        public bool Disabled { get; set; }
+        public bool DropTarget { get; set; }
+        public bool Checked { get; set; }
+        public TreeView TreeViewControl { get; internal set; }
+        public TreeViewItem Parent { get; internal set; }
+
+        public TreeViewItem FirstChild => Children.Count > 0 ? Children[0] : null;
+
+        public TreeViewItem NextSibling => Sibling(1);
+
+        public TreeViewItem PreviousSibling => Sibling(-1);
+
+        private TreeViewItem Sibling(int step)
+        {
+            var list = Parent?.Children ?? TreeViewControl?.RootItems;
+            if (list == null) return null;
+            int k = list.IndexOf(this) + step;
+            return k >= 0 && k < list.Count ? list[k] : null;
+        }
+
+        public __Usual Expand(params __Usual[] args) => TreeViewControl?.Expand(this) ?? (__Usual)false;
+        public __Usual Collapse(params __Usual[] args) => TreeViewControl?.Collapse(this) ?? (__Usual)false;
+        public __Ptr Handle() => (IntPtr)GetHashCode();
+
+        internal void CopyFrom(TreeViewItem other)
+        {
+            TextValue = other.TextValue;
+            Value = other.Value;
+            ImageIndex = other.ImageIndex;
+            SelectedImageIndex = other.SelectedImageIndex;
+            StateImageIndex = other.StateImageIndex;
+            OverlayImageIndex = other.OverlayImageIndex;
+            Expanded = other.Expanded;
+            Bold = other.Bold;
+            Disabled = other.Disabled;
+            DropTarget = other.DropTarget;
+            Checked = other.Checked;
+        }
+    }
+
+    /// <summary>A tree of items named by symbol; AddItem(#Parent, oItem) hangs an item under another (#Root for top level).</summary>
+    public class TreeView : TextControl
+    {
+        private readonly List<TreeViewItem> _roots = new List<TreeViewItem>();
+        internal List<TreeViewItem> RootItems => _roots;
+        private TreeViewItem _selected;
+        private TreeViewItem _dropHighlight;
+
+        public TreeView() { }
+        public TreeView(object owner, object id = null, object point = null, object dimension = null, object style = null)
+            : base(owner, id, point, dimension, null, style) { }
+
+        public ImageList ImageList { get; set; }
+        public ImageList StateImageList { get; set; }
+        public ImageList DragImageList { get; set; }
+        public bool DragDropEnabled { get; private set; }
+        public int Indent { get; set; }
+        public int ItemCount => All().Count();
+
+        private IEnumerable<TreeViewItem> All()
+        {
+            var stack = new Stack<TreeViewItem>(Enumerable.Reverse(_roots));
+            while (stack.Count > 0)
+            {
+                TreeViewItem i = stack.Pop();
+                yield return i;
+                for (int k = i.Children.Count - 1; k >= 0; k--)
+                    stack.Push(i.Children[k]);
+            }
+        }
+
+        private TreeViewItem Find(object item)
+        {
+            object o = Arg(item);
+            if (o is TreeViewItem t)
+                return All().FirstOrDefault(x => ReferenceEquals(x, t)) ?? All().FirstOrDefault(x => x.NameSym == t.NameSym);
+            if (o == null) return null;
+            __Symbol s = o is __Symbol sym ? sym : new __Symbol(ToText(o));
+            return All().FirstOrDefault(x => x.NameSym == s);
+        }
+
+        private static bool IsRoot(object parent)
+        {
+            object o = Arg(parent);
+            if (o == null) return true;
+            string n = o is TreeViewItem ? null : ToText(o);
+            return n != null && (n.Length == 0 || string.Equals(n, "ROOT", StringComparison.OrdinalIgnoreCase));
+        }
+
+        public bool AddItem(object parent, object item)
+        {
+            var i = (TreeViewItem)Arg(item);
+            i.TreeViewControl = this;
+            if (IsRoot(parent))
+            {
+                i.Parent = null;
+                _roots.Add(i);
+                return true;
+            }
+            TreeViewItem p = Find(parent);
+            if (p == null) return false;
+            i.Parent = p;
+            p.Children.Add(i);
+            return true;
+        }
+
+        public bool InsertItem(object parent, object item, object after = null)
+        {
+            var i = (TreeViewItem)Arg(item);
+            TreeViewItem p = IsRoot(parent) ? null : Find(parent);
+            List<TreeViewItem> list = p == null ? _roots : p.Children;
+            TreeViewItem a = Find(after);
+            int pos = a == null ? (ToText(Arg(after)) is string s && string.Equals(s, "FIRST", StringComparison.OrdinalIgnoreCase) ? 0 : list.Count) : list.IndexOf(a) + 1;
+            i.TreeViewControl = this;
+            i.Parent = p;
+            list.Insert(Math.Max(0, Math.Min(pos, list.Count)), i);
+            return true;
+        }
+
+        public bool DeleteItem(object item, object childrenOnly = null)
+        {
+            TreeViewItem i = Find(item);
+            if (i == null) return false;
+            if (Arg(childrenOnly) is bool b && b)
+            {
+                i.Children.Clear();
+                return true;
+            }
+            (i.Parent == null ? _roots : i.Parent.Children).Remove(i);
+            if (_selected != null && Find(_selected) == null)
+                _selected = null;
+            return true;
+        }
+
+        public __Usual DeleteAll(params __Usual[] args)
+        {
+            _roots.Clear();
+            _selected = null;
+            return __Usual._NIL;
+        }
+
+        public TreeViewItem GetItemAttributes(object item) => Find(item);
+
+        public bool SetItemAttributes(object item)
+        {
+            var given = (TreeViewItem)Arg(item);
+            TreeViewItem i = Find(given);
+            if (i == null) return false;
+            if (!ReferenceEquals(i, given))
+                i.CopyFrom(given);
+            return true;
+        }
+
+        public TreeViewItem GetSelectedItem(params __Usual[] args) => _selected;
+
+        public __Usual SelectItem(object item, object code = null, object noEvent = null)
+        {
+            TreeViewItem i = Find(item);
+            if (i == null) return false;
+            if (_selected != null) _selected.Selected = false;
+            _selected = i;
+            i.Selected = true;
+            return true;
+        }
+
+        public __Usual Expand(object item, object all = null, object force = null)
+        {
+            TreeViewItem i = Find(item);
+            if (i == null) return false;
+            i.Expanded = true;
+            if (Arg(all) is bool b && b)
+                foreach (TreeViewItem c in i.Children) Expand(c, true);
+            return true;
+        }
+
+        public __Usual Collapse(object item, object removeChildren = null, object all = null, object force = null)
+        {
+            TreeViewItem i = Find(item);
+            if (i == null) return false;
+            i.Expanded = false;
+            if (Arg(removeChildren) is bool b && b)
+                i.Children.Clear();
+            return true;
+        }
+
+        public __Usual EnsureVisible(params __Usual[] args) => true;
+        public __Usual EditItemLabel(params __Usual[] args) => __Usual._NIL;
+        public __Usual SortChildren(params __Usual[] args) => __Usual._NIL;
+
+        public TreeViewItem GetRootItem(params __Usual[] args) => _roots.FirstOrDefault();
+        public TreeViewItem GetFirstChildItem(object item = null)
+        {
+            if (IsRoot(item)) return _roots.FirstOrDefault();
+            return Find(item)?.Children.FirstOrDefault();
+        }
+
+        public TreeViewItem GetNextSiblingItem(object item)
+        {
+            TreeViewItem i = Find(item);
+            if (i == null) return null;
+            List<TreeViewItem> list = i.Parent == null ? _roots : i.Parent.Children;
+            int k = list.IndexOf(i);
+            return k + 1 < list.Count ? list[k + 1] : null;
+        }
+
+        public TreeViewItem GetPreviousSiblingItem(object item)
+        {
+            TreeViewItem i = Find(item);
+            if (i == null) return null;
+            List<TreeViewItem> list = i.Parent == null ? _roots : i.Parent.Children;
+            int k = list.IndexOf(i);
+            return k > 0 ? list[k - 1] : null;
+        }
+
+        public TreeViewItem GetParentItem(object item) => Find(item)?.Parent;
+
+        public __Array GetChildItems(object item)
+        {
+            var a = new __Array();
+            foreach (TreeViewItem c in IsRoot(item) ? _roots : Find(item)?.Children ?? new List<TreeViewItem>())
+                a.Add(c);
+            return a;
+        }
+
+        public TreeViewItem GetNextVisibleItem(object item)
+        {
+            List<TreeViewItem> all = All().ToList();
+            TreeViewItem i = Find(item);
+            int k = all.IndexOf(i);
+            return k >= 0 && k + 1 < all.Count ? all[k + 1] : null;
+        }
+
+        public TreeViewItem GetFirstVisibleItem(params __Usual[] args) => _roots.FirstOrDefault();
+        public TreeViewItem GetItemAtPosition(params __Usual[] args) => null;
+        public TreeViewItem GetDropHighlight(params __Usual[] args) => _dropHighlight;
+
+        public __Usual SetDropHighlight(object item)
+        {
+            _dropHighlight = Find(item);
+            return __Usual._NIL;
+        }
+
+        public __Usual EnableDragDrop(params __Usual[] args)
+        {
+            DragDropEnabled = true;
+            return __Usual._NIL;
+        }
+
+        public TreeViewItem __GetItemFromHandle(object handle) => All().FirstOrDefault(x => x.Handle() == (IntPtr)new __Usual(Arg(handle)));
+    }
+
+    /// <summary>Tab pages named by symbol, each with a caption and a page window.</summary>
+    public class TabControl : TextControl
+    {
+        private readonly List<(__Symbol Name, string Caption, object Page, int Image)> _tabs = new List<(__Symbol, string, object, int)>();
+        private int _selected = -1;
+
+        public TabControl() { }
+        public TabControl(object owner, object id = null, object point = null, object dimension = null, object style = null)
+            : base(owner, id, point, dimension, null, style) { }
+
+        public ImageList ImageList { get; set; }
+        public int TabCount => _tabs.Count;
+
+        private int IndexOf(object tab)
+        {
+            object o = Arg(tab);
+            if (o == null) return -1;
+            if (o is int || o is long)
+                return (int)new __Usual(o) - 1;
+            if (o is Window w)
+                return _tabs.FindIndex(t => ReferenceEquals(t.Page, w));
+            __Symbol s = o is __Symbol sym ? sym : new __Symbol(ToText(o));
+            return _tabs.FindIndex(t => t.Name == s);
+        }
+
+        /// <summary>AppendTab(symName, cCaption, oPage, nImage).</summary>
+        public virtual __Usual AppendTab(params __Usual[] args)
+            => InsertTab(_tabs.Count + 1, Arg(args, 0), Arg(args, 1), Arg(args, 2), Arg(args, 3));
+
+        public bool InsertTab(object position, object name, object caption = null, object page = null, object image = null)
+        {
+            object n = Arg(name);
+            var entry = (n is __Symbol s ? s : new __Symbol(ToText(n) ?? ""), ToText(caption) ?? "", Arg(page), ToInt(image));
+            int pos = Math.Max(0, Math.Min(ToInt(position, _tabs.Count + 1) - 1, _tabs.Count));
+            _tabs.Insert(pos, entry);
+            if (_selected < 0)
+                _selected = 0;
+            else if (pos <= _selected)
+                _selected++;
+            return true;
+        }
+
+        public bool DeleteTab(object tab)
+        {
+            int i = IndexOf(tab);
+            if (i < 0 || i >= _tabs.Count) return false;
+            _tabs.RemoveAt(i);
+            if (_selected >= _tabs.Count) _selected = _tabs.Count - 1;
+            return true;
+        }
+
+        public __Usual DeleteAllTabs(params __Usual[] args)
+        {
+            _tabs.Clear();
+            _selected = -1;
+            return __Usual._NIL;
+        }
+
+        public bool SelectTab(object tab)
+        {
+            int i = IndexOf(tab);
+            if (i < 0 || i >= _tabs.Count) return false;
+            _selected = i;
+            return true;
+        }
+
+        public __Symbol SelectedTab => _selected >= 0 && _selected < _tabs.Count ? _tabs[_selected].Name : default;
+        public object SelectedTabPage => _selected >= 0 && _selected < _tabs.Count ? _tabs[_selected].Page : null;
+        public int CurrentPageNo => _selected + 1;
+
+        public object GetTabPage(object tab)
+        {
+            int i = IndexOf(tab);
+            return i >= 0 && i < _tabs.Count ? _tabs[i].Page : null;
+        }
+
+        public string GetCaption(object tab)
+        {
+            int i = IndexOf(tab);
+            return i >= 0 && i < _tabs.Count ? _tabs[i].Caption : "";
+        }
+
+        public bool SetCaption(object tab, object caption)
+        {
+            int i = IndexOf(tab);
+            if (i < 0 || i >= _tabs.Count) return false;
+            var t = _tabs[i];
+            _tabs[i] = (t.Name, ToText(caption) ?? "", t.Page, t.Image);
+            return true;
+        }
+
+        public __Symbol GetSymbol(object position)
+        {
+            int i = ToInt(position) - 1;
+            return i >= 0 && i < _tabs.Count ? _tabs[i].Name : default;
+        }
+
+        public int GetTabIndex(object tab) => IndexOf(tab) + 1;
+
+        /// <summary>The name of the tab at the 0-based index.</summary>
+        public __Symbol __GetSymbolFromIndex(int index) => index >= 0 && index < _tabs.Count ? _tabs[index].Name : default;
+
+        public bool SetTabImage(object tab, object image)
+        {
+            int i = IndexOf(tab);
+            if (i < 0 || i >= _tabs.Count) return false;
+            var t = _tabs[i];
+            _tabs[i] = (t.Name, t.Caption, t.Page, ToInt(image));
+            return true;
+        }
+    }
+}

@@ -1,0 +1,407 @@
+// Stand-in for the VO GUI window classes (Window, AppWindow, ChildAppWindow, TopAppWindow, ShellWindow,
+// DialogWindow, DataWindow, SplitWindow, DataDialog): they keep what the code sets (caption, size, origin,
+// menus, controls, the dialog result). Nothing is drawn: Show marks the window visible and returns at once,
+// a modal dialog returns with the Result its own code set.
+using System;
+using System.Collections.Generic;
+using XSharp;
+
+namespace VO
+{
+    public class Window : VObject
+    {
+        public static implicit operator Window(__Usual u) => (Window)__Usual.ToObject(u);
+
+        private static long _nextHandle = 0x10000;
+        private readonly IntPtr _handle = (IntPtr)System.Threading.Interlocked.Increment(ref _nextHandle);
+        internal readonly List<Control> Controls = new List<Control>();
+        private readonly Dictionary<__Symbol, BoundingBox> _paneSizes = new Dictionary<__Symbol, BoundingBox>();
+
+        public Window() { }
+
+        public Window(object owner)
+        {
+            Owner = new __Usual(Arg(owner));
+        }
+
+        public Window(object owner, object resourceID) : this(owner)
+        {
+            ResourceID = Arg(resourceID);
+        }
+
+        public object ResourceID { get; protected set; }
+        public __Usual Owner { get; set; }
+        public virtual string Caption { get; set; } = "";
+        public virtual Dimension Size { get; set; } = new Dimension(640, 480);
+        public virtual Point Origin { get; set; } = new Point(0, 0);
+        public BoundingBox CanvasArea => new BoundingBox(new Point(0, 0), Size);
+        public BoundingBox WindowArea => new BoundingBox(Origin, Size);
+        public Font Font { get; set; }
+        public Brush Background { get; set; }
+        public Pointer Pointer { get; set; }
+        public Icon Icon { get; set; }
+        public Icon IconSm { get; set; }
+        public virtual Menu Menu { get; set; }
+        public Menu ContextMenu { get; set; }
+        public ToolBar ToolBar { get; set; }
+        public StatusBar StatusBar { get; set; }
+        public HyperLabel HyperLabel { get; set; }
+        public string HelpDisplay { get; set; }
+        public __Usual Automated { get; set; }
+        public __Usual OwnerAlignment { get; set; }
+        public bool IsVisible() => Visible;
+        public bool Visible { get; protected set; }
+        public bool IsEnabled() => Enabled;
+        public bool Enabled { get; protected set; } = true;
+        public bool Destroyed { get; protected set; }
+        public bool IsIconic() => false;
+        public bool IsZoomed() => false;
+        public bool EnableDragDropClient { get; set; }
+        public bool EnableCloseBox { get; set; } = true;
+        public int EventReturnValue { get; set; }
+        public __Usual Dispatch_Result { get; set; }
+
+        public ImageList DragImageList { get; set; }
+
+        /// <summary>The size the text takes in the window's font: with no screen to measure on,
+        /// 7 x 16 pixels a character at 8 points, scaled by the font's point size.</summary>
+        public Dimension SizeText(object text)
+        {
+            string t = ToText(text) ?? "";
+            double scale = Font != null && Font.PointSize > 0 ? Font.PointSize / 8.0 : 1.0;
+            int lines = 1;
+            int longest = 0;
+            foreach (string line in t.Replace("\r", "").Split('\n'))
+            {
+                longest = Math.Max(longest, line.Length);
+                lines++;
+            }
+            return new Dimension((int)Math.Round(longest * 7 * scale), (int)Math.Round((lines - 1) * 16 * scale));
+        }
+
+        /// <summary>The window's handle: a number unique to this window (no native window exists).</summary>
+        public __Ptr Handle(params __Usual[] args) => _handle;
+
+        public virtual __Usual Show(params __Usual[] args)
+        {
+            Visible = true;
+            return __Usual._NIL;
+        }
+
+        public virtual __Usual Hide(params __Usual[] args)
+        {
+            Visible = false;
+            return __Usual._NIL;
+        }
+
+        public virtual __Usual SetFocus(params __Usual[] args)
+        {
+            VOGUIClasses.Functions.SetFocused(this);
+            return __Usual._NIL;
+        }
+
+        public virtual __Usual Enable(params __Usual[] args)
+        {
+            Enabled = true;
+            return __Usual._NIL;
+        }
+
+        public virtual __Usual Disable(params __Usual[] args)
+        {
+            Enabled = false;
+            return __Usual._NIL;
+        }
+
+        /// <summary>Closes the window: QueryClose may refuse; then Close and Destroy run.</summary>
+        public virtual __Usual EndWindow(params __Usual[] args)
+        {
+            if (!QueryClose(new Event()))
+                return false;
+            Close(new Event());
+            Destroy();
+            return true;
+        }
+
+        public override __Usual Destroy(params __Usual[] args)
+        {
+            Visible = false;
+            Destroyed = true;
+            return __Usual._NIL;
+        }
+
+        public virtual __Usual Activate(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Deactivate(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Close(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual QueryClose(params __Usual[] args) => true;
+        public virtual __Usual Default(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Dispatch(params __Usual[] args) => 0;
+        public virtual __Usual Expose(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Resize(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Move(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual FocusChange(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual RePaint(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual RepaintBoundingBox(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Update(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Center(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ToTop(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Print(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual PostInit(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual PreInit(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Notify(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Timer(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual RegisterTimer(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual HelpRequest(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual DeleteItem(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ToolBarHeightChanged(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ControlFocusChange(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual KeyUp(params __Usual[] args) => __Usual._NIL;
+
+        // Event handlers: the window's code overrides the ones it handles.
+        public virtual __Usual ButtonClick(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ButtonDoubleClick(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual EditChange(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual EditFocusChange(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual EditScroll(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ListBoxClick(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ListBoxSelect(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ComboBoxExEndEdit(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ControlNotify(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual CustomControlNotify(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual DateTimeSelectionChanged(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual HorizontalScroll(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual VerticalScroll(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual HorizontalSlide(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual VerticalSlide(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual KeyDown(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual MouseButtonDown(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual MouseButtonUp(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual MouseButtonDoubleClick(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual MouseDrag(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual MouseMove(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual MenuCommand(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual MenuInit(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual MenuSelect(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ListViewColumnClick(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ListViewItemChanged(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ListViewItemChanging(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ListViewSelectionChanged(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ListViewItemDelete(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ListViewItemDrag(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ListViewItemEdit(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ListViewKeyDown(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ListViewMouseButtonDown(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ListViewMouseButtonDoubleClick(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual TreeViewItemDelete(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual TreeViewItemDrag(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual TreeViewItemEdit(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual TreeViewItemExpanded(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual TreeViewItemExpanding(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual TreeViewKeyDown(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual TreeViewMouseButtonDown(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual TreeViewMouseButtonDoubleClick(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual TreeViewSelectionChanged(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual TreeViewSelectionChanging(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual TabSelect(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual TabSelectionChanging(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Drop(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual DragOver(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual DragDrop(params __Usual[] args) => __Usual._NIL;
+
+        /// <summary>The controls created with this window as owner, in creation order.</summary>
+        public __Array GetAllChildren(params __Usual[] args)
+        {
+            var a = new __Array();
+            foreach (Control c in Controls)
+                a.Add(c);
+            return a;
+        }
+
+        public Control GetControl(object name)
+        {
+            string n = ToText(name);
+            return Controls.Find(c => string.Equals(c.NameSym.ToString(), n, StringComparison.OrdinalIgnoreCase));
+        }
+
+        internal void Register(Control c)
+        {
+            if (!Controls.Contains(c))
+                Controls.Add(c);
+        }
+
+        public void SetPaneSize(object size, object pane)
+        {
+            _paneSizes[new __Symbol(ToText(pane) ?? "")] = new BoundingBox(new Point(0, 0), Arg(size) as Dimension ?? new Dimension(0, 0));
+        }
+
+        public Dimension GetPaneSize(object pane)
+            => _paneSizes.TryGetValue(new __Symbol(ToText(pane) ?? ""), out BoundingBox b) ? b.Extent : new Dimension(0, 0);
+    }
+
+    public class AppWindow : Window
+    {
+        public AppWindow() { }
+        public AppWindow(object owner, object managed = null, object impl = null) : base(owner) { }
+
+        public bool Quit { get; set; }
+        public __Usual EnableBorder(params __Usual[] args) => __Usual._NIL;
+        public __Usual EnableStatusBar(params __Usual[] args)
+        {
+            if (StatusBar == null)
+                StatusBar = new StatusBar(this);
+            return StatusBar;
+        }
+
+        public __Usual EnableToolBar(params __Usual[] args) => ToolBar;
+        public __Usual EnableHorizontalScroll(params __Usual[] args) => __Usual._NIL;
+        public __Usual EnableVerticalScroll(params __Usual[] args) => __Usual._NIL;
+        public __Usual EnableSystemMenu(params __Usual[] args) => __Usual._NIL;
+        public __Usual EnableMinBox(params __Usual[] args) => __Usual._NIL;
+        public __Usual EnableMaxBox(params __Usual[] args) => __Usual._NIL;
+        public __Usual EnableHorizontalScrollBar(params __Usual[] args) => __Usual._NIL;
+        public __Usual EnableVerticalScrollBar(params __Usual[] args) => __Usual._NIL;
+        public __Usual EnableOleDropTarget(params __Usual[] args) => __Usual._NIL;
+        public __Usual Minimize(params __Usual[] args) => __Usual._NIL;
+        public __Usual Maximize(params __Usual[] args) => __Usual._NIL;
+        public __Usual Restore(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual StatusMessage(params __Usual[] args)
+        {
+            if (StatusBar != null && args != null && args.Length > 0)
+                StatusBar.Text = XSharp.RT.Functions.AsString(args[0]);
+            return __Usual._NIL;
+        }
+    }
+
+    public class TopAppWindow : AppWindow
+    {
+        public TopAppWindow() { }
+        public TopAppWindow(object owner, object managed = null, object impl = null) : base(owner, managed, impl) { }
+    }
+
+    public class ChildAppWindow : AppWindow
+    {
+        public ChildAppWindow() { }
+        public ChildAppWindow(object owner, object managed = null, object impl = null) : base(owner, managed, impl) { }
+    }
+
+    public class ShellWindow : AppWindow
+    {
+        public ShellWindow() { }
+        public ShellWindow(object owner) : base(owner) { }
+
+        public __Usual ArrangeChildIcons(params __Usual[] args) => __Usual._NIL;
+        public __Usual CascadeChildren(params __Usual[] args) => __Usual._NIL;
+        public __Usual TileChildren(params __Usual[] args) => __Usual._NIL;
+        public __Usual CloseAll(params __Usual[] args) => __Usual._NIL;
+        public Window GetActiveChild(params __Usual[] args) => null;
+    }
+
+    public class DialogWindow : Window
+    {
+        public DialogWindow() { }
+
+        /// <summary>VO DialogWindow(oOwner, xResourceID, lModal).</summary>
+        public DialogWindow(object owner, object resourceID = null, object modal = null) : base(owner, resourceID)
+        {
+            object m = Arg(modal);
+            IsModal = m == null || (m is bool b && b);
+        }
+
+        public bool IsModal { get; protected set; } = true;
+        public __Usual Result { get; set; }
+        public virtual __Usual Ok(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Cancel(params __Usual[] args) => __Usual._NIL;
+
+        /// <summary>Ends the dialog with the given result (default 0).</summary>
+        public virtual __Usual EndDialog(params __Usual[] args)
+        {
+            Result = args != null && args.Length > 0 ? args[0] : (__Usual)0;
+            Visible = false;
+            return Result;
+        }
+
+        /// <summary>Shows the dialog modally and gives its result.</summary>
+        public virtual __Usual ExecModal(params __Usual[] args)
+        {
+            Show(args);
+            return Result;
+        }
+
+        public __Usual ShowModal(params __Usual[] args)
+        {
+            Show(args);
+            return Result;
+        }
+    }
+
+    public class DataWindow : ChildAppWindow
+    {
+        public DataWindow() { }
+
+        /// <summary>VO DataWindow(oOwner, oSource, nResourceID, nDialogStyle).</summary>
+        public DataWindow(object owner, object source = null, object resourceID = null, object dialogStyle = null) : base(owner)
+        {
+            ResourceID = Arg(resourceID);
+            Server = Arg(source);
+        }
+
+        public object Server { get; set; }
+        public __Usual ViewAs(params __Usual[] args) => __Usual._NIL;
+        public __Usual ViewForm(params __Usual[] args) => __Usual._NIL;
+        public __Usual ViewTable(params __Usual[] args) => __Usual._NIL;
+        public __Usual Use(params __Usual[] args) => __Usual._NIL;
+        public __Usual Result { get; set; }
+        public virtual __Usual Ok(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Cancel(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual EndDialog(params __Usual[] args)
+        {
+            Result = args != null && args.Length > 0 ? args[0] : (__Usual)0;
+            Visible = false;
+            return Result;
+        }
+    }
+
+    public class DataDialog : DataWindow
+    {
+        public DataDialog() { }
+        public DataDialog(object owner, object source = null, object resourceID = null, object dialogStyle = null) : base(owner, source, resourceID, dialogStyle) { }
+    }
+
+    /// <summary>A window split into panes, each pane holding a client window.</summary>
+    public class SplitWindow : ChildAppWindow
+    {
+        private readonly Dictionary<int, Window> _panes = new Dictionary<int, Window>();
+        private readonly Dictionary<int, Dimension> _paneSizes = new Dictionary<int, Dimension>();
+
+        public SplitWindow() { }
+
+        public SplitWindow(object owner, object horizontalDrag = null, object verticalDrag = null, object alignment = null) : base(owner) { }
+
+        public Dimension Layout { get; set; } = new Dimension(1, 1);
+        public Dimension SplitBarSize { get; set; } = new Dimension(4, 4);
+        public Brush SplitBarBackground { get; set; }
+        public int DeferPaintCount { get; set; }
+
+        /// <summary>SetPaneClient(oWindow, nPane).</summary>
+        public virtual __Usual SetPaneClient(params __Usual[] args)
+        {
+            _panes[ToInt(Arg(args, 1), 1)] = Arg(args, 0) as Window;
+            return __Usual._NIL;
+        }
+
+        public Window GetPaneClient(object pane) => _panes.TryGetValue(ToInt(pane, 1), out Window w) ? w : null;
+
+        public new __Usual SetPaneSize(object size, object pane)
+        {
+            _paneSizes[ToInt(pane, 1)] = Arg(size) as Dimension ?? new Dimension(0, 0);
+            return __Usual._NIL;
+        }
+
+        public new Dimension GetPaneSize(object pane) => _paneSizes.TryGetValue(ToInt(pane, 1), out Dimension d) ? d : new Dimension(0, 0);
+
+        public __Usual HidePane(params __Usual[] args) => __Usual._NIL;
+        public __Usual ShowPane(params __Usual[] args) => __Usual._NIL;
+        public __Usual ChangeBackground(params __Usual[] args) => __Usual._NIL;
+        public __Usual DeferPaint(params __Usual[] args) => __Usual._NIL;
+        public __Usual EndPaint(params __Usual[] args) => __Usual._NIL;
+    }
+}
