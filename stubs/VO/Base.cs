@@ -433,3 +433,31 @@ namespace VO
         }
     }
 }
+
+namespace VO
+{
+    /// <summary>A file's path, as the VO system class FileSpec: Find tells whether it exists.</summary>
+    public class FileSpec : VObject
+    {
+        public FileSpec() { }
+
+        public FileSpec(object fullPath)
+        {
+            FullPath = ToText(fullPath) ?? "";
+        }
+
+        public string FullPath { get; set; } = "";
+        public string FileName { get => System.IO.Path.GetFileNameWithoutExtension(FullPath); }
+        public string Extension { get => System.IO.Path.GetExtension(FullPath); }
+        public string Path { get => System.IO.Path.GetDirectoryName(FullPath) ?? ""; }
+        public bool Find(params __Usual[] args) => System.IO.File.Exists(FullPath);
+        public long Size => System.IO.File.Exists(FullPath) ? new System.IO.FileInfo(FullPath).Length : 0;
+
+        public bool Delete(params __Usual[] args)
+        {
+            if (!System.IO.File.Exists(FullPath)) return false;
+            System.IO.File.Delete(FullPath);
+            return true;
+        }
+    }
+}

@@ -42,7 +42,16 @@ namespace VO
         public uint ExStyle { get; set; }
         public virtual string Caption { get; set; } = "";
         public string ToolTipText { get; set; }
-        public Font Font { get; set; }
+        public Font ControlFont { get; set; }
+
+        /// <summary>VO Control:Font(oFont): sets the font when one is given; gives the font.</summary>
+        public __Usual Font(params __Usual[] args)
+        {
+            if (args != null && args.Length > 0 && !args[0].IsNil)
+                ControlFont = (Font)__Usual.ToObject(args[0]);
+            return ControlFont;
+        }
+
         public Brush Background { get; set; }
         public Color TextColor { get; set; }
         public Menu ContextMenu { get; set; }
@@ -57,6 +66,7 @@ namespace VO
         public bool IsEnabled() => Enabled;
         public bool Enabled { get; protected set; } = true;
         public bool ReadOnly { get; set; }
+        public int EventReturnValue { get; set; }
 
         /// <summary>Name of the control's window class (as VO registers it).</summary>
         public string CtlHandleName => GetType().Name;
@@ -90,7 +100,17 @@ namespace VO
             set => Value = value;
         }
 
-        public __Ptr Handle(params __Usual[] args) => _handle;
+        public __Ptr Handle(params __Usual[] args)
+        {
+            if (!_registered)
+            {
+                VOGUIClasses.Functions.RegisterHandle(_handle, this);
+                _registered = true;
+            }
+            return _handle;
+        }
+
+        private bool _registered;
         public Window GetParent() => __Usual.ToObject(Owner) as Window;
 
         public virtual __Usual Show(params __Usual[] args)
@@ -172,6 +192,8 @@ namespace VO
 
     public class TextControl : Control
     {
+        public static implicit operator TextControl(__Usual u) => (TextControl)__Usual.ToObject(u);
+
         public TextControl() { }
         public TextControl(object owner, object id = null, object point = null, object dimension = null, object text = null, object style = null)
             : base(owner, id, point, dimension, style)
@@ -215,6 +237,8 @@ namespace VO
 
     public class PushButton : Button
     {
+        public static implicit operator PushButton(__Usual u) => (PushButton)__Usual.ToObject(u);
+
         public PushButton() { }
         public PushButton(object owner, object id = null, object point = null, object dimension = null, object text = null, object style = null)
             : base(owner, id, point, dimension, text, style) { }
@@ -222,6 +246,8 @@ namespace VO
 
     public class CheckBox : Button
     {
+        public static implicit operator CheckBox(__Usual u) => (CheckBox)__Usual.ToObject(u);
+
         public CheckBox() { }
         public CheckBox(object owner, object id = null, object point = null, object dimension = null, object text = null, object style = null)
             : base(owner, id, point, dimension, text, style) { }
@@ -247,6 +273,8 @@ namespace VO
 
     public class RadioButton : Button
     {
+        public static implicit operator RadioButton(__Usual u) => (RadioButton)__Usual.ToObject(u);
+
         public RadioButton() { }
         public RadioButton(object owner, object id = null, object point = null, object dimension = null, object text = null, object style = null)
             : base(owner, id, point, dimension, text, style) { }
@@ -264,6 +292,8 @@ namespace VO
 
     public class GroupBox : TextControl
     {
+        public static implicit operator GroupBox(__Usual u) => (GroupBox)__Usual.ToObject(u);
+
         public GroupBox() { }
         public GroupBox(object owner, object id = null, object point = null, object dimension = null, object text = null, object style = null)
             : base(owner, id, point, dimension, text, style) { }
@@ -316,6 +346,8 @@ namespace VO
 
     public class FixedText : TextControl
     {
+        public static implicit operator FixedText(__Usual u) => (FixedText)__Usual.ToObject(u);
+
         public FixedText() { }
         public FixedText(object owner, object id = null, object point = null, object dimension = null, object text = null, object style = null)
             : base(owner, id, point, dimension, text, style) { }
@@ -323,7 +355,6 @@ namespace VO
         public __Usual SetStandardStyle(params __Usual[] args) => __Usual._NIL;
 
         public uint DrawStyle { get; set; }
-        public Font ControlFont { get => Font; set => Font = value; }
 
         /// <summary>Sets (lEnable true or missing) or clears DrawText flags for the text.</summary>
         public __Usual SetDrawStyle(object style, object enable = null)
@@ -412,6 +443,8 @@ namespace VO
 
     public class SingleLineEdit : Edit
     {
+        public static implicit operator SingleLineEdit(__Usual u) => (SingleLineEdit)__Usual.ToObject(u);
+
         public SingleLineEdit() { }
         public SingleLineEdit(object owner, object id = null, object point = null, object dimension = null, object style = null)
             : base(owner, id, point, dimension, style) { }
@@ -430,6 +463,8 @@ namespace VO
 
     public class MultiLineEdit : Edit
     {
+        public static implicit operator MultiLineEdit(__Usual u) => (MultiLineEdit)__Usual.ToObject(u);
+
         public MultiLineEdit() { }
         public MultiLineEdit(object owner, object id = null, object point = null, object dimension = null, object style = null)
             : base(owner, id, point, dimension, style) { }
@@ -611,6 +646,8 @@ namespace VO
 
     public class ListBox : BaseListBox
     {
+        public static implicit operator ListBox(__Usual u) => (ListBox)__Usual.ToObject(u);
+
         public ListBox() { }
         public ListBox(object owner, object id = null, object point = null, object dimension = null, object style = null)
             : base(owner, id, point, dimension, style) { }
@@ -618,6 +655,8 @@ namespace VO
 
     public class ComboBox : ListBox
     {
+        public static implicit operator ComboBox(__Usual u) => (ComboBox)__Usual.ToObject(u);
+
         private string _editText;
 
         public ComboBox() { }
@@ -652,6 +691,8 @@ namespace VO
 
     public class ScrollBar : Control
     {
+        public static implicit operator ScrollBar(__Usual u) => (ScrollBar)__Usual.ToObject(u);
+
         public ScrollBar() { }
         public ScrollBar(object owner, object id = null, object point = null, object dimension = null, object style = null)
             : base(owner, id, point, dimension, style) { }
@@ -696,6 +737,8 @@ namespace VO
 
     public class ProgressBar : Control
     {
+        public static implicit operator ProgressBar(__Usual u) => (ProgressBar)__Usual.ToObject(u);
+
         public ProgressBar() { }
         public ProgressBar(object owner, object id = null, object point = null, object dimension = null, object style = null)
             : base(owner, id, point, dimension, style) { }
@@ -720,6 +763,8 @@ namespace VO
 
     public class DateTimePicker : TextControl
     {
+        public static implicit operator DateTimePicker(__Usual u) => (DateTimePicker)__Usual.ToObject(u);
+
         public DateTimePicker() { }
         public DateTimePicker(object owner, object id = null, object point = null, object dimension = null, object style = null)
             : base(owner, id, point, dimension, null, style) { }
@@ -748,6 +793,8 @@ namespace VO
 
     public class CustomControl : Control
     {
+        public static implicit operator CustomControl(__Usual u) => (CustomControl)__Usual.ToObject(u);
+
         public CustomControl() { }
         public CustomControl(object owner, object id = null, object point = null, object dimension = null, object style = null)
             : base(owner, id, point, dimension, style) { }
@@ -755,6 +802,8 @@ namespace VO
 
     public class StatusBar : Control
     {
+        public static implicit operator StatusBar(__Usual u) => (StatusBar)__Usual.ToObject(u);
+
         private readonly Dictionary<int, string> _items = new Dictionary<int, string>();
 
         public StatusBar() { }

@@ -71,6 +71,23 @@ namespace VOGUIClasses
 
         public static bool __DBCSEnabled() => false;
 
+        private static readonly System.Collections.Generic.Dictionary<IntPtr, WeakReference<object>> Handles = new System.Collections.Generic.Dictionary<IntPtr, WeakReference<object>>();
+
+        internal static void RegisterHandle(IntPtr handle, object owner)
+        {
+            lock (Handles)
+                Handles[handle] = new WeakReference<object>(owner);
+        }
+
+        /// <summary>The VO control (or window) that has the handle.</summary>
+        public static object __WCGetControlByHandle(object handle)
+        {
+            object h = handle is __Usual u ? __Usual.ToObject(u) : handle;
+            IntPtr p = h is IntPtr ip ? ip : h is __Ptr pp ? pp.Value : h == null ? IntPtr.Zero : (IntPtr)(long)new __Usual(h);
+            lock (Handles)
+                return Handles.TryGetValue(p, out WeakReference<object> w) && w.TryGetTarget(out object o) ? o : null;
+        }
+
         public static void __InitFunctionPointer()
         {
         }

@@ -132,6 +132,8 @@ namespace VO
 
     public class ListView : TextControl
     {
+        public static implicit operator ListView(__Usual u) => (ListView)__Usual.ToObject(u);
+
         private readonly List<ListViewColumn> _columns = new List<ListViewColumn>();
         private readonly List<ListViewItem> _items = new List<ListViewItem>();
 
@@ -474,6 +476,8 @@ namespace VO
     /// <summary>A tree of items named by symbol; AddItem(#Parent, oItem) hangs an item under another (#Root for top level).</summary>
     public class TreeView : TextControl
     {
+        public static implicit operator TreeView(__Usual u) => (TreeView)__Usual.ToObject(u);
+
         private readonly List<TreeViewItem> _roots = new List<TreeViewItem>();
         internal List<TreeViewItem> RootItems => _roots;
         private TreeViewItem _selected;
@@ -685,6 +689,8 @@ namespace VO
     /// <summary>Tab pages named by symbol, each with a caption and a page window.</summary>
     public class TabControl : TextControl
     {
+        public static implicit operator TabControl(__Usual u) => (TabControl)__Usual.ToObject(u);
+
         private readonly List<(__Symbol Name, string Caption, object Page, int Image)> _tabs = new List<(__Symbol, string, object, int)>();
         private int _selected = -1;
 

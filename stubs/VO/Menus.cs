@@ -178,6 +178,8 @@ namespace VO
 
     public class ToolBar : Control
     {
+        public static implicit operator ToolBar(__Usual u) => (ToolBar)__Usual.ToObject(u);
+
         private readonly List<(int ButtonID, int MenuID, bool Enabled, bool Pressed, string Text)> _buttons = new List<(int, int, bool, bool, string)>();
 
         public ToolBar() { }

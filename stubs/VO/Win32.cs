@@ -224,6 +224,27 @@ namespace VOWin32APILibrary
         public const int VK_F11 = 0x7A;
         public const int VK_F12 = 0x7B;
 
+        // open file dialog flags
+        public const uint OFN_READONLY = 0x1;
+        public const uint OFN_OVERWRITEPROMPT = 0x2;
+        public const uint OFN_HIDEREADONLY = 0x4;
+        public const uint OFN_SHOWHELP = 0x10;
+        public const uint OFN_ALLOWMULTISELECT = 0x200;
+        public const uint OFN_PATHMUSTEXIST = 0x800;
+        public const uint OFN_FILEMUSTEXIST = 0x1000;
+        public const uint OFN_EXPLORER = 0x80000;
+        public const uint OFN_ENABLESIZING = 0x800000;
+
+        // edit notifications
+        public const uint EN_SETFOCUS = 0x100;
+        public const uint EN_KILLFOCUS = 0x200;
+        public const uint EN_CHANGE = 0x300;
+        public const uint EN_UPDATE = 0x400;
+
+        public static uint MAKEWPARAM(ushort low, ushort high) => (uint)(low | (high << 16));
+        public static uint MAKEWPARAM(ushort low, uint high) => (uint)(low | (high << 16));
+        public static int MAKELPARAM(ushort low, ushort high) => low | (high << 16);
+
         // common controls messages
         private const uint TCM_FIRST = 0x1300;
         private const uint TCM_GETCURSEL = TCM_FIRST + 11;
@@ -269,6 +290,8 @@ namespace VOWin32APILibrary
         [DllImport(User32)] public static extern int GetScrollPos(__Ptr hWnd, int nBar);
         [DllImport(User32)] public static extern int SetScrollPos(__Ptr hWnd, int nBar, int nPos, bool bRedraw);
         [DllImport(User32)] public static extern int GetMenuItemCount(__Ptr hMenu);
+        [DllImport(User32, EntryPoint = "GetMenuStringA")] public static extern int GetMenuString(__Ptr hMenu, uint uIDItem, __Psz lpString, int cchMax, uint flags);
+        [DllImport(User32)] public static extern bool ScrollWindow(__Ptr hWnd, int xAmount, int yAmount, VO._winRECT* lpRect, VO._winRECT* lpClipRect);
         [DllImport(User32)] public static extern bool EnableMenuItem(__Ptr hMenu, uint uIDEnableItem, uint uEnable);
         [DllImport(User32)] public static extern bool DeleteMenu(__Ptr hMenu, uint uPosition, uint uFlags);
         [DllImport(User32)] public static extern bool RemoveMenu(__Ptr hMenu, uint uPosition, uint uFlags);

@@ -56,7 +56,13 @@ namespace VO
         public bool Destroyed { get; protected set; }
         public bool IsIconic() => false;
         public bool IsZoomed() => false;
-        public bool EnableDragDropClient { get; set; }
+        public bool DragDropClientEnabled { get; private set; }
+
+        public __Usual EnableDragDropClient(params __Usual[] args)
+        {
+            DragDropClientEnabled = args == null || args.Length == 0 || args[0].IsNil || (bool)args[0];
+            return __Usual._NIL;
+        }
         public bool EnableCloseBox { get; set; } = true;
         public int EventReturnValue { get; set; }
         public __Usual Dispatch_Result { get; set; }
@@ -80,7 +86,17 @@ namespace VO
         }
 
         /// <summary>The window's handle: a number unique to this window (no native window exists).</summary>
-        public __Ptr Handle(params __Usual[] args) => _handle;
+        public __Ptr Handle(params __Usual[] args)
+        {
+            if (!_registered)
+            {
+                VOGUIClasses.Functions.RegisterHandle(_handle, this);
+                _registered = true;
+            }
+            return _handle;
+        }
+
+        private bool _registered;
 
         public virtual __Usual Show(params __Usual[] args)
         {
@@ -228,6 +244,21 @@ namespace VO
                 Controls.Add(c);
         }
 
+        /// <summary>The value of the control named by the symbol (VO DataWindow FieldGet).</summary>
+        public __Usual FIELDGET(object name) => GetControl(name)?.Value ?? __Usual._NIL;
+
+        /// <summary>Sets the value of the control named by the symbol (VO DataWindow FieldPut).</summary>
+        public __Usual FIELDPUT(object name, __Usual value)
+        {
+            Control c = GetControl(name);
+            if (c != null)
+                c.Value = value;
+            return value;
+        }
+
+        public __Usual FieldGet(object name) => FIELDGET(name);
+        public __Usual FieldPut(object name, __Usual value) => FIELDPUT(name, value);
+
         public void SetPaneSize(object size, object pane)
         {
             _paneSizes[new __Symbol(ToText(pane) ?? "")] = new BoundingBox(new Point(0, 0), Arg(size) as Dimension ?? new Dimension(0, 0));
@@ -239,6 +270,8 @@ namespace VO
 
     public class AppWindow : Window
     {
+        public static implicit operator AppWindow(__Usual u) => (AppWindow)__Usual.ToObject(u);
+
         public AppWindow() { }
         public AppWindow(object owner, object managed = null, object impl = null) : base(owner) { }
 
@@ -279,12 +312,16 @@ namespace VO
 
     public class ChildAppWindow : AppWindow
     {
+        public static implicit operator ChildAppWindow(__Usual u) => (ChildAppWindow)__Usual.ToObject(u);
+
         public ChildAppWindow() { }
         public ChildAppWindow(object owner, object managed = null, object impl = null) : base(owner, managed, impl) { }
     }
 
     public class ShellWindow : AppWindow
     {
+        public static implicit operator ShellWindow(__Usual u) => (ShellWindow)__Usual.ToObject(u);
+
         public ShellWindow() { }
         public ShellWindow(object owner) : base(owner) { }
 
@@ -297,6 +334,8 @@ namespace VO
 
     public class DialogWindow : Window
     {
+        public static implicit operator DialogWindow(__Usual u) => (DialogWindow)__Usual.ToObject(u);
+
         public DialogWindow() { }
 
         /// <summary>VO DialogWindow(oOwner, xResourceID, lModal).</summary>
@@ -335,6 +374,8 @@ namespace VO
 
     public class DataWindow : ChildAppWindow
     {
+        public static implicit operator DataWindow(__Usual u) => (DataWindow)__Usual.ToObject(u);
+
         public DataWindow() { }
 
         /// <summary>VO DataWindow(oOwner, oSource, nResourceID, nDialogStyle).</summary>
@@ -369,6 +410,8 @@ namespace VO
     /// <summary>A window split into panes, each pane holding a client window.</summary>
     public class SplitWindow : ChildAppWindow
     {
+        public static implicit operator SplitWindow(__Usual u) => (SplitWindow)__Usual.ToObject(u);
+
         private readonly Dictionary<int, Window> _panes = new Dictionary<int, Window>();
         private readonly Dictionary<int, Dimension> _paneSizes = new Dictionary<int, Dimension>();
 

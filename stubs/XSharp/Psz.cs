@@ -27,6 +27,9 @@ namespace XSharp
         public bool IsEmpty => Address == IntPtr.Zero;
 
         public static implicit operator IntPtr(__Psz p) => p.Address;
+
+        /// <summary>A string handed where a PSZ is wanted is copied to unmanaged memory (kept, as VO's String2Psz).</summary>
+        public static implicit operator __Psz(string s) => new __Psz(s);
         public static implicit operator __Psz(IntPtr p) => new __Psz(p);
         public static unsafe implicit operator void*(__Psz p) => (void*)p.Address;
         public static unsafe implicit operator byte*(__Psz p) => (byte*)p.Address;

@@ -212,10 +212,6 @@ namespace XSharp
         public static bool operator !=(__Usual a, __Symbol b) => !ExactEquals(a, b);
         public static bool operator ==(__Symbol a, __Usual b) => ExactEquals(a, b);
         public static bool operator !=(__Symbol a, __Usual b) => !ExactEquals(a, b);
-        public static bool operator ==(__Usual a, __Float b) => ExactEquals(a, b);
-        public static bool operator !=(__Usual a, __Float b) => !ExactEquals(a, b);
-        public static bool operator ==(__Float a, __Usual b) => ExactEquals(a, b);
-        public static bool operator !=(__Float a, __Usual b) => !ExactEquals(a, b);
         public static bool operator ==(__Usual a, string b) => ExactEquals(a, b);
         public static bool operator !=(__Usual a, string b) => !ExactEquals(a, b);
         public static bool operator ==(string a, __Usual b) => ExactEquals(a, b);
@@ -440,5 +436,25 @@ namespace XSharp
                 default: return _value.ToString();
             }
         }
+    }
+}
+
+namespace XSharp
+{
+    /// <summary>The kinds of value a usual holds (as UsualType() returns them).</summary>
+    public enum __UsualType : byte
+    {
+        Void = 0,
+        Long = 1,
+        Date = 2,
+        Float = 3,
+        Array = 5,
+        Object = 6,
+        String = 7,
+        Logic = 8,
+        Codeblock = 9,
+        Symbol = 10,
+        Psz = 17,
+        Ptr = 18,
     }
 }

@@ -26,6 +26,9 @@ namespace XSharp.RT
         public const uint UsualTypePtr = 18;
         public const uint UsualTypePsz = 17;
 
+        /// <summary>The NIL value, as VO code names it.</summary>
+        public static readonly __Usual NIL = __Usual._NIL;
+
         // ---------- tests ----------
         public static bool Empty(__Usual u)
         {
@@ -579,5 +582,67 @@ namespace XSharp.RT
         }
 
         public static __Usual IIF(bool condition, __Usual a, __Usual b) => condition ? a : b;
+
+        // ---------- compiler helpers ----------
+        /// <summary>The X# compiler's string "=" (inexact unless SetExact is on).</summary>
+        public static bool __StringEquals(string a, string b) => RuntimeState.StringEquals(a, b);
+        public static bool __StringNotEquals(string a, string b) => !RuntimeState.StringEquals(a, b);
+        public static int __StringCompare(string a, string b) => RuntimeState.StringCompare(a, b);
+
+        // ---------- more VO functions ----------
+        public static __Array ArrayBuild() => new __Array();
+
+        public static uint Len(__Usual u)
+        {
+            switch (u.Value)
+            {
+                case null: return 0;
+                case string s: return (uint)s.Length;
+                case __Array a: return (uint)a.Length;
+                case __Symbol sym: return (uint)sym.ToString().Length;
+                default: throw new InvalidOperationException("Len of " + ValType(u));
+            }
+        }
+
+        /// <summary>A string of the given length (VO StringAlloc: filled with spaces here).</summary>
+        public static string StringAlloc(uint length) => new string(' ', (int)length);
+        public static string StringAlloc(string template) => new string(' ', template?.Length ?? 0);
+
+        public static string Pad(__Usual u, int length) => PadR(u, (uint)Math.Max(length, 0));
+        public static string Pad(__Usual u, int length, string fill) => PadR(u, (uint)Math.Max(length, 0), fill);
+
+        public static string CMonth(__Date d) => d.IsEmpty ? "" : d.ToDateTime().ToString("MMMM", CultureInfo.CurrentCulture);
+        public static string CDoW(__Date d) => d.IsEmpty ? "" : d.ToDateTime().ToString("dddd", CultureInfo.CurrentCulture);
+
+        /// <summary>Formats a value with a VO picture: "9" digit places, "," thousands separator, "." decimal point.</summary>
+        public static string Transform(__Usual value, string picture)
+        {
+            picture = picture ?? "";
+            if (value.IsNumeric)
+            {
+                int dot = picture.IndexOf('.');
+                int decimals = dot < 0 ? 0 : picture.Length - dot - 1;
+                bool thousands = picture.Contains(",");
+                string text = FormatNumber((double)value, decimals, thousands);
+                return picture.Length > 0 && !picture.StartsWith("@", StringComparison.Ordinal) ? text.PadLeft(picture.Length) : text;
+            }
+            if (value.IsDate) return DToC(value);
+            if (value.IsLogic) return (bool)value ? "T" : "F";
+            return AsString(value);
+        }
+
+        /// <summary>Creates the folder; 0 on success, else the error code.</summary>
+        public static int DirMake(string path)
+        {
+            try
+            {
+                System.IO.Directory.CreateDirectory(path);
+                return 0;
+            }
+            catch (Exception e)
+            {
+                return e.HResult & 0xFFFF;
+            }
+        }
     }
 }
