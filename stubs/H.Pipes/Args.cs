@@ -1,0 +1,45 @@
+// Stands in for the event arguments of H.Pipes (namespace H.Pipes.Args).
+using System;
+
+namespace H.Pipes.Args
+{
+    public class ConnectionEventArgs<T> : EventArgs
+    {
+        public ConnectionEventArgs(PipeConnection<T> connection)
+        {
+            Connection = connection;
+        }
+
+        public PipeConnection<T> Connection { get; }
+    }
+
+    public class ConnectionMessageEventArgs<T> : ConnectionEventArgs<T>
+    {
+        public ConnectionMessageEventArgs(PipeConnection<T> connection, T message) : base(connection)
+        {
+            Message = message;
+        }
+
+        public T Message { get; }
+    }
+
+    public class ConnectionExceptionEventArgs<T> : ConnectionEventArgs<T>
+    {
+        public ConnectionExceptionEventArgs(PipeConnection<T> connection, Exception exception) : base(connection)
+        {
+            Exception = exception;
+        }
+
+        public Exception Exception { get; }
+    }
+
+    public class ExceptionEventArgs : EventArgs
+    {
+        public ExceptionEventArgs(Exception exception)
+        {
+            Exception = exception;
+        }
+
+        public Exception Exception { get; }
+    }
+}
