@@ -61,7 +61,7 @@ namespace Ifc.Base.IfcClasses
                 refId = row.Field<System.Nullable<long>>("TheActor");
             if (refId.HasValue)
             {
-                this.refTheActor = new Ifc.Base.IfcClasses.Unknown(refId.Value);
+                this.refTheActor = new Unknown(refId.Value);
             }
             refId = default(System.Nullable<long>);
             if (cols.Contains("IsActingUpon"))

@@ -1,8 +1,3 @@
-using BaseClasses;
-using TypeExtensions;
-using IfcEnumClasses;
-using IfcSelectClasses;
-using IfcTypeClasses;
 
 namespace Ifc.Base.IfcClasses
 {

@@ -1,11 +1,6 @@
 using System;
 using System.Data;
 using System.Reflection;
-using BaseClasses;
-using TypeExtensions;
-using IfcEnumClasses;
-using IfcSelectClasses;
-using IfcTypeClasses;
 
 namespace Ifc.Base.IfcClasses
 {

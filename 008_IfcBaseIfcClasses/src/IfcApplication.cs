@@ -1,10 +1,5 @@
 using System;
 using System.Data;
-using BaseClasses;
-using TypeExtensions;
-using IfcEnumClasses;
-using IfcSelectClasses;
-using IfcTypeClasses;
 
 namespace Ifc.Base.IfcClasses
 {

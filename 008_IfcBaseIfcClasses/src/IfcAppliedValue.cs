@@ -2,11 +2,6 @@ using System;
 using System.Data;
 using System.Reflection;
 using System.ComponentModel;
-using BaseClasses;
-using TypeExtensions;
-using IfcEnumClasses;
-using IfcSelectClasses;
-using IfcTypeClasses;
 
 namespace Ifc.Base.IfcClasses
 {

@@ -4,7 +4,6 @@ using Microsoft.CSharp;
 using Microsoft.CSharp.RuntimeBinder;
 using System.Dynamic;
 using Ifc.Base; 
-using ifc_step;
 
 namespace Ifc.Base.IfcClasses
 {

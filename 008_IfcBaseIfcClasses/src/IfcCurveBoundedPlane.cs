@@ -12,7 +12,7 @@ namespace Ifc.Base.IfcClasses
 	{
 		private Ifc.Base.IfcClasses.IfcPlane refBasisSurface;
 		private Ifc.Base.Unknown refOuterBoundary;
-		private Ifc.Base.ObjectStore.Aggregate<IfcCurve> aggInnerBoundaries;
+		private Aggregate<IfcCurve> aggInnerBoundaries;
 
 		public IfcPlane BasisSurface
 		{
@@ -30,10 +30,10 @@ namespace Ifc.Base.IfcClasses
 			set { long OwningInstanceId = ObjectStore.SetInstanceAttribute(this, "OuterBoundary", value); refOuterBoundary = new Ifc.Base.Unknown(OwningInstanceId); }
 		}
 
-		public Ifc.Base.ObjectStore.Aggregate<IfcCurve> InnerBoundaries
+		public Aggregate<IfcCurve> InnerBoundaries
 		{
 			//when accessing the property ensure that the instance is loaded
-			get { EnsureLoaded(); if (aggInnerBoundaries == null) return null; return ObjectStore.Get<Ifc.Base.ObjectStore.Aggregate<Ifc.Base.IfcClasses.IfcCurve>>(aggInnerBoundaries); }
+			get { EnsureLoaded(); if (aggInnerBoundaries == null) return null; return ObjectStore.Get<Aggregate<Ifc.Base.IfcClasses.IfcCurve>>(aggInnerBoundaries); }
 			//when setting the property make sure to overwrite the underlaying store
 			set { ObjectStore.SetAggregateAttribute(this, "InnerBoundaries", value); aggInnerBoundaries = value; }
 		}
@@ -57,7 +57,7 @@ namespace Ifc.Base.IfcClasses
 			if(columns.Contains("InnerBoundaries")) aggregationId = row.Field<long?>("InnerBoundaries");
 			// Aggregates are fetched by id in the same way as references, with the same false
 			// argument.
-			if (aggregationId.HasValue) aggInnerBoundaries = ObjectStore.Get<Ifc.Base.ObjectStore.Aggregate<Ifc.Base.IfcClasses.IfcCurve>>(aggregationId.Value, false);
+			if (aggregationId.HasValue) aggInnerBoundaries = ObjectStore.Get<Aggregate<Ifc.Base.IfcClasses.IfcCurve>>(aggregationId.Value, false);
 		}
 
 	}

@@ -11,7 +11,7 @@ namespace Ifc.Base.IfcClasses
 	public class IfcCurveBoundedSurface : Ifc.Base.IfcClasses.IfcBoundedSurface
 	{
 		private Unknown refBasisSurface;
-		private Ifc.Base.ObjectStore.Aggregate<Ifc.Base.IfcClasses.IfcBoundaryCurve> aggBoundaries;
+		private Aggregate<Ifc.Base.IfcClasses.IfcBoundaryCurve> aggBoundaries;
 
 
 		public IfcBoolean ImplicitOuter
@@ -29,10 +29,10 @@ namespace Ifc.Base.IfcClasses
 			set { long OwningInstanceId = ObjectStore.SetInstanceAttribute(this, "BasisSurface", value); refBasisSurface = new Unknown(OwningInstanceId); }
 		}
 
-		public Ifc.Base.ObjectStore.Aggregate<Ifc.Base.IfcClasses.IfcBoundaryCurve> Boundaries
+		public Aggregate<Ifc.Base.IfcClasses.IfcBoundaryCurve> Boundaries
 		{
 			//when accessing the property ensure that the instance is loaded
-			get { EnsureLoaded(); if (aggBoundaries == null) return null; return ObjectStore.Get<Ifc.Base.ObjectStore.Aggregate<Ifc.Base.IfcClasses.IfcBoundaryCurve>>(aggBoundaries); }
+			get { EnsureLoaded(); if (aggBoundaries == null) return null; return ObjectStore.Get<Aggregate<Ifc.Base.IfcClasses.IfcBoundaryCurve>>(aggBoundaries); }
 			//when setting the property make sure to overwrite the underlaying store
 			set { ObjectStore.SetAggregateAttribute(this, "Boundaries", value); aggBoundaries = value; }
 		}
@@ -52,7 +52,7 @@ namespace Ifc.Base.IfcClasses
 			if(columns.Contains("Boundaries")) aggregationId = row.Field<long?>("Boundaries");
 			// A missing or null Boundaries column leaves the aggregate null, so the property then
 			// returns null.
-			if (aggregationId.HasValue) aggBoundaries = ObjectStore.Get<Ifc.Base.ObjectStore.Aggregate<Ifc.Base.IfcClasses.IfcBoundaryCurve>>(aggregationId.Value, false);
+			if (aggregationId.HasValue) aggBoundaries = ObjectStore.Get<Aggregate<Ifc.Base.IfcClasses.IfcBoundaryCurve>>(aggregationId.Value, false);
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace Ifc.Base.IfcClasses
 	/// </summary>
 	public class IfcCurveStyleFont : Ifc.Base.IfcClasses.IfcPresentationItem, Ifc.Base.IfcClasses.IfcCurveStyleFontSelect, ISelectClass, IInstance
 	{
-		private Ifc.Base.ObjectStore.Aggregate<Ifc.Base.IfcClasses.IfcCurveStyleFontPattern> aggPatternList;
+		private Aggregate<Ifc.Base.IfcClasses.IfcCurveStyleFontPattern> aggPatternList;
 
 		public IfcLabel Name
 		{
@@ -17,10 +17,10 @@ namespace Ifc.Base.IfcClasses
 			set { SetAttribute("Name", (string)value); }
 		}
 
-		public Ifc.Base.ObjectStore.Aggregate<IfcCurveStyleFontPattern> PatternList
+		public Aggregate<IfcCurveStyleFontPattern> PatternList
 		{
 			//when accessing the property ensure that the instance is loaded
-			get { EnsureLoaded(); if (aggPatternList == null) return null; return ObjectStore.Get<Ifc.Base.ObjectStore.Aggregate<Ifc.Base.IfcClasses.IfcCurveStyleFontPattern>>(aggPatternList); }
+			get { EnsureLoaded(); if (aggPatternList == null) return null; return ObjectStore.Get<Aggregate<Ifc.Base.IfcClasses.IfcCurveStyleFontPattern>>(aggPatternList); }
 			//when setting the property make sure to overwrite the underlaying store
 			set { ObjectStore.SetAggregateAttribute(this, "PatternList", value); aggPatternList = value; }
 		}
@@ -34,7 +34,7 @@ namespace Ifc.Base.IfcClasses
 			// No PatternList column or a null cell leaves the list null, so readers see null
 			// rather than an empty list.
 			if(columns.Contains("PatternList")) aggregationId = row.Field<long?>("PatternList");
-			if (aggregationId.HasValue) aggPatternList = ObjectStore.Get<Ifc.Base.ObjectStore.Aggregate<Ifc.Base.IfcClasses.IfcCurveStyleFontPattern>>(aggregationId.Value, false);
+			if (aggregationId.HasValue) aggPatternList = ObjectStore.Get<Aggregate<Ifc.Base.IfcClasses.IfcCurveStyleFontPattern>>(aggregationId.Value, false);
 		}
 
 	}

@@ -11,7 +11,7 @@ namespace Ifc.Base.IfcClasses
 	/// </summary>
 	public class IfcDerivedUnit : Ifc.Base.Instance, Ifc.Base.IfcClasses.IfcUnit, ISelectClass, IInstance
 	{
-		private Ifc.Base.ObjectStore.Aggregate<IfcDerivedUnitElement> aggElements;
+		private Aggregate<IfcDerivedUnitElement> aggElements;
 
 		public IfcDerivedUnitEnum UnitType
 		{
@@ -40,10 +40,10 @@ namespace Ifc.Base.IfcClasses
 			set { SetAttribute("Name", (string)value); }
 		}
 
-		public Ifc.Base.ObjectStore.Aggregate<IfcDerivedUnitElement> Elements
+		public Aggregate<IfcDerivedUnitElement> Elements
 		{
 			//when accessing the property ensure that the instance is loaded
-			get { EnsureLoaded(); if (aggElements == null) return null; return ObjectStore.Get<Ifc.Base.ObjectStore.Aggregate<Ifc.Base.IfcClasses.IfcDerivedUnitElement>>(aggElements); }
+			get { EnsureLoaded(); if (aggElements == null) return null; return ObjectStore.Get<Aggregate<Ifc.Base.IfcClasses.IfcDerivedUnitElement>>(aggElements); }
 			//when setting the property make sure to overwrite the underlaying store
 			set { ObjectStore.SetAggregateAttribute(this, "Elements", value); aggElements = value; }
 		}
@@ -56,7 +56,7 @@ namespace Ifc.Base.IfcClasses
 			aggregationId = null;
 			// An absent column or null cell leaves Elements null.
 			if(columns.Contains("Elements")) aggregationId = row.Field<long?>("Elements");
-			if (aggregationId.HasValue) aggElements = ObjectStore.Get<Ifc.Base.ObjectStore.Aggregate<Ifc.Base.IfcClasses.IfcDerivedUnitElement>>(aggregationId.Value, false);
+			if (aggregationId.HasValue) aggElements = ObjectStore.Get<Aggregate<Ifc.Base.IfcClasses.IfcDerivedUnitElement>>(aggregationId.Value, false);
 		}
 
 	}

@@ -10,12 +10,12 @@ namespace Ifc.Base.IfcClasses
 	/// </summary>
 	public class IfcDirection : Ifc.Base.IfcClasses.IfcGeometricRepresentationItem, Ifc.Base.IfcClasses.IfcGridPlacementDirectionSelect, ISelectClass, IInstance, Ifc.Base.IfcClasses.IfcVectorOrDirection
 	{
-		private Ifc.Base.ObjectStore.Aggregate<IfcReal> aggDirectionRatios;
+		private Aggregate<IfcReal> aggDirectionRatios;
 
-		public Ifc.Base.ObjectStore.Aggregate<IfcReal> DirectionRatios
+		public Aggregate<IfcReal> DirectionRatios
 		{
 			//when accessing the property ensure that the instance is loaded
-			get { EnsureLoaded(); if (aggDirectionRatios == null) return null; return ObjectStore.Get<Ifc.Base.ObjectStore.Aggregate<Ifc.Base.IfcClasses.IfcReal>>(aggDirectionRatios); }
+			get { EnsureLoaded(); if (aggDirectionRatios == null) return null; return ObjectStore.Get<Aggregate<Ifc.Base.IfcClasses.IfcReal>>(aggDirectionRatios); }
 			//when setting the property make sure to overwrite the underlaying store
 			set { ObjectStore.SetAggregateAttribute(this, "DirectionRatios", value); aggDirectionRatios = value; }
 		}
@@ -29,7 +29,7 @@ namespace Ifc.Base.IfcClasses
 			// A missing column leaves the ratios null, so consumers must handle a direction with
 			// no ratios.
 			if(columns.Contains("DirectionRatios")) aggregationId = row.Field<long?>("DirectionRatios");
-			if (aggregationId.HasValue) aggDirectionRatios = ObjectStore.Get<Ifc.Base.ObjectStore.Aggregate<Ifc.Base.IfcClasses.IfcReal>>(aggregationId.Value, false);
+			if (aggregationId.HasValue) aggDirectionRatios = ObjectStore.Get<Aggregate<Ifc.Base.IfcClasses.IfcReal>>(aggregationId.Value, false);
 		}
 
 	}

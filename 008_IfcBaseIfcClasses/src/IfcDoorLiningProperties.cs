@@ -1,5 +1,4 @@
 namespace Ifc.Base.IfcClasses {
-    using Ifc.Base.IfcTypes;
     using System;
     using System.Data;
     
@@ -137,12 +136,12 @@ namespace Ifc.Base.IfcClasses {
                 }
                 // The cached field is passed back through the object store rather than returned
                 // directly, so callers get whatever instance the store currently holds for it.
-                return Ifc.Base.ObjectStore.Get<IfcShapeAspect>(this.refShapeAspectStyle);
+                return ObjectStore.Get<IfcShapeAspect>(this.refShapeAspectStyle);
             }
             set {
                 // The store is updated before the field, so the cached reference only changes once
                 // the store call has returned without throwing.
-                Ifc.Base.ObjectStore.SetInstanceAttribute(this, "ShapeAspectStyle", value);
+                ObjectStore.SetInstanceAttribute(this, "ShapeAspectStyle", value);
                 this.refShapeAspectStyle = value;
             }
         }
@@ -161,7 +160,7 @@ namespace Ifc.Base.IfcClasses {
             }
             if (value.HasValue) {
                 // A null cell leaves any earlier reference in place rather than clearing it.
-                this.refShapeAspectStyle = Ifc.Base.ObjectStore.Get<IfcShapeAspect>(value.Value, false, null);
+                this.refShapeAspectStyle = ObjectStore.Get<IfcShapeAspect>(value.Value, false, null);
             }
         }
     }

@@ -1,5 +1,4 @@
 namespace Ifc.Base.IfcClasses {
-    using Ifc.Base.IfcTypes;
     using System;
     using System.Data;
     
@@ -83,10 +82,10 @@ namespace Ifc.Base.IfcClasses {
                 if ((this.refShapeAspectStyle == null)) {
                     return null;
                 }
-                return Ifc.Base.ObjectStore.Get<IfcShapeAspect>(this.refShapeAspectStyle);
+                return ObjectStore.Get<IfcShapeAspect>(this.refShapeAspectStyle);
             }
             set {
-                Ifc.Base.ObjectStore.SetInstanceAttribute(this, "ShapeAspectStyle", value);
+                ObjectStore.SetInstanceAttribute(this, "ShapeAspectStyle", value);
                 // The field is only assigned after the store accepts the value.
                 this.refShapeAspectStyle = value;
             }
@@ -101,7 +100,7 @@ namespace Ifc.Base.IfcClasses {
                 value = row.Field<long?>("ShapeAspectStyle");
             }
             if (value.HasValue) {
-                this.refShapeAspectStyle = Ifc.Base.ObjectStore.Get<IfcShapeAspect>(value.Value, false, null);
+                this.refShapeAspectStyle = ObjectStore.Get<IfcShapeAspect>(value.Value, false, null);
             }
         }
     }

@@ -1,6 +1,5 @@
 namespace Ifc.Base.IfcClasses
 {
-    using Ifc.Base.IfcTypes;
     using System;
     using Ifc.Base;
     

@@ -1,6 +1,5 @@
 namespace Ifc.Base.IfcClasses
 {
-    using Ifc.Base.IfcTypes;
     using System;
     using Ifc.Base;
     using System.Data;
@@ -29,13 +28,13 @@ namespace Ifc.Base.IfcClasses
                 }
                 // Resolves by id on every read, so the result follows whatever the store holds for
                 // that id.
-                return Ifc.Base.ObjectStore.Get<IfcVertex>(refEdgeStart);
+                return ObjectStore.Get<IfcVertex>(refEdgeStart);
             }
             set
             {
                 // The store returns the id it records for the value, and only that id is kept
                 // locally.
-                long stepId = Ifc.Base.ObjectStore.SetInstanceAttribute(this, "EdgeStart", value);
+                long stepId = ObjectStore.SetInstanceAttribute(this, "EdgeStart", value);
                 this.refEdgeStart = new Unknown(stepId);
             }
         }
@@ -48,11 +47,11 @@ namespace Ifc.Base.IfcClasses
                 {
                     return null;
                 }
-                return Ifc.Base.ObjectStore.Get<IfcVertex>(refEdgeEnd);
+                return ObjectStore.Get<IfcVertex>(refEdgeEnd);
             }
             set
             {
-                long stepId = Ifc.Base.ObjectStore.SetInstanceAttribute(this, "EdgeEnd", value);
+                long stepId = ObjectStore.SetInstanceAttribute(this, "EdgeEnd", value);
                 this.refEdgeEnd = new Unknown(stepId);
             }
         }

@@ -1,6 +1,5 @@
 namespace Ifc.Base.IfcClasses
 {
-    using Ifc.Base.IfcTypes;
     using System;
     using Ifc.Base;
     using System.Data;
@@ -36,13 +35,13 @@ namespace Ifc.Base.IfcClasses
                 {
                     return null;
                 }
-                return Ifc.Base.ObjectStore.Get<IfcCurve>(refEdgeGeometry);
+                return ObjectStore.Get<IfcCurve>(refEdgeGeometry);
             }
             set
             {
                 // Only the id returned by the store is kept, and the curve is resolved from it on
                 // read.
-                long stepId = Ifc.Base.ObjectStore.SetInstanceAttribute(this, "EdgeGeometry", value);
+                long stepId = ObjectStore.SetInstanceAttribute(this, "EdgeGeometry", value);
                 this.refEdgeGeometry = new Unknown(stepId);
             }
         }

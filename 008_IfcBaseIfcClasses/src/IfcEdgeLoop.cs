@@ -1,6 +1,5 @@
 namespace Ifc.Base.IfcClasses
 {
-    using Ifc.Base.IfcTypes;
     using System;
     using Ifc.Base;
     using System.Data;
@@ -26,13 +25,13 @@ namespace Ifc.Base.IfcClasses
                 }
                 // The aggregate is fetched back through the store, so callers get the store's
                 // current instance.
-                return Ifc.Base.ObjectStore.Get<Aggregate<IfcOrientedEdge>>(aggEdgeList);
+                return ObjectStore.Get<Aggregate<IfcOrientedEdge>>(aggEdgeList);
             }
             set
             {
                 // The store is updated before the field, so the field only changes once that call
                 // returns.
-                Ifc.Base.ObjectStore.SetAggregateAttribute(this, "EdgeList", value);
+                ObjectStore.SetAggregateAttribute(this, "EdgeList", value);
                 this.aggEdgeList = value;
             }
         }
@@ -49,7 +48,7 @@ namespace Ifc.Base.IfcClasses
             }
             if (value.HasValue)
             {
-                this.aggEdgeList = Ifc.Base.ObjectStore.Get<Aggregate<IfcOrientedEdge>>(value.Value, false, null);
+                this.aggEdgeList = ObjectStore.Get<Aggregate<IfcOrientedEdge>>(value.Value, false, null);
             }
         }
     }

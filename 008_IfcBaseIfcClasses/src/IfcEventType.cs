@@ -2,7 +2,6 @@ namespace Ifc.Base.IfcClasses
 {
     using System;
     using System.Linq;
-    using Ifc.Base.IfcMeasureResource;
 
     /// <summary>
     /// Entity IfcEventType

@@ -3,7 +3,6 @@ namespace Ifc.Base.IfcClasses
     using System;
     using System.Linq;
     using System.Data;
-    using Ifc.Base.IfcMeasureResource;
 
     /// <summary>
     /// Entity IfcExtrudedAreaSolid

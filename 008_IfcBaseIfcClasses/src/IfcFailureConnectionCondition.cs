@@ -1,7 +1,6 @@
 namespace Ifc.Base.IfcClasses
 {
     using System;
-    using Ifc.Base.IfcMeasureResource;
 
     /// <summary>
     /// Entity IfcFailureConnectionCondition

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using IfcDoc;
 using Ifc.Base;
 
 namespace Ifc.Base.IfcClasses

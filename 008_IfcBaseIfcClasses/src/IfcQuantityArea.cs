@@ -1,4 +1,3 @@
-using IfcDoc;
 using Ifc.Base;
 
 namespace Ifc.Base.IfcClasses

@@ -1,5 +1,4 @@
 using System;
-using IfcDoc;
 using Ifc.Base;
 
 namespace Ifc.Base.IfcClasses

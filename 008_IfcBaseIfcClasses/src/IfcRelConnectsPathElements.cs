@@ -62,7 +62,7 @@ public class IfcRelConnectsPathElements : IfcRelConnectsElements
     /// <summary>
     /// Null means no priority list was loaded or set; an empty aggregate is a different state.
     /// </summary>
-    public Ifc.Base.IfcClasses.Aggregate<IfcInteger> RelatingPriorities
+    public Aggregate<IfcInteger> RelatingPriorities
     {
         get
         {
@@ -71,7 +71,7 @@ public class IfcRelConnectsPathElements : IfcRelConnectsElements
             {
                 return null;
             }
-            return ObjectStore.Get<Ifc.Base.IfcClasses.Aggregate<IfcInteger>>(aggRelatingPriorities);
+            return ObjectStore.Get<Aggregate<IfcInteger>>(aggRelatingPriorities);
         }
         set 
         {
@@ -82,7 +82,7 @@ public class IfcRelConnectsPathElements : IfcRelConnectsElements
         }
     }
 
-    public Ifc.Base.IfcClasses.Aggregate<IfcInteger> RelatedPriorities
+    public Aggregate<IfcInteger> RelatedPriorities
     {
         get
         {
@@ -91,7 +91,7 @@ public class IfcRelConnectsPathElements : IfcRelConnectsElements
             {
                 return null;
             }
-            return ObjectStore.Get<Ifc.Base.IfcClasses.Aggregate<IfcInteger>>(aggRelatedPriorities);
+            return ObjectStore.Get<Aggregate<IfcInteger>>(aggRelatedPriorities);
         }
         set 
         {

@@ -24,7 +24,7 @@ public class IfcRelConnectsWithRealizingElements : IfcRelConnectsElements
         }
     }
 
-    public Ifc.Base.IfcClasses.Aggregate<IfcElement> RealizingElements
+    public Aggregate<IfcElement> RealizingElements
     {
         get
         {
@@ -33,7 +33,7 @@ public class IfcRelConnectsWithRealizingElements : IfcRelConnectsElements
             {
                 return null;
             }
-            return ObjectStore.Get<Ifc.Base.IfcClasses.Aggregate<IfcElement>>(aggRealizingElements);
+            return ObjectStore.Get<Aggregate<IfcElement>>(aggRealizingElements);
         }
         set 
         {

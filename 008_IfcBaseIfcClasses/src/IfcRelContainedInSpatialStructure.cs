@@ -16,7 +16,7 @@ public class IfcRelContainedInSpatialStructure : IfcRelConnects
     /// <summary>
     /// Returns null when no list was loaded or set, even though one is required.
     /// </summary>
-    public Ifc.Base.IfcClasses.Aggregate<IfcProduct> RelatedElements
+    public Aggregate<IfcProduct> RelatedElements
     {
         get
         {
@@ -25,7 +25,7 @@ public class IfcRelContainedInSpatialStructure : IfcRelConnects
             {
                 return null;
             }
-            return ObjectStore.Get<Ifc.Base.IfcClasses.Aggregate<IfcProduct>>(aggRelatedElements);
+            return ObjectStore.Get<Aggregate<IfcProduct>>(aggRelatedElements);
         }
         set 
         {

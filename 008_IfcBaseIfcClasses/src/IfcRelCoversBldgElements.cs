@@ -32,7 +32,7 @@ public class IfcRelCoversBldgElements : IfcRelConnects
         }
     }
 
-    public Ifc.Base.IfcClasses.Aggregate<IfcCovering> RelatedCoverings
+    public Aggregate<IfcCovering> RelatedCoverings
     {
         get
         {
@@ -41,7 +41,7 @@ public class IfcRelCoversBldgElements : IfcRelConnects
             {
                 return null;
             }
-            return ObjectStore.Get<Ifc.Base.IfcClasses.Aggregate<IfcCovering>>(aggRelatedCoverings);
+            return ObjectStore.Get<Aggregate<IfcCovering>>(aggRelatedCoverings);
         }
         set 
         {

@@ -31,7 +31,7 @@ public class IfcRelDeclares : IfcRelationship
         }
     }
 
-    public Ifc.Base.IfcClasses.Aggregate<IfcDefinitionSelect> RelatedDefinitions
+    public Aggregate<IfcDefinitionSelect> RelatedDefinitions
     {
         get
         {
@@ -40,7 +40,7 @@ public class IfcRelDeclares : IfcRelationship
             {
                 return null;
             }
-            return ObjectStore.Get<Ifc.Base.IfcClasses.Aggregate<IfcDefinitionSelect>>(aggRelatedDefinitions);
+            return ObjectStore.Get<Aggregate<IfcDefinitionSelect>>(aggRelatedDefinitions);
         }
         set 
         {

@@ -13,7 +13,7 @@ public class IfcRelDefinesByObject : IfcRelDefines
     // [1:1] [IfcObject]
     private Unknown refRelatingObject;
 
-    public Ifc.Base.IfcClasses.Aggregate<IfcObject> RelatedObjects
+    public Aggregate<IfcObject> RelatedObjects
     {
         get
         {
@@ -22,7 +22,7 @@ public class IfcRelDefinesByObject : IfcRelDefines
             {
                 return null;
             }
-            return ObjectStore.Get<Ifc.Base.IfcClasses.Aggregate<IfcObject>>(aggRelatedObjects);
+            return ObjectStore.Get<Aggregate<IfcObject>>(aggRelatedObjects);
         }
         set 
         {

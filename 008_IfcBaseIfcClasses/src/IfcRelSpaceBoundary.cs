@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using Ifc.Base.Enums;
 
 namespace Ifc.Base.IfcClasses
 {

@@ -1,5 +1,4 @@
 using Ifc.Base;
-using Ifc.Base.Enums;
 
 namespace Ifc.Base.IfcClasses
 {

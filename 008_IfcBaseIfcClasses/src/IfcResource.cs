@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using Ifc.Base;
-using Ifc.Base.Enums;
 
 namespace Ifc.Base.IfcClasses
 {

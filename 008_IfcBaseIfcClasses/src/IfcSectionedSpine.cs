@@ -4,7 +4,6 @@ namespace Ifc.Base.IfcClasses
 	using System.Data;
 	using System.Runtime.Serialization;
 	using System.Xml.Serialization;
-	using Ifc.Base.ClassExtensions;
 
 	/// <summary>
 	/// IfcSectionedSpine

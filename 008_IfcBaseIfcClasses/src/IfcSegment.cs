@@ -5,7 +5,6 @@ namespace Ifc.Base.IfcClasses
 	using System.Runtime.Serialization;
 	using System.Reflection;
 	using System.Xml.Serialization;
-	using Ifc.Base.ClassExtensions;
 
 	/// <summary>
 	/// IfcSegment

@@ -3,7 +3,6 @@ namespace Ifc.Base.IfcClasses
 	using System;
 	using System.Runtime.Serialization;
 	using System.Xml.Serialization;
-	using Ifc.Base.ClassExtensions;
 
 	/// <summary>
 	/// IfcSeventhOrderPolynomialSpiral

@@ -3,7 +3,6 @@ namespace Ifc.Base.IfcClasses
 	using System;
 	using System.Data;
 	using System.Xml.Serialization;
-	using Ifc.Base.ClassExtensions;
 
 	/// <summary>
 	/// IfcShapeModel  ABSTRACT SUPERTYPE OF (IfcShapeRepresentation )

@@ -4,7 +4,6 @@ namespace Ifc.Base.IfcClasses
 	using System.Runtime.Serialization;
 	using System.Reflection;
 	using System.Xml.Serialization;
-	using Ifc.Base.ClassExtensions;
 
 	/// <summary>
 	/// IfcSignalType

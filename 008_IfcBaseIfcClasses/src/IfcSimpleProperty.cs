@@ -1,7 +1,6 @@
 namespace Ifc.Base.IfcClasses
 {
 	using System.Xml.Serialization;
-	using Ifc.Base.ClassExtensions;
 
 	/// <summary>
 	/// IfcSimpleProperty

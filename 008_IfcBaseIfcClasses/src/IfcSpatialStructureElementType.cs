@@ -1,4 +1,3 @@
-using Ifc.Base.Utilities;
 using System.Data.Common;
 
 namespace Ifc.Base.IfcClasses {

@@ -1,4 +1,3 @@
-using Ifc.Base.Utilities;
 using System;
 using System.Data.Common;
 using System.Reflection;

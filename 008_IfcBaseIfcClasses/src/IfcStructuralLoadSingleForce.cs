@@ -2,7 +2,6 @@ namespace Ifc.Base.IfcClasses
 {
     using System;
     using Ifc.Base;
-    using Ifc.Base.TypeHelpers;
     /*
         IfcStructuralLoadSingleForce exposes the following attributes:
         ForceX				- 	System.Nullable<IfcForceMeasure>

@@ -2,7 +2,6 @@ namespace Ifc.Base.IfcClasses
 {
     using System;
     using Ifc.Base;
-    using Ifc.Base.TypeHelpers;
     /*
         IfcStructuralLoadSingleForceWarping exposes the following attributes:
         WarpingMoment		- 	System.Nullable<IfcWarpingMomentMeasure>

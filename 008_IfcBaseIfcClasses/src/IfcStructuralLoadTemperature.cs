@@ -2,7 +2,6 @@ namespace Ifc.Base.IfcClasses
 {
     using System;
     using Ifc.Base;
-    using Ifc.Base.TypeHelpers;
     /*
         IfcStructuralLoadTemperature exposes the following attributes:
         DeltaTConstant		- 	System.Nullable<IfcThermodynamicTemperatureMeasure>

@@ -3,7 +3,6 @@ namespace Ifc.Base.IfcClasses
     using System;
     using System.Data;
     using Ifc.Base;
-    using Ifc.Base.TypeHelpers;
     /*
         IfcStructuralPointConnection exposes the following attributes:
         ConditionCoordinateSystem 	- 	IfcAxis2Placement3D

@@ -3,7 +3,6 @@ namespace Ifc.Base.IfcClasses
     using System;
     using System.Data;
     using Ifc.Base;
-    using Ifc.Base.TypeHelpers;
     /*
         IfcStructuralResultGroup exposes the following attributes:
         TheoryType		 - 	IfcAnalysisTheoryTypeEnum (System.Int32)

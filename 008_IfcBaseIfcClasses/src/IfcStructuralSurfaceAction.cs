@@ -2,7 +2,6 @@ namespace Ifc.Base.IfcClasses
 {
     using System;
     using Ifc.Base;
-    using Ifc.Base.TypeHelpers;
     /*
         IfcStructuralSurfaceAction exposes the following attributes:
         ProjectedOrTrue	 - 	IfcProjectedOrTrueLengthEnum (System.Nullable<System.Int32>)

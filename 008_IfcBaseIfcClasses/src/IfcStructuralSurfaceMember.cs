@@ -2,7 +2,6 @@ namespace Ifc.Base.IfcClasses
 {
     using System;
     using Ifc.Base;
-    using Ifc.Base.TypeHelpers;
     /*
         IfcStructuralSurfaceMember exposes the following attributes:
         PredefinedType	  - 	IfcStructuralSurfaceMemberTypeEnum (System.Int32)

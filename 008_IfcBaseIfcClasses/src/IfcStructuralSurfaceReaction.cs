@@ -2,7 +2,6 @@ namespace Ifc.Base.IfcClasses
 {
     using System;
     using Ifc.Base;
-    using Ifc.Base.TypeHelpers;
     /*
         IfcStructuralSurfaceReaction exposes the following attributes:
         PredefinedType	  - 	IfcStructuralSurfaceActivityTypeEnum (System.Int32)

@@ -1,7 +1,6 @@
 namespace Ifc.Base.IfcClasses
 {
     using Ifc.Base;
-    using Ifc.Base.TypeHelpers;
     public abstract partial class IfcStyleModel: IfcRepresentation
     {
     }

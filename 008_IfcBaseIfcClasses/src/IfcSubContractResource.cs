@@ -2,7 +2,6 @@ namespace Ifc.Base.IfcClasses
 {
     using System;
     using Ifc.Base;
-    using Ifc.Base.TypeHelpers;
     /*
         IfcSubContractResource exposes the following attributes:
         PredefinedType	  - 	IfcSubContractResourceTypeEnum (System.Nullable<System.Int32>)

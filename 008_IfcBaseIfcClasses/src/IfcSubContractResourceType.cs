@@ -2,7 +2,6 @@ namespace Ifc.Base.IfcClasses
 {
     using System;
     using Ifc.Base;
-    using Ifc.Base.TypeHelpers;
     /*
         IfcSubContractResourceType exposes the following attributes:
         PredefinedType	  - 	IfcSubContractResourceTypeEnum (System.Int32)

@@ -3,7 +3,6 @@ namespace Ifc.Base.IfcClasses
     using System;
     using System.Data;
     using Ifc.Base;
-    using Ifc.Base.TypeHelpers;
     /*
         IfcSurfaceOfLinearExtrusion exposes the following attributes:
         Depth			   - 	System.Nullable<IfcLengthMeasure>

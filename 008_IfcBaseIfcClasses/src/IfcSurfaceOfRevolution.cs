@@ -3,7 +3,6 @@ namespace Ifc.Base.IfcClasses
     using System;
     using System.Data;
     using Ifc.Base;
-    using Ifc.Base.TypeHelpers;
     /*
         IfcSurfaceOfRevolution exposes the following attributes:
         AxisPosition		- 	IfcAxis1Placement

@@ -3,7 +3,6 @@ namespace Ifc.Base.IfcClasses
     using System;
     using System.Data;
     using Ifc.Base;
-    using Ifc.Base.TypeHelpers;
     /*
         IfcSurfaceReinforcementArea exposes the following attributes:
         ShearReinforcement 	- 	System.Nullable<IfcRatioMeasure>

@@ -1,9 +1,5 @@
 using System.Linq;
 using System;
-using Ifc.Instances.ResourceClasses.ExternalReferenceResource;
-using Ifc.Interfaces;
-using Ifc.Instances;
-using Ifc.SelectClasses;
 using Ifc.Base;
 using System.Data;
 
@@ -82,7 +78,7 @@ namespace Ifc.Base.IfcClasses
 			// The store is updated before the field, so the field only changes once
 			// SetInstanceAttribute has returned.
 			set {
-					ObjectStore.SetInstanceAttribute(this, "Placement", value);
+					ObjectStore.SetInstanceAttribute(this, "Placement", (Instance)value);
 					this.refPlacement = value;
 			}
 		}

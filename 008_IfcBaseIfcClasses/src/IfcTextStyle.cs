@@ -1,9 +1,5 @@
 using System.Linq;
 using System;
-using Ifc.Instances.ResourceClasses.ExternalReferenceResource;
-using Ifc.Interfaces;
-using Ifc.Instances;
-using Ifc.SelectClasses;
 using Ifc.Base;
 using System.Data;
 
@@ -103,7 +99,7 @@ namespace Ifc.Base.IfcClasses
 			}
 
 			set {
-					ObjectStore.SetInstanceAttribute(this, "TextFontStyle", value);
+					ObjectStore.SetInstanceAttribute(this, "TextFontStyle", (Instance)value);
 					this.refTextFontStyle = value;
 			}
 		}

@@ -1,9 +1,5 @@
 using System.Linq;
 using System;
-using Ifc.Instances.ResourceClasses.ExternalReferenceResource;
-using Ifc.Interfaces;
-using Ifc.Instances;
-using Ifc.SelectClasses;
 using Ifc.Base;
 using System.Data;
 
@@ -41,7 +37,7 @@ namespace Ifc.Base.IfcClasses
 			// The store is written first, then the field, so the field matches what was sent to
 			// the store.
 			set {
-					ObjectStore.SetInstanceAttribute(this, "Colour", value);
+					ObjectStore.SetInstanceAttribute(this, "Colour", (Instance)value);
 					this.refColour = value;
 			}
 		}
@@ -61,7 +57,7 @@ namespace Ifc.Base.IfcClasses
 			}
 
 			set {
-					ObjectStore.SetInstanceAttribute(this, "BackgroundColour", value);
+					ObjectStore.SetInstanceAttribute(this, "BackgroundColour", (Instance)value);
 					this.refBackgroundColour = value;
 			}
 		}

@@ -1,9 +1,5 @@
 using System.Linq;
 using System;
-using Ifc.Instances.ResourceClasses.ExternalReferenceResource;
-using Ifc.Interfaces;
-using Ifc.Instances;
-using Ifc.SelectClasses;
 using Ifc.Base;
 using System.Data;
 

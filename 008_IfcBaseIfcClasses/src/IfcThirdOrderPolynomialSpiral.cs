@@ -1,8 +1,4 @@
 using System;
-using Ifc.Instances.ResourceClasses.ExternalReferenceResource;
-using Ifc.Interfaces;
-using Ifc.Instances;
-using Ifc.SelectClasses;
 using Ifc.Base;
 
 namespace Ifc.Base.IfcClasses

@@ -1,7 +1,3 @@
-using Ifc.Instances.ResourceClasses.ExternalReferenceResource;
-using Ifc.Interfaces;
-using Ifc.Instances;
-using Ifc.SelectClasses;
 using Ifc.Base;
 
 namespace Ifc.Base.IfcClasses

@@ -1,10 +1,6 @@
 using System.Linq;
 using System;
-using Ifc.Instances.ResourceClasses.ExternalReferenceResource;
-using Ifc.Interfaces;
-using Ifc.Instances;
 using System.Collections.Generic;
-using Ifc.SelectClasses;
 using Ifc.Base;
 using System.Data;
 

@@ -21,6 +21,19 @@ namespace Ifc.Base
         TInstanceType Get<TInstanceType>(long instanceId, bool load, DataRow row)
             where TInstanceType : IInstance, new();
 
+        /// <summary>
+        /// Returns the instance bound to the id, typed as TInstanceType, without loading it: its
+        /// attributes are read when first used.
+        /// </summary>
+        TInstanceType Get<TInstanceType>(long instanceId)
+            where TInstanceType : IInstance, new();
+
+        /// <summary>
+        /// Same as Get(instanceId, load, null).
+        /// </summary>
+        TInstanceType Get<TInstanceType>(long instanceId, bool load)
+            where TInstanceType : IInstance, new();
+
         IInstance Get(long instanceId, string type, bool load, DataRow row);
         IInstance Get(long instanceId);
 

@@ -227,7 +227,7 @@ namespace Ifc.Base
         /// <param name="condition">The condition.</param>
         /// <param name="limit">The limit.</param>
         /// <returns>The <see cref="IList"/>.</returns>
-        public IList<TInstanceType> GetAllWithSubtypes<TInstanceType>(IProgress<(int current, int total)> progress, string type = null, string attributes = null, string condition = null, int limit = 0)
+        public IList<TInstanceType> GetAllWithSubtypes<TInstanceType>(IProgress<(int, int)> progress, string type = null, string attributes = null, string condition = null, int limit = 0)
             where TInstanceType : IInstance
         {
             if (this.IsClosed)
@@ -390,6 +390,19 @@ namespace Ifc.Base
             where TInstanceType : IInstance, new()
         {
             return this.Get<TInstanceType>(instance.InstanceId, true, null);
+        }
+
+        /// <summary>Returns the instance bound to the id without loading it.</summary>
+        public TInstanceType Get<TInstanceType>(long instanceId)
+            where TInstanceType : IInstance, new()
+        {
+            return this.Get<TInstanceType>(instanceId, false, null);
+        }
+
+        public TInstanceType Get<TInstanceType>(long instanceId, bool load)
+            where TInstanceType : IInstance, new()
+        {
+            return this.Get<TInstanceType>(instanceId, load, null);
         }
 
         /// <summary>The get.</summary>

@@ -1,0 +1,10 @@
+namespace Ifc.Base.IfcClasses
+{
+    /// <summary>
+    /// Electric generator kinds. Names must match stored text exactly.
+    /// </summary>
+    public enum IfcElectricGeneratorTypeEnum
+    {
+        CHP, ENGINEGENERATOR, STANDALONE, USERDEFINED, NOTDEFINED
+    }
+}

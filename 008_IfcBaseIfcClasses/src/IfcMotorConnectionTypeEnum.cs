@@ -1,0 +1,10 @@
+namespace Ifc.Base.IfcClasses
+{
+    /// <summary>
+    /// Motor connection kinds. Names must match stored text exactly.
+    /// </summary>
+    public enum IfcMotorConnectionTypeEnum
+    {
+        BELTDRIVE, COUPLING, DIRECTDRIVE, USERDEFINED, NOTDEFINED
+    }
+}

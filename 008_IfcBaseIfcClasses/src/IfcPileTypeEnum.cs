@@ -1,0 +1,10 @@
+namespace Ifc.Base.IfcClasses
+{
+    /// <summary>
+    /// Pile kinds. Names must match stored text exactly.
+    /// </summary>
+    public enum IfcPileTypeEnum
+    {
+        BORED, COHESION, DRIVEN, FRICTION, JETGROUTING, SUPPORT, USERDEFINED, NOTDEFINED
+    }
+}

@@ -1,0 +1,10 @@
+namespace Ifc.Base.IfcClasses
+{
+    /// <summary>
+    /// IFC 4.3 values. Names must match stored text exactly.
+    /// </summary>
+    public enum IfcReinforcingBarRoleEnum
+    {
+        ANCHORING, EDGE, LIGATURE, MAIN, PUNCHING, RING, SHEAR, STUD, USERDEFINED, NOTDEFINED
+    }
+}

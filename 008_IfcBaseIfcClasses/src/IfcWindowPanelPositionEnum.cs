@@ -1,0 +1,10 @@
+namespace Ifc.Base.IfcClasses
+{
+    /// <summary>
+    /// IFC 4.3 values. Names must match stored text exactly.
+    /// </summary>
+    public enum IfcWindowPanelPositionEnum
+    {
+        BOTTOM, LEFT, MIDDLE, RIGHT, TOP, NOTDEFINED
+    }
+}
