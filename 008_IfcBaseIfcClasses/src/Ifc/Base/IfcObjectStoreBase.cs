@@ -523,10 +523,15 @@ namespace Ifc.Base
                 key =>
                 {
                     var row = cmd.GetInstance(key);
-                    // If the row is null, the Field call throws before the null check below.
+                    // An id the model does not hold gives null.
+                    if (row == null)
+                    {
+                        return null;
+                    }
+
                     var newInstance = this.NewObject(key, row.Field<string>("Type"));
 
-                    if (row != null && newInstance != null)
+                    if (newInstance != null)
                     {
                         newInstance.Load(row);
                     }
