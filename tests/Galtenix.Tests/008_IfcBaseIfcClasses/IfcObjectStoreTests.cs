@@ -66,6 +66,15 @@ public class IfcObjectStoreTests
     }
 
     [Fact]
+    public void ASubtypeQueryReadsTheSubclassesOwnAttributesToo()
+    {
+        var elements = NewStore().GetAllWithSubtypes<IfcElement>();
+
+        Assert.Equal(new[] { "Wall A", "Door B", "Wall C" }, elements.Select(e => (string)e.Name));
+        Assert.Equal(IfcWallTypeEnum.SOLIDWALL, ((IfcWall)elements[0]).PredefinedType);
+    }
+
+    [Fact]
     public void FindsAnObjectByGlobalIdAsTheViewerSelectionDoes()
     {
         var found = NewStore().GetAllWithSubtypes<IfcObjectDefinition>("IfcProduct", null, $"GlobalId='{WallGuid}'").Single();

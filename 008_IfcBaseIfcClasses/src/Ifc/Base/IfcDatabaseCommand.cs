@@ -43,11 +43,13 @@ namespace Ifc.Base
 
         /// <summary>
         /// attributes and condition are SQL fragments (a column list and a WHERE condition); empty
-        /// attributes select every column. Rows come in instance id order.
+        /// attributes select every column, for subtypes their own columns too. Rows come in
+        /// instance id order.
         /// </summary>
         public DataTable SelectInstances(string instanceClass, string attributes, string condition, bool includeSubTypes, int limit = 0)
         {
-            var sql = "SELECT " + (string.IsNullOrWhiteSpace(attributes) ? "*" : "instanceid, type, " + attributes)
+            var allColumns = string.IsNullOrWhiteSpace(attributes);
+            var sql = "SELECT " + (!allColumns ? "instanceid, type, " + attributes : includeSubTypes ? "instanceid, type" : "*")
                 + " FROM " + (includeSubTypes ? string.Empty : "ONLY ") + TableName(instanceClass)
                 + (string.IsNullOrWhiteSpace(condition) ? string.Empty : " WHERE " + condition)
                 + " ORDER BY instanceid"
@@ -56,7 +58,13 @@ namespace Ifc.Base
             using (var command = new NpgsqlCommand(sql, connection))
             {
                 command.Parameters.AddWithValue("limit", limit);
-                return Fill(command);
+                var table = Fill(command);
+                if (!allColumns || !includeSubTypes)
+                {
+                    return table;
+                }
+
+                return FullRows(connection, table.Rows.Cast<DataRow>().Select(r => ((long?)r.Field<long>("instanceid"), r.Field<string>("type"))).ToList());
             }
         }
 
@@ -119,45 +127,54 @@ namespace Ifc.Base
                     }
                 }
 
-                var rowsById = new Dictionary<long, DataRow>();
-                var result = new DataTable();
-                foreach (var group in members.Where(m => m.type != null).GroupBy(m => m.type))
-                {
-                    using (var command = new NpgsqlCommand("SELECT * FROM ONLY " + TableName(group.Key) + " WHERE instanceid = ANY(@ids)", connection))
-                    {
-                        command.Parameters.AddWithValue("ids", group.Select(m => m.memberId.Value).Distinct().ToArray());
-                        var table = Fill(command);
-                        foreach (DataColumn column in table.Columns)
-                        {
-                            if (!result.Columns.Contains(column.ColumnName))
-                            {
-                                result.Columns.Add(column.ColumnName, column.DataType);
-                            }
-                        }
-
-                        foreach (DataRow row in table.Rows)
-                        {
-                            rowsById[row.Field<long>("instanceid")] = row;
-                        }
-                    }
-                }
-
-                foreach (var member in members)
-                {
-                    if (member.memberId.HasValue && rowsById.TryGetValue(member.memberId.Value, out var source))
-                    {
-                        var row = result.NewRow();
-                        foreach (DataColumn column in source.Table.Columns)
-                        {
-                            row[column.ColumnName] = source[column];
-                        }
-
-                        result.Rows.Add(row);
-                    }
-                }
-
-                return result;
+                return FullRows(connection, members);
             }
+        }
+
+        /// <summary>
+        /// The full rows of the given instances in the given order, each read from the table of its
+        /// own class. A column that classes hold with different types is of type object.
+        /// </summary>
+        private static DataTable FullRows(NpgsqlConnection connection, List<(long? memberId, string type)> members)
+        {
+            var rowsById = new Dictionary<long, DataRow>();
+            var tables = new List<DataTable>();
+            foreach (var group in members.Where(m => m.memberId.HasValue && m.type != null).GroupBy(m => m.type))
+            {
+                using (var command = new NpgsqlCommand("SELECT * FROM ONLY " + TableName(group.Key) + " WHERE instanceid = ANY(@ids)", connection))
+                {
+                    command.Parameters.AddWithValue("ids", group.Select(m => m.memberId.Value).Distinct().ToArray());
+                    var table = Fill(command);
+                    tables.Add(table);
+                    foreach (DataRow row in table.Rows)
+                    {
+                        rowsById[row.Field<long>("instanceid")] = row;
+                    }
+                }
+            }
+
+            var result = new DataTable();
+            foreach (var column in tables.SelectMany(t => t.Columns.Cast<DataColumn>()).GroupBy(c => c.ColumnName))
+            {
+                var types = column.Select(c => c.DataType).Distinct().ToList();
+                result.Columns.Add(column.Key, types.Count == 1 ? types[0] : typeof(object));
+            }
+
+            foreach (var member in members)
+            {
+                if (member.memberId.HasValue && rowsById.TryGetValue(member.memberId.Value, out var source))
+                {
+                    var row = result.NewRow();
+                    foreach (DataColumn column in source.Table.Columns)
+                    {
+                        row[column.ColumnName] = source[column];
+                    }
+
+                    result.Rows.Add(row);
+                }
+            }
+
+            return result;
         }
 
         /// <summary>Adds a row for a new instance of the entity class and returns its id.</summary>
