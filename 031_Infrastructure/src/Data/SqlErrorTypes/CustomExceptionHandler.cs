@@ -3,7 +3,7 @@ using Languages;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.NetNextShims;
+using static System.NetNextShims;
 
 
 namespace Infrastructure.Data.SqlErrorTypes

@@ -2,7 +2,7 @@ using Languages;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.NetNextShims;
+using static System.NetNextShims;
 using System.Text.RegularExpressions;
 
 namespace Infrastructure.Data.SqlErrorTypes

@@ -1,6 +1,6 @@
 using JetBrains.Annotations;
 using Languages;
-using System.NetNextShims;
+using static System.NetNextShims;
 
 
 namespace Infrastructure.Data.SqlErrorTypes

@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Infrastructure.Extensions
+{
+    /// <summary>
+    /// Small helpers over sequences and lists used throughout the program.
+    /// </summary>
+    public static class EnumerableExtensions
+    {
+        /// <summary>
+        /// Returns the sequence as a list: a list is returned as it is, anything else is copied.
+        /// </summary>
+        public static List<T> AsList<T>(this IEnumerable<T> source)
+        {
+            if (source == null)
+                return new List<T>();
+
+            return source as List<T> ?? source.ToList();
+        }
+
+        /// <summary>
+        /// Always a new list, so the caller may change it without touching the source.
+        /// </summary>
+        public static List<T> CopyList<T>(this IEnumerable<T> source)
+        {
+            return source == null ? new List<T>() : new List<T>(source);
+        }
+
+        public static bool IsNullOrEmpty<T>(this IEnumerable<T> source)
+        {
+            return source == null || !source.Any();
+        }
+
+        public static bool HasSingle<T>(this IEnumerable<T> source)
+        {
+            if (source == null)
+                return false;
+
+            using var enumerator = source.GetEnumerator();
+            return enumerator.MoveNext() && !enumerator.MoveNext();
+        }
+
+        public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
+        {
+            foreach (var item in source)
+                action(item);
+        }
+
+        public static IEnumerable<T> IgnoreNulls<T>(this IEnumerable<T> source)
+        {
+            return source.Where(item => item != null);
+        }
+
+        /// <summary>
+        /// Distinct by a key; a null source gives an empty sequence.
+        /// </summary>
+        public static IEnumerable<T> DistinctByOrEmpty<T, TKey>(this IEnumerable<T> source, Func<T, TKey> keySelector)
+        {
+            return source == null ? Enumerable.Empty<T>() : source.DistinctBy(keySelector);
+        }
+
+        /// <summary>
+        /// Adds the item unless the collection already holds it. Returns whether it was added.
+        /// </summary>
+        public static bool AddUnique<T>(this ICollection<T> collection, T item)
+        {
+            if (collection.Contains(item))
+                return false;
+
+            collection.Add(item);
+            return true;
+        }
+
+        public static void AddRangeUnique<T>(this ICollection<T> collection, IEnumerable<T> items)
+        {
+            foreach (var item in items)
+                collection.AddUnique(item);
+        }
+    }
+}

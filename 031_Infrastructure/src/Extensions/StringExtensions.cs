@@ -1,0 +1,73 @@
+using System;
+using System.Globalization;
+
+namespace Infrastructure.Extensions
+{
+    /// <summary>
+    /// String helpers written as extension calls.
+    /// </summary>
+    public static class StringExtensions
+    {
+        public static bool IsNullOrEmpty(this string value) => string.IsNullOrEmpty(value);
+
+        public static bool IsNullOrWhiteSpace(this string value) => string.IsNullOrWhiteSpace(value);
+
+        public static string FormatWith(this string format, params object[] args)
+        {
+            return string.Format(CultureInfo.CurrentCulture, format, args);
+        }
+
+        public static string ConcatWith(this string value, string other) => string.Concat(value, other);
+
+        /// <summary>
+        /// Cuts the text to at most maxLength characters; when cut, the suffix takes the last
+        /// characters of that length. A maxLength below the suffix length keeps only the suffix.
+        /// </summary>
+        public static string Truncate(this string value, int maxLength, string suffix = "")
+        {
+            if (value == null)
+                return null;
+
+            suffix ??= string.Empty;
+            if (value.Length <= Math.Max(0, maxLength))
+                return value;
+
+            var keep = Math.Max(0, maxLength - suffix.Length);
+            return value.Substring(0, keep) + suffix;
+        }
+
+        /// <summary>Ordinal comparison, for identifiers and keys.</summary>
+        public static bool TechnicalEquals(this string value, string other)
+        {
+            return string.Equals(value, other, StringComparison.Ordinal);
+        }
+
+        /// <summary>Comparison under the current culture, for texts shown to the user.</summary>
+        public static bool CultureEquals(this string value, string other)
+        {
+            return string.Equals(value, other, StringComparison.CurrentCulture);
+        }
+
+        /// <summary>
+        /// A fixed text as a label format: nothing in it is formatted or translated.
+        /// </summary>
+        public static FormattableString NonTranslated(this string value)
+        {
+            return FormattableStringFactory.Create("{0}", value ?? string.Empty);
+        }
+
+        /// <summary>
+        /// The text as a label format, or an empty format for null.
+        /// </summary>
+        public static FormattableString ToFormattableOrEmpty(this string value)
+        {
+            return FormattableStringFactory.Create("{0}", value ?? string.Empty);
+        }
+
+        private static class FormattableStringFactory
+        {
+            public static FormattableString Create(string format, params object[] arguments)
+                => System.Runtime.CompilerServices.FormattableStringFactory.Create(format, arguments);
+        }
+    }
+}
