@@ -13,7 +13,7 @@ using Domain.DynGui;
 using VO;
 using Galtenix.Features.FieldFunctionEditorV2;
 using Galtenix.ApplicationComponents.Panes.FieldFunctionEditorV2;
-using Language;
+using Languages;
 using Galtenix.ApplicationComponents.Panes;
 using Galtenix.Application.View;
 using Galtenix.Application.Presenter;

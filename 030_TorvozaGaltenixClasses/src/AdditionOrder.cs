@@ -4,7 +4,7 @@ namespace Torvoza.Galtenix.Classes
 	using XSharp;
 	using XSharp.RT;
 	using Torvoza.Galtenix.Classes;
-	using Torvoza.Galtenix.Languages;
+	using Languages;
 	using Torvoza.Galtenix.Library;
 	using static Library_XSharp.Functions;
 	using static XSharp.RT.Functions;

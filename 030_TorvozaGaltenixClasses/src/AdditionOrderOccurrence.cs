@@ -2,7 +2,7 @@ namespace Torvoza.Galtenix.Classes
 {
 	using XSharp;
 	using XSharp.RT;
-	using Torvoza.Galtenix.Languages;
+	using Languages;
 	using Torvoza.Galtenix.Library;
 	using Domain;
 

@@ -1,6 +1,6 @@
 using System;
 using XSharp;
-using Torvoza.Galtenix.Languages;
+using Languages;
 
 namespace Torvoza.Galtenix.Classes
 {

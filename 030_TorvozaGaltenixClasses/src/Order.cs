@@ -2,7 +2,7 @@ using Torvoza.Galtenix.Library;
 using System;
 using System.Linq;
 using Microsoft.Win32;
-using Torvoza.Galtenix.Languages;
+using Languages;
 using XSharp;
 using static XSharp.Functions;
 using static XSharp.RT.Functions;

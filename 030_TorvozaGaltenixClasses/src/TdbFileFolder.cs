@@ -3,7 +3,7 @@
 using XSharp;
 using static XSharp.RT.Functions;
 using static Library_XSharp.Functions;
-using Torvoza.Galtenix.Languages;
+using Languages;
 using Torvoza.Galtenix.Library;
 #endregion
 

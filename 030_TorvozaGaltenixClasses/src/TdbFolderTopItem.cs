@@ -1,7 +1,7 @@
 #pragma warning disable 1591
 #region DEFINES
 using XSharp;
-using Torvoza.Galtenix.Languages;
+using Languages;
 #endregion
 
 namespace Torvoza.Galtenix.Classes

@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 using XSharp;
-using Torvoza.Galtenix.Languages;
+using Languages;
 using RT = XSharp.RT.Functions;
 using Core = XSharp.Core.Functions;
 using Lib = Library_XSharp.Functions;

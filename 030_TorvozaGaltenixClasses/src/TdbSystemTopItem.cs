@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 using XSharp;
-using Torvoza.Galtenix.Languages;
+using Languages;
 
 namespace Torvoza.Galtenix.Classes
 {

@@ -5,7 +5,7 @@ namespace Torvoza.Galtenix.Classes
     using global::System;
     using XSharp;
     using Torvoza.Galtenix.Library;
-    using Torvoza.Galtenix.Languages;
+    using Languages;
     using static XSharp.RT.Functions;
     using static XSharp.Core.Functions;
     using static Library_XSharp.Functions;

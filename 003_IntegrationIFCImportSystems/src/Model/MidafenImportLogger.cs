@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Domain;
-using Integration.IFCImport.Languages;
+using Languages;
 
 namespace Integration.IFCImport.Systems.Model
 {

@@ -9,7 +9,7 @@ using Integration.IFCImport.Systems.ClassificationSuggestions;
 using Integration.IFCImport.Systems.ImportConfiguration;
 using Integration.IFCImport.Systems.ViewModel;
 using Infrastructure.Extensions;
-using Integration.IFCImport.Languages;
+using Languages;
 using Integration.IFCImport.Systems.DialogService;
 
 namespace Integration.IFCImport.Systems.Model

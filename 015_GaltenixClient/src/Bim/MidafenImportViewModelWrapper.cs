@@ -12,7 +12,7 @@ using Integration.IFCImport.Systems.ImportConfiguration.Domain;
 using Integration.IFCImport.Systems.Model;
 using Integration.IFCImport.Systems.ViewModel;
 using Domain;
-using Galtenix.Client.Languages;
+using Languages;
 using Frontend.Infrastructure;
 using Frontend.Infrastructure.Commands;
 using Frontend.Infrastructure.Notification;

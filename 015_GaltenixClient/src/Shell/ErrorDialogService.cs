@@ -1,5 +1,5 @@
 using System.ComponentModel;
-using Galtenix.Client.Languages;
+using Languages;
 using Frontend.WPF.Dialogs;
 using Frontend.WPF.Services;
 using Ookii.Dialogs.Wpf;

@@ -108,21 +108,21 @@ namespace Library_XSharp
                         __Usual uFlag = aReplaceFlags[(int)nParam - 1];
                         if (XSharp.RT.Functions.IsLogic(uFlag) && uFlag == (__Usual)true)
                         {
-                            // StrTran replaces only the nParam-th "?", so the flag's position has
-                            // to match the marker's position.
-                            cQuery = XSharp.RT.Functions.StrTran(cQuery, "?", "NULL", nParam, 1);
+                            // Replaces only the nParam-th marker, so the flag's position has to
+                            // match the marker's position.
+                            cQuery = ReplaceMarker(cQuery, nParam, "NULL");
                             lReplaced = true;
                         }
                         if (XSharp.RT.Functions.IsNumeric(uFlag))
                         {
                             if (uFlag == (__Usual)1)
                             {
-                                cQuery = XSharp.RT.Functions.StrTran(cQuery, "?", "NULL", nParam, 1);
+                                cQuery = ReplaceMarker(cQuery, nParam, "NULL");
                                 lReplaced = true;
                             }
                             if (uFlag == (__Usual)99)
                             {
-                                cQuery = XSharp.RT.Functions.StrTran(cQuery, "?", "DEFAULT", nParam, 1);
+                                cQuery = ReplaceMarker(cQuery, nParam, "DEFAULT");
                                 lReplaced = true;
                             }
                         }
@@ -148,7 +148,7 @@ namespace Library_XSharp
             int nPos;
             // Each marker found is the leftmost one left, so markers are numbered in text order.
             // The trailing space keeps the name apart from the next character.
-            while ((nPos = cQuery.IndexOf("?")) > 0)
+            while ((nPos = FindMarker(cQuery, 1U)) >= 0)
             {
                 cQuery = cQuery.Remove(nPos, 1);
                 cQuery = cQuery.Insert(nPos, ":" + nParam.ToString() + " ");
@@ -182,6 +182,37 @@ namespace Library_XSharp
             }
 
             return new TransformedQuery { Query = cQuery, ParamDictionary = paramDictionary };
+        }
+
+
+
+        /// <summary>
+        /// The position of the nth "?" marker (1-based), skipping text in single quotes; -1 when
+        /// there is none.
+        /// </summary>
+        private static int FindMarker(string cQuery, uint n)
+        {
+            bool lQuoted = false;
+            for (int i = 0; i < cQuery.Length; i++)
+            {
+                if (cQuery[i] == '\'')
+                {
+                    lQuoted = !lQuoted;
+                }
+                else if (!lQuoted && cQuery[i] == '?' && --n == 0)
+                {
+                    return i;
+                }
+            }
+            return -1;
+        }
+
+
+
+        private static string ReplaceMarker(string cQuery, uint n, string cReplacement)
+        {
+            int nPos = FindMarker(cQuery, n);
+            return nPos < 0 ? cQuery : cQuery.Remove(nPos, 1).Insert(nPos, cReplacement);
         }
     }
 }

@@ -1,5 +1,5 @@
 using System.Windows;
-using Language;
+using Languages;
 using Frontend.Integration;
 using Frontend.WPF;
 using AdviceEventArgs = Frontend.Integration.AdviceEventArgs;

@@ -1,7 +1,7 @@
 using XSharp;
 using VO;
 using Torvoza.Galtenix.Classes;
-using Torvoza.Galtenix.Languages;
+using Languages;
 using static XSharp.RT.Functions;
 using static Library_XSharp.Functions;
 namespace Library

@@ -1,6 +1,6 @@
 using System;
 using Infrastructure.Exceptions;
-using Torvoza.Galtenix.Languages;
+using Languages;
 
 namespace Torvoza.Galtenix.Library
 {

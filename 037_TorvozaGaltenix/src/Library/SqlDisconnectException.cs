@@ -1,7 +1,7 @@
 using System;
 using Frontend.Infrastructure;
 using Infrastructure.Exceptions;
-using Torvoza.Galtenix.Languages;
+using Languages;
 
 namespace Torvoza.Galtenix.Library
 {

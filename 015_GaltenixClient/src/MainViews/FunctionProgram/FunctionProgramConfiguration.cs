@@ -5,7 +5,7 @@ using Desktop.Common.Perspective;
 using Domain;
 using Galtenix.Client.MainViews.Configuration;
 using Frontend.Infrastructure.Preferences;
-using Localization = Galtenix.Client.Languages.Language;
+using Localization = Languages.Language;
 
 namespace Galtenix.Client.MainViews.FunctionProgram;
 

@@ -2,7 +2,7 @@ using System;
 using XSharp;
 using VO;
 using Torvoza.Galtenix.Classes;
-using Torvoza.Galtenix.Languages;
+using Languages;
 using static XSharp.RT.Functions;
 using static Library_XSharp.Functions;
 

@@ -5,7 +5,6 @@ using XSharp.Internal;
 using static XSharp.Internal.TypeFactory;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Constants;
-using Torvoza.Galtenix.Language;
 using VO;
 using Languages;
 

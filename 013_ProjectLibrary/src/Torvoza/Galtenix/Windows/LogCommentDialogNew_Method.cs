@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Forms;
 using Torvoza.Galtenix.Classes;
-using Torvoza.Galtenix.Languages;
+using Languages;
 using static Torvoza.Galtenix.MainWindows.h;
 using Mouse = Torvoza.Galtenix.MainWindows.Mouse;
 using StringExtensions = Torvoza.Galtenix.Classes.StringExtensions;
