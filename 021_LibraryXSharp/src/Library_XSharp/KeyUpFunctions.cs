@@ -4,7 +4,7 @@ using static XSharp.RT.Functions;
 
 namespace Library_XSharp
 {
-    internal static class KeyUpFunctions
+    internal static class DialogFunctions
     {
         private const int K_ENTER = 13;
 
