@@ -1,3 +1,6 @@
+using Frontend.Infrastructure.Notification;
+using Frontend.Infrastructure.Notification.Messenger;
+
 namespace Frontend.Infrastructure.DI
 {
     /// <summary>
@@ -8,6 +11,7 @@ namespace Frontend.Infrastructure.DI
         public override void Load()
         {
             Bind(typeof(IInjectionFactory<>)).To(typeof(InjectionFactory<>));
+            Bind<IMessenger>().ToConstant(GlobalMessenger.Instance);
         }
     }
 }

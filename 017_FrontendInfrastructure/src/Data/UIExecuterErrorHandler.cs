@@ -18,7 +18,7 @@ public sealed class UIExecuterErrorHandler : ISqlExecuterErrorHandler
     public UIExecuterErrorHandler(Func<ISqlExceptionHandler> getExceptionHandler)
     {
         this.getExceptionHandler = getExceptionHandler;
-        this.messenger = Messenger.GlobalMessenger;
+        this.messenger = Messenger.GlobalMessenger.Instance;
     }
 
     public SqlQueryErrorHandling Mode => SqlQueryErrorHandling.UI;
