@@ -9,9 +9,12 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Frontend.Infrastructure;
 using Frontend.Infrastructure.Commands;
+using Frontend.WPF.ViewModel;
 using Frontend.WPF.ViewModels;
 
 namespace Frontend.WPF.Dialogs;
+
+using ViewModel = Frontend.WPF.ViewModels.ViewModel;
 
 /// <summary>
 /// Opens views as dialogs, either modal or non-modal, and wraps a UserControl in a DialogWindow

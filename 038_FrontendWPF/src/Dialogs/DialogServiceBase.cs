@@ -6,6 +6,8 @@ using Microsoft.Win32;
 
 namespace Frontend.WPF.Dialogs;
 
+using ViewModel = Frontend.WPF.ViewModels.ViewModel;
+
 /// <summary>
 /// Base dialog service. Register, Unregister and the generic ShowDialog throw unless overridden.
 /// </summary>
@@ -20,7 +22,7 @@ public class DialogServiceBase : IDialogService
         DependencyProperty.RegisterAttached("IsRegisteredView", typeof(bool), typeof(DialogService),
             new UIPropertyMetadata(IsRegisteredViewPropertyChanged));
 
-    public static IDialogService CommonDialogService;
+    public static IDialogService CommonDialogService = new DialogService();
 
     public static bool GetIsRegisteredView(FrameworkElement target)
     {

@@ -4,6 +4,8 @@ using Frontend.WPF.ViewModels;
 
 namespace Frontend.WPF.Dialogs
 {
+    using ViewModel = Frontend.WPF.ViewModels.ViewModel;
+
     /// <summary>
     /// Mockable entry point for showing dialogs. A width or height of 0 means that size follows the
     /// content.

@@ -4,6 +4,7 @@ using System.Windows;
 using Frontend.Infrastructure;
 using Frontend.Infrastructure.DI;
 using Frontend.WPF.ViewModel;
+using Container = Frontend.Infrastructure.DI.Container;
 namespace Frontend.WPF.View
 {
     public static class ViewExtension

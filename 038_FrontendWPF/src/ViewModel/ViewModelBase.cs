@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Threading;
 using System.Threading.Tasks;
+using Frontend.WPF.View;
 
 namespace Frontend.WPF.ViewModel;
 
@@ -33,4 +34,33 @@ public interface INeedManualRefreshViewModel
     /// Raised when the view must be refreshed by hand.
     /// </summary>
     event EventHandler? ViewUpdated;
+}
+/// <summary>
+/// A view model that can ask its window to close (RequestCloseAction, wired by ViewExtension).
+/// </summary>
+public abstract class ViewModelBase : ViewModels.ViewModel
+{
+    public Action RequestCloseAction { get; set; }
+
+    public override void Close()
+    {
+        base.Close();
+        if (IsClosing)
+            RequestCloseAction?.Invoke();
+    }
+}
+
+/// <summary>
+/// A view model that owns its view and is the view's DataContext.
+/// </summary>
+public abstract class ViewModelBase<TView> : ViewModelBase, IViewModelBase<TView> where TView : IView
+{
+    protected ViewModelBase(TView view)
+    {
+        View = view;
+        if (view != null)
+            view.DataContext = this;
+    }
+
+    public TView View { get; }
 }

@@ -1,0 +1,23 @@
+using System;
+using System.Windows;
+using System.Windows.Interop;
+
+namespace Frontend.WPF.Dialogs
+{
+    /// <summary>
+    /// The window the dialogs are shown in. IsModal tells whether it was opened with ShowDialog;
+    /// CheckIsModalFunc lets the opener say so instead.
+    /// </summary>
+    public class DialogWindow : Window
+    {
+        public DialogWindow()
+        {
+            ShowInTaskbar = false;
+            WindowStartupLocation = WindowStartupLocation.CenterOwner;
+        }
+
+        public Func<bool> CheckIsModalFunc { get; set; }
+
+        public bool IsModal => CheckIsModalFunc?.Invoke() ?? ComponentDispatcher.IsThreadModal;
+    }
+}

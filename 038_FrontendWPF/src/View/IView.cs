@@ -1,0 +1,10 @@
+namespace Frontend.WPF.View
+{
+    /// <summary>
+    /// A view whose view model is its DataContext.
+    /// </summary>
+    public interface IView
+    {
+        object DataContext { get; set; }
+    }
+}
