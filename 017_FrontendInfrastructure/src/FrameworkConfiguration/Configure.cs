@@ -9,7 +9,7 @@ namespace Frontend.Infrastructure.FrameworkConfiguration
 {
     /// <summary>
     /// Sets up Container: the creator makes the kernel, then every IoCModule of the named assemblies
-    /// (and of this one) is loaded into it.
+    /// is loaded into it.
     /// </summary>
     public static class Configure
     {
@@ -21,7 +21,6 @@ namespace Frontend.Infrastructure.FrameworkConfiguration
 
             var assemblies = builder.AssemblyNames
                 .Select(LoadAssembly)
-                .Append(typeof(IoCModule).Assembly)
                 .Distinct()
                 .ToList();
 

@@ -11,7 +11,7 @@ namespace Frontend.WPF.Dialogs
         /// Shows a dialog while the content of its owner is faded; without an owner the dialog is
         /// shown as it is.
         /// </summary>
-        public static bool? Show(Func<bool?> showDialog, Window dialog, Window owner)
+        public static T Show<T>(Func<T> showDialog, Window dialog, Window owner)
         {
             if (!(owner?.Content is UIElement ownerContent))
                 return showDialog();

@@ -3,6 +3,8 @@ using Frontend.WPF.ViewModels;
 
 namespace Frontend.WPF.Dialogs
 {
+    using ViewModel = Frontend.WPF.ViewModels.ViewModel;
+
     public interface IWpfUtilWrapper
     {
         /// <summary>

@@ -4,6 +4,8 @@ using Frontend.WPF.ViewModels;
 
 namespace Frontend.WPF.Dialogs
 {
+    using ViewModel = Frontend.WPF.ViewModels.ViewModel;
+
     /// <summary>
     /// Instance wrapper over the static DialogHelper methods, so callers can mock it.
     /// </summary>

@@ -31,4 +31,11 @@ public interface IMessageBoxService
     MessageBoxResult YesNoCancel(string message, string caption);
     MessageBoxResult YesNo(string message, string caption);
     MessageBoxResult OkCancel(string message, string caption);
+    MessageBoxResult YesNoWarning(string message);
+    /// <summary>
+    /// Shows an error with its detail text below the message.
+    /// </summary>
+    void PresentError(string message, string detail = null);
+    void PresentError(string caption, string message, string detail);
+    void ErrorWithDetail(string detail, string summary, string header, string caption);
 }

@@ -1,3 +1,5 @@
+using System.Windows.Threading;
+
 namespace Frontend.WPF.View
 {
     /// <summary>
@@ -6,5 +8,7 @@ namespace Frontend.WPF.View
     public interface IView
     {
         object DataContext { get; set; }
+
+        Dispatcher Dispatcher { get; }
     }
 }

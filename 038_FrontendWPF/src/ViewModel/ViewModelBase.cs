@@ -44,6 +44,8 @@ public abstract class ViewModelBase : ViewModels.ViewModel
 
     public override void Close()
     {
+        if (IsClosing)
+            return;
         base.Close();
         if (IsClosing)
             RequestCloseAction?.Invoke();

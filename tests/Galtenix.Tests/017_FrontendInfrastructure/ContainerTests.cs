@@ -39,9 +39,7 @@ public class ContainerTests
         Configure.DiscoverAndConfigure<TestContainerCreator>(b => b.Include(new[] { typeof(ContainerTests).Assembly.GetName().Name }));
 
         Assert.Same(Container.NinjectInstance, Container.NinjectInstance.Get<IKernel>());
-        // A module of the named assembly and the container's own module both load.
-        var greeting = Container.Instance.Get<IInjectionFactory<IGreeting>>().Create();
-        Assert.Equal("hello", greeting.Text);
+        Assert.Equal("hello", Container.Instance.Get<IGreeting>().Text);
         // A service registered with Microsoft DI comes through Ninject with its configuration.
         Assert.Equal("http://127.0.0.1:1/", Container.Instance.Get<NativeClient>().Client.BaseAddress.ToString());
     }

@@ -1,0 +1,21 @@
+using Frontend.Infrastructure;
+using Frontend.Infrastructure.DI;
+using Frontend.WPF.Dialogs;
+
+namespace Frontend.WPF
+{
+    /// <summary>
+    /// The bindings of the WPF framework services.
+    /// </summary>
+    public class FrontendWpfModule : IoCModule
+    {
+        public override void Load()
+        {
+            Bind<GetMainWindow>().ToConstant(new GetMainWindow(() => GaltenixClient.Current?.MainWindow));
+            Bind<IDialogHelper>().To<DialogHelper>();
+            Bind<IWpfUtilWrapper>().To<WpfUtilWrapper>();
+            Bind<IOpenFileDialogService>().To<OpenFileDialogService>();
+            Bind<IDialogService>().ToMethod(context => DialogServiceBase.CommonDialogService);
+        }
+    }
+}
