@@ -1,0 +1,14 @@
+using System.Windows.Threading;
+
+namespace Frontend.WPF.View
+{
+    /// <summary>
+    /// A view whose view model is its DataContext.
+    /// </summary>
+    public interface IView
+    {
+        object DataContext { get; set; }
+
+        Dispatcher Dispatcher { get; }
+    }
+}
