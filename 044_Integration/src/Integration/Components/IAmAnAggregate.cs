@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Infrastructure.Framework.Commands;
 
-namespace Integration.Components
+namespace Integration.Concepts.Components
 {
     /// <summary>
     /// Extends IAmAggregatable with the commands of its children.

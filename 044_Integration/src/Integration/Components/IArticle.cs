@@ -1,6 +1,6 @@
 using System;
 
-namespace Integration.Components
+namespace Integration.Concepts.Components
 {
     public interface IArticle : IEquatable<IArticle>
     {

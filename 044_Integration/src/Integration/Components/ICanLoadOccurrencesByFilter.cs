@@ -2,7 +2,7 @@ using Domain;
 using Infrastructure.ORM;
 using System.Collections.Generic;
 
-namespace Integration.Components
+namespace Integration.Concepts.Components
 {
     public interface ICanLoadOccurrencesByFilter
     {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Integration.Components
+namespace Integration.Concepts.Components
 {
     public interface IModelLinkService 
     {

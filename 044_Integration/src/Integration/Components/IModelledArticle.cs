@@ -1,6 +1,6 @@
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 
-namespace Integration.Components
+namespace Integration.Concepts.Components
 {
     /// <summary>
     /// Same shape as the other modelled and planned items: Id, Status and Description.

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Integration.Components.Loading.Modelled;
+using Integration.Concepts.Components.Loading.Modelled;
 
-namespace Integration.Components
+namespace Integration.Concepts.Components
 {
     /// <summary>
     /// The 'out' makes it covariant, so a loader of a derived container fits where a base one is

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using Integration.Components.Concepts;
-using Integration.Components.Loading.Modelled;
+using Integration.Concepts.Components.Concepts;
+using Integration.Concepts.Components.Loading.Modelled;
 
-namespace Integration.Components
+namespace Integration.Concepts.Components
 {
     public interface IModelledInstancesLoader<out TNativeObject>
     where TNativeObject : IModelledInstanceContainer

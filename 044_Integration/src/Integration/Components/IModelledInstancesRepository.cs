@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 
-namespace Integration.Components
+namespace Integration.Concepts.Components
 {
     public interface IModelledInstancesRepository
     {

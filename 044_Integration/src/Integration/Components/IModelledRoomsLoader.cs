@@ -1,8 +1,9 @@
 using System.Collections.Generic;
 using Infrastructure.Syntax;
-using Integration.Components.Loading.Modelled;
+using Integration.Concepts.Syntax;
+using Integration.Concepts.Components.Loading.Modelled;
 
-namespace Integration.Components
+namespace Integration.Concepts.Components
 {
     public interface IModelledRoomsLoader<TNativeObject>
         where TNativeObject : IModelledRoomContainer

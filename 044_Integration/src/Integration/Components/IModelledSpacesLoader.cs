@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Infrastructure.Syntax;
-using Integration.Components.Loading.Modelled;
+using Integration.Concepts.Syntax;
+using Integration.Concepts.Components.Loading.Modelled;
 
-namespace Integration.Components
+namespace Integration.Concepts.Components
 {
     public interface IModelledSpacesLoader<TNativeObject>
         where TNativeObject : IModelledSpaceContainer

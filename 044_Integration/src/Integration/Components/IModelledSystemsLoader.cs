@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Integration.Components.Concepts;
-using Integration.Components.Loading.Modelled;
+using Integration.Concepts.Components.Concepts;
+using Integration.Concepts.Components.Loading.Modelled;
 
-namespace Integration.Components
+namespace Integration.Concepts.Components
 {
     public interface IModelledSystemsLoader<TNativeObject>
         where TNativeObject : IModelledSystemContainer

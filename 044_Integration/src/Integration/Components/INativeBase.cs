@@ -1,6 +1,6 @@
 using Integration.Concepts.Model;
 
-namespace Integration.Components
+namespace Integration.Concepts.Components
 {
     public interface INativeBase : IReadOnlyExternalItem
     {

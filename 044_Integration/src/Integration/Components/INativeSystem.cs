@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 using Integration.Concepts.Model;
 
-namespace Integration.Components
+namespace Integration.Concepts.Components
 {
     /// <summary>
     /// IEquatable gives a typed Equals, and GetInstances returns native instances, not ids.

@@ -1,7 +1,7 @@
 using System;
 using Infrastructure.ORM.Attribute;
 
-namespace Integration.Components
+namespace Integration.Concepts.Components
 {
     public interface IOccurrence : IEquatable<IOccurrence>
     {

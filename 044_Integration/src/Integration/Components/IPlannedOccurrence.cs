@@ -1,7 +1,7 @@
 using System;
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 
-namespace Integration.Components
+namespace Integration.Concepts.Components
 {
     public interface IPlannedOccurrence : IIdentifiable, IEquatable<IPlannedOccurrence>
     {

@@ -2,10 +2,10 @@ using System.Collections.Generic;
 using Domain;
 using Infrastructure.Framework.Occurrences;
 using Infrastructure.ORM;
-using Integration.Components.Concepts;
-using Integration.Components.Loading.Planned;
+using Integration.Concepts.Components.Concepts;
+using Integration.Concepts.Components.Loading.Planned;
 
-namespace Integration.Components
+namespace Integration.Concepts.Components
 {
     /// <summary>
     /// TNativeRelationshipObject is covariant, but TNativeObject cannot be, because it appears

@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using Infrastructure.Framework.Occurrences;
 using Infrastructure.Syntax;
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 
-namespace Integration.Components
+namespace Integration.Concepts.Components
 {
     public interface IPlannedOccurrencesRepository
     {

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 
-namespace Integration.Components
+namespace Integration.Concepts.Components
 {
     public interface IPlannedRoomsRepository
     {

@@ -1,8 +1,9 @@
 using System;
 using Infrastructure.Syntax;
-using Integration.Components.Concepts;
+using Integration.Concepts.Syntax;
+using Integration.Concepts.Components.Concepts;
 
-namespace Integration.Components
+namespace Integration.Concepts.Components
 {
     public interface IPlannedSystem : IIdentifiable, IEquatable<IPlannedSystem>
     {

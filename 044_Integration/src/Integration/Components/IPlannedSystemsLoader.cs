@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using Domain;
 using Infrastructure.ORM;
-using Integration.Components.Concepts;
-using Integration.Components.Loading.Planned;
+using Integration.Concepts.Components.Concepts;
+using Integration.Concepts.Components.Loading.Planned;
 
-namespace Integration.Components
+namespace Integration.Concepts.Components
 {
     public interface IPlannedSystemsLoader<out TNativeObject>
     {

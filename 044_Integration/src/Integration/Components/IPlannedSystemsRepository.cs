@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Infrastructure.Syntax;
-using Integration.Components.Concepts;
+using Integration.Concepts.Syntax;
+using Integration.Concepts.Components.Concepts;
 
-namespace Integration.Components
+namespace Integration.Concepts.Components
 {
     public interface IPlannedSystemsRepository
     {

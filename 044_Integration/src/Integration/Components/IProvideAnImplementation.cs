@@ -1,4 +1,4 @@
-namespace Integration.Components
+namespace Integration.Concepts.Components
 {
     /// <summary>
     /// Covariant, so a provider of a derived type can serve as a base-type provider.

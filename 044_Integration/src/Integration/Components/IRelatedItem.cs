@@ -1,4 +1,4 @@
-namespace Integration.Components
+namespace Integration.Concepts.Components
 {
     public interface IRelatedItem<out TItem, out TTo>
     {

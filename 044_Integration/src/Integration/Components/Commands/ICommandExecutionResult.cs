@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Integration.Components.Commands
+namespace Integration.Concepts.Components.Commands
 {
     public interface ICommandExecutionResult
     {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Integration.Components.Commands
+namespace Integration.Concepts.Components.Commands
 {
     /// <summary>
     /// Reports a failed request together with the instance, parent and thing ids it touched.

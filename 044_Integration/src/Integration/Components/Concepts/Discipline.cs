@@ -1,4 +1,4 @@
-namespace Integration.Components.Concepts
+namespace Integration.Concepts.Components.Concepts
 {
     /// <summary>
     /// Numbering starts at 1, so a default value of 0 matches no member.
@@ -8,6 +8,8 @@ namespace Integration.Components.Concepts
         Mechanical = 1,
         Piping,
         Electrical,
-        Unknown
+        Unknown,
+        MechanicalType,
+        PipingType
     }
 }

@@ -1,6 +1,6 @@
 using System;
 
-namespace Integration.Components.Concepts
+namespace Integration.Concepts.Components.Concepts
 {
     /// <summary>
     /// Defines the base class for keys

@@ -1,7 +1,7 @@
 using Infrastructure.Framework.Concepts;
 using System;
 
-namespace Integration.Components.Concepts
+namespace Integration.Concepts.Components.Concepts
 {
     public class ModelledArticleId : ConceptAs<string>, IEquatable<ModelledArticleId>
     {

@@ -1,6 +1,6 @@
 using Infrastructure.Framework.Concepts;
 
-namespace Integration.Components.Concepts
+namespace Integration.Concepts.Components.Concepts
 {
     public class ModelledInstanceId : ConceptAs<string>, System.IEquatable<ModelledInstanceId>
     {

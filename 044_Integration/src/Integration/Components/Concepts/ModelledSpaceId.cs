@@ -1,7 +1,7 @@
 using Infrastructure.Framework.Concepts;
 using System;
 
-namespace Integration.Components.Concepts
+namespace Integration.Concepts.Components.Concepts
 {
     /// <summary>
     /// Casting both sides picks the base ConceptAs operator. Comparing them as ModelledSpaceId here

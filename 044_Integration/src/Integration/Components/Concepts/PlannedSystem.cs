@@ -2,7 +2,7 @@ using System;
 using Infrastructure.Framework.Concepts;
 using Infrastructure.Syntax;
 
-namespace Integration.Components.Concepts
+namespace Integration.Concepts.Components.Concepts
 {
 	/// <summary>
 	/// Keys compare case-insensitively through GenericKey. Equality is only true against another

@@ -1,4 +1,4 @@
-namespace Integration.Components.Concepts
+namespace Integration.Concepts.Components.Concepts
 {
     /// <summary>
     /// How a modelled item relates to its planned counterpart after matching.

@@ -1,4 +1,4 @@
-namespace Integration.Components.Concepts
+namespace Integration.Concepts.Components.Concepts
 {
     /// <summary>
     /// Zero is Unknown, so an unset value reads as Unknown.
@@ -7,6 +7,14 @@ namespace Integration.Components.Concepts
     {
         Unknown = 0,
         Missing,
-        Existing
+        Existing,
+        NotFound,
+        AlreadyLoaded,
+        New,
+        None,
+        NotAvailable,
+        Null,
+        Unloaded,
+        Unrecognized
     }
 }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Integration.Components.Grouping
+namespace Integration.Concepts.Components.Grouping
 {
     /// <summary>
     /// Top-level grouper that puts occurrences sharing one article into a group and lets the

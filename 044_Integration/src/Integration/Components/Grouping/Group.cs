@@ -2,10 +2,10 @@ using System.Collections.Generic;
 using System.Linq;
 using Infrastructure.Extensions;
 using Infrastructure.Framework.Commands;
-using Integration.Components.Framework.Commands.Sync.Room;
-using Integration.Components.Framework.Queries;
+using Integration.Concepts.Components.Framework.Commands.Sync.Room;
+using Integration.Concepts.Components.Framework.Queries;
 
-namespace Integration.Components.Grouping
+namespace Integration.Concepts.Components.Grouping
 {
     /// <summary>
     /// Group of instances that share one article. Each subclass checks in its constructor that all

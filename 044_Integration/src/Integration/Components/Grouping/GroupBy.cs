@@ -1,6 +1,6 @@
 using System;
 
-namespace Integration.Components.Grouping
+namespace Integration.Concepts.Components.Grouping
 {
     /// <summary>
     /// Powers of two, so several groupings can be combined in one value.

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Integration.Components.Grouping
+namespace Integration.Concepts.Components.Grouping
 {
     /// <summary>
     /// One level of a grouping chain. A grouper handles its own GroupBy flag and hands the members

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Integration.Components.Commands;
+using Integration.Concepts.Components.Commands;
 
-namespace Integration.Components.Grouping
+namespace Integration.Concepts.Components.Grouping
 {
     public interface IGrouper
     {

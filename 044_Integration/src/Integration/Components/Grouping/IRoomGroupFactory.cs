@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Integration.Components.Grouping
+namespace Integration.Concepts.Components.Grouping
 {
     /// <summary>
     /// Builds one room group from matched pairs.

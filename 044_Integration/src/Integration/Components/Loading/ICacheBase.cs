@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 using Infrastructure.Framework.Concepts;
 
-namespace Integration.Components.Loading
+namespace Integration.Concepts.Components.Loading
 {
     /// <summary>
     /// Cache handing out internal ids for stored objects, with lookup by internal id, external id,

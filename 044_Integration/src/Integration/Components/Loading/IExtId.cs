@@ -1,4 +1,4 @@
-namespace Integration.Components.Loading
+namespace Integration.Concepts.Components.Loading
 {
     /// <summary>
     /// External identifier; check IsEmpty before relying on Value.

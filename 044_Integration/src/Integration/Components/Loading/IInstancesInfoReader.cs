@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Domain;
 
-namespace Integration.Components.Loading
+namespace Integration.Concepts.Components.Loading
 {
     public interface IInstancesInfoReader<out TRead>
     {

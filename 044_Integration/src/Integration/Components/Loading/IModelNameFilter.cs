@@ -1,7 +1,8 @@
 using Infrastructure.ORM;
 using Infrastructure.Syntax;
+using Integration.Concepts.Syntax;
 
-namespace Integration.Components.Loading
+namespace Integration.Concepts.Components.Loading
 {
     public interface IModelNameFilter
     {

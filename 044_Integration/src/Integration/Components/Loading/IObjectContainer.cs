@@ -1,4 +1,4 @@
-namespace Integration.Components.Loading
+namespace Integration.Concepts.Components.Loading
 {
     /// <summary>
     /// Object that has a string unique id.

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 using Integration.Concepts;
 
-namespace Integration.Components.Loading
+namespace Integration.Concepts.Components.Loading
 {
     /// <summary>
     /// Gives the attribute configuration for each supported discipline.

@@ -1,3 +1,3 @@
-namespace Integration.Components.Loading
+namespace Integration.Concepts.Components.Loading
 {
 }

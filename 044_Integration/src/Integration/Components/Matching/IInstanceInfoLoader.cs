@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Integration.Components.Matching
+namespace Integration.Concepts.Components.Matching
 {
     /// <summary>
     /// Adds extra information to matched pairs.

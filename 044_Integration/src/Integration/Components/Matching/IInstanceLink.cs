@@ -1,4 +1,4 @@
-namespace Integration.Components.Matching
+namespace Integration.Concepts.Components.Matching
 {
     /// <summary>
     /// Pair of a modelled instance and a planned occurrence.

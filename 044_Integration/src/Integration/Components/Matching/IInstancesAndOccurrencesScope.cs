@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Integration.Components.Matching
+namespace Integration.Concepts.Components.Matching
 {
     /// <summary>
     /// Modelled instances and planned occurrences in the current scope.

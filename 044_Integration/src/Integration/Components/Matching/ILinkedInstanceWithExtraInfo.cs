@@ -1,4 +1,4 @@
-namespace Integration.Components.Matching
+namespace Integration.Concepts.Components.Matching
 {
     /// <summary>
     /// Matched pair with article information on each side.

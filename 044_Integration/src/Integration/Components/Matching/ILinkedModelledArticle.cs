@@ -1,4 +1,4 @@
-namespace Integration.Components.Matching
+namespace Integration.Concepts.Components.Matching
 {
     /// <summary>
     /// Modelled article with the planned article it is linked to.

@@ -1,6 +1,6 @@
 using System;
 
-namespace Integration.Components.Matching
+namespace Integration.Concepts.Components.Matching
 {
     /// <summary>
     /// Planned article with the modelled article it is linked to.

@@ -1,4 +1,4 @@
-namespace Integration.Components.Matching
+namespace Integration.Concepts.Components.Matching
 {
     /// <summary>
     /// Modelled instance with its linked article.

@@ -1,6 +1,6 @@
 using System;
 
-namespace Integration.Components.Matching
+namespace Integration.Concepts.Components.Matching
 {
     /// <summary>
     /// Planned occurrence with its linked article.

@@ -2,11 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Infrastructure.Extensions;
-using Integration.Components.Concepts;
-using Integration.Components.Matching.Adapters3.Repositories;
+using Integration.Concepts.Components.Concepts;
+using Integration.Concepts.Components.Matching.Adapters3.Repositories;
 using Infrastructure.Syntax;
+using Integration.Concepts.Syntax;
 
-namespace Integration.Components.Matching
+namespace Integration.Concepts.Components.Matching
 {
     public class InstanceWithSystemLinksProvider : IInstanceInfoLoader<InstanceWithSystemLink>
     {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Infrastructure.Extensions;
 
-namespace Integration.Components.Matching
+namespace Integration.Concepts.Components.Matching
 {
     /// <summary>
     /// Builds the modelled-versus-planned view of every instance that matches the selected systems.

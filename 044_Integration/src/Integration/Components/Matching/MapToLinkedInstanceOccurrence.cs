@@ -1,6 +1,6 @@
 using System.Linq;
 
-namespace Integration.Components.Matching
+namespace Integration.Concepts.Components.Matching
 {
     /// <summary>
     /// Splits one fully extended match into a modelled side and a planned side. On each side every

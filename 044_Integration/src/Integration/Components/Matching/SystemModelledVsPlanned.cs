@@ -1,9 +1,9 @@
 using Infrastructure.Framework.UserPrivileges;
 using Infrastructure.Repository;
 using Infrastructure.Syntax;
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 
-namespace Integration.Components.Matching
+namespace Integration.Concepts.Components.Matching
 {
     /// <summary>
     /// Pairs one modelled system with the planned system linked to it.

@@ -1,10 +1,10 @@
 using Infrastructure.Repository;
 using Infrastructure.Syntax;
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Integration.Components.Matching
+namespace Integration.Concepts.Components.Matching
 {
     public class SystemModelledVsPlannedProvider : ISystemModelledVsPlannedProvider, ISystemModelledVsPlannedProvider<SystemModelledVsPlanned>
     {

@@ -1,6 +1,6 @@
 using Infrastructure.Framework.Commands;
 
-namespace Integration.Components.Security
+namespace Integration.Concepts.Components.Security
 {
     /// <summary>
     /// Tells whether the article targeted by the command may be edited.

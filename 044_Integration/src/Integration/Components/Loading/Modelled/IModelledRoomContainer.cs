@@ -1,8 +1,8 @@
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 using Integration.Concepts;
 using Integration.Concepts.Attributes;
 
-namespace Integration.Components.Loading.Modelled
+namespace Integration.Concepts.Components.Loading.Modelled
 {
     /// <summary>
     /// Modelled room tied to a modelled instance by external id.

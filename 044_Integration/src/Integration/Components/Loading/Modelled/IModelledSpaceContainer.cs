@@ -1,6 +1,6 @@
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 
-namespace Integration.Components.Loading.Modelled
+namespace Integration.Concepts.Components.Loading.Modelled
 {
     /// <summary>
     /// Modelled space; it uses the same id and key types as rooms.

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 
-namespace Integration.Components.Loading.Modelled
+namespace Integration.Concepts.Components.Loading.Modelled
 {
     /// <summary>
     /// Cache of modelled spaces addressed by internal id.

@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using Infrastructure.Services.Types;
-using Integration.Components.Concepts;
-using Integration.Components.Concepts.LoadingServices;
+using Integration.Concepts.Components.Concepts;
+using Integration.Concepts.Components.Concepts.LoadingServices;
 
-namespace Integration.Components.Loading.Modelled
+namespace Integration.Concepts.Components.Loading.Modelled
 {
     /// <summary>
     /// Hands out cache ids for modelled systems and links planned system ids to at most one

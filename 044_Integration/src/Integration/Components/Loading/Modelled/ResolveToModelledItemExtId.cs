@@ -1,6 +1,6 @@
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 
-namespace Integration.Components.Loading.Modelled
+namespace Integration.Concepts.Components.Loading.Modelled
 {
     /// <summary>
     /// Resolves an internal article id to its external id.

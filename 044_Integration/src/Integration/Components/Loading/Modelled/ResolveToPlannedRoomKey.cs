@@ -1,7 +1,7 @@
 using System;
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 
-namespace Integration.Components.Loading.Modelled
+namespace Integration.Concepts.Components.Loading.Modelled
 {
     /// <summary>
     /// Returns two keys for a planned room, matching the RoomKey and SpaceKey pair.

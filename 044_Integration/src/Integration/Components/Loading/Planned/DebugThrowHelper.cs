@@ -1,9 +1,9 @@
 using System;
 using System.Diagnostics;
-using Integration.Components.Concepts;
-using Integration.Components.Concepts.LoadingServices;
+using Integration.Concepts.Components.Concepts;
+using Integration.Concepts.Components.Concepts.LoadingServices;
 
-namespace Integration.Components.Loading.Planned
+namespace Integration.Concepts.Components.Loading.Planned
 {
     /// <summary>
     /// The throw lives in a private Conditional("DEBUG") method, so in release builds the public

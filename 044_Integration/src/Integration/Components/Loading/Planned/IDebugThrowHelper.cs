@@ -1,8 +1,8 @@
 using Domain;
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 using Infrastructure.Framework.CodingTools.Debugging;
 
-namespace Integration.Components.Loading.Planned
+namespace Integration.Concepts.Components.Loading.Planned
 {
     /// <summary>
     /// Check raised when two planned system ids resolve to the same external id.

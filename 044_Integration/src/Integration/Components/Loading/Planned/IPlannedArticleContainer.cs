@@ -1,9 +1,9 @@
 using Domain;
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 using Integration.Concepts;
 using Integration.Concepts.Attributes;
 
-namespace Integration.Components.Loading.Planned
+namespace Integration.Concepts.Components.Loading.Planned
 {
     /// <summary>
     /// Planned article together with its domain object.

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Domain;
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 
-namespace Integration.Components.Loading.Planned
+namespace Integration.Concepts.Components.Loading.Planned
 {
     /// <summary>
     /// Planned occurrence with its article, room, system and quantity.

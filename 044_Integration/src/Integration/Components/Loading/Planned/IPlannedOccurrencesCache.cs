@@ -1,7 +1,7 @@
 using Domain;
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 
-namespace Integration.Components.Loading.Planned
+namespace Integration.Concepts.Components.Loading.Planned
 {
     /// <summary>
     /// Planned-occurrence cache; the other key is a modelled instance key, so planned occurrences

@@ -1,8 +1,9 @@
 using Domain;
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 using Infrastructure.Syntax;
+using Integration.Concepts.Syntax;
 
-namespace Integration.Components.Loading.Planned
+namespace Integration.Concepts.Components.Loading.Planned
 {
     /// <summary>
     /// Planned system whose key depends on the discipline.

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using Domain;
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 
-namespace Integration.Components.Loading.Planned
+namespace Integration.Concepts.Components.Loading.Planned
 {
     /// <summary>
     /// Cache of planned systems addressed by internal id.

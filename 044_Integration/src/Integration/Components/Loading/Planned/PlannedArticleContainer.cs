@@ -1,8 +1,8 @@
 using Domain;
-using Integration.Components.Concepts;
-using Integration.Components.Concepts.LoadingServices;
+using Integration.Concepts.Components.Concepts;
+using Integration.Concepts.Components.Concepts.LoadingServices;
 
-namespace Integration.Components.Loading.Planned
+namespace Integration.Concepts.Components.Loading.Planned
 {
     /// <summary>
     /// Immutable holder that pairs a planned article with the ids and description used to index it.

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Integration.Components.Concepts;
-using Integration.Components.Concepts.LoadingServices;
+using Integration.Concepts.Components.Concepts;
+using Integration.Concepts.Components.Concepts.LoadingServices;
 
-namespace Integration.Components.Loading.Planned
+namespace Integration.Concepts.Components.Loading.Planned
 {
     /// <summary>
     /// Indexes the same containers by internal id, external id and key; the internal id is the

@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using Domain;
 using Infrastructure.Extensions;
 using Infrastructure.ORM.Attribute;
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 
 #pragma warning disable CS1591
 
-namespace Integration.Components.Loading.Planned {
+namespace Integration.Concepts.Components.Loading.Planned {
 	/// <summary>
 	/// Wraps one planned occurrence with the external ids and lookup key an integration uses to
 	/// match it against outside systems; all values are fixed at construction.

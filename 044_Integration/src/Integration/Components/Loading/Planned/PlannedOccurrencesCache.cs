@@ -1,6 +1,6 @@
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 
-namespace Integration.Components.Loading.Planned {
+namespace Integration.Concepts.Components.Loading.Planned {
 	/// <summary>
 	/// Cache of planned occurrence containers that maps internal ids to their lookup key and
 	/// external ids.

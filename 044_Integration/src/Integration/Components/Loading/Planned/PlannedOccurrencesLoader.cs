@@ -9,11 +9,12 @@ using Infrastructure.ORM.Filter;
 using Infrastructure.ORM.Property.Mapper;
 using Infrastructure.ORM.Read;
 using Infrastructure.Syntax;
-using Integration.Components.Components.Loading.Planned;
+using Integration.Concepts.Syntax;
+using Integration.Concepts.Components.Components.Loading.Planned;
 using Integration.Concepts;
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 
-namespace Integration.Components.Loading.Planned
+namespace Integration.Concepts.Components.Loading.Planned
 {
     /// <summary>
     /// Loads planned occurrences for matching with model instances; every public lookup funnels

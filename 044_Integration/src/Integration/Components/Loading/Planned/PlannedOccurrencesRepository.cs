@@ -1,4 +1,4 @@
-namespace Integration.Components.Loading.Planned
+namespace Integration.Concepts.Components.Loading.Planned
 {
     using System;
     using System.Collections.Generic;
@@ -15,9 +15,9 @@ namespace Integration.Components.Loading.Planned
 
         private readonly IPlannedOccurrencesLoader<TNativeObject, SystemOccurrenceMap> loader;
 
-        private readonly Func<Integration.Components.Concepts.PlannedSystemId, PlannedSystemExtId> resolveIdFunc;
+        private readonly Func<Integration.Concepts.Components.Concepts.PlannedSystemId, PlannedSystemExtId> resolveIdFunc;
 
-        private readonly Func<Integration.Components.Concepts.ModelledInstanceId, Integration.Components.Concepts.ModelledInstanceKey> resolveToKeyFunc;
+        private readonly Func<Integration.Concepts.Components.Concepts.ModelledInstanceId, Integration.Concepts.Components.Concepts.ModelledInstanceKey> resolveToKeyFunc;
 
         private readonly ResolveToPlannedItemExtId resolveToPlannedItemExtId;
 
@@ -28,8 +28,8 @@ namespace Integration.Components.Loading.Planned
         public PlannedOccurrencesRepository(
             IPlannedOccurrencesCache<TNativeObject> cache,
             IPlannedOccurrencesLoader<TNativeObject, SystemOccurrenceMap> loader,
-            Func<Integration.Components.Concepts.PlannedSystemId, PlannedSystemExtId> resolveIdFunc,
-            Func<Integration.Components.Concepts.ModelledInstanceId, Integration.Components.Concepts.ModelledInstanceKey> resolveToKeyFunc,
+            Func<Integration.Concepts.Components.Concepts.PlannedSystemId, PlannedSystemExtId> resolveIdFunc,
+            Func<Integration.Concepts.Components.Concepts.ModelledInstanceId, Integration.Concepts.Components.Concepts.ModelledInstanceKey> resolveToKeyFunc,
             ResolveToPlannedItemExtId resolveToPlannedItemExtId,
             IDebugThrowHelper debugThrowHelper,
             Func<TNativeObject, PlannedOccurrenceRead> convertFunc)
@@ -47,7 +47,7 @@ namespace Integration.Components.Loading.Planned
         /// Serves the native object only from the cache and never loads from storage. An id that is
         /// not cached throws instead of returning null.
         /// </summary>
-        TNativeObject IPlannedOccurrencesRepository<TNativeObject>.GetByID(Integration.Components.Concepts.PlannedOccurrenceId internalId)
+        TNativeObject IPlannedOccurrencesRepository<TNativeObject>.GetByID(Integration.Concepts.Components.Concepts.PlannedOccurrenceId internalId)
         {
             var result = this.cache.Retrieve(internalId);
             if (result == null)
@@ -58,8 +58,8 @@ namespace Integration.Components.Loading.Planned
             return result;
         }
 
-        public IEnumerable<Tuple<Integration.Components.Concepts.PlannedOccurrenceId, IEnumerable<Tuple<PlannedSystemExtId, bool>>>>
-            GetSystemMemberships(IEnumerable<Integration.Components.Concepts.PlannedOccurrenceId> internalIdOrEmptyEntries) 
+        public IEnumerable<Tuple<Integration.Concepts.Components.Concepts.PlannedOccurrenceId, IEnumerable<Tuple<PlannedSystemExtId, bool>>>>
+            GetSystemMemberships(IEnumerable<Integration.Concepts.Components.Concepts.PlannedOccurrenceId> internalIdOrEmptyEntries) 
         {
             // Materialised so each entry hits the cache once, and so the result keeps one entry
             // per input in input order. Empty ids skip the cache and carry a null container.
@@ -116,7 +116,7 @@ namespace Integration.Components.Loading.Planned
                     .Select(
                         x =>
                             Tuple.Create(
-                                x.Container != null ? x.Id : Integration.Components.Concepts.PlannedOccurrenceId.Empty,
+                                x.Container != null ? x.Id : Integration.Concepts.Components.Concepts.PlannedOccurrenceId.Empty,
                                 x.Container?.NullOrMemberOfSystemExtIds ?? Enumerable.Empty<Tuple<PlannedSystemExtId, bool>>()))
                     .ToList();
         }
@@ -125,7 +125,7 @@ namespace Integration.Components.Loading.Planned
         /// An empty id short-circuits to the Empty read model without touching the cache or the
         /// converter.
         /// </summary>
-        public PlannedOccurrenceRead GetByID(Integration.Components.Concepts.PlannedOccurrenceId internalId)
+        public PlannedOccurrenceRead GetByID(Integration.Concepts.Components.Concepts.PlannedOccurrenceId internalId)
         {
             if (internalId.IsEmpty())
             {
@@ -186,7 +186,7 @@ namespace Integration.Components.Loading.Planned
                     })
                     .Select(retrieved => new
                     {
-                        Id = retrieved.IsRetrievedOrLoaded ? this.cache.Store(retrieved.Item) : Integration.Components.Concepts.PlannedOccurrenceId.Empty,
+                        Id = retrieved.IsRetrievedOrLoaded ? this.cache.Store(retrieved.Item) : Integration.Concepts.Components.Concepts.PlannedOccurrenceId.Empty,
                         ExtId = retrieved.ExtId,
                         Item = retrieved.Item,
                         retrieved.IsRetrievedOrLoaded
@@ -208,9 +208,9 @@ namespace Integration.Components.Loading.Planned
                                 Status =
                                     !cached.IsRetrievedOrLoaded
                                         ? cached.ExtId.IsEmpty()
-                                            ? Integration.Components.Concepts.RequestStatus.Empty
-                                            : Integration.Components.Concepts.RequestStatus.Missing
-                                        : Integration.Components.Concepts.RequestStatus.Existing,
+                                            ? Integration.Concepts.Components.Concepts.RequestStatus.Empty
+                                            : Integration.Concepts.Components.Concepts.RequestStatus.Missing
+                                        : Integration.Concepts.Components.Concepts.RequestStatus.Existing,
                                 Quantity = cached.IsRetrievedOrLoaded ? cached.Item.Quantity : 0
                             }
                         };
@@ -227,16 +227,16 @@ namespace Integration.Components.Loading.Planned
         /// resolve to the same ext id, the first one keeps the entry and the debug helper is told
         /// about the collision.
         /// </summary>
-        private Dictionary<PlannedSystemExtId, Integration.Components.Concepts.PlannedSystemId> CreateMapBetweenIds(
-            IEnumerable<Integration.Components.Concepts.PlannedSystemId> systemIds)
+        private Dictionary<PlannedSystemExtId, Integration.Concepts.Components.Concepts.PlannedSystemId> CreateMapBetweenIds(
+            IEnumerable<Integration.Concepts.Components.Concepts.PlannedSystemId> systemIds)
         {
             var distinctSystemIds = systemIds.IgnoreNulls().Where(id => !id.IsEmpty()).Distinct().AsList();
-            var mapBetweenIds = new Dictionary<PlannedSystemExtId, Integration.Components.Concepts.PlannedSystemId>();
+            var mapBetweenIds = new Dictionary<PlannedSystemExtId, Integration.Concepts.Components.Concepts.PlannedSystemId>();
             foreach (var currentId in distinctSystemIds)
             {
                 var currentExtId = this.resolveIdFunc(currentId);
 
-                Integration.Components.Concepts.PlannedSystemId otherId;
+                Integration.Concepts.Components.Concepts.PlannedSystemId otherId;
                 if(mapBetweenIds.TryGetValue(currentExtId, out otherId))
                 {
                     this.debugThrowHelper.ThrowIfMultiplePlannedSystemIdsResolveToSameExtIdInDebug(
@@ -253,14 +253,14 @@ namespace Integration.Components.Loading.Planned
             return mapBetweenIds;
         }
 
-        public IEnumerable<IRelatedItem<PlannedOccurrencesInfo, Integration.Components.Concepts.PlannedSystemId>> GetRelatedTo(IEnumerable<Integration.Components.Concepts.PlannedSystemId> systemIds)
+        public IEnumerable<IRelatedItem<PlannedOccurrencesInfo, Integration.Concepts.Components.Concepts.PlannedSystemId>> GetRelatedTo(IEnumerable<Integration.Concepts.Components.Concepts.PlannedSystemId> systemIds)
         {
             var mapBetweenIds = this.CreateMapBetweenIds(systemIds);
             var extIds = mapBetweenIds.Keys.AsList();
             // One call loads the occurrences of every distinct system at once.
             var occurrencesGroupedByExt = this.loader.GetOccurrencesGroupedBySystemId(extIds);
 
-            var results = new List<IRelatedItem<PlannedOccurrencesInfo, Integration.Components.Concepts.PlannedSystemId>>();
+            var results = new List<IRelatedItem<PlannedOccurrencesInfo, Integration.Concepts.Components.Concepts.PlannedSystemId>>();
             foreach (var currentExtId in extIds)
             {
                 List<TNativeObject> occurrencesForCurrentSystem;
@@ -278,10 +278,10 @@ namespace Integration.Components.Loading.Planned
 
                 var relatedItem =
                     occurrencesForCurrentSystem
-                        .Select(x => new PlannedOccurrenceInfo { Id = this.cache.Store(x), Description = x.Description, Status = Integration.Components.Concepts.RequestStatus.Existing, Quantity = x.Quantity });
+                        .Select(x => new PlannedOccurrenceInfo { Id = this.cache.Store(x), Description = x.Description, Status = Integration.Concepts.Components.Concepts.RequestStatus.Existing, Quantity = x.Quantity });
 
                 var foundRelationInfo =
-                    new RelatedItem<PlannedOccurrencesInfo, Integration.Components.Concepts.PlannedSystemId>
+                    new RelatedItem<PlannedOccurrencesInfo, Integration.Concepts.Components.Concepts.PlannedSystemId>
                     {
                         RelatedTo = currentSystemId,
                         Item = new PlannedOccurrencesInfo
@@ -295,7 +295,7 @@ namespace Integration.Components.Loading.Planned
             return results;
         }
 
-        public IEnumerable<IRelatedItem<PlannedOccurrenceInfo, Integration.Components.Concepts.ModelledInstanceId>> GetLinkedTo(IEnumerable<Integration.Components.Concepts.ModelledInstanceId> instanceIds)
+        public IEnumerable<IRelatedItem<PlannedOccurrenceInfo, Integration.Concepts.Components.Concepts.ModelledInstanceId>> GetLinkedTo(IEnumerable<Integration.Concepts.Components.Concepts.ModelledInstanceId> instanceIds)
         {
             // Each instance id is resolved to a key exactly once. Materialising keeps the resolver
             // from running again on later passes.
@@ -341,13 +341,13 @@ namespace Integration.Components.Loading.Planned
                         })
                 .Select(
                     m =>
-                        new RelatedItem<PlannedOccurrenceInfo, Integration.Components.Concepts.ModelledInstanceId>
+                        new RelatedItem<PlannedOccurrenceInfo, Integration.Concepts.Components.Concepts.ModelledInstanceId>
                         {
                             RelatedTo = m.ID,
                             Item = new PlannedOccurrenceInfo
                             {
-                                Id = m.IsLinked ? this.cache.Store(m.POccurrence) : Integration.Components.Concepts.PlannedOccurrenceId.Empty,
-                                Status = m.IsLinked ? Integration.Components.Concepts.RequestStatus.Existing : Integration.Components.Concepts.RequestStatus.Missing,
+                                Id = m.IsLinked ? this.cache.Store(m.POccurrence) : Integration.Concepts.Components.Concepts.PlannedOccurrenceId.Empty,
+                                Status = m.IsLinked ? Integration.Concepts.Components.Concepts.RequestStatus.Existing : Integration.Concepts.Components.Concepts.RequestStatus.Missing,
                                 Description = m.IsLinked ? m.POccurrence.Description : string.Empty,
                                 Quantity = m.IsLinked ? m.POccurrence.Quantity : 0
                             }
@@ -355,7 +355,7 @@ namespace Integration.Components.Loading.Planned
                 .ToList();
         }
 
-        public IEnumerable<IRelatedItem<PlannedOccurrencesInfo, Integration.Components.Concepts.PlannedArticleId>> GetRelatedTo(IEnumerable<Integration.Components.Concepts.PlannedArticleId> itemIds)
+        public IEnumerable<IRelatedItem<PlannedOccurrencesInfo, Integration.Concepts.Components.Concepts.PlannedArticleId>> GetRelatedTo(IEnumerable<Integration.Concepts.Components.Concepts.PlannedArticleId> itemIds)
         {
             // Article ids are resolved once and materialised before loading. The loader is then
             // called once per article, not as one batch.
@@ -372,20 +372,20 @@ namespace Integration.Components.Loading.Planned
                 .ToList()
                 .Select(
                     x =>
-                        new RelatedItem<PlannedOccurrencesInfo, Integration.Components.Concepts.PlannedArticleId>()
+                        new RelatedItem<PlannedOccurrencesInfo, Integration.Concepts.Components.Concepts.PlannedArticleId>()
                         {
                             Item = 
                                 !x.Instances.Any()
-                                            ? new PlannedOccurrencesInfo() { Status = Integration.Components.Concepts.RequestStatus.Missing }
+                                            ? new PlannedOccurrencesInfo() { Status = Integration.Concepts.Components.Concepts.RequestStatus.Missing }
                                             : new PlannedOccurrencesInfo()
                                             {
                                                 Items = x.Instances.Select(instance => new PlannedOccurrenceInfo()
                                                                                        {
                                                                                          Id = this.cache.Store(instance),
                                                                                          Description = instance.Description,
-                                                                                         Status = Integration.Components.Concepts.RequestStatus.Existing
+                                                                                         Status = Integration.Concepts.Components.Concepts.RequestStatus.Existing
                                                                                        }),
-                                                Status = Integration.Components.Concepts.RequestStatus.Existing
+                                                Status = Integration.Concepts.Components.Concepts.RequestStatus.Existing
                                             },
                             RelatedTo = x.ID
                         })
@@ -396,22 +396,22 @@ namespace Integration.Components.Loading.Planned
         /// Resolution here and in the methods below is answered by the cache alone. These methods
         /// never load from storage.
         /// </summary>
-        public Integration.Components.Concepts.PlannedOccurrenceKey ResolveToKey(Integration.Components.Concepts.PlannedOccurrenceId id)
+        public Integration.Concepts.Components.Concepts.PlannedOccurrenceKey ResolveToKey(Integration.Concepts.Components.Concepts.PlannedOccurrenceId id)
         {
             return this.cache.ResolveToKey(id);
         }
 
-        public PlannedSystemExtId ResolveToSystemExtId(Integration.Components.Concepts.PlannedOccurrenceId id)
+        public PlannedSystemExtId ResolveToSystemExtId(Integration.Concepts.Components.Concepts.PlannedOccurrenceId id)
         {
             return this.cache.ResolveToSystemExtId(id);
         }
 
-        public PlannedArticleExtId ResolveToArticleId(Integration.Components.Concepts.PlannedOccurrenceId id)
+        public PlannedArticleExtId ResolveToArticleId(Integration.Concepts.Components.Concepts.PlannedOccurrenceId id)
         {
             return this.cache.ResolveToArticleExtId(id);
         }
 
-        public PlannedRoomExtId ResolveToRoomExtId(Integration.Components.Concepts.PlannedOccurrenceId id)
+        public PlannedRoomExtId ResolveToRoomExtId(Integration.Concepts.Components.Concepts.PlannedOccurrenceId id)
         {
             return this.cache.ResolveToRoomExtId(id);
         }

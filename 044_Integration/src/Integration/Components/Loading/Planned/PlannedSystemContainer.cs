@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 using Infrastructure.Syntax;
+using Integration.Concepts.Syntax;
 
-namespace Integration.Components.Loading.Planned {
+namespace Integration.Concepts.Components.Loading.Planned {
 	/// <summary>
 	/// Wraps one loaded system together with its key per discipline, its description and its
 	/// optional component reference.

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 
-namespace Integration.Components.Loading.Planned {
+namespace Integration.Concepts.Components.Loading.Planned {
 	/// <summary>
 	/// Keeps each stored container under an identifier derived from its ExtID, so storing the same
 	/// system twice returns the identifier it already has.

@@ -6,10 +6,10 @@ using Infrastructure.Extensions;
 using Infrastructure.ORM;
 using Infrastructure.ORM.Attribute;
 using Infrastructure.ORM.Property.Mapper;
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 using Integration.Concepts;
 
-namespace Integration.Components.Loading.Planned {
+namespace Integration.Concepts.Components.Loading.Planned {
 	/// <summary>
 	/// A loader obtaining galtenix-owned data about systems. An item containing this data is called system container.
 	/// </summary>

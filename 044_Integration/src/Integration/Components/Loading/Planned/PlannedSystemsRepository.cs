@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 using Infrastructure.Syntax;
+using Integration.Concepts.Syntax;
 
-namespace Integration.Components.Loading.Planned
+namespace Integration.Concepts.Components.Loading.Planned
 {
     public class PlannedSystemsRepository<TNativeObject> : IPlannedSystemsRepository<TNativeObject>, IPlannedSystemsRepository
         where TNativeObject : class, IPlannedSystemContainer

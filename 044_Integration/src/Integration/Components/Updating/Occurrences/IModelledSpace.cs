@@ -1,6 +1,6 @@
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 
-namespace Integration.Components.Updating.Occurrences
+namespace Integration.Concepts.Components.Updating.Occurrences
 {
     /// <summary>
     /// Modelled space used by occurrence updates, with whether it is missing or existing.

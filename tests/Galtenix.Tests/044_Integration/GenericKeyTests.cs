@@ -1,4 +1,4 @@
-using Integration.Components.Concepts;
+using Integration.Concepts.Components.Concepts;
 using Xunit;
 
 namespace Galtenix.Tests.Integration;

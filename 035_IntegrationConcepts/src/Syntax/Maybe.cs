@@ -1,0 +1,60 @@
+using System;
+
+namespace Integration.Concepts.Syntax
+{
+    /// <summary>
+    /// A value that may be missing: Nothing, or a thing that HasValue.
+    /// </summary>
+    public sealed class Maybe<T>
+    {
+        private readonly T value;
+
+        public Maybe(T value)
+        {
+            this.value = value;
+            HasValue = true;
+        }
+
+        private Maybe()
+        {
+        }
+
+        public static Maybe<T> Nothing { get; } = new Maybe<T>();
+
+        public bool HasValue { get; }
+
+        /// <summary>
+        /// The value; reading it from Nothing throws.
+        /// </summary>
+        public T Value
+        {
+            get
+            {
+                if (!HasValue)
+                {
+                    throw new InvalidOperationException($"Maybe<{typeof(T).Name}> holds nothing.");
+                }
+
+                return value;
+            }
+        }
+
+        public static implicit operator Maybe<T>(T value)
+        {
+            return new Maybe<T>(value);
+        }
+
+        public override string ToString()
+        {
+            return HasValue ? Convert.ToString(value) : "Nothing";
+        }
+    }
+
+    public static class Maybe
+    {
+        public static Maybe<T> AThing<T>(T value)
+        {
+            return new Maybe<T>(value);
+        }
+    }
+}
