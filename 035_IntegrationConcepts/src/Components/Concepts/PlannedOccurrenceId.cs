@@ -13,6 +13,14 @@ namespace Integration.Concepts.Components.Concepts
             return new PlannedOccurrenceId { Value = value };
         }
 
+        /// <summary>
+        /// The database id the internal id stands for.
+        /// </summary>
+        public static explicit operator int(PlannedOccurrenceId id)
+        {
+            return Convert.ToInt32(id.Value);
+        }
+
         public static bool operator ==(PlannedOccurrenceId a, PlannedOccurrenceId b)
         {
             return (ConceptAs<string>)a == (ConceptAs<string>)b;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Integration.Concepts.Components.Commands
+namespace Integration.Concepts.Infrastructure.Commands
 {
     /// <summary>
     /// Contract for a single change or data request

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 
-namespace Integration.Concepts.Components.Commands
+namespace Integration.Concepts.Infrastructure.Commands
 {
     /// <summary>
     /// Outcome of one update command, carrying its request and the separate validation and

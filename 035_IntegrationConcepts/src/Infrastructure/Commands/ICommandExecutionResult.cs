@@ -1,13 +1,14 @@
 using System;
 using System.Collections.Generic;
+using Integration.Concepts.Infrastructure.Events;
 
-namespace Integration.Concepts.Components.Commands
+namespace Integration.Concepts.Infrastructure.Commands
 {
     public interface ICommandExecutionResult
     {
         bool IsSuccessful { get; }
 
-        IEnumerable<ICommandEvent> Events { get; }
+        IEnumerable<IEvent> Events { get; }
 
         /// <summary>
         /// Exception and ErrorDescription carry failure details and are read together with

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Integration.Concepts.Components.Commands
+namespace Integration.Concepts.Infrastructure.Commands
 {
     /// <summary>
     /// Reports a failed request together with the instance, parent and thing ids it touched.
