@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Infrastructure.Syntax;
 using static Infrastructure.Syntax.Result;
+using Integration.Concepts.Syntax;
 using Maybe = Infrastructure.Syntax.Maybe;
 using static Infrastructure.Syntax.MaybeExtensions;
 using static Infrastructure.Syntax.YieldExtensions;

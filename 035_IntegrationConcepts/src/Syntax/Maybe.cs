@@ -1,11 +1,13 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 
 namespace Integration.Concepts.Syntax
 {
     /// <summary>
-    /// A value that may be missing: Nothing, or a thing that HasValue.
+    /// A value that may be missing: Nothing, or a thing that HasValue. It enumerates as zero or one element.
     /// </summary>
-    public sealed class Maybe<T>
+    public sealed class Maybe<T> : IEnumerable<T>
     {
         private readonly T value;
 
@@ -38,6 +40,26 @@ namespace Integration.Concepts.Syntax
                 return value;
             }
         }
+
+        /// <summary>
+        /// Maps the value, when there is one.
+        /// </summary>
+        public Maybe<TResult> Take<TResult>(Func<T, TResult> map)
+        {
+            return HasValue ? new Maybe<TResult>(map(value)) : Maybe<TResult>.Nothing;
+        }
+
+        public T Else(Func<T> otherwise) => HasValue ? value : otherwise();
+
+        public T Else(T otherwise) => HasValue ? value : otherwise;
+
+        public IEnumerator<T> GetEnumerator()
+        {
+            if (HasValue)
+                yield return value;
+        }
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
 
         public static implicit operator Maybe<T>(T value)
         {

@@ -25,6 +25,7 @@ using Infrastructure.ORM;
 using Infrastructure.ORM.Attribute;
 using Infrastructure.ORM.Property.Mapper;
 using Infrastructure.Syntax;
+using Integration.Concepts.Syntax;
 using Languages;
 
 namespace Desktop.Articles.Commands

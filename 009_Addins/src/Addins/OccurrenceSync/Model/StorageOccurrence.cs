@@ -8,6 +8,7 @@ using Infrastructure.ORM.Attribute;
 using Infrastructure.ORM.Persistence;
 using Infrastructure.ORM.Property.Mapper;
 using Infrastructure.Syntax;
+using Integration.Concepts.Syntax;
 using Integration.Concepts;
 using Integration.Concepts.Components.Services;
 using Languages;
