@@ -1,3 +1,4 @@
+using System.Threading;
 using System.Threading.Tasks;
 using JetBrains.Annotations;
 
@@ -6,6 +7,6 @@ namespace Frontend.Infrastructure.Identity
     [PublicAPI]
     public interface ITokenHandler
     {
-        Task<string> GetAsync();
+        Task<string> GetAsync(CancellationToken cancellationToken = default);
     }
 }

@@ -17,6 +17,8 @@ using Infrastructure.StaticProxies;
 
 using Microsoft.Extensions.Options;
 
+using Frontend.Infrastructure.Identity;
+
 namespace Frontend.Infrastructure.Oidc
 {
     /// <summary>

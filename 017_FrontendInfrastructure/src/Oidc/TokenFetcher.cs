@@ -13,6 +13,8 @@ using IdentityModel.Client;
 using Infrastructure.Helpers;
 
 
+using Frontend.Infrastructure.Identity;
+
 namespace Frontend.Infrastructure.Oidc
 {
     /// <summary>

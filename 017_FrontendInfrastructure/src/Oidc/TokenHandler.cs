@@ -6,6 +6,8 @@ using Frontend.Infrastructure.Oidc.ModernLogin;
 
 using Infrastructure.StaticProxies;
 
+using Frontend.Infrastructure.Identity;
+
 namespace Frontend.Infrastructure.Oidc
 {
     /// <summary>

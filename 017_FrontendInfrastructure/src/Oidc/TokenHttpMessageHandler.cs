@@ -4,6 +4,8 @@ using System.Threading.Tasks;
 
 using IdentityModel.Client;
 
+using Frontend.Infrastructure.Identity;
+
 namespace Frontend.Infrastructure.Oidc
 {
     /// <summary>

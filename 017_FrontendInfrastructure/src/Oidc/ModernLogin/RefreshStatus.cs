@@ -1,0 +1,9 @@
+namespace Frontend.Infrastructure.Oidc.ModernLogin
+{
+    internal enum RefreshStatus
+    {
+        Success,
+        RecoverableError,
+        UnrecoverableError
+    }
+}
