@@ -31,9 +31,9 @@ namespace Integration.Office
         /// Overload without a sheet name or start column.
         /// </summary>
         void FillData(object[,] data, int startRow,
-            IProgress<int> rowProgress);
+            IProgress<int> rowProgress = null);
         int FillHeader(string[,] headers, bool bold, bool italic, bool wrapText,
-            int rowHeight, int borderColorIndex, int interiorColorIndex);
+            int rowHeight, int borderColorIndex = 0, int interiorColorIndex = 0);
         void FormatColumns(string[] formats, int startRow, int startColumn, int numberOfRows);
         void FillText(string text, int row, int fontSize);
         void FillText(string text, int row, int fontSize, bool bold);

@@ -39,6 +39,24 @@ namespace Integration.Concepts.Syntax
             }
         }
 
+        /// <summary>
+        /// Maps the value, when there is one.
+        /// </summary>
+        public Maybe<TResult> Take<TResult>(Func<T, TResult> map)
+        {
+            return HasValue ? new Maybe<TResult>(map(value)) : Maybe<TResult>.Nothing;
+        }
+
+        public T Else(Func<T> otherwise)
+        {
+            return HasValue ? value : otherwise();
+        }
+
+        public T Else(T otherwise)
+        {
+            return HasValue ? value : otherwise;
+        }
+
         public static implicit operator Maybe<T>(T value)
         {
             return new Maybe<T>(value);

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Infrastructure.Syntax;
 using Integration.Concepts.Syntax;
 using Integration.Concepts.Components.Loading.Modelled;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Infrastructure.Syntax;
 using Integration.Concepts.Syntax;
 using Integration.Concepts.Components.Loading.Modelled;
 

@@ -1,5 +1,4 @@
 using System;
-using Infrastructure.Syntax;
 using Integration.Concepts.Syntax;
 using Integration.Concepts.Components.Concepts;
 

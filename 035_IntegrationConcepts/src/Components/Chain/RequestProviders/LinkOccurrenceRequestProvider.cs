@@ -1,5 +1,4 @@
 using System.Linq;
-using Infrastructure.Syntax;
 using Integration.Concepts.Syntax;
 using Integration.Concepts.Components.Chain.Requests;
 using Integration.Concepts.Infrastructure.Commands;

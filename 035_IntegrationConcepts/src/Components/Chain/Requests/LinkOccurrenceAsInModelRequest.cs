@@ -1,4 +1,3 @@
-using Infrastructure.Syntax;
 using Integration.Concepts.Syntax;
 using Integration.Concepts.Components.Concepts;
 using Integration.Concepts.Infrastructure.Commands;

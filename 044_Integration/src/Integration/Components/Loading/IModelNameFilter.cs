@@ -1,5 +1,4 @@
 using Infrastructure.ORM;
-using Infrastructure.Syntax;
 using Integration.Concepts.Syntax;
 
 namespace Integration.Concepts.Components.Loading

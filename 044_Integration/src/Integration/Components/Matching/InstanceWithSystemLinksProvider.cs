@@ -4,7 +4,6 @@ using System.Linq;
 using Infrastructure.Extensions;
 using Integration.Concepts.Components.Concepts;
 using Integration.Concepts.Components.Matching.Adapters3.Repositories;
-using Infrastructure.Syntax;
 using Integration.Concepts.Syntax;
 
 namespace Integration.Concepts.Components.Matching

@@ -1,6 +1,5 @@
 using Domain;
 using Integration.Concepts.Components.Concepts;
-using Infrastructure.Syntax;
 using Integration.Concepts.Syntax;
 
 namespace Integration.Concepts.Components.Loading.Planned

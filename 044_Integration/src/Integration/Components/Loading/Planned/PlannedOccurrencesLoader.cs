@@ -8,7 +8,6 @@ using Infrastructure.ORM.Attribute;
 using Infrastructure.ORM.Filter;
 using Infrastructure.ORM.Property.Mapper;
 using Infrastructure.ORM.Read;
-using Infrastructure.Syntax;
 using Integration.Concepts.Syntax;
 using Integration.Concepts.Components.Components.Loading.Planned;
 using Integration.Concepts;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Integration.Concepts.Components.Concepts;
-using Infrastructure.Syntax;
 using Integration.Concepts.Syntax;
 
 namespace Integration.Concepts.Components.Loading.Planned {

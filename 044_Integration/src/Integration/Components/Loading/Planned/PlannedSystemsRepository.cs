@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Integration.Concepts.Components.Concepts;
-using Infrastructure.Syntax;
 using Integration.Concepts.Syntax;
 
 namespace Integration.Concepts.Components.Loading.Planned
