@@ -43,18 +43,18 @@ namespace Frontend.Integration.AttributeConfiguration
 
             // Occurrence fields join their numbers with no separator in the key but with
             // underscores in the value. For example, flag 1, group 2, element 3, field 4 gives
-            // "dyn_article_1234" → "occurrence_data_1_2_3_4".
+            // "dyn_article_1234" → "occurrence_data_1_2_3_4". The joined numbers can repeat a key
+            // (flag 1, group 12 and flag 11, group 2); the first field keeps it.
             foreach (var field in modelProvider.OccurrenceDataModel.Flags.SelectMany(f => f.Groups).SelectMany(g => g.GroupElements).SelectMany(e => e.Fields).ToList())
             {
-                translatedIdsDictionary.Add($"dyn_article_{field.FlagNumber}{field.GroupNumber}{field.GroupElementNumber}{field.FieldNumber}", $"occurrence_data_{field.FlagNumber}_{field.GroupNumber}_{field.GroupElementNumber}_{field.FieldNumber}");
+                translatedIdsDictionary.TryAdd($"dyn_article_{field.FlagNumber}{field.GroupNumber}{field.GroupElementNumber}{field.FieldNumber}", $"occurrence_data_{field.FlagNumber}_{field.GroupNumber}_{field.GroupElementNumber}_{field.FieldNumber}");
             }
 
-            // Add throws if a key already exists, whether from the fixed entries, the occurrence
-            // fields or an earlier article field. Article keys share the "dyn_article_" form with
-            // occurrence keys.
+            // Article keys share the "dyn_article_" form with occurrence keys: where an occurrence
+            // field has the key already, it keeps it.
             foreach (var field in modelProvider.ArticleDataModel.Flags.SelectMany(f => f.Groups).SelectMany(g => g.GroupElements).SelectMany(e => e.Fields).ToList())
             {
-                translatedIdsDictionary.Add($"dyn_article_{field.FlagNumber}{field.GroupNumber}{field.GroupElementNumber}{field.FieldNumber}", $"article_id_dyn_article_{field.FlagNumber}{field.GroupNumber}{field.GroupElementNumber}{field.FieldNumber}");
+                translatedIdsDictionary.TryAdd($"dyn_article_{field.FlagNumber}{field.GroupNumber}{field.GroupElementNumber}{field.FieldNumber}", $"article_id_dyn_article_{field.FlagNumber}{field.GroupNumber}{field.GroupElementNumber}{field.FieldNumber}");
             }
 
             return translatedIdsDictionary;

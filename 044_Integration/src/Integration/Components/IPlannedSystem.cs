@@ -1,6 +1,7 @@
 using System;
 using Integration.Concepts.Syntax;
 using Integration.Concepts.Components.Concepts;
+using Integration.Concepts.Components.DataModel;
 
 namespace Integration.Concepts.Components
 {

@@ -1,6 +1,6 @@
 using Integration.Concepts.Components.Concepts;
 
-namespace Integration.Concepts.Components.Updating.Occurrences
+namespace Integration.Concepts.Components
 {
     /// <summary>
     /// Modelled space used by occurrence updates, with whether it is missing or existing.
