@@ -69,7 +69,7 @@ namespace Infrastructure.Data
                 {
                     // Only words that start with LANG_ are looked up; all other words pass through
                     // as they are.
-                    Languages.Language.TryGetLang( word, ref langMessage );
+                    Languages.Language.TryGetLang( word, out langMessage );
                 }
 
                 returnMessages.Add( langMessage );

@@ -220,6 +220,8 @@ namespace Infrastructure.Data
                     message.Append( ", " ).Append( param );
                 }
             }
+
+            Debug.WriteLine( message.ToString() );
         }
     }
 }

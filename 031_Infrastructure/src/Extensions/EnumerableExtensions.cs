@@ -42,6 +42,11 @@ namespace Infrastructure.Extensions
             return enumerator.MoveNext() && !enumerator.MoveNext();
         }
 
+        public static bool HasMultiple<T>(this IEnumerable<T> source)
+        {
+            return source != null && source.Skip(1).Any();
+        }
+
         public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
         {
             foreach (var item in source)

@@ -10,7 +10,18 @@ namespace Infrastructure.Extensions
     {
         public static bool IsNullOrEmpty(this string value) => string.IsNullOrEmpty(value);
 
+        /// <summary>
+        /// A format that is null or gives no text.
+        /// </summary>
+        public static bool IsNullOrEmpty(this FormattableString value) => value == null || string.IsNullOrEmpty(value.Format);
+
         public static bool IsNullOrWhiteSpace(this string value) => string.IsNullOrWhiteSpace(value);
+
+        /// <summary>Lower case by the invariant culture, for identifiers and keys.</summary>
+        public static string ToLowerOrdinal(this string value) => value?.ToLowerInvariant();
+
+        /// <summary>Lower case by the current culture, for texts shown to the user.</summary>
+        public static string CultureToLower(this string value) => value?.ToLower(CultureInfo.CurrentCulture);
 
         public static string FormatWith(this string format, params object[] args)
         {

@@ -343,6 +343,10 @@ namespace Infrastructure.ORM
             foreach (var wrappedAttribute in renames)
             {
                 var exactMatchRegex = "\\b" + wrappedAttribute.Key + "\\b";
+                if (WithPart != null)
+                {
+                    WithPart = Regex.Replace(WithPart, exactMatchRegex, wrappedAttribute.Value);
+                }
                 SelectPart = Regex.Replace(SelectPart, exactMatchRegex, wrappedAttribute.Value);
                 FromPart = Regex.Replace(FromPart, exactMatchRegex, wrappedAttribute.Value);
                 WherePart = Regex.Replace(WherePart, exactMatchRegex, wrappedAttribute.Value);

@@ -1,3 +1,4 @@
+using Infrastructure.Extensions;
 using JetBrains.Annotations;
 using Languages;
 using System;
@@ -97,7 +98,7 @@ namespace Infrastructure.Data.SqlErrorTypes
             [661] = (baseMsg, detailMsg, _) => new SqlErrorMessage(Language.GetLang("LANG_ERROR_OCCURRENCE_IN_CONSIGNATION"), null, null),
 
             [700] = (baseMsg, detailMsg, _) => new SqlErrorMessage(baseMsg, null, null),
-            [701] = (baseMsg, detailMsg, _) => new SqlErrorMessage(Language.GetLang("LANG_PERMISSION_DENIED_FOR_EDITING") + "\n" + baseMsg.Substring(baseMsg.Length - 34, 30).Trim(), null, null),
+            [701] = (baseMsg, detailMsg, _) => new SqlErrorMessage(Language.GetLang("LANG_PERMISSION_DENIED_FOR_EDITING") + "\n" + (baseMsg.Length >= 34 ? baseMsg.Substring(baseMsg.Length - 34, 30) : baseMsg.Substring(0, Math.Max(0, baseMsg.Length - 4))).Trim(), null, null),
             [703] = (baseMsg, detailMsg, _) => new SqlErrorMessage(Language.GetLang("LANG_TDB_FOLDER_ERROR_MSG"), null, null),
             [704] = (baseMsg, detailMsg, _) => new SqlErrorMessage(Language.GetLang("LANG_TDB_FOLDER_ERROR_MSG2") + "\n\n" + baseMsg, null, null),
 
@@ -154,17 +155,20 @@ namespace Infrastructure.Data.SqlErrorTypes
         }
 
         /// <summary>
-        /// The application error number is taken from the last three characters of the trimmed
-        /// message, so "... error 117" gives 117. Five-digit keys such as 53200 can never be
-        /// produced here, and a message shorter than three characters throws.
+        /// The application error number ends the trimmed message: "... error 117" gives 117. The
+        /// last five characters are taken when they name a five-digit key (53200), else the last
+        /// three. A message without such an ending gives 0, which has no entry.
         /// </summary>
         private int ExtractErrorCode(string errorMsg)
         {
             errorMsg = errorMsg.Trim();
+            if (errorMsg.Length >= 5 && int.TryParse(errorMsg.Substring(errorMsg.Length - 5, 5), out var longCode) && ErrorCodes.ContainsKey(longCode))
+                return longCode;
+
             int errorCode;
             // A failed parse leaves errorCode at 0, which has no entry and so falls through to the
             // raw message.
-            int.TryParse(errorMsg.Substring(errorMsg.Length - 3, 3), out errorCode);
+            int.TryParse(errorMsg.Length >= 3 ? errorMsg.Substring(errorMsg.Length - 3, 3) : errorMsg, out errorCode);
             return errorCode;
         }
 

@@ -24,9 +24,9 @@ namespace Infrastructure.Data.SqlErrorTypes
         public DuplicateKeyViolation(ISqlExceptionInfoProvider errorInfo)
         {
             errorMessage = errorInfo.BaseMessage;
-            // If the detail does not match, detail stays null and handlers that append it add
-            // nothing.
-            var match = Regex.Match(errorInfo.Detail, DetailPattern);
+            // If the detail is missing or does not match, detail stays null and handlers that
+            // append it add nothing.
+            var match = Regex.Match(errorInfo.Detail ?? string.Empty, DetailPattern);
             if (match.Success)
                 detail = match.Groups[1].Value;
         }

@@ -1,4 +1,3 @@
-using Infrastructure.ORM.Attribute.Check;
 using Infrastructure.Units;
 using System;
 

@@ -1,6 +1,6 @@
 namespace Infrastructure.ORM.Attribute
 {
-    using Infrastructure.Languages;
+    using Languages;
     using System;
 
     /// <summary>

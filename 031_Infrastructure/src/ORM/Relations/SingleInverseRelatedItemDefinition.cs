@@ -11,7 +11,6 @@ using Infrastructure.ORM.Attribute;
 using Infrastructure.ORM.Persistence;
 using Infrastructure.Units;
 using Languages;
-using Shim.System;
 
 namespace Infrastructure.ORM.Relations {
     /// <summary>

@@ -1,0 +1,156 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Reflection;
+using Infrastructure.ORM.Attribute;
+using Infrastructure.ORM.MapperBuilders;
+using Infrastructure.ORM.Relations;
+
+namespace Infrastructure.ORM
+{
+    /// <summary>
+    /// The mapper of one item type, made from its mapper builder. Attributes and relations are
+    /// built on first use, so mappers of related types may refer to each other.
+    /// </summary>
+    public class DbItemMapper<TItem> : IDbItemMapper<TItem>
+        where TItem : DbParametricItem
+    {
+        private readonly DbItemMapperBuilderBase<TItem> builder;
+        private readonly Lazy<List<IRelatedItemDefinition>> relations;
+        private readonly Lazy<List<DbAttributeDefinition>> valueAttributes;
+
+        public DbItemMapper(DbItemMapperBuilderBase<TItem> builder)
+        {
+            this.builder = builder;
+            builder.Build();
+
+            relations = new Lazy<List<IRelatedItemDefinition>>(() => builder.RelationBuilders.Select(b => b.Build()).ToList());
+            valueAttributes = new Lazy<List<DbAttributeDefinition>>(() =>
+            {
+                var attributes = builder.AttributeBuilders.Select(b => b()).ToList();
+                foreach (var relation in relations.Value)
+                {
+                    foreach (var foreignKey in relation.ForeignKeyDefinitions)
+                    {
+                        if (attributes.All(a => a.StringId != foreignKey.StringId))
+                            attributes.Add(foreignKey);
+                    }
+                }
+
+                return attributes;
+            });
+        }
+
+        public Type ItemType => typeof(TItem);
+
+        public string RelationName => builder.RelationName;
+
+        public string ReadRelationName => builder.ReadRelationName;
+
+        public IEnumerable<DbAttributeDefinition> ValueAttributes => valueAttributes.Value;
+
+        public IEnumerable<DbAttributeDefinition> DefaultAttributes => ValueAttributes;
+
+        public IEnumerable<AttributeDefinition> AllAttributes => ValueAttributes.Cast<AttributeDefinition>().Concat(builder.OtherAttributes);
+
+        public IEnumerable<IRelatedItemDefinition> RelatedItemDefinitions => relations.Value;
+
+        public IEnumerable<IHasManyDefinition> HasManyDefinitions => builder.HasManyDefinitions;
+
+        public DbFilter DefaultFilter => builder.DefaultFilter;
+
+        public IEnumerable<DbAttributeDefinition> GetKeys()
+        {
+            return ValueAttributes.Where(a => a.IsKey()).ToList();
+        }
+
+        public AttributeDefinition GetAttributeDefinition(string stringId)
+        {
+            return AllAttributes.FirstOrDefault(a => a.StringId == stringId);
+        }
+
+        public DbAttributeDefinition GetProperty<TProperty>(Expression<Func<TItem, TProperty>> property)
+        {
+            return GetPropertyByName(ReflectionHelper.GetPropertyInfo(property).Name);
+        }
+
+        public DbAttributeDefinition GetPropertyPath<TProperty>(Expression<Func<TItem, TProperty>> property)
+        {
+            var names = new List<string>();
+            var body = property.Body;
+            while (true)
+            {
+                if (body is UnaryExpression unary && (unary.NodeType == ExpressionType.Convert || unary.NodeType == ExpressionType.ConvertChecked))
+                    body = unary.Operand;
+
+                if (body is MemberExpression member)
+                {
+                    names.Insert(0, member.Member.Name);
+                    body = member.Expression;
+                    continue;
+                }
+
+                break;
+            }
+
+            if (names.Count == 0)
+                throw new OrmException($"Expression '{property}' does not name a property of {typeof(TItem).Name}.");
+
+            return GetPropertyPath(this, names);
+        }
+
+        public IRelatedItemDefinition GetRelation<TProperty>(Expression<Func<TItem, TProperty>> property)
+        {
+            var name = ReflectionHelper.GetPropertyInfo(property).Name;
+            return RelatedItemDefinitions.FirstOrDefault(r => r.PropertyInfo?.Name == name)
+                   ?? throw new OrmException($"{typeof(TItem).Name}.{name} is no relation of its mapper.");
+        }
+
+        public DbAttributeDefinition CloneValueAttribute(DbAttributeDefinition definition)
+        {
+            return (definition as DbValueAttributeDefinition)?.Clone();
+        }
+
+        public TItem CreateItem() => (TItem)Activator.CreateInstance(typeof(TItem), nonPublic: true);
+
+        DbParametricItem IDbItemMapper.CreateItem() => CreateItem();
+
+        public DbAttributeDefinition GetPropertyByName(string propertyName)
+        {
+            var attribute = ValueAttributes.FirstOrDefault(a => a.PropertyInfo?.Name == propertyName);
+            if (attribute != null)
+                return attribute;
+
+            var relation = RelatedItemDefinitions.FirstOrDefault(r => r.PropertyInfo?.Name == propertyName);
+            if (relation != null)
+                return relation.ForeignKeyDefinitions.First();
+
+            return ValueAttributes.FirstOrDefault(a => string.Equals(a.StringId, propertyName, StringComparison.OrdinalIgnoreCase))
+                   ?? throw new OrmException($"{typeof(TItem).Name}.{propertyName} is bound to no attribute of its mapper.");
+        }
+
+        internal static DbAttributeDefinition GetPropertyPath(IDbItemMapper mapper, IReadOnlyList<string> names)
+        {
+            var current = mapper;
+            IRelatedItemDefinition via = null;
+            for (var i = 0; i < names.Count - 1; i++)
+            {
+                var relation = current.RelatedItemDefinitions.FirstOrDefault(r => r.PropertyInfo?.Name == names[i])
+                               ?? throw new OrmException($"{current.ItemType.Name}.{names[i]} is no relation of its mapper.");
+                if (via != null)
+                    throw new OrmException("A property path may go through one relation only.");
+
+                via = relation;
+                current = DbItemMapperFactory.Instance.Get(relation.RelatedItemType);
+            }
+
+            var attribute = current.GetPropertyByName(names[names.Count - 1]);
+            if (via == null)
+                return attribute;
+
+            return via.WrapAttributeDefinition(attribute)
+                   ?? throw new OrmException($"'{attribute.StringId}' cannot be read through {via.RelationAlias}.");
+        }
+    }
+}

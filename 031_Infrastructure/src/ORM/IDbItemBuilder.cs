@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Linq.Expressions;
+using System.Threading;
+using System.Threading.Tasks;
+using Infrastructure.ORM.Attribute;
+
+namespace Infrastructure.ORM
+{
+    /// <summary>
+    /// Reads items of one type from the database. The fluent members (Filter, WithAttributes,
+    /// SortBy, Including) give a new reader with the addition; Get runs the query.
+    /// </summary>
+    public interface IDbItemBuilder<TItem>
+        where TItem : DbParametricItem
+    {
+        IDbItemMapper<TItem> Mapper { get; }
+
+        IDbItemMapper<TItem> DbMapper { get; }
+
+        /// <summary>Whether reads have the mapper's default filter (on unless turned off).</summary>
+        bool UseMapperDefaultFilter { get; set; }
+
+        IDbItemBuilder<TItem> Filter(DbFilter filter);
+
+        IDbItemBuilder<TItem> Filter(Func<DbFilterBuilder<TItem>, DbFilterExpression<TItem>> buildFilter);
+
+        /// <summary>Loads these attributes (and the keys) instead of the mapper's default ones.</summary>
+        IDbItemBuilder<TItem> WithAttributes(IEnumerable<AttributeDefinition> attributes);
+
+        IDbItemBuilder<TItem> SortBy<TProperty>(Expression<Func<TItem, TProperty>> property);
+
+        IDbItemBuilder<TItem> SortBy(IEnumerable<OrderByAttribute> orderBy);
+
+        /// <summary>Also loads the related item (or the collection) the property holds.</summary>
+        IDbItemBuilder<TItem> Including<TProperty>(Expression<Func<TItem, TProperty>> relatedProperty);
+
+        List<TItem> Get();
+
+        Task<List<TItem>> GetAsync(CancellationToken cancellationToken = default);
+
+        List<TItem> GetItems(DbFilter filter = null, IEnumerable<AttributeDefinition> attributes = null);
+
+        /// <summary>The item with the key value, or null.</summary>
+        TItem GetItem(object id, IEnumerable<AttributeDefinition> attributes = null);
+
+        Task<TItem> GetItemAsync(object id, IEnumerable<AttributeDefinition> attributes = null, CancellationToken cancellationToken = default);
+
+        int GetCount(DbFilter filter = null);
+
+        /// <summary>Reads the attributes of the items again; false when one is no longer there.</summary>
+        bool Reload(TItem item, IEnumerable<AttributeDefinition> attributes = null);
+
+        bool Reload(IEnumerable<TItem> items, IEnumerable<AttributeDefinition> attributes = null);
+    }
+
+    /// <summary>
+    /// Gives the readers of the item types.
+    /// </summary>
+    public interface IDbItemBuilderFactory
+    {
+        IDbItemBuilder<TItem> Get<TItem>() where TItem : DbParametricItem, new();
+
+        object Get(Type itemType);
+    }
+}
