@@ -227,7 +227,7 @@ namespace Ifc.Base
         /// <param name="condition">The condition.</param>
         /// <param name="limit">The limit.</param>
         /// <returns>The <see cref="IList"/>.</returns>
-        public IList<TInstanceType> GetAllWithSubtypes<TInstanceType>(IProgress<(int current, int total)> progress, string type = null, string attributes = null, string condition = null, int limit = 0)
+        public IList<TInstanceType> GetAllWithSubtypes<TInstanceType>(IProgress<(int, int)> progress, string type = null, string attributes = null, string condition = null, int limit = 0)
             where TInstanceType : IInstance
         {
             if (this.IsClosed)
@@ -392,6 +392,19 @@ namespace Ifc.Base
             return this.Get<TInstanceType>(instance.InstanceId, true, null);
         }
 
+        /// <summary>Returns the instance bound to the id without loading it.</summary>
+        public TInstanceType Get<TInstanceType>(long instanceId)
+            where TInstanceType : IInstance, new()
+        {
+            return this.Get<TInstanceType>(instanceId, false, null);
+        }
+
+        public TInstanceType Get<TInstanceType>(long instanceId, bool load)
+            where TInstanceType : IInstance, new()
+        {
+            return this.Get<TInstanceType>(instanceId, load, null);
+        }
+
         /// <summary>The get.</summary>
         /// <param name="instanceId">The instance id.</param>
         /// <param name="load">The load.</param>
@@ -510,10 +523,15 @@ namespace Ifc.Base
                 key =>
                 {
                     var row = cmd.GetInstance(key);
-                    // If the row is null, the Field call throws before the null check below.
+                    // An id the model does not hold gives null.
+                    if (row == null)
+                    {
+                        return null;
+                    }
+
                     var newInstance = this.NewObject(key, row.Field<string>("Type"));
 
-                    if (row != null && newInstance != null)
+                    if (newInstance != null)
                     {
                         newInstance.Load(row);
                     }

@@ -2,7 +2,7 @@ using Languages;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.NetNextShims;
+using static System.NetNextShims;
 using System.Text.RegularExpressions;
 
 namespace Infrastructure.Data.SqlErrorTypes
@@ -24,9 +24,9 @@ namespace Infrastructure.Data.SqlErrorTypes
         public DuplicateKeyViolation(ISqlExceptionInfoProvider errorInfo)
         {
             errorMessage = errorInfo.BaseMessage;
-            // If the detail does not match, detail stays null and handlers that append it add
-            // nothing.
-            var match = Regex.Match(errorInfo.Detail, DetailPattern);
+            // If the detail is missing or does not match, detail stays null and handlers that
+            // append it add nothing.
+            var match = Regex.Match(errorInfo.Detail ?? string.Empty, DetailPattern);
             if (match.Success)
                 detail = match.Groups[1].Value;
         }

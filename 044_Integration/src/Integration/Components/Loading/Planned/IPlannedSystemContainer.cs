@@ -1,8 +1,8 @@
 using Domain;
-using Integration.Components.Concepts;
-using Infrastructure.Syntax;
+using Integration.Concepts.Components.Concepts;
+using Integration.Concepts.Syntax;
 
-namespace Integration.Components.Loading.Planned
+namespace Integration.Concepts.Components.Loading.Planned
 {
     /// <summary>
     /// Planned system whose key depends on the discipline.
