@@ -8,14 +8,11 @@ using System.Collections.Generic;
 using System.IO;
 using static Torvoza.Melvadex.Classes.FUsBase;
 using static Languages.Language;
-using static VOSystemClasses.Globals;
-using static VO.Globals;
-using static XSharp.Globals;
 using static VOWin32APILibrary.Functions;
 using static XSharp.RT.Functions;
-using static VOGUIClasses.Globals;
 using Domain;
 using System.Runtime.CompilerServices;
+using static VOGUIClasses.Functions;
 
 /// <summary>
 /// Items go into the wrapped oMenu. Every action also carries nGroupPermission as its group

@@ -4,8 +4,6 @@ using XSharp;
 using static XSharp.RT.Functions;
 
 using VO;
-using VOSystemLibrary;
-using VOSystemLibrary.General;
 using Library_XSharp;
 
 using Languages;

@@ -2,7 +2,6 @@ using System.Runtime.CompilerServices;
 using XSharp;
 using XSharp.RDD;
 using XSharp.RT;
-using XSharp.VO;
 using VO;
 using System.IO;
 using Microsoft.Win32;

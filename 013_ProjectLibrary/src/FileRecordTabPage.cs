@@ -3,7 +3,6 @@ using VO;
 using Torvoza.Galtenix.Classes;
 using Library_XSharp;
 using XSharp;
-using XSharp.VO;
 using XSharp.RT;
 using XSharp.RDD;
 using Languages;

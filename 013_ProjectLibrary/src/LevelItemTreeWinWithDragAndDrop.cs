@@ -3,7 +3,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using VOSystemLibrary;
 using Torvoza.Galtenix.Classes;
 using Desktop.Common.Login;
 using Infrastructure;
@@ -12,7 +11,6 @@ using Domain;
 using VO;
 using XSharp.RDD.Enums;
 using static Library_XSharp.Functions;
-using static VOSystemLibrary.SystemFunctions;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 

@@ -1,14 +1,13 @@
 using VO;
 using Vulcan;
 using XSharp;
-using static XSharp.Windev;
 using Torvoza.Galtenix.View.ItemManagement;
 using Languages;
 using Torvoza.Galtenix.Classes;
-using static VO.__VoWin32API;
 using Torvoza.Galtenix.Library;
 using static Library_XSharp;
 using Domain;
+using static VOWin32APILibrary.Functions;
 
 public class ListAndTabWindow : DBRecordListWindow2
 {

@@ -2,10 +2,10 @@ using Desktop.Common.Dialogs.Legacy;
 using VO;
 using Vulcan;
 using XSharp;
-using static XSharp.Windev;
 using Torvoza.Galtenix.View.LogDialog;
 using Torvoza.Galtenix.ViewModel.LogDialog;
 using Torvoza.Galtenix.Classes;
+using static VOWin32APILibrary.Functions;
 
 /// <summary>
 /// Read-only dialog that shows one log record in a WPF view. It never reports changes and always

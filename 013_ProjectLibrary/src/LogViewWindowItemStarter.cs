@@ -4,9 +4,9 @@ using Desktop.Common.Dialogs.Legacy;
 using VO;
 using Vulcan;
 using XSharp;
-using static XSharp.Windev;
 using Torvoza.Galtenix.ViewModel.LogDialog;
 using Torvoza.Galtenix.Classes;
+using static VOWin32APILibrary.Functions;
 
 
 public class LogViewWindowItemStarter

@@ -2,8 +2,8 @@ using System.Linq;
 using VO;
 using Vulcan;
 using XSharp;
-using static XSharp.Windev;
 using Torvoza.Galtenix.Classes;
+using static VOWin32APILibrary.Functions;
 
 /// <summary>
 /// Tree window that shows a level with no loaded children as a dummy child, and builds the real

@@ -1,13 +1,11 @@
 #pragma warning disable 1591
 
 using System.Runtime.CompilerServices;
-using VOSystemLibrary;
 using Torvoza.Galtenix.Classes;
 using Desktop.Common.Login;
 using Infrastructure;
 using XSharp;
 using VO;
-using static VOSystemLibrary.SystemFunctions;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 

@@ -2,10 +2,10 @@ using System.Linq;
 using VO;
 using Vulcan;
 using XSharp;
-using static XSharp.Windev;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;
 using static Library_XSharp;
+using static VOWin32APILibrary.Functions;
 
 public class SimpleLogViewWindow : DBItemDetailWindow
 {

@@ -2,14 +2,12 @@
 
 using System;
 using System.Runtime.CompilerServices;
-using VOSystemLibrary;
 using VOWin32APILibrary;
 using Torvoza.Galtenix.Classes;
 using Desktop.Common.Login;
 using Infrastructure;
 using XSharp;
 using VO;
-using static VOSystemLibrary.SystemFunctions;
 using static VOWin32APILibrary.Functions;
 using static Library_XSharp.Functions;
 using static XSharp.Core.Functions;

@@ -3,8 +3,8 @@ using XSharp.Internal;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 using VO;
-using static VO.Functions;
 using static VOWin32APILibrary.Functions;
+using static VOGUIClasses.Functions;
 
 public class _TabControl : MyTabControl
 {

@@ -1,6 +1,5 @@
 using XSharp;
 using VO;
-using VOSDK;
 using Torvoza.Galtenix.Classes;
 using XSharp.RDD.Support;
 

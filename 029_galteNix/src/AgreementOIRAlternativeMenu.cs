@@ -2,7 +2,6 @@ using System;
 using XSharp;
 using XSharp.RDD.Support;
 using VO;
-using VOSDK;
 using Torvoza.Galtenix.Classes;
 
 public class AgreementOIRAlternativeMenu : _Menu {

@@ -1,5 +1,4 @@
 using VO;
-using VOBrowserLibrary._Control;
 using XSharp;
 using XSharp.Internal;
 

@@ -3,16 +3,13 @@ using System.Collections.Generic;
 using XSharp;
 using VO;
 using Vulcan;
-using Vulcan.Win32;
-using Vulcan.Data;
-using static XSharp.Conversions;
-using static XSharp.Functions;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;
 using Domain;
 using Languages;
 using Desktop.Common.Dialogs.Legacy;
 using Library_XSharp;
+using static XSharp.RT.Functions;
 
 public class OfferedArticleDetailBaseWindow : DBItemDetailWindow
 {

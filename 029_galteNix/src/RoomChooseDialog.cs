@@ -1,7 +1,6 @@
 using XSharp;
 using XSharp.Internal;
 using VO;
-using VOBrowserLibrary._Control;
 using Torvoza.Galtenix.Classes;
 
 public class RoomChooseDialog : DBItemChooseDialog

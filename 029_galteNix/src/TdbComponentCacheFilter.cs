@@ -4,7 +4,6 @@ using Library;
 using VO;
 using UsualTypeAlias = global::XSharp.__Usual;
 
-using static XSharp.SysFunctions;
 using static XSharp.RT.Functions;
 
 using static Library_XSharp.Functions;

@@ -5,8 +5,6 @@ using VO;
 using Library_XSharp;
 using XSharp;
 
-using static XSharp.Globals;
-using static XSharp.SysFunctions;
 using static XSharp.RT.Functions;
 using static Library_XSharp.Functions;
 using static Torvoza.Galtenix.Functions;

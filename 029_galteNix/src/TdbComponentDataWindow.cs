@@ -2,7 +2,6 @@ using Torvoza.Galtenix.Classes;
 using VO;
 using UsualTypeAlias = global::XSharp.__Usual;
 
-using static XSharp.SysFunctions;
 using static XSharp.RT.Functions;
 using static Library_XSharp.Functions;
 using static Torvoza.Galtenix.Functions;

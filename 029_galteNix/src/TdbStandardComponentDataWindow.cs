@@ -2,7 +2,6 @@ using Torvoza.Galtenix.Frontend.Windows;
 using Torvoza.Galtenix.Classes;
 using UsualTypeAlias = global::XSharp.__Usual;
 
-using static XSharp.SysFunctions;
 using static XSharp.RT.Functions;
 using static Torvoza.Galtenix.Functions;
 

@@ -1,8 +1,6 @@
 using Torvoza.Galtenix.Classes;
 using UsualTypeAlias = global::XSharp.__Usual;
 
-using static XSharp.SysFunctions;
-using static XSharp.Globals;
 using static XSharp.RT.Functions;
 
 using static Library_XSharp.Functions;

@@ -4,7 +4,6 @@ using XSharp;
 using XSharp.RDD;
 using System.Windows.Forms;
 
-using VOSystemClasses;
 using VOGUIClasses;
 using VOWin32APILibrary;
 using Languages;

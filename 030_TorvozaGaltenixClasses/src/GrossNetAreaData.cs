@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System;
 using System.Collections.Generic;
 using XSharp;
-using static XSharp.XSharpDefines;
 using static XSharp.RT.Functions;
 #pragma warning disable RETVALNRF
 #pragma warning disable RETNRF

@@ -1,6 +1,5 @@
 using System.Collections;
 using XSharp;
-using static XSharp.XSharpDefines;
 using static XSharp.RT.Functions;
 #pragma warning disable RETVALNRF
 #pragma warning disable RETNRF

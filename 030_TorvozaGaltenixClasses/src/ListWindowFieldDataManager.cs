@@ -1,8 +1,6 @@
 using System.Linq;
-using VOSystemClasses;
 using XSharp;
 using XSharp.Internal;
-using SQLExePTRT;
 using static XSharp.RT.Functions;
 using Funcs = Library_XSharp.Functions;
 

@@ -1,6 +1,5 @@
 using XSharp;
 using XSharp.Core;
-using VOSystemClasses;
 using Languages;
 using Library_XSharp;
 

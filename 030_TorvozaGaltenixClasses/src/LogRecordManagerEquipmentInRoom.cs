@@ -1,6 +1,5 @@
 using XSharp;
 using XSharp.Core;
-using VOSystemClasses;
 using Library_XSharp;
 using System.Windows;
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using XSharp;
 using XSharp.Core;
-using VOSystemClasses;
 using Library_XSharp;
 
 namespace Torvoza.Galtenix.Classes

@@ -1,6 +1,5 @@
 using XSharp;
 using XSharp.Core;
-using VOSystemClasses;
 using Library_XSharp;
 
 namespace Torvoza.Galtenix.Classes

@@ -1,7 +1,5 @@
 using System;
-using VOSystemClasses;
 using XSharp;
-using SQLExePTRT;
 using Domain.DynGui;
 using static XSharp.RT.Functions;
 using static XSharp.Core.Functions;

@@ -1,6 +1,4 @@
-using VOSystemClasses;
 using XSharp;
-using SQLExePTRT;
 using Domain.DynGui;
 
 namespace Torvoza.Galtenix.Classes

@@ -4,7 +4,6 @@ using System.Linq;
 using Microsoft.Win32;
 using Languages;
 using XSharp;
-using static XSharp.Functions;
 using static XSharp.RT.Functions;
 using static Library_XSharp.Functions;
 using System.Runtime.CompilerServices;

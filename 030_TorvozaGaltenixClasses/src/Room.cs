@@ -16,7 +16,6 @@ using Frontend.Controls.WPF;
 using Infrastructure;
 using Torvoza.Galtenix.Interfaces;
 using Torvoza.Galtenix.Classes.Collections;
-using VODBServerConnection.DBService;
 using Torvoza.Galtenix.Classes.View;
 using Domain.Views;
 using XSharp.Internal;

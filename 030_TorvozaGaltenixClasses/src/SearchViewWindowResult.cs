@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using XSharp;
 using XSharp.RT;
 using Core = XSharp.Core;
-using VO = XSharp.VO;
 using Vulcan = XSharp;
 namespace Torvoza.Galtenix.Classes
 {

@@ -1,12 +1,9 @@
 using Torvoza.Galtenix.Classes;
 using Library_XSharp;
 using Torvoza.Galtenix.Library;
-using SQLRDD;
 using XSharp;
 using VO;
-using static XSharp.VO.Defines;
 using static XSharp.RT.Functions;
-using XSharp.VO;
 using Torvoza.Galtenix.ServiceContracts.ErrorMessaging;
 using Torvoza.Galtenix.Services.FileSystem;
 using Torvoza.Galtenix.ServiceContracts.FileSystem;

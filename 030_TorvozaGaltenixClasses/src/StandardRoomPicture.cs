@@ -1,7 +1,6 @@
 using System;
-using static XSharp.Parameters;
 using static Library.XSharp.Globals;
-using static XSharp.Math;
+using static XSharp.RT.Functions;
 
 namespace Torvoza.Galtenix.Classes
 {

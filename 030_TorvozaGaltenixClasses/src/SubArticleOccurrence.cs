@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Runtime.InteropServices;
 using XSharp;
-using XSharp.VO;
 
 namespace Torvoza.Galtenix.Classes
 {
@@ -145,7 +144,6 @@ namespace Torvoza.Galtenix.Classes
     using global::System.Linq;
     using global::System.Runtime.InteropServices;
     using global::XSharp;
-    using global::XSharp.VO;
     using global::Library_XSharp;
     using global::Torvoza.Galtenix.Library;
     using global::Domain;
@@ -184,7 +182,6 @@ namespace Torvoza.Galtenix.Classes
     using global::System.Linq;
     using global::System.Runtime.InteropServices;
     using global::XSharp;
-    using global::XSharp.VO;
     using global::Library_XSharp;
     using global::Torvoza.Galtenix.Library;
     using global::Domain;
@@ -459,7 +456,6 @@ namespace Torvoza.Galtenix.Classes
     using global::System.Linq;
     using global::System.Runtime.InteropServices;
     using global::XSharp;
-    using global::XSharp.VO;
     using global::Library_XSharp;
     using global::Torvoza.Galtenix.Library;
 

@@ -1,9 +1,8 @@
 using System;
 using System.Linq;
 using XSharp;
-using static XSharp.Parameters;
 using static Library.XSharp.Globals;
-using static XSharp.Math;
+using static XSharp.RT.Functions;
 
 namespace Torvoza.Galtenix.Classes
 {

@@ -1,8 +1,7 @@
 using System;
 using XSharp;
-using static XSharp.Parameters;
 using static Library.XSharp.Globals;
-using static XSharp.Math;
+using static XSharp.RT.Functions;
 
 namespace Torvoza.Galtenix.Classes
 {

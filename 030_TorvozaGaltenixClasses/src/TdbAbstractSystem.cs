@@ -1,7 +1,5 @@
-using VOSystemClasses;
 using XSharp;
 using XSharp.Internal;
-using SQLExePTRT;
 using static XSharp.RT.Functions;
 using Funcs = Library_XSharp.Functions;
 

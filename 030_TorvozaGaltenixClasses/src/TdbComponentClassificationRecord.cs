@@ -1,13 +1,10 @@
 using Torvoza.Galtenix.Classes;
 using Library_XSharp;
 using Torvoza.Galtenix.Library;
-using SQLRDD;
 using XSharp;
 using VO;
-using static XSharp.VO.Defines;
 using static Library_XSharp.Functions;
 using static XSharp.RT.Functions;
-using XSharp.VO;
 using Torvoza.Galtenix.ServiceContracts.ErrorMessaging;
 using Torvoza.Galtenix.Services.FileSystem;
 using Torvoza.Galtenix.ServiceContracts.FileSystem;

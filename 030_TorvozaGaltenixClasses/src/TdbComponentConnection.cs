@@ -1,6 +1,4 @@
-using VOSystemClasses;
 using XSharp;
-using SQLExePTRT;
 
 namespace Torvoza.Galtenix.Classes
 {

@@ -1,6 +1,4 @@
-using VOSystemClasses;
 using XSharp;
-using SQLExePTRT;
 using Funcs = Library_XSharp.Functions;
 
 namespace Torvoza.Galtenix.Classes

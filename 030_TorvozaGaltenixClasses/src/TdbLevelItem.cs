@@ -1,7 +1,5 @@
 using System;
-using VOSystemClasses;
 using XSharp;
-using SQLExePTRT;
 using Torvoza.Galtenix.Library;
 using static XSharp.RT.Functions;
 using Funcs = Library_XSharp.Functions;

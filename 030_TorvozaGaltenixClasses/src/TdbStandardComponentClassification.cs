@@ -1,11 +1,8 @@
 using Torvoza.Galtenix.Classes;
 using Library_XSharp;
 using Torvoza.Galtenix.Library;
-using SQLRDD;
 using XSharp;
-using static XSharp.VO.Defines;
 using static Library_XSharp.Functions;
-using XSharp.VO;
 using Torvoza.Galtenix.ServiceContracts.ErrorMessaging;
 using Torvoza.Galtenix.Services.FileSystem;
 using Torvoza.Galtenix.ServiceContracts.FileSystem;
@@ -13,6 +10,7 @@ using SqlFileSystem = Torvoza.Galtenix.Services.FileSystem;
 using System.ServiceModel;
 using System.Security;
 using XSharp.RDD;
+using static XSharp.RT.Functions;
 
 namespace Torvoza.Galtenix.Classes
 {

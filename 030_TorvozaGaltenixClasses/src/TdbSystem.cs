@@ -6,7 +6,6 @@ using Torvoza.Galtenix.Domain.Services.Managers;
 using Torvoza.Galtenix.Library;
 using VO;
 using XSharp;
-using XSharp.VO;
 
 using Functions = Library_XSharp.Functions;
 

@@ -5,8 +5,6 @@ using static System.Windows.Visibility;
 using static Torvoza.Galtenix.Mapping.Constants;
 using static Library_XSharp.Functions;
 using static Languages.Language;
-using SQLServices;
-using SQLServices.Error;
 using Galtenix.Domain.DynGui;
 using Torvoza.Galtenix.Backend.Domain;
 using Torvoza.Galtenix.Backend.Domain.DynGui;

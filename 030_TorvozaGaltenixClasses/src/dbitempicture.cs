@@ -9,7 +9,6 @@ using XSharp;
 using XSharp.Internal;
 using Languages;
 using VO;
-using XSharp.VO;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 

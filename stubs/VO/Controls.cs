@@ -429,6 +429,8 @@ namespace VO
 
     public class Selection : VObject
     {
+        public static implicit operator Selection(__Usual u) => (Selection)__Usual.ToObject(u);
+
         public Selection() { }
 
         public Selection(object start, object finish)

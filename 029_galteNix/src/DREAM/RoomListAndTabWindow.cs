@@ -4,7 +4,6 @@ using Languages;
 using Designer;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Services;
-using VOBrowserLibrary._Control;
 using VO;
 using Library_XSharp;
 

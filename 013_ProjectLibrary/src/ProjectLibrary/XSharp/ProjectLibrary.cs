@@ -4,7 +4,6 @@ using XSharp;
 using XSharp.Internal;
 using System.ComponentModel;
 using VO;
-using VO.Internal;
 using Languages;
 using static XSharp.RT.Functions;
 using static Library_XSharp.Functions;

@@ -22,7 +22,6 @@ using Torvoza.Galtenix.View;
 using Torvoza.Galtenix.ViewModel;
 using Torvoza.Galtenix.Services;
 using TorvozaData.Extensions;
-using VOSystemLibrary;
 using XSharp;
 using static Library_XSharp.Functions;
 using static XSharp.RT.Functions;

@@ -1,14 +1,12 @@
 using System.Resources;
 using Desktop.Articles;
 using VO;
-using VO.Win32Utilities;
 using Vulcan.Services;
 using Vulcan.Services.Infrastructure;
 using Vulcan.Services.Infrastructure.SysData;
 using XSharp;
 using XSharp.Internal;
 using XSharp.RT;
-using XSharp.VO;
 using Torvoza.Galtenix.Classes;
 
 namespace galteNix.XSharp

@@ -4,12 +4,9 @@ using Vulcan.Services;
 using Vulcan.Services.Infrastructure;
 using Vulcan.Services.Infrastructure.SysData;
 using VO;
-using VO.Group2;
-using VO.Win32Utilities;
 using XSharp;
 using XSharp.Internal;
 using XSharp.RT;
-using XSharp.VO;
 
 
 namespace galteNix.XSharp

@@ -1,5 +1,6 @@
 namespace Torvoza.Galtenix.Dal;
 
+using XSharp;
 using Languages;
 using Classes;
 
