@@ -356,6 +356,9 @@ namespace VO
 
         public uint DrawStyle { get; set; }
 
+        /// <summary>VO's protected lUseDrawText: the text is drawn with the DrawText flags.</summary>
+        protected bool lUseDrawText { get; set; }
+
         /// <summary>Sets (lEnable true or missing) or clears DrawText flags for the text.</summary>
         public __Usual SetDrawStyle(object style, object enable = null)
         {
@@ -452,6 +455,9 @@ namespace VO
             : base(owner, id, point, dimension, style) { }
 
         public bool AutoFocusChange { get; set; }
+
+        /// <summary>VO's protected wFocusSel: what is selected when the edit gets the focus.</summary>
+        protected int wFocusSel { get; set; }
         public string CueBanner { get; private set; } = "";
 
         /// <summary>The grey hint text shown while the edit is empty.</summary>
@@ -772,7 +778,17 @@ namespace VO
             : base(owner, id, point, dimension, null, style) { }
 
         public DateTime SelectedDate { get; set; } = DateTime.Today;
-        public DateTime SelectedTime { get; set; }
+        /// <summary>The time part as text, "HH:MM:SS".</summary>
+        public string SelectedTime { get; set; } = "00:00:00";
+
+        public __Usual SetDateTime(object date, object time = null)
+        {
+            object d = Arg(date);
+            SelectedDate = d is __Date vd ? vd.ToDateTime() : d is DateTime dt ? dt.Date : SelectedDate;
+            if (IsGiven(time))
+                SelectedTime = ToText(time);
+            return __Usual._NIL;
+        }
         public string Format { get; set; }
         public bool NullFormat { get; set; }
 

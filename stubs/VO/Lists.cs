@@ -212,6 +212,9 @@ namespace VO
             return i >= 1 && i <= _columns.Count ? _columns[i - 1] : null;
         }
 
+        /// <summary>The 1-based position of the column with the name (0: none).</summary>
+        public int __GetColumnIndexFromSymbol(object name) => GetColumnIndex(name is __Usual u ? (object)(string)u : ToText(name));
+
         public int GetColumnIndex(object column)
         {
             ListViewColumn c = GetColumn(column);
@@ -278,6 +281,24 @@ namespace VO
             ListViewItem i = _items.FirstOrDefault(x => x.Selected);
             return i == null ? null : GetItemAttributes(i.ItemIndex);
         }
+
+        /// <summary>The order the columns are shown in, as 0-based column positions.</summary>
+        public __Array ColumnOrderArray
+        {
+            get
+            {
+                if (_columnOrder != null && _columnOrder.Length == _columns.Count)
+                    return _columnOrder.Clone();
+                var a = new __Array();
+                for (int i = 0; i < _columns.Count; i++) a.Add(i);
+                return a;
+            }
+            set => _columnOrder = value?.Clone();
+        }
+
+        private __Array _columnOrder;
+
+        public __Array GetAllSelectedItems(params __Usual[] args) => GetSelectedItems();
 
         public __Array GetSelectedItems(params __Usual[] args)
         {
@@ -752,6 +773,21 @@ namespace VO
             if (i < 0 || i >= _tabs.Count) return false;
             _selected = i;
             return true;
+        }
+
+        /// <summary>The page window of the selected tab.</summary>
+        public object CurrentPage => SelectedTabPage;
+
+        /// <summary>VO's protected aPages: one {symName, cCaption, oPage} row a tab, in tab order.</summary>
+        protected __Array aPages
+        {
+            get
+            {
+                var a = new __Array();
+                foreach (var t in _tabs)
+                    a.Add(new __Array(t.Name, t.Caption, new __Usual(t.Page)));
+                return a;
+            }
         }
 
         public __Symbol SelectedTab => _selected >= 0 && _selected < _tabs.Count ? _tabs[_selected].Name : default;

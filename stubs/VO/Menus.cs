@@ -28,12 +28,18 @@ namespace VO
 
         internal readonly List<Item> Items = new List<Item>();
 
-        public Menu() { }
+        public Menu()
+        {
+            hMenu = _handle;
+        }
 
-        public Menu(object resourceID)
+        public Menu(object resourceID) : this()
         {
             ResourceID = Arg(resourceID);
         }
+
+        /// <summary>The menu's handle (VO's protected hMenu).</summary>
+        protected __Ptr hMenu { get; set; }
 
         public object ResourceID { get; }
         public ToolBar ToolBar { get; set; }
@@ -118,6 +124,31 @@ namespace VO
             }
             i.HyperLabel = Arg(hyperLabel) as HyperLabel;
             return true;
+        }
+
+        public __Usual UnregisterItem(object id)
+        {
+            Item i = Find(id);
+            if (i != null) i.HyperLabel = null;
+            return i != null;
+        }
+
+        /// <summary>The menu this one hangs under.</summary>
+        public Menu Parent { get; private set; }
+
+        public __Usual SetParent(object parent)
+        {
+            Parent = Arg(parent) as Menu;
+            return __Usual._NIL;
+        }
+
+        internal readonly List<Menu> ChildMenus = new List<Menu>();
+
+        public __Usual AddChild(object child)
+        {
+            if (Arg(child) is Menu m && !ChildMenus.Contains(m))
+                ChildMenus.Add(m);
+            return __Usual._NIL;
         }
 
         public __Usual EnableItem(object id)
@@ -235,6 +266,9 @@ namespace VO
         }
 
         public __Usual AddTipText(params __Usual[] args) => __Usual._NIL;
+
+        /// <summary>The handle of the tool bar band with the name: the tool bar's own (it has one band).</summary>
+        public __Ptr __FindToolBarHandle(object bandName) => Handle();
         public __Usual SetState(params __Usual[] args) => __Usual._NIL;
     }
 

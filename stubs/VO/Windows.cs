@@ -31,6 +31,10 @@ namespace VO
 
         public object ResourceID { get; protected set; }
         public __Usual Owner { get; set; }
+
+        /// <summary>VO's protected hWnd: the window's handle.</summary>
+        protected __Ptr hWnd => Handle();
+
         public virtual string Caption { get; set; } = "";
         public virtual Dimension Size { get; set; } = new Dimension(640, 480);
         public virtual Point Origin { get; set; } = new Point(0, 0);
@@ -39,7 +43,27 @@ namespace VO
         public Font Font { get; set; }
         public Brush Background { get; set; }
         public Pointer Pointer { get; set; }
+
+        /// <summary>VO's protected oPointer: the window's mouse pointer.</summary>
+        protected Pointer oPointer { get => Pointer; set => Pointer = value; }
+
         public Icon Icon { get; set; }
+
+        /// <summary>How many SuspendUpdate calls wait for their RestoreUpdate.</summary>
+        public int UpdateSuspended { get; private set; }
+
+        public __Usual SuspendUpdate(params __Usual[] args)
+        {
+            UpdateSuspended++;
+            return __Usual._NIL;
+        }
+
+        public __Usual RestoreUpdate(params __Usual[] args)
+        {
+            if (UpdateSuspended > 0)
+                UpdateSuspended--;
+            return __Usual._NIL;
+        }
         public Icon IconSm { get; set; }
         public virtual Menu Menu { get; set; }
         public Menu ContextMenu { get; set; }
@@ -420,6 +444,9 @@ namespace VO
         public SplitWindow(object owner, object horizontalDrag = null, object verticalDrag = null, object alignment = null) : base(owner) { }
 
         public Dimension Layout { get; set; } = new Dimension(1, 1);
+
+        /// <summary>VO's protected oSplitView: the view holding the panes (the window itself here).</summary>
+        protected object oSplitView => this;
         public Dimension SplitBarSize { get; set; } = new Dimension(4, 4);
         public Brush SplitBarBackground { get; set; }
         public int DeferPaintCount { get; set; }
@@ -440,6 +467,9 @@ namespace VO
         }
 
         public new Dimension GetPaneSize(object pane) => _paneSizes.TryGetValue(ToInt(pane, 1), out Dimension d) ? d : new Dimension(0, 0);
+
+        /// <summary>Lays the panes out again after a size change (nothing is drawn here).</summary>
+        public virtual __Usual __ResizeSplitView(params __Usual[] args) => __Usual._NIL;
 
         public __Usual HidePane(params __Usual[] args) => __Usual._NIL;
         public __Usual ShowPane(params __Usual[] args) => __Usual._NIL;
