@@ -82,11 +82,11 @@ public class LogFilterGroupForLogs : LogFilterGroup
         if (!RT.Empty((object)oCache))
         {
             __Array aChoices = new __Array(new __Usual[] {
-                (__Usual)new __Array(new __Usual[] { (__Usual)Language.GetLang("LANG_ANY"), (__Usual)(object)null }) });
+                (__Usual)new __Array(new __Usual[] { (__Usual)Language.GetLang("LANG_ANY"), __Usual._NIL }) });
 
             foreach (FlagCache oFlag in oCache.Flags)
             {
-                RT.AAdd(aChoices, (__Usual)new __Array(new __Usual[] { (__Usual)oFlag.Name, (__Usual)(object)oFlag }));
+                RT.AAdd(aChoices, (__Usual)new __Array(new __Usual[] { (__Usual)oFlag.Name, new __Usual((object)oFlag) }));
             }
 
             oLogFieldRestrictionCB = new GUIElementComboBox((__Usual)aChoices, (__Usual)4, __Usual._NIL, __Usual._NIL, (__Usual)false);
@@ -95,13 +95,13 @@ public class LogFilterGroupForLogs : LogFilterGroup
 
             oDynGroupElemsCB = new GUIElementComboBox(
                 (__Usual)new __Array(new __Usual[] {
-                    (__Usual)new __Array(new __Usual[] { (__Usual)Language.GetLang("LANG_ANY"), (__Usual)(object)null }) }),
+                    (__Usual)new __Array(new __Usual[] { (__Usual)Language.GetLang("LANG_ANY"), __Usual._NIL }) }),
                 (__Usual)4, __Usual._NIL, __Usual._NIL, (__Usual)false);
             oDynGroupElemsCB.DefaultVal = (__Usual)Language.GetLang("LANG_ANY");
 
 
-            oDrawer.Add((__Usual)(object)oLogFieldRestrictionCB);
-            oDrawer.Add((__Usual)(object)oDynGroupElemsCB);
+            oDrawer.Add(new __Usual((object)oLogFieldRestrictionCB));
+            oDrawer.Add(new __Usual((object)oDynGroupElemsCB));
 
             return true;
         }
@@ -151,7 +151,7 @@ public class LogFilterGroupForLogs : LogFilterGroup
 
             // Add ANY-entry for groups
             aChoices = new __Array(new __Usual[] {
-                (__Usual)new __Array(new __Usual[] { (__Usual)Language.GetLang("LANG_ANY"), (__Usual)(object)null }) });
+                (__Usual)new __Array(new __Usual[] { (__Usual)Language.GetLang("LANG_ANY"), __Usual._NIL }) });
 
             foreach (GroupCache oGrp in oFlag.Groups)
             {
@@ -164,7 +164,7 @@ public class LogFilterGroupForLogs : LogFilterGroup
 
                     if (!RT.Empty(cShownValue))
                     {
-                        RT.AAdd(aChoices, (__Usual)new __Array(new __Usual[] { (__Usual)cShownValue, (__Usual)(object)oGrpElem }));
+                        RT.AAdd(aChoices, (__Usual)new __Array(new __Usual[] { (__Usual)cShownValue, new __Usual((object)oGrpElem) }));
                     }
                 }
             }
@@ -214,7 +214,7 @@ public class LogFilterGroupForLogs : LogFilterGroup
         }
 
         oDrawerProperties.BorderLabel = Language.GetLang("LANG_LOGS") + " / " + Language.GetLang("LANG_ACTIONS");
-        oDraw = new DynamicGUIDrawer((__Usual)(object)oDrawerProperties);
+        oDraw = new DynamicGUIDrawer(new __Usual((object)oDrawerProperties));
 
         Lib.ShowWaitCursor();
 
@@ -230,11 +230,11 @@ public class LogFilterGroupForLogs : LogFilterGroup
         for (i = 1u; i <= cnt; i++)
         {
             oLog = (LogRecordManager)__Usual.ToObject(aLogs[(int)i - 1]);
-            RT.AAdd(aLogFields, (__Usual)new __Array(new __Usual[] { (__Usual)oLog.LogName, (__Usual)(object)oLog })); // IN THE FIELD THE JUW OBJECT BUT THE NAME IS SHOWN
+            RT.AAdd(aLogFields, (__Usual)new __Array(new __Usual[] { (__Usual)oLog.LogName, new __Usual((object)oLog) })); // IN THE FIELD THE JUW OBJECT BUT THE NAME IS SHOWN
         }
 
         oLogTypeCB = new GUIElementComboBox((__Usual)aLogFields, (__Usual)4, __Usual._NIL, __Usual._NIL, (__Usual)false);
-        oDraw.Add((__Usual)(object)oLogTypeCB);
+        oDraw.Add(new __Usual((object)oLogTypeCB));
 
         // Order of choice: the log picked in the type combo, then the only log, then the first log
         // matching cLogViewSubType.
@@ -271,7 +271,7 @@ public class LogFilterGroupForLogs : LogFilterGroup
         }
         else
         {
-            oLogTypeCB.DefaultVal = (__Usual)(object)oLogManager;
+            oLogTypeCB.DefaultVal = new __Usual((object)oLogManager);
         }
 
         Lib.ShowWaitCursor();
@@ -336,26 +336,26 @@ public class LogFilterGroupForLogs : LogFilterGroup
             {
                 oFlag = (FlagCache)__Usual.ToObject(aFlags[(int)i - 1]);
                 RT.AAdd(aLogFieldRestrictions, (__Usual)new __Array(new __Usual[] {
-                    (__Usual)(Language.GetLang("LANG_CHANGE_IN") + " - " + oFlag.Name), (__Usual)(object)oFlag }));
+                    (__Usual)(Language.GetLang("LANG_CHANGE_IN") + " - " + oFlag.Name), new __Usual((object)oFlag) }));
             }
 
             oLogFieldRestrictionCB = new GUIElementComboBox((__Usual)aLogFieldRestrictions, (__Usual)4, __Usual._NIL, __Usual._NIL, (__Usual)false);
             oLogFieldRestrictionCB.DefaultVal = (__Usual)Language.GetLang("LANG_ANY");
-            oDraw.Add((__Usual)(object)oLogFieldRestrictionCB);
+            oDraw.Add(new __Usual((object)oLogFieldRestrictionCB));
             if (dynFlagCnt > 0u)
             {
                 oDynGroupElemsCB = new GUIElementComboBox(
                     (__Usual)new __Array(new __Usual[] {
-                        (__Usual)new __Array(new __Usual[] { (__Usual)Language.GetLang("LANG_ANY"), (__Usual)(object)null }) }),
+                        (__Usual)new __Array(new __Usual[] { (__Usual)Language.GetLang("LANG_ANY"), __Usual._NIL }) }),
                     (__Usual)4, __Usual._NIL, __Usual._NIL, (__Usual)false);
                 oDynGroupElemsCB.DefaultVal = (__Usual)Language.GetLang("LANG_ANY");
-                oDraw.Add((__Usual)(object)oDynGroupElemsCB);
+                oDraw.Add(new __Usual((object)oDynGroupElemsCB));
             }
         }
 
         Lib.ShowNormalCursor();
 
-        oDraw.Draw((__Usual)(object)oWin, (__Usual)(object)new VO.Point((__Usual)nX, (__Usual)nY));
+        oDraw.Draw(new __Usual((object)oWin), new __Usual((object)new) VO.Point((__Usual)nX, (__Usual)nY));
 
         // It stays disabled until a flag is chosen, when _HandleFlagSelectionChanged enables it.
         if (!RT.Empty((object)oDynGroupElemsCB))
@@ -365,11 +365,11 @@ public class LogFilterGroupForLogs : LogFilterGroup
 
         // Both combos send their changes back into Draw. The restriction combo is told apart by
         // its control in the first check.
-        aCBControlsToGetEventsFrom = (__Usual)new __Array(new __Usual[] { (__Usual)(object)oLogTypeCB.Control });
+        aCBControlsToGetEventsFrom = (__Usual)new __Array(new __Usual[] { new __Usual((object)oLogTypeCB.Control) });
 
         if (!RT.Empty((object)oLogFieldRestrictionCB))
         {
-            RT.AAdd((__Array)__Usual.ToObject(aCBControlsToGetEventsFrom), (__Usual)(object)oLogFieldRestrictionCB.Control);
+            RT.AAdd((__Array)__Usual.ToObject(aCBControlsToGetEventsFrom), new __Usual((object)oLogFieldRestrictionCB.Control));
         }
 
         oBorder = oDraw.GroupBorder;

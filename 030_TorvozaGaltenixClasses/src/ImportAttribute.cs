@@ -227,7 +227,7 @@ namespace Torvoza.Galtenix.Classes
                 if ((cDataType == "N") || (cDataType == "P"))
                 {
                     // An empty cell becomes "", which is then treated as 0.
-                    if (uVal == (__Usual)(object)null)
+                    if (uVal == __Usual._NIL)
                     {
                         uVal = "";
                     }
@@ -291,7 +291,7 @@ namespace Torvoza.Galtenix.Classes
                 {
                     if ((cDataType == "I") || (cDataType == "IP"))
                     {
-                        if (uVal == (__Usual)(object)null)
+                        if (uVal == __Usual._NIL)
                         {
                             uVal = "";
                         }
