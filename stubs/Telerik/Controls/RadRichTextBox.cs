@@ -161,6 +161,8 @@ namespace Telerik.Windows.Controls
             }
         }
 
+        protected override System.Collections.IEnumerator LogicalChildren => new[] { presenter }.GetEnumerator();
+
         protected override int VisualChildrenCount => 1;
 
         protected override Visual GetVisualChild(int index) => presenter;

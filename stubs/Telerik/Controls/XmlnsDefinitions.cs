@@ -4,5 +4,4 @@ using System.Windows.Markup;
 
 [assembly: XmlnsDefinition("http://schemas.telerik.com/2008/xaml/presentation", "Telerik.Windows.Controls")]
 [assembly: XmlnsDefinition("http://schemas.telerik.com/2008/xaml/presentation", "Telerik.Windows.Documents.FormatProviders.Html")]
-[assembly: XmlnsDefinition("http://schemas.telerik.com/2008/xaml/presentation", "Telerik.Windows.Documents.Model")]
 [assembly: XmlnsPrefix("http://schemas.telerik.com/2008/xaml/presentation", "telerik")]
