@@ -3,6 +3,17 @@
 -- One section a part; each part adds to its own section.
 
 -- 031 Infrastructure
+-- The names of the room function structure levels and the program's preferences, read by the
+-- database error translation (application error 117: the structure name at the configured depth).
+CREATE TABLE IF NOT EXISTS room_function_structure_name (
+    no integer PRIMARY KEY,
+    name text NOT NULL
+);
+CREATE TABLE IF NOT EXISTS preferences (
+    name text PRIMARY KEY,
+    value text,
+    default_value text
+);
 
 -- 004 Domain
 

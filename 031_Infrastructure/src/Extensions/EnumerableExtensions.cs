@@ -10,14 +10,11 @@ namespace Infrastructure.Extensions
     public static class EnumerableExtensions
     {
         /// <summary>
-        /// Returns the sequence as a list: a list is returned as it is, anything else is copied.
+        /// The sequence as a new list (an empty one for null), which the caller may change.
         /// </summary>
         public static List<T> AsList<T>(this IEnumerable<T> source)
         {
-            if (source == null)
-                return new List<T>();
-
-            return source as List<T> ?? source.ToList();
+            return source == null ? new List<T>() : new List<T>(source);
         }
 
         /// <summary>
