@@ -12,12 +12,20 @@ using Infrastructure.ORM.Relations;
 namespace Infrastructure.ORM
 {
     /// <summary>
+    /// A reader of items of one type, when the type is only known at run time.
+    /// </summary>
+    public abstract class DbItemBuilder
+    {
+        public abstract Type ItemType { get; }
+    }
+
+    /// <summary>
     /// Reads items of one type: builds the SELECT with <see cref="QueryBuilder"/> (the item's
     /// relation under its own name, related relations LEFT JOINed, the filter, the order), runs it
     /// through the executer and turns each row into an item. Related items asked for with
     /// Including (or always loaded) and the item's collections are read afterwards.
     /// </summary>
-    public class DbItemBuilder<TItem> : IDbItemBuilder<TItem>
+    public class DbItemBuilder<TItem> : DbItemBuilder, IDbItemBuilder<TItem>
         where TItem : DbParametricItem
     {
         private readonly ISqlReadExecuter executer;
@@ -34,6 +42,8 @@ namespace Infrastructure.ORM
         }
 
         public IDbItemMapper<TItem> Mapper { get; }
+
+        public override Type ItemType => typeof(TItem);
 
         public IDbItemMapper<TItem> DbMapper => Mapper;
 

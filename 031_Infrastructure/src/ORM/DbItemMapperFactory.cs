@@ -10,9 +10,10 @@ namespace Infrastructure.ORM
     /// concrete <see cref="DbItemMapper{TItem}"/> subclass for the type with a constructor
     /// without parameters, and made on first use.
     /// </summary>
-    public sealed class DbItemMapperFactory
+    public sealed class DbItemMapperFactory : IDbItemMapperFactory
     {
-        private readonly ConcurrentDictionary<Type, IDbItemMapper> mappers = new ConcurrentDictionary<Type, IDbItemMapper>();
+        // Shared by every factory, so the program has one mapper per item type.
+        private static readonly ConcurrentDictionary<Type, IDbItemMapper> mappers = new ConcurrentDictionary<Type, IDbItemMapper>();
 
         public static DbItemMapperFactory Instance { get; } = new DbItemMapperFactory();
 
@@ -62,6 +63,16 @@ namespace Infrastructure.ORM
                 return e.Types.Where(t => t != null).ToArray();
             }
         }
+    }
+
+    /// <summary>
+    /// Gives the mapper of an item type.
+    /// </summary>
+    public interface IDbItemMapperFactory
+    {
+        IDbItemMapper<TItem> Get<TItem>() where TItem : DbParametricItem;
+
+        IDbItemMapper Get(Type itemType);
     }
 
     /// <summary>

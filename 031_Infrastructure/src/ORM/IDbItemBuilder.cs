@@ -61,6 +61,7 @@ namespace Infrastructure.ORM
     {
         IDbItemBuilder<TItem> Get<TItem>() where TItem : DbParametricItem, new();
 
-        object Get(Type itemType);
+        /// <summary>The reader of the item type (a <see cref="DbItemBuilder{TItem}"/>).</summary>
+        DbItemBuilder Get(Type itemType);
     }
 }
