@@ -1,4 +1,4 @@
-using Frontend.Infrastructure.Data.Connection;
+using Torvoza.Galtenix.SQL;
 using Frontend.Infrastructure.Data.SqlProxy;
 using Frontend.Infrastructure.Options;
 using Infrastructure.Data;

@@ -2,6 +2,7 @@ using Frontend.Infrastructure.Data.Extensions;
 using Frontend.Infrastructure.Data.SqlProxy.Dtos;
 using Frontend.Infrastructure.Extensions;
 using Frontend.Infrastructure.Helpers.NitoAsync;
+using Frontend.Infrastructure.Identity;
 using Frontend.Infrastructure.Oidc;
 using Frontend.Infrastructure.Options;
 using Microsoft.Extensions.Options;
@@ -197,8 +198,8 @@ public class SqlProxyClient : ISqlProxyClient
     {
         var response = await client.SendAsync(request, cancellationToken);
         response.EnsureSuccessStatusCodeOrThrow();
-        var jsonResult = await response.Content.ReadAsStreamAsync();
-        var result = await System.Text.Json.JsonSerializer.DeserializeAsync<SqlExecuteResultDto>(jsonResult, cancellationToken: cancellationToken);
+        var jsonResult = await response.Content.ReadAsStringAsync(cancellationToken);
+        var result = Newtonsoft.Json.JsonConvert.DeserializeObject<SqlExecuteResultDto>(jsonResult);
         return result;
     }
 

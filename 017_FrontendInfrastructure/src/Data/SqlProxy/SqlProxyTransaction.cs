@@ -3,7 +3,6 @@ using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 using Infrastructure.Data;
-using Shim.System;
 
 namespace Frontend.Infrastructure.Data.SqlProxy;
 

@@ -19,6 +19,7 @@ public sealed class SqlExecuteDto : SqlProxyApplicationDto
     /// Serialised by name, so renaming members changes the wire format.
     /// </summary>
     [JsonConverter(typeof(StringEnumConverter))]
+    [System.Text.Json.Serialization.JsonConverter(typeof(System.Text.Json.Serialization.JsonStringEnumConverter))]
     public SqlExecuteMode Mode { get; set; }
 
     public bool? ReadOnly { get; set; }

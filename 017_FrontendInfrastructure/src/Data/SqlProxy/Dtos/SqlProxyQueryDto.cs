@@ -15,6 +15,7 @@ public sealed class SqlProxyQueryDto : SqlProxyApplicationDto
     public Dictionary<string, SqlExecuteParameterDto> Parameters { get; [param: AllowNull] set; }
     
     [JsonConverter(typeof(StringEnumConverter))]
+    [System.Text.Json.Serialization.JsonConverter(typeof(System.Text.Json.Serialization.JsonStringEnumConverter))]
     public SqlExecuteMode Mode { get; set; }
     /// <summary>
     /// Left null when the caller does not specify it.
