@@ -10,9 +10,9 @@ namespace Frontend.Infrastructure.Data
     /// </summary>
     public static class SqlQueryTracker
     {
-        public static IDisposable BeginTrack<TCategory>(string commandText, TimeSpan slowQueryLimit)
+        public static IDisposable BeginTrack<TCategory>(string command, TimeSpan queryThreshold)
         {
-            return new SqlQueryTrackerImpl(typeof(TCategory), commandText, slowQueryLimit);
+            return new SqlQueryTrackerImpl(typeof(TCategory), command, queryThreshold);
         }
 
         public static IDisposable BeginTrack(Type category, string commandText, TimeSpan slowQueryLimit)
@@ -48,11 +48,12 @@ namespace Frontend.Infrastructure.Data
             }
 
             /// <summary>
-            /// Only stops the timer; EndTrack is not called from here.
+            /// Stops the timer and ends the track.
             /// </summary>
             public void Dispose()
             {
-                this.timer.Stop();                
+                this.timer.Stop();
+                EndTrack(this.timer.Elapsed);
             }
 
             /// <summary>
