@@ -6,7 +6,91 @@
 
 -- 004 Domain
 
+-- DynGui form definitions: per module the flag -> group -> group element -> field tables that
+-- the IDynCacheSettings queries read and the cache editor writes. Numbers are kept as text.
+DO $$
+DECLARE m text;
+BEGIN
+  FOREACH m IN ARRAY ARRAY['rfp', 'tdb', 'report', 'system', 'function_program', 'purchase'] LOOP
+    EXECUTE format('CREATE TABLE %I (
+      flag_no text PRIMARY KEY, name text, flag_template text, flag_position integer NOT NULL DEFAULT 0,
+      placement text NOT NULL DEFAULT '''')', m || '_flag');
+    EXECUTE format('CREATE TABLE %I (
+      flag_no text NOT NULL REFERENCES %I ON UPDATE CASCADE ON DELETE CASCADE, group_no text NOT NULL,
+      group_label text, group_help_text text, pos_row integer NOT NULL DEFAULT 1, pos_column integer NOT NULL DEFAULT 1,
+      frame boolean NOT NULL DEFAULT false, group_template text,
+      PRIMARY KEY (flag_no, group_no))', m || '_group', m || '_flag');
+    EXECUTE format('CREATE TABLE %I (
+      flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL,
+      group_element_label text, group_element_help_text text, group_element_template text,
+      group_element_position integer NOT NULL DEFAULT 0, label_owner_alignment integer NOT NULL DEFAULT 0,
+      element_type char(1) NOT NULL DEFAULT ''T'',
+      PRIMARY KEY (flag_no, group_no, group_element_no),
+      FOREIGN KEY (flag_no, group_no) REFERENCES %I ON UPDATE CASCADE ON DELETE CASCADE)', m || '_group_element', m || '_group');
+    EXECUTE format('CREATE TABLE %I (
+      flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL, field_no text NOT NULL,
+      description text, type text NOT NULL DEFAULT ''C'', default_num integer NOT NULL DEFAULT 0,
+      default_logic boolean NOT NULL DEFAULT false, default_char text, data_enum text[] NOT NULL DEFAULT ''{}'',
+      disabled_by text[] NOT NULL DEFAULT ''{}'', gui_num integer NOT NULL DEFAULT 0, gui_logic boolean NOT NULL DEFAULT false,
+      gui_char text, is_gui boolean NOT NULL DEFAULT false, read_only boolean NOT NULL DEFAULT false, field_label text,
+      field_position integer NOT NULL DEFAULT 0, field_label_show integer NOT NULL DEFAULT 1,
+      ifc_propertyset_name text, ifc_property_name text, width integer NOT NULL DEFAULT 0, height integer NOT NULL DEFAULT 0,
+      owner_alignment integer NOT NULL DEFAULT 0, guid text, data_type integer NOT NULL DEFAULT 0,
+      PRIMARY KEY (flag_no, group_no, group_element_no, field_no),
+      FOREIGN KEY (flag_no, group_no, group_element_no) REFERENCES %I ON UPDATE CASCADE ON DELETE CASCADE)',
+      m || '_field', m || '_group_element');
+  END LOOP;
+END $$;
+
+-- Whether a data-sheet flag is enabled; the per-user restriction to some flags is applied by the
+-- client (IUserPermission.RdsFlags), so every flag is enabled here.
+CREATE FUNCTION can_access_this_rfp_flag(p_flag_no text) RETURNS boolean LANGUAGE sql STABLE AS $$
+  SELECT true
+$$;
+
+-- The lowest unused flag number from 10 up in the given flag table.
+CREATE FUNCTION get_available_flag_number(p_relation text) RETURNS text LANGUAGE plpgsql AS $$
+DECLARE n integer := 10; taken boolean;
+BEGIN
+  LOOP
+    EXECUTE format('SELECT EXISTS (SELECT 1 FROM %I WHERE flag_no = $1)', p_relation) INTO taken USING n::text;
+    EXIT WHEN NOT taken;
+    n := n + 1;
+  END LOOP;
+  RETURN n::text;
+END $$;
+
+-- Changes the password of the signed-in database user.
+CREATE FUNCTION change_pw(p_password text) RETURNS void LANGUAGE plpgsql AS $$
+BEGIN
+  EXECUTE format('ALTER ROLE %I PASSWORD %L', current_user, p_password);
+END $$;
+
+-- View filters of room groups (zones): the data-sheet elements shown per room group type (by name).
+CREATE TABLE rfp_zone_view (
+  type text NOT NULL, flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL,
+  PRIMARY KEY (type, flag_no, group_no, group_element_no));
+
+-- Calculated attribute columns (CompositeAttributeMapper).
+CREATE TABLE composite_attribute (
+  id serial PRIMARY KEY, target_type text NOT NULL, columns varchar NOT NULL DEFAULT '{}', picture text,
+  name text, displaygroup text, tooltip text, position integer NOT NULL DEFAULT 0, show_in_pane boolean NOT NULL DEFAULT false);
+
+-- Cloud models linked to Revit models (CloudModelMapper).
+CREATE TABLE cloud_model (
+  id serial PRIMARY KEY, cloud_urn text, revit_model_id text, parent_revit_model_id text, project_id text);
+
 -- 005 DomainServices
+
+-- IFC GUIDs of occurrences (OccurrenceIfcGuidPersister/Provider); a GUID belongs to one occurrence.
+CREATE TABLE occurrence_guid (
+  occurrence_id integer NOT NULL, ifc_guid text NOT NULL,
+  CONSTRAINT occurrence_guid_ifc_guid_key UNIQUE (ifc_guid));
+
+-- Result of comparing the occurrences of two rooms (OccurrenceComparisonResult, mapped by Npgsql).
+CREATE TYPE occurrence_comparison_status AS ENUM ('Equal', 'Different', 'OnlyInSource', 'OnlyInTarget');
+CREATE TYPE occurrence_comparison_result AS (
+  source_occurrence_id integer, target_occurrence_id integer, status occurrence_comparison_status);
 
 -- 017 FrontendInfrastructure
 

@@ -1,7 +1,7 @@
 namespace Domain
 {
-    using System.Collections.Generic;
-    using System.Linq;
+    using global::System.Collections.Generic;
+    using global::System.Linq;
     using Infrastructure.ORM;
     using Infrastructure.ORM.Attribute;
 

@@ -1,7 +1,7 @@
 namespace Domain
 {
-    using System.Collections.Generic;
-    using System.IO;
+    using global::System.Collections.Generic;
+    using global::System.IO;
     using Infrastructure;
     using Infrastructure.Extensions;
     using Infrastructure.ORM;
@@ -34,11 +34,11 @@ namespace Domain
 
         public int Revision { get; set; }
 
-        public System.DateTime Updated { get; set; }
+        public global::System.DateTime Updated { get; set; }
 
         public GaltenixUser UpdatedBy { get; set; }
 
-        public System.DateTime Created { get; set; }
+        public global::System.DateTime Created { get; set; }
 
         public GaltenixUser CreatedBy { get; set; }
 

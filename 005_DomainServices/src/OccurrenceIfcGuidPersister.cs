@@ -55,14 +55,14 @@ namespace Domain.Services
 
       // The delete must run first so the stored set is replaced, not merged: GUIDs missing from
       // the new list are dropped.
-      executer.ExecuteNonQuery(string.Format(removePattern, occurrenceId));
-      executer.ExecuteNonQuery(string.Format(insertPattern, values));
+      executer.ExecuteNonQuery(string.Format(removePattern, occurrenceId), ParamDictionary.Empty);
+      executer.ExecuteNonQuery(string.Format(insertPattern, values), ParamDictionary.Empty);
     }
 
     public void RemoveFromDb(int occurrenceId)
     {
       const string pattern2 = "DELETE FROM occurrence_guid WHERE occurrence_id = {0}";
-      executer.ExecuteNonQuery(string.Format(pattern2, occurrenceId));
+      executer.ExecuteNonQuery(string.Format(pattern2, occurrenceId), ParamDictionary.Empty);
     }
 
     public void RemoveFromDb(IEnumerable<string> guids)
@@ -75,7 +75,7 @@ namespace Domain.Services
 
       var values = string.Join(", ", guids.Select((s) => "'" + s + "'"));
       const string removePattern = "DELETE FROM occurrence_guid WHERE ifc_guid IN (";
-      executer.ExecuteNonQuery(removePattern + values + ")");
+      executer.ExecuteNonQuery(removePattern + values + ")", ParamDictionary.Empty);
     }
 
     // https://standards.buildingsmart.org/IFC/RELEASE/IFC2x3/TC1/HTML/ifcutilityresource/lexical/ifcbase64decode.htm

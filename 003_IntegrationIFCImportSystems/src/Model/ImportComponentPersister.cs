@@ -89,7 +89,7 @@ namespace Integration.IFCImport.Systems.Model
 				return null;
 			}
 			// Replaces any stored GUIDs with exactly those of these instances, then saves.
-			guidPersister.ReplaceGuids(occurrence, instances.Select(x => x.GlobalId.ToString()).ToArray());
+			guidPersister.StoreInDb(occurrence.Id, instances.Select(x => x.GlobalId.ToString()).ToArray());
 			occurrencePersister.Save(occurrence);
 
 			return new ImportComponent(occurrence, classification);
@@ -105,7 +105,7 @@ namespace Integration.IFCImport.Systems.Model
 
 			instances = instances as IList<IfcObject> ?? instances.ToList();
 
-			guidPersister.ReplaceGuids(component.Occurrence, instances.Select(x => x.GlobalId.ToString()).ToArray());
+			guidPersister.StoreInDb(component.Occurrence.Id, instances.Select(x => x.GlobalId.ToString()).ToArray());
 			occurrencePersister.Save(component.Occurrence);
 		}
 

@@ -21,7 +21,7 @@ namespace Domain.CompositeAttributes
 		/// Registers one definition per stored composite attribute through the supplied callback.
 		/// </summary>
 		public static void GetCompositeAttributesToPropertyMapper<TDbItem>(this IEnumerable<CompositeAttribute> compositeAttributes,
-			IItemPropertyMapper<TDbItem> itemPropertyMapper, System.Action<CompositeAttributeDefinition<TDbItem>> addPropertyAction)
+			IItemPropertyMapper<TDbItem> itemPropertyMapper, global::System.Action<CompositeAttributeDefinition<TDbItem>> addPropertyAction)
 			where TDbItem : DbParametricItem
 		{
 			foreach (var compositeAttributeDefinition in compositeAttributes.GetCompositeAttributeDefinitions(itemPropertyMapper))

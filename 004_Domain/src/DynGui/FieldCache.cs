@@ -661,7 +661,7 @@ namespace Domain.DynGui
                 }
 
                 // 1 = RadioButtonClassic
-                if (value.CultureEquals(Language.GetLang("LANG_RADIOGROUP_STYLE1"), false))
+                if (value.CultureEquals(Language.GetLang("LANG_RADIOGROUP_STYLE1")))
                 {
                     GuiNumber = 1;
                 }
@@ -1018,7 +1018,7 @@ namespace Domain.DynGui
         }
 
         /// <summary>Gets the button command. This is used by a <see cref="IButtonFieldDefinition" /></summary>
-        public System.Windows.Input.ICommand Command { get; set; }
+        public global::System.Windows.Input.ICommand Command { get; set; }
 
         /// <summary>Gets or sets the display member path (the JSON representation from where a value is read). This is used by a <see cref="IComboBoxFieldDefinition" /></summary>
         public string DisplayMemberPath { get; set; }

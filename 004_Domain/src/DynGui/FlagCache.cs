@@ -1,9 +1,9 @@
 namespace Domain.DynGui
 {
-    using System;
-    using System.Collections.Generic;
-    using System.Globalization;
-    using System.Linq;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.Globalization;
+    using global::System.Linq;
     using Infrastructure.Classes;
     using Infrastructure.DynGUI;
     using Infrastructure.Extensions;

@@ -3,7 +3,7 @@ using Infrastructure.Extensions;
 using System;
 using System.Collections.Generic;
 
-using System.Globalization;
+using global::System.Globalization;
 using System.Linq;
 using System.Text;
 

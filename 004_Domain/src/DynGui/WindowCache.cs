@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Domain.Helpers;
 using Infrastructure.DynGUI;
-using Infrastructure.Exceptions;
 using Infrastructure.Extensions;
 
 namespace Domain.DynGui

@@ -23,10 +23,10 @@ namespace Domain.Services.DynGUI
 
         public bool Overwritten
         {
-            // This compares references, not values, so boxed numbers or bools that are equal but
-            // not the same object still count as overwritten.
+            // Compares the values, so a boxed number or bool equal to the standard is not
+            // overwritten.
             get
-            { return IsDerived && !ReferenceEquals( ValueAsObject, StdValueAsObject ); }
+            { return IsDerived && !Equals( ValueAsObject, StdValueAsObject ); }
         }
 
         protected string StandardTextData { get; set; }

@@ -1,8 +1,8 @@
 namespace Domain.Services.DynGUI
 {
-    using System.Collections.Concurrent;
-    using System.Collections.Generic;
-    using System.Linq;
+    using global::System.Collections.Concurrent;
+    using global::System.Collections.Generic;
+    using global::System.Linq;
 
     using Infrastructure.Data;
     using Infrastructure.ORM;

@@ -1,6 +1,6 @@
 namespace Domain.Services.DynGUI
 {
-    using System.Diagnostics.CodeAnalysis;
+    using global::System.Diagnostics.CodeAnalysis;
 
     public class FieldDataManagerFactory : IFieldDataManagerFactory
     {

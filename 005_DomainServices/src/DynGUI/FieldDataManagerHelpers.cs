@@ -1,12 +1,12 @@
 namespace Domain.Services.DynGUI
 {
-    using System.Linq;
+    using global::System.Linq;
 
     /// <summary>
     /// Equality and hashing come from Tuple, so two keys match when all four strings match by
     /// value, nulls included.
     /// </summary>
-    public sealed class FieldKey : System.Tuple<string, string, string, string>, Domain.DynGui.IFieldKey
+    public sealed class FieldKey : global::System.Tuple<string, string, string, string>, Domain.DynGui.IFieldKey
     {
         public FieldKey(Domain.DynGui.IFieldKey key)
             : base(key.FlagNo, key.GroupNo, key.GroupElementNo, key.FieldNo)

@@ -1,13 +1,13 @@
 namespace Domain.Services.DynGUI
 {
-    using System.Diagnostics.CodeAnalysis;
+    using global::System.Diagnostics.CodeAnalysis;
 
     public interface IFieldDataManagerFactory
     {
         /// <summary>
         /// Callers may rely on a non-null manager.
         /// </summary>
-        [return: System.Diagnostics.CodeAnalysis.NotNull]
+        [return: global::System.Diagnostics.CodeAnalysis.NotNull]
         IReportFieldDataManager GetReportFieldDataManager();
     }
 }

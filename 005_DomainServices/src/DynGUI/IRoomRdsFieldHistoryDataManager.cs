@@ -1,6 +1,6 @@
 namespace Domain.Services.DynGUI
 {
-    using System;
+    using global::System;
 
     /// <summary>
     /// Field data manager whose values depend on a selected date.

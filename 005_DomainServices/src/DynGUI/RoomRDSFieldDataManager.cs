@@ -1,9 +1,9 @@
 namespace Domain.Services.DynGUI
 {
-    using System;
-    using System.Collections.Concurrent;
-    using System.Collections.Generic;
-    using System.Linq;
+    using global::System;
+    using global::System.Collections.Concurrent;
+    using global::System.Collections.Generic;
+    using global::System.Linq;
 
     using Domain.DynGui;
 

@@ -12,7 +12,7 @@ namespace Domain.Services.Reports
         /// reports this service lists.
         /// </summary>
         private static readonly Dictionary<string, ArticleReportFilters> FlagFiltersMap =
-            new Dictionary<string, ArticleReportFilters>( System.StringComparer.Ordinal )
+            new Dictionary<string, ArticleReportFilters>( global::System.StringComparer.Ordinal )
             {
                 {"20", new ArticleReportFilters { HasArticleFilter = true, HasArticleLevelFilter = true }},
                 {"21", new ArticleReportFilters()},

@@ -1,6 +1,6 @@
 namespace Domain.Services.Reports
 {
-    using System.Collections.Generic;
+    using global::System.Collections.Generic;
 
     /// <summary>
     /// Article reports visible to a user with given permissions, and the filters of one report

@@ -1,6 +1,6 @@
 namespace Domain.Services.Reports
 {
-    using System.Collections.Generic;
+    using global::System.Collections.Generic;
 
     /// <summary>
     /// Descriptors for the report flag numbers passed in.

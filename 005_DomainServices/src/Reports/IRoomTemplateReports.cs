@@ -1,6 +1,6 @@
 namespace Domain.Services.Reports
 {
-    using System.Collections.Generic;
+    using global::System.Collections.Generic;
 
     /// <summary>
     /// Room template reports visible to a user, and the filters of one report flag.

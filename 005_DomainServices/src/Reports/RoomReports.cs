@@ -12,7 +12,7 @@ namespace Domain.Services.Reports
         /// are listed and which filter controls each shows.
         /// </summary>
         private static readonly Dictionary<string, RoomReportFilters> FlagCommandsMap =
-            new Dictionary<string, RoomReportFilters>( System.StringComparer.Ordinal)
+            new Dictionary<string, RoomReportFilters>( global::System.StringComparer.Ordinal)
             {
                 {"17", new RoomReportFilters { HasRoomLevelFilter = true, HasRoomFilter = true, HasRoomGroupFilter = true}},
                 {"18", new RoomReportFilters { HasRoomLevelFilter = true, HasRoomGroupFilter = true}},

@@ -12,7 +12,7 @@ namespace Domain.Services.Reports
         /// for it.
         /// </summary>
         private static readonly Dictionary<string, RoomTemplateReportFilters> FlagFiltersMap =
-            new Dictionary<string, RoomTemplateReportFilters>( System.StringComparer.Ordinal ) {
+            new Dictionary<string, RoomTemplateReportFilters>( global::System.StringComparer.Ordinal ) {
                 {"12", new RoomTemplateReportFilters {HasRoomTemplateFilter = false, HasRoomGroupFilter = false } },
                 {"31", new RoomTemplateReportFilters {HasRoomTemplateFilter = true, HasRoomGroupFilter = true }},
                 {"44", new RoomTemplateReportFilters {HasRoomTemplateFilter = true, }},
@@ -49,9 +49,9 @@ namespace Domain.Services.Reports
                                  .Where( report =>
                                                  report.FlagNumber != null && flagNumbers.Contains( report.FlagNumber ) && modules.Contains( report.Module ) &&
                                                  (userPermission.IsAdmin || report.Shared || report.CreatedBy.OrdinalEquals( username )) &&
-                                                    report.StaticChoices.Contains( "item=template", System.StringComparison.Ordinal ) &&
-                                                    !report.StaticChoices.Contains( "template=S", System.StringComparison.Ordinal ) &&
-                                                    !report.StaticChoices.Contains( "dependent=rst", System.StringComparison.Ordinal ) )
+                                                    report.StaticChoices.Contains( "item=template", global::System.StringComparison.Ordinal ) &&
+                                                    !report.StaticChoices.Contains( "template=S", global::System.StringComparison.Ordinal ) &&
+                                                    !report.StaticChoices.Contains( "dependent=rst", global::System.StringComparison.Ordinal ) )
                                  .OrderBy( report => report.Name ).ToList();
 
         }

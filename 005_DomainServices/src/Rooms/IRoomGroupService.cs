@@ -1,6 +1,6 @@
 namespace Domain.Services.Rooms
 {
-    using System.Collections.Generic;
+    using global::System.Collections.Generic;
 
     /// <summary>
     /// Creates, saves and deletes room groups and their group types, and queries their areas and

@@ -1,6 +1,6 @@
 namespace Domain.Services.TemplateOccurrences
 {
-    using System.Collections.Generic;
+    using global::System.Collections.Generic;
 
     public interface IDeleteTemplateOccurrenceService
     {

@@ -4,6 +4,7 @@ using Domain;
 
 namespace Desktop.Reports.ReportViewModels
 {
+    using Report = Domain.Report;
     /// <summary>
     /// Read access to report and export definitions and their favorites, separated by PDF report
     /// and Excel export.

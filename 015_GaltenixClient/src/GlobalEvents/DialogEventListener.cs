@@ -24,6 +24,7 @@ using Integration.Concepts.Syntax;
 
 namespace Galtenix.Client.GlobalEvents
 {
+	using Report = Domain.Report;
 	/// <summary>
 	/// Subscribes to global dialog requests in its constructor and opens the matching dialog, or
 	/// reloads one that is already open instead of stacking a second copy.

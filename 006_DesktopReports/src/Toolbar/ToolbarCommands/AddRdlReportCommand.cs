@@ -9,6 +9,7 @@ using Languages;
 
 namespace Desktop.Reports.Toolbar.ToolbarCommands
 {
+    using Report = Domain.Report;
     /// <summary>
     /// Adds a report whose Rdl text is read from a JSON file chosen by the user.
     /// </summary>

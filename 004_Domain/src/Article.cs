@@ -1,0 +1,18 @@
+using Infrastructure.ORM;
+
+namespace Domain
+{
+    /// <summary>An article (equipment type) of the project, filed under an article level.</summary>
+    public class Article : DbParametricItem
+    {
+        public int Id { get; set; }
+
+        public string Number { get; set; }
+
+        public string Name { get; set; }
+
+        public int ArticleLevelId { get; set; }
+
+        public Responsibility Responsibility { get; set; }
+    }
+}

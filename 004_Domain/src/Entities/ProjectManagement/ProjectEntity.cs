@@ -1,0 +1,12 @@
+using Infrastructure.ORM;
+
+namespace Domain.Entities.ProjectManagement
+{
+    /// <summary>The project as a stored item; its Id is the project number.</summary>
+    public class ProjectEntity : DbParametricItem, IProject
+    {
+        public string Id { get; set; }
+
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+using Infrastructure.ORM;
+
+namespace Domain
+{
+    /// <summary>An occurrence of an article (equipment) in a room.</summary>
+    public class Occurrence : DbParametricItem
+    {
+        public int Id { get; set; }
+
+        public string ClassificationNumber { get; set; }
+
+        public int ArticleId { get; set; }
+
+        public int? RoomId { get; set; }
+
+        public decimal Quantity { get; set; }
+
+        public decimal ExistingQuantity { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Domain
+{
+    /// <summary>A room of the project, placed on a room level.</summary>
+    public class Room : GenericRoom
+    {
+        public int LevelId { get; set; }
+
+        public bool Deleted { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+using Infrastructure.ORM;
+
+namespace Domain
+{
+    /// <summary>A level of the project's room function structure.</summary>
+    public class RoomLevel : DbParametricItem
+    {
+        public int Id { get; set; }
+
+        public string Number { get; set; }
+
+        public string Name { get; set; }
+
+        public int? ParentId { get; set; }
+
+        public string ProjectId { get; set; }
+    }
+}

@@ -1,0 +1,25 @@
+namespace Infrastructure.DynGUI
+{
+    /// <summary>How a DynGui field (or a flag holding such fields) is marked in the form.</summary>
+    public enum MarkType
+    {
+        None = 0,
+
+        /// <summary>The value was changed by a logged change.</summary>
+        Change,
+
+        /// <summary>The value was set on the item itself and overrides the standard.</summary>
+        Manual,
+
+        /// <summary>The value comes from the zone the item belongs to.</summary>
+        Zone,
+
+        /// <summary>The value was edited and is not saved yet.</summary>
+        Changed,
+
+        /// <summary>The selected items hold different values.</summary>
+        Conflicting,
+
+        Warning,
+    }
+}

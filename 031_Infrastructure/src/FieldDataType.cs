@@ -1,0 +1,48 @@
+namespace Infrastructure
+{
+    /// <summary>
+    /// Data type of a DynGui field; stored in the type column of the *_field tables as a one
+    /// letter code (see FieldDataTypeHelper). Several names stand for the same type.
+    /// </summary>
+    public enum FieldDataType
+    {
+        Unknown = 0,
+
+        /// <summary>Single line text, code C.</summary>
+        Text,
+
+        /// <summary>Yes/no, code l.</summary>
+        Boolean,
+
+        /// <summary>Number, code N.</summary>
+        Float,
+
+        /// <summary>Choice from the data enum (radio buttons or combo box), code R.</summary>
+        Integer,
+
+        /// <summary>Date, code P.</summary>
+        DateTime,
+
+        /// <summary>Multi-line text, code D.</summary>
+        Memo,
+
+        /// <summary>Formatted (rich) text, code X.</summary>
+        Crypt,
+
+        /// <summary>Decimal number, code d.</summary>
+        Decimal,
+
+        /// <summary>Button, code B.</summary>
+        Button,
+
+        /// <summary>Guide text shown in the form, no value; code G.</summary>
+        Guide,
+
+        /// <summary>Property value whose type is not chosen yet (new fields), code V.</summary>
+        PropVal,
+
+        LOGICFIELD = Boolean,
+        NUMBERFIELD = Float,
+        TEXTAREA = Crypt,
+    }
+}
