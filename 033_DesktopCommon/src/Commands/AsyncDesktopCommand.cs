@@ -1,0 +1,60 @@
+using System.Threading;
+using System.Threading.Tasks;
+using Frontend.Infrastructure.Notification;
+
+namespace Desktop.Common.Commands
+{
+    /// <summary>
+    /// A desktop command whose work is asynchronous; it cannot execute again while it runs.
+    /// </summary>
+    public abstract class AsyncDesktopCommand : DesktopCommand
+    {
+        private bool isExecuting;
+
+        protected AsyncDesktopCommand(Mediator scope) : base(scope)
+        {
+        }
+
+        public bool IsExecuting
+        {
+            get => isExecuting;
+            private set
+            {
+                if (SetProperty(ref isExecuting, value))
+                    RaiseCanExecuteChanged();
+            }
+        }
+
+        public override bool CanExecute(object parameter) => !IsExecuting && base.CanExecute(parameter);
+
+        /// <summary>Runs the command if it can execute; the task ends when its work is done.</summary>
+        public async Task ExecuteAsync(object parameter, CancellationToken cancellationToken = default)
+        {
+            if (!CanExecute(parameter))
+                return;
+
+            IsExecuting = true;
+            try
+            {
+                await ExecuteCoreAsync(parameter, cancellationToken);
+            }
+            finally
+            {
+                IsExecuting = false;
+            }
+            OnExecuted(parameter);
+        }
+
+        public override void Execute(object parameter)
+        {
+            _ = ExecuteAsync(parameter);
+        }
+
+        protected sealed override void ExecuteCore(object parameter)
+        {
+            _ = ExecuteCoreAsync(parameter, CancellationToken.None);
+        }
+
+        protected abstract Task ExecuteCoreAsync(object parameter, CancellationToken cancellationToken);
+    }
+}

@@ -1,0 +1,10 @@
+using Desktop.Common.Notification;
+
+namespace Desktop.Common.MainViews
+{
+    /// <summary>A perspective of the main window (articles, rooms, reports, …) with its panes.</summary>
+    public interface IPerspectiveModule
+    {
+        IViewsHandler Views { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Desktop.Common.Panes
+{
+    /// <summary>Where a pane is docked when it is first shown.</summary>
+    public enum PaneDockPosition
+    {
+        Right,
+        BottomOfMainList
+    }
+}
