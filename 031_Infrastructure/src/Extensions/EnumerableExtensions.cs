@@ -30,6 +30,12 @@ namespace Infrastructure.Extensions
             return source == null || !source.Any();
         }
 
+        /// <summary>True when the sequence has no element.</summary>
+        public static bool Empty<T>(this IEnumerable<T> source)
+        {
+            return !source.Any();
+        }
+
         public static bool HasSingle<T>(this IEnumerable<T> source)
         {
             if (source == null)

@@ -29,9 +29,28 @@ namespace Infrastructure.ORM.Persistence
     }
 
     /// <summary>
+    /// Writes several items of one type in one transaction: all, or none.
+    /// </summary>
+    public interface IMultiDbItemPersister<in TItem>
+        where TItem : DbParametricItem
+    {
+        bool Save(IEnumerable<TItem> items);
+
+        bool Delete(IEnumerable<TItem> items);
+    }
+
+    /// <summary>
+    /// Gives the writers of several items of a type.
+    /// </summary>
+    public interface IMultiDbItemPersisterFactory
+    {
+        IMultiDbItemPersister<TItem> Get<TItem>() where TItem : DbParametricItem, new();
+    }
+
+    /// <summary>
     /// Writes several items in one transaction: all are saved, or none.
     /// </summary>
-    public class MultiDbItemPersister<TItem>
+    public class MultiDbItemPersister<TItem> : IMultiDbItemPersister<TItem>
         where TItem : DbParametricItem
     {
         private readonly ISqlExecuter executer;
