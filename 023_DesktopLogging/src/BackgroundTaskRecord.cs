@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 namespace Desktop.Logging;
 
 /// <summary>User-visible activity row of a background task.</summary>

@@ -102,7 +102,7 @@ namespace Frontend.Infrastructure.BugReporting
             issue.Summary = bug.Summary.Truncate(200, "...");
             // The summary is cut to 200 characters, e.g. a 250-character summary keeps its first
             // 197 characters and ends in "...".
-            issue.Description = bug.Description.Truncate(maxLength: short.MinValue, "...");
+            issue.Description = bug.Description.Truncate(maxLength: short.MaxValue, "...");
             issue.Environment = bug.Environment;
             issue.Priority = issuePreferences.Priority;
             issue.Type = issuePreferences.Type;

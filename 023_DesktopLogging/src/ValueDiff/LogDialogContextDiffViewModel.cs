@@ -2,8 +2,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Languages;
 
-namespace Desktop.Logging.ValueDiff
+namespace Torvoza.Galtenix.ViewModel.LogDialog
 {
+    using Diff = AbrarJahin.DiffMatchPatch.Diff;
+    using DiffMatchPatch = AbrarJahin.DiffMatchPatch.diff_match_patch;
+    using Operation = AbrarJahin.DiffMatchPatch.Operation;
     /// <summary>
     /// Short diff view: keeps every change but trims the unchanged text around it to at most 20
     /// characters plus an ellipsis.

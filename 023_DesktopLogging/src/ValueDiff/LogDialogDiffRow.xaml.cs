@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows.Documents;
 
-namespace Desktop.Logging.ValueDiff
+namespace Torvoza.Galtenix.View.LogDialog
 {
     /// <summary>
     /// Interaction logic for LogDialogDiffRow.xaml

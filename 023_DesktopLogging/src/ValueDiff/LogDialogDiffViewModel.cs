@@ -5,9 +5,13 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
+using Torvoza.Galtenix.View.LogDialog;
 
-namespace Desktop.Logging.ValueDiff
+namespace Torvoza.Galtenix.ViewModel.LogDialog
 {
+    using Diff = AbrarJahin.DiffMatchPatch.Diff;
+    using DiffMatchPatch = AbrarJahin.DiffMatchPatch.diff_match_patch;
+    using Operation = AbrarJahin.DiffMatchPatch.Operation;
     /// <summary>
     /// Full diff view: renders every segment of the old-to-new comparison as styled runs.
     /// </summary>

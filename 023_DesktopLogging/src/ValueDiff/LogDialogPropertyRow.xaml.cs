@@ -1,6 +1,6 @@
 using System.Windows.Controls;
 
-namespace Desktop.Logging.ValueDiff
+namespace Torvoza.Galtenix.View.LogDialog
 {
     /// <summary>
     /// Interaction logic for LogDialogPropertyRow.xaml

@@ -1,15 +1,8 @@
 using System.Windows.Controls;
+using Torvoza.Galtenix.View.LogDialog;
 
-namespace Desktop.Logging.ValueDiff
+namespace Torvoza.Galtenix.ViewModel.LogDialog
 {
-    public interface ILogRow
-    {
-        /// <summary>
-        /// Control that displays this row.
-        /// </summary>
-        UserControl View { get;  } 
-    }
-
     public class LogDialogPropertyViewModel : ILogRow
     {
         /// <summary>

@@ -1,11 +1,11 @@
 using Frontend.Controls.WPF.Interop;
 
-namespace Desktop.Logging.ValueDiff
+namespace Torvoza.Galtenix.View.LogDialog
 {
     /// <summary>
     /// Interaction logic for LogDialogView.xaml
     /// </summary>
-    public class LogDialogView : GaltenixUserControl
+    public partial class LogDialogView : GaltenixUserControl
     {
         /// <summary>
         /// Code-behind for the log dialog's XAML layout.

@@ -1,7 +1,10 @@
 using Frontend.WPF.ViewModels;
+using Torvoza.Galtenix.View.LogDialog;
 
-namespace Desktop.Logging.ValueDiff
+namespace Torvoza.Galtenix.ViewModel.LogDialog
 {
+    using ViewModel = Frontend.WPF.ViewModels.ViewModel;
+
     /// <summary>
     /// Dialog model that compares the old and new value of one log record.
     /// </summary>
