@@ -1,3 +1,5 @@
+using System;
+
 namespace Frontend.Infrastructure;
 
 /// <summary>

@@ -11,6 +11,7 @@ namespace Frontend.WPF
     {
         public override void Load()
         {
+            Bind<IGaltenixClientApplication>().ToMethod(context => GaltenixClient.Current);
             Bind<GetMainWindow>().ToConstant(new GetMainWindow(() => GaltenixClient.Current?.MainWindow));
             Bind<IDialogHelper>().To<DialogHelper>();
             Bind<IWpfUtilWrapper>().To<WpfUtilWrapper>();

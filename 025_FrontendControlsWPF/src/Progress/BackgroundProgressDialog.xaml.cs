@@ -14,6 +14,8 @@ using Languages;
 
 namespace Frontend.Controls.WPF.Progress
 {
+    using Progress = Frontend.Infrastructure.Progress.Progress;
+
     /// <summary>
     /// Interaction logic for BackgroundProgressDialog.xaml
     /// </summary>
@@ -394,7 +396,7 @@ namespace Frontend.Controls.WPF.Progress
             string text = options.LogMessage(progress);
             // A null from the LogMessage option falls back to the time of the message and its
             // text.
-            textblock.Text = text ?? $"{progress.Message.DateTime:hh:mm:ss.fff}: {progress.Message.Text}";
+            textblock.Text = text ?? $"{progress.Message.DateTime:HH:mm:ss.fff}: {progress.Message.Text}";
 
             if (progress.Message.Type == ProgressMessageType.Error)
             {
@@ -458,7 +460,7 @@ namespace Frontend.Controls.WPF.Progress
 
             LogList.Visibility = Visibility.Collapsed;
             ShowLogButton.Visibility = Visibility.Visible;
-            ShowLogTextBlock.Text = Language.GetLang("LANG_SHOW_LOG");
+            ShowLogTextBlock.Text = Languages.Language.GetLang("LANG_SHOW_LOG");
             HideCopyLogButton();
         }
 
@@ -471,7 +473,7 @@ namespace Frontend.Controls.WPF.Progress
 
             LogList.Visibility = Visibility.Visible;
             ShowLogButton.Visibility = Visibility.Visible;
-            ShowLogTextBlock.Text = Language.GetLang("LANG_HIDE_LOG");
+            ShowLogTextBlock.Text = Languages.Language.GetLang("LANG_HIDE_LOG");
             // Uses the remembered list height, as ActualHeight has not yet been updated for the
             // newly visible list.
             Height = ActualHeight + lastLogViewHeight; //update main window height with new log size

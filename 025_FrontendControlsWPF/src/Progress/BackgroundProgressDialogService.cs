@@ -14,11 +14,11 @@ namespace Frontend.Controls.WPF.Progress
 	/// </summary>
 	public class BackgroundProgressDialogService : IBackgroundProgressDialogService, IProgressDialogBuilder<IBackgroundProgressDialogService>, IProgressWindow, IProgressDialog
 	{
-		private readonly IApplication? application;
+		private readonly IGaltenixClientApplication? application;
 		private readonly ProgressDialogOptions options;
 		private System.Windows.Window? dialogOwner;
 
-		public BackgroundProgressDialogService(IApplication application)
+		public BackgroundProgressDialogService(IGaltenixClientApplication application)
 		{
 			this.application = application;
 			options = new ProgressDialogOptions();

@@ -1,0 +1,8 @@
+namespace Frontend.Infrastructure.Progress
+{
+    public enum ProgressMessageType
+    {
+        Information,
+        Error
+    }
+}
