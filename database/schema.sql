@@ -91,6 +91,47 @@ CREATE TABLE composite_attribute (
 CREATE TABLE cloud_model (
   id serial PRIMARY KEY, cloud_urn text, revit_model_id text, parent_revit_model_id text, project_id text);
 
+-- The domain items (mappers in 004): project, users, firms, articles and their levels, products,
+-- rooms and their levels, templates and groups, occurrences, systems and reports.
+CREATE TABLE project (id text PRIMARY KEY, name text);
+CREATE TABLE users (username text PRIMARY KEY, full_name text);
+CREATE TABLE supplier (supplier_id serial PRIMARY KEY, name text, org_no text);
+CREATE TABLE responsibility (code text PRIMARY KEY, name text);
+CREATE TABLE article_func_structure (id serial PRIMARY KEY, no text, name text, parent integer REFERENCES article_func_structure);
+CREATE TABLE article (
+  article_id serial PRIMARY KEY, no text, name text, level_id integer REFERENCES article_func_structure,
+  responsibility text REFERENCES responsibility);
+CREATE TABLE offered_article (
+  offered_article_id serial PRIMARY KEY, article_id integer REFERENCES article ON DELETE CASCADE, article_no text, article_name text);
+CREATE TABLE product (
+  id serial PRIMARY KEY, no text, name text, model text, fabricate text, article_id integer REFERENCES article ON DELETE CASCADE,
+  supplier_id integer REFERENCES supplier, manufacturer_id integer REFERENCES supplier);
+CREATE TABLE room_function_structure (
+  id serial PRIMARY KEY, project_id text, no text, name text, parent integer REFERENCES room_function_structure);
+CREATE TABLE standard_room (
+  id serial PRIMARY KEY, room_func_no text, name text, description text, rfp_type integer NOT NULL DEFAULT 0,
+  rfp_standard_room integer NOT NULL DEFAULT 0);
+CREATE TABLE room (
+  id serial PRIMARY KEY, level integer REFERENCES room_function_structure, room_func_no text, name text, description text,
+  rfp_type integer NOT NULL DEFAULT 0, rfp_standard_room integer NOT NULL DEFAULT 0, deleted boolean NOT NULL DEFAULT false);
+CREATE TABLE zone_type (id serial PRIMARY KEY, name text NOT NULL UNIQUE, description text);
+CREATE TABLE zone (
+  id serial PRIMARY KEY, zone_type integer NOT NULL REFERENCES zone_type ON DELETE CASCADE, name text NOT NULL, description text,
+  color text, gross_net_factor numeric NOT NULL DEFAULT 1);
+CREATE TABLE occurrence_owner (code text PRIMARY KEY, name text);
+CREATE TABLE occurrence_priority (code text PRIMARY KEY, name text);
+CREATE TABLE occurrence (
+  occurrence_id serial PRIMARY KEY, occurrence_no text, article_id integer REFERENCES article, room_id integer REFERENCES room,
+  quantity numeric NOT NULL DEFAULT 1, existing_quantity numeric NOT NULL DEFAULT 0);
+CREATE TABLE standard_room_occurrence (
+  id serial PRIMARY KEY, standard_room_id integer REFERENCES standard_room ON DELETE CASCADE, article_id integer REFERENCES article,
+  quantity numeric NOT NULL DEFAULT 1, existing_quantity numeric NOT NULL DEFAULT 0);
+CREATE TABLE tdb_system (id serial PRIMARY KEY, project_id text, no text, name text);
+CREATE TABLE report_level (id serial PRIMARY KEY, name text, parent_id integer NOT NULL DEFAULT 0, built_in boolean NOT NULL DEFAULT false);
+CREATE TABLE report (
+  id serial PRIMARY KEY, name text, flag_no text, module text, shared boolean NOT NULL DEFAULT false,
+  built_in boolean NOT NULL DEFAULT false, created_by text, static_choices text, rdl text, parent_id integer NOT NULL DEFAULT 0);
+
 -- 005 DomainServices
 
 -- IFC GUIDs of occurrences (OccurrenceIfcGuidPersister/Provider); a GUID belongs to one occurrence.

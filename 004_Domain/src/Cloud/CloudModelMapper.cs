@@ -1,4 +1,5 @@
 using Infrastructure.ORM;
+using Infrastructure.ORM.MapperBuilders;
 
 namespace Domain.Cloud
 {
@@ -8,14 +9,26 @@ namespace Domain.Cloud
 	public class CloudModelMapper : DbItemMapper<CloudModel>
 	{
 		public CloudModelMapper()
-			: base("cloud_model")
+			: base(new CloudModelMapperBuilder())
 		{
-			this.SerialId("id").BindTo(x => x.Id);
+		}
 
-			this.Value("cloud_urn").BindTo(x => x.CloudUrn);
-			this.Value("revit_model_id").BindTo(x => x.RevitModelId);
-            this.Value("parent_revit_model_id").BindTo(x => x.ParentRevitModelId);
-            this.Value("project_id").BindTo(x => x.ProjectId);
+		private sealed class CloudModelMapperBuilder : DbItemMapperBuilderBase<CloudModel>
+		{
+			public CloudModelMapperBuilder()
+				: base("cloud_model")
+			{
+			}
+
+			public override void Build()
+			{
+				this.SerialId("id").BindTo(x => x.Id);
+
+				this.Value("cloud_urn").BindTo(x => x.CloudUrn);
+				this.Value("revit_model_id").BindTo(x => x.RevitModelId);
+	            this.Value("parent_revit_model_id").BindTo(x => x.ParentRevitModelId);
+	            this.Value("project_id").BindTo(x => x.ProjectId);
+			}
 		}
 	}
 }

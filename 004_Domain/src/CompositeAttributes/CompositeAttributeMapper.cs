@@ -1,5 +1,6 @@
 using Infrastructure;
 using Infrastructure.ORM;
+using Infrastructure.ORM.MapperBuilders;
 
 namespace Domain.CompositeAttributes
 {
@@ -9,21 +10,33 @@ namespace Domain.CompositeAttributes
 	public class CompositeAttributeMapper : DbItemMapper<CompositeAttribute>
 	{
 		public CompositeAttributeMapper()
-			: base("composite_attribute")
+			: base(new CompositeAttributeMapperBuilder())
 		{
-			this.SerialId("id").BindTo(x => x.Id);
+		}
 
-			this.Value("target_type").BindTo(x => x.TargetType);
-			this.Value("columns").BindTo(x => x.Columns)
-				.WithAttributeType(new AttributeType(AttributeStorageType.Varchar, AttributeDataType.StringArray));
+		private sealed class CompositeAttributeMapperBuilder : DbItemMapperBuilderBase<CompositeAttribute>
+		{
+			public CompositeAttributeMapperBuilder()
+				: base("composite_attribute")
+			{
+			}
 
-			this.Value("picture").BindTo(x => x.Picture);
-			this.Value("name").BindTo(x => x.Name);
-			// The column is named displaygroup while the property is GroupName.
-			this.Value("displaygroup").BindTo(x => x.GroupName);
-			this.Value("tooltip").BindTo(x => x.Tooltip);
-			this.Value("position").BindTo(x => x.Position);
-			this.Value("show_in_pane").BindTo(x => x.ShowInPane);
+			public override void Build()
+			{
+				this.SerialId("id").BindTo(x => x.Id);
+
+				this.Value("target_type").BindTo(x => x.TargetType);
+				this.Value("columns").BindTo(x => x.Columns)
+					.WithAttributeType(new AttributeType(AttributeStorageType.Varchar, AttributeDataType.StringArray));
+
+				this.Value("picture").BindTo(x => x.Picture);
+				this.Value("name").BindTo(x => x.Name);
+				// The column is named displaygroup while the property is GroupName.
+				this.Value("displaygroup").BindTo(x => x.GroupName);
+				this.Value("tooltip").BindTo(x => x.Tooltip);
+				this.Value("position").BindTo(x => x.Position);
+				this.Value("show_in_pane").BindTo(x => x.ShowInPane);
+			}
 		}
 	}
 }

@@ -1,0 +1,34 @@
+using Infrastructure;
+using Infrastructure.ORM;
+using Infrastructure.ORM.Attribute;
+using Infrastructure.ORM.MapperBuilders;
+
+namespace Domain
+{
+    /// <summary>Maps occurrences of articles in rooms.</summary>
+    public class OccurrenceMapper : DbItemMapper<Occurrence>
+    {
+        public OccurrenceMapper()
+            : base(new OccurrenceMapperBuilder())
+        {
+        }
+
+        private sealed class OccurrenceMapperBuilder : DbItemMapperBuilderBase<Occurrence>
+        {
+            public OccurrenceMapperBuilder()
+                : base("occurrence")
+            {
+            }
+
+            public override void Build()
+            {
+                SerialId("occurrence_id").WithPublicId("id").BindTo(x => x.Id);
+                Value("occurrence_no").BindTo(x => x.ClassificationNumber).WithLabelConstant("LANG_NUMBER");
+                Value("article_id").BindTo(x => x.ArticleId);
+                Value("room_id").BindTo(x => x.RoomId);
+                Value("quantity").BindTo(x => x.Quantity).WithAttributeType(AttributeDataType.Decimal);
+                Value("existing_quantity").BindTo(x => x.ExistingQuantity).WithAttributeType(AttributeDataType.Decimal);
+            }
+        }
+    }
+}

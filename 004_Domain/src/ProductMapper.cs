@@ -1,0 +1,32 @@
+using Infrastructure;
+using Infrastructure.ORM;
+using Infrastructure.ORM.Attribute;
+using Infrastructure.ORM.MapperBuilders;
+
+namespace Domain
+{
+    /// <summary>Maps products (offered articles).</summary>
+    public class ProductMapper : DbItemMapper<Product>
+    {
+        public ProductMapper()
+            : base(new ProductMapperBuilder())
+        {
+        }
+
+        private sealed class ProductMapperBuilder : DbItemMapperBuilderBase<Product>
+        {
+            public ProductMapperBuilder()
+                : base("offered_article")
+            {
+            }
+
+            public override void Build()
+            {
+                SerialId("offered_article_id").WithPublicId("id").BindTo(x => x.Id);
+                Value("article_id").BindTo(x => x.ArticleId);
+                Value("article_no").BindTo(x => x.Number).WithLabelConstant("LANG_NUMBER");
+                Value("article_name").BindTo(x => x.Name).WithLabelConstant("LANG_NAME");
+            }
+        }
+    }
+}

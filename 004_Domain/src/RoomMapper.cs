@@ -1,0 +1,36 @@
+using Infrastructure;
+using Infrastructure.ORM;
+using Infrastructure.ORM.Attribute;
+using Infrastructure.ORM.MapperBuilders;
+
+namespace Domain
+{
+    /// <summary>Maps rooms; the level column holds the room level (room_function_structure) id.</summary>
+    public class RoomMapper : DbItemMapper<Room>
+    {
+        public RoomMapper()
+            : base(new RoomMapperBuilder())
+        {
+        }
+
+        private sealed class RoomMapperBuilder : DbItemMapperBuilderBase<Room>
+        {
+            public RoomMapperBuilder()
+                : base("room")
+            {
+            }
+
+            public override void Build()
+            {
+                SerialId("id").BindTo(x => x.Id);
+                Value("level").BindTo(x => x.LevelId);
+                Value("room_func_no").BindTo(x => x.RoomFunctionNumber).WithLabelConstant("LANG_ROOM_FUNCTION_NUMBER");
+                Value("name").BindTo(x => x.Name).WithLabelConstant("LANG_NAME");
+                Value("description").BindTo(x => x.Description).WithLabelConstant("LANG_DESCRIPTION");
+                Value("rfp_type").BindTo(x => x.RdsType).WithAttributeType(AttributeDataType.Int);
+                Value("rfp_standard_room").BindTo(x => x.RdsTemplateId);
+                Value("deleted").BindTo(x => x.Deleted);
+            }
+        }
+    }
+}

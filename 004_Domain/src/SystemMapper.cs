@@ -1,0 +1,32 @@
+using Infrastructure;
+using Infrastructure.ORM;
+using Infrastructure.ORM.Attribute;
+using Infrastructure.ORM.MapperBuilders;
+
+namespace Domain
+{
+    /// <summary>Maps technical systems.</summary>
+    public class SystemMapper : DbItemMapper<System>
+    {
+        public SystemMapper()
+            : base(new SystemMapperBuilder())
+        {
+        }
+
+        private sealed class SystemMapperBuilder : DbItemMapperBuilderBase<System>
+        {
+            public SystemMapperBuilder()
+                : base("tdb_system")
+            {
+            }
+
+            public override void Build()
+            {
+                SerialId("id").BindTo(x => x.Id);
+                Value("project_id").BindTo(x => x.ProjectId);
+                Value("no").BindTo(x => x.Number).WithLabelConstant("LANG_NUMBER");
+                Value("name").BindTo(x => x.Name).WithLabelConstant("LANG_NAME");
+            }
+        }
+    }
+}
