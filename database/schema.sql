@@ -132,6 +132,13 @@ CREATE TABLE report (
   id serial PRIMARY KEY, name text, flag_no text, module text, shared boolean NOT NULL DEFAULT false,
   built_in boolean NOT NULL DEFAULT false, created_by text, static_choices text, rdl text, parent_id integer NOT NULL DEFAULT 0);
 
+-- Stored DynGui values of existing equipment (ExistingEquipmentDataMapper reads the view, writes the table).
+CREATE TABLE existing_article_data (
+  existing_article_id integer NOT NULL, flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL,
+  field_no text NOT NULL, text_data text, numeric_data numeric, logical_data boolean, html_data text,
+  PRIMARY KEY (existing_article_id, flag_no, group_no, group_element_no, field_no));
+CREATE VIEW existing_article_data_view AS SELECT * FROM existing_article_data;
+
 -- 005 DomainServices
 
 -- IFC GUIDs of occurrences (OccurrenceIfcGuidPersister/Provider); a GUID belongs to one occurrence.

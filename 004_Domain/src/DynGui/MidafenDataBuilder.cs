@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Infrastructure.ORM;
-using Infrastructure.ORM.Read;
 
 namespace Domain.DynGui
 {

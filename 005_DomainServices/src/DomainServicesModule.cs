@@ -1,0 +1,22 @@
+using Domain.Services.DynGUI;
+using Domain.Services.Reports;
+using Frontend.Infrastructure.DI;
+
+namespace Domain.Services
+{
+    /// <summary>
+    /// The bindings of the domain services (found by Configure.DiscoverAndConfigure like every
+    /// IoCModule of the program).
+    /// </summary>
+    public class DomainServicesModule : IoCModule
+    {
+        public override void Load()
+        {
+            Bind<IFieldDataManagerFactory>().To<FieldDataManagerFactory>();
+            Bind<IReportDescriptorProvider>().To<ReportDescriptorProvider>();
+            Bind<IGetOccurrenceService>().To<GetOccurrenceService>();
+            Bind<IOccurrenceIfcGuidProvider>().To<OccurrenceIfcGuidProvider>();
+            Bind<IOccurrenceIfcGuidPersister>().To<OccurrenceIfcGuidPersister>();
+        }
+    }
+}
