@@ -50,7 +50,7 @@ namespace Integration.Concepts
             }
 
             // An attribute with no import attribute counts as read-only on the galteNix side.
-            bool isGaltenixAttributeReadOnly = !element.GaltenixImportAttribute.HasValue;
+            bool isGaltenixAttributeReadOnly = element.GaltenixImportAttribute == null;
             if (element.Direction == AttributeConfigurationElementDirection.ToGaltenix && isGaltenixAttributeReadOnly)
             {
                 errorMsg += $"{Languages.Language.Get("LANG_ERROR")}: \"{element.GaltenixAttributeLabel}\" "

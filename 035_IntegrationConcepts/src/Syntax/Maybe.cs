@@ -74,6 +74,15 @@ namespace Integration.Concepts.Syntax
 
     public static class Maybe
     {
+        /// <summary>
+        /// A null reference becomes Nothing.
+        /// </summary>
+        public static Maybe<T> AThingOrNull<T>(this T value)
+            where T : class
+        {
+            return value == null ? Maybe<T>.Nothing : new Maybe<T>(value);
+        }
+
         public static Maybe<T> AThing<T>(T value)
         {
             return new Maybe<T>(value);
