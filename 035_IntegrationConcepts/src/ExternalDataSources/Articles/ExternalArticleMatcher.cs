@@ -18,7 +18,7 @@ namespace Integration.Concepts.ExternalDataSources.Articles
 			this.externalDataSourceRegistry = externalDataSourceRegistry;
 		}
 
-		public SyncMatchResult<IExternalArticle, Article> GetMatches(IEnumerable<Article> galtenixArticles, IEnumerable<IExternalArticle> externalArticles)
+		public ISyncMatchResult<IExternalArticle, Article> GetMatches(IEnumerable<Article> galtenixArticles, IEnumerable<IExternalArticle> externalArticles)
 		{
 			galtenixArticles.ThrowIfNull("galtenixArticles");
 			// Both inputs may be empty but must not contain duplicates; the matching relies on

@@ -17,7 +17,7 @@ namespace Integration.Concepts.ExternalDataSources.Rooms
             this.externalDataSourceRegistry = externalDataSourceRegistry;
         }
 
-        public SyncMatchResult<IExternalRoom, Room> GetMatches(IEnumerable<Room> galtenixRooms, IEnumerable<IExternalRoom> externalRooms)
+        public ISyncMatchResult<IExternalRoom, Room> GetMatches(IEnumerable<Room> galtenixRooms, IEnumerable<IExternalRoom> externalRooms)
         {
             // Both inputs must be non-null and free of duplicates, and a connected data source is
             // required before matching.
