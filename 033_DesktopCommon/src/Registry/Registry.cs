@@ -40,7 +40,7 @@ namespace Desktop.Common.Registry
 		{
 			// An absent key or path gives the default; a value stored as a string makes the int
 			// cast throw.
-			return (int)(Microsoft.Win32.Registry.GetValue(key.RegistryPath, key.RegistryKey, defaultValue) ?? 0);
+			return (int)(Microsoft.Win32.Registry.GetValue(key.RegistryPath, key.RegistryKey, defaultValue) ?? defaultValue);
 		}
 
 		public static string ReadString(IKey key)

@@ -152,13 +152,13 @@ namespace Desktop.Common.Connection.Infrastructure {
             exception is DataException dataException && dataException.Message.Contains("DBNull", StringComparison.Ordinal);
 
         /// <summary>
-        /// Sets the timeout to twice the current value, but never below 600 seconds; for example 30
-        /// s gives 600, and 400 s gives 800.
+        /// Sets the timeout to twice the current value, but never above 600 seconds; for example 30
+        /// s gives 60, and 400 s gives 600.
         /// </summary>
         private static void IncreaseCommandTimeout(IDbCommand command) {
             var timeToAdd = command.CommandTimeout * 2;
             var timeoutMax = (int)TimeSpan.FromMinutes(10).TotalSeconds;
-            command.CommandTimeout = timeToAdd < timeoutMax ? timeoutMax : timeToAdd;
+            command.CommandTimeout = Math.Min(timeToAdd, timeoutMax);
         }
 
         /// <summary>
