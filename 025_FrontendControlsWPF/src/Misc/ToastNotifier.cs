@@ -1,5 +1,6 @@
 using System;
 using Frontend.Infrastructure;
+using Frontend.Infrastructure.Notification;
 using ToastNotifications;
 using ToastNotifications.Core;
 using ToastNotifications.Lifetime;
