@@ -3,6 +3,8 @@ using Infrastructure;
 using Infrastructure.ORM;
 using Infrastructure.ORM.MapperBuilders;
 using Infrastructure.ORM.Persistence;
+using Infrastructure.ORM.Attribute;
+using Infrastructure.ORM.Property.Mapper;
 using Xunit;
 
 namespace Galtenix.Tests.InfrastructureTests;
@@ -139,5 +141,22 @@ public sealed class OrmTests : IDisposable
 
         Assert.Empty(Reader<OrmProduct>().GetItems(DbFilter.NoMatch));
         Assert.Equal(2, Reader<OrmProduct>().GetCount(DbFilter.For<OrmProduct>(f => f.Where(p => p.Supplier).In(new[] { acme.Id }))));
+    }
+
+    [Fact]
+    public void Property_mappers_offer_related_attributes_read_through_the_relation()
+    {
+        var supplier = new OrmSupplier { Name = "Acme" };
+        Persister<OrmSupplier>().Save(supplier);
+        Persister<OrmProduct>().Save(new OrmProduct { Name = "Bolt", Supplier = supplier });
+        Persister<OrmProduct>().Save(new OrmProduct { Name = "Pin" });
+
+        var products = ItemPropertyMapperFactory.CreateNew().Get<OrmProduct>();
+        var supplierName = products.GetRelatedMapper(p => p.Supplier!).GetDbProperty(s => s.Name);
+
+        var read = Reader<OrmProduct>().WithAttributes(new AttributeDefinition[] { supplierName }).GetItems(new DbFilter(new DbFilterAttribute(supplierName, "Acme")));
+        Assert.Equal("Acme", Assert.Single(read).GetValue(supplierName));
+        Assert.Same(products.GetProperty(p => p.Name), products.GetPropertyRecursiveById("name"));
+        Assert.False(products.TryGetPropertyRecursiveById("no_such_attribute", out _));
     }
 }

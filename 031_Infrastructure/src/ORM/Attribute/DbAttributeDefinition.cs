@@ -55,11 +55,17 @@ namespace Infrastructure.ORM.Attribute
         }
 
         /// <summary>
-        /// Sets the value as read from the database: it counts as saved, not as a change.
+        /// Sets the value as read from the database (and the bound property): it counts as saved,
+        /// not as a change.
         /// </summary>
         public bool LoadPersistedValue(object value, DbParametricItem forItem)
         {
-            return CreateAttribute(forItem).LoadValue(value);
+            var attribute = CreateAttribute(forItem);
+            if (!attribute.LoadValue(value))
+                return false;
+
+            forItem.ApplyToBoundProperty(attribute);
+            return true;
         }
 
         /// <summary>
