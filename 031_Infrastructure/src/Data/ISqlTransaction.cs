@@ -9,6 +9,9 @@ namespace Infrastructure.Data
     /// </summary>
     public interface ISqlTransaction : IDisposable
     {
+        /// <summary>Committed or rolled back.</summary>
+        bool IsCompleted { get; }
+
         void Commit();
 
         Task CommitAsync(CancellationToken cancellationToken = default)

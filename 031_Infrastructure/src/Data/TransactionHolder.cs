@@ -37,6 +37,8 @@ namespace Infrastructure.Data
             this.onCleanup = onCleanup;
         }
 
+        public bool IsCompleted => transactionEnded;
+
         public void Commit()
         {
             if( transactionEnded )

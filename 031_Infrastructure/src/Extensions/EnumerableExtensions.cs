@@ -30,6 +30,29 @@ namespace Infrastructure.Extensions
             return source == null || !source.Any();
         }
 
+        /// <summary>A read-only copy of the sequence.</summary>
+        public static IReadOnlyList<T> AsReadOnly<T>(this IEnumerable<T> source)
+        {
+            return source.ToList().AsReadOnly();
+        }
+
+        /// <summary>
+        /// True when each number is one more than the one before (an empty or single sequence is).
+        /// </summary>
+        public static bool IsSequential(this IEnumerable<int> source)
+        {
+            int? previous = null;
+            foreach (var current in source)
+            {
+                if (previous != null && current != previous + 1)
+                    return false;
+
+                previous = current;
+            }
+
+            return true;
+        }
+
         /// <summary>True when the sequence has no element.</summary>
         public static bool Empty<T>(this IEnumerable<T> source)
         {

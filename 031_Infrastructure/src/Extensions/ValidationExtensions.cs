@@ -10,7 +10,7 @@ namespace Infrastructure.Extensions
     /// </summary>
     public static class ValidationExtensions
     {
-        public static T ThrowIfNull<T>(this T value, string parameterName)
+        public static T ThrowIfNull<T>(this T value, string parameterName = null)
         {
             if (value == null)
                 throw new ArgumentNullException(parameterName);

@@ -74,6 +74,7 @@ internal sealed class NpgsqlTestExecuter : ISqlExecuter, IDisposable
 
     private sealed class Transaction(NpgsqlTestExecuter owner) : ISqlTransaction
     {
+        public bool IsCompleted => owner.transaction == null;
         public void Commit() { owner.transaction!.Commit(); owner.transaction = null; }
         public void Rollback() { owner.transaction!.Rollback(); owner.transaction = null; }
         public void Savepoint(string name) => owner.transaction!.Save(name);

@@ -19,6 +19,8 @@ namespace Desktop.Common.Connection.Infrastructure {
             this.onCleanup = onCleanup;
         }
 
+        public bool IsCompleted => transactionEnded;
+
         public void Commit() {
             if (transactionEnded) {
                 return;

@@ -1,0 +1,18 @@
+using System.Threading.Tasks;
+
+namespace Infrastructure.Tasks
+{
+    public static class TaskExtensions
+    {
+        /// <summary>
+        /// Lets the task run on without waiting for it; a failure is logged instead of being left
+        /// unobserved.
+        /// </summary>
+        public static void Ignore(this Task task)
+        {
+            task.ContinueWith(
+                t => GaltenixLogger.LogError(typeof(TaskExtensions), "A task that was not waited for failed: {0}", t.Exception),
+                TaskContinuationOptions.OnlyOnFaulted | TaskContinuationOptions.ExecuteSynchronously);
+        }
+    }
+}
