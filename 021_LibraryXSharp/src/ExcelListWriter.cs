@@ -1,6 +1,7 @@
 using System;
 using Languages;
 using Torvoza.Galtenix.Library;
+using Library_XSharp;
 
 /// <summary>
 /// Writes list windows, query results, headers and a generated-on stamp into one worksheet.

@@ -1,3 +1,4 @@
+using Library;
 public interface IExport2Word
 {
     bool Export2Word();

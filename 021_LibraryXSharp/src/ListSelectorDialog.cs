@@ -1,4 +1,5 @@
 using Languages;
+using Library;
 
 /// <summary>
 /// Dialog for choosing one record, or several when CheckBoxes is on. Results are collected only in

@@ -5,6 +5,8 @@ using XSharp.Internal;
 using VO;
 using Languages;
 using Library_XSharp;
+using Library;
+using Library.XSharp;
 using RtFunctions = XSharp.RT.Functions;
 
 

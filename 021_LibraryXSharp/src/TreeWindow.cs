@@ -4,6 +4,7 @@ using VO;
 using Languages;
 using RT = XSharp.RT.Functions;
 using Core = XSharp.Core.Functions;
+using Library.XSharp;
 
 public class TreeWindow : FixedSplitWindow
 {

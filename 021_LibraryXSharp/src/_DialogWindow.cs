@@ -1,6 +1,7 @@
 using System;
 using Desktop.Common.Dialogs.Legacy;
 using Languages;
+using Library_XSharp;
 using XSharp;
 using XSharp.Internal;
 using static XSharp.RT.Functions;

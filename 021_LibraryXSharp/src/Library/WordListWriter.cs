@@ -4,6 +4,7 @@ using Languages;
 using VO;
 using XSharp;
 using RT = XSharp.RT.Functions;
+using Library_XSharp;
 
 namespace Library
 {

@@ -1,8 +1,8 @@
 using Torvoza.Galtenix.Library;
 using XSharp;
+using Library_XSharp;
 
-namespace Library_XSharp
-{
+// In the global namespace, where its callers look for it (global::SQLQuery).
     /// <summary>
     /// Executes its query as soon as it is constructed. The result or success flag is exposed
     /// through QueryLegacyResult.
@@ -117,4 +117,3 @@ namespace Library_XSharp
             return new SQLQuery(query, Functions.ToVoArray(@params), Functions.ToVoArray(replaceNulls));
         }
     }
-}

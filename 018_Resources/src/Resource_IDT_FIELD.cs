@@ -1,0 +1,14 @@
+using System.Runtime.InteropServices;
+using XSharp;
+
+/// <summary>
+/// The VO icon resource IDT_FIELD of this resource module. The art itself is not part of the sources, so
+/// the icon made from it is blank.
+/// </summary>
+public class Resource_IDT_FIELD : VO.ResourceID
+{
+	public Resource_IDT_FIELD(params __Usual[] args)
+		: base("IDT_FIELD", Marshal.GetHINSTANCE(typeof(Resources.Functions).Module))
+	{
+	}
+}
