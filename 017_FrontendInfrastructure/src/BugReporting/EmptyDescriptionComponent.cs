@@ -1,3 +1,4 @@
+using System;
 namespace Frontend.Infrastructure.BugReporting;
 
 /// <summary>
