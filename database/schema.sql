@@ -139,6 +139,15 @@ CREATE TABLE existing_article_data (
   PRIMARY KEY (existing_article_id, flag_no, group_no, group_element_no, field_no));
 CREATE VIEW existing_article_data_view AS SELECT * FROM existing_article_data;
 
+-- Pictures of items (the *ImageMapper types): one row a picture, in the item's order.
+CREATE TABLE article_image (id serial PRIMARY KEY, article_id integer NOT NULL, position integer NOT NULL DEFAULT 0, note text, username text, time timestamp NOT NULL DEFAULT now(), image bytea);
+CREATE TABLE occurrence_image (id serial PRIMARY KEY, occurrence_id integer NOT NULL, position integer NOT NULL DEFAULT 0, note text, username text, time timestamp NOT NULL DEFAULT now(), image bytea);
+CREATE TABLE offered_article_image (id serial PRIMARY KEY, offered_article_id integer NOT NULL, position integer NOT NULL DEFAULT 0, note text, username text, time timestamp NOT NULL DEFAULT now(), image bytea);
+CREATE TABLE project_image (id serial PRIMARY KEY, project_id text NOT NULL, position integer NOT NULL DEFAULT 0, note text, username text, time timestamp NOT NULL DEFAULT now(), image bytea);
+CREATE TABLE room_image (id serial PRIMARY KEY, room_id integer NOT NULL, position integer NOT NULL DEFAULT 0, note text, username text, time timestamp NOT NULL DEFAULT now(), image bytea);
+CREATE TABLE room_function_structure_image (id serial PRIMARY KEY, level_id integer NOT NULL, position integer NOT NULL DEFAULT 0, note text, username text, time timestamp NOT NULL DEFAULT now(), image bytea);
+CREATE TABLE standard_room_image (id serial PRIMARY KEY, room_id integer NOT NULL, position integer NOT NULL DEFAULT 0, note text, username text, time timestamp NOT NULL DEFAULT now(), image bytea);
+
 -- 005 DomainServices
 
 -- IFC GUIDs of occurrences (OccurrenceIfcGuidPersister/Provider); a GUID belongs to one occurrence.

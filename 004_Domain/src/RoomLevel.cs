@@ -3,7 +3,7 @@ using Infrastructure.ORM;
 namespace Domain
 {
     /// <summary>A level of the project's room function structure.</summary>
-    public class RoomLevel : DbParametricItem
+    public class RoomLevel : DbParametricItem, ISupportImage
     {
         public int Id { get; set; }
 

@@ -1,6 +1,5 @@
 using Domain.Entities;
 using Infrastructure.Data;
-using Infrastructure.Entities;
 using Infrastructure.Extensions;
 using Infrastructure.ORM;
 

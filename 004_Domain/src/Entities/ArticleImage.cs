@@ -1,0 +1,7 @@
+namespace Domain.Entities
+{
+    /// <summary>A picture of an article.</summary>
+    public class ArticleImage : Image
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Domain.Entities
+{
+    /// <summary>A picture of an occurrence.</summary>
+    public class OccurrenceImage : Image
+    {
+    }
+}

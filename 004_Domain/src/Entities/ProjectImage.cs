@@ -1,0 +1,7 @@
+namespace Domain.Entities
+{
+    /// <summary>A picture of the project.</summary>
+    public class ProjectImage : Image
+    {
+    }
+}

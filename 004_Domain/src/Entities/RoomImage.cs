@@ -1,0 +1,7 @@
+namespace Domain.Entities
+{
+    /// <summary>A picture of a room.</summary>
+    public class RoomImage : Image
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Domain.Entities
+{
+    /// <summary>A picture of a room template.</summary>
+    public class RoomTemplateImage : Image
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Domain
+{
+    /// <summary>An item that can have pictures (see Domain.Services.Images).</summary>
+    public interface ISupportImage
+    {
+    }
+}
