@@ -10,14 +10,11 @@ namespace Infrastructure.Extensions
     public static class EnumerableExtensions
     {
         /// <summary>
-        /// Returns the sequence as a list: a list is returned as it is, anything else is copied.
+        /// The sequence as a new list (an empty one for null), which the caller may change.
         /// </summary>
         public static List<T> AsList<T>(this IEnumerable<T> source)
         {
-            if (source == null)
-                return new List<T>();
-
-            return source as List<T> ?? source.ToList();
+            return source == null ? new List<T>() : new List<T>(source);
         }
 
         /// <summary>
@@ -31,6 +28,35 @@ namespace Infrastructure.Extensions
         public static bool IsNullOrEmpty<T>(this IEnumerable<T> source)
         {
             return source == null || !source.Any();
+        }
+
+        /// <summary>A read-only copy of the sequence.</summary>
+        public static IReadOnlyList<T> AsReadOnly<T>(this IEnumerable<T> source)
+        {
+            return source.ToList().AsReadOnly();
+        }
+
+        /// <summary>
+        /// True when each number is one more than the one before (an empty or single sequence is).
+        /// </summary>
+        public static bool IsSequential(this IEnumerable<int> source)
+        {
+            int? previous = null;
+            foreach (var current in source)
+            {
+                if (previous != null && current != previous + 1)
+                    return false;
+
+                previous = current;
+            }
+
+            return true;
+        }
+
+        /// <summary>True when the sequence has no element.</summary>
+        public static bool Empty<T>(this IEnumerable<T> source)
+        {
+            return !source.Any();
         }
 
         public static bool HasSingle<T>(this IEnumerable<T> source)
