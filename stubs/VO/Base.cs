@@ -52,8 +52,8 @@ namespace VO
             Y = ToInt(y);
         }
 
-        public int X { get; set; }
-        public int Y { get; set; }
+        public virtual int X { get; set; }
+        public virtual int Y { get; set; }
 
         public override string ToString() => "(" + X + "," + Y + ")";
     }
@@ -73,8 +73,8 @@ namespace VO
             Height = ToInt(height);
         }
 
-        public int Width { get; set; }
-        public int Height { get; set; }
+        public virtual int Width { get; set; }
+        public virtual int Height { get; set; }
 
         public override string ToString() => Width + "x" + Height;
     }
@@ -95,20 +95,20 @@ namespace VO
             Height = d.Height;
         }
 
-        public int Left { get; set; }
-        public int Bottom { get; set; }
-        public int Width { get; set; }
-        public int Height { get; set; }
-        public int Right { get => Left + Width; set => Width = value - Left; }
-        public int Top { get => Bottom + Height; set => Height = value - Bottom; }
-        public Point Origin { get => new Point(Left, Bottom); set { Left = value.X; Bottom = value.Y; } }
-        public Dimension Extent { get => new Dimension(Width, Height); set { Width = value.Width; Height = value.Height; } }
-        public Dimension Size { get => Extent; set => Extent = value; }
-        public Point Center => new Point(Left + Width / 2, Bottom + Height / 2);
+        public virtual int Left { get; set; }
+        public virtual int Bottom { get; set; }
+        public virtual int Width { get; set; }
+        public virtual int Height { get; set; }
+        public virtual int Right { get => Left + Width; set => Width = value - Left; }
+        public virtual int Top { get => Bottom + Height; set => Height = value - Bottom; }
+        public virtual Point Origin { get => new Point(Left, Bottom); set { Left = value.X; Bottom = value.Y; } }
+        public virtual Dimension Extent { get => new Dimension(Width, Height); set { Width = value.Width; Height = value.Height; } }
+        public virtual Dimension Size { get => Extent; set => Extent = value; }
+        public virtual Point Center => new Point(Left + Width / 2, Bottom + Height / 2);
 
-        public bool PointInside(Point p) => p.X >= Left && p.X < Right && p.Y >= Bottom && p.Y < Top;
+        public virtual bool PointInside(Point p) => p.X >= Left && p.X < Right && p.Y >= Bottom && p.Y < Top;
 
-        public BoundingBox Union(BoundingBox other)
+        public virtual BoundingBox Union(BoundingBox other)
         {
             int l = Math.Min(Left, other.Left), b = Math.Min(Bottom, other.Bottom);
             int r = Math.Max(Right, other.Right), t = Math.Max(Top, other.Top);
@@ -131,8 +131,8 @@ namespace VO
             Max = ToInt(max);
         }
 
-        public int Min { get; set; }
-        public int Max { get; set; }
+        public virtual int Min { get; set; }
+        public virtual int Max { get; set; }
     }
 
     public class Color : VObject
@@ -167,10 +167,10 @@ namespace VO
             }
         }
 
-        public int Red { get; set; }
-        public int Green { get; set; }
-        public int Blue { get; set; }
-        public uint ColorRef => (uint)(Red | (Green << 8) | (Blue << 16));
+        public virtual int Red { get; set; }
+        public virtual int Green { get; set; }
+        public virtual int Blue { get; set; }
+        public virtual uint ColorRef => (uint)(Red | (Green << 8) | (Blue << 16));
     }
 
     public class Brush : VObject
@@ -188,9 +188,9 @@ namespace VO
             Hatch = ToInt(hatch);
         }
 
-        public Color Color { get; set; }
-        public int Hatch { get; set; }
-        public __Ptr Handle() => IntPtr.Zero;
+        public virtual Color Color { get; set; }
+        public virtual int Hatch { get; set; }
+        public virtual __Ptr Handle() => IntPtr.Zero;
     }
 
     public class Pen : VObject
@@ -206,9 +206,9 @@ namespace VO
             Width = ToInt(width, 1);
         }
 
-        public Color Color { get; set; }
-        public int Style { get; set; }
-        public int Width { get; set; }
+        public virtual Color Color { get; set; }
+        public virtual int Style { get; set; }
+        public virtual int Width { get; set; }
     }
 
     public class Font : VObject
@@ -235,19 +235,19 @@ namespace VO
             FaceName = ToText(typeFace);
         }
 
-        public int Family { get; set; }
-        public int PointSize { get; set; }
-        public string FaceName { get; set; }
-        public bool Bold { get; set; }
-        public bool Italic { get; set; }
-        public bool Underline { get; set; }
-        public bool Strikethru { get; set; }
-        public bool Normal { get; set; }
-        public int Height { get => PointSize; set => PointSize = value; }
-        public int Width { get; set; }
-        public void Create(params __Usual[] args) { }
-        public void ConvPntToDim(params __Usual[] args) { }
-        public __Ptr Handle() => IntPtr.Zero;
+        public virtual int Family { get; set; }
+        public virtual int PointSize { get; set; }
+        public virtual string FaceName { get; set; }
+        public virtual bool Bold { get; set; }
+        public virtual bool Italic { get; set; }
+        public virtual bool Underline { get; set; }
+        public virtual bool Strikethru { get; set; }
+        public virtual bool Normal { get; set; }
+        public virtual int Height { get => PointSize; set => PointSize = value; }
+        public virtual int Width { get; set; }
+        public virtual void Create(params __Usual[] args) { }
+        public virtual void ConvPntToDim(params __Usual[] args) { }
+        public virtual __Ptr Handle() => IntPtr.Zero;
     }
 
     /// <summary>A mouse pointer (VO Pointer(nPointerType)).</summary>
@@ -262,8 +262,8 @@ namespace VO
             PointerType = Arg(pointerType);
         }
 
-        public object PointerType { get; }
-        public __Ptr Handle() => IntPtr.Zero;
+        public virtual object PointerType { get; }
+        public virtual __Ptr Handle() => IntPtr.Zero;
     }
 
     /// <summary>A resource name or number, with the module it comes from.</summary>
@@ -279,9 +279,9 @@ namespace VO
             Module = Arg(module) is IntPtr p ? p : IntPtr.Zero;
         }
 
-        public object ID { get; protected set; }
-        public IntPtr Module { get; protected set; }
-        public __Ptr Handle() => Module;
+        public virtual object ID { get; protected set; }
+        public virtual IntPtr Module { get; protected set; }
+        public virtual __Ptr Handle() => Module;
         public override string ToString() => ID?.ToString() ?? "";
     }
 
@@ -301,12 +301,12 @@ namespace VO
             Height = ToInt(height, 32);
         }
 
-        public object ResourceID { get; }
-        public int Width { get; }
-        public int Height { get; }
-        public Dimension Size => new Dimension(Width, Height);
-        public __Ptr Handle() => IntPtr.Zero;
-        public __Ptr Handle(object type) => IntPtr.Zero;
+        public virtual object ResourceID { get; }
+        public virtual int Width { get; }
+        public virtual int Height { get; }
+        public virtual Dimension Size => new Dimension(Width, Height);
+        public virtual __Ptr Handle() => IntPtr.Zero;
+        public virtual __Ptr Handle(object type) => IntPtr.Zero;
     }
 
     public class Bitmap : VObject
@@ -322,11 +322,11 @@ namespace VO
             Height = ToInt(height);
         }
 
-        public object ResourceID { get; }
-        public int Width { get; }
-        public int Height { get; }
-        public Dimension Size => new Dimension(Width, Height);
-        public __Ptr Handle() => IntPtr.Zero;
+        public virtual object ResourceID { get; }
+        public virtual int Width { get; }
+        public virtual int Height { get; }
+        public virtual Dimension Size => new Dimension(Width, Height);
+        public virtual __Ptr Handle() => IntPtr.Zero;
     }
 
     /// <summary>A list of images (icons or bitmaps), referred to by 1-based position.</summary>
@@ -347,21 +347,21 @@ namespace VO
                 Add(image);
         }
 
-        public int Capacity { get; }
-        public Dimension ImageSize { get; }
-        public int Flags { get; }
-        public int ImageCount => _images.Count;
+        public virtual int Capacity { get; }
+        public virtual Dimension ImageSize { get; }
+        public virtual int Flags { get; }
+        public virtual int ImageCount => _images.Count;
 
-        public int Add(object image)
+        public virtual int Add(object image)
         {
             _images.Add(Arg(image));
             return _images.Count;
         }
 
-        public int AddMask(object image, object mask) => Add(image);
-        public object GetImage(int position) => position >= 1 && position <= _images.Count ? _images[position - 1] : null;
-        public void SetOverlayImageIndex(params __Usual[] args) { }
-        public __Ptr Handle() => IntPtr.Zero;
+        public virtual int AddMask(object image, object mask) => Add(image);
+        public virtual object GetImage(int position) => position >= 1 && position <= _images.Count ? _images[position - 1] : null;
+        public virtual void SetOverlayImageIndex(params __Usual[] args) { }
+        public virtual __Ptr Handle() => IntPtr.Zero;
     }
 
     /// <summary>Name, caption, description and help context of a control or field.</summary>
@@ -383,11 +383,11 @@ namespace VO
             HelpContext = ToText(helpContext) ?? "";
         }
 
-        public __Symbol NameSym { get; set; }
-        public string Name => NameSym.ToString();
-        public string Caption { get; set; }
-        public string Description { get; set; }
-        public string HelpContext { get; set; }
+        public virtual __Symbol NameSym { get; set; }
+        public virtual string Name => NameSym.ToString();
+        public virtual string Caption { get; set; }
+        public virtual string Description { get; set; }
+        public virtual string HelpContext { get; set; }
     }
 
     /// <summary>A field's type, length and decimals (VO FieldSpec), used to format values of a column.</summary>
@@ -408,16 +408,16 @@ namespace VO
             Decimals = ToInt(decimals);
         }
 
-        public HyperLabel HyperLabel { get; set; }
-        public __Symbol NameSym => HyperLabel?.NameSym ?? default;
-        public string ValType { get; set; }
-        public int Length { get; set; }
-        public int Decimals { get; set; }
-        public string Picture { get; set; }
-        public bool Required { get; set; }
+        public virtual HyperLabel HyperLabel { get; set; }
+        public virtual __Symbol NameSym => HyperLabel?.NameSym ?? default;
+        public virtual string ValType { get; set; }
+        public virtual int Length { get; set; }
+        public virtual int Decimals { get; set; }
+        public virtual string Picture { get; set; }
+        public virtual bool Required { get; set; }
 
         /// <summary>The value as text: numbers with the spec's decimals.</summary>
-        public string Transform(object value)
+        public virtual string Transform(object value)
         {
             __Usual u = new __Usual(Arg(value));
             if (u.IsNumeric)
@@ -425,7 +425,7 @@ namespace VO
             return XSharp.RT.Functions.AsString(u);
         }
 
-        public __Usual Val(string text)
+        public virtual __Usual Val(string text)
         {
             if (ValType == "N")
                 return XSharp.RT.Functions.Val(text);
@@ -446,14 +446,14 @@ namespace VO
             FullPath = ToText(fullPath) ?? "";
         }
 
-        public string FullPath { get; set; } = "";
-        public string FileName { get => System.IO.Path.GetFileNameWithoutExtension(FullPath); }
-        public string Extension { get => System.IO.Path.GetExtension(FullPath); }
-        public string Path { get => System.IO.Path.GetDirectoryName(FullPath) ?? ""; }
-        public bool Find(params __Usual[] args) => System.IO.File.Exists(FullPath);
-        public long Size => System.IO.File.Exists(FullPath) ? new System.IO.FileInfo(FullPath).Length : 0;
+        public virtual string FullPath { get; set; } = "";
+        public virtual string FileName { get => System.IO.Path.GetFileNameWithoutExtension(FullPath); }
+        public virtual string Extension { get => System.IO.Path.GetExtension(FullPath); }
+        public virtual string Path { get => System.IO.Path.GetDirectoryName(FullPath) ?? ""; }
+        public virtual bool Find(params __Usual[] args) => System.IO.File.Exists(FullPath);
+        public virtual long Size => System.IO.File.Exists(FullPath) ? new System.IO.FileInfo(FullPath).Length : 0;
 
-        public bool Delete(params __Usual[] args)
+        public virtual bool Delete(params __Usual[] args)
         {
             if (!System.IO.File.Exists(FullPath)) return false;
             System.IO.File.Delete(FullPath);

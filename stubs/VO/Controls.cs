@@ -33,54 +33,54 @@ namespace VO
             (Arg(owner) as Window)?.Register(this);
         }
 
-        public __Usual Owner { get; set; }
-        public int ControlID { get; set; }
-        public Point Origin { get; set; } = new Point(0, 0);
-        public Dimension Size { get; set; } = new Dimension(0, 0);
-        public BoundingBox BoundingBox => new BoundingBox(Origin, Size);
-        public uint Style { get; set; }
-        public uint ExStyle { get; set; }
+        public virtual __Usual Owner { get; set; }
+        public virtual int ControlID { get; set; }
+        public virtual Point Origin { get; set; } = new Point(0, 0);
+        public virtual Dimension Size { get; set; } = new Dimension(0, 0);
+        public virtual BoundingBox BoundingBox => new BoundingBox(Origin, Size);
+        public virtual uint Style { get; set; }
+        public virtual uint ExStyle { get; set; }
         public virtual string Caption { get; set; } = "";
-        public string ToolTipText { get; set; }
-        public Font ControlFont { get; set; }
+        public virtual string ToolTipText { get; set; }
+        public virtual Font ControlFont { get; set; }
 
         /// <summary>VO Control:Font(oFont): sets the font when one is given; gives the font.</summary>
-        public __Usual Font(params __Usual[] args)
+        public virtual __Usual Font(params __Usual[] args)
         {
             if (args != null && args.Length > 0 && !args[0].IsNil)
                 ControlFont = (Font)__Usual.ToObject(args[0]);
             return ControlFont;
         }
 
-        public Brush Background { get; set; }
-        public Color TextColor { get; set; }
-        public Menu ContextMenu { get; set; }
-        public Pointer Pointer { get; set; }
-        public __Usual OwnerAlignment { get; set; }
-        public FieldSpec FieldSpec { get; set; }
-        public string Status { get; set; }
-        public bool Modified { get; set; }
-        public bool ValueChanged { get; set; }
-        public bool IsVisible() => Visible;
-        public bool Visible { get; protected set; } = true;
-        public bool IsEnabled() => Enabled;
-        public bool Enabled { get; protected set; } = true;
-        public bool ReadOnly { get; set; }
-        public int EventReturnValue { get; set; }
+        public virtual Brush Background { get; set; }
+        public virtual Color TextColor { get; set; }
+        public virtual Menu ContextMenu { get; set; }
+        public virtual Pointer Pointer { get; set; }
+        public virtual __Usual OwnerAlignment { get; set; }
+        public virtual FieldSpec FieldSpec { get; set; }
+        public virtual string Status { get; set; }
+        public virtual bool Modified { get; set; }
+        public virtual bool ValueChanged { get; set; }
+        public virtual bool IsVisible() => Visible;
+        public virtual bool Visible { get; protected set; } = true;
+        public virtual bool IsEnabled() => Enabled;
+        public virtual bool Enabled { get; protected set; } = true;
+        public virtual bool ReadOnly { get; set; }
+        public virtual int EventReturnValue { get; set; }
 
         /// <summary>Name of the control's window class (as VO registers it).</summary>
-        public string CtlHandleName => GetType().Name;
+        public virtual string CtlHandleName => GetType().Name;
 
         private HyperLabel _hyperLabel;
 
-        public HyperLabel HyperLabel
+        public virtual HyperLabel HyperLabel
         {
             get => _hyperLabel;
             set => _hyperLabel = value;
         }
 
-        public __Symbol NameSym => _hyperLabel?.NameSym ?? default;
-        public string Name => NameSym.ToString();
+        public virtual __Symbol NameSym => _hyperLabel?.NameSym ?? default;
+        public virtual string Name => NameSym.ToString();
 
         /// <summary>The control's value (VO USUAL); setting it marks the control changed.</summary>
         public virtual __Usual Value
@@ -100,7 +100,7 @@ namespace VO
             set => Value = value;
         }
 
-        public __Ptr Handle(params __Usual[] args)
+        public virtual __Ptr Handle(params __Usual[] args)
         {
             if (!_registered)
             {
@@ -111,7 +111,7 @@ namespace VO
         }
 
         private bool _registered;
-        public Window GetParent() => __Usual.ToObject(Owner) as Window;
+        public virtual Window GetParent() => __Usual.ToObject(Owner) as Window;
 
         public virtual __Usual Show(params __Usual[] args)
         {
@@ -155,7 +155,7 @@ namespace VO
         public virtual __Usual FocusChange(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual Notify(params __Usual[] args) => __Usual._NIL;
 
-        public __Usual SetStyle(object style, object enable = null)
+        public virtual __Usual SetStyle(object style, object enable = null)
         {
             uint s = (uint)ToInt(style);
             object e = Arg(enable);
@@ -166,7 +166,7 @@ namespace VO
             return __Usual._NIL;
         }
 
-        public __Usual SetExStyle(object style, object enable = null)
+        public virtual __Usual SetExStyle(object style, object enable = null)
         {
             uint s = (uint)ToInt(style);
             object e = Arg(enable);
@@ -177,9 +177,9 @@ namespace VO
             return __Usual._NIL;
         }
 
-        public bool HasStyle(object style) => (Style & (uint)ToInt(style)) != 0;
-        public bool HasExStyle(object style) => (ExStyle & (uint)ToInt(style)) != 0;
-        public bool HasBorder() => HasStyle(0x00800000);
+        public virtual bool HasStyle(object style) => (Style & (uint)ToInt(style)) != 0;
+        public virtual bool HasExStyle(object style) => (ExStyle & (uint)ToInt(style)) != 0;
+        public virtual bool HasBorder() => HasStyle(0x00800000);
 
         public override __Usual Destroy(params __Usual[] args)
         {
@@ -225,10 +225,10 @@ namespace VO
         public Button(object owner, object id = null, object point = null, object dimension = null, object text = null, object style = null)
             : base(owner, id, point, dimension, text, style) { }
 
-        public object Image { get; set; }
-        public int ImageType { get; set; }
-        public bool Pressed { get; set; }
-        public __Usual Click(params __Usual[] args)
+        public virtual object Image { get; set; }
+        public virtual int ImageType { get; set; }
+        public virtual bool Pressed { get; set; }
+        public virtual __Usual Click(params __Usual[] args)
         {
             (__Usual.ToObject(Owner) as Window)?.ButtonClick(new ControlEvent(this));
             return __Usual._NIL;
@@ -252,7 +252,7 @@ namespace VO
         public CheckBox(object owner, object id = null, object point = null, object dimension = null, object text = null, object style = null)
             : base(owner, id, point, dimension, text, style) { }
 
-        public bool Checked { get; set; }
+        public virtual bool Checked { get; set; }
 
         public override __Usual Value
         {
@@ -309,7 +309,7 @@ namespace VO
             : base(owner, id, point, dimension, text, style) { }
 
         /// <summary>FillUsing({{oRadioButton, uValue}, ...}).</summary>
-        public __Usual FillUsing(__Array buttons)
+        public virtual __Usual FillUsing(__Array buttons)
         {
             _buttons.Clear();
             foreach (__Usual entry in buttons)
@@ -352,15 +352,15 @@ namespace VO
         public FixedText(object owner, object id = null, object point = null, object dimension = null, object text = null, object style = null)
             : base(owner, id, point, dimension, text, style) { }
 
-        public __Usual SetStandardStyle(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual SetStandardStyle(params __Usual[] args) => __Usual._NIL;
 
-        public uint DrawStyle { get; set; }
+        public virtual uint DrawStyle { get; set; }
 
         /// <summary>VO's protected lUseDrawText: the text is drawn with the DrawText flags.</summary>
         protected bool lUseDrawText { get; set; }
 
         /// <summary>Sets (lEnable true or missing) or clears DrawText flags for the text.</summary>
-        public __Usual SetDrawStyle(object style, object enable = null)
+        public virtual __Usual SetDrawStyle(object style, object enable = null)
         {
             uint s = (uint)ToInt(style);
             if (!(Arg(enable) is bool b) || b) DrawStyle |= s; else DrawStyle &= ~s;
@@ -377,9 +377,9 @@ namespace VO
             Icon = Arg(icon) as Icon;
         }
 
-        public Icon Icon { get; set; }
+        public virtual Icon Icon { get; set; }
 
-        public __Usual SetIcon(params __Usual[] args)
+        public virtual __Usual SetIcon(params __Usual[] args)
         {
             Icon = Arg(args, 0) as Icon;
             return __Usual._NIL;
@@ -395,7 +395,7 @@ namespace VO
             Bitmap = Arg(bitmap) as Bitmap;
         }
 
-        public Bitmap Bitmap { get; set; }
+        public virtual Bitmap Bitmap { get; set; }
     }
 
     public class Edit : TextControl
@@ -404,30 +404,30 @@ namespace VO
         public Edit(object owner, object id = null, object point = null, object dimension = null, object style = null)
             : base(owner, id, point, dimension, null, style) { }
 
-        public int TextLimit { get; set; }
-        public string CurrentText { get => Caption ?? ""; set => Caption = value ?? ""; }
-        public Selection Selection { get; set; } = new Selection(0, 0);
-        public string Picture { get; set; }
-        public string SelectedText { get; set; } = "";
-        public bool Overwrite { get; set; }
-        public __Usual Clear(params __Usual[] args)
+        public virtual int TextLimit { get; set; }
+        public virtual string CurrentText { get => Caption ?? ""; set => Caption = value ?? ""; }
+        public virtual Selection Selection { get; set; } = new Selection(0, 0);
+        public virtual string Picture { get; set; }
+        public virtual string SelectedText { get; set; } = "";
+        public virtual bool Overwrite { get; set; }
+        public virtual __Usual Clear(params __Usual[] args)
         {
             Caption = "";
             return __Usual._NIL;
         }
 
-        public __Usual SelectAll(params __Usual[] args)
+        public virtual __Usual SelectAll(params __Usual[] args)
         {
             Selection = new Selection(0, (Caption ?? "").Length);
             return __Usual._NIL;
         }
 
-        public __Usual Copy(params __Usual[] args) => __Usual._NIL;
-        public __Usual Cut(params __Usual[] args) => __Usual._NIL;
-        public __Usual Paste(params __Usual[] args) => __Usual._NIL;
-        public __Usual Undo(params __Usual[] args) => __Usual._NIL;
-        public __Usual ScrollHorizontal(params __Usual[] args) => __Usual._NIL;
-        public __Usual ScrollVertical(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Copy(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Cut(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Paste(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Undo(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ScrollHorizontal(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ScrollVertical(params __Usual[] args) => __Usual._NIL;
     }
 
     public class Selection : VObject
@@ -442,8 +442,8 @@ namespace VO
             Finish = ToInt(finish);
         }
 
-        public int Start { get; set; }
-        public int Finish { get; set; }
+        public virtual int Start { get; set; }
+        public virtual int Finish { get; set; }
     }
 
     public class SingleLineEdit : Edit
@@ -454,19 +454,19 @@ namespace VO
         public SingleLineEdit(object owner, object id = null, object point = null, object dimension = null, object style = null)
             : base(owner, id, point, dimension, style) { }
 
-        public bool AutoFocusChange { get; set; }
+        public virtual bool AutoFocusChange { get; set; }
 
         /// <summary>VO's protected wFocusSel: what is selected when the edit gets the focus.</summary>
         protected int wFocusSel { get; set; }
-        public string CueBanner { get; private set; } = "";
+        public virtual string CueBanner { get; private set; } = "";
 
         /// <summary>The grey hint text shown while the edit is empty.</summary>
-        public __Usual SetCueBanner(object text, object showWhenFocused = null)
+        public virtual __Usual SetCueBanner(object text, object showWhenFocused = null)
         {
             CueBanner = ToText(text) ?? "";
             return true;
         }
-        public bool FocusSelect { get; set; }
+        public virtual bool FocusSelect { get; set; }
     }
 
     public class MultiLineEdit : Edit
@@ -477,8 +477,8 @@ namespace VO
         public MultiLineEdit(object owner, object id = null, object point = null, object dimension = null, object style = null)
             : base(owner, id, point, dimension, style) { }
 
-        public int LineCount => (Caption ?? "").Split('\n').Length;
-        public string GetLine(int line)
+        public virtual int LineCount => (Caption ?? "").Split('\n').Length;
+        public virtual string GetLine(int line)
         {
             string[] lines = (Caption ?? "").Replace("\r", "").Split('\n');
             return line >= 1 && line <= lines.Length ? lines[line - 1] : "";
@@ -495,9 +495,9 @@ namespace VO
         public BaseListBox(object owner, object id = null, object point = null, object dimension = null, object style = null)
             : base(owner, id, point, dimension, null, style) { }
 
-        public int ItemCount => Items.Count;
+        public virtual int ItemCount => Items.Count;
 
-        public int AddItem(object text, object position = null, object value = null)
+        public virtual int AddItem(object text, object position = null, object value = null)
         {
             string t = ToText(text) ?? "";
             __Usual v = IsGiven(value) ? new __Usual(Arg(value)) : (__Usual)t;
@@ -513,7 +513,7 @@ namespace VO
             return pos;
         }
 
-        public bool DeleteItem(object position)
+        public virtual bool DeleteItem(object position)
         {
             int pos = ToInt(position);
             if (pos < 1 || pos > Items.Count)
@@ -526,14 +526,14 @@ namespace VO
             return true;
         }
 
-        public __Usual Clear(params __Usual[] args)
+        public virtual __Usual Clear(params __Usual[] args)
         {
             Items.Clear();
             _current = 0;
             return __Usual._NIL;
         }
 
-        public __Usual DeleteAll(params __Usual[] args) => Clear();
+        public virtual __Usual DeleteAll(params __Usual[] args) => Clear();
 
         /// <summary>Fills from an array of texts or of {text, value} pairs.</summary>
         public virtual __Usual FillUsing(object contents, object textField = null, object valueField = null)
@@ -558,19 +558,19 @@ namespace VO
             return __Usual._NIL;
         }
 
-        public string GetItem(object position, object length = null)
+        public virtual string GetItem(object position, object length = null)
         {
             int pos = ToInt(position);
             return pos >= 1 && pos <= Items.Count ? Items[pos - 1].Text : "";
         }
 
-        public __Usual GetItemValue(object position)
+        public virtual __Usual GetItemValue(object position)
         {
             int pos = ToInt(position);
             return pos >= 1 && pos <= Items.Count ? Items[pos - 1].Value : __Usual._NIL;
         }
 
-        public bool SetItemValue(object value, object position)
+        public virtual bool SetItemValue(object value, object position)
         {
             int pos = ToInt(position);
             if (pos < 1 || pos > Items.Count) return false;
@@ -578,7 +578,7 @@ namespace VO
             return true;
         }
 
-        public int FindItem(object text, object exact = null, object start = null)
+        public virtual int FindItem(object text, object exact = null, object start = null)
         {
             string t = ToText(text) ?? "";
             bool ex = Arg(exact) is bool b && b;
@@ -590,7 +590,7 @@ namespace VO
             return 0;
         }
 
-        public int FindItemValue(object value)
+        public virtual int FindItemValue(object value)
         {
             __Usual v = new __Usual(Arg(value));
             for (int i = 0; i < Items.Count; i++)
@@ -599,22 +599,22 @@ namespace VO
             return 0;
         }
 
-        public __Usual SelectItem(object position)
+        public virtual __Usual SelectItem(object position)
         {
             int pos = ToInt(position);
             _current = pos >= 1 && pos <= Items.Count ? pos : 0;
             return _current != 0;
         }
 
-        public bool IsSelected(object position) => ToInt(position) == _current && _current != 0;
+        public virtual bool IsSelected(object position) => ToInt(position) == _current && _current != 0;
 
-        public int CurrentItemNo
+        public virtual int CurrentItemNo
         {
             get => _current;
             set => SelectItem(value);
         }
 
-        public string CurrentItem
+        public virtual string CurrentItem
         {
             get => _current == 0 ? "" : Items[_current - 1].Text;
             set => _current = FindItem(value, true);
@@ -647,9 +647,9 @@ namespace VO
             set => CurrentItem = value;
         }
 
-        public int SelectedCount => _current == 0 ? 0 : 1;
-        public int FirstSelected() => _current;
-        public int NextSelected() => 0;
+        public virtual int SelectedCount => _current == 0 ? 0 : 1;
+        public virtual int FirstSelected() => _current;
+        public virtual int NextSelected() => 0;
     }
 
     public class ListBox : BaseListBox
@@ -684,8 +684,8 @@ namespace VO
             }
         }
 
-        public bool ShowDropDown(params __Usual[] args) => true;
-        public int TextLimit { get; set; }
+        public virtual bool ShowDropDown(params __Usual[] args) => true;
+        public virtual int TextLimit { get; set; }
     }
 
     public class ComboBoxEx : ComboBox
@@ -694,7 +694,7 @@ namespace VO
         public ComboBoxEx(object owner, object id = null, object point = null, object dimension = null, object style = null)
             : base(owner, id, point, dimension, style) { }
 
-        public ImageList ImageList { get; set; }
+        public virtual ImageList ImageList { get; set; }
     }
 
     public class ScrollBar : Control
@@ -705,11 +705,11 @@ namespace VO
         public ScrollBar(object owner, object id = null, object point = null, object dimension = null, object style = null)
             : base(owner, id, point, dimension, style) { }
 
-        public Range Range { get; set; } = new Range(0, 100);
-        public int ThumbPosition { get; set; }
-        public int PageSize { get; set; }
-        public int UnitSize { get; set; } = 1;
-        public int BlockSize { get; set; } = 10;
+        public virtual Range Range { get; set; } = new Range(0, 100);
+        public virtual int ThumbPosition { get; set; }
+        public virtual int PageSize { get; set; }
+        public virtual int UnitSize { get; set; } = 1;
+        public virtual int BlockSize { get; set; } = 10;
         public override __Usual Value
         {
             get => ThumbPosition;
@@ -751,11 +751,11 @@ namespace VO
         public ProgressBar(object owner, object id = null, object point = null, object dimension = null, object style = null)
             : base(owner, id, point, dimension, style) { }
 
-        public Range Range { get; set; } = new Range(0, 100);
-        public int Position { get; set; }
-        public int UnitSize { get; set; } = 1;
+        public virtual Range Range { get; set; } = new Range(0, 100);
+        public virtual int Position { get; set; }
+        public virtual int UnitSize { get; set; } = 1;
 
-        public __Usual Advance(params __Usual[] args)
+        public virtual __Usual Advance(params __Usual[] args)
         {
             int step = args != null && args.Length > 0 && !args[0].IsNil ? (int)args[0] : UnitSize;
             Position = Math.Min(Range.Max, Position + step);
@@ -777,35 +777,39 @@ namespace VO
         public DateTimePicker(object owner, object id = null, object point = null, object dimension = null, object style = null)
             : base(owner, id, point, dimension, null, style) { }
 
-        public DateTime SelectedDate { get; set; } = DateTime.Today;
-        /// <summary>The time part as text, "HH:MM:SS".</summary>
-        public string SelectedTime { get; set; } = "00:00:00";
+        /// <summary>The date shown (a DATE in a usual; NULL_DATE when none).</summary>
+        public virtual __Usual SelectedDate { get; set; } = new __Date(DateTime.Today);
 
-        public __Usual SetDateTime(object date, object time = null)
+        /// <summary>The time part as text, "HH:MM:SS".</summary>
+        public virtual string SelectedTime { get; set; } = "00:00:00";
+
+        public virtual __Usual SetDateTime(object date, object time = null)
         {
             object d = Arg(date);
-            SelectedDate = d is __Date vd ? vd.ToDateTime() : d is DateTime dt ? dt.Date : SelectedDate;
+            if (d is __Date vd) SelectedDate = vd;
+            else if (d is DateTime dt) SelectedDate = new __Date(dt);
             if (IsGiven(time))
                 SelectedTime = ToText(time);
             return __Usual._NIL;
         }
-        public string Format { get; set; }
-        public bool NullFormat { get; set; }
+
+        public virtual string Format { get; set; }
+        public virtual bool NullFormat { get; set; }
 
         public override __Usual Value
         {
-            get => new __Date(SelectedDate);
+            get => SelectedDate;
             set
             {
-                SelectedDate = value.IsNil ? DateTime.MinValue : value.IsDate ? ((__Date)value).ToDateTime() : (DateTime)value;
+                SelectedDate = value.IsNil ? (__Usual)__Date.NullDate() : value.IsDate ? value : (__Usual)new __Date((DateTime)value);
                 ValueChanged = true;
             }
         }
 
         public override string TextValue
         {
-            get => new __Date(SelectedDate).ToString();
-            set => SelectedDate = XSharp.RT.Functions.CToD(value).ToDateTime();
+            get => SelectedDate.IsDate ? ((__Date)SelectedDate).ToString() : "";
+            set => SelectedDate = XSharp.RT.Functions.CToD(value);
         }
     }
 
@@ -827,9 +831,9 @@ namespace VO
         public StatusBar() { }
         public StatusBar(object owner, object id = null, object style = null) : base(owner, id, null, null, style) { }
 
-        public string Text { get; set; } = "";
+        public virtual string Text { get; set; } = "";
 
-        public __Usual SetText(object text, object item = null)
+        public virtual __Usual SetText(object text, object item = null)
         {
             int i = ToInt(item);
             if (i == 0)
@@ -839,10 +843,10 @@ namespace VO
             return __Usual._NIL;
         }
 
-        public string GetText(object item = null) => ToInt(item) == 0 ? Text : _items.TryGetValue(ToInt(item), out string t) ? t : "";
-        public __Usual AddItem(params __Usual[] args) => __Usual._NIL;
-        public __Usual SetMessage(params __Usual[] args) => SetText(args != null && args.Length > 0 ? __Usual.ToObject(args[0]) : "");
-        public __Usual DisplayKeyboard(params __Usual[] args) => __Usual._NIL;
-        public __Usual DisplayTime(params __Usual[] args) => __Usual._NIL;
+        public virtual string GetText(object item = null) => ToInt(item) == 0 ? Text : _items.TryGetValue(ToInt(item), out string t) ? t : "";
+        public virtual __Usual AddItem(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual SetMessage(params __Usual[] args) => SetText(args != null && args.Length > 0 ? __Usual.ToObject(args[0]) : "");
+        public virtual __Usual DisplayKeyboard(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual DisplayTime(params __Usual[] args) => __Usual._NIL;
     }
 }

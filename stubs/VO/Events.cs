@@ -21,14 +21,14 @@ namespace VO
             Window = Arg(window) as Window;
         }
 
-        public IntPtr hWnd { get; set; }
-        public uint Message { get; set; }
-        public uint uMsg { get => Message; set => Message = value; }
-        public uint wParam { get; set; }
-        public int lParam { get; set; }
-        public Window Window { get; set; }
-        public object oWindow => Window;
-        public int Result { get; set; }
+        public virtual IntPtr hWnd { get; set; }
+        public virtual uint Message { get; set; }
+        public virtual uint uMsg { get => Message; set => Message = value; }
+        public virtual uint wParam { get; set; }
+        public virtual int lParam { get; set; }
+        public virtual Window Window { get; set; }
+        public virtual object oWindow => Window;
+        public virtual int Result { get; set; }
     }
 
     public class ControlEvent : Event
@@ -46,16 +46,16 @@ namespace VO
             Window = control == null ? null : __Usual.ToObject(control.Owner) as Window;
         }
 
-        public Control Control { get; set; }
-        public __Symbol NameSym => Control?.NameSym ?? default;
-        public string Name => NameSym.ToString();
+        public virtual Control Control { get; set; }
+        public virtual __Symbol NameSym => Control?.NameSym ?? default;
+        public virtual string Name => NameSym.ToString();
     }
 
     public class ControlNotifyEvent : ControlEvent
     {
         public ControlNotifyEvent() { }
         public ControlNotifyEvent(Control control) : base(control) { }
-        public uint NotifyCode { get; set; }
+        public virtual uint NotifyCode { get; set; }
     }
 
     public class MenuCommandEvent : Event
@@ -69,11 +69,11 @@ namespace VO
             Window = window;
         }
 
-        public Menu Menu { get; set; }
-        public int ItemID { get; set; }
-        public __Symbol NameSym => Menu?.GetItemSymbol(ItemID) ?? default;
-        public string Name => NameSym.ToString();
-        public HyperLabel HyperLabel => Menu?.HyperLabel(ItemID);
+        public virtual Menu Menu { get; set; }
+        public virtual int ItemID { get; set; }
+        public virtual __Symbol NameSym => Menu?.GetItemSymbol(ItemID) ?? default;
+        public virtual string Name => NameSym.ToString();
+        public virtual HyperLabel HyperLabel => Menu?.HyperLabel(ItemID);
     }
 
     public class MenuSelectEvent : MenuCommandEvent
@@ -90,31 +90,31 @@ namespace VO
             Height = size.Height;
         }
 
-        public int Width { get; set; }
-        public int Height { get; set; }
-        public Dimension Size => new Dimension(Width, Height);
+        public virtual int Width { get; set; }
+        public virtual int Height { get; set; }
+        public virtual Dimension Size => new Dimension(Width, Height);
     }
 
     public class MoveEvent : Event
     {
-        public Point Origin { get; set; } = new Point(0, 0);
+        public virtual Point Origin { get; set; } = new Point(0, 0);
     }
 
     public class ExposeEvent : Event
     {
-        public BoundingBox ExposedArea { get; set; } = new BoundingBox();
+        public virtual BoundingBox ExposedArea { get; set; } = new BoundingBox();
     }
 
     public class MouseEvent : Event
     {
-        public Point Position { get; set; } = new Point(0, 0);
-        public int ButtonID { get; set; }
-        public int Height => Position.Y;
-        public int Width => Position.X;
-        public bool IsLeftButton => ButtonID == 1;
-        public bool IsRightButton => ButtonID == 2;
-        public bool IsControlButton { get; set; }
-        public bool IsShiftButton { get; set; }
+        public virtual Point Position { get; set; } = new Point(0, 0);
+        public virtual int ButtonID { get; set; }
+        public virtual int Height => Position.Y;
+        public virtual int Width => Position.X;
+        public virtual bool IsLeftButton => ButtonID == 1;
+        public virtual bool IsRightButton => ButtonID == 2;
+        public virtual bool IsControlButton { get; set; }
+        public virtual bool IsShiftButton { get; set; }
     }
 
     public class KeyEvent : Event
@@ -126,24 +126,24 @@ namespace VO
             KeyCode = keyCode;
         }
 
-        public int KeyCode { get; set; }
-        public string ASCIIChar => ((char)KeyCode).ToString();
-        public bool IsAltPressed { get; set; }
-        public bool IsControlPressed { get; set; }
-        public bool IsShiftPressed { get; set; }
-        public int RepeatCount { get; set; } = 1;
-        public bool SystemKey { get; set; }
+        public virtual int KeyCode { get; set; }
+        public virtual string ASCIIChar => ((char)KeyCode).ToString();
+        public virtual bool IsAltPressed { get; set; }
+        public virtual bool IsControlPressed { get; set; }
+        public virtual bool IsShiftPressed { get; set; }
+        public virtual int RepeatCount { get; set; } = 1;
+        public virtual bool SystemKey { get; set; }
     }
 
     public class ScrollEvent : ControlEvent
     {
         public ScrollEvent() { }
         public ScrollEvent(Control control) : base(control) { }
-        public int Position { get; set; }
-        public int OldPosition { get; set; }
-        public int Type { get; set; }
-        public bool IsWindowScroll { get; set; }
-        public ScrollBar ScrollBar => Control as ScrollBar;
+        public virtual int Position { get; set; }
+        public virtual int OldPosition { get; set; }
+        public virtual int Type { get; set; }
+        public virtual bool IsWindowScroll { get; set; }
+        public virtual ScrollBar ScrollBar => Control as ScrollBar;
     }
 
     public class SliderEvent : ScrollEvent
@@ -152,34 +152,34 @@ namespace VO
 
     public class FocusChangeEvent : Event
     {
-        public bool GotFocus { get; set; }
+        public virtual bool GotFocus { get; set; }
     }
 
     public class EditFocusChangeEvent : ControlEvent
     {
         public EditFocusChangeEvent() { }
         public EditFocusChangeEvent(Control control, bool gotFocus) : base(control) { GotFocus = gotFocus; }
-        public bool GotFocus { get; set; }
+        public virtual bool GotFocus { get; set; }
     }
 
     public class ListViewItemEvent : ControlEvent
     {
         public ListViewItemEvent() { }
         public ListViewItemEvent(ListView control, ListViewItem item) : base(control) { ListViewItem = item; }
-        public ListViewItem ListViewItem { get; set; }
-        public int KeyCode { get; set; }
-        public ListView ListView => Control as ListView;
+        public virtual ListViewItem ListViewItem { get; set; }
+        public virtual int KeyCode { get; set; }
+        public virtual ListView ListView => Control as ListView;
     }
 
     public class ListViewColumnClickEvent : ControlEvent
     {
-        public ListViewColumn ListViewColumn { get; set; }
+        public virtual ListViewColumn ListViewColumn { get; set; }
     }
 
     public class ListViewMouseEvent : ListViewItemEvent
     {
-        public Point Position { get; set; } = new Point(0, 0);
-        public int ButtonID { get; set; }
+        public virtual Point Position { get; set; } = new Point(0, 0);
+        public virtual int ButtonID { get; set; }
     }
 
     public class ListViewDragEvent : ListViewMouseEvent
@@ -188,7 +188,7 @@ namespace VO
 
     public class ListViewEditEvent : ListViewItemEvent
     {
-        public string EditText { get; set; }
+        public virtual string EditText { get; set; }
     }
 
     public class ListViewKeyEvent : ListViewItemEvent
@@ -205,26 +205,26 @@ namespace VO
             OldTreeViewItem = oldItem;
         }
 
-        public TreeViewItem NewTreeViewItem { get; set; }
-        public TreeViewItem OldTreeViewItem { get; set; }
-        public TreeViewItem TreeViewItem => NewTreeViewItem;
-        public TreeView TreeView => Control as TreeView;
+        public virtual TreeViewItem NewTreeViewItem { get; set; }
+        public virtual TreeViewItem OldTreeViewItem { get; set; }
+        public virtual TreeViewItem TreeViewItem => NewTreeViewItem;
+        public virtual TreeView TreeView => Control as TreeView;
     }
 
     public class TreeViewItemEvent : ControlEvent
     {
         public TreeViewItemEvent() { }
         public TreeViewItemEvent(TreeView control, TreeViewItem item) : base(control) { TreeViewItem = item; }
-        public TreeViewItem TreeViewItem { get; set; }
-        public TreeView TreeView => Control as TreeView;
+        public virtual TreeViewItem TreeViewItem { get; set; }
+        public virtual TreeView TreeView => Control as TreeView;
     }
 
     public class TreeViewMouseEvent : TreeViewItemEvent
     {
-        public Point Position { get; set; } = new Point(0, 0);
-        public int ButtonID { get; set; }
-        public bool IsLeftButton => ButtonID == 1;
-        public bool IsRightButton => ButtonID == 2;
+        public virtual Point Position { get; set; } = new Point(0, 0);
+        public virtual int ButtonID { get; set; }
+        public virtual bool IsLeftButton => ButtonID == 1;
+        public virtual bool IsRightButton => ButtonID == 2;
     }
 
     public class TreeViewDragEvent : TreeViewMouseEvent
@@ -233,24 +233,24 @@ namespace VO
 
     public class TreeViewEditEvent : TreeViewItemEvent
     {
-        public string EditText { get; set; }
-        public bool EditBeginning { get; set; }
-        public bool EditEnding => !EditBeginning;
+        public virtual string EditText { get; set; }
+        public virtual bool EditBeginning { get; set; }
+        public virtual bool EditEnding => !EditBeginning;
     }
 
     public class TreeViewExpandedEvent : TreeViewItemEvent
     {
-        public bool Expanded { get; set; }
+        public virtual bool Expanded { get; set; }
     }
 
     public class TreeViewKeyEvent : TreeViewItemEvent
     {
-        public int KeyCode { get; set; }
+        public virtual int KeyCode { get; set; }
     }
 
     public class DateTimeSelectionEvent : ControlEvent
     {
-        public DateTime SelectedDate { get; set; }
+        public virtual DateTime SelectedDate { get; set; }
     }
 
     public class ComboBoxExEndEditEvent : ControlEvent

@@ -31,14 +31,14 @@ namespace VO
             Alignment = ToInt(alignment);
         }
 
-        public int Width { get; set; }
-        public int Alignment { get; set; }
-        public HyperLabel HyperLabel { get; set; }
-        public FieldSpec FieldSpec { get; set; }
-        public ListView Owner { get; internal set; }
-        public string Caption { get; set; } = "";
+        public virtual int Width { get; set; }
+        public virtual int Alignment { get; set; }
+        public virtual HyperLabel HyperLabel { get; set; }
+        public virtual FieldSpec FieldSpec { get; set; }
+        public virtual ListView Owner { get; internal set; }
+        public virtual string Caption { get; set; } = "";
 
-        public __Symbol NameSym
+        public virtual __Symbol NameSym
         {
             get => HyperLabel?.NameSym ?? default;
             set
@@ -50,8 +50,8 @@ namespace VO
             }
         }
 
-        public string Name => NameSym.ToString();
-        public string TextValue { get => Caption; set => Caption = value; }
+        public virtual string Name => NameSym.ToString();
+        public virtual string TextValue { get => Caption; set => Caption = value; }
     }
 
     public class ListViewItem : VObject
@@ -65,37 +65,37 @@ namespace VO
         public ListViewItem() { }
 
         /// <summary>Position in its list view, 1-based; 0 while it is in none.</summary>
-        public int ItemIndex { get; set; }
-        public int ImageIndex { get; set; }
-        public int StateImageIndex { get; set; }
-        public int OverlayImageIndex { get; set; }
-        public int Indent { get; set; }
-        public bool Selected { get; set; }
-        public bool Focused { get; set; }
-        public bool Checked { get; set; }
-        public bool Disabled { get; set; }
-        public bool DropTarget { get; set; }
-        public __Usual Lparam { get; set; }
+        public virtual int ItemIndex { get; set; }
+        public virtual int ImageIndex { get; set; }
+        public virtual int StateImageIndex { get; set; }
+        public virtual int OverlayImageIndex { get; set; }
+        public virtual int Indent { get; set; }
+        public virtual bool Selected { get; set; }
+        public virtual bool Focused { get; set; }
+        public virtual bool Checked { get; set; }
+        public virtual bool Disabled { get; set; }
+        public virtual bool DropTarget { get; set; }
+        public virtual __Usual Lparam { get; set; }
 
         private static __Symbol Col(object column) => Arg(column) is __Symbol s ? s : new __Symbol(ToText(column) ?? "");
 
-        public string GetText(object column = null) => _texts.TryGetValue(Col(column), out string t) ? t : "";
+        public virtual string GetText(object column = null) => _texts.TryGetValue(Col(column), out string t) ? t : "";
 
-        public __Usual SetText(object text, object column = null)
+        public virtual __Usual SetText(object text, object column = null)
         {
             _texts[Col(column)] = ToText(text) ?? "";
             return __Usual._NIL;
         }
 
         /// <summary>The value of a column; a column with text but no value gives its text.</summary>
-        public __Usual GetValue(object column = null)
+        public virtual __Usual GetValue(object column = null)
         {
             __Symbol c = Col(column);
             if (_values.TryGetValue(c, out __Usual v)) return v;
             return _texts.TryGetValue(c, out string t) ? (__Usual)t : __Usual._NIL;
         }
 
-        public __Usual SetValue(object value, object column = null)
+        public virtual __Usual SetValue(object value, object column = null)
         {
             __Symbol c = Col(column);
             _values[c] = new __Usual(Arg(value));
@@ -104,9 +104,9 @@ namespace VO
             return __Usual._NIL;
         }
 
-        public int GetImageIndex(object column = null) => _images.TryGetValue(Col(column), out int i) ? i : ImageIndex;
+        public virtual int GetImageIndex(object column = null) => _images.TryGetValue(Col(column), out int i) ? i : ImageIndex;
 
-        public __Usual SetImageIndex(object index, object column = null)
+        public virtual __Usual SetImageIndex(object index, object column = null)
         {
             _images[Col(column)] = ToInt(index);
             return __Usual._NIL;
@@ -141,24 +141,24 @@ namespace VO
         public ListView(object owner, object id = null, object point = null, object dimension = null, object style = null)
             : base(owner, id, point, dimension, null, style) { }
 
-        public ImageList LargeImageList { get; set; }
-        public ImageList SmallImageList { get; set; }
-        public ImageList StateImageList { get; set; }
-        public ImageList DragImageList { get; set; }
-        public __Symbol CurrentView { get; set; } = new __Symbol("REPORTVIEW");
-        public bool GridLines { get; set; }
-        public bool FullRowSelect { get; set; }
-        public bool CheckBoxes { get; set; }
-        public bool DragDropEnabled { get; private set; }
-        public __Usual SortRoutineName { get; set; }
-        public int ItemsPerPage => 20;
-        public int TopItem { get; set; } = 1;
-        public Color TextBackgroundColor { get; set; }
-        public Color BackgroundColor { get; set; }
+        public virtual ImageList LargeImageList { get; set; }
+        public virtual ImageList SmallImageList { get; set; }
+        public virtual ImageList StateImageList { get; set; }
+        public virtual ImageList DragImageList { get; set; }
+        public virtual __Symbol CurrentView { get; set; } = new __Symbol("REPORTVIEW");
+        public virtual bool GridLines { get; set; }
+        public virtual bool FullRowSelect { get; set; }
+        public virtual bool CheckBoxes { get; set; }
+        public virtual bool DragDropEnabled { get; private set; }
+        public virtual __Usual SortRoutineName { get; set; }
+        public virtual int ItemsPerPage => 20;
+        public virtual int TopItem { get; set; } = 1;
+        public virtual Color TextBackgroundColor { get; set; }
+        public virtual Color BackgroundColor { get; set; }
 
-        public int ColumnCount => _columns.Count;
-        public int ItemCount => _items.Count;
-        public int SelectedCount => _items.Count(i => i.Selected);
+        public virtual int ColumnCount => _columns.Count;
+        public virtual int ItemCount => _items.Count;
+        public virtual int SelectedCount => _items.Count(i => i.Selected);
 
         private void Renumber()
         {
@@ -166,7 +166,7 @@ namespace VO
                 _items[i].ItemIndex = i + 1;
         }
 
-        public bool AddColumn(object column)
+        public virtual bool AddColumn(object column)
         {
             var c = (ListViewColumn)Arg(column);
             c.Owner = this;
@@ -174,7 +174,7 @@ namespace VO
             return true;
         }
 
-        public bool InsertColumn(object column, object position = null)
+        public virtual bool InsertColumn(object column, object position = null)
         {
             var c = (ListViewColumn)Arg(column);
             c.Owner = this;
@@ -186,20 +186,20 @@ namespace VO
             return true;
         }
 
-        public bool DeleteColumn(object column)
+        public virtual bool DeleteColumn(object column)
         {
             ListViewColumn c = GetColumn(column);
             return c != null && _columns.Remove(c);
         }
 
-        public __Usual DeleteAllColumns(params __Usual[] args)
+        public virtual __Usual DeleteAllColumns(params __Usual[] args)
         {
             _columns.Clear();
             return __Usual._NIL;
         }
 
         /// <summary>The column by 1-based position or by name.</summary>
-        public ListViewColumn GetColumn(object column)
+        public virtual ListViewColumn GetColumn(object column)
         {
             object c = Arg(column);
             if (c is ListViewColumn lvc) return _columns.Contains(lvc) ? lvc : null;
@@ -213,15 +213,15 @@ namespace VO
         }
 
         /// <summary>The 1-based position of the column with the name (0: none).</summary>
-        public int __GetColumnIndexFromSymbol(object name) => GetColumnIndex(name is __Usual u ? (object)(string)u : ToText(name));
+        public virtual int __GetColumnIndexFromSymbol(object name) => GetColumnIndex(name is __Usual u ? (object)(string)u : ToText(name));
 
-        public int GetColumnIndex(object column)
+        public virtual int GetColumnIndex(object column)
         {
             ListViewColumn c = GetColumn(column);
             return c == null ? 0 : _columns.IndexOf(c) + 1;
         }
 
-        public int AddItem(object item)
+        public virtual int AddItem(object item)
         {
             var i = (ListViewItem)Arg(item);
             _items.Add(i);
@@ -229,7 +229,7 @@ namespace VO
             return i.ItemIndex;
         }
 
-        public int InsertItem(object item, object position = null)
+        public virtual int InsertItem(object item, object position = null)
         {
             var i = (ListViewItem)Arg(item);
             int pos = ToInt(position);
@@ -241,7 +241,7 @@ namespace VO
             return i.ItemIndex;
         }
 
-        public bool DeleteItem(object position)
+        public virtual bool DeleteItem(object position)
         {
             int pos = ToInt(position);
             if (pos < 1 || pos > _items.Count) return false;
@@ -251,7 +251,7 @@ namespace VO
             return true;
         }
 
-        public __Usual DeleteAll(params __Usual[] args)
+        public virtual __Usual DeleteAll(params __Usual[] args)
         {
             foreach (ListViewItem i in _items) i.ItemIndex = 0;
             _items.Clear();
@@ -259,7 +259,7 @@ namespace VO
         }
 
         /// <summary>A copy of the item at the position (as VO builds a fresh item).</summary>
-        public ListViewItem GetItemAttributes(object position)
+        public virtual ListViewItem GetItemAttributes(object position)
         {
             int pos = ToInt(position);
             if (pos < 1 || pos > _items.Count) return null;
@@ -267,7 +267,7 @@ namespace VO
         }
 
         /// <summary>Stores the item's attributes at its ItemIndex.</summary>
-        public bool SetItemAttributes(object item)
+        public virtual bool SetItemAttributes(object item)
         {
             var i = (ListViewItem)Arg(item);
             if (i.ItemIndex < 1 || i.ItemIndex > _items.Count) return false;
@@ -276,14 +276,14 @@ namespace VO
             return true;
         }
 
-        public ListViewItem GetSelectedItem(params __Usual[] args)
+        public virtual ListViewItem GetSelectedItem(params __Usual[] args)
         {
             ListViewItem i = _items.FirstOrDefault(x => x.Selected);
             return i == null ? null : GetItemAttributes(i.ItemIndex);
         }
 
         /// <summary>The order the columns are shown in, as 0-based column positions.</summary>
-        public __Array ColumnOrderArray
+        public virtual __Array ColumnOrderArray
         {
             get
             {
@@ -298,9 +298,9 @@ namespace VO
 
         private __Array _columnOrder;
 
-        public __Array GetAllSelectedItems(params __Usual[] args) => GetSelectedItems();
+        public virtual __Array GetAllSelectedItems(params __Usual[] args) => GetSelectedItems();
 
-        public __Array GetSelectedItems(params __Usual[] args)
+        public virtual __Array GetSelectedItems(params __Usual[] args)
         {
             var a = new __Array();
             foreach (ListViewItem i in _items.Where(x => x.Selected))
@@ -309,7 +309,7 @@ namespace VO
         }
 
         /// <summary>The next item after the position (0: from the start) that is selected when asked for.</summary>
-        public int GetNextItem(object relation = null, object disabled = null, object dropTarget = null, object focused = null, object selected = null, object start = null)
+        public virtual int GetNextItem(object relation = null, object disabled = null, object dropTarget = null, object focused = null, object selected = null, object start = null)
         {
             bool wantSelected = Arg(selected) is bool b && b;
             int from = ToInt(start);
@@ -319,9 +319,9 @@ namespace VO
             return 0;
         }
 
-        public int GetSelectedIndex() => _items.FindIndex(x => x.Selected) + 1;
+        public virtual int GetSelectedIndex() => _items.FindIndex(x => x.Selected) + 1;
 
-        public __Usual SelectItem(object position, object select = null)
+        public virtual __Usual SelectItem(object position, object select = null)
         {
             int pos = ToInt(position);
             bool sel = !(Arg(select) is bool b) || b;
@@ -333,28 +333,28 @@ namespace VO
             return true;
         }
 
-        public __Usual DeselectItem(object position) => SelectItem(position, false);
+        public virtual __Usual DeselectItem(object position) => SelectItem(position, false);
 
-        public __Usual DeselectAll(params __Usual[] args)
+        public virtual __Usual DeselectAll(params __Usual[] args)
         {
             foreach (ListViewItem i in _items) i.Selected = false;
             return __Usual._NIL;
         }
 
-        public __Usual SelectAll(params __Usual[] args)
+        public virtual __Usual SelectAll(params __Usual[] args)
         {
             foreach (ListViewItem i in _items) i.Selected = true;
             return __Usual._NIL;
         }
 
-        public bool IsSelected(object position)
+        public virtual bool IsSelected(object position)
         {
             int pos = ToInt(position);
             return pos >= 1 && pos <= _items.Count && _items[pos - 1].Selected;
         }
 
         /// <summary>The 1-based position of the first item whose column text starts with the text (0: none).</summary>
-        public int Seek(object text, object column = null, object exact = null)
+        public virtual int Seek(object text, object column = null, object exact = null)
         {
             string t = ToText(text) ?? "";
             bool ex = Arg(exact) is bool b && b;
@@ -367,31 +367,31 @@ namespace VO
             return 0;
         }
 
-        public __Usual EnsureVisible(params __Usual[] args) => true;
-        public __Usual Update(params __Usual[] args) => __Usual._NIL;
-        public __Usual ViewAs(object view)
+        public virtual __Usual EnsureVisible(params __Usual[] args) => true;
+        public virtual __Usual Update(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ViewAs(object view)
         {
             CurrentView = new __Symbol(ToText(view) ?? "REPORTVIEW");
             return __Usual._NIL;
         }
 
-        public __Usual EnableDragDrop(params __Usual[] args)
+        public virtual __Usual EnableDragDrop(params __Usual[] args)
         {
             DragDropEnabled = true;
             return __Usual._NIL;
         }
 
-        public __Usual EnableGridLines(params __Usual[] args)
+        public virtual __Usual EnableGridLines(params __Usual[] args)
         {
             GridLines = true;
             return __Usual._NIL;
         }
 
-        public __Usual EnableSort(params __Usual[] args) => __Usual._NIL;
-        public __Usual SetExLVStyle(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual EnableSort(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual SetExLVStyle(params __Usual[] args) => __Usual._NIL;
 
         /// <summary>Sorts the items by a column's value (ascending).</summary>
-        public __Usual SortItems(params __Usual[] args)
+        public virtual __Usual SortItems(params __Usual[] args)
         {
             object column = args != null && args.Length > 0 ? __Usual.ToObject(args[0]) : null;
             List<ListViewItem> sorted = _items.OrderBy(i => i.GetValue(column), Comparer<__Usual>.Create((a, b) => a < b ? -1 : a > b ? 1 : 0)).ToList();
@@ -401,10 +401,10 @@ namespace VO
             return true;
         }
 
-        public ListViewItem GetItemAtPosition(params __Usual[] args) => null;
+        public virtual ListViewItem GetItemAtPosition(params __Usual[] args) => null;
 
         /// <summary>The first item whose value (of the first column) equals the value.</summary>
-        public ListViewItem FindByValue(object value, object column = null)
+        public virtual ListViewItem FindByValue(object value, object column = null)
         {
             __Usual v = new __Usual(Arg(value));
             for (int i = 0; i < _items.Count; i++)
@@ -413,7 +413,7 @@ namespace VO
             return null;
         }
 
-        public __Array GetAllItems(params __Usual[] args)
+        public virtual __Array GetAllItems(params __Usual[] args)
         {
             var a = new __Array();
             for (int i = 1; i <= _items.Count; i++)
@@ -441,30 +441,30 @@ namespace VO
             SelectedImageIndex = ToInt(selectedImageIndex);
         }
 
-        public __Symbol NameSym { get; set; }
-        public string Name => NameSym.ToString();
-        public string TextValue { get; set; } = "";
-        public string Caption { get => TextValue; set => TextValue = value; }
-        public __Usual Value { get; set; }
-        public int ImageIndex { get; set; }
-        public int SelectedImageIndex { get; set; }
-        public int StateImageIndex { get; set; }
-        public int OverlayImageIndex { get; set; }
-        public bool Expanded { get; set; }
-        public bool Bold { get; set; }
-        public bool Selected { get; set; }
-        public bool Focused { get; set; }
-        public bool Disabled { get; set; }
-        public bool DropTarget { get; set; }
-        public bool Checked { get; set; }
-        public TreeView TreeViewControl { get; internal set; }
-        public TreeViewItem Parent { get; internal set; }
+        public virtual __Symbol NameSym { get; set; }
+        public virtual string Name => NameSym.ToString();
+        public virtual string TextValue { get; set; } = "";
+        public virtual string Caption { get => TextValue; set => TextValue = value; }
+        public virtual __Usual Value { get; set; }
+        public virtual int ImageIndex { get; set; }
+        public virtual int SelectedImageIndex { get; set; }
+        public virtual int StateImageIndex { get; set; }
+        public virtual int OverlayImageIndex { get; set; }
+        public virtual bool Expanded { get; set; }
+        public virtual bool Bold { get; set; }
+        public virtual bool Selected { get; set; }
+        public virtual bool Focused { get; set; }
+        public virtual bool Disabled { get; set; }
+        public virtual bool DropTarget { get; set; }
+        public virtual bool Checked { get; set; }
+        public virtual TreeView TreeViewControl { get; internal set; }
+        public virtual TreeViewItem Parent { get; internal set; }
 
-        public TreeViewItem FirstChild => Children.Count > 0 ? Children[0] : null;
+        public virtual TreeViewItem FirstChild => Children.Count > 0 ? Children[0] : null;
 
-        public TreeViewItem NextSibling => Sibling(1);
+        public virtual TreeViewItem NextSibling => Sibling(1);
 
-        public TreeViewItem PreviousSibling => Sibling(-1);
+        public virtual TreeViewItem PreviousSibling => Sibling(-1);
 
         private TreeViewItem Sibling(int step)
         {
@@ -474,9 +474,9 @@ namespace VO
             return k >= 0 && k < list.Count ? list[k] : null;
         }
 
-        public __Usual Expand(params __Usual[] args) => TreeViewControl?.Expand(this) ?? (__Usual)false;
-        public __Usual Collapse(params __Usual[] args) => TreeViewControl?.Collapse(this) ?? (__Usual)false;
-        public __Ptr Handle() => (IntPtr)GetHashCode();
+        public virtual __Usual Expand(params __Usual[] args) => TreeViewControl?.Expand(this) ?? (__Usual)false;
+        public virtual __Usual Collapse(params __Usual[] args) => TreeViewControl?.Collapse(this) ?? (__Usual)false;
+        public virtual __Ptr Handle() => (IntPtr)GetHashCode();
 
         internal void CopyFrom(TreeViewItem other)
         {
@@ -508,12 +508,12 @@ namespace VO
         public TreeView(object owner, object id = null, object point = null, object dimension = null, object style = null)
             : base(owner, id, point, dimension, null, style) { }
 
-        public ImageList ImageList { get; set; }
-        public ImageList StateImageList { get; set; }
-        public ImageList DragImageList { get; set; }
-        public bool DragDropEnabled { get; private set; }
-        public int Indent { get; set; }
-        public int ItemCount => All().Count();
+        public virtual ImageList ImageList { get; set; }
+        public virtual ImageList StateImageList { get; set; }
+        public virtual ImageList DragImageList { get; set; }
+        public virtual bool DragDropEnabled { get; private set; }
+        public virtual int Indent { get; set; }
+        public virtual int ItemCount => All().Count();
 
         private IEnumerable<TreeViewItem> All()
         {
@@ -545,7 +545,7 @@ namespace VO
             return n != null && (n.Length == 0 || string.Equals(n, "ROOT", StringComparison.OrdinalIgnoreCase));
         }
 
-        public bool AddItem(object parent, object item)
+        public virtual bool AddItem(object parent, object item)
         {
             var i = (TreeViewItem)Arg(item);
             i.TreeViewControl = this;
@@ -562,7 +562,7 @@ namespace VO
             return true;
         }
 
-        public bool InsertItem(object parent, object item, object after = null)
+        public virtual bool InsertItem(object parent, object item, object after = null)
         {
             var i = (TreeViewItem)Arg(item);
             TreeViewItem p = IsRoot(parent) ? null : Find(parent);
@@ -575,7 +575,7 @@ namespace VO
             return true;
         }
 
-        public bool DeleteItem(object item, object childrenOnly = null)
+        public virtual bool DeleteItem(object item, object childrenOnly = null)
         {
             TreeViewItem i = Find(item);
             if (i == null) return false;
@@ -590,16 +590,16 @@ namespace VO
             return true;
         }
 
-        public __Usual DeleteAll(params __Usual[] args)
+        public virtual __Usual DeleteAll(params __Usual[] args)
         {
             _roots.Clear();
             _selected = null;
             return __Usual._NIL;
         }
 
-        public TreeViewItem GetItemAttributes(object item) => Find(item);
+        public virtual TreeViewItem GetItemAttributes(object item) => Find(item);
 
-        public bool SetItemAttributes(object item)
+        public virtual bool SetItemAttributes(object item)
         {
             var given = (TreeViewItem)Arg(item);
             TreeViewItem i = Find(given);
@@ -609,9 +609,9 @@ namespace VO
             return true;
         }
 
-        public TreeViewItem GetSelectedItem(params __Usual[] args) => _selected;
+        public virtual TreeViewItem GetSelectedItem(params __Usual[] args) => _selected;
 
-        public __Usual SelectItem(object item, object code = null, object noEvent = null)
+        public virtual __Usual SelectItem(object item, object code = null, object noEvent = null)
         {
             TreeViewItem i = Find(item);
             if (i == null) return false;
@@ -621,7 +621,7 @@ namespace VO
             return true;
         }
 
-        public __Usual Expand(object item, object all = null, object force = null)
+        public virtual __Usual Expand(object item, object all = null, object force = null)
         {
             TreeViewItem i = Find(item);
             if (i == null) return false;
@@ -631,7 +631,7 @@ namespace VO
             return true;
         }
 
-        public __Usual Collapse(object item, object removeChildren = null, object all = null, object force = null)
+        public virtual __Usual Collapse(object item, object removeChildren = null, object all = null, object force = null)
         {
             TreeViewItem i = Find(item);
             if (i == null) return false;
@@ -641,18 +641,18 @@ namespace VO
             return true;
         }
 
-        public __Usual EnsureVisible(params __Usual[] args) => true;
-        public __Usual EditItemLabel(params __Usual[] args) => __Usual._NIL;
-        public __Usual SortChildren(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual EnsureVisible(params __Usual[] args) => true;
+        public virtual __Usual EditItemLabel(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual SortChildren(params __Usual[] args) => __Usual._NIL;
 
-        public TreeViewItem GetRootItem(params __Usual[] args) => _roots.FirstOrDefault();
-        public TreeViewItem GetFirstChildItem(object item = null)
+        public virtual TreeViewItem GetRootItem(params __Usual[] args) => _roots.FirstOrDefault();
+        public virtual TreeViewItem GetFirstChildItem(object item = null)
         {
             if (IsRoot(item)) return _roots.FirstOrDefault();
             return Find(item)?.Children.FirstOrDefault();
         }
 
-        public TreeViewItem GetNextSiblingItem(object item)
+        public virtual TreeViewItem GetNextSiblingItem(object item)
         {
             TreeViewItem i = Find(item);
             if (i == null) return null;
@@ -661,7 +661,7 @@ namespace VO
             return k + 1 < list.Count ? list[k + 1] : null;
         }
 
-        public TreeViewItem GetPreviousSiblingItem(object item)
+        public virtual TreeViewItem GetPreviousSiblingItem(object item)
         {
             TreeViewItem i = Find(item);
             if (i == null) return null;
@@ -670,9 +670,9 @@ namespace VO
             return k > 0 ? list[k - 1] : null;
         }
 
-        public TreeViewItem GetParentItem(object item) => Find(item)?.Parent;
+        public virtual TreeViewItem GetParentItem(object item) => Find(item)?.Parent;
 
-        public __Array GetChildItems(object item)
+        public virtual __Array GetChildItems(object item)
         {
             var a = new __Array();
             foreach (TreeViewItem c in IsRoot(item) ? _roots : Find(item)?.Children ?? new List<TreeViewItem>())
@@ -680,7 +680,7 @@ namespace VO
             return a;
         }
 
-        public TreeViewItem GetNextVisibleItem(object item)
+        public virtual TreeViewItem GetNextVisibleItem(object item)
         {
             List<TreeViewItem> all = All().ToList();
             TreeViewItem i = Find(item);
@@ -688,23 +688,23 @@ namespace VO
             return k >= 0 && k + 1 < all.Count ? all[k + 1] : null;
         }
 
-        public TreeViewItem GetFirstVisibleItem(params __Usual[] args) => _roots.FirstOrDefault();
-        public TreeViewItem GetItemAtPosition(params __Usual[] args) => null;
-        public TreeViewItem GetDropHighlight(params __Usual[] args) => _dropHighlight;
+        public virtual TreeViewItem GetFirstVisibleItem(params __Usual[] args) => _roots.FirstOrDefault();
+        public virtual TreeViewItem GetItemAtPosition(params __Usual[] args) => null;
+        public virtual TreeViewItem GetDropHighlight(params __Usual[] args) => _dropHighlight;
 
-        public __Usual SetDropHighlight(object item)
+        public virtual __Usual SetDropHighlight(object item)
         {
             _dropHighlight = Find(item);
             return __Usual._NIL;
         }
 
-        public __Usual EnableDragDrop(params __Usual[] args)
+        public virtual __Usual EnableDragDrop(params __Usual[] args)
         {
             DragDropEnabled = true;
             return __Usual._NIL;
         }
 
-        public TreeViewItem __GetItemFromHandle(object handle) => All().FirstOrDefault(x => x.Handle() == (IntPtr)new __Usual(Arg(handle)));
+        public virtual TreeViewItem __GetItemFromHandle(object handle) => All().FirstOrDefault(x => x.Handle() == (IntPtr)new __Usual(Arg(handle)));
     }
 
     /// <summary>Tab pages named by symbol, each with a caption and a page window.</summary>
@@ -719,8 +719,8 @@ namespace VO
         public TabControl(object owner, object id = null, object point = null, object dimension = null, object style = null)
             : base(owner, id, point, dimension, null, style) { }
 
-        public ImageList ImageList { get; set; }
-        public int TabCount => _tabs.Count;
+        public virtual ImageList ImageList { get; set; }
+        public virtual int TabCount => _tabs.Count;
 
         private int IndexOf(object tab)
         {
@@ -738,7 +738,7 @@ namespace VO
         public virtual __Usual AppendTab(params __Usual[] args)
             => InsertTab(_tabs.Count + 1, Arg(args, 0), Arg(args, 1), Arg(args, 2), Arg(args, 3));
 
-        public bool InsertTab(object position, object name, object caption = null, object page = null, object image = null)
+        public virtual bool InsertTab(object position, object name, object caption = null, object page = null, object image = null)
         {
             object n = Arg(name);
             var entry = (n is __Symbol s ? s : new __Symbol(ToText(n) ?? ""), ToText(caption) ?? "", Arg(page), ToInt(image));
@@ -751,7 +751,7 @@ namespace VO
             return true;
         }
 
-        public bool DeleteTab(object tab)
+        public virtual bool DeleteTab(object tab)
         {
             int i = IndexOf(tab);
             if (i < 0 || i >= _tabs.Count) return false;
@@ -760,14 +760,14 @@ namespace VO
             return true;
         }
 
-        public __Usual DeleteAllTabs(params __Usual[] args)
+        public virtual __Usual DeleteAllTabs(params __Usual[] args)
         {
             _tabs.Clear();
             _selected = -1;
             return __Usual._NIL;
         }
 
-        public bool SelectTab(object tab)
+        public virtual bool SelectTab(object tab)
         {
             int i = IndexOf(tab);
             if (i < 0 || i >= _tabs.Count) return false;
@@ -776,7 +776,7 @@ namespace VO
         }
 
         /// <summary>The page window of the selected tab.</summary>
-        public object CurrentPage => SelectedTabPage;
+        public virtual object CurrentPage => SelectedTabPage;
 
         /// <summary>VO's protected aPages: one {symName, cCaption, oPage} row a tab, in tab order.</summary>
         protected __Array aPages
@@ -790,23 +790,23 @@ namespace VO
             }
         }
 
-        public __Symbol SelectedTab => _selected >= 0 && _selected < _tabs.Count ? _tabs[_selected].Name : default;
-        public object SelectedTabPage => _selected >= 0 && _selected < _tabs.Count ? _tabs[_selected].Page : null;
-        public int CurrentPageNo => _selected + 1;
+        public virtual __Symbol SelectedTab => _selected >= 0 && _selected < _tabs.Count ? _tabs[_selected].Name : default;
+        public virtual object SelectedTabPage => _selected >= 0 && _selected < _tabs.Count ? _tabs[_selected].Page : null;
+        public virtual int CurrentPageNo => _selected + 1;
 
-        public object GetTabPage(object tab)
+        public virtual object GetTabPage(object tab)
         {
             int i = IndexOf(tab);
             return i >= 0 && i < _tabs.Count ? _tabs[i].Page : null;
         }
 
-        public string GetCaption(object tab)
+        public virtual string GetCaption(object tab)
         {
             int i = IndexOf(tab);
             return i >= 0 && i < _tabs.Count ? _tabs[i].Caption : "";
         }
 
-        public bool SetCaption(object tab, object caption)
+        public virtual bool SetCaption(object tab, object caption)
         {
             int i = IndexOf(tab);
             if (i < 0 || i >= _tabs.Count) return false;
@@ -815,18 +815,18 @@ namespace VO
             return true;
         }
 
-        public __Symbol GetSymbol(object position)
+        public virtual __Symbol GetSymbol(object position)
         {
             int i = ToInt(position) - 1;
             return i >= 0 && i < _tabs.Count ? _tabs[i].Name : default;
         }
 
-        public int GetTabIndex(object tab) => IndexOf(tab) + 1;
+        public virtual int GetTabIndex(object tab) => IndexOf(tab) + 1;
 
         /// <summary>The name of the tab at the 0-based index.</summary>
-        public __Symbol __GetSymbolFromIndex(int index) => index >= 0 && index < _tabs.Count ? _tabs[index].Name : default;
+        public virtual __Symbol __GetSymbolFromIndex(int index) => index >= 0 && index < _tabs.Count ? _tabs[index].Name : default;
 
-        public bool SetTabImage(object tab, object image)
+        public virtual bool SetTabImage(object tab, object image)
         {
             int i = IndexOf(tab);
             if (i < 0 || i >= _tabs.Count) return false;

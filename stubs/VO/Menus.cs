@@ -41,11 +41,11 @@ namespace VO
         /// <summary>The menu's handle (VO's protected hMenu).</summary>
         protected __Ptr hMenu { get; set; }
 
-        public object ResourceID { get; }
-        public ToolBar ToolBar { get; set; }
-        public object Accelerator { get; set; }
-        public int ItemCount => Items.Count;
-        public __Ptr Handle(params __Usual[] args) => _handle;
+        public virtual object ResourceID { get; }
+        public virtual ToolBar ToolBar { get; set; }
+        public virtual object Accelerator { get; set; }
+        public virtual int ItemCount => Items.Count;
+        public virtual __Ptr Handle(params __Usual[] args) => _handle;
 
         private Item Find(object id)
         {
@@ -108,13 +108,13 @@ namespace VO
             return true;
         }
 
-        public __Usual DeleteItem(object id)
+        public virtual __Usual DeleteItem(object id)
         {
             Item i = Find(id);
             return i != null && Items.Remove(i);
         }
 
-        public __Usual RegisterItem(object id, object hyperLabel = null, object menu = null, object position = null)
+        public virtual __Usual RegisterItem(object id, object hyperLabel = null, object menu = null, object position = null)
         {
             Item i = Find(id);
             if (i == null)
@@ -126,7 +126,7 @@ namespace VO
             return true;
         }
 
-        public __Usual UnregisterItem(object id)
+        public virtual __Usual UnregisterItem(object id)
         {
             Item i = Find(id);
             if (i != null) i.HyperLabel = null;
@@ -134,9 +134,9 @@ namespace VO
         }
 
         /// <summary>The menu this one hangs under.</summary>
-        public Menu Parent { get; private set; }
+        public virtual Menu Parent { get; private set; }
 
-        public __Usual SetParent(object parent)
+        public virtual __Usual SetParent(object parent)
         {
             Parent = Arg(parent) as Menu;
             return __Usual._NIL;
@@ -144,61 +144,61 @@ namespace VO
 
         internal readonly List<Menu> ChildMenus = new List<Menu>();
 
-        public __Usual AddChild(object child)
+        public virtual __Usual AddChild(object child)
         {
             if (Arg(child) is Menu m && !ChildMenus.Contains(m))
                 ChildMenus.Add(m);
             return __Usual._NIL;
         }
 
-        public __Usual EnableItem(object id)
+        public virtual __Usual EnableItem(object id)
         {
             Item i = Find(id);
             if (i != null) i.Enabled = true;
             return i != null;
         }
 
-        public __Usual DisableItem(object id)
+        public virtual __Usual DisableItem(object id)
         {
             Item i = Find(id);
             if (i != null) i.Enabled = false;
             return i != null;
         }
 
-        public __Usual CheckItem(object id)
+        public virtual __Usual CheckItem(object id)
         {
             Item i = Find(id);
             if (i != null) i.Checked = true;
             return i != null;
         }
 
-        public __Usual UncheckItem(object id)
+        public virtual __Usual UncheckItem(object id)
         {
             Item i = Find(id);
             if (i != null) i.Checked = false;
             return i != null;
         }
 
-        public bool IsItemEnabled(object id) => Find(id)?.Enabled ?? false;
-        public bool IsItemChecked(object id) => Find(id)?.Checked ?? false;
+        public virtual bool IsItemEnabled(object id) => Find(id)?.Enabled ?? false;
+        public virtual bool IsItemChecked(object id) => Find(id)?.Checked ?? false;
 
-        public __Usual SetItemText(object id, object text)
+        public virtual __Usual SetItemText(object id, object text)
         {
             Item i = Find(id);
             if (i != null) i.Text = ToText(text);
             return i != null;
         }
 
-        public string GetItemText(object id) => Find(id)?.Text ?? "";
-        public HyperLabel HyperLabel(object id) => Find(id)?.HyperLabel;
-        public __Symbol GetItemSymbol(object id) => Find(id)?.HyperLabel?.NameSym ?? default;
-        public int GetItemID(object name) => Find(name)?.ID ?? 0;
-        public Menu GetSubMenu(object id) => Find(id)?.SubMenu;
+        public virtual string GetItemText(object id) => Find(id)?.Text ?? "";
+        public virtual HyperLabel HyperLabel(object id) => Find(id)?.HyperLabel;
+        public virtual __Symbol GetItemSymbol(object id) => Find(id)?.HyperLabel?.NameSym ?? default;
+        public virtual int GetItemID(object name) => Find(name)?.ID ?? 0;
+        public virtual Menu GetSubMenu(object id) => Find(id)?.SubMenu;
 
         /// <summary>Shows the menu as a pop-up: no screen to choose on, so nothing is chosen.</summary>
-        public __Usual ShowAsPopup(params __Usual[] args) => 0;
-        public __Usual SetAutoUpdate(params __Usual[] args) => __Usual._NIL;
-        public __Usual PostInit(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ShowAsPopup(params __Usual[] args) => 0;
+        public virtual __Usual SetAutoUpdate(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual PostInit(params __Usual[] args) => __Usual._NIL;
     }
 
     public class SystemMenu : Menu
@@ -217,13 +217,13 @@ namespace VO
         public ToolBar(object owner, object id = null, object point = null, object dimension = null, object style = null)
             : base(owner, id, point, dimension, style) { }
 
-        public Dimension ButtonSize { get; set; } = new Dimension(16, 16);
-        public bool ButtonStyle { get; set; }
-        public int Rows { get; set; } = 1;
-        public bool ShowButtonText { get; set; }
-        public ImageList ImageList { get; set; }
-        public bool Flat { get; set; }
-        public int ButtonCount => _buttons.Count;
+        public virtual Dimension ButtonSize { get; set; } = new Dimension(16, 16);
+        public virtual bool ButtonStyle { get; set; }
+        public virtual int Rows { get; set; } = 1;
+        public virtual bool ShowButtonText { get; set; }
+        public virtual ImageList ImageList { get; set; }
+        public virtual bool Flat { get; set; }
+        public virtual int ButtonCount => _buttons.Count;
 
         /// <summary>AppendItem(nButtonID, nMenuItemID, oBitmap, nPosition, cText, ...).</summary>
         public virtual __Usual AppendItem(params __Usual[] args)
@@ -232,9 +232,9 @@ namespace VO
             return true;
         }
 
-        public __Usual AddSubToolBarBand(params __Usual[] args) => true;
-        public __Usual AppendSubItem(params __Usual[] args) => true;
-        public __Usual AddBand(params __Usual[] args) => true;
+        public virtual __Usual AddSubToolBarBand(params __Usual[] args) => true;
+        public virtual __Usual AppendSubItem(params __Usual[] args) => true;
+        public virtual __Usual AddBand(params __Usual[] args) => true;
 
         private __Usual SetState(object menuID, bool? enabled, bool? pressed)
         {
@@ -250,26 +250,26 @@ namespace VO
             return found;
         }
 
-        public __Usual EnableItem(object menuID) => SetState(menuID, true, null);
-        public __Usual DisableItem(object menuID) => SetState(menuID, false, null);
-        public __Usual PressItem(object menuID) => SetState(menuID, null, true);
-        public __Usual UnPressItem(object menuID) => SetState(menuID, null, false);
-        public __Usual ClickItem(object menuID) => SetState(menuID, null, true);
-        public __Usual UnClickItem(object menuID) => SetState(menuID, null, false);
-        public bool IsItemEnabled(object menuID) => _buttons.Any(b => b.MenuID == ToInt(menuID) && b.Enabled);
-        public bool IsItemPressed(object menuID) => _buttons.Any(b => b.MenuID == ToInt(menuID) && b.Pressed);
+        public virtual __Usual EnableItem(object menuID) => SetState(menuID, true, null);
+        public virtual __Usual DisableItem(object menuID) => SetState(menuID, false, null);
+        public virtual __Usual PressItem(object menuID) => SetState(menuID, null, true);
+        public virtual __Usual UnPressItem(object menuID) => SetState(menuID, null, false);
+        public virtual __Usual ClickItem(object menuID) => SetState(menuID, null, true);
+        public virtual __Usual UnClickItem(object menuID) => SetState(menuID, null, false);
+        public virtual bool IsItemEnabled(object menuID) => _buttons.Any(b => b.MenuID == ToInt(menuID) && b.Enabled);
+        public virtual bool IsItemPressed(object menuID) => _buttons.Any(b => b.MenuID == ToInt(menuID) && b.Pressed);
 
-        public __Usual DeleteItem(object menuID)
+        public virtual __Usual DeleteItem(object menuID)
         {
             int id = ToInt(menuID);
             return _buttons.RemoveAll(b => b.MenuID == id) > 0;
         }
 
-        public __Usual AddTipText(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual AddTipText(params __Usual[] args) => __Usual._NIL;
 
         /// <summary>The handle of the tool bar band with the name: the tool bar's own (it has one band).</summary>
-        public __Ptr __FindToolBarHandle(object bandName) => Handle();
-        public __Usual SetState(params __Usual[] args) => __Usual._NIL;
+        public virtual __Ptr __FindToolBarHandle(object bandName) => Handle();
+        public virtual __Usual SetState(params __Usual[] args) => __Usual._NIL;
     }
 
     /// <summary>Base of the standard file dialogs.</summary>
@@ -285,20 +285,20 @@ namespace VO
             InitialFileName = ToText(fileName) ?? "";
         }
 
-        public object Owner { get; }
-        public string InitialFileName { get; set; } = "";
-        public string InitialDirectory { get; set; } = "";
-        public string Caption { get; set; } = "";
-        public string DefExt { get; set; } = "";
-        public bool NoPathCheck { get; set; }
-        public uint Flags { get; set; }
-        public int FilterIndex { get; set; }
+        public virtual object Owner { get; }
+        public virtual string InitialFileName { get; set; } = "";
+        public virtual string InitialDirectory { get; set; } = "";
+        public virtual string Caption { get; set; } = "";
+        public virtual string DefExt { get; set; } = "";
+        public virtual bool NoPathCheck { get; set; }
+        public virtual uint Flags { get; set; }
+        public virtual int FilterIndex { get; set; }
 
         /// <summary>The chosen file (or files, an array, with multi-select); nothing is chosen without a screen.</summary>
-        public __Usual FileName { get; protected set; } = "";
-        public string Result { get; protected set; } = "";
+        public virtual __Usual FileName { get; protected set; } = "";
+        public virtual string Result { get; protected set; } = "";
 
-        public __Usual SetFilter(object filter, object description = null, object index = null)
+        public virtual __Usual SetFilter(object filter, object description = null, object index = null)
         {
             object f = Arg(filter);
             if (f is __Array fa)
@@ -315,15 +315,26 @@ namespace VO
             return __Usual._NIL;
         }
 
-        public __Usual SetStyle(object style, object enable = null)
+        public virtual __Usual SetStyle(object style, object enable = null)
         {
             uint s = (uint)ToInt(style);
             if (!(Arg(enable) is bool b) || b) Flags |= s; else Flags &= ~s;
             return __Usual._NIL;
         }
 
-        /// <summary>Shows the dialog: without a screen it returns false (cancelled) and FileName stays empty.</summary>
-        public virtual bool Show(params __Usual[] args) => false;
+        /// <summary>Chooses the file in place of a user (tests set it): a path, or null to cancel.</summary>
+        public static Func<StandardFileDialog, string> Answer { get; set; }
+
+        /// <summary>Shows the dialog: without a screen nothing is chosen (false, FileName empty) unless Answer gives a file.</summary>
+        public virtual bool Show(params __Usual[] args)
+        {
+            string chosen = Answer?.Invoke(this);
+            if (string.IsNullOrEmpty(chosen))
+                return false;
+            FileName = chosen;
+            Result = chosen;
+            return true;
+        }
     }
 
     public class OpenDialog : StandardFileDialog
@@ -349,15 +360,25 @@ namespace VO
             StartFolder = ToText(startFolder) ?? "";
         }
 
-        public object Owner { get; }
-        public string Caption { get; set; } = "";
-        public string StartFolder { get; set; } = "";
+        public virtual object Owner { get; }
+        public virtual string Caption { get; set; } = "";
+        public virtual string StartFolder { get; set; } = "";
 
         /// <summary>The chosen folder; empty when none was chosen (always, without a screen).</summary>
-        public string Result { get; protected set; } = "";
-        public string FolderName => Result;
+        public virtual string Result { get; protected set; } = "";
+        public virtual string FolderName => Result;
 
-        public virtual bool Show(params __Usual[] args) => false;
+        /// <summary>Chooses the folder in place of a user (tests set it): a path, or null to cancel.</summary>
+        public static Func<StandardFolderDialog, string> Answer { get; set; }
+
+        public virtual bool Show(params __Usual[] args)
+        {
+            string chosen = Answer?.Invoke(this);
+            if (string.IsNullOrEmpty(chosen))
+                return false;
+            Result = chosen;
+            return true;
+        }
     }
 
     /// <summary>A message box (VO TextBox(oOwner, cCaption, cText, kType)); Show gives the button chosen.</summary>
@@ -376,25 +397,33 @@ namespace VO
             Type = (uint)ToInt(type);
         }
 
-        public object Owner { get; }
-        public string Caption { get; set; }
-        public string Text { get; set; }
-        public uint Type { get; set; }
-        public uint Beep { get; set; }
+        public virtual object Owner { get; }
+        public virtual string Caption { get; set; }
+        public virtual string Text { get; set; }
+        public virtual uint Type { get; set; }
+        public virtual uint Beep { get; set; }
 
-        /// <summary>Without a screen, the box takes its default button (the first): OK or Yes (IDOK 1, IDYES 6), or Abort/Retry.</summary>
+        /// <summary>Answers a box in place of a user (tests set it); null: the box's default button.</summary>
+        public static Func<TextBox, int> Answer { get; set; }
+
+        /// <summary>Without a screen, the box takes its default button (the first unless MB_DEFBUTTON2/3 is set),
+        /// or what Answer gives.</summary>
         public virtual __Usual Show(params __Usual[] args)
         {
-            Console.Error.WriteLine("[" + GetType().Name + "] " + Caption + ": " + Text);
+            if (Answer != null)
+                return Answer(this);
+            int[] buttons;
             switch (Type & 0x0F)
             {
-                case 1: return VOGUIClasses.Functions.BOXREPLYOKAY;      // OK/Cancel
-                case 2: return VOGUIClasses.Functions.BOXREPLYABORT;     // Abort/Retry/Ignore
-                case 3: return VOGUIClasses.Functions.BOXREPLYYES;       // Yes/No/Cancel
-                case 4: return VOGUIClasses.Functions.BOXREPLYYES;       // Yes/No
-                case 5: return VOGUIClasses.Functions.BOXREPLYRETRY;     // Retry/Cancel
-                default: return VOGUIClasses.Functions.BOXREPLYOKAY;
+                case 1: buttons = new[] { VOGUIClasses.Functions.BOXREPLYOKAY, VOGUIClasses.Functions.BOXREPLYCANCEL }; break;
+                case 2: buttons = new[] { VOGUIClasses.Functions.BOXREPLYABORT, VOGUIClasses.Functions.BOXREPLYRETRY, VOGUIClasses.Functions.BOXREPLYIGNORE }; break;
+                case 3: buttons = new[] { VOGUIClasses.Functions.BOXREPLYYES, VOGUIClasses.Functions.BOXREPLYNO, VOGUIClasses.Functions.BOXREPLYCANCEL }; break;
+                case 4: buttons = new[] { VOGUIClasses.Functions.BOXREPLYYES, VOGUIClasses.Functions.BOXREPLYNO }; break;
+                case 5: buttons = new[] { VOGUIClasses.Functions.BOXREPLYRETRY, VOGUIClasses.Functions.BOXREPLYCANCEL }; break;
+                default: buttons = new[] { VOGUIClasses.Functions.BOXREPLYOKAY }; break;
             }
+            int defaultButton = (int)((Type >> 8) & 0x0F);
+            return buttons[Math.Min(defaultButton, buttons.Length - 1)];
         }
     }
 
@@ -435,13 +464,13 @@ namespace VO
             Description = ToText(description) ?? "";
         }
 
-        public string Description { get; set; } = "";
-        public string SubSystem { get; set; } = "";
-        public int Gencode { get; set; }
-        public int SubCode { get; set; }
-        public __Usual Args { get; set; }
-        public __Symbol FuncSym { get; set; }
-        public __Usual Throw(params __Usual[] args) => throw new InvalidOperationException(Description);
+        public virtual string Description { get; set; } = "";
+        public virtual string SubSystem { get; set; } = "";
+        public virtual int Gencode { get; set; }
+        public virtual int SubCode { get; set; }
+        public virtual __Usual Args { get; set; }
+        public virtual __Symbol FuncSym { get; set; }
+        public virtual __Usual Throw(params __Usual[] args) => throw new InvalidOperationException(Description);
     }
 
     /// <summary>The running application (VO App object): Exec runs the message loop; here it returns at once.</summary>
@@ -449,12 +478,12 @@ namespace VO
     {
         public App() { }
 
-        public __Usual Exec(params __Usual[] args) => __Usual._NIL;
-        public __Usual Quit(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Exec(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Quit(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual Start(params __Usual[] args) => __Usual._NIL;
-        public __Ptr Handle(params __Usual[] args) => IntPtr.Zero;
-        public string Name { get; set; } = "";
-        public __Usual BeginWait(params __Usual[] args) => __Usual._NIL;
-        public __Usual EndWait(params __Usual[] args) => __Usual._NIL;
+        public virtual __Ptr Handle(params __Usual[] args) => IntPtr.Zero;
+        public virtual string Name { get; set; } = "";
+        public virtual __Usual BeginWait(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual EndWait(params __Usual[] args) => __Usual._NIL;
     }
 }

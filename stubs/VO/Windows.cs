@@ -29,8 +29,8 @@ namespace VO
             ResourceID = Arg(resourceID);
         }
 
-        public object ResourceID { get; protected set; }
-        public __Usual Owner { get; set; }
+        public virtual object ResourceID { get; protected set; }
+        public virtual __Usual Owner { get; set; }
 
         /// <summary>VO's protected hWnd: the window's handle.</summary>
         protected __Ptr hWnd => Handle();
@@ -38,64 +38,64 @@ namespace VO
         public virtual string Caption { get; set; } = "";
         public virtual Dimension Size { get; set; } = new Dimension(640, 480);
         public virtual Point Origin { get; set; } = new Point(0, 0);
-        public BoundingBox CanvasArea => new BoundingBox(new Point(0, 0), Size);
-        public BoundingBox WindowArea => new BoundingBox(Origin, Size);
-        public Font Font { get; set; }
-        public Brush Background { get; set; }
-        public Pointer Pointer { get; set; }
+        public virtual BoundingBox CanvasArea => new BoundingBox(new Point(0, 0), Size);
+        public virtual BoundingBox WindowArea => new BoundingBox(Origin, Size);
+        public virtual Font Font { get; set; }
+        public virtual Brush Background { get; set; }
+        public virtual Pointer Pointer { get; set; }
 
         /// <summary>VO's protected oPointer: the window's mouse pointer.</summary>
         protected Pointer oPointer { get => Pointer; set => Pointer = value; }
 
-        public Icon Icon { get; set; }
+        public virtual Icon Icon { get; set; }
 
         /// <summary>How many SuspendUpdate calls wait for their RestoreUpdate.</summary>
-        public int UpdateSuspended { get; private set; }
+        public virtual int UpdateSuspended { get; private set; }
 
-        public __Usual SuspendUpdate(params __Usual[] args)
+        public virtual __Usual SuspendUpdate(params __Usual[] args)
         {
             UpdateSuspended++;
             return __Usual._NIL;
         }
 
-        public __Usual RestoreUpdate(params __Usual[] args)
+        public virtual __Usual RestoreUpdate(params __Usual[] args)
         {
             if (UpdateSuspended > 0)
                 UpdateSuspended--;
             return __Usual._NIL;
         }
-        public Icon IconSm { get; set; }
+        public virtual Icon IconSm { get; set; }
         public virtual Menu Menu { get; set; }
-        public Menu ContextMenu { get; set; }
-        public ToolBar ToolBar { get; set; }
-        public StatusBar StatusBar { get; set; }
-        public HyperLabel HyperLabel { get; set; }
-        public string HelpDisplay { get; set; }
-        public __Usual Automated { get; set; }
-        public __Usual OwnerAlignment { get; set; }
-        public bool IsVisible() => Visible;
-        public bool Visible { get; protected set; }
-        public bool IsEnabled() => Enabled;
-        public bool Enabled { get; protected set; } = true;
-        public bool Destroyed { get; protected set; }
-        public bool IsIconic() => false;
-        public bool IsZoomed() => false;
-        public bool DragDropClientEnabled { get; private set; }
+        public virtual Menu ContextMenu { get; set; }
+        public virtual ToolBar ToolBar { get; set; }
+        public virtual StatusBar StatusBar { get; set; }
+        public virtual HyperLabel HyperLabel { get; set; }
+        public virtual string HelpDisplay { get; set; }
+        public virtual __Usual Automated { get; set; }
+        public virtual __Usual OwnerAlignment { get; set; }
+        public virtual bool IsVisible() => Visible;
+        public virtual bool Visible { get; protected set; }
+        public virtual bool IsEnabled() => Enabled;
+        public virtual bool Enabled { get; protected set; } = true;
+        public virtual bool Destroyed { get; protected set; }
+        public virtual bool IsIconic() => false;
+        public virtual bool IsZoomed() => false;
+        public virtual bool DragDropClientEnabled { get; private set; }
 
-        public __Usual EnableDragDropClient(params __Usual[] args)
+        public virtual __Usual EnableDragDropClient(params __Usual[] args)
         {
             DragDropClientEnabled = args == null || args.Length == 0 || args[0].IsNil || (bool)args[0];
             return __Usual._NIL;
         }
-        public bool EnableCloseBox { get; set; } = true;
-        public int EventReturnValue { get; set; }
-        public __Usual Dispatch_Result { get; set; }
+        public virtual bool EnableCloseBox { get; set; } = true;
+        public virtual int EventReturnValue { get; set; }
+        public virtual __Usual Dispatch_Result { get; set; }
 
-        public ImageList DragImageList { get; set; }
+        public virtual ImageList DragImageList { get; set; }
 
         /// <summary>The size the text takes in the window's font: with no screen to measure on,
         /// 7 x 16 pixels a character at 8 points, scaled by the font's point size.</summary>
-        public Dimension SizeText(object text)
+        public virtual Dimension SizeText(object text)
         {
             string t = ToText(text) ?? "";
             double scale = Font != null && Font.PointSize > 0 ? Font.PointSize / 8.0 : 1.0;
@@ -110,7 +110,7 @@ namespace VO
         }
 
         /// <summary>The window's handle: a number unique to this window (no native window exists).</summary>
-        public __Ptr Handle(params __Usual[] args)
+        public virtual __Ptr Handle(params __Usual[] args)
         {
             if (!_registered)
             {
@@ -248,7 +248,7 @@ namespace VO
         public virtual __Usual DragDrop(params __Usual[] args) => __Usual._NIL;
 
         /// <summary>The controls created with this window as owner, in creation order.</summary>
-        public __Array GetAllChildren(params __Usual[] args)
+        public virtual __Array GetAllChildren(params __Usual[] args)
         {
             var a = new __Array();
             foreach (Control c in Controls)
@@ -256,7 +256,7 @@ namespace VO
             return a;
         }
 
-        public Control GetControl(object name)
+        public virtual Control GetControl(object name)
         {
             string n = ToText(name);
             return Controls.Find(c => string.Equals(c.NameSym.ToString(), n, StringComparison.OrdinalIgnoreCase));
@@ -269,10 +269,10 @@ namespace VO
         }
 
         /// <summary>The value of the control named by the symbol (VO DataWindow FieldGet).</summary>
-        public __Usual FIELDGET(object name) => GetControl(name)?.Value ?? __Usual._NIL;
+        public virtual __Usual FIELDGET(object name) => GetControl(name)?.Value ?? __Usual._NIL;
 
         /// <summary>Sets the value of the control named by the symbol (VO DataWindow FieldPut).</summary>
-        public __Usual FIELDPUT(object name, __Usual value)
+        public virtual __Usual FIELDPUT(object name, __Usual value)
         {
             Control c = GetControl(name);
             if (c != null)
@@ -280,15 +280,15 @@ namespace VO
             return value;
         }
 
-        public __Usual FieldGet(object name) => FIELDGET(name);
-        public __Usual FieldPut(object name, __Usual value) => FIELDPUT(name, value);
+        public virtual __Usual FieldGet(object name) => FIELDGET(name);
+        public virtual __Usual FieldPut(object name, __Usual value) => FIELDPUT(name, value);
 
-        public void SetPaneSize(object size, object pane)
+        public virtual void SetPaneSize(object size, object pane)
         {
             _paneSizes[new __Symbol(ToText(pane) ?? "")] = new BoundingBox(new Point(0, 0), Arg(size) as Dimension ?? new Dimension(0, 0));
         }
 
-        public Dimension GetPaneSize(object pane)
+        public virtual Dimension GetPaneSize(object pane)
             => _paneSizes.TryGetValue(new __Symbol(ToText(pane) ?? ""), out BoundingBox b) ? b.Extent : new Dimension(0, 0);
     }
 
@@ -299,27 +299,27 @@ namespace VO
         public AppWindow() { }
         public AppWindow(object owner, object managed = null, object impl = null) : base(owner) { }
 
-        public bool Quit { get; set; }
-        public __Usual EnableBorder(params __Usual[] args) => __Usual._NIL;
-        public __Usual EnableStatusBar(params __Usual[] args)
+        public virtual bool Quit { get; set; }
+        public virtual __Usual EnableBorder(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual EnableStatusBar(params __Usual[] args)
         {
             if (StatusBar == null)
                 StatusBar = new StatusBar(this);
             return StatusBar;
         }
 
-        public __Usual EnableToolBar(params __Usual[] args) => ToolBar;
-        public __Usual EnableHorizontalScroll(params __Usual[] args) => __Usual._NIL;
-        public __Usual EnableVerticalScroll(params __Usual[] args) => __Usual._NIL;
-        public __Usual EnableSystemMenu(params __Usual[] args) => __Usual._NIL;
-        public __Usual EnableMinBox(params __Usual[] args) => __Usual._NIL;
-        public __Usual EnableMaxBox(params __Usual[] args) => __Usual._NIL;
-        public __Usual EnableHorizontalScrollBar(params __Usual[] args) => __Usual._NIL;
-        public __Usual EnableVerticalScrollBar(params __Usual[] args) => __Usual._NIL;
-        public __Usual EnableOleDropTarget(params __Usual[] args) => __Usual._NIL;
-        public __Usual Minimize(params __Usual[] args) => __Usual._NIL;
-        public __Usual Maximize(params __Usual[] args) => __Usual._NIL;
-        public __Usual Restore(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual EnableToolBar(params __Usual[] args) => ToolBar;
+        public virtual __Usual EnableHorizontalScroll(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual EnableVerticalScroll(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual EnableSystemMenu(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual EnableMinBox(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual EnableMaxBox(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual EnableHorizontalScrollBar(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual EnableVerticalScrollBar(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual EnableOleDropTarget(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Minimize(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Maximize(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Restore(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual StatusMessage(params __Usual[] args)
         {
             if (StatusBar != null && args != null && args.Length > 0)
@@ -349,11 +349,11 @@ namespace VO
         public ShellWindow() { }
         public ShellWindow(object owner) : base(owner) { }
 
-        public __Usual ArrangeChildIcons(params __Usual[] args) => __Usual._NIL;
-        public __Usual CascadeChildren(params __Usual[] args) => __Usual._NIL;
-        public __Usual TileChildren(params __Usual[] args) => __Usual._NIL;
-        public __Usual CloseAll(params __Usual[] args) => __Usual._NIL;
-        public Window GetActiveChild(params __Usual[] args) => null;
+        public virtual __Usual ArrangeChildIcons(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual CascadeChildren(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual TileChildren(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual CloseAll(params __Usual[] args) => __Usual._NIL;
+        public virtual Window GetActiveChild(params __Usual[] args) => null;
     }
 
     public class DialogWindow : Window
@@ -369,8 +369,8 @@ namespace VO
             IsModal = m == null || (m is bool b && b);
         }
 
-        public bool IsModal { get; protected set; } = true;
-        public __Usual Result { get; set; }
+        public virtual bool IsModal { get; protected set; } = true;
+        public virtual __Usual Result { get; set; }
         public virtual __Usual Ok(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual Cancel(params __Usual[] args) => __Usual._NIL;
 
@@ -389,7 +389,7 @@ namespace VO
             return Result;
         }
 
-        public __Usual ShowModal(params __Usual[] args)
+        public virtual __Usual ShowModal(params __Usual[] args)
         {
             Show(args);
             return Result;
@@ -409,12 +409,12 @@ namespace VO
             Server = Arg(source);
         }
 
-        public object Server { get; set; }
-        public __Usual ViewAs(params __Usual[] args) => __Usual._NIL;
-        public __Usual ViewForm(params __Usual[] args) => __Usual._NIL;
-        public __Usual ViewTable(params __Usual[] args) => __Usual._NIL;
-        public __Usual Use(params __Usual[] args) => __Usual._NIL;
-        public __Usual Result { get; set; }
+        public virtual object Server { get; set; }
+        public virtual __Usual ViewAs(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ViewForm(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ViewTable(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Use(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual Result { get; set; }
         public virtual __Usual Ok(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual Cancel(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual EndDialog(params __Usual[] args)
@@ -443,13 +443,13 @@ namespace VO
 
         public SplitWindow(object owner, object horizontalDrag = null, object verticalDrag = null, object alignment = null) : base(owner) { }
 
-        public Dimension Layout { get; set; } = new Dimension(1, 1);
+        public virtual Dimension Layout { get; set; } = new Dimension(1, 1);
 
         /// <summary>VO's protected oSplitView: the view holding the panes (the window itself here).</summary>
         protected object oSplitView => this;
-        public Dimension SplitBarSize { get; set; } = new Dimension(4, 4);
-        public Brush SplitBarBackground { get; set; }
-        public int DeferPaintCount { get; set; }
+        public virtual Dimension SplitBarSize { get; set; } = new Dimension(4, 4);
+        public virtual Brush SplitBarBackground { get; set; }
+        public virtual int DeferPaintCount { get; set; }
 
         /// <summary>SetPaneClient(oWindow, nPane).</summary>
         public virtual __Usual SetPaneClient(params __Usual[] args)
@@ -458,7 +458,7 @@ namespace VO
             return __Usual._NIL;
         }
 
-        public Window GetPaneClient(object pane) => _panes.TryGetValue(ToInt(pane, 1), out Window w) ? w : null;
+        public virtual Window GetPaneClient(object pane) => _panes.TryGetValue(ToInt(pane, 1), out Window w) ? w : null;
 
         public new __Usual SetPaneSize(object size, object pane)
         {
@@ -471,10 +471,10 @@ namespace VO
         /// <summary>Lays the panes out again after a size change (nothing is drawn here).</summary>
         public virtual __Usual __ResizeSplitView(params __Usual[] args) => __Usual._NIL;
 
-        public __Usual HidePane(params __Usual[] args) => __Usual._NIL;
-        public __Usual ShowPane(params __Usual[] args) => __Usual._NIL;
-        public __Usual ChangeBackground(params __Usual[] args) => __Usual._NIL;
-        public __Usual DeferPaint(params __Usual[] args) => __Usual._NIL;
-        public __Usual EndPaint(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual HidePane(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ShowPane(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual ChangeBackground(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual DeferPaint(params __Usual[] args) => __Usual._NIL;
+        public virtual __Usual EndPaint(params __Usual[] args) => __Usual._NIL;
     }
 }
