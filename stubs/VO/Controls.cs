@@ -41,7 +41,7 @@ namespace VO
         public virtual uint Style { get; set; }
         public virtual uint ExStyle { get; set; }
         public virtual string Caption { get; set; } = "";
-        public virtual string ToolTipText { get; set; }
+        public virtual __Usual ToolTipText { get; set; }
         public virtual Font ControlFont { get; set; }
 
         /// <summary>VO Control:Font(oFont): sets the font when one is given; gives the font.</summary>
@@ -52,9 +52,9 @@ namespace VO
             return ControlFont;
         }
 
-        public virtual Brush Background { get; set; }
+        public virtual __Usual Background { get; set; }
         public virtual Color TextColor { get; set; }
-        public virtual Menu ContextMenu { get; set; }
+        public virtual __Usual ContextMenu { get; set; }
         public virtual Pointer Pointer { get; set; }
         public virtual __Usual OwnerAlignment { get; set; }
         public virtual FieldSpec FieldSpec { get; set; }
@@ -65,7 +65,7 @@ namespace VO
         public virtual bool Visible { get; protected set; } = true;
         public virtual bool IsEnabled() => Enabled;
         public virtual bool Enabled { get; protected set; } = true;
-        public virtual bool ReadOnly { get; set; }
+        public virtual __Usual ReadOnly { get; set; } = false;
         public virtual int EventReturnValue { get; set; }
 
         /// <summary>Name of the control's window class (as VO registers it).</summary>
@@ -94,11 +94,14 @@ namespace VO
         }
 
         /// <summary>The value as text.</summary>
-        public virtual string TextValue
+        public virtual __Usual TextValue
         {
             get => _value.IsNil ? "" : XSharp.RT.Functions.AsString(_value);
             set => Value = value;
         }
+
+        /// <summary>A usual as text: NIL gives "", a string itself, anything else its VO text form.</summary>
+        protected static string TextOf(__Usual value) => value.IsNil ? "" : value.IsString ? (string)value : XSharp.RT.Functions.AsString(value);
 
         public virtual __Ptr Handle(params __Usual[] args)
         {
@@ -202,10 +205,10 @@ namespace VO
                 Caption = ToText(text);
         }
 
-        public override string TextValue
+        public override __Usual TextValue
         {
             get => Caption ?? "";
-            set => Caption = value ?? "";
+            set => Caption = TextOf(value);
         }
 
         public override __Usual Value
@@ -264,10 +267,10 @@ namespace VO
             }
         }
 
-        public override string TextValue
+        public override __Usual TextValue
         {
             get => Checked ? ".T." : ".F.";
-            set => Checked = value == ".T." || string.Equals(value, "true", StringComparison.OrdinalIgnoreCase);
+            set => Checked = value.IsLogic ? (bool)value : TextOf(value) == ".T." || string.Equals(TextOf(value), "true", StringComparison.OrdinalIgnoreCase);
         }
     }
 
@@ -337,7 +340,7 @@ namespace VO
             }
         }
 
-        public override string TextValue
+        public override __Usual TextValue
         {
             get => XSharp.RT.Functions.AsString(Value);
             set => Value = value;
@@ -405,7 +408,7 @@ namespace VO
             : base(owner, id, point, dimension, null, style) { }
 
         public virtual int TextLimit { get; set; }
-        public virtual string CurrentText { get => Caption ?? ""; set => Caption = value ?? ""; }
+        public virtual __Usual CurrentText { get => Caption ?? ""; set => Caption = TextOf(value); }
         public virtual Selection Selection { get; set; } = new Selection(0, 0);
         public virtual string Picture { get; set; }
         public virtual string SelectedText { get; set; } = "";
@@ -620,12 +623,12 @@ namespace VO
             set => _current = FindItem(value, true);
         }
 
-        public virtual string CurrentText
+        public virtual __Usual CurrentText
         {
             get => CurrentItem;
             set
             {
-                int pos = FindItem(value, true);
+                int pos = FindItem(TextOf(value), true);
                 if (pos != 0)
                     _current = pos;
             }
@@ -641,10 +644,10 @@ namespace VO
             }
         }
 
-        public override string TextValue
+        public override __Usual TextValue
         {
             get => CurrentItem;
-            set => CurrentItem = value;
+            set => CurrentItem = TextOf(value);
         }
 
         public virtual int SelectedCount => _current == 0 ? 0 : 1;
@@ -672,13 +675,13 @@ namespace VO
             : base(owner, id, point, dimension, style) { }
 
         /// <summary>The text in the edit part: the selected item's text unless other text was typed.</summary>
-        public override string CurrentText
+        public override __Usual CurrentText
         {
             get => _editText ?? CurrentItem;
             set
             {
-                _editText = value;
-                int pos = FindItem(value, true);
+                _editText = TextOf(value);
+                int pos = FindItem(_editText, true);
                 if (pos != 0)
                     SelectItem(pos);
             }
@@ -806,10 +809,10 @@ namespace VO
             }
         }
 
-        public override string TextValue
+        public override __Usual TextValue
         {
             get => SelectedDate.IsDate ? ((__Date)SelectedDate).ToString() : "";
-            set => SelectedDate = XSharp.RT.Functions.CToD(value);
+            set => SelectedDate = value.IsDate ? value : (__Usual)XSharp.RT.Functions.CToD(TextOf(value));
         }
     }
 

@@ -66,7 +66,7 @@ namespace VO
         }
         public virtual Icon IconSm { get; set; }
         public virtual Menu Menu { get; set; }
-        public virtual Menu ContextMenu { get; set; }
+        public virtual __Usual ContextMenu { get; set; }
         public virtual ToolBar ToolBar { get; set; }
         public virtual StatusBar StatusBar { get; set; }
         public virtual HyperLabel HyperLabel { get; set; }
