@@ -14,5 +14,11 @@ namespace Infrastructure.Data
         TransactionAborted,
         Ignored,
         Transient,
+        UnknownSqlError,
+        DatabaseUnreachable,
+        ReconnectDatabase,
+        StartDatabase,
+        InformUser,
+        UserPermissions,
     }
 }

@@ -1,5 +1,5 @@
-using System.Data.Common;
 using Galtenix.Tests.Support;
+using Frontend.Infrastructure.Data;
 using Infrastructure.Data;
 using Languages;
 using Npgsql;
@@ -9,26 +9,10 @@ namespace Galtenix.Tests.InfrastructureTests;
 
 /// <summary>
 /// PostgreSQL errors (SQLSTATE and the application's own error numbers) translated into the
-/// messages the user sees, by the error handler base the program's handlers derive from.
+/// messages the user sees, by the client's database error handler over the 031 handler base.
 /// </summary>
 public sealed class SqlErrorTranslationTests : IDisposable
 {
-    private sealed class PostgresErrorInfo(PostgresException e) : ISqlExceptionInfoProvider
-    {
-        public string Message => e.MessageText;
-        public string BaseMessage => e.MessageText;
-        public string Detail => e.Detail!;
-        public string Code => e.SqlState;
-        public bool IsTransient => e.IsTransient;
-        public override string ToString() => e.ToString();
-    }
-
-    private sealed class Handler : SqlExceptionHandlerBase
-    {
-        protected override SqlError DoHandleException(DbException dbEx, ISqlReadExecuter executer, ISqlTransaction activeTransaction)
-            => CreateSqlError(new PostgresErrorInfo((PostgresException)dbEx), executer, activeTransaction);
-    }
-
     // The program's connections show the server's error detail, which the handlers read.
     private readonly NpgsqlTestExecuter executer = new(OpenWithErrorDetail());
 
@@ -44,7 +28,7 @@ public sealed class SqlErrorTranslationTests : IDisposable
     private SqlError Translate(string sql)
     {
         var e = Assert.Throws<PostgresException>(() => executer.ExecuteNonQuery(sql, null!));
-        return new Handler().HandleException(e, executer, null!);
+        return new SqlExceptionHandler().HandleException(e, executer, null!);
     }
 
     [Fact]
