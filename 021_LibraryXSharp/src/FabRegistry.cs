@@ -112,7 +112,7 @@ public class FabRegistry
         {
             // Each element is {name, value, kind}, keeping the registry kind next to the raw value
             // so callers can tell numbers from texts.
-            Functions.AAdd(aOut, new __Array(new __Usual[] { sKey, oTmp.GetValue(sKey), (object)oTmp.GetValueKind(sKey) }));
+            Functions.AAdd(aOut, new __Array(new __Usual[] { sKey, new __Usual(oTmp.GetValue(sKey)), new __Usual(oTmp.GetValueKind(sKey)) }));
         }
 
         return aOut;

@@ -12,6 +12,28 @@ public class ProgressBarMLDialog : DialogWindow
     protected MultiLineEdit oMLE;
     protected bool lApplyLineFeedInAppendProgress;
 
+    /// <summary>
+    /// A modeless dialog of the given size with the text box, a progress bar that shows once a
+    /// range is set, and a Cancel button that is enabled only with lCancel (else through
+    /// EnableCancelButton). With lApplyLineFeed, each appended text goes on a line of its own.
+    /// </summary>
+    public ProgressBarMLDialog(__Usual oOwner, int nWidth, int nHeight, bool lCancel, bool lApplyLineFeed)
+        : base(__Usual.ToObject(oOwner), null, false)
+    {
+        this.Size = new Dimension(nWidth, nHeight);
+        oCancelButton = new PushButton(this, 1, new Point((nWidth - 80) / 2, 8), new Dimension(80, 24), Languages.Language.GetLang("LANG_CANCEL"));
+        oCancelButton.HyperLabel = new HyperLabel(new __Symbol("Cancel"), Languages.Language.GetLang("LANG_CANCEL"));
+        oProgressBar = new ProgressBar(this, 2, new Point(10, 40), new Dimension(nWidth - 30, 20));
+        oMLE = new MultiLineEdit(this, 3, new Point(10, 70), new Dimension(nWidth - 30, nHeight - 110));
+        oMLE.ReadOnly = true;
+        oProgressBar.Hide();
+        if (!lCancel)
+        {
+            oCancelButton.Disable();
+        }
+        lApplyLineFeedInAppendProgress = lApplyLineFeed;
+    }
+
     public virtual bool IsCanceled
     {
         get { return lAborted; }

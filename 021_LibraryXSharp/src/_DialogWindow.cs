@@ -68,6 +68,16 @@ public class _DialogWindow : VO.DialogWindow, IVulcanDialog
         }
     }
 
+    /// <summary>
+    /// Builds the dialog's labels, fields and buttons (see New); a NIL lModal gives a modal dialog.
+    /// </summary>
+    public _DialogWindow(__Usual oOwner, int nDialogType, string cCaption, __Array aLabels, __Array aTypes, __Array aDefault,
+        __Usual lModal = default, __Array aWidths = null, __Array aElemWidths = null)
+        : base(__Usual.ToObject(oOwner), null, __Usual.ToObject(lModal))
+    {
+        this.New(nDialogType, cCaption, aLabels, aTypes, aDefault, aWidths, aElemWidths);
+    }
+
     // methods
     public virtual void Focus()
     {

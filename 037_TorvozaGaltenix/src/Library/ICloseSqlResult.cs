@@ -1,7 +1,5 @@
 using Frontend.Infrastructure.Data;
 using Infrastructure;
-using Infrastructure.Connection;
-using Infrastructure.Context;
 using Infrastructure.Data;
 using Npgsql;
 using NpgsqlTypes;

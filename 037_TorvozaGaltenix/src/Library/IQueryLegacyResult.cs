@@ -1,8 +1,6 @@
 using System.Data;
 using Frontend.Infrastructure.Data;
 using Infrastructure;
-using Infrastructure.Connection;
-using Infrastructure.Context;
 using Infrastructure.Data;
 using Npgsql;
 using NpgsqlTypes;
