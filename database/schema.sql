@@ -104,6 +104,8 @@ CREATE TYPE occurrence_comparison_result AS (
   source_occurrence_id integer, target_occurrence_id integer, status occurrence_comparison_status);
 
 -- 017 FrontendInfrastructure
+-- One row per project login (LoginLogger): the project and the client name with its version.
+CREATE TABLE user_log (id serial PRIMARY KEY, project_id text NOT NULL, client text, user_name text NOT NULL DEFAULT current_user, logged_at timestamptz NOT NULL DEFAULT now());
 
 -- 030 TorvozaGaltenixClasses
 

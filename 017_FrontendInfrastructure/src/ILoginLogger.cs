@@ -1,3 +1,5 @@
+using System.Threading;
+using System.Threading.Tasks;
 using Domain;
 
 namespace Frontend.Infrastructure
@@ -8,5 +10,6 @@ namespace Frontend.Infrastructure
         /// Records a login to the given project.
         /// </summary>
         void LogProjectLogin(IProject project);
+        Task LogProjectLoginAsync(IProject project, CancellationToken cancellationToken = default);
     }
 }

@@ -1,3 +1,5 @@
+using System.Threading;
+using System.Threading.Tasks;
 using Domain;
 
 using Frontend.Infrastructure.BugReporting;
@@ -35,6 +37,17 @@ namespace Frontend.Infrastructure
             var paramaters = new ParamDictionary { { "project_id", project.Id }, { "client", $"{envInfo.ApplicationName} {GaltenixInfo.GetVersion()}" } };
 
             sqlExecuter.ExecuteNonQuery(query, paramaters);
+        }
+
+        public Task LogProjectLoginAsync(IProject project, CancellationToken cancellationToken = default)
+        {
+            project.ThrowIfNull(nameof(project));
+
+            var envInfo = environmentInformationProvider.GetEnvironmentInformation();
+            var query = "INSERT INTO user_log (project_id, client) VALUES (:project_id, :client);";
+            var parameters = new ParamDictionary { { "project_id", project.Id }, { "client", $"{envInfo.ApplicationName} {GaltenixInfo.GetVersion()}" } };
+
+            return sqlExecuter.ExecuteNonQueryAsync(query, parameters, cancellationToken);
         }
     }
 }

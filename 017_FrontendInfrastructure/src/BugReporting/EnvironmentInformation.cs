@@ -16,5 +16,7 @@ namespace Frontend.Infrastructure.BugReporting
         public string FullName { get; set; }
         public string UserPermissions { get; set; }
 
+        public string ApplicationName { get; set; }
+
     }
 }

@@ -16,5 +16,6 @@ namespace Frontend.Infrastructure.BugReporting
         string Email { [return: MaybeNull] get; }
         string FullName { [return: MaybeNull] get; }
         string UserPermissions { [return: MaybeNull] get; }
+        string ApplicationName { [return: MaybeNull] get; }
     }
 }

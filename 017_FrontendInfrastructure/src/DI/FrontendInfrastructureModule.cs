@@ -12,6 +12,7 @@ namespace Frontend.Infrastructure.DI
         {
             Bind(typeof(IInjectionFactory<>)).To(typeof(InjectionFactory<>));
             Bind<IMessenger>().ToConstant(GlobalMessenger.Instance);
+            Bind<ILoginLogger>().To<LoginLogger>();
         }
     }
 }
