@@ -110,10 +110,10 @@ CREATE TABLE room_function_structure (
   id serial PRIMARY KEY, project_id text, no text, name text, parent integer REFERENCES room_function_structure);
 CREATE TABLE standard_room (
   id serial PRIMARY KEY, room_func_no text, name text, description text, rfp_type integer NOT NULL DEFAULT 0,
-  rfp_standard_room integer NOT NULL DEFAULT 0);
+  rfp_standard_room integer);
 CREATE TABLE room (
   id serial PRIMARY KEY, level integer REFERENCES room_function_structure, room_func_no text, name text, description text,
-  rfp_type integer NOT NULL DEFAULT 0, rfp_standard_room integer NOT NULL DEFAULT 0, deleted boolean NOT NULL DEFAULT false);
+  rfp_type integer NOT NULL DEFAULT 0, rfp_standard_room integer, deleted boolean NOT NULL DEFAULT false);
 CREATE TABLE zone_type (id serial PRIMARY KEY, name text NOT NULL UNIQUE, description text);
 CREATE TABLE zone (
   id serial PRIMARY KEY, zone_type integer NOT NULL REFERENCES zone_type ON DELETE CASCADE, name text NOT NULL, description text,
@@ -147,6 +147,14 @@ CREATE TABLE project_image (id serial PRIMARY KEY, project_id text NOT NULL, pos
 CREATE TABLE room_image (id serial PRIMARY KEY, room_id integer NOT NULL, position integer NOT NULL DEFAULT 0, note text, username text, time timestamp NOT NULL DEFAULT now(), image bytea);
 CREATE TABLE room_function_structure_image (id serial PRIMARY KEY, level_id integer NOT NULL, position integer NOT NULL DEFAULT 0, note text, username text, time timestamp NOT NULL DEFAULT now(), image bytea);
 CREATE TABLE standard_room_image (id serial PRIMARY KEY, room_id integer NOT NULL, position integer NOT NULL DEFAULT 0, note text, username text, time timestamp NOT NULL DEFAULT now(), image bytea);
+
+-- IFC import configurations of technical systems (Domain.Ifc mappers).
+CREATE TABLE tdb_ifc_import_configuration (id serial PRIMARY KEY, name text NOT NULL, domain text NOT NULL);
+CREATE TABLE tdb_ifc_import_component_configuration (
+  id serial PRIMARY KEY, configuration integer REFERENCES tdb_ifc_import_configuration ON DELETE CASCADE, ifc_classes text);
+CREATE TABLE tdb_ifc_import_component_attribute_configuration (
+  id serial PRIMARY KEY, comp_configuration integer REFERENCES tdb_ifc_import_component_configuration ON DELETE CASCADE,
+  ifc_attribute text NOT NULL, tdb_attribute text, type text NOT NULL);
 
 -- 005 DomainServices
 

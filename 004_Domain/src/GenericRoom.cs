@@ -6,6 +6,6 @@ namespace Domain
         public RDSStatus RdsType { get; set; }
 
         /// <summary>The data-sheet template of an RDS room.</summary>
-        public int RdsTemplateId { get; set; }
+        public int? RdsTemplateId { get; set; }
     }
 }

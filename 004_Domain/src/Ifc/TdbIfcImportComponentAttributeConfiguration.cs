@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.Diagnostics;
 using Infrastructure.ORM;
-using Infrastructure.ORM.Attribute.Builders;
+using Infrastructure.ORM.Attribute;
 using Infrastructure.ORM.MapperBuilders;
 
 namespace Domain.Ifc

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Diagnostics;
 using Infrastructure.ORM;
-using Infrastructure.ORM.Attribute.Builders;
+using Infrastructure.ORM.Attribute;
 using Infrastructure.ORM.MapperBuilders;
 
 namespace Domain.Ifc
