@@ -95,7 +95,7 @@ CREATE TABLE cloud_model (
 -- rooms and their levels, templates and groups, occurrences, systems and reports.
 CREATE TABLE project (id text PRIMARY KEY, name text);
 CREATE TABLE users (username text PRIMARY KEY, full_name text);
-CREATE TABLE supplier (supplier_id serial PRIMARY KEY, name text, org_no text);
+CREATE TABLE supplier (supplier_id serial PRIMARY KEY, name text, organization_no text);
 CREATE TABLE responsibility (code text PRIMARY KEY, name text);
 CREATE TABLE article_func_structure (id serial PRIMARY KEY, no text, name text, parent integer REFERENCES article_func_structure);
 CREATE TABLE article (
@@ -155,6 +155,9 @@ CREATE TABLE tdb_ifc_import_component_configuration (
 CREATE TABLE tdb_ifc_import_component_attribute_configuration (
   id serial PRIMARY KEY, comp_configuration integer REFERENCES tdb_ifc_import_component_configuration ON DELETE CASCADE,
   ifc_attribute text NOT NULL, tdb_attribute text, type text NOT NULL);
+
+-- Room names with the description rooms of that name are given (RoomNameDescriptionMapper).
+CREATE TABLE room_name_description (id serial PRIMARY KEY, name text NOT NULL, description text);
 
 -- 005 DomainServices
 

@@ -24,7 +24,7 @@ namespace Domain
             {
                 SerialId("supplier_id").WithPublicId("id").BindTo(x => x.Id);
                 Value("name").BindTo(x => x.Name).WithLabelConstant("LANG_NAME");
-                Value("org_no").BindTo(x => x.OrganisationNumber);
+                Value("organization_no").BindTo(x => x.OrganisationNumber);
             }
         }
     }

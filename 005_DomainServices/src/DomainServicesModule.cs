@@ -17,6 +17,7 @@ namespace Domain.Services
             Bind<IGetOccurrenceService>().To<GetOccurrenceService>();
             Bind<IOccurrenceIfcGuidProvider>().To<OccurrenceIfcGuidProvider>();
             Bind<IOccurrenceIfcGuidPersister>().To<OccurrenceIfcGuidPersister>();
+            Bind<Rooms.IRoomNameDescriptionService>().To<Rooms.RoomNameDescriptionService>();
             Bind<TemplateOccurrences.IDeleteTemplateOccurrenceService>().To<TemplateOccurrences.DeleteTemplateOccurrenceService>();
         }
     }

@@ -1,8 +1,5 @@
 using Domain;
-using Infrastructure.ORM.DataAccessLayer;
-using Infrastructure.ORM.Helpers;
 using Infrastructure.ORM.Persistence;
-using Infrastructure.ORM.DataAccessLayer.PropertyRestriction;
 
 namespace Domain.Services.Rooms
 {
