@@ -5,7 +5,7 @@ using System.Runtime.CompilerServices;
 using Domain;
 using Infrastructure;
 using Infrastructure.Extensions;
-using Infrastructure.FormattingHelpers;
+using Integration.Concepts.ElementData;
 using Infrastructure.ORM;
 using Infrastructure.Units;
 using Integration.Concepts.Configurations.Exceptions;

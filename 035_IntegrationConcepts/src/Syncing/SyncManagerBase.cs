@@ -1,17 +1,9 @@
-using Integration.Concepts.Components.ParameterModel;
 using Domain;
 using System.Text;
 using System.Diagnostics;
-using Infrastructure.Debugging;
 using Infrastructure.ORM;
+using Infrastructure.Units;
 using System.Collections.Generic;
-using Integration.Concepts.Components.ParameterComponents;
-using Integration.Concepts.Syncing.ImpactAnalysis;
-using Integration.Concepts.Syncing.FailureHandling;
-using Integration.Concepts.Syncing.SyncOverview;
-using Integration.Concepts.Syncing.SyncOverview.Depreciated;
-using Integration.Configuration;
-using Integration.Concepts.Syncing.ParameterUpdate;
 using Integration.Concepts.Model;
 
 namespace Integration.Concepts.Syncing

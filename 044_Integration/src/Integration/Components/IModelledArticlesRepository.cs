@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Infrastructure.Syntax;
 using Integration.Concepts.Components.Concepts;
+using Integration.Concepts.Components.DataModel;
 
 namespace Integration.Concepts.Components
 {

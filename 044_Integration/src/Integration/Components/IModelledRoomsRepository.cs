@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Integration.Concepts.Components.Concepts;
+using Integration.Concepts.Components.DataModel;
 
 namespace Integration.Concepts.Components
 {

@@ -1,3 +1,5 @@
+using Integration.Concepts.Components.DataModel;
+
 namespace Integration.Concepts.Components.Matching
 {
     /// <summary>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Integration.Concepts.Components.DataModel;
 
 namespace Integration.Concepts.Components.Matching
 {

@@ -1,0 +1,19 @@
+using Infrastructure.ORM;
+using Infrastructure.ORM.Attribute;
+using Integration.Concepts.Import;
+
+namespace Integration.Concepts.Syncing
+{
+    /// <summary>
+    /// The database attributes one kind of item offers to configurations: their descriptors by
+    /// id, how values are imported into them, and the translator for stored ids.
+    /// </summary>
+    public interface IConfigurationAttributeDefinitionManager
+    {
+        IConfigAttributeIdTranslator AttributeIdTranslator { get; }
+
+        IAttributeDescriptor GetAttributeDescriptorForId(string id);
+
+        IImportAttribute GetImportAttribute(IAttributeDefinition attributeDefinition);
+    }
+}
