@@ -16,8 +16,8 @@ namespace Desktop.Common.MainViews
         /// <summary>Asks again whether the command can execute when a pane is shown or hidden.</summary>
         protected void RefreshCanExecuteWhenViewsChange()
         {
-            CurrentModule.Views.Shown.AddHandler(OnViewsChanged);
-            CurrentModule.Views.Hidden.AddHandler(OnViewsChanged);
+            CurrentModule.Views.Shown += OnViewsChanged;
+            CurrentModule.Views.Hidden += OnViewsChanged;
         }
 
         private void OnViewsChanged(Panes.IPaneContainerViewModel<Frontend.WPF.View.IView> pane) => RaiseCanExecuteChanged();

@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using Desktop.Common.Panes;
-using Frontend.Infrastructure.Notification;
 using Frontend.WPF.View;
 
 namespace Desktop.Common.Notification
@@ -10,9 +9,9 @@ namespace Desktop.Common.Notification
     /// <summary>The panes shown in a perspective: shows them by type and tells when one is shown or hidden.</summary>
     public interface IViewsHandler
     {
-        WeakEvent<IPaneContainerViewModel<IView>> Shown { get; set; }
+        PaneEvent Shown { get; set; }
 
-        WeakEvent<IPaneContainerViewModel<IView>> Hidden { get; set; }
+        PaneEvent Hidden { get; set; }
 
         /// <summary>The view model of the shown pane of that type, or null.</summary>
         T GetIfShown<T>() where T : class, IPaneViewModel;
@@ -24,6 +23,9 @@ namespace Desktop.Common.Notification
 
         /// <summary>Shows (creating it if needed) and activates the pane of that view model type.</summary>
         void Show(Type paneViewModelType);
+
+        /// <summary>Hides the pane of that view model type if it is shown (the docking layout closed it).</summary>
+        void Hide(Type paneViewModelType);
 
         void RemoveHandlersFor(object subscriber);
 
