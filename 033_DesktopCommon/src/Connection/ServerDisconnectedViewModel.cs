@@ -4,6 +4,7 @@ using Languages;
 using System;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Input;
 
 namespace Desktop.Common.Connection
 {

@@ -18,7 +18,7 @@ namespace Desktop.Common.Connection.Infrastructure
 	/// Holds one NpgsqlConnection and at most one open transaction; callers serialise access
 	/// through Lock or LockAsync.
 	/// </summary>
-	public class SqlConnection : ISqlConnection
+	public class SqlConnection : ISqlConnection, ISqlServerInfo
 	{
 		/// <summary>
 		/// Fired only when Current is set to a different instance; assigning the same instance
