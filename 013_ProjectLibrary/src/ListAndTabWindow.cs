@@ -1,5 +1,4 @@
 using VO;
-using Vulcan;
 using XSharp;
 using Torvoza.Galtenix.View.ItemManagement;
 using Languages;

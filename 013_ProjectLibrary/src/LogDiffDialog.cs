@@ -1,6 +1,5 @@
 using Desktop.Common.Dialogs.Legacy;
 using VO;
-using Vulcan;
 using XSharp;
 using Torvoza.Galtenix.View.LogDialog;
 using Torvoza.Galtenix.ViewModel.LogDialog;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Desktop.Common.Dialogs.Legacy;
 using VO;
-using Vulcan;
 using XSharp;
 using Torvoza.Galtenix.ViewModel.LogDialog;
 using Torvoza.Galtenix.Classes;

@@ -1,6 +1,5 @@
 using System.Linq;
 using VO;
-using Vulcan;
 using XSharp;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;

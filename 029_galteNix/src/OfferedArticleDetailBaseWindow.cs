@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using XSharp;
 using VO;
-using Vulcan;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;
 using Domain;

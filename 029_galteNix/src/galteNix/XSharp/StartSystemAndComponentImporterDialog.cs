@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Desktop.Common.Dialogs.Legacy;
-using Vulcan.Services.Infrastructure;
 using VO;
 using Torvoza.Galtenix.Classes;
 

@@ -1,9 +1,6 @@
 using System.Resources;
 using Desktop.Articles;
 using VO;
-using Vulcan.Services;
-using Vulcan.Services.Infrastructure;
-using Vulcan.Services.Infrastructure.SysData;
 using XSharp;
 using XSharp.Internal;
 using XSharp.RT;

@@ -1,8 +1,5 @@
 using System.Resources;
 using Desktop.Articles;
-using Vulcan.Services;
-using Vulcan.Services.Infrastructure;
-using Vulcan.Services.Infrastructure.SysData;
 using VO;
 using XSharp;
 using XSharp.Internal;
