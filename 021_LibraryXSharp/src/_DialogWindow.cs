@@ -1,6 +1,7 @@
 using System;
 using Desktop.Common.Dialogs.Legacy;
 using Languages;
+using Library_XSharp;
 using XSharp;
 using XSharp.Internal;
 using static XSharp.RT.Functions;
@@ -65,6 +66,16 @@ public class _DialogWindow : VO.DialogWindow, IVulcanDialog
                 IVarPut(__Usual.ToObject(aElems[(int)nPos - 1]), "TextValue", XSharp.Core.Functions.AllTrim((string)arrV[(int)nPos - 1]));
             }
         }
+    }
+
+    /// <summary>
+    /// Builds the dialog's labels, fields and buttons (see New); a NIL lModal gives a modal dialog.
+    /// </summary>
+    public _DialogWindow(__Usual oOwner, int nDialogType, string cCaption, __Array aLabels, __Array aTypes, __Array aDefault,
+        __Usual lModal = default, __Array aWidths = null, __Array aElemWidths = null)
+        : base(__Usual.ToObject(oOwner), null, __Usual.ToObject(lModal))
+    {
+        this.New(nDialogType, cCaption, aLabels, aTypes, aDefault, aWidths, aElemWidths);
     }
 
     // methods
