@@ -1072,25 +1072,6 @@ CREATE TABLE ifc_ifczshapeprofiledef ("depth" double precision, "flangewidth" do
 -- 035 IntegrationConcepts
 
 -- 002/003 IFC import
--- Import configurations for IFC systems (003 ImportConfiguration/Domain mappers): a configuration
--- has component rules, a component rule has attribute rules.
-CREATE TABLE IF NOT EXISTS tdb_ifc_import_configuration (
-    id serial PRIMARY KEY,
-    name text NOT NULL,
-    domain text NOT NULL
-);
-CREATE TABLE IF NOT EXISTS tdb_ifc_import_component_configuration (
-    id serial PRIMARY KEY,
-    configuration integer NOT NULL REFERENCES tdb_ifc_import_configuration(id) ON DELETE CASCADE,
-    ifc_classes text
-);
-CREATE TABLE IF NOT EXISTS tdb_ifc_import_component_attribute_configuration (
-    id serial PRIMARY KEY,
-    comp_configuration integer NOT NULL REFERENCES tdb_ifc_import_component_configuration(id) ON DELETE CASCADE,
-    type text,
-    ifc_attribute text,
-    tdb_attribute text
-);
 
 -- 033 DesktopCommon
 
