@@ -99,7 +99,7 @@ public abstract class DialogWithProgressWindow : DialogWindow
         oProgress.Show();
         // With unit size 1, nNoSteps 10 gives range 1..11, which is ten advances from start to
         // end.
-        oProgress.Range = new Range(1, nNoSteps + 1);
+        oProgress.Range = new VO.Range(1, nNoSteps + 1);
         oProgress.UnitSize = 1;
         VOWin32APILibrary.Functions.LockWindowUpdate(null);
         return oProgress;

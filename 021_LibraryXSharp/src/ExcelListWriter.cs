@@ -2,6 +2,7 @@ using System;
 using Languages;
 using Torvoza.Galtenix.Library;
 using Library_XSharp;
+using Library;
 
 /// <summary>
 /// Writes list windows, query results, headers and a generated-on stamp into one worksheet.

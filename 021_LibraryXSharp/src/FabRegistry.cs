@@ -15,7 +15,7 @@ public class FabRegistry
     /// HKey is never used; the root is always HKEY_CURRENT_USER. An empty path keeps the root
     /// itself as the working key.
     /// </summary>
-    public unsafe FabRegistry(string sFullPath, void* HKey)
+    public FabRegistry(string sFullPath, __Ptr HKey)
     {
         oKey = Microsoft.Win32.Registry.CurrentUser;
 

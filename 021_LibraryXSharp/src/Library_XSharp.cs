@@ -281,7 +281,7 @@ public class ListWindow : ListWindowCommon
 		VO.ListViewItem oListItem;
 		uint n;
 		// lClear defaults to true. Passing false appends the query rows to the existing items.
-		Default(ref lClear, true);
+		XSharp.RT.Functions.Default(ref lClear, true);
 		if (Empty(oQueryOut) || !IsInstanceOf(oQueryOut, "SQLQUERY"))
 			return __Usual._NIL;
 		if (oListView.ItemCount > 0 && (bool)lClear)
@@ -370,7 +370,7 @@ public class ListWindow : ListWindowCommon
 			{
 				__InternalSend(Owner, "GenerateStatusBarInfo", new __Usual[] { oQueryOut, this });
 			}
-			oListItem.ItemIndex=n;
+			oListItem.ItemIndex=(int)n;
 			oListView.AddItem(oListItem);
 			// Without this Skip, EOF is never reached and the loop does not end.
 			oQueryOut.Skip(1);

@@ -6,6 +6,17 @@ public partial class ProgressBarDialog : ProgressDialog, IProgress
 {
     protected ProgressBar oProgressBar;
 
+    /// <summary>
+    /// A modeless dialog with the progress text line and the bar below it.
+    /// </summary>
+    public ProgressBarDialog(__Usual oOwner, int nWidth = 320, int nHeight = 90, bool lModal = false)
+        : base(__Usual.ToObject(oOwner), null, lModal)
+    {
+        this.Size = new Dimension(nWidth, nHeight);
+        oFT = new FixedText(this, 1, new Point(10, nHeight - 30), new Dimension(nWidth - 20, 20), "");
+        oProgressBar = new ProgressBar(this, 2, new Point(10, 10), new Dimension(nWidth - 20, 20));
+    }
+
     public override void AppendProgress(string cText)
     {
         base.AppendProgress(cText);

@@ -5,6 +5,11 @@ public class ProgressDialog : DialogWindow
 {
     protected FixedText oFT;
 
+    public ProgressDialog(object oOwner, object xResourceID, object lModal)
+        : base(oOwner, xResourceID, lModal)
+    {
+    }
+
     /// <summary>
     /// Replaces the single line, then pumps messages so it paints during work.
     /// </summary>

@@ -5,6 +5,7 @@ using Languages;
 using RT = XSharp.RT.Functions;
 using Core = XSharp.Core.Functions;
 using Library.XSharp;
+using Library_XSharp;
 
 public class TreeWindow : FixedSplitWindow
 {

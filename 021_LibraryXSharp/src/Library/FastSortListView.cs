@@ -318,7 +318,7 @@ namespace Library
                 lDescend = true;
             }
 
-            nCol = __GetColumnIndexFromSymbol((__Symbol)oCol.NameSym);
+            nCol = (uint)__GetColumnIndexFromSymbol((__Symbol)oCol.NameSym);
 
             if (nCol > 0)
             {
@@ -354,7 +354,7 @@ namespace Library
 
             if (oSortColumn != null)
             {
-                nCol = __GetColumnIndexFromSymbol((__Symbol)oSortColumn.NameSym);
+                nCol = (uint)__GetColumnIndexFromSymbol((__Symbol)oSortColumn.NameSym);
                 if (nCol > 0)
                 {
                     SetSortColumn(nCol, HDF_KEEP_MASK);

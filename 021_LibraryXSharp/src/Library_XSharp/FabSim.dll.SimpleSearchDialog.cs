@@ -56,6 +56,23 @@ namespace Library_XSharp
 
         private EventHandler<int> eDialogClosingEvent;
 
+        /// <summary>
+        /// A modal dialog over the parent window with the search field, holding the previous
+        /// search, and the Search and Cancel buttons.
+        /// </summary>
+        public SimpleSearchDialog(IntPtr oParent, string cPreviousSearch)
+            : base(oParent, null, true)
+        {
+            this.Caption = Languages.Language.GetLang("LANG_SEARCH");
+            this.Size = new VO.Dimension(300, 110);
+            oSLE = new SearchSLE(this, 100, new VO.Point(10, 45), new VO.Dimension(270, 22));
+            oSLE.TextValue = cPreviousSearch ?? "";
+            var oSearchButton = new VO.PushButton(this, 1, new VO.Point(110, 10), new VO.Dimension(80, 24), Languages.Language.GetLang("LANG_SEARCH"));
+            oSearchButton.HyperLabel = new VO.HyperLabel(new __Symbol("Search"), Languages.Language.GetLang("LANG_SEARCH"));
+            var oCancelButton = new VO.PushButton(this, IDCANCEL, new VO.Point(200, 10), new VO.Dimension(80, 24), Languages.Language.GetLang("LANG_CANCEL"));
+            oCancelButton.HyperLabel = new VO.HyperLabel(new __Symbol("Cancel"), Languages.Language.GetLang("LANG_CANCEL"));
+        }
+
         public virtual EventHandler<int> DialogClosingEvent
         {
             get { return eDialogClosingEvent; }

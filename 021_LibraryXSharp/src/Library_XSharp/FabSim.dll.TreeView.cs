@@ -28,6 +28,17 @@ namespace Library_XSharp
         /// OnReturnKey and focus callbacks.
         /// </summary>
         protected object _oOwner;
+        protected __Array aTreeItems = new __Array();
+        protected __Array aValues = new __Array();
+
+        /// <summary>
+        /// The window that creates the tree gets its IRQ and Irq_TVDrop calls.
+        /// </summary>
+        public Explorer_TreeView(object oOwner, object nId, object oPoint, object oDimension)
+            : base(oOwner, nId, oPoint, oDimension)
+        {
+            this._oOwner = oOwner;
+        }
         protected VO.TreeViewItem _tvDragItem;
         protected VO.TreeViewItem _tvDropItem;
         protected bool _lDragging;

@@ -28,6 +28,22 @@ namespace Library_XSharp
             System.Diagnostics.Debug.WriteLine(text);
         }
 
+        // ---------- symbols ----------
+        // The field is an underscore and the symbol text in lower case.
+
+        internal static readonly __Symbol _dbitemtabwindow = new __Symbol("DBITEMTABWINDOW");
+        internal static readonly __Symbol _fixedsplitwindow = new __Symbol("FIXEDSPLITWINDOW");
+        internal static readonly __Symbol _imagewindow = new __Symbol("IMAGEWINDOW");
+        internal static readonly __Symbol _itemselected = new __Symbol("ITEMSELECTED");
+        internal static readonly __Symbol _lastfocusedobject = new __Symbol("LASTFOCUSEDOBJECT");
+        internal static readonly __Symbol _levelselected = new __Symbol("LEVELSELECTED");
+        internal static readonly __Symbol _owner = new __Symbol("OWNER");
+        internal static readonly __Symbol _project = new __Symbol("PROJECT");
+        internal static readonly __Symbol _setfocus = new __Symbol("SETFOCUS");
+        internal static readonly __Symbol _shellwindow = new __Symbol("SHELLWINDOW");
+        internal static readonly __Symbol _tabcontrol = new __Symbol("TABCONTROL");
+        internal static readonly __Symbol _treeitemdesc = new __Symbol("TREEITEMDESC");
+
         // ---------- database and Excel values ----------
 
         /// <summary>

@@ -1,4 +1,5 @@
 using XSharp;
+using Library;
 using static XSharp.RT.Functions;
 using static VOGUIClasses.Functions;
 

@@ -9,6 +9,8 @@ using Library_XSharp;
     /// </summary>
     public class SQLQuery : QueryLegacyResult
     {
+        public static implicit operator __Usual(SQLQuery oQuery) => new __Usual(oQuery);
+
         /// <summary>
         /// oRuntimeLogger is accepted for signature compatibility and is not used.
         /// </summary>

@@ -6,6 +6,11 @@ namespace Library_XSharp
 	/// </summary>
 	public class SearchSLE : VO.SingleLineEdit
 	{
+		public SearchSLE(object oOwner, object nId, object oPoint, object oDimension)
+			: base(oOwner, nId, oPoint, oDimension)
+		{
+		}
+
 		#region Overridden Methods
 
 		[XSharp.Internal.ClipperCallingConventionAttribute(new string[] { "oEvent" })]

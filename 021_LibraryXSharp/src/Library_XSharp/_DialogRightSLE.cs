@@ -6,6 +6,11 @@ namespace Library_XSharp
 	/// </summary>
 	public class _DialogRightSLE : rightSLE
 	{
+		public _DialogRightSLE(object oOwner, object nId, object oPoint, object oDimension, object kStyle)
+			: base(oOwner, nId, oPoint, oDimension, kStyle)
+		{
+		}
+
 		#region Overridden Methods
 
 		[XSharp.Internal.ClipperCallingConventionAttribute(new string[] { "oE" })]

@@ -7,6 +7,7 @@ using XSharp;
 using static XSharp.RT.Functions;
 using static VOWin32APILibrary.Functions;
 using static Library_XSharp.Functions;
+using Library_XSharp;
 
 namespace Library.XSharp
 {
@@ -273,7 +274,7 @@ namespace Library.XSharp
                 TabControl tabControl = (TabControl)__Usual.ToObject(IVarGet(oPaneClient, _tabcontrol));
                 if (!Empty(tabControl) && !Empty(tabControl.SelectedTabPage))
                 {
-                    oPaneClient = __Usual.ToObject(tabControl.SelectedTabPage);
+                    oPaneClient = tabControl.SelectedTabPage;
                 }
             }
 

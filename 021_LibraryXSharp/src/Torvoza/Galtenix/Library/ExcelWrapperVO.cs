@@ -214,11 +214,11 @@ namespace Torvoza.Galtenix.Library
                 // stays empty.
                 if (!Functions.Empty(e.InnerException))
                 {
-                    DI.Container.Instance.Get<Frontend.Controls.WPF.ErrorPresenter>().PresentError("", e.Message, e.InnerException.Message);
+                    Frontend.Infrastructure.DI.Container.Instance.Get<Frontend.Controls.WPF.ErrorPresenter>().PresentError("", e.Message, e.InnerException.Message);
                 }
                 else
                 {
-                    DI.Container.Instance.Get<Frontend.Controls.WPF.ErrorPresenter>().PresentError("", e.Message, "");
+                    Frontend.Infrastructure.DI.Container.Instance.Get<Frontend.Controls.WPF.ErrorPresenter>().PresentError("", e.Message, "");
                 }
                 return false;
             }
@@ -257,7 +257,7 @@ namespace Torvoza.Galtenix.Library
                     // 1-based column into that index.
                     var oCellContent = oRows.ElementAt(x).Data.ElementAt(y-1).Value;
 
-                    oNew[i - 1, j - 1] = oCellContent;
+                    oNew[i - 1, j - 1] = new __Usual(oCellContent);
                     j++;
                 }
                 i++;
@@ -277,7 +277,7 @@ namespace Torvoza.Galtenix.Library
 
             for (i = 1; i <= nCount; i++)
             {
-                oNew.Add(oOriginal[i - 1]);
+                oNew.Add(new __Usual(oOriginal[i - 1]));
             }
 
 
