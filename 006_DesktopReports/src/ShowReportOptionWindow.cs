@@ -1,7 +1,7 @@
 using Desktop.Common.Events;
 using Desktop.Common.Reports;
 using Frontend.Infrastructure.DI;
-using Frontend.Infrastructure.Notification.Messenger;
+using static Frontend.Infrastructure.Notification.Messenger;
 using System.Collections.Generic;
 
 namespace Desktop.Reports

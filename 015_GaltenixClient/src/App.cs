@@ -28,7 +28,7 @@ using Galtenix.Client.Warmup;
 using Frontend.Infrastructure;
 using Frontend.Infrastructure.DI;
 using Frontend.Infrastructure.FrameworkConfiguration;
-using Frontend.Infrastructure.Notification.Messenger;
+using static Frontend.Infrastructure.Notification.Messenger;
 using Frontend.Infrastructure.Updates;
 using Frontend.WPF;
 using Frontend.WPF.Services;

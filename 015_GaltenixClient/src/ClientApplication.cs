@@ -47,7 +47,7 @@ using Frontend.Infrastructure.Events;
 using Frontend.Infrastructure.Helpers;
 using Frontend.Infrastructure.Login;
 using Frontend.Infrastructure.Messages;
-using Frontend.Infrastructure.Notification.Messenger;
+using static Frontend.Infrastructure.Notification.Messenger;
 using Frontend.Infrastructure.Preferences;
 using Frontend.Infrastructure.Progress;
 using Frontend.Infrastructure.Updates;

@@ -1,5 +1,5 @@
 using Frontend.Infrastructure.Notification;
-using Frontend.Infrastructure.Notification.Messenger;
+using static Frontend.Infrastructure.Notification.Messenger;
 using Desktop.Common.Events;
 
 namespace Desktop.Systems.Commands

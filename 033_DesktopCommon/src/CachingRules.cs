@@ -5,7 +5,7 @@ using Domain.ItemClasses;
 using Domain.Util.Aspects;
 using Infrastructure.ORM;
 using Frontend.Infrastructure;
-using Frontend.Infrastructure.Notification.Messenger;
+using static Frontend.Infrastructure.Notification.Messenger;
 using Desktop.Common.Events;
 
 namespace Desktop.Common

@@ -2,7 +2,7 @@ using Domain;
 using Domain.Services;
 using Frontend.Infrastructure;
 using Frontend.Infrastructure.Notification;
-using Frontend.Infrastructure.Notification.Messenger;
+using static Frontend.Infrastructure.Notification.Messenger;
 using Infrastructure.Caching;
 using Infrastructure.Data;
 using Infrastructure.ORM;

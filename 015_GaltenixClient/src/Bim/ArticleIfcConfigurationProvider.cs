@@ -1,5 +1,5 @@
 using Desktop.Common.Events;
-using Frontend.Infrastructure.Notification.Messenger;
+using static Frontend.Infrastructure.Notification.Messenger;
 using Integration.Concepts;
 using Integration.Concepts.Configurations;
 using Integration.Concepts.ExternalDataSources.Articles;

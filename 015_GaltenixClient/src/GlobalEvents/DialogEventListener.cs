@@ -15,7 +15,7 @@ using Desktop.Reports;
 using Domain;
 using Frontend.Infrastructure;
 using Frontend.Infrastructure.Notification;
-using Frontend.Infrastructure.Notification.Messenger;
+using static Frontend.Infrastructure.Notification.Messenger;
 using Frontend.WPF.Dialogs;
 using Frontend.WPF.Multithreading;
 using Frontend.WPF.ViewModel;

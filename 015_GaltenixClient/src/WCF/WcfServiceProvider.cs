@@ -1,6 +1,6 @@
 using Desktop.Common.Wcf;
 using Frontend.Infrastructure.Events;
-using Frontend.Infrastructure.Notification.Messenger;
+using static Frontend.Infrastructure.Notification.Messenger;
 using System.Diagnostics;
 using System.ServiceModel;
 

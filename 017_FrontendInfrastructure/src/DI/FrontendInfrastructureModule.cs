@@ -1,5 +1,4 @@
 using Frontend.Infrastructure.Notification;
-using Frontend.Infrastructure.Notification.Messenger;
 
 namespace Frontend.Infrastructure.DI
 {
@@ -11,7 +10,7 @@ namespace Frontend.Infrastructure.DI
         public override void Load()
         {
             Bind(typeof(IInjectionFactory<>)).To(typeof(InjectionFactory<>));
-            Bind<IMessenger>().ToConstant(GlobalMessenger.Instance);
+            Bind<IMessenger>().ToConstant(Messenger.GlobalMessenger);
             Bind<ILoginLogger>().To<LoginLogger>();
         }
     }

@@ -1,3 +1,4 @@
+using System;
 using System.Data.Common;
 using Frontend.Infrastructure.Data.SqlProxy;
 using Infrastructure.Data;

@@ -19,7 +19,7 @@ public sealed class UIExecuterErrorHandler : ISqlExecuterErrorHandler
     public UIExecuterErrorHandler(Func<ISqlExceptionHandler> getExceptionHandler)
     {
         this.getExceptionHandler = getExceptionHandler;
-        this.messenger = Messenger.GlobalMessenger.Instance;
+        this.messenger = Messenger.GlobalMessenger;
     }
 
     public SqlQueryErrorHandling Mode => SqlQueryErrorHandling.UI;

@@ -2,7 +2,7 @@ using Infrastructure.Framework.Execution;
 using Domain;
 using Domain.DynGui;
 using Frontend.Infrastructure;
-using Frontend.Infrastructure.Notification.Messenger;
+using static Frontend.Infrastructure.Notification.Messenger;
 using Desktop.Common.DynGui.Manager;
 
 namespace Desktop.Common.DynGui

@@ -16,7 +16,7 @@ using Domain.Services;
 using Frontend.Infrastructure.Messages;
 using Frontend.Infrastructure.Navigation.Args;
 using Frontend.Infrastructure.Notification;
-using Frontend.Infrastructure.Notification.Messenger;
+using static Frontend.Infrastructure.Notification.Messenger;
 using Frontend.Infrastructure.Transitions;
 using Frontend.Infrastructure.UserNotification;
 using Infrastructure.Data;

@@ -12,7 +12,7 @@ using Desktop.Common.Perspectives.Views;
 using Domain;
 using Frontend.Infrastructure.Navigation.Args;
 using Frontend.Infrastructure.Notification;
-using Frontend.Infrastructure.Notification.Messenger;
+using static Frontend.Infrastructure.Notification.Messenger;
 using Infrastructure.ORM;
 
 namespace Desktop.Articles.Commands

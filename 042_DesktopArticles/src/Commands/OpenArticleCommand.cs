@@ -16,7 +16,7 @@ using Domain;
 using Frontend.Controls.WPF.ParametricItemList;
 using Frontend.Infrastructure.Navigation.Args;
 using Frontend.Infrastructure.Notification;
-using Frontend.Infrastructure.Notification.Messenger;
+using static Frontend.Infrastructure.Notification.Messenger;
 using Infrastructure.Extensions;
 using Infrastructure.ORM;
 using Languages;

@@ -1,7 +1,7 @@
 using System.Runtime.CompilerServices;
 using Frontend.Infrastructure.Notification;
 using Xunit;
-using MessengerImpl = Frontend.Infrastructure.Notification.Messenger.Messenger;
+using MessengerImpl = Frontend.Infrastructure.Notification.Messenger;
 
 namespace Galtenix.Tests.FrontendInfrastructure;
 

@@ -4,15 +4,18 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace Frontend.Infrastructure.Notification.Messenger
+namespace Frontend.Infrastructure.Notification
 {
     /// <summary>
     /// IMessenger over weakly held handlers. A message reaches every subscription whose type the
-    /// message is an instance of, in the order of subscription.
+    /// message is an instance of, in the order of subscription. GlobalMessenger is the
+    /// application-wide one.
     /// </summary>
     public sealed class Messenger : WeakEventBase, IMessenger
     {
         private readonly WeakHandlerList handlers = new WeakHandlerList();
+
+        public static IMessenger GlobalMessenger { get; } = new Messenger();
 
         public override int NumberOfSubscribers => handlers.Count;
 
