@@ -159,6 +159,9 @@ CREATE TABLE tdb_ifc_import_component_attribute_configuration (
 -- Room names with the description rooms of that name are given (RoomNameDescriptionMapper).
 CREATE TABLE room_name_description (id serial PRIMARY KEY, name text NOT NULL, description text);
 
+-- Kinds of equipment lists (EquipmentListTypeMapper).
+CREATE TABLE equipment_list_type (id serial PRIMARY KEY, name text NOT NULL);
+
 -- 005 DomainServices
 
 -- IFC GUIDs of occurrences (OccurrenceIfcGuidPersister/Provider); a GUID belongs to one occurrence.

@@ -157,6 +157,17 @@ namespace Domain.Services.DynGUI
         }
 
         /// <summary>
+        /// The mark of the first marked field of the flag, so its tab can be marked too; None when
+        /// no field of the flag is marked.
+        /// </summary>
+        public override Infrastructure.DynGUI.MarkType GetMarkTypeIfFlagHasAny(string flagNo)
+        {
+            return this.fieldDataCache.Where(fieldData => fieldData.Key.FlagNo == flagNo)
+                       .Select(fieldData => fieldData.Value.MarkType)
+                       .FirstOrDefault(markType => markType != Infrastructure.DynGUI.MarkType.None);
+        }
+
+        /// <summary>
         /// Removes the room's override row so the standard applies again; nothing happens without a
         /// loaded room.
         /// </summary>

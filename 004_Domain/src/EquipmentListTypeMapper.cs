@@ -1,0 +1,29 @@
+using Infrastructure.ORM;
+using Infrastructure.ORM.Attribute;
+using Infrastructure.ORM.MapperBuilders;
+
+namespace Domain
+{
+    /// <summary>Maps the equipment list types.</summary>
+    public class EquipmentListTypeMapper : DbItemMapper<EquipmentListType>
+    {
+        public EquipmentListTypeMapper()
+            : base(new EquipmentListTypeMapperBuilder())
+        {
+        }
+
+        private sealed class EquipmentListTypeMapperBuilder : DbItemMapperBuilderBase<EquipmentListType>
+        {
+            public EquipmentListTypeMapperBuilder()
+                : base("equipment_list_type")
+            {
+            }
+
+            public override void Build()
+            {
+                SerialId("id").BindTo(x => x.Id);
+                Value("name").BindTo(x => x.Name).WithLabelConstant("LANG_NAME").NotNullable();
+            }
+        }
+    }
+}
