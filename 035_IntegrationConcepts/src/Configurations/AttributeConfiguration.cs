@@ -5,6 +5,7 @@ using Domain;
 using Infrastructure.Extensions;
 using Infrastructure.ORM;
 using Infrastructure.ORM.Attribute;
+using Integration.Concepts.ElementData;
 using Integration.Concepts.Import;
 using Integration.Concepts.Syncing;
 using Integration.Concepts.Syntax;
