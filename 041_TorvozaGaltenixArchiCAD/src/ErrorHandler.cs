@@ -11,6 +11,7 @@ using Infrastructure.Extensions;
 using Infrastructure.Tasks;
 using Desktop.Common;
 using Domain;
+using Desktop.Common.Connection.Infrastructure;
 using Application = System.Windows.Application;
 using IUserFriendlyException = Infrastructure.Exceptions.IUserFriendlyException;
 

@@ -11,6 +11,7 @@ using Infrastructure.Data;
 using Infrastructure.Preferences;
 using Microsoft.Win32;
 using Torvoza.Galtenix.SQL;
+using Desktop.Common.Connection.Infrastructure;
 using Extensions = Frontend.Infrastructure.Preferences.UserPreferenceServiceExtensions;
 
 namespace Torvoza.Galtenix.Classes
@@ -165,10 +166,10 @@ namespace Torvoza.Galtenix.Classes
 
 		public void Close()
 		{
-			if (cSQLConnection.Current != null)
+			if (SqlConnection.Current != null)
 			{
-				cSQLConnection.Current.Dispose();
-				cSQLConnection.Current = null; ;
+				SqlConnection.Current.Dispose();
+				SqlConnection.Current = null; ;
 			}
 			FileSystemHelper.ForceDeleteDirectory(FileSystemHelper.GetprineDexempPath());
 		}

@@ -3,6 +3,7 @@ using Frontend.Infrastructure.DI;
 using Infrastructure.Data;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.SQL;
+using Desktop.Common.Connection.Infrastructure;
 
 namespace Torvoza.Galtenix.Configuration
 {
@@ -12,7 +13,7 @@ namespace Torvoza.Galtenix.Configuration
         {
             // Every request returns the current project's connection, so no second connection is
             // created.
-            this.Bind<cSQLConnection>().ToMethod(c => ProjectBase.CurrentInstance.Connection);
+            this.Bind<SqlConnection>().ToMethod(c => ProjectBase.CurrentInstance.Connection);
             // SharedAddinsNinjectModule also binds ISqlExceptionHandler.
             this.Bind<ISqlExceptionHandler>().To<SqlExceptionHandler>();
         }

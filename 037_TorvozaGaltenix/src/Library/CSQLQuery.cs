@@ -11,6 +11,7 @@ using Infrastructure.Data;
 using Infrastructure.Extensions;
 using Torvoza.Galtenix.SQL;
 using Npgsql;
+using Desktop.Common.Connection.Infrastructure;
 
 namespace Torvoza.Galtenix.Library
 {
@@ -67,7 +68,7 @@ namespace Torvoza.Galtenix.Library
         /// </summary>
         private static bool killSwitch;
 
-        private readonly cSQLConnection dbConnection;
+        private readonly SqlConnection dbConnection;
         private readonly ISqlQueryErrorHandler errorHandler;
         private SqlQueryResult result;
 
@@ -75,13 +76,13 @@ namespace Torvoza.Galtenix.Library
         /// The query runs inside the constructor, so a constructed instance already holds its
         /// result or error.
         /// </summary>
-        private CSQLQuery(cSQLConnection connection, DbCommand cmd, ExecuteMethod method, ISqlQueryErrorHandler errorHandler) :
+        private CSQLQuery(SqlConnection connection, DbCommand cmd, ExecuteMethod method, ISqlQueryErrorHandler errorHandler) :
             this(connection, errorHandler)
         {
             Execute((NpgsqlCommand) cmd, method);
         }
 
-        private CSQLQuery(cSQLConnection connection, ISqlQueryErrorHandler errorHandler)
+        private CSQLQuery(SqlConnection connection, ISqlQueryErrorHandler errorHandler)
         {
             CurrentRowPosition = 0;
             dbConnection = connection;
@@ -150,7 +151,7 @@ namespace Torvoza.Galtenix.Library
                     }
                 }
 
-                return new CSQLQuery((cSQLConnection)connection, cmd, method, sqlQueryErrorHandler);
+                return new CSQLQuery((SqlConnection)connection, cmd, method, sqlQueryErrorHandler);
             }
         }
 
@@ -170,7 +171,7 @@ namespace Torvoza.Galtenix.Library
                 }
 
                 // Only the success flag survives; affected row count is discarded.
-                return new CSQLQuery((cSQLConnection)connection, cmd, ExecuteMethod.NoneQuery, sqlQueryErrorHandler).Success;
+                return new CSQLQuery((SqlConnection)connection, cmd, ExecuteMethod.NoneQuery, sqlQueryErrorHandler).Success;
             }
         }
 
@@ -442,7 +443,7 @@ namespace Torvoza.Galtenix.Library
 
                 // Raised on every attempt, successful or not, so listeners see each connection
                 // change.
-                cSQLConnection.ConnectionChanged.Fire();
+                SqlConnection.ConnectionChanged.Fire();
             }
 
             if (!dbConnection.Connected)

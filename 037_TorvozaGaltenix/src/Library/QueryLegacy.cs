@@ -8,6 +8,7 @@ using Infrastructure.Data;
 using Infrastructure.ORM;
 using Infrastructure.ORM.Persistence;
 using Domain.Services;
+using Desktop.Common.Connection.Infrastructure;
 
 namespace Torvoza.Galtenix.Library
 {

@@ -5,6 +5,7 @@ using Infrastructure.Data;
 using Npgsql;
 
 using Torvoza.Galtenix.SQL;
+using Desktop.Common.Connection.Infrastructure;
 
 namespace Torvoza.Galtenix.Library
 {

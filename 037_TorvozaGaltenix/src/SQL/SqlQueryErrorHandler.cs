@@ -13,6 +13,7 @@ using System.Diagnostics;
 using System.Windows;
 using System.Windows.Threading;
 using TaskDialogInterop;
+using Desktop.Common.Connection.Infrastructure;
 
 namespace Torvoza.Galtenix.SQL
 {

@@ -5,6 +5,7 @@ using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;
 using Torvoza.Galtenix.SQL;
 using Languages;
+using Desktop.Common.Connection.Infrastructure;
 
 namespace Torvoza.Galtenix.Services
 {
@@ -35,7 +36,7 @@ namespace Torvoza.Galtenix.Services
 
             try
             {
-                var connection = new cSQLConnection();
+                var connection = new SqlConnection();
                 // The port is fixed at 5432; only server and database come from the caller.
                 if (!connection.Connect(applicationName, username, password, server, 5432, database))
                 {
@@ -74,20 +75,20 @@ namespace Torvoza.Galtenix.Services
             ClearConnectionInstance();
         }
 
-        private static void SetConnectionInstance(cSQLConnection connection)
+        private static void SetConnectionInstance(SqlConnection connection)
         {
-            cSQLConnection.Current = connection;
+            SqlConnection.Current = connection;
         }
 
         private static void ClearConnectionInstance()
         {
-            if (cSQLConnection.Current != null)
+            if (SqlConnection.Current != null)
             {
-                cSQLConnection.Current.Dispose();
-                cSQLConnection.Current = null;
+                SqlConnection.Current.Dispose();
+                SqlConnection.Current = null;
             }
 
-            cSQLConnection.DisconnectAll();
+            SqlConnection.DisconnectAll();
         }
 
         private void VerifySqlSchemaVersion()

@@ -67,3 +67,49 @@ public class ServerDisconnectedTests
         Assert.False(viewModel.IsReconnecting);
     }
 }
+
+public class DesktopCommonModuleTests
+{
+    private sealed class NoDialog : IServerDisconnectedDialogService
+    {
+        public bool ShowMessageUntilReconnected(Func<bool> reconnectMethod) => reconnectMethod();
+        public bool ShowMessageUntilReconnected(Func<CancellationToken, Task<bool>> reconnectMethod) => reconnectMethod(CancellationToken.None).Result;
+    }
+
+    private sealed class NoExit : IApplicationExitProcedure
+    {
+        public void ExitApplication(string message) { }
+        public void ExitApplication(string message, Exception? exception) { }
+    }
+
+    public sealed class LogPane : Desktop.Common.Panes.IPaneViewModel
+    {
+        public LogPane(Frontend.Infrastructure.Connection.IServerDisconnectedHandler handler) => Handler = handler;
+        public Frontend.Infrastructure.Connection.IServerDisconnectedHandler Handler { get; }
+        public Frontend.WPF.View.IView View => null!;
+        public Desktop.Common.PaneTitles.Title Title { get; } = new();
+        public string SerializationTag => "log";
+        public bool CanClosePane => true;
+        public Desktop.Common.Panes.PaneDockPosition DefaultPaneDockPosition => Desktop.Common.Panes.PaneDockPosition.Right;
+        public Task<bool> TryCloseAsync(Frontend.WPF.ViewModel.CanAbort canAbort, CancellationToken cancellationToken = default) => Task.FromResult(true);
+        public bool CanFocus() => true;
+        public Task OnFocusedAsync(CancellationToken cancellationToken = default) => Task.CompletedTask;
+    }
+
+    [Fact]
+    public void The_module_gives_one_disconnect_handler_and_perspectives_whose_panes_the_container_makes()
+    {
+        using var kernel = new Ninject.StandardKernel(new DesktopCommonModule());
+
+        kernel.Bind<IServerDisconnectedDialogService>().To<NoDialog>();
+        kernel.Bind<IApplicationExitProcedure>().To<NoExit>();
+
+        var handler = Ninject.ResolutionExtensions.Get<Frontend.Infrastructure.Connection.IServerDisconnectedHandler>(kernel);
+        Assert.Same(handler, Ninject.ResolutionExtensions.Get<Frontend.Infrastructure.Connection.IServerDisconnectedHandler>(kernel));
+
+        var views = Ninject.ResolutionExtensions.Get<Desktop.Common.Notification.IViewsHandler>(kernel);
+        Assert.NotSame(views, Ninject.ResolutionExtensions.Get<Desktop.Common.Notification.IViewsHandler>(kernel));
+        views.Show(typeof(LogPane));
+        Assert.Same(handler, views.GetIfShown<LogPane>()!.Handler);
+    }
+}

@@ -1,0 +1,24 @@
+using Desktop.Common.Connection;
+using Desktop.Common.Notification;
+using Desktop.Common.Panes;
+using Frontend.Infrastructure.Connection;
+using Frontend.Infrastructure.DI;
+using Ninject;
+
+namespace Desktop.Common
+{
+    /// <summary>
+    /// The bindings of the desktop shell's common services (found by Configure.DiscoverAndConfigure
+    /// like every IoCModule).
+    /// </summary>
+    public class DesktopCommonModule : IoCModule
+    {
+        public override void Load()
+        {
+            // One handler for the application: it ignores further reports while the exit runs.
+            Bind<IServerDisconnectedHandler>().To<ServerDisconnectedHandler>().InSingletonScope();
+            // Each perspective gets its own panes; a pane view model is made by the container.
+            Bind<IViewsHandler>().ToMethod(context => new ViewsHandler(paneType => (IPaneViewModel) context.Kernel.Get(paneType)));
+        }
+    }
+}
