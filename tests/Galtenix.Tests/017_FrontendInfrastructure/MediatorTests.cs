@@ -39,6 +39,9 @@ public class MediatorTests
         Assert.Equal(new[] { "enum:a" }, other.Seen);
         Assert.Same(a, Assert.Single(mediator.For<Item>().Selection.Get()));
         Assert.Same(a, Assert.Single(mediator.For(typeof(Item)).Selection.Get()));
+        Assert.Empty(mediator.For(typeof(string)).Selection.Get());
+        mediator.For<string>().Selection.Set("x");
+        Assert.Equal("x", Assert.Single(mediator.For(typeof(string)).Selection.Get()));
 
         mediator.RemoveAllHandlersFor(other);
         mediator.For<Item>().Selection.Clear();
