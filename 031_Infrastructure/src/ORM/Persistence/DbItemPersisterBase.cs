@@ -6,6 +6,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Infrastructure.Data;
 using Infrastructure.ORM.Attribute;
+using Infrastructure.ORM.Relations;
 
 namespace Infrastructure.ORM.Persistence
 {
@@ -32,19 +33,28 @@ namespace Infrastructure.ORM.Persistence
         public bool Save(TItem item)
         {
             var statement = PrepareSave(item);
-            if (statement == null)
-                return true;
+            if (statement != null && !(Execute(item, statement) && PersistCustomValues(item, statement)))
+                return false;
 
-            return Execute(item, statement) && PersistCustomValues(item, statement);
+            return PersistContainedItems(item);
         }
 
         public async Task<bool> SaveAsync(TItem item, CancellationToken cancellationToken = default)
         {
             var statement = PrepareSave(item);
-            if (statement == null)
-                return true;
+            if (statement != null && !(await ExecuteAsync(item, statement, cancellationToken).ConfigureAwait(false) && PersistCustomValues(item, statement)))
+                return false;
 
-            return await ExecuteAsync(item, statement, cancellationToken).ConfigureAwait(false) && PersistCustomValues(item, statement);
+            foreach (var relation in ContainedItemRelations())
+            {
+                if (item.TryGetContainedItem(relation, out var contained)
+                    && !await relation.PersistValueAsync(contained, item, executer, cancellationToken).ConfigureAwait(false))
+                {
+                    return false;
+                }
+            }
+
+            return true;
         }
 
         /// <summary>
@@ -267,6 +277,31 @@ namespace Infrastructure.ORM.Persistence
         {
             statement.Saved.ForEach(a => a.SetValueIsSaved());
             item.IsNew = false;
+        }
+
+        /// <summary>
+        /// The rows contained in the item (0..1 rows of other relations, offered as its attributes)
+        /// are saved, or deleted when emptied, after the item itself.
+        /// </summary>
+        private bool PersistContainedItems(TItem item)
+        {
+            foreach (var relation in ContainedItemRelations())
+            {
+                if (item.TryGetContainedItem(relation, out var contained) && !relation.PersistValue(contained, item, executer))
+                    return false;
+            }
+
+            return true;
+        }
+
+        private IEnumerable<ISingleInverseRelatedItemDefinition> ContainedItemRelations()
+        {
+            return mapper.ValueAttributes
+                .OfType<WrappedDbAttributeDefinitionProxy>()
+                .Select(p => p.RelatedItemDefinition)
+                .OfType<ISingleInverseRelatedItemDefinition>()
+                .Distinct()
+                .ToList();
         }
 
         private bool PersistCustomValues(TItem item, Statement statement)
