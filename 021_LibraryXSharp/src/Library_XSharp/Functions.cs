@@ -115,6 +115,8 @@ namespace Library_XSharp
                     return d;
                 case DateTime dt:
                     return new __Date(dt.Date);
+                case DateOnly d:
+                    return new __Date(d.ToDateTime(TimeOnly.MinValue));
                 case string s when DateTime.TryParse(s, CultureInfo.InvariantCulture, DateTimeStyles.None, out var parsed):
                     return new __Date(parsed.Date);
                 default:

@@ -76,14 +76,14 @@ using Library_XSharp;
 
         public virtual __Usual FieldGet(int nCol)
         {
-            return (__Usual)base.FieldGetObject(nCol);
+            return new __Usual(base.FieldGetObject(nCol));
         }
 
 
 
         public virtual __Usual FieldGetByName(string cName)
         {
-            return (__Usual)base.FieldGetObjectByName(cName);
+            return new __Usual(base.FieldGetObjectByName(cName));
         }
 
 

@@ -74,4 +74,27 @@ public class VoQueryLegacyTests
             Assert.Equal(new object[] { 2, "", "none" }, Row("n = 2"));
         });
     }
+
+    [Fact]
+    public void Database_values_read_the_legacy_way_with_null_as_the_empty_value()
+    {
+        WithExecuter(_ =>
+        {
+            var result = VoQueryLegacy.ExecuteQueryToResult(
+                "SELECT NULL::text AS t0, NULL::int AS i0, NULL::bool AS b0, NULL::date AS d0, 'x' AS t1, 12.7::numeric AS f1, 42::bigint AS i1, true AS b1, date '2024-05-06' AS d1",
+                new __Array(), __Usual._NIL);
+            __Usual Field(string name) => new __Usual(result.FieldGetObjectByName(name));
+
+            Assert.Equal("", Functions.FromDBToString(Field("t0")));
+            Assert.Equal(0, Functions.FromDBToInt(Field("i0")));
+            Assert.False(Functions.FromDBToLogic(Field("b0")));
+            Assert.True(Functions.FromDBToDate(Field("d0")).IsEmpty);
+            Assert.Equal("x", Functions.FromDBToString(Field("t1")));
+            Assert.Equal(12.7, Functions.FromDBToFloat(Field("f1")).Value);
+            Assert.Equal(12, Functions.FromDBToInt(Field("f1")));
+            Assert.Equal(42, Functions.FromDBToInt(Field("i1")));
+            Assert.True(Functions.FromDBToLogic(Field("b1")));
+            Assert.Equal(new DateTime(2024, 5, 6), Functions.FromDBToDate(Field("d1")).ToDateTime());
+        });
+    }
 }
