@@ -1,3 +1,4 @@
+using Desktop.Common.Commands;
 using Desktop.Common.Connection;
 using Desktop.Common.Notification;
 using Desktop.Common.Panes;
@@ -18,6 +19,7 @@ namespace Desktop.Common
             // One handler for the application: it ignores further reports while the exit runs.
             Bind<IServerDisconnectedHandler>().To<ServerDisconnectedHandler>().InSingletonScope();
             // Each perspective gets its own panes; a pane view model is made by the container.
+            Bind<ICommandFactory>().To<CommandFactory>();
             Bind<IViewsHandler>().ToMethod(context => new ViewsHandler(paneType => (IPaneViewModel) context.Kernel.Get(paneType)));
         }
     }

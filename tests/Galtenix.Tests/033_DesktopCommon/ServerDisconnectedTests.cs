@@ -96,8 +96,16 @@ public class DesktopCommonModuleTests
         public Task OnFocusedAsync(CancellationToken cancellationToken = default) => Task.CompletedTask;
     }
 
+    public sealed class OpenLogCommand : Desktop.Common.Commands.DesktopCommand
+    {
+        public OpenLogCommand(Frontend.Infrastructure.Notification.Mediator scope) : base(scope) { }
+        public override string Title => "Log";
+        protected override void ExecuteCore(object parameter) { }
+        protected override IEnumerable<Desktop.Common.Commands.IStaticPermissionCheck> GetMinimumPermissions() => EmptyPermissionChecks;
+    }
+
     [Fact]
-    public void The_module_gives_one_disconnect_handler_and_perspectives_whose_panes_the_container_makes()
+    public void The_module_gives_one_disconnect_handler_and_lets_the_container_make_panes_and_commands()
     {
         using var kernel = new Ninject.StandardKernel(new DesktopCommonModule());
 
@@ -111,5 +119,9 @@ public class DesktopCommonModuleTests
         Assert.NotSame(views, Ninject.ResolutionExtensions.Get<Desktop.Common.Notification.IViewsHandler>(kernel));
         views.Show(typeof(LogPane));
         Assert.Same(handler, views.GetIfShown<LogPane>()!.Handler);
+
+        kernel.Bind<Frontend.Infrastructure.Notification.Mediator>().ToConstant(new Frontend.Infrastructure.Notification.Mediator("perspective"));
+        var command = Ninject.ResolutionExtensions.Get<Desktop.Common.Commands.ICommandFactory>(kernel).Create<OpenLogCommand>();
+        Assert.Equal("perspective", command.Scope.Name);
     }
 }
