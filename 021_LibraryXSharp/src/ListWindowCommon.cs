@@ -297,7 +297,7 @@ public abstract class ListWindowCommon : FixedSplitWindow, IExport2Excel, IExpor
             if (__Usual.ToObject(((VO.Control)oListView).ContextMenu) != null)
             {
                 RtFunctions.Send(((VO.Control)oListView).ContextMenu, "Destroy");
-                ((VO.Control)oListView).ContextMenu = (object)null;
+                ((VO.Control)oListView).ContextMenu = new __Usual((object)null);
             }
         }
         catch
