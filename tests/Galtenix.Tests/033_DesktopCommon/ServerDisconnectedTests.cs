@@ -67,3 +67,61 @@ public class ServerDisconnectedTests
         Assert.False(viewModel.IsReconnecting);
     }
 }
+
+public class DesktopCommonModuleTests
+{
+    private sealed class NoDialog : IServerDisconnectedDialogService
+    {
+        public bool ShowMessageUntilReconnected(Func<bool> reconnectMethod) => reconnectMethod();
+        public bool ShowMessageUntilReconnected(Func<CancellationToken, Task<bool>> reconnectMethod) => reconnectMethod(CancellationToken.None).Result;
+    }
+
+    private sealed class NoExit : IApplicationExitProcedure
+    {
+        public void ExitApplication(string message) { }
+        public void ExitApplication(string message, Exception? exception) { }
+    }
+
+    public sealed class LogPane : Desktop.Common.Panes.IPaneViewModel
+    {
+        public LogPane(Frontend.Infrastructure.Connection.IServerDisconnectedHandler handler) => Handler = handler;
+        public Frontend.Infrastructure.Connection.IServerDisconnectedHandler Handler { get; }
+        public Frontend.WPF.View.IView View => null!;
+        public Desktop.Common.PaneTitles.Title Title { get; } = new();
+        public string SerializationTag => "log";
+        public bool CanClosePane => true;
+        public Desktop.Common.Panes.PaneDockPosition DefaultPaneDockPosition => Desktop.Common.Panes.PaneDockPosition.Right;
+        public Task<bool> TryCloseAsync(Frontend.WPF.ViewModel.CanAbort canAbort, CancellationToken cancellationToken = default) => Task.FromResult(true);
+        public bool CanFocus() => true;
+        public Task OnFocusedAsync(CancellationToken cancellationToken = default) => Task.CompletedTask;
+    }
+
+    public sealed class OpenLogCommand : Desktop.Common.Commands.DesktopCommand
+    {
+        public OpenLogCommand(Frontend.Infrastructure.Notification.Mediator scope) : base(scope) { }
+        public override string Title => "Log";
+        protected override void ExecuteCore(object parameter) { }
+        protected override IEnumerable<Desktop.Common.Commands.IStaticPermissionCheck> GetMinimumPermissions() => EmptyPermissionChecks;
+    }
+
+    [Fact]
+    public void The_module_gives_one_disconnect_handler_and_lets_the_container_make_panes_and_commands()
+    {
+        using var kernel = new Ninject.StandardKernel(new DesktopCommonModule());
+
+        kernel.Bind<IServerDisconnectedDialogService>().To<NoDialog>();
+        kernel.Bind<IApplicationExitProcedure>().To<NoExit>();
+
+        var handler = Ninject.ResolutionExtensions.Get<Frontend.Infrastructure.Connection.IServerDisconnectedHandler>(kernel);
+        Assert.Same(handler, Ninject.ResolutionExtensions.Get<Frontend.Infrastructure.Connection.IServerDisconnectedHandler>(kernel));
+
+        var views = Ninject.ResolutionExtensions.Get<Desktop.Common.Notification.IViewsHandler>(kernel);
+        Assert.NotSame(views, Ninject.ResolutionExtensions.Get<Desktop.Common.Notification.IViewsHandler>(kernel));
+        views.Show(typeof(LogPane));
+        Assert.Same(handler, views.GetIfShown<LogPane>()!.Handler);
+
+        kernel.Bind<Frontend.Infrastructure.Notification.Mediator>().ToConstant(new Frontend.Infrastructure.Notification.Mediator("perspective"));
+        var command = Ninject.ResolutionExtensions.Get<Desktop.Common.Commands.ICommandFactory>(kernel).Create<OpenLogCommand>();
+        Assert.Equal("perspective", command.Scope.Name);
+    }
+}
