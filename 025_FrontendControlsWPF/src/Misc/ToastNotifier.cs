@@ -1,6 +1,5 @@
 using System;
 using Frontend.Infrastructure;
-using Frontend.Infrastructure.Notification;
 using ToastNotifications;
 using ToastNotifications.Core;
 using ToastNotifications.Lifetime;
