@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Text.RegularExpressions;
 
 namespace Infrastructure.Extensions
 {
@@ -73,6 +74,29 @@ namespace Infrastructure.Extensions
         public static FormattableString ToFormattableOrEmpty(this string value)
         {
             return FormattableStringFactory.Create("{0}", value ?? string.Empty);
+        }
+
+        /// <summary>
+        /// The text without one line break (\r\n or \n) at its end, as a builder's last AppendLine leaves it.
+        /// </summary>
+        public static string RemoveLastNewline(this string value)
+        {
+            if (value == null)
+                return null;
+            if (value.EndsWith("\r\n", StringComparison.Ordinal))
+                return value.Substring(0, value.Length - 2);
+            if (value.EndsWith("\n", StringComparison.Ordinal))
+                return value.Substring(0, value.Length - 1);
+            return value;
+        }
+
+        /// <summary>
+        /// Each run of white space (line breaks included) replaced by the replacement, so the text
+        /// stays on one line.
+        /// </summary>
+        public static string ReplaceWhiteSpace(this string value, string replacement)
+        {
+            return value == null ? null : Regex.Replace(value, @"\s+", replacement ?? string.Empty);
         }
 
         private static class FormattableStringFactory

@@ -1,5 +1,6 @@
 namespace Infrastructure.ORM.Attribute
 {
+    using Infrastructure.Helpers;
     using Languages;
     using System;
     using System.Linq.Expressions;

@@ -1,3 +1,4 @@
+using Infrastructure.Helpers;
 using System;
 using System.Linq.Expressions;
 using System.Reflection;

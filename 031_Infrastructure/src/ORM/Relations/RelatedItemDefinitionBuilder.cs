@@ -1,5 +1,6 @@
 namespace Infrastructure.ORM.Relations
 {
+    using Infrastructure.Helpers;
     using Infrastructure.Extensions;
     using Infrastructure.ORM.Attribute;
     using System;
