@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Domain;
 using Frontend.Infrastructure.Notification;
 using Infrastructure;
 using Infrastructure.ORM;

@@ -54,6 +54,12 @@ namespace Infrastructure.Extensions
             return string.Equals(value, other, StringComparison.Ordinal);
         }
 
+        /// <summary>Ordinal comparison, e.g. of user names.</summary>
+        public static bool OrdinalEquals(this string value, string other)
+        {
+            return string.Equals(value, other, StringComparison.Ordinal);
+        }
+
         /// <summary>Comparison under the current culture, for texts shown to the user.</summary>
         public static bool CultureEquals(this string value, string other)
         {
