@@ -349,7 +349,7 @@ namespace Integration.Bimplus
             // property selection.
             var response = propertyFlags.HasValue
                 ? await BimplusHttpMethods.GetObjectsOfTypeAsync(http, teamSlug, objectId, objectType, propertyFlags.Value)
-                : await BimplusHttpMethods.GetObjectsOfTypeAsync(http, teamSlug, objectId, objectType);
+                : await BimplusHttpMethods.GetObjectsOfTypeAsync(http, teamSlug, objectId, objectType, false);
             if (!response.IsSuccessStatusCode)
             {
                 throw await BimplusException.FromHttpResponseAsync(response);

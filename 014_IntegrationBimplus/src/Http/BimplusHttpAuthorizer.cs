@@ -1,13 +1,11 @@
 using Infrastructure.StaticProxies;
 using Integration.Bimplus.ConfigSettings;
-using Integration.Concepts.Connecting;
 using Integration.Bimplus.Http.Dtos;
 using Microsoft.Extensions.Options;
 using System;
 using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
-using Infrastructure.Utils;
 
 namespace Integration.Bimplus.Http
 {

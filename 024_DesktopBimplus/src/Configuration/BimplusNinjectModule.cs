@@ -24,9 +24,9 @@ namespace Desktop.Bimplus.Configuration
             // module is discarded.
             Bind(typeof(ILogger<>)).To(typeof(NullLogger<>));
             Bind<IOptions<BimplusConfiguration>>().To<BimplusConfigOptions>();
-            // Sync options are built by a factory method, so team, project and template start from
-            // the defaults.
-            Bind<IOptions<BimplusSyncOptions>>().ToMethod(GetSyncOptions);
+            // Sync options are built once by a factory method, so team, project and template start from
+            // the defaults, and the team and project chosen on connecting reach every consumer.
+            Bind<IOptions<BimplusSyncOptions>>().ToMethod(GetSyncOptions).InSingletonScope();
 
             // sync manager
             Bind<ISyncManager<IExternalRoom, Domain.Room>>().To<SyncManager<IExternalRoom, Domain.Room>>();
@@ -47,8 +47,7 @@ namespace Desktop.Bimplus.Configuration
         }
 
         /// <summary>
-        /// Returns a fresh options wrapper each time this binding is resolved. Changes made to one
-        /// instance are not seen by other consumers.
+        /// Returns the options wrapper with the default team, project and template.
         /// </summary>
         private IOptions<BimplusSyncOptions> GetSyncOptions(IContext context)
         {

@@ -20,6 +20,7 @@ namespace Desktop.Bimplus.Dialogs
         /// </summary>
         object IView.DataContext
         {
+            get => this.DataContext;
             set => this.DataContext = value;
         }
 

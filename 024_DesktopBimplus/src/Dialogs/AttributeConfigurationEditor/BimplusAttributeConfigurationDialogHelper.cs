@@ -81,9 +81,9 @@ namespace Desktop.Bimplus.Dialogs.AttributeConfigurationEditor
             // Blocks until the default template is fetched for the team and project in the sync
             // options.
             var defaultTemplate = AsyncHelper.RunSync(() => this.bimplusApi.GetDefaultProjectAttributeTemplateAsync(options.TeamSlug, options.ProjectId));
-            // Without a template name the label is only the Bimplus text, e.g. "Bimplus" instead
-            // of "Bimplus 'Template'".
-            var assignedTemplate = defaultTemplate.Name == null ? Languages.Language.GetLang("LANG_BIMPLUS") : $"{Languages.Language.GetLang("LANG_BIMPLUS")} '{defaultTemplate.Name}'";
+            // Without a template (none set for the project) or without its name the label is only the
+            // Bimplus text, e.g. "Bimplus" instead of "Bimplus 'Template'".
+            var assignedTemplate = defaultTemplate?.Name == null ? Languages.Language.GetLang("LANG_BIMPLUS") : $"{Languages.Language.GetLang("LANG_BIMPLUS")} '{defaultTemplate.Name}'";
 
             var attributeConfigurationEdit = this.viewModelFactory.Create(values, configurationName, configurationBuilder,
                 externalAttributeManager,
