@@ -9,6 +9,8 @@ using Library_XSharp;
     /// </summary>
     public class SQLQuery : QueryLegacyResult
     {
+        public static implicit operator __Usual(SQLQuery oQuery) => new __Usual(oQuery);
+
         /// <summary>
         /// oRuntimeLogger is accepted for signature compatibility and is not used.
         /// </summary>
@@ -74,14 +76,14 @@ using Library_XSharp;
 
         public virtual __Usual FieldGet(int nCol)
         {
-            return (__Usual)base.FieldGetObject(nCol);
+            return new __Usual(base.FieldGetObject(nCol));
         }
 
 
 
         public virtual __Usual FieldGetByName(string cName)
         {
-            return (__Usual)base.FieldGetObjectByName(cName);
+            return new __Usual(base.FieldGetObjectByName(cName));
         }
 
 
