@@ -20,6 +20,19 @@ namespace Infrastructure.Exceptions
             : base(message, innerException)
         {
         }
+
+        /// <summary>
+        /// A value kept in <see cref="Exception.Data"/> under the key; the type's default when absent.
+        /// </summary>
+        protected T GetData<T>(string key)
+        {
+            return Data.Contains(key) ? (T)Data[key] : default;
+        }
+
+        protected void SetData<T>(T value, string key)
+        {
+            Data[key] = value;
+        }
     }
 
     /// <summary>

@@ -10,6 +10,23 @@ namespace Infrastructure.Extensions
     public static class EnumerableExtensions
     {
         /// <summary>
+        /// The one element of the sequence; the default when it holds none or more than one.
+        /// </summary>
+        public static T OnlyOrDefault<T>(this IEnumerable<T> source)
+        {
+            var firstTwo = source.Take(2).ToList();
+            return firstTwo.Count == 1 ? firstTwo[0] : default;
+        }
+
+        /// <summary>
+        /// The one element that matches; the default when none or more than one does.
+        /// </summary>
+        public static T OnlyOrDefault<T>(this IEnumerable<T> source, Func<T, bool> predicate)
+        {
+            return source.Where(predicate).OnlyOrDefault();
+        }
+
+        /// <summary>
         /// The sequence as a new list (an empty one for null), which the caller may change.
         /// </summary>
         public static List<T> AsList<T>(this IEnumerable<T> source)
