@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
 
@@ -36,14 +37,32 @@ namespace Infrastructure.Helpers
                 if (value == null)
                     return null;
 
-                var property = value.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (property == null || property.GetIndexParameters().Length > 0)
+                var property = FindProperty(value.GetType(), name);
+                if (property == null)
                     return null;
 
                 value = property.GetValue(value);
             }
 
             return value;
+        }
+
+        /// <summary>
+        /// The most derived declaration of the property, so one that hides a base class's
+        /// property of the same name is no ambiguity.
+        /// </summary>
+        private static PropertyInfo FindProperty(Type type, string name)
+        {
+            for (var current = type; current != null; current = current.BaseType)
+            {
+                var property = current
+                    .GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .FirstOrDefault(p => p.Name == name && p.GetIndexParameters().Length == 0);
+                if (property != null)
+                    return property;
+            }
+
+            return null;
         }
     }
 }
