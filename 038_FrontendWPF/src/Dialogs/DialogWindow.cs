@@ -16,6 +16,11 @@ namespace Frontend.WPF.Dialogs
             WindowStartupLocation = WindowStartupLocation.CenterOwner;
         }
 
+        public DialogWindow(Window owner) : this()
+        {
+            Owner = owner;
+        }
+
         public Func<bool> CheckIsModalFunc { get; set; }
 
         public bool IsModal => CheckIsModalFunc?.Invoke() ?? ComponentDispatcher.IsThreadModal;

@@ -7,7 +7,7 @@ namespace Frontend.WPF.View
     /// </summary>
     public interface IView
     {
-        object DataContext { get; set; }
+        object DataContext { set; }
 
         Dispatcher Dispatcher { get; }
     }
