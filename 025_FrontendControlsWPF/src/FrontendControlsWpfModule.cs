@@ -11,6 +11,7 @@ namespace Frontend.Controls.WPF
         public override void Load()
         {
             Bind<IBackgroundProgressDialogService>().To<BackgroundProgressDialogService>();
+            Bind<IErrorPresenter>().To<ErrorPresenter>();
         }
     }
 }

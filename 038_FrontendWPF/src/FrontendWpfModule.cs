@@ -1,6 +1,7 @@
 using Frontend.Infrastructure;
 using Frontend.Infrastructure.DI;
 using Frontend.WPF.Dialogs;
+using Frontend.WPF.Services;
 
 namespace Frontend.WPF
 {
@@ -15,6 +16,7 @@ namespace Frontend.WPF
             Bind<GetMainWindow>().ToConstant(new GetMainWindow(() => GaltenixClient.Current?.MainWindow));
             Bind<IDialogHelper>().To<DialogHelper>();
             Bind<IWpfUtilWrapper>().To<WpfUtilWrapper>();
+            Bind<IMessageBoxService>().To<MessageBoxService>();
             Bind<IOpenFileDialogService>().To<OpenFileDialogService>();
             Bind<IDialogService>().ToMethod(context => DialogServiceBase.CommonDialogService);
         }
