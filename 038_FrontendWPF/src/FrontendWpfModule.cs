@@ -17,6 +17,7 @@ namespace Frontend.WPF
             Bind<IDialogHelper>().To<DialogHelper>();
             Bind<IWpfUtilWrapper>().To<WpfUtilWrapper>();
             Bind<IMessageBoxService>().To<MessageBoxService>();
+            Bind<IErrorDialogService>().To<ErrorDialogService>();
             Bind<IOpenFileDialogService>().To<OpenFileDialogService>();
             Bind<IDialogService>().ToMethod(context => DialogServiceBase.CommonDialogService);
         }

@@ -1,4 +1,5 @@
 using Frontend.Infrastructure.Notification;
+using Frontend.Infrastructure.Threads;
 
 namespace Frontend.Infrastructure.DI
 {
@@ -10,6 +11,7 @@ namespace Frontend.Infrastructure.DI
         public override void Load()
         {
             Bind(typeof(IInjectionFactory<>)).To(typeof(InjectionFactory<>));
+            Bind<IUiThread>().ToMethod(context => UiThread.Instance());
             Bind<IMessenger>().ToConstant(Messenger.GlobalMessenger);
             Bind<ILoginLogger>().To<LoginLogger>();
         }
