@@ -1,0 +1,83 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using Ifc.Base;
+using Infrastructure.ORM;
+using Integration.Concepts.ExternalDataSources;
+using Integration.Concepts.Model;
+
+namespace Integration.Ifc
+{
+    /// <summary>
+    /// The IFC model as the program's external data source. The model is kept in the PostgreSQL
+    /// tables of database/schema.sql (section 008) and read through one <see cref="IfcObjectStore"/>
+    /// while connected; the IFC jobs get that store through the bound Func&lt;IIfcObjectStore&gt;.
+    /// </summary>
+    public class IfcEngineDataSource : IIfcDataSource
+    {
+        private IIfcObjectStore objectStore;
+
+        public string Name => "IFC";
+
+        public string ModelName { get; private set; }
+
+        public bool IsConnected => objectStore != null && !objectStore.IsClosed;
+
+        public event Action<IExternalDataSource> ConnectionChanged;
+
+        /// <summary>
+        /// The store of the connected model.
+        /// </summary>
+        public IIfcObjectStore ObjectStore => IsConnected
+            ? objectStore
+            : throw new InvalidOperationException("No IFC model is connected.");
+
+        /// <summary>
+        /// Opens the model kept in the database the connection string names.
+        /// </summary>
+        public void Connect(string connectionString, string modelName)
+        {
+            objectStore?.Close();
+            objectStore = new IfcObjectStore(connectionString);
+            ModelName = modelName;
+            FireConnectionChanged();
+        }
+
+        public void Disconnect()
+        {
+            if (objectStore == null)
+                return;
+
+            objectStore.Close();
+            objectStore = null;
+            ModelName = null;
+            FireConnectionChanged();
+        }
+
+        /// <summary>
+        /// Instances read under the old attribute configurations are dropped, so they are read
+        /// again under the new ones.
+        /// </summary>
+        public void RefreshWhenAttributeConfigurationsChanged()
+        {
+            if (IsConnected)
+                objectStore.ClearCache();
+        }
+
+        public void FireConnectionChanged() => ConnectionChanged?.Invoke(this);
+
+        public Task FireConnectionChangedAsync(CancellationToken cancellationToken)
+        {
+            cancellationToken.ThrowIfCancellationRequested();
+            FireConnectionChanged();
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// No item handlers for the IFC model are written yet.
+        /// </summary>
+        public IExternalObjectHandler<TItem, TExternalItem> GetObjectHandler<TItem, TExternalItem>()
+            where TItem : DbParametricItem
+            where TExternalItem : class, IExternalItem => null;
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using Frontend.Infrastructure.DI;
+using Ifc.Base;
+using Ninject;
+
+namespace Integration.Ifc
+{
+    /// <summary>
+    /// The bindings of the IFC integration (found by Configure.DiscoverAndConfigure like every
+    /// IoCModule of the program): one data source for the program, and the store of its
+    /// connected model for the jobs that take a Func&lt;IIfcObjectStore&gt;.
+    /// </summary>
+    public class IntegrationIfcModule : IoCModule
+    {
+        public override void Load()
+        {
+            Bind<IfcEngineDataSource>().ToSelf().InSingletonScope();
+            Bind<IIfcDataSource>().ToMethod(c => c.Kernel.Get<IfcEngineDataSource>());
+            Bind<Func<IIfcObjectStore>>().ToMethod(c =>
+            {
+                var dataSource = c.Kernel.Get<IfcEngineDataSource>();
+                return () => dataSource.ObjectStore;
+            });
+        }
+    }
+}
