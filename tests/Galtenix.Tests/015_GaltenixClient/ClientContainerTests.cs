@@ -1,0 +1,74 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Desktop.Common.Commands;
+using Desktop.Common.Notification;
+using Frontend.Infrastructure.DI;
+using Frontend.Infrastructure.Notification;
+using Galtenix.Client.Configuration;
+using Galtenix.Client.Warmup;
+using Ninject;
+using Ninject.Modules;
+using Xunit;
+
+namespace Galtenix.Tests.GaltenixClient;
+
+public class ClientContainerTests
+{
+    /// <summary>
+    /// Configure.DiscoverAndConfigure loads these modules into the ContainerCreator's kernel at the
+    /// client's start. The modules whose Load needs WPF (not present on Linux) are left out here.
+    /// </summary>
+    [Fact]
+    public void The_client_container_loads_the_library_modules_without_a_second_binding_and_resolves_them()
+    {
+        var assembly = Assembly.Load(new AssemblyName(Assert.Single(DesktopClientConfiguration.NamesOfAssembliesToReflect)));
+        Assert.Same(typeof(IoCModule).Assembly, assembly);
+
+        using var kernel = new ContainerCreator().CreateContainer();
+        var modules = LoadableTypes(assembly)
+            .Where(t => typeof(IoCModule).IsAssignableFrom(t) && !t.IsAbstract)
+            .Select(t => (NinjectModule)Activator.CreateInstance(t))
+            .ToList();
+        var loaded = modules.Where(m => TryLoad(kernel, m)).ToList();
+        Assert.Contains(loaded, m => m is FrontendInfrastructureModule);
+
+        // Loaded together, a service bound by two modules would make every request for it fail.
+        var services = loaded.SelectMany(m => m.Bindings)
+            .Where(b => !b.IsConditional)
+            .GroupBy(b => b.Service)
+            .ToList();
+        Assert.NotEmpty(services);
+        Assert.All(services, g => Assert.Single(g));
+
+        Assert.Same(Messenger.GlobalMessenger, kernel.Get<IMessenger>());
+        Assert.IsType<CommandFactory>(kernel.Get<ICommandFactory>());
+        Assert.NotNull(kernel.Get<IViewsHandler>());
+    }
+
+    private static Type[] LoadableTypes(Assembly assembly)
+    {
+        try
+        {
+            return assembly.GetTypes();
+        }
+        catch (ReflectionTypeLoadException e)
+        {
+            return e.Types.Where(t => t != null).ToArray();
+        }
+    }
+
+    private static bool TryLoad(IKernel kernel, NinjectModule module)
+    {
+        try
+        {
+            kernel.Load(module);
+            return true;
+        }
+        catch (FileNotFoundException e) when (e.FileName?.StartsWith("Presentation", StringComparison.Ordinal) == true)
+        {
+            return false;
+        }
+    }
+}
