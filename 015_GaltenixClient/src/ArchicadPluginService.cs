@@ -106,7 +106,7 @@ namespace Galtenix.Client
 
 			processRunner.RunProgram(
 				"ArchicadPluginInstaller.exe",
-				"--install",
+				"-i",
 				out _);
 		}
 	}
