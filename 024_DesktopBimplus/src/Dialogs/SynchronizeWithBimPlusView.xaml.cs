@@ -20,7 +20,6 @@ namespace Desktop.Bimplus.Dialogs
         /// </summary>
         object IView.DataContext
         {
-            get => this.DataContext;
             set => this.DataContext = value;
         }
 
