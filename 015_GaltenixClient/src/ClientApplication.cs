@@ -46,7 +46,7 @@ using Frontend.Infrastructure.DI;
 using Frontend.Infrastructure.Events;
 using Frontend.Infrastructure.Helpers;
 using Frontend.Infrastructure.Login;
-using Frontend.Infrastructure.Messages;
+using Frontend.WPF.Services;
 using static Frontend.Infrastructure.Notification.Messenger;
 using Frontend.Infrastructure.Preferences;
 using Frontend.Infrastructure.Progress;

@@ -1,5 +1,5 @@
 using Desktop.Common.Events;
-using Frontend.Infrastructure.Messages;
+using Frontend.WPF.Services;
 using Frontend.Infrastructure.Notification;
 using System.Threading;
 using System.Threading.Tasks;

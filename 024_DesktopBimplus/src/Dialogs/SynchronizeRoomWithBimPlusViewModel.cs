@@ -1,7 +1,7 @@
 using System;
 using Domain;
 using Frontend.Infrastructure.Commands;
-using Frontend.Infrastructure.Messages;
+using Frontend.WPF.Services;
 using Frontend.WPF.ViewModels;
 using Integration.Bimplus.AttributeConfigurations;
 using System.Threading;

@@ -10,7 +10,7 @@ using Desktop.Rooms.Services;
 using Domain;
 using Domain.Services.Rooms;
 using Frontend.WPF.Dialogs;
-using Frontend.Infrastructure.Messages;
+using Frontend.WPF.Services;
 using Frontend.Infrastructure.Notification;
 using Languages;
 

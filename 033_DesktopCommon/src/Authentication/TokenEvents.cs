@@ -1,6 +1,6 @@
 using System;
 using Frontend.Infrastructure;
-using Frontend.Infrastructure.Messages;
+using Frontend.WPF.Services;
 using Frontend.Infrastructure.Oidc.ModernLogin;
 using Frontend.Infrastructure.Threads;
 using Frontend.WPF.Dialogs;

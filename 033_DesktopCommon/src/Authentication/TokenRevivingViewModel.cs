@@ -1,9 +1,10 @@
 using Frontend.Infrastructure;
 using Frontend.Infrastructure.Commands;
-using Frontend.Infrastructure.Messages;
+using Frontend.WPF.Services;
 using Frontend.WPF.ViewModels;
 using Languages;
 using System.Windows;
+using System.Windows.Input;
 
 namespace Desktop.Common.Authentication
 {
@@ -30,7 +31,7 @@ namespace Desktop.Common.Authentication
 		{
 			var result = messageBoxService.YesNo(Language.GetLang(nameof(LNG.LANG_ARE_YOU_SURE_YOU_WANT_TO_CLOSE_GALTENIX)), Language.GetLang(nameof(LNG.LANG_ARE_YOU_SURE)));
 			// Answering No leaves the dialog open and the session wait continues.
-			if (result == YesNoResult.No)
+			if (result == MessageBoxResult.No)
 			{
 				return;
 			}

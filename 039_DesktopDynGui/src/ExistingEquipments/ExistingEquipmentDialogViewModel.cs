@@ -20,7 +20,7 @@ using Domain.Services;
 using Domain.Services.DynGui;
 using Frontend.Infrastructure;
 using Frontend.Infrastructure.Commands;
-using Frontend.Infrastructure.Messages;
+using Frontend.WPF.Services;
 using Frontend.Infrastructure.Notification;
 using Frontend.WPF;
 using Frontend.WPF.Dialogs;
@@ -29,7 +29,7 @@ using Frontend.WPF.VisualTree;
 using Infrastructure.ORM;
 using Infrastructure.ORM.Persistence;
 using Languages;
-using static Frontend.Infrastructure.Messages.MessageBoxServiceExtensions;
+using static Frontend.WPF.Services.MessageBoxServiceExtensions;
 
 namespace Desktop.DynGui.ExistingEquipments;
 

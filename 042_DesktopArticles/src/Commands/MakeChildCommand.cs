@@ -13,7 +13,7 @@ using Desktop.Common.Linq.ModelModifierDb;
 using Desktop.Common.MainViews;
 using Domain;
 using Domain.Services;
-using Frontend.Infrastructure.Messages;
+using Frontend.WPF.Services;
 using Frontend.Infrastructure.Navigation.Args;
 using Frontend.Infrastructure.Notification;
 using static Frontend.Infrastructure.Notification.Messenger;

@@ -1,6 +1,5 @@
 using System;
 using Frontend.Controls.WPF.AttributePicker;
-using Frontend.Infrastructure.Messages;
 using Frontend.WPF.Dialogs;
 using Frontend.WPF.Services;
 using Languages;

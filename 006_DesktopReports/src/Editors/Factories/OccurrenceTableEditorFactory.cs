@@ -1,7 +1,6 @@
 using System;
 using Desktop.Reports.Dialogs.DatePicker;
 using Frontend.Controls.WPF.AttributePicker;
-using Frontend.Infrastructure.Messages;
 using Frontend.WPF.Dialogs;
 using Frontend.WPF.Services;
 using Infrastructure;

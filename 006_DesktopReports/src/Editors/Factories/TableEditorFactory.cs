@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Controls;
 using Domain;
 using Frontend.Controls.WPF.AttributePicker;
-using Frontend.Infrastructure.Messages;
 using Frontend.WPF.Services;
 using Reports.Contracts;
 using Reports.Contracts.Internal;
