@@ -11,7 +11,6 @@ namespace Frontend.Controls.WPF
         public override void Load()
         {
             Bind<IBackgroundProgressDialogService>().To<BackgroundProgressDialogService>();
-            Bind<IErrorPresenter>().To<ErrorPresenter>();
         }
     }
 }
