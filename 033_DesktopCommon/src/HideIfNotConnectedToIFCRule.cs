@@ -1,5 +1,5 @@
 using Frontend.WPF.Visibility;
-using Infrastructure.Notification;
+using Frontend.Infrastructure.Notification;
 using Integration.Concepts.ConnectionStatus;
 
 namespace Desktop.Common

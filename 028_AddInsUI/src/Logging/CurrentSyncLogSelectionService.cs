@@ -2,7 +2,7 @@ namespace AddIns.UI.Logging
 {
 	using AddIns.UI.Logging.FrameWork;
 
-	using Infrastructure.Notification;
+	using Frontend.Infrastructure.Notification;
 
 	internal sealed class CurrentSyncLogSelectionService : ICurrentSyncLogSelectionService
 	{

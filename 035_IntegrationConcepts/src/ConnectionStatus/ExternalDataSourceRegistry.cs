@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Infrastructure.Extensions;
 using Infrastructure.Framework.Execution;
-using Infrastructure.Notification;
+using Frontend.Infrastructure.Notification;
 using Infrastructure.TypeDiscovery;
 using Integration.Concepts.ExternalDataSources;
 

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Infrastructure.Notification;
+using Frontend.Infrastructure.Notification;
 using Integration.Concepts.ExternalDataSources;
 
 namespace Integration.Concepts.ConnectionStatus
