@@ -8,14 +8,6 @@ namespace Galtenix.Tests.DomainModel;
 
 public sealed class MidafenDataBuilderTests : IDisposable
 {
-    private sealed class Readers(NpgsqlTestExecuter executer) : IDbItemBuilderFactory
-    {
-        public IDbItemBuilder<TItem> Get<TItem>() where TItem : DbParametricItem, new() =>
-            new DbItemBuilder<TItem>(DbItemMapperManager.GetInstance<TItem>(), executer);
-
-        public DbItemBuilder Get(Type itemType) => throw new NotSupportedException();
-    }
-
     private readonly NpgsqlTestExecuter executer = new(TestDatabase.Open());
 
     public void Dispose() => executer.Dispose();
@@ -31,7 +23,7 @@ public sealed class MidafenDataBuilderTests : IDisposable
             "INSERT INTO tdb_field (flag_no, group_no, group_element_no, field_no, type, disabled_by) VALUES ('3', '10', '10', '11', 'N', '{10,10,10}');",
             null!);
 
-        var builder = new MidafenDataBuilder(new Readers(executer));
+        var builder = new MidafenDataBuilder(new NpgsqlTestItemBuilderFactory(executer));
 
         var flag = Assert.Single(builder.LoadFlags());
         Assert.IsType<MidafenDataFlag>(flag);

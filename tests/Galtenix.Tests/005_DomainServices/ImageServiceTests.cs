@@ -9,14 +9,6 @@ namespace Galtenix.Tests.DomainServices;
 
 public sealed class ImageServiceTests : IDisposable
 {
-    private sealed class Readers(NpgsqlTestExecuter executer) : IDbItemBuilderFactory
-    {
-        public IDbItemBuilder<TItem> Get<TItem>() where TItem : DbParametricItem, new() =>
-            new DbItemBuilder<TItem>(DbItemMapperManager.GetInstance<TItem>(), executer);
-
-        public DbItemBuilder Get(Type itemType) => throw new NotSupportedException();
-    }
-
     private readonly NpgsqlTestExecuter executer = new(TestDatabase.Open());
 
     public void Dispose() => executer.Dispose();
@@ -29,7 +21,7 @@ public sealed class ImageServiceTests : IDisposable
         executer.ExecuteNonQuery(
             $"INSERT INTO article_image (article_id, position, note) VALUES ({articleId}, 2, 'side'), ({articleId}, 1, 'front'), ({articleId + 1}, 0, 'other')",
             null!);
-        var service = new ArticleImageService(new Readers(executer));
+        var service = new ArticleImageService(new NpgsqlTestItemBuilderFactory(executer));
 
         var images = service.GetImagesMetadataById(service.GetEntityId(new Article { Id = articleId }), executer, canEdit: false);
 

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Data;
 using System.Data.Common;
 using Infrastructure.Data;
+using Infrastructure.ORM;
 using Npgsql;
 
 namespace Galtenix.Tests.InfrastructureTests;
@@ -103,4 +104,15 @@ internal sealed class NpgsqlTestExecuter : ISqlExecuter, IDisposable
         public void Dispose() => table.Dispose();
         private static object Value(object value) => value is DBNull ? null! : value;
     }
+}
+
+/// <summary>
+/// Test helper: the ORM's readers over a <see cref="NpgsqlTestExecuter"/>.
+/// </summary>
+internal sealed class NpgsqlTestItemBuilderFactory(NpgsqlTestExecuter executer) : IDbItemBuilderFactory
+{
+    public IDbItemBuilder<TItem> Get<TItem>() where TItem : DbParametricItem, new() =>
+        new DbItemBuilder<TItem>(DbItemMapperManager.GetInstance<TItem>(), executer);
+
+    public DbItemBuilder Get(Type itemType) => throw new NotSupportedException();
 }
