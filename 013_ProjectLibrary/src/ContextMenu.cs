@@ -6,7 +6,6 @@ using VOWin32APILibrary;
 using VOGUIClasses;
 using System.Collections.Generic;
 using System.IO;
-using static Torvoza.Melvadex.Classes.FUsBase;
 using static Languages.Language;
 using static VOWin32APILibrary.Functions;
 using static XSharp.RT.Functions;

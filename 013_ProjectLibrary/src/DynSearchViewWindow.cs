@@ -2,12 +2,9 @@
 using XSharp;
 using System.Windows.Forms;
 using VO;
-using Melnorio.Base;
 
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;
-using StdFindReplace;
-using PGInterface;
 
 using XSharp.RDD.Support;
 using XSharp.RDD.Enums;

@@ -5,15 +5,10 @@ using System.Windows.Forms;
 using VO;
 using System.Runtime.InteropServices;
 using Domain.DynGui;
-using Melnorio.DynEval.Variables;
 
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;
-using StdFindReplace;
 
-using CB = Melnorio.Base;
-using CC = Melnorio.Controls;
-using Database = PGInterface2;
 using Functions = XSharp.RT.Functions;
 
 /// <summary>

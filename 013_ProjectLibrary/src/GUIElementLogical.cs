@@ -1,5 +1,4 @@
 using Torvoza.Galtenix.Classes;
-using GUIFields;
 using VO;
 
 using VOWin32APILibrary;

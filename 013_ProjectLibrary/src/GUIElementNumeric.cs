@@ -4,7 +4,6 @@ using VO;
 using VOWin32APILibrary;
 
 using Library_XSharp;
-using GUIFields;
 
 
 using XSharp;

@@ -355,7 +355,7 @@ public class LogFilterGroupForLogs : LogFilterGroup
 
         Lib.ShowNormalCursor();
 
-        oDraw.Draw(new __Usual((object)oWin), new __Usual((object)new) VO.Point((__Usual)nX, (__Usual)nY));
+        oDraw.Draw(new __Usual((object)oWin), new __Usual((object)new VO.Point((__Usual)nX, (__Usual)nY)));
 
         // It stays disabled until a flag is chosen, when _HandleFlagSelectionChanged enables it.
         if (!RT.Empty((object)oDynGroupElemsCB))

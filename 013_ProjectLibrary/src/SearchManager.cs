@@ -4,12 +4,9 @@ using XSharp.Internal;
 using System.Windows.Forms;
 using VO;
 using System.Runtime.InteropServices;
-using Melnorio.Base;
 
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;
-using StdFindReplace;
-using PGInterface;
 
 using XSharp.RDD.Support;
 using XSharp.RDD.Enums;

@@ -8,10 +8,7 @@ using Domain = Domain.DynGui;
 
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;
-using StdFindReplace;
 
-using CB = Melnorio.Base;
-using CC = Melnorio.Controls;
 
 /// <summary>
 /// Supplier edit dialog; OK saves and returns 1, Cancel returns 0 without saving.

@@ -8,10 +8,7 @@ using Domain = Domain.DynGui;
 
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;
-using StdFindReplace;
 
-using CB = Melnorio.Base;
-using CC = Melnorio.Controls;
 using Languages;
 using Functions = XSharp.RT.Functions;
 

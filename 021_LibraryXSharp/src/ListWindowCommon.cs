@@ -6,7 +6,6 @@ using VO;
 using Languages;
 using Library_XSharp;
 using Library;
-using Library.XSharp;
 using RtFunctions = XSharp.RT.Functions;
 
 

@@ -4,7 +4,6 @@ using VO;
 using Languages;
 using RT = XSharp.RT.Functions;
 using Core = XSharp.Core.Functions;
-using Library.XSharp;
 using Library_XSharp;
 
 public class TreeWindow : FixedSplitWindow

@@ -52,6 +52,9 @@ namespace VO
 
         public virtual string Name => NameSym.ToString();
         public virtual string TextValue { get => Caption; set => Caption = value; }
+
+        /// <summary>This column's value of each item of its list view, in list order.</summary>
+        public virtual __Array __ValueList => Owner?.ColumnValues(this) ?? new __Array();
     }
 
     public class ListViewItem : VObject
@@ -308,15 +311,37 @@ namespace VO
             return a;
         }
 
-        /// <summary>The next item after the position (0: from the start) that is selected when asked for.</summary>
-        public virtual int GetNextItem(object relation = null, object disabled = null, object dropTarget = null, object focused = null, object selected = null, object start = null)
+        /// <summary>The next item after the position (0: from the start) that is selected when asked for; null when none.</summary>
+        public virtual ListViewItem GetNextItem(object relation = null, object disabled = null, object dropTarget = null, object focused = null, object selected = null, object start = null)
         {
             bool wantSelected = Arg(selected) is bool b && b;
             int from = ToInt(start);
             for (int i = from; i < _items.Count; i++)
                 if (!wantSelected || _items[i].Selected)
-                    return i + 1;
-            return 0;
+                    return GetItemAttributes(i + 1);
+            return null;
+        }
+
+        /// <summary>
+        /// Sorts the items (LVM_SORTITEMS): the comparison gets the 1-based positions the two items had
+        /// before the sort.
+        /// </summary>
+        public virtual bool SortItems(Comparison<int> compare)
+        {
+            List<(ListViewItem Item, int Pos)> order = _items.Select((x, i) => (x, i + 1)).ToList();
+            List<(ListViewItem Item, int Pos)> sorted = order.OrderBy(x => x, Comparer<(ListViewItem Item, int Pos)>.Create((a, b) => compare(a.Pos, b.Pos))).ToList();
+            _items.Clear();
+            _items.AddRange(sorted.Select(x => x.Item));
+            Renumber();
+            return true;
+        }
+
+        /// <summary>The values of a column, one per item in list order.</summary>
+        internal __Array ColumnValues(ListViewColumn column)
+        {
+            var a = new __Array();
+            foreach (ListViewItem i in _items) a.Add(i.GetValue(column.NameSym));
+            return a;
         }
 
         public virtual int GetSelectedIndex() => _items.FindIndex(x => x.Selected) + 1;

@@ -12,6 +12,17 @@ namespace XSharp
 
         internal static object Unwrap(object o) => o is __Usual u ? u.Value : o;
 
+        /// <summary>An OLE automation object takes the calls its wrapper does not have.</summary>
+        private static object Target(object o, string name, bool method)
+        {
+            if (o is OleAutoObject ole && ole.__ComObject != null)
+            {
+                bool own = method ? FindMethods(o.GetType(), name).Length > 0 : FindProperty(o.GetType(), name) != null || FindField(o.GetType(), name) != null;
+                if (!own) return ole.__ComObject;
+            }
+            return o;
+        }
+
         private static PropertyInfo FindProperty(Type t, string name)
         {
             for (Type x = t; x != null; x = x.BaseType)
@@ -57,6 +68,7 @@ namespace XSharp
             o = Unwrap(o);
             if (o == null)
                 throw new NullReferenceException("IVarGet " + name + " on a NIL value");
+            o = Target(o, name, false);
             if (o is INamedIndexer named && FindProperty(o.GetType(), name) == null && FindField(o.GetType(), name) == null)
                 return named[name];
             PropertyInfo p = FindProperty(o.GetType(), name);
@@ -76,6 +88,7 @@ namespace XSharp
             o = Unwrap(o);
             if (o == null)
                 throw new NullReferenceException("IVarPut " + name + " on a NIL value");
+            o = Target(o, name, false);
             PropertyInfo p = FindProperty(o.GetType(), name);
             if (p != null && p.CanWrite)
             {
@@ -108,7 +121,7 @@ namespace XSharp
         internal static bool IsMethod(object o, string name)
         {
             o = Unwrap(o);
-            return o != null && FindMethods(o.GetType(), name).Length > 0;
+            return o != null && FindMethods(Target(o, name, true).GetType(), name).Length > 0;
         }
 
         internal static __Usual Send(object o, string name, __Usual[] args)
@@ -116,6 +129,7 @@ namespace XSharp
             o = Unwrap(o);
             if (o == null)
                 throw new NullReferenceException("Send " + name + " to a NIL value");
+            o = Target(o, name, true);
             args = args ?? Array.Empty<__Usual>();
             MethodInfo[] methods = FindMethods(o.GetType(), name);
             if (methods.Length == 0)

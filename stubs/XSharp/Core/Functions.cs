@@ -1,6 +1,7 @@
 // Stand-in for the X# runtime's XSharp.Core functions (typed string, file and setting functions)
 // that the legacy parts call. VO positions are 1-based; 0 means "not found".
 using System;
+using System.Linq;
 using System.Globalization;
 using System.IO;
 using System.Text;
@@ -265,6 +266,17 @@ namespace XSharp.Core
                 _fError = ErrorCode(e);
                 return false;
             }
+        }
+
+        /// <summary>Whether a file matching the name (wildcards allowed in the file part) exists.</summary>
+        public static bool File(string fileName)
+        {
+            if (string.IsNullOrEmpty(fileName)) return false;
+            if (fileName.IndexOfAny(new[] { '*', '?' }) < 0)
+                return System.IO.File.Exists(fileName);
+            string dir = Path.GetDirectoryName(fileName);
+            if (string.IsNullOrEmpty(dir)) dir = Directory.GetCurrentDirectory();
+            return Directory.Exists(dir) && Directory.EnumerateFiles(dir, Path.GetFileName(fileName)).Any();
         }
 
         public static string CurDir() => Directory.GetCurrentDirectory();

@@ -182,6 +182,15 @@ namespace XSharp.RT
         public static __Array ArrayCreate(uint length) => __Array.Create((int)length);
         public static __Array ArrayNew(uint length) => __Array.Create((int)length);
 
+        /// <summary>A two-dimensional array: rows elements, each an array of columns NIL elements.</summary>
+        public static __Array ArrayNew(long rows, long columns)
+        {
+            __Array a = __Array.Create((int)rows);
+            for (int i = 0; i < (int)rows; i++)
+                a[i] = __Array.Create((int)columns);
+            return a;
+        }
+
         public static __Usual AAdd(__Array a, __Usual value)
         {
             a.Add(value);

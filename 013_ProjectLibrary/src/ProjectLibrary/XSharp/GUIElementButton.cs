@@ -5,7 +5,6 @@ using XSharp.Internal;
 using VO;
 using VOWin32APILibrary;
 using Languages;
-using Rentavik;
 using Infrastructure.DynGUI;
 using static XSharp.RT.Functions;
 using Usual = XSharp.__Usual;

@@ -5,7 +5,6 @@ using VOWin32APILibrary;
 using VO;
 using Languages;
 using Torvoza.Galtenix.Classes;
-using Rentavik;
 using static XSharp.RT.Functions;
 using Usual = XSharp.__Usual;
 

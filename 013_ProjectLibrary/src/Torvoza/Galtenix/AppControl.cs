@@ -21,7 +21,6 @@ using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.View;
 using Torvoza.Galtenix.ViewModel;
 using Torvoza.Galtenix.Services;
-using TorvozaData.Extensions;
 using XSharp;
 using static Library_XSharp.Functions;
 using static XSharp.RT.Functions;

@@ -9,8 +9,6 @@ using static VOWin32APILibrary.Functions;
 using static Library_XSharp.Functions;
 using Library_XSharp;
 
-namespace Library.XSharp
-{
     public class TreeWindowWithItems : TreeWindow
     {
 
@@ -554,4 +552,3 @@ namespace Library.XSharp
             return __Usual._NIL;
         }
     }
-}

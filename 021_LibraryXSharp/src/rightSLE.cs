@@ -1,0 +1,20 @@
+using VO;
+
+/// <summary>
+/// The right-aligned single-line edit (numbers and amounts), base of _DialogRightSLE and 013's
+/// _RightSLE.
+/// </summary>
+public class rightSLE : SingleLineEdit
+{
+	private const int ES_RIGHT = 0x0002;
+
+	public rightSLE()
+	{
+	}
+
+	public rightSLE(object oOwner, object nId, object oPoint = null, object oDimension = null, object kStyle = null)
+		: base(oOwner, nId, oPoint, oDimension, kStyle)
+	{
+		SetStyle(ES_RIGHT);
+	}
+}
