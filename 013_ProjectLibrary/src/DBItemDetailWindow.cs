@@ -1,3 +1,4 @@
+using Library;
 using System;
 using XSharp;
 using VO;

@@ -1,3 +1,4 @@
+using Library;
 using Torvoza.Galtenix.Library;
 using VO;
 using XSharp;

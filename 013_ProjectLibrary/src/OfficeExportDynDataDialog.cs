@@ -1,3 +1,4 @@
+using Library;
 using Torvoza.Galtenix.Classes;
 using Library_XSharp;
 using Languages;

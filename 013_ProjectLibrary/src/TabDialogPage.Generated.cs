@@ -1,3 +1,4 @@
+using Library;
 using XSharp;
 using VO;
 using Torvoza.Galtenix.Classes;

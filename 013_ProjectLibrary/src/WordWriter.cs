@@ -1,3 +1,4 @@
+using Library;
 using System.Runtime.InteropServices;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;

@@ -5,8 +5,6 @@ using static XSharp.RT.Functions;
 using static Library_XSharp.Functions;
 using static VOWin32APILibrary.Functions;
 
-namespace Proclib_XSharp
-{
     public class TenderGroupTreeDialog : TreeDialog
     {
         protected TenderGroup oTGI;
@@ -87,4 +85,3 @@ namespace Proclib_XSharp
             return __Usual._NIL;
         }
     }
-}

@@ -4,8 +4,6 @@ using VOWin32APILibrary;
 using Languages;
 using static XSharp.RT.Functions;
 
-namespace ProjectLibrary
-{
     /// <summary>
     /// Layout settings for a drawer: spacing, border, heading, column widths and alignment flags.
     /// </summary>
@@ -91,4 +89,3 @@ namespace ProjectLibrary
         }
         #endregion COPY_METHOD
     }
-}

@@ -8,8 +8,6 @@ using Desktop.Common.Dialogs.Legacy;
 
 using Languages;
 
-namespace ProjectLibrary
-{
     /// <summary>
     /// Dialog whose controls are built from a DynamicGUIDrawer and drawn on first Show. Values
     /// holds the entered values only after OK.
@@ -420,4 +418,3 @@ namespace ProjectLibrary
 
 
     } // DynamicGUIDialogNew
-}

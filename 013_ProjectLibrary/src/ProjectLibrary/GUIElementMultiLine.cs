@@ -5,8 +5,6 @@ using VO;
 
 using Library_XSharp;
 
-namespace ProjectLibrary
-{
 	/// <summary>
 	/// The GUIElementMultiLine class.
 	/// </summary>
@@ -323,4 +321,3 @@ namespace ProjectLibrary
 			return;
 		}
 	}
-}

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using XSharp;
 using Torvoza.Galtenix.Classes; // Recommended to use to get access to Project and other pure C# classes
 
-namespace ProjectLibrary;
 
     public class SupplierListWindow : DBRecordListWindow
 {

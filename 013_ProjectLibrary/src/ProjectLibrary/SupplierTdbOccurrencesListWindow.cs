@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using XSharp;
 using Torvoza.Galtenix.Classes; // Recommended to use to get access to Project and other pure C# classes
-namespace ProjectLibrary;
 
 /// <summary>
 /// Base for the read-only lists of what a supplier delivers; subclasses only choose which items to

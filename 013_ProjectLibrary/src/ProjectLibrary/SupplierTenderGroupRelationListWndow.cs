@@ -3,7 +3,6 @@ using XSharp;
 using Domain;
 using Torvoza.Galtenix.Classes; // Recommended to use to get access to Project and other pure C# classes
 
-namespace ProjectLibrary;
 
 public class SupplierTenderGroupRelationListWndow : DBRecordListWindow
 {

@@ -5,7 +5,6 @@ using XSharp;
 using Torvoza.Galtenix.Classes; // Recommended to use to get access to Project and other pure C# classes
 using Desktop.Common.Dialogs.Legacy;
 
-namespace ProjectLibrary;
 
 public class SupplierViewWindow : FixedSplitWindow, IVulcanDialog
 {

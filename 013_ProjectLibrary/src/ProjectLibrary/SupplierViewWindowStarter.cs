@@ -6,7 +6,6 @@ using Desktop.Common.Dialogs.Legacy;
 using XSharp;
 using Torvoza.Galtenix.Classes; // Recommended to use to get access to Project and other pure C# classes
 
-namespace ProjectLibrary;
 
 /// <summary>
 /// Opens the supplier view as a dialog through VulcanDialogService. The SupplierViewWindow property

@@ -3,8 +3,6 @@ using XSharp;
 using VO;
 using Functions = XSharp.RT.Functions;
 
-namespace Understand
-{
 	/// <summary>
 	/// Variant for a DBRecordListWindow2, which resolves the record from the list item; any other
 	/// list window type fails the cast.
@@ -52,4 +50,3 @@ namespace Understand
         }
     }
 
-}

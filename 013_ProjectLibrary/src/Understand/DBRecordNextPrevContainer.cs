@@ -5,8 +5,6 @@ using XSharp.Internal;
 using VO;
 using Functions = XSharp.RT.Functions;
 
-namespace Understand
-{
 	/// <summary>
 	/// Variant whose rows carry a DBRecordListItemDesc under the ITEM key; the record itself is
 	/// passed to the owner instead of a numeric id.
@@ -60,4 +58,3 @@ namespace Understand
         }
     }
 
-}

@@ -6,8 +6,6 @@ using XSharp.Internal;
 using VO;
 using Functions = XSharp.RT.Functions;
 
-namespace Understand
-{
 	/// <summary>
 	/// Steps through the rows of a list window, keeping the owner's toolbar next/previous items and
 	/// the list selection in sync; the owner gets late-bound calls to ToolBar, EnableAccelerators,
@@ -211,4 +209,3 @@ namespace Understand
             return;
         }
     }
-}

@@ -6,8 +6,6 @@ using XSharp;
 using XSharp.Internal;
 using Functions = XSharp.RT.Functions;
 
-namespace Understand
-{
 	/// <summary>
 	/// This class create a button that has a rectangular face and a dropdown arrow on the right side.
 	/// When the user selects the dropdown arrow a contextmenu appears.
@@ -264,4 +262,3 @@ namespace Understand
             return;
         }
     }
-}

@@ -9,8 +9,6 @@ using Infrastructure.DynGUI;
 using static XSharp.RT.Functions;
 using Usual = XSharp.__Usual;
 
-namespace ProjectLibrary.XSharp
-{
 	public class GUIElementButton : GUIElement
 	{
 		protected SingleLineEdit oSLE;
@@ -392,4 +390,3 @@ namespace ProjectLibrary.XSharp
 			} 
 		}
 	}
-}

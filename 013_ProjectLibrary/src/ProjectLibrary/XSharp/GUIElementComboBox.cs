@@ -8,8 +8,6 @@ using Torvoza.Galtenix.Classes;
 using static XSharp.RT.Functions;
 using Usual = XSharp.__Usual;
 
-namespace ProjectLibrary.XSharp
-{
 	public partial class ReadOnlyComboboxControl : SingleLineEdit
 	{
 		protected GUIElementComboBox oGuiElement;
@@ -261,4 +259,3 @@ namespace ProjectLibrary.XSharp
 			this.oReadOnlyControl.TextValue = this.oCon.TextValue;
 		}
 	}
-}

@@ -19,8 +19,6 @@ using Torvoza.Galtenix.Classes;
 
 #pragma warning disable 0219
 
-namespace ProjectLibrary.XSharp
-{
     /// <summary>
     /// Base for dialogs where the user picks fields from a tree; subclasses supply the tree window
     /// through CreateSelectionWindow.
@@ -290,4 +288,3 @@ namespace ProjectLibrary.XSharp
             }
         }
     }
-}

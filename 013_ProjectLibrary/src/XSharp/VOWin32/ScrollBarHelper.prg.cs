@@ -3,8 +3,6 @@ using VO;
 using static XSharp.RT.Functions;
 using static VOWin32APILibrary.Functions;
 
-namespace XSharp.VOWin32
-{
     /// <summary>
     /// Keeps two 15-pixel scroll bars in step with a fixed content size and the window's canvas.
     /// EnableScrollBars must be called before any other method, because the later methods use both
@@ -270,4 +268,3 @@ namespace XSharp.VOWin32
             this.oVerticalScrollBar.Size = new Dimension(15, IVarGet(__Usual.ToObject(this.oWindow.CanvasArea), "Height") - (!lHScrollbarVisible ? 0 : 15));
         }
     }
-}

@@ -1,3 +1,4 @@
+using Library;
 namespace Torvoza.Galtenix.ProjectLibrary
 {
 	public class DynamicFlagWindow : TabDialogPage
