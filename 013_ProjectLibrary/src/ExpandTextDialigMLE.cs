@@ -3,6 +3,10 @@ using XSharp;
 
 public class ExpandTextDialigMLE : VO.MultiLineEdit
 {
+	public ExpandTextDialigMLE(object oOwner, object nId, object oPoint, object oDimension, object kStyle)
+		: base(oOwner, nId, oPoint, oDimension, kStyle)
+	{
+	}
 
 	public override __Usual Dispatch(params __Usual[] args)
 	{

@@ -1,4 +1,5 @@
 using XSharp;
+using Library_XSharp;
 using XSharp.Internal;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;

@@ -8,6 +8,12 @@ public class rightSLE : SingleLineEdit
 {
 	private const int ES_RIGHT = 0x0002;
 
+	/// <summary>Enter was pressed in the edit; subclasses act on it (the base leaves it unhandled: 0).</summary>
+	public virtual int ProcessEnter(params XSharp.__Usual[] _)
+	{
+		return 0;
+	}
+
 	public rightSLE()
 	{
 	}

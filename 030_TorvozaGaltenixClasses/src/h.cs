@@ -8,7 +8,7 @@ using __Usual = XSharp.__Usual;
 /// reassigned afterwards. Each field name is an underscore followed by the lower-case form of its
 /// symbol text.
 /// </summary>
-internal static class h
+internal static partial class h
 {
 	/// <summary>
 	/// The string passed to __Symbol is the identifier other code matches against, not the field

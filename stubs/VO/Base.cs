@@ -352,6 +352,36 @@ namespace VO
         public virtual int Flags { get; }
         public virtual int ImageCount => _images.Count;
 
+        /// <summary>Whether the drag image is shown, and where (ImageList_DragEnter/DragMove/DragLeave/EndDrag).</summary>
+        public virtual bool DragShown { get; private set; }
+        public virtual object DragPosition { get; private set; }
+
+        public virtual bool DragEnter(object point, object window = null)
+        {
+            DragPosition = Arg(point);
+            DragShown = true;
+            return true;
+        }
+
+        public virtual bool DragMove(object point, object window = null)
+        {
+            DragPosition = Arg(point);
+            return true;
+        }
+
+        public virtual bool DragLeave(object window = null)
+        {
+            DragShown = false;
+            return true;
+        }
+
+        public virtual bool EndDrag(params __Usual[] args)
+        {
+            DragShown = false;
+            DragPosition = null;
+            return true;
+        }
+
         public virtual int Add(object image)
         {
             _images.Add(Arg(image));

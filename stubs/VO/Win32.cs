@@ -273,6 +273,7 @@ namespace VOWin32APILibrary
         [DllImport(User32)] public static extern __Ptr SetCapture(__Ptr hWnd);
         [DllImport(User32)] public static extern bool ReleaseCapture();
         [DllImport(User32, EntryPoint = "SendMessageA")] public static extern int SendMessage(__Ptr hWnd, uint msg, uint wParam, int lParam);
+        [DllImport(User32, EntryPoint = "SendMessageA")] public static extern int SendMessage(__Ptr hWnd, uint msg, uint wParam, IntPtr lParam);
         [DllImport(User32, EntryPoint = "PostMessageA")] public static extern bool PostMessage(__Ptr hWnd, uint msg, uint wParam, int lParam);
         [DllImport(User32)] public static extern bool EnableWindow(__Ptr hWnd, bool bEnable);
         [DllImport(User32)] public static extern __Ptr SetParent(__Ptr hWndChild, __Ptr hWndNewParent);

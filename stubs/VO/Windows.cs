@@ -93,6 +93,9 @@ namespace VO
 
         public virtual ImageList DragImageList { get; set; }
 
+        /// <summary>The image list shown while something is dragged over the window.</summary>
+        protected ImageList oDragImageList;
+
         /// <summary>The size the text takes in the window's font: with no screen to measure on,
         /// 7 x 16 pixels a character at 8 points, scaled by the font's point size.</summary>
         public virtual Dimension SizeText(object text)
