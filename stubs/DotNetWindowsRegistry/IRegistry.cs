@@ -1,17 +1,19 @@
 // Stands in for DotNetWindowsRegistry's IRegistry (a package no registry serves here):
-// the Windows registry behind an interface, so it can be bound in the IoC container.
+// the registry behind an interface, so it can be bound in the IoC container and replaced
+// by InMemoryRegistry where there is no Windows registry.
 using Microsoft.Win32;
 
 namespace DotNetWindowsRegistry
 {
     public interface IRegistry
     {
-        RegistryKey CurrentUser { get; }
+        IRegistryKey CurrentUser { get; }
 
-        RegistryKey LocalMachine { get; }
+        IRegistryKey LocalMachine { get; }
 
-        RegistryKey OpenBaseKey(RegistryHive hive, RegistryView view);
+        IRegistryKey OpenBaseKey(RegistryHive hive, RegistryView view);
 
+        /// <summary>keyName is the full path starting with the hive, e.g. HKEY_CURRENT_USER\Software\X.</summary>
         object GetValue(string keyName, string valueName, object defaultValue);
 
         void SetValue(string keyName, string valueName, object value);
