@@ -1,4 +1,5 @@
 using System;
+using Desktop.Common;
 using Frontend.Infrastructure;
 using Infrastructure;
 
