@@ -179,7 +179,7 @@ public class PartialLevelItemTreeWindow : LevelItemTreeWindow
 		var oTreeViewSelectionEvent = a != null && a.Length > 0 ? a[0] : default;
 		// Key 16 is Shift. A negative GetKeyState means it is held, so selecting with Shift down
 		// skips loading children.
-		if (lCreateChildrenOnSelect && ! Empty(oTreeViewSelectionEvent) && VO.__VoWin32API.GetKeyState(16) >= 0)
+		if (lCreateChildrenOnSelect && ! Empty(oTreeViewSelectionEvent) && VOWin32APILibrary.Functions.GetKeyState(16) >= 0)
 		{
 			_BuildLazyLoadItems((TreeViewItem)IVarGet((object)oTreeViewSelectionEvent, "NewTreeViewItem"));
 		}

@@ -155,6 +155,14 @@ namespace VO
         public virtual bool GotFocus { get; set; }
     }
 
+    /// <summary>A control got or lost the focus.</summary>
+    public class ControlFocusChangeEvent : ControlEvent
+    {
+        public ControlFocusChangeEvent() { }
+        public ControlFocusChangeEvent(Control control, bool gotFocus) : base(control) { GotFocus = gotFocus; }
+        public virtual bool GotFocus { get; set; }
+    }
+
     public class EditFocusChangeEvent : ControlEvent
     {
         public EditFocusChangeEvent() { }
