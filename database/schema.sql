@@ -181,6 +181,16 @@ CREATE TABLE user_log (id serial PRIMARY KEY, project_id text NOT NULL, client t
 -- 030 TorvozaGaltenixClasses
 
 -- 037 TorvozaGaltenix
+-- The rights of a database user (Torvoza.Galtenix.Services.UserDataReader): a level per module
+-- (1 full access, 2 write, 3 limited, 4 read, 5 none), the data-sheet and specification flags a
+-- limited user may edit (comma-separated), and a level per article responsibility.
+CREATE TABLE user_rights (username text PRIMARY KEY REFERENCES users, first_name text, last_name text,
+  adm_rights integer NOT NULL DEFAULT 5, room_rights integer NOT NULL DEFAULT 5, room_surface_treatment_rights integer NOT NULL DEFAULT 5,
+  equipment_rights integer NOT NULL DEFAULT 5, system_rights integer NOT NULL DEFAULT 5, tender_rights integer NOT NULL DEFAULT 5,
+  consignation_rights integer NOT NULL DEFAULT 5, tdb_rights integer NOT NULL DEFAULT 5, model_store_rights integer NOT NULL DEFAULT 5,
+  is_addon_admin boolean NOT NULL DEFAULT false, can_see_price boolean NOT NULL DEFAULT false, rds_flags text, article_specification_flags text);
+CREATE TABLE user_responsibility (username text REFERENCES users, responsibility text REFERENCES responsibility, rights integer NOT NULL,
+  PRIMARY KEY (username, responsibility));
 
 -- 013 ProjectLibrary
 

@@ -8,8 +8,6 @@ using VOGUIClasses;
 using VOWin32APILibrary;
 using Languages;
 using Torvoza.Galtenix.Library;
-using Torvoza.Galtenix.Repositories;
-using Torvoza.Galtenix.ViewModels.CollectionItems;
 
 namespace Torvoza.Galtenix.Classes
 {

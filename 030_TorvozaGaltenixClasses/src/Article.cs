@@ -12,7 +12,6 @@ using Library_XSharp;
 using Torvoza.Galtenix.Library;
 using Domain;
 using Infrastructure.ORM;
-using Frontend.Infrastructure.FileSystemAccess;
 
 using Functions = XSharp.RT.Functions;
 using Array = XSharp.__Array;

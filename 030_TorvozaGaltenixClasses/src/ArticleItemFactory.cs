@@ -1,7 +1,5 @@
 using System.Linq;
-using Torvoza.Galtenix.Infrastructure.ORM;
 using XSharp;
-using Domain = Torvoza.Galtenix.Domain;
 using Torvoza.Galtenix;
 using Torvoza.Galtenix.Library;
 using Torvoza.Galtenix.Classes;

@@ -1,6 +1,5 @@
 using System.Linq;
 using Torvoza.Galtenix.Classes;
-using Domain = Torvoza.Galtenix.Domain;
 using Torvoza.Galtenix.Library;
 using XSharp;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using XSharp;
-using Domain = Torvoza.Galtenix.Domain;
 
 namespace Torvoza.Galtenix.Classes
 {

@@ -8,7 +8,6 @@ namespace Torvoza.Galtenix.Classes
 	using global::Domain.Services.DynGUI;
 	
 	using Torvoza.Galtenix.Library;
-	using CS = Torvoza.Galtenix.Main.CS;
 
 	/// <summary>
 	/// The articleoccurrencefielddatamanager class

@@ -5,7 +5,6 @@ namespace Torvoza.Galtenix.Classes
 	using global::System.Linq;
 	using global::System.Text;
 	using Torvoza.Galtenix.Library;
-	using CS = Torvoza.Galtenix.Main.CS;
 	using global::XSharp;
 	using global::Domain.Services.DynGUI;
 

@@ -1,9 +1,7 @@
 using System;
 using System.Linq;
 using XSharp;
-using global::Domain.DynGui.Extension;
 using global::Infrastructure.DynGUI;
-using Torvoza.Lib;
 using Library_XSharp;
 
 namespace Torvoza.Galtenix.Classes

@@ -1,12 +1,9 @@
 using System;
 using System.Linq;
 using XSharp;
-using Css;
 using Languages;
 using Torvoza.Galtenix.Library;
 using Torvoza.Galtenix.Classes;
-using Torvoza.Galtenix.Connector.DatabaseAbstraction;
-using Torvoza.Galtenix.Windows.WPF.Library;
 using static XSharp.RT.Functions;
 using static Library_XSharp.Functions;
 

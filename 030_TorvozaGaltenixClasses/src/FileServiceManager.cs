@@ -3,7 +3,6 @@ using XSharp;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix;
 using VO;
-using Frontend.Infrastructure.Documents;
 using XSharp.RT;
 using System.ServiceModel;
 

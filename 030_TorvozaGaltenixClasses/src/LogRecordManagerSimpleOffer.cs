@@ -4,7 +4,6 @@ using Library_XSharp;
 using System.Windows;
 using Domain.DynGui;
 using Languages;
-using SearchDomain;
 
 namespace Torvoza.Galtenix.Classes
 {

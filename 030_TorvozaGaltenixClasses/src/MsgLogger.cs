@@ -1,7 +1,6 @@
 using VO;
 using Library_XSharp;
 using Infrastructure;
-using Infrastructure.Search;
 using Languages;
 using XSharp;
 using RT = XSharp.RT;

@@ -1,6 +1,4 @@
 using XSharp;
-using Domain = Torvoza.Galtenix.Domain;
-using Torvoza.Galtenix.Infrastructure.ORM;
 namespace Torvoza.Galtenix.Classes
 {
     using sl = Languages.Language;

@@ -1,5 +1,4 @@
 using Domain.DynGui;
-using Torvoza.Galtenix.DynGui;
 using XSharp;
 using static XSharp.RT.Functions;
 using static Library_XSharp.Functions;

@@ -4,7 +4,6 @@ using XSharp;
 using Domain.Services.DynGUI;
 using Library_XSharp;
 using Torvoza.Galtenix.Library;
-using Torvoza.Galtenix.Infrastructure.DynGUI;
 using Array = XSharp.__Array;
 using Usual = XSharp.__Usual;
 using Functions = XSharp.RT.Functions;

@@ -1,6 +1,5 @@
 using XSharp;
 using static XSharp.RT.Functions;
-using h = global::HandlesAndIndexes;
 
 namespace Torvoza.Galtenix.Classes
 {

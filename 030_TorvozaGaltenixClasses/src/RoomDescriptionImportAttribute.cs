@@ -1,6 +1,5 @@
 using XSharp;
 using static Library_XSharp.Functions;
-using h = global::HandlesAndIndexes;
 
 namespace Torvoza.Galtenix.Classes
 {

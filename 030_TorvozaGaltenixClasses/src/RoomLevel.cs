@@ -12,8 +12,6 @@ using DYN = Domain.DynGui;
 
 using Languages;
 using Infrastructure;
-using Infrastructure.Services;
-using Infrastructure.Services.Interfaces;
 
 #endregion
 

@@ -3,14 +3,11 @@ using Domain.Services.DynGUI;
 using Infrastructure.DynGUI;
 using Library_XSharp;
 using Torvoza.Galtenix.Library;
-using Torvoza.Galtenix.Types;
-using SQLCommand;
 using System;
 using System.Linq;
 using XSharp;
 using XSharp.RT;
 using static XSharp.RT.Functions;
-using Messages = Resources.CoreRes;
 namespace Torvoza.Galtenix.Classes {
 	public class RoomLevelFieldData : DynamicFieldDataNoDeleteOnEmpty {
 		public RoomLevelFieldData(SQLQuery oQuery, Project oProject, DBItem oItem)

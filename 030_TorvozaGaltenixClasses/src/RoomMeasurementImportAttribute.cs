@@ -1,7 +1,6 @@
 using XSharp;
 using static XSharp.RT.Functions;
 using static Library_XSharp.Functions;
-using h = global::HandlesAndIndexes;
 
 namespace Torvoza.Galtenix.Classes
 {

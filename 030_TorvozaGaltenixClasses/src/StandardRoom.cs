@@ -1,7 +1,6 @@
 #pragma warning disable 105
 using System;
 using System.Linq;
-using Torvoza.Galtenix.Domain.Services;
 using XSharp;
 using VO;
 using Torvoza.Galtenix.Library;

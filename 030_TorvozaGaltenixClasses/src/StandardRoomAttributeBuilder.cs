@@ -2,7 +2,6 @@ using Library_XSharp;
 using XSharp;
 using static XSharp.RT.Functions;
 using static Library_XSharp.Functions;
-using h = global::HandlesAndIndexes;
 
 namespace Torvoza.Galtenix.Classes
 {

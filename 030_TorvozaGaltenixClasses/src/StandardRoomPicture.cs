@@ -1,5 +1,4 @@
 using System;
-using static Library.XSharp.Globals;
 using static XSharp.RT.Functions;
 
 namespace Torvoza.Galtenix.Classes

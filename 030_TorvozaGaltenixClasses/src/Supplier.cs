@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using XSharp;
-using static Library.XSharp.Globals;
 using static XSharp.RT.Functions;
 
 namespace Torvoza.Galtenix.Classes

@@ -1,6 +1,5 @@
 using VO;
 using Library_XSharp;
-using h = global::HandlesAndIndexes;
 
 namespace Torvoza.Galtenix.Classes
 {

@@ -1,8 +1,5 @@
 using System;
 
-using Torvoza.Galtenix.Domain.Extensions;
-using Torvoza.Galtenix.Domain.Services;
-using Torvoza.Galtenix.Domain.Services.Managers;
 using Torvoza.Galtenix.Library;
 using VO;
 using XSharp;

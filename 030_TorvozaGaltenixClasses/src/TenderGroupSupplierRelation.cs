@@ -1,6 +1,5 @@
 using System;
 using XSharp;
-using static Library.XSharp.Globals;
 using static XSharp.RT.Functions;
 
 namespace Torvoza.Galtenix.Classes

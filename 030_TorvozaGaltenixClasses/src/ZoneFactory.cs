@@ -2,14 +2,8 @@ using XSharp;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 using static System.Windows.Visibility;
-using static Torvoza.Galtenix.Mapping.Constants;
 using static Library_XSharp.Functions;
 using static Languages.Language;
-using Galtenix.Domain.DynGui;
-using Torvoza.Galtenix.Backend.Domain;
-using Torvoza.Galtenix.Backend.Domain.DynGui;
-using Torvoza.Galtenix.Backend.Domain.Exceptions;
-using Torvoza.Galtenix.Backend.Domain.Mapper.Json;
 using System.Windows;
 
 namespace Torvoza.Galtenix.Classes

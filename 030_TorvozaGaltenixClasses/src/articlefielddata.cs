@@ -1,5 +1,4 @@
 using XSharp;
-using Torvoza.Galtenix.Infrastructure.DynGUI;
 using Torvoza.Galtenix.Library;
 using Domain.DynGui;
 using Languages;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using XSharp;
-using Galtenix.Domain.DynGui;
 using static XSharp.RT.Functions;
 
 namespace Classes_XSharp

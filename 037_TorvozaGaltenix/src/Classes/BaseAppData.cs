@@ -80,7 +80,7 @@ namespace Torvoza.Galtenix.Classes
 
 		public string Language => (string)GetDatabasePreference("language", string.Empty);
 
-		public decimal VatRate => GetDatabasePreference("vat-rate", 0.0).ToDecimal();
+		public decimal VatRate => DBUtil.ToDecimal(GetDatabasePreference("vat-rate", 0.0));
 
 		/// <summary>
 		/// this return the default currency
@@ -116,6 +116,8 @@ namespace Torvoza.Galtenix.Classes
 			return GetDatabasePreference(key, defaultValue);
 		}
 
+		public T GetPreference<T>(string key, T defaultValue = default) => UserPreferenceServiceExtensions.Convert(GetPreference(key, (object)defaultValue), defaultValue);
+
 		public object GetUserPreference(string key, object defaultValue)
 		{
 			object result = Registry.GetValue(@"HKEY_CURRENT_USER\Software\galtenix", key, null);
@@ -129,7 +131,7 @@ namespace Torvoza.Galtenix.Classes
 			return !dbPreferences.ContainsKey(key) ? defaultValue : dbPreferences[key];
 		}
 
-		public bool GetPreferenceValueAsLogic(string key) => GetPreference(key, false).ToBool();
+		public bool GetPreferenceValueAsLogic(string key) => DBUtil.ToBool(GetPreference(key, (object)false));
 
 		public void SetUserPreferenceValue(string key, object value) => SetUserPreferenceValue(string.Empty, key, value);
 
@@ -142,11 +144,11 @@ namespace Torvoza.Galtenix.Classes
 
 		public void DeleteUserProjectPreference(string keyName)
 		{
-			var regProjects = Registry.CurrentUser.OpenSubKey(@"Software\galtenix", true);
+			var regProjects = Registry.CurrentUser.OpenSubKey(GetContextKey().Substring(@"HKEY_CURRENT_USER\".Length), true);
 			try
 			{
-				// This opens the user-wide key, not the per-project context key. A missing value
-				// throws ArgumentException, which is ignored.
+				// The per-project context key, where SetUserProjectPreferenceValue writes. A missing
+				// value throws ArgumentException, which is ignored.
 				regProjects?.DeleteValue(keyName);
 			}
 			catch (ArgumentException)

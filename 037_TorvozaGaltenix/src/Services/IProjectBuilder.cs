@@ -5,7 +5,7 @@ using Torvoza.Galtenix.Classes;
 
 namespace Torvoza.Galtenix.Services
 {
-    using Domain;
+    using global::Domain;
     using Frontend.Infrastructure.Data;
 
     /// <summary>
