@@ -116,8 +116,6 @@ namespace Torvoza.Galtenix.Classes
 			return GetDatabasePreference(key, defaultValue);
 		}
 
-		public T GetPreference<T>(string key, T defaultValue = default) => UserPreferenceServiceExtensions.Convert(GetPreference(key, (object)defaultValue), defaultValue);
-
 		public object GetUserPreference(string key, object defaultValue)
 		{
 			object result = Registry.GetValue(@"HKEY_CURRENT_USER\Software\galtenix", key, null);
