@@ -162,6 +162,26 @@ CREATE TABLE room_name_description (id serial PRIMARY KEY, name text NOT NULL, d
 -- Kinds of equipment lists (EquipmentListTypeMapper).
 CREATE TABLE equipment_list_type (id serial PRIMARY KEY, name text NOT NULL);
 
+-- Files (FileMapper, FilePropertyMapper) and the file classification tree (FileClassificationMapper):
+-- a file may be filed under any number of classifications; the helper view gives each
+-- classification's path from the root (names joined with ' / ').
+CREATE TABLE file_classification (id serial PRIMARY KEY, name text NOT NULL, parent_id integer NOT NULL DEFAULT 0, position integer NOT NULL DEFAULT 0);
+CREATE VIEW file_classification_tree_path_helper AS
+  WITH RECURSIVE tree (id, full_path) AS (
+    SELECT id, name FROM file_classification WHERE parent_id = 0
+    UNION ALL
+    SELECT c.id, tree.full_path || ' / ' || c.name FROM file_classification c JOIN tree ON c.parent_id = tree.id)
+  SELECT id, full_path FROM tree;
+CREATE TABLE file (
+  fileid serial PRIMARY KEY, document_name text NOT NULL, document_type text, description text,
+  size integer NOT NULL DEFAULT 0, compressed_size integer NOT NULL DEFAULT 0, revision integer NOT NULL DEFAULT 0,
+  uploaded timestamp NOT NULL DEFAULT now(), uploaded_by text DEFAULT current_user,
+  updated timestamp NOT NULL DEFAULT now(), updated_by text DEFAULT current_user);
+CREATE TABLE file_classification_map (
+  fileid integer NOT NULL REFERENCES file ON DELETE CASCADE,
+  classification_id integer NOT NULL REFERENCES file_classification ON DELETE CASCADE,
+  PRIMARY KEY (fileid, classification_id));
+
 -- 005 DomainServices
 
 -- IFC GUIDs of occurrences (OccurrenceIfcGuidPersister/Provider); a GUID belongs to one occurrence.

@@ -11,7 +11,7 @@ namespace Domain
     /// "created".
     /// </summary>
     public abstract class FileMapper<TFile> : DbItemMapper<TFile>
-        where TFile : File, new()
+        where TFile : FileMeta, new()
     {
         protected FileMapper(string relationName)
             : base(relationName)
@@ -55,7 +55,7 @@ namespace Domain
             this.BelongsTo<GaltenixUser>("uploaded_by")
                 .WithPublicId("created_by")
                 .BindTo(x => x.CreatedBy)
-                .ForeignKeyType(AttributeStorageType.In)
+                .ForeignKeyType(AttributeStorageType.String)
                 .AsReadOnly();
             this.Value("updated")
                 .WithPublicId("last_changed")
@@ -65,12 +65,12 @@ namespace Domain
             this.BelongsTo<GaltenixUser>("updated_by")
                 .WithPublicId("last_changed_by")
                 .BindTo(x => x.UpdatedBy)
-                .ForeignKeyType(AttributeStorageType.In)
+                .ForeignKeyType(AttributeStorageType.String)
                 .AsReadOnly();
         }
     }
 
-    public class FileMapper : FileMapper<File>
+    public class FileMapper : FileMapper<FileMeta>
     {
         public FileMapper() : base("file")
         {

@@ -7,7 +7,7 @@ namespace Domain
     using Languages;
 
     public abstract class FilePropertyMapper<TFile> : ItemPropertyMapper<TFile>
-            where TFile : File, new()
+            where TFile : FileMeta, new()
     {
         /// <summary>
         /// Public id of the computed classification column; code that looks up the column by id
@@ -41,7 +41,7 @@ namespace Domain
         }
     }
 
-    public class FilePropertyMapper : FilePropertyMapper<File>
+    public class FilePropertyMapper : FilePropertyMapper<FileMeta>
     {
         public FilePropertyMapper(IItemPropertyMapperFactory mapperFactory) : base(mapperFactory)
         {

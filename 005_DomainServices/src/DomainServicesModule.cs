@@ -12,6 +12,8 @@ namespace Domain.Services
     {
         public override void Load()
         {
+            Bind<Infrastructure.ORM.IDbItemBuilderFactory>().To<DbItemBuilderFactory>();
+            Bind<Infrastructure.ORM.Persistence.IDbItemPersisterFactory, Infrastructure.ORM.Persistence.IMultiDbItemPersisterFactory>().To<DbItemPersisterFactory>();
             Bind<IFieldDataManagerFactory>().To<FieldDataManagerFactory>();
             Bind<IReportDescriptorProvider>().To<ReportDescriptorProvider>();
             Bind<IGetOccurrenceService>().To<GetOccurrenceService>();

@@ -121,6 +121,18 @@ namespace Infrastructure.Extensions
             return true;
         }
 
+        /// <summary>
+        /// Adds the items to the collection in their order (for the collections that have no
+        /// AddRange of their own, e.g. an IList).
+        /// </summary>
+        public static void AddRange<T>(this ICollection<T> collection, IEnumerable<T> items)
+        {
+            foreach (var item in items.ToList())
+            {
+                collection.Add(item);
+            }
+        }
+
         public static void AddRangeUnique<T>(this ICollection<T> collection, IEnumerable<T> items)
         {
             foreach (var item in items)

@@ -43,6 +43,54 @@ namespace Infrastructure.ORM
             });
         }
 
+        /// <summary>
+        /// A mapper that declares its attributes and relations in its own constructor (SerialId,
+        /// Value, BelongsTo, HasMany below) instead of in a mapper builder.
+        /// </summary>
+        protected DbItemMapper(string relationName)
+            : this(new InlineMapperBuilder(relationName))
+        {
+        }
+
+        protected DbValueAttributeDefinitionBuilder<TItem> SerialId(string columnName) => Inline.SerialIdOf(columnName);
+
+        protected DbValueAttributeDefinitionBuilder<TItem> Value(string columnName) => Inline.ValueOf(columnName);
+
+        protected RelatedItemDefinitionBuilder<TItem, TRelated> BelongsTo<TRelated>(params string[] foreignKeyColumns)
+            where TRelated : DbParametricItem, new()
+            => Inline.BelongsToOf<TRelated>(foreignKeyColumns);
+
+        protected HasManyDefinition<TItem, TChild> HasMany<TChild>(Expression<Func<TItem, IEnumerable<TChild>>> collectionProperty)
+            where TChild : DbParametricItem
+            => Inline.HasManyOf(collectionProperty);
+
+        private InlineMapperBuilder Inline => builder as InlineMapperBuilder
+            ?? throw new OrmException($"{GetType().Name} declares its attributes in its mapper builder.");
+
+        private sealed class InlineMapperBuilder : DbItemMapperBuilderBase<TItem>
+        {
+            public InlineMapperBuilder(string relationName)
+                : base(relationName)
+            {
+            }
+
+            public override void Build()
+            {
+            }
+
+            public DbValueAttributeDefinitionBuilder<TItem> SerialIdOf(string columnName) => SerialId(columnName);
+
+            public DbValueAttributeDefinitionBuilder<TItem> ValueOf(string columnName) => Value(columnName);
+
+            public RelatedItemDefinitionBuilder<TItem, TRelated> BelongsToOf<TRelated>(string[] foreignKeyColumns)
+                where TRelated : DbParametricItem, new()
+                => BelongsTo<TRelated>(foreignKeyColumns);
+
+            public HasManyDefinition<TItem, TChild> HasManyOf<TChild>(Expression<Func<TItem, IEnumerable<TChild>>> collectionProperty)
+                where TChild : DbParametricItem
+                => HasMany(collectionProperty);
+        }
+
         public Type ItemType => typeof(TItem);
 
         public string RelationName => builder.RelationName;

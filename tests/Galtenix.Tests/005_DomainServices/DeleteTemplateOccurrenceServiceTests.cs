@@ -1,21 +1,15 @@
 using Domain;
+using Domain.Services;
 using Domain.Services.TemplateOccurrences;
 using Galtenix.Tests.InfrastructureTests;
 using Galtenix.Tests.Support;
 using Infrastructure.ORM;
-using Infrastructure.ORM.Persistence;
 using Xunit;
 
 namespace Galtenix.Tests.DomainServices;
 
 public sealed class DeleteTemplateOccurrenceServiceTests : IDisposable
 {
-    private sealed class Writers(NpgsqlTestExecuter executer) : IMultiDbItemPersisterFactory
-    {
-        public IMultiDbItemPersister<TItem> Get<TItem>() where TItem : DbParametricItem, new() =>
-            new MultiDbItemPersister<TItem>(DbItemMapperManager.GetInstance<TItem>(), executer);
-    }
-
     private readonly NpgsqlTestExecuter executer = new(TestDatabase.Open());
     private int templateId;
 
@@ -32,7 +26,7 @@ public sealed class DeleteTemplateOccurrenceServiceTests : IDisposable
         executer.ExecuteNonQuery($"INSERT INTO standard_room_occurrence (standard_room_id, quantity) VALUES ({templateId}, 1), ({templateId}, 2), ({templateId}, 3)", null!);
         var occurrences = new DbItemBuilder<TemplateOccurrence>(DbItemMapperManager.GetInstance<TemplateOccurrence>(), executer)
             .Filter(f => f.Where(o => o.RoomTemplateId).IsEqualTo(templateId)).Get();
-        var service = new DeleteTemplateOccurrenceService(new Writers(executer));
+        var service = new DeleteTemplateOccurrenceService(DbItemPersisterFactory.CreateLegacy(() => executer, DbItemMapperFactory.Instance));
 
         Assert.False(service.DeleteTemplateOccurrences(Array.Empty<TemplateOccurrence>()));
         Assert.True(service.DeleteTemplateOccurrences(occurrences.Where(o => o.Quantity < 3)));

@@ -85,6 +85,26 @@ namespace Infrastructure.ORM.Property.Mapper
             }
         }
 
+        /// <summary>
+        /// Offers the attribute in the group with the given label (unless it has a group).
+        /// </summary>
+        protected void AddProperty(AttributeDefinition definition, FormattableString groupLabel)
+        {
+            if (definition.AttributeGroupFormat == null || string.IsNullOrEmpty(definition.AttributeGroupFormat.Format))
+                definition.AttributeGroupFormat = groupLabel;
+
+            AddProperty(definition);
+        }
+
+        /// <summary>
+        /// A read-only attribute computed by SQL made for the alias the item is read under; Build
+        /// gives the definition to add.
+        /// </summary>
+        protected DbContextSelectAttributeDefinitionBuilder<TItem> NewSelectAttribute(string stringId, Func<string, string> selectQueryFunc)
+        {
+            return new DbContextSelectAttributeDefinitionBuilder<TItem>(stringId, selectQueryFunc, DbMapper.RelationName);
+        }
+
         protected void AddProperty(AttributeDefinition definition)
         {
             if (!properties.Contains(definition))

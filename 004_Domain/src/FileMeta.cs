@@ -6,7 +6,7 @@ namespace Domain
     using Infrastructure.Extensions;
     using Infrastructure.ORM;
 
-    public class File : DbParametricItem, IPermissionCheck
+    public class FileMeta : DbParametricItem, IPermissionCheck
     {
         /// <summary>
         /// Once set by MarkReadOnly it is never cleared, so the file stays read-only for every
@@ -14,7 +14,7 @@ namespace Domain
         /// </summary>
         private bool readOnlyOverride;
 
-        public File()
+        public FileMeta()
         {
             // Starts empty so CopyFrom and callers can add to it without a null check.
             this.Classifications = new List<FileClassification>();
@@ -98,10 +98,10 @@ namespace Domain
         /// <param name="sourceFile">
         /// The source File.
         /// </param>
-        public void CopyFrom(File sourceFile)
+        public void CopyFrom(FileMeta sourceFile)
         {
-            // Copying onto itself would append its own classifications to the list while reading
-            // it, so the self case returns early.
+            // Copying onto itself would clear its own classifications before reading them, so the
+            // self case returns early.
             if (this == sourceFile)
             {
                 return;
@@ -119,8 +119,8 @@ namespace Domain
             this.Created = sourceFile.Created;
             this.CreatedBy = sourceFile.CreatedBy;
             this.TempPath = sourceFile.TempPath;
-            // Classifications are appended, not replaced, so any that were already present remain
-            // and duplicates are possible. Requires the list to support AddRange.
+            // Classifications are replaced like every other field.
+            this.Classifications.Clear();
             this.Classifications.AddRange(sourceFile.Classifications);
         }
 
