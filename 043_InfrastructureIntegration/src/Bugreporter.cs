@@ -1,4 +1,5 @@
 using Atlassian.Jira;
+using Frontend.Infrastructure.BugReporting;
 using Infrastructure.Extensions;
 using Npgsql;
 using ProductionStackTrace;
@@ -110,7 +111,7 @@ namespace Infrastructure.Integration
         private static string CreateDescriptionFromException(Exception originalException, string info)
         {
             string description;
-            if (originalException is NpgsqlException npge)
+            if (originalException is PostgresException npge)
             {
                 description = NpgsqlExceptionToString(npge);
             }
@@ -172,7 +173,7 @@ namespace Infrastructure.Integration
             return File.Exists(Path.Combine(Path.GetDirectoryName(EntryAssembly.Location), "..", "Update.exe"));
         }
 
-        private static string NpgsqlExceptionToString(NpgsqlException npge)
+        private static string NpgsqlExceptionToString(PostgresException npge)
         {
             using (var stream = new StringWriter())
             {
@@ -180,15 +181,12 @@ namespace Infrastructure.Integration
                 // report does not show them.
                 stream.WriteLine("{0}:", npge.GetType().FullName);
 
-                foreach (var error in npge.Errors)
-                {
-                    AppendString(stream, "{0}", error.Message);
-                    AppendString(stream, "Severity: {0}", error.Severity);
-                    AppendString(stream, "Code: {0}", error.Code);
-                    AppendString(stream, "Detail: {0}", error.Detail);
-                    AppendString(stream, "ErrorSql: {0}", error.ErrorSql);
-                    AppendString(stream, "Hint: {0}", error.Hint);
-                }
+                AppendString(stream, "{0}", npge.MessageText);
+                AppendString(stream, "Severity: {0}", npge.Severity);
+                AppendString(stream, "Code: {0}", npge.SqlState);
+                AppendString(stream, "Detail: {0}", npge.Detail);
+                AppendString(stream, "ErrorSql: {0}", npge.GetErrorSql());
+                AppendString(stream, "Hint: {0}", npge.Hint);
 
                 stream.Write(ExceptionReporting.GetExceptionReport(npge));
                 return stream.ToString();

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 
 namespace Infrastructure.ORM
@@ -19,5 +20,8 @@ namespace Infrastructure.ORM
         AttributeType AttributeType { get; }
 
         bool IsReadOnly { get; }
+
+        /// <summary>The database attributes the definition reads (itself, or those it depends on).</summary>
+        IEnumerable<Attribute.DbAttributeDefinition> ToDbAttributes();
     }
 }

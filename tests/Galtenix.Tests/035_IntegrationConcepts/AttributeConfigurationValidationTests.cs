@@ -29,6 +29,8 @@ public class AttributeConfigurationValidationTests
         public AttributeType AttributeType => null;
 
         public bool IsReadOnly => false;
+
+        public IEnumerable<DbAttributeDefinition> ToDbAttributes() => Enumerable.Empty<DbAttributeDefinition>();
     }
 
     private sealed class ImportAttribute : IImportAttribute

@@ -1,0 +1,24 @@
+using System.Threading;
+using System.Threading.Tasks;
+using Frontend.Integration.ExternalDataSources;
+
+namespace Frontend.Integration.ConnectionStatus
+{
+    /// <summary>
+    /// The registry as the client's views and commands see it: the current source with its
+    /// features, and a refresh after a command has connected or disconnected a source.
+    /// </summary>
+    public interface IFrontendExternalDataSourceRegistry : IExternalDataSourceRegistry
+    {
+        /// <summary>
+        /// The connected source when it is one the client can ask for features; null otherwise.
+        /// </summary>
+        IFrontendExternalDataSource GetCurrentDataSource();
+
+        /// <summary>
+        /// Tells the listeners of <see cref="global::Integration.Concepts.ConnectionStatus.IExternalDataSourceRegistry.ConnectionChanged"/>
+        /// to look at the connection again.
+        /// </summary>
+        Task RefreshAsync(CancellationToken cancellationToken);
+    }
+}

@@ -1,0 +1,27 @@
+using Frontend.Infrastructure.DI;
+using Frontend.Integration.ConnectionStatus;
+using Frontend.Integration.ExternalDataSources;
+using Infrastructure.TypeDiscovery;
+using Integration.Concepts.ConnectionStatus;
+using Ninject;
+
+namespace Frontend.Integration
+{
+    /// <summary>
+    /// The bindings of the integration layer (found by Configure.DiscoverAndConfigure like every
+    /// IoCModule of the program): one registry of external data sources, made from every data
+    /// source the program holds, under the names its users ask for.
+    /// </summary>
+    public class FrontendIntegrationModule : IoCModule
+    {
+        public override void Load()
+        {
+            Bind<ITypeDiscoverer>().To<TypeDiscoverer>().InSingletonScope();
+            Bind(typeof(IInstancesOf<>)).To(typeof(InstancesOf<>));
+            Bind<global::Integration.Concepts.ConnectionStatus.IExternalDataSourceRegistry>().To<ExternalDataSourceRegistry>().InSingletonScope();
+            Bind<FrontendExternalDataSourceRegistry>().ToSelf().InSingletonScope();
+            Bind<IFrontendExternalDataSourceRegistry, Frontend.Integration.ExternalDataSources.IExternalDataSourceRegistry>()
+                .ToMethod(context => context.Kernel.Get<FrontendExternalDataSourceRegistry>());
+        }
+    }
+}
