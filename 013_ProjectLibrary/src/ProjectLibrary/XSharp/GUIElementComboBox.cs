@@ -5,12 +5,9 @@ using VOWin32APILibrary;
 using VO;
 using Languages;
 using Torvoza.Galtenix.Classes;
-using Rentavik;
 using static XSharp.RT.Functions;
 using Usual = XSharp.__Usual;
 
-namespace ProjectLibrary.XSharp
-{
 	public partial class ReadOnlyComboboxControl : SingleLineEdit
 	{
 		protected GUIElementComboBox oGuiElement;
@@ -262,4 +259,3 @@ namespace ProjectLibrary.XSharp
 			this.oReadOnlyControl.TextValue = this.oCon.TextValue;
 		}
 	}
-}
