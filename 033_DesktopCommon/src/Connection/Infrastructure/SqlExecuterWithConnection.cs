@@ -20,9 +20,9 @@ namespace Desktop.Common.Connection.Infrastructure
 
 		private static ISqlQueryErrorHandler SqlErrorHandlingToHandler(SqlQueryErrorHandling sqlQueryErrorHandling, IErrorDialogService errorDialogService)
 		{
-			// Only ShowError shows the error in the UI; every other value uses the throwing
+			// Only UI shows the error in the UI; every other value uses the throwing
 			// handler.
-			if (sqlQueryErrorHandling == SqlQueryErrorHandling.ShowError)
+			if (sqlQueryErrorHandling == SqlQueryErrorHandling.UI)
 			{
 				return new UISqlQueryErrorHandler(errorDialogService);
 			}

@@ -9,8 +9,8 @@ namespace Desktop.Common.Connection.Infrastructure {
     using System.Windows;
 
     /// <summary>
-    /// Decides whether a database error is swallowed (true) or propagated (false), and in Normal
-    /// mode shows connection and timeout errors to the user.
+    /// Decides whether a database error is swallowed (true) or propagated (false), and in UI
+    /// mode shows connection errors to the user.
     /// </summary>
     public abstract class SqlQueryErrorHandler : ISqlQueryErrorHandler {
         private readonly IErrorDialogService errorDialogService;
@@ -23,8 +23,8 @@ namespace Desktop.Common.Connection.Infrastructure {
         public SqlQueryErrorHandling ErrorHandling { get; }
 
         public bool HandleError(DbException exception) {
-            // In Rethrow mode every error propagates, so no dialog is ever shown.
-            if (ErrorHandling == SqlQueryErrorHandling.Rethrow) {
+            // In Throw mode every error propagates, so no dialog is ever shown.
+            if (ErrorHandling == SqlQueryErrorHandling.Throw) {
                 return false;
             }
 
@@ -34,28 +34,26 @@ namespace Desktop.Common.Connection.Infrastructure {
                 throw new SqlAuthenticationException("The user could not be authenticated.", postgresException);
             }
 
-            var error = new Frontend.Infrastructure.Data.SqlExceptionHandler().HandleException(exception, QueryLegacy.GetExecuterUI());
+            var error = new Frontend.Infrastructure.Data.SqlExceptionHandler().HandleException(exception, QueryLegacy.GetExecuterUI(), null);
             switch (error.ErrorType) {
-                case SqlErrorType.NotConnected:
-                case SqlErrorType.LostConnection:
-                case SqlErrorType.Timeout:
+                // The database cannot be reached or the connection was lost.
+                case SqlErrorType.ConnectionError:
+                case SqlErrorType.Transient:
+                case SqlErrorType.DatabaseUnreachable:
+                case SqlErrorType.ReconnectDatabase:
+                case SqlErrorType.StartDatabase:
+                case SqlErrorType.InformUser:
                     PresentError(error.ErrorMessage);
                     return true;
 
-                // Deadlocks are swallowed without telling the user.
-                case SqlErrorType.TransactionDeadlock:
-                    return true;
-
-                case SqlErrorType.None:
-                case SqlErrorType.GenericError:
                 default:
                     return false;
             }
         }
 
         private void PresentError(SqlErrorMessage message) {
-            // Only Normal mode shows dialogs; other non-rethrow modes swallow the error silently.
-            if (ErrorHandling != SqlQueryErrorHandling.Normal) {
+            // Only UI mode shows dialogs; other non-rethrow modes swallow the error silently.
+            if (ErrorHandling != SqlQueryErrorHandling.UI) {
                 return;
             }
 

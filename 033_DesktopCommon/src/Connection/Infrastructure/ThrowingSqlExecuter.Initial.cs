@@ -5,7 +5,7 @@ namespace Desktop.Common.Connection.Infrastructure {
     using System;
 
     /// <summary>
-    /// The executer for callers that want exceptions: its error handler is in Rethrow mode, so
+    /// The executer for callers that want exceptions: its error handler is in Throw mode, so
     /// database errors are never swallowed.
     /// </summary>
     public class ThrowingSqlExecuter : SqlExecuter, IThrowingSqlExecuter {

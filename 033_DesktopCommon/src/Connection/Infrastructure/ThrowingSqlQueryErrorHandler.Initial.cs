@@ -3,11 +3,11 @@ namespace Desktop.Common.Connection.Infrastructure {
     using Frontend.WPF.Services;
 
     /// <summary>
-    /// Rethrow mode: HandleError always returns false, so errors reach the caller and no dialog is
+    /// Throw mode: HandleError always returns false, so errors reach the caller and no dialog is
     /// ever shown.
     /// </summary>
     public class ThrowingSqlQueryErrorHandler : SqlQueryErrorHandler {
-        public ThrowingSqlQueryErrorHandler(IErrorDialogService errorDialogService) : base(SqlQueryErrorHandling.Rethrow, errorDialogService) {
+        public ThrowingSqlQueryErrorHandler(IErrorDialogService errorDialogService) : base(SqlQueryErrorHandling.Throw, errorDialogService) {
         }
     }
 }

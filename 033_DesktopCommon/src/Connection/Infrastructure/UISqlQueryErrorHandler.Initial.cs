@@ -3,10 +3,10 @@ namespace Desktop.Common.Connection.Infrastructure {
     using Frontend.WPF.Services;
 
     /// <summary>
-    /// Normal mode: connection and timeout errors are shown to the user and then swallowed.
+    /// UI mode: connection errors are shown to the user and then swallowed.
     /// </summary>
     public class UISqlQueryErrorHandler : SqlQueryErrorHandler {
-        public UISqlQueryErrorHandler(IErrorDialogService errorDialogService) : base(SqlQueryErrorHandling.Normal, errorDialogService) {
+        public UISqlQueryErrorHandler(IErrorDialogService errorDialogService) : base(SqlQueryErrorHandling.UI, errorDialogService) {
         }
     }
 }

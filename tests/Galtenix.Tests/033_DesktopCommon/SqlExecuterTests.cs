@@ -1,0 +1,65 @@
+using System.Data.Common;
+using Desktop.Common.Connection.Infrastructure;
+using Frontend.Infrastructure.Data;
+using Galtenix.Tests.Support;
+using Infrastructure.Data;
+using Infrastructure.Helpers;
+using Npgsql;
+using Xunit;
+
+namespace Galtenix.Tests.DesktopCommon;
+
+public class SqlExecuterTests
+{
+    private sealed class Handler : ISqlQueryErrorHandler
+    {
+        public bool Swallow;
+        public int Calls;
+        public SqlQueryErrorHandling ErrorHandling => Swallow ? SqlQueryErrorHandling.UI : SqlQueryErrorHandling.Throw;
+        public bool HandleError(DbException exception)
+        {
+            Calls++;
+            return Swallow;
+        }
+    }
+
+    private static SqlConnection Connect()
+    {
+        var builder = new NpgsqlConnectionStringBuilder(TestDatabase.ConnectionString);
+        var connection = new SqlConnection();
+        Assert.True(connection.Connect(builder, PasswordHelper.ConvertToSecureString(builder.Password ?? string.Empty)));
+        return connection;
+    }
+
+    [Fact]
+    public void The_executer_runs_parameterised_commands_on_the_connection_when_no_proxy_is_set()
+    {
+        using var connection = Connect();
+        var handler = new Handler();
+        var executer = new SqlExecuter(() => new SqlConnectionExecuter(() => connection, handler), () => null!);
+
+        var parameters = new ParamDictionary { { "a", 20 }, { "b", 22 } };
+        Assert.Equal(42, executer.ExecuteScalar("SELECT @a + @b", parameters));
+
+        var rows = 0;
+        Assert.True(executer.ExecuteToReader("SELECT generate_series(1, 3)", reader => { while (reader.Read()) rows++; }, new ParamDictionary()));
+        Assert.Equal(3, rows);
+    }
+
+    [Fact]
+    public void A_server_error_reaches_the_caller_unless_the_handler_swallows_it()
+    {
+        using var connection = Connect();
+        var handler = new Handler();
+        var executer = new SqlConnectionExecuter(() => connection, handler);
+
+        Assert.Throws<PostgresException>(() => executer.ExecuteScalar("SELECT * FROM no_such_table_here", new ParamDictionary()));
+        Assert.Equal(1, handler.Calls);
+
+        handler.Swallow = true;
+        Assert.False(executer.ExecuteNonQuery("SELECT * FROM no_such_table_here", new ParamDictionary()));
+        Assert.Equal(2, handler.Calls);
+        // The connection is still usable after the handled error.
+        Assert.Equal(1, executer.ExecuteScalar("SELECT 1", new ParamDictionary()));
+    }
+}
