@@ -6,6 +6,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Domain;
 using Frontend.Infrastructure.Notification;
+using Desktop.Common;
 using Infrastructure;
 using Infrastructure.ORM;
 

@@ -1,8 +1,4 @@
-using Controls.WPF.Notification;
 using Domain;
-using Domain.Enums;
-using Domain.ItemClasses;
-using Domain.Util.Aspects;
 using Infrastructure.ORM;
 using Frontend.Infrastructure;
 using static Frontend.Infrastructure.Notification.Messenger;

@@ -4,9 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Desktop.Common.Perspective;
 using Domain;
-using Domain.Exceptions;
-using Domain.ItemClasses;
-using Domain.Reports;
 using Frontend.Infrastructure;
 using Frontend.Infrastructure.Notification;
 using Infrastructure;
@@ -37,7 +34,7 @@ namespace Desktop.Common
 			MediatorList.Instance.MediatorRemoved += m_ => MediatorChanged(m_, nameof(MediatorList.UnsubscribeFromChanges));
 			// Starts empty so a new instance never serves items loaded under an earlier instance.
 			cache.Clear();
-			MediatorList.Instance.ClearMediators();
+			MediatorList.Instance.ClearMediatorsAsync().GetAwaiter().GetResult();
 			// A fresh event drops any subscribers left on the previous instance's event.
 			ItemCacheCleared = new WeakEvent<Type>();
 		}

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Desktop.Common.Panes;
 using Domain;
-using Frontend.Infrastructure.Notification.Events;
 using Frontend.Infrastructure.Notification;
 using Infrastructure.Extensions;
 using Infrastructure.ORM;

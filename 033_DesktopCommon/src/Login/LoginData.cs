@@ -1,7 +1,6 @@
 using System;
 using System.IdentityModel.Tokens.Jwt;
 using System.Linq;
-using Frontend.Infrastructure.Login;
 using IdentityModel.Client;
 
 namespace Desktop.Common.Login;

@@ -146,7 +146,7 @@ namespace Desktop.Common.Multithreading
             // the Name value, or to <UNKNOWN> when that is empty too.
             FormattableString message = FormattableStringFactory.Create("Background task {0} threw an exception.\n{1}", GetFullTaskName(task), exception);
 
-            GaltenixLogger.LogError<BackgroundTask>(message);
+            GaltenixLogger.LogError<BackgroundTask>(message.Format, message.GetArguments());
         }
 
         private string GetFullTaskName(Task? task)

@@ -1,10 +1,7 @@
 using System;
-using Domain.Enums;
 using Domain;
-using Domain.ProjectSettings;
 using Microsoft.Win32;
 using Infrastructure.Extensions;
-using Domain.Services.Boosters;
 
 namespace Desktop.Common.Registry
 {

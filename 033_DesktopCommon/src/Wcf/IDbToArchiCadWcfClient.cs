@@ -1,0 +1,7 @@
+namespace Desktop.Common.Wcf
+{
+    /// <summary>The selection calls into a running ArchiCAD.</summary>
+    public interface IDbToArchiCadWcfClient : IDbToModelWcfClient
+    {
+    }
+}

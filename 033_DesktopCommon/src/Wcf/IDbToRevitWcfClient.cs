@@ -1,0 +1,7 @@
+namespace Desktop.Common.Wcf
+{
+    /// <summary>The selection calls into a running Revit.</summary>
+    public interface IDbToRevitWcfClient : IDbToModelWcfClient
+    {
+    }
+}
