@@ -5,13 +5,10 @@ using XSharp.Internal;
 using VO;
 using VOWin32APILibrary;
 using Languages;
-using Rentavik;
 using Infrastructure.DynGUI;
 using static XSharp.RT.Functions;
 using Usual = XSharp.__Usual;
 
-namespace ProjectLibrary.XSharp
-{
 	public class GUIElementButton : GUIElement
 	{
 		protected SingleLineEdit oSLE;
@@ -393,4 +390,3 @@ namespace ProjectLibrary.XSharp
 			} 
 		}
 	}
-}
