@@ -16,7 +16,7 @@ if [ "$(id -u)" = 0 ]; then run=(su postgres -s /bin/bash -c); else run=(bash -c
 if ! "${run[@]}" "$bin/pg_ctl -D $data status" >/dev/null 2>&1; then
   rm -rf "$data"; mkdir -p "$data"; [ "$(id -u)" = 0 ] && chown postgres "$data"
   "${run[@]}" "$bin/initdb -D $data -U postgres -A trust -E UTF8 --locale=C.UTF-8" >/dev/null
-  "${run[@]}" "$bin/pg_ctl -D $data -o '-p $port -k /tmp -c listen_addresses=127.0.0.1' -l $data/log -w start" >/dev/null
+  "${run[@]}" "$bin/pg_ctl -D $data -o '-p $port -k /tmp -c listen_addresses=127.0.0.1' -l $data/log -w start" >/dev/null 9>&-
 fi
 psql -h 127.0.0.1 -p $port -U postgres -qc "DROP DATABASE IF EXISTS $db" >/dev/null
 psql -h 127.0.0.1 -p $port -U postgres -qc "CREATE DATABASE $db" >/dev/null

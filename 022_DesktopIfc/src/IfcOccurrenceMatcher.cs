@@ -1,4 +1,4 @@
-using Frontend.Integration.ExternalDataSources;
+using Integration.Concepts.ConnectionStatus;
 using Concepts = Integration.Concepts;
 using Infrastructure.Extensions;
 using Integration.Ifc;

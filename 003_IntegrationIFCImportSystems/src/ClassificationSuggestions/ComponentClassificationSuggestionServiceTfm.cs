@@ -34,7 +34,7 @@ namespace Integration.IFCImport.Systems.ClassificationSuggestions
           if (alarmType.Name.ToString().ToUpper().Contains("MANUELL"))
             return new ClassificationSuggestion("XS");
 
-          if (alarmType.Name.ToString().ToUpper().Contains("RÃYK") || alarmType.Name.ToString().ToUpper().Contains("GASS"))
+          if (alarmType.Name.ToString().ToUpper().Contains("RØYK") || alarmType.Name.ToString().ToUpper().Contains("GASS"))
             return new ClassificationSuggestion("RY");
 
           // No name keyword matched, so every candidate alarm code is offered.
