@@ -1081,5 +1081,31 @@ CREATE TABLE ifc_ifczshapeprofiledef ("depth" double precision, "flangewidth" do
 -- 006 Reports
 
 -- 027 Rooms
+-- Comparing and merging the equipment of two rooms (CompareOccurrencesService, MergeOccurrencesService).
+-- Occurrences are matched by their item: both rooms have it (Equal when quantity and existing quantity
+-- agree, else Different), only the source room, or only the target room.
+CREATE FUNCTION compare_occurrences_in_rooms(source_room_id integer, target_room_id integer)
+RETURNS occurrence_comparison_result[] LANGUAGE sql STABLE AS $$
+  SELECT coalesce(array_agg(ROW(s.occurrence_id, t.occurrence_id,
+           CASE WHEN s.occurrence_id IS NULL THEN 'OnlyInTarget'
+                WHEN t.occurrence_id IS NULL THEN 'OnlyInSource'
+                WHEN s.quantity = t.quantity AND s.existing_quantity = t.existing_quantity THEN 'Equal'
+                ELSE 'Different' END::occurrence_comparison_status)::occurrence_comparison_result
+           ORDER BY coalesce(s.occurrence_id, t.occurrence_id)), '{}')
+  FROM (SELECT * FROM occurrence WHERE room_id = source_room_id) s
+  FULL JOIN (SELECT * FROM occurrence WHERE room_id = target_room_id) t ON s.article_id = t.article_id
+$$;
+-- Merges the source room's equipment into the target room: an item only in the source is copied
+-- into the target, a differing one takes the source's quantities; the target's own items stay.
+CREATE FUNCTION merge_equipment(target_room_id integer, comparison_results occurrence_comparison_result[])
+RETURNS void LANGUAGE sql AS $$
+  INSERT INTO occurrence (occurrence_no, article_id, room_id, quantity, existing_quantity)
+  SELECT o.occurrence_no, o.article_id, target_room_id, o.quantity, o.existing_quantity
+  FROM unnest(comparison_results) r JOIN occurrence o ON o.occurrence_id = r.source_occurrence_id
+  WHERE r.status = 'OnlyInSource';
+  UPDATE occurrence t SET quantity = s.quantity, existing_quantity = s.existing_quantity
+  FROM unnest(comparison_results) r JOIN occurrence s ON s.occurrence_id = r.source_occurrence_id
+  WHERE r.status = 'Different' AND t.occurrence_id = r.target_occurrence_id AND t.room_id = target_room_id;
+$$;
 
 -- 009/028/041 ArchiCAD add-in

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     [Newtonsoft.Json.JsonDictionaryAttribute]
     [Description("custom key value pairs - can be referenced by $key in report.")]

@@ -1,4 +1,4 @@
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// Stored in kebab-case text; None is written as an empty string.

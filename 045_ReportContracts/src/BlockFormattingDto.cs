@@ -1,4 +1,4 @@
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// All fields are optional; null means the renderer's default applies, which is why the border

@@ -1,4 +1,4 @@
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// Caption.None is the ImageLayoutSectionDto default.

@@ -1,7 +1,7 @@
 using System.ComponentModel;
-using Report.Contracts.Internal;
+using Reports.Contracts.Internal;
 
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// Label, Value and Data combine as the description says: with Data set, Value is read once per

@@ -1,4 +1,4 @@
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// Properties are listed in display order; LabelWidth sets the label column for every row.

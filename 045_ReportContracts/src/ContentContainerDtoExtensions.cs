@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     public static class ContentContainerDtoExtensions
     {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     [Newtonsoft.Json.JsonObjectAttribute]
     public class ContentSectionDto

@@ -1,7 +1,7 @@
 using System.ComponentModel;
-using Report.Contracts.Internal;
+using Reports.Contracts.Internal;
 
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// Holds a data key as text; no lookup or check is made when it is built.

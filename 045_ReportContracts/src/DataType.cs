@@ -1,6 +1,6 @@
 using System;
 
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// Qr, Date and DateTime have fixed numbers; text storage uses names, so their order does not

@@ -1,7 +1,7 @@
 using System.ComponentModel;
-using Report.Contracts.Internal;
+using Reports.Contracts.Internal;
 
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// Names an XSL attribute-set; the string is stored as is and only resolved when rendered.

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// Options is kept in the contract but marked obsolete, so setting it has no effect on output.

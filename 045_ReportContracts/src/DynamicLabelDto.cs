@@ -1,4 +1,4 @@
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// LabelPropertyId points to data whose value becomes the label text, instead of the fixed

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// Filter is wrapped as an OData string; Resource and OrderBy are plain strings passed through

@@ -1,7 +1,7 @@
 using System;
-using Report.Contracts.Internal;
+using Reports.Contracts.Internal;
 
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// Accepts either enum values or free strings; a string that matches no member is kept as text,

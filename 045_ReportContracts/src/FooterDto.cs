@@ -1,4 +1,4 @@
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     [Newtonsoft.Json.JsonObjectAttribute]
     public class FooterDto : HeaderFooterDtoBase

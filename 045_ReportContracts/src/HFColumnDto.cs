@@ -1,4 +1,4 @@
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// VerticalAlignment places this column's rows inside the header or footer height.

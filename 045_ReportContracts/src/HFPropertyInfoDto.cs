@@ -1,4 +1,4 @@
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// DataType and DisplayStyle tell how the value of PropertyId is formatted; Label is the text

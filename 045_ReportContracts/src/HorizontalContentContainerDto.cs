@@ -1,4 +1,4 @@
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// Width is taken relative to sibling horizontal containers; VerticalAlignment places content

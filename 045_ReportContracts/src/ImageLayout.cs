@@ -1,4 +1,4 @@
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// Names become kebab-case text, e.g. TwoColumnsAllSmall gives "two-columns-all-small", and are

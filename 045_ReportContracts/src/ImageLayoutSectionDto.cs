@@ -1,7 +1,7 @@
 using System.ComponentModel;
-using Report.Contracts.Internal;
+using Reports.Contracts.Internal;
 
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     [Newtonsoft.Json.JsonObjectAttribute]
     [Description("Content-section for images.")]

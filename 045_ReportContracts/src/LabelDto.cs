@@ -1,7 +1,7 @@
-using Report.Contracts;
+using Reports.Contracts;
 using Newtonsoft.Json.Linq;
 
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// LabelDto takes block formatting; InlineLabelDto only allows text formatting because it sits

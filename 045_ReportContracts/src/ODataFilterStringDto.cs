@@ -1,7 +1,7 @@
 using System.ComponentModel;
-using Report.Contracts.Internal;
+using Reports.Contracts.Internal;
 
-namespace Report.Contracts
+namespace Reports.Contracts
 {
 	/// <summary>
 	/// The filter text is not parsed or checked when it is built.

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// RepeatInfo is repeated on each page; ContentContainers is the body. Both are read by

@@ -1,4 +1,4 @@
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// PrefixLabel and SuffixLabel frame the value inline; DataType chooses how the raw value is

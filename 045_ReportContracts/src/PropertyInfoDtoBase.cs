@@ -1,6 +1,6 @@
 using System.ComponentModel;
 
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// The shared shape for a data reference plus its label.

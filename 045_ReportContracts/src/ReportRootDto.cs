@@ -1,7 +1,7 @@
 using System;
 using Newtonsoft.Json;
 
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     [Newtonsoft.Json.JsonObjectAttribute]
     public class ReportRootDto

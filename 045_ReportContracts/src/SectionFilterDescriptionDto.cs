@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// An empty marker type; setting it currently prints nothing.

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// Value is rendered in each data row; Header and HeaderGroup appear only in the header rows.

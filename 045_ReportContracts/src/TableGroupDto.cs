@@ -1,6 +1,6 @@
 using System.ComponentModel;
 
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// EmptyGroupingHeader is used as the header for rows with no group value.

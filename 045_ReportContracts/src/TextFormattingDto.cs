@@ -1,4 +1,4 @@
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// Null values inherit the enclosing formatting.

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// All three fields name data properties of a node, not literal values.

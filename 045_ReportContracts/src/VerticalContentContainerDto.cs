@@ -1,6 +1,6 @@
 using System;
 
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     [Newtonsoft.Json.JsonObjectAttribute]
     public class VerticalContentContainerDto : ContentContainerBaseDto

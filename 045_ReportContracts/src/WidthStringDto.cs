@@ -1,7 +1,7 @@
 using System.ComponentModel;
-using Report.Contracts.Internal;
+using Reports.Contracts.Internal;
 
-namespace Report.Contracts
+namespace Reports.Contracts
 {
     /// <summary>
     /// The text is stored unchecked; absolute and relative forms are left to the renderer.

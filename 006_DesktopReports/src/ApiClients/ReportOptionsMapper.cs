@@ -19,7 +19,7 @@ namespace Desktop.Reports.ApiClients
 
             try
             {
-                return new ReportOptions { Address = new Uri(apiServerUrl, Path) };
+                return new ReportOptions { Address = new Uri(new Uri(apiServerUrl), Path) };
             }
             catch (UriFormatException)
             {

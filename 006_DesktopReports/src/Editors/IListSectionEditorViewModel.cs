@@ -1,4 +1,4 @@
-using Report.Contracts;
+using Reports.Contracts;
 using System;
 
 namespace Desktop.Reports.Editors

@@ -1,5 +1,5 @@
 using Frontend.WPF.ViewModel;
-using Report.Contracts;
+using Reports.Contracts;
 using Infrastructure.Extensions;
 using Infrastructure.ORM;
 using System;

@@ -38,14 +38,12 @@ namespace Desktop.Rooms.Services
             // The results are sent as one array literal and cast to occurrence_comparison_result[]
             // on the database side; each element relies on its ToString form matching that
             // composite type.
-            sqlExecuter.ExecuteNonQuery("select merge_equipment(:target_room_id, CAST(:comparison_results AS occurrence_comparison_result[]))",
+            return sqlExecuter.ExecuteNonQuery("select merge_equipment(:target_room_id, CAST(:comparison_results AS occurrence_comparison_result[]))",
                 new ParamDictionary
                 {
                     {"target_room_id", targetRoomId},
                     {"comparison_results", "{" + string.Join(",", occurrenceComparisonResults) + "}"}
                 });
-            // Returns true whenever ExecuteNonQuery returns, whatever the statement did.
-            return true;
         }
     }
 }

@@ -1,10 +1,10 @@
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Report.Contracts.Serialization;
+using Reports.Contracts.Serialization;
 using Newtonsoft.Json;
 
-namespace Report.Contracts.Internal
+namespace Reports.Contracts.Internal
 {
     /// <summary>
     /// This class overrides Value so that every assignment also updates EnumValue, keeping the two

@@ -1,8 +1,8 @@
 using System.ComponentModel;
-using Report.Contracts.Serialization;
+using Reports.Contracts.Serialization;
 using Newtonsoft.Json;
 
-namespace Report.Contracts.Internal
+namespace Reports.Contracts.Internal
 {
     /// <summary>
     /// Every implementing type is serialized as a plain string through StringValueSerializer.

@@ -1,8 +1,8 @@
 using System;
-using Report.Contracts.Internal;
+using Reports.Contracts.Internal;
 using Newtonsoft.Json;
 
-namespace Report.Contracts.Serialization
+namespace Reports.Contracts.Serialization
 {
 	/// <summary>
 	/// Writes wrapper DTOs as bare JSON strings and reads them back through the type's (string)

@@ -1,6 +1,5 @@
 using System.Linq;
 using Desktop.Common.Commands;
-using Desktop.Common.Helpers;
 using Domain;
 using Frontend.Infrastructure.Notification;
 using Frontend.WPF.Dialogs;
