@@ -122,14 +122,13 @@ namespace Desktop.Articles.Commands
 						parent.Level.Id))
 					return;
 
-				q = "SELECT COUNT(*) AS Count FROM article_sub_article where parent_id IN ({0})";
+				q = "SELECT COUNT(*) AS Count FROM article_sub_article where parent_id = ?";
 				var readerQueryResult =
-					await sqlExecuter.ExecuteQueryParamsAsync(
-						q.FormatWith(string.Join(",", articles.Select(a => a.Id))), cancellationToken);
+					await sqlExecuter.ExecuteQueryParamsAsync(q, cancellationToken, parent.Id);
 				int count = readerQueryResult.Get<int>("Count");
 
-				// The question is asked only when the count of sub-article rows for the selected
-				// ids is above zero. With zero rows nothing is copied.
+				// The question is asked only when the parent has sub-articles to copy. With zero
+				// rows nothing is copied.
 				if (count > 0 && messageBoxService.Confirm(Language.GetLang("LANG_COPY_SUBS_FROM_PARENT"), Title))
 				{
 					copySubsService.CopySubs(parent, articles);
