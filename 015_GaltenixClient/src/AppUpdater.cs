@@ -47,11 +47,12 @@ namespace Galtenix.Client
             // A non-empty user preference wins, then the registry value, then DefaultUpdateServer;
             // an empty result turns updating off.
             var updatesLocation = EnsureGetUpdatesLocation(userPreferences.GetPreferenceValue("UpdateServer"));
-            updateManager = new UpdateManager(updatesLocation);
-
-            // Assigned after the location lookup, so this result replaces the false set there when
-            // no location is found.
-            Enabled = ShouldAutoUpdate(galtenixUpdateServer, out disableReason);
+            if (!string.IsNullOrEmpty(updatesLocation))
+            {
+                // Without a location updating stays off, with the reason set by the lookup.
+                updateManager = new UpdateManager(updatesLocation);
+                Enabled = ShouldAutoUpdate(galtenixUpdateServer, out disableReason);
+            }
         }
 
         public bool Enabled { get; private set; }
@@ -210,7 +211,7 @@ namespace Galtenix.Client
             }
             else
             {
-                this.Progress(AppUpdaterProgress.LatestVersion, "LANG_NEWVERSION_AVAILABLE", percentProgress: 0);
+                this.Progress(AppUpdaterProgress.NewVersionAvailable, "LANG_NEWVERSION_AVAILABLE", percentProgress: 0, additionalInfo: updateInfo.TargetFullRelease.Version.ToString());
             }
         }
 
