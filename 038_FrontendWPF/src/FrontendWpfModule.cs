@@ -19,6 +19,7 @@ namespace Frontend.WPF
             Bind<IMessageBoxService>().To<MessageBoxService>();
             Bind<IErrorDialogService>().To<ErrorDialogService>();
             Bind<IOpenFileDialogService>().To<OpenFileDialogService>();
+            Bind<ITaskDialogService>().To<TaskDialogService>();
             Bind<IDialogService>().ToMethod(context => DialogServiceBase.CommonDialogService);
         }
     }

@@ -14,6 +14,7 @@ namespace Frontend.Infrastructure.DI
             Bind<IUiThread>().ToMethod(context => UiThread.Instance());
             Bind<IMessenger>().ToConstant(Messenger.GlobalMessenger);
             Bind<ILoginLogger>().To<LoginLogger>();
+            Bind<IIdentity>().To<WindowsUserIdentity>();
         }
     }
 }
