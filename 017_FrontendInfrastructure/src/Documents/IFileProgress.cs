@@ -1,6 +1,6 @@
 using JetBrains.Annotations;
 
-namespace Frontend.Infrastructure.FileServices
+namespace Frontend.Infrastructure.Documents
 {
     [PublicAPI]
     public interface IFileProgress
