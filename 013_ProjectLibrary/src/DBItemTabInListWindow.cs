@@ -8,13 +8,13 @@ public class DBItemTabInListWindow : DbItemTabWindow
     protected bool lUserCanEdit;
 
 
-    public override bool Load(params object[] a) 
+    public override bool Load(params __Usual[] a) 
 	{
 		// Load(null) clears the pane: the tab control is disabled and set read-only until a real
 		// item comes in.
-		var oItem = a != null && a.Length > 0 ? a[0] : default;
+		var oItem = a != null && a.Length > 0 ? a[0] : __Usual._NIL;
 		
-		var lForceReload = a != null && a.Length > 1 ? a[1] : default;
+		var lForceReload = a != null && a.Length > 1 ? a[1] : __Usual._NIL;
 		if (Empty(oItem))
 		{
 			// The Detail tab is selected before the base load so that later loads start on that
@@ -30,7 +30,7 @@ public class DBItemTabInListWindow : DbItemTabWindow
 		}
 		// The control is re-enabled only when it is currently disabled. Editing is restored only
 		// if the user has edit rights.
-		if (Library_XSharp.Control_IsDisabled(oTabControl))
+		if (Library_XSharp.Functions.Control_IsDisabled(oTabControl))
 		{
 			oTabControl.Enable();
             if (lUserCanEdit)
@@ -60,7 +60,7 @@ public class DBItemTabInListWindow : DbItemTabWindow
         }
         else
         {
-            Library_XSharp.DebugOutput("ERROR: Tab window does not have a Detail pane of type DBItemDetailWindow!");
+            Library_XSharp.Functions.DebugOutput("ERROR: Tab window does not have a Detail pane of type DBItemDetailWindow!");
         }
         return;
 	}

@@ -4,7 +4,7 @@ using Torvoza.Galtenix.View.ItemManagement;
 using Languages;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;
-using static Library_XSharp;
+using static Library_XSharp.Functions;
 using Domain;
 using static VOWin32APILibrary.Functions;
 
@@ -144,7 +144,7 @@ public class ListAndTabWindow : DBRecordListWindow2
 
 	public virtual void Search(string cSearch)
 	{
-		Library_XSharp.DebugOutput("ERROR: Search must be overwritten");
+		Library_XSharp.Functions.DebugOutput("ERROR: Search must be overwritten");
 		aItems = new array();
 		base.RefreshListView();
 

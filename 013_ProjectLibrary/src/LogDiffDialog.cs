@@ -28,9 +28,9 @@ public class LogDiffDialog : WpfContainerDialog
 
     public override bool HasChanged => false;
 
-    public override object QueryClose(params object[] a)
+    public override __Usual QueryClose(params __Usual[] a)
     {
-        var oE = a != null && a.Length > 0 ? a[0] : default;
+        var oE = a != null && a.Length > 0 ? a[0] : __Usual._NIL;
         return true;
     }
 }

@@ -48,7 +48,7 @@ public class LogViewWindowItemStarter
 		// shown instead.
 		if (Empty(IVarGet((object)oProject.RoomManager , "LevelNames")))
 		{
-			Library_XSharp.InformationBox(Languages.Language.GetLang("LANG_NO_LEVELS_DEFINED") , Languages.Language.GetLang("LANG_NO_LEVELS_DEFINED_TEXT"));
+			Library_XSharp.Functions.InformationBox(Languages.Language.GetLang("LANG_NO_LEVELS_DEFINED") , Languages.Language.GetLang("LANG_NO_LEVELS_DEFINED_TEXT"));
 			return;
 		}
 		// BuildWindow is passed as a factory, so the window is built from the fields set above.
@@ -61,7 +61,7 @@ public class LogViewWindowItemStarter
 		this.oEntity = oEntity;
 		if (Empty(IVarGet((object)oProject.RoomManager , "LevelNames")))
 		{
-			Library_XSharp.InformationBox(Languages.Language.GetLang("LANG_NO_LEVELS_DEFINED") , Languages.Language.GetLang("LANG_NO_LEVELS_DEFINED_TEXT"));
+			Library_XSharp.Functions.InformationBox(Languages.Language.GetLang("LANG_NO_LEVELS_DEFINED") , Languages.Language.GetLang("LANG_NO_LEVELS_DEFINED_TEXT"));
 			return;
 		}
 		VulcanDialogService.ShowDialog(BuildWindow);

@@ -18,13 +18,13 @@ public class PartialLevelItemTreeWindow : LevelItemTreeWindow
 
         if (Empty(oTreeView))
         {
-            Library_XSharp.DebugOutput("ERROR: empty treeview");
+            Library_XSharp.Functions.DebugOutput("ERROR: empty treeview");
             return false;
         }
 
         if (Empty(oLevelItem))
         {
-            Library_XSharp.DebugOutput("ERROR: unable to add empty levelitem");
+            Library_XSharp.Functions.DebugOutput("ERROR: unable to add empty levelitem");
             return false;
         }
 
@@ -49,14 +49,14 @@ public class PartialLevelItemTreeWindow : LevelItemTreeWindow
 		TreeViewItem oChild;
 		if (Empty(oTVI))
 		{
-			Library_XSharp.DebugOutput("ERROR: unable to build lazy items for empty level");
+			Library_XSharp.Functions.DebugOutput("ERROR: unable to build lazy items for empty level");
             return;
         }
 		// Only LevelItem values can be expanded, because the factory is asked for children by the
 		// parent's ID.
 		if (! IsInstanceOfUsual(oTVI.Value, h._levelitem))
 		{
-			Library_XSharp.DebugOutput("ERROR: wrong class in value: " , oTVI.Value);
+			Library_XSharp.Functions.DebugOutput("ERROR: wrong class in value: " , oTVI.Value);
             return;
         }
         LevelItem tmpObject1 = (LevelItem)oTVI.Value;
@@ -81,13 +81,13 @@ public class PartialLevelItemTreeWindow : LevelItemTreeWindow
 			{
 				if (! _BuildLevelItems(tmpObject2))
 				{
-					Library_XSharp.DebugOutput("ERROR: An error occurred when building items");
+					Library_XSharp.Functions.DebugOutput("ERROR: An error occurred when building items");
                     return;
                 }
             }
 			else
 			{
-				Library_XSharp.DebugOutput("ERROR: Unable to build items because of empty factory");
+				Library_XSharp.Functions.DebugOutput("ERROR: Unable to build items because of empty factory");
             }
 
         }
@@ -155,28 +155,28 @@ public class PartialLevelItemTreeWindow : LevelItemTreeWindow
 
 
 
-	public override object TreeViewItemExpanding(params object[] a) 
+	public override __Usual TreeViewItemExpanding(params __Usual[] a) 
 	{
-		var oTVIE = a != null && a.Length > 0 ? a[0] : default;
+		var oTVIE = a != null && a.Length > 0 ? a[0] : __Usual._NIL;
 		base.TreeViewItemExpanding(oTVIE);
         if (Empty(oTVIE) || Empty(IVarGet((object)oTVIE, "TreeViewItem")))
 		{
-			return null;
+			return __Usual._NIL;
 		}
         TreeViewItem tmpObject1 = (TreeViewItem)IVarGet((object)oTVIE, "TreeViewItem");
         TreeViewItem oItem = tmpObject1;
         // Children are built only when opening a collapsed node, not when collapsing it.
         if ((bool)!oItem.Expanded)
 		{
-			Library_XSharp.ShowWaitCursor();
+			Library_XSharp.Functions.ShowWaitCursor();
 			_BuildLazyLoadItems(oItem);
-			Library_XSharp.ShowNormalCursor();
+			Library_XSharp.Functions.ShowNormalCursor();
         }
-        return null;
+        return __Usual._NIL;
 	}
-	public override object TreeViewSelectionChanged(params object[] a) 
+	public override __Usual TreeViewSelectionChanged(params __Usual[] a) 
 	{
-		var oTreeViewSelectionEvent = a != null && a.Length > 0 ? a[0] : default;
+		var oTreeViewSelectionEvent = a != null && a.Length > 0 ? a[0] : __Usual._NIL;
 		// Key 16 is Shift. A negative GetKeyState means it is held, so selecting with Shift down
 		// skips loading children.
 		if (lCreateChildrenOnSelect && ! Empty(oTreeViewSelectionEvent) && VOWin32APILibrary.Functions.GetKeyState(16) >= 0)

@@ -3,7 +3,7 @@ using VO;
 using XSharp;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;
-using static Library_XSharp;
+using static Library_XSharp.Functions;
 using static VOWin32APILibrary.Functions;
 
 public class SimpleLogViewWindow : DBItemDetailWindow

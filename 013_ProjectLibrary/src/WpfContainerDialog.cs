@@ -38,6 +38,21 @@ public class WpfUserControl : CustomControl
 {
     private System.Windows.Forms.Integration.ElementHost oHost;
 
+    /// <summary>
+    /// Hosts the WPF view in a control of oOwner: the view goes into a WinForms ElementHost of the
+    /// control's size, whose window becomes the control's child.
+    /// </summary>
+    public WpfUserControl(System.Windows.UIElement oView, object oOwner, object nId, object oPoint, object oDimension)
+        : base(oOwner, nId, oPoint, oDimension)
+    {
+        Dimension oSize = Size;
+        oHost = new System.Windows.Forms.Integration.ElementHost();
+        oHost.Child = oView;
+        oHost.Size = new System.Drawing.Size(oSize.Width, oSize.Height);
+        oHost.Show();
+        Win32.SetParent(oHost.Handle, Handle());
+    }
+
     [ClipperCallingConvention(new string[] { "oResizeEvent" })]
     public override __Usual Resize(params __Usual[] args)
     {
