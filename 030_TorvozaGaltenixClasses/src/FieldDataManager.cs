@@ -7,6 +7,7 @@ using System.Text;
 using XSharp;
 using Domain.Services.DynGUI;
 using Library_XSharp;
+using Infrastructure.DynGUI;
 using Torvoza.Galtenix.Library;
 using Array = XSharp.__Array;
 using Usual = XSharp.__Usual;

@@ -5,6 +5,7 @@ using Torvoza.Galtenix;
 using VO;
 using XSharp.RT;
 using System.ServiceModel;
+using Frontend.Infrastructure.FileServices;
 
 namespace Torvoza.Galtenix.Classes
 {
@@ -41,11 +42,11 @@ namespace Torvoza.Galtenix.Classes
             }
         }
 
-        public virtual Range ProgressRange
+        public virtual VO.Range ProgressRange
         {
             set
             {
-                Range aRange = value;
+                VO.Range aRange = value;
                 if (XSharp.RT.Functions.Empty((__Usual)this.oProgressDialog))
                 {
                     return;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Domain.DynGui;
 using XSharp;
 using static XSharp.RT.Functions;
 
