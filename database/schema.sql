@@ -1073,6 +1073,19 @@ CREATE TABLE ifc_ifczone ("longname" text) INHERITS (ifc_ifcsystem);
 CREATE TABLE ifc_ifczshapeprofiledef ("depth" double precision, "flangewidth" double precision, "webthickness" double precision, "flangethickness" double precision, "filletradius" double precision, "edgeradius" double precision) INHERITS (ifc_ifcparameterizedprofiledef);
 
 -- 035 IntegrationConcepts
+-- Attribute configurations: named mappings between database attributes and the attributes of an
+-- external application (AttributeConfigurationMapper, AttributeConfigurationElementMapper).
+-- The direction is the number of AttributeConfigurationElementDirection.
+CREATE TABLE external_app_configuration (id serial PRIMARY KEY, name text NOT NULL, config_type text NOT NULL,
+  applicable_to varchar[], available_to_users boolean NOT NULL DEFAULT false, is_default boolean NOT NULL DEFAULT false);
+CREATE TABLE external_app_configuration_element (id serial PRIMARY KEY,
+  configuration integer NOT NULL REFERENCES external_app_configuration (id) ON DELETE CASCADE,
+  galtenix_attribute_id text NOT NULL, galtenix_attribute_label text, direction integer NOT NULL,
+  external_attribute_id text NOT NULL, external_attribute_label text);
+-- Named sync setups and their options (SyncSetupMapper, SyncSetupOptionMapper).
+CREATE TABLE sync_setup (id serial PRIMARY KEY, name text NOT NULL);
+CREATE TABLE sync_setup_option (id serial PRIMARY KEY, sync_setup_id integer NOT NULL REFERENCES sync_setup (id) ON DELETE CASCADE,
+  option_key text NOT NULL, option_value text NOT NULL, option_type text NOT NULL);
 
 -- 002/003 IFC import
 

@@ -35,6 +35,12 @@ namespace Infrastructure.ORM
         private List<OrderByAttribute> orderBy = new List<OrderByAttribute>();
         private List<string> includedProperties = new List<string>();
 
+        /// <summary>
+        /// A relation to the item that owns the items read (set by a HasMany): the owner fills it,
+        /// so it is not loaded, which would read the owner and its items again without end.
+        /// </summary>
+        internal IRelatedItemDefinition SetByOwner { get; set; }
+
         public DbItemBuilder(IDbItemMapper<TItem> mapper, ISqlReadExecuter executer)
         {
             Mapper = mapper ?? throw new ArgumentNullException(nameof(mapper));
@@ -235,7 +241,7 @@ namespace Infrastructure.ORM
 
             foreach (var relation in RelationsToLoad())
             {
-                if (relation.PropertyInfo == null || !relation.PropertyInfo.CanWrite)
+                if (relation.PropertyInfo == null || !relation.PropertyInfo.CanWrite || relation == SetByOwner)
                     continue;
 
                 var foreignKey = relation.ForeignKeyDefinitions.First();

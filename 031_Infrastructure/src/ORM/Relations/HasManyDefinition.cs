@@ -97,12 +97,13 @@ namespace Infrastructure.ORM.Relations
 
             var foreignKey = childMapper.ValueAttributes.OfType<DbValueAttributeDefinition>().FirstOrDefault(a => a.DbAttribName == childForeignKeyColumn)
                              ?? throw new OrmException($"{typeof(TChild).Name} has no column {childForeignKeyColumn}.");
+            var backReference = childMapper.RelatedItemDefinitions
+                .FirstOrDefault(r => r.RelatedItemType == typeof(TItem) && r.ForeignKeyDefinitions.Any(k => k.StringId == foreignKey.StringId));
+            reader.SetByOwner = backReference;
             var keys = owners.Select(o => o.GetValue(ownerKey)).Where(k => k != null).Distinct().ToList();
             var children = keys.Count == 0 ? new List<TChild>() : reader.GetItems(DbFilter.In(foreignKey, keys));
             var byOwner = children.ToLookup(c => DbItemBuilderHelper.NormalizeKey(c.GetValue(foreignKey)));
 
-            var backReference = childMapper.RelatedItemDefinitions
-                .FirstOrDefault(r => r.RelatedItemType == typeof(TItem) && r.ForeignKeyDefinitions.Any(k => k.StringId == foreignKey.StringId));
 
             foreach (var owner in owners)
             {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LORVEDEX.Core.Integration.Concepts;
 
 namespace Integration.Concepts.Configurations.Providers
 {
