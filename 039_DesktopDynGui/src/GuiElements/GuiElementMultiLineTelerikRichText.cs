@@ -120,7 +120,7 @@ namespace Desktop.DynGui.GuiElements
 		internal void SetupPopOutMode()
 		{
 			this.control.KeyUp += this.ControlOnKeyUp;
-			this.control.ToolTip = Language.GetLang("LANG_PRESS_F2_FOR_EXPAND_EDITING");
+			this.control.ToolTip = Languages.Language.GetLang("LANG_PRESS_F2_FOR_EXPAND_EDITING");
 		}
 
 		protected override void SetReadOnly(bool value)

@@ -263,17 +263,17 @@ namespace Desktop.DynGui.GuiElements
 			{
 				this.Items.Add(new MenuItem()
 				{
-					Header = Language.GetLang("LANG_CUT"),
+					Header = Languages.Language.GetLang("LANG_CUT"),
 					Command = this.RadRichTextBox.Commands.CutCommand
 				});
 				this.Items.Add(new MenuItem()
 				{
-					Header = Language.GetLang("LANG_COPY"),
+					Header = Languages.Language.GetLang("LANG_COPY"),
 					Command = this.RadRichTextBox.Commands.CopyCommand
 				});
 				this.Items.Add(new MenuItem()
 				{
-					Header = Language.GetLang("LANG_PASTE"),
+					Header = Languages.Language.GetLang("LANG_PASTE"),
 					Command = this.RadRichTextBox.Commands.PasteCommand
 				});
 			}
@@ -284,7 +284,7 @@ namespace Desktop.DynGui.GuiElements
 				this.Items.Add(this.CreateDeleteMenu());
 				this.Items.Add(new MenuItem()
 				{
-					Header = Language.GetLang("LANG_MERGE_CELLS"),
+					Header = Languages.Language.GetLang("LANG_MERGE_CELLS"),
 					Command = this.RadRichTextBox.Commands.MergeTableCellsCommand
 				});
 				this.Items.Add(this.CreateWidthMenu());
@@ -296,12 +296,12 @@ namespace Desktop.DynGui.GuiElements
 			{
 				return new MenuItem()
 				{
-					Header = Language.GetLang("LANG_INSERT"),
+					Header = Languages.Language.GetLang("LANG_INSERT"),
 					Items =
 					{
 						new MenuItem()
 						{
-							Header = Language.GetLang("LANG_INSERT_TABLE_COLUMN_LEFT"),
+							Header = Languages.Language.GetLang("LANG_INSERT_TABLE_COLUMN_LEFT"),
 							Icon = new Image()
 							{
 								Source = new BitmapImage(new Uri(@"Images\InsertTableColumnToTheLeft.png", UriKind.Relative))
@@ -310,7 +310,7 @@ namespace Desktop.DynGui.GuiElements
 						},
 						new MenuItem()
 						{
-							Header = Language.GetLang("LANG_INSERT_TABLE_ROW_ABOVE"),
+							Header = Languages.Language.GetLang("LANG_INSERT_TABLE_ROW_ABOVE"),
 							Icon = new Image()
 							{
 								Source = new BitmapImage(new Uri(@"Images\InsertTableRowAbove.png", UriKind.Relative))
@@ -319,7 +319,7 @@ namespace Desktop.DynGui.GuiElements
 						},
 						new MenuItem()
 						{
-							Header = Language.GetLang("LANG_INSERT_TABLE_ROW_BELOW"),
+							Header = Languages.Language.GetLang("LANG_INSERT_TABLE_ROW_BELOW"),
 							Icon = new Image()
 							{
 								Source = new BitmapImage(new Uri(@"Images\InsertTableRowBelow.png", UriKind.Relative))
@@ -334,22 +334,22 @@ namespace Desktop.DynGui.GuiElements
 			{
 				return new MenuItem()
 				{
-					Header = Language.GetLang("LANG_DELETE"),
+					Header = Languages.Language.GetLang("LANG_DELETE"),
 					Items =
 					{
 						new MenuItem()
 						{
-							Header = Language.GetLang("LANG_DELETE_ROW"),
+							Header = Languages.Language.GetLang("LANG_DELETE_ROW"),
 							Command = this.RadRichTextBox.Commands.DeleteTableRowCommand
 						},
 						new MenuItem()
 						{
-							Header = Language.GetLang("LANG_DELETE_COLUMN"),
+							Header = Languages.Language.GetLang("LANG_DELETE_COLUMN"),
 							Command = this.RadRichTextBox.Commands.DeleteTableColumnCommand
 						},
 						new MenuItem()
 						{
-							Header = Language.GetLang("LANG_DELETE_TABLE"),
+							Header = Languages.Language.GetLang("LANG_DELETE_TABLE"),
 							Command = this.RadRichTextBox.Commands.DeleteTableCommand
 						}
 					}
@@ -360,20 +360,20 @@ namespace Desktop.DynGui.GuiElements
 			{
 				return new MenuItem()
 				{
-					Header = Language.GetLang("LANG_TABLE_WIDTH"),
+					Header = Languages.Language.GetLang("LANG_TABLE_WIDTH"),
 					Items =
 					{
 						new MenuItem()
 						{
 							// The layout mode is passed as a string parameter; these strings must
 							// match what the command accepts.
-							Header = Language.GetLang("LANG_AUTOFIT"),
+							Header = Languages.Language.GetLang("LANG_AUTOFIT"),
 							Command = this.RadRichTextBox.Commands.ChangeTableColumnsLayoutModeCommand,
 							CommandParameter = "AutoFit"
 						},
 						new MenuItem()
 						{
-							Header = Language.GetLang("LANG_FIXED_WIDTH"),
+							Header = Languages.Language.GetLang("LANG_FIXED_WIDTH"),
 							Command = this.RadRichTextBox.Commands.ChangeTableColumnsLayoutModeCommand,
 							CommandParameter = "Fixed",
 						}
@@ -385,27 +385,27 @@ namespace Desktop.DynGui.GuiElements
 			{
 				return new MenuItem()
 				{
-					Header = Language.GetLang("LANG_SELECT"),
+					Header = Languages.Language.GetLang("LANG_SELECT"),
 					Items =
 					{
 						new MenuItem()
 						{
-							Header = Language.GetLang("LANG_SELECT_CELL"),
+							Header = Languages.Language.GetLang("LANG_SELECT_CELL"),
 							Command = this.RadRichTextBox.Commands.SelectTableCellCommand
 						},
 						new MenuItem()
 						{
-							Header = Language.GetLang("LANG_SELECT_COLUMN"),
+							Header = Languages.Language.GetLang("LANG_SELECT_COLUMN"),
 							Command = this.RadRichTextBox.Commands.SelectTableColumnCommand
 						},
 						new MenuItem()
 						{
-							Header = Language.GetLang("LANG_SELECT_ROW"),
+							Header = Languages.Language.GetLang("LANG_SELECT_ROW"),
 							Command = this.RadRichTextBox.Commands.SelectTableRowCommand
 						},
 						new MenuItem()
 						{
-							Header = Language.GetLang("LANG_SELECT_TABLE"),
+							Header = Languages.Language.GetLang("LANG_SELECT_TABLE"),
 							Command = this.RadRichTextBox.Commands.SelectTableCommand
 						}
 					}
@@ -416,62 +416,62 @@ namespace Desktop.DynGui.GuiElements
 			{
 				return new MenuItem()
 				{
-					Header = Language.GetLang("LANG_ALIGNMENT"),
+					Header = Languages.Language.GetLang("LANG_ALIGNMENT"),
 					Items =
 					{
 						new MenuItem()
 						{
 							// Each entry pairs a horizontal with a vertical alignment for the
 							// selected cells' content.
-							Header = Language.GetLang("LANG_TOP_LEFT"),
+							Header = Languages.Language.GetLang("LANG_TOP_LEFT"),
 							Command = this.RadRichTextBox.Commands.TableCellContentAlignmentCommand,
 							CommandParameter = new TableCellContentAlignmentCommandParameter(RadTextAlignment.Left, RadVerticalAlignment.Top)
 						},
 						new MenuItem()
 						{
-							Header = Language.GetLang("LANG_TOP_RIGHT"),
+							Header = Languages.Language.GetLang("LANG_TOP_RIGHT"),
 							Command = this.RadRichTextBox.Commands.TableCellContentAlignmentCommand,
 							CommandParameter = new TableCellContentAlignmentCommandParameter(RadTextAlignment.Right, RadVerticalAlignment.Top)
 						},
 						new MenuItem()
 						{
-							Header = Language.GetLang("LANG_TOP_CENTER"),
+							Header = Languages.Language.GetLang("LANG_TOP_CENTER"),
 							Command = this.RadRichTextBox.Commands.TableCellContentAlignmentCommand,
 							CommandParameter = new TableCellContentAlignmentCommandParameter(RadTextAlignment.Center, RadVerticalAlignment.Top)
 						},
 						new MenuItem()
 						{
-							Header = Language.GetLang("LANG_CENTER_LEFT"),
+							Header = Languages.Language.GetLang("LANG_CENTER_LEFT"),
 							Command = this.RadRichTextBox.Commands.TableCellContentAlignmentCommand,
 							CommandParameter = new TableCellContentAlignmentCommandParameter(RadTextAlignment.Left, RadVerticalAlignment.Center)
 						},
 						new MenuItem()
 						{
-							Header = Language.GetLang("LANG_CENTER_RIGHT"),
+							Header = Languages.Language.GetLang("LANG_CENTER_RIGHT"),
 							Command = this.RadRichTextBox.Commands.TableCellContentAlignmentCommand,
 							CommandParameter = new TableCellContentAlignmentCommandParameter(RadTextAlignment.Right, RadVerticalAlignment.Center)
 						},
 						new MenuItem()
 						{
-							Header = Language.GetLang("LANG_CENTER_CENTER"),
+							Header = Languages.Language.GetLang("LANG_CENTER_CENTER"),
 							Command = this.RadRichTextBox.Commands.TableCellContentAlignmentCommand,
 							CommandParameter = new TableCellContentAlignmentCommandParameter(RadTextAlignment.Center, RadVerticalAlignment.Center)
 						},
 						new MenuItem()
 						{
-							Header = Language.GetLang("LANG_BOTTOM_LEFT"),
+							Header = Languages.Language.GetLang("LANG_BOTTOM_LEFT"),
 							Command = this.RadRichTextBox.Commands.TableCellContentAlignmentCommand,
 							CommandParameter = new TableCellContentAlignmentCommandParameter(RadTextAlignment.Left, RadVerticalAlignment.Bottom)
 						},
 						new MenuItem()
 						{
-							Header = Language.GetLang("LANG_BOTTOM_RIGHT"),
+							Header = Languages.Language.GetLang("LANG_BOTTOM_RIGHT"),
 							Command = this.RadRichTextBox.Commands.TableCellContentAlignmentCommand,
 							CommandParameter = new TableCellContentAlignmentCommandParameter(RadTextAlignment.Right, RadVerticalAlignment.Bottom)
 						},
 						new MenuItem()
 						{
-							Header = Language.GetLang("LANG_BOTTOM_CENTER"),
+							Header = Languages.Language.GetLang("LANG_BOTTOM_CENTER"),
 							Command = this.RadRichTextBox.Commands.TableCellContentAlignmentCommand,
 							CommandParameter = new TableCellContentAlignmentCommandParameter(RadTextAlignment.Center, RadVerticalAlignment.Bottom)
 						}
