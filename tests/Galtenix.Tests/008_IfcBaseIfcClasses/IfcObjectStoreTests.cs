@@ -10,6 +10,7 @@ namespace Galtenix.Tests.IfcBaseIfcClasses;
 /// The IFC object store over the model tables of database/schema.sql (section 008): a small
 /// model of a storey holding a wall and a door, with units, a property set and a quantity set.
 /// </summary>
+[Collection(nameof(Galtenix.Tests.IntegrationIfc.IfcEngineDataSourceTests))]
 public class IfcObjectStoreTests
 {
     private const string WallGuid = "2O2Fr$t4X7Zf8NOew3FLOH";

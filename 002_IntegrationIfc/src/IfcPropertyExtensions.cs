@@ -1,0 +1,68 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Ifc.Base.IfcClasses;
+
+namespace Integration.Ifc
+{
+    /// <summary>
+    /// Reads a value of an IFC object or type by the name an import configuration gives: an
+    /// attribute of the entity ("Name"), or a property as "property set.property" (e.g.
+    /// "Pset_DoorCommon.IsExternal"); an object's sets come through IsDefinedBy, a type's through
+    /// HasPropertySets.
+    /// </summary>
+    public static class IfcPropertyExtensions
+    {
+        /// <summary>
+        /// The named value as text; null when the object has no such attribute or property or it
+        /// holds no value.
+        /// </summary>
+        public static string GetExPropertyStringValue(this IfcObjectDefinition definition, string name)
+        {
+            if (definition == null || string.IsNullOrEmpty(name))
+                return null;
+            var value = name.Contains('.') ? FindProperty(definition, name)?.NominalValue : definition.GetAttribute(name);
+            return value == null ? null : Convert.ToString(value);
+        }
+
+        /// <summary>
+        /// Whether the named property holds true (written True or .T.); false when it is missing.
+        /// </summary>
+        public static bool GetExPropertyBoolValue(this IfcObjectDefinition definition, string name)
+        {
+            var value = definition.GetExPropertyStringValue(name);
+            if (value == null)
+                return false;
+            return bool.TryParse(value, out var flag) ? flag : value.Trim().Equals(".T.", StringComparison.OrdinalIgnoreCase);
+        }
+
+        private static IfcPropertySingleValue FindProperty(IfcObjectDefinition definition, string name)
+        {
+            // The property set's name runs to the last dot: the property's name follows it.
+            var dot = name.LastIndexOf('.');
+            var setName = name.Substring(0, dot);
+            var propertyName = name.Substring(dot + 1);
+
+            return PropertySets(definition)
+                .Where(set => string.Equals(set.Name.ToString(), setName, StringComparison.OrdinalIgnoreCase))
+                .SelectMany(set => set.HasProperties ?? Enumerable.Empty<IfcProperty>())
+                .OfType<IfcPropertySingleValue>()
+                .FirstOrDefault(property => string.Equals(property.Name.ToString(), propertyName, StringComparison.OrdinalIgnoreCase));
+        }
+
+        private static IEnumerable<IfcPropertySet> PropertySets(IfcObjectDefinition definition)
+        {
+            switch (definition)
+            {
+                case IfcObject obj:
+                    return (obj.IsDefinedBy ?? Enumerable.Empty<IfcRelDefinesByProperties>())
+                        .Select(relation => relation.RelatingPropertyDefinition)
+                        .OfType<IfcPropertySet>();
+                case IfcTypeObject type:
+                    return (type.HasPropertySets ?? Enumerable.Empty<IfcPropertySetDefinition>()).OfType<IfcPropertySet>();
+                default:
+                    return Enumerable.Empty<IfcPropertySet>();
+            }
+        }
+    }
+}
