@@ -43,7 +43,7 @@ public class OpenImportSystemsCommandTests
 
     private static (StandardKernel Kernel, User User, ImportDialog Dialog) Container()
     {
-        var kernel = new StandardKernel(new IntegrationIfcModule(), new DesktopIfcModule());
+        var kernel = new StandardKernel(new IntegrationIfcModule(), new DesktopIfcModule(), new Frontend.Integration.FrontendIntegrationModule());
         var user = new User();
         var dialog = new ImportDialog();
         kernel.Bind<Mediator>().ToConstant(new Mediator("test"));
