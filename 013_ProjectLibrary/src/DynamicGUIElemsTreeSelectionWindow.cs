@@ -1,3 +1,4 @@
+using Library_XSharp;
 using Domain.DynGui;
 using Infrastructure;
 using Torvoza.Galtenix.Classes;

@@ -1,3 +1,4 @@
+using Library_XSharp;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,7 +12,6 @@ using Domain.DynGui;
 using Infrastructure.DynGUI;
 using static XSharp.RT.Functions;
 
-using h = global::ProjectLibrary.XSharp.HyperLabels;
 
 public class DynamicTabDialog : OfficeExportDynDataDialog
 {

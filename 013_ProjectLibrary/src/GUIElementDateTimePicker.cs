@@ -1,3 +1,4 @@
+using Library_XSharp;
 using System;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Enums;

@@ -1,5 +1,6 @@
 #pragma warning disable 1591
 using XSharp;
+using Library_XSharp;
 using XSharp.Internal;
 using System.Windows.Forms;
 using VO;

@@ -1,6 +1,7 @@
 using System.Linq;
 using VO;
 using XSharp;
+using Symbol = XSharp.__Symbol;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;
 using static Library_XSharp.Functions;

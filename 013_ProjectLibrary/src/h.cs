@@ -10,6 +10,7 @@ internal static partial class h
 	internal static readonly __Symbol _buttonsave = new __Symbol("BUTTONSAVE");
 	internal static readonly __Symbol _buttonsavechangelist = new __Symbol("BUTTONSAVECHANGELIST");
 	internal static readonly __Symbol _buttonsavenote = new __Symbol("BUTTONSAVENOTE");
+	internal static readonly __Symbol _changelist = new __Symbol("CHANGELIST");
 	internal static readonly __Symbol _checked = new __Symbol("CHECKED");
 	internal static readonly __Symbol _choose = new __Symbol("CHOOSE");
 	internal static readonly __Symbol _dbitem = new __Symbol("DBITEM");

@@ -1,4 +1,5 @@
 using XSharp;
+using Library_XSharp;
 using VO;
 using Torvoza.Galtenix.Classes;
 using static XSharp.RT.Functions;

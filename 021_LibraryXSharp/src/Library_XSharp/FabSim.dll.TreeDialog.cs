@@ -167,39 +167,39 @@ namespace Library_XSharp
             this.EndDialog(1);
         }
     }
-}
 
-public class TreeItemDesc
-{
-    // 1: group item
-    // 2: leaf item
-    protected int nType;
-
-    public virtual int Type
+    public class TreeItemDesc
     {
-        get { return nType; }
+        // 1: group item
+        // 2: leaf item
+        protected int nType;
+
+        public virtual int Type
+        {
+            get { return nType; }
+        }
+
+        public TreeItemDesc(params __Usual[] args)
+        {
+            __Usual uType = (args != null && args.Length >= 1) ? args[0] : __Usual._NIL;
+            // The first argument must convert to an integer; with no arguments the NIL value is
+            // converted.
+            this.nType = (int)uType;
+        }
     }
 
-    public TreeItemDesc(params __Usual[] args)
+    public class TreeItemFuncNoDesc : TreeItemDesc
     {
-        __Usual uType = (args != null && args.Length >= 1) ? args[0] : __Usual._NIL;
-        // The first argument must convert to an integer; with no arguments the NIL value is
-        // converted.
-        this.nType = (int)uType;
-    }
-}
+        protected string cFuncNo;
 
-public class TreeItemFuncNoDesc : TreeItemDesc
-{
-    protected string cFuncNo;
+        public TreeItemFuncNoDesc(params __Usual[] args) : base(args)
+        {
+        }
 
-    public TreeItemFuncNoDesc(params __Usual[] args) : base(args)
-    {
-    }
-
-    public virtual string FuncNo
-    {
-        get { return cFuncNo; }
-        set { cFuncNo = value; }
+        public virtual string FuncNo
+        {
+            get { return cFuncNo; }
+            set { cFuncNo = value; }
+        }
     }
 }
