@@ -98,6 +98,11 @@ CREATE TABLE users (username text PRIMARY KEY, full_name text);
 CREATE TABLE supplier (supplier_id serial PRIMARY KEY, name text, organization_no text);
 CREATE TABLE responsibility (code text PRIMARY KEY, name text);
 CREATE TABLE article_func_structure (id serial PRIMARY KEY, no text, name text, parent integer REFERENCES article_func_structure);
+-- The names of the depths of the article function structure (ArticleGroupNameMapper), by depth.
+CREATE TABLE article_func_structure_name (no integer PRIMARY KEY, name text NOT NULL);
+-- The description fields and the measurement kinds of rooms (RoomCoreFieldMapper, RoomMeasurementFieldMapper).
+CREATE TABLE room_description_field (id serial PRIMARY KEY, name text NOT NULL, position integer NOT NULL DEFAULT 0, read_only boolean NOT NULL DEFAULT false);
+CREATE TABLE room_measurement_type (id serial PRIMARY KEY, name text NOT NULL, position integer NOT NULL DEFAULT 0, read_only boolean NOT NULL DEFAULT false);
 CREATE TABLE article (
   article_id serial PRIMARY KEY, no text, name text, level_id integer REFERENCES article_func_structure,
   responsibility text REFERENCES responsibility);
@@ -127,6 +132,8 @@ CREATE TABLE standard_room_occurrence (
   id serial PRIMARY KEY, standard_room_id integer REFERENCES standard_room ON DELETE CASCADE, article_id integer REFERENCES article,
   quantity numeric NOT NULL DEFAULT 1, existing_quantity numeric NOT NULL DEFAULT 0);
 CREATE TABLE tdb_system (id serial PRIMARY KEY, project_id text, no text, name text);
+-- The primary system of an occurrence (Occurrence.PrimarySystemId): at most one per occurrence.
+CREATE TABLE primary_system (occurrence_id integer PRIMARY KEY REFERENCES occurrence ON DELETE CASCADE, system_id integer NOT NULL REFERENCES tdb_system ON DELETE CASCADE);
 CREATE TABLE report_level (id serial PRIMARY KEY, name text, parent_id integer NOT NULL DEFAULT 0, built_in boolean NOT NULL DEFAULT false);
 CREATE TABLE report (
   id serial PRIMARY KEY, name text, flag_no text, module text, shared boolean NOT NULL DEFAULT false,

@@ -16,5 +16,8 @@ namespace Domain
         public decimal Quantity { get; set; }
 
         public decimal ExistingQuantity { get; set; }
+
+        /// <summary>The id of the occurrence's primary system; 0 when it has none.</summary>
+        public int PrimarySystemId { get; set; }
     }
 }

@@ -14,6 +14,7 @@ namespace Domain.Services
         {
             Bind<Infrastructure.ORM.IDbItemBuilderFactory>().To<DbItemBuilderFactory>();
             Bind<Infrastructure.ORM.Persistence.IDbItemPersisterFactory, Infrastructure.ORM.Persistence.IMultiDbItemPersisterFactory>().To<DbItemPersisterFactory>();
+            Bind<IArticleLevelService>().To<ArticleLevelService>();
             Bind<IFieldDataManagerFactory>().To<FieldDataManagerFactory>();
             Bind<IReportDescriptorProvider>().To<ReportDescriptorProvider>();
             Bind<IGetOccurrenceService>().To<GetOccurrenceService>();

@@ -23,11 +23,16 @@ public sealed class OccurrenceServicesTests : IDisposable
     public void Dispose() => executer.Dispose();
 
     [Fact]
-    public void An_occurrence_is_found_by_its_id_or_its_number_and_a_bad_id_finds_none()
+    public void An_occurrence_is_found_by_its_id_or_its_number_with_its_primary_system_and_a_bad_id_finds_none()
     {
         var service = new GetOccurrenceService(new DbItemBuilder<Occurrence>(DbItemMapperManager.GetInstance<Occurrence>(), executer));
 
-        Assert.Equal("K-17", service.GetByOccurrenceId(occurrenceId.ToString()).ClassificationNumber);
+        var systemId = (int)executer.ExecuteScalar("INSERT INTO tdb_system (no) VALUES ('S-1') RETURNING id", null!);
+        executer.ExecuteNonQuery($"INSERT INTO primary_system (occurrence_id, system_id) VALUES ({occurrenceId}, {systemId})", null!);
+
+        var found = service.GetByOccurrenceId(occurrenceId.ToString());
+        Assert.Equal("K-17", found.ClassificationNumber);
+        Assert.Equal(systemId, found.PrimarySystemId);
         Assert.Equal(occurrenceId, service.GetByOccurrenceNumber("K-17").Id);
         Assert.Null(service.GetByOccurrenceId("K-17"));
         Assert.Null(service.GetByOccurrenceNumber("K-18"));
