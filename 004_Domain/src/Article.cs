@@ -3,7 +3,7 @@ using Infrastructure.ORM;
 namespace Domain
 {
     /// <summary>An article (equipment type) of the project, filed under an article level.</summary>
-    public class Article : DbParametricItem, ISupportImage
+    public class Article : DbParametricItem, ISupportImage, ISupportFile<ArticleFile>
     {
         public int Id { get; set; }
 

@@ -46,6 +46,9 @@ namespace Domain
 
         public string TempPath { get; set; }
 
+        /// <summary>The kind of file table the file is kept in (a FileSource name, e.g. "TDB_FILE").</summary>
+        public string DatabaseSource { get; set; }
+
         /// <summary>
         /// Formatted from Size, the uncompressed byte count, not from CompressedSize.
         /// </summary>

@@ -3,7 +3,7 @@ using Infrastructure.ORM;
 namespace Domain
 {
     /// <summary>An occurrence of an article (equipment) in a room.</summary>
-    public class Occurrence : DbParametricItem, ISupportImage
+    public class Occurrence : DbParametricItem, ISupportImage, ISupportFile<OccurrenceFile>
     {
         public int Id { get; set; }
 

@@ -3,7 +3,7 @@ using Infrastructure.ORM;
 namespace Domain
 {
     /// <summary>A product (offered article) bought for an article.</summary>
-    public class Product : DbParametricItem, ISupportImage, IProduct
+    public class Product : DbParametricItem, ISupportImage, IProduct, ISupportFile<ProductFile>
     {
         public int Id { get; set; }
 

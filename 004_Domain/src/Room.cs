@@ -1,7 +1,7 @@
 namespace Domain
 {
     /// <summary>A room of the project, placed on a room level.</summary>
-    public class Room : GenericRoom, ISupportImage
+    public class Room : GenericRoom, ISupportImage, ISupportFile<RoomFile>
     {
         public int LevelId { get; set; }
 

@@ -3,7 +3,7 @@ using Infrastructure.ORM;
 namespace Domain
 {
     /// <summary>A level of the project's room function structure.</summary>
-    public class RoomLevel : DbParametricItem, ISupportImage
+    public class RoomLevel : DbParametricItem, ISupportImage, ISupportFile<RoomLevelFile>
     {
         public int Id { get; set; }
 

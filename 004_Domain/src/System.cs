@@ -3,7 +3,7 @@ using Infrastructure.ORM;
 namespace Domain
 {
     /// <summary>A technical system that occurrences are components of.</summary>
-    public class System : DbParametricItem
+    public class System : DbParametricItem, ISupportFile<SystemFile>
     {
         public int Id { get; set; }
 

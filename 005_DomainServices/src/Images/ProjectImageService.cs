@@ -1,6 +1,5 @@
 using System;
 using Domain.Entities;
-using Domain.Entities.ProjectManagement;
 using Infrastructure.ORM;
 
 namespace Domain.Services.Images

@@ -52,6 +52,24 @@ public sealed class FileTests : IDisposable
     }
 
     [Fact]
+    public void A_room_file_is_read_with_the_rooms_it_is_attached_to_and_its_own_classifications()
+    {
+        executer.BeginTransaction();
+        var drawings = Classification("Drawings", 0);
+        var rooms = new[] { "101", "102" }.Select(no => (int)executer.ExecuteScalar($"INSERT INTO room (room_func_no, name) VALUES ('{no}', 'Office') RETURNING id", null!)).ToList();
+        var roomFileId = (int)executer.ExecuteScalar("INSERT INTO room_file (document_name) VALUES ('layout.dwg') RETURNING fileid", null!);
+        executer.ExecuteNonQuery($"INSERT INTO room_file_map (fileid, room_id) VALUES ({roomFileId}, {rooms[0]}), ({roomFileId}, {rooms[1]})", null!);
+        executer.ExecuteNonQuery($"INSERT INTO room_file_classification_map (fileid, classification_id) VALUES ({roomFileId}, {drawings})", null!);
+        var readers = DbItemBuilderFactory.CreateLegacy(() => executer, () => null!, DbItemMapperFactory.Instance);
+
+        var file = readers.Get<RoomFile>().Including(f => f.Rooms).Including(f => f.Classifications).GetItem(roomFileId);
+
+        Assert.Equal("layout.dwg", file.Name);
+        Assert.Equal(new[] { "101", "102" }, file.Rooms.Select(r => r.RoomFunctionNumber).OrderBy(n => n));
+        Assert.Equal("Drawings", Assert.Single(file.Classifications).FullName);
+    }
+
+    [Fact]
     public void Copying_a_file_replaces_the_classifications_and_keeps_the_id()
     {
         var target = new FileMeta { Id = 7, Name = "old.txt", Classifications = { new FileClassification { Id = 1 } } };

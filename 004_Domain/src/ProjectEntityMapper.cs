@@ -3,7 +3,7 @@ using Infrastructure.ORM;
 using Infrastructure.ORM.Attribute;
 using Infrastructure.ORM.MapperBuilders;
 
-namespace Domain.Entities.ProjectManagement
+namespace Domain
 {
     /// <summary>Maps the project; its id is the project number.</summary>
     public class ProjectEntityMapper : DbItemMapper<ProjectEntity>

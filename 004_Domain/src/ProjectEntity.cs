@@ -1,9 +1,9 @@
 using Infrastructure.ORM;
 
-namespace Domain.Entities.ProjectManagement
+namespace Domain
 {
     /// <summary>The project as a stored item; its Id is the project number.</summary>
-    public class ProjectEntity : DbParametricItem, IProject, ISupportImage
+    public class ProjectEntity : DbParametricItem, IProject, ISupportImage, ISupportFile<ProjectFile>
     {
         public string Id { get; set; }
 
