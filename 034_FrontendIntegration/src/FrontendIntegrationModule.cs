@@ -3,6 +3,7 @@ using Frontend.Integration.ConnectionStatus;
 using Frontend.Integration.ExternalDataSources;
 using Infrastructure.TypeDiscovery;
 using Integration.Concepts.ConnectionStatus;
+using Integration.Concepts.ExternalDataSources;
 using Ninject;
 
 namespace Frontend.Integration
@@ -16,9 +17,9 @@ namespace Frontend.Integration
     {
         public override void Load()
         {
-            Bind<ITypeDiscoverer>().To<TypeDiscoverer>().InSingletonScope();
-            Bind(typeof(IInstancesOf<>)).To(typeof(InstancesOf<>));
-            Bind<global::Integration.Concepts.ConnectionStatus.IExternalDataSourceRegistry>().To<ExternalDataSourceRegistry>().InSingletonScope();
+            Bind<global::Integration.Concepts.ConnectionStatus.IExternalDataSourceRegistry>().ToMethod(context =>
+                    new ExternalDataSourceRegistry(new InstancesOf<IExternalDataSource>(context.Kernel, new TypeDiscoverer())))
+                .InSingletonScope();
             Bind<FrontendExternalDataSourceRegistry>().ToSelf().InSingletonScope();
             Bind<IFrontendExternalDataSourceRegistry, Frontend.Integration.ExternalDataSources.IExternalDataSourceRegistry>()
                 .ToMethod(context => context.Kernel.Get<FrontendExternalDataSourceRegistry>());

@@ -32,7 +32,7 @@ namespace Frontend.Integration.ConnectionStatus
 
         public IEnumerable<IExternalDataSource> GetAvailableDataSources() => registry.GetAvailableDataSources();
 
-        public IFrontendExternalDataSource GetCurrentDataSource() => registry.GetCurrent() as IFrontendExternalDataSource;
+        public IExternalDataSource GetCurrentDataSource() => registry.GetCurrent();
 
         public Task RefreshAsync(CancellationToken cancellationToken)
         {

@@ -9,4 +9,16 @@ namespace Frontend.Integration.ConnectionStatus
     {
         bool SupportsFeature(ExternalDataSourceFeatures feature);
     }
+
+    public static class ExternalDataSourceFeatureExtensions
+    {
+        /// <summary>
+        /// What the source tells of itself as a client data source; a source that is none supports
+        /// no feature.
+        /// </summary>
+        public static bool SupportsFeature(this IExternalDataSource source, ExternalDataSourceFeatures feature)
+        {
+            return source is IFrontendExternalDataSource frontendSource && frontendSource.SupportsFeature(feature);
+        }
+    }
 }

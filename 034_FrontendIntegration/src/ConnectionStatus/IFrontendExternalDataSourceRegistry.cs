@@ -1,6 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
 using Frontend.Integration.ExternalDataSources;
+using Integration.Concepts.ExternalDataSources;
 
 namespace Frontend.Integration.ConnectionStatus
 {
@@ -11,9 +12,10 @@ namespace Frontend.Integration.ConnectionStatus
     public interface IFrontendExternalDataSourceRegistry : IExternalDataSourceRegistry
     {
         /// <summary>
-        /// The connected source when it is one the client can ask for features; null otherwise.
+        /// The connected source (null when none is); <see cref="ExternalDataSourceFeatureExtensions.SupportsFeature"/>
+        /// tells what it can do.
         /// </summary>
-        IFrontendExternalDataSource GetCurrentDataSource();
+        IExternalDataSource GetCurrentDataSource();
 
         /// <summary>
         /// Tells the listeners of <see cref="global::Integration.Concepts.ConnectionStatus.IExternalDataSourceRegistry.ConnectionChanged"/>

@@ -2,6 +2,7 @@ using Desktop.Ifc;
 using Desktop.Ifc.Commands;
 using Domain;
 using Frontend.Infrastructure.Notification;
+using Frontend.Integration;
 using Galtenix.Tests.IntegrationIfc;
 using Galtenix.Tests.Support;
 using Integration.Ifc;
@@ -43,7 +44,7 @@ public class OpenImportSystemsCommandTests
 
     private static (StandardKernel Kernel, User User, ImportDialog Dialog) Container()
     {
-        var kernel = new StandardKernel(new IntegrationIfcModule(), new DesktopIfcModule());
+        var kernel = new StandardKernel(new IntegrationIfcModule(), new DesktopIfcModule(), new FrontendIntegrationModule());
         var user = new User();
         var dialog = new ImportDialog();
         kernel.Bind<Mediator>().ToConstant(new Mediator("test"));
