@@ -5,7 +5,7 @@ namespace Desktop.Ifc
 {
     /// <summary>
     /// The bindings of the IFC desktop (found by Configure.DiscoverAndConfigure like every
-    /// IoCModule). The registry of external data sources the IFC commands take is bound once, in
+    /// IoCModule); the registry of external data sources the IFC commands take is bound in
     /// FrontendIntegrationModule.
     /// </summary>
     public class DesktopIfcModule : IoCModule
