@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Collections.Generic;
-using Desktop.Common.Property.View;
 using Domain;
 using Frontend.WPF.Services;
 

@@ -1,4 +1,3 @@
-using Desktop.Common.Property.View;
 using Domain;
 using Frontend.Controls;
 using Frontend.WPF.Services;

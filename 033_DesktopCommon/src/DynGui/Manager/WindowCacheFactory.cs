@@ -4,7 +4,6 @@ using Domain.DynGui;
 using Frontend.WPF.Services;
 using Infrastructure.Data;
 using System;
-using Desktop.Common.Property.View;
 
 namespace Desktop.Common.DynGui.Manager
 {
