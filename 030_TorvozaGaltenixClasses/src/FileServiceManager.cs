@@ -3,9 +3,9 @@ using XSharp;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix;
 using VO;
-using Frontend.Infrastructure.Documents;
 using XSharp.RT;
 using System.ServiceModel;
+using Frontend.Infrastructure.FileServices;
 
 namespace Torvoza.Galtenix.Classes
 {
@@ -42,11 +42,11 @@ namespace Torvoza.Galtenix.Classes
             }
         }
 
-        public virtual Range ProgressRange
+        public virtual VO.Range ProgressRange
         {
             set
             {
-                Range aRange = value;
+                VO.Range aRange = value;
                 if (XSharp.RT.Functions.Empty((__Usual)this.oProgressDialog))
                 {
                     return;
