@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
+using Frontend.Integration.ConnectionStatus;
 using Ifc.Base;
 using Infrastructure.ORM;
 using Integration.Concepts.ExternalDataSources;
@@ -12,8 +13,9 @@ namespace Integration.Ifc
     /// The IFC model as the program's external data source. The model is kept in the PostgreSQL
     /// tables of database/schema.sql (section 008) and read through one <see cref="IfcObjectStore"/>
     /// while connected; the IFC jobs get that store through the bound Func&lt;IIfcObjectStore&gt;.
+    /// The client's property pane reads the properties of a selected element from it.
     /// </summary>
-    public class IfcEngineDataSource : IIfcDataSource
+    public class IfcEngineDataSource : IIfcDataSource, IFrontendExternalDataSource
     {
         private IIfcObjectStore objectStore;
 
@@ -63,6 +65,8 @@ namespace Integration.Ifc
             if (IsConnected)
                 objectStore.ClearCache();
         }
+
+        public bool SupportsFeature(ExternalDataSourceFeatures feature) => feature == ExternalDataSourceFeatures.GET_ELEMENT_PROPERTIES;
 
         public void FireConnectionChanged() => ConnectionChanged?.Invoke(this);
 

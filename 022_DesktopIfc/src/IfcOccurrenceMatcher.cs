@@ -1,4 +1,4 @@
-using Integration.Concepts.ConnectionStatus;
+using Frontend.Integration.ExternalDataSources;
 using Concepts = Integration.Concepts;
 using Infrastructure.Extensions;
 using Integration.Ifc;

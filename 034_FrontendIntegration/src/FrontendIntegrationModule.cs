@@ -1,7 +1,6 @@
 using Frontend.Infrastructure.DI;
 using Frontend.Integration.ConnectionStatus;
 using Frontend.Integration.ExternalDataSources;
-using Infrastructure.TypeDiscovery;
 using Integration.Concepts.ConnectionStatus;
 using Ninject;
 
@@ -16,8 +15,6 @@ namespace Frontend.Integration
     {
         public override void Load()
         {
-            Bind<ITypeDiscoverer>().To<TypeDiscoverer>().InSingletonScope();
-            Bind(typeof(IInstancesOf<>)).To(typeof(InstancesOf<>));
             Bind<global::Integration.Concepts.ConnectionStatus.IExternalDataSourceRegistry>().To<ExternalDataSourceRegistry>().InSingletonScope();
             Bind<FrontendExternalDataSourceRegistry>().ToSelf().InSingletonScope();
             Bind<IFrontendExternalDataSourceRegistry, Frontend.Integration.ExternalDataSources.IExternalDataSourceRegistry>()

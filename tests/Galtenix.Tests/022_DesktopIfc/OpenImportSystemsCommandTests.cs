@@ -2,6 +2,8 @@ using Desktop.Ifc;
 using Desktop.Ifc.Commands;
 using Domain;
 using Frontend.Infrastructure.Notification;
+using Frontend.Integration;
+using Galtenix.Client.Configuration;
 using Galtenix.Tests.IntegrationIfc;
 using Galtenix.Tests.Support;
 using Integration.Ifc;
@@ -43,7 +45,7 @@ public class OpenImportSystemsCommandTests
 
     private static (StandardKernel Kernel, User User, ImportDialog Dialog) Container()
     {
-        var kernel = new StandardKernel(new IntegrationIfcModule(), new DesktopIfcModule());
+        var kernel = new StandardKernel(new ClientModule(), new IntegrationIfcModule(), new FrontendIntegrationModule(), new DesktopIfcModule());
         var user = new User();
         var dialog = new ImportDialog();
         kernel.Bind<Mediator>().ToConstant(new Mediator("test"));
