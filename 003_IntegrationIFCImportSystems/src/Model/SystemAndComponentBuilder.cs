@@ -71,11 +71,11 @@ namespace Integration.IFCImport.Systems.Model
                 if (!(obj is IfcOpeningElement) && !(obj is IfcVirtualElement))
                 {
                     IfcTypeObject type = null;
-                    if (obj.IsDefinedBy != null)
+                    if (obj.IsTypedBy != null)
                     {
                         // Only the first type relation is used; an object with no type relation,
-                        // or a null IsDefinedBy, is grouped with a null type.
-                        var definedByType = obj.IsDefinedBy.OfType<IfcRelDefinesByType>().FirstOrDefault();
+                        // or a null IsTypedBy, is grouped with a null type.
+                        var definedByType = obj.IsTypedBy.FirstOrDefault();
                         if (definedByType != null)
                         {
                             type = definedByType.RelatingType;
