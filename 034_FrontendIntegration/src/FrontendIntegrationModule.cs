@@ -1,9 +1,7 @@
 using Frontend.Infrastructure.DI;
 using Frontend.Integration.ConnectionStatus;
 using Frontend.Integration.ExternalDataSources;
-using Infrastructure.TypeDiscovery;
 using Integration.Concepts.ConnectionStatus;
-using Integration.Concepts.ExternalDataSources;
 using Ninject;
 
 namespace Frontend.Integration
@@ -17,9 +15,7 @@ namespace Frontend.Integration
     {
         public override void Load()
         {
-            Bind<global::Integration.Concepts.ConnectionStatus.IExternalDataSourceRegistry>().ToMethod(context =>
-                    new ExternalDataSourceRegistry(new InstancesOf<IExternalDataSource>(context.Kernel, new TypeDiscoverer())))
-                .InSingletonScope();
+            Bind<global::Integration.Concepts.ConnectionStatus.IExternalDataSourceRegistry>().To<ExternalDataSourceRegistry>().InSingletonScope();
             Bind<FrontendExternalDataSourceRegistry>().ToSelf().InSingletonScope();
             Bind<IFrontendExternalDataSourceRegistry, Frontend.Integration.ExternalDataSources.IExternalDataSourceRegistry>()
                 .ToMethod(context => context.Kernel.Get<FrontendExternalDataSourceRegistry>());
