@@ -9,6 +9,7 @@ using Infrastructure.ORM;
 using Infrastructure.ORM.Persistence;
 using Domain.Services;
 using Desktop.Common.Connection.Infrastructure;
+using DI = Frontend.Infrastructure.DI;
 
 namespace Torvoza.Galtenix.Library
 {
@@ -28,7 +29,7 @@ namespace Torvoza.Galtenix.Library
         /// Adds a "kill-switch" for old queries, throwing an exception on execute if enabled.
         /// This should not err, because all queries are executed by other means.
         /// </summary>
-        public static void SetKillSwitch(bool enabled = true) => CSQLQuery.SetKillSwitch(enabled);
+        public static void SetKillSwitch(bool enabled = true) => SqlKillSwitch.SetKillSwitch(enabled);
 
         /// <summary>
         /// Runs with no parameters, so the command text must contain no parameter placeholders.
@@ -61,7 +62,7 @@ namespace Torvoza.Galtenix.Library
             }
             catch (DbException exc)
             {
-                return new QueryLegacyResult(new SqlExceptionHandler().HandleException(exc, executer));
+                return new QueryLegacyResult(new SqlExceptionHandler().HandleException(exc, executer, null));
             }
         }
 
@@ -154,8 +155,8 @@ namespace Torvoza.Galtenix.Library
                 executer = StaticExecuterForTestsDoNotEverUse;
                 // The static executer must not use interactive error handling, since a test has no
                 // user to answer prompts.
-                if (executer is SQL.SqlConnectionExecuter connectionExecuter &&
-                    connectionExecuter.ErrorHandler.ErrorHandling == SqlQueryErrorHandling.HandleWithUserInteration)
+                if (executer is SqlConnectionExecuter connectionExecuter &&
+                    connectionExecuter.ErrorHandler.ErrorHandling == SqlQueryErrorHandling.UI)
                 {
                     throw new InvalidOperationException("Should not use UI error handling in tests!");
                 }
