@@ -118,6 +118,18 @@ public sealed class OrmTests : IDisposable
     }
 
     [Fact]
+    public void Items_saved_together_are_kept_all_or_none()
+    {
+        IDbItemPersister<OrmSupplier> persister = Persister<OrmSupplier>();
+
+        Assert.True(persister.Save(new[] { new OrmSupplier { Name = "Acme" }, new OrmSupplier { Name = "Bolt & Co" } }));
+        var failed = Record.Exception(() => Assert.False(persister.Save(new[] { new OrmSupplier { Name = "Nuts Ltd" }, new OrmSupplier() })));
+
+        Assert.IsNotType<Xunit.Sdk.XunitException>(failed);
+        Assert.Equal(new[] { "Acme", "Bolt & Co" }, Reader<OrmSupplier>().Get().Select(x => x.Name).OrderBy(n => n));
+    }
+
+    [Fact]
     public void Filters_compare_properties_and_paths_through_relations_and_sort()
     {
         var acme = new OrmSupplier { Name = "Acme" };

@@ -39,6 +39,24 @@ namespace Infrastructure.ORM.Persistence
             return PersistContainedItems(item);
         }
 
+        /// <summary>
+        /// Saves the items in one transaction; when one fails, none is kept.
+        /// </summary>
+        public bool Save(IEnumerable<TItem> items)
+        {
+            using (var transaction = new TransactionHolder(executer.BeginTransaction()))
+            {
+                foreach (var item in items.ToList())
+                {
+                    if (!Save(item))
+                        return false;
+                }
+
+                transaction.Commit();
+                return true;
+            }
+        }
+
         public async Task<bool> SaveAsync(TItem item, CancellationToken cancellationToken = default)
         {
             var statement = PrepareSave(item);

@@ -13,6 +13,9 @@ namespace Infrastructure.ORM.Persistence
     {
         bool Save(TItem item);
 
+        /// <summary>Saves the items in one transaction: all, or none.</summary>
+        bool Save(IEnumerable<TItem> items);
+
         Task<bool> SaveAsync(TItem item, CancellationToken cancellationToken = default);
 
         bool Delete(TItem item);
