@@ -271,6 +271,16 @@ CREATE TABLE user_log (id serial PRIMARY KEY, project_id text NOT NULL, client t
 -- 030 TorvozaGaltenixClasses
 
 -- 037 TorvozaGaltenix
+-- The rights of a database user (Torvoza.Galtenix.Services.UserDataReader): a level per module
+-- (1 full access, 2 write, 3 limited, 4 read, 5 none), the data-sheet and specification flags a
+-- limited user may edit (comma-separated), and a level per article responsibility.
+CREATE TABLE user_rights (username text PRIMARY KEY REFERENCES users, first_name text, last_name text,
+  adm_rights integer NOT NULL DEFAULT 5, room_rights integer NOT NULL DEFAULT 5, room_surface_treatment_rights integer NOT NULL DEFAULT 5,
+  equipment_rights integer NOT NULL DEFAULT 5, system_rights integer NOT NULL DEFAULT 5, tender_rights integer NOT NULL DEFAULT 5,
+  consignation_rights integer NOT NULL DEFAULT 5, tdb_rights integer NOT NULL DEFAULT 5, model_store_rights integer NOT NULL DEFAULT 5,
+  is_addon_admin boolean NOT NULL DEFAULT false, can_see_price boolean NOT NULL DEFAULT false, rds_flags text, article_specification_flags text);
+CREATE TABLE user_responsibility (username text REFERENCES users, responsibility text REFERENCES responsibility, rights integer NOT NULL,
+  PRIMARY KEY (username, responsibility));
 
 -- 013 ProjectLibrary
 
@@ -1163,6 +1173,19 @@ CREATE TABLE ifc_ifczone ("longname" text) INHERITS (ifc_ifcsystem);
 CREATE TABLE ifc_ifczshapeprofiledef ("depth" double precision, "flangewidth" double precision, "webthickness" double precision, "flangethickness" double precision, "filletradius" double precision, "edgeradius" double precision) INHERITS (ifc_ifcparameterizedprofiledef);
 
 -- 035 IntegrationConcepts
+-- Attribute configurations: named mappings between database attributes and the attributes of an
+-- external application (AttributeConfigurationMapper, AttributeConfigurationElementMapper).
+-- The direction is the number of AttributeConfigurationElementDirection.
+CREATE TABLE external_app_configuration (id serial PRIMARY KEY, name text NOT NULL, config_type text NOT NULL,
+  applicable_to varchar[], available_to_users boolean NOT NULL DEFAULT false, is_default boolean NOT NULL DEFAULT false);
+CREATE TABLE external_app_configuration_element (id serial PRIMARY KEY,
+  configuration integer NOT NULL REFERENCES external_app_configuration (id) ON DELETE CASCADE,
+  galtenix_attribute_id text NOT NULL, galtenix_attribute_label text, direction integer NOT NULL,
+  external_attribute_id text NOT NULL, external_attribute_label text);
+-- Named sync setups and their options (SyncSetupMapper, SyncSetupOptionMapper).
+CREATE TABLE sync_setup (id serial PRIMARY KEY, name text NOT NULL);
+CREATE TABLE sync_setup_option (id serial PRIMARY KEY, sync_setup_id integer NOT NULL REFERENCES sync_setup (id) ON DELETE CASCADE,
+  option_key text NOT NULL, option_value text NOT NULL, option_type text NOT NULL);
 
 -- 002/003 IFC import
 
@@ -1171,5 +1194,31 @@ CREATE TABLE ifc_ifczshapeprofiledef ("depth" double precision, "flangewidth" do
 -- 006 Reports
 
 -- 027 Rooms
+-- Comparing and merging the equipment of two rooms (CompareOccurrencesService, MergeOccurrencesService).
+-- Occurrences are matched by their item: both rooms have it (Equal when quantity and existing quantity
+-- agree, else Different), only the source room, or only the target room.
+CREATE FUNCTION compare_occurrences_in_rooms(source_room_id integer, target_room_id integer)
+RETURNS occurrence_comparison_result[] LANGUAGE sql STABLE AS $$
+  SELECT coalesce(array_agg(ROW(s.occurrence_id, t.occurrence_id,
+           CASE WHEN s.occurrence_id IS NULL THEN 'OnlyInTarget'
+                WHEN t.occurrence_id IS NULL THEN 'OnlyInSource'
+                WHEN s.quantity = t.quantity AND s.existing_quantity = t.existing_quantity THEN 'Equal'
+                ELSE 'Different' END::occurrence_comparison_status)::occurrence_comparison_result
+           ORDER BY coalesce(s.occurrence_id, t.occurrence_id)), '{}')
+  FROM (SELECT * FROM occurrence WHERE room_id = source_room_id) s
+  FULL JOIN (SELECT * FROM occurrence WHERE room_id = target_room_id) t ON s.article_id = t.article_id
+$$;
+-- Merges the source room's equipment into the target room: an item only in the source is copied
+-- into the target, a differing one takes the source's quantities; the target's own items stay.
+CREATE FUNCTION merge_equipment(target_room_id integer, comparison_results occurrence_comparison_result[])
+RETURNS void LANGUAGE sql AS $$
+  INSERT INTO occurrence (occurrence_no, article_id, room_id, quantity, existing_quantity)
+  SELECT o.occurrence_no, o.article_id, target_room_id, o.quantity, o.existing_quantity
+  FROM unnest(comparison_results) r JOIN occurrence o ON o.occurrence_id = r.source_occurrence_id
+  WHERE r.status = 'OnlyInSource';
+  UPDATE occurrence t SET quantity = s.quantity, existing_quantity = s.existing_quantity
+  FROM unnest(comparison_results) r JOIN occurrence s ON s.occurrence_id = r.source_occurrence_id
+  WHERE r.status = 'Different' AND t.occurrence_id = r.target_occurrence_id AND t.room_id = target_room_id;
+$$;
 
 -- 009/028/041 ArchiCAD add-in

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
+using Domain.DynGui;
 using XSharp;
-using Galtenix.Domain.DynGui;
 using static XSharp.RT.Functions;
 
 namespace Classes_XSharp
