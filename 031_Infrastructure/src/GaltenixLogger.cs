@@ -24,6 +24,8 @@ namespace Infrastructure
 
         public static void LogWarning(Type category, string format, params object[] args) => Log("WARNING", category, format, args);
 
+        public static void LogWarning<TCategory>(FormattableString message) => Log("WARNING", typeof(TCategory), message.Format, message.GetArguments());
+
         public static void LogInformation<TCategory>(string format, params object[] args) => Log("INFO", typeof(TCategory), format, args);
 
         public static void LogInformation(Type category, string format, params object[] args) => Log("INFO", category, format, args);

@@ -42,6 +42,14 @@ namespace Infrastructure.Extensions
             return source == null ? new List<T>() : new List<T>(source);
         }
 
+        /// <summary>
+        /// Whether the sequence holds an element; null holds none.
+        /// </summary>
+        public static bool HasAny<T>(this IEnumerable<T> source)
+        {
+            return source != null && source.Any();
+        }
+
         public static bool IsNullOrEmpty<T>(this IEnumerable<T> source)
         {
             return source == null || !source.Any();

@@ -46,7 +46,7 @@ namespace Infrastructure.ORM
             }
         }
 
-        public object GetValue(AttributeDefinition definition)
+        public object GetValue(IAttributeDefinition definition)
         {
             if (definition is IGetValueThroughDefinition through)
                 return through.GetValue(this);
@@ -60,7 +60,7 @@ namespace Infrastructure.ORM
             return Dbattributes.TryGetValue(definition.StringId, out var attribute) ? attribute.Value : null;
         }
 
-        public void SetValue(AttributeDefinition definition, object value)
+        public void SetValue(IAttributeDefinition definition, object value)
         {
             if (definition is ISetValueThroughDefinition through)
             {
@@ -79,7 +79,7 @@ namespace Infrastructure.ORM
             }
         }
 
-        public bool HasAttribute(AttributeDefinition definition)
+        public bool HasAttribute(IAttributeDefinition definition)
         {
             if (definition is IGetValueThroughDefinition through)
                 return through.IsLoaded(this);
@@ -88,6 +88,26 @@ namespace Infrastructure.ORM
         }
 
         public bool IsLoaded(AttributeDefinition definition) => HasAttribute(definition);
+
+        /// <summary>
+        /// The value of the item's key as its mapper names it; several key columns give their
+        /// values joined with "|"; null when the type's mapper has no key.
+        /// </summary>
+        public object GetObjectId()
+        {
+            var keys = DbItemMapperFactory.Instance.Get(GetType()).GetKeys().ToList();
+            if (keys.Count == 1)
+                return GetValue(keys[0]);
+
+            return keys.Count == 0 ? null : string.Join("|", keys.Select(k => GetValue(k)));
+        }
+
+        public bool CanSetValue(IAttributeDefinition definition, object value)
+        {
+            return !definition.IsReadOnly
+                && (definition is ISetValueThroughDefinition || definition is DbAttributeDefinition)
+                && (!(definition is AttributeDefinition attributeDefinition) || attributeDefinition.CanAssignData(value, out _));
+        }
 
         public DbAttribute GetAttribute(AttributeDefinition definition)
         {

@@ -7,10 +7,10 @@ namespace Infrastructure.ORM
     /// </summary>
     public interface IParametricItemRead
     {
-        object GetValue(AttributeDefinition definition);
+        object GetValue(IAttributeDefinition definition);
 
         /// <summary>True when the item holds a value for the definition (loaded or set).</summary>
-        bool HasAttribute(AttributeDefinition definition);
+        bool HasAttribute(IAttributeDefinition definition);
     }
 
     /// <summary>
@@ -18,7 +18,10 @@ namespace Infrastructure.ORM
     /// </summary>
     public interface IParametricItem : IParametricItemRead
     {
-        void SetValue(AttributeDefinition definition, object value);
+        void SetValue(IAttributeDefinition definition, object value);
+
+        /// <summary>Whether the value may be set: the definition is writable and accepts it.</summary>
+        bool CanSetValue(IAttributeDefinition definition, object value);
 
         DbAttribute GetAttribute(AttributeDefinition definition);
 

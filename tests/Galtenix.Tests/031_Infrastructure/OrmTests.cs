@@ -130,6 +130,18 @@ public sealed class OrmTests : IDisposable
     }
 
     [Fact]
+    public void A_value_may_be_set_only_through_a_writable_definition_and_the_key_names_the_item()
+    {
+        var mapper = DbItemMapperManager.GetInstance<OrmSupplier>();
+        var supplier = new OrmSupplier { Name = "Acme" };
+        Assert.True(Persister<OrmSupplier>().Save(supplier));
+
+        Assert.False(supplier.CanSetValue(mapper.GetProperty(x => x.Id), 5));
+        Assert.True(supplier.CanSetValue(mapper.GetProperty(x => x.Name), "Acme Ltd"));
+        Assert.Equal(supplier.Id, supplier.GetObjectId());
+    }
+
+    [Fact]
     public void Filters_compare_properties_and_paths_through_relations_and_sort()
     {
         var acme = new OrmSupplier { Name = "Acme" };
