@@ -11,6 +11,7 @@ using Frontend.Infrastructure.DI;
 using Frontend.WPF.Services;
 using Languages;
 using Infrastructure;
+using Infrastructure.Exceptions;
 using Infrastructure.Extensions;
 using Ninject;
 
@@ -122,8 +123,8 @@ namespace Desktop.Common
         private static async Task<string> ReportWithBugReporterAsync(IExceptionInformation exceptionInformation,
             CancellationToken cancellationToken)
         {
-            var bugFactory = DI.Container.Instance.Get<IBugFactory>();
-            var bugReporter = DI.Container.Instance.Get<IBugReporter>();
+            var bugFactory = Container.Instance.Get<IBugFactory>();
+            var bugReporter = Container.Instance.Get<IBugReporter>();
             var jiraBug = bugFactory.Create(exceptionInformation);
             return await bugReporter.ReportAsync(jiraBug, cancellationToken);
         }

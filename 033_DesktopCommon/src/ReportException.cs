@@ -3,9 +3,9 @@ using System.Windows;
 using System.Windows.Threading;
 using Desktop.Common.Dialogs;
 using Frontend.Infrastructure;
-using Frontend.Resources.WPF;
 using Frontend.WPF.Services;
 using Infrastructure;
+using Infrastructure.Exceptions;
 using Infrastructure.Integration;
 using Languages;
 
@@ -92,7 +92,7 @@ namespace Desktop.Common
             {
                 dispatcher.Invoke(() =>
                 {
-                    var errorDialog = new ErrorReportDialog(allowContinuation);
+                    var errorDialog = new BugReportRequestDialog(allowContinuation);
 
                     try
                     {
@@ -110,7 +110,7 @@ namespace Desktop.Common
                         return;
                     }
 
-                    reportInfo.Comment = errorDialog.ReportDescription;
+                    reportInfo.Comment = errorDialog.GetComment();
                     // Falls back to placeholder reporter information when the application never
                     // set GetReporterInformation.
                     issueKey = Bugreporter.ReportException(reportInfo, GetReporterInformation != null ? GetReporterInformation() : GetDefaultExceptionInfo());

@@ -12,7 +12,7 @@ namespace Frontend.Infrastructure.BugReporting
 
         string CustomError { get; }
 
-        string Comment { get; }
+        string Comment { get; set; }
 
         bool AllowContinuation { get; }
     }

@@ -1,5 +1,5 @@
 using Frontend.Controls.WPF.Progress;
-using Frontend.WPF.ExecutionStates;
+using Frontend.Infrastructure.Progress;
 using Languages;
 using System;
 using System.IO;
