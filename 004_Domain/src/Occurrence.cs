@@ -3,7 +3,7 @@ using Infrastructure.ORM;
 namespace Domain
 {
     /// <summary>An occurrence of an article (equipment) in a room.</summary>
-    public class Occurrence : DbParametricItem, ISupportImage
+    public class Occurrence : DbParametricItem, ISupportImage, ISupportFile<OccurrenceFile>
     {
         public int Id { get; set; }
 
@@ -16,5 +16,8 @@ namespace Domain
         public decimal Quantity { get; set; }
 
         public decimal ExistingQuantity { get; set; }
+
+        /// <summary>The id of the occurrence's primary system; 0 when it has none.</summary>
+        public int PrimarySystemId { get; set; }
     }
 }
