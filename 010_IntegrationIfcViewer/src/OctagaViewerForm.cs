@@ -24,7 +24,8 @@ namespace Integration.IfcViewer
         public enum NavigationType
         {
             Animate,
-            Teleport
+            Teleport,
+            OrbitWithVerticalAxis
         }
 
         public Dictionary<string,Color> OldColors { get; set; } = new Dictionary<string,Color>();
@@ -153,6 +154,11 @@ namespace Integration.IfcViewer
                     break;
                 case NavigationType.Teleport:
                     NavigationObject.CurrentTransitionType = "TELEPORT";
+                    break;
+                case NavigationType.OrbitWithVerticalAxis:
+                    // The navigation type (not a transition) that turns the view about the
+                    // vertical axis.
+                    NavigationObject.CurrentType = "TURNTABLE";
                     break;
             }
         }
@@ -391,7 +397,7 @@ namespace Integration.IfcViewer
             }
         }
 
-        public void ShowOnlyInstancesOfClasses(string[] classNames)
+        public void ShowOnlyInstancesOfClasses(params string[] classNames)
         {
             if (!isInitialized) return;
 
@@ -420,7 +426,7 @@ namespace Integration.IfcViewer
             }
         }
 
-        public void HideInstancesOfClasses(string[] classNames)
+        public void HideInstancesOfClasses(params string[] classNames)
         {
             if (!isInitialized) return;
 
@@ -439,7 +445,7 @@ namespace Integration.IfcViewer
             }
         }
 
-        public void ShowInstancesOfClasses(string[] classNames)
+        public void ShowInstancesOfClasses(params string[] classNames)
         {
             if (!isInitialized) return;
 

@@ -27,7 +27,7 @@ namespace Integration.IFCImport.Systems.ViewModel
     /// downward: choosing a configuration replaces the component list, choosing a component resets
     /// the class and attribute selections.
     /// </summary>
-    public class IfcImportEditConfigurationViewModel : ViewModel
+    public class IfcImportEditConfigurationViewModel : Frontend.WPF.ViewModels.ViewModel
     {
         private readonly IUser user;
         private readonly IItemPropertyMapperFactory itemPropertyMapperFactory;

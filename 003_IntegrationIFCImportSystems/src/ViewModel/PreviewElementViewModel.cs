@@ -11,7 +11,7 @@ namespace Integration.IFCImport.Systems.ViewModel
     /// Base for the elements shown in the import preview. Subclasses supply display data, inclusion
     /// state and the classification choice.
     /// </summary>
-    public abstract class PreviewElementViewModel : ViewModel
+    public abstract class PreviewElementViewModel : Frontend.WPF.ViewModels.ViewModel
     {
         private bool isSelected;
 

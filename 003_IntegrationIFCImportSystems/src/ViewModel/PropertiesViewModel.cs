@@ -9,7 +9,7 @@ namespace Integration.IFCImport.Systems.ViewModel
     /// Base for the property panels: subclasses supply the rows through BuildProperties, and this
     /// class owns the list and its grouped, sorted view.
     /// </summary>
-    public abstract class PropertiesViewModel : ViewModel
+    public abstract class PropertiesViewModel : Frontend.WPF.ViewModels.ViewModel
     {
         private List<PropertyViewModel> properties;
         private TdbImportConfiguration importConfiguration;

@@ -13,7 +13,7 @@ namespace Integration.IFCImport.Systems.ViewModel
     /// Dialog model for choosing an import configuration; it also shows the project and application
     /// names read from the loaded model.
     /// </summary>
-    public class SelectImportConfigurationViewModel : ViewModel
+    public class SelectImportConfigurationViewModel : Frontend.WPF.ViewModels.ViewModel
     {
         private MidafenImportViewModel importVM;
         private TdbImportConfiguration selectedImportConfiguration;

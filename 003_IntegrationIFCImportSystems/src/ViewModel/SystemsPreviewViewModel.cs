@@ -23,7 +23,7 @@ namespace Integration.IFCImport.Systems.ViewModel
     /// Keeps the flat preview list that shows systems, each followed by its components while
     /// expanded, and handles grouping and moving components between systems.
     /// </summary>
-    public class SystemsPreviewViewModel : ViewModel
+    public class SystemsPreviewViewModel : Frontend.WPF.ViewModels.ViewModel
     {
         private readonly IImportSystemsManager systemsManager;
         private readonly IClassificationSelector systemClassificationSelector;
