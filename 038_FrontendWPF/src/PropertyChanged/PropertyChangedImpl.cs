@@ -18,7 +18,7 @@ namespace Frontend.WPF.PropertyChanged
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
-        protected void Notify(string propertyName)
+        protected void Notify([CallerMemberName] string propertyName = null)
         {
             OnPropertyChanged(propertyName);
         }

@@ -5,7 +5,7 @@ using System.Diagnostics;
 using System.Windows.Threading;
 using Frontend.Infrastructure.Notification;
 using Frontend.WPF.Utils;
-using AddIns.UI.Panel;
+using Frontend.Integration.Sync;
 
 namespace AddIns.UI.Logging.FrameWork
 {
@@ -50,9 +50,7 @@ namespace AddIns.UI.Logging.FrameWork
 
             var elapsed = stopwatch.Elapsed;
 
-            // lastEntry is earlier than elapsed, so this is zero or negative. The hh:mm:ss format
-            // has no sign, so 2 seconds shows as "00:00:02".
-            var duration = lastEntry - elapsed;
+            var duration = elapsed - lastEntry;
 
             logEntry.Elapsed = $@"{elapsed:hh\:mm\:ss}";
             logEntry.Duration = $@"{duration:hh\:mm\:ss}";
