@@ -1,7 +1,6 @@
 using Library_XSharp;
 using System;
 using Torvoza.Galtenix.Classes;
-using Torvoza.Galtenix.Enums;
 using VO;
 
 using VOWin32APILibrary;
