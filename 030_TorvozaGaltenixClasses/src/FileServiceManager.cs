@@ -5,7 +5,7 @@ using Torvoza.Galtenix;
 using VO;
 using XSharp.RT;
 using System.ServiceModel;
-using Frontend.Infrastructure.FileServices;
+using Frontend.Infrastructure.Documents;
 
 namespace Torvoza.Galtenix.Classes
 {

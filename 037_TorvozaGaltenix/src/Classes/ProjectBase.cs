@@ -26,9 +26,9 @@ namespace Torvoza.Galtenix.Classes
     {
         #region Fields
 
-        private IDbItemBuilder<Room> roomBuilder;
+        private IDbItemBuilder<Domain.Room> roomBuilder;
 
-        private IDbItemBuilder<RoomLevel> roomlevelBuilder;
+        private IDbItemBuilder<Domain.RoomLevel> roomlevelBuilder;
 
         private IDbItemBuilder<RoomTemplate> standardroomBuilder;
 
@@ -132,16 +132,16 @@ namespace Torvoza.Galtenix.Classes
         #endregion
         #region Builders
 
-        public IDbItemBuilder<Room> RoomBuilder
+        public IDbItemBuilder<Domain.Room> RoomBuilder
         {
             // Created once and kept until ClearBuilders; the builder resolves the project through
             // CurrentInstance, not this instance.
-            get { return roomBuilder?? (roomBuilder = DbItemBuilderFactory.CreateLegacy(() => QueryLegacy.GetExecuterUI(), () => CurrentInstance, DbItemMapperFactory.Instance).Get<Room>()); }
+            get { return roomBuilder?? (roomBuilder = DbItemBuilderFactory.CreateLegacy(() => QueryLegacy.GetExecuterUI(), () => CurrentInstance, DbItemMapperFactory.Instance).Get<Domain.Room>()); }
         }
 
-        public IDbItemBuilder<RoomLevel> RoomLevelBuilder
+        public IDbItemBuilder<Domain.RoomLevel> RoomLevelBuilder
         {
-            get { return roomlevelBuilder?? (roomlevelBuilder = DbItemBuilderFactory.CreateLegacy(() => QueryLegacy.GetExecuterUI(), () => CurrentInstance, DbItemMapperFactory.Instance).Get<RoomLevel>());}
+            get { return roomlevelBuilder?? (roomlevelBuilder = DbItemBuilderFactory.CreateLegacy(() => QueryLegacy.GetExecuterUI(), () => CurrentInstance, DbItemMapperFactory.Instance).Get<Domain.RoomLevel>());}
         }
 
         public IDbItemBuilder<RoomTemplate> StandardRoomBuilder

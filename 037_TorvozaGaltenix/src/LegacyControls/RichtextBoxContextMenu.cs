@@ -158,19 +158,19 @@ namespace Torvoza.Galtenix.LegacyControls
         {
             this.Items.Add(new MenuItem
             {
-                Header = Language.GetLang("LANG_CUT"),
+                Header = Languages.Language.GetLang("LANG_CUT"),
                 Command = RadRichTextBox.Commands.CutCommand
             });
 
             this.Items.Add(new MenuItem
             {
-                Header = Language.GetLang("LANG_COPY"),
+                Header = Languages.Language.GetLang("LANG_COPY"),
                 Command = RadRichTextBox.Commands.CopyCommand
             });
 
             this.Items.Add(new MenuItem
             {
-                Header = Language.GetLang("LANG_PASTE"),
+                Header = Languages.Language.GetLang("LANG_PASTE"),
                 Command = RadRichTextBox.Commands.PasteCommand
             });
         }
@@ -179,14 +179,14 @@ namespace Torvoza.Galtenix.LegacyControls
         {
             var insertItem = new MenuItem
             {
-                Header = Language.GetLang("LANG_INSERT")
+                Header = Languages.Language.GetLang("LANG_INSERT")
             };
 
             // Icons load from relative image paths, so those files must be reachable relative to
             // the application for them to show.
             insertItem.Items.Add(new MenuItem
             {
-                Header = Language.GetLang("LANG_INSERT_TABLE_COLUMN_LEFT"),
+                Header = Languages.Language.GetLang("LANG_INSERT_TABLE_COLUMN_LEFT"),
                 Icon = new Image()
                 {
                     Source = new BitmapImage(new Uri("Images\\InsertTableColumnToTheLeft.png", UriKind.Relative))
@@ -196,7 +196,7 @@ namespace Torvoza.Galtenix.LegacyControls
 
             insertItem.Items.Add(new MenuItem
             {
-                Header = Language.GetLang("LANG_INSERT_TABLE_ROW_ABOVE"),
+                Header = Languages.Language.GetLang("LANG_INSERT_TABLE_ROW_ABOVE"),
                 Icon = new Image()
                 {
                     Source = new BitmapImage(new Uri("Images\\InsertTableRowAbove.png", UriKind.Relative))
@@ -206,7 +206,7 @@ namespace Torvoza.Galtenix.LegacyControls
 
             insertItem.Items.Add(new MenuItem
             {
-                Header = Language.GetLang("LANG_INSERT_TABLE_ROW_BELOW"),
+                Header = Languages.Language.GetLang("LANG_INSERT_TABLE_ROW_BELOW"),
                 Icon = new Image()
                 {
                     Source = new BitmapImage(new Uri("Images\\InsertTableRowBelow.png", UriKind.Relative))
@@ -219,24 +219,24 @@ namespace Torvoza.Galtenix.LegacyControls
 
             var deleteItem = new MenuItem
             {
-                Header = Language.GetLang("LANG_DELETE")
+                Header = Languages.Language.GetLang("LANG_DELETE")
             };
 
             deleteItem.Items.Add(new MenuItem
             {
-                Header = Language.GetLang("LANG_DELETE_ROW"),
+                Header = Languages.Language.GetLang("LANG_DELETE_ROW"),
                 Command = RadRichTextBox.Commands.DeleteTableRowCommand
             });
 
             deleteItem.Items.Add(new MenuItem
             {
-                Header = Language.GetLang("LANG_DELETE_COLUMN"),
+                Header = Languages.Language.GetLang("LANG_DELETE_COLUMN"),
                 Command = RadRichTextBox.Commands.DeleteTableColumnCommand
             });
 
             deleteItem.Items.Add(new MenuItem
             {
-                Header = Language.GetLang("LANG_DELETE_TABLE"),
+                Header = Languages.Language.GetLang("LANG_DELETE_TABLE"),
                 Command = RadRichTextBox.Commands.DeleteTableCommand
             });
 
@@ -244,28 +244,28 @@ namespace Torvoza.Galtenix.LegacyControls
 
             this.Items.Add(new MenuItem
             {
-                Header = Language.GetLang("LANG_MERGE_CELLS"),
+                Header = Languages.Language.GetLang("LANG_MERGE_CELLS"),
                 Command = RadRichTextBox.Commands.MergeTableCellsCommand
             });
 
 
             var widthItem = new MenuItem
             {
-                Header = Language.GetLang("LANG_TABLE_WIDTH")
+                Header = Languages.Language.GetLang("LANG_TABLE_WIDTH")
             };
 
             // The parameter strings select the column layout mode and must match names the layout
             // command accepts.
             widthItem.Items.Add(new MenuItem
             {
-                Header = Language.GetLang("LANG_AUTOFIT"),
+                Header = Languages.Language.GetLang("LANG_AUTOFIT"),
                 Command = RadRichTextBox.Commands.ChangeTableColumnsLayoutModeCommand,
                 CommandParameter = "AutoFit"
             });
 
             widthItem.Items.Add(new MenuItem
             {
-                Header = Language.GetLang("LANG_FIXED_WIDTH"),
+                Header = Languages.Language.GetLang("LANG_FIXED_WIDTH"),
                 Command = RadRichTextBox.Commands.ChangeTableColumnsLayoutModeCommand,
                 CommandParameter = "Fixed"
             });
@@ -275,30 +275,30 @@ namespace Torvoza.Galtenix.LegacyControls
 
             var selectItem = new MenuItem
             {
-                Header = Language.GetLang("LANG_SELECT")
+                Header = Languages.Language.GetLang("LANG_SELECT")
             };
 
             selectItem.Items.Add(new MenuItem()
             {
-                Header = Language.GetLang("LANG_SELECT_CELL"),
+                Header = Languages.Language.GetLang("LANG_SELECT_CELL"),
                 Command = RadRichTextBox.Commands.SelectTableCellCommand
             });
 
             selectItem.Items.Add(new MenuItem()
             {
-                Header = Language.GetLang("LANG_SELECT_COLUMN"),
+                Header = Languages.Language.GetLang("LANG_SELECT_COLUMN"),
                 Command = RadRichTextBox.Commands.SelectTableColumnCommand
             });
 
             selectItem.Items.Add(new MenuItem()
             {
-                Header = Language.GetLang("LANG_SELECT_ROW"),
+                Header = Languages.Language.GetLang("LANG_SELECT_ROW"),
                 Command = RadRichTextBox.Commands.SelectTableRowCommand
             });
 
             selectItem.Items.Add(new MenuItem()
             {
-                Header = Language.GetLang("LANG_SELECT_TABLE"),
+                Header = Languages.Language.GetLang("LANG_SELECT_TABLE"),
                 Command = RadRichTextBox.Commands.SelectTableCommand
             });
 
@@ -307,70 +307,70 @@ namespace Torvoza.Galtenix.LegacyControls
 
             var alignmentItem = new MenuItem
             {
-                Header = Language.GetLang("LANG_ALIGNMENT")
+                Header = Languages.Language.GetLang("LANG_ALIGNMENT")
             };
 
             // Each item pairs a horizontal with a vertical alignment; the header names the
             // vertical part first, then the horizontal.
             alignmentItem.Items.Add(new MenuItem()
             {
-                Header = Language.GetLang("LANG_TOP_LEFT"),
+                Header = Languages.Language.GetLang("LANG_TOP_LEFT"),
                 Command = RadRichTextBox.Commands.TableCellContentAlignmentCommand,
                 CommandParameter = new TableCellContentAlignmentCommandParameter(Telerik.Windows.Documents.Layout.RadTextAlignment.Left, Telerik.Windows.Documents.Layout.RadVerticalAlignment.Top)
             });
 
             alignmentItem.Items.Add(new MenuItem()
             {
-                Header = Language.GetLang("LANG_TOP_RIGHT"),
+                Header = Languages.Language.GetLang("LANG_TOP_RIGHT"),
                 Command = RadRichTextBox.Commands.TableCellContentAlignmentCommand,
                 CommandParameter = new TableCellContentAlignmentCommandParameter(Telerik.Windows.Documents.Layout.RadTextAlignment.Right, Telerik.Windows.Documents.Layout.RadVerticalAlignment.Top)
             });
 
             alignmentItem.Items.Add(new MenuItem()
             {
-                Header = Language.GetLang("LANG_TOP_CENTER"),
+                Header = Languages.Language.GetLang("LANG_TOP_CENTER"),
                 Command = RadRichTextBox.Commands.TableCellContentAlignmentCommand,
                 CommandParameter = new TableCellContentAlignmentCommandParameter(Telerik.Windows.Documents.Layout.RadTextAlignment.Center, Telerik.Windows.Documents.Layout.RadVerticalAlignment.Top)
             });
 
             alignmentItem.Items.Add(new MenuItem()
             {
-                Header = Language.GetLang("LANG_CENTER_LEFT"),
+                Header = Languages.Language.GetLang("LANG_CENTER_LEFT"),
                 Command = RadRichTextBox.Commands.TableCellContentAlignmentCommand,
                 CommandParameter = new TableCellContentAlignmentCommandParameter(Telerik.Windows.Documents.Layout.RadTextAlignment.Left, Telerik.Windows.Documents.Layout.RadVerticalAlignment.Center)
             });
 
             alignmentItem.Items.Add(new MenuItem()
             {
-                Header = Language.GetLang("LANG_CENTER_RIGHT"),
+                Header = Languages.Language.GetLang("LANG_CENTER_RIGHT"),
                 Command = RadRichTextBox.Commands.TableCellContentAlignmentCommand,
                 CommandParameter = new TableCellContentAlignmentCommandParameter(Telerik.Windows.Documents.Layout.RadTextAlignment.Right, Telerik.Windows.Documents.Layout.RadVerticalAlignment.Center)
             });
 
             alignmentItem.Items.Add(new MenuItem()
             {
-                Header = Language.GetLang("LANG_CENTER_CENTER"),
+                Header = Languages.Language.GetLang("LANG_CENTER_CENTER"),
                 Command = RadRichTextBox.Commands.TableCellContentAlignmentCommand,
                 CommandParameter = new TableCellContentAlignmentCommandParameter(Telerik.Windows.Documents.Layout.RadTextAlignment.Center, Telerik.Windows.Documents.Layout.RadVerticalAlignment.Center)
             });
 
             alignmentItem.Items.Add(new MenuItem()
             {
-                Header = Language.GetLang("LANG_BOTTOM_LEFT"),
+                Header = Languages.Language.GetLang("LANG_BOTTOM_LEFT"),
                 Command = RadRichTextBox.Commands.TableCellContentAlignmentCommand,
                 CommandParameter = new TableCellContentAlignmentCommandParameter(Telerik.Windows.Documents.Layout.RadTextAlignment.Left, Telerik.Windows.Documents.Layout.RadVerticalAlignment.Bottom)
             });
 
             alignmentItem.Items.Add(new MenuItem()
             {
-                Header = Language.GetLang("LANG_BOTTOM_RIGHT"),
+                Header = Languages.Language.GetLang("LANG_BOTTOM_RIGHT"),
                 Command = RadRichTextBox.Commands.TableCellContentAlignmentCommand,
                 CommandParameter = new TableCellContentAlignmentCommandParameter(Telerik.Windows.Documents.Layout.RadTextAlignment.Right, Telerik.Windows.Documents.Layout.RadVerticalAlignment.Bottom)
             });
 
             alignmentItem.Items.Add(new MenuItem()
             {
-                Header = Language.GetLang("LANG_BOTTOM_CENTER"),
+                Header = Languages.Language.GetLang("LANG_BOTTOM_CENTER"),
                 Command = RadRichTextBox.Commands.TableCellContentAlignmentCommand,
                 CommandParameter = new TableCellContentAlignmentCommandParameter(Telerik.Windows.Documents.Layout.RadTextAlignment.Center, Telerik.Windows.Documents.Layout.RadVerticalAlignment.Bottom)
             });
