@@ -84,7 +84,7 @@ CREATE TABLE rfp_zone_view (
 
 -- Calculated attribute columns (CompositeAttributeMapper).
 CREATE TABLE composite_attribute (
-  id serial PRIMARY KEY, target_type text NOT NULL, columns varchar NOT NULL DEFAULT '{}', picture text,
+  id serial PRIMARY KEY, target_type text NOT NULL, columns varchar[] NOT NULL DEFAULT '{}', picture text,
   name text, displaygroup text, tooltip text, position integer NOT NULL DEFAULT 0, show_in_pane boolean NOT NULL DEFAULT false);
 
 -- Cloud models linked to Revit models (CloudModelMapper).

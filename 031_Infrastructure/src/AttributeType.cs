@@ -126,6 +126,8 @@ namespace Infrastructure
         /// The attribute type for a property of the given .NET type (a nullable type counts as
         /// its underlying type).
         /// </summary>
+        public static AttributeType CreateFromSystemType<T>() => CreateFromSystemType(typeof(T));
+
         public static AttributeType CreateFromSystemType(Type type)
         {
             type = Nullable.GetUnderlyingType(type) ?? type;

@@ -12,6 +12,21 @@ namespace Infrastructure.Extensions
         public static bool IsNullOrEmpty(this string value) => string.IsNullOrEmpty(value);
 
         /// <summary>
+        /// A text that is a web or file address comes back with its characters escaped as an
+        /// address needs them (e.g. a space as %20); any other text comes back as it is.
+        /// </summary>
+        public static string UrlEncodeIfValidUri(this string value)
+        {
+            if (Uri.TryCreate(value, UriKind.Absolute, out var uri)
+                && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps || uri.Scheme == Uri.UriSchemeFile))
+            {
+                return uri.AbsoluteUri;
+            }
+
+            return value;
+        }
+
+        /// <summary>
         /// A format that is null or gives no text.
         /// </summary>
         public static bool IsNullOrEmpty(this FormattableString value) => value == null || string.IsNullOrEmpty(value.Format);

@@ -6,10 +6,30 @@ using Infrastructure.ORM.Attribute;
 namespace Infrastructure.ORM.Property.Mapper
 {
     /// <summary>
+    /// The attributes of an item type, by id, whatever the type.
+    /// </summary>
+    public interface IItemPropertyMapper
+    {
+        /// <summary>
+        /// The attribute with the string id, among the item's own attributes and those of its
+        /// related mappers; throws when there is none.
+        /// </summary>
+        AttributeDefinition GetPropertyRecursiveById(string stringId);
+
+        bool TryGetPropertyRecursiveById(string stringId, out AttributeDefinition definition);
+
+        /// <summary>The item's own attributes.</summary>
+        IEnumerable<AttributeDefinition> GetBaseProperties();
+
+        /// <summary>The item's own attributes and those of the related mappers.</summary>
+        IEnumerable<AttributeDefinition> GetAllProperties();
+    }
+
+    /// <summary>
     /// The attributes of an item type as the program offers them (lists, dialogs, exports): its
     /// own attributes and those of related items, read through their relations.
     /// </summary>
-    public interface IItemPropertyMapper<TItem>
+    public interface IItemPropertyMapper<TItem> : IItemPropertyMapper
         where TItem : DbParametricItem
     {
         IDbItemMapper<TItem> DbMapper { get; }
@@ -24,24 +44,11 @@ namespace Infrastructure.ORM.Property.Mapper
         DbAttributeDefinition GetDbProperty<TProperty>(Expression<Func<TItem, TProperty>> property);
 
         /// <summary>
-        /// The attribute with the string id, among the item's own attributes and those of its
-        /// related mappers; throws when there is none.
-        /// </summary>
-        AttributeDefinition GetPropertyRecursiveById(string stringId);
-
-        bool TryGetPropertyRecursiveById(string stringId, out AttributeDefinition definition);
-
-        /// <summary>
         /// The property mapper of the related item, whose attributes are read through the relation.
         /// </summary>
         IItemPropertyMapper<TRelated> GetRelatedMapper<TRelated>(Expression<Func<TItem, TRelated>> relation)
             where TRelated : DbParametricItem, new();
 
-        /// <summary>The item's own attributes.</summary>
-        IEnumerable<AttributeDefinition> GetBaseProperties();
-
-        /// <summary>The item's own attributes and those of the related mappers.</summary>
-        IEnumerable<AttributeDefinition> GetAllProperties();
     }
 
     /// <summary>
