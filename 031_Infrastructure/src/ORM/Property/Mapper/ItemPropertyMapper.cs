@@ -115,17 +115,39 @@ namespace Infrastructure.ORM.Property.Mapper
         /// Offers the related item's attributes, read through the relation, in the group with the
         /// given label.
         /// </summary>
-        protected void AddRelatedMapper<TRelated>(Expression<Func<TItem, TRelated>> relation, FormattableString groupLabel)
+        protected RelatedMapperOptions AddRelatedMapper<TRelated>(Expression<Func<TItem, TRelated>> relation, FormattableString groupLabel)
             where TRelated : DbParametricItem, new()
         {
+            var options = new RelatedMapperOptions(groupLabel);
             relatedProperties.Add(() =>
             {
                 var related = GetRelatedMapper(relation).GetBaseProperties().ToList();
                 foreach (var definition in related)
-                    definition.AttributeGroupFormat = groupLabel;
+                    definition.AttributeGroupFormat = options.GroupLabel;
 
                 return related;
             });
+            return options;
+        }
+
+        /// <summary>
+        /// How the attributes of a related mapper are offered: the group they are shown in.
+        /// </summary>
+        protected sealed class RelatedMapperOptions
+        {
+            internal RelatedMapperOptions(FormattableString groupLabel)
+            {
+                GroupLabel = groupLabel;
+            }
+
+            internal FormattableString GroupLabel { get; private set; }
+
+            /// <summary>Shows the attributes in the group with the language constant's text instead.</summary>
+            public RelatedMapperOptions WithAttributeGroupConstant(string groupConstant)
+            {
+                GroupLabel = Languages.Language.Get(groupConstant);
+                return this;
+            }
         }
 
         /// <summary>
