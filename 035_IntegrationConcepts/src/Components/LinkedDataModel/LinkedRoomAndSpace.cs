@@ -1,7 +1,5 @@
 using Integration.Concepts.Components.Concepts;
 using Integration.Concepts.Components.DataModel;
-using Integration.Concepts.Syncing.ImpactAnalysis;
-using static Integration.Concepts.Components.Concepts.RelationshipStatus;
 
 namespace Integration.Concepts.Components.LinkedDataModel
 {

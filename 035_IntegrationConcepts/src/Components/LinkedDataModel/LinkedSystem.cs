@@ -1,6 +1,5 @@
 using Integration.Concepts.Components.Concepts;
 using Integration.Concepts.Components.DataModel;
-using Integration.Concepts.Syncing.ImpactAnalysis;
 
 namespace Integration.Concepts.Components.LinkedDataModel
 {

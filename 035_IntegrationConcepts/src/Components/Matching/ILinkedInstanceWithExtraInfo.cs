@@ -1,4 +1,3 @@
-using Integration.Concepts.Syncing.ImpactAnalysis;
 
 namespace Integration.Concepts.Components.Matching
 {

@@ -1,5 +1,4 @@
 using Integration.Concepts.Components.DataModel;
-using Integration.Concepts.Syncing.ImpactAnalysis;
 
 namespace Integration.Concepts.Components.Matching
 {

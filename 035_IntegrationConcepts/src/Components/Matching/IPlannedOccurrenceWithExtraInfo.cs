@@ -1,6 +1,5 @@
 using Integration.Concepts.Components.DataModel;
 using System;
-using Integration.Concepts.Syncing.ImpactAnalysis;
 
 namespace Integration.Concepts.Components.Matching
 {

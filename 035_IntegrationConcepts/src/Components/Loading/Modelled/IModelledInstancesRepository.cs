@@ -1,14 +1,7 @@
 using System.Collections.Generic;
 using Infrastructure.ORM;
-using Infrastructure.ORM.DbConnection;
-using Infrastructure.ORM.DbConnection.DataRows.DataRowSchema;
-using Infrastructure.ORM.DbConnection.Definition;
-using Infrastructure.ORM.Syntax;
-using Infrastructure.ORM.Syntax.DbExpression.RelationalAlgebra;
-using Infrastructure.ORM.Syntax.Operators;
 using Integration.Concepts.Components.Concepts;
 using Integration.Concepts.Components.DataModel;
-using DbOperator = Infrastructure.ORM.Syntax.Operators.DbOperator;
 
 namespace Integration.Concepts.Components.Loading.Modelled
 {

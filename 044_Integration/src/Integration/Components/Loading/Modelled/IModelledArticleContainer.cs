@@ -1,6 +1,5 @@
 using Integration.Concepts.Components.Concepts;
 using Integration.Concepts;
-using Integration.Concepts.Attributes;
 
 namespace Integration.Concepts.Components.Loading.Modelled
 {

@@ -1,7 +1,6 @@
 using Domain;
 using Integration.Concepts.Components.Concepts;
 using Integration.Concepts;
-using Integration.Concepts.Attributes;
 
 namespace Integration.Concepts.Components.Loading.Planned
 {
