@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Desktop.Common.Registry.Registry;
+using static Desktop.Common.Registry.Registry;
 using Domain;
 using Frontend.Infrastructure;
 using Frontend.Infrastructure.Preferences;
@@ -9,11 +9,12 @@ using Infrastructure;
 using Infrastructure.Extensions;
 using Integration.Concepts;
 using Integration.Concepts.Configurations;
-using Integration.Concepts.GaltenixConfiguration;
 using Integration.Concepts.Syncing;
 
 namespace Desktop.Common.AttributeConfiguration
 {
+	using AttributeConfiguration = Integration.Concepts.Configurations.AttributeConfiguration;
+
 	/// <summary>
 	/// Builds attribute configurations of one type from the item cache, always putting the
 	/// pre-built configuration first and falling back to it when no other usable default exists.
