@@ -152,19 +152,19 @@ namespace Desktop.Ifc
         {
             switch(status.Status)
             {
-                case ViewerModelFileGenerationStatus.ReadingObjectStore:
+                case ViewerModelFileGenerationStatus.Checking:
                     ConnectionStatusMessage = Language.GetLang("LANG_CHECKING_3D_MODEL");
                     break;
-                case ViewerModelFileGenerationStatus.GeneratingOmx:
+                case ViewerModelFileGenerationStatus.Generating:
                     // The old model is closed when regeneration starts so the previous building is
                     // not shown alongside the new status.
                     Viewer.CloseOmxModel();
                     ConnectionStatusMessage = Language.GetLang("LANG_GENERATING_3D_VIEWER_MODEL");
                     break;
-                case ViewerModelFileGenerationStatus.TransferingOmx:
+                case ViewerModelFileGenerationStatus.Downloading:
                     ConnectionStatusMessage = Language.GetLang("LANG_DOWNLOADING_3D_DATA");
                     break;
-                case ViewerModelFileGenerationStatus.Success:
+                case ViewerModelFileGenerationStatus.Valid:
                     ConnectionStatusMessage = Language.GetLang("LANG_3D_LOADING");
                     // A success status is still rejected when the path is empty or the file is
                     // gone, showing the invalid-model message instead of loading.
@@ -177,10 +177,10 @@ namespace Desktop.Ifc
                     // Null clears the status text once the model is handed to the viewer.
                     ConnectionStatusMessage = null;
                     break;
-                case ViewerModelFileGenerationStatus.ErrorPermissionsDenied:
+                case ViewerModelFileGenerationStatus.PermissionDenied:
                     ConnectionStatusMessage = Language.GetLang("LANG_PERMISSION_DENIED");
                     break;
-                case ViewerModelFileGenerationStatus.ErrorInvalidModel:
+                case ViewerModelFileGenerationStatus.Invalid:
                     ConnectionStatusMessage = Language.GetLang("LANG_INVALID_3D_VIEWER_MODEL");
                     break;
             }

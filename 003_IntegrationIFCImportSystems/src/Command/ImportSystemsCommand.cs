@@ -151,16 +151,13 @@ namespace Integration.IFCImport.Systems.Command
 
             var tmp = message + Environment.NewLine + articleIdent;
 
-            // Only one notification is sent. When article levels were added, listeners for new
-            // articles are not notified.
+            // Listeners of article levels hear of the added levels, and listeners of articles of
+            // the added articles.
             if (logger.AddedArticleLevels.Any())
             {
                 await mediator.For<ArticleLevel>().Add.FireAfterAsync(logger.AddedArticleLevels, cancellationToken);
             }
-            else
-            {
-                await mediator.For<Article>().Add.FireAfterAsync(logger.AddedArticles, cancellationToken);
-            }
+            await mediator.For<Article>().Add.FireAfterAsync(logger.AddedArticles, cancellationToken);
 
             importViewModel.CloseWindow();
         }

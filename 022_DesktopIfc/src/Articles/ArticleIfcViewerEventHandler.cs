@@ -72,7 +72,7 @@ namespace Desktop.Ifc.Articles
 				"viewer-highlight-occurrences",
 				defaultValue: true)
 				? HighlightOccurrenceOption.Item
-				: HighlightOccurrenceOption.Room;
+				: HighlightOccurrenceOption.RoomOccursIn;
 		}
 
 		protected override void OnUnsubscribeFromEvents()
@@ -176,7 +176,7 @@ namespace Desktop.Ifc.Articles
 			AsyncHelper.Async(View,
 				() =>
 				{
-					if (HighlightArticleOption == HighlightOccurrenceOption.Room)
+					if (HighlightArticleOption == HighlightOccurrenceOption.RoomOccursIn)
 					{
 						var galtenixRooms = RoomBuilder
 							.GetItems(roomHandler.AttributeConfiguration.AllGaltenixDbAttributes, RoomFilters.FilterByArticleOccursIn(articles));
@@ -339,7 +339,7 @@ namespace Desktop.Ifc.Articles
 				return;
 			}
 
-			if (HighlightArticleOption == HighlightOccurrenceOption.Room)
+			if (HighlightArticleOption == HighlightOccurrenceOption.RoomOccursIn)
 			{
 				NavigationHandler.ZoomInClip();
 				NavigationHandler.SetOnlyTheseObjectsHighlighted(
@@ -387,7 +387,7 @@ namespace Desktop.Ifc.Articles
 			// In room mode a result with an external room is shown as that room; only results
 			// without one fall back to their individual instances. For example, two results in
 			// room R1 and one without a room give R1 plus that result's instance ids.
-			if (HighlightArticleOption == HighlightOccurrenceOption.Room)
+			if (HighlightArticleOption == HighlightOccurrenceOption.RoomOccursIn)
 			{
 				var externalRoomResults =
 					matchResult
