@@ -8,8 +8,6 @@ using Infrastructure.Extensions;
 using Telerik.Windows.Documents;
 using Telerik.Windows.Documents.Layout;
 using Frontend.Infrastructure.Commands;
-using Frontend.Infrastructure.ViewModel;
-using Frontend.WPF.Events;
 
 namespace Frontend.Controls.WPF.RichTextControl
 {
