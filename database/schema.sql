@@ -98,6 +98,11 @@ CREATE TABLE users (username text PRIMARY KEY, full_name text);
 CREATE TABLE supplier (supplier_id serial PRIMARY KEY, name text, organization_no text);
 CREATE TABLE responsibility (code text PRIMARY KEY, name text);
 CREATE TABLE article_func_structure (id serial PRIMARY KEY, no text, name text, parent integer REFERENCES article_func_structure);
+-- The names of the depths of the article function structure (ArticleGroupNameMapper), by depth.
+CREATE TABLE article_func_structure_name (no integer PRIMARY KEY, name text NOT NULL);
+-- The description fields and the measurement kinds of rooms (RoomCoreFieldMapper, RoomMeasurementFieldMapper).
+CREATE TABLE room_description_field (id serial PRIMARY KEY, name text NOT NULL, position integer NOT NULL DEFAULT 0, read_only boolean NOT NULL DEFAULT false);
+CREATE TABLE room_measurement_type (id serial PRIMARY KEY, name text NOT NULL, position integer NOT NULL DEFAULT 0, read_only boolean NOT NULL DEFAULT false);
 CREATE TABLE article (
   article_id serial PRIMARY KEY, no text, name text, level_id integer REFERENCES article_func_structure,
   responsibility text REFERENCES responsibility);
@@ -127,6 +132,8 @@ CREATE TABLE standard_room_occurrence (
   id serial PRIMARY KEY, standard_room_id integer REFERENCES standard_room ON DELETE CASCADE, article_id integer REFERENCES article,
   quantity numeric NOT NULL DEFAULT 1, existing_quantity numeric NOT NULL DEFAULT 0);
 CREATE TABLE tdb_system (id serial PRIMARY KEY, project_id text, no text, name text);
+-- The primary system of an occurrence (Occurrence.PrimarySystemId): at most one per occurrence.
+CREATE TABLE primary_system (occurrence_id integer PRIMARY KEY REFERENCES occurrence ON DELETE CASCADE, system_id integer NOT NULL REFERENCES tdb_system ON DELETE CASCADE);
 CREATE TABLE report_level (id serial PRIMARY KEY, name text, parent_id integer NOT NULL DEFAULT 0, built_in boolean NOT NULL DEFAULT false);
 CREATE TABLE report (
   id serial PRIMARY KEY, name text, flag_no text, module text, shared boolean NOT NULL DEFAULT false,
@@ -181,6 +188,69 @@ CREATE TABLE file_classification_map (
   fileid integer NOT NULL REFERENCES file ON DELETE CASCADE,
   classification_id integer NOT NULL REFERENCES file_classification ON DELETE CASCADE,
   PRIMARY KEY (fileid, classification_id));
+
+-- The files of each kind of item (ArticleFileMapper ... ProjectFileMapper, ResponsibilityFileMapper, TdbFileMapper):
+-- one table a kind with the file columns, the items a file is attached to in <table>_map and its
+-- classifications in <table>_classification_map.
+CREATE TABLE article_file (fileid serial PRIMARY KEY, document_name text NOT NULL, document_type text, description text,
+  size integer NOT NULL DEFAULT 0, compressed_size integer NOT NULL DEFAULT 0, revision integer NOT NULL DEFAULT 0,
+  uploaded timestamp NOT NULL DEFAULT now(), uploaded_by text DEFAULT current_user,
+  updated timestamp NOT NULL DEFAULT now(), updated_by text DEFAULT current_user);
+CREATE TABLE article_file_map (fileid integer NOT NULL REFERENCES article_file ON DELETE CASCADE, article_id integer NOT NULL REFERENCES article ON DELETE CASCADE, PRIMARY KEY (fileid, article_id));
+CREATE TABLE article_file_classification_map (fileid integer NOT NULL REFERENCES article_file ON DELETE CASCADE, classification_id integer NOT NULL REFERENCES file_classification ON DELETE CASCADE, PRIMARY KEY (fileid, classification_id));
+CREATE TABLE occurrence_file (fileid serial PRIMARY KEY, document_name text NOT NULL, document_type text, description text,
+  size integer NOT NULL DEFAULT 0, compressed_size integer NOT NULL DEFAULT 0, revision integer NOT NULL DEFAULT 0,
+  uploaded timestamp NOT NULL DEFAULT now(), uploaded_by text DEFAULT current_user,
+  updated timestamp NOT NULL DEFAULT now(), updated_by text DEFAULT current_user);
+CREATE TABLE occurrence_file_map (fileid integer NOT NULL REFERENCES occurrence_file ON DELETE CASCADE, occurrence_id integer NOT NULL REFERENCES occurrence ON DELETE CASCADE, PRIMARY KEY (fileid, occurrence_id));
+CREATE TABLE occurrence_file_classification_map (fileid integer NOT NULL REFERENCES occurrence_file ON DELETE CASCADE, classification_id integer NOT NULL REFERENCES file_classification ON DELETE CASCADE, PRIMARY KEY (fileid, classification_id));
+CREATE TABLE offered_article_file (fileid serial PRIMARY KEY, document_name text NOT NULL, document_type text, description text,
+  size integer NOT NULL DEFAULT 0, compressed_size integer NOT NULL DEFAULT 0, revision integer NOT NULL DEFAULT 0,
+  uploaded timestamp NOT NULL DEFAULT now(), uploaded_by text DEFAULT current_user,
+  updated timestamp NOT NULL DEFAULT now(), updated_by text DEFAULT current_user);
+CREATE TABLE offered_article_file_map (fileid integer NOT NULL REFERENCES offered_article_file ON DELETE CASCADE, offered_article_id integer NOT NULL REFERENCES offered_article ON DELETE CASCADE, PRIMARY KEY (fileid, offered_article_id));
+CREATE TABLE offered_article_file_classification_map (fileid integer NOT NULL REFERENCES offered_article_file ON DELETE CASCADE, classification_id integer NOT NULL REFERENCES file_classification ON DELETE CASCADE, PRIMARY KEY (fileid, classification_id));
+CREATE TABLE system_file (fileid serial PRIMARY KEY, document_name text NOT NULL, document_type text, description text,
+  size integer NOT NULL DEFAULT 0, compressed_size integer NOT NULL DEFAULT 0, revision integer NOT NULL DEFAULT 0,
+  uploaded timestamp NOT NULL DEFAULT now(), uploaded_by text DEFAULT current_user,
+  updated timestamp NOT NULL DEFAULT now(), updated_by text DEFAULT current_user);
+CREATE TABLE system_file_map (fileid integer NOT NULL REFERENCES system_file ON DELETE CASCADE, system_id integer NOT NULL REFERENCES tdb_system ON DELETE CASCADE, PRIMARY KEY (fileid, system_id));
+CREATE TABLE system_file_classification_map (fileid integer NOT NULL REFERENCES system_file ON DELETE CASCADE, classification_id integer NOT NULL REFERENCES file_classification ON DELETE CASCADE, PRIMARY KEY (fileid, classification_id));
+CREATE TABLE room_file (fileid serial PRIMARY KEY, document_name text NOT NULL, document_type text, description text,
+  size integer NOT NULL DEFAULT 0, compressed_size integer NOT NULL DEFAULT 0, revision integer NOT NULL DEFAULT 0,
+  uploaded timestamp NOT NULL DEFAULT now(), uploaded_by text DEFAULT current_user,
+  updated timestamp NOT NULL DEFAULT now(), updated_by text DEFAULT current_user);
+CREATE TABLE room_file_map (fileid integer NOT NULL REFERENCES room_file ON DELETE CASCADE, room_id integer NOT NULL REFERENCES room ON DELETE CASCADE, PRIMARY KEY (fileid, room_id));
+CREATE TABLE room_file_classification_map (fileid integer NOT NULL REFERENCES room_file ON DELETE CASCADE, classification_id integer NOT NULL REFERENCES file_classification ON DELETE CASCADE, PRIMARY KEY (fileid, classification_id));
+CREATE TABLE standard_room_file (fileid serial PRIMARY KEY, document_name text NOT NULL, document_type text, description text,
+  size integer NOT NULL DEFAULT 0, compressed_size integer NOT NULL DEFAULT 0, revision integer NOT NULL DEFAULT 0,
+  uploaded timestamp NOT NULL DEFAULT now(), uploaded_by text DEFAULT current_user,
+  updated timestamp NOT NULL DEFAULT now(), updated_by text DEFAULT current_user);
+CREATE TABLE standard_room_file_map (fileid integer NOT NULL REFERENCES standard_room_file ON DELETE CASCADE, room_id integer NOT NULL REFERENCES standard_room ON DELETE CASCADE, PRIMARY KEY (fileid, room_id));
+CREATE TABLE standard_room_file_classification_map (fileid integer NOT NULL REFERENCES standard_room_file ON DELETE CASCADE, classification_id integer NOT NULL REFERENCES file_classification ON DELETE CASCADE, PRIMARY KEY (fileid, classification_id));
+CREATE TABLE room_function_structure_file (fileid serial PRIMARY KEY, document_name text NOT NULL, document_type text, description text,
+  size integer NOT NULL DEFAULT 0, compressed_size integer NOT NULL DEFAULT 0, revision integer NOT NULL DEFAULT 0,
+  uploaded timestamp NOT NULL DEFAULT now(), uploaded_by text DEFAULT current_user,
+  updated timestamp NOT NULL DEFAULT now(), updated_by text DEFAULT current_user);
+CREATE TABLE room_function_structure_file_map (fileid integer NOT NULL REFERENCES room_function_structure_file ON DELETE CASCADE, level_id integer NOT NULL REFERENCES room_function_structure ON DELETE CASCADE, PRIMARY KEY (fileid, level_id));
+CREATE TABLE room_function_structure_file_classification_map (fileid integer NOT NULL REFERENCES room_function_structure_file ON DELETE CASCADE, classification_id integer NOT NULL REFERENCES file_classification ON DELETE CASCADE, PRIMARY KEY (fileid, classification_id));
+CREATE TABLE project_file (fileid serial PRIMARY KEY, document_name text NOT NULL, document_type text, description text,
+  size integer NOT NULL DEFAULT 0, compressed_size integer NOT NULL DEFAULT 0, revision integer NOT NULL DEFAULT 0,
+  uploaded timestamp NOT NULL DEFAULT now(), uploaded_by text DEFAULT current_user,
+  updated timestamp NOT NULL DEFAULT now(), updated_by text DEFAULT current_user);
+CREATE TABLE project_file_map (fileid integer NOT NULL REFERENCES project_file ON DELETE CASCADE, project_id text NOT NULL REFERENCES project ON DELETE CASCADE, PRIMARY KEY (fileid, project_id));
+CREATE TABLE project_file_classification_map (fileid integer NOT NULL REFERENCES project_file ON DELETE CASCADE, classification_id integer NOT NULL REFERENCES file_classification ON DELETE CASCADE, PRIMARY KEY (fileid, classification_id));
+CREATE TABLE article_responsibility_file (fileid serial PRIMARY KEY, document_name text NOT NULL, document_type text, description text,
+  size integer NOT NULL DEFAULT 0, compressed_size integer NOT NULL DEFAULT 0, revision integer NOT NULL DEFAULT 0,
+  uploaded timestamp NOT NULL DEFAULT now(), uploaded_by text DEFAULT current_user,
+  updated timestamp NOT NULL DEFAULT now(), updated_by text DEFAULT current_user,
+  responsibility text REFERENCES responsibility ON DELETE CASCADE);
+CREATE TABLE article_responsibility_file_classification_map (fileid integer NOT NULL REFERENCES article_responsibility_file ON DELETE CASCADE, classification_id integer NOT NULL REFERENCES file_classification ON DELETE CASCADE, PRIMARY KEY (fileid, classification_id));
+CREATE TABLE tdb_file (fileid serial PRIMARY KEY, document_name text NOT NULL, document_type text, description text,
+  size integer NOT NULL DEFAULT 0, compressed_size integer NOT NULL DEFAULT 0, revision integer NOT NULL DEFAULT 0,
+  uploaded timestamp NOT NULL DEFAULT now(), uploaded_by text DEFAULT current_user,
+  updated timestamp NOT NULL DEFAULT now(), updated_by text DEFAULT current_user,
+  project_id text REFERENCES project ON DELETE CASCADE);
 
 -- 005 DomainServices
 

@@ -5,8 +5,8 @@ namespace Desktop.Ifc
 {
     /// <summary>
     /// The bindings of the IFC desktop (found by Configure.DiscoverAndConfigure like every
-    /// IoCModule). The registry of external data sources the IFC commands take is bound once, in
-    /// FrontendIntegrationModule.
+    /// IoCModule); the registry of external data sources its commands take is bound in
+    /// Frontend.Integration's module.
     /// </summary>
     public class DesktopIfcModule : IoCModule
     {

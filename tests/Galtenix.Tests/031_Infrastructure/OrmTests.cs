@@ -118,6 +118,30 @@ public sealed class OrmTests : IDisposable
     }
 
     [Fact]
+    public void Items_saved_together_are_kept_all_or_none()
+    {
+        IDbItemPersister<OrmSupplier> persister = Persister<OrmSupplier>();
+
+        Assert.True(persister.Save(new[] { new OrmSupplier { Name = "Acme" }, new OrmSupplier { Name = "Bolt & Co" } }));
+        var failed = Record.Exception(() => Assert.False(persister.Save(new[] { new OrmSupplier { Name = "Nuts Ltd" }, new OrmSupplier() })));
+
+        Assert.IsNotType<Xunit.Sdk.XunitException>(failed);
+        Assert.Equal(new[] { "Acme", "Bolt & Co" }, Reader<OrmSupplier>().Get().Select(x => x.Name).OrderBy(n => n));
+    }
+
+    [Fact]
+    public void A_value_may_be_set_only_through_a_writable_definition_and_the_key_names_the_item()
+    {
+        var mapper = DbItemMapperManager.GetInstance<OrmSupplier>();
+        var supplier = new OrmSupplier { Name = "Acme" };
+        Assert.True(Persister<OrmSupplier>().Save(supplier));
+
+        Assert.False(supplier.CanSetValue(mapper.GetProperty(x => x.Id), 5));
+        Assert.True(supplier.CanSetValue(mapper.GetProperty(x => x.Name), "Acme Ltd"));
+        Assert.Equal(supplier.Id, supplier.GetObjectId());
+    }
+
+    [Fact]
     public void Filters_compare_properties_and_paths_through_relations_and_sort()
     {
         var acme = new OrmSupplier { Name = "Acme" };
