@@ -1,9 +1,9 @@
 #pragma warning disable 108
 
 /// <summary>
-/// Symbols
+/// Symbols (the symbol table the part names as f)
 /// </summary>
-internal static class Symbols {
+internal static class f {
 	// symbols
 	internal static readonly XSharp.__Symbol _name = new XSharp.__Symbol("NAME");
 	/// <summary>

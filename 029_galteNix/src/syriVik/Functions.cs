@@ -25,10 +25,10 @@ namespace syriVik
 			{
 				// Child windows are followed one level deeper; other controls are logged with
 				// their handle, or "XX" if they have none.
-				if (IsInstanceOfUsual(aChildren[(int)i - 1], Window.ClassName))
+				if (IsInstanceOfUsual(aChildren[(int)i - 1], f._window))
 					DebugAllChildren((Window) __Usual.ToObject(aChildren[(int)i - 1]), nDepth + 1);
 				else
-				DebugOutput("akl " + AsString(nDepth), IsMethod(__Usual.ToObject(aChildren[(int)i - 1]), Control.CtlHandleName) ? AsString((int) Send(aChildren[(int)i - 1], "Handle")) : "XX", AsString(aChildren[(int)i - 1]));
+				DebugOutput("akl " + AsString(nDepth), IsMethod(__Usual.ToObject(aChildren[(int)i - 1]), f._handle) ? AsString((int) Send(aChildren[(int)i - 1], "Handle")) : "XX", AsString(aChildren[(int)i - 1]));
 			}
 			
 		}
