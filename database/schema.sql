@@ -252,6 +252,28 @@ CREATE TABLE tdb_file (fileid serial PRIMARY KEY, document_name text NOT NULL, d
   updated timestamp NOT NULL DEFAULT now(), updated_by text DEFAULT current_user,
   project_id text REFERENCES project ON DELETE CASCADE);
 
+
+-- Classifications (ClassificationTypeMapper, ClassificationEntryMapper, ClassificationEntryFilters):
+-- the types, their codes, which code each article and system has of a type, and the codes the
+-- signed-in user may set. permission is the level the users have over a type's codes (1 full ...
+-- 5 none, plainest form: one level a type for every user); a row with a null id marks a type
+-- that may be left unset.
+CREATE TABLE classification_type (id serial PRIMARY KEY, name text NOT NULL,
+  is_item_classification boolean NOT NULL DEFAULT false, is_system_classification boolean NOT NULL DEFAULT false,
+  is_number_giving boolean NOT NULL DEFAULT false, is_status boolean NOT NULL DEFAULT false,
+  is_type_classification boolean NOT NULL DEFAULT false,
+  permission integer NOT NULL DEFAULT 1, may_be_unset boolean NOT NULL DEFAULT true);
+CREATE TABLE classification_entry (id serial PRIMARY KEY, type_id integer NOT NULL REFERENCES classification_type ON DELETE CASCADE,
+  code text NOT NULL, name text, description text, UNIQUE (type_id, code));
+CREATE TABLE article_classification (article_id integer NOT NULL, classification_type_id integer NOT NULL REFERENCES classification_type ON DELETE CASCADE,
+  classification_entry_id integer NOT NULL REFERENCES classification_entry ON DELETE CASCADE, PRIMARY KEY (article_id, classification_type_id));
+CREATE TABLE system_classification (system_id integer NOT NULL REFERENCES tdb_system ON DELETE CASCADE, classification_type_id integer NOT NULL REFERENCES classification_type ON DELETE CASCADE,
+  classification_entry_id integer NOT NULL REFERENCES classification_entry ON DELETE CASCADE, PRIMARY KEY (system_id, classification_type_id));
+CREATE VIEW classification_entry_user_can_set_view AS
+  SELECT e.id, e.type_id, t.permission FROM classification_entry e JOIN classification_type t ON t.id = e.type_id
+  UNION ALL
+  SELECT NULL::integer, t.id, t.permission FROM classification_type t WHERE t.may_be_unset;
+
 -- 005 DomainServices
 
 -- IFC GUIDs of occurrences (OccurrenceIfcGuidPersister/Provider); a GUID belongs to one occurrence.

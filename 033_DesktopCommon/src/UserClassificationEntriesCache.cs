@@ -64,7 +64,7 @@ namespace Desktop.Common
     {
       // Grouping is by type id and each group is ordered by Code; the blank entries are added
       // afterwards.
-      Dictionary<int, List<ClassificationEntry>> entries = DbItemBuilder<ClassificationEntry>.CreateLegacy(new ClassificationEntryMapper(), (ISqlReadExecuter)getExecuter())
+      Dictionary<int, List<ClassificationEntry>> entries = new DbItemBuilder<ClassificationEntry>(new ClassificationEntryMapper(), getExecuter())
                                                                                               .Filter(ClassificationEntryFilters.GetUserClassificationFilter(forPermissionLevel))
                                                                                               .Including(i => i.ClassificationType)
                                                                                               .Get()
