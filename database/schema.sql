@@ -291,6 +291,9 @@ CREATE TYPE occurrence_comparison_result AS (
 CREATE TABLE user_log (id serial PRIMARY KEY, project_id text NOT NULL, client text, user_name text NOT NULL DEFAULT current_user, logged_at timestamptz NOT NULL DEFAULT now());
 
 -- 030 TorvozaGaltenixClasses
+-- The priorities of the articles of a room (Project's priority list; ProjectBase.GetDefaultPriority
+-- falls back to the lowest).
+CREATE TABLE article_room_priority (priority text PRIMARY KEY, description text);
 
 -- 037 TorvozaGaltenix
 -- The rights of a database user (Torvoza.Galtenix.Services.UserDataReader): a level per module

@@ -7,6 +7,7 @@ using Frontend.Infrastructure;
 using Frontend.Infrastructure.Notification;
 using Frontend.Infrastructure.Preferences;
 using Infrastructure.Data;
+using Infrastructure.Exceptions;
 using Infrastructure.Extensions;
 using Infrastructure.ORM;
 using Torvoza.Galtenix.Library;
@@ -72,7 +73,7 @@ namespace Torvoza.Galtenix.Classes
         {
             // When nothing is assigned, the provider is taken from the container on every read and
             // is not stored.
-            get => windowCacheProvider ?? DI.Container.Instance.Get<IWindowCacheProvider>();
+            get => windowCacheProvider ?? Frontend.Infrastructure.DI.Container.Instance.Get<IWindowCacheProvider>();
             set => windowCacheProvider = value;
         }
 
