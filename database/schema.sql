@@ -296,6 +296,12 @@ CREATE TABLE user_log (id serial PRIMARY KEY, project_id text NOT NULL, client t
 CREATE TABLE article_room_priority (priority text PRIMARY KEY, description text);
 
 -- 037 TorvozaGaltenix
+-- The projects the login offers (ProjectBuilder.GetProjectQuery): the project's builder (constructor)
+-- and whether the signed-in user may see a project; plainest form: every user sees every project.
+ALTER TABLE project ADD COLUMN constructor text;
+CREATE FUNCTION can_see_this_project(p_project_id text) RETURNS boolean LANGUAGE sql STABLE AS $$
+  SELECT true
+$$;
 -- The rights of a database user (Torvoza.Galtenix.Services.UserDataReader): a level per module
 -- (1 full access, 2 write, 3 limited, 4 read, 5 none), the data-sheet and specification flags a
 -- limited user may edit (comma-separated), and a level per article responsibility.

@@ -1,5 +1,6 @@
 using Domain;
 using Infrastructure;
+using Infrastructure.Extensions;
 using Torvoza.Galtenix.Classes;
 using System.Collections;
 using System.Collections.Generic;
