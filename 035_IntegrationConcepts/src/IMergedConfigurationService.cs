@@ -1,6 +1,6 @@
 namespace Integration.Concepts
 {
-    using Infrastructure.ORM.Attribute;
+    using global::Infrastructure.ORM.Attribute;
     using System;
     using System.Collections.Generic;
 

@@ -1,15 +1,8 @@
 using Domain;
-using Domain.Services.Plugins.Article;
-using Domain.Services.Plugins.Room.Config;
-using Domain.Services.Plugins.Room.Systems;
 using Infrastructure.Data;
 using Infrastructure.Extensions;
 using Infrastructure.ORM.Attribute;
-using Infrastructure.ORM.ConceptMapping;
-using Infrastructure.Util.SqlEscape;
 using Integration.Concepts.ExternalDataSources.Articles;
-using Integration.IFC.Plugins;
-using Integration.IFC.Plugins.Room;
 
 namespace Integration.Concepts.ExternalDataSources
 {
