@@ -45,7 +45,7 @@ public class VoQueryLegacyTests
     {
         var result = VoQueryLegacy.ExecuteQueryToResult("SELECT n, name, note FROM legacy_row WHERE " + where, new __Array(), __Usual._NIL);
         Assert.Equal(1, result.RowCount);
-        return new[] { result.FieldGetObject(0), result.FieldGetObject(1), result.FieldGetObject(2) };
+        return new[] { result.FieldGetObject(1), result.FieldGetObject(2), result.FieldGetObject(3) };
     }
 
     [Fact]

@@ -91,7 +91,8 @@ internal sealed class NpgsqlTestExecuter : ISqlExecuter, IDisposable
         public int RowCount => table.Rows.Count;
         public bool EOF => row >= RowCount;
         public void Skip(int rowsToSkip) => row += rowsToSkip;
-        public object FieldGetObject(int colIndex) => Value(table.Rows[row][colIndex]);
+        // 1-based, like the program's results: FieldGetObject(1) reads the first column.
+        public object FieldGetObject(int colIndex) => Value(table.Rows[row][colIndex - 1]);
         public object FieldGetObjectByName(string name) => Value(table.Rows[row][name]);
         public int FieldGetInt(int colIndex) => Convert.ToInt32(FieldGetObject(colIndex));
         public int FieldGetIntByName(string name) => Convert.ToInt32(FieldGetObjectByName(name));
