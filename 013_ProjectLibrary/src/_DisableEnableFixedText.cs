@@ -3,6 +3,11 @@ using XSharp;
 
 	public class _DisableEnableFixedText : VO.FixedText
 	{
+		public _DisableEnableFixedText(object oOwner, object nId, object oPoint, object oDimension, object cText)
+			: base(oOwner, nId, oPoint, oDimension, cText)
+		{
+		}
+
 
 		/// <summary>
 		/// Grey rendering is switched off while disabled and back on when enabled.

@@ -9,6 +9,11 @@ using static VOWin32APILibrary.Functions;
 /// </summary>
 public class _MultiLineEdit : MultiLineEdit
 {
+	public _MultiLineEdit(object oOwner, object nId, object oPoint, object oDimension, object kStyle)
+		: base(oOwner, nId, oPoint, oDimension, kStyle)
+	{
+	}
+
     private const uint WM_GETDLGCODE = 0x0087;
     private const uint WM_CHAR = 0x0102;
     private const uint WM_COMMAND = 0x0111;

@@ -7,6 +7,11 @@ using Xs = XSharp;
 /// </summary>
 public class _MultiLineEditResize : _MultiLineEdit
 {
+    public _MultiLineEditResize(object oOwner, object nId, object oPoint, object oDimension, object kStyle)
+        : base(oOwner, nId, oPoint, oDimension, kStyle)
+    {
+    }
+
     protected int nPrevLineCount;
     protected bool lValueAssigned;
     /// <summary>

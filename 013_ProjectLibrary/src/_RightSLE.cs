@@ -3,6 +3,11 @@ using XSharp;
 
 	public class _RightSLE : rightSLE
 	{
+		public _RightSLE(object oOwner, object nId, object oPoint, object oDimension, object kStyle)
+			: base(oOwner, nId, oPoint, oDimension, kStyle)
+		{
+		}
+
 
 		public virtual __Usual FocusSelectStyle
 		{

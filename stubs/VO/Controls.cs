@@ -411,6 +411,13 @@ namespace VO
         public virtual __Usual CurrentText { get => Caption ?? ""; set => Caption = TextOf(value); }
         public virtual Selection Selection { get; set; } = new Selection(0, 0);
         public virtual string Picture { get; set; }
+
+        /// <summary>Formats the edit by a VO picture (e.g. "#####.##") for values of the given type.</summary>
+        public virtual __Usual CreateFormattedString(object picture, object type = null, object defaultTemplate = null)
+        {
+            Picture = ToText(picture) ?? "";
+            return __Usual._NIL;
+        }
         public virtual string SelectedText { get; set; } = "";
         public virtual bool Overwrite { get; set; }
         public virtual __Usual Clear(params __Usual[] args)

@@ -8,6 +8,11 @@ namespace Library_XSharp
 	/// </summary>
 	public class MyDateTimePicker : VO.DateTimePicker
 	{
+		public MyDateTimePicker(object oOwner, object nId, object oPoint, object oDimension, object kStyle)
+			: base(oOwner, nId, oPoint, oDimension, kStyle)
+		{
+		}
+
 		#region Overridden Properties
 
 		public override __Usual SelectedDate
