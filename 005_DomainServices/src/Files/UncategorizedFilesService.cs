@@ -25,12 +25,12 @@ namespace Domain.Services.Files
       this.itemPropertyMapperFactory = itemPropertyMapperFactory;
     }
 
-    public IEnumerable<File> GetAllUnCategorizedFiles(IEnumerable<AttributeDefinition> attributesDefinitionsToLoad)
+    public IEnumerable<FileMeta> GetAllUnCategorizedFiles(IEnumerable<AttributeDefinition> attributesDefinitionsToLoad)
     {
       // Null becomes an empty list, and the sequence is materialized once so it is not
       // re-enumerated per file type.
       attributesDefinitionsToLoad = attributesDefinitionsToLoad?.AsList() ?? Enumerable.Empty<AttributeDefinition>().ToList();
-      List<File> files = new List<File>();
+      List<FileMeta> files = new List<FileMeta>();
       // Each file type is queried on its own, and types the user may not read add nothing.
       files.AddRange(GetFiles<ArticleFile>(attributesDefinitionsToLoad));
       files.AddRange(GetFiles<OccurrenceFile>(attributesDefinitionsToLoad));
@@ -45,10 +45,10 @@ namespace Domain.Services.Files
       return files;
     }
 
-    public IEnumerable<File> GetFilesFor<TEntityType>() where TEntityType : ISupportFile
+    public IEnumerable<FileMeta> GetFilesFor<TEntityType>() where TEntityType : ISupportFile
     {
       // Only the listed entity types are handled; any other type fails through CaseDefaultFail.
-      var factory = new SimpleTypeSwitch<IEnumerable<File>>();
+      var factory = new SimpleTypeSwitch<IEnumerable<FileMeta>>();
       return factory
         .Case<ProjectEntity>(() => GetFiles<ProjectFile>(Enumerable.Empty<AttributeDefinition>()))
         .Case<Article>(() => GetFiles<ArticleFile>(Enumerable.Empty<AttributeDefinition>()))
@@ -69,7 +69,7 @@ namespace Domain.Services.Files
       return new DbFilter($"fileid NOT IN (SELECT fileid from {entityName}_file_classification_map)");
     }
 
-    private IEnumerable<TFile> GetFiles<TFile>(IEnumerable<AttributeDefinition> attributesDefinitionsToLoad) where TFile : File, ISupportFileFor, new()
+    private IEnumerable<TFile> GetFiles<TFile>(IEnumerable<AttributeDefinition> attributesDefinitionsToLoad) where TFile : FileMeta, ISupportFileFor, new()
     {
       // Missing read permission yields an empty sequence instead of an error.
       if (!genericFileService.CanReadFilesOfType<TFile>(userPermission))
