@@ -63,3 +63,17 @@ public class SqlExecuterTests
         Assert.Equal(1, executer.ExecuteScalar("SELECT 1", new ParamDictionary()));
     }
 }
+
+public class SqlQueryErrorHandlerTests
+{
+    private static PostgresException ServerError(string sqlState) => new("message", "ERROR", "ERROR", sqlState);
+
+    [Fact]
+    public void The_throwing_handler_passes_every_error_on_and_a_wrong_password_is_raised_as_an_authentication_error_otherwise()
+    {
+        Assert.False(new ThrowingSqlQueryErrorHandler(null!).HandleError(ServerError(PostgresErrorCodes.InvalidPassword)));
+        Assert.False(new ThrowingSqlQueryErrorHandler(null!).HandleError(ServerError(PostgresErrorCodes.UndefinedTable)));
+
+        Assert.Throws<SqlAuthenticationException>(() => new UISqlQueryErrorHandler(null!).HandleError(ServerError(PostgresErrorCodes.InvalidPassword)));
+    }
+}

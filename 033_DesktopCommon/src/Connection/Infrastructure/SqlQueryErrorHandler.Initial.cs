@@ -5,6 +5,7 @@ namespace Desktop.Common.Connection.Infrastructure {
     using global::Infrastructure.Data;
     using global::Infrastructure.Extensions;
     using Npgsql;
+    using Torvoza.Galtenix.Library;
     using System.Data.Common;
     using System.Windows;
 
