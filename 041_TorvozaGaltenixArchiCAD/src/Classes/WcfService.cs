@@ -1,10 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
 using Desktop.Common.Wcf;
 using Domain;
+using Infrastructure.Exceptions;
 using Domain.Services;
-using Frontend.Controls.WPF.Property;
 using Frontend.Infrastructure;
 using Frontend.Infrastructure.DotNet;
 using Infrastructure.ORM;
@@ -150,6 +151,64 @@ namespace Torvoza.Galtenix.ArchiCAD {
 					selectZonesMethod.ClearSelection();
 				});
 			}, out errMsg);
+		}
+
+		/// <summary>
+		/// Selects the objects the client names by their IFC GUIDs, which ArchiCAD makes from its
+		/// element GUIDs. With a room, the objects are selected in the room's zone; a room whose
+		/// zone is not in the model clears the selection, as in the calls above.
+		/// </summary>
+		public bool SelectOccurrenceByIfcGuid(int? roomId, int articleId, IEnumerable<string> ifcGuids, out string errMsg) {
+			return DotNetDispatcher.ExecuteSafely(() => {
+				var articleConfig = GetAndValidateArticleConfiguration();
+				GetAndValidatePlannedArticle(articleId, articleConfig);
+
+				var objectGuids = ifcGuids.Select(IfcGuidToElementGuid).ToList();
+				if (roomId == null) {
+					context.ExecuteOnNextContextEntry(() => selectObjectsMethod.SelectObjectsInModel(objectGuids, null));
+					return;
+				}
+
+				var roomConfig = GetAndValidateRoomConfiguration();
+				var galtenixRoom = GetAndValidatePlannedRoom(roomId.Value, roomConfig);
+				var zoneKeyParameter = roomConfig.KeyAttributeDefinition.ExternalAttributeDefinition.StringId;
+				var roomKeyParameterValue = galtenixRoom.GetAttribute(roomConfig.GaltenixAttributeKeyDefinition).StrValue;
+				context.ExecuteOnNextContextEntry(() => {
+					var acZones = string.IsNullOrWhiteSpace(roomKeyParameterValue) ? Enumerable.Empty<AcZoneItem>() : zonesProvider.GetModelItems(GetZoneOption.AllInProject, roomConfig.KeyAttributeDefinition.ExternalAttributeDefinition);
+					foreach (var zone in acZones) {
+						var parameterValue = zoneParametersReader.GetParameterValues(zone.Id, zoneKeyParameter).FirstOrDefault();
+						if (parameterValue.IsDefined && roomKeyParameterValue == parameterValue.Value) {
+							selectObjectsMethod.SelectObjectsInModel(objectGuids, zone.Id);
+							return;
+						}
+					}
+					selectZonesMethod.ClearSelection();
+				});
+			}, out errMsg);
+		}
+
+		/// <summary>
+		/// The GUID an IFC GUID (22 characters of the IFC base-64 alphabet) stands for, in the form
+		/// 00000000-0000-0000-0000-000000000000.
+		/// </summary>
+		private static string IfcGuidToElementGuid(string ifcGuid) {
+			const string alphabet = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz_$";
+			if (ifcGuid == null || ifcGuid.Length != 22) {
+				throw new GaltenixException(Language.GetLangWithPunctuation("LANG_THE_OCCURRENCE_WAS_NOT_FOUND_IN_THE_MODEL") + " " + ifcGuid);
+			}
+
+			var value = System.Numerics.BigInteger.Zero;
+			foreach (var character in ifcGuid) {
+				var digit = alphabet.IndexOf(character);
+				if (digit < 0) {
+					throw new GaltenixException(Language.GetLangWithPunctuation("LANG_THE_OCCURRENCE_WAS_NOT_FOUND_IN_THE_MODEL") + " " + ifcGuid);
+				}
+
+				value = value * 64 + digit;
+			}
+
+			var hex = value.ToString("x33").Substring(1);
+			return $"{hex.Substring(0, 8)}-{hex.Substring(8, 4)}-{hex.Substring(12, 4)}-{hex.Substring(16, 4)}-{hex.Substring(20)}".ToUpperInvariant();
 		}
 
 		private static string CreateArticleNotFoundMessage() => Language.GetLangWithPunctuation("LANG_THE_ARTICLE_WAS_NOT_FOUND_IN_THE_DATABASE_HELP_TEXT");
