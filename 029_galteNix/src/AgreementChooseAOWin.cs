@@ -2,7 +2,6 @@ using XSharp;
 using VO;
 using static XSharp.RT.Functions;
 
-using Domain = Torvoza.Galtenix.Domain;
 
 using Torvoza.Galtenix.Classes;
 

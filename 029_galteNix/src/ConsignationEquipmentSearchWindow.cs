@@ -1,3 +1,4 @@
+using galteNix;
 using Desktop.Common.Dialogs.Legacy;
 using Frontend.Infrastructure.Preferences;
 using Languages;

@@ -1,8 +1,7 @@
 using VO;
 using VOGUIClasses;
-using XSharp.Desktop.Articles;
 using Library_XSharp;
-public class OrderDetailWindow : XSharp.Desktop.Articles.DBItemDetailWindow
+public class OrderDetailWindow : DBItemDetailWindow
 {
     /// <summary>
     /// Button field added to the item detail window.

@@ -1,3 +1,4 @@
+using galteNix;
 using XSharp;
 using Torvoza.Galtenix.Classes;
 using Languages;

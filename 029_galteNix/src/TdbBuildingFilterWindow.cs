@@ -1,3 +1,4 @@
+using galteNix;
 using System.Runtime.CompilerServices;
 using XSharp;
 using XSharp.RDD;

@@ -1,3 +1,4 @@
+using galteNix;
 using Functions = XSharp.RT.Functions;
 using System.Drawing;
 using System.Linq;

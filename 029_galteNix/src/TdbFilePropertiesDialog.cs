@@ -1,3 +1,4 @@
+using galteNix;
 using XSharp;
 using VO;
 using static XSharp.RT.Functions;

@@ -1,3 +1,4 @@
+using galteNix;
 using System;
 using System.Collections.Generic;
 using System.Linq;

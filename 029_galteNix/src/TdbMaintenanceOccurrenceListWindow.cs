@@ -1,3 +1,4 @@
+using galteNix;
 using VO;
 using Torvoza.Galtenix.Classes;
 using static XSharp.RT.Functions;

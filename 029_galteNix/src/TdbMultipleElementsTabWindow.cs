@@ -1,3 +1,4 @@
+using galteNix;
 using Torvoza.Galtenix.Classes;
 using System.Runtime.CompilerServices;
 using XSharp;

@@ -1,3 +1,4 @@
+using galteNix;
 using System;
 using XSharp;
 using XSharp.Internal;

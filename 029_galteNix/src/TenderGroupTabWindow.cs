@@ -1,10 +1,9 @@
 using VO;
 using VOGUIClasses;
 using Domain;
-using XSharp.Desktop.Articles;
 using Library_XSharp;
 
-public class TenderGroupTabWindow : XSharp.Desktop.Articles.PurchaseTabWindow
+public class TenderGroupTabWindow : PurchaseTabWindow
 {
     /// <summary>
     /// Detail window that goes with this tab.

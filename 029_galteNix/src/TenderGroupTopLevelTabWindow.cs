@@ -1,10 +1,9 @@
 using VO;
 using VOGUIClasses;
 using Domain;
-using XSharp.Desktop.Articles;
 using Library_XSharp;
 
-public class TenderGroupTopLevelTabWindow : XSharp.Desktop.Articles.PurchaseTabWindow
+public class TenderGroupTopLevelTabWindow : PurchaseTabWindow
 {
     /// <summary>
     /// Detail window that goes with this tab.

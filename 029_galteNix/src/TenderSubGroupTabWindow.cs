@@ -1,10 +1,9 @@
 using VO;
 using VOGUIClasses;
 using Domain;
-using XSharp.Desktop.Articles;
 using Library_XSharp;
 
-public class TenderSubGroupTabWindow : XSharp.Desktop.Articles.PurchaseTabWindow
+public class TenderSubGroupTabWindow : PurchaseTabWindow
 {
     /// <summary>
     /// Detail window that goes with this tab.

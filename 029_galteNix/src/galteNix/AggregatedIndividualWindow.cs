@@ -5,7 +5,6 @@ namespace galteNix
 	using VO;
 	using Torvoza.Galtenix.Classes;
 	using Domain;
-	using Torvoza.Galtenix.Constants;
 	using Infrastructure;
 	using Languages;
 	using Galtenix.Frontend.WinForms;

@@ -6,7 +6,6 @@ namespace galteNix
 	using System.Windows.Controls;
 	using Torvoza.Galtenix.Classes;
 	using Domain;
-	using Torvoza.Galtenix.Constants;
 	using Infrastructure;
 	using Languages;
 	using Galtenix.Frontend.WinForms;

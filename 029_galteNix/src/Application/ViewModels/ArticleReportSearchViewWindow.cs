@@ -1,3 +1,4 @@
+using galteNix;
 using System;
 
 using Desktop.Articles;

@@ -9,7 +9,7 @@ using VO;
 using Infrastructure;
 using Domain;
 
-namespace galteNix.XSharp
+namespace galteNix
 {
     public class ArticleImageExporter
     {

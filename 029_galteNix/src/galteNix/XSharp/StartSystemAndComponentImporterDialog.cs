@@ -4,7 +4,7 @@ using Desktop.Common.Dialogs.Legacy;
 using VO;
 using Torvoza.Galtenix.Classes;
 
-namespace galteNix.XSharp
+namespace galteNix
 {
     public class StartSystemAndComponentImporterDialog
     {

@@ -1,3 +1,4 @@
+using System.Runtime.CompilerServices;
 using System.Resources;
 using Desktop.Articles;
 using VO;
@@ -5,7 +6,7 @@ using XSharp;
 using XSharp.Internal;
 using XSharp.RT;
 
-namespace galteNix.XSharp
+namespace galteNix
 {
     public class TdbChooseStandardComponentListWin : DBRecordListWindow
     {

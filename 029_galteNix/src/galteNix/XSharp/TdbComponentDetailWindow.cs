@@ -4,11 +4,10 @@ using XSharp;
 using XSharp.Internal;
 using static XSharp.Internal.TypeFactory;
 using Torvoza.Galtenix.Classes;
-using Torvoza.Galtenix.Constants;
 using VO;
 using Languages;
 
-namespace galteNix.XSharp
+namespace galteNix
 {
 	/// <summary>
 	/// Detail form for a building component; product, supplier, manufacturer and alternative number

@@ -6,7 +6,7 @@ using XSharp.Internal;
 using XSharp.RT;
 
 
-namespace galteNix.XSharp
+namespace galteNix
 {
     public class TdbDynFieldSelectorDialog : DynFieldSelectorDialog
     {

@@ -1,3 +1,4 @@
+using System.Runtime.CompilerServices;
 using System.Resources;
 using Desktop.Articles;
 using VO;
@@ -6,7 +7,7 @@ using XSharp.Internal;
 using XSharp.RT;
 
 
-namespace galteNix.XSharp
+namespace galteNix
 {
     public class TdbScopeSearchCB : ComboBox
     {

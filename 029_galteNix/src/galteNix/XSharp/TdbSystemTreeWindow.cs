@@ -7,7 +7,7 @@ using static XSharp.Core.Functions;
 using static Library_XSharp.Functions;
 using static VOWin32APILibrary.Functions;
 
-namespace galteNix.XSharp
+namespace galteNix
 {
 	public class TdbSystemTreeWindow : TdbTreeWindow
 	{

@@ -4,7 +4,7 @@ using XSharp;
 using VO;
 using static XSharp.RT.Functions;
 
-namespace galteNix.XSharp
+namespace galteNix
 {
 	public class TdbTreeWindow : PartialLevelItemTreeWindow
 	{

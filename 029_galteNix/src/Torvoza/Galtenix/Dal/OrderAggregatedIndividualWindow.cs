@@ -1,6 +1,8 @@
 namespace Torvoza.Galtenix.Dal;
 
 using Languages;
+using galteNix;
+using XSharp;
 using Classes;
 
 public class OrderAggregatedIndividualWindow : AggregatedIndividualWindow

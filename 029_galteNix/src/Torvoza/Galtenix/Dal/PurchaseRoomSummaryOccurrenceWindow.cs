@@ -1,6 +1,7 @@
 namespace Torvoza.Galtenix.Dal;
 
 using Languages;
+using XSharp;
 using Desktop.Common.Dialogs.Legacy;
 using Classes;
 
