@@ -1,7 +1,6 @@
 using galteNix;
 using System;
 
-using Desktop.Articles;
 using Desktop.Common.Dialogs.Legacy;
 using Domain.Services.DynGUI;
 using Languages;

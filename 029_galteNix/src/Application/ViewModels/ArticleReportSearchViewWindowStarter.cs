@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using Desktop.Articles;
 using Domain.Services.DynGUI;
 using Torvoza.Galtenix.Classes;
 using XSharp;

@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using System.Resources;
-using Desktop.Articles;
 using VO;
 using XSharp;
 using XSharp.Internal;

@@ -1,5 +1,4 @@
 using System.Resources;
-using Desktop.Articles;
 using VO;
 using XSharp;
 using XSharp.Internal;
