@@ -1,3 +1,4 @@
+using Frontend.Infrastructure.Login;
 using Frontend.Infrastructure.Notification;
 using Frontend.Infrastructure.Threads;
 
@@ -14,6 +15,7 @@ namespace Frontend.Infrastructure.DI
             Bind<IUiThread>().ToMethod(context => UiThread.Instance());
             Bind<IMessenger>().ToConstant(Messenger.GlobalMessenger);
             Bind<ILoginLogger>().To<LoginLogger>();
+            Bind<ILoginStatus>().To<LoginStatus>().InSingletonScope();
             Bind<IIdentity>().To<WindowsUserIdentity>();
         }
     }

@@ -1,0 +1,7 @@
+namespace Frontend.Infrastructure.Login
+{
+    public sealed class LoginStatus : ILoginStatus
+    {
+        public bool IsLoggedIn { get; set; }
+    }
+}
