@@ -1,12 +1,12 @@
+using System.Runtime.CompilerServices;
 using System.Resources;
-using Desktop.Articles;
 using VO;
 using XSharp;
 using XSharp.Internal;
 using XSharp.RT;
 using Torvoza.Galtenix.Classes;
 
-namespace galteNix.XSharp
+namespace galteNix
 {
     public class TdbChooseSystemAndComponentDialog : TdbAbstractChooseComponentOrSystemDialog
     {

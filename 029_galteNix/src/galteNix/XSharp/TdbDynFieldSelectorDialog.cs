@@ -1,12 +1,11 @@
 using System.Resources;
-using Desktop.Articles;
 using VO;
 using XSharp;
 using XSharp.Internal;
 using XSharp.RT;
 
 
-namespace galteNix.XSharp
+namespace galteNix
 {
     public class TdbDynFieldSelectorDialog : DynFieldSelectorDialog
     {
