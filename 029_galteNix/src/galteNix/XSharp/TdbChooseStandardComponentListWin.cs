@@ -1,11 +1,11 @@
+using System.Runtime.CompilerServices;
 using System.Resources;
-using Desktop.Articles;
 using VO;
 using XSharp;
 using XSharp.Internal;
 using XSharp.RT;
 
-namespace galteNix.XSharp
+namespace galteNix
 {
     public class TdbChooseStandardComponentListWin : DBRecordListWindow
     {
