@@ -15,6 +15,7 @@ using System;
 
 using Microsoft.Win32;
 using Desktop.Common;
+using Desktop.Common.Connection.Infrastructure;
 #endregion
 
 namespace Torvoza.Galtenix.Classes
@@ -87,6 +88,9 @@ namespace Torvoza.Galtenix.Classes
 
         [Obsolete("This is for legacy support only. Use dependency injection to acquire this.")]
         public ISqlExecuter SqlExecuter => AppData.SqlExecuter;
+
+        /// <summary> The open database connection the project's queries run on. </summary>
+        public SqlConnection Connection => SqlConnection.Current;
 
         public string DatabaseName => AppData.DatabaseName;
 
