@@ -18,7 +18,7 @@ namespace galteNix
             {
                 // Gaining focus makes button 100 of the owning dialog the default, so Enter from
                 // the scope box acts on that button.
-                Library_XSharp.Functions.DialogWindow_ChangeDefaultPB((DialogWindow)__Usual.ToObject(this.Owner), 100u);
+                Library_XSharp.Functions.DialogWindow_ChangeDefaultPB((DialogWindow)__Usual.ToObject(this.Owner), 100);
             }
 
             // The base handler runs for both gaining and losing focus.
