@@ -68,6 +68,9 @@ namespace Torvoza.Galtenix.Classes
 
         public static ProjectBase CurrentInstance { get; set; }
 
+        /// <summary> X# semantics: a USUAL holds any object, so the legacy code passes a project where a USUAL is taken. </summary>
+        public static implicit operator XSharp.__Usual(ProjectBase project) => new XSharp.__Usual(project);
+
       
 
         public IWindowCacheProvider WindowCacheProvider
