@@ -13,7 +13,7 @@ using Frontend.WPF.Icons;
 using Infrastructure.Extensions;
 using Integration.IFCImport.Systems.DialogService;
 using Desktop.Common.CommonDialogs;
-using Domain.ClassificationEntryFilters;
+using static Domain.ClassificationEntryFilters;
 using Integration.Ifc;
 using Ifc.Base.IfcClasses;
 

@@ -1,5 +1,5 @@
 using Desktop.Common.AttributeConfiguration;
-using Desktop.Common.Registry.Registry;
+using static Desktop.Common.Registry.Registry;
 using Domain;
 using Frontend.Infrastructure.Preferences;
 using Infrastructure.ORM.Property.Mapper;
