@@ -18,4 +18,21 @@ namespace Desktop.Common.Events
     public sealed class RequestRoomNameEditorDialog
     {
     }
+
+    public sealed class RequestUpdateRoomTemplateDialog
+    {
+    }
+
+    /// <summary>
+    /// Asks for the change log of one article.
+    /// </summary>
+    public sealed class RequestArticleLogDialog
+    {
+        public RequestArticleLogDialog(int articleId)
+        {
+            ArticleId = articleId;
+        }
+
+        public int ArticleId { get; }
+    }
 }

@@ -2,12 +2,10 @@ using Frontend.Controls.WPF;
 using Frontend.Controls.WPF.Progress;
 using Frontend.Infrastructure;
 using Frontend.Infrastructure.Extensions;
-using Frontend.Infrastructure.Oidc;
-using Frontend.WPF.ExecutionStates;
+using Frontend.Infrastructure.Identity;
+using Frontend.Infrastructure.Progress;
 using Frontend.WPF.Services;
 using Infrastructure.Extensions;
-using Infrastructure.Extensions.HttpWebRequest;
-using IntegrationConcepts.PDFClasses;
 using Languages;
 using System;
 using System.Collections.Generic;
@@ -112,15 +110,16 @@ namespace Desktop.Common.Reports
             ReportResult result;
             try
             {
-                var backgroundProgressDialogSettings = new BackgroundProgressDialogSettings
-                {
-                    Message = Language.GetLang("LANG_BUILDING_REPORT"),
-                    ShowProgressMessages = true,
-                    ShowProgressBar = true,
-                    ShowCancelButton = false
-                };
+                var progressDialogService = backgroundProgressDialogService is IProgressDialogBuilder<IBackgroundProgressDialogService> builder
+                    ? builder.WithOptions(o =>
+                    {
+                        o.MainMessage = _ => Language.GetLang("LANG_BUILDING_REPORT");
+                        o.ShowProgressBar = true;
+                        o.ShowCancelButton = false;
+                    })
+                    : backgroundProgressDialogService;
 
-                result = await backgroundProgressDialogService.ExecuteAsync(progress => CallWebAsync(url, data, progress), backgroundProgressDialogSettings, cancellationToken);
+                result = await progressDialogService.ShowDialogAsync((progress, _) => CallWebAsync(url, data, progress), (ReportResult)null, cancellationToken);
             }
             catch (Exception e) when (!(e is OperationCanceledException))
             {
@@ -231,7 +230,7 @@ namespace Desktop.Common.Reports
             var buff = System.Text.Encoding.UTF8.GetBytes(data);
             var result = new ReportResult();
 
-            var request = (HttpWebRequest)WebRequest.Create(new Uri(url));
+            var request = (HttpWebRequest)WebRequest.Create(new System.Uri(url));
 
             var accessToken = await tokenHandler.GetAsync();
             request.PreAuthenticate = true;
