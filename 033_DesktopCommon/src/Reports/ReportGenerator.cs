@@ -91,7 +91,7 @@ namespace Desktop.Common.Reports
                 }
                 try
                 {
-                    Process.Start($"{url}?{data}");
+                    Process.Start(new ProcessStartInfo($"{url}?{data}") { UseShellExecute = true });
                 }
                 catch (Win32Exception ex)
                 {
