@@ -12,8 +12,10 @@ namespace Domain.Services
     {
         public override void Load()
         {
+            Bind<Infrastructure.ORM.IDbItemMapperFactory>().To<Infrastructure.ORM.DbItemMapperFactory>().InSingletonScope();
             Bind<Infrastructure.ORM.IDbItemBuilderFactory>().To<DbItemBuilderFactory>();
             Bind<Infrastructure.ORM.Persistence.IDbItemPersisterFactory, Infrastructure.ORM.Persistence.IMultiDbItemPersisterFactory>().To<DbItemPersisterFactory>();
+            Bind<IProjectService>().To<ProjectService>();
             Bind<IArticleLevelService>().To<ArticleLevelService>();
             Bind<IFieldDataManagerFactory>().To<FieldDataManagerFactory>();
             Bind<IReportDescriptorProvider>().To<ReportDescriptorProvider>();

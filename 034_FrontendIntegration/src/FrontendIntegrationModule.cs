@@ -2,6 +2,8 @@ using Frontend.Infrastructure.DI;
 using Frontend.Integration.ConnectionStatus;
 using Frontend.Integration.ExternalDataSources;
 using Integration.Concepts.ConnectionStatus;
+using Integration.Concepts.ExternalDataSources;
+using Integration.Concepts.Syncing;
 using Ninject;
 
 namespace Frontend.Integration
@@ -9,7 +11,8 @@ namespace Frontend.Integration
     /// <summary>
     /// The bindings of the integration layer (found by Configure.DiscoverAndConfigure like every
     /// IoCModule of the program): one registry of external data sources, made from every data
-    /// source the program holds, under the names its users ask for.
+    /// source the program holds, under the names its users ask for; the validator the sources ask
+    /// before handing out handlers, and the factory of sync managers.
     /// </summary>
     public class FrontendIntegrationModule : IoCModule
     {
@@ -19,6 +22,8 @@ namespace Frontend.Integration
             Bind<FrontendExternalDataSourceRegistry>().ToSelf().InSingletonScope();
             Bind<IFrontendExternalDataSourceRegistry, Frontend.Integration.ExternalDataSources.IExternalDataSourceRegistry>()
                 .ToMethod(context => context.Kernel.Get<FrontendExternalDataSourceRegistry>());
+            Bind<IExternalDataSourceValidator>().To<ExternalDataSourceValidator>();
+            Bind<ISyncMatchFactory>().To<SyncMatchFactory>();
         }
     }
 }

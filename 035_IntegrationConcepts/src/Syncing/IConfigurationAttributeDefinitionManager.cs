@@ -16,4 +16,12 @@ namespace Integration.Concepts.Syncing
 
         IImportAttribute GetImportAttribute(IAttributeDefinition attributeDefinition);
     }
+
+    /// <summary>
+    /// The definition manager of one item type (Article, Occurrence, Room, System, ...), as the
+    /// container hands it to those who ask by item type.
+    /// </summary>
+    public interface IConfigurationAttributeDefinitionManager<TItem> : IConfigurationAttributeDefinitionManager
+    {
+    }
 }

@@ -15,6 +15,8 @@ public class LoginLoggerTests
     private sealed class Project : IProject
     {
         public string Id { get; init; }
+        public string DatabaseName => "galtenix";
+        public string ServerName => "localhost";
     }
 
     private sealed class Environment : IEnvironmentInformationProvider
