@@ -55,7 +55,7 @@ namespace Integration.Bimplus.Rooms
             return ToGuidExternalId(guid);
         }
 
-        public static string ToGuidExternalId(Guid guid)
+        public static string ToGuidExternalId(this Guid guid)
         {
             // Guid formats in the default "D" form, e.g.
             // "attributes.content.04d037d4-267b-4a8a-b7cc-3646f6ced958".

@@ -1,7 +1,5 @@
 using System.Windows;
 using Desktop.Common;
-using Frontend.WPF.Views.Converters;
-using Frontend.WPF.Views.Displays;
 
 namespace Desktop.Bimplus.Dialogs
 {

@@ -1,5 +1,3 @@
-using Desktop.Common.Utilities;
-
 namespace Desktop.Bimplus.Dialogs
 {
     /// <summary>

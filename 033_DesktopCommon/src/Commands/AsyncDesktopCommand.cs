@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Frontend.Infrastructure.Notification;
@@ -9,6 +12,7 @@ namespace Desktop.Common.Commands
     /// </summary>
     public abstract class AsyncDesktopCommand : DesktopCommand
     {
+        private readonly List<Func<object, CancellationToken, Task>> asyncAfterExecuteHandlers = new List<Func<object, CancellationToken, Task>>();
         private bool isExecuting;
 
         protected AsyncDesktopCommand(Mediator scope) : base(scope)
@@ -43,6 +47,14 @@ namespace Desktop.Common.Commands
                 IsExecuting = false;
             }
             OnExecuted(parameter);
+            foreach (var handler in asyncAfterExecuteHandlers.ToList())
+                await handler(parameter, cancellationToken);
+        }
+
+        /// <summary>Awaits <paramref name="handler"/> with the parameter after each execution.</summary>
+        protected void RegisterAfterExecuteHandler(Func<object, CancellationToken, Task> handler)
+        {
+            asyncAfterExecuteHandlers.Add(handler);
         }
 
         public override void Execute(object parameter)
