@@ -8,5 +8,8 @@ namespace Torvoza.Galtenix.ArchiCAD {
 	public class AddOnException : Exception {
 		public AddOnException(string message) : base(message) {
 		}
+
+		public AddOnException(string message, Exception innerException) : base(message, innerException) {
+		}
 	}
 }

@@ -1,4 +1,5 @@
 using AddIns.Exceptions;
+using Desktop.Common;
 using Frontend.Infrastructure;
 using Frontend.Infrastructure.Login;
 using Infrastructure.Tasks;

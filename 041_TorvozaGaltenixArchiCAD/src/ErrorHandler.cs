@@ -14,6 +14,7 @@ using Domain;
 using Desktop.Common.Connection.Infrastructure;
 using Application = System.Windows.Application;
 using IUserFriendlyException = Infrastructure.Exceptions.IUserFriendlyException;
+using SqlDisconnectException = Desktop.Common.Connection.Infrastructure.SqlDisconnectException;
 
 namespace Torvoza.Galtenix.ArchiCAD
 {
@@ -33,7 +34,7 @@ namespace Torvoza.Galtenix.ArchiCAD
                 {
                     return;
                 }
-                if (e is SqlDisconnectException || CSQLQuery.IsLostConnectionException(e))
+                if (e is SqlDisconnectException || SqlConnectionExceptionHelper.IsConnectionException(e))
                 {
                     MessageBox.Show("The connection to galtenix was lost. Ensure you are connected to the network and log in again", "Lost connection to galteNix", MessageBoxButton.OK);
                     return;
@@ -61,7 +62,7 @@ namespace Torvoza.Galtenix.ArchiCAD
 
             // Reached only when no nested exception matched a rule; the whole original exception
             // is reported without waiting.
-            ExceptionReporter.ReportAsync(new ExceptionInformation {Exception = exception}).FireAndForget();
+            ExceptionReporter.ReportAsync(new ExceptionInformation {Exception = exception}).Ignore();
         }
 
         private static void ShowErrorBox(string message)

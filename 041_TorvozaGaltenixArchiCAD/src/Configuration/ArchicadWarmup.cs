@@ -8,7 +8,6 @@ using Infrastructure.TypeDiscovery;
 using Desktop.Common;
 using Domain;
 using Infrastructure.ORM.Property.Mapper;
-using Infrastructure.Modules;
 using Integration.Concepts.Configurations;
 
 namespace Torvoza.Galtenix.ArchiCAD.Configuration

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 
 namespace Infrastructure.ORM.Attribute
 {
@@ -35,6 +36,12 @@ namespace Infrastructure.ORM.Attribute
         }
 
         public bool HasChanged { get; private set; }
+
+        /// <summary>
+        /// The value as text (invariant culture), as key values are compared with a model's
+        /// parameter values; null for no value.
+        /// </summary>
+        public string StrValue => value == null || value == DBNull.Value ? null : Convert.ToString(value, CultureInfo.InvariantCulture);
 
         /// <summary>
         /// Null, DBNull, an empty string or an empty array.
