@@ -29,7 +29,9 @@ using Infrastructure;
                 // Stepping before the sync call counts an item as done even if syncing it throws.
                 progressNotifier.Step();
 
-                manager.SyncItemData(item.GaltenixItem, externalItems: item.ExternalElements, shouldUpdateGaltenixItem: shouldUpdateGaltenixItem);
+                // A one-to-one link holds its element in ExternalElement, a one-to-many link in
+                // ExternalElements; the other one is null.
+                manager.SyncItemData(item.GaltenixItem, externalItem: item.ExternalElement, externalItems: item.ExternalElements, shouldUpdateGaltenixItem: shouldUpdateGaltenixItem);
             }
         }
     }

@@ -1,6 +1,8 @@
 using System;
 using Frontend.Infrastructure.DI;
 using Ifc.Base;
+using Integration.Concepts.ExternalDataSources.Occurrences;
+using Integration.Concepts.ExternalDataSources.Rooms;
 using Ninject;
 
 namespace Integration.Ifc
@@ -21,6 +23,12 @@ namespace Integration.Ifc
                 var dataSource = c.Kernel.Get<IfcEngineDataSource>();
                 return () => dataSource.ObjectStore;
             });
+            // The syncs of occurrences and rooms with the model make their managers through these.
+            Bind<ISyncManagerFactory<IfcSyncManager<IExternalOccurrence, Domain.Occurrence>, Domain.Occurrence, IExternalOccurrence>>()
+                .To<IfcSyncManagerFactory<IExternalOccurrence, Domain.Occurrence>>();
+            Bind<ISyncManagerFactory<IfcSyncManager<IExternalRoom, Domain.Room>, Domain.Room, IExternalRoom>>()
+                .To<IfcSyncManagerFactory<IExternalRoom, Domain.Room>>();
+            Bind<IIfcOccurrenceSyncer>().To<IfcOccurrenceSyncer>();
         }
     }
 }

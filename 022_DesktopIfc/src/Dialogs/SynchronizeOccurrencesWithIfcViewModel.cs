@@ -107,7 +107,7 @@ namespace Desktop.Ifc.Dialogs
                 foreach(ILinkedItem<IExternalOccurrence, Occurrence> item in Match.Linked)
                 {
                     Step();
-                    syncManager.SyncItemData(item.GaltenixItem, null, item.ExternalElements, UpdateGaltenix, UpdateModel);
+                    syncManager.SyncItemData(item.GaltenixItem, item.ExternalElement, item.ExternalElements, UpdateGaltenix, UpdateModel);
                 }
             }
             catch(GaltenixException e)
