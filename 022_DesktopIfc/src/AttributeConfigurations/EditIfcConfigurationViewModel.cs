@@ -3,6 +3,7 @@ namespace Desktop.Ifc.AttributeConfigurations
    using System;
    using System.Threading;
    using System.Threading.Tasks;
+   using System.Windows.Input;
 
    using Frontend.Infrastructure.Commands;
    using Frontend.Infrastructure.Notification;

@@ -109,7 +109,7 @@ namespace Desktop.Ifc.Dialogs
         {
             // The configuration is reloaded after the dialog closes, and the data source is told
             // the connection changed so views re-read with the new mapping.
-            openConfigurationDialog.Value.OpenIfcConfiguration(IfcConfigurationType.Rooms);
+            openConfigurationDialog.Value.OpenIfcConfiguration(IfcConfigurationType.Room);
             configProvider.ReloadConfigurations();
             (dataSourceRegistry.GetCurrent() as IIfcDataSource)?.FireConnectionChanged();
             return configProvider.GetConfiguration();
