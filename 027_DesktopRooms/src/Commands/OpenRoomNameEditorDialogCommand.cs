@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using Desktop.Common;
@@ -25,6 +26,11 @@ namespace Desktop.Rooms.Commands
         {
             this.itemCache = itemCache;
             this.userPermission = userPermission;
+        }
+
+        protected override IEnumerable<IStaticPermissionCheck> GetMinimumPermissions()
+        {
+            yield return new StaticRules.HasAtLeastWriteRoomPermission(userPermission);
         }
 
         protected override async Task ExecuteCoreAsync(object? parameter, CancellationToken cancellationToken)
