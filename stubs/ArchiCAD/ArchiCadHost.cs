@@ -1,0 +1,115 @@
+// Stands in for the ArchiCAD host program: it keeps a model of zones and objects with their
+// parameter values, answers the model calls of the add-in (041's IArchiCADContextProxy,
+// ICanSelectZones, ICanGetObjectsInRoom, ICanSelectObjectsInModel, IModelMethodsProvider<AcZoneItem>,
+// ICanReadElementParameterValues) from it, and runs the work the add-in queues for ArchiCAD's
+// thread when the host enters the add-in's context again (EnterContext).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Integration.Concepts;
+using Torvoza.Galtenix.ArchiCAD;
+
+namespace ArchiCAD.StandIn
+{
+    public sealed class ArchiCadHost : IArchiCADContextProxy, ICanSelectZones, ICanGetObjectsInRoom, ICanSelectObjectsInModel,
+        IModelMethodsProvider<AcZoneItem>, ICanReadElementParameterValues
+    {
+        private readonly object sync = new object();
+        private readonly Queue<Action> contextQueue = new Queue<Action>();
+        private readonly List<Element> zones = new List<Element>();
+        private readonly List<Element> objects = new List<Element>();
+
+        /// <summary>The zone selected in the model, if a zone is selected.</summary>
+        public string SelectedZoneId { get; private set; }
+
+        /// <summary>The objects selected in the model (element GUIDs).</summary>
+        public IReadOnlyList<string> SelectedObjectGuids { get; private set; } = Array.Empty<string>();
+
+        public void AddZone(string id, IDictionary<string, string> parameters)
+            => zones.Add(new Element(id, null, parameters));
+
+        public void AddObject(string guid, string zoneId, IDictionary<string, string> parameters)
+            => objects.Add(new Element(guid, zoneId, parameters));
+
+        public void ExecuteOnNextContextEntry(Action action)
+        {
+            lock (sync)
+            {
+                contextQueue.Enqueue(action);
+            }
+        }
+
+        /// <summary>
+        /// ArchiCAD enters the add-in's context: the queued work runs, in order, on the caller's thread.
+        /// </summary>
+        public void EnterContext()
+        {
+            while (true)
+            {
+                Action action;
+                lock (sync)
+                {
+                    if (contextQueue.Count == 0)
+                    {
+                        return;
+                    }
+
+                    action = contextQueue.Dequeue();
+                }
+
+                action();
+            }
+        }
+
+        public void SelectZone(AcZoneItem zone)
+        {
+            SelectedZoneId = zone.Id;
+            SelectedObjectGuids = Array.Empty<string>();
+        }
+
+        public void ClearSelection()
+        {
+            SelectedZoneId = null;
+            SelectedObjectGuids = Array.Empty<string>();
+        }
+
+        public IEnumerable<AcObjectInstance> GetObjectsInRoom(AcZoneItem zone, string keyParameterId)
+            => objects.Where(o => o.ZoneId == zone.Id)
+                .Select(o => new AcObjectInstance(o.Id, o.Parameters.TryGetValue(keyParameterId, out var value) ? value : null))
+                .ToList();
+
+        public void SelectObjectsInModel(IEnumerable<string> objectGuids, string zoneId)
+        {
+            var known = new HashSet<string>(objects.Where(o => zoneId == null || o.ZoneId == zoneId).Select(o => o.Id), StringComparer.OrdinalIgnoreCase);
+            SelectedZoneId = null;
+            SelectedObjectGuids = objectGuids.Where(known.Contains).ToList();
+        }
+
+        public IEnumerable<AcZoneItem> GetModelItems(GetZoneOption option, IExternalAttributeDefinition keyParameter)
+            => zones.Select(z => new AcZoneItem(z.Id)).ToList();
+
+        public IEnumerable<AcParameterValue> GetParameterValues(string elementId, string parameterId)
+        {
+            var element = zones.Concat(objects).FirstOrDefault(e => e.Id == elementId);
+            return element != null && element.Parameters.TryGetValue(parameterId, out var value)
+                ? new[] { new AcParameterValue(value) }
+                : Enumerable.Empty<AcParameterValue>();
+        }
+
+        private sealed class Element
+        {
+            public Element(string id, string zoneId, IDictionary<string, string> parameters)
+            {
+                Id = id;
+                ZoneId = zoneId;
+                Parameters = new Dictionary<string, string>(parameters);
+            }
+
+            public string Id { get; }
+
+            public string ZoneId { get; }
+
+            public Dictionary<string, string> Parameters { get; }
+        }
+    }
+}
