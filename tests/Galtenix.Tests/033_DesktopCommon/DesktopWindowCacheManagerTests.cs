@@ -8,6 +8,7 @@ using Xunit;
 
 namespace Galtenix.Tests.DesktopCommon;
 
+[Collection(nameof(DesktopWindowCacheManagerTests))]
 public class DesktopWindowCacheManagerTests
 {
     private sealed class User : IUserPermission

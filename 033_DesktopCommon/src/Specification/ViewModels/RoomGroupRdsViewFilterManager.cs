@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
-using Desktop.Common.Events;
 using Domain;
 using Domain.Services.ViewFilters;
 using Infrastructure.Extensions;
+using Frontend.Infrastructure;
 using Frontend.Infrastructure.Notification;
 using Infrastructure.Framework.Execution;
 
@@ -81,9 +81,9 @@ namespace Desktop.Common.Specification.ViewModels
 
         private void OnCacheCleared(CacheClearEvent e)
         {
-            // Only clears that include the NamedCache flag drop the filters; the next request
+            // Only clears of the database or project data drop the filters; the next request
             // reloads them.
-            if (!e.EventType.HasFlag(CacheClearEventType.NamedCache))
+            if ((e.EventType & (CacheClearEventTypes.Database | CacheClearEventTypes.Project)) == 0)
             {
                 return;
             }
