@@ -100,8 +100,9 @@ CREATE TABLE responsibility (code text PRIMARY KEY, name text);
 CREATE TABLE article_func_structure (id serial PRIMARY KEY, no text, name text, parent integer REFERENCES article_func_structure);
 -- The names of the depths of the article function structure (ArticleGroupNameMapper), by depth.
 CREATE TABLE article_func_structure_name (no integer PRIMARY KEY, name text NOT NULL);
--- The description fields and the measurement kinds of rooms (RoomCoreFieldMapper, RoomMeasurementFieldMapper).
+-- The description fields and the measurement kinds of rooms (RoomCoreFieldMapper, RoomMeasurementFieldMapper), the description fields of room templates (RoomTemplateCoreFieldMapper).
 CREATE TABLE room_description_field (id serial PRIMARY KEY, name text NOT NULL, position integer NOT NULL DEFAULT 0, read_only boolean NOT NULL DEFAULT false);
+CREATE TABLE standard_room_description_field (id serial PRIMARY KEY, name text NOT NULL, position integer NOT NULL DEFAULT 0, read_only boolean NOT NULL DEFAULT false);
 CREATE TABLE room_measurement_type (id serial PRIMARY KEY, name text NOT NULL, position integer NOT NULL DEFAULT 0, read_only boolean NOT NULL DEFAULT false);
 CREATE TABLE article (
   article_id serial PRIMARY KEY, no text, name text, level_id integer REFERENCES article_func_structure,

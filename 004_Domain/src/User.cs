@@ -9,7 +9,7 @@ namespace Domain
     /// permission level per module (a lower value grants more) and a level per responsibility.
     /// Loaded by Torvoza.Galtenix.Services.UserBuilder.
     /// </summary>
-    public class User : IUserPermission
+    public class User : IUserPermission, IUserResponsibilities
     {
         private readonly IDictionary<string, PermissionLevel> responsibilities;
 
@@ -66,6 +66,15 @@ namespace Domain
 
         public string[] WritableResponsibilitiesForArticles =>
             responsibilities.Where(r => r.Value <= PermissionLevel.Write).Select(r => r.Key).OrderBy(r => r).ToArray();
+
+        /// <summary>
+        /// An occurrence and a product are written under their article's responsibility (the legacy
+        /// occurrence checks the user's level for the article's responsibility), so the codes are
+        /// the articles'.
+        /// </summary>
+        public string[] WritableResponsibilitiesForOccurrences => WritableResponsibilitiesForArticles;
+
+        public string[] WritableResponsibilitiesForProducts => WritableResponsibilitiesForArticles;
 
         public Tuple<string, string>[] WritableResponsibilitiesWithNamesForArticles =>
             WritableResponsibilitiesForArticles.Select(r => Tuple.Create(r, responsibilityNames.TryGetValue(r, out var name) ? name : r)).ToArray();

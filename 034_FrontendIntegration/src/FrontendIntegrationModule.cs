@@ -3,6 +3,9 @@ using Frontend.Integration.ConnectionStatus;
 using Frontend.Integration.ExternalDataSources;
 using Integration.Concepts.ConnectionStatus;
 using Integration.Concepts.ExternalDataSources;
+using Integration.Concepts.Import.ArticleImporter;
+using Integration.Concepts.Import.OccurrenceImporter;
+using Integration.Concepts.Import.ProductImporter;
 using Integration.Concepts.Syncing;
 using Ninject;
 
@@ -12,7 +15,8 @@ namespace Frontend.Integration
     /// The bindings of the integration layer (found by Configure.DiscoverAndConfigure like every
     /// IoCModule of the program): one registry of external data sources, made from every data
     /// source the program holds, under the names its users ask for; the validator the sources ask
-    /// before handing out handlers, and the factory of sync managers.
+    /// before handing out handlers, the factory of sync managers, and
+    /// the responsibilities a user may give articles, occurrences and products.
     /// </summary>
     public class FrontendIntegrationModule : IoCModule
     {
@@ -24,6 +28,9 @@ namespace Frontend.Integration
                 .ToMethod(context => context.Kernel.Get<FrontendExternalDataSourceRegistry>());
             Bind<IExternalDataSourceValidator>().To<ExternalDataSourceValidator>();
             Bind<ISyncMatchFactory>().To<SyncMatchFactory>();
+            Bind<IArticleResponsibilityProvider>().To<ArticleResponsibilityProvider>();
+            Bind<IOccurrenceResponsibilityProvider>().To<Responsibility.OccurrenceResponsibilityProvider>();
+            Bind<IProductResponsibilityProvider>().To<ProductResponsibilityProvider>();
         }
     }
 }

@@ -6,7 +6,6 @@ using Integration.Concepts.Components.Concepts;
 using Integration.Concepts.Components.InitialState;
 using static Integration.Concepts.Components.Chain.LogDelegates;
 using Integration.Concepts.Components.Loading.Modelled;
-using Errors.Concept;
 using Infrastructure.Extensions;
 using Integration.Concepts.Components.DataModel;
 using Languages;
@@ -19,9 +18,9 @@ namespace Integration.Concepts.Components.Chain.RequestProviders
     /// </summary>
     public class LinkOccurrenceRequestProvider : IBasicRequestProvider<ComponentToImport>
     {
-        private readonly IModelledInstancesRepository instancesRepository;
+        private readonly IModelledInstancesRepository<IModelledInstanceContainer> instancesRepository;
 
-        public LinkOccurrenceRequestProvider(IModelledInstancesRepository instancesRepository)
+        public LinkOccurrenceRequestProvider(IModelledInstancesRepository<IModelledInstanceContainer> instancesRepository)
         {
             this.instancesRepository = instancesRepository;
         }
@@ -62,7 +61,7 @@ namespace Integration.Concepts.Components.Chain.RequestProviders
                 var checkIfSubOccurrence = context.OccurrenceWillSwapArticle(component.OccurrenceInDbId.Value);
                 if (checkIfSubOccurrence)
                 {
-                    var instances = instancesRepository.GetLinkedTo(component.OccurrenceInDbId.Value)
+                    var instances = instancesRepository.GetLinkedTo(component.OccurrenceInDbId.Value.Yield())
                         .Select(i => i.Item)
                         .Distinct()
                         .SelectMany(i => i.Instances)

@@ -62,7 +62,7 @@ namespace Integration.Concepts.Components.Chain.RequestProviders
             // linked to the occurrence. Duplicates are removed at both the item and the instance
             // level.
             if (ids.IsNullOrEmpty() && context.OccurrenceWillSwapArticle(component.OccurrenceInDbId.Value))
-                ids = instancesRepository.GetLinkedTo(component.OccurrenceInDbId.Value)
+                ids = instancesRepository.GetLinkedTo(component.OccurrenceInDbId.Value.Yield())
                                          .Select(i => i.Item)
                                          .Distinct()
                                          .SelectMany(i => i.Instances)

@@ -67,7 +67,7 @@ namespace Integration.Concepts.Components.Loading.Modelled
             // yields its ModelledInstanceId. An empty ext id maps to Unloaded. A non-empty id that
             // was neither cached nor loaded maps to Missing. For example, ids [A(cached), B(not
             // found), empty] give Existing, Missing, Unloaded.
-            return cached.Select(x => new RelatedItem<ModelledInstanceInfo, ModelledInstanceExtId> {RelatedTo = x.ExtId, Item = new ModelledInstanceInfo {Id = x.IsCached || x.IsLoaded ? Cache.Store(x.Item) : ModelledInstanceId.Empty, Description = x.IsCached || x.IsLoaded ? x.Item.Description.Value : string.Empty, Status = x.IsCached || x.IsLoaded ? RequestStatus.Existing : x.ExtId.IsEmpty() ? RequestStatus.Unloaded : RequestStatus.Missing}});
+            return cached.Select(x => new RelatedItem<ModelledInstanceInfo, ModelledInstanceExtId> {RelatedTo = x.ExtId, Item = new ModelledInstanceInfo {Id = x.IsCached || x.IsLoaded ? Cache.Store(x.Item) : ModelledInstanceId.Empty, Description = x.IsCached || x.IsLoaded ? x.Item.Description : string.Empty, Status = x.IsCached || x.IsLoaded ? RequestStatus.Existing : x.ExtId.IsEmpty() ? RequestStatus.Unloaded : RequestStatus.Missing}});
         }
 
         /// <summary>
@@ -169,7 +169,7 @@ namespace Integration.Concepts.Components.Loading.Modelled
                                            {
                                                Instances = p.IsLinked
                                                                ? linkedInstances.Where(m => p.Keys.Any(pk => pk == m.Key))
-                                                                                .Select(x => new ModelledInstanceInfo {Id = Cache.Store(x), Description = x.Description.Value, Status = p.IsLinked ? RequestStatus.Existing : RequestStatus.Missing})
+                                                                                .Select(x => new ModelledInstanceInfo {Id = Cache.Store(x), Description = x.Description, Status = p.IsLinked ? RequestStatus.Existing : RequestStatus.Missing})
                                                                : Enumerable.Empty<ModelledInstanceInfo>(),
                                                Status = p.IsLinked ? RequestStatus.Existing : RequestStatus.Missing
                                            }
@@ -239,7 +239,7 @@ namespace Integration.Concepts.Components.Loading.Modelled
             return new ModelledInstanceInfo
                    {
                        Id = Cache.Store(instance),
-                       Description = instance.Description.Value,
+                       Description = instance.Description,
                        Status = RequestStatus.Existing
                    };
         }

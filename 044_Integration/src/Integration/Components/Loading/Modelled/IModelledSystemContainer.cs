@@ -16,5 +16,9 @@ namespace Integration.Concepts.Components.Loading.Modelled
 
         string Description { get; }
 
+        /// <summary>
+        /// Unique id of the equipment the system is based on in the model.
+        /// </summary>
+        string BaseEquipmentUniqueId { get; }
     }
 }
