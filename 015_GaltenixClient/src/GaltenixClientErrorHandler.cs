@@ -17,7 +17,7 @@ namespace Galtenix.Client
     /// Routes unhandled exceptions from the dispatcher, the app domain and the task scheduler;
     /// user-facing ones show a message, all others go to the bug reporter.
     /// </summary>
-    public class GaltenixClientErrorHandler
+    public class GaltenixClientErrorHandler : IErrorHandler
     {
         private readonly IMessageBoxService messageBoxService;
 
@@ -32,7 +32,7 @@ namespace Galtenix.Client
         {
             if (!TryHandleException(eventArgs.Exception))
             {
-                ReportUnexpectedExceptionAsync(eventArgs.Exception, false).FireAndForget();
+                ReportUnexpectedExceptionAsync(eventArgs.Exception, false).Ignore();
             }
 
             // Marked handled even when only reported, so the dispatcher keeps running instead of
@@ -49,7 +49,7 @@ namespace Galtenix.Client
 
             if (!TryHandleException(exception))
             {
-                ReportUnexpectedExceptionAsync(exception, false).FireAndForget();
+                ReportUnexpectedExceptionAsync(exception, false).Ignore();
             }
         }
 
@@ -65,7 +65,7 @@ namespace Galtenix.Client
 
             if (unhandledExceptions.Any())
             {
-                ReportUnexpectedExceptionAsync(eventArgs.Exception, false).FireAndForget();
+                ReportUnexpectedExceptionAsync(eventArgs.Exception, false).Ignore();
             }
 
             // Marking it observed keeps the unobserved task exception from being escalated by the
@@ -73,10 +73,26 @@ namespace Galtenix.Client
             eventArgs.SetObserved();
         }
 
-        public void HandleCustomError(string message)
+        public void HandleException(Exception exception)
+        {
+            if (!TryHandleException(exception))
+            {
+                ReportUnexpectedExceptionAsync(exception, false).Ignore();
+            }
+        }
+
+        public async Task HandleExceptionAsync(Exception exception, CancellationToken cancellationToken = default)
+        {
+            if (!TryHandleException(exception))
+            {
+                await ReportUnexpectedExceptionAsync(exception, false, cancellationToken);
+            }
+        }
+
+        public void HandleError(string message)
         {
             // Custom errors allow continuation, unlike reported exceptions.
-            ReportUnexpectedExceptionAsync(message, true).FireAndForget();
+            ReportUnexpectedExceptionAsync(message, true).Ignore();
         }
 
         private static async Task ReportUnexpectedExceptionAsync(

@@ -47,6 +47,13 @@ namespace Infrastructure
                 : informational.Split('+')[0];
         }
 
+        /// <summary>
+        /// The full informational version (with its build suffix), else the assembly version.
+        /// </summary>
+        public static string GetInformationalVersion()
+            => ProgramAssembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>()?.InformationalVersion
+               ?? ProgramAssembly.GetName().Version?.ToString() ?? "0.0.0.0";
+
         public static string ApplicationName() => "Galtenix";
 
         /// <summary>

@@ -11,6 +11,9 @@ namespace Frontend.Infrastructure.BugReporting
     {
         void HandleException(Exception exception);
 
+        /// <summary>An error that comes as a message, with no exception.</summary>
+        void HandleError(string error);
+
         Task HandleExceptionAsync(Exception exception, CancellationToken cancellationToken = default);
     }
 }

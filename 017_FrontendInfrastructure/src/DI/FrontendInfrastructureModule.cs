@@ -1,5 +1,7 @@
+using Frontend.Infrastructure.Credentials;
 using Frontend.Infrastructure.Login;
 using Frontend.Infrastructure.Notification;
+using Frontend.Infrastructure.Storage;
 using Frontend.Infrastructure.Threads;
 
 namespace Frontend.Infrastructure.DI
@@ -17,6 +19,8 @@ namespace Frontend.Infrastructure.DI
             Bind<ILoginLogger>().To<LoginLogger>();
             Bind<ILoginStatus>().To<LoginStatus>().InSingletonScope();
             Bind<IIdentity>().To<WindowsUserIdentity>();
+            Bind<IEncryptedCredentialStore>().To<EncryptedCredentialStore>();
+            Bind<ICredentialsHelper>().To<CredentialsHelper>();
         }
     }
 }

@@ -8,5 +8,7 @@ namespace Frontend.Infrastructure.Data
     public interface ILoginExceptionHandler
     {
         (string Header, string ErrorMessage, string ExceptionDetails) HandleLoginError(Exception ex);
+
+        (string Header, string ErrorMessage, string ExceptionDetails) HandleLoginError(Exception ex, System.Security.SecureString password);
     }
 }

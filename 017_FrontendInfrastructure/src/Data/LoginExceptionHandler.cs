@@ -5,6 +5,8 @@ using Npgsql;
 using System;
 using System.ComponentModel;
 using System.Net.Sockets;
+using System.Security;
+using Infrastructure.Helpers;
 
 namespace Frontend.Infrastructure.Data
 {
@@ -15,6 +17,23 @@ namespace Frontend.Infrastructure.Data
     public class LoginExceptionHandler : ILoginExceptionHandler
     {
         private const int SEC_E_ALGORITHM_MISMATCH = unchecked((int)0x80090331);
+
+        /// <summary>
+        /// As HandleLoginError(ex), with the password the user typed blanked out of the message and
+        /// the details (a connection error may quote the connection string).
+        /// </summary>
+        public (string Header, string ErrorMessage, string ExceptionDetails) HandleLoginError(Exception ex, SecureString password)
+        {
+            var (header, errorMessage, details) = HandleLoginError(ex);
+            var plain = PasswordHelper.ConvertToUnsecureString(password);
+            if (plain.Length == 0)
+            {
+                return (header, errorMessage, details);
+            }
+
+            return (header, errorMessage?.Replace(plain, "***"), details?.Replace(plain, "***"));
+        }
+
         public (string Header, string ErrorMessage, string ExceptionDetails) HandleLoginError(Exception ex)
         {
             // Order matters: the guarded NpgsqlException cases must come before the bare

@@ -1,4 +1,5 @@
 using System.Security;
+using Infrastructure.Helpers;
 
 namespace Frontend.Infrastructure.Extensions
 {
@@ -15,5 +16,11 @@ namespace Frontend.Infrastructure.Extensions
             secure.MakeReadOnly();
             return secure;
         }
+    
+        /// <summary>
+        /// The plain text of the SecureString (empty for null).
+        /// </summary>
+        public static string ConvertToUnsecureString(this SecureString secure)
+            => PasswordHelper.ConvertToUnsecureString(secure);
     }
 }

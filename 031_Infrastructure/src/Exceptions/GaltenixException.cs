@@ -63,7 +63,8 @@ namespace Infrastructure.Exceptions
     /// A user-friendly exception after which the program cannot go on: the message is shown and
     /// the program ends.
     /// </summary>
-    public interface IUserFriendlyExitException : IUserFriendlyException
+    public interface IUserFriendlyExitException
     {
+        string UserMessage { get; }
     }
 }

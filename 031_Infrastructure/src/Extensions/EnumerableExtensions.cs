@@ -146,5 +146,18 @@ namespace Infrastructure.Extensions
             foreach (var item in items)
                 collection.AddUnique(item);
         }
+
+        /// <summary>
+        /// Parts the sequence by the predicate: the elements it holds for, and the rest.
+        /// </summary>
+        public static void Split<T>(this IEnumerable<T> source, Func<T, bool> predicate, out List<T> matching, out List<T> notMatching)
+        {
+            matching = new List<T>();
+            notMatching = new List<T>();
+            foreach (var item in source)
+            {
+                (predicate(item) ? matching : notMatching).Add(item);
+            }
+        }
     }
 }
