@@ -15,11 +15,13 @@ namespace Desktop.Bimplus.Commands
     {
         private readonly IDialogHelper dialogHelper;
         private readonly Func<SynchronizeWithBimPlusView> getDialogView;
+        private readonly Func<SynchronizeRoomWithBimPlusViewModel> getDialogViewModel;
 
-        public SynchronizeRoomWithBimPlusCommand(Mediator scope, IDialogHelper dialogHelper, Func<SynchronizeWithBimPlusView> getDialogView) : base(scope)
+        public SynchronizeRoomWithBimPlusCommand(Mediator scope, IDialogHelper dialogHelper, Func<SynchronizeWithBimPlusView> getDialogView, Func<SynchronizeRoomWithBimPlusViewModel> getDialogViewModel) : base(scope)
         {
             this.dialogHelper = dialogHelper;
             this.getDialogView = getDialogView;
+            this.getDialogViewModel = getDialogViewModel;
         }
 
         public override string Title => Language.GetLang("LANG_SYNC");
@@ -33,11 +35,10 @@ namespace Desktop.Bimplus.Commands
 
         private void ShowDialog()
         {
-            // The factory is called each time, so every run gets a fresh view.
+            // The factories are called each time, so every run gets a fresh view and view model.
+            // A missing title string falls back to empty.
             var dialogView = getDialogView();
-            // The view's DataContext must be a SynchronizeRoomWithBimPlusViewModel, or the cast
-            // throws. A missing title string falls back to empty.
-            dialogHelper.ShowModal(dialogView, (SynchronizeRoomWithBimPlusViewModel)dialogView.DataContext, Language.GetLang("LANG_BIMPLUS_SYNC") ?? "");
+            dialogHelper.ShowModal(dialogView, getDialogViewModel(), Language.GetLang("LANG_BIMPLUS_SYNC") ?? "");
         }
     }
 }

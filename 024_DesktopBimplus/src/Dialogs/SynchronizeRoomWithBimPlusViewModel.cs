@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Input;
 using Domain;
 using Frontend.Infrastructure.Commands;
 using Frontend.WPF.Services;

@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Input;
 using System.Threading;
 using System.Threading.Tasks;
 using Desktop.Bimplus.Dialogs.AttributeConfigurationEditor;

@@ -15,4 +15,12 @@ namespace Desktop.Common.Events
     public sealed class RefreshRoomTemplatesEvent
     {
     }
+
+    /// <summary>
+    /// Published after rooms were changed in bulk (synchronised with an external source); lists
+    /// showing rooms reload on it.
+    /// </summary>
+    public sealed class RefreshRoomsEvent
+    {
+    }
 }
