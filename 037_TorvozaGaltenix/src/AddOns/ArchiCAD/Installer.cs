@@ -9,6 +9,8 @@ using System.Security.Cryptography;
 using System.Text.RegularExpressions;
 using System.Windows;
 using Integration.Concepts.Syntax;
+using Infrastructure.Syntax;
+using Infrastructure.Exceptions;
 using Languages;
 using Microsoft.Win32;
 using Torvoza.Galtenix.AddOns.ArchiCAD.installer_parts;
@@ -106,7 +108,7 @@ namespace Torvoza.Galtenix.AddOns.ArchiCAD
                                     // it once through ExceptionReportedRegKey.
                                     acInfo = new ArchiCadInstanceInfo(keyName, acFolderPath, string.Empty, version, encryptionTool)
                                     {
-                                        Exception = new AddOnFolderNotFound(acFolderPath, addOnFolder.Exception)
+                                        Exception = new AddOnFolderNotFound(acFolderPath, addOnFolder.Exception.Message)
                                     };
                                 }
 

@@ -4,6 +4,7 @@ using Frontend.Infrastructure.Commands;
 using Infrastructure;
 using Infrastructure.Extensions;
 using Integration.Concepts.Syntax;
+using Infrastructure.Syntax;
 using Languages;
 using Microsoft.Win32;
 using Torvoza.Galtenix.AddOns.ArchiCAD.installer_parts.localization;
@@ -105,7 +106,7 @@ namespace Torvoza.Galtenix.AddOns.ArchiCAD.installer_parts
                 // Without a home folder no folder names can be tried, so the message only names
                 // the instance.
                 errorMessage = new ParagraphBuilder()
-                    .AppendText("{0}:", acInstanceName)
+                    .AppendText(acInstanceName + ":")
                     .Append("LANG_THE_HOME_DIRECTORY_WAS_NOT_FOUND")
                     .ToString();
             }

@@ -1,4 +1,5 @@
 using Integration.Concepts.Syntax;
+using Infrastructure.Syntax;
 
 namespace Torvoza.Galtenix.AddOns.ArchiCAD.installer_parts
 {
