@@ -146,5 +146,17 @@ namespace Infrastructure.Extensions
             foreach (var item in items)
                 collection.AddUnique(item);
         }
+
+        /// <summary>
+        /// Removes every item that matches, for collections without a RemoveAll of their own
+        /// (e.g. an ObservableCollection, which raises a change for each removal).
+        /// </summary>
+        public static void RemoveAll<T>(this ICollection<T> collection, Func<T, bool> match)
+        {
+            foreach (var item in collection.Where(match).ToList())
+            {
+                collection.Remove(item);
+            }
+        }
     }
 }
