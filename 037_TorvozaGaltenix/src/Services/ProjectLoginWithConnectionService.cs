@@ -43,7 +43,9 @@ namespace Torvoza.Galtenix.Services
                     throw connection.Error;
                 }
 
-                var executer = new SqlExecuterWithConnection(connection);
+                // Query errors throw, so the failure handling below clears the connection; a
+                // throwing executer shows no dialog.
+                var executer = new SqlExecuterWithConnection(connection, SqlQueryErrorHandling.Throw, null);
                 var user = projectBuilder.GetCurrentUser(username, password, executer);
 
                 // A null user means the credentials opened the database but no matching user

@@ -34,7 +34,7 @@ namespace Torvoza.Galtenix.View
                 DialogResult = true;
                 Close();
             }, delegate(object p) { return SelectedItem != null; });
-            CancelCommand = new DelegateCommand(delegate
+            CancelCommand = new DelegateCommand(delegate()
             {
                 // Cancel clears the selection and leaves DialogResult unset, so ShowDialog returns
                 // false.
