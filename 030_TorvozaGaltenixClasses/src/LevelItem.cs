@@ -90,7 +90,9 @@ namespace Torvoza.Galtenix.Classes
 
         }
 
-        public virtual LevelItemFactory Factory { get { return new LevelItemFactory(); } }
+        // Items whose factory follows from their type ignore an assigned factory; grouping items
+        // (TdbGroupByFolder) keep the one they are given.
+        public virtual LevelItemFactory Factory { get { return new LevelItemFactory(); } set { } }
 
         public virtual DBRecord FirstChild
         {

@@ -161,7 +161,7 @@ namespace Torvoza.Galtenix.Classes
             return "";
         }
         [XSharp.Internal.ClipperCallingConvention(new string[] { })]
-        public virtual global::TreeItemDesc GetItemValue(params __Usual[] _)
+        public virtual global::Library_XSharp.TreeItemDesc GetItemValue(params __Usual[] _)
         {
             return null;
         }
@@ -181,7 +181,7 @@ namespace Torvoza.Galtenix.Classes
             return "";
         }
         [XSharp.Internal.ClipperCallingConvention(new string[] { })]
-        public virtual global::TreeItemDesc GetLevelValue(params __Usual[] _)
+        public virtual global::Library_XSharp.TreeItemDesc GetLevelValue(params __Usual[] _)
         {
             return null;
         }

@@ -40,6 +40,13 @@ namespace Torvoza.Galtenix.Classes
 		protected __Array aRfpViewFilterData;
 		protected __Array aRfpViewFilterNames;
 
+		public Project(string constructor, string number, string name, BaseAppData appData, Func<Infrastructure.Data.ISqlExecuter> getExecuter)
+			: base(constructor, number, name, appData, getExecuter)
+		{
+			oAppData = appData as AppData;
+			cProjectRegistryKey = RelativeProjectRegistryKey;
+		}
+
 		public virtual Domain.User User 
 		{ 
 			get 
@@ -471,7 +478,7 @@ namespace Torvoza.Galtenix.Classes
 			}
 		}
 
-		public override event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 
 		public virtual void LoadRfpViewFilterData()
 		{

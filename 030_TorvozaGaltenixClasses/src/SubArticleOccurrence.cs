@@ -258,7 +258,7 @@ namespace Torvoza.Galtenix.Classes
                 return this.oOperatorClass.Operators;
             }
         }
-        public virtual Domain.ValueFieldType ValueFieldType
+        public virtual ValueFieldType ValueFieldType
         {
             get
             {

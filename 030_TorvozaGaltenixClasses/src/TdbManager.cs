@@ -5,7 +5,6 @@ using Torvoza.Galtenix.Library;
 using Languages;
 using XSharp;
 using System.Collections.Generic;
-using Torvoza.Galtenix.Resources;
 using VO;
 using static XSharp.RT.Functions;
 

@@ -56,6 +56,10 @@ namespace Torvoza.Galtenix.Classes
 			{
 				return nID;
 			}
+			set
+			{
+				nID = value;
+			}
 		}
 
 		public virtual bool IsDeleted
