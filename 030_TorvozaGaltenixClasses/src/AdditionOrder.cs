@@ -11,6 +11,13 @@ namespace Torvoza.Galtenix.Classes
 
 	public partial class AdditionOrder : Order
 	{
+		/// <summary>An addition order of an agreement; id 0 makes a new one.</summary>
+		public AdditionOrder(XSharp.__Usual nId, XSharp.__Usual cNo, XSharp.__Usual cName, XSharp.__Usual nAgreementId, XSharp.__Usual nTenderId, XSharp.__Usual oProject)
+			: base(nId, cNo, cName, nAgreementId, nTenderId, oProject)
+		{
+			cOccurrenceRelation = "addition_order_occurrence";
+		}
+
 		
 		/// <summary>
 		/// @see Library::Order::GetConsignationOccurrences

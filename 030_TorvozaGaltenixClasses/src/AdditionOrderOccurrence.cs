@@ -8,6 +8,15 @@ namespace Torvoza.Galtenix.Classes
 
 	public partial class AdditionOrderOccurrence : OrderOccurrence
 	{
+		/// <summary>
+		/// The occurrence of an accumulated occurrence (oItem) in a room (oOccursIn), from a query row or
+		/// new (no query); it has the accumulated occurrence's equipment list type.
+		/// </summary>
+		public AdditionOrderOccurrence(__Usual oItem, __Usual oOccursIn, __Usual oProject, __Usual oQuery)
+			: base(oItem, oOccursIn, oProject, oQuery, (__Usual.ToObject(oItem) as Occurrence)?.ListType)
+		{
+		}
+
 		public virtual int AgreementId
 		{ 
 			set

@@ -10,6 +10,11 @@ namespace Torvoza.Galtenix.Classes
 	/// </summary>
 	public partial class AdditionOrderOccurrenceAccumulated : OrderOccurrenceAccumulated
 	{
+		/// <summary>The accumulated occurrence of an item (oItem) in a purchase item (oOccursIn).</summary>
+		public AdditionOrderOccurrenceAccumulated(DBItem oItem, DBItem oOccursIn, Project oProject) : base(oItem, oOccursIn, oProject)
+		{
+		}
+
 	
 		public override bool Load(SQLQuery oQuery)
 		{

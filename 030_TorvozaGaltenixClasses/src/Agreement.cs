@@ -34,6 +34,18 @@ namespace Torvoza.Galtenix.Classes
 
         protected bool lValuesLoaded;
 
+        /// <summary>
+        /// The agreement with a supplier on a tender; id 0 makes a new one.
+        /// </summary>
+        public Agreement(__Usual nId, __Usual nSupplierId, __Usual nTenderId, __Usual cNo, __Usual cName, __Usual oProject)
+            : base(Library_XSharp.Functions.FromDBToInt(nId), Library_XSharp.Functions.FromDBToString(cName), (Project)__Usual.ToObject(oProject))
+        {
+            this.nSupplierId = Library_XSharp.Functions.FromDBToInt(nSupplierId);
+            this.nParentID = Library_XSharp.Functions.FromDBToInt(nTenderId);
+            this.cNo = Library_XSharp.Functions.FromDBToString(cNo);
+            this.cComment = "";
+        }
+
         #region Properties
         public virtual __Float AdditionOrderValue
         {

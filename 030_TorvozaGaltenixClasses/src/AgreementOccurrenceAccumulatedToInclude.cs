@@ -11,6 +11,11 @@ namespace Torvoza.Galtenix.Classes
 	/// <inheritdoc />
     public class AgreementOccurrenceAccumulatedToInclude : AgreementOccurrenceAccumulated
     {
+        /// <summary>The accumulated occurrence of an item (oItem) in a purchase item (oOccursIn).</summary>
+        public AgreementOccurrenceAccumulatedToInclude(DBItem oItem, DBItem oOccursIn, Project oProject) : base(oItem, oOccursIn, oProject)
+        {
+        }
+
 
         #region Variables
         /// <summary>

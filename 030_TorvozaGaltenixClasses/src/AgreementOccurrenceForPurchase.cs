@@ -11,6 +11,15 @@ namespace Torvoza.Galtenix.Classes
 	/// <inheritdoc />
     public class AgreementOccurrenceForPurchase : AgreementOccurrence
     {
+        /// <summary>
+        /// The occurrence of an accumulated occurrence (oItem) in a room (oOccursIn), from a query row or
+        /// new (no query); it has the accumulated occurrence's equipment list type.
+        /// </summary>
+        public AgreementOccurrenceForPurchase(__Usual oItem, __Usual oOccursIn, __Usual oProject, __Usual oQuery)
+        	: base(oItem, oOccursIn, oProject, oQuery, (__Usual.ToObject(oItem) as Occurrence)?.ListType)
+        {
+        }
+
 
         #region Variables
         /// <summary>Whether the occurrence is included.</summary>

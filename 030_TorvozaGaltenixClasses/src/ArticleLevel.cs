@@ -12,6 +12,16 @@ namespace Torvoza.Galtenix.Classes
     /// </summary>
     public class ArticleLevel : LevelItem
     {
+        /// <summary>A level of the article tree: id, name, project, number, parent level and number of articles in it.</summary>
+        public ArticleLevel(__Usual nId, __Usual cName, __Usual oProject, __Usual cNumber, __Usual nParentId, __Usual nNoMembers)
+        	: base(Library_XSharp.Functions.FromDBToInt(nId), Library_XSharp.Functions.FromDBToString(cName), (Project)__Usual.ToObject(oProject))
+        {
+        	this.cNumber = Library_XSharp.Functions.FromDBToString(cNumber);
+        	this.nParentID = Library_XSharp.Functions.FromDBToInt(nParentId);
+        	this.nNoMembers = Library_XSharp.Functions.FromDBToInt(nNoMembers);
+        	this.cViewType = "";
+        }
+
         #region data
 
         protected string cNumber;

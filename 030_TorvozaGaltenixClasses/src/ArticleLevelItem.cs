@@ -11,6 +11,12 @@ namespace Torvoza.Galtenix.Classes
     /// </summary>
     public class ArticleLevelItem : LevelItemDBItemWrapper
     {
+        /// <summary>The tree node of an article under its article level (nLevelId).</summary>
+        public ArticleLevelItem(XSharp.__Usual nId, string cName, XSharp.__Usual oProject, int nLevelId) : base(Library_XSharp.Functions.FromDBToInt(nId), cName, (Project)XSharp.__Usual.ToObject(oProject))
+        {
+        	this.nParentID = nLevelId;
+        }
+
         #region data
 
         protected Article oArticle;

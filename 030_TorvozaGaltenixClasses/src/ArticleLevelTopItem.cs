@@ -11,6 +11,12 @@ namespace Torvoza.Galtenix.Classes
     /// </summary>
     public class ArticleLevelTopItem : LevelItem
     {
+        /// <summary>The top node of the article tree.</summary>
+        public ArticleLevelTopItem(XSharp.__Usual nId, XSharp.__Usual cName, XSharp.__Usual oProject)
+        	: base(Library_XSharp.Functions.FromDBToInt(nId), Library_XSharp.Functions.FromDBToString(cName), (Project)XSharp.__Usual.ToObject(oProject))
+        {
+        }
+
         #region overridden properties
 
         /// <summary>

@@ -6,6 +6,11 @@ namespace Torvoza.Galtenix.Classes
 {
     public partial class ConsignationOrderEquipmentAccumulated : ConsignationMultipleEditOccurrence
     {
+        /// <summary>The accumulated occurrence of an item (oItem) in a purchase item (oOccursIn).</summary>
+        public ConsignationOrderEquipmentAccumulated(DBItem oItem, DBItem oOccursIn, Project oProject) : base(oItem, oOccursIn, oProject)
+        {
+        }
+
         protected int nOrderedQuantity = 0;
 
         protected bool lAnyFollowup = false;

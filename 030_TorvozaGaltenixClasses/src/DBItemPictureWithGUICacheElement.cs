@@ -13,6 +13,14 @@ namespace Torvoza.Galtenix.Classes
 	/// </summary>
 	public class DBItemPictureWithGUICacheElement : DBItemPicture
 	{
+		public DBItemPictureWithGUICacheElement(Project oProject, XSharp.__Usual uID, string cTime, string cUser, string cNote, int nPosition, string cFlagNo, string cGroupNo, string cGroupElementNo)
+			: base(oProject, uID, cTime, cUser, cNote, nPosition)
+		{
+			this.cFlagNo = cFlagNo ?? "";
+			this.cGroupNo = cGroupNo ?? "";
+			this.cGroupElementNo = cGroupElementNo ?? "";
+		}
+
 		protected string cFlagNo;
 
 		protected string cGroupNo;

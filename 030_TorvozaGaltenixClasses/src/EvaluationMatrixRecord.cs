@@ -8,6 +8,17 @@ namespace Torvoza.Galtenix.Classes
 	/// </summary>
 	public class EvaluationMatrixRecord : DBRecord
 	{
+		/// <summary>One criterion of an offered article's evaluation: criterion (the name), weight, value (score) and comment.</summary>
+		public EvaluationMatrixRecord(XSharp.__Usual oOfferedArticle, XSharp.__Usual cCriteria, XSharp.__Usual nWeight, XSharp.__Usual nValue, XSharp.__Usual cComment, Project oProject)
+			: base(0, oProject)
+		{
+			this.oOfferedArticle = (OfferedArticle)XSharp.__Usual.ToObject(oOfferedArticle);
+			this.cName = Library_XSharp.Functions.FromDBToString(cCriteria);
+			this.nWeight = Library_XSharp.Functions.FromDBToFloat(nWeight);
+			this.nValue = Library_XSharp.Functions.FromDBToFloat(nValue);
+			this.cComment = Library_XSharp.Functions.FromDBToString(cComment);
+		}
+
 		protected __Float nWeight;
 		protected OfferedArticle oOfferedArticle;
 		protected System.String cComment;

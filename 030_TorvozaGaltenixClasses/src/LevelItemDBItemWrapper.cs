@@ -14,6 +14,11 @@ namespace Torvoza.Galtenix.Classes
      */
     public abstract partial class LevelItemDBItemWrapper : LevelItem
     {
+        /// <summary>A tree node that stands for a DB item.</summary>
+        public LevelItemDBItemWrapper(int nId, string cName, Project oProject) : base(nId, cName, oProject)
+        {
+        }
+
         /// <summary>
         /// The wrapped database object, typed as object so any kind of row object fits.
         /// </summary>

@@ -25,6 +25,26 @@ namespace Torvoza.Galtenix.Classes
 		protected __Float nSum;
 
 		/// <summary>
+		/// The offer of a supplier for a tender; lNew marks one not stored yet.
+		/// </summary>
+		public Offer(__Usual nSupplierId, __Usual nTenderId, __Usual cName, __Usual oProject, bool lNew)
+			: base(0, Library_XSharp.Functions.FromDBToString(cName), (Project)__Usual.ToObject(oProject))
+		{
+			this.nSupplierId = Library_XSharp.Functions.FromDBToInt(nSupplierId);
+			this.nParentID = Library_XSharp.Functions.FromDBToInt(nTenderId);
+			this.lNew = lNew;
+			cEvaluation = "";
+			cOfferApprovedComment = "";
+			cSupplierApprovedComment = "";
+			cOpeningComment = "";
+		}
+
+		public Offer(__Usual[] args)
+			: this(args[0], args[1], args[2], args[3], args.Length > 4 && (bool)args[4])
+		{
+		}
+
+		/// <summary>
 		/// True only when both the offer and the supplier are approved; either flag alone is not
 		/// enough.
 		/// </summary>

@@ -42,6 +42,21 @@ namespace Torvoza.Galtenix.Classes
 		protected string cOccurrenceRelation;
 		
 		protected string cRestrictToOwner;
+
+		/// <summary>
+		/// An order of an agreement (nAgreementId) of a tender; id 0 makes a new one.
+		/// </summary>
+		public Order(__Usual nId, __Usual cNo, __Usual cName, __Usual nAgreementId, __Usual nTenderId, __Usual oProject)
+			: base(Library_XSharp.Functions.FromDBToInt(nId), Library_XSharp.Functions.FromDBToString(cName), (Project)__Usual.ToObject(oProject))
+		{
+			this.cNo = Library_XSharp.Functions.FromDBToString(cNo);
+			this.nParentID = Library_XSharp.Functions.FromDBToInt(nAgreementId);
+			this.nTenderID = Library_XSharp.Functions.FromDBToInt(nTenderId);
+			cConsignationComment = "";
+			cConsignationSupplierComment = "";
+			cOccurrenceRelation = "order_occurrence";
+			cRestrictToOwner = "";
+		}
 		
 		public virtual Agreement Agreement
 		{

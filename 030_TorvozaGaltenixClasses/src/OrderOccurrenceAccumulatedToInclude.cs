@@ -11,6 +11,11 @@ namespace Torvoza.Galtenix.Classes
 	/// </summary>
 	public class OrderOccurrenceAccumulatedToInclude : OrderOccurrenceAccumulated
 	{
+		/// <summary>The accumulated occurrence of an item (oItem) in a purchase item (oOccursIn).</summary>
+		public OrderOccurrenceAccumulatedToInclude(DBItem oItem, DBItem oOccursIn, Project oProject) : base(oItem, oOccursIn, oProject)
+		{
+		}
+
 		protected __Array aOccurrences;
 		protected bool lInclude;
 		protected int nQuantityOption;

@@ -10,6 +10,15 @@ namespace Torvoza.Galtenix.Classes
 	/// </summary>
 	public class OrderOccurrenceToInclude : OrderOccurrence
 	{
+		/// <summary>
+		/// The occurrence of an accumulated occurrence (oItem) in a room (oOccursIn), from a query row or
+		/// new (no query); it has the accumulated occurrence's equipment list type.
+		/// </summary>
+		public OrderOccurrenceToInclude(__Usual oItem, __Usual oOccursIn, __Usual oProject, __Usual oQuery)
+			: base(oItem, oOccursIn, oProject, oQuery, (__Usual.ToObject(oItem) as Occurrence)?.ListType)
+		{
+		}
+
 		protected bool lInclude;
 		protected int nQuantityOption;
 

@@ -12,6 +12,12 @@ namespace Torvoza.Galtenix.Classes
 	/// </summary>
 	public class PurchaseItem : LevelItem
 	{
+		/// <summary>A node of the purchase tree.</summary>
+		public PurchaseItem(XSharp.__Usual nId, XSharp.__Usual cName, XSharp.__Usual oProject)
+			: base(Library_XSharp.Functions.FromDBToInt(nId), Library_XSharp.Functions.FromDBToString(cName), (Project)XSharp.__Usual.ToObject(oProject))
+		{
+		}
+
 
 		private bool lPreventCreatingNewTenderGroups;
 

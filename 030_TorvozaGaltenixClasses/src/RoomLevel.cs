@@ -743,6 +743,12 @@ namespace Torvoza.Galtenix.Classes
     // *************************************************************************************************
 
     public class RoomLevelItem : LevelItemDBItemWrapper {
+        /// <summary>The tree node of a room under its room level (nLevel).</summary>
+        public RoomLevelItem(int nId, string cName, Project oProject, int nLevel) : base(nId, cName, oProject)
+        {
+        	this.nParentID = nLevel;
+        }
+
         Room oRoom;
 
         public override object DBItem {

@@ -11,6 +11,11 @@ namespace Torvoza.Galtenix.Classes
 	/// </summary>
 	public abstract class TdbAbstractSystem:TdbLevelItem
 	{
+		/// <summary>A TDB system; id 0 makes a new one.</summary>
+		public TdbAbstractSystem(int nId, string cName, Project oProject) : base(nId, cName, oProject)
+		{
+		}
+
 		protected string cRunNo;
 
 		protected __Array aComponents;

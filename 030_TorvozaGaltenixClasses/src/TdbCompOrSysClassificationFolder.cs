@@ -11,6 +11,10 @@ namespace Torvoza.Galtenix.Classes
 {
 	public partial class TdbCompOrSysClassificationFolder : TdbGroupByFolder
 	{
+		public TdbCompOrSysClassificationFolder(XSharp.__Usual nId, XSharp.__Usual cName, XSharp.__Usual oProject) : base(nId, cName, oProject)
+		{
+		}
+
 		#region Private Data
 		protected int nNoComponents;
 		protected int nNoComponetsWithFiles;

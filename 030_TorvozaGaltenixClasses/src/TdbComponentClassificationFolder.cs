@@ -16,6 +16,12 @@ namespace Torvoza.Galtenix.Classes
 {
 	public partial class TdbComponentClassificationFolder : TdbCompOrSysClassificationFolder
 	{
+
+
+		public TdbComponentClassificationFolder(XSharp.__Usual nId, XSharp.__Usual cName, XSharp.__Usual oProject) : base(nId, cName, oProject)
+		{
+		}
+
 		#region Private Data
 		protected string cClassificationId;
 		#endregion

@@ -7,6 +7,15 @@ namespace Torvoza.Galtenix.Classes
 	/// </summary>
 	public class TdbComponentSystemConnection:TdbConnection
 	{
+		public TdbComponentSystemConnection(__Usual oRelated, __Usual oRelating, __Usual cRole, __Usual oProject)
+			: base((DBItem)__Usual.ToObject(oRelated), (DBItem)__Usual.ToObject(oRelating), Library_XSharp.Functions.FromDBToString(cRole), (Project)__Usual.ToObject(oProject))
+		{
+		}
+
+		public TdbComponentSystemConnection(__Usual[] args) : this(args[0], args[1], args[2], args[3])
+		{
+		}
+
 		public override bool Save()
 		{
 			return this._Save("tdb_component_system_relation","system","component");

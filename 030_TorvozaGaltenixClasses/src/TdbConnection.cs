@@ -8,6 +8,15 @@ namespace Torvoza.Galtenix.Classes
 	/// </summary>
 	public abstract class TdbConnection : DBRecord
     {
+		/// <summary>A relation of a relating item to a related one in a role.</summary>
+		public TdbConnection(DBItem oRelated, DBItem oRelating, string cRole, Project oProject) : base(0, oProject)
+		{
+			this.oRelated = oRelated;
+			this.oRelating = oRelating;
+			this.cRole = cRole ?? "";
+			this.cStatus = "";
+		}
+
         protected string		cRole;
         protected string		cStatus;
         protected DBItem		oRelated;

@@ -11,6 +11,14 @@ namespace Torvoza.Galtenix.Classes
 {
 	public partial class TdbFileFolder : TdbFolder
 	{
+		/// <summary>A folder of the TDB documents: id, parent folder, name, whether it holds component files.</summary>
+		public TdbFileFolder(int nId, int nParentId, string cName, bool lIsComponentFolder, __Usual oProject)
+			: base(nId, cName, (Project)__Usual.ToObject(oProject))
+		{
+			this.nParentID = nParentId;
+			this.lIsComponentFolder = lIsComponentFolder;
+		}
+
 		protected int nPosition;
 
 		public override __Array ContextMenuAIDs

@@ -11,6 +11,10 @@ namespace Torvoza.Galtenix.Classes
 {
 	public partial class TdbFileFolderFactory : LevelItemFactory
 	{
+		public TdbFileFolderFactory(XSharp.__Usual oProject) : base((Project)XSharp.__Usual.ToObject(oProject))
+		{
+		}
+
 		protected bool lGetOnlyComponentFolders;
 
 		public virtual bool GetOnlyComponentFolders

@@ -9,6 +9,11 @@ namespace Torvoza.Galtenix.Classes
 {
 	public partial class TdbFolder : LevelItem
 	{
+		/// <summary>A folder node of the TDB document tree.</summary>
+		public TdbFolder(int nId, string cName, Project oProject) : base(nId, cName, oProject)
+		{
+		}
+
 		protected bool lIsComponentFolder;
 
 		public override string Label

@@ -8,6 +8,11 @@ namespace Torvoza.Galtenix.Classes
 {
 	public partial class TdbFolderTopItem : TdbFolder
 	{
+		/// <summary>The top node of the TDB document tree.</summary>
+		public TdbFolderTopItem(int nId, string cName, Project oProject) : base(nId, cName, oProject)
+		{
+		}
+
 		/// <summary>
 		/// The top item offers only new folder and download all, with no edit or delete.
 		/// </summary>

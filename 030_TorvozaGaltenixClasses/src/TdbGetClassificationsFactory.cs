@@ -9,6 +9,10 @@ namespace Torvoza.Galtenix.Classes
 {
 	public partial class TdbGetClassificationsFactory : TdbGroupByFolderFactory
 	{
+		public TdbGetClassificationsFactory(Project oProject, Serial oSerial) : base(oProject, oSerial)
+		{
+		}
+
 		public override void BuildQueryAndParams(params __Usual[] args)
 		{
 			string cQuery1 = "";

@@ -10,6 +10,10 @@ namespace Torvoza.Galtenix.Classes
 {
 	public partial class TdbGetContractsFactory : TdbGroupByFolderFactory
 	{
+		public TdbGetContractsFactory(Project oProject, Serial oSerial) : base(oProject, oSerial)
+		{
+		}
+
 		public override void BuildQueryAndParams(params __Usual[] args)
 		{
 			string cQuery1 = "";

@@ -9,6 +9,10 @@ namespace Torvoza.Galtenix.Classes
 {
 	public partial class TdbGetFolderClassificationFactory : TdbGroupByFolderFactory
 	{
+		public TdbGetFolderClassificationFactory(Project oProject, Serial oSerial) : base(oProject, oSerial)
+		{
+		}
+
 		public override void BuildQueryAndParams(params __Usual[] args)
 		{
 			// Only component folders are listed. The alias f is referenced by the EXISTS subquery.

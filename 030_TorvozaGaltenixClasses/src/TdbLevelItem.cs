@@ -12,6 +12,11 @@ namespace Torvoza.Galtenix.Classes
 	/// </summary>
 	public abstract class TdbLevelItem:LevelItem
 	{
+		/// <summary>A node of the TDB trees.</summary>
+		public TdbLevelItem(int nId, string cName, Project oProject) : base(nId, cName, oProject)
+		{
+		}
+
 		protected string cDescription;
 		
 		protected string cGuid;

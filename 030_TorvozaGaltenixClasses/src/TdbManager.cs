@@ -20,6 +20,10 @@ namespace Torvoza.Galtenix.Classes
     /// </remarks>
     public class TdbManager : OldManager
     {
+        public TdbManager(XSharp.__Usual oProject) : base((Project)XSharp.__Usual.ToObject(oProject))
+        {
+        }
+
         /// <summary>
         /// Each entry is a two-item array: display text first, location number second. Example: no
         /// "01", name "North" gives {"01 - North", "01"}.

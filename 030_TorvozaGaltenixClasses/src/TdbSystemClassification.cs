@@ -9,6 +9,12 @@ namespace Torvoza.Galtenix.Classes
 {
 	public partial class TdbSystemClassification : TdbLevelItem
 	{
+		/// <summary>A system classification of the project; id 0 makes a new one.</summary>
+		public TdbSystemClassification(XSharp.__Usual nId, XSharp.__Usual cName, XSharp.__Usual oProject)
+			: base(Library_XSharp.Functions.FromDBToInt(nId), Library_XSharp.Functions.FromDBToString(cName), (Project)XSharp.__Usual.ToObject(oProject))
+		{
+		}
+
 		/// <summary>
 		/// Count of TdbSystem children; seeded from the factory's noSystems column and then kept up
 		/// by AppendChild and RemoveChild.

@@ -6,6 +6,11 @@ namespace Torvoza.Galtenix.Classes
 {
 	public partial class TdbSystemTopItem : TdbLevelItem
 	{
+		/// <summary>The top node of the TDB system tree.</summary>
+		public TdbSystemTopItem(int nId, string cName, Project oProject) : base(nId, cName, oProject)
+		{
+		}
+
 		#region Properties
 		/// <summary>
 		/// The top item allows only adding a classification.

@@ -36,6 +36,27 @@ namespace Torvoza.Galtenix.Classes
         protected string cRestrictToOwner;
         public SearchViewWindowResult RoomFilter;
         public TenderGroup SubGroupFilter;
+
+        /// <summary>
+        /// A tender: id, name, the tender group it lies in, project and tender number (Clipper
+        /// arguments; the number may be left out). Id 0 makes a new one.
+        /// </summary>
+        [XSharp.Internal.ClipperCallingConvention(new string[] { "nId", "cName", "nParentId", "oProject", "cNo" })]
+        public Tender(params __Usual[] args)
+            : base(Library_XSharp.Functions.FromDBToInt(ArgAt(args, 0)), Library_XSharp.Functions.FromDBToString(ArgAt(args, 1)), (Project)__Usual.ToObject(ArgAt(args, 3)))
+        {
+            this.nParentID = Library_XSharp.Functions.FromDBToInt(ArgAt(args, 2));
+            this.cNo = Library_XSharp.Functions.FromDBToString(ArgAt(args, 4));
+            cProgressComment = "";
+            cConclusion = "";
+            cNote = "";
+            cRestrictToOwner = "";
+        }
+
+        private static __Usual ArgAt(__Usual[] args, int nIndex)
+        {
+            return args != null && args.Length > nIndex ? args[nIndex] : __Usual._NIL;
+        }
         public virtual __Float AdditionOrderValue
         {
             get

@@ -10,6 +10,16 @@ namespace Torvoza.Galtenix.Classes
 /////////////////////////////////////////////////////////////////////////////
 	    public class TenderAnnouncement : DBItem
 	    {
+	    	/// <summary>An announcement of a tender (the tender object may be left out); id 0 makes a new one.</summary>
+	    	public TenderAnnouncement(XSharp.__Usual nId, XSharp.__Usual nTenderId, XSharp.__Usual oProject, Tender oTender = null)
+	    		: base(Library_XSharp.Functions.FromDBToInt(nId), (Project)XSharp.__Usual.ToObject(oProject))
+	    	{
+	    		this.nTenderId = Library_XSharp.Functions.FromDBToInt(nTenderId);
+	    		this.oTender = oTender;
+	    		this.cAnnouncer = "";
+	    		this.cReference = "";
+	    	}
+
 		   /// <summary>
 		   /// Backing fields for the announcement row. Every setter below sets lHasChanged only
 		   /// when the value actually differs, so assigning the same value leaves the item clean.

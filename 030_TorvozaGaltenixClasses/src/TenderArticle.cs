@@ -17,6 +17,29 @@ namespace Torvoza.Galtenix.Classes
 		    protected string cConclusion;
 		    protected string cLifeTimeComment;
 		    protected string cEvaluationNote;
+
+		/// <summary>
+		/// uIdOrQuery is the article id or a query row that holds article_id; with lLoad the
+		/// article is loaded from it (from the database when an id is given).
+		/// </summary>
+		public TenderArticle(__Usual oProject, __Usual uIdOrQuery, __Usual uTender, bool lLoad)
+			: base(IsIdQuery(uIdOrQuery) ? Functions.FromDBToInt(((SQLQuery)__Usual.ToObject(uIdOrQuery)).FieldGetByName("article_id")) : (int)uIdOrQuery, (Project)__Usual.ToObject(oProject))
+		{
+			cProgressComment = "";
+			cConclusion = "";
+			cLifeTimeComment = "";
+			cEvaluationNote = "";
+			oTender = (Tender)__Usual.ToObject(uTender);
+			if (lLoad)
+			{
+				Load(IsIdQuery(uIdOrQuery) ? (SQLQuery)__Usual.ToObject(uIdOrQuery) : null);
+			}
+		}
+
+		private static bool IsIdQuery(__Usual uIdOrQuery)
+		{
+			return __Usual.ToObject(uIdOrQuery) is SQLQuery;
+		}
 		
 		public virtual string Conclusion
 		{

@@ -8,6 +8,12 @@ namespace Torvoza.Galtenix.Classes
 {
     public partial class TenderGroup : LevelItem
     {
+        /// <summary>A tender group (level of the tender tree); id 0 makes a new one.</summary>
+        public TenderGroup(XSharp.__Usual nId, XSharp.__Usual cName, XSharp.__Usual oProject)
+        	: base(Library_XSharp.Functions.FromDBToInt(nId), Library_XSharp.Functions.FromDBToString(cName), (Project)XSharp.__Usual.ToObject(oProject))
+        {
+        }
+
         protected string cNo;
         protected string cFullNo;
         protected string cTenderDemands;

@@ -10,6 +10,10 @@ namespace Torvoza.Galtenix.Classes
 {
     public partial class TenderGroupWithInclude : TenderGroup
     {
+        public TenderGroupWithInclude(XSharp.__Usual nId, XSharp.__Usual cName, XSharp.__Usual oProject) : base(nId, cName, oProject)
+        {
+        }
+
         /// <summary>
         /// Plain flag with no change tracking. Setting Include neither marks the group changed nor
         /// raises PropertyChanged.

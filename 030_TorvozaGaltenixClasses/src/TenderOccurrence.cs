@@ -11,6 +11,12 @@ namespace Torvoza.Galtenix.Classes
 /// </summary>
 	    public class TenderOccurrence : PurchaseOccurrence
 	    {
+	    	/// <summary>The occurrence of a tender article (oItem) in a room (oOccursIn), from a query row or new.</summary>
+	    	public TenderOccurrence(DBItem oItem, DBItem oOccursIn, Project oProject, SQLQuery oQuery, Domain.EquipmentListType oListType)
+	    		: base(oItem, oOccursIn, oProject, oQuery, oListType)
+	    	{
+	    	}
+
 		   /// <summary>
 		   /// The AgreementNo and QuantityOption setters do not set lHasChanged. A QuantityOption
 		   /// change is written only when something else marks the item changed.

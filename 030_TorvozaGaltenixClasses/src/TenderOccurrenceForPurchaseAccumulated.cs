@@ -2,6 +2,11 @@ namespace Torvoza.Galtenix.Classes
 {
 	public class TenderOccurrenceForPurchaseAccumulated : TenderOccurrenceAccumulated
 	{
+		/// <summary>The accumulated occurrence of an item (oItem) in a purchase item (oOccursIn).</summary>
+		public TenderOccurrenceForPurchaseAccumulated(DBItem oItem, DBItem oOccursIn, Project oProject) : base(oItem, oOccursIn, oProject)
+		{
+		}
+
 		protected XSharp.__Array aRoomOccurrences;
 
 		protected bool lInclude;

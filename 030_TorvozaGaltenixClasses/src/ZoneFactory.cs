@@ -10,6 +10,10 @@ namespace Torvoza.Galtenix.Classes
 {
     public partial class ZoneFactory : LevelItemFactory
     {
+        public ZoneFactory(XSharp.__Usual oProject) : base((Project)XSharp.__Usual.ToObject(oProject))
+        {
+        }
+
         public override string Query
         {
             get

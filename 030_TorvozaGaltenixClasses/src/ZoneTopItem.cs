@@ -11,6 +11,12 @@ namespace Torvoza.Galtenix.Classes
 {
     public partial class ZoneTopItem : LevelItem
     {
+        /// <summary>The top node of the zone tree.</summary>
+        public ZoneTopItem(XSharp.__Usual nId, XSharp.__Usual cName, XSharp.__Usual oProject)
+        	: base(Library_XSharp.Functions.FromDBToInt(nId), Library_XSharp.Functions.FromDBToString(cName), (Project)XSharp.__Usual.ToObject(oProject))
+        {
+        }
+
         #region Fields
         /// <summary>
         /// Only changes through UpdateLastChanged, which zones and zone types call after each

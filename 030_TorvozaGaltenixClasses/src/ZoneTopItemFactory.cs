@@ -13,6 +13,10 @@ namespace Torvoza.Galtenix.Classes
 {
     public partial class ZoneTopItemFactory : LevelItemFactory
     {
+        public ZoneTopItemFactory(XSharp.__Usual oProject) : base((Project)XSharp.__Usual.ToObject(oProject))
+        {
+        }
+
         public override LevelItem CreateChild(params __Usual[] args)
         {
             // args[0] is the parent LevelItem and args[1] the project. Missing args become NIL.

@@ -11,6 +11,16 @@ namespace Torvoza.Galtenix.Classes
 {
     public partial class ZoneType : AbstractZone
     {
+        /// <summary>A zone type; the name it is loaded with is its key in zone_type.</summary>
+        public ZoneType(__Usual nId, __Usual cName, __Usual oProject)
+        	: base(Library_XSharp.Functions.FromDBToInt(nId), Library_XSharp.Functions.FromDBToString(cName), (Project)__Usual.ToObject(oProject))
+        {
+        	cDescription = "";
+        	cClassificationType = "";
+        	cClassificationUrl = "";
+        	cPKEY = this.cName;
+        }
+
         #region Fields
         /// <summary>
         /// Middle level of the tree. A zone type is keyed by name in zone_type, and its zones refer

@@ -10,6 +10,10 @@ namespace Torvoza.Galtenix.Classes
 {
     public partial class ZoneTypeFactory : LevelItemFactory
     {
+        public ZoneTypeFactory(XSharp.__Usual oProject) : base((Project)XSharp.__Usual.ToObject(oProject))
+        {
+        }
+
         public override string Query
         {
             get
@@ -20,8 +24,8 @@ namespace Torvoza.Galtenix.Classes
 
         public override LevelItem Create(SQLQuery oQuery, Project oProject)
         {
-            // The id comes from the row's id column through String2Guid.
-            ZoneType oLevelItem = new ZoneType(String2Guid(FromDBToString(oQuery.FieldGetByName("id"))), FromDBToString(oQuery.FieldGetByName("name")), this.oProject);
+            // The id comes from the row's id column.
+            ZoneType oLevelItem = new ZoneType(FromDBToInt(oQuery.FieldGetByName("id")), FromDBToString(oQuery.FieldGetByName("name")), this.oProject);
             oLevelItem.IsNew = false;
             oLevelItem.Load(oQuery);
             return oLevelItem;
