@@ -13,6 +13,10 @@ namespace Torvoza.Galtenix.Classes
 	/// </summary>
     public class AgreementFieldDataManager : FieldDataManager
     {
+        public AgreementFieldDataManager(Project oProject) : base(oProject)
+        {
+        }
+
 
         #region Create
         /// <inheritdoc />

@@ -7,6 +7,10 @@ namespace Torvoza.Galtenix.Classes
 
     public class ArticleNumberImportAttribute : ImportAttribute 
     {
+        public ArticleNumberImportAttribute(string cName, Project oProject) : base(cName, oProject)
+        {
+        }
+
         /// <summary>
         /// Returns true without setting Runno when the value has no separator or the separator is
         /// its first character. Returns false only on a run number of the wrong length.

@@ -8,6 +8,18 @@ namespace Torvoza.Galtenix.Classes
     /// </summary>
     public class Roommeasurement : DBRecord
     {
+        /// <summary>
+        /// A measurement of a room: its type (the id), name and value. No stored row holds a zero, so a
+        /// zero value is a measurement not stored yet.
+        /// </summary>
+        public Roommeasurement(int nType, string cName, __Float nValue, Room oRoom) : base(nType, oRoom.Project)
+        {
+        	this.cName = cName ?? "";
+        	this.nValue = nValue;
+        	this.oRoom = oRoom;
+        	this.lNew = nValue == 0;
+        }
+
         protected Room oRoom;
         protected __Float nValue;
 
@@ -95,6 +107,11 @@ namespace Torvoza.Galtenix.Classes
 
     public class RoommeasurementActualSqm : Roommeasurement
     {
+        /// <summary>The room's own value, shown as a measurement.</summary>
+        public RoommeasurementActualSqm(Room oRoom) : base(0, Languages.Language.GetLang("LANG_ACTUAL_SQM"), oRoom.ActualSqm, oRoom)
+        {
+        }
+
         /// <summary>
         /// This and the sibling subclasses store nothing themselves; they write the value onto the
         /// room and always report success.
@@ -108,6 +125,11 @@ namespace Torvoza.Galtenix.Classes
 
     public class RoommeasurementCircumference : Roommeasurement
     {
+        /// <summary>The room's own value, shown as a measurement.</summary>
+        public RoommeasurementCircumference(Room oRoom) : base(0, Languages.Language.GetLang("LANG_CIRCUMFERENCE"), oRoom.TreatmentCircumference, oRoom)
+        {
+        }
+
         public override bool Save()
         {
             oRoom.TreatmentCircumference = nValue;
@@ -117,6 +139,11 @@ namespace Torvoza.Galtenix.Classes
 
     public class RoommeasurementHeight : Roommeasurement
     {
+        /// <summary>The room's own value, shown as a measurement.</summary>
+        public RoommeasurementHeight(Room oRoom) : base(0, Languages.Language.GetLang("LANG_TREATMENT_HEIGHT"), oRoom.TreatmentHeight, oRoom)
+        {
+        }
+
         public override bool Save()
         {
             oRoom.TreatmentHeight = nValue;
@@ -126,6 +153,11 @@ namespace Torvoza.Galtenix.Classes
 
     public class RoommeasurementProgrammedSqm : Roommeasurement
     {
+        /// <summary>The room's programmed area, under the given label.</summary>
+        public RoommeasurementProgrammedSqm(string cName, Room oRoom) : base(0, cName, oRoom.ProgrammedSqm, oRoom)
+        {
+        }
+
         public override bool Save()
         {
             oRoom.ProgrammedSqm = nValue;
@@ -135,6 +167,11 @@ namespace Torvoza.Galtenix.Classes
 
     public class RoommeasurementSqm : Roommeasurement
     {
+        /// <summary>The programmed area of the room for one sqm type (the name).</summary>
+        public RoommeasurementSqm(__Usual cType, Room oRoom) : base(0, (string)cType, oRoom.GetSqm((string)cType), oRoom)
+        {
+        }
+
         public override string Name
         {
             get

@@ -4,6 +4,10 @@ namespace Torvoza.Galtenix.Classes
 {
 	public class ConsignationFieldDataManager : OrderFieldDataManager
 	{
+		public ConsignationFieldDataManager(Project oProject) : base(oProject)
+		{
+		}
+
 		/// <summary>
 		/// Reads order-level and consignation field data for this order; flag placements starting
 		/// with "consignation" or equal to "order" are both accepted.

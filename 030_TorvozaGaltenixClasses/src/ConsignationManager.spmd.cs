@@ -10,6 +10,14 @@ namespace Torvoza.Galtenix.Classes
 	/// </summary>
 	public class ConsignationManager : OldManager
 	{
+		public ConsignationManager(Project oProject) : base(oProject)
+		{
+			oTenders = new HashMap();
+			oAgreements = new HashMap();
+			oOrders = new HashMap();
+			oSuppliers = new HashMap();
+		}
+
 		// Arrays
 		protected __Array aConsignationEquipmentStatusOptions;
 		protected __Array aConsignationOrderStatusOptions;

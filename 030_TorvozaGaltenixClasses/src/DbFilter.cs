@@ -204,6 +204,18 @@ namespace Torvoza.Galtenix.Classes
     /// </summary>
     public class QueryPartsResult : DBRecord
     {
+        /// <summary>A copy of the query parts of oBasedOn (select, joins and their parameters).</summary>
+        public QueryPartsResult(QueryPartsResult oBasedOn) : base(oBasedOn.ID, oBasedOn.Project)
+        {
+            cSelectPart = oBasedOn.cSelectPart;
+            cFromPart = oBasedOn.cFromPart;
+            cLeftFromPart = oBasedOn.cLeftFromPart;
+            aFromParams = XSharp.RT.Functions.AClone(oBasedOn.aFromParams);
+            aLeftFromParams = XSharp.RT.Functions.AClone(oBasedOn.aLeftFromParams);
+            aFromParts = XSharp.RT.Functions.AClone((XSharp.__Array)oBasedOn.aFromParts);
+            aLeftFromParts = XSharp.RT.Functions.AClone((XSharp.__Array)oBasedOn.aLeftFromParts);
+        }
+
         protected string   cSelectPart   = "";
         protected string   cFromPart     = "";
         protected string   cLeftFromPart = "";

@@ -14,6 +14,10 @@ namespace Torvoza.Galtenix.Classes
 	/// </summary>
 	public class ExistingArticleFieldDataManager : FieldDataManager, IExistingEquipmentFieldDataManager
 	{
+		public ExistingArticleFieldDataManager(Project oProject) : base(oProject)
+		{
+		}
+
 
 		public override void LoadById(int nID)
 		{

@@ -17,6 +17,27 @@ namespace Torvoza.Galtenix.Classes
 
     public class FileRecord : DBRecord
     {
+        /// <summary>
+        /// The document nId (0: a new one) of oItem. The subclass names the file table, the map table and
+        /// the map table's columns with the item's values that link the document to the item.
+        /// </summary>
+        public FileRecord(__Usual nId, __Usual oItem, __Usual oProject)
+        	: base(Library_XSharp.Functions.FromDBToInt(nId), (Project)__Usual.ToObject(oProject))
+        {
+        	this.oItem = (DBItem)__Usual.ToObject(oItem);
+        	this.aFilesMapItemAttribs = new __Array();
+        	this.aFilesMapIds = new __Array();
+        }
+
+        /// <summary>Links the document to oItem through cFilesMapTable (fileid and the column cItemAttrib = the item's id).</summary>
+        protected void SetTables(string cFileTable, string cFilesMapTable, string cItemAttrib)
+        {
+        	this.cFileTable = cFileTable;
+        	this.cFilesMapTable = cFilesMapTable;
+        	this.aFilesMapItemAttribs = new __Array(new __Usual[] { cItemAttrib });
+        	this.aFilesMapIds = new __Array(new __Usual[] { oItem == null ? 0 : oItem.ID });
+        }
+
 	    protected string cDocType=null;           // string
 	    protected string cUploaded=null;          // string
 	    protected string cUploadedBy=null;        // string

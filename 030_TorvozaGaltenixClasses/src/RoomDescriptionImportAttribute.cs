@@ -5,6 +5,12 @@ namespace Torvoza.Galtenix.Classes
 {
 	public partial class RoomDescriptionImportAttribute : ImportAttribute
 	{
+		/// <summary>Imports the room description of type cType.</summary>
+		public RoomDescriptionImportAttribute(string cName, string cType, Project oProject) : base(cName, oProject)
+		{
+			this.cType = cType ?? "";
+		}
+
 		protected string cType;
 
 		/// <summary>

@@ -6,6 +6,12 @@ namespace Torvoza.Galtenix.Classes
 {
 	public partial class RoomMeasurementImportAttribute : ImportAttribute
 	{
+		/// <summary>Imports the room measurement of type nType (id of room_measurement_type).</summary>
+		public RoomMeasurementImportAttribute(__Usual cName, __Usual nType, Project oProject) : base(Library_XSharp.Functions.FromDBToString(cName), oProject)
+		{
+			this.nType = Library_XSharp.Functions.FromDBToInt(nType);
+		}
+
 		protected int nType;
 
 		/// <summary>
