@@ -17,6 +17,7 @@ using Array = XSharp.__Array;
 using Float = XSharp.__Float;
 using Usual = XSharp.__Usual;
 using Logic = System.Boolean;
+using Functions = Library_XSharp.Functions;
 
 namespace Torvoza.Galtenix.Classes
 {
@@ -92,13 +93,13 @@ namespace Torvoza.Galtenix.Classes
 
         public virtual Float ActualSqm {
             get {
-                return Functions.Round(nActualSqm, 2);
+                return XSharp.RT.Functions.Round(nActualSqm, 2);
             }
             set {
                 var newActualSqm = value;
                 // The value is rounded before it is compared, so values that only differ past two
                 // decimals (10.004 against 10.00) do not mark the room as changed.
-                newActualSqm = Functions.Round(newActualSqm, 2);
+                newActualSqm = XSharp.RT.Functions.Round(newActualSqm, 2);
                 if (newActualSqm != nActualSqm) {
                     lHasChanged = true;
                     nActualSqm = newActualSqm;
@@ -514,7 +515,7 @@ namespace Torvoza.Galtenix.Classes
                     return;
                 }
 
-                SQLQuery q2 = new SQLQuery("UPDATE room SET rfp_type=? WHERE id=?", new Array(Functions.AsString(newRFPType), nID));
+                SQLQuery q2 = new SQLQuery("UPDATE room SET rfp_type=? WHERE id=?", new Array(XSharp.RT.Functions.AsString(newRFPType), nID));
 
                 q2.Close();
                 nRFPType = newRFPType;
@@ -555,7 +556,7 @@ namespace Torvoza.Galtenix.Classes
                     return;
                 }
 
-                SQLQuery q2 = new SQLQuery("UPDATE room SET room_surface_treatment_type=? WHERE id=?", new Array(Functions.AsString(newRoomSurfaceTreatmentType), nID));
+                SQLQuery q2 = new SQLQuery("UPDATE room SET room_surface_treatment_type=? WHERE id=?", new Array(XSharp.RT.Functions.AsString(newRoomSurfaceTreatmentType), nID));
 				q2.Close();
 				nRoomSurfaceTreatmentType = newRoomSurfaceTreatmentType;
 				cRoomSurfaceTreatmentTypeText = "";
@@ -606,7 +607,7 @@ namespace Torvoza.Galtenix.Classes
 				// clears it after a type change, so the next read refreshes it. A failed query
 				// returns "" and leaves the cache empty, so the read is retried next time.
 				if (cRoomSurfaceTreatmentTypeText.IsEmpty()) {
-					roomSurfaceTreatmentReader = new SQLQuery("select room_surface_treatment_type(?)", new Array(Functions.AsString(nID)));
+					roomSurfaceTreatmentReader = new SQLQuery("select room_surface_treatment_type(?)", new Array(XSharp.RT.Functions.AsString(nID)));
 					if (!roomSurfaceTreatmentReader.Success) {
 						roomSurfaceTreatmentReader.Close();
 						return "";
@@ -811,7 +812,7 @@ SELECT
                     continue;
                 }
 
-                if (q.FieldGetByName("article_id") != NIL) {
+                if (q.FieldGetByName("article_id") != Usual._NIL) {
                     nArticleId = q.FieldGetByName("article_id").FromDBToInt();
                     // Each article is built only once and reused for every occurrence of it in the
                     // result.
@@ -830,7 +831,7 @@ SELECT
                 }
                 oRoomOccurrence.Load(q);
 
-                if (q.FieldGetByName("offered_article_id") != NIL) {
+                if (q.FieldGetByName("offered_article_id") != Usual._NIL) {
                     cModelNo = q.FieldGetByName("offered_article_no").FromDBToString();
                     cName = q.FieldGetByName("offered_article_name").FromDBToString();
                     cLabel = Languages.Language.GetLang("LANG_ARTICLE_IN_AGREEMENT");
@@ -861,7 +862,7 @@ SELECT
                 }
 
                 // Skip moved occurrences that don't exist in the quantity table
-                if (q.FieldGetByName("quantity_id") == NIL && oRoomOccurrence.StatusIndex == 2)
+                if (q.FieldGetByName("quantity_id") == Usual._NIL && oRoomOccurrence.StatusIndex == 2)
                 {
                     q.Skip();
                     continue;
@@ -899,7 +900,7 @@ SELECT
             // An empty query cannot be read, so nothing is changed and false is returned.
             if (oQuery.IsEmpty())
             {
-                debug("ERROR - empty query");
+                Library_XSharp.Functions.DebugOutput("ERROR - empty query");
                 return false;
             }
 
@@ -1154,7 +1155,7 @@ SELECT
             // Rights levels are compared numerically, with a higher value meaning fewer rights.
             // Anything above ADMIN is refused and an error is shown.
             if(oProject.User.EquipmentRights > IUserRightLevel.ADMIN) {
-                new VO.ErrorBox(NIL, Languages.Language.GetLang("LANG_NO_EQUIPMENT_RIGHTS_ADMIN")).Show();
+                new VO.ErrorBox(Usual._NIL, Languages.Language.GetLang("LANG_NO_EQUIPMENT_RIGHTS_ADMIN")).Show();
                 return false;
             }
 
@@ -1183,7 +1184,7 @@ SELECT
             SQLQuery x;
 
             if(oProject.User.RoomRights > IUserRightLevel.ADMIN) {
-                new VO.ErrorBox(NIL, Languages.Language.GetLang("LANG_NO_RFP_RIGHTS_ADMIN")).Show();
+                new VO.ErrorBox(Usual._NIL, Languages.Language.GetLang("LANG_NO_RFP_RIGHTS_ADMIN")).Show();
                 return false;
             }
 
@@ -1200,7 +1201,7 @@ SELECT
             SQLQuery x;
 
             if(oProject.User.RoomSurfaceTreatmentRights > IUserRightLevel.ADMIN) {
-                new VO.ErrorBox(NIL, Languages.Language.GetLang("LANG_NO_RST_RIGHTS_ADMIN")).Show();
+                new VO.ErrorBox(Usual._NIL, Languages.Language.GetLang("LANG_NO_RST_RIGHTS_ADMIN")).Show();
                 return false;
             }
 
@@ -1450,7 +1451,7 @@ SELECT
 		[ClipperCallingConvention(new string[] { "cType" })]
         public virtual String GetLevelsAboveRoom(params Usual[] p) {
             SQLQuery q;
-            Usual cType = (p != null && p.Length >= 1) ? p[0] : NIL;
+            Usual cType = (p != null && p.Length >= 1) ? p[0] : Usual._NIL;
 
             // The levels are read once per instance; later calls reuse the cached array, so a move
             // to another level is not seen until aLevelsAboveRoom is emptied.
@@ -1560,7 +1561,7 @@ SELECT
 				return (Float) aSqm[n - 1][1];
 			}
 
-			debug("ERROR: WRONG SQM TYPE ", cType);
+			Library_XSharp.Functions.DebugOutput("ERROR: WRONG SQM TYPE ", cType);
 			return 0;
 		}
 
@@ -1858,7 +1859,7 @@ SELECT
             uint n = aSqm.AScanExact(x => ((String)x[0]).AllTrim() == cType.AllTrim());
             if (n < 1)
             {
-                debug("ERROR: WRONG SQM TYPE ", cType);
+                Library_XSharp.Functions.DebugOutput("ERROR: WRONG SQM TYPE ", cType);
                 return false;
             }
 
@@ -1902,7 +1903,7 @@ SELECT
             // If the zone is in our list and the parameter cName is empty, delete it
             if (n > 0 && cName.IsEmpty() && !String.IsNullOrEmpty(((Array)aZones[(int)n - 1])[1].AsString())) {
                 if(! (Logic)aZones[(int)n - 1][2]) {
-                    new VO.ErrorBox(NIL, Languages.Language.GetLang("LANG_ERROR_211")).Show();
+                    new VO.ErrorBox(Usual._NIL, Languages.Language.GetLang("LANG_ERROR_211")).Show();
                     return false;
                 }
 
@@ -1965,7 +1966,7 @@ SELECT
             // If aZones contains the 'type' and we received a different cName, update the zone
             } else if(n>0 && !cName.IsEmpty() && !Functions.StrEquals(cName, (String)((Array)aZones[(int)n - 1])[1])) {
                 if(!(Logic)aZones[(int)n - 1][2]) {
-                    new VO.ErrorBox(NIL, Languages.Language.GetLang("LANG_ERROR_211")).Show();
+                    new VO.ErrorBox(Usual._NIL, Languages.Language.GetLang("LANG_ERROR_211")).Show();
                     return false;
                 }
 

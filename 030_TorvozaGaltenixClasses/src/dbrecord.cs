@@ -19,6 +19,11 @@ namespace Torvoza.Galtenix.Classes
 
 		protected string cName = "";
 
+		/// <summary> X# semantics: a USUAL holds any object, so records are passed where a USUAL is taken and cast back. </summary>
+		public static implicit operator XSharp.__Usual(DBRecord oRecord) => new XSharp.__Usual(oRecord);
+
+		public static explicit operator DBRecord(XSharp.__Usual uValue) => (DBRecord)XSharp.__Usual.ToObject(uValue);
+
 		public abstract bool Load(SQLQuery oQuery);
 		public abstract bool Save();
 
