@@ -15,6 +15,25 @@ namespace Torvoza.Galtenix.Classes
 		}
 
 		/// <summary>The level's own pictures and diagrams, not those of a group element.</summary>
+		protected string cColor = "";
+
+		/// <summary>The level's colour as text a ColorConverter reads (e.g. "#FFRRGGBB").</summary>
+		public virtual string Color
+		{
+			get
+			{
+				return cColor;
+			}
+			set
+			{
+				if (cColor != value)
+				{
+					cColor = value;
+					lHasChanged = true;
+				}
+			}
+		}
+
 		public override __Array Images => GetImages(false, null);
 
 		public abstract __Array GetAllFunctionProgramElementNotes();

@@ -58,7 +58,8 @@ namespace Torvoza.Galtenix.Classes
 
         public virtual void GenerateColor()
         {
-            cColor = Torvoza.Galtenix.Frontend.WPF.Utils.WpfUtil.GenerateRandomStringColor(cPKEY.GetHashCode());
+            // A random-looking opaque colour ("#FFRRGGBB") that is the same for the same key.
+            cColor = string.Format("#FF{0:X6}", new System.Random(cPKEY.GetHashCode()).Next(0, 0xffffff));
         }
 
         public virtual System.Drawing.Color GetSystemDrawingColor(params __Usual[] args)

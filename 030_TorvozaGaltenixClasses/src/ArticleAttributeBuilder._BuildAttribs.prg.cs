@@ -45,14 +45,14 @@ namespace Torvoza.Galtenix.Classes
 			}
 			// Outside the CanSeePrice block, so the price reference is listed for every user.
 			Functions.AAdd(aResult, new AllAttribInfoBasic(Languages.Language.GetLang("LANG_REFERENCE"), 4, h._pricereference, 10, "C", "XX.price_reference", "", nAttr));
-			Functions.AAdd(aResult, new AllAttribInfo(Languages.Language.GetLang("LANG_RESPONSIBILITY") + ": " + Languages.Language.GetLang("LANG_RESPONSIBILITY"), nAttr, 3, h._responsibility, 0, default(XSharp.__Symbol), (object)null, 6, "S", "XX.responsibility", "", "", false, null, oProject.ArticleResponsibility, 3));
-			Functions.AAdd(aResult, new AllAttribInfo(Languages.Language.GetLang("LANG_BUDGET") + ": " + Languages.Language.GetLang("LANG_CODE"), nAttr, 3, h._budgetgroup, 0, default(XSharp.__Symbol), (object)null, 6, "S", "XX.budget_group", "", "", false, null, BudgetGroups, 3));
+			Functions.AAdd(aResult, new AllAttribInfo(Languages.Language.GetLang("LANG_RESPONSIBILITY") + ": " + Languages.Language.GetLang("LANG_RESPONSIBILITY"), nAttr, 3, h._responsibility, 0, default(XSharp.__Symbol), XSharp.__Usual._NIL, 6, "S", "XX.responsibility", "", "", false, null, oProject.ArticleResponsibility, 3));
+			Functions.AAdd(aResult, new AllAttribInfo(Languages.Language.GetLang("LANG_BUDGET") + ": " + Languages.Language.GetLang("LANG_CODE"), nAttr, 3, h._budgetgroup, 0, default(XSharp.__Symbol), XSharp.__Usual._NIL, 6, "S", "XX.budget_group", "", "", false, null, BudgetGroups, 3));
 			Functions.AAdd(aResult, oAttrBasic = new AllAttribInfoBasic(Languages.Language.GetLang("LANG_TENDER_GROUP"), 4, h._tenderleveltext, 10, "C", "tendergroup_name(XX.tender_id)", "tender_group", nAttr));
 			oAttrBasic.CanImportAttribute = false;
 			cCaption = Languages.Language.GetLang("LANG_TENDER_GROUP") + ": " + Languages.Language.GetLang("LANG_CODE");
 			// Shown as a number from tendergroup_no(tender_id), but imported into h._tenderlevel.
 			// TenderGroups turns the imported number into a level_id.
-			Functions.AAdd(aResult, oAttr = new AllAttribInfo(cCaption, nAttr, 4, symName, 3, default(XSharp.__Symbol), (object)null, 8, "C", "tendergroup_no(XX.tender_id)", "tender_group_no", "", false, new XSharp.__Array(new XSharp.__Usual[0]), null, 2));
+			Functions.AAdd(aResult, oAttr = new AllAttribInfo(cCaption, nAttr, 4, symName, 3, default(XSharp.__Symbol), XSharp.__Usual._NIL, 8, "C", "tendergroup_no(XX.tender_id)", "tender_group_no", "", false, new XSharp.__Array(new XSharp.__Usual[0]), null, 2));
 			oAttr.CustomImportAttribute = new SimpleImportAttribute(cCaption, h._tenderlevel, "S", oProject, TenderGroups);
 			// Shown as text via h._biptext. Import writes a logical value to h._bip instead.
 			Functions.AAdd(aResult, oAttrBasic = new AllAttribInfoBasic(Languages.Language.GetLang("LANG_BIP"), 3, h._biptext, 5, "L", "XX.bip", "bip", nAttr));
@@ -86,14 +86,14 @@ namespace Torvoza.Galtenix.Classes
 			symName = h._nosubarticles;
 			cSql = "(select count(*) from article_sub_article sub where sub.parent_id = XX.article_id)";
 			cData = "YYno_sub_articles";
-			Functions.AAdd(aResult, oAttr = new AllAttribInfo(cCaption, nAttr, 4, symName, 3, default(XSharp.__Symbol), (object)null, 8, "I", cSql, cData, "", false, new XSharp.__Array(new XSharp.__Usual[0]), null, 2));
+			Functions.AAdd(aResult, oAttr = new AllAttribInfo(cCaption, nAttr, 4, symName, 3, default(XSharp.__Symbol), XSharp.__Usual._NIL, 8, "I", cSql, cData, "", false, new XSharp.__Array(new XSharp.__Usual[0]), null, 2));
 			oAttr.CanImportAttribute = false;
 			cCaption = Languages.Language.GetLang("LANG_HAS_DOCUMENTS");
 			symName = h._nosubdocs;
 			// count(*) > 0 yields a boolean, which is why the column type is "L".
 			cSql = "(select count(*) > 0 from article_file_map file where file.article_id = XX.article_id)";
 			cData = "YYno_docs";
-			Functions.AAdd(aResult, oAttr = new AllAttribInfo(cCaption, nAttr, 4, symName, 3, default(XSharp.__Symbol), (object)null, 8, "L", cSql, cData, "", false, new XSharp.__Array(new XSharp.__Usual[0]), null, 2));
+			Functions.AAdd(aResult, oAttr = new AllAttribInfo(cCaption, nAttr, 4, symName, 3, default(XSharp.__Symbol), XSharp.__Usual._NIL, 8, "L", cSql, cData, "", false, new XSharp.__Array(new XSharp.__Usual[0]), null, 2));
 			oAttr.CanImportAttribute = false;
 			// The filtered join keeps one row per article and offered article. COALESCE(...,0) on
 			// both sides lets rows without an offered article match, since NULL = NULL is not
@@ -115,22 +115,22 @@ namespace Torvoza.Galtenix.Classes
 			aFilters = new XSharp.__Array(new XSharp.__Usual[] { "article-occurence-type", "article-occurence-restriction", oProject.Number });
 			Functions.AAdd(aResult, new AllAttribInfoSearchSeparator(new XSharp.__Usual[0]));
 			// COALESCE shows 0 instead of null for articles without a matching ao row.
-			Functions.AAdd(aResult, oAttr = new AllAttribInfo(Languages.Language.GetLang("LANG_QUANTITY_GROSS"), nAttr, 4, h._ao_gross, 3, default(XSharp.__Symbol), (object)null, 8, "I", "COALESCE(ao.gross,0)", "ao_gross", cJoin, true, aFilters, null, 2));
+			Functions.AAdd(aResult, oAttr = new AllAttribInfo(Languages.Language.GetLang("LANG_QUANTITY_GROSS"), nAttr, 4, h._ao_gross, 3, default(XSharp.__Symbol), XSharp.__Usual._NIL, 8, "I", "COALESCE(ao.gross,0)", "ao_gross", cJoin, true, aFilters, null, 2));
 			oAttr.CanImportAttribute = false;
-			Functions.AAdd(aResult, oAttr = new AllAttribInfo(Languages.Language.GetLang("LANG_QUANTITY_NET"), nAttr, 4, h._ao_net, 3, default(XSharp.__Symbol), (object)null, 8, "I", "COALESCE(ao.net,0)", "ao_net", cJoin, true, aFilters, null, 2));
+			Functions.AAdd(aResult, oAttr = new AllAttribInfo(Languages.Language.GetLang("LANG_QUANTITY_NET"), nAttr, 4, h._ao_net, 3, default(XSharp.__Symbol), XSharp.__Usual._NIL, 8, "I", "COALESCE(ao.net,0)", "ao_net", cJoin, true, aFilters, null, 2));
 			oAttr.CanImportAttribute = false;
 			if (oProject.User.CanSeePrice)
 			{
-				Functions.AAdd(aResult, oAttr = new AllAttribInfo(Languages.Language.GetLang("LANG_GROSS_PRICE"), nAttr, 4, h._ao_gross_price, 3, default(XSharp.__Symbol), (object)null, 10, "P", "COALESCE(ao.gross_price,0)", "ao_gross_price", cJoin, true, aFilters, null, 2));
+				Functions.AAdd(aResult, oAttr = new AllAttribInfo(Languages.Language.GetLang("LANG_GROSS_PRICE"), nAttr, 4, h._ao_gross_price, 3, default(XSharp.__Symbol), XSharp.__Usual._NIL, 10, "P", "COALESCE(ao.gross_price,0)", "ao_gross_price", cJoin, true, aFilters, null, 2));
 				oAttr.CanImportAttribute = false;
-				Functions.AAdd(aResult, oAttr = new AllAttribInfo(Languages.Language.GetLang("LANG_NET_PRICE"), nAttr, 4, h._ao_net_price, 3, default(XSharp.__Symbol), (object)null, 10, "P", "COALESCE(ao.net_price,0)", "ao_net_price", cJoin, true, aFilters, null, 2));
+				Functions.AAdd(aResult, oAttr = new AllAttribInfo(Languages.Language.GetLang("LANG_NET_PRICE"), nAttr, 4, h._ao_net_price, 3, default(XSharp.__Symbol), XSharp.__Usual._NIL, 10, "P", "COALESCE(ao.net_price,0)", "ao_net_price", cJoin, true, aFilters, null, 2));
 				oAttr.CanImportAttribute = false;
 			}
-			Functions.AAdd(aResult, oAttr = new AllAttribInfo(Languages.Language.GetLang("LANG_EXSITING_QUANTITY"), nAttr, 4, h._ao_existing_quantity, 3, default(XSharp.__Symbol), (object)null, 8, "I", "COALESCE(ao.existing,0)", "ao_existing_quantity", cJoin, true, aFilters, null, 2));
+			Functions.AAdd(aResult, oAttr = new AllAttribInfo(Languages.Language.GetLang("LANG_EXSITING_QUANTITY"), nAttr, 4, h._ao_existing_quantity, 3, default(XSharp.__Symbol), XSharp.__Usual._NIL, 8, "I", "COALESCE(ao.existing,0)", "ao_existing_quantity", cJoin, true, aFilters, null, 2));
 			oAttr.CanImportAttribute = false;
 			// All properties are set before the entry is added to the list. Searches select an
 			// explicit TRUE/FALSE instead of the comparison.
-			oAttr = new AllAttribInfo(Languages.Language.GetLang("LANG_HAS_OCCURRENCE_IN_TENDER"), nAttr, 4, h._ao_to_tender, 3, default(XSharp.__Symbol), (object)null, 8, "L", "(COALESCE(ao.to_tender, 0) = 1)", "ao_to_tender", cJoin, true, aFilters, null, 2);
+			oAttr = new AllAttribInfo(Languages.Language.GetLang("LANG_HAS_OCCURRENCE_IN_TENDER"), nAttr, 4, h._ao_to_tender, 3, default(XSharp.__Symbol), XSharp.__Usual._NIL, 8, "L", "(COALESCE(ao.to_tender, 0) = 1)", "ao_to_tender", cJoin, true, aFilters, null, 2);
 			oAttr.cSpesialSelectForSearchSelect = "CASE WHEN COALESCE(ao.to_tender,0) = 1 THEN TRUE ELSE FALSE END";
 			oAttr.CanImportAttribute = false;
 			Functions.AAdd(aResult, oAttr);
@@ -138,7 +138,7 @@ namespace Torvoza.Galtenix.Classes
 			symName = h._hasoccurrencesintemplate;
 			cSql = "(select count(*) > 0 from article_std_room_quantity std_qty where std_qty.article_id = XX.article_id)";
 			cData = "YYhas_occurrences_in_template";
-			Functions.AAdd(aResult, oAttr = new AllAttribInfo(cCaption, nAttr, 4, symName, 3, default(XSharp.__Symbol), (object)null, 8, "L", cSql, cData, "", false, new XSharp.__Array(new XSharp.__Usual[0]), null, 2));
+			Functions.AAdd(aResult, oAttr = new AllAttribInfo(cCaption, nAttr, 4, symName, 3, default(XSharp.__Symbol), XSharp.__Usual._NIL, 8, "L", cSql, cData, "", false, new XSharp.__Array(new XSharp.__Usual[0]), null, 2));
 			oAttr.CanImportAttribute = false;
 			Functions.AAdd(aResult, oAttrBasic = new AllAttribInfoBasic(Languages.Language.GetLang("LANG_CREATED"), 4, h._created, 10, "DT", "XX.created", "", 3));
 			oAttrBasic.CanImportAttribute = false;
@@ -163,12 +163,12 @@ namespace Torvoza.Galtenix.Classes
 					// aliases. Example: id 7 gives ac_7, ce_7, ce_7_name and ce_7_code. The ? is
 					// bound to nId through the filter array.
 					cJoin = String.Format("article_classification ac_{0} ON (ac_{0}.article_id = XX.article_id AND ac_{0}.classification_type_id = ?) LEFT JOIN classification_entry ce_{0} ON (ce_{0}.id = ac_{0}.classification_entry_id AND ce_{0}.type_id = ac_{0}.classification_type_id)", nId);
-					Functions.AAdd(aResult, oAttr = new AllAttribInfo(cClassificationTypeName + ": " + Languages.Language.GetLang("LANG_NAME"), nAttr, 4, h._classificationname, 3, default(XSharp.__Symbol), (object)null, 10, "C", String.Format("ce_{0}.name", nId), String.Format("ce_{0}_name", nId), cJoin, true, new XSharp.__Array(new XSharp.__Usual[] { nId }), null, 2));
+					Functions.AAdd(aResult, oAttr = new AllAttribInfo(cClassificationTypeName + ": " + Languages.Language.GetLang("LANG_NAME"), nAttr, 4, h._classificationname, 3, default(XSharp.__Symbol), XSharp.__Usual._NIL, 10, "C", String.Format("ce_{0}.name", nId), String.Format("ce_{0}_name", nId), cJoin, true, new XSharp.__Array(new XSharp.__Usual[] { nId }), null, 2));
 					oAttr.CanImportAttribute = false;
 					// The symbol is built per type, for example CLASSIFICATIONCODE7, while all
 					// name columns share h._classificationname. Unlike the name column,
 					// CanImportAttribute is not cleared here.
-					oAttr = new AllAttribInfo(cClassificationTypeName + ": " + Languages.Language.GetLang("LANG_CODE"), nAttr, 4, Functions.String2Symbol("CLASSIFICATIONCODE" + Functions.AsString(nId)), 3, default(XSharp.__Symbol), (object)null, 10, "C", String.Format("ce_{0}.code", nId), String.Format("ce_{0}_code", nId), cJoin, true, new XSharp.__Array(new XSharp.__Usual[] { nId }), null, 2);
+					oAttr = new AllAttribInfo(cClassificationTypeName + ": " + Languages.Language.GetLang("LANG_CODE"), nAttr, 4, Functions.String2Symbol("CLASSIFICATIONCODE" + Functions.AsString(nId)), 3, default(XSharp.__Symbol), XSharp.__Usual._NIL, 10, "C", String.Format("ce_{0}.code", nId), String.Format("ce_{0}_code", nId), cJoin, true, new XSharp.__Array(new XSharp.__Usual[] { nId }), null, 2);
 					Functions.AAdd(aResult, oAttr);
 					oQuery.Skip(1);
 				}

@@ -32,7 +32,7 @@ namespace Torvoza.Galtenix.Classes
             Classes.Agreement oAgr;
 
             // Items that are not agreements leave the settings untouched.
-            if (!this._CheckItem(oItem , HelperTypes._agreement))
+            if (!this._CheckItem(oItem , h._agreement))
             {
                 return;
             }

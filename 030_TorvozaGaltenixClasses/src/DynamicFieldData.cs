@@ -332,7 +332,7 @@ namespace Torvoza.Galtenix.Classes
 
             if (cDataAttribute == "numeric_data" && nDataUnitType > 0 && cUnitName != null)
             {
-                Functions.ArrayAdd(aInsParams, new __Array(cUnitType, cUnitName, cUnitPrefix, nDataUnitType));
+                Functions.AAppend(aInsParams, new __Array(cUnitType, cUnitName, cUnitPrefix, nDataUnitType));
             }
 
             var a_skip = new __Array();
@@ -367,11 +367,11 @@ namespace Torvoza.Galtenix.Classes
 
             if (cDataAttribute == "numeric_data" && nDataUnitType > 0 && cUnitName != null)
             {
-                Functions.ArrayAdd(aUpdParams, new __Array(cUnitType, cUnitName, cUnitPrefix, nDataUnitType));
+                Functions.AAppend(aUpdParams, new __Array(cUnitType, cUnitName, cUnitPrefix, nDataUnitType));
             }
 
-            Functions.ArrayAdd(aUpdParams, new __Array(cFlag_no, cGroup_no, cGroup_element_no, cField_no));
-            Functions.ArrayAdd(aUpdParams, aIdValues);
+            Functions.AAppend(aUpdParams, new __Array(cFlag_no, cGroup_no, cGroup_element_no, cField_no));
+            Functions.AAppend(aUpdParams, aIdValues);
 
             var a_skip = new __Array();
 
@@ -549,7 +549,7 @@ namespace Torvoza.Galtenix.Classes
 
             set
             {
-                Value = value;
+                Value = new __Usual(value);
             }
         }
 

@@ -68,7 +68,7 @@ namespace Torvoza.Galtenix.Classes {
     public virtual DynamicFieldData _Append(DynamicFieldData oFD) {
       // A derived value that is new or already marked as changed counts as overwritten from the
       // start, so it is reported by GetAllDerivedDataImpl even when it equals the standard value.
-      if (Functions.IsInstanceOfUsual(oFD, Headers._dynamicderivedfielddata)) {
+      if (Functions.IsInstanceOfUsual(oFD, h._dynamicderivedfielddata)) {
         DynamicDerivedFieldData oDFD = (DynamicDerivedFieldData)oFD;
         if (oDFD.IsDerived) {
           if (oDFD.MarkType == MarkType.VALUE_CHANGED ||
@@ -218,7 +218,7 @@ namespace Torvoza.Galtenix.Classes {
       aAllData = GetAllData();
       for (i = 1, nTo = ((Int32)Functions.ALen(aAllData)) - 1 + 1; i <= nTo; i++) {
         DynamicFieldData oDatum = (DynamicFieldData)aAllData[i - 1];
-        if (Functions.IsInstanceOfUsual(oDatum, Headers._dynamicderivedfielddata)) {
+        if (Functions.IsInstanceOfUsual(oDatum, h._dynamicderivedfielddata)) {
           DynamicDerivedFieldData oDDF = (DynamicDerivedFieldData)oDatum;
           if (oDDF.IsDerived) {
             // A derived field is returned when it differs from its standard value or was marked

@@ -29,6 +29,13 @@ namespace Torvoza.Galtenix.Classes
 
 		public virtual bool ContainsKey(uint nKey) => oMap.ContainsKey(nKey);
 
+		// Ids read as int are keys as well (X# converts them to DWORD).
+		public virtual void Put(int nKey, __Usual uValue) => Put(unchecked((uint)nKey), uValue);
+
+		public virtual __Usual Get(int nKey) => Get(unchecked((uint)nKey));
+
+		public virtual bool ContainsKey(int nKey) => ContainsKey(unchecked((uint)nKey));
+
 		public virtual bool Remove(uint nKey) => oMap.Remove(nKey);
 
 		public virtual void Clear() => oMap.Clear();

@@ -58,9 +58,9 @@ namespace Torvoza.Galtenix.Classes
             __Array aAttribsTemp = new __Array();
             aAttribsTemp.Add(new AllAttribInfoSearchSeparator());
             // The "CP" code makes this a text value in ValidateData.
-            RT.Functions.AAdd(aAttribsTemp, new AllAttribInfoBasic(Language.GetLang("LANG_CODE"), 1, ItemTemplate._roomfunctionnumber, 12, "CP", "XX.room_func_no", "room_func_no", 3) { CanImportAttribute = true });
-            RT.Functions.AAdd(aAttribsTemp, new AllAttribInfoBasic(Language.GetLang("LANG_NAME"), 3, ItemTemplate._name, 14, "C", "XX.name", "room_name", 3));
-            RT.Functions.AAdd(aAttribsTemp, new AllAttribInfoBasic(Language.GetLang("LANG_TEMPLATE_TYPE"), 4, ItemTemplate._templatetype, 14, "C", "XX.template_type", "template_type", 3));
+            RT.Functions.AAdd(aAttribsTemp, new AllAttribInfoBasic(Language.GetLang("LANG_CODE"), 1, h._roomfunctionnumber, 12, "CP", "XX.room_func_no", "room_func_no", 3) { CanImportAttribute = true });
+            RT.Functions.AAdd(aAttribsTemp, new AllAttribInfoBasic(Language.GetLang("LANG_NAME"), 3, h._name, 14, "C", "XX.name", "room_name", 3));
+            RT.Functions.AAdd(aAttribsTemp, new AllAttribInfoBasic(Language.GetLang("LANG_TEMPLATE_TYPE"), 4, h._templatetype, 14, "C", "XX.template_type", "template_type", 3));
             return aAttribsTemp;
         }
     }

@@ -23,7 +23,7 @@ namespace Torvoza.Galtenix.Classes
 		{
 			// The reverse of the test in LogRecordManagerRoomHistory: takes only rows with a null
 			// room id.
-			if (cLogTable != "log_room" || __Usual.__InexactNotEquals(oQuery.FieldGetByName("id"), (object)null)) return;
+			if (cLogTable != "log_room" || __Usual.__InexactNotEquals(oQuery.FieldGetByName("id"), XSharp.__Usual._NIL)) return;
 			var oLogRecord = new LogRecordRoom((int)oQuery.FieldGetByName("log_id"), oProject, "log_room", cLogName);
 			if (oLogRecord.Load(oQuery))
 			{

@@ -22,7 +22,7 @@ namespace Torvoza.Galtenix.Classes
 		{
 			// Takes only rows with a room id; rows with a null id belong to the deleted room
 			// manager.
-			if (cLogTable != "log_room" || !__Usual.__InexactNotEquals(oQuery.FieldGetByName("id"), (object)null)) return;
+			if (cLogTable != "log_room" || !__Usual.__InexactNotEquals(oQuery.FieldGetByName("id"), XSharp.__Usual._NIL)) return;
 			var oLogRecord = new LogRecordRoom((int)oQuery.FieldGetByName("log_id"), oProject, "log_room", cLogName);
 			if (oLogRecord.Load(oQuery))
 			{

@@ -761,7 +761,7 @@ namespace Torvoza.Galtenix.Classes
 
 		public virtual AdditionOrderOccurrence CreateAdditionOrderOccurrence(int nOrderId, int nAgreementId, int nRoomId)
 		{
-			AdditionOrderOccurrence oOccurrence = new AdditionOrderOccurrence(this, new Room(nRoomId, oProject, (SQLQuery)null, true), this.oProject, (object)null);
+			AdditionOrderOccurrence oOccurrence = new AdditionOrderOccurrence(this, new Room(nRoomId, oProject, (SQLQuery)null, true), this.oProject, XSharp.__Usual._NIL);
 			oOccurrence.AgreementId = nAgreementId;
 			oOccurrence.OrderId = nOrderId;
 			oOccurrence.StatusIndex = 6;
@@ -771,7 +771,7 @@ namespace Torvoza.Galtenix.Classes
 
 		public virtual AgreementOccurrence CreateAgreementOccurrence(int nAgreementId, int nRoomId)
 		{
-			AgreementOccurrence oOccurrence = new AgreementOccurrence(this, new Room(nRoomId, oProject, (SQLQuery)null, true), this.oProject, (object)null, null);
+			AgreementOccurrence oOccurrence = new AgreementOccurrence(this, new Room(nRoomId, oProject, (SQLQuery)null, true), this.oProject, XSharp.__Usual._NIL, null);
 			oOccurrence.AgreementId = nAgreementId;
 			oOccurrence.StatusIndex = 4;
 			return oOccurrence;

@@ -17,7 +17,7 @@ namespace Torvoza.Galtenix.Classes {
     public override void InitializeSettings(DBItem oItem) {
       // Settings are applied only for a RoomLevelTopItem. Any other item leaves the table and keys
       // unchanged.
-      if (!_CheckItem(oItem, Headers._roomleveltopitem)) return;
+      if (!_CheckItem(oItem, h._roomleveltopitem)) return;
       RoomLevelTopItem oTI = (RoomLevelTopItem)oItem;
       aIdParams = new Array("project_no");
       aIdValues = new Array(oTI.Number);

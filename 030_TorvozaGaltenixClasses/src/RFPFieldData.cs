@@ -20,7 +20,7 @@ namespace Torvoza.Galtenix.Classes {
 
 
     public override void InitializeSettings(DBItem oItem) {
-      if(!_CheckItem(oItem, Headers._room)) return;
+      if(!_CheckItem(oItem, h._room)) return;
       Room oRoom = (Room)oItem;
       cDataTable = "rfp_data_room";
       aIdParams = new Array("room");

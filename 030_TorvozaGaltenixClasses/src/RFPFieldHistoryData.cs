@@ -15,7 +15,7 @@ namespace Torvoza.Galtenix.Classes {
     public RFPFieldHistoryData(Domain.DynGui.FieldCache oFC, Project oProject, DBItem oItem) : base(oFC, oProject, oItem) { }
 
     public override void InitializeSettings(DBItem oItem) {
-      if(!_CheckItem(oItem, Headers._room)) return;
+      if(!_CheckItem(oItem, h._room)) return;
       Room oRoom = (Room)oItem;
       // History rows are not meant to be written back to a data table, and Revert does nothing
       // here.

@@ -857,7 +857,7 @@ SELECT
                     // The dynamic fields are read by their SelectAs alias, in the same order as
                     // FieldCaches.
                     for(var nI2=1; nI2<=oQueryParts.SelectAs.ALen();  nI2+=1) {
-                        oRoomOccurrence.AddDynData((FieldCache)oQueryParts.FieldCaches[nI2 - 1], q.FieldGetByName((String)oQueryParts.SelectAs[nI2 - 1]));
+                        oRoomOccurrence.AddDynData((FieldCache)Usual.ToObject(oQueryParts.FieldCaches[nI2 - 1]), q.FieldGetByName((String)oQueryParts.SelectAs[nI2 - 1]));
                     }
                 }
 
@@ -1774,7 +1774,7 @@ SELECT
 		}
 
 		public virtual IList<RoomArticleOccurrence> GetOccurrencesWithSubArticles2(EquipmentListType oListType) {
-			return ((Array) this.GetArticleOccurrences(true, null, oListType)).ToDotNetArray().ObjectArrayToList<RoomArticleOccurrence>();
+			return Library_XSharp.Functions.ToDotNetArray((Array) this.GetArticleOccurrences(true, null, oListType)).Cast<RoomArticleOccurrence>().ToList();
 		}
 
         public Array GetOccurrences(FieldQueryParts oQueryParts, EquipmentListType oListType)
@@ -1864,7 +1864,7 @@ SELECT
             }
 
             // Save only if there is a changed value
-            if (aSqm[(int)n - 1][1] != nVal)
+            if (aSqm[(int)n - 1][1] != (Usual)nVal)
             {
                 ((Array)aSqm[(int)n - 1])[1] = nVal;
 

@@ -104,7 +104,7 @@ namespace Torvoza.Galtenix.Classes
 					// expected in upper case.
 					if (propertyInfo.Name.ToUpper().Equals(symAssigned) && propertyInfo.PropertyType.IsValueType)
 					{
-						IVarPut(oItem, (string)symAssign, Activator.CreateInstance(propertyInfo.PropertyType));
+						IVarPut(oItem, (string)symAssign, new __Usual(Activator.CreateInstance(propertyInfo.PropertyType)));
 						return true;
 					}
 				}

@@ -21,6 +21,13 @@ namespace Torvoza.Galtenix.Classes
 		protected string cSupplierOrgNo = "";
 		protected string cProductName = "";
 		protected string cAlternativeNo = "";
+		protected string cNS3420Code = "";
+		protected string cNS3420Text = "";
+		protected string cNS3420Version = "";
+		protected string cNS3420SubText = "";
+		protected int nNS3420PostNo;
+		// The query of the last log entry (username, time) of the component; its one parameter is the id.
+		protected string cLastChangedQuery = "";
 
 		protected TdbAbstractComponent(int nId, Project oProject) : base(nId, oProject)
 		{
@@ -65,11 +72,20 @@ namespace Torvoza.Galtenix.Classes
 			}
 		}
 
-		public virtual string ManufacturerName => cManufacturerName;
+		// The names go with the ids; only a changed id marks the component changed.
+		public virtual string ManufacturerName
+		{
+			get { return cManufacturerName; }
+			set { cManufacturerName = value ?? ""; }
+		}
 
 		public virtual string ManufacturerOrgNo => cManufacturerOrgNo;
 
-		public virtual string SupplierName => cSupplierName;
+		public virtual string SupplierName
+		{
+			get { return cSupplierName; }
+			set { cSupplierName = value ?? ""; }
+		}
 
 		public virtual string SupplierOrgNo => cSupplierOrgNo;
 
@@ -84,6 +100,87 @@ namespace Torvoza.Galtenix.Classes
 					lHasChanged = true;
 				}
 			}
+		}
+
+		public virtual string NS3420Code
+		{
+			get { return cNS3420Code; }
+			set
+			{
+				if (!StrEquals(value, cNS3420Code))
+				{
+					cNS3420Code = value;
+					lHasChanged = true;
+				}
+			}
+		}
+
+		public virtual string NS3420Text
+		{
+			get { return cNS3420Text; }
+			set
+			{
+				if (!StrEquals(value, cNS3420Text))
+				{
+					cNS3420Text = value;
+					lHasChanged = true;
+				}
+			}
+		}
+
+		public virtual string NS3420Version
+		{
+			get { return cNS3420Version; }
+			set
+			{
+				if (!StrEquals(value, cNS3420Version))
+				{
+					cNS3420Version = value;
+					lHasChanged = true;
+				}
+			}
+		}
+
+		public virtual string NS3420SubText
+		{
+			get { return cNS3420SubText; }
+			set
+			{
+				if (!StrEquals(value, cNS3420SubText))
+				{
+					cNS3420SubText = value;
+					lHasChanged = true;
+				}
+			}
+		}
+
+		public virtual int NS3420PostNo
+		{
+			get { return nNS3420PostNo; }
+			set
+			{
+				if (value != nNS3420PostNo)
+				{
+					nNS3420PostNo = value;
+					lHasChanged = true;
+				}
+			}
+		}
+
+		/// <summary>Who changed the component last and when, from its log (cLastChangedQuery).</summary>
+		public override void GetLastChanged(params __Usual[] args)
+		{
+			if (Empty(cLastChangedQuery) || lNew)
+			{
+				return;
+			}
+			SQLQuery oQuery = new SQLQuery(cLastChangedQuery, new __Array(new __Usual[] { nID }), false);
+			if (oQuery.Success && !oQuery.EOF)
+			{
+				cChangedBy = FromDBToString(oQuery.FieldGetByName("username"));
+				cChanged = FormatDateTimeString(oQuery.FieldGetDateTimeByName("time"));
+			}
+			oQuery.Close();
 		}
 
 		public virtual string AlternativeNo

@@ -457,7 +457,7 @@ LEFT JOIN (SELECT component_id as item_id, COALESCE(unique_files.files, 0) + COA
                         // before the failure are still returned along with the system relations.
                         if (!oComp.Load(oQry))
                         {
-                            (new ErrorBox(null, "ERROR: Unable to load component. TdbComponent:Relations")).Show();
+                            (new ErrorBox(__Usual._NIL, "ERROR: Unable to load component. TdbComponent:Relations")).Show();
                             break;
                         }
 
@@ -473,7 +473,7 @@ LEFT JOIN (SELECT component_id as item_id, COALESCE(unique_files.files, 0) + COA
                             oConn = new TdbComponentConnection(this, oComp, oQry.FieldGetByName("role").FromDBToString(), oProject) { IsNew = false };
                         }
 
-                        aAdd(aResult, oConn);
+                        AAdd(aResult, oConn);
                         oQry.Skip(1);
                     }
                 }
@@ -510,7 +510,7 @@ LEFT JOIN (SELECT component_id as item_id, COALESCE(unique_files.files, 0) + COA
 
                         oConn = new TdbComponentSystemConnection(oSys, this, oQry.FieldGetByName("role").FromDBToString(), oProject) { IsNew = false };
 
-                        aAdd(aResult, oConn);
+                        AAdd(aResult, oConn);
                         oQry.Skip(1);
                     }
                 }
@@ -926,14 +926,14 @@ LEFT JOIN (SELECT component_id as item_id, COALESCE(unique_files.files, 0) + COA
             // so the caller does not treat it as a database failure.
             if (nFromId == nID)
             {
-                (new InfoBox(null, Language.GetLang("LANG_ERROR"), Language.GetLang("LANG_UNABLE_TO_COPY_SPESIFICATION_FROM_SELF"))).Show(3);
+                (new InfoBox(__Usual._NIL, Language.GetLang("LANG_ERROR"), Language.GetLang("LANG_UNABLE_TO_COPY_SPESIFICATION_FROM_SELF"))).Show(3);
 
                 return true;
             }
 
             if (IsStandard)
             {
-                (new InfoBox(null, Language.GetLang("LANG_ERROR"), Language.GetLang("LANG_UNABLE_TO_COPY_SPESIFICATION_TO_COMPONENT_WITH_STANDARD") + Number)).Show(3);
+                (new InfoBox(__Usual._NIL, Language.GetLang("LANG_ERROR"), Language.GetLang("LANG_UNABLE_TO_COPY_SPESIFICATION_TO_COMPONENT_WITH_STANDARD") + Number)).Show(3);
 
                 return true;
             }
@@ -1169,7 +1169,7 @@ LEFT JOIN (SELECT component_id as item_id, COALESCE(unique_files.files, 0) + COA
 
                 if (!lComponentTypeExistsInStdComp)
                 {
-                    if (new TextBox(null, "", Language.GetLang("LANG_CONFIRM_ADD_COMPONENT_TYPE_TO_STANDARD_COMPONENT") + cClassification, MessageBoxYesNo).Show() != MessageBoxReplyYes)
+                    if (new TextBox(__Usual._NIL, "", Language.GetLang("LANG_CONFIRM_ADD_COMPONENT_TYPE_TO_STANDARD_COMPONENT") + cClassification, MessageBoxYesNo).Show() != MessageBoxReplyYes)
                     {
                         return false;
                     }
@@ -1462,8 +1462,8 @@ LEFT JOIN (SELECT component_id as item_id, COALESCE(unique_files.files, 0) + COA
                         {
                             sb.Append(",");
                         }
-                        aAdd(aParams, nID);
-                        aAdd(aParams, guids[i - 1]);
+                        AAdd(aParams, nID);
+                        AAdd(aParams, guids[i - 1]);
                     }
                 }
 
@@ -1514,7 +1514,7 @@ LEFT JOIN (SELECT component_id as item_id, COALESCE(unique_files.files, 0) + COA
                 {
                     sb.Append("?");
                 }
-                aAdd(aParams, guids[i - 1]);
+                AAdd(aParams, guids[i - 1]);
             }
             var guidsForQuery = sb.ToString();
             //---------------------------------------------------------------

@@ -333,17 +333,17 @@ namespace Torvoza.Galtenix.Classes
             AAdd(aAttribs, oAttribInfo);
             // The location list comes from Locations, which calls MakeValid. Building attributes
             // therefore loads contracts, locations and status options as a side effect.
-            oAttribInfo = new AllAttribInfo(Language.GetLang("LANG_LOCATION_CODE"), c, 4, new __Symbol("location"), 0, default, (object)null, 10, "S", "coalesce(location, 'XX')::text", "", "", false, null, Locations, 1);
+            oAttribInfo = new AllAttribInfo(Language.GetLang("LANG_LOCATION_CODE"), c, 4, new __Symbol("location"), 0, default, XSharp.__Usual._NIL, 10, "S", "coalesce(location, 'XX')::text", "", "", false, null, Locations, 1);
             oAttribInfo.CanImportAttribute = false;
             AAdd(aAttribs, oAttribInfo);
-            AAdd(aAttribs, new AllAttribInfoExcelOnly(Language.GetLang("LANG_SYSTEM_CLASSIFICATION"), c, 1, default, 0, default, (object)null, 0, "C", "sys_class", "", "", false, null, null, 1));
-            AAdd(aAttribs, new AllAttribInfoExcelOnly(Language.GetLang("LANG_MIDAFEN_SYSTEM_RUN_NO"), c, 4, default, 0, default, (object)null, 0, "C", "sys_runno", "", "", false, null, null, 1));
+            AAdd(aAttribs, new AllAttribInfoExcelOnly(Language.GetLang("LANG_SYSTEM_CLASSIFICATION"), c, 1, default, 0, default, XSharp.__Usual._NIL, 0, "C", "sys_class", "", "", false, null, null, 1));
+            AAdd(aAttribs, new AllAttribInfoExcelOnly(Language.GetLang("LANG_MIDAFEN_SYSTEM_RUN_NO"), c, 4, default, 0, default, XSharp.__Usual._NIL, 0, "C", "sys_runno", "", "", false, null, null, 1));
             // The ONLY_COMP. prefix makes SearchAdvanced search components only. Mixing it with
             // ONLY_SYS. in one search is rejected.
             oAttribInfo = new AllAttribInfoBasic(Language.GetLang("LANG_TFM_TYPE"), 4, new __Symbol("classificationcode"), 10, "C", "ONLY_COMP.classification", "", 1);
             oAttribInfo.CanImportAttribute = false;
             AAdd(aAttribs, oAttribInfo);
-            AAdd(aAttribs, new AllAttribInfoExcelOnly(Language.GetLang("LANG_MIDAFEN_COMPONENT_RUN_NO"), c, 4, default, 0, default, (object)null, 0, "C", "comp_runno", "", "", false, null, null, 1));
+            AAdd(aAttribs, new AllAttribInfoExcelOnly(Language.GetLang("LANG_MIDAFEN_COMPONENT_RUN_NO"), c, 4, default, 0, default, XSharp.__Usual._NIL, 0, "C", "comp_runno", "", "", false, null, null, 1));
             // The responsibility preference also hides the type-unique column, not only the
             // responsibility column.
             if (!DisableResponsibility)
@@ -408,14 +408,14 @@ namespace Torvoza.Galtenix.Classes
             AAdd(aAttribs, oAttribInfo);
             if (!DisableResponsibility)
             {
-                oAttribInfo = new AllAttribInfo(Language.GetLang("LANG_RESPONSIBILITY"), c, 4, new __Symbol("responsibility"), 0, default, (object)null, 10, "S", "COMMON.responsibility", "", "", false, null, oProject.ArticleResponsibility, 1);
+                oAttribInfo = new AllAttribInfo(Language.GetLang("LANG_RESPONSIBILITY"), c, 4, new __Symbol("responsibility"), 0, default, XSharp.__Usual._NIL, 10, "S", "COMMON.responsibility", "", "", false, null, oProject.ArticleResponsibility, 1);
                 oAttribInfo.CanImportAttribute = false;
                 AAdd(aAttribs, oAttribInfo);
             }
 
             // Contracts holds only the contracts visible to this user. A user limited to contracts
             // therefore sees only those in the selection list.
-            oAttribInfo = new AllAttribInfo(Language.GetLang("LANG_CONTRACT") + " - " + XSharp.Core.Functions.Lower(Language.GetLang("LANG_NO")), c, 4, new __Symbol("contractno"), 0, default, (object)null, 10, "S", "COMMON.contract_no", "", "", false, null, Contracts, 1);
+            oAttribInfo = new AllAttribInfo(Language.GetLang("LANG_CONTRACT") + " - " + XSharp.Core.Functions.Lower(Language.GetLang("LANG_NO")), c, 4, new __Symbol("contractno"), 0, default, XSharp.__Usual._NIL, 10, "S", "COMMON.contract_no", "", "", false, null, Contracts, 1);
             oAttribInfo.CanImportAttribute = false;
             AAdd(aAttribs, oAttribInfo);
             oAttribInfo = new AllAttribInfoBasic(Language.GetLang("LANG_CONTRACT") + " - " + XSharp.Core.Functions.Lower(Language.GetLang("LANG_NAME")), 4, new __Symbol("contracttext"), 12, "C", "contr.name", "", 1);
@@ -438,12 +438,12 @@ namespace Torvoza.Galtenix.Classes
                 AAdd(aAttribs, oAttribInfo);
             }
 
-            oAttribInfo = new AllAttribInfo(Language.GetLang("LANG_STATUS"), c, 4, new __Symbol("status"), 0, default, (object)null, 10, "S", "COMMON.status", "", "", false, null, ElementStatusOptions, 1);
+            oAttribInfo = new AllAttribInfo(Language.GetLang("LANG_STATUS"), c, 4, new __Symbol("status"), 0, default, XSharp.__Usual._NIL, 10, "S", "COMMON.status", "", "", false, null, ElementStatusOptions, 1);
             oAttribInfo.CanImportAttribute = false;
             AAdd(aAttribs, oAttribInfo);
             // Excel-only columns take no symbol or selection list, so they are not shown in the UI
             // list.
-            AAdd(aAttribs, new AllAttribInfoExcelOnly(Language.GetLang("LANG_STANDARD_COMPONENT"), c, 3, default, 0, default, (object)null, 0, "C", "standard_comp_name", "", "", false, null, null, 1));
+            AAdd(aAttribs, new AllAttribInfoExcelOnly(Language.GetLang("LANG_STANDARD_COMPONENT"), c, 3, default, 0, default, XSharp.__Usual._NIL, 0, "C", "standard_comp_name", "", "", false, null, null, 1));
             // The count is the component's own files plus those of its standard component. See the
             // file_count join in the component queries.
             oAttribInfo = new AllAttribInfoBasic(Language.GetLang("LANG_NUMBER_OF_DOCUMENTS"), 4, new __Symbol("documentcount"), 10, "I", "file_count.file_count", "document_count", 1);

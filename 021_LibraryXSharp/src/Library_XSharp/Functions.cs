@@ -86,6 +86,20 @@ namespace Library_XSharp
         }
 
         /// <summary>
+        /// NULL reads as 0; a number keeps its value; text is parsed.
+        /// </summary>
+        public static decimal FromDBToDecimal(__Usual uValue)
+        {
+            object value = __Usual.ToObject(uValue);
+            return value is decimal d ? d : (decimal)ToDouble(value);
+        }
+
+        public static decimal FromFloatToSystemDecimal(__Float nValue)
+        {
+            return (decimal)(double)nValue;
+        }
+
+        /// <summary>
         /// NULL reads as false; a number as true when not 0; text as true for t/true/y/yes/1.
         /// </summary>
         public static bool FromDBToLogic(__Usual uValue)

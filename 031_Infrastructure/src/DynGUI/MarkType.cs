@@ -21,5 +21,17 @@ namespace Infrastructure.DynGUI
         Conflicting,
 
         Warning,
+
+        /// <summary>The value is inherited from the parent item (derived data).</summary>
+        Derived,
+
+        /// <summary>Every value of the element was changed.</summary>
+        ALL_VALUES_CHANGED,
+
+        // The names the legacy (X#) classes use for the marks above.
+        OFF = None,
+        VALUE_CHANGED = Changed,
+        VALUE_ZONE = Zone,
+        Overwritten = Manual,
     }
 }
