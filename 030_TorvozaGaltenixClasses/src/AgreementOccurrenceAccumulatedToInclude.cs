@@ -11,6 +11,11 @@ namespace Torvoza.Galtenix.Classes
 	/// <inheritdoc />
     public class AgreementOccurrenceAccumulatedToInclude : AgreementOccurrenceAccumulated
     {
+        public AgreementOccurrenceAccumulatedToInclude(__Usual oItem, __Usual oOccursIn, __Usual oProject)
+        	: this((DBItem)__Usual.ToObject(oItem), (DBItem)__Usual.ToObject(oOccursIn), (Project)__Usual.ToObject(oProject))
+        {
+        }
+
         /// <summary>The accumulated occurrence of an item (oItem) in a purchase item (oOccursIn).</summary>
         public AgreementOccurrenceAccumulatedToInclude(DBItem oItem, DBItem oOccursIn, Project oProject) : base(oItem, oOccursIn, oProject)
         {

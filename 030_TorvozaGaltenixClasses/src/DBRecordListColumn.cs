@@ -6,8 +6,8 @@ namespace Torvoza.Galtenix.Classes
 	/// <summary>
 	/// A column of a DB record list: its caption, the access of the record it shows (Var, also the
 	/// column's NameSym), the kind of that access, an extra symbol and parameter, width, format type
-	/// ("C", "N", "I", "D", "DT", "Price"), include option (0 can be included, 1 can be removed,
-	/// 2 fixed, 3 included) and the permission group needed to see it.
+	/// ("C", "N", "I", "D", "DT", "Price"), include option (1 can be removed, 2 fixed, 3 included,
+	/// any other can be included) and the permission group needed to see it.
 	/// </summary>
 	public class DBRecordListColumn : VO.ListViewColumn
 	{
@@ -56,8 +56,16 @@ namespace Torvoza.Galtenix.Classes
 		{
 			HyperLabel = new VO.HyperLabel(new __Symbol(cVar), cName, cName, "");
 			Caption = cName;
-			// A column that can only be included starts hidden; the others start shown.
-			lShowCol = nIncludeOption != 0;
+			lShowCol = ShownByDefault(nIncludeOption);
+		}
+
+		/// <summary>
+		/// Columns that can be removed (1), fixed ones (2) and included ones (3) start shown; those
+		/// that can only be included (any other option) start hidden.
+		/// </summary>
+		private static bool ShownByDefault(int nIncludeOption)
+		{
+			return nIncludeOption >= 1 && nIncludeOption <= 3;
 		}
 
 		/// <summary>The caption.</summary>
@@ -73,7 +81,18 @@ namespace Torvoza.Galtenix.Classes
 
 		public virtual string Type => cType;
 
-		public virtual int IncludeOption => nIncludeOption;
+		public virtual int IncludeOption
+		{
+			get
+			{
+				return nIncludeOption;
+			}
+			set
+			{
+				nIncludeOption = value;
+				lShowCol = ShownByDefault(value);
+			}
+		}
 
 		public virtual int PermissionGroup => nPermissionGroup;
 

@@ -120,16 +120,16 @@ namespace Torvoza.Galtenix.Classes
 				throw new ApplicationException("Item must be assigned to field data manager");
 			}
 			// An enum shown with GUI number 6 is checked as plain text, so it takes no enum list.
-			if (oField.Type == Infrastructure.FieldDataType.Enum && oField.GuiNumber == 6)
+			if (oField.Type == Infrastructure.FieldDataType.Integer && oField.GuiNumber == 6)
 			{
 				cType = "C";
 			}
-			else if (oField.Type == Infrastructure.FieldDataType.Enum)
+			else if (oField.Type == Infrastructure.FieldDataType.Integer)
 			{
 				cType = "S";
 				aEnum = Library_XSharp.Functions.ToVoArray(oField.DataEnum);
 			}
-			else if (oField.Type == Infrastructure.FieldDataType.Date)
+			else if (oField.Type == Infrastructure.FieldDataType.DateTime)
 			{
 				cType = "D";
 			}

@@ -260,7 +260,7 @@ namespace Torvoza.Galtenix.Classes {
         for (uint _upb2 = Functions.ALen(aMarkTypes), nJ = 1u; nJ <= _upb2; nJ += 1u) {
           // Returns the mark type of the first field, in cache order, that matches any of the
           // given types. OFF means no field matched.
-          if ((Usual)oFieldData.MarkType == aMarkTypes[(Int32)nJ - 1])
+          if ((Usual)(int)oFieldData.MarkType == aMarkTypes[(Int32)nJ - 1])
             return oFieldData.MarkType;
         }
       }
@@ -268,11 +268,11 @@ namespace Torvoza.Galtenix.Classes {
     }
 
     public virtual bool HasAnyWithMark(string cFlagNo) {
-      return GetMarkTypeIfFlagHasAnyWithMarkType(cFlagNo, new Array(MarkType.VALUE_CHANGED, MarkType.ALL_VALUES_CHANGED, MarkType.VALUE_ZONE)) != MarkType.OFF;
+      return GetMarkTypeIfFlagHasAnyWithMarkType(cFlagNo, new Array((int)MarkType.VALUE_CHANGED, (int)MarkType.ALL_VALUES_CHANGED, (int)MarkType.VALUE_ZONE)) != MarkType.OFF;
     }
 
     public virtual MarkType GetMarkTypeIfFlagHasAny(string cFlagNo) {
-      return GetMarkTypeIfFlagHasAnyWithMarkType(cFlagNo, new Array(MarkType.VALUE_CHANGED, MarkType.ALL_VALUES_CHANGED, MarkType.VALUE_ZONE));
+      return GetMarkTypeIfFlagHasAnyWithMarkType(cFlagNo, new Array((int)MarkType.VALUE_CHANGED, (int)MarkType.ALL_VALUES_CHANGED, (int)MarkType.VALUE_ZONE));
     }
 
     public virtual Boolean Save() {

@@ -323,7 +323,7 @@ namespace Torvoza.Galtenix.Classes
             // the parameters are fileid, id1, id2.
             for (nFileMapItemCount=XSharp.RT.Functions.ALen(this.aFilesMapItemAttribs),i=1u;i <= nFileMapItemCount;i++)
             {
-                cSQL = cSQL + " AND " + Convert.ToString(this.aFilesMapItemAttribs[(int)i - 1]) + "=?";
+                cSQL = cSQL + " AND " + XSharp.RT.Functions.AsString(this.aFilesMapItemAttribs[(int)i - 1]) + "=?";
             }
 
             SQLQuery oQuery=new SQLQuery(cSQL,Library_XSharp.Functions.ArrayMerge(new __Array(new __Usual[] { nFileId }),this.aFilesMapIds),false);
@@ -403,7 +403,7 @@ namespace Torvoza.Galtenix.Classes
             // array.
             for (nFileMapItemCount=XSharp.RT.Functions.ALen(this.aFilesMapItemAttribs),i=1u;i <= nFileMapItemCount;i++)
             {
-                cSQL = cSQL + ", " + Convert.ToString(this.aFilesMapItemAttribs[(int)i - 1]);
+                cSQL = cSQL + ", " + XSharp.RT.Functions.AsString(this.aFilesMapItemAttribs[(int)i - 1]);
                 cParams = cParams + ", ?"; 
             }
 

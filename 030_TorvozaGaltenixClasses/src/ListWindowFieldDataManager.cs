@@ -49,7 +49,7 @@ namespace Torvoza.Galtenix.Classes
 				cKey = AsString(oQuery.FieldGetByName(cItemIdAttribute))+oData.FlagNo+oData.GroupNo+oData.GroupElementNo+oData.FieldNo;
 				// The stored value is the 1-based row position, so 0 from FindValue can mean "not
 				// found".
-				oHash.AddKeyValuePair((uint)String2Symbol(cKey), nI);
+				oHash.AddKeyValuePair((uint)String2Symbol(cKey), (int)nI);
 				aData[(int)nI - 1] = oData;
 				oQuery.Skip(1);
 				nI++;
@@ -81,7 +81,7 @@ namespace Torvoza.Galtenix.Classes
 			}
 
 			cKey = AsString(oForItem.ID)+cFieldId;
-			nPos = oHash.FindValue((uint)String2Symbol(cKey));
+			nPos = (uint)oHash.FindValue((uint)String2Symbol(cKey));
 
 			if (nPos != 0)
 			{
@@ -109,7 +109,7 @@ namespace Torvoza.Galtenix.Classes
 			}
 
 			cKey = AsString(nId)+cFieldId;
-			nPos = oHash.FindValue((uint)String2Symbol(cKey));
+			nPos = (uint)oHash.FindValue((uint)String2Symbol(cKey));
 
 			if (nPos != 0)
 			{

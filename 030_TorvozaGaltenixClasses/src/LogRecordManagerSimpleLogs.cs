@@ -72,7 +72,7 @@ namespace Torvoza.Galtenix.Classes
 				// Search conditions may carry this marker, which stands for the item number column
 				// in cItemNoAttr.
 				if (XSharp.Core.Functions.Instr("REPLACE_WITH_OLD_FIELD_ID", cWherePart))
-					cWherePart = XSharp.RT.Functions.StrTran(new __Usual[] { cWherePart, "REPLACE_WITH_OLD_FIELD_ID", cItemNoAttr });
+					cWherePart = XSharp.RT.Functions.StrTran(cWherePart, "REPLACE_WITH_OLD_FIELD_ID", cItemNoAttr);
 				Library_XSharp.Functions.AAppend(aAllParams, oRestriction.WhereParams);
 			}
 

@@ -47,6 +47,8 @@ namespace Torvoza.Galtenix.Classes
 			cProjectRegistryKey = RelativeProjectRegistryKey;
 		}
 
+		public static explicit operator Project(__Usual uProject) => (Project)__Usual.ToObject(uProject);
+
 		public virtual Domain.User User 
 		{ 
 			get 

@@ -27,8 +27,8 @@ namespace Torvoza.Galtenix.Classes
 			// already entered.
 			while (lSetData)
 			{
-				DialogWindowStarter oDWS;
-				oDWS = new DialogWindowStarter();
+				Library_XSharp.DialogWindowStarter oDWS;
+				oDWS = new Library_XSharp.DialogWindowStarter();
 				oDWS.Start(2, Language.GetLang("LANG_ADD_LEVEL"), new __Array(new __Usual[] {Language.GetLang("LANG_NUMBER"), Language.GetLang("LANG_NAME")}),
 					new __Array(new __Usual[] {"C", "C"}), new __Array(new __Usual[] {cNo, cName}), false, new __Array(new __Usual[] {50, 120}), new __Array(new __Usual[] {100, 100}));
 				if (oDWS.DialogWindow.Result == 1)

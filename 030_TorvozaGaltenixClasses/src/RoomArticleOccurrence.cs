@@ -91,7 +91,7 @@ namespace Torvoza.Galtenix.Classes
                         // Each "#" in the order string is one level of nesting, so the number is
                         // indented four spaces per level; "A3#B7" gives four spaces.
                         int nHashes = (int)XSharp.Core.Functions.Occurs("#", this.OrderString);
-                        return XSharp.RT.Functions.PadL("", 4 * nHashes, " ") + this.Article.ArticleNumber;
+                        return XSharp.RT.Functions.PadL("", (uint)(4 * nHashes), " ") + this.Article.ArticleNumber;
                     }
                     else
                     {

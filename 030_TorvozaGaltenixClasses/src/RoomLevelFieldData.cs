@@ -96,7 +96,7 @@ namespace Torvoza.Galtenix.Classes {
 			// to the room's zone, not the room, so it is highlighted, locked and labelled "zone
 			// type: zone" in its tooltip.
 			if ((string)(oQuery.FieldGetByName("tablename")) == "rfp_data_zone") {
-				nMarkType = InfrastructureConstants.MarkHighlite;
+				nMarkType = Infrastructure.DynGUI.MarkType.VALUE_ZONE;
 				lReadOnly = true;
 				cToolTipText = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("zone_type")) + ": " + Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("zone"));
 			}
@@ -137,7 +137,7 @@ namespace Torvoza.Galtenix.Classes {
         {
             // loadParentIfNull is set so the room can still be built when it has no parent
             // attached.
-            Item = new StandardRoom(nID,oProject,loadParentIfNull: true);
+            Item = new StandardRoom(nID, oProject, true);
         }
 
         public override bool ReadOnly
@@ -380,10 +380,10 @@ namespace Torvoza.Galtenix.Classes {
                     nID
                 }));
             // When the query fails or finds no row, Item is left as it was and nothing is thrown.
-            if (!(bool)oQuery.OK || oQuery.EOF) {
+            if (!oQuery.Success || oQuery.EOF) {
                 return;
             }
-            ZoneType oZoneType = new ZoneType((__Usual)oQuery.FieldGetIntByName("zone_type_id"), oQuery.FieldGetStringByName("zone_type"), (__Usual)oProject);
+            ZoneType oZoneType = new ZoneType((__Usual)oQuery.FieldGetIntByName("zone_type_id"), oQuery.FieldGetStringByName("zone_type"), oProject);
             Zone oZone = new Zone(nID, oQuery.FieldGetStringByName("name"), oQuery.FieldGetStringByName("zone_type"), (__Usual)oProject);
             // The parent zone type is set before Load so the zone already has its type while it
             // loads. Get reads ZoneType.Name from the zone.

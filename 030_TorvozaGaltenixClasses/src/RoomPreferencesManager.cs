@@ -444,7 +444,7 @@ namespace Torvoza.Galtenix.Classes
                         };
                         groupElementCache.AddField(fieldCache1);
                         var aStandardRoomDescriptionAttributeNames = this.aStandardRoomDescriptionAttributeNames;
-                        __Usual[] aItems = new __Usual[] { groupElementCache, sqlQuery.FieldGetByName("id") };
+                        __Usual[] aItems = new __Usual[] { new __Usual(groupElementCache), sqlQuery.FieldGetByName("id") };
                         XSharp.RT.Functions.AAdd(aStandardRoomDescriptionAttributeNames, new __Array(aItems));
                         sqlQuery.Skip(1);
                     }

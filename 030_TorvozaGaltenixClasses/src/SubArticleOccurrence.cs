@@ -535,6 +535,8 @@ namespace Torvoza.Galtenix.Classes
             }
         }
 
+        public static implicit operator __Usual(AllAttribInfo oInfo) => new __Usual(oInfo);
+
         public AllAttribInfo(string cName, int nPermissionGroup, int nIncludeOption, __Symbol symVarAccess, int nSymVarType, __Symbol symVarExtra, __Usual uParam, int nWidth, string cFormatType, string cSelect, string cSelectAs, string cTableAndJoin, bool lLeftJoin, __Array aJoinParams, __Array aValueOptions, int nExportType) 
 		{
 			if ( this.@cName == null)
@@ -876,6 +878,13 @@ namespace Torvoza.Galtenix.Classes
     /// </summary>
     public class AllAttribInfoSearchSeparator : AllAttribInfo
 	{
+        /// <summary>A separator: no name, column or join.</summary>
+        [XSharp.Internal.ClipperCallingConvention(new string[0])]
+        public AllAttribInfoSearchSeparator(params __Usual[] args)
+        	: base("", 0, 0, default(__Symbol), 0, default(__Symbol), __Usual._NIL, 0, "", "", "", "", false, new __Array(), null, 0)
+        {
+        }
+
 
 		/// <summary>
 		/// Always returns a separator, regardless of lCanSearchAttribute. List and export return

@@ -1022,7 +1022,7 @@ namespace Torvoza.Galtenix.Classes
                     return false;
                 }
 
-                nID = Functions.FromDBToInt(sQLQuery.FieldGet((uint)1));
+                nID = Functions.FromDBToInt(sQLQuery.FieldGet(1));
                 ((QueryLegacyResult)sQLQuery).Close();
                 // The id is prepended to both the values and the binding flags, giving 20 values
                 // for the 20 columns. The parent id fills classification_id, so aSendData's order

@@ -95,7 +95,7 @@ namespace Torvoza.Galtenix.Classes
 				{
 					lLoopLang = false;
 
-					DialogWindowStarter oDialogWindowStarter = new DialogWindowStarter();
+					Library_XSharp.DialogWindowStarter oDialogWindowStarter = new Library_XSharp.DialogWindowStarter();
 
 					oDialogWindowStarter.Start(1, Language.GetLang("LANG_ADD_LEVEL"), new __Array(new __Usual[] { Language.GetLang("LANG_NUMBER"), Language.GetLang("LANG_NAME") }), new __Array(new __Usual[] { "C", "C" }), aValues, true, null, null);
 

@@ -31,7 +31,7 @@ namespace Torvoza.Galtenix.Classes
 		public override void InitializeSettings( DBItem oItem )
 		{
 			// Items that are not a TenderArticle leave the settings untouched.
-			if( !_CheckItem(oItem, typeof(TenderArticle)  ) )
+			if( !_CheckItem(oItem, h._tenderarticle) )
 				return;
 			
 			aIdParams = new __Array( );

@@ -18,7 +18,7 @@ namespace Torvoza.Galtenix.Classes
 		public override void InitializeSettings( DBItem oItem )
 		{
 		
-			if( !_CheckItem(oItem, typeof(Tender) ) )
+			if( !_CheckItem(oItem, h._tender) )
 				return;
 			
 			Tender oTender = (Tender) oItem;

@@ -535,7 +535,7 @@ namespace Torvoza.Galtenix.Classes
                     }
                 }
                 // Moving a group onto its current parent is refused.
-                if (nID == oLevelItem.nParentID) { return false; }
+                if (nID == oLevelItem.ParentID) { return false; }
                 return base.MoveTo(oLevelItem);
             }
 

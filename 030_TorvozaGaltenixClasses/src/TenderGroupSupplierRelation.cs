@@ -10,6 +10,15 @@ namespace Torvoza.Galtenix.Classes
   /// </summary>
   public class TenderGroupSupplierRelation : DBRecord
   {
+      /// <summary>A supplier (with its contact, which may be left out) invited to a tender group.</summary>
+      public TenderGroupSupplierRelation(__Usual oTenderGroup, __Usual oSupplier, __Usual oContact = default)
+      	: base(0, ((DBRecord)__Usual.ToObject(oTenderGroup)).Project)
+      {
+      	this.oTenderGroup = (TenderGroup)__Usual.ToObject(oTenderGroup);
+      	this.oSupplier = (Supplier)__Usual.ToObject(oSupplier);
+      	this.oContact = (SupplierContact)__Usual.ToObject(oContact);
+      }
+
 
     protected TenderGroup oTenderGroup;
     protected SupplierContact oContact;

@@ -63,9 +63,9 @@ namespace Torvoza.Galtenix.Classes {
 			// The tooltip names the article the value came from. Overwritten values are flagged,
 			// and no derived value counts as standard data.
 			if (lIsDerived) {
-				if (nMarkType == MarkType.Derived) {
+				if (nMarkType == Infrastructure.DynGUI.MarkType.Derived) {
 					cToolTipText += $"{Language.GetLang("LANG_FROM")} {oQuery.FieldGetStringByName("inherited_from_article_func_no")}";
-				} else if (nMarkType == MarkType.Overwritten) {
+				} else if (nMarkType == Infrastructure.DynGUI.MarkType.Overwritten) {
 					var cArticleFuncNo = oQuery.FieldGetStringByName("parent_data_from_article_func_no");
 					lOverwritten = true;
 
@@ -98,7 +98,7 @@ namespace Torvoza.Galtenix.Classes {
 			AAdd(aRevertValue, FieldNo);
 
 
-			SQLQuery.ExecuteNoneQuery("select delete_overwritten_article_data(?,?,?,?,?)", (object[])aRevertValue, false);
+			SQLQuery.ExecuteNoneQuery("select delete_overwritten_article_data(?,?,?,?,?)", Library_XSharp.Functions.ToDotNetArray(aRevertValue), false);
 		}
 	} // class ArticleFieldData
 

@@ -11,6 +11,8 @@ using Library_XSharp;
     {
         public static implicit operator __Usual(SQLQuery oQuery) => new __Usual(oQuery);
 
+        public static explicit operator SQLQuery(__Usual uQuery) => (SQLQuery)__Usual.ToObject(uQuery);
+
         /// <summary>
         /// oRuntimeLogger is accepted for signature compatibility and is not used.
         /// </summary>
