@@ -15,6 +15,15 @@ namespace Torvoza.Galtenix.Classes
     /// </summary>
     public class TdbFileRecord  : FileRecord
     {
+        /// <summary>A document of the technical database (tdb_file); oItem is the item or folder it is shown under.</summary>
+        public TdbFileRecord(__Usual nId, __Usual oItem, __Usual oProject) : base(nId, oItem, oProject)
+        {
+            this.cFileTable = "tdb_file";
+            this.cFilePath = "";
+            this.cContractNo = "";
+            this.cContractText = "";
+        }
+
         protected string        cFilePath;
         protected __Array       aFolders;
         protected __Array       aFoldersIn;
