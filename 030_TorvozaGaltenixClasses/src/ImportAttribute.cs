@@ -489,7 +489,7 @@ namespace Torvoza.Galtenix.Classes
         {
             this.lError = false;
             if (!RT.Functions.Empty(this.oDataColGUIElement))
-                RT.Functions.__InternalSend((__Usual)this.oDataColGUIElement, "_MarkElement", new __Usual[] { DynGUI.MarkType.Normal });
+                RT.Functions.__InternalSend((__Usual)this.oDataColGUIElement, "_MarkElement", new __Usual[] { new __Usual(Infrastructure.DynGUI.MarkType.Normal) });
         }
 
         public override bool Load(SQLQuery oQuery)
@@ -533,7 +533,7 @@ namespace Torvoza.Galtenix.Classes
         {
             this.lError = true;
             if (!RT.Functions.Empty(this.oDataColGUIElement))
-                RT.Functions.__InternalSend((__Usual)this.oDataColGUIElement, "_MarkElement", new __Usual[] { DynGUI.MarkType.Error });
+                RT.Functions.__InternalSend((__Usual)this.oDataColGUIElement, "_MarkElement", new __Usual[] { new __Usual(Infrastructure.DynGUI.MarkType.Error) });
         }
        
         /// <summary>

@@ -69,7 +69,7 @@ namespace Torvoza.Galtenix.Classes
 			if (oRec.Load(oQuery))
 			{
 				// Log entries can be edited only by users with modify permission on the layout.
-				oRec.Editable = this.oProject.User.HasPermission(PermissionTriada.Layout, PermissionLevel.PL_MODIFY);
+				oRec.Editable = this.oProject.User.HasPermission(PermissionTriada.Layout, (int)Domain.PermissionLevel.PL_MODIFY);
 				AAdd(aRes, oRec);
 			}
 

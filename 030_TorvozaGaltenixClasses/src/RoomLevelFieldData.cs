@@ -384,7 +384,7 @@ namespace Torvoza.Galtenix.Classes {
                 return;
             }
             ZoneType oZoneType = new ZoneType((__Usual)oQuery.FieldGetIntByName("zone_type_id"), oQuery.FieldGetStringByName("zone_type"), oProject);
-            Zone oZone = new Zone(nID, oQuery.FieldGetStringByName("name"), oQuery.FieldGetStringByName("zone_type"), (__Usual)oProject);
+            Zone oZone = new Zone(nID, oQuery.FieldGetStringByName("name"), oQuery.FieldGetStringByName("zone_type"), oProject);
             // The parent zone type is set before Load so the zone already has its type while it
             // loads. Get reads ZoneType.Name from the zone.
             oZone.Parent = oZoneType;

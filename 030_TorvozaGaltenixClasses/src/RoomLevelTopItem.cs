@@ -246,7 +246,7 @@ namespace Torvoza.Galtenix.Classes
 		{
 			// The whole tree is deleted only for users with rights on all projects, and only after
 			// the user confirms.
-			if (oProject.User.AdmRights == PermissionLevel.AllProjects && YesNoBox( Language.GetLang("LANG_DELETE"), Language.GetLang("LANG_DELETE_ALL_LEVELS"), null ))
+			if (oProject.User.AdmRights == PermissionLevel.FullAccess && YesNoBox( Language.GetLang("LANG_DELETE"), Language.GetLang("LANG_DELETE_ALL_LEVELS"), null ))
 			{
 				string cSQL;
 				// Only top levels are passed to delete_room_level; their children are left to that

@@ -38,3 +38,49 @@ namespace Torvoza.Galtenix.Classes
 		public const PermissionLevel LOCKED = PermissionLevel.None;
 	}
 }
+
+namespace Torvoza.Galtenix.Classes
+{
+	// The names the legacy classes give to levels of the user's rights (Domain.PermissionLevel:
+	// 1 full access, 2 write, 3 limited, 4 read, 5 none; a lower level means more rights).
+
+	public static class XRight
+	{
+		public const PermissionLevel RS_EDIT = PermissionLevel.Write;
+	}
+
+	public static class UserAccessRights
+	{
+		public const PermissionLevel readOnly = PermissionLevel.Read;
+	}
+
+	public static class RoomRights
+	{
+		public const PermissionLevel Edit = PermissionLevel.Write;
+		public const PermissionLevel Read = PermissionLevel.Read;
+	}
+
+	public static class EquipmentRights
+	{
+		public const PermissionLevel Edit = PermissionLevel.Write;
+		/// <summary>Limited access: standard (template) equipment may be edited within the user's responsibilities.</summary>
+		public const PermissionLevel PPMStandard = PermissionLevel.Limited;
+	}
+
+	public static class TdbRights
+	{
+		public const PermissionLevel TDB_PROJECT_ADMIN = PermissionLevel.FullAccess;
+	}
+
+	public static class ResponsibilityPermission
+	{
+		public const int Edit = (int)PermissionLevel.Write;
+	}
+
+	/// <summary>The permission groups of User.HasPermission.</summary>
+	public static class PermissionTriada
+	{
+		/// <summary>The technical database (TDB) group.</summary>
+		public const int Layout = 6;
+	}
+}

@@ -180,12 +180,12 @@ namespace Torvoza.Galtenix.Classes
 				cWherePart += (" " + cConditionType + " ");
 				if (cConditionType == "AND")
 				{
-					cWhereConditionDescription = cWhereConditionDescription + (" " + Torvoza.Galtenix.Languages.Language.GetLang("LANG_AND") + " ");
+					cWhereConditionDescription = cWhereConditionDescription + (" " + Languages.Language.GetLang("LANG_AND") + " ");
 				}
 				else
 				{
 					// OR
-					cWhereConditionDescription = cWhereConditionDescription + (" " + Torvoza.Galtenix.Languages.Language.GetLang("LANG_OR") + " ");
+					cWhereConditionDescription = cWhereConditionDescription + (" " + Languages.Language.GetLang("LANG_OR") + " ");
 				}
 			}
 			cWherePart += ("(" + cSQLCondition + ")");
@@ -238,7 +238,7 @@ namespace Torvoza.Galtenix.Classes
 			cWhereConditionDescription = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("query_text"));
 			// Searches saved as administrator have an empty username, so only FullAdmin users (or
 			// a user whose name is empty) can edit them.
-			if (Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("username")) == this.oProject.User.UserName || this.oProject.User.AdmRights == Torvoza.Galtenix.Domain.PermissionLevel.FullAdmin)
+			if (Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("username")) == this.oProject.User.UserName || this.oProject.User.AdmRights == Domain.PermissionLevel.FullAccess)
 			{
 				// User can edit query if user is owner OR has full admin rights
 				this.lEditable = true;
@@ -264,11 +264,11 @@ namespace Torvoza.Galtenix.Classes
 			// returns false.
 			if (IsNew)
 			{
-				if (this.oProject.User.AdmRights == Torvoza.Galtenix.Domain.PermissionLevel.FullAdmin)
+				if (this.oProject.User.AdmRights == Domain.PermissionLevel.FullAccess)
 				{
 					// default text: Save as Administrator (i.e. all users will be able to view this search,
 					// only Administrator users can delete it)
-					if ((int)new VO.TextBox(XSharp.__Usual._NIL, "", Torvoza.Galtenix.Languages.Language.GetLang("LANG_SAVE_REPORT_AS_ADMIN")) { Type = nBoxYesNoQuestion }.Show() == nBoxReplyYes)
+					if ((int)new VO.TextBox(XSharp.__Usual._NIL, "", Languages.Language.GetLang("LANG_SAVE_REPORT_AS_ADMIN")) { Type = nBoxYesNoQuestion }.Show() == nBoxReplyYes)
 					{
 						// as admin - override users
 						cUser = "";

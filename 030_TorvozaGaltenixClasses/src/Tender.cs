@@ -1069,7 +1069,7 @@ namespace Torvoza.Galtenix.Classes
                 // before its offer finds nothing and triggers the error box.
                 for (var nI = 1; nI <= (int) ALen(this.aChildren) && nPosition == 0; nI++)
                 {
-                    if (__Usual.ToObject(this.aChildren[nI - 1]) is Offer oI && oI.TenderID == oA.TenderID && oI.SupplierID == oA.SupplierID)
+                    if (__Usual.ToObject(this.aChildren[nI - 1]) is Offer oI && oI.TenderID == oA.TenderId && oI.SupplierID == oA.SupplierId)
                     {
                         nPosition = nI;
                     }

@@ -10,6 +10,8 @@ using XSharp.Internal;
 using Languages;
 using VO;
 using static XSharp.Core.Functions;
+using Bitmap = System.Drawing.Bitmap;
+using Color = System.Drawing.Color;
 using static XSharp.RT.Functions;
 
 namespace Torvoza.Galtenix.Classes

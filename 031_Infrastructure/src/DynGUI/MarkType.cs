@@ -28,8 +28,12 @@ namespace Infrastructure.DynGUI
         /// <summary>Every value of the element was changed.</summary>
         ALL_VALUES_CHANGED,
 
+        /// <summary>The element holds an invalid entry.</summary>
+        Error,
+
         // The names the legacy (X#) classes use for the marks above.
         OFF = None,
+        Normal = None,
         VALUE_CHANGED = Changed,
         VALUE_ZONE = Zone,
         Overwritten = Manual,
