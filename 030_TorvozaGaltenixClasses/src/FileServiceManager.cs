@@ -118,7 +118,7 @@ namespace Torvoza.Galtenix.Classes
         {
             // The range is the compressed size, which suggests the service reports progress in
             // compressed bytes.
-            ProgressRange = new Range(0, oFileRecord.CompressedSize);
+            ProgressRange = new VO.Range(0, oFileRecord.CompressedSize);
             return DocumentServiceHelper.GetDownloadService().Download(oFileRecord.ID, cSaveAsFileName, this);
         }
 
@@ -149,12 +149,12 @@ namespace Torvoza.Galtenix.Classes
 
         public virtual void SetProgressRange(int nMax)
         {
-            ProgressRange = new Range(0, nMax);
+            ProgressRange = new VO.Range(0, nMax);
         }
 
         public virtual int UploadFile(string cUploadFilePath, FileRecord oFileRecord)
         {
-            ProgressRange = new Range(0, oFileRecord.CompressedSize);
+            ProgressRange = new VO.Range(0, oFileRecord.CompressedSize);
 
             var id = DocumentServiceHelper.Upload(oFileRecord.ID, oFileRecord.Name, oFileRecord.FileTable, cUploadFilePath, this);
 
@@ -168,7 +168,7 @@ namespace Torvoza.Galtenix.Classes
 
         public virtual int ReplaceFile(string cUploadFilePath, FileRecord oFileRecord)
         {
-            ProgressRange = new Range(0, oFileRecord.CompressedSize);
+            ProgressRange = new VO.Range(0, oFileRecord.CompressedSize);
 
             // Returns the service's id directly with no write-back; FileRecord stores it as its
             // own id.

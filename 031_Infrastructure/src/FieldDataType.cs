@@ -41,6 +41,9 @@ namespace Infrastructure
         /// <summary>Property value whose type is not chosen yet (new fields), code V.</summary>
         PropVal,
 
+        /// <summary>The shape of a room (a standard room description drawn as a shape).</summary>
+        RoomShape,
+
         LOGICFIELD = Boolean,
         NUMBERFIELD = Float,
         TEXTAREA = Crypt,
