@@ -17,6 +17,27 @@ namespace Torvoza.Galtenix.Classes
 
     public class FileRecord : DBRecord
     {
+        /// <summary>
+        /// The document nId (0: a new one) of oItem. The subclass names the file table, the map table and
+        /// the map table's columns with the item's values that link the document to the item.
+        /// </summary>
+        public FileRecord(__Usual nId, __Usual oItem, __Usual oProject)
+        	: base(Library_XSharp.Functions.FromDBToInt(nId), (Project)__Usual.ToObject(oProject))
+        {
+        	this.oItem = (DBItem)__Usual.ToObject(oItem);
+        	this.aFilesMapItemAttribs = new __Array();
+        	this.aFilesMapIds = new __Array();
+        }
+
+        /// <summary>Links the document to oItem through cFilesMapTable (fileid and the column cItemAttrib = the item's id).</summary>
+        protected void SetTables(string cFileTable, string cFilesMapTable, string cItemAttrib)
+        {
+        	this.cFileTable = cFileTable;
+        	this.cFilesMapTable = cFilesMapTable;
+        	this.aFilesMapItemAttribs = new __Array(new __Usual[] { cItemAttrib });
+        	this.aFilesMapIds = new __Array(new __Usual[] { oItem == null ? 0 : oItem.ID });
+        }
+
 	    protected string cDocType=null;           // string
 	    protected string cUploaded=null;          // string
 	    protected string cUploadedBy=null;        // string
@@ -302,7 +323,7 @@ namespace Torvoza.Galtenix.Classes
             // the parameters are fileid, id1, id2.
             for (nFileMapItemCount=XSharp.RT.Functions.ALen(this.aFilesMapItemAttribs),i=1u;i <= nFileMapItemCount;i++)
             {
-                cSQL = cSQL + " AND " + Convert.ToString(this.aFilesMapItemAttribs[(int)i - 1]) + "=?";
+                cSQL = cSQL + " AND " + XSharp.RT.Functions.AsString(this.aFilesMapItemAttribs[(int)i - 1]) + "=?";
             }
 
             SQLQuery oQuery=new SQLQuery(cSQL,Library_XSharp.Functions.ArrayMerge(new __Array(new __Usual[] { nFileId }),this.aFilesMapIds),false);
@@ -382,7 +403,7 @@ namespace Torvoza.Galtenix.Classes
             // array.
             for (nFileMapItemCount=XSharp.RT.Functions.ALen(this.aFilesMapItemAttribs),i=1u;i <= nFileMapItemCount;i++)
             {
-                cSQL = cSQL + ", " + Convert.ToString(this.aFilesMapItemAttribs[(int)i - 1]);
+                cSQL = cSQL + ", " + XSharp.RT.Functions.AsString(this.aFilesMapItemAttribs[(int)i - 1]);
                 cParams = cParams + ", ?"; 
             }
 
