@@ -108,7 +108,10 @@ CREATE TABLE article (
   article_id serial PRIMARY KEY, no text, name text, level_id integer REFERENCES article_func_structure,
   responsibility text REFERENCES responsibility);
 CREATE TABLE offered_article (
-  offered_article_id serial PRIMARY KEY, article_id integer REFERENCES article ON DELETE CASCADE, article_no text, article_name text);
+  offered_article_id serial PRIMARY KEY, article_id integer REFERENCES article ON DELETE CASCADE, article_no text, article_name text,
+  tender_id integer);
+-- The kinds of sub-article links of articles (SubArticleCategoryMapper).
+CREATE TABLE article_sub_category (id serial PRIMARY KEY, name text NOT NULL);
 CREATE TABLE product (
   id serial PRIMARY KEY, no text, name text, model text, fabricate text, article_id integer REFERENCES article ON DELETE CASCADE,
   supplier_id integer REFERENCES supplier, manufacturer_id integer REFERENCES supplier);

@@ -49,6 +49,9 @@ namespace Domain
         /// <summary>The kind of file table the file is kept in (a FileSource name, e.g. "TDB_FILE").</summary>
         public string DatabaseSource { get; set; }
 
+        /// <summary>Whether an upload of this file makes a new document (else it replaces the one with this Id).</summary>
+        public bool IsNew { get; set; }
+
         /// <summary>
         /// Formatted from Size, the uncompressed byte count, not from CompressedSize.
         /// </summary>

@@ -24,6 +24,7 @@ namespace Domain
             {
                 SerialId("offered_article_id").WithPublicId("id").BindTo(x => x.Id);
                 Value("article_id").BindTo(x => x.ArticleId);
+                Value("tender_id").BindTo(x => x.TenderId);
                 Value("article_no").BindTo(x => x.Number).WithLabelConstant("LANG_NUMBER");
                 Value("article_name").BindTo(x => x.Name).WithLabelConstant("LANG_NAME");
             }

@@ -304,7 +304,7 @@ namespace Torvoza.Galtenix.Classes
 			var cTempFile = "";
 			if (new FabPaintLib(cFileName, this).IsValid)
 			{
-				lDeleteTempFile = Frontend.Infrastructure.Images.ImageDownsizer.DownSizeAndSave((string)cFileName, (int)oProject.AppData.GetPreference(Frontend.Infrastructure.Registry.Registry.Key.ExportImageSize.RegistryKey, this.nMaxHeight), ref cTempFile);
+				lDeleteTempFile = !Frontend.Infrastructure.Images.ImageDownsizer.DownSizeAndSave((string)cFileName, (int)oProject.AppData.GetPreference(Frontend.Infrastructure.Registry.Registry.Key.ExportImageSize.RegistryKey, this.nMaxHeight), out cTempFile).HasError;
 
 				try
 				{

@@ -11,6 +11,9 @@ namespace Infrastructure.Extensions
     {
         public static bool IsNullOrEmpty(this string value) => string.IsNullOrEmpty(value);
 
+        /// <summary>The extension of a file name or path without its leading dot ("pdf" for "a.pdf"; empty without one).</summary>
+        public static string GetExtensionWithoutPunctuation(this string path) => System.IO.Path.GetExtension(path)?.TrimStart('.');
+
         /// <summary>
         /// A text that is a web or file address comes back with its characters escaped as an
         /// address needs them (e.g. a space as %20); any other text comes back as it is.

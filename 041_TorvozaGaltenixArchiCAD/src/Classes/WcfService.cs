@@ -14,6 +14,8 @@ using Languages;
 using Torvoza.Galtenix.ArchiCAD.Classes;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;
+using Article = Domain.Article;
+using Room = Domain.Room;
 
 namespace Torvoza.Galtenix.ArchiCAD.Classes {
 	public static class ArchicadAttributeConfigurationTypes {

@@ -15,6 +15,8 @@ using Torvoza.Galtenix.ArchiCAD;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;
 using Xunit;
+using Article = Domain.Article;
+using Room = Domain.Room;
 
 namespace Galtenix.Tests.TorvozaGaltenixArchiCAD;
 

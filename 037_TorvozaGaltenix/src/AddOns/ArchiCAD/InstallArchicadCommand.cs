@@ -4,6 +4,7 @@ using Frontend.Infrastructure.Commands;
 using Torvoza.Galtenix.Classes;
 using System;
 using System.Windows.Input;
+using Action = System.Action;
 
 #endregion
 

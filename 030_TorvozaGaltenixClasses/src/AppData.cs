@@ -1,0 +1,59 @@
+using Domain;
+using Infrastructure.Data;
+using VO;
+using XSharp;
+
+namespace Torvoza.Galtenix.Classes
+{
+	/// <summary>
+	/// The application data of the legacy (VO) client: the shared preferences of BaseAppData plus the
+	/// shell window and the menu action table that menus and toolbars look up by index (AID - 1024).
+	/// </summary>
+	public class AppData : BaseAppData
+	{
+		protected AppWindow oShellWindow;
+		protected __Array aActions = new __Array();
+
+		public AppData(ISqlExecuter sqlExecuter, string serverName, string databaseName, User user)
+			: base(sqlExecuter, serverName, databaseName, user)
+		{
+		}
+
+		public virtual AppWindow ShellWindow
+		{
+			get
+			{
+				return oShellWindow;
+			}
+			set
+			{
+				oShellWindow = value;
+			}
+		}
+
+		/// <summary>
+		/// The action at index nIndex (its AID less 1024); null for an index the table does not hold.
+		/// </summary>
+		public virtual Action Action(int nIndex)
+		{
+			if (nIndex < 0 || nIndex >= aActions.Count)
+			{
+				return null;
+			}
+			return (Action)__Usual.ToObject(aActions[nIndex]);
+		}
+
+		/// <summary>
+		/// Puts an action into the table at the index of its AID (AID - 1024).
+		/// </summary>
+		public virtual void AddAction(Action oAction)
+		{
+			int nIndex = oAction.AID - 1024;
+			while (aActions.Count <= nIndex)
+			{
+				aActions.Add(__Usual._NIL);
+			}
+			aActions[nIndex] = new __Usual(oAction);
+		}
+	}
+}
