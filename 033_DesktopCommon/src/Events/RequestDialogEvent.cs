@@ -1,6 +1,5 @@
 using Domain;
 using Domain.Services.Filter;
-using Frontend.Infrastructure.Events;
 using Frontend.Infrastructure.Notification;
 using Infrastructure.Extensions;
 using JetBrains.Annotations;
