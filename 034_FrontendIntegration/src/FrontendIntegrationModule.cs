@@ -2,6 +2,7 @@ using Frontend.Infrastructure.DI;
 using Frontend.Integration.ConnectionStatus;
 using Frontend.Integration.ExternalDataSources;
 using Integration.Concepts.ConnectionStatus;
+using Integration.Concepts.Configurations;
 using Integration.Concepts.ExternalDataSources;
 using Integration.Concepts.Import.ArticleImporter;
 using Integration.Concepts.Import.OccurrenceImporter;
@@ -15,7 +16,8 @@ namespace Frontend.Integration
     /// The bindings of the integration layer (found by Configure.DiscoverAndConfigure like every
     /// IoCModule of the program): one registry of external data sources, made from every data
     /// source the program holds, under the names its users ask for; the validator the sources ask
-    /// before handing out handlers, the factory of sync managers, and
+    /// before handing out handlers, the factory of sync managers, the grouping of configurations by
+    /// category, and
     /// the responsibilities a user may give articles, occurrences and products.
     /// </summary>
     public class FrontendIntegrationModule : IoCModule
@@ -28,6 +30,7 @@ namespace Frontend.Integration
                 .ToMethod(context => context.Kernel.Get<FrontendExternalDataSourceRegistry>());
             Bind<IExternalDataSourceValidator>().To<ExternalDataSourceValidator>();
             Bind<ISyncMatchFactory>().To<SyncMatchFactory>();
+            Bind<ICategoryConfigurationGroupFactory>().To<CategoryConfigurationGroupFactory>();
             Bind<IArticleResponsibilityProvider>().To<ArticleResponsibilityProvider>();
             Bind<IOccurrenceResponsibilityProvider>().To<Responsibility.OccurrenceResponsibilityProvider>();
             Bind<IProductResponsibilityProvider>().To<ProductResponsibilityProvider>();

@@ -53,6 +53,17 @@ namespace Integration.Concepts.Syntax
 
         public T Else(T otherwise) => HasValue ? value : otherwise;
 
+        /// <summary>
+        /// Runs the action on the value, if there is one.
+        /// </summary>
+        public void DoMaybe(Action<T> action)
+        {
+            if (HasValue)
+            {
+                action(value);
+            }
+        }
+
         public IEnumerator<T> GetEnumerator()
         {
             if (HasValue)
