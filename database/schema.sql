@@ -289,6 +289,10 @@ CREATE TYPE occurrence_comparison_result AS (
 -- 017 FrontendInfrastructure
 -- One row per project login (LoginLogger): the project and the client name with its version.
 CREATE TABLE user_log (id serial PRIMARY KEY, project_id text NOT NULL, client text, user_name text NOT NULL DEFAULT current_user, logged_at timestamptz NOT NULL DEFAULT now());
+-- The schema version of this database (SqlSchemaVersion reads the highest; the login refuses a
+-- database older than the client's RequiredVersion).
+CREATE TABLE sql_schema_version (version integer NOT NULL, applied_at timestamptz NOT NULL DEFAULT now());
+INSERT INTO sql_schema_version (version) VALUES (1);
 
 -- 030 TorvozaGaltenixClasses
 -- The priorities of the articles of a room (Project's priority list; ProjectBase.GetDefaultPriority

@@ -1,7 +1,10 @@
 using Desktop.Common;
+using Desktop.Common.Connection.Infrastructure;
 using Frontend.Infrastructure.DI;
 using Frontend.Infrastructure.Updates;
+using Infrastructure.Data;
 using Infrastructure.TypeDiscovery;
+using Ninject;
 
 namespace Galtenix.Client.Configuration
 {
@@ -18,6 +21,13 @@ namespace Galtenix.Client.Configuration
             // One updater per process: it holds the update blocker and answers status queries.
             Bind<IAppUpdater>().To<AppUpdater>().InSingletonScope();
             Bind<IApplicationExitProcedure>().To<GaltenixClientExitProcedure>();
+            // The executer chooses the SQL proxy or the direct connection on each call (by
+            // SqlProxyServerOptions.IsSqlProxyEnabled), so one binding serves both logins; the
+            // OIDC login resolves it before a project is open.
+            Bind<ISqlExecuter>().To<SqlExecuter>();
+            // The direct connection is the current project's.
+            Bind<ISqlConnection>().ToMethod(context => context.Kernel.Get<SqlConnection>());
+            Bind<ISqlQueryErrorHandler>().To<UISqlQueryErrorHandler>();
         }
     }
 }

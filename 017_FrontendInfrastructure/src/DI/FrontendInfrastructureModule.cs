@@ -1,4 +1,5 @@
 using Frontend.Infrastructure.Credentials;
+using Frontend.Infrastructure.Data;
 using Frontend.Infrastructure.Login;
 using Frontend.Infrastructure.Notification;
 using Frontend.Infrastructure.Storage;
@@ -21,6 +22,8 @@ namespace Frontend.Infrastructure.DI
             Bind<IIdentity>().To<WindowsUserIdentity>();
             Bind<IEncryptedCredentialStore>().To<EncryptedCredentialStore>();
             Bind<ICredentialsHelper>().To<CredentialsHelper>();
+            Bind<ISqlSchemaVersion>().To<SqlSchemaVersion>();
+            Bind<ISqlSchemaVersionValidator>().To<SqlSchemaVersionValidator>();
         }
     }
 }

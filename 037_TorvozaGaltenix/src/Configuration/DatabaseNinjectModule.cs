@@ -14,7 +14,6 @@ namespace Torvoza.Galtenix.Configuration
             // Every request returns the current project's connection, so no second connection is
             // created.
             this.Bind<SqlConnection>().ToMethod(c => ProjectBase.CurrentInstance.Connection);
-            // SharedAddinsNinjectModule also binds ISqlExceptionHandler.
             this.Bind<ISqlExceptionHandler>().To<SqlExceptionHandler>();
         }
     }

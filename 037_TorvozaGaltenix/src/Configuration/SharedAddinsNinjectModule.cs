@@ -3,7 +3,6 @@ using Desktop.Common.Files;
 using Frontend.Controls.WPF;
 using Frontend.Infrastructure.DI;
 using Frontend.Infrastructure.Documents;
-using Infrastructure.Data;
 
 namespace Torvoza.Galtenix.Configuration
 {
@@ -11,8 +10,6 @@ namespace Torvoza.Galtenix.Configuration
     {
         public override void Load()
         {
-            // Also bound in DatabaseNinjectModule.
-            this.Bind<ISqlExceptionHandler>().To<Frontend.Infrastructure.Data.SqlExceptionHandler>();
             this.Bind<IErrorPresenter>().To<ErrorPresenter>();
 
             // File progress is a new simple instance per request.

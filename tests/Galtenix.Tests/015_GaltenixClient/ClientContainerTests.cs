@@ -45,6 +45,8 @@ public class ClientContainerTests
         Assert.Same(Messenger.GlobalMessenger, kernel.Get<IMessenger>());
         Assert.IsType<CommandFactory>(kernel.Get<ICommandFactory>());
         Assert.NotNull(kernel.Get<IViewsHandler>());
+        // One executer for both logins: it picks the SQL proxy or the direct connection per call.
+        Assert.IsType<Desktop.Common.Connection.Infrastructure.SqlExecuter>(kernel.Get<Infrastructure.Data.ISqlExecuter>());
     }
 
     private static Type[] LoadableTypes(Assembly assembly)
