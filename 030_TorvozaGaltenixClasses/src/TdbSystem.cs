@@ -11,6 +11,12 @@ namespace Torvoza.Galtenix.Classes
 {
     public class TdbSystem : TdbAbstractSystem
     {
+        /// <summary>A TDB system of the project; id 0 makes a new one.</summary>
+        public TdbSystem(XSharp.__Usual nId, XSharp.__Usual cName, XSharp.__Usual oProject)
+        	: base(Library_XSharp.Functions.FromDBToInt(nId), Library_XSharp.Functions.FromDBToString(cName), (Project)XSharp.__Usual.ToObject(oProject))
+        {
+        }
+
         protected string cLocation;
 
         protected string cLocationDescription;
@@ -1016,7 +1022,7 @@ namespace Torvoza.Galtenix.Classes
                     return false;
                 }
 
-                nID = Functions.FromDBToInt(sQLQuery.FieldGet((uint)1));
+                nID = Functions.FromDBToInt(sQLQuery.FieldGet(1));
                 ((QueryLegacyResult)sQLQuery).Close();
                 // The id is prepended to both the values and the binding flags, giving 20 values
                 // for the 20 columns. The parent id fills classification_id, so aSendData's order
