@@ -1,11 +1,7 @@
-using System;
 using System.Collections.Generic;
-using Domain;
-using Infrastructure.Exceptions;
 using Infrastructure.ORM;
 using Infrastructure.ORM.Persistence;
 using Infrastructure.Units;
-using Integration.Concepts;
 using Integration.Concepts.Model;
 using Integration.Concepts.Syncing;
 
@@ -13,24 +9,15 @@ namespace Integration.Ifc
 {
     /// <summary>
     /// Moves the values of an attribute configuration between database items and the elements of
-    /// the connected IFC model, and saves the database items it changes.
+    /// the connected IFC model (035's ORM-backed sync manager, with the call form the IFC syncs use).
     /// </summary>
-    public class IfcSyncManager<TExternalElement, TDbItem> : SyncManagerBase<TExternalElement, TDbItem>
+    public class IfcSyncManager<TExternalElement, TDbItem> : SyncManager<TExternalElement, TDbItem>
         where TExternalElement : IExternalItem
-        where TDbItem : DbParametricItem
+        where TDbItem : DbParametricItem, new()
     {
-        private readonly IDbItemPersister<TDbItem> persister;
-        private readonly IUserPermission userPermission;
-
-        public IfcSyncManager(
-            ISyncManagerFailureHandler syncManagerFailureHandler,
-            IUnitPreferences unitPreferences,
-            IDbItemPersister<TDbItem> persister,
-            IUserPermission userPermission)
-            : base(syncManagerFailureHandler, unitPreferences)
+        public IfcSyncManager(ISyncManagerFailureHandler syncManagerFailureHandler, IUnitPreferences unitPreferences, IDbItemPersisterFactory persisterFactory)
+            : base(syncManagerFailureHandler, unitPreferences, persisterFactory)
         {
-            this.persister = persister;
-            this.userPermission = userPermission;
         }
 
         /// <summary>
@@ -41,23 +28,6 @@ namespace Integration.Ifc
             bool shouldUpdateGaltenixItem = false, bool updateExternalItem = true)
         {
             return this.SyncItemData(galtenixItem, externalItem, externalItems, shouldUpdateGaltenixItem, updateExternalItem, false, false);
-        }
-
-        protected override bool Save(TDbItem item)
-        {
-            return this.persister.Save(item);
-        }
-
-        /// <summary>
-        /// An item that tells its own rights and is read-only for the user is refused with the
-        /// given message.
-        /// </summary>
-        protected override void CheckIfItemIsEditable(TDbItem item, FormattableString errorMessageIfNot)
-        {
-            if (item is IPermissionCheck check && check.IsReadOnly(this.userPermission))
-            {
-                throw new GaltenixException(errorMessageIfNot.ToString());
-            }
         }
     }
 }

@@ -1,4 +1,3 @@
-using Domain;
 using Infrastructure.ORM;
 using Infrastructure.ORM.Persistence;
 using Infrastructure.Units;
@@ -13,24 +12,22 @@ namespace Integration.Ifc
     /// </summary>
     public class IfcSyncManagerFactory<TExternalElement, TDbItem> : ISyncManagerFactory<IfcSyncManager<TExternalElement, TDbItem>, TDbItem, TExternalElement>
         where TExternalElement : IExternalItem
-        where TDbItem : DbParametricItem
+        where TDbItem : DbParametricItem, new()
     {
         private readonly ISyncManagerFailureHandler failureHandler;
         private readonly IUnitPreferences unitPreferences;
-        private readonly IDbItemPersister<TDbItem> persister;
-        private readonly IUserPermission userPermission;
+        private readonly IDbItemPersisterFactory persisterFactory;
 
-        public IfcSyncManagerFactory(ISyncManagerFailureHandler failureHandler, IUnitPreferences unitPreferences, IDbItemPersister<TDbItem> persister, IUserPermission userPermission)
+        public IfcSyncManagerFactory(ISyncManagerFailureHandler failureHandler, IUnitPreferences unitPreferences, IDbItemPersisterFactory persisterFactory)
         {
             this.failureHandler = failureHandler;
             this.unitPreferences = unitPreferences;
-            this.persister = persister;
-            this.userPermission = userPermission;
+            this.persisterFactory = persisterFactory;
         }
 
         public IfcSyncManager<TExternalElement, TDbItem> Create(IAttributeConfiguration configuration, string externalDataSourceName)
         {
-            var manager = new IfcSyncManager<TExternalElement, TDbItem>(this.failureHandler, this.unitPreferences, this.persister, this.userPermission);
+            var manager = new IfcSyncManager<TExternalElement, TDbItem>(this.failureHandler, this.unitPreferences, this.persisterFactory);
             manager.SetConfiguration(configuration);
             manager.SetExternalApplicationName(externalDataSourceName);
             return manager;

@@ -2,7 +2,6 @@ using System.Linq;
 using Domain;
 using Infrastructure.ORM;
 using Infrastructure.ORM.Attribute;
-using Infrastructure.ORM.Filter;
 using Infrastructure.ORM.Persistence;
 using Infrastructure.ORM.Property.Mapper;
 

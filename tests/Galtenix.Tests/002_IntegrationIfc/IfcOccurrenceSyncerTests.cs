@@ -111,7 +111,7 @@ public sealed class IfcOccurrenceSyncerTests : IDisposable
             Element("occurrence_no", "Tag", AttributeConfigurationElementDirection.Key),
             Element("quantity", "Name", AttributeConfigurationElementDirection.ToGaltenix));
         var persisters = DbItemPersisterFactory.CreateLegacy(() => executer, DbItemMapperFactory.Instance);
-        var factory = new IfcSyncManagerFactory<IExternalOccurrence, Occurrence>(new Failures(), null!, persisters.Get<Occurrence>(), null!);
+        var factory = new IfcSyncManagerFactory<IExternalOccurrence, Occurrence>(new Failures(), null!, persisters);
         var matches = factory.Create(configuration, "IFC").Match(Occurrences(), new IExternalOccurrence[]
         {
             new ModelElement("IFCSYNC-1", "3"),
