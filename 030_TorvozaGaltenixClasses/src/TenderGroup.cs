@@ -8,6 +8,12 @@ namespace Torvoza.Galtenix.Classes
 {
     public partial class TenderGroup : LevelItem
     {
+        /// <summary>A tender group (level of the tender tree); id 0 makes a new one.</summary>
+        public TenderGroup(XSharp.__Usual nId, XSharp.__Usual cName, XSharp.__Usual oProject)
+        	: base(Library_XSharp.Functions.FromDBToInt(nId), Library_XSharp.Functions.FromDBToString(cName), (Project)XSharp.__Usual.ToObject(oProject))
+        {
+        }
+
         protected string cNo;
         protected string cFullNo;
         protected string cTenderDemands;
@@ -529,7 +535,7 @@ namespace Torvoza.Galtenix.Classes
                     }
                 }
                 // Moving a group onto its current parent is refused.
-                if (nID == oLevelItem.nParentID) { return false; }
+                if (nID == oLevelItem.ParentID) { return false; }
                 return base.MoveTo(oLevelItem);
             }
 

@@ -148,6 +148,19 @@ namespace Infrastructure.Extensions
         }
 
         /// <summary>
+        /// Parts the sequence by the predicate: the elements it holds for, and the rest.
+        /// </summary>
+        public static void Split<T>(this IEnumerable<T> source, Func<T, bool> predicate, out List<T> matching, out List<T> notMatching)
+        {
+            matching = new List<T>();
+            notMatching = new List<T>();
+            foreach (var item in source)
+            {
+                (predicate(item) ? matching : notMatching).Add(item);
+            }
+        }
+
+        /// <summary>
         /// Removes every item that matches, for collections without a RemoveAll of their own
         /// (e.g. an ObservableCollection, which raises a change for each removal).
         /// </summary>
