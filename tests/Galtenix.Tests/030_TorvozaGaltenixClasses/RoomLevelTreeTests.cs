@@ -1,0 +1,55 @@
+using PermissionLevel = Domain.PermissionLevel;
+using User = Domain.User;
+using Galtenix.Tests.InfrastructureTests;
+using Galtenix.Tests.Support;
+using Torvoza.Galtenix.Classes;
+using XSharp;
+using Xunit;
+
+namespace Galtenix.Tests.TorvozaGaltenixClasses;
+
+public class RoomLevelTreeTests
+{
+    private static Project NewProject()
+    {
+        var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+        var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>());
+        return new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
+    }
+
+    [Fact]
+    public void Loaded_levels_hang_under_their_parent_and_a_level_with_an_unknown_parent_under_the_top()
+    {
+        var project = NewProject();
+        var top = new RoomLevelTopItem(0, "Rooms", project);
+        var building = new RoomLevel(1, "Building", project, "1", 0);
+        var floor = new RoomLevel(2, "Floor", project, "1.1", 1);
+        var stray = new RoomLevel(3, "Stray", project, "9", 99);
+
+        LevelItem.BuildParentChildRelations(new __Array(new __Usual[] { floor, building, stray }), top);
+
+        Assert.Equal(new LevelItem[] { building, stray }, top.ChildrenArray);
+        Assert.Equal(new LevelItem[] { floor }, building.ChildrenArray);
+        Assert.Same(building, floor.Parent);
+    }
+
+    [Fact]
+    public void A_planned_net_area_set_on_levels_is_summed_into_their_parent()
+    {
+        var project = NewProject();
+        var top = new RoomLevelTopItem(0, "Rooms", project);
+        var building = new RoomLevel(1, "Building", project, "1", 0);
+        var first = new RoomLevel(2, "First floor", project, "1.1", 1);
+        var second = new RoomLevel(3, "Second floor", project, "1.2", 1);
+        LevelItem.BuildParentChildRelations(new __Array(new __Usual[] { building, first, second }), top);
+        var manager = new GrossNetAreaManager();
+        manager.Load(top);
+
+        manager.GetAreaData(2).FunctionPlannerNetArea = 40m;
+        manager.GetAreaData(3).FunctionPlannerNetArea = 60m;
+        manager.GetAreaData(3).FunctionPlannerNetArea = 65m;
+
+        Assert.Equal(105m, manager.GetAreaData(1).ProgrammedNetArea);
+        Assert.Equal(40m, manager.GetAreaData(2).ProgrammedNetArea);
+    }
+}
