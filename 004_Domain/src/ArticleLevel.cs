@@ -12,5 +12,21 @@ namespace Domain
         public string Name { get; set; }
 
         public int? ParentId { get; set; }
+
+        /// <summary>
+        /// The level above; setting it sets <see cref="ParentId"/> to its id (a new level's
+        /// parent is saved first).
+        /// </summary>
+        public ArticleLevel Parent
+        {
+            get => parent;
+            set
+            {
+                parent = value;
+                ParentId = value?.Id;
+            }
+        }
+
+        private ArticleLevel parent;
     }
 }

@@ -28,6 +28,19 @@ namespace Infrastructure.Extensions
             return value;
         }
 
+        /// <summary>
+        /// A null or empty sequence is refused.
+        /// </summary>
+        public static IEnumerable<T> ThrowIfNullOrEmpty<T>(this IEnumerable<T> values, string parameterName)
+        {
+            if (values == null)
+                throw new ArgumentNullException(parameterName);
+            if (!values.Any())
+                throw new ArgumentException("Value must not be empty.", parameterName);
+
+            return values;
+        }
+
         public static string ThrowIfNullOrWhiteSpace(this string value, string parameterName)
         {
             if (value == null)

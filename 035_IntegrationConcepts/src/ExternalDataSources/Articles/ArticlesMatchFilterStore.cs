@@ -4,7 +4,6 @@ using Domain;
 using Infrastructure.Extensions;
 using Infrastructure.ORM;
 using Infrastructure.ORM.Attribute;
-using Infrastructure.ORM.ConceptMapping;
 
 namespace Integration.Concepts.ExternalDataSources.Articles
 {

@@ -25,7 +25,7 @@ namespace Integration.Concepts.Import.ArticleImporter
             this.cache = cache;
             this.service = service;
             this.persister = persister;
-            levels = List.Empty<ArticleLevel>();
+            levels = new List<ArticleLevel>();
         }
 
         public void Clear()

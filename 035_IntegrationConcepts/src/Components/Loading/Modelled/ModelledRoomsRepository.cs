@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Infrastructure.Extensions;
 using Infrastructure.Framework.Concepts;
+using Infrastructure.Syntax;
 using Integration.Concepts.Components.Concepts;
 using Integration.Concepts.Components.DataModel;
 using Integration.Concepts.Components.Loading.Planned;

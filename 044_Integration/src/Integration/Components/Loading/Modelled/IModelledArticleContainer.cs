@@ -6,7 +6,7 @@ namespace Integration.Concepts.Components.Loading.Modelled
     /// <summary>
     /// Modelled article with external id and a key used for matching.
     /// </summary>
-    public interface IModelledArticleContainer
+    public interface IModelledArticleContainer : IObjectContainer
     {
         string Label { get; }
 
