@@ -2,7 +2,6 @@ using System.Windows;
 using Languages;
 using Frontend.Integration;
 using Frontend.WPF;
-using AdviceEventArgs = Frontend.Integration.AdviceEventArgs;
 
 namespace Desktop.Ifc.Dialogs
 {

@@ -11,6 +11,8 @@ namespace Infrastructure.Extensions
     {
         public static bool IsNullOrEmpty(this string value) => string.IsNullOrEmpty(value);
 
+        public static bool IsNotNullOrEmpty(this string value) => !string.IsNullOrEmpty(value);
+
         /// <summary>
         /// A text that is a web or file address comes back with its characters escaped as an
         /// address needs them (e.g. a space as %20); any other text comes back as it is.
