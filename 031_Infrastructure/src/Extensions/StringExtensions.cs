@@ -14,6 +14,8 @@ namespace Infrastructure.Extensions
         /// <summary>The extension of a file name or path without its leading dot ("pdf" for "a.pdf"; empty without one).</summary>
         public static string GetExtensionWithoutPunctuation(this string path) => System.IO.Path.GetExtension(path)?.TrimStart('.');
 
+        public static bool IsNotNullOrEmpty(this string value) => !string.IsNullOrEmpty(value);
+
         /// <summary>
         /// A text that is a web or file address comes back with its characters escaped as an
         /// address needs them (e.g. a space as %20); any other text comes back as it is.
