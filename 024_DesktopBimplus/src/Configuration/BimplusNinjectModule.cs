@@ -1,4 +1,5 @@
 using Desktop.Bimplus.Configuration;
+using Desktop.Bimplus.Dialogs;
 using Frontend.Infrastructure.DI;
 using Frontend.Infrastructure.Ninject;
 using Integration.Bimplus.AttributeConfigurations;
@@ -44,6 +45,10 @@ namespace Desktop.Bimplus.Configuration
 
             Bind<IBimplusRoomAttributeConfigurationBuilderWrite>().To<RoomAttributeConfigurationBuilder>()
                 .InSingletonScope();
+
+            // The connect and disconnect commands and the login dialog share one connection service.
+            Bind<IBimplusConnectionService>().To<BimplusConnectionService>().InSingletonScope();
+            Bind<IBimplusDialogService>().To<BimplusDialogService>().InSingletonScope();
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using Desktop.Common.Utilities;
 using Frontend.Infrastructure.Commands;
 using Frontend.Infrastructure.Credentials;
 using Frontend.Infrastructure.Registry;
