@@ -28,19 +28,24 @@ public sealed class WcfServiceTests
 {
     private const string ZoneNumber = "Zone number";
 
-    /// <summary>The room configuration: the zone parameter "Zone number" is the key of a room's function number.</summary>
-    private sealed class RoomConfiguration : IAttributeConfigurationExtended, IRoomConfigProvider, IArticleConfigProvider
+    private const string ArticleCode = "Article code";
+
+    /// <summary>
+    /// A configuration keyed by one database attribute and one ArchiCAD parameter: rooms by their
+    /// function number in the zones' "Zone number", articles by their number in the objects' "Article code".
+    /// </summary>
+    private sealed class KeyConfiguration : IAttributeConfigurationExtended, IRoomConfigProvider, IArticleConfigProvider
     {
-        public RoomConfiguration()
+        public KeyConfiguration(DbAttributeDefinition key, string parameter)
         {
-            GaltenixAttributeKeyDefinition = DbItemMapperFactory.Instance.Get<Room>().GetProperty(r => r.RoomFunctionNumber);
-            KeyAttributeDefinition = new AttributeConfigurationElement { ExternalAttributeDefinition = new ExternalAttributeDefinitionCommon(ZoneNumber, $"Zone number", $"Zone") };
+            GaltenixAttributeKeyDefinition = key;
+            KeyAttributeDefinition = new AttributeConfigurationElement { ExternalAttributeDefinition = new ExternalAttributeDefinitionCommon(parameter, $"{parameter}", $"Model") };
         }
 
         public IAttributeConfigurationExtended GetCurrentConfig() => this;
         public int Id => 1;
-        public string Name => "Zones";
-        public string Type => "ac-zone";
+        public string Name => KeyAttributeDefinition.ExternalAttributeDefinition.StringId;
+        public string Type => "ac";
         public bool IsDefault => true;
         public bool IsReadOnly => false;
         public bool IsValid => true;
@@ -57,8 +62,33 @@ public sealed class WcfServiceTests
         public ConfigMatchType IsMatch(IHaveCategory externalItem) => throw new NotSupportedException();
     }
 
-    [Fact]
-    public void Selecting_a_room_from_the_client_selects_the_zone_whose_key_is_the_rooms_function_number_on_ArchiCADs_next_context_entry()
+    /// <summary>The model ArchiCAD has open: two zones, and in the second two objects of one article and one of another.</summary>
+    private static readonly ArchiCadHost ArchiCad = CreateModel();
+
+    /// <summary>WcfService is one instance for the add-in: the first arguments it gets are kept.</summary>
+    private static readonly WcfService Service = WcfService.GetInstance(
+        ArchiCad,
+        new KeyConfiguration(DbItemMapperFactory.Instance.Get<Room>().GetProperty(r => r.RoomFunctionNumber), ZoneNumber),
+        new KeyConfiguration(DbItemMapperFactory.Instance.Get<Article>().GetProperty(a => a.Number), ArticleCode),
+        ArchiCad, ArchiCad, ArchiCad, ArchiCad, ArchiCad);
+
+    private static ArchiCadHost CreateModel()
+    {
+        var model = new ArchiCadHost();
+        model.AddZone("Z1", new Dictionary<string, string> { [ZoneNumber] = "1.00" });
+        model.AddZone("Z2", new Dictionary<string, string> { [ZoneNumber] = "1.01" });
+        model.AddObject("O1", "Z2", new Dictionary<string, string> { [ArticleCode] = "BED-1" });
+        model.AddObject("O2", "Z2", new Dictionary<string, string> { [ArticleCode] = "LAMP-2" });
+        model.AddObject("O3", "Z2", new Dictionary<string, string> { [ArticleCode] = "BED-1" });
+        model.AddObject("O4", "Z1", new Dictionary<string, string> { [ArticleCode] = "BED-1" });
+        return model;
+    }
+
+    /// <summary>
+    /// Runs the client's calls against the add-in's service over the named pipe, with the test
+    /// database as the add-in's open project.
+    /// </summary>
+    private static void WithAddIn(Action<NpgsqlTestExecuter, IDbToModelWcfProxy> calls)
     {
         using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
         var transaction = executer.BeginTransaction();
@@ -70,32 +100,13 @@ public sealed class WcfServiceTests
         var previousProject = ProjectBase.CurrentInstance;
         var appData = new BaseAppData(executer, "127.0.0.1", "galtenix_test", new User("anna", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()));
         ProjectBase.CurrentInstance = new ProjectBase("Builder", "P-1", "Hospital", appData, () => executer);
-
-        var archiCad = new ArchiCadHost();
-        archiCad.AddZone("Z1", new Dictionary<string, string> { [ZoneNumber] = "1.00" });
-        archiCad.AddZone("Z2", new Dictionary<string, string> { [ZoneNumber] = "1.01" });
-        var configuration = new RoomConfiguration();
-        using var host = new ServiceHost(
-            WcfService.GetInstance(archiCad, configuration, configuration, archiCad, archiCad, archiCad, archiCad, archiCad),
-            new Uri(DbToArchiCadWcfClient.BaseAddress));
+        using var host = new ServiceHost(Service, new Uri(DbToArchiCadWcfClient.BaseAddress));
         host.AddServiceEndpoint(typeof(IDbToModelWcfProxy), new NetNamedPipeBinding(), DbToModelWcfClientBase.EndPointSelectionManager);
         host.Open();
         try
         {
-            var roomId = Convert.ToInt32(executer.ExecuteScalar("INSERT INTO room (room_func_no, name) VALUES ('1.01', 'Ward') RETURNING id", new ParamDictionary()));
             var channelFactory = new ChannelFactory<IDbToModelWcfProxy>(new NetNamedPipeBinding(), new EndpointAddress(DbToArchiCadWcfClient.BaseAddress + "/" + DbToModelWcfClientBase.EndPointSelectionManager));
-            var endPoint = channelFactory.CreateChannel();
-
-            Assert.True(endPoint.SelectRoomById(roomId, out var errMsg), errMsg);
-            Assert.Null(archiCad.SelectedZoneId);
-            archiCad.EnterContext();
-            Assert.Equal("Z2", archiCad.SelectedZoneId);
-
-            // A room that is not in the database comes back as a message; nothing is queued for ArchiCAD.
-            Assert.False(endPoint.SelectRoomById(roomId + 1000, out errMsg));
-            Assert.False(string.IsNullOrEmpty(errMsg));
-            archiCad.EnterContext();
-            Assert.Equal("Z2", archiCad.SelectedZoneId);
+            calls(executer, channelFactory.CreateChannel());
             channelFactory.Close();
         }
         finally
@@ -105,5 +116,48 @@ public sealed class WcfServiceTests
             kernel?.Unbind<ISqlExecuter>();
             QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
         }
+    }
+
+    private static int Insert(NpgsqlTestExecuter executer, string sql) => Convert.ToInt32(executer.ExecuteScalar(sql, new ParamDictionary()));
+
+    [Fact]
+    public void Selecting_a_room_from_the_client_selects_the_zone_whose_key_is_the_rooms_function_number_on_ArchiCADs_next_context_entry()
+    {
+        WithAddIn((executer, endPoint) =>
+        {
+            var roomId = Insert(executer, "INSERT INTO room (room_func_no, name) VALUES ('1.01', 'Ward') RETURNING id");
+
+            ArchiCad.ClearSelection();
+            Assert.True(endPoint.SelectRoomById(roomId, out var errMsg), errMsg);
+            Assert.Null(ArchiCad.SelectedZoneId);
+            ArchiCad.EnterContext();
+            Assert.Equal("Z2", ArchiCad.SelectedZoneId);
+
+            // A room that is not in the database comes back as a message; nothing is queued for ArchiCAD.
+            Assert.False(endPoint.SelectRoomById(roomId + 1000, out errMsg));
+            Assert.False(string.IsNullOrEmpty(errMsg));
+            ArchiCad.EnterContext();
+            Assert.Equal("Z2", ArchiCad.SelectedZoneId);
+        });
+    }
+
+    [Fact]
+    public void Selecting_an_occurrence_selects_the_objects_of_the_article_in_the_rooms_zone_and_a_room_without_zone_clears_the_selection()
+    {
+        WithAddIn((executer, endPoint) =>
+        {
+            var roomId = Insert(executer, "INSERT INTO room (room_func_no, name) VALUES ('1.01', 'Ward') RETURNING id");
+            var unmodelledRoomId = Insert(executer, "INSERT INTO room (room_func_no, name) VALUES ('9.99', 'Store') RETURNING id");
+            var articleId = Insert(executer, "INSERT INTO article (no, name) VALUES ('BED-1', 'Bed') RETURNING article_id");
+
+            Assert.True(endPoint.SelectOccurrenceByRoomAndArticle(roomId, articleId, out var errMsg), errMsg);
+            ArchiCad.EnterContext();
+            Assert.Equal(new[] { "O1", "O3" }, ArchiCad.SelectedObjectGuids);
+
+            Assert.True(endPoint.SelectOccurrenceByRoomAndArticle(unmodelledRoomId, articleId, out errMsg), errMsg);
+            ArchiCad.EnterContext();
+            Assert.Empty(ArchiCad.SelectedObjectGuids);
+            Assert.Null(ArchiCad.SelectedZoneId);
+        });
     }
 }
