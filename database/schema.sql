@@ -302,6 +302,9 @@ INSERT INTO sql_schema_version (version) VALUES (1);
 -- The priorities of the articles of a room (Project's priority list; ProjectBase.GetDefaultPriority
 -- falls back to the lowest).
 CREATE TABLE article_room_priority (priority text PRIMARY KEY, description text);
+-- Zone types as the legacy zone tree keeps them (ZoneType: keyed by name, with a classification).
+ALTER TABLE zone_type ADD COLUMN classification_type text, ADD COLUMN classification_url text,
+  ADD COLUMN created timestamp DEFAULT now(), ADD COLUMN created_by text DEFAULT current_user;
 
 -- 037 TorvozaGaltenix
 -- The projects the login offers (ProjectBuilder.GetProjectQuery): the project's builder (constructor)
