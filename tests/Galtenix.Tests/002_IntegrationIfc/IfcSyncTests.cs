@@ -9,29 +9,32 @@ using Integration.Concepts;
 using Integration.Concepts.Configurations;
 using Integration.Concepts.ElementData;
 using Integration.Concepts.ExternalDataSources.Occurrences;
+using Integration.Concepts.ExternalDataSources.Rooms;
 using Integration.Concepts.Import;
 using Integration.Concepts.Model;
 using Integration.Concepts.Syncing;
 using Integration.Concepts.Syntax;
 using Integration.Ifc;
+using Integration.Ifc.Room;
 using Xunit;
 
 namespace Galtenix.Tests.IntegrationIfc;
 
 /// <summary>
-/// The occurrence sync with the IFC model (J081): occurrences matched to model elements by the
-/// configuration's key take the model's values, are saved to the database, and each linked pair is
+/// The syncs with the IFC model: occurrences (J081) and rooms (J080) matched to model elements by
+/// the configuration's key take the model's values and are saved to the database, each linked pair
 /// one step of the progress.
 /// </summary>
-public sealed class IfcOccurrenceSyncerTests : IDisposable
+public sealed class IfcSyncTests : IDisposable
 {
     private readonly NpgsqlTestExecuter executer = new(TestDatabase.Open());
     private int articleId;
     private int roomId;
+    private int levelId;
 
     public void Dispose()
     {
-        executer.ExecuteNonQuery($"DELETE FROM occurrence WHERE article_id = {articleId}; DELETE FROM article WHERE article_id = {articleId}; DELETE FROM room WHERE id = {roomId}", null!);
+        executer.ExecuteNonQuery($"DELETE FROM occurrence WHERE article_id = {articleId}; DELETE FROM article WHERE article_id = {articleId}; DELETE FROM room WHERE id = {roomId} OR level = {levelId}; DELETE FROM room_function_structure WHERE id = {levelId}", null!);
         executer.Dispose();
     }
 
@@ -50,10 +53,12 @@ public sealed class IfcOccurrenceSyncerTests : IDisposable
         public void Step() => Steps++;
     }
 
-    private sealed class ModelElement(string tag, string name) : IExternalOccurrence
+    private sealed class ModelElement(string tag, string name) : IExternalOccurrence, IExternalRoom
     {
         public Dictionary<string, object?> Values { get; } = new() { ["Tag"] = tag, ["Name"] = name };
         public string Id => tag;
+        public string Name => name;
+        public string Number => tag;
         public string Label => tag;
         public bool IsKeyParamDefined => true;
         public bool IsEditable => true;
@@ -88,9 +93,13 @@ public sealed class IfcOccurrenceSyncerTests : IDisposable
         public ConfigMatchType IsMatch(IHaveCategory externalItem) => ConfigMatchType.NoMatch;
     }
 
-    private static AttributeConfigurationElement Element(string column, string external, AttributeConfigurationElementDirection direction)
+    private static AttributeConfigurationElement Element(string column, string external, AttributeConfigurationElementDirection direction) =>
+        Element<Occurrence>(column, external, direction);
+
+    private static AttributeConfigurationElement Element<TItem>(string column, string external, AttributeConfigurationElementDirection direction)
+        where TItem : DbParametricItem
     {
-        var definition = DbItemMapperManager.GetInstance<Occurrence>().GetAttributeDefinition(column);
+        var definition = DbItemMapperManager.GetInstance<TItem>().GetAttributeDefinition(column);
         var element = new AttributeConfigurationElement { Direction = direction };
         element.SetGaltenixAttributeDefinition(definition, column, _ => Maybe<IImportAttribute>.Nothing, column);
         element.ExternalAttributeDefinition = new ExternalAttributeDefinitionCommon(external, $"{external}", $"Pset_Galtenix");
@@ -124,6 +133,32 @@ public sealed class IfcOccurrenceSyncerTests : IDisposable
             progress, shouldUpdateGaltenixItem: true);
 
         Assert.Equal(new[] { 3m, 5m, 1m }, Occurrences().Select(o => o.Quantity));
+        Assert.Equal((2, 2), (progress.Total, progress.Steps));
+    }
+
+    [Fact]
+    public void Rooms_linked_one_to_one_take_the_model_names_and_a_pair_of_another_state_stops_the_run()
+    {
+        levelId = (int)executer.ExecuteScalar("INSERT INTO room_function_structure (no, name) VALUES ('IFCSYNC', 'Level 1') RETURNING id", null!);
+        executer.ExecuteNonQuery($"INSERT INTO room (level, room_func_no, name) VALUES ({levelId}, 'IFCSYNC-R1', 'Old'), ({levelId}, 'IFCSYNC-R2', 'Old')", null!);
+        var rooms = new DbItemBuilder<Domain.Room>(DbItemMapperManager.GetInstance<Domain.Room>(), executer)
+            .Filter(f => f.Where(r => r.LevelId).IsEqualTo(levelId)).Get().OrderBy(r => r.RoomFunctionNumber).ToList();
+        var configuration = new Configuration(
+            Element<Domain.Room>("room_func_no", "Tag", AttributeConfigurationElementDirection.Key),
+            Element<Domain.Room>("name", "Name", AttributeConfigurationElementDirection.ToGaltenix));
+        var manager = new IfcSyncManagerFactory<IExternalRoom, Domain.Room>(new Failures(), null!, DbItemPersisterFactory.CreateLegacy(() => executer, DbItemMapperFactory.Instance))
+            .Create(configuration, "IFC");
+        var pairs = new ILinkedItem<IExternalRoom, Domain.Room>[]
+        {
+            new LinkedItemBase<IExternalRoom, Domain.Room> { GaltenixItem = rooms[0], ExternalElement = new ModelElement("IFCSYNC-R1", "Plant room") },
+            new LinkedItemBase<IExternalRoom, Domain.Room> { GaltenixItem = rooms[1], State = LinkedItemStates.LinkedOneToMany },
+        };
+        var progress = new Progress();
+
+        Assert.Throws<ArgumentException>(() => new SyncService(new SyncOptions { UpdateGaltenixFromIfc = true }, pairs, manager).Sync(progress));
+
+        Assert.Equal(new[] { "Plant room", "Old" }, new DbItemBuilder<Domain.Room>(DbItemMapperManager.GetInstance<Domain.Room>(), executer)
+            .Filter(f => f.Where(r => r.LevelId).IsEqualTo(levelId)).Get().OrderBy(r => r.RoomFunctionNumber).Select(r => r.Name));
         Assert.Equal((2, 2), (progress.Total, progress.Steps));
     }
 }
