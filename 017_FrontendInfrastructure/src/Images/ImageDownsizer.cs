@@ -1,28 +1,22 @@
 using System;
 using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
 using System.IO;
-using System.Runtime.InteropServices;
 
 namespace Frontend.Infrastructure.Images
 {
     /// <summary>
-    /// Writes a copy of a picture, scaled down to a greatest height, into a new temporary file, so
-    /// the user's file is left as it is. A failure is kept in <see cref="Exception"/>.
+    /// Writes a copy of an image file to a temporary file, scaled down to a maximum height (the
+    /// width keeps its ratio); smaller images are copied as they are. The original file is left
+    /// untouched. A failure is kept in Exception instead of being thrown.
     /// </summary>
-    public sealed class ImageDownsizer
+    public class ImageDownsizer
     {
-        private ImageDownsizer()
-        {
-        }
-
-        public bool HasError => Exception != null;
-
         public Exception Exception { get; private set; }
 
-        /// <summary>
-        /// A picture no higher than maxHeight is copied as it is; a higher one is scaled to that
-        /// height, keeping its proportions, in the picture's own format.
-        /// </summary>
+        public bool HasError => this.Exception != null;
+
         public static ImageDownsizer DownSizeAndSave(string fileName, int maxHeight, out string downsizedFileName)
         {
             var downsizer = new ImageDownsizer();
@@ -31,21 +25,27 @@ namespace Frontend.Infrastructure.Images
             {
                 using (var image = Image.FromFile(fileName))
                 {
-                    if (maxHeight <= 0 || image.Height <= maxHeight)
+                    if (image.Height <= maxHeight)
                     {
                         File.Copy(fileName, downsizedFileName);
+                        return downsizer;
                     }
-                    else
+
+                    var width = Math.Max(1, (int)Math.Round((double)image.Width * maxHeight / image.Height));
+                    using (var scaled = new Bitmap(width, maxHeight))
                     {
-                        var width = Math.Max(1, (int)Math.Round(image.Width * (double)maxHeight / image.Height));
-                        using (var scaled = new Bitmap(image, width, maxHeight))
+                        using (var graphics = Graphics.FromImage(scaled))
                         {
-                            scaled.Save(downsizedFileName, image.RawFormat);
+                            graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
+                            graphics.DrawImage(image, 0, 0, width, maxHeight);
                         }
+
+                        var format = image.RawFormat.Equals(ImageFormat.MemoryBmp) ? ImageFormat.Png : image.RawFormat;
+                        scaled.Save(downsizedFileName, format);
                     }
                 }
             }
-            catch (Exception e) when (e is OutOfMemoryException || e is IOException || e is ArgumentException || e is UnauthorizedAccessException || e is ExternalException)
+            catch (Exception e)
             {
                 downsizer.Exception = e;
             }
