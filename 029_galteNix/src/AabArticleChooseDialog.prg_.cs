@@ -1,3 +1,4 @@
+using Library_XSharp;
 using System;
 using XSharp;
 using System.Linq;

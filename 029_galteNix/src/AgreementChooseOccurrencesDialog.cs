@@ -1,3 +1,4 @@
+using Library_XSharp;
 using XSharp;
 using VO;
 using static XSharp.RT.Functions;

@@ -1,3 +1,6 @@
+using Array = XSharp.__Array;
+using Variant = XSharp.__Usual;
+using Library_XSharp;
 using VO;
 using Torvoza.Galtenix.Classes;
 using static XSharp.RT.Functions;

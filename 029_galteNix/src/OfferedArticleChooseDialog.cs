@@ -1,3 +1,4 @@
+using Library_XSharp;
 using XSharp;
 using Torvoza.Galtenix.Classes;
 

@@ -1,3 +1,4 @@
+using Library_XSharp;
 using System.Collections.Generic;
 using System.Linq;
 using Desktop.Common.Events;

@@ -1,3 +1,5 @@
+using Array = XSharp.__Array;
+using Variant = XSharp.__Usual;
 using galteNix;
 using VO;
 using Torvoza.Galtenix.Classes;

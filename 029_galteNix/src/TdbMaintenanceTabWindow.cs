@@ -1,3 +1,5 @@
+using Array = XSharp.__Array;
+using Variant = XSharp.__Usual;
 using VO;
 using Torvoza.Galtenix.Classes;
 using static XSharp.RT.Functions;

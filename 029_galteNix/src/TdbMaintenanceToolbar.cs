@@ -1,3 +1,5 @@
+using Array = XSharp.__Array;
+using Variant = XSharp.__Usual;
 using VO;
 
 public class TdbMaintenanceToolbar : _ToolBar {

@@ -1,3 +1,5 @@
+using Array = XSharp.__Array;
+using Variant = XSharp.__Usual;
 using Desktop.Common.Dialogs.Legacy;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;

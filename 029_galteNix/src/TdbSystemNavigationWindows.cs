@@ -1,3 +1,4 @@
+using Library_XSharp;
 using galteNix;
 using System;
 using XSharp;

@@ -1,3 +1,4 @@
+using Library_XSharp;
 using XSharp;
 using Languages;
 using Torvoza.Galtenix.Classes;
