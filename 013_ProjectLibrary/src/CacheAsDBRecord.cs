@@ -3,10 +3,6 @@ using Torvoza.Galtenix.Classes;
 using Domain.DynGui;
 using XSharp;
 using static XSharp.RT.Functions;
-using Domain.Database;
-using Torvoza.Galtenix.Common;
-using Domain.DataManager;
-using Domain.Security;
 using Infrastructure;
 
 /// <summary>

@@ -309,7 +309,7 @@ public partial class DBRecordListWindow : DBRecordListWindowCommon
         nObjectCol = (int)oListView.ColumnCount;
         return;
     }
-    public virtual void Copy(__Usual[] _args)
+    public virtual void Copy(params __Usual[] _args)
     {
         var aSelected = GetSelectedDBRecords();
         for (uint i = 1, u = ALen(aSelected); i <= u; i += 1)
@@ -321,7 +321,7 @@ public partial class DBRecordListWindow : DBRecordListWindowCommon
             AddAfterSelected(oItem);
         }
     }
-    public virtual void CopyMultiple(__Usual[] _args)
+    public virtual void CopyMultiple(params __Usual[] _args)
     {
         uint count;
         var aSelected = GetSelectedDBRecords();
@@ -356,7 +356,7 @@ public partial class DBRecordListWindow : DBRecordListWindowCommon
             }
         }
     }
-    public virtual void Delete(__Usual[] _args)
+    public virtual void Delete(params __Usual[] _args)
     {
         // Read-only windows ignore delete requests, including the Delete key from OnKey.
         if (lReadOnly)

@@ -365,7 +365,7 @@ public abstract class DBRecordListWindowCommon : ListWindowCommon
 		return 0;
 	}
 
-	public override __Usual GetListItemDesc(params __Usual[] args)
+	public virtual __Usual GetListItemDesc(params __Usual[] args)
 	{
 		int nArgs = args == null ? 0 : args.Length;
 		__Usual oItem = nArgs < 1 ? __Usual._NIL : args[0];

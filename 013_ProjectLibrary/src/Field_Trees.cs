@@ -1,3 +1,4 @@
+using Torvoza.Galtenix.ProjectLibrary;
 using System;
 using System.Collections.Generic;
 using XSharp;
@@ -11,10 +12,10 @@ public class ExcelImportAttribute
 {
 // Properties
 public virtual Torvoza.Galtenix.Classes.ImportAttribute Attribute { get; set; }
-public virtual Library_XSharp.GUIElementLogical CheckBox { get; set; }
-public virtual Library_XSharp.GUIElementText TextField { get; set; }
+public virtual GUIElementLogical CheckBox { get; set; }
+public virtual GUIElementText TextField { get; set; }
 
-public ExcelImportAttribute(Torvoza.Galtenix.Classes.ImportAttribute oAttribute, Library_XSharp.GUIElementLogical oGEL, Library_XSharp.GUIElementText oGET)
+public ExcelImportAttribute(Torvoza.Galtenix.Classes.ImportAttribute oAttribute, GUIElementLogical oGEL, GUIElementText oGET)
     {
     Attribute = oAttribute;
     CheckBox = oGEL;

@@ -1,6 +1,5 @@
 using VO;
 using XSharp;
-using Torvoza.Galtenix.View.ItemManagement;
 using Languages;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;
@@ -18,7 +17,7 @@ public class ListAndTabWindow : DBRecordListWindow2
     protected MultipleDBItemDetailDialog oMultiEditDialog;
     protected bool lSingleEditMode;
     protected DBRecord oLastChangedItem;
-    public virtual void _AddSearchBanner(params object[] a)
+    public virtual void _AddSearchBanner(params __Usual[] a)
 	{
 
 		// Search box placed in its own toolbar band. Focus moves to it with F3 (see OnKeyDown) and
@@ -59,7 +58,7 @@ public class ListAndTabWindow : DBRecordListWindow2
 
 
 
-	public override void Delete(params object[] a)
+	public override void Delete(params __Usual[] a)
 	{
 		if (lUserCanDeleteFromList)
 		{
@@ -78,7 +77,7 @@ public class ListAndTabWindow : DBRecordListWindow2
 
 
 
-	public virtual object Notify(params object[] a)
+	public override __Usual Notify(params __Usual[] a)
 	{
 		var sEvent = a != null && a.Length > 0 ? a[0] : default;
 		var uExtra = a != null && a.Length > 1 ? a[1] : default;
@@ -93,7 +92,7 @@ public class ListAndTabWindow : DBRecordListWindow2
 
 
 
-	public override void OnKeyDown(params object[] a)
+	public override void OnKeyDown(params __Usual[] a)
 	{
 		var oControl = a != null && a.Length > 0 ? a[0] : default;
 		var wKeyCode = a != null && a.Length > 1 ? (int)a[1] : default;
@@ -122,7 +121,7 @@ public class ListAndTabWindow : DBRecordListWindow2
 
 
 
-	public override object QueryClose(params object[] a) 
+	public override __Usual QueryClose(params __Usual[] a) 
 	{
 		var oEvent = a != null && a.Length > 0 ? a[0] : default;
 		// If neither pane is active, lQueryOk stays false and the window refuses to close. The
@@ -177,7 +176,7 @@ public class ListAndTabWindow : DBRecordListWindow2
 		}
         return;
 	}
-	public override object Show(params object[] a)
+	public override __Usual Show(params __Usual[] a)
 	{
 		var n = a != null && a.Length > 0 ? a[0] : default;
 		base.Show(n);

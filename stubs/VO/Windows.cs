@@ -183,6 +183,8 @@ namespace VO
         public virtual __Usual Move(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual FocusChange(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual RePaint(params __Usual[] args) => __Usual._NIL;
+        /// <summary>Draws drawing objects on the window; the stand-in has no drawing surface.</summary>
+        public virtual __Usual Draw(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual RepaintBoundingBox(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual Update(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual Center(params __Usual[] args) => __Usual._NIL;

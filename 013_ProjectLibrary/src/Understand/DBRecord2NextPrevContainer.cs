@@ -9,6 +9,11 @@ using Functions = XSharp.RT.Functions;
 	/// </summary>
 	public class DBRecord2NextPrevContainer : NextPrevContainer
     {
+        /// <summary>The owner window that shows the record of the current row.</summary>
+        public DBRecord2NextPrevContainer(params __Usual[] args) : base(args)
+        {
+        }
+
         public override void NextItem()
         {
             // The window is checked before the wait cursor is shown, so this early return needs no

@@ -11,6 +11,11 @@ using Functions = XSharp.RT.Functions;
 	/// </summary>
 	public class DBRecordNextPrevContainer : NextPrevContainer
     {
+        /// <summary>The owner window that shows the record of the current row.</summary>
+        public DBRecordNextPrevContainer(params __Usual[] args) : base(args)
+        {
+        }
+
         [ClipperCallingConvention(new string[] { "oItem" })]
         public virtual __Usual FillDataSavingFirst(params __Usual[] args)
         {

@@ -16,7 +16,6 @@ using Frontend.WPF.Dialogs;
 using Infrastructure;
 using Domain;
 using Languages;
-using Torvoza.Galtenix.Common.Csv;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.View;
 using Torvoza.Galtenix.ViewModel;
