@@ -1,5 +1,6 @@
 using VO;
 using XSharp;
+using static XSharp.RT.Functions;
 using Torvoza.Galtenix.Classes;
 
 public class DBItemTabInListWindow : DbItemTabWindow

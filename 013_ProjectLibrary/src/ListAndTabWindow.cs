@@ -1,5 +1,6 @@
 using VO;
 using XSharp;
+using static XSharp.RT.Functions;
 using Languages;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;

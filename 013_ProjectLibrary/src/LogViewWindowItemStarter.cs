@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Desktop.Common.Dialogs.Legacy;
 using VO;
 using XSharp;
+using static XSharp.RT.Functions;
 using Torvoza.Galtenix.ViewModel.LogDialog;
 using Torvoza.Galtenix.Classes;
 using static VOWin32APILibrary.Functions;

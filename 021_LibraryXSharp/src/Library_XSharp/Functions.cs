@@ -28,6 +28,12 @@ namespace Library_XSharp
             System.Diagnostics.Debug.WriteLine(text);
         }
 
+        /// <summary>Writes the current call stack to the debug output, after a DebugOutput warning.</summary>
+        public static void DebugCallStack()
+        {
+            System.Diagnostics.Debug.WriteLine(Environment.StackTrace);
+        }
+
         // ---------- symbols ----------
         // The field is an underscore and the symbol text in lower case.
 
