@@ -12,6 +12,28 @@ using RT = XSharp.RT.Functions;
 /// </summary>
 public abstract class GUIElement
 {
+	/// <summary>The n-th (0-based) argument of a Clipper-style constructor, NIL when absent.</summary>
+	protected static __Usual _Arg(__Usual[] args, int n)
+	{
+		return args != null && args.Length > n ? args[n] : __Usual._NIL;
+	}
+
+	/// <summary>Takes a size (a Dimension) and a tooltip text from constructor arguments, where given.</summary>
+	protected void _InitSizeAndToolTip(__Usual uSize, __Usual uToolTip)
+	{
+		if (RT.IsObject(uSize) && __Usual.ToObject(uSize) is Dimension oDim)
+		{
+			oSize = oDim;
+		}
+		if (RT.IsString(uToolTip))
+		{
+			cToolTipText = (string)uToolTip;
+		}
+	}
+
+	public static implicit operator __Usual(GUIElement oElement) => new __Usual(oElement);
+	public static explicit operator GUIElement(__Usual uElement) => (GUIElement)__Usual.ToObject(uElement);
+
 	protected Window oOwner;
 	protected Point oPoint;
 	protected Dimension oSize;

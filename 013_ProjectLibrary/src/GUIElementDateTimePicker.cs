@@ -13,6 +13,23 @@ using VOWin32APILibrary;
 /// </summary>
 public class GUIElementDateTimePicker : GUIElement
 {
+	/// <summary>
+	/// GUIElementDateTimePicker(cToolTip, nRollbackDays, cFormat, oDimension): a date picker; a
+	/// shown date is moved back by nRollbackDays.
+	/// </summary>
+	public GUIElementDateTimePicker(params XSharp.__Usual[] args)
+	{
+		XSharp.__Usual uDays = _Arg(args, 1);
+		XSharp.__Usual uFormat = _Arg(args, 2);
+		this.nRollbackDays = XSharp.RT.Functions.IsNumeric(uDays) ? (int)uDays : 0;
+		this.cFormat = XSharp.RT.Functions.IsString(uFormat) ? (string)uFormat : "dd.MM.yyyy";
+		_InitSizeAndToolTip(_Arg(args, 3), _Arg(args, 0));
+		if (this.oSize == null)
+		{
+			this.oSize = new Dimension(100, 20);
+		}
+	}
+
 	protected int nRollbackDays;
 	protected string cFormat;
 	public override unsafe bool HasChanged

@@ -6,6 +6,16 @@ using VOWin32APILibrary;
 
 public class GUIElementFixedText : GUIElementAbstractText
 {
+	/// <summary>GUIElementFixedText(cText, oDimension, cToolTip, lBold); without a size it is measured when drawn.</summary>
+	public GUIElementFixedText(params XSharp.__Usual[] args)
+	{
+		XSharp.__Usual uText = _Arg(args, 0);
+		this.cText = XSharp.RT.Functions.IsString(uText) ? (string)uText : "";
+		_InitSizeAndToolTip(_Arg(args, 1), _Arg(args, 2));
+		XSharp.__Usual uBold = _Arg(args, 3);
+		this.lBold = XSharp.RT.Functions.IsLogic(uBold) && (bool)uBold;
+	}
+
 	protected string cText;
 	protected bool lBold;
 	protected bool lUnderline;

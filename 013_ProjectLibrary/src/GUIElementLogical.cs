@@ -11,6 +11,16 @@ using VOWin32APILibrary;
 /// </summary>
 public class GUIElementLogical : GUIElement
 {
+	/// <summary>GUIElementLogical(lUnderline, cToolTip): a check box.</summary>
+	public GUIElementLogical(params XSharp.__Usual[] args)
+	{
+		XSharp.__Usual uUnderline = _Arg(args, 0);
+		this.lUnderline = XSharp.RT.Functions.IsLogic(uUnderline) && (bool)uUnderline;
+		_InitSizeAndToolTip(XSharp.__Usual._NIL, _Arg(args, 1));
+		this.aChildren = new XSharp.__Array(new XSharp.__Usual[0]);
+		this.cBehindText = "";
+	}
+
 	private XSharp.__Array aChildren;
 	protected bool lHasChildren;
 	protected bool lOrgValue;

@@ -11,6 +11,32 @@ using XSharp;
 
 public class GUIElementNumeric : GUIElement
 {
+	/// <summary>
+	/// GUIElementNumeric(nDigits, nDecimals, oFieldSpec, oDimension, cToolTip): a right-aligned
+	/// number edit; without a field spec one is made from the digits and decimals.
+	/// </summary>
+	public GUIElementNumeric(params XSharp.__Usual[] args)
+	{
+		XSharp.__Usual uFieldSpec = _Arg(args, 2);
+		if (XSharp.RT.Functions.IsObject(uFieldSpec) && XSharp.__Usual.ToObject(uFieldSpec) is FieldSpec oSpec)
+		{
+			this.oFieldSpec = oSpec;
+		}
+		else
+		{
+			XSharp.__Usual uDigits = _Arg(args, 0);
+			XSharp.__Usual uDecimals = _Arg(args, 1);
+			int nDigits = XSharp.RT.Functions.IsNumeric(uDigits) ? (int)uDigits : 9;
+			int nDecimals = XSharp.RT.Functions.IsNumeric(uDecimals) ? (int)uDecimals : 0;
+			this.oFieldSpec = new FieldSpec(new HyperLabel(new XSharp.__Symbol("NUMERIC")), "N", nDigits, nDecimals);
+		}
+		_InitSizeAndToolTip(_Arg(args, 3), _Arg(args, 4));
+		if (this.oSize == null)
+		{
+			this.oSize = new Dimension(80, 20);
+		}
+	}
+
 	public override bool HasChanged
 	{
 		get

@@ -11,6 +11,28 @@ using static XSharp.RT.Functions;
 /// </summary>
 public class GUIElementRadio : GUIElement
 {
+	/// <summary>
+	/// GUIElementRadio(aRadio, cGroupLabel, lDeselect, cButtonLabel, nType, cToolTip): one radio
+	/// button per choice; with lDeselect a button labelled cButtonLabel clears the choice.
+	/// </summary>
+	public GUIElementRadio(params __Usual[] args)
+	{
+		__Usual uRadio = _Arg(args, 0);
+		__Usual uGroupLabel = _Arg(args, 1);
+		__Usual uDeselect = _Arg(args, 2);
+		__Usual uButtonLabel = _Arg(args, 3);
+		__Usual uType = _Arg(args, 4);
+		this.aRadio = IsArray(uRadio) ? (__Array)uRadio : new __Array(new __Usual[0]);
+		this.cGroupLabel = IsString(uGroupLabel) ? (string)uGroupLabel : "";
+		this.lDeselect = IsLogic(uDeselect) && (bool)uDeselect;
+		this.cButtonLabel = IsString(uButtonLabel) ? (string)uButtonLabel : "";
+		this.nType = IsNumeric(uType) ? (int)uType : 1;
+		this.nRadioWidth = 20;
+		this.nButtonPadding = 5;
+		this.nButtonTextPadding = 6;
+		_InitSizeAndToolTip(__Usual._NIL, _Arg(args, 5));
+	}
+
 	private const int WS_TABSTOP = 0x00010000;
 	private const int WS_CLIPSIBLINGS = 0x04000000;
 	private const int WS_EX_TRANSPARENT = 0x00000020;

@@ -8,6 +8,12 @@ using Torvoza.Galtenix.Classes;
 /// </summary>
 public class GUIElementRemoveButton : GUIElement
 {
+	/// <summary>The small button that removes its group element from the form.</summary>
+	public GUIElementRemoveButton(params XSharp.__Usual[] args)
+	{
+		this.oSize = new Dimension(20, 20);
+	}
+
 	private const int OWNER_ALIGNMENT_BOTTOMLEFT = 3;
 
 	public override __Usual Value

@@ -4,6 +4,16 @@ using static XSharp.RT.Functions;
 
 public class GUIElementText : GUIElementAbstractText
 {
+	/// <summary>GUIElementText(oDimension, cToolTip): a single-line edit.</summary>
+	public GUIElementText(params __Usual[] args)
+	{
+		_InitSizeAndToolTip(_Arg(args, 0), _Arg(args, 1));
+		if (oSize == null)
+		{
+			oSize = new Dimension(150, 20);
+		}
+	}
+
 	private const uint ES_RIGHT = 0x0002u;
 	private const uint ES_AUTOHSCROLL = 0x0080u;
 	private const uint WS_TABSTOP = 0x00010000u;

@@ -10,6 +10,26 @@ using Library_XSharp;
 	/// </summary>
 	public class GUIElementMultiLine : GUIElementAbstractText
 	{
+		/// <summary>
+		/// GUIElementMultiLine(aDim, nDimType, cLabelAbove, cToolTip, oParentWindowToResizeOn,
+		/// nLabelOwnerAlignment): a multi-line edit sized by aDim {width, height} as nDimType reads it
+		/// (pixels, rows, or percent of the window), with an optional label above it.
+		/// </summary>
+		public GUIElementMultiLine(params __Usual[] args)
+		{
+			__Usual uDim = _Arg(args, 0);
+			__Usual uDimType = _Arg(args, 1);
+			__Usual uLabel = _Arg(args, 2);
+			__Usual uParent = _Arg(args, 4);
+			__Usual uAlignment = _Arg(args, 5);
+			this.aDim = XSharp.RT.Functions.IsArray(uDim) ? (__Array)uDim : new __Array(new __Usual[] { 200, 4 });
+			this.nDimType = XSharp.RT.Functions.IsNumeric(uDimType) ? (int)uDimType : 2;
+			this.cLabelAbove = XSharp.RT.Functions.IsString(uLabel) ? (string)uLabel : "";
+			this.oParentWindowToResizeOn = XSharp.__Usual.ToObject(uParent) as Window;
+			this.nLabelOwnerAlignment = XSharp.RT.Functions.IsNumeric(uAlignment) ? (uint)uAlignment : 0u;
+			_InitSizeAndToolTip(__Usual._NIL, _Arg(args, 3));
+		}
+
 
 		#region Declarations
 

@@ -11,6 +11,26 @@ using Usual = XSharp.__Usual;
 
 	public class GUIElementButton : GUIElement
 	{
+		/// <summary>
+		/// GUIElementButton(cMethod, nType, cButtonLabel, cToolTip, oDimension): a button that calls
+		/// method cMethod of its window. Types 0 to 2 show the method's result in a field beside the
+		/// button (below 2 with a clear button); type 3 is a plain button with the label.
+		/// </summary>
+		public GUIElementButton(params Usual[] args)
+		{
+			Usual uSym = _Arg(args, 0);
+			Usual uType = _Arg(args, 1);
+			Usual uLabel = _Arg(args, 2);
+			this.cSym = IsString(uSym) ? (string)uSym : "";
+			this.nType = IsNumeric(uType) ? (int)uType : 0;
+			this.cButtonLable = IsString(uLabel) ? (string)uLabel : "";
+			this.nSpaceBetweenElements = 3;
+			this.nButtonWidth = 20;
+			this.lEditableResult = this.nType == 0;
+			_InitSizeAndToolTip(_Arg(args, 4), _Arg(args, 3));
+			this.Width = this.oSize == null ? (this.nType == 3 ? 20 : 200) : this.oSize.Width;
+		}
+
 		protected SingleLineEdit oSLE;
 		protected PushButton oClear;
 		protected bool lGetDataFromTextField;

@@ -28,6 +28,26 @@ using Usual = XSharp.__Usual;
 	}
 	public partial class GUIElementComboBox : GUIElement
 	{
+		/// <summary>
+		/// GUIElementComboBox(aElems, nType, oDimension, cToolTip, lSort): a combo box of the choices
+		/// (each a value or a {text, value} pair); the type says how it lists them (5 adds an empty
+		/// choice in front, 6 and 7 are editable). The choices are sorted unless lSort is false.
+		/// </summary>
+		public GUIElementComboBox(params Usual[] args)
+		{
+			Usual uElems = _Arg(args, 0);
+			Usual uType = _Arg(args, 1);
+			Usual uSort = _Arg(args, 4);
+			this.aElems = IsArray(uElems) ? (__Array)uElems : new __Array(new Usual[0]);
+			this.nType = IsNumeric(uType) ? (int)uType : 4;
+			this.lSort = !IsLogic(uSort) || (bool)uSort;
+			_InitSizeAndToolTip(_Arg(args, 2), _Arg(args, 3));
+			if (this.oSize == null)
+			{
+				this.oSize = new Dimension(150, 20);
+			}
+		}
+
 		protected int nType;
 		protected __Array aElems;
 		protected bool lSort;
