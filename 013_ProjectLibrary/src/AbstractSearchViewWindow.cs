@@ -198,7 +198,7 @@ public class AbstractSearchViewWindow : DialogWindow
         oSearchAttribute = ((AbstractSearchAttribute)__Usual.ToObject(((IIndexer)aSelectionRows[(int)nRow - 1])[(int)SEARCH_ATTRIB_INDEX - 1]));
         oOperatorGE = ((GUIElement)__Usual.ToObject(((IIndexer)aSelectionRows[(int)nRow - 1])[(int)OPERATOR_INDEX - 1]));
         oSrcValueGE = ((GUIElement)__Usual.ToObject(((IIndexer)aSelectionRows[(int)nRow - 1])[(int)VALUE_INDEX - 1]));
-        if (oSearchAttribute.ValueFieldType == ValueFieldType.Date)
+        if (oSearchAttribute.ValueFieldType == ValueFieldType.DateTime)
         {
             // For a date, IS NULL needs no value, so a fixed "not set" text replaces the picker.
             // Any other operator brings back a date picker defaulting to today. Nothing is swapped
@@ -225,7 +225,7 @@ public class AbstractSearchViewWindow : DialogWindow
             }
 
         }
-        else if (oSearchAttribute.ValueFieldType == ValueFieldType.Select)
+        else if (oSearchAttribute.ValueFieldType == ValueFieldType.Combobox)
         {
             bool noreEmptyCB;
             // For select fields, only = and <> pick from the option list. Other operators take
@@ -636,27 +636,27 @@ public class AbstractSearchViewWindow : DialogWindow
             nValueFieldType = oSearchAttribute.ValueFieldType;
 
             // if the data type of the currently displayed value GE does not equal the expected control type, replace it with a new one
-            if ((nValueFieldType == ValueFieldType.Text && !IsInstanceOfUsual(oSrcValueGE, typeof(GUIElementText).Name)) || ((nValueFieldType == ValueFieldType.Select || nValueFieldType == ValueFieldType.TableSelect) && !IsInstanceOfUsual(oSrcValueGE, typeof(GUIElementComboBox).Name)) || ((nValueFieldType == ValueFieldType.Int || nValueFieldType == ValueFieldType.Dec) && !IsInstanceOfUsual(oSrcValueGE, typeof(GUIElementNumeric).Name)) || nValueFieldType == ValueFieldType.Date && !IsInstanceOfUsual(oSrcValueGE, typeof(GUIElementDateTimePicker).Name))
+            if ((nValueFieldType == ValueFieldType.Text && !IsInstanceOfUsual(oSrcValueGE, typeof(GUIElementText).Name)) || ((nValueFieldType == ValueFieldType.Combobox || nValueFieldType == ValueFieldType.EditableCombobox) && !IsInstanceOfUsual(oSrcValueGE, typeof(GUIElementComboBox).Name)) || ((nValueFieldType == ValueFieldType.Integer || nValueFieldType == ValueFieldType.Numeric) && !IsInstanceOfUsual(oSrcValueGE, typeof(GUIElementNumeric).Name)) || nValueFieldType == ValueFieldType.DateTime && !IsInstanceOfUsual(oSrcValueGE, typeof(GUIElementDateTimePicker).Name))
             {
                 psValD = new VO.Dimension(new __Usual[] { oSrcValueGE.Size.Width, oSrcValueGE.Size.Height});
                 oSrcValueGE.Hide();
-                if (nValueFieldType == ValueFieldType.Select)
+                if (nValueFieldType == ValueFieldType.Combobox)
                 {
                     oTrgValueGE = new GUIElementComboBox(new __Usual[] { oSearchAttribute.ValueOptions, 4, psValD, "", false});
                 }
-                else if (nValueFieldType == ValueFieldType.TableSelect)
+                else if (nValueFieldType == ValueFieldType.EditableCombobox)
                 {
                     oTrgValueGE = new GUIElementComboBox(new __Usual[] { oSearchAttribute.ValueOptions, 6, psValD, "", false});
                 }
-                else if (nValueFieldType == ValueFieldType.Int)
+                else if (nValueFieldType == ValueFieldType.Integer)
                 {
                     oTrgValueGE = new GUIElementNumeric(new __Usual[] { 9, 0, __Usual._NIL, psValD});
                 }
-                else if (nValueFieldType == ValueFieldType.Dec)
+                else if (nValueFieldType == ValueFieldType.Numeric)
                 {
                     oTrgValueGE = new GUIElementNumeric(new __Usual[] { 9, 2, __Usual._NIL, psValD});
                 }
-                else if (nValueFieldType == ValueFieldType.Date)
+                else if (nValueFieldType == ValueFieldType.DateTime)
                 {
                     oTrgValueGE = new GUIElementDateTimePicker(new __Usual[] { __Usual._NIL, __Usual._NIL, __Usual._NIL, psValD});
                     oTrgValueGE.DefaultVal = Today();
@@ -675,17 +675,17 @@ public class AbstractSearchViewWindow : DialogWindow
                 }
                 ((IIndexer)aSelectionRows[(int)nRow - 1])[(int)VALUE_INDEX - 1] = oTrgValueGE;
             }
-            else if (nValueFieldType == ValueFieldType.Select || nValueFieldType == ValueFieldType.TableSelect)
+            else if (nValueFieldType == ValueFieldType.Combobox || nValueFieldType == ValueFieldType.EditableCombobox)
             {
                 oOperatorCB = ((VO.ComboBox)(oSrcValueGE.Control));
                 oOperatorCB.FillUsing(new __Usual[] { oSearchAttribute.ValueOptions});
                 oOperatorCB.CurrentItemNo = 1;
             }
-            else if (nValueFieldType == ValueFieldType.Dec)
+            else if (nValueFieldType == ValueFieldType.Numeric)
             {
                 oSrcValueGE.Control.FieldSpec = new VO.FieldSpec(new __Usual[] { new VO.HyperLabel(new __Usual[] { new __Symbol("FieldSpec"), "", "", ""}), "N", 9, 2});
             }
-            else if (nValueFieldType == ValueFieldType.Int)
+            else if (nValueFieldType == ValueFieldType.Integer)
             {
                 oSrcValueGE.Control.FieldSpec = new VO.FieldSpec(new __Usual[] { new VO.HyperLabel(new __Usual[] { new __Symbol("FieldSpec"), "", "", ""}), "N", 9, 0});
             }

@@ -21,5 +21,40 @@ namespace Infrastructure.DynGUI
         Conflicting,
 
         Warning,
+
+        // The legacy form elements (013) mark with these.
+
+        /// <summary>The field is marked (e.g. found by a search).</summary>
+        Mark,
+
+        /// <summary>The field's value was deleted.</summary>
+        Deleted,
+
+        /// <summary>The field is marked as a warning.</summary>
+        MarkWarning,
+
+        /// <summary>The value was saved.</summary>
+        PostSaveOK,
+
+        /// <summary>Saving the value failed.</summary>
+        PostSaveError,
+
+        /// <summary>The mark is taken off.</summary>
+        NotMarked,
+
+        /// <summary>The value is the standard value.</summary>
+        Standard,
+
+        /// <summary>The field must be filled in.</summary>
+        MarkNecessary,
+
+        /// <summary>The field can't be filled in.</summary>
+        MarkImpossible,
+
+        /// <summary>An imported value is valid.</summary>
+        MARK_OK,
+
+        /// <summary>An imported value is invalid.</summary>
+        MARK_INVALID,
     }
 }
