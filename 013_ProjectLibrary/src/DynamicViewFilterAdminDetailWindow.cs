@@ -44,7 +44,7 @@ public class DynamicViewFilterAdminDetailWindow : VO.DialogWindow
 		{
 			// The database delete runs before the reload, so the combo box is rebuilt without the
 			// removed name; the tree pane is then cleared with an empty type.
-			new SQLQuery(oProject.Connection, "DELETE FROM " + cTypeTable + " WHERE " + cPrimaryKey + "=?", new __Array(new __Usual[] { cType }), false).Close();
+			new SQLQuery("DELETE FROM " + cTypeTable + " WHERE " + cPrimaryKey + "=?", new __Array(new __Usual[] { cType }), false).Close();
 			this.Load();
 			oViewWin.UserViewTypeChanged("");
 			if (oViewFilterManager != null)
@@ -81,7 +81,7 @@ public class DynamicViewFilterAdminDetailWindow : VO.DialogWindow
 
 			// Only the type table row is renamed here; rows in the view table that reference the
 			// old name are not touched by this statement.
-			new SQLQuery(oProject.Connection, "UPDATE " + cTypeTable + " SET " + cPrimaryKey + "=? WHERE " + cPrimaryKey + "=?", new __Array(new __Usual[] { cNew, cNow }), false).Close();
+			new SQLQuery("UPDATE " + cTypeTable + " SET " + cPrimaryKey + "=? WHERE " + cPrimaryKey + "=?", new __Array(new __Usual[] { cNew, cNow }), false).Close();
 
 			this.Load();
 			// Reselect the renamed entry, because the reload sets the selection back to the first,
@@ -126,7 +126,7 @@ public class DynamicViewFilterAdminDetailWindow : VO.DialogWindow
 
 		// Both statements run in one query: the new type row first, then every view row of the
 		// source type copied under the new name.
-		oSQL = new SQLQuery(oProject.Connection, "INSERT INTO " + cTypeTable + " (" + cPrimaryKey + ") VALUES (?); INSERT INTO " + cViewTable + " (type, flag_no, group_no, group_element_no) SELECT ?, flag_no, group_no, group_element_no FROM " + cViewTable + " WHERE type=?", new __Array(new __Usual[] { cCloneType, cCloneType, cType }), false);
+		oSQL = new SQLQuery("INSERT INTO " + cTypeTable + " (" + cPrimaryKey + ") VALUES (?); INSERT INTO " + cViewTable + " (type, flag_no, group_no, group_element_no) SELECT ?, flag_no, group_no, group_element_no FROM " + cViewTable + " WHERE type=?", new __Array(new __Usual[] { cCloneType, cCloneType, cType }), false);
 		// If the query fails, the combo box and the tree pane are left unchanged.
 		if (!oSQL.Success)
 		{
@@ -188,7 +188,7 @@ public class DynamicViewFilterAdminDetailWindow : VO.DialogWindow
 		__Array aElem = new __Array(new __Usual[] { "" });
 		bool lOK = true;
 
-		oSQL = new SQLQuery(oProject.Connection, "SELECT * FROM " + cTypeTable + " ORDER BY type", new __Array(new __Usual[0]), false);
+		oSQL = new SQLQuery("SELECT * FROM " + cTypeTable + " ORDER BY type", new __Array(new __Usual[0]), false);
 		if (oSQL.Success)
 		{
 			while (!oSQL.EOF)
@@ -228,7 +228,7 @@ public class DynamicViewFilterAdminDetailWindow : VO.DialogWindow
 				return;
 			}
 
-			new SQLQuery(oProject.Connection, "INSERT INTO " + cTypeTable + " (" + cPrimaryKey + ") VALUES (?)", new __Array(new __Usual[] { cType }), false).Close();
+			new SQLQuery("INSERT INTO " + cTypeTable + " (" + cPrimaryKey + ") VALUES (?)", new __Array(new __Usual[] { cType }), false).Close();
 			this.Load();
 			oViewsCB.Value = cType;
 			oViewWin.UserViewTypeChanged(cType);

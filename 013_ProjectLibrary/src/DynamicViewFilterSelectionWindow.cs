@@ -105,7 +105,7 @@ public class DynamicViewFilterSelectionWindow : DynamicGUIElemsTreeSelectionWind
                 }
             }
         }
-        oSQLQuery = new SQLQuery(oProject.Connection, cSQL, aPara, false);
+        oSQLQuery = new SQLQuery(cSQL, aPara, false);
         // If the delete fails, the insert, filter rebuild and notification are all skipped, and
         // lHasChanged stays set.
         if (!oSQLQuery.Success) {
@@ -116,7 +116,7 @@ public class DynamicViewFilterSelectionWindow : DynamicGUIElemsTreeSelectionWind
         // lFirst also tells whether any value tuple was added; with none, the INSERT would end at
         // VALUES.
         if (lFirst) {
-            oSQLQuery = new SQLQuery(oProject.Connection, cInsertSQL, aInsertValues, false);
+            oSQLQuery = new SQLQuery(cInsertSQL, aInsertValues, false);
             if (!oSQLQuery.Success) {
                 oSQLQuery.Close();
                 return;

@@ -61,6 +61,8 @@ namespace XSharp
         public bool IsCodeblock => _value is Codeblock;
 
         public static object ToObject(__Usual u) => u._value;
+        /// <summary>The object a value stands for, where the value is already an object (an untyped property of the VO classes); a boxed USUAL gives its content.</summary>
+        public static object ToObject(object o) => o is __Usual u ? u._value : o;
 
         public object ToObject() => _value;
 
