@@ -22,6 +22,36 @@ public class ContextMenu : _Menu
     protected _Menu oMenu;
     protected int nGroupPermission;
 
+    /// <summary>
+    /// ContextMenu(aAIDs, oProject, nGroupPermission, nPermission): a popup menu holding the
+    /// actions of the ids (-1 a separator) in the wrapped menu, which is shown when the user has
+    /// nPermission in group nGroupPermission.
+    /// </summary>
+    public ContextMenu(params __Usual[] args) : base(args != null && args.Length > 1 ? args[1] : __Usual._NIL, args != null && args.Length > 2 ? args[2] : __Usual._NIL)
+    {
+        int nArgs = args == null ? 0 : args.Length;
+        __Usual uAIDs = nArgs > 0 ? args[0] : __Usual._NIL;
+        __Usual uPermission = nArgs > 3 ? args[3] : __Usual._NIL;
+        nGroupPermission = nPermissionGroup;
+        oMenu = new _Menu(new __Usual(oProject), nGroupPermission);
+        if (IsArray(uAIDs))
+        {
+            __Array aAIDs = (__Array)uAIDs;
+            for (uint i = 1; i <= ALen(aAIDs); i++)
+            {
+                if (aAIDs[(int)i - 1] == -1)
+                {
+                    AddSeperator();
+                }
+                else
+                {
+                    AddAID((int)aAIDs[(int)i - 1]);
+                }
+            }
+        }
+        AppendItem(new __Usual(oMenu), IsNumeric(uPermission) ? uPermission : (__Usual)888, "");
+    }
+
     public virtual _Menu Menu
     {
         get { return oMenu; }

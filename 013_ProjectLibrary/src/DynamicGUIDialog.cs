@@ -27,6 +27,61 @@ public class DynamicGUIDialog : ResizableDialog
 	protected bool lControlsDrawn;
 	protected bool lShowCancelButton;
 
+	/// <summary>
+	/// DynamicGUIDialog(oOwner, nDialogType, cCaption, uSpec, aTypes, aDefault, lShowCancelButton,
+	/// aWidths, aCharacterWidths, lReadOnly): a modal dialog of form elements with OK (and Cancel).
+	/// uSpec is a drawer, an array of form elements, or an array of labels that aTypes ("C", "D",
+	/// "N", "I", "L", ...) and the defaults and widths turn into elements (nDialogType 1 draws
+	/// them in one column, 2 in two). OK puts the elements' values into Values.
+	/// </summary>
+	public DynamicGUIDialog(params __Usual[] args) : base(__Usual.ToObject(_Arg(args, 0)), "IDD_DEFDLG", true)
+	{
+		__Usual uType = _Arg(args, 1);
+		__Usual uCaption = _Arg(args, 2);
+		__Usual uSpec = _Arg(args, 3);
+		__Usual uTypes = _Arg(args, 4);
+		__Usual uCancel = _Arg(args, 6);
+		__Usual uReadOnly = _Arg(args, 9);
+		int nDialogType = IsNumeric(uType) ? (int)uType : 1;
+		if (IsString(uCaption))
+		{
+			this.Caption = (string)uCaption;
+		}
+		lShowCancelButton = !IsLogic(uCancel) || (bool)uCancel;
+		lReadOnly = IsLogic(uReadOnly) && (bool)uReadOnly;
+		lDefaultEnableOkButton = true;
+		aValues = new __Array();
+		object oSpec = __Usual.ToObject(uSpec);
+		if (oSpec is DynamicGUIDrawer oSpecDrawer)
+		{
+			oDrawer = oSpecDrawer;
+		}
+		else if (oSpec is __Array aSpec && IsArray(uTypes))
+		{
+			oDrawer = _GetDrawerFromArraySpec(nDialogType, aSpec, (__Array)uTypes, _ArrayArg(args, 5), _ArrayArg(args, 7), _ArrayArg(args, 8));
+		}
+		else if (oSpec is __Array aElements)
+		{
+			// Form elements (or rows of them) drawn one row each.
+			oDrawer = new DynamicGUIDrawer();
+			for (uint i = 1; i <= ALen(aElements); i++)
+			{
+				oDrawer.Add(aElements[(int)i - 1]);
+			}
+		}
+	}
+
+	private static __Usual _Arg(__Usual[] args, int n)
+	{
+		return args != null && args.Length > n ? args[n] : __Usual._NIL;
+	}
+
+	private static __Array _ArrayArg(__Usual[] args, int n)
+	{
+		__Usual u = _Arg(args, n);
+		return IsArray(u) ? (__Array)u : new __Array();
+	}
+
 	public virtual DrawerProperties DrawerProperties
 	{
 		set { oDrawer.DrawerProperties = value; }

@@ -15,6 +15,14 @@ using static XSharp.RT.Functions;
 
 public class DynamicTabDialog : OfficeExportDynDataDialog
 {
+	/// <summary>DynamicTabDialog(oOwner, oProject): the tab dialog of a dynamic form, one tab per flag.</summary>
+	public DynamicTabDialog(object oOwner, Project oProject) : base(oOwner, oProject)
+	{
+		aFlags = new __Array();
+		aCustomTabs = new __Array();
+		lLoadAndSave = true;
+	}
+
 	private const int ButtonOwnerAlignment = 20608;
 	private const int HelpIconOwnerAlignment = 4224;
 	private const int HelpTextOwnerAlignment = 5248;

@@ -19,7 +19,7 @@ public class FlatFlagSubWindow : DynamicFlagWindow
 	protected bool lExpandTextGUIElementeHeight;
 
 	public FlatFlagSubWindow(__Usual oOwner, __Usual oProject, __Usual oFlagCache, __Usual oDrawerProperties)
-		: base(__Usual.ToObject(oOwner), (Project)__Usual.ToObject(oProject), (FlagCache)__Usual.ToObject(oFlagCache), (TabWindowDrawerProperties)__Usual.ToObject(oDrawerProperties))
+		: base(__Usual.ToObject(oOwner), (Project)__Usual.ToObject(oProject), (FlagCache)__Usual.ToObject(oFlagCache), __Usual.ToObject(oDrawerProperties) as TabWindowDrawerProperties)
 	{
 	}
 

@@ -12,6 +12,10 @@ using Languages;
 /// </summary>
 public class HeadingSubWindow : TabDialogPage
 {
+	public HeadingSubWindow(object oOwner, object xResourceID = null, object lModal = null) : base(oOwner, xResourceID, lModal)
+	{
+	}
+
 	protected FixedText oHeading;
 
 	protected Dimension oDrawSize;

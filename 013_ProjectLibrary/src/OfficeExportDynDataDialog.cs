@@ -9,6 +9,11 @@ using RT = XSharp.RT.Functions;
 
 public class OfficeExportDynDataDialog : DialogWindow
 {
+	public OfficeExportDynDataDialog(object oOwner, Project oProject) : base(oOwner, "IDD_DEFDLG", false)
+	{
+	    this.oProject = oProject;
+	}
+
     protected MyTabControl oTabControl;
     protected FieldDataManager oFieldDataManager;
     protected Project oProject;

@@ -10,6 +10,10 @@ using static XSharp.RT.Functions;
 /// </summary>
 public class TabDialogPage : DialogWindow, IExport2Excel, IExport2Word
 {
+	public TabDialogPage(object oOwner, object xResourceID = null, object lModal = null) : base(oOwner, xResourceID, lModal)
+	{
+	}
+
 	protected bool lControlsDrawn;
 
 	public virtual bool ControlsDrawn

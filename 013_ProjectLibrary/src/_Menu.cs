@@ -27,6 +27,14 @@ public class _Menu : Menu
 	protected Project oProject;
 	protected int nPermissionGroup;
 	#endregion
+	/// <summary>_Menu(oProject, nPermissionGroup): a menu whose items the project's user sees as the permission group allows.</summary>
+	public _Menu(params __Usual[] args)
+	{
+		int nArgs = args == null ? 0 : args.Length;
+		oProject = nArgs > 0 ? __Usual.ToObject(args[0]) as Project : null;
+		nPermissionGroup = nArgs > 1 && IsNumeric(args[1]) ? (int)args[1] : _NO_PERMISSION;
+	}
+
 	#region Access
 	/// <summary>
 	/// Each read increments the shared counter, so every read consumes a new menu ID.

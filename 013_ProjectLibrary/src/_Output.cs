@@ -586,6 +586,10 @@ public partial class ChooseChangeListDialog : VO.DialogWindow
 
 public class NotifyDestroyButton : VO.PushButton
 {
+	public NotifyDestroyButton(object oOwner, object nId = null, object oPoint = null, object oDimension = null) : base(oOwner, nId, oPoint, oDimension)
+	{
+	}
+
 	protected object oObjectToNotify;
 
 	public virtual object ObjectToNotify
@@ -619,6 +623,35 @@ public class SaveButtonsController
 
 public class SaveChangeListSplitButtonController : SplitButtonController
 {
+	/// <summary>
+	/// SaveChangeListSplitButtonController(oProject, cSavedPreferenceKey, lForceChangeList,
+	/// lAllowChangeList, lAllowLogNote): the save button of a form with its drop-down of save kinds:
+	/// plain save (left out when saving in a change list is forced), save in a change list and save
+	/// with a log note, as allowed. The last kind chosen is kept under the preference key.
+	/// </summary>
+	public SaveChangeListSplitButtonController(Torvoza.Galtenix.Classes.Project oProject, string cSavedPreferenceKey, bool lForceChangeList, bool lAllowChangeList, bool lAllowLogNote)
+		: base(new __Usual(oProject), new __Usual(_SaveButtonOptions(lForceChangeList, lAllowChangeList, lAllowLogNote)), cSavedPreferenceKey)
+	{
+	}
+
+	private static __Array _SaveButtonOptions(bool lForceChangeList, bool lAllowChangeList, bool lAllowLogNote)
+	{
+		__Array aOptions = new __Array();
+		if (!lForceChangeList)
+		{
+			RTFunctions.AAdd(aOptions, new __Array(new __Usual[] { new __Symbol("BUTTONSAVE"), Languages.Language.GetLang("LANG_SAVE") }));
+		}
+		if (lForceChangeList || lAllowChangeList)
+		{
+			RTFunctions.AAdd(aOptions, new __Array(new __Usual[] { new __Symbol("BUTTONSAVECHANGELIST"), Languages.Language.GetLang("LANG_SAVE") + " (" + Languages.Language.GetLang("LANG_CHANGE_LIST") + ")" }));
+		}
+		if (lAllowLogNote)
+		{
+			RTFunctions.AAdd(aOptions, new __Array(new __Usual[] { new __Symbol("BUTTONSAVENOTE"), Languages.Language.GetLang("LANG_SAVE") + " (" + Languages.Language.GetLang("LANG_LOG_NOTE") + ")" }));
+		}
+		return aOptions;
+	}
+
 	protected __Symbol symLastSaveType;
 
 	public virtual bool SaveUsingChangeList

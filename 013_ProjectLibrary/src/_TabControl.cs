@@ -9,6 +9,11 @@ using static VOGUIClasses.Functions;
 
 public class _TabControl : MyTabControl
 {
+	public _TabControl(object oOwner, object nId = null, object oPoint = null, object oDimension = null, object kStyle = null)
+	    : base(oOwner, nId, oPoint, oDimension, kStyle)
+	{
+	}
+
     [ClipperCallingConvention(new string[] { "oEvent" })]
     public override unsafe __Usual Dispatch(params __Usual[] a)
     {

@@ -291,6 +291,7 @@ namespace VOWin32APILibrary
         [DllImport(User32)] public static extern int GetScrollPos(__Ptr hWnd, int nBar);
         [DllImport(User32)] public static extern int SetScrollPos(__Ptr hWnd, int nBar, int nPos, bool bRedraw);
         [DllImport(User32)] public static extern int GetMenuItemCount(__Ptr hMenu);
+        [DllImport(User32)] public static extern bool SetMenuDefaultItem(__Ptr hMenu, uint uItem, uint fByPos);
         [DllImport(User32, EntryPoint = "GetMenuStringA")] public static extern int GetMenuString(__Ptr hMenu, uint uIDItem, __Psz lpString, int cchMax, uint flags);
         [DllImport(User32)] public static extern bool ScrollWindow(__Ptr hWnd, int xAmount, int yAmount, VO._winRECT* lpRect, VO._winRECT* lpClipRect);
         [DllImport(User32)] public static extern bool EnableMenuItem(__Ptr hMenu, uint uIDEnableItem, uint uEnable);

@@ -165,6 +165,15 @@ using Functions = XSharp.RT.Functions;
             }
             return;
         }
+        /// <summary>Shows the drop-down's menu of options at the drop-down button (its button calls this on the owner).</summary>
+        public virtual void ShowDropDownButtonMenu(params __Usual[] args)
+        {
+            if (this.oDropDownButton == null || Functions.Empty(this.oDropDownButton.ContextMenu))
+            {
+                return;
+            }
+            Functions.Send(this.oDropDownButton.ContextMenu, "ShowAsPopup", new __Usual(this.oDropDownButton));
+        }
         [ClipperCallingConvention(new string[] { })]
         public virtual void EnableDropDownButton(params __Usual[] args)
         {

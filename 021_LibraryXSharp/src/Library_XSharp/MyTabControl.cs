@@ -8,6 +8,11 @@ namespace Library_XSharp
 	/// </summary>
 	public class MyTabControl : VO.TabControl
 	{
+		public MyTabControl(object oOwner, object nId = null, object oPoint = null, object oDimension = null, object kStyle = null)
+			: base(oOwner, nId, oPoint, oDimension, kStyle)
+		{
+		}
+
 		#region Overridden Methods
 
 		[XSharp.Internal.ClipperCallingConventionAttribute(new string[] { "symTabName", "cCaption", "xPage", "nImage" })]

@@ -3,6 +3,19 @@ namespace Torvoza.Galtenix.ProjectLibrary
 {
 	public class DynamicFlagWindow : TabDialogPage
 	{
+		/// <summary>DynamicFlagWindow(oOwner, oProject, oFlagCache, oDrawerProperties): the page that draws one flag's groups.</summary>
+		public DynamicFlagWindow(object oOwner, Classes.Project oProject, Domain.DynGui.FlagCache oFlagCache, TabWindowDrawerProperties oDrawerProperties = null)
+			: base(oOwner, "IDD_DEFDLG", false)
+		{
+			this.oProject = oProject;
+			this.oFlagCache = oFlagCache;
+			this.cFlagNo = oFlagCache == null ? "" : oFlagCache.FlagNo;
+			this.oDrawerProperties = oDrawerProperties ?? new TabWindowDrawerProperties();
+			this.aButtons = new XSharp.__Array(new XSharp.__Usual[0]);
+			this.aNotAddedGroupElementCaches = new XSharp.__Array(new XSharp.__Usual[0]);
+			this.lEnableScrollbars = true;
+		}
+
 		protected string cFlagNo;
 
 		protected Domain.DynGui.FlagCache oFlagCache;
