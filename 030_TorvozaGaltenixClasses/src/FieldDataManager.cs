@@ -68,7 +68,7 @@ namespace Torvoza.Galtenix.Classes {
     public virtual DynamicFieldData _Append(DynamicFieldData oFD) {
       // A derived value that is new or already marked as changed counts as overwritten from the
       // start, so it is reported by GetAllDerivedDataImpl even when it equals the standard value.
-      if (Functions.IsInstanceOfUsual(oFD, Headers._dynamicderivedfielddata)) {
+      if (Functions.IsInstanceOfUsual(oFD, h._dynamicderivedfielddata)) {
         DynamicDerivedFieldData oDFD = (DynamicDerivedFieldData)oFD;
         if (oDFD.IsDerived) {
           if (oDFD.MarkType == MarkType.VALUE_CHANGED ||
@@ -218,7 +218,7 @@ namespace Torvoza.Galtenix.Classes {
       aAllData = GetAllData();
       for (i = 1, nTo = ((Int32)Functions.ALen(aAllData)) - 1 + 1; i <= nTo; i++) {
         DynamicFieldData oDatum = (DynamicFieldData)aAllData[i - 1];
-        if (Functions.IsInstanceOfUsual(oDatum, Headers._dynamicderivedfielddata)) {
+        if (Functions.IsInstanceOfUsual(oDatum, h._dynamicderivedfielddata)) {
           DynamicDerivedFieldData oDDF = (DynamicDerivedFieldData)oDatum;
           if (oDDF.IsDerived) {
             // A derived field is returned when it differs from its standard value or was marked
@@ -260,7 +260,7 @@ namespace Torvoza.Galtenix.Classes {
         for (uint _upb2 = Functions.ALen(aMarkTypes), nJ = 1u; nJ <= _upb2; nJ += 1u) {
           // Returns the mark type of the first field, in cache order, that matches any of the
           // given types. OFF means no field matched.
-          if ((Usual)oFieldData.MarkType == aMarkTypes[(Int32)nJ - 1])
+          if ((Usual)(int)oFieldData.MarkType == aMarkTypes[(Int32)nJ - 1])
             return oFieldData.MarkType;
         }
       }
@@ -268,11 +268,11 @@ namespace Torvoza.Galtenix.Classes {
     }
 
     public virtual bool HasAnyWithMark(string cFlagNo) {
-      return GetMarkTypeIfFlagHasAnyWithMarkType(cFlagNo, new Array(MarkType.VALUE_CHANGED, MarkType.ALL_VALUES_CHANGED, MarkType.VALUE_ZONE)) != MarkType.OFF;
+      return GetMarkTypeIfFlagHasAnyWithMarkType(cFlagNo, new Array((int)MarkType.VALUE_CHANGED, (int)MarkType.ALL_VALUES_CHANGED, (int)MarkType.VALUE_ZONE)) != MarkType.OFF;
     }
 
     public virtual MarkType GetMarkTypeIfFlagHasAny(string cFlagNo) {
-      return GetMarkTypeIfFlagHasAnyWithMarkType(cFlagNo, new Array(MarkType.VALUE_CHANGED, MarkType.ALL_VALUES_CHANGED, MarkType.VALUE_ZONE));
+      return GetMarkTypeIfFlagHasAnyWithMarkType(cFlagNo, new Array((int)MarkType.VALUE_CHANGED, (int)MarkType.ALL_VALUES_CHANGED, (int)MarkType.VALUE_ZONE));
     }
 
     public virtual Boolean Save() {

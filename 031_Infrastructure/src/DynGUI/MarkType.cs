@@ -22,7 +22,23 @@ namespace Infrastructure.DynGUI
 
         Warning,
 
-        // The legacy form elements (013) mark with these.
+        /// <summary>The value is inherited from the parent item (derived data).</summary>
+        Derived,
+
+        /// <summary>Every value of the element was changed.</summary>
+        ALL_VALUES_CHANGED,
+
+        /// <summary>The element holds an invalid entry.</summary>
+        Error,
+
+        // The names the legacy (X#) classes use for the marks above.
+        OFF = None,
+        Normal = None,
+        VALUE_CHANGED = Changed,
+        VALUE_ZONE = Zone,
+        Overwritten = Manual,
+
+        // The legacy form elements (013) mark with these too.
 
         /// <summary>The field is marked (e.g. found by a search).</summary>
         Mark,
@@ -30,17 +46,11 @@ namespace Infrastructure.DynGUI
         /// <summary>The field's value was deleted.</summary>
         Deleted,
 
-        /// <summary>The field is marked as a warning.</summary>
-        MarkWarning,
-
         /// <summary>The value was saved.</summary>
         PostSaveOK,
 
         /// <summary>Saving the value failed.</summary>
         PostSaveError,
-
-        /// <summary>The mark is taken off.</summary>
-        NotMarked,
 
         /// <summary>The value is the standard value.</summary>
         Standard,
@@ -51,10 +61,9 @@ namespace Infrastructure.DynGUI
         /// <summary>The field can't be filled in.</summary>
         MarkImpossible,
 
-        /// <summary>An imported value is valid.</summary>
-        MARK_OK,
-
-        /// <summary>An imported value is invalid.</summary>
-        MARK_INVALID,
+        NotMarked = None,
+        MarkWarning = Warning,
+        MARK_OK = None,
+        MARK_INVALID = Error,
     }
 }
