@@ -162,7 +162,7 @@ public abstract class AbstractDBRecordListWindow : DBRecordListWindow2
         }
         if (IsInstanceOf(oColIn, "DBRecordListColumnExtra"))
         {
-            return _GetExtraColumnValue((DBRecordListColumnExtra)oColIn, nRowNo);
+            return new Usual(_GetExtraColumnValue((DBRecordListColumnExtra)oColIn, nRowNo));
         }
         return base._GetDBRecordVal(oItem, oColIn, nRowNo);
     }

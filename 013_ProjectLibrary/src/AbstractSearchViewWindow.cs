@@ -114,7 +114,7 @@ public class AbstractSearchViewWindow : DialogWindow
         oOperatorGE.SetReadOnly(true);
         oSearchValueGE.Clear();
         oSearchValueGE.SetReadOnly(true);
-        ((IIndexer)aSelectionRows[(int)nRow - 1])[(int)SEARCH_ATTRIB_INDEX - 1] = (object)null;
+        ((IIndexer)aSelectionRows[(int)nRow - 1])[(int)SEARCH_ATTRIB_INDEX - 1] = __Usual._NIL;
         __InternalSend(((IIndexer)aSelectionRows[(int)nRow - 1])[(int)ADD_INDEX - 1], "SetReadOnly", new __Usual[] { true });
         // Save and Search are disabled only when no row still holds an attribute, so clearing one
         // row of several keeps them active.
@@ -362,7 +362,7 @@ public class AbstractSearchViewWindow : DialogWindow
             // Combo entries are {text, value} pairs. The first entry is the "choose field"
             // placeholder with a null value, and separators also get null values, so choosing
             // either of them clears the row in LoadSearchAttribute.
-            this.aSearchFieldsCBValues = new XSharp.__Array(new XSharp.__Usual[] { new XSharp.__Array(new XSharp.__Usual[] { Language.GetLang("LANG_CHOOSE_SEARCH_FIELD"), (object)null }) });
+            this.aSearchFieldsCBValues = new XSharp.__Array(new XSharp.__Usual[] { new XSharp.__Array(new XSharp.__Usual[] { Language.GetLang("LANG_CHOOSE_SEARCH_FIELD"), __Usual._NIL }) });
             for (nAttrib = 1; nAttrib <= ALen(this.aSearchFields); nAttrib++)
             {
                 if (IsInstanceOfUsual(this.aSearchFields[(int)nAttrib - 1], typeof(Torvoza.Galtenix.Classes.AbstractSearchAttribute).Name))
@@ -372,7 +372,7 @@ public class AbstractSearchViewWindow : DialogWindow
                 }
                 else if (IsInstanceOfUsual(this.aSearchFields[(int)nAttrib - 1], typeof(Torvoza.Galtenix.Classes.SearchSeparatorAttribute).Name))
                 {
-                    AAdd(aSearchFieldsCBValues, new __Array(new __Usual[] {"-----------------------------------------------------------------", (object)null}));
+                    AAdd(aSearchFieldsCBValues, new __Array(new __Usual[] {"-----------------------------------------------------------------", __Usual._NIL}));
                 }
             }
         }
@@ -413,7 +413,7 @@ public class AbstractSearchViewWindow : DialogWindow
         // Each row array is the attribute slot (null until a field is chosen) followed by the
         // row's GUI elements in drawn order: field, operator, value, "-", "+". The *_INDEX fields
         // are 1-based positions into this array and must follow that order.
-        AAdd(aSelectionRows, Library_XSharp.Functions.ArrayMerge(new __Array(new __Usual[] {(object)null}), ((__Array)__Usual.ToObject(oSelectionRow.GUIElements[0]))));
+        AAdd(aSelectionRows, Library_XSharp.Functions.ArrayMerge(new __Array(new __Usual[] {__Usual._NIL}), ((__Array)__Usual.ToObject(oSelectionRow.GUIElements[0]))));
         bool lChanged = false;
         // When a second row is added, the scope choice is remembered and then put back after
         // _EnableDisableLastButtons, so an OR chosen with one row survives adding the row.
@@ -542,7 +542,7 @@ public class AbstractSearchViewWindow : DialogWindow
         XSharp.__Array aResults;
         SearchViewWindowResult oResult;
         uint nRow;
-        aSavedFilterCBValues = new XSharp.__Array(new XSharp.__Usual[] { new XSharp.__Array(new XSharp.__Usual[] {Language.GetLang("LANG_SAVED_FILTER"), (object)null})});
+        aSavedFilterCBValues = new XSharp.__Array(new XSharp.__Usual[] { new XSharp.__Array(new XSharp.__Usual[] {Language.GetLang("LANG_SAVED_FILTER"), __Usual._NIL})});
         aResults = this.oManager.SavedSearches;
         for (nRow = 1; nRow <= ALen(aResults); nRow++)
         {

@@ -83,7 +83,7 @@ public class CacheAsDBRecord : DBRecord
             if (sSym == "TYPE")
             {
                 ((FieldCache)oCache).Type = FieldDataTypeHelper.GetFieldDataType(AsString(uValue));
-                return (object)null;
+                return __Usual._NIL;
             }
         }
 

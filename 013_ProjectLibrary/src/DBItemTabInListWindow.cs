@@ -77,7 +77,7 @@ public class DBItemTabInListWindow : DbItemTabWindow
 		if (!Empty(oListWindow) && !Empty(oItem) && IsObject(oItem))
 		{
 			// Any event other than add is passed on to the list as an update.
-			if (sEvent == h._add)
+			if (new __Usual(sEvent) == h._add)
 			{
 				oListWindow._UpdateItem((Torvoza.Galtenix.Classes.DBRecord)oItem, h._add);
             }

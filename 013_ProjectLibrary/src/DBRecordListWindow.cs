@@ -540,7 +540,7 @@ public partial class DBRecordListWindow : DBRecordListWindowCommon
         }
         catch (Integration.Office.ExcelWrapperException oEx)
         {
-            new ErrorBox(null, oEx.Message).Show();
+            new ErrorBox(__Usual._NIL, oEx.Message).Show();
             return false;
         }
         return true;

@@ -420,7 +420,7 @@ public class DBRecordListWindow2 : DBRecordListWindow
 		}
 		catch (Integration.Office.ExcelWrapperException oEx)
 		{
-			new ErrorBox(null, oEx.Message).Show();
+			new ErrorBox(__Usual._NIL, oEx.Message).Show();
 			return false;
 		}
 		return true;

@@ -56,7 +56,7 @@ public class DynamicDrawerDBRecordDialog : DialogWindow
 	{
 		__Usual kShowState = args != null && args.Length >= 1 ? args[0] : __Usual._NIL;
 
-		Default(ref kShowState, 3);
+		if (IsNil(kShowState)) kShowState = 3;
 
 		// Without a drawer the dialog is never shown and nil is returned.
 		if (Empty(oDrawer))

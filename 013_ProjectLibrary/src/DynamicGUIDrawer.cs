@@ -8,6 +8,8 @@ using static XSharp.RT.Functions;
 
 public class DynamicGUIDrawer
 {
+	public static implicit operator XSharp.__Usual(DynamicGUIDrawer o) => new XSharp.__Usual(o);
+
 	protected __Array aGUIElements;
 	protected __Array aNotAddedGEC;
 	protected __Array aRowHeights; // height of each row - to ease calculations for multiple columns

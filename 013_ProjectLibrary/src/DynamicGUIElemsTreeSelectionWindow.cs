@@ -463,19 +463,19 @@ public class DynamicGUIElemsTreeSelectionWindow : DialogWindow
             symHeaderName = oFieldCache.Label;
             if (Empty(symHeaderName))
             {
-                if (oFieldCache.Type == FieldDataType.Bool)
+                if (oFieldCache.Type == FieldDataType.Boolean)
                 {
                     symHeaderName = Languages.Language.GetLang("LANG_YESNO");
                 }
-                else if (oFieldCache.Type == FieldDataType.Numeric)
+                else if (oFieldCache.Type == FieldDataType.Float)
                 {
                     symHeaderName = Languages.Language.GetLang("LANG_FIELDTYPES_N");
                 }
-                else if (oFieldCache.Type == FieldDataType.RTF || oFieldCache.Type == FieldDataType.Char)
+                else if (oFieldCache.Type == FieldDataType.Crypt || oFieldCache.Type == FieldDataType.Text)
                 {
                     symHeaderName = Languages.Language.GetLang("LANG_FIELDTYPES_C");
                 }
-                else if (oFieldCache.Type == FieldDataType.Combo)
+                else if (oFieldCache.Type == FieldDataType.Integer)
                 {
                     symHeaderName = Languages.Language.GetLang("LANG_FIELDTYPES_R");
                 }
@@ -493,7 +493,7 @@ public class DynamicGUIElemsTreeSelectionWindow : DialogWindow
             // field numbers, in that order. The same concatenation in GetHeaderAndAttributesOld
             // has to stay in step with this one, or the two methods will name different columns.
             cAttribute = cTablePrefix + oFieldCache.GroupElement.Group.Flag.FlagNo + oFieldCache.GroupElement.Group.GroupNo + oFieldCache.GroupElement.GroupElementNo + oFieldCache.FieldNo;
-            if (oFieldCache.Type == FieldDataType.Bool)
+            if (oFieldCache.Type == FieldDataType.Boolean)
             {
                 // Turns the boolean into localized text. TRUE and FALSE get Yes and No, and
                 // anything else, such as NULL, gets an empty string. The alias keeps the raw
@@ -510,11 +510,11 @@ public class DynamicGUIElemsTreeSelectionWindow : DialogWindow
             // The format code is "N" for numeric and "C" for text-like types, which includes
             // Combo. Every other type gets "", and one entry is still added so the list stays
             // aligned with the columns.
-            if (oFieldCache.Type == FieldDataType.Numeric)
+            if (oFieldCache.Type == FieldDataType.Float)
             {
                 cFlagName = "N";
             }
-            else if (oFieldCache.Type == FieldDataType.RTF || oFieldCache.Type == FieldDataType.Char || oFieldCache.Type == FieldDataType.Combo)
+            else if (oFieldCache.Type == FieldDataType.Crypt || oFieldCache.Type == FieldDataType.Text || oFieldCache.Type == FieldDataType.Integer)
             {
                 cFlagName = "C";
             }
@@ -593,7 +593,7 @@ public class DynamicGUIElemsTreeSelectionWindow : DialogWindow
                     oFieldCache = (FieldCache)__Usual.ToObject(oTVIRowItem.Value);
 
                     // checkbox display? Select the name if the checkbox was checked
-                    if (oFieldCache.Type == FieldDataType.Bool)
+                    if (oFieldCache.Type == FieldDataType.Boolean)
                     {
                         cAttribute = cTablePrefix + oFieldCache.GroupElement.Group.Flag.FlagNo + oFieldCache.GroupElement.Group.GroupNo + oFieldCache.GroupElement.GroupElementNo + oFieldCache.FieldNo;
 

@@ -281,7 +281,7 @@ public class DynamicTabDialog : OfficeExportDynDataDialog
 			// MarkNecessary or MarkImpossible.
 			foreach (string cTabIndex in FlagNumbersInTabs)
 			{
-				MarkTabAsMarked(cTabIndex, oFieldDataManager.HasAnyWithMarkType(cTabIndex, new __Array(new __Usual[] { MarkType.MarkNecessary, MarkType.MarkImpossible })));
+				MarkTabAsMarked(cTabIndex, oFieldDataManager.HasAnyWithMarkType(cTabIndex, new __Array(new __Usual[] { (int)MarkType.MarkNecessary, (int)MarkType.MarkImpossible })));
 			}
 		}
 		return lRet;

@@ -11,6 +11,8 @@ using RT = XSharp.RT.Functions;
 /// </summary>
 public class GUIElementDBItemContainer
 {
+	public static implicit operator XSharp.__Usual(GUIElementDBItemContainer o) => new XSharp.__Usual(o);
+
 	private sealed class Binding
 	{
 		public GUIElement Element;

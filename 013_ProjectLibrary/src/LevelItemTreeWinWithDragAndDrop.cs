@@ -93,7 +93,7 @@ public class LevelItemTreeWinWithDragAndDrop : LevelItemTreeWindow
          i = (int)ALen(aObjects);
          // The range runs from 0 to the record count, so position j shows j of n; with 4 records
          // the bar moves 1, 2, 3, 4.
-         oDlg.Range = new Range(0, i);
+         oDlg.Range = new VO.Range(0, i);
          ((Window)oDlg).Caption = Languages.Language.GetLang("LANG_MOVING");
          ((Window)oDlg).Show(3);
 

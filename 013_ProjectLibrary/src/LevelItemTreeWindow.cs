@@ -262,7 +262,7 @@ public class LevelItemTreeWindow : TreeWindow
 		n = (int)RT.AScan(aAddedLevelItems, new __Usual((object)oLevelItem));
 		if (n > 0)
 		{
-			Library_XSharp.Functions.ARemove(aAddedLevelItems, n);
+			Library_XSharp.Functions.ARemove(aAddedLevelItems, (uint)n);
 		}
 		oTreeView.DeleteItem(new __Usual((object)oTVI));
 	}

@@ -1,5 +1,6 @@
 using VO;
 using XSharp;
+using array = XSharp.__Array;
 using static XSharp.RT.Functions;
 using Languages;
 using Torvoza.Galtenix.Classes;
@@ -68,7 +69,7 @@ public class ListAndTabWindow : DBRecordListWindow2
 			if (oListView.ItemCount == 0)
 			{
 				SetEditSingleView(true);
-				oTabWindow.Load(null , true);
+				oTabWindow.Load(__Usual._NIL , true);
             }
         }
 

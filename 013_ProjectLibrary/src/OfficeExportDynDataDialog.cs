@@ -9,7 +9,11 @@ using RT = XSharp.RT.Functions;
 
 public class OfficeExportDynDataDialog : DialogWindow
 {
-	public OfficeExportDynDataDialog(object oOwner, Project oProject) : base(oOwner, "IDD_DEFDLG", false)
+	public OfficeExportDynDataDialog()
+    {
+    }
+
+    public OfficeExportDynDataDialog(object oOwner, Project oProject) : base(oOwner, "IDD_DEFDLG", false)
 	{
 	    this.oProject = oProject;
 	}

@@ -1,6 +1,7 @@
 using System.Linq;
 using VO;
 using XSharp;
+using array = XSharp.__Array;
 using static XSharp.RT.Functions;
 using Torvoza.Galtenix.Classes;
 using static VOWin32APILibrary.Functions;

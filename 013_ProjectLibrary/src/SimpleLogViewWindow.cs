@@ -1,6 +1,7 @@
 using System.Linq;
 using VO;
 using XSharp;
+using array = XSharp.__Array;
 using static XSharp.RT.Functions;
 using Symbol = XSharp.__Symbol;
 using Torvoza.Galtenix.Classes;

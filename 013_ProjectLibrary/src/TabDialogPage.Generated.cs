@@ -10,6 +10,10 @@ using static XSharp.RT.Functions;
 /// </summary>
 public class TabDialogPage : DialogWindow, IExport2Excel, IExport2Word
 {
+	public TabDialogPage()
+	{
+	}
+
 	public TabDialogPage(object oOwner, object xResourceID = null, object lModal = null) : base(oOwner, xResourceID, lModal)
 	{
 	}
@@ -76,7 +80,7 @@ public class TabDialogPage : DialogWindow, IExport2Excel, IExport2Word
 		if (!Empty(this.ContextMenu))
 		{
 			Send(this.ContextMenu, "Destroy");
-			this.ContextMenu = null;
+			this.ContextMenu = __Usual._NIL;
 		}
 
 		if (!Empty(this.Menu))

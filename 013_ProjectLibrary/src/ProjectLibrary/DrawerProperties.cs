@@ -9,6 +9,8 @@ using static XSharp.RT.Functions;
     /// </summary>
     public class DrawerProperties
     {
+    	public static implicit operator XSharp.__Usual(DrawerProperties o) => new XSharp.__Usual(o);
+
         #region FIELD
         protected int nHorizontalSpacingBetweenElements = 6;
         protected int nVerticalSpacingBetweenRows = 3;

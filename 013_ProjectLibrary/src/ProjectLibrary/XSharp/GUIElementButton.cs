@@ -79,7 +79,7 @@ using Usual = XSharp.__Usual;
 				{
 					return this.oSLE.TextValue;
 				}
-				return this.oMethodResult;
+				return new Usual(this.oMethodResult);
 			}
 			set       
 			{                                                                     
@@ -404,7 +404,7 @@ using Usual = XSharp.__Usual;
 			this.oMethodResult = oValue;
 			// When a string result differs from its shown text, typing is turned off so the result
 			// cannot be overwritten.
-			if ( this.lEditableResult && IsString( oValue ) && !Library_XSharp.Functions.StrEquals( cText, AsString( oValue ) ) )
+			if ( this.lEditableResult && IsString( new Usual(oValue) ) && !Library_XSharp.Functions.StrEquals( cText, AsString( new Usual(oValue) ) ) )
 			{
 				this.lEditableResult = false;
 			} 
