@@ -155,6 +155,25 @@ public class AbstractLevelItemTreeWindow : LevelItemTreeWinWithDragAndDrop
 
 public class NameAndNumberDialog : DynamicDrawerDBRecordDialog
 {
+	/// <summary>
+	/// NameAndNumberDialog(oOwner, oLevelItem, lSaveToDB, cCaption): edits a level item's number and
+	/// name; OK saves it to the database, or (without lSaveToDB) only writes the values into it.
+	/// </summary>
+	public NameAndNumberDialog(object oOwner, LevelItem oLevelItem, bool lSaveToDB, string cCaption)
+	    : base(oOwner, _Drawer(out GUIElementDBItemContainer oContainer), oContainer, oLevelItem, cCaption, null, false)
+	{
+	    this.lSaveToDB = lSaveToDB;
+	}
+
+	private static DynamicGUIDrawer _Drawer(out GUIElementDBItemContainer oContainer)
+	{
+	    oContainer = new GUIElementDBItemContainer();
+	    DynamicGUIDrawer oDrawer = new DynamicGUIDrawer();
+	    oDrawer.Add(Language.GetLang("LANG_NUMBER"), new Usual(oContainer.bind(new GUIElementText(new VO.Dimension(200, 20)), new __Symbol("TextValue"), new __Symbol("Number"))));
+	    oDrawer.Add(Language.GetLang("LANG_NAME"), new Usual(oContainer.bind(new GUIElementText(new VO.Dimension(200, 20)), new __Symbol("TextValue"), new __Symbol("Name"))));
+	    return oDrawer;
+	}
+
     protected bool lSaveToDB;
 
     public override Usual OKButton(params Usual[] args)

@@ -9,6 +9,58 @@ using static Library_XSharp.Functions;
 
 public class DynamicDrawerDBRecordDialog : DialogWindow
 {
+	/// <summary>
+	/// DynamicDrawerDBRecordDialog(oOwner, oDrawer, oContainer, oItem, cCaption, aElementAlignment,
+	/// lOnlyRead): a dialog that draws the drawer's elements, fills them from the record through the
+	/// container and has OK and Cancel (read-only: Close). OK saves the record through the container.
+	/// </summary>
+	public DynamicDrawerDBRecordDialog(object oOwner, DynamicGUIDrawer oDrawer, GUIElementDBItemContainer oContainer, DBRecord oItem, string cCaption, __Array aElementAlignment, bool lOnlyRead)
+		: base(oOwner, "IDD_DEFDLG", true)
+	{
+		const int nBorderMargin = 15;
+		this.oDrawer = oDrawer;
+		this.oContainer = oContainer;
+		this.oItem = oItem;
+		this.lOnlyRead = lOnlyRead;
+		this.Caption = cCaption ?? "";
+		if (oDrawer == null)
+		{
+			return;
+		}
+		this.Size = new Dimension(100, 100);
+		int nDiffWidth = (int)(((Dimension)this.Size).Width - ((BoundingBox)this.CanvasArea).Width);
+		int nDiffHeight = (int)(((Dimension)this.Size).Height - ((BoundingBox)this.CanvasArea).Height);
+		int nWidth = (int)Max(oDrawer.GetCalculatedWidth(this), 180) + 2 * nBorderMargin + nDiffWidth;
+		this.Size = new Dimension(nWidth, ((Dimension)this.Size).Height);
+		BoundingBox oBB = oDrawer.Draw(this, new Point(nBorderMargin, ((BoundingBox)this.CanvasArea).Top - nBorderMargin), 1, aElementAlignment ?? new __Array());
+		if (oContainer != null)
+		{
+			oContainer.Item = oItem;
+		}
+		int nButtonX = (int)(((BoundingBox)this.CanvasArea).Width - 80 - nBorderMargin);
+		int nButtonY = oBB.Bottom - 20 - nBorderMargin;
+		if (lOnlyRead)
+		{
+			oCloseButton = new PushButton(this, 2, new Point(nButtonX, nButtonY), new Dimension(80, 20));
+			oCloseButton.HyperLabel = new HyperLabel(new __Symbol("CLOSEBUTTON"), Languages.Language.GetLang("LANG_CLOSE"), "", "");
+			oCloseButton.Show();
+			for (uint nI = 1; nI <= ALen(oDrawer.DataGUIElements); nI++)
+			{
+				((GUIElement)(object)oDrawer.DataGUIElements[(int)nI - 1]).SetReadOnly(true);
+			}
+		}
+		else
+		{
+			PushButton oCancel = new PushButton(this, 2, new Point(nButtonX, nButtonY), new Dimension(80, 20));
+			oCancel.HyperLabel = new HyperLabel(new __Symbol("CANCELBUTTON"), Languages.Language.GetLang("LANG_CANCEL"), "", "");
+			oCancel.Show();
+			oOKButton = new PushButton(this, 1, new Point(nButtonX - 100, nButtonY), new Dimension(80, 20));
+			oOKButton.HyperLabel = new HyperLabel(new __Symbol("OKBUTTON"), Languages.Language.GetLang("LANG_OK"), "", "");
+			oOKButton.Show();
+		}
+		this.Size = new Dimension(nWidth, oBB.Height + 2 * nBorderMargin + 30 + nDiffHeight);
+	}
+
 	protected DynamicGUIDrawer oDrawer;
 	protected GUIElementDBItemContainer oContainer;
 	protected DBRecord oItem;

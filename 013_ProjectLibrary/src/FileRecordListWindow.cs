@@ -590,6 +590,11 @@ public class FileRecordListWindow : DBRecordListWindow
 
 public class DummyLevelItem : LevelItem
 {
+	/// <summary>The placeholder child that shows a tree node can be expanded before its children are read.</summary>
+	public DummyLevelItem(int nId, string cName, Project oProject) : base(nId, cName, oProject)
+	{
+	}
+
 	public override string ParentStrId
 	{
 		get

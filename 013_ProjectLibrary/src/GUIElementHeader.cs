@@ -2,6 +2,15 @@ using VO;
 
 public class GUIElementHeader : GUIElementFixedText
 {
+	/// <summary>A group's label drawn as a heading of the given size in the given font.</summary>
+	public GUIElementHeader(string cText, Dimension oSize, Font oFont)
+	{
+		this.cText = cText;
+		this.oSize = oSize;
+		this.oSpesialFont = oFont;
+		this.nMinTextHeight = 10;
+	}
+
 	/// <summary>
 	/// Styles other than Header1 and Header2 keep no special font and draw with the plain
 	/// fixed-text font.

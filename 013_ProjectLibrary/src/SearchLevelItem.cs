@@ -15,6 +15,14 @@ using static XSharp.RT.Functions;
 /// </summary>
 public class SearchLevelItem : LevelItem
 {
+	public SearchLevelItem(int nId, string cName, Project oProject) : base(nId, cName, oProject)
+	{
+	}
+
+	public SearchLevelItem(int nId, string cName, __Usual oProject) : base(nId, cName, (Project)__Usual.ToObject(oProject))
+	{
+	}
+
    public override bool Load(SQLQuery oQuery)
    {
        return false;

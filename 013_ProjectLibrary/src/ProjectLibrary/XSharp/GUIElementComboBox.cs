@@ -10,6 +10,13 @@ using Usual = XSharp.__Usual;
 
 	public partial class ReadOnlyComboboxControl : SingleLineEdit
 	{
+		/// <summary>The read-only box that stands for a combo box element (oGuiElement) while it can't be edited.</summary>
+		public ReadOnlyComboboxControl(object oOwner, object nId, object oPoint, object oDimension, object kStyle, GUIElementComboBox oGuiElement)
+			: base(oOwner, nId, oPoint, oDimension, kStyle)
+		{
+			this.oGuiElement = oGuiElement;
+		}
+
 		protected GUIElementComboBox oGuiElement;
 		/// <summary>
 		/// Setting the value on the read-only box goes to the owning element, so the combo box and
