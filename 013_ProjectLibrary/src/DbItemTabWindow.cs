@@ -82,7 +82,7 @@ public class DbItemTabWindow : OfficeExportDynDataDialog
         {
             if (Functions.IsInstanceOfUsual(this.oTabControl.CurrentPage, (string)"DynamicFlagWindow"))
             {
-                if (Functions.Empty((Usual)oFieldDataManager))
+                if (Functions.Empty((object)oFieldDataManager))
                 {
                     // An empty FieldDataManager is reported but does not stop the load, so the
                     // method still returns true.

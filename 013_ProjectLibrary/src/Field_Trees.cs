@@ -132,7 +132,7 @@ public virtual  void _BuildGroupElement(GroupElementCache oGEC)
                 // parented under the flag node added by _BuildFlag, which must exist first.
                 oTVI.NameSym = RtFunctions.String2Symbol(oFC.FlagNo+oGroupCache.GroupNo+oGEC.GroupElementNo+oFieldCache.FieldNo);
                 oTVI.Bold = false;
-                oTVI.Value = oFieldCache;
+                oTVI.Value = new __Usual(oFieldCache);
                 oTVI.TextValue = oFieldCache.FieldGroupName;
                 oTVI.ImageIndex = 1;
                 oTVI.SelectedImageIndex = 1;
@@ -306,7 +306,7 @@ public class GroupElementTreeWindow : FieldTreeWindow
             // per group element under its flag.
             oTVI.NameSym = RtFunctions.String2Symbol(oFC.FlagNo+oGroupCache.GroupNo+oGEC.GroupElementNo);
             oTVI.Bold = false;
-            oTVI.Value = oGEC;
+            oTVI.Value = new __Usual(oGEC);
             // The separator is inserted only when both the group label and the element label are
             // non-empty.
             oTVI.TextValue = oGroupCache.Label+(RtFunctions.Empty(oGroupCache.Label) || RtFunctions.Empty(oGEC.Label) ? "" : " - ")+oGEC.Label;

@@ -48,6 +48,7 @@ public abstract class GUIElement
 	protected bool lEnabled = true;
 	protected bool lIsReadOnly;
 	protected bool lIsReadOnlyChanged;
+	protected bool lAlwaysReadOnly;
 	protected __Usual nOwnerAlignment;
 	protected __Usual uDefaultVal;
 	protected __Usual uDefaultEnableVal;
@@ -318,9 +319,24 @@ public abstract class GUIElement
 
 	public virtual void SetReadOnly(bool lReadOnly)
 	{
+		// An element set always read-only stays read-only.
+		lReadOnly = lReadOnly || lAlwaysReadOnly;
 		lIsReadOnlyChanged = lIsReadOnly != lReadOnly;
 		lIsReadOnly = lReadOnly;
 		_DoSetReadOnly();
+	}
+
+	/// <summary>Makes the element read-only whatever SetReadOnly is later called with (or lifts that).</summary>
+	public virtual void SetAlwaysReadOnly(bool lAlways)
+	{
+		lAlwaysReadOnly = lAlways;
+		SetReadOnly(lAlways);
+	}
+
+	/// <summary>Where the element's control stands on its window (where it was drawn, before Draw).</summary>
+	public virtual Point Origin
+	{
+		get { return oCon != null ? oCon.Origin : oPoint; }
 	}
 
 	/// <summary>A read-only element's control is disabled; otherwise it follows the enabled state.</summary>

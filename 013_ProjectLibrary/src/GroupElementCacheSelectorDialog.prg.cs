@@ -53,7 +53,7 @@ public class GroupElementCacheSelectorDialog : ResizableDialog
 			{
 				cFramedLabel = "";
 			}
-			AAdd(aListElements, new __Array(new __Usual[] { cFramedLabel + oElement.Label, oElement }));
+			AAdd(aListElements, new __Array(new __Usual[] { cFramedLabel + oElement.Label, new __Usual(oElement) }));
 		}
 		oListBox.FillUsing(aListElements);
 	}
@@ -64,7 +64,7 @@ public class GroupElementCacheSelectorDialog : ResizableDialog
 	public override __Usual ListBoxClick(params __Usual[] args)
 	{
 		__Usual oControlEvent = args != null && args.Length >= 1 ? args[0] : __Usual._NIL;
-		Control oControl = oControlEvent != null ? (Control)(object)IVarGet(oControlEvent, "Control") : null;
+		Control oControl = !IsNil(oControlEvent) ? (Control)__Usual.ToObject(IVarGet(oControlEvent, "Control")) : null;
 
 		base.ListBoxClick(oControlEvent);
 		if (oControl == oListBox)
@@ -78,7 +78,7 @@ public class GroupElementCacheSelectorDialog : ResizableDialog
 	public override __Usual ListBoxSelect(params __Usual[] args)
 	{
 		__Usual oControlEvent = args != null && args.Length >= 1 ? args[0] : __Usual._NIL;
-		Control oControl = oControlEvent != null ? (Control)(object)IVarGet(oControlEvent, "Control") : null;
+		Control oControl = !IsNil(oControlEvent) ? (Control)__Usual.ToObject(IVarGet(oControlEvent, "Control")) : null;
 
 		base.ListBoxSelect(oControlEvent);
 		// Picking another sub-window in the combo box refills the list with that sub-window's

@@ -15,7 +15,7 @@ public class LevelItemListWindow : DBRecordListWindow
 	)
 	{
 		// Without a factory the list is left unchanged.
-		if (Functions.Empty((Usual)oFactory))
+		if (Functions.Empty((object)oFactory))
 		{
 			return;
 		}

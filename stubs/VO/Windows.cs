@@ -165,8 +165,12 @@ namespace VO
             return true;
         }
 
+        /// <summary>True once the window is being destroyed (VO's lInDestroy), so handlers can skip their work.</summary>
+        protected bool lInDestroy;
+
         public override __Usual Destroy(params __Usual[] args)
         {
+            lInDestroy = true;
             Visible = false;
             Destroyed = true;
             return __Usual._NIL;
