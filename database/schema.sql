@@ -108,7 +108,10 @@ CREATE TABLE article (
   article_id serial PRIMARY KEY, no text, name text, level_id integer REFERENCES article_func_structure,
   responsibility text REFERENCES responsibility);
 CREATE TABLE offered_article (
-  offered_article_id serial PRIMARY KEY, article_id integer REFERENCES article ON DELETE CASCADE, article_no text, article_name text);
+  offered_article_id serial PRIMARY KEY, article_id integer REFERENCES article ON DELETE CASCADE, article_no text, article_name text,
+  tender_id integer);
+-- The kinds of sub-article links of articles (SubArticleCategoryMapper).
+CREATE TABLE article_sub_category (id serial PRIMARY KEY, name text NOT NULL);
 CREATE TABLE product (
   id serial PRIMARY KEY, no text, name text, model text, fabricate text, article_id integer REFERENCES article ON DELETE CASCADE,
   supplier_id integer REFERENCES supplier, manufacturer_id integer REFERENCES supplier);
@@ -290,6 +293,10 @@ CREATE TYPE occurrence_comparison_result AS (
 -- 017 FrontendInfrastructure
 -- One row per project login (LoginLogger): the project and the client name with its version.
 CREATE TABLE user_log (id serial PRIMARY KEY, project_id text NOT NULL, client text, user_name text NOT NULL DEFAULT current_user, logged_at timestamptz NOT NULL DEFAULT now());
+-- The schema version of this database (SqlSchemaVersion reads the highest; the login refuses a
+-- database older than the client's RequiredVersion).
+CREATE TABLE sql_schema_version (version integer NOT NULL, applied_at timestamptz NOT NULL DEFAULT now());
+INSERT INTO sql_schema_version (version) VALUES (1);
 
 -- 030 TorvozaGaltenixClasses
 -- The priorities of the articles of a room (Project's priority list; ProjectBase.GetDefaultPriority
