@@ -2,6 +2,7 @@ using Library_XSharp;
 using System;
 using XSharp;
 using VO;
+using Torvoza.Galtenix.ProjectLibrary;
 using Usual = XSharp.__Usual;
 using Array = XSharp.__Array;
 using Symbol = XSharp.__Symbol;
