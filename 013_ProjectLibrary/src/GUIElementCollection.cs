@@ -4,6 +4,7 @@ using Infrastructure;
 using Torvoza.Galtenix.Classes;
 using Library_XSharp;
 using XSharp;
+using ProjectLibrary.Extensions;
 using XSharp.Internal;
 using VO;
 
