@@ -1,5 +1,6 @@
 using VO;
 using XSharp;
+using static XSharp.RT.Functions;
 using Torvoza.Galtenix.Classes;
 
 public class DBItemTabInListWindow : DbItemTabWindow
@@ -76,7 +77,7 @@ public class DBItemTabInListWindow : DbItemTabWindow
 		if (!Empty(oListWindow) && !Empty(oItem) && IsObject(oItem))
 		{
 			// Any event other than add is passed on to the list as an update.
-			if (sEvent == h._add)
+			if (new __Usual(sEvent) == h._add)
 			{
 				oListWindow._UpdateItem((Torvoza.Galtenix.Classes.DBRecord)oItem, h._add);
             }

@@ -15,6 +15,14 @@ using static XSharp.RT.Functions;
 
 public class DynamicTabDialog : OfficeExportDynDataDialog
 {
+	/// <summary>DynamicTabDialog(oOwner, oProject): the tab dialog of a dynamic form, one tab per flag.</summary>
+	public DynamicTabDialog(object oOwner, Project oProject) : base(oOwner, oProject)
+	{
+		aFlags = new __Array();
+		aCustomTabs = new __Array();
+		lLoadAndSave = true;
+	}
+
 	private const int ButtonOwnerAlignment = 20608;
 	private const int HelpIconOwnerAlignment = 4224;
 	private const int HelpTextOwnerAlignment = 5248;
@@ -273,7 +281,7 @@ public class DynamicTabDialog : OfficeExportDynDataDialog
 			// MarkNecessary or MarkImpossible.
 			foreach (string cTabIndex in FlagNumbersInTabs)
 			{
-				MarkTabAsMarked(cTabIndex, oFieldDataManager.HasAnyWithMarkType(cTabIndex, new __Array(new __Usual[] { MarkType.MarkNecessary, MarkType.MarkImpossible })));
+				MarkTabAsMarked(cTabIndex, oFieldDataManager.HasAnyWithMarkType(cTabIndex, new __Array(new __Usual[] { (int)MarkType.MarkNecessary, (int)MarkType.MarkImpossible })));
 			}
 		}
 		return lRet;

@@ -165,8 +165,12 @@ namespace VO
             return true;
         }
 
+        /// <summary>True once the window is being destroyed (VO's lInDestroy), so handlers can skip their work.</summary>
+        protected bool lInDestroy;
+
         public override __Usual Destroy(params __Usual[] args)
         {
+            lInDestroy = true;
             Visible = false;
             Destroyed = true;
             return __Usual._NIL;
@@ -183,6 +187,8 @@ namespace VO
         public virtual __Usual Move(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual FocusChange(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual RePaint(params __Usual[] args) => __Usual._NIL;
+        /// <summary>Draws drawing objects on the window; the stand-in has no drawing surface.</summary>
+        public virtual __Usual Draw(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual RepaintBoundingBox(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual Update(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual Center(params __Usual[] args) => __Usual._NIL;
