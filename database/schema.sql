@@ -108,7 +108,10 @@ CREATE TABLE article (
   article_id serial PRIMARY KEY, no text, name text, level_id integer REFERENCES article_func_structure,
   responsibility text REFERENCES responsibility);
 CREATE TABLE offered_article (
-  offered_article_id serial PRIMARY KEY, article_id integer REFERENCES article ON DELETE CASCADE, article_no text, article_name text);
+  offered_article_id serial PRIMARY KEY, article_id integer REFERENCES article ON DELETE CASCADE, article_no text, article_name text,
+  tender_id integer);
+-- The kinds of sub-article links of articles (SubArticleCategoryMapper).
+CREATE TABLE article_sub_category (id serial PRIMARY KEY, name text NOT NULL);
 CREATE TABLE product (
   id serial PRIMARY KEY, no text, name text, model text, fabricate text, article_id integer REFERENCES article ON DELETE CASCADE,
   supplier_id integer REFERENCES supplier, manufacturer_id integer REFERENCES supplier);
@@ -299,6 +302,9 @@ INSERT INTO sql_schema_version (version) VALUES (1);
 -- The priorities of the articles of a room (Project's priority list; ProjectBase.GetDefaultPriority
 -- falls back to the lowest).
 CREATE TABLE article_room_priority (priority text PRIMARY KEY, description text);
+-- Zone types as the legacy zone tree keeps them (ZoneType: keyed by name, with a classification).
+ALTER TABLE zone_type ADD COLUMN classification_type text, ADD COLUMN classification_url text,
+  ADD COLUMN created timestamp DEFAULT now(), ADD COLUMN created_by text DEFAULT current_user;
 
 -- 037 TorvozaGaltenix
 -- The projects the login offers (ProjectBuilder.GetProjectQuery): the project's builder (constructor)
