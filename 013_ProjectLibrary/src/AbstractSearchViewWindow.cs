@@ -114,7 +114,7 @@ public class AbstractSearchViewWindow : DialogWindow
         oOperatorGE.SetReadOnly(true);
         oSearchValueGE.Clear();
         oSearchValueGE.SetReadOnly(true);
-        ((IIndexer)aSelectionRows[(int)nRow - 1])[(int)SEARCH_ATTRIB_INDEX - 1] = (object)null;
+        ((IIndexer)aSelectionRows[(int)nRow - 1])[(int)SEARCH_ATTRIB_INDEX - 1] = __Usual._NIL;
         __InternalSend(((IIndexer)aSelectionRows[(int)nRow - 1])[(int)ADD_INDEX - 1], "SetReadOnly", new __Usual[] { true });
         // Save and Search are disabled only when no row still holds an attribute, so clearing one
         // row of several keeps them active.
@@ -198,7 +198,7 @@ public class AbstractSearchViewWindow : DialogWindow
         oSearchAttribute = ((AbstractSearchAttribute)__Usual.ToObject(((IIndexer)aSelectionRows[(int)nRow - 1])[(int)SEARCH_ATTRIB_INDEX - 1]));
         oOperatorGE = ((GUIElement)__Usual.ToObject(((IIndexer)aSelectionRows[(int)nRow - 1])[(int)OPERATOR_INDEX - 1]));
         oSrcValueGE = ((GUIElement)__Usual.ToObject(((IIndexer)aSelectionRows[(int)nRow - 1])[(int)VALUE_INDEX - 1]));
-        if (oSearchAttribute.ValueFieldType == ValueFieldType.Date)
+        if (oSearchAttribute.ValueFieldType == ValueFieldType.DateTime)
         {
             // For a date, IS NULL needs no value, so a fixed "not set" text replaces the picker.
             // Any other operator brings back a date picker defaulting to today. Nothing is swapped
@@ -225,7 +225,7 @@ public class AbstractSearchViewWindow : DialogWindow
             }
 
         }
-        else if (oSearchAttribute.ValueFieldType == ValueFieldType.Select)
+        else if (oSearchAttribute.ValueFieldType == ValueFieldType.Combobox)
         {
             bool noreEmptyCB;
             // For select fields, only = and <> pick from the option list. Other operators take
@@ -362,7 +362,7 @@ public class AbstractSearchViewWindow : DialogWindow
             // Combo entries are {text, value} pairs. The first entry is the "choose field"
             // placeholder with a null value, and separators also get null values, so choosing
             // either of them clears the row in LoadSearchAttribute.
-            this.aSearchFieldsCBValues = new XSharp.__Array(new XSharp.__Usual[] { new XSharp.__Array(new XSharp.__Usual[] { Language.GetLang("LANG_CHOOSE_SEARCH_FIELD"), (object)null }) });
+            this.aSearchFieldsCBValues = new XSharp.__Array(new XSharp.__Usual[] { new XSharp.__Array(new XSharp.__Usual[] { Language.GetLang("LANG_CHOOSE_SEARCH_FIELD"), __Usual._NIL }) });
             for (nAttrib = 1; nAttrib <= ALen(this.aSearchFields); nAttrib++)
             {
                 if (IsInstanceOfUsual(this.aSearchFields[(int)nAttrib - 1], typeof(Torvoza.Galtenix.Classes.AbstractSearchAttribute).Name))
@@ -372,7 +372,7 @@ public class AbstractSearchViewWindow : DialogWindow
                 }
                 else if (IsInstanceOfUsual(this.aSearchFields[(int)nAttrib - 1], typeof(Torvoza.Galtenix.Classes.SearchSeparatorAttribute).Name))
                 {
-                    AAdd(aSearchFieldsCBValues, new __Array(new __Usual[] {"-----------------------------------------------------------------", (object)null}));
+                    AAdd(aSearchFieldsCBValues, new __Array(new __Usual[] {"-----------------------------------------------------------------", __Usual._NIL}));
                 }
             }
         }
@@ -413,7 +413,7 @@ public class AbstractSearchViewWindow : DialogWindow
         // Each row array is the attribute slot (null until a field is chosen) followed by the
         // row's GUI elements in drawn order: field, operator, value, "-", "+". The *_INDEX fields
         // are 1-based positions into this array and must follow that order.
-        AAdd(aSelectionRows, Library_XSharp.Functions.ArrayMerge(new __Array(new __Usual[] {(object)null}), ((__Array)__Usual.ToObject(oSelectionRow.GUIElements[0]))));
+        AAdd(aSelectionRows, Library_XSharp.Functions.ArrayMerge(new __Array(new __Usual[] {__Usual._NIL}), ((__Array)__Usual.ToObject(oSelectionRow.GUIElements[0]))));
         bool lChanged = false;
         // When a second row is added, the scope choice is remembered and then put back after
         // _EnableDisableLastButtons, so an OR chosen with one row survives adding the row.
@@ -542,7 +542,7 @@ public class AbstractSearchViewWindow : DialogWindow
         XSharp.__Array aResults;
         SearchViewWindowResult oResult;
         uint nRow;
-        aSavedFilterCBValues = new XSharp.__Array(new XSharp.__Usual[] { new XSharp.__Array(new XSharp.__Usual[] {Language.GetLang("LANG_SAVED_FILTER"), (object)null})});
+        aSavedFilterCBValues = new XSharp.__Array(new XSharp.__Usual[] { new XSharp.__Array(new XSharp.__Usual[] {Language.GetLang("LANG_SAVED_FILTER"), __Usual._NIL})});
         aResults = this.oManager.SavedSearches;
         for (nRow = 1; nRow <= ALen(aResults); nRow++)
         {
@@ -636,27 +636,27 @@ public class AbstractSearchViewWindow : DialogWindow
             nValueFieldType = oSearchAttribute.ValueFieldType;
 
             // if the data type of the currently displayed value GE does not equal the expected control type, replace it with a new one
-            if ((nValueFieldType == ValueFieldType.Text && !IsInstanceOfUsual(oSrcValueGE, typeof(GUIElementText).Name)) || ((nValueFieldType == ValueFieldType.Select || nValueFieldType == ValueFieldType.TableSelect) && !IsInstanceOfUsual(oSrcValueGE, typeof(GUIElementComboBox).Name)) || ((nValueFieldType == ValueFieldType.Int || nValueFieldType == ValueFieldType.Dec) && !IsInstanceOfUsual(oSrcValueGE, typeof(GUIElementNumeric).Name)) || nValueFieldType == ValueFieldType.Date && !IsInstanceOfUsual(oSrcValueGE, typeof(GUIElementDateTimePicker).Name))
+            if ((nValueFieldType == ValueFieldType.Text && !IsInstanceOfUsual(oSrcValueGE, typeof(GUIElementText).Name)) || ((nValueFieldType == ValueFieldType.Combobox || nValueFieldType == ValueFieldType.EditableCombobox) && !IsInstanceOfUsual(oSrcValueGE, typeof(GUIElementComboBox).Name)) || ((nValueFieldType == ValueFieldType.Integer || nValueFieldType == ValueFieldType.Numeric) && !IsInstanceOfUsual(oSrcValueGE, typeof(GUIElementNumeric).Name)) || nValueFieldType == ValueFieldType.DateTime && !IsInstanceOfUsual(oSrcValueGE, typeof(GUIElementDateTimePicker).Name))
             {
                 psValD = new VO.Dimension(new __Usual[] { oSrcValueGE.Size.Width, oSrcValueGE.Size.Height});
                 oSrcValueGE.Hide();
-                if (nValueFieldType == ValueFieldType.Select)
+                if (nValueFieldType == ValueFieldType.Combobox)
                 {
                     oTrgValueGE = new GUIElementComboBox(new __Usual[] { oSearchAttribute.ValueOptions, 4, psValD, "", false});
                 }
-                else if (nValueFieldType == ValueFieldType.TableSelect)
+                else if (nValueFieldType == ValueFieldType.EditableCombobox)
                 {
                     oTrgValueGE = new GUIElementComboBox(new __Usual[] { oSearchAttribute.ValueOptions, 6, psValD, "", false});
                 }
-                else if (nValueFieldType == ValueFieldType.Int)
+                else if (nValueFieldType == ValueFieldType.Integer)
                 {
                     oTrgValueGE = new GUIElementNumeric(new __Usual[] { 9, 0, __Usual._NIL, psValD});
                 }
-                else if (nValueFieldType == ValueFieldType.Dec)
+                else if (nValueFieldType == ValueFieldType.Numeric)
                 {
                     oTrgValueGE = new GUIElementNumeric(new __Usual[] { 9, 2, __Usual._NIL, psValD});
                 }
-                else if (nValueFieldType == ValueFieldType.Date)
+                else if (nValueFieldType == ValueFieldType.DateTime)
                 {
                     oTrgValueGE = new GUIElementDateTimePicker(new __Usual[] { __Usual._NIL, __Usual._NIL, __Usual._NIL, psValD});
                     oTrgValueGE.DefaultVal = Today();
@@ -675,17 +675,17 @@ public class AbstractSearchViewWindow : DialogWindow
                 }
                 ((IIndexer)aSelectionRows[(int)nRow - 1])[(int)VALUE_INDEX - 1] = oTrgValueGE;
             }
-            else if (nValueFieldType == ValueFieldType.Select || nValueFieldType == ValueFieldType.TableSelect)
+            else if (nValueFieldType == ValueFieldType.Combobox || nValueFieldType == ValueFieldType.EditableCombobox)
             {
                 oOperatorCB = ((VO.ComboBox)(oSrcValueGE.Control));
                 oOperatorCB.FillUsing(new __Usual[] { oSearchAttribute.ValueOptions});
                 oOperatorCB.CurrentItemNo = 1;
             }
-            else if (nValueFieldType == ValueFieldType.Dec)
+            else if (nValueFieldType == ValueFieldType.Numeric)
             {
                 oSrcValueGE.Control.FieldSpec = new VO.FieldSpec(new __Usual[] { new VO.HyperLabel(new __Usual[] { new __Symbol("FieldSpec"), "", "", ""}), "N", 9, 2});
             }
-            else if (nValueFieldType == ValueFieldType.Int)
+            else if (nValueFieldType == ValueFieldType.Integer)
             {
                 oSrcValueGE.Control.FieldSpec = new VO.FieldSpec(new __Usual[] { new VO.HyperLabel(new __Usual[] { new __Symbol("FieldSpec"), "", "", ""}), "N", 9, 0});
             }
