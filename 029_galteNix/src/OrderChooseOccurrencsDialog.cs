@@ -2,6 +2,7 @@ using Library_XSharp;
 using XSharp;
 using Torvoza.Galtenix.Classes;
 using Domain;
+using Occurrence = Torvoza.Galtenix.Classes.Occurrence;
 using Languages;
 
 /// <summary>

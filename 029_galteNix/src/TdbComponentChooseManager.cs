@@ -7,7 +7,6 @@ using XSharp;
 
 using static XSharp.RT.Functions;
 using static Library_XSharp.Functions;
-using static Torvoza.Galtenix.Functions;
 
 using __Usual = global::XSharp.__Usual;
 

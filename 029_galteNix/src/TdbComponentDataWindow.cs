@@ -4,7 +4,6 @@ using UsualTypeAlias = global::XSharp.__Usual;
 
 using static XSharp.RT.Functions;
 using static Library_XSharp.Functions;
-using static Torvoza.Galtenix.Functions;
 
 public class TdbComponentDataWindow : TdbDataWindow
 {

@@ -3,7 +3,6 @@ using Torvoza.Galtenix.Classes;
 using UsualTypeAlias = global::XSharp.__Usual;
 
 using static XSharp.RT.Functions;
-using static Torvoza.Galtenix.Functions;
 
 public class TdbDataWindow : FlatFlagWindow
 {

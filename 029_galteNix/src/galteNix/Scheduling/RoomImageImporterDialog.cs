@@ -6,7 +6,6 @@ using VO;
 using XSharp;
 using XSharp.Internal;
 using Desktop.Common.Dialogs.Legacy;
-using galteNix.Scheduling.Classes;
 using Torvoza.Galtenix.Classes;
 using static XSharp.RT.Functions;
 using Languages;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Desktop.Common.Dialogs.Legacy;
-using galteNix.Scheduling.Classes;
 using Library_XSharp;
 using Languages;
 using Torvoza.Galtenix.Classes;
