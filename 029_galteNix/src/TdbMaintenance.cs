@@ -662,6 +662,19 @@ using VO;
 
 		#endregion
 
+		#region Constructor
+
+		// Callers hand the item, the routine and the project in typed or as usuals; a link has no
+		// id of its own, so it starts as new.
+		public TdbMaintenanceConnection(object uItem, object uMaintenance, object uProject)
+			: base(0, (Project)(uProject is __Usual up ? up.ToObject() : uProject))
+		{
+			oItem = (DBItem)(uItem is __Usual ui ? ui.ToObject() : uItem);
+			oMaintenance = (TdbMaintenance)(uMaintenance is __Usual um ? um.ToObject() : uMaintenance);
+		}
+
+		#endregion
+
 		#region Methods
 
 		#region Load & Save

@@ -127,7 +127,7 @@ namespace galteNix.Scheduling
                     }
                     else
                     {
-                        oLogger.IncreaseAffectedRows();
+                        oLogger.IncreaseAffectedRows(1);
                     }
                 }
             }

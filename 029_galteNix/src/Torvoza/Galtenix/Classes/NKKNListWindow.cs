@@ -40,7 +40,7 @@ namespace Torvoza.Galtenix.Classes
             
             base.EditFocusChange(uEvent);
             if (oEFC.Control == oSLE && oEFC.GotFocus)
-                DialogWindow_ChangeDefaultPB(this, 827u);
+                DialogWindow_ChangeDefaultPB(this, 827);
 
             return __Usual._NIL;
         }
@@ -88,7 +88,7 @@ namespace Torvoza.Galtenix.Classes
             {
                 FillListView(oQ);
                 if (oQ.RowCount > 0)
-                    DialogWindow_ChangeDefaultPB(this, 1u);
+                    DialogWindow_ChangeDefaultPB(this, 1);
                 else
                 {
                     InformationBox("", Language.GetLang("LANG_NO_SEARCH_HITS"), (Window) __Usual.ToObject(this.Owner));
