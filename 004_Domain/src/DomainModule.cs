@@ -12,6 +12,7 @@ namespace Domain
         {
             Bind<IUserDataPersister>().To<UserDataPersister>();
             Bind<IArticleLevelServices>().To<ArticleLevelServices>();
+            Bind<DynGui.IDynGuiModelProvider>().To<DynGui.DynGuiModelProvider>();
         }
     }
 }

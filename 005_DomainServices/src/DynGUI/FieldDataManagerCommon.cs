@@ -15,6 +15,15 @@ namespace Domain.Services.DynGUI
         bool IsDerived { get; }
 
         bool Overwritten { get; }
+
+        // The overwritten-data views read the numbers under these names.
+        string FlagNumber => FlagNo;
+
+        string GroupNumber => GroupNo;
+
+        string GroupElementNumber => GroupElementNo;
+
+        string FieldNumber => FieldNo;
     }
 
     public interface IDynamicFieldData

@@ -1,4 +1,4 @@
-using Domain.Services.DynGui;
+using Domain.Services.DynGUI;
 using Domain.DynGui;
 using Languages;
 using System.Collections.Generic;
