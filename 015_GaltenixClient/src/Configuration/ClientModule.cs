@@ -25,6 +25,7 @@ namespace Galtenix.Client.Configuration
             // SqlProxyServerOptions.IsSqlProxyEnabled), so one binding serves both logins; the
             // OIDC login resolves it before a project is open.
             Bind<ISqlExecuter>().To<SqlExecuter>();
+            Bind<ISqlReadExecuter>().To<SqlExecuter>();
             // The direct connection is the current project's.
             Bind<ISqlConnection>().ToMethod(context => context.Kernel.Get<SqlConnection>());
             Bind<ISqlQueryErrorHandler>().To<UISqlQueryErrorHandler>();

@@ -1,5 +1,15 @@
 using Frontend.Infrastructure.Credentials;
 using Frontend.Infrastructure.Data;
+using Frontend.Infrastructure.Data.SqlProxy;
+using Frontend.Infrastructure.Http;
+using Frontend.Infrastructure.Identity;
+using Frontend.Infrastructure.Oidc;
+using Frontend.Infrastructure.Oidc.ModernLogin;
+using Frontend.Infrastructure.Options;
+using Infrastructure.Data;
+using Infrastructure.StaticProxies;
+using Microsoft.Extensions.Options;
+using System.Net.Http;
 using Frontend.Infrastructure.Login;
 using Frontend.Infrastructure.Notification;
 using Frontend.Infrastructure.Storage;
@@ -24,6 +34,21 @@ namespace Frontend.Infrastructure.DI
             Bind<ICredentialsHelper>().To<CredentialsHelper>();
             Bind<ISqlSchemaVersion>().To<SqlSchemaVersion>();
             Bind<ISqlSchemaVersionValidator>().To<SqlSchemaVersionValidator>();
+
+            // The SQL proxy path: every HTTP client shares one cookie handler, and the
+            // "SqlProxyClient" client gets the proxy server's address and timeout.
+            Bind<IOptions<SqlProxyServerOptions>>().To<SqlProxyServerOptionsMapper>();
+            Bind<CookieHttpClientHandler>().ToSelf().InSingletonScope();
+            Bind<IHttpClientFactory>().To<CookieHttpClientFactory>().InSingletonScope();
+            Bind<IDateTimeProxy>().To<DateTimeProxy>();
+            Bind<ModernTokenHolder>().ToSelf().InSingletonScope();
+            Bind<ITokenHandler>().To<TokenHandler>().InSingletonScope();
+            Bind<ISqlProxyRequestExecutor>().To<SqlProxyRequestExecutor>();
+            Bind<ISqlProxyClient>().To<SqlProxyClient>();
+            // Database and application name are those of the project logged in with OIDC.
+            Bind<ISqlProxyExecutorOptions>().ToMethod(context => Torvoza.Galtenix.SQL.SqlProxyExecutorOptionsForClient.Instance);
+            Bind<ISqlExecuterErrorHandler>().To<UIExecuterErrorHandler>();
+            Bind<IDbCommandExecuter>().To<DbCommandExecuter>();
         }
     }
 }

@@ -15,9 +15,9 @@ namespace Frontend.Infrastructure.DI
     {
         private static readonly ConditionalWeakTable<IKernel, NativeServiceBridge> Bridges = new ConditionalWeakTable<IKernel, NativeServiceBridge>();
 
-        protected IServiceCollection NativeServices => BridgeOf(Kernel).Services;
+        protected internal IServiceCollection NativeServices => BridgeOf(Kernel).Services;
 
-        protected void BindViaServiceProvider<T>() where T : class
+        protected internal void BindViaServiceProvider<T>() where T : class
         {
             Bind<T>().ToMethod(context => BridgeOf(context.Kernel).Provider.GetRequiredService<T>());
         }
