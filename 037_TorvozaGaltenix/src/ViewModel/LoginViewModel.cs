@@ -23,6 +23,7 @@ using Languages;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Services;
 using DU = Infrastructure.GaltenixInfo;
+using Action = System.Action;
 
 namespace Torvoza.Galtenix.ViewModel;
 /// <summary>
