@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Desktop.Common.MainViews;
 using Desktop.Common.Property.Model;
+using Desktop.Common.Utilities;
 using Frontend.Controls.WPF.MultiThreading;
 using Frontend.Infrastructure;
 using Frontend.Infrastructure.Extensions;
