@@ -2,6 +2,7 @@ using Library_XSharp;
 using System;
 using XSharp;
 using VO;
+using Torvoza.Galtenix.ProjectLibrary;
 using Usual = XSharp.__Usual;
 using Array = XSharp.__Array;
 using Symbol = XSharp.__Symbol;
@@ -82,7 +83,7 @@ public class DbItemTabWindow : OfficeExportDynDataDialog
         {
             if (Functions.IsInstanceOfUsual(this.oTabControl.CurrentPage, (string)"DynamicFlagWindow"))
             {
-                if (Functions.Empty((Usual)oFieldDataManager))
+                if (Functions.Empty((object)oFieldDataManager))
                 {
                     // An empty FieldDataManager is reported but does not stop the load, so the
                     // method still returns true.

@@ -1,6 +1,8 @@
+using Library_XSharp;
 using XSharp;
 using Torvoza.Galtenix.Classes;
 using Domain;
+using Occurrence = Torvoza.Galtenix.Classes.Occurrence;
 using Languages;
 
 /// <summary>

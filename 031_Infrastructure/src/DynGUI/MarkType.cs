@@ -37,5 +37,33 @@ namespace Infrastructure.DynGUI
         VALUE_CHANGED = Changed,
         VALUE_ZONE = Zone,
         Overwritten = Manual,
+
+        // The legacy form elements (013) mark with these too.
+
+        /// <summary>The field is marked (e.g. found by a search).</summary>
+        Mark,
+
+        /// <summary>The field's value was deleted.</summary>
+        Deleted,
+
+        /// <summary>The value was saved.</summary>
+        PostSaveOK,
+
+        /// <summary>Saving the value failed.</summary>
+        PostSaveError,
+
+        /// <summary>The value is the standard value.</summary>
+        Standard,
+
+        /// <summary>The field must be filled in.</summary>
+        MarkNecessary,
+
+        /// <summary>The field can't be filled in.</summary>
+        MarkImpossible,
+
+        NotMarked = None,
+        MarkWarning = Warning,
+        MARK_OK = None,
+        MARK_INVALID = Error,
     }
 }
