@@ -25,6 +25,12 @@ public class _MultiLineRichEdit : CustomControl
     private LegacyControls.RichTextControl.RichTextEditorEventHandler oEventHandler;
 #pragma warning disable 162
     #region implementation
+    public _MultiLineRichEdit(object oOwner, object nId, object oPoint, object oDimension, object kStyle)
+        : base(oOwner, nId, oPoint, oDimension, kStyle)
+    {
+        _DrawRichControl();
+    }
+
     public virtual bool NotifyOnHeightChange
     {
         set
@@ -89,7 +95,7 @@ public class _MultiLineRichEdit : CustomControl
         get
         {
             // The text is exchanged as HTML; PlainTextValue gives the text without markup.
-            return oRtfControl.Html;
+            return new __Usual(oRtfControl.Html);
         }
         set
         {
