@@ -323,6 +323,9 @@ namespace VO
             return __Usual._NIL;
         }
 
+        /// <summary>The n-th radio button of the group (1-based), NIL past the end.</summary>
+        public virtual __Usual Button(int n) => n >= 1 && n <= _buttons.Count ? new __Usual(_buttons[n - 1].Button) : __Usual._NIL;
+
         public override __Usual Value
         {
             get
