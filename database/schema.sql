@@ -131,7 +131,8 @@ CREATE TABLE occurrence_owner (code text PRIMARY KEY, name text);
 CREATE TABLE occurrence_priority (code text PRIMARY KEY, name text);
 CREATE TABLE occurrence (
   occurrence_id serial PRIMARY KEY, occurrence_no text, article_id integer REFERENCES article, room_id integer REFERENCES room,
-  quantity numeric NOT NULL DEFAULT 1, existing_quantity numeric NOT NULL DEFAULT 0);
+  quantity numeric NOT NULL DEFAULT 1, existing_quantity numeric NOT NULL DEFAULT 0,
+  parent_occurrence_id integer REFERENCES occurrence);
 CREATE TABLE standard_room_occurrence (
   id serial PRIMARY KEY, standard_room_id integer REFERENCES standard_room ON DELETE CASCADE, article_id integer REFERENCES article,
   quantity numeric NOT NULL DEFAULT 1, existing_quantity numeric NOT NULL DEFAULT 0);

@@ -19,5 +19,13 @@ namespace Domain
 
         /// <summary>The id of the occurrence's primary system; 0 when it has none.</summary>
         public int PrimarySystemId { get; set; }
+
+        /// <summary>The occurrence this one is a sub-occurrence of; null for a main occurrence.</summary>
+        public int? ParentOccurrenceId { get; set; }
+
+        public bool IsSubOccurrence => ParentOccurrenceId.HasValue;
+
+        /// <summary>The occurrence as the user knows it: its number.</summary>
+        public string Label => ClassificationNumber;
     }
 }

@@ -28,6 +28,7 @@ namespace Domain
                 Value("room_id").BindTo(x => x.RoomId);
                 Value("quantity").BindTo(x => x.Quantity).WithAttributeType(AttributeDataType.Decimal);
                 Value("existing_quantity").BindTo(x => x.ExistingQuantity).WithAttributeType(AttributeDataType.Decimal);
+                Value("parent_occurrence_id").BindTo(x => x.ParentOccurrenceId);
                 // An occurrence belongs to at most one primary system (table primary_system).
                 SelectAttribute("primary_system_id", alias => $"coalesce((SELECT ps.system_id FROM primary_system ps WHERE ps.occurrence_id = {alias}.occurrence_id), 0)")
                     .BindTo(x => x.PrimarySystemId);

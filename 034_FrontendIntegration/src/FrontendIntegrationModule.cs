@@ -16,9 +16,10 @@ namespace Frontend.Integration
     /// The bindings of the integration layer (found by Configure.DiscoverAndConfigure like every
     /// IoCModule of the program): one registry of external data sources, made from every data
     /// source the program holds, under the names its users ask for; the validator the sources ask
-    /// before handing out handlers, the factory of sync managers, the grouping of configurations by
-    /// category, and
-    /// the responsibilities a user may give articles, occurrences and products.
+    /// before handing out handlers, the factory of sync matches, the user's answers where a sync
+    /// meets missing or repeated keys, the units values are asked for in, the grouping of
+    /// configurations by category, and the responsibilities a user may give articles, occurrences
+    /// and products.
     /// </summary>
     public class FrontendIntegrationModule : IoCModule
     {
@@ -30,6 +31,8 @@ namespace Frontend.Integration
                 .ToMethod(context => context.Kernel.Get<FrontendExternalDataSourceRegistry>());
             Bind<IExternalDataSourceValidator>().To<ExternalDataSourceValidator>();
             Bind<ISyncMatchFactory>().To<SyncMatchFactory>();
+            Bind<ISyncManagerFailureHandler>().To<Sync.SyncManagerFailureHandler>();
+            Bind<global::Infrastructure.Units.IUnitPreferences>().To<Units.UnitPreferences>();
             Bind<ICategoryConfigurationGroupFactory>().To<CategoryConfigurationGroupFactory>();
             Bind<IArticleResponsibilityProvider>().To<ArticleResponsibilityProvider>();
             Bind<IOccurrenceResponsibilityProvider>().To<Responsibility.OccurrenceResponsibilityProvider>();

@@ -34,7 +34,7 @@ namespace Integration.Concepts.Components.Chain.Executors
             return new CommandExecutorResult()
             {
                 IsSuccessful = false,
-                ErrorDescription = udpdatedResult.Exception,
+                ErrorDescription = udpdatedResult.Exception.Message,
             };
         }
     }

@@ -9,7 +9,7 @@ using Integration.Concepts.Configurations;
 using Integration.Concepts.ExternalDataSources.Occurrences;
 using Integration.Concepts.Infrastructure.Commands;
 using Integration.Concepts.Infrastructure.Events;
-using Integration.Concepts.Infrastructure.Incubation;
+using Integration.Concepts.Syncing;
 using Integration.Concepts.Syncing.Exceptions;
 using Languages;
 

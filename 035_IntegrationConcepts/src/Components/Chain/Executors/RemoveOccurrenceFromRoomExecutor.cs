@@ -31,7 +31,7 @@ namespace Integration.Concepts.Components.Chain.Executors
                 return new CommandExecutorResult()
                 {
                     IsSuccessful = false,
-                    ErrorDescription = result.Exception
+                    ErrorDescription = result.Exception.Message
                 };
             }
 

@@ -5,6 +5,7 @@ using Integration.Concepts.Components.Concepts;
 using Integration.Concepts.Components.Services;
 using Integration.Concepts.ExternalDataSources.Occurrences;
 using Integration.Concepts.Infrastructure.Commands;
+using Integration.Concepts.Syncing;
 using Integration.Concepts.Syncing.Exceptions;
 using Languages;
 using System.Linq;
