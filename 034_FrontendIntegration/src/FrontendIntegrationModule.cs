@@ -17,9 +17,9 @@ namespace Frontend.Integration
     /// IoCModule of the program): one registry of external data sources, made from every data
     /// source the program holds, under the names its users ask for; the validator the sources ask
     /// before handing out handlers, the factory of sync matches, the user's answers where a sync
-    /// meets missing or repeated keys, the units values are asked for in, the grouping of
-    /// configurations by category, and the responsibilities a user may give articles, occurrences
-    /// and products.
+    /// meets missing or repeated keys, the units values are asked for in, the occurrences the
+    /// occurrence chain reads, the grouping of configurations by category, and the
+    /// responsibilities a user may give articles, occurrences and products.
     /// </summary>
     public class FrontendIntegrationModule : IoCModule
     {
@@ -33,6 +33,7 @@ namespace Frontend.Integration
             Bind<ISyncMatchFactory>().To<SyncMatchFactory>();
             Bind<ISyncManagerFailureHandler>().To<Sync.SyncManagerFailureHandler>();
             Bind<global::Infrastructure.Units.IUnitPreferences>().To<Units.UnitPreferences>();
+            Bind<global::Integration.Concepts.Components.Services.IOccurrencesManager>().To<global::Integration.Concepts.Components.Services.OccurrencesManager>();
             Bind<ICategoryConfigurationGroupFactory>().To<CategoryConfigurationGroupFactory>();
             Bind<IArticleResponsibilityProvider>().To<ArticleResponsibilityProvider>();
             Bind<IOccurrenceResponsibilityProvider>().To<Responsibility.OccurrenceResponsibilityProvider>();

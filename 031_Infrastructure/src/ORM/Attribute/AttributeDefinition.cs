@@ -37,6 +37,8 @@ namespace Infrastructure.ORM.Attribute
 
         public FormattableString LabelDescriptionFormat { get; set; }
 
+        public string LabelDescription => LabelDescriptionFormat?.ToString() ?? string.Empty;
+
         public FormattableString HelpTextFormat { get; set; }
 
         public FormattableString LongLabelFormat { get; set; }

@@ -4,8 +4,8 @@ namespace Integration.Concepts.Components.Loading.Planned
 	using System.Collections.Generic;
 	using System.Linq;
 
-	using Infrastructure.Extensions;
-	using Infrastructure.Framework.Concepts;
+	using global::Infrastructure.Extensions;
+	using global::Infrastructure.Framework.Concepts;
 
 	using Integration.Concepts.Components.Concepts;
 
