@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Ifc.Base;
 using Ifc.Base.IfcClasses;
 
 namespace Integration.Ifc
@@ -34,6 +35,27 @@ namespace Integration.Ifc
             if (value == null)
                 return false;
             return bool.TryParse(value, out var flag) ? flag : value.Trim().Equals(".T.", StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// The value the key names (see <see cref="IfcConfigKey"/>), as a property of that name; a
+        /// type key reads the object's type. The value is null when there is none.
+        /// </summary>
+        public static IExProperty GetValueFromKey(this IfcObjectDefinition definition, string key)
+        {
+            var name = IfcConfigKey.ToOldFormat(key);
+            var source = IfcConfigKey.IsTypeKey(key) ? TypeOf(definition) : definition;
+            object value = null;
+            if (source != null && !string.IsNullOrEmpty(name))
+                value = name.Contains('.') ? FindProperty(source, name)?.NominalValue : source.GetAttribute(name);
+            return new ExProperty(key, value);
+        }
+
+        private static IfcObjectDefinition TypeOf(IfcObjectDefinition definition)
+        {
+            if (definition is IfcTypeObject)
+                return definition;
+            return (definition as IfcObject)?.IsTypedBy?.Select(relation => relation.RelatingType).FirstOrDefault(type => type != null);
         }
 
         private static IfcPropertySingleValue FindProperty(IfcObjectDefinition definition, string name)

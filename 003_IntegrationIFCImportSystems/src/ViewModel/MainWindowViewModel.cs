@@ -21,9 +21,9 @@ namespace Integration.IFCImport.Systems.ViewModel
 
         public override bool CanClose()
         {
-            // Closing is allowed when the inner view's DataContext is not an IViewModel; otherwise
+            // Closing is allowed when the inner view's DataContext is not an IViewModelBase; otherwise
             // that view model decides.
-            return !(this.InnerDialogView.DataContext is IViewModel viewModel) || viewModel.CanClose();
+            return !(this.InnerDialogView.DataContext is Frontend.WPF.ViewModel.IViewModelBase viewModel) || viewModel.CanClose();
         }
 
     }

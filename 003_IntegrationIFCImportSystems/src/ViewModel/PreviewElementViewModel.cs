@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using Frontend.Infrastructure.Commands;
 using Frontend.Controls.WPF.ContextMenu;
 using System.Windows;
+using System.Windows.Input;
 using System.Windows.Media;
 using Frontend.WPF.ViewModels;
 
