@@ -327,6 +327,10 @@ CREATE TABLE user_responsibility (username text REFERENCES users, responsibility
 -- 013 ProjectLibrary
 
 -- 029 galteNix
+-- The room name editor (RoomNameRecordName, RoomNameRecordDesc): the room names, and the drawing
+-- name given to rooms of a name (description null) or of a name and description.
+CREATE TABLE room_name (name text PRIMARY KEY);
+CREATE TABLE room_drawing_name (name text NOT NULL, description text, drawing_name text NOT NULL);
 
 -- 008 IfcBaseIfcClasses
 -- The IFC model store (Ifc.Base.IfcObjectStore): one table per IFC entity class, ifc_<entity>,

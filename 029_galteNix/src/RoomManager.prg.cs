@@ -278,7 +278,7 @@ public class RoomManager : NewManager
         // leave it null.
         if (oQuery.Success && oQuery.RowCount == 1)
         {
-            oDefaultRfpView = new RfpViewFilter(new __Usual((object)oProject));
+            oDefaultRfpView = new RfpViewFilter(oProject);
             oDefaultRfpView.SetViewType((string)oQuery.FieldGet(1));
         }
         oQuery.Close();
@@ -296,7 +296,7 @@ public class RoomManager : NewManager
         {
             // The field is set directly rather than through the property, so loading does not
             // write the preference back.
-            oLastUsedRfpViewFilter = new RfpViewFilter(new __Usual((object)oProject));
+            oLastUsedRfpViewFilter = new RfpViewFilter(oProject);
             oLastUsedRfpViewFilter.SetViewType(cViewFilterName);
         }
     }

@@ -1,3 +1,4 @@
+using Torvoza.Galtenix.Classes;
 using XSharp;
 using static XSharp.RT.Functions;
 using static Library_XSharp.Functions;
@@ -5,6 +6,9 @@ using static Library_XSharp.Functions;
 public class RoomNameRecordDesc : RoomNameRecordCommon
 {
 	public RoomNameRecordDesc( ) : base( ) { }
+
+	/// <summary>A new description row of the given text, drawing name and room count; its room name is set through Name.</summary>
+	public RoomNameRecordDesc(Project oProject, string cDescription, string cDrawingName, uint nRooms) : base(oProject, cDescription, cDrawingName, nRooms) { }
 
 	public override __Array Occurrences
 	{
