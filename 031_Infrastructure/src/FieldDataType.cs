@@ -47,5 +47,14 @@ namespace Infrastructure
         LOGICFIELD = Boolean,
         NUMBERFIELD = Float,
         TEXTAREA = Crypt,
+
+        /// <summary>The type other fields refer to in their enabled/disabled-by entries (yes/no).</summary>
+        ReferenceData = Boolean,
+
+        /// <summary>A choice from the data enum, whose gui number picks the control (6 and up: list box).</summary>
+        SimpleDataType = Integer,
+
+        /// <summary>The old type of a field whose type has not been changed since it was read.</summary>
+        MigratedDataType = Unknown,
     }
 }

@@ -2,6 +2,7 @@ using Desktop.Common.Commands;
 using Desktop.Common.Connection;
 using Desktop.Common.Notification;
 using Desktop.Common.Panes;
+using Desktop.Common.PaneTitles;
 using Frontend.Infrastructure.Connection;
 using Frontend.Infrastructure.DI;
 using Ninject;
@@ -20,6 +21,7 @@ namespace Desktop.Common
             Bind<IServerDisconnectedHandler>().To<ServerDisconnectedHandler>().InSingletonScope();
             // Each perspective gets its own panes; a pane view model is made by the container.
             Bind<ICommandFactory>().To<CommandFactory>();
+            Bind<ITitleGenerationRules>().To<TitleGenerationRules>().InSingletonScope();
             Bind<IViewsHandler>().ToMethod(context => new ViewsHandler(paneType => (IPaneViewModel) context.Kernel.Get(paneType)));
         }
     }

@@ -4,6 +4,7 @@ namespace Desktop.Common.DynGui.Manager
     using Frontend.WPF.Services;
     using Infrastructure;
     using Infrastructure.Data;
+    using Desktop.Common.Connection.Infrastructure;
     using Languages;
     using System;
     using System.Collections.Generic;
@@ -781,7 +782,7 @@ namespace Desktop.Common.DynGui.Manager
                     group.HelpText,
                     group.RowPosition,
                     group.ColumnPosition,
-                    group.IsFramed ? "F" : "N",
+                    group.IsFramed,
                     group.Template
                 };
                 bool?[] nullability = new bool?[]
@@ -842,7 +843,7 @@ namespace Desktop.Common.DynGui.Manager
                         group.HelpText,
                         group.RowPosition,
                         group.ColumnPosition,
-                        group.IsFramed ? "F" : "N",
+                        group.IsFramed,
                         group.Template,
                         group.GroupNo,
                         group.Flag.FlagNo
