@@ -21,9 +21,10 @@ namespace Integration.Bimplus
     using System.Threading.Tasks;
 
     /// <summary>
-    /// Manages data exchange between galtenix and bimplus
+    /// Manages data exchange between galtenix and bimplus; the subclass that signs in and out tells
+    /// whether it is connected.
     /// </summary>
-    public class BimplusDataSource : IBimplusDataSource
+    public abstract class BimplusDataSource : IBimplusDataSource
     {
         /// <summary>
         /// Options are read on each attribute load through Value and are not captured once at
@@ -45,7 +46,7 @@ namespace Integration.Bimplus
         /// <param name="bimplusSyncOption">The bimplus syncronization options</param>
         /// <param name="validator">The validator.</param>
         /// <param name="roomHandler">The room handler factory method.</param>
-        public BimplusDataSource(IBimplusApi bimplusApi, IOptions<BimplusSyncOptions> bimplusSyncOption, IExternalDataSourceValidator validator, Func<BimplusRoomHandler> roomHandler)
+        protected BimplusDataSource(IBimplusApi bimplusApi, IOptions<BimplusSyncOptions> bimplusSyncOption, IExternalDataSourceValidator validator, Func<BimplusRoomHandler> roomHandler)
         {
             Api = bimplusApi;
             this.bimplusSyncOption = bimplusSyncOption;
@@ -70,6 +71,10 @@ namespace Integration.Bimplus
         /// Gets the name of the Bimplus data source.
         /// </summary>
         public string Name => "Bimplus";
+
+        public abstract bool IsConnected { get; }
+
+        public abstract event Action<IExternalDataSource> ConnectionChanged;
 
         /// <summary>
         /// Gets the Bimplus API service.
@@ -143,7 +148,7 @@ namespace Integration.Bimplus
             var usedAttributesLookup = await this.GetUsedRoomAttributesAsync(options.TeamSlug, options.ProjectId);
             // These are the ids already covered by the template, so the same attribute is not also
             // emitted as uncategorized.
-            var configuredAttributeIdLookup = configuredRoomAttributes.SelectMany(attrGroup => attrGroup.FreeAttributes, (attrGroup, attr) => attr.Id).CompatToHashSet();
+            var configuredAttributeIdLookup = configuredRoomAttributes.SelectMany(attrGroup => attrGroup.FreeAttributes, (attrGroup, attr) => attr.Id).ToHashSet();
             // Global attributes that the template does not configure are kept only if some room
             // uses them or they are in AlwaysIncludeAttribute. The rest are dropped.
             var unconfiguredUsedAttributes = globalBimplusAttributes

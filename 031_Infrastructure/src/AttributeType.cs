@@ -83,6 +83,15 @@ namespace Infrastructure
         {
         }
 
+        /// <summary>
+        /// The type of a value asked for in a unit, with the decimals to round to (none given: the
+        /// default precision).
+        /// </summary>
+        public AttributeType(AttributeDataType dataType, UnitTypes unitType, int? decimalPrecision)
+            : this(DefaultStorageFor(dataType), dataType, unitType, AttributeTypeVisibility.Visible, decimalPrecision ?? DefaultDecimalPrecision)
+        {
+        }
+
         private AttributeType(AttributeStorageType storageType, AttributeDataType dataType, UnitTypes unitType, AttributeTypeVisibility visibility, int decimalPrecision)
         {
             StorageType = storageType;
@@ -166,6 +175,58 @@ namespace Infrastructure
         public string GetSqlEmptyValue()
         {
             return StorageType == AttributeStorageType.String ? "''" : "NULL";
+        }
+
+        /// <summary>
+        /// The value converted to the .NET type this attribute is stored as (null stays null).
+        /// </summary>
+        public object CoerceType(object value)
+        {
+            return DataConverter.ChangeType(value, StorageSystemType());
+        }
+
+        /// <summary>
+        /// As <see cref="CoerceType"/>, a number then rounded to <see cref="DecimalPrecision"/> decimals.
+        /// </summary>
+        public object CoerceTypeWithRounding(object value)
+        {
+            var coerced = CoerceType(value);
+            switch (coerced)
+            {
+                case double number:
+                    return Math.Round(number, DecimalPrecision, MidpointRounding.AwayFromZero);
+                case decimal number:
+                    return Math.Round(number, DecimalPrecision, MidpointRounding.AwayFromZero);
+                default:
+                    return coerced;
+            }
+        }
+
+        private Type StorageSystemType()
+        {
+            switch (StorageType)
+            {
+                case AttributeStorageType.Int:
+                    return typeof(int);
+                case AttributeStorageType.Long:
+                    return typeof(long);
+                case AttributeStorageType.Decimal:
+                    return typeof(decimal);
+                case AttributeStorageType.Double:
+                    return typeof(double);
+                case AttributeStorageType.Bool:
+                    return typeof(bool);
+                case AttributeStorageType.DateTime:
+                    return typeof(DateTime);
+                case AttributeStorageType.Binary:
+                    return typeof(byte[]);
+                case AttributeStorageType.VarcharArray:
+                    return typeof(string[]);
+                case AttributeStorageType.IntArray:
+                    return typeof(int[]);
+                default:
+                    return typeof(string);
+            }
         }
 
         public bool Equals(AttributeType other)

@@ -1,4 +1,4 @@
-using Infrastructure.Utils;
+using Integration.Concepts;
 using Integration.Concepts.ElementData;
 using Integration.Concepts.ExternalDataSources.Rooms;
 using Integration.Concepts.Model;

@@ -1,12 +1,8 @@
-using Infrastructure.Utils;
 using Integration.Bimplus.AttributeConfigurations;
 using Integration.Concepts;
-using Integration.Concepts.ExternalAttributeSync;
 using Integration.Concepts.ExternalDataSources.Rooms;
 using Integration.Concepts.Syncing.Executer;
 using Integration.Concepts.Syncing;
-using Integration.Bimplus.AccountConfiguration;
-using Integration.Concepts.Extensions;
 using Integration.Bimplus.Http;
 using Microsoft.Extensions.Options;
 using Domain;
