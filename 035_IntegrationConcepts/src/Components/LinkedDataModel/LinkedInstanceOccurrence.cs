@@ -1,5 +1,4 @@
 using Integration.Concepts.Components.Concepts;
-using Integration.Concepts.Syncing.ParameterUpdate;
 using System;
 using static Integration.Concepts.Components.Concepts.RelationshipStatus;
 
