@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using Integration.Concepts.Components.Concepts;
-using Integration.Concepts.Components.Concepts.LoadingServices;
 
 namespace Integration.Concepts.Components.Loading.Planned
 {

@@ -1,6 +1,5 @@
 using Domain;
 using Integration.Concepts.Components.Concepts;
-using Infrastructure.Framework.CodingTools.Debugging;
 
 namespace Integration.Concepts.Components.Loading.Planned
 {

@@ -1,6 +1,5 @@
 using Domain;
 using Integration.Concepts.Components.Concepts;
-using Integration.Concepts.Components.Concepts.LoadingServices;
 
 namespace Integration.Concepts.Components.Loading.Planned
 {
