@@ -331,6 +331,11 @@ CREATE TABLE user_responsibility (username text REFERENCES users, responsibility
 -- name given to rooms of a name (description null) or of a name and description.
 CREATE TABLE room_name (name text PRIMARY KEY);
 CREATE TABLE room_drawing_name (name text NOT NULL, description text, drawing_name text NOT NULL);
+-- Integrity rules between a room requirement (RFP) field and an article field (RuleObject).
+CREATE TABLE rfp_article_constraint (
+  id serial PRIMARY KEY, rfp_flag_no text NOT NULL, rfp_group_no text NOT NULL, rfp_group_element_no text NOT NULL, rfp_field_no text NOT NULL,
+  article_flag_no text NOT NULL, article_group_no text NOT NULL, article_group_element_no text NOT NULL, article_field_no text NOT NULL,
+  count_down boolean NOT NULL DEFAULT false, operator text, severity integer NOT NULL DEFAULT 3);
 
 -- 008 IfcBaseIfcClasses
 -- The IFC model store (Ifc.Base.IfcObjectStore): one table per IFC entity class, ifc_<entity>,

@@ -15,6 +15,15 @@ public abstract class DialogWithProgressWindow : DialogWindow
     protected ProgressBarDialog oProgress;
     protected bool lAllowStopDuringActions;
 
+    protected DialogWithProgressWindow()
+    {
+    }
+
+    /// <summary>A dialog of the given owner (a window or a window handle).</summary>
+    protected DialogWithProgressWindow(object oOwner) : base(oOwner)
+    {
+    }
+
     public abstract void DoActions();
 
     public virtual void AddButtons(bool lEnableStart)

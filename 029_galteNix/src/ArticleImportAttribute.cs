@@ -7,6 +7,10 @@ using Torvoza.Galtenix.Classes;
 /// </summary>
 public class ArticleImportAttribute : Torvoza.Galtenix.Classes.SimpleImportAttribute {
 
+	/// <summary>The article number column; the article found is assigned to the item's property symAssign.</summary>
+	public ArticleImportAttribute(string cName, __Symbol symAssign, Project oProject) : base(cName, symAssign, "C", oProject) {
+	}
+
 	/// <summary>
 	/// Imports value to object, used for and needed in inheritance. Adds instance level information.
 	/// </summary>

@@ -12,6 +12,12 @@ public abstract partial class FileImportDialog : DialogWithProgressWindow
     protected GUIElementButton oGEFolderButton;
     protected GUIElementLogical oGEIncludeSubDirs;
 
+    /// <summary>An import dialog of the project, owned by the given window handle.</summary>
+    protected FileImportDialog(System.IntPtr oOwner, Project oProject) : base(oOwner)
+    {
+        this.oProject = oProject;
+    }
+
     /// <summary>
     /// Appends matching file paths to aFilesRes, recursing into subfolders when lFollowSubDirs is
     /// set. Extensions are upper-cased before the search in cFileExtentions, so the filter must be

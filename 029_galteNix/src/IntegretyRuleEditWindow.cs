@@ -115,7 +115,7 @@ public class IntegretyRuleEditWindow : DataWindow
                 oDCCB_countdown.Checked = true;
                 // A preview rule with no id and no operator. Only its Evaluate texts are shown
                 // here; PB_Ok builds the rule that is saved.
-                oRule = new RuleObject(__Usual._NIL, oProject, oRFPField, oArticleField, "", 3, true);
+                oRule = new RuleObject(__Usual._NIL, oProject, new __Usual(oRFPField), new __Usual(oArticleField), "", 3, true);
 
                 oDCML_text.TextValue = oRule.Evaluate();
                 oDCML_text_revert.TextValue = oRule.EvaluateRevert();
@@ -129,14 +129,14 @@ public class IntegretyRuleEditWindow : DataWindow
                 oDCCB_countdown.Enable();
                 oDCCB_countdown.Checked = true;
                 oDCCB_severity.Enable();
-                oRule = new RuleObject(__Usual._NIL, oProject, oRFPField, oArticleField, "", 3, true);
+                oRule = new RuleObject(__Usual._NIL, oProject, new __Usual(oRFPField), new __Usual(oArticleField), "", 3, true);
 
                 oDCML_text.TextValue = oRule.Evaluate();
                 oDCML_text_revert.TextValue = oRule.EvaluateRevert();
             }
             else if (oRFPField.Type == FieldDataType.Numeric)
             {
-                oRule = new RuleObject(__Usual._NIL, oProject, oRFPField, oArticleField, "", 3, false);
+                oRule = new RuleObject(__Usual._NIL, oProject, new __Usual(oRFPField), new __Usual(oArticleField), "", 3, false);
 
                 oDCML_text.TextValue = oRule.Evaluate();
                 oDCML_text_revert.TextValue = oRule.EvaluateRevert();
@@ -165,7 +165,7 @@ public class IntegretyRuleEditWindow : DataWindow
             {
                 // Countdown and operator exclude each other.
                 oDCF_operator.Disable();
-                oRule = new RuleObject(__Usual._NIL, oProject, oRFPField, oArticleField, "", 3, true);
+                oRule = new RuleObject(__Usual._NIL, oProject, new __Usual(oRFPField), new __Usual(oArticleField), "", 3, true);
 
                 oDCML_text.TextValue = oRule.Evaluate();
                 oDCML_text_revert.TextValue = oRule.EvaluateRevert();
@@ -187,7 +187,7 @@ public class IntegretyRuleEditWindow : DataWindow
                 }
                 else
                 {
-                    oRule = new RuleObject(__Usual._NIL, oProject, oRFPField, oArticleField, "", 3, false);
+                    oRule = new RuleObject(__Usual._NIL, oProject, new __Usual(oRFPField), new __Usual(oArticleField), "", 3, false);
 
                     oDCML_text.TextValue = oRule.Evaluate();
                     oDCML_text_revert.TextValue = oRule.EvaluateRevert();
@@ -227,7 +227,7 @@ public class IntegretyRuleEditWindow : DataWindow
         if (__Usual.__InexactEquals(IVarGet(__Usual.ToObject(oLBE), "NameSym"), symFOperator))
         {
             oDCCB_countdown.Disable();
-            oRule = new RuleObject(__Usual._NIL, oProject, oRFPField, oArticleField, IVarGet(__Usual.ToObject(IVarGet(__Usual.ToObject(oLBE), "Control")), "Value"), 3, false);
+            oRule = new RuleObject(__Usual._NIL, oProject, new __Usual(oRFPField), new __Usual(oArticleField), IVarGet(__Usual.ToObject(IVarGet(__Usual.ToObject(oLBE), "Control")), "Value"), 3, false);
 
             oDCML_text.TextValue = oRule.Evaluate();
             oDCML_text_revert.TextValue = oRule.EvaluateRevert();
@@ -268,7 +268,7 @@ public class IntegretyRuleEditWindow : DataWindow
     {
         // Built from the current control values rather than from the preview rule. Severity comes
         // from the combo box text through Val, and countdown from the check box.
-        oRule = new RuleObject(__Usual._NIL, oProject, oRFPField, oArticleField, oDCF_operator.TextValue, Val((string)oDCCB_severity.TextValue), oDCCB_countdown.Value);
+        oRule = new RuleObject(__Usual._NIL, oProject, new __Usual(oRFPField), new __Usual(oArticleField), oDCF_operator.TextValue, Val((string)oDCCB_severity.TextValue), oDCCB_countdown.Value);
         oRule.Save();
         // The owner is notified only if it has a RULECHANGED method. The list window uses this to
         // reload its rows.

@@ -130,7 +130,7 @@ public class RoomDocumentImporterDialog : RoomImporterDialog, IVulcanDialog
             }
 
             // Files that match no room are logged and skipped.
-            if (Empty<Room>(aaFoundRooms))
+            if (aaFoundRooms == null)
             {
                 oMsgLogger.LogErrNoRow(cID + ": " + GetLang("LANG_ROOM_NOT_FOUND") + ": " + cFilePath);
                 continue;

@@ -16,7 +16,7 @@ public class RoomImageImporterDialogStarter
     /// </summary>
     public virtual IVulcanDialog BuildWindow(IntPtr oParentPointer, IEnumerable<object> oDialogParams)
     {
-        return new RoomImageImporterDialog((__Usual)oParentPointer, new __Usual(oProject));
+        return new galteNix.Scheduling.RoomImageImporterDialog(oParentPointer, oProject);
     }
 
     public virtual void Start(Project oProject)

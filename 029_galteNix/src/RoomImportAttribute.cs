@@ -9,6 +9,12 @@ using Torvoza.Galtenix.Library;
 public class RoomImportAttribute : SimpleImportAttribute
 {
     protected ArticleImportAttribute oArticleAttrib;
+
+    /// <summary>The room function number column; it places the article of oArticleAttrib's column in that room.</summary>
+    public RoomImportAttribute(string cName, Project oProject, ArticleImportAttribute oArticleAttrib) : base(cName, f._room, "C", oProject)
+    {
+        this.oArticleAttrib = oArticleAttrib;
+    }
     /// <summary>
     /// The room column is only valid if the article column is also included and valid, since the
     /// room lookup needs the article; otherwise the article attribute is flagged instead.

@@ -47,5 +47,11 @@ namespace Infrastructure
         LOGICFIELD = Boolean,
         NUMBERFIELD = Float,
         TEXTAREA = Crypt,
+
+        // The names the legacy integrity rules (029) use.
+        Logic = Boolean,
+        Numeric = Float,
+        Options = Integer,
+        Radioselector = Integer,
     }
 }

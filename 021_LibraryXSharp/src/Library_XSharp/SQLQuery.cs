@@ -38,6 +38,11 @@ using Library_XSharp;
 
 
 
+        /// <summary>A query without parameters.</summary>
+        public SQLQuery(string _cQuery) : this(_cQuery, null)
+        {
+        }
+
         /// <summary>
         /// NIL means every empty parameter is turned into NULL.
         /// </summary>

@@ -640,6 +640,32 @@ namespace XSharp.RT
             return AsString(value);
         }
 
+        /// <summary>
+        /// The entries of a folder that match a file pattern (e.g. "C:\\dir\\*.*"), each as
+        /// { name, size, date, time, attributes }; folders (attributes "D") are listed only when
+        /// nAttributes holds 16 (FA_DIRECTORY). Either path separator is taken.
+        /// </summary>
+        public static __Array Directory(string cPattern, __Usual nAttributes)
+        {
+            var aResult = new __Array();
+            string cPath = (cPattern ?? "").Replace('\\', System.IO.Path.DirectorySeparatorChar);
+            string cDir = System.IO.Path.GetDirectoryName(cPath);
+            string cMask = System.IO.Path.GetFileName(cPath);
+            if (string.IsNullOrEmpty(cDir)) cDir = System.IO.Directory.GetCurrentDirectory();
+            if (string.IsNullOrEmpty(cMask)) cMask = "*";
+            if (!System.IO.Directory.Exists(cDir)) return aResult;
+            bool lFolders = nAttributes.IsNumeric && (Convert.ToInt32(nAttributes.Value) & 16) != 0;
+            var oInfo = new System.IO.DirectoryInfo(cDir);
+            if (lFolders)
+            {
+                foreach (var oSub in oInfo.GetDirectories(cMask))
+                    aResult.Add(new __Array(new __Usual[] { oSub.Name, 0, new __Date(oSub.LastWriteTime.Date), oSub.LastWriteTime.ToString("HH:mm:ss"), "D" }));
+            }
+            foreach (var oFile in oInfo.GetFiles(cMask))
+                aResult.Add(new __Array(new __Usual[] { oFile.Name, oFile.Length, new __Date(oFile.LastWriteTime.Date), oFile.LastWriteTime.ToString("HH:mm:ss"), "" }));
+            return aResult;
+        }
+
         /// <summary>Creates the folder; 0 on success, else the error code.</summary>
         public static int DirMake(string path)
         {

@@ -19,6 +19,14 @@ namespace galteNix.Scheduling
     /// </summary>
     public class RoomImageImporterDialog : RoomImporterDialog, IVulcanDialog
     {
+        public RoomImageImporterDialog(IntPtr oOwner, Project oProject) : base(oOwner, oProject)
+        {
+            Size = new __Usual(new Dimension(500, 280));
+            Caption = Language.GetLang("LANG_IMPORT_ROOM_IMAGES");
+            // After Size: the control widths come from the canvas width.
+            Initialize(Language.GetLang("LANG_DELETE_EXISTING_IMAGES"), Language.GetLang("LANG_IMAGE_IMPORT_IMAGE_COMMENT"));
+        }
+
         public virtual EventHandler<int> DialogClosingEvent
         {
             get;
