@@ -1,10 +1,17 @@
 using Desktop.Common;
 using Desktop.Common.Connection.Infrastructure;
+using Desktop.Common.Warmups;
+using Frontend.Infrastructure.Analytics;
+using Frontend.Infrastructure.BugReporting;
+using Frontend.Infrastructure.Data;
 using Frontend.Infrastructure.DI;
+using Frontend.Infrastructure.Login;
 using Frontend.Infrastructure.Updates;
 using Infrastructure.Data;
 using Infrastructure.TypeDiscovery;
 using Ninject;
+using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.Services;
 
 namespace Galtenix.Client.Configuration
 {
@@ -29,6 +36,23 @@ namespace Galtenix.Client.Configuration
             // The direct connection is the current project's.
             Bind<ISqlConnection>().ToMethod(context => context.Kernel.Get<SqlConnection>());
             Bind<ISqlQueryErrorHandler>().To<UISqlQueryErrorHandler>();
+            Bind(typeof(IWarmUpService<>)).To(typeof(WarmUpService<>));
+
+            // The login: both methods go through one service; the client's projects are the
+            // legacy layer's, over its application data.
+            Bind<IProjectBuilder>().To<ClientProjectBuilder>();
+            Bind<IProjectLoginWithConnectionService>().To<ProjectLoginWithConnectionService>();
+            Bind<IProjectLoginWithOidcService>().To<ProjectLoginWithOidcService>();
+            Bind<IProjectLoginService>().To<ProjectLoginService>().InSingletonScope();
+            Bind<ILoginExceptionHandler>().To<LoginExceptionHandler>();
+            Bind<IProjectLogoutService>().To<ProjectLogoutService>();
+            Bind<AppData>().ToMethod(context => (AppData)ProjectBase.CurrentInstance.AppData);
+
+            // Unhandled errors: shown when meant for the user, else reported.
+            Bind<GaltenixClientErrorHandler>().ToSelf().InSingletonScope();
+            Bind<IErrorHandler>().ToMethod(context => context.Kernel.Get<GaltenixClientErrorHandler>());
+            Bind<IBugReportInitializer>().To<ClientBugReportInitializer>().InSingletonScope();
+            Bind<IAnalyticsTracking>().To<AnalyticsTracking>().InSingletonScope();
         }
     }
 }

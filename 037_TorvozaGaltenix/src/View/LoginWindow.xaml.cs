@@ -63,7 +63,7 @@ public partial class LoginWindow : Window
             {
                 var capslockWarningToolTip = new ToolTip
                 {
-                    Content = Language.GetLang("LANG_WARNING_CAPSLOCK"),
+                    Content = Languages.Language.GetLang("LANG_WARNING_CAPSLOCK"),
                     Placement = PlacementMode.Bottom,
                     PlacementTarget = passwordTB,
                     Background = Brushes.LightYellow
@@ -94,6 +94,14 @@ public partial class LoginWindow : Window
 
         if (sender is PasswordBox passwordBox)
             passwordBox.SelectAll();
+    }
+
+    /// <summary>
+    /// A PasswordBox has no bindable password: the typed one is handed to the view model.
+    /// </summary>
+    private void PasswordTB_OnPasswordChanged(object sender, RoutedEventArgs e) {
+        if (DataContext is LoginViewModel viewModel && sender is PasswordBox passwordBox)
+            viewModel.Password = passwordBox.Password;
     }
 
     /// <summary>

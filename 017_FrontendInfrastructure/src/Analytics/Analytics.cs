@@ -1,0 +1,20 @@
+namespace Frontend.Infrastructure.Analytics
+{
+    /// <summary>
+    /// The application's usage analytics: set up once after login with the application's name, the
+    /// activity of the start being exported at once.
+    /// </summary>
+    public static class Analytics
+    {
+        public static string Application { get; private set; }
+
+        public static ActivityExporter Exporter { get; private set; }
+
+        public static void InitializeAnalytics(string application, string startActivity, ActivityExporter exporter)
+        {
+            Application = application;
+            Exporter = exporter;
+            exporter.Export(application, startActivity);
+        }
+    }
+}

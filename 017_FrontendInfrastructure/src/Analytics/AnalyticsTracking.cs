@@ -1,0 +1,16 @@
+namespace Frontend.Infrastructure.Analytics
+{
+    /// <summary>
+    /// Stand-in for the usage analytics service, which is not part of the code base: tracking is
+    /// switched on for the open project, and what is tracked goes to the log (ActivityExporter).
+    /// </summary>
+    public sealed class AnalyticsTracking : IAnalyticsTracking
+    {
+        public bool IsInitialized { get; private set; }
+
+        public void Initialize()
+        {
+            IsInitialized = true;
+        }
+    }
+}

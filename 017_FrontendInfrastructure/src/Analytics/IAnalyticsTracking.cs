@@ -1,0 +1,7 @@
+namespace Frontend.Infrastructure.Analytics
+{
+    public interface IAnalyticsTracking
+    {
+        void Initialize();
+    }
+}
