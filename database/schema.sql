@@ -131,7 +131,8 @@ CREATE TABLE occurrence_owner (code text PRIMARY KEY, name text);
 CREATE TABLE occurrence_priority (code text PRIMARY KEY, name text);
 CREATE TABLE occurrence (
   occurrence_id serial PRIMARY KEY, occurrence_no text, article_id integer REFERENCES article, room_id integer REFERENCES room,
-  quantity numeric NOT NULL DEFAULT 1, existing_quantity numeric NOT NULL DEFAULT 0);
+  quantity numeric NOT NULL DEFAULT 1, existing_quantity numeric NOT NULL DEFAULT 0,
+  parent_occurrence_id integer REFERENCES occurrence);
 CREATE TABLE standard_room_occurrence (
   id serial PRIMARY KEY, standard_room_id integer REFERENCES standard_room ON DELETE CASCADE, article_id integer REFERENCES article,
   quantity numeric NOT NULL DEFAULT 1, existing_quantity numeric NOT NULL DEFAULT 0);
@@ -327,6 +328,10 @@ CREATE TABLE user_responsibility (username text REFERENCES users, responsibility
 -- 013 ProjectLibrary
 
 -- 029 galteNix
+-- The room name editor (RoomNameRecordName, RoomNameRecordDesc): the room names, and the drawing
+-- name given to rooms of a name (description null) or of a name and description.
+CREATE TABLE room_name (name text PRIMARY KEY);
+CREATE TABLE room_drawing_name (name text NOT NULL, description text, drawing_name text NOT NULL);
 
 -- 008 IfcBaseIfcClasses
 -- The IFC model store (Ifc.Base.IfcObjectStore): one table per IFC entity class, ifc_<entity>,
