@@ -13,6 +13,11 @@ namespace Domain
 
         public int ArticleLevelId { get; set; }
 
+        /// <summary>
+        /// The code the article has of the number-giving item classification; null for none.
+        /// </summary>
+        public string ClassificationNumber { get; set; }
+
         public Responsibility Responsibility { get; set; }
     }
 }

@@ -26,6 +26,10 @@ namespace Domain
                 Value("no").BindTo(x => x.Number).WithLabelConstant("LANG_NUMBER");
                 Value("name").BindTo(x => x.Name).WithLabelConstant("LANG_NAME");
                 Value("level_id").BindTo(x => x.ArticleLevelId);
+                SelectAttribute("classification_number", alias => "(SELECT e.code FROM article_classification ac JOIN classification_entry e ON e.id = ac.classification_entry_id" +
+                        $" JOIN classification_type t ON t.id = ac.classification_type_id WHERE ac.article_id = {alias}.article_id AND t.is_number_giving AND t.is_item_classification" +
+                        " AND NOT t.is_system_classification ORDER BY t.id LIMIT 1)")
+                    .BindTo(x => x.ClassificationNumber);
                 BelongsTo<Responsibility>("responsibility").BindTo(x => x.Responsibility).ForeignKeyType(AttributeStorageType.String);
             }
         }

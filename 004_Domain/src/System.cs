@@ -12,5 +12,16 @@ namespace Domain
         public string Name { get; set; }
 
         public string ProjectId { get; set; }
+
+        /// <summary>The GlobalId of the IFC system the system was imported from; null for none.</summary>
+        public string Guid { get; set; }
+
+        public string NumberAndName => string.IsNullOrEmpty(Number) ? Name : Number + " " + Name;
+
+        /// <summary>A system may be edited only by a user with write rights on systems.</summary>
+        public bool IsReadOnly(IUserPermission user)
+        {
+            return !user.SystemRights.HasWritePermission();
+        }
     }
 }

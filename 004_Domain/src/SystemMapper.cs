@@ -26,6 +26,7 @@ namespace Domain
                 Value("project_id").BindTo(x => x.ProjectId);
                 Value("no").BindTo(x => x.Number).WithLabelConstant("LANG_NUMBER");
                 Value("name").BindTo(x => x.Name).WithLabelConstant("LANG_NAME");
+                Value("guid").BindTo(x => x.Guid);
             }
         }
     }
