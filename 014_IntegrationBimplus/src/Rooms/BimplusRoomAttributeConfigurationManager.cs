@@ -8,9 +8,9 @@ namespace Integration.Bimplus.Rooms
     /// Binds the room configuration builder to the room attribute manager; the lambda defers
     /// creating the manager until the base asks for it.
     /// </summary>
-    public class BimplusRoomAttributeConfigurationManager : ConfigurationManager, IBimplusRoomAttributeConfigurationManager
+    public class BimplusRoomAttributeConfigurationManager : AttributeConfigurations.BimplusAttributeConfigurationManagerBase, IBimplusRoomAttributeConfigurationManager
     {
-        public BimplusRoomAttributeConfigurationManager(Func<IBimplusRoomAttributeConfigurationBuilderWrite> configurationBuilder, Func<BimplusRoomAttributeManager> getExternalAttributeManager) : base(configurationBuilder, () => getExternalAttributeManager())
+        public BimplusRoomAttributeConfigurationManager(Func<IBimplusRoomAttributeConfigurationBuilderWrite> configurationBuilder, Func<BimplusRoomAttributeManager> getExternalAttributeManager) : base(configurationBuilder(), () => getExternalAttributeManager())
         {
 
         }
