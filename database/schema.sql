@@ -104,9 +104,11 @@ CREATE TABLE article_func_structure_name (no integer PRIMARY KEY, name text NOT 
 CREATE TABLE room_description_field (id serial PRIMARY KEY, name text NOT NULL, position integer NOT NULL DEFAULT 0, read_only boolean NOT NULL DEFAULT false);
 CREATE TABLE standard_room_description_field (id serial PRIMARY KEY, name text NOT NULL, position integer NOT NULL DEFAULT 0, read_only boolean NOT NULL DEFAULT false);
 CREATE TABLE room_measurement_type (id serial PRIMARY KEY, name text NOT NULL, position integer NOT NULL DEFAULT 0, read_only boolean NOT NULL DEFAULT false);
+-- Budget groups (BudgetGroupMapper), by number.
+CREATE TABLE budget_group (no text PRIMARY KEY, name text);
 CREATE TABLE article (
   article_id serial PRIMARY KEY, no text, name text, level_id integer REFERENCES article_func_structure,
-  responsibility text REFERENCES responsibility);
+  responsibility text REFERENCES responsibility, budget_group text REFERENCES budget_group);
 CREATE TABLE offered_article (
   offered_article_id serial PRIMARY KEY, article_id integer REFERENCES article ON DELETE CASCADE, article_no text, article_name text,
   tender_id integer);
@@ -131,13 +133,18 @@ CREATE TABLE occurrence_owner (code text PRIMARY KEY, name text);
 CREATE TABLE occurrence_priority (code text PRIMARY KEY, name text);
 CREATE TABLE occurrence (
   occurrence_id serial PRIMARY KEY, occurrence_no text, article_id integer REFERENCES article, room_id integer REFERENCES room,
-  quantity numeric NOT NULL DEFAULT 1, existing_quantity numeric NOT NULL DEFAULT 0);
+  quantity numeric NOT NULL DEFAULT 1, existing_quantity numeric NOT NULL DEFAULT 0,
+  equipment_list_type_id integer, parent_occurrence_id integer REFERENCES occurrence ON DELETE CASCADE);
 CREATE TABLE standard_room_occurrence (
   id serial PRIMARY KEY, standard_room_id integer REFERENCES standard_room ON DELETE CASCADE, article_id integer REFERENCES article,
   quantity numeric NOT NULL DEFAULT 1, existing_quantity numeric NOT NULL DEFAULT 0);
 CREATE TABLE tdb_system (id serial PRIMARY KEY, project_id text, no text, name text);
 -- The primary system of an occurrence (Occurrence.PrimarySystemId): at most one per occurrence.
 CREATE TABLE primary_system (occurrence_id integer PRIMARY KEY REFERENCES occurrence ON DELETE CASCADE, system_id integer NOT NULL REFERENCES tdb_system ON DELETE CASCADE);
+-- The technical systems an occurrence is a member of (SystemOccurrenceMapMapper).
+CREATE TABLE system_occurrence_map (
+  id serial PRIMARY KEY, system_id integer NOT NULL REFERENCES tdb_system ON DELETE CASCADE,
+  occurrence_id integer NOT NULL REFERENCES occurrence ON DELETE CASCADE);
 CREATE TABLE report_level (id serial PRIMARY KEY, name text, parent_id integer NOT NULL DEFAULT 0, built_in boolean NOT NULL DEFAULT false);
 CREATE TABLE report (
   id serial PRIMARY KEY, name text, flag_no text, module text, shared boolean NOT NULL DEFAULT false,
@@ -172,6 +179,21 @@ CREATE TABLE room_name_description (id serial PRIMARY KEY, name text NOT NULL, d
 
 -- Kinds of equipment lists (EquipmentListTypeMapper).
 CREATE TABLE equipment_list_type (id serial PRIMARY KEY, name text NOT NULL);
+-- The responsibilities whose articles a kind of equipment list holds (EquipmentListType.Responsibilities); none: any.
+CREATE TABLE equipment_list_type_responsibility_map (
+  equipment_list_type_id integer NOT NULL REFERENCES equipment_list_type ON DELETE CASCADE, responsibility text NOT NULL REFERENCES responsibility,
+  PRIMARY KEY (equipment_list_type_id, responsibility));
+-- The equipment lists of rooms, one a room and kind (Room.EquipmentLists): type 1 unique, 2 from a template.
+CREATE TABLE room_equipment_type (
+  room_id integer NOT NULL REFERENCES room ON DELETE CASCADE, equipment_list_type_id integer NOT NULL REFERENCES equipment_list_type ON DELETE CASCADE,
+  type integer NOT NULL DEFAULT 1, standard_room_id integer, created timestamp NOT NULL DEFAULT now(), created_by text NOT NULL DEFAULT current_user,
+  PRIMARY KEY (room_id, equipment_list_type_id));
+-- Gives a room a unique equipment list of a kind, or makes its list of that kind unique (Room.CreateUniqueEquipment, EquipmentListService).
+CREATE FUNCTION create_unique_equipment(p_room_id integer, p_equipment_list_type_id integer) RETURNS boolean LANGUAGE sql AS $$
+  INSERT INTO room_equipment_type (room_id, equipment_list_type_id, type) VALUES (p_room_id, p_equipment_list_type_id, 1)
+  ON CONFLICT (room_id, equipment_list_type_id) DO UPDATE SET type = 1, standard_room_id = NULL;
+  SELECT true;
+$$;
 
 -- Files (FileMapper, FilePropertyMapper) and the file classification tree (FileClassificationMapper):
 -- a file may be filed under any number of classifications; the helper view gives each

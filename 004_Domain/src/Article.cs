@@ -14,5 +14,7 @@ namespace Domain
         public int ArticleLevelId { get; set; }
 
         public Responsibility Responsibility { get; set; }
+
+        public BudgetGroup BudgetGroup { get; set; }
     }
 }

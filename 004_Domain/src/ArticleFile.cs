@@ -7,6 +7,9 @@ namespace Domain
     /// </summary>
     public class ArticleFile : FileMeta, ISupportFileFor<ArticleFile, Article>
     {
+        /// <summary>Files of this kind are read by users who may read the equipment.</summary>
+        public override bool HasReadPermission(IUserPermission user) => user.EquipmentRights.HasReadPermission();
+
         public IList<Article> Articles { get; set; } = new List<Article>();
     }
 

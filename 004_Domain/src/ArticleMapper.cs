@@ -27,6 +27,7 @@ namespace Domain
                 Value("name").BindTo(x => x.Name).WithLabelConstant("LANG_NAME");
                 Value("level_id").BindTo(x => x.ArticleLevelId);
                 BelongsTo<Responsibility>("responsibility").BindTo(x => x.Responsibility).ForeignKeyType(AttributeStorageType.String);
+                BelongsTo<BudgetGroup>("budget_group").BindTo(x => x.BudgetGroup).ForeignKeyType(AttributeStorageType.String);
             }
         }
     }

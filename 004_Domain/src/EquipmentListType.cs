@@ -8,5 +8,8 @@ namespace Domain
         public int Id { get; set; }
 
         public string Name { get; set; }
+
+        /// <summary>The responsibilities whose articles the list holds; empty when it holds any.</summary>
+        public string[] Responsibilities { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using Infrastructure;
 using Infrastructure.ORM;
 using Infrastructure.ORM.Attribute;
 using Infrastructure.ORM.MapperBuilders;
@@ -23,6 +24,9 @@ namespace Domain
             {
                 SerialId("id").BindTo(x => x.Id);
                 Value("name").BindTo(x => x.Name).WithLabelConstant("LANG_NAME").NotNullable();
+                SelectAttribute("responsibilities", alias => $"array(SELECT m.responsibility FROM equipment_list_type_responsibility_map m WHERE m.equipment_list_type_id = {alias}.id ORDER BY m.responsibility)")
+                    .BindTo(x => x.Responsibilities)
+                    .WithAttributeType(new AttributeType(AttributeStorageType.VarcharArray, AttributeDataType.StringArray));
             }
         }
     }

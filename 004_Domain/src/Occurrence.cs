@@ -5,6 +5,8 @@ namespace Domain
     /// <summary>An occurrence of an article (equipment) in a room.</summary>
     public class Occurrence : DbParametricItem, ISupportImage, ISupportFile<OccurrenceFile>
     {
+        private RoomEquipmentType roomEquipmentType;
+
         public int Id { get; set; }
 
         public string ClassificationNumber { get; set; }
@@ -13,11 +15,37 @@ namespace Domain
 
         public int? RoomId { get; set; }
 
+        /// <summary>The equipment list of the room the occurrence is on (with <see cref="RoomId"/>).</summary>
+        public int? EquipmentListTypeId { get; set; }
+
+        /// <summary>The occurrence this one was split off from; null for an occurrence of its own.</summary>
+        public int? ParentOccurrenceId { get; set; }
+
         public decimal Quantity { get; set; }
 
         public decimal ExistingQuantity { get; set; }
 
         /// <summary>The id of the occurrence's primary system; 0 when it has none.</summary>
         public int PrimarySystemId { get; set; }
+
+        public bool IsSubOccurrence => ParentOccurrenceId.HasValue;
+
+        /// <summary>The text that names the occurrence to the user: its number.</summary>
+        public string Label => ClassificationNumber;
+
+        /// <summary>
+        /// The room and equipment list the occurrence is on; setting it sets (or, with null, clears)
+        /// <see cref="RoomId"/> and <see cref="EquipmentListTypeId"/>, which are what is saved.
+        /// </summary>
+        public RoomEquipmentType RoomEquipmentType
+        {
+            get => roomEquipmentType;
+            set
+            {
+                roomEquipmentType = value;
+                RoomId = value?.Room.Id;
+                EquipmentListTypeId = value?.EquipmentListType.Id;
+            }
+        }
     }
 }

@@ -7,6 +7,9 @@ namespace Domain
     /// </summary>
     public class OccurrenceFile : FileMeta, ISupportFileFor<OccurrenceFile, Occurrence>
     {
+        /// <summary>Files of this kind are read by users who may read the equipment.</summary>
+        public override bool HasReadPermission(IUserPermission user) => user.EquipmentRights.HasReadPermission();
+
         public IList<Occurrence> Occurrences { get; set; } = new List<Occurrence>();
     }
 

@@ -26,6 +26,8 @@ namespace Domain
                 Value("occurrence_no").BindTo(x => x.ClassificationNumber).WithLabelConstant("LANG_NUMBER");
                 Value("article_id").BindTo(x => x.ArticleId);
                 Value("room_id").BindTo(x => x.RoomId);
+                Value("equipment_list_type_id").BindTo(x => x.EquipmentListTypeId);
+                Value("parent_occurrence_id").BindTo(x => x.ParentOccurrenceId);
                 Value("quantity").BindTo(x => x.Quantity).WithAttributeType(AttributeDataType.Decimal);
                 Value("existing_quantity").BindTo(x => x.ExistingQuantity).WithAttributeType(AttributeDataType.Decimal);
                 // An occurrence belongs to at most one primary system (table primary_system).

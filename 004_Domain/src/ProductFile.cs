@@ -7,6 +7,9 @@ namespace Domain
     /// </summary>
     public class ProductFile : FileMeta, ISupportFileFor<ProductFile, Product>
     {
+        /// <summary>Files of this kind are read by users who may read the equipment.</summary>
+        public override bool HasReadPermission(IUserPermission user) => user.EquipmentRights.HasReadPermission();
+
         public IList<Product> Products { get; set; } = new List<Product>();
     }
 

@@ -7,6 +7,9 @@ namespace Domain
     /// </summary>
     public class ProjectFile : FileMeta, ISupportFileFor<ProjectFile, ProjectEntity>
     {
+        /// <summary>Files of this kind are read by users who may read the equipment.</summary>
+        public override bool HasReadPermission(IUserPermission user) => user.EquipmentRights.HasReadPermission();
+
         public IList<ProjectEntity> Projects { get; set; } = new List<ProjectEntity>();
     }
 

@@ -6,6 +6,9 @@ namespace Domain
     /// </summary>
     public class ResponsibilityFile : FileMeta, ISupportFileFor
     {
+        /// <summary>Files of this kind are read by users who may read the equipment.</summary>
+        public override bool HasReadPermission(IUserPermission user) => user.EquipmentRights.HasReadPermission();
+
         public Responsibility Responsibility { get; set; }
     }
 

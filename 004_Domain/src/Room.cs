@@ -1,3 +1,6 @@
+using System;
+using System.Linq;
+
 namespace Domain
 {
     /// <summary>A room of the project, placed on a room level.</summary>
@@ -6,5 +9,23 @@ namespace Domain
         public int LevelId { get; set; }
 
         public bool Deleted { get; set; }
+
+        /// <summary>
+        /// The room's equipment lists as read: "listTypeId:status" pairs joined with commas
+        /// (room_equipment_type), null when it has none.
+        /// </summary>
+        public string EquipmentLists { get; set; }
+
+        public string FunctionNumberAndName => RoomFunctionNumber + " " + Name;
+
+        /// <summary>How the room has an equipment list of the given kind, as it was read.</summary>
+        public EquipmentStatus GetRoomEquipmentStatus(EquipmentListType type)
+        {
+            var entry = (EquipmentLists ?? string.Empty)
+                .Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(pair => pair.Split(':'))
+                .FirstOrDefault(pair => pair[0] == type.Id.ToString());
+            return entry == null ? EquipmentStatus.NoEquipmentList : (EquipmentStatus)int.Parse(entry[1]);
+        }
     }
 }

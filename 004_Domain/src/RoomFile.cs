@@ -7,6 +7,9 @@ namespace Domain
     /// </summary>
     public class RoomFile : FileMeta, ISupportFileFor<RoomFile, Room>
     {
+        /// <summary>Files of this kind are read by users who may read the rooms.</summary>
+        public override bool HasReadPermission(IUserPermission user) => user.RoomRights.HasReadPermission();
+
         public IList<Room> Rooms { get; set; } = new List<Room>();
     }
 

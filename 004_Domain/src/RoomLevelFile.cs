@@ -7,6 +7,9 @@ namespace Domain
     /// </summary>
     public class RoomLevelFile : FileMeta, ISupportFileFor<RoomLevelFile, RoomLevel>
     {
+        /// <summary>Files of this kind are read by users who may read the rooms.</summary>
+        public override bool HasReadPermission(IUserPermission user) => user.RoomRights.HasReadPermission();
+
         public IList<RoomLevel> RoomLevels { get; set; } = new List<RoomLevel>();
     }
 

@@ -7,6 +7,9 @@ namespace Domain
     /// </summary>
     public class RoomTemplateFile : FileMeta, ISupportFileFor<RoomTemplateFile, RoomTemplate>
     {
+        /// <summary>Files of this kind are read by users who may read the rooms.</summary>
+        public override bool HasReadPermission(IUserPermission user) => user.RoomRights.HasReadPermission();
+
         public IList<RoomTemplate> RoomTemplates { get; set; } = new List<RoomTemplate>();
     }
 

@@ -7,6 +7,9 @@ namespace Domain
     /// </summary>
     public class SystemFile : FileMeta, ISupportFileFor<SystemFile, System>
     {
+        /// <summary>Files of this kind are read by users who may read the equipment.</summary>
+        public override bool HasReadPermission(IUserPermission user) => user.EquipmentRights.HasReadPermission();
+
         public IList<System> Systems { get; set; } = new List<System>();
     }
 

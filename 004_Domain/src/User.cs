@@ -9,7 +9,7 @@ namespace Domain
     /// permission level per module (a lower value grants more) and a level per responsibility.
     /// Loaded by Torvoza.Galtenix.Services.UserBuilder.
     /// </summary>
-    public class User : IUserPermission, IUserResponsibilities
+    public class User : IUser
     {
         private readonly IDictionary<string, PermissionLevel> responsibilities;
 
@@ -29,6 +29,9 @@ namespace Domain
         public string LastName { get; set; }
 
         public string PasswordHash { get; set; }
+
+        /// <summary>Where <see cref="ChangePassword"/> changes the password (set by the reader that loads the user).</summary>
+        public IUserDataPersister DataPersister { get; set; }
 
         public PermissionLevel AdmRights { get; set; } = PermissionLevel.None;
 
@@ -122,6 +125,11 @@ namespace Domain
             if (string.IsNullOrWhiteSpace(responsibility))
                 return (int)EquipmentRights <= permission;
             return responsibilities.TryGetValue(responsibility.Trim(), out var level) && (int)level <= permission;
+        }
+
+        public bool ChangePassword(string newPassword)
+        {
+            return DataPersister != null && DataPersister.ChangePassword(newPassword);
         }
     }
 }

@@ -24,6 +24,9 @@ namespace Domain.Services
             Bind<IOccurrenceIfcGuidPersister>().To<OccurrenceIfcGuidPersister>();
             Bind<Rooms.IRoomNameDescriptionService>().To<Rooms.RoomNameDescriptionService>();
             Bind<TemplateOccurrences.IDeleteTemplateOccurrenceService>().To<TemplateOccurrences.DeleteTemplateOccurrenceService>();
+            Bind<Files.IGenericFileTypeService>().To<Files.GenericFileTypeService>();
+            Bind<Files.IGenericFileService>().To<Files.GenericFileService>();
+            Bind<Files.IUncategorizedFilesService>().To<Files.UncategorizedFilesService>();
         }
     }
 }

@@ -90,7 +90,7 @@ namespace Domain.Services.Files
           .AsList();
       }
       var filter = GetFilesFilterForTableWithoutClassification(entityName);
-      return builder.GetItems(attributesDefinitions, filter);
+      return builder.GetItems(filter, attributesDefinitions);
     }
   }
 }

@@ -36,13 +36,7 @@ namespace Torvoza.Galtenix.Configuration
 			Bind<IUserPreferenceService>().ToMethod(_ => GetUserPreferenceService());
 			Bind<IDbPreferenceService>().ToMethod(_ => GetDbPreferenceService());
 			Bind<IAppSettings>().To<AppSettings>();
-			// All five user interfaces return the same CurrentUser object. When no project is set,
-			// these throw a NullReferenceException rather than the clear message given below.
-			Bind<IUser>().ToMethod(c => ProjectBase.CurrentInstance.CurrentUser);
-			Bind<IUserPermission>().ToMethod(c => ProjectBase.CurrentInstance.CurrentUser);
-			Bind<IUserResponsibilities>().ToMethod(c => ProjectBase.CurrentInstance.CurrentUser);
-			Bind<IUserInfo>().ToMethod(c => ProjectBase.CurrentInstance.CurrentUser);
-			Bind<IUserIdentity>().ToMethod(c => ProjectBase.CurrentInstance.CurrentUser);
+			// The user interfaces are bound once, in SecurityNinjectModule.
 			Bind<IItemCache>().ToMethod(GetItemCache);
 		}
 

@@ -43,6 +43,7 @@ namespace Torvoza.Galtenix.Services
             {
                 FirstName = DBUtil.FromDbString(row["first_name"]),
                 LastName = DBUtil.FromDbString(row["last_name"]),
+                DataPersister = new UserDataPersister(executer),
                 AdmRights = Level(row["adm_rights"]),
                 RoomRights = Level(row["room_rights"]),
                 RoomSurfaceTreatmentRights = Level(row["room_surface_treatment_rights"]),

@@ -1,0 +1,8 @@
+namespace Domain
+{
+    /// <summary>Who the signed-in user is.</summary>
+    public interface IUserIdentity
+    {
+        string UserName { get; }
+    }
+}
