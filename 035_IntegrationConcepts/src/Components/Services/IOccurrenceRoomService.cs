@@ -3,7 +3,10 @@ using Infrastructure.Syntax;
 
 namespace Integration.Concepts.Components.Services
 {
-    /// <summary>Puts occurrences on a room's equipment list, or takes them off it, and saves them.</summary>
+    /// <summary>
+    /// Places an occurrence in a room's equipment list, or takes it out of its room; the result
+    /// holds the saved occurrence or the reason it failed.
+    /// </summary>
     public interface IOccurrenceRoomService
     {
         Result<Occurrence> SetRoomRelationForOccurrence(Occurrence occurrence, Room room, int equipmentListTypeId);

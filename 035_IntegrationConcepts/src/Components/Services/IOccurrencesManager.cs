@@ -3,9 +3,14 @@ using Integration.Concepts.Components.Concepts;
 
 namespace Integration.Concepts.Components.Services
 {
-    /// <summary>The occurrences of the database that the sync's command chain works on, by their id in the sync.</summary>
+    /// <summary>
+    /// The planned (database) occurrences the occurrence chain works on, by their internal id.
+    /// </summary>
     public interface IOccurrencesManager
     {
+        /// <summary>
+        /// Null when no occurrence has the id.
+        /// </summary>
         Occurrence GetByID(PlannedOccurrenceId id);
     }
 }
