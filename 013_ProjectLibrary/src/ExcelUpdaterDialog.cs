@@ -14,7 +14,7 @@ using Lib = Library_XSharp.Functions;
 /// <summary>
 /// The ExcelUpdaterDialog class.
 /// </summary>
-public abstract class ExcelUpdaterDialog : DialogWithProgressWindow
+public abstract class ExcelUpdaterDialog : DialogWithProgressWindow, Desktop.Common.Dialogs.Legacy.IVulcanDialogThatDrawControls
 {
 	private const int WM_NCLBUTTONDOWN = 0x00A1;
 	private const uint WM_SYSCOMMAND = 0x0112;
@@ -66,6 +66,80 @@ public abstract class ExcelUpdaterDialog : DialogWithProgressWindow
 	private bool lEnableResizeDialog = false; // because is buggy on some computer, full day is lost without this
 
 	protected abstract void InitializeAttributes(params __Usual[] args);
+
+	public ExcelUpdaterDialog()
+	{
+	}
+
+	public ExcelUpdaterDialog(IntPtr oOwner, Torvoza.Galtenix.Classes.Project oProject, bool lModal)
+		: base(oOwner, "IDD_DEFDLG", lModal)
+	{
+		this.oProject = oProject;
+		oAttributeControls = new Dictionary<string, ExcelImportAttribute>();
+		aContainers = new __Array();
+		aCustomAttributes = new __Array();
+	}
+
+	/// <summary>
+	/// Builds the dialog once the subclass is set up: file, sheet and start row, the subclass's
+	/// extra settings, then one row per import attribute (include check box and the Excel column),
+	/// the button for the dynamic fields when the subclass gave a form, and start/close.
+	/// </summary>
+	public virtual void DrawControls()
+	{
+		DynamicGUIDrawer oDrawer = new DynamicGUIDrawer();
+		oFileGE = new GUIElementButton("ChooseFile", 2, "", "", new Dimension(300, 20));
+		oDrawer.Add(Language.GetLang("LANG_EXCEL_FILE"), oFileGE);
+		oGESheets = new GUIElementComboBox(new __Array(), 4, new Dimension(300, 20), "", false);
+		oDrawer.Add(Language.GetLang("LANG_SHEET"), oGESheets);
+		oStartRowGE = new GUIElementNumeric(5, 0);
+		oStartRowGE.DefaultVal = 2;
+		oDrawer.Add(Language.GetLang("LANG_ROW"), oStartRowGE);
+		AddExtraSettings(oDrawer);
+
+		__Array aAttribs = BuildImportAttributes();
+		int nLen = (int)RT.ALen(aAttribs);
+		for (int i = 1; i <= nLen; i++)
+		{
+			ImportAttribute oAttrib = (ImportAttribute)__Usual.ToObject(aAttribs[i - 1]);
+			GUIElementLogical oCheck = new GUIElementLogical();
+			GUIElementText oText = new GUIElementText(new Dimension(40, 20));
+			oCheck.AddChild(oText);
+			oCheck.DefaultVal = oAttrib.IsMandatory;
+			oCheck.DefaultEnableVal = oAttrib.IsMandatory;
+			oDrawer.Add(oAttrib.Label, new __Array(new __Usual[] { oCheck, oText }));
+			oAttrib.ColGuiElement = oText;
+
+			GUIElementDBItemContainer oContainer = new GUIElementDBItemContainer();
+			oContainer.bind(oCheck, new __Symbol("VALUE"), new __Symbol("INCLUDEINIMPORT"));
+			oContainer.bind(oText, new __Symbol("VALUE"), new __Symbol("DATACOL"));
+			oContainer.ItemNoLoad = oAttrib;
+			RT.AAdd(aContainers, oContainer);
+			oAttributeControls[oAttrib.Label] = new ExcelImportAttribute(oAttrib, oCheck, oText);
+		}
+		InitializeAttributes();
+
+		oDrawer.Draw(this, new Point(5, RT.IVarGet(__Usual.ToObject(this.CanvasArea), "Top") - 10));
+		oGUIElementCollection = new GUIElementCollection(oDrawer.GUIElements);
+		oGUIElementCollection.SetDefaultValues();
+		for (int i = 1; i <= nLen; i++)
+		{
+			ImportAttribute oAttrib = (ImportAttribute)__Usual.ToObject(aAttribs[i - 1]);
+			if (oAttrib.IsMandatory)
+			{
+				SetMandatoryAttributeStatus(oAttrib.Label, true, false);
+			}
+		}
+
+		if (oWindowCache != null)
+		{
+			oDynamicFieldButton = new PushButton(new __Usual(this), 3, new __Usual(new Point(5, 5)), new __Usual(new Dimension(200, 20)), "");
+			oDynamicFieldButton.HyperLabel = new __Usual(GenerateDynamicFieldButtonHyperLabel());
+			oDynamicFieldButton.Show();
+			oDynamicFieldButton.Disable();
+		}
+		AddButtons(false);
+	}
 
 	public override __Usual Dispatch(params __Usual[] args)
 	{
@@ -375,7 +449,7 @@ public abstract class ExcelUpdaterDialog : DialogWithProgressWindow
 		}
 
 		// Pending edits are written back to the attributes before they are checked.
-		RT.ASend(aContainers, "savebindings");
+		RT.ASend(aContainers, "_SaveBindings");
 
 		nElement = RT.ALen(aContainers);
 		for (uImptAttrib = 1; uImptAttrib <= nElement; uImptAttrib++)

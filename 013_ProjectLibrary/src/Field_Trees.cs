@@ -256,6 +256,19 @@ public virtual  bool IncludeThisField(FieldCache oFiC)
         return true;
     }
 
+public FieldTreeWindow()
+    {
+    }
+
+public FieldTreeWindow(VO.Window oOwner,Project oProject,VO.Point oPoint,VO.Dimension oDimension,WindowCache oCache) : this(oOwner,oProject,oPoint,oDimension,oCache,false,null)
+    {
+    }
+
+public FieldTreeWindow(VO.Window oOwner,Project oProject,VO.Point oPoint,VO.Dimension oDimension,WindowCache oCache,bool lBuildByType,DynamicCacheFilter oDynamicCacheFilter) : base(oOwner,oPoint,oDimension)
+    {
+    Init(oProject,oPoint,oDimension,oCache,lBuildByType,oDynamicCacheFilter);
+    }
+
 private  void Init(Project oProject,VO.Point oPoint,VO.Dimension oDimension,WindowCache oCache,bool lBuildByType,DynamicCacheFilter oDynamicCacheFilter)
     {
     this.oProject = oProject;

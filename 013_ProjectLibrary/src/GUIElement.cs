@@ -356,6 +356,12 @@ public abstract class GUIElement
 		}
 	}
 
+	/// <summary>Whether the element was last enabled (Enable) rather than disabled (Disable).</summary>
+	public virtual bool Enabled
+	{
+		get { return lEnabled; }
+	}
+
 	public virtual void Enable(params __Usual[] args)
 	{
 		lEnabled = true;

@@ -15,6 +15,15 @@ public abstract class DialogWithProgressWindow : DialogWindow
     protected ProgressBarDialog oProgress;
     protected bool lAllowStopDuringActions;
 
+    public DialogWithProgressWindow()
+    {
+    }
+
+    public DialogWithProgressWindow(object oOwner, object xResourceID = null, object lModal = null)
+        : base(oOwner, xResourceID, lModal)
+    {
+    }
+
     public abstract void DoActions();
 
     public virtual void AddButtons(bool lEnableStart)

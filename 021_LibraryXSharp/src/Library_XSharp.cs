@@ -98,6 +98,10 @@ public class LabelPrinter
 ///<summary>The AllListItemDesc class.</summary>
 public class AllListItemDesc : ListItemDesc
 {
+	[ClipperCallingConvention(new[] { "cName" })]
+	public AllListItemDesc(params __Usual[] uArg) : base(uArg)
+	{
+	}
 	public override bool IncludeItem(int nType) 
 	{
 		return true;

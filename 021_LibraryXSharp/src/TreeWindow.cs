@@ -28,6 +28,24 @@ public class TreeWindow : FixedSplitWindow
 	protected int nTreeWiewPaneIndex;
 	protected bool lEnableHorizontalDrag;
 
+	public TreeWindow()
+	{
+	}
+
+	/// <summary>
+	/// A split window whose pane holds the tree view; a subclass may set another layout in
+	/// SetCustomLayout.
+	/// </summary>
+	public TreeWindow(object oOwner, object oPoint = null, object oDimension = null, object kStyle = null)
+		: base(oOwner)
+	{
+		nTreeWiewPaneIndex = 1;
+		oTreeView = new TreeView(this, 1000, oPoint ?? new Point(0, 0), oDimension ?? new Dimension(200, 300),
+			kStyle ?? (VOWin32APILibrary.Functions.TVS_HASBUTTONS | VOWin32APILibrary.Functions.TVS_HASLINES | VOWin32APILibrary.Functions.TVS_LINESATROOT | VOWin32APILibrary.Functions.TVS_SHOWSELALWAYS));
+		SetCustomLayout();
+		Layout = oCustomLayout ?? new Dimension(1, 1);
+	}
+
 	public virtual int CurrentLevel
 	{
 		get { return nLevelID; }

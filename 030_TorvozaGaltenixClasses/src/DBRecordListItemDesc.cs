@@ -9,6 +9,16 @@ public class DBRecordListItemDesc : AllListItemDesc
 
        public virtual DBRecord Item { get { return oItem; } }
 
+        public DBRecordListItemDesc()
+        {
+        }
+
+        /// <summary>A list row named cName that wraps the record oItem.</summary>
+        public DBRecordListItemDesc(__Usual cName, __Usual oItem) : base(cName)
+        {
+            this.oItem = (DBRecord)__Usual.ToObject(oItem);
+        }
+
         /// <summary>
         /// Includes any row that wraps a non-empty record, whatever the type.
         /// </summary>

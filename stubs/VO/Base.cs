@@ -418,6 +418,9 @@ namespace VO
         public virtual string Caption { get; set; }
         public virtual string Description { get; set; }
         public virtual string HelpContext { get; set; }
+
+        /// <summary>The text shown for the label: its caption.</summary>
+        public virtual string AsString() => Caption;
     }
 
     /// <summary>A field's type, length and decimals (VO FieldSpec), used to format values of a column.</summary>

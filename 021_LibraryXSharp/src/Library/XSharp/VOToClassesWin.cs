@@ -195,6 +195,14 @@ using Library_XSharp;
 
     public class FixedSplitWindow : SplitWindow, System.IDisposable
     {
+		public FixedSplitWindow()
+		{
+		}
+
+		public FixedSplitWindow(object oOwner, object lHorizontalDrag = null, object lVerticalDrag = null, object kAlignment = null)
+			: base(oOwner, lHorizontalDrag, lVerticalDrag, kAlignment)
+		{
+		}
 
 
 		public virtual bool _DoSetNextFocus(uint nCurrentPaneIndex, bool lNext, bool lAllowWrap)

@@ -72,6 +72,11 @@ namespace Torvoza.Galtenix.Library
                 return StringArrayToVOArray(oSheets);
             }
         }
+        /// <summary>
+        /// Whether the Excel started by TryStartExcel is handed to the user (shown) rather than
+        /// kept hidden under program control.
+        /// </summary>
+        public bool AllowUserControl { get; set; }
         public sealed override CultureInfo UserCulture
         {
             get
@@ -207,6 +212,10 @@ namespace Torvoza.Galtenix.Library
             try
             {
                 base.StartExcel();
+                if (AllowUserControl)
+                {
+                    base.ShowExcel();
+                }
             }
             catch (ExcelWrapperException e)
             {
