@@ -12,11 +12,13 @@ namespace Desktop.Common.Login
     public partial class WebLoginView : UserControl
     {
         /// <summary>
-        /// The view has no code-behind logic beyond loading its XAML.
+        /// The view brings its view model (the login dialog reads it from DataContext): the
+        /// registry's sign-in servers and the browser login.
         /// </summary>
         public WebLoginView()
         {
             InitializeComponent();
+            DataContext = new WebLoginViewModel(WebLoginServer.ReadAll(), new LoginService(new System.Net.Http.HttpClient()));
         }
     }
 }

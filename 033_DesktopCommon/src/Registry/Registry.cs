@@ -291,6 +291,9 @@ namespace Desktop.Common.Registry
 			/// <summary> List of PC names or IP addresses of database servers (e.g. <c>localhost</c>, <c>203.0.113.10</c>) </summary>
 			public static readonly Key ServerList = new Key("ServerList", false);
 
+			/// <summary> The web (OIDC) sign-in servers: one entry each, "OIDC server URL|SQL proxy URL|database server" </summary>
+			public static readonly Key WebLoginServerList = new Key("WebLoginServerList", false);
+
 			public Key WithPrefix(string prefix)
 			{
 				// Replaces any current prefix and keeps the suffix; e.g. WithPrefix(Prefix.Ifc) on
