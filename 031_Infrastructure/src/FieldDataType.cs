@@ -56,5 +56,11 @@ namespace Infrastructure
 
         /// <summary>The old type of a field whose type has not been changed since it was read.</summary>
         MigratedDataType = Unknown,
+
+        // The names the legacy integrity rules (029) use.
+        Logic = Boolean,
+        Numeric = Float,
+        Options = Integer,
+        Radioselector = Integer,
     }
 }
