@@ -69,7 +69,7 @@ namespace Integration.IFCImport.Systems.Model
         /// Returns null when the object's GlobalId is unknown. A null GlobalId makes the dictionary
         /// lookup throw ArgumentNullException.
         /// </summary>
-        public int? GetExistingComponentId(Ifc.Base.IfcClasses.IfcObject forObject)
+        public int? GetExistingComponentId(global::Ifc.Base.IfcClasses.IfcObject forObject)
         {
             if (occurrenceGuids.Value.ContainsKey(forObject.GlobalId))
                 return occurrenceGuids.Value[forObject.GlobalId];

@@ -8,7 +8,7 @@ namespace Integration.IFCImport.Systems.ViewModel
     using IFCImport.Systems.DialogService;
     using IFCImport.Systems.ImportConfiguration;
     using IFCImport.Systems.Model;
-    using Ifc.Base.IfcClasses;
+    using global::Ifc.Base.IfcClasses;
     using Infrastructure.Extensions;
     using System;
     using System.Collections.Generic;
@@ -439,7 +439,7 @@ namespace Integration.IFCImport.Systems.ViewModel
             // pooled instances, because the builder may split or merge them differently. Rows with
             // other configurations are left untouched.
             var associatedVms = this.importComponents.ToList().FindAll(c => c.ImportConfiguration == componentConfig);
-            var ifcObjects = new ObservableCollection<Ifc.Base.IfcClasses.IfcObject>();
+            var ifcObjects = new ObservableCollection<global::Ifc.Base.IfcClasses.IfcObject>();
             foreach (var vm in associatedVms)
             {
                 foreach (var inst in vm.ImportInstances)

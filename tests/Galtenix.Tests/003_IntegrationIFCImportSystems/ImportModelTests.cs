@@ -70,4 +70,34 @@ public sealed class ImportModelTests : IDisposable
         Assert.True(system.IsEditable(new Permissions(PermissionLevel.Write)));
         Assert.False(system.IsEditable(new Permissions(PermissionLevel.Read)));
     }
+
+    [Fact]
+    public void The_classification_cache_finds_codes_of_its_type_and_the_articles_classified_with_a_code_or_its_sub_codes()
+    {
+        int typeId;
+        using (var command = new NpgsqlCommand("""
+            WITH ns AS (INSERT INTO classification_type (name, is_item_classification, is_system_classification) VALUES ('NS 3451', true, true) RETURNING id),
+                 other AS (INSERT INTO classification_type (name) VALUES ('Other') RETURNING id),
+                 e AS (INSERT INTO classification_entry (type_id, code, name)
+                       SELECT id, '36', 'Fire alarm' FROM ns UNION ALL SELECT id, '360', 'Detection' FROM ns UNION ALL SELECT id, '44', 'Lighting' FROM ns
+                       UNION ALL SELECT id, '37', 'Other type' FROM other RETURNING id, type_id, code),
+                 a AS (INSERT INTO article (no, name) VALUES ('A1', 'Central'), ('A2', 'Detector'), ('A3', 'Lamp') RETURNING article_id, no),
+                 m AS (INSERT INTO article_classification (article_id, classification_type_id, classification_entry_id)
+                       SELECT a.article_id, e.type_id, e.id FROM a JOIN e ON (a.no, e.code) IN (('A1', '36'), ('A2', '360'), ('A3', '44')))
+            SELECT id FROM ns;
+            """, executer.Connection))
+        {
+            typeId = (int)command.ExecuteScalar()!;
+        }
+
+        var cache = new ClassificationEntryCacheManager(new ClassificationType { Id = typeId },
+            new DbItemBuilder<ClassificationEntry>(DbItemMapperManager.GetInstance<ClassificationEntry>(), executer),
+            new DbItemBuilder<Article>(DbItemMapperManager.GetInstance<Article>(), executer));
+
+        Assert.Equal("Detection", cache.GetClassificationEntryByCode("360").Name);
+        Assert.Null(cache.GetClassificationEntryByCode("37"));
+        Assert.Equal(new[] { "A1" }, cache.GetArticlesForClassification("36", ClassificationEntryFilters.IncludeIndirectMatches.No).Select(a => a.Number));
+        Assert.Equal(new[] { "A1", "A2" }, cache.GetArticlesForClassification("36", ClassificationEntryFilters.IncludeIndirectMatches.Yes).Select(a => a.Number).OrderBy(n => n));
+        Assert.Empty(cache.GetArticlesForClassification("37", ClassificationEntryFilters.IncludeIndirectMatches.Yes));
+    }
 }
