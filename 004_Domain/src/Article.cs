@@ -19,5 +19,7 @@ namespace Domain
         public string ClassificationNumber { get; set; }
 
         public Responsibility Responsibility { get; set; }
+
+        public BudgetGroup BudgetGroup { get; set; }
     }
 }

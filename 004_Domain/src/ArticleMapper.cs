@@ -31,6 +31,7 @@ namespace Domain
                         " AND NOT t.is_system_classification ORDER BY t.id LIMIT 1)")
                     .BindTo(x => x.ClassificationNumber);
                 BelongsTo<Responsibility>("responsibility").BindTo(x => x.Responsibility).ForeignKeyType(AttributeStorageType.String);
+                BelongsTo<BudgetGroup>("budget_group").BindTo(x => x.BudgetGroup).ForeignKeyType(AttributeStorageType.String);
             }
         }
     }
