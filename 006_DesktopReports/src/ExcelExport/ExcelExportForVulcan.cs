@@ -1,5 +1,6 @@
 using System.Windows;
 using Domain;
+using Frontend.Infrastructure;
 using Frontend.Infrastructure.DI;
 using Infrastructure.ORM;
 using Infrastructure.ORM.Persistence;
@@ -23,8 +24,8 @@ namespace Desktop.Reports.ExcelExport
             }
 
             var excelExportService = Container.Instance.Get<ExcelExportService>();
-            // The view gets a null owner getter, so its base constructor calls null and throws.
-            var progressDialogVm = new ExcelExportProgressDialogViewModel(new ExcelExportProgressDialogView(null), excelExportService);
+            // The dialog is owned by the client's main window.
+            var progressDialogVm = new ExcelExportProgressDialogViewModel(new ExcelExportProgressDialogView(Container.Instance.Get<GetMainWindow>()), excelExportService);
 
             progressDialogVm.Run(dbItem);
         }
