@@ -5,6 +5,7 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Threading;
 using Frontend.Infrastructure;
+using Frontend.Infrastructure.DI;
 using Frontend.Resources.WPF;
 using Infrastructure.Preferences;
 
@@ -25,7 +26,7 @@ namespace Torvoza.Galtenix.ArchiCAD {
 		public CultureInfo SpellCheckingCulture {
 			// Resolved on first read and cached; later changes to the database language are not
 			// picked up.
-			get { return spellCheckingCulture ?? (spellCheckingCulture = DI.Container.Instance.Get<IDatabaseLanguage>().GetDefaultCultureInfo()); }
+			get { return spellCheckingCulture ?? (spellCheckingCulture = Container.Instance.Get<IDatabaseLanguage>().GetDefaultCultureInfo()); }
 		}
 
 		public Window MainWindow {
