@@ -138,7 +138,7 @@ CREATE TABLE occurrence (
 CREATE TABLE standard_room_occurrence (
   id serial PRIMARY KEY, standard_room_id integer REFERENCES standard_room ON DELETE CASCADE, article_id integer REFERENCES article,
   quantity numeric NOT NULL DEFAULT 1, existing_quantity numeric NOT NULL DEFAULT 0);
-CREATE TABLE tdb_system (id serial PRIMARY KEY, project_id text, no text, name text);
+CREATE TABLE tdb_system (id serial PRIMARY KEY, project_id text, no text, name text, guid text);
 -- The primary system of an occurrence (Occurrence.PrimarySystemId): at most one per occurrence.
 CREATE TABLE primary_system (occurrence_id integer PRIMARY KEY REFERENCES occurrence ON DELETE CASCADE, system_id integer NOT NULL REFERENCES tdb_system ON DELETE CASCADE);
 -- The technical systems an occurrence is a member of (SystemOccurrenceMapMapper).
@@ -353,6 +353,11 @@ CREATE TABLE user_responsibility (username text REFERENCES users, responsibility
 -- name given to rooms of a name (description null) or of a name and description.
 CREATE TABLE room_name (name text PRIMARY KEY);
 CREATE TABLE room_drawing_name (name text NOT NULL, description text, drawing_name text NOT NULL);
+-- Integrity rules between a room requirement (RFP) field and an article field (RuleObject).
+CREATE TABLE rfp_article_constraint (
+  id serial PRIMARY KEY, rfp_flag_no text NOT NULL, rfp_group_no text NOT NULL, rfp_group_element_no text NOT NULL, rfp_field_no text NOT NULL,
+  article_flag_no text NOT NULL, article_group_no text NOT NULL, article_group_element_no text NOT NULL, article_field_no text NOT NULL,
+  count_down boolean NOT NULL DEFAULT false, operator text, severity integer NOT NULL DEFAULT 3);
 
 -- 008 IfcBaseIfcClasses
 -- The IFC model store (Ifc.Base.IfcObjectStore): one table per IFC entity class, ifc_<entity>,
