@@ -6,6 +6,15 @@ using Win32 = VOWin32APILibrary.Functions;
 
 public abstract class WpfContainerDialog : DialogWindow
 {
+    protected WpfContainerDialog()
+    {
+    }
+
+    /// <summary>A resizable dialog of oOwner whose client is the WPF view set in UserControl.</summary>
+    protected WpfContainerDialog(object oOwner) : base(oOwner, "IDD_DEFDLG", true)
+    {
+    }
+
     public abstract bool HasChanged { get; }
 
     [ClipperCallingConvention(new string[] { "oE" })]

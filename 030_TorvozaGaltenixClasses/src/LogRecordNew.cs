@@ -3,7 +3,7 @@ using XSharp;
 
 namespace Torvoza.Galtenix.Classes
 {
-    public class LogRecordNew : DBRecord
+    public class LogRecordNew : DBRecord, Torvoza.Galtenix.ViewModel.LogDialog.ILogRecord
     {
         protected string cWhat;
         protected string cComment;

@@ -171,7 +171,7 @@ namespace Torvoza.Galtenix.Classes
 		/// <param name="cOperatorValue">Operator in text format - only for display</param>
 		/// <param name="cTextValue">Value of parameter, as written in view box (text format) - only for display</param>
 		/// <returns>void</returns>
-		public virtual void AddWhereCondition(string cConditionType, string cSQLCondition, XSharp.__Array aParams, string cAttribName, string cOperatorValue, string cTextValue)
+		public virtual void AddWhereCondition(string cConditionType, string cSQLCondition, XSharp.__Array aParams, string cAttribName = "", string cOperatorValue = "", string cTextValue = "")
 		{
 			// The first condition gets no connector. Later ones are joined with the given type, in
 			// the SQL and in the display text alike.

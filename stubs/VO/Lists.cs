@@ -392,6 +392,28 @@ namespace VO
             return 0;
         }
 
+        /// <summary>
+        /// VO's Seek(uValue, kSeekType, oLVIStart, lWrap, lPartial): the first item after oLVIStart
+        /// (from the top without one) whose text is the value, or starts with it when lPartial;
+        /// with lWrap the search goes on from the top. Null when none matches.
+        /// </summary>
+        public virtual ListViewItem Seek(object text, object seekType, object start, object wrap, object partial)
+        {
+            string t = ToText(text) ?? "";
+            bool lPartial = Arg(partial) is bool p && p;
+            bool lWrap = Arg(wrap) is bool w && w;
+            int nFrom = Arg(start) is ListViewItem s ? _items.IndexOf(s) + 1 : 0;
+            int nCount = lWrap ? _items.Count : _items.Count - nFrom;
+            for (int n = 0; n < nCount; n++)
+            {
+                ListViewItem item = _items[(nFrom + n) % _items.Count];
+                string cText = item.GetText(null) ?? "";
+                if (lPartial ? cText.StartsWith(t, StringComparison.OrdinalIgnoreCase) : string.Equals(cText, t, StringComparison.OrdinalIgnoreCase))
+                    return item;
+            }
+            return null;
+        }
+
         public virtual __Usual EnsureVisible(params __Usual[] args) => true;
         public virtual __Usual Update(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual ViewAs(object view)
