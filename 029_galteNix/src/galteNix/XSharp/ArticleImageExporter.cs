@@ -8,6 +8,7 @@ using Library_XSharp;
 using VO;
 using Infrastructure;
 using Domain;
+using Article = Torvoza.Galtenix.Classes.Article;
 
 namespace galteNix
 {
@@ -15,7 +16,7 @@ namespace galteNix
     {
         public static void DownloadFiles(Project oProject)
         {
-            StandardFolderDialog foldDiag = new StandardFolderDialog(null, Language.GetLang("LANG_CHOOSE_FOLDER"));
+            StandardFolderDialog foldDiag = new StandardFolderDialog(XSharp.__Usual._NIL, Language.GetLang("LANG_CHOOSE_FOLDER"));
             foldDiag.Show();
 
             String FilePath = foldDiag.FolderName;
@@ -27,14 +28,14 @@ namespace galteNix
             }
 
             Functions.ShowWaitCursor();
-            ProgressBarMLDialog pbDiag = new ProgressBarMLDialog(null, 600, 300, true, true);
+            ProgressBarMLDialog pbDiag = new ProgressBarMLDialog(XSharp.__Usual._NIL, 600, 300, true, true);
             pbDiag.Show(3);
 
             uint i, nImgs;
 
             // Only items with at least one row in article_image are returned, ordered by
             // article_func_no, so files are written in that order.
-            SQLQuery oQ = new SQLQuery(oProject.Connection, @"SELECT a.*, n.name as nkkn_name, n.description as nkkn_description, tendergroup_name(a.tender_id) as tender_level_name, (select count(*) > 0 from article_file_map file where file.article_id = a.article_id) as has_docs, (SELECT count(*) FROM article_image img WHERE img.article_id=a.article_id) as image_count  FROM article a LEFT JOIN nkkn_group n ON a.nkkn_group=n.code  WHERE article_id IN (SELECT article_id FROM article_image) ORDER BY article_func_no");
+            SQLQuery oQ = new SQLQuery(@"SELECT a.*, n.name as nkkn_name, n.description as nkkn_description, tendergroup_name(a.tender_id) as tender_level_name, (select count(*) > 0 from article_file_map file where file.article_id = a.article_id) as has_docs, (SELECT count(*) FROM article_image img WHERE img.article_id=a.article_id) as image_count  FROM article a LEFT JOIN nkkn_group n ON a.nkkn_group=n.code  WHERE article_id IN (SELECT article_id FROM article_image) ORDER BY article_func_no");
             // The cursor and progress dialog are already open, so both must be reset here before
             // returning.
             if (!oQ.Success)
@@ -45,7 +46,7 @@ namespace galteNix
                 return;
             }
 
-            pbDiag.Range = new Range(1, oQ.RowCount);
+            pbDiag.Range = new VO.Range(1, oQ.RowCount);
 
             bool lExport = false;
 
