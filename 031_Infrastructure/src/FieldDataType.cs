@@ -48,12 +48,6 @@ namespace Infrastructure
         NUMBERFIELD = Float,
         TEXTAREA = Crypt,
 
-        // The names the legacy integrity rules (029) use.
-        Logic = Boolean,
-        Numeric = Float,
-        Options = Integer,
-        Radioselector = Integer,
-
         /// <summary>The type other fields refer to in their enabled/disabled-by entries (yes/no).</summary>
         ReferenceData = Boolean,
 
@@ -62,5 +56,11 @@ namespace Infrastructure
 
         /// <summary>The old type of a field whose type has not been changed since it was read.</summary>
         MigratedDataType = Unknown,
+
+        // The names the legacy integrity rules (029) use.
+        Logic = Boolean,
+        Numeric = Float,
+        Options = Integer,
+        Radioselector = Integer,
     }
 }
