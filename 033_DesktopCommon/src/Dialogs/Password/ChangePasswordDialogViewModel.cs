@@ -1,5 +1,6 @@
 using Domain;
 using Frontend.Infrastructure.Commands;
+using Frontend.Infrastructure.Extensions;
 using Frontend.WPF.Services;
 using Frontend.WPF.ViewModel;
 using Infrastructure;
