@@ -34,6 +34,16 @@ namespace Desktop.Ifc.Commands
 				// Reads false when no viewer is shown.
 				return ifcViewerViewModel != null && ifcViewerViewModel.Viewer.Wired;
 			}
+			set
+			{
+				// Sets the shown viewer's wireframe drawing; without a viewer there is nothing to set.
+				var ifcViewerViewModel = CurrentModule.Views.GetIfShown<IfcViewerViewModel>();
+				if (ifcViewerViewModel == null || ifcViewerViewModel.Viewer.Wired == value)
+					return;
+
+				ifcViewerViewModel.Viewer.Wired = value;
+				OnPropertyChanged(nameof(IsPressed));
+			}
 		}
 
 		/// <inheritdoc />
@@ -48,7 +58,7 @@ namespace Desktop.Ifc.Commands
 				return;
 
 			ifcViewerViewModel.Viewer.Wired = !ifcViewerViewModel.Viewer.Wired;
-			// IsPressed has no setter, so the change is announced here by hand after Wired flips.
+			// Wired is flipped on the viewer itself, so the change is announced here by hand.
 			OnPropertyChanged(nameof(IsPressed));
 		}
 
