@@ -4,7 +4,6 @@ using Integration.Concepts.Components.Loading.Modelled;
 using Integration.Concepts.Components.Loading.Planned;
 using Integration.Concepts.ExternalDataSources.Articles;
 using Domain;
-using Infrastructure.Framework.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
