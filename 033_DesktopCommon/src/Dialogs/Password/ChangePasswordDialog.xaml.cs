@@ -4,13 +4,6 @@ using System.Windows.Controls;
 
 namespace Desktop.Common.Dialogs.Password
 {
-    public interface IHavePassword
-    {
-        SecureString OldPassword { get; }
-        SecureString NewPassword { get; }
-        SecureString ConfirmNewPassword { get; }
-    }
-
     /// <summary>
     /// Interaction logic for ChangePasswordDialog.xaml
     /// </summary>
