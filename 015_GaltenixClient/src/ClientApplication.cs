@@ -58,7 +58,7 @@ using Infrastructure;
 using Infrastructure.BugReporting;
 using Infrastructure.Extensions;
 using Infrastructure.Framework.Execution;
-using Infrastructure.Modules;
+using Infrastructure.TypeDiscovery;
 using Infrastructure.ORM.Property.Mapper;
 using Infrastructure.Progress;
 using Infrastructure.Tasks;
@@ -154,7 +154,7 @@ namespace Galtenix.Client
 			Windows11ThemeSizeHelper.Helper.IsInCompactMode = true;
 
 			// Get presentations loaded
-			var preloadOperation = Dispatcher.BeginInvoke(new Action(ShowPreloadWindow), DispatcherPriority.ApplicationIdle);
+			var preloadOperation = Dispatcher.BeginInvoke(new System.Action(ShowPreloadWindow), DispatcherPriority.ApplicationIdle);
 
 			// Prepare everything to use services
 			RegisterItemPropertyMappers();

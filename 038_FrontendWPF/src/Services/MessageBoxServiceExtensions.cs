@@ -9,4 +9,10 @@ public static class MessageBoxServiceExtensions
     /// </summary>
     public static MessageBoxResult Show(this IMessageBoxService messageBoxService, string message, string caption, MessageBoxButton buttons, MessageBoxImage image) =>
         messageBoxService.Show(message, caption, buttons, image, MessageBoxResult.None);
+
+    /// <summary>
+    /// An error with its own caption.
+    /// </summary>
+    public static void Error(this IMessageBoxService messageBoxService, string caption, string message) =>
+        messageBoxService.PresentError(caption, message, null);
 }
