@@ -60,9 +60,14 @@ namespace Integration.Ifc.Importer
 
         public Lazy<string> Description { get; }
 
+        string IModelledInstanceContainer.Description => this.Description.Value;
+
         public ModelledArticleExtId ArticleExtId { get; }
 
         public IReadOnlyCollection<ModelledSystemExtId> SystemExtIds { get; }
+
+        /// <summary>The first of the instance's systems; null when it is in none.</summary>
+        ModelledSystemExtId IModelledInstanceContainer.SystemExtId => this.SystemExtIds.FirstOrDefault();
 
         public ModelledRoomExtId? RoomExtId { get; }
 
