@@ -20,7 +20,8 @@ public abstract class DialogWithProgressWindow : DialogWindow
     }
 
     /// <summary>A dialog of the given owner (a window or a window handle).</summary>
-    protected DialogWithProgressWindow(object oOwner) : base(oOwner)
+    protected DialogWithProgressWindow(object oOwner, object xResourceID = null, object lModal = null)
+        : base(oOwner, xResourceID, lModal)
     {
     }
 
