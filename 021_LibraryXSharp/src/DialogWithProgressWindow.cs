@@ -15,11 +15,12 @@ public abstract class DialogWithProgressWindow : DialogWindow
     protected ProgressBarDialog oProgress;
     protected bool lAllowStopDuringActions;
 
-    public DialogWithProgressWindow()
+    protected DialogWithProgressWindow()
     {
     }
 
-    public DialogWithProgressWindow(object oOwner, object xResourceID = null, object lModal = null)
+    /// <summary>A dialog of the given owner (a window or a window handle).</summary>
+    protected DialogWithProgressWindow(object oOwner, object xResourceID = null, object lModal = null)
         : base(oOwner, xResourceID, lModal)
     {
     }
