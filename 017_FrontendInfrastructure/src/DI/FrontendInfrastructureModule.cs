@@ -43,6 +43,7 @@ namespace Frontend.Infrastructure.DI
             Bind<IDateTimeProxy>().To<DateTimeProxy>();
             Bind<ModernTokenHolder>().ToSelf().InSingletonScope();
             Bind<ITokenHandler>().To<TokenHandler>().InSingletonScope();
+            Bind<IPasswordTokenFetcher>().To<PasswordTokenFetcher>();
             Bind<ISqlProxyRequestExecutor>().To<SqlProxyRequestExecutor>();
             Bind<ISqlProxyClient>().To<SqlProxyClient>();
             // Database and application name are those of the project logged in with OIDC.

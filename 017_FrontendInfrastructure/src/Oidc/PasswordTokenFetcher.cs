@@ -82,7 +82,7 @@ namespace Frontend.Infrastructure.Oidc
                 GrantType = options.GrantType,
                 ClientId = options.ClientId,
                 ClientSecret = options.ClientSecret,
-                Parameters = parameters
+                Parameters = new Parameters(parameters)
             };
 
             var tokenResponse = await client.RequestTokenAsync(request, cancellationToken);
