@@ -294,7 +294,7 @@ namespace Integration.IFCImport.Systems.ViewModel
             }
         }
 
-        public IList<ComponentViewModel> ImportComponents
+        public ObservableCollection<ComponentViewModel> ImportComponents
         {
             get
             {

@@ -8,10 +8,9 @@ namespace Frontend.Infrastructure.Commands
     /// <summary>
     /// An ICommand over an asynchronous delegate. It cannot execute again while a run is going on.
     /// </summary>
-    public class AsyncDelegateCommand : ICommand, ICanRaiseCanExecuteChanged
+    public class AsyncDelegateCommand : AsyncCommand
     {
         private readonly Func<object, CancellationToken, Task> execute;
-        private bool isExecuting;
 
         public AsyncDelegateCommand(Func<CancellationToken, Task> execute)
         {
@@ -25,42 +24,7 @@ namespace Frontend.Infrastructure.Commands
             this.execute = execute ?? throw new ArgumentNullException(nameof(execute));
         }
 
-        public event EventHandler CanExecuteChanged;
-
-        public bool IsExecuting
-        {
-            get => isExecuting;
-            private set
-            {
-                if (isExecuting == value)
-                    return;
-                isExecuting = value;
-                RaiseCanExecuteChanged();
-            }
-        }
-
-        public bool CanExecute(object parameter) => !IsExecuting;
-
-        public async void Execute(object parameter)
-        {
-            await ExecuteAsync(parameter, CancellationToken.None);
-        }
-
-        public async Task ExecuteAsync(object parameter, CancellationToken cancellationToken)
-        {
-            if (IsExecuting)
-                return;
-            try
-            {
-                IsExecuting = true;
-                await execute(parameter, cancellationToken);
-            }
-            finally
-            {
-                IsExecuting = false;
-            }
-        }
-
-        public void RaiseCanExecuteChanged() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+        protected override Task ExecuteCoreAsync(object parameter, CancellationToken cancellationToken)
+            => execute(parameter, cancellationToken);
     }
 }
