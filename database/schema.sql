@@ -327,6 +327,14 @@ CREATE TABLE article_room_priority (priority text PRIMARY KEY, description text)
 -- Zone types as the legacy zone tree keeps them (ZoneType: keyed by name, with a classification).
 ALTER TABLE zone_type ADD COLUMN classification_type text, ADD COLUMN classification_url text,
   ADD COLUMN created timestamp DEFAULT now(), ADD COLUMN created_by text DEFAULT current_user;
+-- Rooms created by the room import (ImportRoom.Save) with their measurements.
+ALTER TABLE room ADD COLUMN IF NOT EXISTS drawing_no text, ADD COLUMN IF NOT EXISTS drawing_name text,
+  ADD COLUMN IF NOT EXISTS arcitect_no text, ADD COLUMN IF NOT EXISTS user_room_no text,
+  ADD COLUMN IF NOT EXISTS programmed_sqm numeric, ADD COLUMN IF NOT EXISTS actual_sqm numeric,
+  ADD COLUMN IF NOT EXISTS room_note text, ADD COLUMN IF NOT EXISTS treatment_circumference numeric,
+  ADD COLUMN IF NOT EXISTS treatment_height numeric;
+CREATE TABLE IF NOT EXISTS room_measurement (room_id integer NOT NULL REFERENCES room ON DELETE CASCADE,
+  type integer NOT NULL, value numeric);
 
 -- 037 TorvozaGaltenix
 -- The projects the login offers (ProjectBuilder.GetProjectQuery): the project's builder (constructor)
