@@ -6,6 +6,12 @@ using Xunit;
 
 namespace Galtenix.Tests.DesktopCommon;
 
+// The cache hears of every mediator the program's MediatorList makes, so other tests' mediators
+// would clear types under it: it runs alone.
+[CollectionDefinition(nameof(ItemsCacheTests), DisableParallelization = true)]
+public sealed class ItemsCacheCollection;
+
+[Collection(nameof(ItemsCacheTests))]
 public sealed class ItemsCacheTests : IDisposable
 {
     private readonly NpgsqlTestExecuter executer = new(TestDatabase.Open());
