@@ -7,6 +7,7 @@ using Frontend.Infrastructure.Oidc;
 using Frontend.Infrastructure.Oidc.ModernLogin;
 using Frontend.Infrastructure.Options;
 using Infrastructure.Data;
+using Infrastructure.Preferences;
 using Infrastructure.StaticProxies;
 using Microsoft.Extensions.Options;
 using System.Net.Http;
@@ -50,6 +51,7 @@ namespace Frontend.Infrastructure.DI
             Bind<ISqlProxyExecutorOptions>().ToMethod(context => Torvoza.Galtenix.SQL.SqlProxyExecutorOptionsForClient.Instance);
             Bind<ISqlExecuterErrorHandler>().To<UIExecuterErrorHandler>();
             Bind<IDbCommandExecuter>().To<DbCommandExecuter>();
+            Bind<IDatabaseLanguage>().To<DatabaseLanguage>();
         }
     }
 }

@@ -16,6 +16,9 @@ namespace Infrastructure.Extensions
 
         public static bool IsNotNullOrEmpty(this string value) => !string.IsNullOrEmpty(value);
 
+        /// <summary>An address with a relative part appended, joined by exactly one slash.</summary>
+        public static string UrlCombine(this string baseUrl, string relative) => (baseUrl ?? string.Empty).TrimEnd('/') + "/" + (relative ?? string.Empty).TrimStart('/');
+
         /// <summary>
         /// A text that is a web or file address comes back with its characters escaped as an
         /// address needs them (e.g. a space as %20); any other text comes back as it is.

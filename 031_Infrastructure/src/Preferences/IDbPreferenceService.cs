@@ -22,7 +22,7 @@ namespace Infrastructure.Preferences
         /// The preference's value as <typeparamref name="T"/>; the default when it has none or its
         /// text is no <typeparamref name="T"/> (booleans also read "1"/"0", "yes"/"no", "on"/"off").
         /// </summary>
-        public static T GetPreference<T>(this IDbPreferenceService service, string key, T defaultValue)
+        public static T GetPreference<T>(this IDbPreferenceService service, string key, T defaultValue = default)
         {
             var value = service.GetDatabasePreference(key, defaultValue);
             if (value == null || value == DBNull.Value)

@@ -30,7 +30,7 @@ namespace Desktop.Common.Login
             // The address comes from the "identity-server-address" preference with "profile/"
             // appended.
             var uri = preferenceService.GetPreference<string>("identity-server-address").UrlCombine(Endpoint);
-            await UriHandler.LaunchUriAsync(new Uri(uri), cancellationToken);
+            await UriHandler.LaunchUriAsync(new System.Uri(uri), cancellationToken);
             messageBox.Inform(Language.GetLang("LANG_CHANGE_PASSWORD_NOTICE"), Language.GetLang("LANG_CHANGE_PASSWORD"));
             // The process ends with code 0 once the notice is closed, so the new password is used
             // on the next login.

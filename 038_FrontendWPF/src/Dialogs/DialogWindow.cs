@@ -21,8 +21,36 @@ namespace Frontend.WPF.Dialogs
             Owner = owner;
         }
 
+        public DialogWindow(OwnerType ownerType) : this()
+        {
+            if (ownerType == OwnerType.Self)
+            {
+                Owner = FindOwnWindow();
+            }
+        }
+
         public Func<bool> CheckIsModalFunc { get; set; }
 
         public bool IsModal => CheckIsModalFunc?.Invoke() ?? ComponentDispatcher.IsThreadModal;
+
+        private Window FindOwnWindow()
+        {
+            var application = Application.Current;
+            if (application == null || !application.Dispatcher.CheckAccess())
+            {
+                return null;
+            }
+
+            foreach (Window window in application.Windows)
+            {
+                if (window != this && window.IsActive)
+                {
+                    return window;
+                }
+            }
+
+            var mainWindow = application.MainWindow;
+            return mainWindow != null && mainWindow != this && mainWindow.IsVisible ? mainWindow : null;
+        }
     }
 }
