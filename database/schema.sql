@@ -138,7 +138,7 @@ CREATE TABLE occurrence (
 CREATE TABLE standard_room_occurrence (
   id serial PRIMARY KEY, standard_room_id integer REFERENCES standard_room ON DELETE CASCADE, article_id integer REFERENCES article,
   quantity numeric NOT NULL DEFAULT 1, existing_quantity numeric NOT NULL DEFAULT 0);
-CREATE TABLE tdb_system (id serial PRIMARY KEY, project_id text, no text, name text, guid text);
+CREATE TABLE tdb_system (id serial PRIMARY KEY, project_id text, no text, name text, guid text, system_component_id integer REFERENCES occurrence ON DELETE SET NULL);
 -- The primary system of an occurrence (Occurrence.PrimarySystemId): at most one per occurrence.
 CREATE TABLE primary_system (occurrence_id integer PRIMARY KEY REFERENCES occurrence ON DELETE CASCADE, system_id integer NOT NULL REFERENCES tdb_system ON DELETE CASCADE);
 -- The technical systems an occurrence is a member of (SystemOccurrenceMapMapper).

@@ -5,6 +5,8 @@ namespace Domain
     /// <summary>An article (equipment type) of the project, filed under an article level.</summary>
     public class Article : DbParametricItem, ISupportImage, ISupportFile<ArticleFile>
     {
+        private ArticleLevel level;
+
         public int Id { get; set; }
 
         public string Number { get; set; }
@@ -12,6 +14,17 @@ namespace Domain
         public string Name { get; set; }
 
         public int ArticleLevelId { get; set; }
+
+        /// <summary>The article level the article is filed under; setting it sets <see cref="ArticleLevelId"/>, which is what is saved.</summary>
+        public ArticleLevel Level
+        {
+            get => level;
+            set
+            {
+                level = value;
+                ArticleLevelId = value?.Id ?? 0;
+            }
+        }
 
         /// <summary>
         /// The code the article has of the number-giving item classification; null for none.

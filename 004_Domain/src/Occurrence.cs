@@ -6,12 +6,24 @@ namespace Domain
     public class Occurrence : DbParametricItem, ISupportImage, ISupportFile<OccurrenceFile>
     {
         private RoomEquipmentType roomEquipmentType;
+        private Article article;
 
         public int Id { get; set; }
 
         public string ClassificationNumber { get; set; }
 
         public int ArticleId { get; set; }
+
+        /// <summary>The article the occurrence is of; setting it sets <see cref="ArticleId"/>, which is what is saved.</summary>
+        public Article Article
+        {
+            get => article;
+            set
+            {
+                article = value;
+                ArticleId = value?.Id ?? 0;
+            }
+        }
 
         public int? RoomId { get; set; }
 

@@ -13,6 +13,12 @@ namespace Domain
         {
         }
 
+        /// <summary>The IFC GlobalId stored for the occurrence (table occurrence_guid); not bound to a property, read with GetValue.</summary>
+        public AttributeDefinition GetGuidAttribute()
+        {
+            return GetAttributeDefinition("ifc_guid");
+        }
+
         private sealed class OccurrenceMapperBuilder : DbItemMapperBuilderBase<Occurrence>
         {
             public OccurrenceMapperBuilder()
@@ -33,6 +39,8 @@ namespace Domain
                 // An occurrence belongs to at most one primary system (table primary_system).
                 SelectAttribute("primary_system_id", alias => $"coalesce((SELECT ps.system_id FROM primary_system ps WHERE ps.occurrence_id = {alias}.occurrence_id), 0)")
                     .BindTo(x => x.PrimarySystemId);
+                SelectAttribute("ifc_guid", alias => $"(SELECT g.ifc_guid FROM occurrence_guid g WHERE g.occurrence_id = {alias}.occurrence_id ORDER BY g.ifc_guid LIMIT 1)")
+                    .WithAttributeType(AttributeDataType.String);
             }
         }
     }

@@ -1,3 +1,4 @@
+using Infrastructure.Data;
 using Infrastructure.ORM;
 
 namespace Domain
@@ -15,6 +16,14 @@ namespace Domain
 
         /// <summary>The GlobalId of the IFC system the system was imported from; null for none.</summary>
         public string Guid { get; set; }
+
+        /// <summary>The system's base component: the occurrence that stands for the system itself; null for none.</summary>
+        public Occurrence SystemComponent { get; set; }
+
+        /// <summary>The occurrences that are members of the system (table system_occurrence_map).</summary>
+        public DbFilter OccurrencesFilter =>
+            new DbFilter("occurrence_id IN (SELECT occurrence_id FROM system_occurrence_map WHERE system_id = :system_id)",
+                new ParamDictionary { { "system_id", Id } });
 
         public string NumberAndName => string.IsNullOrEmpty(Number) ? Name : Number + " " + Name;
 

@@ -22,6 +22,8 @@ namespace Domain.Services
             Bind<IGetOccurrenceService>().To<GetOccurrenceService>();
             Bind<IOccurrenceIfcGuidProvider>().To<OccurrenceIfcGuidProvider>();
             Bind<IOccurrenceIfcGuidPersister>().To<OccurrenceIfcGuidPersister>();
+            Bind<ICreateOccurrenceService>().To<CreateOccurrenceService>();
+            Bind<Systems.IPrimarySystemService>().To<Systems.PrimarySystemService>();
             Bind<Rooms.IRoomNameDescriptionService>().To<Rooms.RoomNameDescriptionService>();
             Bind<TemplateOccurrences.IDeleteTemplateOccurrenceService>().To<TemplateOccurrences.DeleteTemplateOccurrenceService>();
             Bind<Files.IGenericFileTypeService>().To<Files.GenericFileTypeService>();
