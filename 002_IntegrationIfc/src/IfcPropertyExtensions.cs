@@ -27,6 +27,18 @@ namespace Integration.Ifc
         }
 
         /// <summary>
+        /// The named attribute or property (a dotted name: set.property) of the object or type; null
+        /// when it has none or it holds no value.
+        /// </summary>
+        public static IExProperty GetExProperty(this IfcObjectDefinition definition, string name)
+        {
+            if (definition == null || string.IsNullOrEmpty(name))
+                return null;
+            var value = name.Contains('.') ? FindProperty(definition, name)?.NominalValue : definition.GetAttribute(name);
+            return value == null ? null : new ExProperty(name, value);
+        }
+
+        /// <summary>
         /// Whether the named property holds true (written True or .T.); false when it is missing.
         /// </summary>
         public static bool GetExPropertyBoolValue(this IfcObjectDefinition definition, string name)

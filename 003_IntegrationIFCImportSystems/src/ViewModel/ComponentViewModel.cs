@@ -15,6 +15,7 @@ using Integration.IFCImport.Systems.DialogService;
 using Desktop.Common.CommonDialogs;
 using static Domain.ClassificationEntryFilters;
 using Integration.Ifc;
+using Ifc.Base;
 using Ifc.Base.IfcClasses;
 
 namespace Integration.IFCImport.Systems.ViewModel
@@ -596,7 +597,7 @@ namespace Integration.IFCImport.Systems.ViewModel
             {
                 // Instance attributes come from the first instance only; a key repeated in the
                 // configuration would make Dictionary.Add throw.
-                IIfcValue value = instances.First().Instance.GetExProperty(attrConfig.IfcAttribute);
+                IExProperty value = instances.First().Instance.GetExProperty(attrConfig.IfcAttribute);
                 if (value != null)
                     occurrenceAttrValues.Add(attrConfig.TdbAttribute, value.Value);
             }
@@ -611,7 +612,7 @@ namespace Integration.IFCImport.Systems.ViewModel
                 foreach (TdbImportComponentAttributeConfiguration attrConfig in ImportConfiguration.TypeAttributes.Where(t => !string.IsNullOrEmpty(t.TdbAttribute)))
                 {
                     // Type may be null, in which case no article attribute is read for that entry.
-                    IIfcValue value = firstInstance.Type?.GetExProperty(attrConfig.IfcAttribute);
+                    IExProperty value = firstInstance.Type?.GetExProperty(attrConfig.IfcAttribute);
                     if (value != null)
                         articleAttrValues.Add(attrConfig.TdbAttribute, value.Value);
                 }
