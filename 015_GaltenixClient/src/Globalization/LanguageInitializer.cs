@@ -5,33 +5,22 @@ using Infrastructure.Preferences;
 namespace Galtenix.Client.Globalization
 {
     /// <summary>
-    /// After the login: the texts are shown in the project's language (database preference
-    /// "language", a culture name such as "nb-NO"); without one, or with an unknown one, the
-    /// system's language stays.
+    /// After the login: the texts are shown in the project's language (the database language,
+    /// <see cref="IDatabaseLanguage"/>); without one, or with an unknown one, the system's language stays.
     /// </summary>
     public sealed class LanguageInitializer
     {
-        private readonly IDbPreferenceService preferences;
+        private readonly IDatabaseLanguage databaseLanguage;
 
-        public LanguageInitializer(IDbPreferenceService preferences)
+        public LanguageInitializer(IDatabaseLanguage databaseLanguage)
         {
-            this.preferences = preferences;
+            this.databaseLanguage = databaseLanguage;
         }
 
         public void Initialize()
         {
-            var language = preferences.GetPreference("language", string.Empty);
-            if (string.IsNullOrWhiteSpace(language))
-            {
-                return;
-            }
-
-            CultureInfo culture;
-            try
-            {
-                culture = CultureInfo.GetCultureInfo(language.Trim());
-            }
-            catch (CultureNotFoundException)
+            var culture = databaseLanguage.GetDefaultCultureInfo();
+            if (Equals(culture, CultureInfo.CurrentUICulture))
             {
                 return;
             }

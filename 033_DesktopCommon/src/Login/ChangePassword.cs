@@ -1,8 +1,6 @@
 using Frontend.WPF.Services;
-using Infrastructure.Extensions;
 using Infrastructure.Preferences;
 using Languages;
-using Frontend.Controls.WPF;
 using System;
 using System.Threading;
 using System.Threading.Tasks;
@@ -15,7 +13,6 @@ namespace Desktop.Common.Login
     /// </summary>
     public sealed class ChangePassword
     {
-        private const string Endpoint = "profile/";
         private readonly IDbPreferenceService preferenceService;
         private readonly IMessageBoxService messageBox;
 
@@ -27,10 +24,7 @@ namespace Desktop.Common.Login
 
         public async Task StartAsync(CancellationToken cancellationToken = default)
         {
-            // The address comes from the "identity-server-address" preference with "profile/"
-            // appended.
-            var uri = preferenceService.GetPreference<string>("identity-server-address").UrlCombine(Endpoint);
-            await UriHandler.LaunchUriAsync(new System.Uri(uri), cancellationToken);
+            await new AccountService(preferenceService).ShowAccountAsync(cancellationToken);
             messageBox.Inform(Language.GetLang("LANG_CHANGE_PASSWORD_NOTICE"), Language.GetLang("LANG_CHANGE_PASSWORD"));
             // The process ends with code 0 once the notice is closed, so the new password is used
             // on the next login.
