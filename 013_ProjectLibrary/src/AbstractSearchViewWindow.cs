@@ -14,6 +14,64 @@ using static XSharp.Core.Functions;
 
 public class AbstractSearchViewWindow : DialogWindow
 {
+    public AbstractSearchViewWindow()
+    {
+    }
+
+    /// <summary>
+    /// Builds the search dialog: the search fields of the subclass, the first selection row at the
+    /// top, and at the bottom the AND/OR scope, the saved filters with their description, and the
+    /// save, delete, search and cancel buttons. A saved-search type gives the window a manager of
+    /// its own for the saved filters; otherwise the subclass sets oManager (its project manager).
+    /// As a dynamic-search sub-window the dialog sits in a pane and closes its owner's owner.
+    /// </summary>
+    public AbstractSearchViewWindow(object oOwner, Torvoza.Galtenix.Classes.Project oProject, bool lModal = true, string cSavedReportType = null, bool lUsedAsDynSearchSubWin = false)
+        : base(oOwner, "IDD_DEFDLG", lModal)
+    {
+        this.oProject = oProject;
+        this.lUsedAsDynSearchSubWin = lUsedAsDynSearchSubWin;
+        SEARCH_ATTRIB_INDEX = 1;
+        FIELD_INDEX = 2;
+        OPERATOR_INDEX = 3;
+        VALUE_INDEX = 4;
+        REMOVE_INDEX = 5;
+        ADD_INDEX = 6;
+        aSelectionRows = new __Array(new __Usual[] {});
+        if (!Empty(cSavedReportType))
+        {
+            oManager = new OldManager(oProject);
+            oManager.SavedSearchType = cSavedReportType;
+        }
+        Caption = Language.GetLang("LANG_SEARCH");
+        Size = new VO.Dimension(new __Usual[] { 640, 400 });
+        int nWidth = (int)IVarGet(__Usual.ToObject(this.CanvasArea), "Width");
+
+        oSaveFilterPB = new VO.PushButton(this, -1, new VO.Point(new __Usual[] { 10, 10 }), new VO.Dimension(new __Usual[] { 100, 24 }), Language.GetLang("LANG_SAVE"));
+        oSaveFilterPB.HyperLabel = new VO.HyperLabel(new __Usual[] { new __Symbol("SaveFilter"), Language.GetLang("LANG_SAVE"), "", "" });
+        oDeleteFilterPB = new VO.PushButton(this, -1, new VO.Point(new __Usual[] { 120, 10 }), new VO.Dimension(new __Usual[] { 100, 24 }), Language.GetLang("LANG_DELETE"));
+        oDeleteFilterPB.HyperLabel = new VO.HyperLabel(new __Usual[] { new __Symbol("DeleteFilter"), Language.GetLang("LANG_DELETE"), "", "" });
+        oSearchPB = new VO.PushButton(this, -1, new VO.Point(new __Usual[] { nWidth - 200, 10 }), new VO.Dimension(new __Usual[] { 90, 24 }), Language.GetLang("LANG_SEARCH"));
+        oSearchPB.HyperLabel = new VO.HyperLabel(new __Usual[] { new __Symbol("Search"), Language.GetLang("LANG_SEARCH"), "", "" });
+        VO.PushButton oCancelPB = new VO.PushButton(this, -1, new VO.Point(new __Usual[] { nWidth - 100, 10 }), new VO.Dimension(new __Usual[] { 90, 24 }), Language.GetLang("LANG_CANCEL"));
+        oCancelPB.HyperLabel = new VO.HyperLabel(new __Usual[] { new __Symbol("Cancel"), Language.GetLang("LANG_CANCEL"), "", "" });
+        oSaveFilterPB.Disable();
+        oDeleteFilterPB.Disable();
+        oSearchPB.Disable();
+
+        oSavedFiltersCB = new VO.ComboBox(this, -1, new VO.Point(new __Usual[] { 10, 45 }), new VO.Dimension(new __Usual[] { 250, 200 }));
+        oSavedFilterDesc = new VO.FixedText(this, -1, new VO.Point(new __Usual[] { 270, 45 }), new VO.Dimension(new __Usual[] { nWidth - 280, 20 }), "");
+        oSavedFilterDesc.Hide();
+
+        DynamicGUIDrawer oScopeDrawer = new DynamicGUIDrawer(new __Usual[] {});
+        oScopeGE = new GUIElementRadio(new __Usual[] { new __Array(new __Usual[] { new __Array(new __Usual[] { Language.GetLang("LANG_AND"), " AND " }), new __Array(new __Usual[] { Language.GetLang("LANG_OR"), " OR " }) }), "", false, "", 3 });
+        oScopeDrawer.Add(new __Usual[] { oScopeGE });
+        oScopeDrawer.Draw(new __Usual[] { this, new VO.Point(new __Usual[] { 10, 100 }) });
+        oScopeGE.Value = " AND ";
+
+        this.BuildSearchFields();
+        this.AddNewSelectionRow();
+    }
+
     #region Internal Methods
     public virtual uint NumberOfSelectionRows
     {

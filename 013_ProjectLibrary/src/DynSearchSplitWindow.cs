@@ -25,6 +25,12 @@ public class DynSearchSplitWindow : FixedSplitWindow
 	protected internal AbstractSearchViewWindow oSearchWindow;
 	protected internal string cTablePrefix;
 	protected internal bool lUseAttributePrefix;
+
+	public DynSearchSplitWindow(object oOwner, Project oProject)
+		: base(oOwner, false, false)
+	{
+		this.oProject = oProject;
+	}
 	
 	public virtual SearchViewWindowResult SearchBuilderResult
 	{

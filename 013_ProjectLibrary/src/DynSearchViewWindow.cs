@@ -17,6 +17,18 @@ using XSharp.Core;
 public class DynSearchViewWindow : ResizableDialog
 {
 	protected internal DynSearchSplitWindow oSplitWin;
+
+	/// <summary>
+	/// The dialog with its split window; the subclass gives the split window its field tree and
+	/// saved-search type through BuildSplitWin.
+	/// </summary>
+	public DynSearchViewWindow(object oOwner, Project oProject)
+		: base(oOwner, "IDD_DEFDLG", true)
+	{
+		Caption = Languages.Language.GetLang("LANG_SEARCH");
+		Size = new Dimension(1000, 500);
+		oSplitWin = new DynSearchSplitWindow(this, oProject);
+	}
 	
 	public virtual SearchViewWindowResult SearchBuilderResult
 	{

@@ -18,6 +18,15 @@ using XSharp.Core;
 /// </summary>
 public class DynSearchWindow : AbstractSearchViewWindow
 {
+	/// <summary>
+	/// A search builder hosted in a pane of DynSearchSplitWindow: its rows take the fields picked
+	/// in the tree, and its saved filters are those of cSavedReportType.
+	/// </summary>
+	public DynSearchWindow(object oOwner, Project oProject, bool lModal, string cSavedReportType)
+		: base(oOwner, oProject, lModal, cSavedReportType, true)
+	{
+	}
+
 	[ClipperCallingConvention(new string[] { })]
 		public override void BuildSearchFields(params __Usual[] _) {
 		// Starts empty; rows are added later through LoadSearchAttribute.

@@ -323,7 +323,11 @@ public abstract class GUIElement
 		lReadOnly = lReadOnly || lAlwaysReadOnly;
 		lIsReadOnlyChanged = lIsReadOnly != lReadOnly;
 		lIsReadOnly = lReadOnly;
-		_DoSetReadOnly();
+		// Before Draw there is no control yet; PostDraw applies the state then.
+		if (oCon != null)
+		{
+			_DoSetReadOnly();
+		}
 	}
 
 	/// <summary>Makes the element read-only whatever SetReadOnly is later called with (or lifts that).</summary>

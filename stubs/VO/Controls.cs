@@ -551,6 +551,9 @@ namespace VO
         /// <summary>Fills from an array of texts or of {text, value} pairs.</summary>
         public virtual __Usual FillUsing(object contents, object textField = null, object valueField = null)
         {
+            // Called in the clipper form, FillUsing(new __Usual[] { aContents }), the array holds the arguments.
+            if (contents is __Usual[] args)
+                return FillUsing(args.Length > 0 ? args[0] : __Usual._NIL, args.Length > 1 ? args[1] : textField, args.Length > 2 ? args[2] : valueField);
             Clear();
             object c = Arg(contents);
             if (c is __Array a)

@@ -596,14 +596,15 @@ namespace VO
         {
             var i = (TreeViewItem)Arg(item);
             i.TreeViewControl = this;
-            if (IsRoot(parent))
+            // A parent name that names no item (as #_ROOT) adds the item at the root, as the
+            // tree control does for a null parent handle.
+            TreeViewItem p = IsRoot(parent) ? null : Find(parent);
+            if (p == null)
             {
                 i.Parent = null;
                 _roots.Add(i);
                 return true;
             }
-            TreeViewItem p = Find(parent);
-            if (p == null) return false;
             i.Parent = p;
             p.Children.Add(i);
             return true;

@@ -36,6 +36,20 @@ namespace VO
         protected __Ptr hWnd => Handle();
 
         public virtual string Caption { get; set; } = "";
+
+        /// <summary>The window's style bits (WS_*), as SetStyle left them.</summary>
+        public virtual uint Style { get; set; }
+
+        public virtual __Usual SetStyle(object style, object enable = null)
+        {
+            uint s = (uint)ToInt(style);
+            object e = Arg(enable);
+            if (e == null || (e is bool b && b))
+                Style |= s;
+            else
+                Style &= ~s;
+            return __Usual._NIL;
+        }
         public virtual Dimension Size { get; set; } = new Dimension(640, 480);
         public virtual Point Origin { get; set; } = new Point(0, 0);
         public virtual BoundingBox CanvasArea => new BoundingBox(new Point(0, 0), Size);
@@ -206,7 +220,28 @@ namespace VO
         public virtual __Usual KeyUp(params __Usual[] args) => __Usual._NIL;
 
         // Event handlers: the window's code overrides the ones it handles.
-        public virtual __Usual ButtonClick(params __Usual[] args) => __Usual._NIL;
+        /// <summary>
+        /// A click on a button whose name is a method of the window runs that method (how VO ties a
+        /// push button to its handler); the window's own ButtonClick runs this first through base.
+        /// </summary>
+        public virtual __Usual ButtonClick(params __Usual[] args)
+        {
+            var oEvent = args != null && args.Length > 0 ? __Usual.ToObject(args[0]) as ControlEvent : null;
+            string cName = oEvent?.Control?.NameSym.ToString();
+            if (string.IsNullOrEmpty(cName) || string.Equals(cName, nameof(ButtonClick), StringComparison.OrdinalIgnoreCase))
+                return __Usual._NIL;
+            foreach (var m in GetType().GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
+            {
+                if (!string.Equals(m.Name, cName, StringComparison.OrdinalIgnoreCase) || m.IsGenericMethodDefinition)
+                    continue;
+                var p = m.GetParameters();
+                if (p.Length == 0)
+                    return new __Usual(m.Invoke(this, null));
+                if (p.Length == 1 && p[0].ParameterType == typeof(__Usual[]))
+                    return new __Usual(m.Invoke(this, new object[] { new __Usual[0] }));
+            }
+            return __Usual._NIL;
+        }
         public virtual __Usual ButtonDoubleClick(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual EditChange(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual EditFocusChange(params __Usual[] args) => __Usual._NIL;

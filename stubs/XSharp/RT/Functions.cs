@@ -262,6 +262,14 @@ namespace XSharp.RT
 
         public static __Array AFill(__Array a, __Usual value) => AFill(a, value, 1, (uint)a.Length);
 
+        /// <summary>AFill with start and count as usuals: a NIL start is 1, a NIL count runs to the end.</summary>
+        public static __Array AFill(__Array a, __Usual value, __Usual start, __Usual count)
+        {
+            uint nStart = start.IsNil ? 1u : (uint)start;
+            uint nCount = count.IsNil ? (uint)Math.Max(0, a.Length - (int)nStart + 1) : (uint)count;
+            return AFill(a, value, nStart, nCount);
+        }
+
         public static __Array AFill(__Array a, __Usual value, uint start, uint count)
         {
             for (int i = (int)start - 1; i < a.Length && i < start - 1 + count; i++)
