@@ -343,6 +343,12 @@ public partial class MidafenFieldTreeWindow : FieldTreeWindow
 {
 protected string cPlacementType;
 protected string cOnlyFlagNo;
+    public MidafenFieldTreeWindow(VO.Window oOwner,Project oProject,VO.Point oPoint,VO.Dimension oDimension,DynamicCacheFilter oDynamicCacheFilter,string cPlacementType,string cOnlyFlagNo) : base(oOwner,oProject,oPoint,oDimension,oProject.MidafenWindowCache,false,oDynamicCacheFilter)
+    {
+        this.cPlacementType = cPlacementType;
+        this.cOnlyFlagNo = cOnlyFlagNo;
+        BuildTreeView();
+    }
     public override  void BuildTreeView()
     {
         FlagCache oFC;

@@ -4,6 +4,11 @@ using static XSharp.RT.Functions;
 
 public class RFPFieldTreeWindow : FieldTreeWindow
 {
+	public RFPFieldTreeWindow(Window oOwner, Torvoza.Galtenix.Classes.Project oProject, Point oPoint, Dimension oDimension) : base(oOwner, oProject, oPoint, oDimension, oProject.RFPWindowCache)
+	{
+		BuildTreeView();
+	}
+
 	public virtual void SetRfpViewFilter(string cViewFilterName)
 	{
 		// An empty name clears the filter and rebuilds the tree, then still goes on to the name

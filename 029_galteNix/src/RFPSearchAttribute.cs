@@ -6,6 +6,10 @@ using static Library_XSharp.Functions;
 
 public partial class RFPSearchAttribute : DynamicFieldSearchAttribute
 {
+	public RFPSearchAttribute(Project oProject, string cName) : base(oProject, cName)
+	{
+	}
+
 	/// <summary>
 	/// Adds five parameters in the order of the function's placeholders; callers must keep aParams
 	/// aligned with that order.

@@ -1,5 +1,6 @@
 using System;
 using XSharp;
+using Torvoza.Galtenix.Classes;
 
 public class TdbSearchAdvancedViewWindow : AbstractSearchViewWindow
 {

@@ -8,6 +8,12 @@ public class TdbSearchDynDataAttribute : DynamicFieldSearchAttribute
 
     protected string cOnlyFlagNo;
 
+    public TdbSearchDynDataAttribute(Project oProject, string cName, string cPlacementType, string cOnlyFlagNo) : base(oProject, cName)
+    {
+        this.cPlacementType = cPlacementType;
+        this.cOnlyFlagNo = cOnlyFlagNo;
+    }
+
     public override string GetFromJoinClause(XSharp.__Array aParams)
     {
         string cFlag = "";

@@ -10,6 +10,12 @@ namespace galteNix
         protected string cTargetColumn;
         protected string cVersionColumn;
 
+        public OccurrenceSpecSearchAttribute(Project oProject, string cName, string cTargetColumn, string cVersionColumn) : base(oProject, cName)
+        {
+            this.cTargetColumn = cTargetColumn;
+            this.cVersionColumn = cVersionColumn;
+        }
+
         /// <summary>
         /// Return a sub-query to be used by the where clause for an item
         /// </summary>

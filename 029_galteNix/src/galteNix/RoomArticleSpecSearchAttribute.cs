@@ -7,6 +7,10 @@ namespace galteNix
 {
     public partial class RoomArticleSpecSearchAttribute : DynamicFieldSearchAttribute
     {
+        public RoomArticleSpecSearchAttribute(Project oProject, string cName) : base(oProject, cName)
+        {
+        }
+
         /// <summary>
         /// Return a sub-query to be used by the where clause for an item
         /// </summary>

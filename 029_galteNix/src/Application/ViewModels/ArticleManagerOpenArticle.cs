@@ -18,8 +18,6 @@ using XSharp;
 using static XSharp.RT.Functions;
 
 #nullable enable
-namespace Application.ViewModels
-{
     /// <summary>
     /// Opens an article in the dialog, with next and previous commands that move through the list
     /// window it was opened from.
@@ -159,4 +157,3 @@ namespace Application.ViewModels
             return true;
         }
     }
-}

@@ -12,8 +12,6 @@ using static Library_XSharp.Functions;
 using static XSharp.RT.Functions;
 
 #nullable enable
-namespace Application.ViewModels
-{
     public class ArticleReportSearchViewWindow : DynSearchViewWindow, IVulcanDialog
     {
         private EventHandler<int>? eDialogClosingEvent;
@@ -83,4 +81,3 @@ namespace Application.ViewModels
             AAdd(aSearchFields, new OccurrenceSpecSearchAttribute(oProject, Language.GetLang("LANG_CHOOSE_OCCURRENCE_SPECIFICATION"), "a.article_id", "article_id"));
         }
     }
-}

@@ -6,8 +6,6 @@ using Torvoza.Galtenix.Classes;
 using XSharp;
 
 #nullable enable
-namespace Application.ViewModels
-{
     /// <summary>
     /// Hands the search dialog to the legacy dialog service and exposes its SQL where-part and
     /// description once it closes.
@@ -44,4 +42,3 @@ namespace Application.ViewModels
             Desktop.Common.Dialogs.Legacy.VulcanDialogService.ShowDialog(BuildWindow);
         }
     }
-}

@@ -4,10 +4,12 @@ using XSharp;
 using static XSharp.RT.Functions;
 
 #nullable enable
-namespace Application.ViewModels
-{
     public partial class ArticleSpecSearchAttribute : DynamicFieldSearchAttribute 
     {
+        public ArticleSpecSearchAttribute(Project oProject, string cName) : base(oProject, cName)
+        {
+        }
+
         /// <summary>
         /// Adds four bind values to aParams, in the same order as the four placeholders in the
         /// returned join clause.
@@ -46,4 +48,3 @@ namespace Application.ViewModels
             return null;
         }
     }
-}
