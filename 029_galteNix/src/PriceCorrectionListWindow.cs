@@ -58,19 +58,19 @@ public class PriceCorrectionListWindow : DBRecordListWindow
 		oGDRI = new GUIElementDBItemContainer();
 
 		oGUI.Add(new __Usual[] { Language.GetLang("LANG_AMOUNT"),
-			oGDRI.bind(new __Usual[] { new __Usual(new GUIElementNumeric(
+			oGDRI.bind(new __Usual(new GUIElementNumeric(
 				__Usual._NIL, __Usual._NIL, new __Usual(new priceFieldSpec())
 				))
-				, new __Symbol("VALUE"), new __Symbol("VALUE") }) });
+				, new __Symbol("VALUE"), new __Symbol("VALUE")) });
 
 		oGUI.Add(new __Usual[] { Language.GetLang("LANG_CURRENCY"),
-			oGDRI.bind(new __Usual[] { new __Usual(new GUIElementComboBox(
+			oGDRI.bind(new __Usual(new GUIElementComboBox(
 				oProject.VOAppData.Currencies, 4))
-				, new __Symbol("TEXTVALUE"), new __Symbol("CURRENCY") }) });
+				, new __Symbol("TEXTVALUE"), new __Symbol("CURRENCY")) });
 
 		oGUI.Add(new __Usual[] { Language.GetLang("LANG_COMMENT"),
-			oGDRI.bind(new __Usual[] { new __Usual(new GUIElementMultiLine(new __Array(new __Usual[] { 140, 4 }), 2))
-				, new __Symbol("TEXTVALUE"), new __Symbol("COMMENT") }) });
+			oGDRI.bind(new __Usual(new GUIElementMultiLine(new __Array(new __Usual[] { 140, 4 }), 2))
+				, new __Symbol("TEXTVALUE"), new __Symbol("COMMENT")) });
 
 		oDOPW = new DynamicDrawerDBRecordDialog(new __Usual(this), new __Usual(oGUI), new __Usual(oGDRI), new __Usual(oPC), Language.GetLang("LANG_PRICE_CORRECTION"));
 		oDOPW.Show();

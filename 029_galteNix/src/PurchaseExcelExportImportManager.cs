@@ -11,7 +11,7 @@ using Languages;
 public class PurchaseExcelExportImportManager
 {
     private const int MB_YESNOCANCEL = 3;
-    private const int IDOK = 1;
+    private const int IDCANCEL = 2;
     private const int IDYES = 6;
     private const int OFN_SHOWHELP = 0x00000010;
     private const int OFN_ALLOWMULTISELECT = 0x00000200;
@@ -40,10 +40,10 @@ public class PurchaseExcelExportImportManager
             return false;
         }
 
-        // Asks whether to use a template. Yes opens a file picker, and other answers go on without
-        // a template.
+        // Asks whether to use a template. Cancel stops the export, Yes opens a file picker, and No
+        // goes on without a template.
         C = (int)new VO.TextBox(XSharp.__Usual._NIL, Language.GetLang("LANG_USE_OF_TEMPLATE"), Language.GetLang("LANG_USE_OF_TEMPLATE_DESC"), MB_YESNOCANCEL).Show();
-        if (C == IDOK)
+        if (C == IDCANCEL)
         {
             return true;
         }

@@ -7,7 +7,7 @@ public class RoomTemplateExcelImporterDialogStarter
 {
     protected Project oProject;
 
-    public virtual IVulcanDialog BuildWindow(IntPtr oParentPointer, IEnumerable<object> oDialogParams) => new RoomTemplateExcelImporterDialog(oParentPointer, oProject);
+    public virtual IVulcanDialog BuildWindow(IntPtr oParentPointer, IEnumerable<object> oDialogParams) => new RoomTemplateExcelUpdaterDialog(oParentPointer, oProject);
 
     /// <summary>
     /// Stores the project first because BuildWindow reads the field rather than a parameter.

@@ -6,8 +6,13 @@ using XSharp.RDD.Enums;
 using XSharp.RT;
 using Languages;
 using VO;
+using Torvoza.Galtenix.ProjectLibrary;
 
 public class TdbExtraDynamicFlagWindow : DynamicFlagWindow{
+	public TdbExtraDynamicFlagWindow(object oOwner, Project oProject, Domain.DynGui.FlagCache oFlagCache) : base(oOwner, oProject, oFlagCache)
+	{
+	}
+
 	/// <summary>
 	/// Draws the controls on first load only, so every later load reuses the same controls.
 	/// </summary>

@@ -9,7 +9,12 @@ namespace Torvoza.Galtenix.Classes
         /// </summary>
         NO_CHANGES = 0,
         SAVE_SUCCESS = 1,
-        SAVE_FAILURE = 2
+        SAVE_FAILURE = 2,
+        // The names the importers use for the same results.
+        NoChanges = NO_CHANGES,
+        Changed = SAVE_SUCCESS,
+        NewData = SAVE_SUCCESS,
+        Error = SAVE_FAILURE
     }
 
     public enum ValueFieldType

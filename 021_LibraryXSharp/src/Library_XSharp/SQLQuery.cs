@@ -52,6 +52,21 @@ using Library_XSharp;
         }
 
 
+        /// <summary>
+        /// The form that names the connection (the project's, SqlConnection.Current): the query runs
+        /// through the program's executer, which works on that connection.
+        /// </summary>
+        public SQLQuery(Desktop.Common.Connection.Infrastructure.SqlConnection oConnection, string _cQuery, __Array _aParams)
+            : this(_cQuery, _aParams)
+        {
+        }
+
+        public SQLQuery(Desktop.Common.Connection.Infrastructure.SqlConnection oConnection, string _cQuery, __Array _aParams, __Usual uReplaceEmptyWithNull)
+            : this(_cQuery, _aParams, uReplaceEmptyWithNull)
+        {
+        }
+
+
 
         private void ExecuteAndInit(string _cQuery, __Array _aParams, __Usual uReplaceEmptyWithNull)
         {

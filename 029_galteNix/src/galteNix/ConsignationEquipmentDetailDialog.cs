@@ -44,10 +44,10 @@ namespace galteNix
                 oContainer = new GUIElementDBItemContainer();
                 // room and article
                 cAlternativid = UserPreferenceServiceExtensions.GetPreferenceValue((IUserPreferenceService)oProject.AppData, "alt-id-custom");
-                oDrawer.Add(new __Usual[] { Language.GetLang("LANG_ROOM"), oContainer.bindOnlyRead(new __Usual[] { new GUIElementText(oSize), f._textvalue, f._roomtext }) });
-                oDrawer.Add(new __Usual[] { Language.GetLang("LANG_ARTICLE"), oContainer.bindOnlyRead(new __Usual[] { new GUIElementText(oSize), f._textvalue, f._articletext }) });
-                oGE1 = (GUIElement)__Usual.ToObject(oContainer.bind(new __Usual[] { new GUIElementText(oSize), f._textvalue, f._alternativid }));
-                oGE2 = (GUIElement)__Usual.ToObject(oContainer.bind(new __Usual[] { new GUIElementText(oSize), f._textvalue, f._serialno }));
+                oDrawer.Add(new __Usual[] { Language.GetLang("LANG_ROOM"), oContainer.bindOnlyRead(new GUIElementText(oSize), f._textvalue, f._roomtext) });
+                oDrawer.Add(new __Usual[] { Language.GetLang("LANG_ARTICLE"), oContainer.bindOnlyRead(new GUIElementText(oSize), f._textvalue, f._articletext) });
+                oGE1 = (GUIElement)__Usual.ToObject(oContainer.bind(new GUIElementText(oSize), f._textvalue, f._alternativid));
+                oGE2 = (GUIElement)__Usual.ToObject(oContainer.bind(new GUIElementText(oSize), f._textvalue, f._serialno));
                 // A non-empty "alt-id-custom" preference replaces the default alternative id
                 // label. The list window's column header uses the same rule.
                 oDrawer.Add(new __Usual[] { RT.Empty(cAlternativid) ? Language.GetLang("LANG_ALT_ID") : cAlternativid, oGE1 });

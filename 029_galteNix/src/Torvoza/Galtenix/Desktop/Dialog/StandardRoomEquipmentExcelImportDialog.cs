@@ -6,6 +6,7 @@ using Torvoza.Galtenix.Library;
 using Desktop.Common.Dialogs.Legacy;
 using Languages;
 using System.Linq;
+using galteNix;
 
 namespace Torvoza.Galtenix.Desktop.Dialog
 {
