@@ -62,5 +62,23 @@ namespace Infrastructure
         Numeric = Float,
         Options = Integer,
         Radioselector = Integer,
+
+        // The names the WPF form drawer (033 DynGui) uses.
+        LabelText = Decimal,
+        Flag = Boolean,
+        MultiLineString = Memo,
+        RichText = Crypt,
+        Quantity = Integer,
+        Date = DateTime,
+        Time = DateTime,
+
+        /// <summary>Multi-line text shown on yellow that the form does not let the user change.</summary>
+        MultiLineStringImmutable = 13,
+
+        /// <summary>A button that shows a text of its own.</summary>
+        BtnText = 14,
+
+        /// <summary>A colour.</summary>
+        Color = 15,
     }
 }

@@ -30,5 +30,9 @@ namespace Infrastructure.DynGUI
         string StringFormat { get; }
 
         bool ValueIsLazyBound { get; }
+
+        bool HeightIsPercentage { get; }
+
+        string EnabledDisabledById { get; }
     }
 }

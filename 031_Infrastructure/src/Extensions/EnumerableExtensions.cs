@@ -171,5 +171,11 @@ namespace Infrastructure.Extensions
                 collection.Remove(item);
             }
         }
+
+        /// <summary>The elements of the array that are of type T, as a list (empty for null).</summary>
+        public static List<T> ObjectArrayToList<T>(this object[] values)
+        {
+            return values == null ? new List<T>() : values.OfType<T>().ToList();
+        }
     }
 }

@@ -105,6 +105,20 @@ namespace Infrastructure.Extensions
             return FormattableStringFactory.Create("{0}", value ?? string.Empty);
         }
 
+        /// <summary>The text repeated count times ("0".RepeatString(3) gives "000"); empty for 0 or less.</summary>
+        public static string RepeatString(this string value, int count)
+        {
+            return count <= 0 || string.IsNullOrEmpty(value) ? string.Empty : new System.Text.StringBuilder(value.Length * count).Insert(0, value, count).ToString();
+        }
+
+        /// <summary>
+        /// The text without any line breaks (\r and \n removed), for a field that holds one line.
+        /// </summary>
+        public static string RemoveNewlines(this string value)
+        {
+            return value?.Replace("\r", string.Empty).Replace("\n", string.Empty);
+        }
+
         /// <summary>
         /// The text without one line break (\r\n or \n) at its end, as a builder's last AppendLine leaves it.
         /// </summary>

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Controls;
 using Desktop.Common.DynGui.GuiElements;
+using Desktop.DynGui.GuiElements;
 using Desktop.Common.Property.Model;
 using Infrastructure;
 using Infrastructure.DynGUI;

@@ -1,3 +1,4 @@
+using Desktop.Common.DynGui.GuiElements;
 using Desktop.DynGui.GuiElements.Popups;
 using Frontend.Controls.WPF.RichTextControl;
 using Infrastructure.DynGUI;
@@ -128,7 +129,7 @@ namespace Desktop.DynGui.GuiElements
 			control.IsReadOnly = value;
 			// A read-only field is also removed from the tab order so keyboard navigation skips
 			// it.
-			control.SetValue(Control.IsTabStopProperty, !value);
+			control.SetValue(IsTabStopProperty, !value);
 		}
 
 		private void ControlOnKeyUp(object sender, KeyEventArgs e)

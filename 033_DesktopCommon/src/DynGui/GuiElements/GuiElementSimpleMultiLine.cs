@@ -3,7 +3,6 @@ using DynGUI = Infrastructure.DynGUI;
 using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Windows.Data;
-using Frontend.WPF.Util;
 using Frontend.Infrastructure;
 using Desktop.Common.DynGui.GuiElements.Popups;
 using Languages;
@@ -40,7 +39,7 @@ namespace Desktop.Common.DynGui.GuiElements {
             });
         }
 
-        internal void SetupPopOutMode(PopUpBackgroundColor configuration) {
+        internal void SetupPopOutMode(PopUpBackgroundColor configuration = PopUpBackgroundColor.Default) {
             backgroundConfiguration = configuration;
             // Call at most once: every call adds another KeyUp handler, and one F2 would then open
             // one popup per call.

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Threading;
 using Frontend.Controls.WPF.RichTextControl;
-using Domain.Services.Settings;
 using Infrastructure.DynGUI;
 using Languages;
 using DynGUI = Infrastructure.DynGUI;
