@@ -1,20 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static Desktop.Common.Registry.Registry;
 using Domain;
-using Frontend.Infrastructure;
-using Frontend.Infrastructure.Preferences;
-using Infrastructure;
+using Infrastructure.Exceptions;
 using Infrastructure.Extensions;
-using Integration.Concepts;
-using Integration.Concepts.Configurations;
 using Integration.Concepts.Syncing;
 
-namespace Desktop.Common.AttributeConfiguration
+namespace Integration.Concepts.Configurations
 {
-	using AttributeConfiguration = Integration.Concepts.Configurations.AttributeConfiguration;
-
 	/// <summary>
 	/// Builds attribute configurations of one type from the item cache, always putting the
 	/// pre-built configuration first and falling back to it when no other usable default exists.
@@ -23,25 +16,19 @@ namespace Desktop.Common.AttributeConfiguration
 		IAttributeConfigurationBuilderWrite,
 		IAttributeConfigurationBuilderRead
 	{
-		private readonly string type;
-		private readonly IKey lastUsedUserAvailableConfigRegKey;
 		private readonly IUserPermission currentUser;
-		private readonly IUserPreferenceService userPreferenceService;
+		private readonly ILastUsedAttributeConfigurationStorageHelper lastUsedStorage;
 		private readonly IItemCache cache;
 
 		protected AttributeConfigurationBuilder(
-			string type,
 			IConfigurationAttributeDefinitionManager galtenixAttributeManager,
-			IKey lastUsedUserAvailableConfigRegKey,
 			IUserPermission currentUser,
-			IUserPreferenceService userPreferenceService,
+			ILastUsedAttributeConfigurationStorageHelper lastUsedStorage,
 			IItemCache cache)
 		{
 			GaltenixAttributeManager = galtenixAttributeManager;
-			this.type = type;
-			this.lastUsedUserAvailableConfigRegKey = lastUsedUserAvailableConfigRegKey;
 			this.currentUser = currentUser;
-			this.userPreferenceService = userPreferenceService;
+			this.lastUsedStorage = lastUsedStorage;
 			this.cache = cache;
 			// New and loaded configurations require a key unless a subclass clears this flag.
 			ConfigsNeedsKey = true;
@@ -50,16 +37,22 @@ namespace Desktop.Common.AttributeConfiguration
 		public IConfigurationAttributeDefinitionManager GaltenixAttributeManager { get; }
 		protected bool ConfigsNeedsKey { get; set; }
 
+		/// <summary>
+		/// The configuration type this builder reads and creates, e.g. "ifc-room".
+		/// </summary>
+		protected abstract string Type { get; }
+
 		protected abstract IAttributeConfigurationPersisted GetPreBuiltConfigurationInstance(
 			IExternalAttributeManager manager);
 
 		IEnumerable<IAttributeConfigurationPersisted> IAttributeConfigurationBuilderWrite.GetLastUsedOrDefaultBaseConfigurations(
 			IEnumerable<IAttributeConfigurationPersisted> configurations)
 		{
-			var previousConfigName = userPreferenceService.GetPreference<string>(lastUsedUserAvailableConfigRegKey.RegistryKey);
 			// Only configurations without an applicable-to limitation can be remembered or
-			// defaulted; the stored name may be missing, in which case the default rule applies.
-			return GetNamedOrDefaultConfiguration(configurations.Where(config => !config.HasApplicableToLimitation), new List<string> { previousConfigName });
+			// defaulted; nothing may be stored yet, in which case the default rule applies.
+			var baseConfigurations = configurations.Where(config => !config.HasApplicableToLimitation).AsList();
+			var lastUsed = lastUsedStorage.GetLastUsed(baseConfigurations).AsList();
+			return lastUsed.Any() ? lastUsed : GetNamedOrDefaultConfiguration(baseConfigurations, null);
 		}
 
 		public IAttributeConfigurationExtended CreateNewValidItem(List<IAttributeConfigurationElement> elements, string name)
@@ -100,8 +93,7 @@ namespace Desktop.Common.AttributeConfiguration
 			if (configuration == null)
 				return false;
 
-			userPreferenceService.SetUserProjectPreferenceValue(lastUsedUserAvailableConfigRegKey.RegistryKey,
-					configuration.Name);
+			lastUsedStorage.SetLastUsed(configuration);
 
 			return true;
 		}
@@ -111,7 +103,7 @@ namespace Desktop.Common.AttributeConfiguration
 		{
 			return new AttributeConfiguration
 			{
-				Type = type,
+				Type = Type,
 				AvailableToUsers = true,
 				IsDefault = false,
 				NeedsKey = ConfigsNeedsKey
@@ -222,7 +214,7 @@ namespace Desktop.Common.AttributeConfiguration
 		{
 			// Elements are attached by matching their Configuration field to the configuration Id,
 			// replacing whatever Elements held.
-			var configurations = cache.Items<AttributeConfiguration>().Where(x => x.Type == type).AsList();
+			var configurations = cache.Items<AttributeConfiguration>().Where(x => x.Type == Type).AsList();
 
 			foreach (var c in configurations)
 			{
