@@ -5,6 +5,6 @@ namespace Ifc.Base.IfcClasses
     /// </summary>
     public enum IfcInterceptorTypeEnum
     {
-        CYCLONIC, GREASE, OIL, PETROL, USERDEFINED, NOTDEFINED
+        CYCLONIC, GREASE, OIL, PETROL, CUTOFF, USERDEFINED, NOTDEFINED
     }
 }

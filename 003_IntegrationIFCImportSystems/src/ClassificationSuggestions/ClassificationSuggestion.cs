@@ -16,7 +16,7 @@ namespace Integration.IFCImport.Systems.ClassificationSuggestions
             ClassificationCodes = new[] { classificationCode };
         }
 
-        public ClassificationSuggestion(string[] classificationCodes)
+        public ClassificationSuggestion(params string[] classificationCodes)
         {
             ClassificationCodes = classificationCodes;
         }
