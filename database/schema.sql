@@ -1273,6 +1273,11 @@ CREATE TABLE sync_setup_option (id serial PRIMARY KEY, sync_setup_id integer NOT
 -- 033 DesktopCommon
 
 -- 006 Reports
+-- Stored Excel export definitions and the favourites of reports and Excel exports (ReportRepository):
+-- a user's own (shared false) or shared with every user.
+CREATE TABLE excel_export (id serial PRIMARY KEY, name text);
+CREATE TABLE report_favorite (id serial PRIMARY KEY, report_id integer NOT NULL REFERENCES report ON DELETE CASCADE, username text, shared boolean NOT NULL DEFAULT false);
+CREATE TABLE excel_export_favorite (id serial PRIMARY KEY, excel_export_id integer NOT NULL REFERENCES excel_export ON DELETE CASCADE, username text, shared boolean NOT NULL DEFAULT false);
 
 -- 027 Rooms
 -- Comparing and merging the equipment of two rooms (CompareOccurrencesService, MergeOccurrencesService).

@@ -7,6 +7,7 @@ using Domain.Services.ExcelExports;
 using Domain.Services.Reports;
 using Frontend.Infrastructure.DI;
 using Frontend.Infrastructure.Identity;
+using Frontend.Infrastructure.Oidc;
 using Microsoft.Extensions.DependencyInjection;
 using Ninject;
 

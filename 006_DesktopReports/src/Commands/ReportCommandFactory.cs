@@ -1,0 +1,7 @@
+namespace Desktop.Reports.Commands
+{
+    /// <summary>The report command factory bound in ReportsNinjectConfiguration.</summary>
+    public class ReportCommandFactory : IReportCommandFactory
+    {
+    }
+}
