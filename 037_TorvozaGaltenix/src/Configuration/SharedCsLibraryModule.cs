@@ -9,8 +9,7 @@ using Frontend.WPF.ClientConfiguration;
 using Infrastructure.Data;
 using Infrastructure.Preferences;
 using Torvoza.Galtenix.Classes;
-using Torvoza.Galtenix.Integration;
-using Torvoza.Galtenix.SQL;
+using Desktop.Common.Connection.Infrastructure;
 using Torvoza.Galtenix.WPF;
 
 namespace Torvoza.Galtenix.Configuration
@@ -35,9 +34,8 @@ namespace Torvoza.Galtenix.Configuration
 			// Both preference services resolve to the same AppData object of the current project.
 			Bind<IUserPreferenceService>().ToMethod(_ => GetUserPreferenceService());
 			Bind<IDbPreferenceService>().ToMethod(_ => GetDbPreferenceService());
-			Bind<IAppSettings>().To<AppSettings>();
-			// The user interfaces are bound once, in SecurityNinjectModule.
-			Bind<IItemCache>().ToMethod(GetItemCache);
+			// The user interfaces are bound once, in SecurityNinjectModule; IAppSettings and
+			// IItemCache once, in CsLibraryNinjectModule.
 		}
 
 		/// <summary>
@@ -61,7 +59,5 @@ namespace Torvoza.Galtenix.Configuration
 		{
 			return ProjectBase.CurrentInstance.AppData;
 		}
-
-		private static IItemCache GetItemCache(Ninject.Activation.IContext ct) => ProjectBase.CurrentInstance.Cache;
 	}
 }
