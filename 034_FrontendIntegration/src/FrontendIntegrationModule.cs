@@ -18,8 +18,8 @@ namespace Frontend.Integration
     /// source the program holds, under the names its users ask for; the validator the sources ask
     /// before handing out handlers, the factory of sync matches, the user's answers where a sync
     /// meets missing or repeated keys, the units values are asked for in, the occurrences the
-    /// occurrence chain reads, the grouping of configurations by category, and the
-    /// responsibilities a user may give articles, occurrences and products.
+    /// occurrence chain reads, the grouping of configurations by category (and into the settings
+    /// dialog's rows), the choices stored per set of categories, and the responsibilities a user may give articles, occurrences and products.
     /// </summary>
     public class FrontendIntegrationModule : IoCModule
     {
@@ -35,6 +35,8 @@ namespace Frontend.Integration
             Bind<global::Infrastructure.Units.IUnitPreferences>().To<Units.UnitPreferences>();
             Bind<global::Integration.Concepts.Components.Services.IOccurrencesManager>().To<global::Integration.Concepts.Components.Services.OccurrencesManager>();
             Bind<ICategoryConfigurationGroupFactory>().To<CategoryConfigurationGroupFactory>();
+            Bind<AttributeConfiguration.IAttributeConfigurationGrouper>().To<AttributeConfiguration.AttributeConfigurationGrouper>();
+            Bind<AttributeConfiguration.ICategorySelectionRegistryPersister, ICategoryUserPreferenceProvider>().To<AttributeConfiguration.CategorySelectionRegistryPersister>();
             Bind<IArticleResponsibilityProvider>().To<ArticleResponsibilityProvider>();
             Bind<IOccurrenceResponsibilityProvider>().To<Responsibility.OccurrenceResponsibilityProvider>();
             Bind<IProductResponsibilityProvider>().To<ProductResponsibilityProvider>();

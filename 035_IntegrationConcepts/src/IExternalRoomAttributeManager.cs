@@ -1,0 +1,9 @@
+namespace Integration.Concepts
+{
+    /// <summary>
+    /// The attributes an external application offers for rooms.
+    /// </summary>
+    public interface IExternalRoomAttributeManager : IExternalAttributeManager
+    {
+    }
+}

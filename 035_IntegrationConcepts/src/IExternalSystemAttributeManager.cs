@@ -1,0 +1,9 @@
+namespace Integration.Concepts
+{
+    /// <summary>
+    /// The attributes an external application offers for systems.
+    /// </summary>
+    public interface IExternalSystemAttributeManager : IExternalAttributeManager
+    {
+    }
+}
