@@ -9,35 +9,20 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Threading;
-using Client.Warmup;
 using Desktop.Common;
 using Desktop.Common.GaltenixLog.LogHandling;
-using Desktop.Common.ItemPropertyMappers;
 using Desktop.Common.Login;
 using Desktop.Common.ModuleRegistration;
 using Desktop.Common.Uri;
 using Desktop.Common.Warmups;
-using Desktop.IFC;
 using Desktop.Ipc;
-using Desktop.Ipc.galteNix;
-using Desktop.Systems.Monitoring;
-using DesktopBackend.Reporting.BugReporting;
 using Domain;
-using DomainClasses.WPF;
-using Galtenix.Client.Admin.ModuleRegistration;
-using Galtenix.Client.Admin.Presenter;
 using Galtenix.Client.Configuration;
 using Galtenix.Client.Globalization;
 using Galtenix.Client.GlobalEvents;
 using Galtenix.Client.Ipc;
 using Galtenix.Client.MainViews;
-using Galtenix.Client.MainViews.WelcomeScreens.Dashboard.Messages;
-using Galtenix.Client.Messages;
-using Galtenix.Client.Models;
-using Galtenix.Client.Models.KeepSessionAlive;
 using Galtenix.Client.Modules;
-using Galtenix.Client.MonitoringData;
-using Galtenix.Client.Settings.ModuleRegistration;
 using Galtenix.Client.Warmup;
 using Frontend.Infrastructure;
 using Frontend.Infrastructure.Analytics;
@@ -55,23 +40,17 @@ using Frontend.Resources.WPF.ResourceDictionaryVault;
 using Frontend.WPF;
 using Frontend.WPF.Dialogs;
 using Infrastructure;
-using Infrastructure.BugReporting;
 using Infrastructure.Extensions;
 using Infrastructure.Framework.Execution;
 using Infrastructure.TypeDiscovery;
 using Infrastructure.ORM.Property.Mapper;
-using Infrastructure.Progress;
 using Infrastructure.Tasks;
 using Languages;
 using Microsoft.Win32;
 using Torvoza.Galtenix.Classes;
 using Telerik.Windows.Controls;
-using RegistrySettings = Torvoza.Galtenix.Enumerators.Infrastructure.RegistrySettings;
-using XCurrent;
 using H.Pipes;
 using H.Formatters;
-using Desktop.DynGui.UI.UserControls.Admin.General;
-using Desktop.Reports.UI.Others;
 using System.IO.Pipes;
 using DesktopBackend.ClientModels;
 
@@ -341,10 +320,9 @@ namespace Galtenix.Client
 			}
 			catch (Exception ex)
 			{
-				var exceptionService = container.Get<IBugReporter>();
 				var messageBox = container.Get<IMessageBoxService>();
 				var exceptionInformation = new ExceptionInformation { Exception = ex, AllowContinuation = true };
-				exceptionService.ReportExceptionAsync(exceptionInformation, CancellationToken.None).Ignore();
+				ExceptionReporter.ReportAsync(exceptionInformation, CancellationToken.None).Ignore();
 				messageBox.Error(Language.GetLang(nameof(LangKeys.LANG_ADDON_INSTALLATION_ERROR_HEADER)), Language.GetLang(nameof(LangKeys.LANG_ADDON_INSTALLATION_GENERAL_ERROR)));
 			}
 		}

@@ -1,5 +1,6 @@
 using System;
 using Domain;
+using Desktop.Common.Connection.Infrastructure;
 using Domain.Services;
 using Frontend.Infrastructure;
 using Frontend.Infrastructure.DI;
@@ -9,7 +10,6 @@ using Frontend.WPF.ClientConfiguration;
 using Infrastructure.Data;
 using Infrastructure.Preferences;
 using Torvoza.Galtenix.Classes;
-using Torvoza.Galtenix.Integration;
 using Torvoza.Galtenix.SQL;
 using Torvoza.Galtenix.WPF;
 
@@ -35,9 +35,8 @@ namespace Torvoza.Galtenix.Configuration
 			// Both preference services resolve to the same AppData object of the current project.
 			Bind<IUserPreferenceService>().ToMethod(_ => GetUserPreferenceService());
 			Bind<IDbPreferenceService>().ToMethod(_ => GetDbPreferenceService());
-			Bind<IAppSettings>().To<AppSettings>();
-			// The user interfaces are bound once, in SecurityNinjectModule.
-			Bind<IItemCache>().ToMethod(GetItemCache);
+			// The user interfaces are bound once, in SecurityNinjectModule; IAppSettings and IItemCache
+			// once, in CsLibraryNinjectModule.
 		}
 
 		/// <summary>
@@ -62,6 +61,5 @@ namespace Torvoza.Galtenix.Configuration
 			return ProjectBase.CurrentInstance.AppData;
 		}
 
-		private static IItemCache GetItemCache(Ninject.Activation.IContext ct) => ProjectBase.CurrentInstance.Cache;
 	}
 }

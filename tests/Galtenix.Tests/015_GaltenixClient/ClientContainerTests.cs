@@ -1,12 +1,21 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using Desktop.Common.Commands;
 using Desktop.Common.Notification;
+using Frontend.Infrastructure;
 using Frontend.Infrastructure.DI;
 using Frontend.Infrastructure.Notification;
+using Domain;
 using Galtenix.Client.Configuration;
+using Galtenix.Client.Globalization;
+using Galtenix.Tests.InfrastructureTests;
+using Galtenix.Tests.Support;
+using Infrastructure.Data;
+using Torvoza.Galtenix.Classes;
 using Galtenix.Client.Warmup;
 using Ninject;
 using Ninject.Modules;
@@ -47,6 +56,46 @@ public class ClientContainerTests
         Assert.NotNull(kernel.Get<IViewsHandler>());
         // One executer for both logins: it picks the SQL proxy or the direct connection per call.
         Assert.IsType<Desktop.Common.Connection.Infrastructure.SqlExecuter>(kernel.Get<Infrastructure.Data.ISqlExecuter>());
+    }
+
+    /// <summary>
+    /// After the login the client sets the texts' language from the project's 'language'
+    /// preference: LanguageInitializer reads it through IDatabaseLanguage, which the container
+    /// builds over the current project's preferences.
+    /// </summary>
+    [Fact]
+    public void After_the_login_the_language_initializer_takes_the_projects_language_preference()
+    {
+        using var kernel = new ContainerCreator().CreateContainer();
+        foreach (var module in LoadableTypes(typeof(IoCModule).Assembly)
+                     .Where(t => typeof(IoCModule).IsAssignableFrom(t) && !t.IsAbstract)
+                     .Select(t => (NinjectModule)Activator.CreateInstance(t)))
+        {
+            TryLoad(kernel, module);
+        }
+
+        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+        using var transaction = executer.BeginTransaction();
+        executer.ExecuteNonQuery("DELETE FROM preferences WHERE name = 'language'", new ParamDictionary());
+        executer.ExecuteNonQuery("INSERT INTO preferences (name, value) VALUES ('language', 'nb-NO')", new ParamDictionary());
+        var previousProject = ProjectBase.CurrentInstance;
+        var previousCulture = CultureInfo.CurrentUICulture;
+        var previousDefault = CultureInfo.DefaultThreadCurrentUICulture;
+        var appData = new BaseAppData(executer, "127.0.0.1", "galtenix_test", new User("anna", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()));
+        ProjectBase.CurrentInstance = new ProjectBase("Builder", "P-1", "Hospital", appData, () => executer);
+        try
+        {
+            kernel.Get<LanguageInitializer>().Initialize();
+
+            Assert.Equal("nb-NO", CultureInfo.CurrentUICulture.Name);
+        }
+        finally
+        {
+            ProjectBase.CurrentInstance = previousProject;
+            Messenger.GlobalMessenger.UnsubscribeFrom<CacheClearEvent>(appData);
+            CultureInfo.CurrentUICulture = previousCulture;
+            CultureInfo.DefaultThreadCurrentUICulture = previousDefault;
+        }
     }
 
     private static Type[] LoadableTypes(Assembly assembly)
