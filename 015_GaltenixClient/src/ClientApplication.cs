@@ -172,8 +172,8 @@ namespace Galtenix.Client
 			globalEventListener = container.Get<GlobalEventListener>();
 			globalEventListener.Subscribe();
 
-			// Guid mappings are registered before the modules that may use them.
-			RegisterGuidToTypeMappings();
+			// View-model and guid mappings are registered before the modules that may use them.
+			BootStrapper.AfterLogin(container);
 			container.Get<MainViews.ModuleRegistration>().RegisterModules();
 
 			RunAddonInstallers();
@@ -291,14 +291,6 @@ namespace Galtenix.Client
 			foreach (var receiver in receivers)
 			{
 				receiver.RegisterWithItemPropertyMapperFactory(mapperContainer);
-			}
-		}
-
-		private void RegisterGuidToTypeMappings()
-		{
-			foreach (var registration in container.Get<IInstancesOf<INeedToRegisterGuidMappings>>().ToList())
-			{
-				registration.RegisterGuidToTypeMappings();
 			}
 		}
 

@@ -7,9 +7,9 @@ using Frontend.Infrastructure;
 using Frontend.Infrastructure.DI;
 using Frontend.Resources.WPF;
 using Frontend.Resources.WPF.ResourceDictionaryVault;
-using Infrastructure.Framework.Configuration;
+using Frontend.Infrastructure.FrameworkConfiguration;
+using Infrastructure.Extensions;
 using Infrastructure.Framework.Execution;
-using Infrastructure.Modules;
 using Infrastructure.ORM.Property.Mapper;
 using Infrastructure.TypeDiscovery;
 
@@ -21,7 +21,7 @@ namespace Galtenix.Client.Warmup
         {
             // Type discovery and the container must exist before Container.Instance is used by the
             // steps below.
-            global::Infrastructure.Framework.Configuration.Configure.DiscoverAndConfigure<ContainerCreator>(a => a.Include(DesktopClientConfiguration.NamesOfAssembliesToReflect));
+            global::Frontend.Infrastructure.FrameworkConfiguration.Configure.DiscoverAndConfigure<ContainerCreator>(a => a.Include(DesktopClientConfiguration.NamesOfAssembliesToReflect));
             Configure();
             ConfigureLanguage();
             // Bindings come before registration because registration resolves instances from the

@@ -120,6 +120,14 @@ namespace Infrastructure.Extensions
         }
 
         /// <summary>
+        /// The text with every line break (\r\n, \n or \r) taken out, so it stays on one line.
+        /// </summary>
+        public static string RemoveNewlines(this string value)
+        {
+            return value?.Replace("\r\n", string.Empty).Replace("\n", string.Empty).Replace("\r", string.Empty);
+        }
+
+        /// <summary>
         /// Each run of white space (line breaks included) replaced by the replacement, so the text
         /// stays on one line.
         /// </summary>
