@@ -1,3 +1,4 @@
+using System.Windows;
 using System.Windows.Controls;
 
 namespace Integration.IFCImport.Systems.View
@@ -8,11 +9,16 @@ namespace Integration.IFCImport.Systems.View
     public partial class MidafenImportView : UserControl
     {
         /// <summary>
-        /// Holds no logic of its own; all behaviour comes from the XAML.
+        /// When its view model closes, the window the view sits in closes.
         /// </summary>
         public MidafenImportView()
         {
             InitializeComponent();
+            DataContextChanged += (sender, args) =>
+            {
+                if (args.NewValue is Frontend.WPF.ViewModels.ViewModel viewModel)
+                    viewModel.LegacyAddCloseHandler(() => Window.GetWindow(this)?.Close());
+            };
         }
     }
 }
