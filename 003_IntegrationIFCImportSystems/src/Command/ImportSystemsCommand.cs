@@ -121,8 +121,8 @@ namespace Integration.IFCImport.Systems.Command
 
             if (GaltenixInfo.DebugBuild())
             {
-                // In debug builds the user can choose to discard a successful import, and the
-                // summary and notifications still run afterwards.
+                // In debug builds the user can choose to discard a successful import; nothing
+                // was written then, so no summary is shown and no listener is told.
                 if (MessageBox.Show("Yes to commit to db - no to abort", "Commit to DB?", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                 {
                     await transaction.CommitAsync(cancellationToken);
@@ -132,6 +132,7 @@ namespace Integration.IFCImport.Systems.Command
                     await transaction.RollbackAsync(cancellationToken);
 
                     importViewModel.CloseWindow();
+                    return;
                 }
 
             }
@@ -159,6 +160,7 @@ namespace Integration.IFCImport.Systems.Command
             }
             await mediator.For<Article>().Add.FireAfterAsync(logger.AddedArticles, cancellationToken);
 
+            MessageBox.Show(tmp);
             importViewModel.CloseWindow();
         }
     }
