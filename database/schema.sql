@@ -131,6 +131,10 @@ CREATE TABLE zone (
   color text, gross_net_factor numeric NOT NULL DEFAULT 1);
 CREATE TABLE occurrence_owner (code text PRIMARY KEY, name text);
 CREATE TABLE occurrence_priority (code text PRIMARY KEY, name text);
+-- The currencies prices are given in (CurrencyMapper) and the stored list settings
+-- (ListSettingMapper); the item cache preloads both at the start (CommonWarmUp).
+CREATE TABLE currency (code text PRIMARY KEY, name text);
+CREATE TABLE list_setting (name text PRIMARY KEY, value text);
 CREATE TABLE occurrence (
   occurrence_id serial PRIMARY KEY, occurrence_no text, article_id integer REFERENCES article, room_id integer REFERENCES room,
   quantity numeric NOT NULL DEFAULT 1, existing_quantity numeric NOT NULL DEFAULT 0,
