@@ -131,6 +131,10 @@ CREATE TABLE zone (
   color text, gross_net_factor numeric NOT NULL DEFAULT 1);
 CREATE TABLE occurrence_owner (code text PRIMARY KEY, name text);
 CREATE TABLE occurrence_priority (code text PRIMARY KEY, name text);
+-- The currencies prices are given in (CurrencyMapper) and the stored list settings
+-- (ListSettingMapper); the item cache preloads both at the start (CommonWarmUp).
+CREATE TABLE currency (code text PRIMARY KEY, name text);
+CREATE TABLE list_setting (name text PRIMARY KEY, value text);
 CREATE TABLE occurrence (
   occurrence_id serial PRIMARY KEY, occurrence_no text, article_id integer REFERENCES article, room_id integer REFERENCES room,
   quantity numeric NOT NULL DEFAULT 1, existing_quantity numeric NOT NULL DEFAULT 0,
@@ -1273,6 +1277,11 @@ CREATE TABLE sync_setup_option (id serial PRIMARY KEY, sync_setup_id integer NOT
 -- 033 DesktopCommon
 
 -- 006 Reports
+-- Stored Excel export definitions and the favourites of reports and Excel exports (ReportRepository):
+-- a user's own (shared false) or shared with every user.
+CREATE TABLE excel_export (id serial PRIMARY KEY, name text);
+CREATE TABLE report_favorite (id serial PRIMARY KEY, report_id integer NOT NULL REFERENCES report ON DELETE CASCADE, username text, shared boolean NOT NULL DEFAULT false);
+CREATE TABLE excel_export_favorite (id serial PRIMARY KEY, excel_export_id integer NOT NULL REFERENCES excel_export ON DELETE CASCADE, username text, shared boolean NOT NULL DEFAULT false);
 
 -- 027 Rooms
 -- Comparing and merging the equipment of two rooms (CompareOccurrencesService, MergeOccurrencesService).
