@@ -11,6 +11,8 @@ public abstract class LogFilterGroup
     protected DrawerProperties oDrawerProperties = new DrawerProperties();
     protected __Array aElements = new __Array(new __Usual[0]);
     protected GroupBox oBorder;
+    /// <summary>The combo box controls whose changes are handed back to Draw.</summary>
+    protected __Usual aCBControlsToGetEventsFrom;
 
     /// <summary>The elements drawn by the last Draw.</summary>
     public virtual __Array Elements => aElements;
@@ -19,6 +21,35 @@ public abstract class LogFilterGroup
     public virtual GroupBox Border => oBorder;
 
     public abstract void Draw(int nX, int nY, ComboBox oCB, Window oWin);
+
+    /// <summary>Hides the border and the elements of the last Draw, before the group is drawn anew.</summary>
+    public virtual void Hide()
+    {
+        if (oBorder != null)
+        {
+            oBorder.Hide();
+        }
+        _HideElements(aElements);
+    }
+
+    private static void _HideElements(__Array aList)
+    {
+        if (aList == null)
+        {
+            return;
+        }
+        foreach (__Usual uElement in aList)
+        {
+            if (uElement.IsArray)
+            {
+                _HideElements((__Array)uElement);
+            }
+            else if (__Usual.ToObject(uElement) is GUIElement oElement)
+            {
+                oElement.Hide();
+            }
+        }
+    }
 
     public abstract void GetRestriction(SearchViewWindowResult oRestriction);
 

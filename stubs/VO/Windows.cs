@@ -37,6 +37,12 @@ namespace VO
 
         public virtual string Caption { get; set; } = "";
 
+        /// <summary>
+        /// VO's native implementation window behind this one; the stand-in draws nothing, so there
+        /// is none and the window keeps its settings itself.
+        /// </summary>
+        protected Window oImp;
+
         /// <summary>The window's style bits (WS_*), as SetStyle left them.</summary>
         public virtual uint Style { get; set; }
 
