@@ -25,6 +25,54 @@ using Languages;
         protected bool lControlsDrawn;
         protected bool lShowCancelButton;
 
+        public DynamicGUIDialogNew()
+        {
+        }
+
+        /// <summary>
+        /// DynamicGUIDialogNew(oOwner, nDialogType, cCaption, aLabels or oDrawer, aTypes, aDefault,
+        /// lShowCancelButton, aWidths, aCharacterWidths, lReadOnly), as DynamicGUIDialog; the
+        /// controls are drawn on the first Show.
+        /// </summary>
+        public DynamicGUIDialogNew(params __Usual[] args) : base(__Usual.ToObject(_Arg(args, 0)), "IDD_DEFDLG", true)
+        {
+            __Usual uType = _Arg(args, 1);
+            __Usual uCaption = _Arg(args, 2);
+            __Usual uSpec = _Arg(args, 3);
+            __Usual uTypes = _Arg(args, 4);
+            __Usual uCancel = _Arg(args, 6);
+            __Usual uReadOnly = _Arg(args, 9);
+            int nDialogType = IsNumeric(uType) ? (int)uType : 1;
+            if (IsString(uCaption))
+            {
+                this.Caption = (string)uCaption;
+            }
+            lShowCancelButton = !IsLogic(uCancel) || (bool)uCancel;
+            lReadOnly = IsLogic(uReadOnly) && (bool)uReadOnly;
+            lDefaultEnableOkButton = true;
+            aValues = new __Array();
+            object oSpec = __Usual.ToObject(uSpec);
+            if (oSpec is DynamicGUIDrawer oSpecDrawer)
+            {
+                oDrawer = oSpecDrawer;
+            }
+            else if (oSpec is __Array aSpec && IsArray(uTypes))
+            {
+                oDrawer = _GetDrawerFromArraySpec(nDialogType, aSpec, (__Array)uTypes, _ArrayArg(args, 5), _ArrayArg(args, 7), _ArrayArg(args, 8));
+            }
+        }
+
+        private static __Usual _Arg(__Usual[] args, int n)
+        {
+            return args != null && args.Length > n ? args[n] : __Usual._NIL;
+        }
+
+        private static __Array _ArrayArg(__Usual[] args, int n)
+        {
+            __Usual u = _Arg(args, n);
+            return IsArray(u) ? (__Array)u : new __Array();
+        }
+
         private EventHandler<int> eDialogClosingEvent;
         public virtual EventHandler<int> DialogClosingEvent
             { get => eDialogClosingEvent; set => eDialogClosingEvent = value; }
