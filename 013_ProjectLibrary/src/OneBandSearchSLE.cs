@@ -21,6 +21,15 @@ public class OneBandSearchSLE : SearchSingleLineEdit
 {
 	protected internal object oOwnerWindow;
 	protected internal uint dwLastMessage;
+
+	/// <summary>
+	/// The edit sits in oOwner (a tool bar band); Enter goes to oOwnerWindow's Search.
+	/// </summary>
+	public OneBandSearchSLE(object oOwnerWindow, object oOwner, object nId, object oPoint = null, object oDimension = null)
+		: base(oOwner, nId, oPoint, oDimension)
+	{
+		this.oOwnerWindow = oOwnerWindow;
+	}
 	
 	[ClipperCallingConvention(new string[] { })]
 		public override int ProcessEnter(params __Usual[] _) {

@@ -19,6 +19,15 @@ using Functions = XSharp.RT.Functions;
 /// </summary>
 public class SearchSingleLineEdit : rightSLE
 {
+	public SearchSingleLineEdit()
+	{
+	}
+
+	public SearchSingleLineEdit(object oOwner, object nId, object oPoint = null, object oDimension = null, object kStyle = null)
+		: base(oOwner, nId, oPoint, oDimension, kStyle)
+	{
+	}
+
 	[ClipperCallingConvention(new string[] { "oEvent" })]
 		public override __Usual Dispatch(params __Usual[] _p) {
 		var oEvent = (_p != null ? _p.Length : 0) > 0 ? _p[0] : __Usual._NIL;
