@@ -11,6 +11,7 @@ using Infrastructure.Extensions;
 using Infrastructure.ORM;
 using Infrastructure.ORM.Property.Mapper;
 using Ninject;
+using DI = Frontend.Infrastructure.DI;
 
 namespace Desktop.Common
 {

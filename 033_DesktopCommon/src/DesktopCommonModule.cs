@@ -1,5 +1,7 @@
 using Desktop.Common.Commands;
 using Desktop.Common.Connection;
+using Desktop.Common.Dialogs;
+using Desktop.Common.MainViews;
 using Desktop.Common.Notification;
 using Desktop.Common.Panes;
 using Desktop.Common.PaneTitles;
@@ -22,6 +24,9 @@ namespace Desktop.Common
             // Each perspective gets its own panes; a pane view model is made by the container.
             Bind<ICommandFactory>().To<CommandFactory>();
             Bind<ITitleGenerationRules>().To<TitleGenerationRules>().InSingletonScope();
+            // The main views: ViewRegistration adds one module per view configuration the user may see.
+            Bind<IModuleManager>().To<ModuleManager>().InSingletonScope();
+            Bind<ISaveFileDialogService>().To<SaveFileDialogService>();
             Bind<IViewsHandler>().ToMethod(context => new ViewsHandler(paneType => (IPaneViewModel) context.Kernel.Get(paneType)));
         }
     }

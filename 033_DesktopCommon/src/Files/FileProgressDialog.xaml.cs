@@ -9,6 +9,7 @@ using System.ComponentModel;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
+using DI = Frontend.Infrastructure.DI;
 
 namespace Desktop.Common.Files
 {
@@ -101,7 +102,7 @@ namespace Desktop.Common.Files
 
         private string GetTextForProgress(long progress)
         {
-            return $"{FileSystemHelper.FormatByteSize(progress)} {Language.GetLang("LANG_OF")} {FileSystemHelper.FormatByteSize(maxSize)}";
+            return $"{FileSystemHelper.FormatByteSize(progress)} {Languages.Language.GetLang("LANG_OF")} {FileSystemHelper.FormatByteSize(maxSize)}";
         }
 
         /// <summary>

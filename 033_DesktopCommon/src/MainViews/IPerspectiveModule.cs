@@ -3,7 +3,7 @@ using Desktop.Common.Notification;
 namespace Desktop.Common.MainViews
 {
     /// <summary>A perspective of the main window (articles, rooms, reports, …) with its panes.</summary>
-    public interface IPerspectiveModule
+    public interface IPerspectiveModule : IModule
     {
         IViewsHandler Views { get; }
     }

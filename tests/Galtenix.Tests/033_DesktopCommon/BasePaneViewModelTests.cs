@@ -10,12 +10,12 @@ namespace Galtenix.Tests.DesktopCommon;
 
 public class BasePaneViewModelTests
 {
-    private sealed class Perspective : IPerspectiveModule
+    private sealed class Perspective : PerspectiveFake
     {
         public Perspective(Mediator scope) =>
             Views = new ViewsHandler(type => type == typeof(ArticlesPane) ? new ArticlesPane(scope, this) : new OtherPane(scope, this));
 
-        public IViewsHandler Views { get; }
+        public override IViewsHandler Views { get; }
     }
 
     private sealed class Article { public override string ToString() => "Chair"; }

@@ -26,9 +26,9 @@ public class ViewsHandlerTests
 
     private sealed class ViewerPane : Pane { }
 
-    private sealed class Perspective : IPerspectiveModule
+    private sealed class Perspective : PerspectiveFake
     {
-        public IViewsHandler Views { get; } = new ViewsHandler(type => (IPaneViewModel) Activator.CreateInstance(type)!);
+        public override IViewsHandler Views { get; } = new ViewsHandler(type => (IPaneViewModel) Activator.CreateInstance(type)!);
     }
 
     private sealed class ZoomCommand : ViewCommandBase
