@@ -2,7 +2,7 @@ using Domain;
 using Infrastructure.Data;
 using Infrastructure.Extensions;
 using Infrastructure.ORM.Attribute;
-using Integration.Concepts.ExternalDataSources.Articles;
+using Integration.Concepts.Configurations.Providers;
 
 namespace Integration.Concepts.ExternalDataSources
 {
@@ -10,14 +10,14 @@ namespace Integration.Concepts.ExternalDataSources
 	/// Supplies the attribute configurations that map external attributes to database attributes
 	/// for each element kind.
 	/// </summary>
-	public interface IIfcConfigurationProvider
+	public interface IIfcConfigurationProvider : IGetArticleAttributeConfiguration, IGetRoomAttributeConfiguration,
+		IGetSystemAttributeConfiguration, IGetOccurrenceAttributeConfiguration
 	{
 		/// <summary>
-		/// Its key attribute definition is what article matching filters on.
+		/// False, with the reason, when a configuration the user works with is not valid.
 		/// </summary>
-		IHaveArticleConfiguration GetArticleConfiguration();
-		IAttributeConfiguration GetRoomConfiguration();
-		IAttributeConfiguration GetSystemConfiguration();
-		IAttributeConfiguration GetOccurrenceConfiguration();
+		bool IsAllCurrentAttributeConfigurationsValid(out string errorMessage);
+
+		void InvalidateCachedAttributeConfigurations();
 	}
 }

@@ -27,7 +27,7 @@ namespace Integration.Concepts.ExternalDataSources.Articles
 			// Materialized once so the key values are read from a single pass over the input.
 			var externalArticlesList = externalArticles.AsList();
 
-			IAttributeConfigurationElement key = configurationProvider.GetArticleConfiguration().Configuration.KeyAttributeDefinition;
+			IAttributeConfigurationElement key = configurationProvider.GetCurrentArticleAttributeConfiguration().KeyAttributeDefinition;
 			var definition = key.GaltenixAttributeDefinition as DbAttributeDefinition;
 			// Duplicate key values are removed, so several external articles sharing a key add one
 			// entry to the IN list.

@@ -105,8 +105,8 @@ namespace Integration.Concepts.ExternalDataSources.Occurrences
             var occurrenceResults = new List<IOccurrenceMatchResult>();
             // The article key attribute is always added to the requested attributes, so matching
             // by key works even when the caller did not ask for it.
-            var keyDefinition = configurationProvider.GetArticleConfiguration()
-                                                     .Configuration.KeyAttributeDefinition.GaltenixAttributeDefinition;
+            var keyDefinition = configurationProvider.GetCurrentArticleAttributeConfiguration()
+                                                     .KeyAttributeDefinition.GaltenixAttributeDefinition;
             var attributeDefinitions = articleAttributeDefinitions.Union(new[] {keyDefinition})
                                                                   .AsList();
 
@@ -160,8 +160,8 @@ namespace Integration.Concepts.ExternalDataSources.Occurrences
                 return new List<Article>();
 
             var dbItemBuilder = dbItemMapperBuilderFactory.Get<Article>();
-            var keyDefinition = configurationProvider.GetArticleConfiguration()
-                                                     .Configuration.KeyAttributeDefinition.GaltenixAttributeDefinition as DbAttributeDefinition;
+            var keyDefinition = configurationProvider.GetCurrentArticleAttributeConfiguration()
+                                                     .KeyAttributeDefinition.GaltenixAttributeDefinition as DbAttributeDefinition;
             var attributeDefinitionList = new List<DbAttributeDefinition>(
                                               articleAttributeDefinitions.SelectMany(ad => ad.ToDbAttributes()))
                                           {

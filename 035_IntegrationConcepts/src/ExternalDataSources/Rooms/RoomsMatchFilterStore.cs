@@ -24,7 +24,7 @@ namespace Integration.Concepts.ExternalDataSources.Rooms
             externalRooms.ThrowIfNullOrEmpty(nameof(externalRooms));
 
             var externalRoomsList = externalRooms.AsList();
-            var key = configurationProvider.GetRoomConfiguration()
+            var key = configurationProvider.GetCurrentRoomAttributeConfiguration()
                                            .KeyAttributeDefinition;
             return DbFilter.In(key.GaltenixAttributeDefinition as DbAttributeDefinition,
                                externalRoomsList.Select(e => e.GetElementValue(key.ExternalAttributeDefinition)
