@@ -1,5 +1,6 @@
 using System;
 using Domain;
+using Desktop.Common.Connection.Infrastructure;
 using Domain.Services;
 using Frontend.Infrastructure;
 using Frontend.Infrastructure.DI;
@@ -9,7 +10,7 @@ using Frontend.WPF.ClientConfiguration;
 using Infrastructure.Data;
 using Infrastructure.Preferences;
 using Torvoza.Galtenix.Classes;
-using Desktop.Common.Connection.Infrastructure;
+using Torvoza.Galtenix.SQL;
 using Torvoza.Galtenix.WPF;
 
 namespace Torvoza.Galtenix.Configuration
@@ -34,8 +35,8 @@ namespace Torvoza.Galtenix.Configuration
 			// Both preference services resolve to the same AppData object of the current project.
 			Bind<IUserPreferenceService>().ToMethod(_ => GetUserPreferenceService());
 			Bind<IDbPreferenceService>().ToMethod(_ => GetDbPreferenceService());
-			// The user interfaces are bound once, in SecurityNinjectModule; IAppSettings and
-			// IItemCache once, in CsLibraryNinjectModule.
+			// The user interfaces are bound once, in SecurityNinjectModule; IAppSettings and IItemCache
+			// once, in CsLibraryNinjectModule.
 		}
 
 		/// <summary>
@@ -59,5 +60,6 @@ namespace Torvoza.Galtenix.Configuration
 		{
 			return ProjectBase.CurrentInstance.AppData;
 		}
+
 	}
 }
