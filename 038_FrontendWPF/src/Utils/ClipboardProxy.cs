@@ -1,25 +1,14 @@
 using System.Windows;
 
-namespace Frontend.WPF.Utils {
+namespace Frontend.WPF.Utils
+{
     /// <summary>
-    /// The text of the system clipboard. A clipboard another program holds open is treated as
-    /// holding no text instead of throwing.
+    /// The text on the system clipboard, as the text controls paste it.
     /// </summary>
-    public class ClipboardProxy {
-        public bool ContainsText() {
-            try {
-                return Clipboard.ContainsText();
-            } catch (System.Runtime.InteropServices.COMException) {
-                return false;
-            }
-        }
+    public sealed class ClipboardProxy
+    {
+        public bool ContainsText() => Clipboard.ContainsText();
 
-        public string GetText() {
-            try {
-                return Clipboard.GetText();
-            } catch (System.Runtime.InteropServices.COMException) {
-                return string.Empty;
-            }
-        }
+        public string GetText() => Clipboard.GetText();
     }
 }
