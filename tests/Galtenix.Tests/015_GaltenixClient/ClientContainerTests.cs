@@ -23,6 +23,7 @@ using Xunit;
 
 namespace Galtenix.Tests.GaltenixClient;
 
+[Collection(nameof(Galtenix.Tests.TorvozaGaltenix.ProjectBaseTests))]
 public class ClientContainerTests
 {
     /// <summary>
