@@ -1,3 +1,5 @@
+using Desktop.Common.Events;
+using Desktop.Common.Reports;
 using Desktop.Reports.Configuration;
 using Desktop.Reports.ReportViewModels;
 using Domain;
@@ -6,6 +8,7 @@ using Galtenix.Tests.Support;
 using Infrastructure.ORM;
 using Ninject;
 using Xunit;
+using static Frontend.Infrastructure.Notification.Messenger;
 
 namespace Galtenix.Tests.DesktopReports
 {
@@ -57,6 +60,25 @@ namespace Galtenix.Tests.DesktopReports
             Assert.Equal("Rooms export", repository.GetFavorite<ExcelExport>(export).Name);
             Assert.Equal(new[] { own, shared }, repository.GetPdfProjectReports(level).Select(r => r.Id).Order());
             Assert.Equal(3, repository.GetPdfReportsByParentId(level).Count());
+        }
+
+        [Fact]
+        public void Picking_a_report_requests_its_option_dialog_with_the_options_given()
+        {
+            var requests = new List<RequestReportDialog>();
+            Action<RequestReportDialog> listener = requests.Add;
+            GlobalMessenger.SubscribeTo(listener);
+            try
+            {
+                kernel.Get<IShowReportOptionWindow>().Show(12, new Dictionary<string, string> { ["room_ids"] = "3,4" });
+            }
+            finally
+            {
+                GlobalMessenger.UnsubscribeFrom<RequestReportDialog>(listener);
+            }
+
+            var request = Assert.Single(requests);
+            Assert.Equal((12, "3,4"), (request.ReportId, request.Options["room_ids"]));
         }
     }
 }
