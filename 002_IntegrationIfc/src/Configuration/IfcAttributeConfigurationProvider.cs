@@ -4,6 +4,7 @@ namespace Integration.Ifc.Configuration
   using Integration.Concepts;
   using Integration.Concepts.Configurations;
   using Integration.Concepts.Configurations.Providers;
+  using Integration.Concepts.ExternalDataSources;
   using Languages;
   using System;
 
