@@ -10,6 +10,9 @@ namespace Domain
 
         public bool Deleted { get; set; }
 
+        /// <summary>The room's actual (designed) area in sqm (actual_sqm).</summary>
+        public decimal? DesignedArea { get; set; }
+
         /// <summary>
         /// The room's equipment lists as read: "listTypeId:status" pairs joined with commas
         /// (room_equipment_type), null when it has none.

@@ -30,6 +30,7 @@ namespace Domain
                 Value("rfp_type").BindTo(x => x.RdsType).WithAttributeType(AttributeDataType.Int);
                 Value("rfp_standard_room").BindTo(x => x.RdsTemplateId);
                 Value("deleted").BindTo(x => x.Deleted);
+                Value("actual_sqm").BindTo(x => x.DesignedArea);
                 SelectAttribute("equipment_lists", alias => $"(SELECT string_agg(ret.equipment_list_type_id || ':' || ret.type, ',') FROM room_equipment_type ret WHERE ret.room_id = {alias}.id)")
                     .BindTo(x => x.EquipmentLists);
             }

@@ -20,10 +20,10 @@ namespace Integration.Bimplus.Rooms
         {
             // The number is only read from the remote IFC id, never written back, so a local edit
             // cannot change the key used to match rooms.
-            AddElement(Room.PROP_NUMBER, BimPlusRoomAttributeIds.IfcId, AttributeConfigurationElementDirection.External_to_Galtenix);
+            AddElement(mapper.GetProperty(x => x.RoomFunctionNumber).StringId, BimPlusRoomAttributeIds.IfcId, AttributeConfigurationElementDirection.External_to_Galtenix);
             // The local number is written into the remote name, so the two mappings for it run in
             // opposite directions.
-            AddElement(mapper.GetProperty(x => x.Number).StringId, BimPlusRoomAttributeIds.Name, AttributeConfigurationElementDirection.Galtenix_to_External);
+            AddElement(mapper.GetProperty(x => x.RoomFunctionNumber).StringId, BimPlusRoomAttributeIds.Name, AttributeConfigurationElementDirection.Galtenix_to_External);
 
             // Blocks on the remote call; the constructor fails if the attribute list cannot be
             // fetched.
