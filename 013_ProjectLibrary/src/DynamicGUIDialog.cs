@@ -71,12 +71,12 @@ public class DynamicGUIDialog : ResizableDialog
 		}
 	}
 
-	private static __Usual _Arg(__Usual[] args, int n)
+	internal static __Usual _Arg(__Usual[] args, int n)
 	{
 		return args != null && args.Length > n ? args[n] : __Usual._NIL;
 	}
 
-	private static __Array _ArrayArg(__Usual[] args, int n)
+	internal static __Array _ArrayArg(__Usual[] args, int n)
 	{
 		__Usual u = _Arg(args, n);
 		return IsArray(u) ? (__Array)u : new __Array();

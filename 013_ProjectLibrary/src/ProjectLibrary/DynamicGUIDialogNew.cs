@@ -34,14 +34,14 @@ using Languages;
         /// lShowCancelButton, aWidths, aCharacterWidths, lReadOnly), as DynamicGUIDialog; the
         /// controls are drawn on the first Show.
         /// </summary>
-        public DynamicGUIDialogNew(params __Usual[] args) : base(__Usual.ToObject(_Arg(args, 0)), "IDD_DEFDLG", true)
+        public DynamicGUIDialogNew(params __Usual[] args) : base(__Usual.ToObject(DynamicGUIDialog._Arg(args, 0)), "IDD_DEFDLG", true)
         {
-            __Usual uType = _Arg(args, 1);
-            __Usual uCaption = _Arg(args, 2);
-            __Usual uSpec = _Arg(args, 3);
-            __Usual uTypes = _Arg(args, 4);
-            __Usual uCancel = _Arg(args, 6);
-            __Usual uReadOnly = _Arg(args, 9);
+            __Usual uType = DynamicGUIDialog._Arg(args, 1);
+            __Usual uCaption = DynamicGUIDialog._Arg(args, 2);
+            __Usual uSpec = DynamicGUIDialog._Arg(args, 3);
+            __Usual uTypes = DynamicGUIDialog._Arg(args, 4);
+            __Usual uCancel = DynamicGUIDialog._Arg(args, 6);
+            __Usual uReadOnly = DynamicGUIDialog._Arg(args, 9);
             int nDialogType = IsNumeric(uType) ? (int)uType : 1;
             if (IsString(uCaption))
             {
@@ -58,19 +58,8 @@ using Languages;
             }
             else if (oSpec is __Array aSpec && IsArray(uTypes))
             {
-                oDrawer = _GetDrawerFromArraySpec(nDialogType, aSpec, (__Array)uTypes, _ArrayArg(args, 5), _ArrayArg(args, 7), _ArrayArg(args, 8));
+                oDrawer = _GetDrawerFromArraySpec(nDialogType, aSpec, (__Array)uTypes, DynamicGUIDialog._ArrayArg(args, 5), DynamicGUIDialog._ArrayArg(args, 7), DynamicGUIDialog._ArrayArg(args, 8));
             }
-        }
-
-        private static __Usual _Arg(__Usual[] args, int n)
-        {
-            return args != null && args.Length > n ? args[n] : __Usual._NIL;
-        }
-
-        private static __Array _ArrayArg(__Usual[] args, int n)
-        {
-            __Usual u = _Arg(args, n);
-            return IsArray(u) ? (__Array)u : new __Array();
         }
 
         private EventHandler<int> eDialogClosingEvent;
