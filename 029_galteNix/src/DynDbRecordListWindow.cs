@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 
 using XSharp;
+using Torvoza.Galtenix.ProjectLibrary;
 
 
 /// <summary>
@@ -19,9 +20,9 @@ public class DynDbRecordListWindow : DBRecordListWindow2
         // Cleared first, so an empty cache or filter leaves no dynamic fields, and the return
         // below happens before any column rebuild.
         this.aDynFieldColums = new __Array(new __Usual[] {  });
-        if (XSharp.RT.Functions.Empty((__Usual)this.oWindowCache) || XSharp.RT.Functions.Empty((__Usual)oFilter))
+        if (XSharp.RT.Functions.Empty(this.oWindowCache) || XSharp.RT.Functions.Empty(oFilter))
         {
-            Library_XSharp.Functions.DebugOutput("ERROR: Empty window cache or filter - not building dyn columns ", (__Usual)oFilter, (__Usual)this.oWindowCache);
+            Library_XSharp.Functions.DebugOutput("ERROR: Empty window cache or filter - not building dyn columns ", new __Usual(oFilter), new __Usual(this.oWindowCache));
             return;
         }
         // Column order follows the cache nesting: flag, group, element, field.
@@ -35,7 +36,7 @@ public class DynDbRecordListWindow : DBRecordListWindow2
                     {
                         if (oFilter.Include(oField))
                         {
-                            XSharp.RT.Functions.AAdd(this.aDynFieldColums, (__Usual)oField);
+                            XSharp.RT.Functions.AAdd(this.aDynFieldColums, new __Usual(oField));
                         }
                     }
                 }

@@ -1,4 +1,5 @@
 using Torvoza.Galtenix.Classes;
+using VO;
 using UsualTypeAlias = global::XSharp.__Usual;
 
 using static XSharp.RT.Functions;

@@ -156,6 +156,18 @@ namespace VO
         public virtual __Usual SortRoutineName { get; set; }
         public virtual int ItemsPerPage => 20;
         public virtual int TopItem { get; set; } = 1;
+        public virtual int ScrollOffsetX { get; protected set; }
+
+        /// <summary>VO ListView:Scroll(oDimension): scrolls by Width pixels sideways and Height rows down (negative: back).</summary>
+        public virtual __Usual Scroll(params __Usual[] args)
+        {
+            if (Arg(args, 0) is Dimension d)
+            {
+                ScrollOffsetX = Math.Max(0, ScrollOffsetX + d.Width);
+                TopItem = Math.Max(1, Math.Min(Math.Max(1, ItemCount), TopItem + d.Height));
+            }
+            return __Usual._NIL;
+        }
         public virtual Color TextBackgroundColor { get; set; }
         public virtual Color BackgroundColor { get; set; }
 

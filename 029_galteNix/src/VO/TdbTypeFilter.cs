@@ -6,6 +6,7 @@ using Library_XSharp;
 using Domain;
 using VO;
 using XSharp;
+using Torvoza.Galtenix.ProjectLibrary;
 using XSharp.Internal;
 using static XSharp.RT.Functions;
 

@@ -19,7 +19,7 @@ namespace galteNix
             {
                 // Gaining focus makes button 1 of the owning dialog the default, so Enter acts on
                 // the list selection.
-                Library_XSharp.Functions.DialogWindow_ChangeDefaultPB((DialogWindow)__Usual.ToObject(this.Owner), 1u);
+                Library_XSharp.Functions.DialogWindow_ChangeDefaultPB((DialogWindow)__Usual.ToObject(this.Owner), 1);
             }
 
             // The base handler still runs after the default button changes, and runs on focus loss

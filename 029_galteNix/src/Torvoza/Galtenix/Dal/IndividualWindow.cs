@@ -3,6 +3,8 @@ namespace Torvoza.Galtenix.Dal;
 using XSharp;
 using Languages;
 using Classes;
+using App = Library_XSharp.Functions;
+using Functions = Library_XSharp.Functions;
 
 /// <summary>
 /// Lists the individual records of one offered article, limited to the level item set through

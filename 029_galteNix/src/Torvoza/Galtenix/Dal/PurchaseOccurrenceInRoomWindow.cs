@@ -3,6 +3,7 @@ namespace Torvoza.Galtenix.Dal;
 using XSharp;
 using Languages;
 using Classes;
+using Functions = Library_XSharp.Functions;
 
 
 /// <summary>

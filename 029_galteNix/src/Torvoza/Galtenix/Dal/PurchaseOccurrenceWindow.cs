@@ -3,6 +3,8 @@ namespace Torvoza.Galtenix.Dal;
 using XSharp;
 using Languages;
 using Classes;
+using App = Library_XSharp.Functions;
+using Functions = Library_XSharp.Functions;
 
 
 /// <summary>
@@ -58,11 +60,11 @@ public class PurchaseOccurrenceWindow : DBRecordListWindow
                 // The dialog is shown and pending messages are processed before the loop, so it is
                 // drawn before the deletions start.
                 oProgressBarDialog.Show(3);
-                Functions.ApplicationExec(1);
+                VOGUIClasses.Functions.ApplicationExec(1);
 
                 // List redraws are held off while many rows are removed and released once the loop
                 // ends.
-                Functions.LockWindowUpdate(this.oListView.Handle());
+                VOWin32APILibrary.Functions.LockWindowUpdate(this.oListView.Handle());
                 // Runs from 1 to nCount so the progress position matches the range 0..nCount, e.g.
                 // 3 items end at 3 of 3; the array index is i - 1.
                 for (uint i = 1; i <= nCount; i++)
@@ -72,7 +74,7 @@ public class PurchaseOccurrenceWindow : DBRecordListWindow
                     oProgressBarDialog.Position = (int)i;
                     this.Remove(oItem);
                 }
-                Functions.LockWindowUpdate(null);
+                VOWin32APILibrary.Functions.LockWindowUpdate(null);
                 oProgressBarDialog.EndDialog(1);
                 Functions.ShowNormalCursor();
             }
@@ -112,7 +114,7 @@ public class PurchaseOccurrenceWindow : DBRecordListWindow
         }
 
         // Ctrl+A selects all rows; the key then still goes to the base handler.
-        if (oListViewKeyEvent.GetIVar("KeyCode") == 65 && Functions.GetKeyState(0x11) < 0)
+        if (oListViewKeyEvent.GetIVar("KeyCode") == 65 && VOWin32APILibrary.Functions.GetKeyState(0x11) < 0)
         {
             this.SelectAll();
         }
@@ -168,7 +170,7 @@ public class PurchaseOccurrenceWindow : DBRecordListWindow
         DBRecord oItem = this.GetSelectedDBRecord();
         if (oItem.Empty())
             return;
-        if (!oItem.Load())
+        if (!oItem.Load(null))
             return;
         this._UpdateItem(oItem, f._nofocus);
     }

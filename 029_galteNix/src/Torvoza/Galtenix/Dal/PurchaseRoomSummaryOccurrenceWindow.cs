@@ -2,7 +2,9 @@ namespace Torvoza.Galtenix.Dal;
 
 using Languages;
 using XSharp;
-using Desktop.Common.Dialogs.Legacy;
+using System;
+using System.Collections.Generic;
+using global::Desktop.Common.Dialogs.Legacy;
 using Classes;
 
 public class PurchaseRoomSummaryOccurrenceWindowStarter
