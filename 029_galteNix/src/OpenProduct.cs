@@ -43,9 +43,9 @@ public class OpenProduct
         this.SetListWindow(oListWindow);
         this.oOA = oOA;
 
-        Connection.Infrastructure.QueryLegacy.GetExecuterUI();
+        Torvoza.Galtenix.Library.QueryLegacy.GetExecuterUI();
 
-        var _ = ProjectBase.CurrentInstance;
+        var _ = Torvoza.Galtenix.Classes.ProjectBase.CurrentInstance;
 
         var dbItemBuilder = Container.Instance.Get<IDbItemBuilder<Product>>();
         var errorHandler = Container.Instance.Get<IErrorHandler>();
@@ -75,15 +75,15 @@ public class OpenProduct
         // DBRecord2 container.
         if (oWin is DBRecordListWindow2)
         {
-            this.oContainer = new DBRecord2NextPrevContainer(this);
+            this.oContainer = new DBRecord2NextPrevContainer(new __Usual(this));
         }
         else if (oWin is DBRecordListWindow)
         {
-            this.oContainer = new DBRecordNextPrevContainer(this);
+            this.oContainer = new DBRecordNextPrevContainer(new __Usual(this));
         }
         else
         {
-            this.oContainer = new NextPrevContainer(this);
+            this.oContainer = new NextPrevContainer(new __Usual(this));
         }
 
         this.oContainer.ListWindow = oWin;

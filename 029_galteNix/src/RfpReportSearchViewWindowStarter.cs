@@ -48,6 +48,16 @@ public class RfpReportSearchViewWindow : DynSearchViewWindow, IVulcanDialog
 {
 	private EventHandler<int> eDialogClosingEvent;
 
+	/// <summary>
+	/// The search dialog over the room data-sheet (RFP) fields: the RFP field tree on the left, the
+	/// search rows on the right; its saved searches are those of type "RfpReport".
+	/// </summary>
+	public RfpReportSearchViewWindow(object oOwner, Project oProject)
+		: base(oOwner, oProject)
+	{
+		oSplitWin.BuildSplitWin(new RFPFieldTreeWindow(oSplitWin, oProject, new VO.Point(0, 0), new VO.Dimension(400, 400)), "RfpReport");
+	}
+
 	public virtual EventHandler<int> DialogClosingEvent
 	{
 		get { return this.eDialogClosingEvent; }
