@@ -24,6 +24,24 @@ public class DynamicTabWindow : NextPrevSplitWindow
 	protected bool lDrawButtonPane;
 	protected int nTabControlHeight;
 	protected int nPane;
+	protected Project oProject;
+
+	public DynamicTabWindow()
+	{
+	}
+
+	/// <summary>
+	/// DynamicTabWindow(oOwner, oProject): the split window whose pane nPane (the first) holds the
+	/// tab dialog; the subclass sets the window cache and drawer properties and draws it through
+	/// DrawDynamicTabDialog, as Redraw does.
+	/// </summary>
+	public DynamicTabWindow(__Usual oOwner, Project oProject)
+		: base(__Usual.ToObject(oOwner))
+	{
+		this.oProject = oProject;
+		nPane = 1;
+		oTabDialog = new DynamicTabDialog(this, oProject);
+	}
 
 	public virtual IDynamicCacheFilter DynamicCacheFilter
 	{

@@ -17,4 +17,9 @@ public class FabImageControl : FabPaintLibCtrl
     public FabImageControl() : base()
     {
     }
+
+    public FabImageControl(object oOwner, object nId = null, object oPoint = null, object oDimension = null, object kStyle = null)
+        : base(oOwner, nId, oPoint, oDimension, kStyle)
+    {
+    }
 }

@@ -13,6 +13,7 @@ using Domain.DynGui;
 using VO;
 using Languages;
 using Desktop.Common;
+using Desktop.Common.Dialogs.Legacy.Implementation;
 using _Fab_PaintLib3_Control;
 using static XSharp.RT.Functions;
 

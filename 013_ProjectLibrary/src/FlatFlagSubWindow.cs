@@ -21,6 +21,8 @@ public class FlatFlagSubWindow : DynamicFlagWindow
 	public FlatFlagSubWindow(__Usual oOwner, __Usual oProject, __Usual oFlagCache, __Usual oDrawerProperties)
 		: base(__Usual.ToObject(oOwner), (Project)__Usual.ToObject(oProject), (FlagCache)__Usual.ToObject(oFlagCache), __Usual.ToObject(oDrawerProperties) as TabWindowDrawerProperties)
 	{
+		// The panel is named by its flag, as a tab page is.
+		this.Caption = this.oFlagCache == null ? "" : this.oFlagCache.Name;
 	}
 
 	public virtual uint Position
@@ -81,5 +83,31 @@ public class FlatFlagSubWindow : DynamicFlagWindow
 	public virtual __Array NotAddedGroupElementCaches
 	{
 		get { return aNotAddedGroupElementCaches ?? new __Array(new __Usual[0]); }
+	}
+
+	/// <summary>
+	/// Adds the chosen group elements (from NotAddedGroupElementCaches) to the panel: each field gets
+	/// empty data in the field data manager, so the element counts as holding data, and the panel is
+	/// drawn and loaded again; the owner then moves the panels below to the new height.
+	/// </summary>
+	public virtual void AddGroupElements(__Array aGroupElementCaches)
+	{
+		if (oFDM == null || aGroupElementCaches == null)
+		{
+			return;
+		}
+		for (int nI = 1; nI <= (int)XSharp.RT.Functions.ALen(aGroupElementCaches); nI++)
+		{
+			GroupElementCache oGEC = (GroupElementCache)__Usual.ToObject(aGroupElementCaches[nI - 1]);
+			foreach (FieldCache oFieldCache in oGEC.Fields)
+			{
+				oFDM.CreateField(oFieldCache);
+			}
+		}
+		// DrawControls collects the elements still without data again.
+		aNotAddedGroupElementCaches = new __Array(new __Usual[0]);
+		this.DrawControls();
+		this.Load(oFDM, true);
+		XSharp.RT.Functions.Send(this.Owner, "ResizeAndMove", nPosition);
 	}
 }

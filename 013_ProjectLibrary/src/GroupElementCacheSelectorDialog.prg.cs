@@ -12,6 +12,44 @@ public class GroupElementCacheSelectorDialog : ResizableDialog
 	protected FlatFlagSubWindow oSelectedSubWin;
 	protected ComboBox oCB;
 
+	/// <summary>
+	/// GroupElementCacheSelectorDialog(oOwner, aSubWindows, nSelectSubWinIndex): a combo box of the
+	/// owner's flag panels (the one at nSelectSubWinIndex chosen, else the first) over a list of the
+	/// chosen panel's group elements that hold no data; OK (result 1) takes the selected ones.
+	/// </summary>
+	public GroupElementCacheSelectorDialog(__Usual oOwner, __Array aSubWindows, __Usual nSelectSubWinIndex)
+		: base(__Usual.ToObject(oOwner), "IDD_DEFDLG", true)
+	{
+		this.Caption = Languages.Language.GetLang("LANG_ADD");
+		oCB = new ComboBox(this, 100, new Point(8, 290), new Dimension(300, 200));
+		oListBox = new ListBox(this, 101, new Point(8, 50), new Dimension(300, 230));
+		var oOKPB = new PushButton(this, 102, new Point(140, 10), new Dimension(80, 24), Languages.Language.GetLang("LANG_OK"));
+		oOKPB.HyperLabel = new HyperLabel(new __Symbol("OKButton"), Languages.Language.GetLang("LANG_OK"));
+		var oCancelPB = new PushButton(this, 103, new Point(228, 10), new Dimension(80, 24), Languages.Language.GetLang("LANG_CANCEL"));
+		oCancelPB.HyperLabel = new HyperLabel(new __Symbol("CancelButton"), Languages.Language.GetLang("LANG_CANCEL"));
+
+		FlatFlagSubWindow oSelect = null;
+		uint nCount = aSubWindows == null ? 0 : ALen(aSubWindows);
+		for (uint nI = 1; nI <= nCount; nI++)
+		{
+			// Heading and picture panels in the list have no group elements to add.
+			if (IsInstanceOfUsual(aSubWindows[(int)nI - 1], "FlatFlagSubWindow"))
+			{
+				FlatFlagSubWindow oSubWin = (FlatFlagSubWindow)__Usual.ToObject(aSubWindows[(int)nI - 1]);
+				oCB.AddItem(oSubWin.Caption, 0, oSubWin);
+				if (oSelect == null || (IsNumeric(nSelectSubWinIndex) && (uint)nSelectSubWinIndex == nI))
+				{
+					oSelect = oSubWin;
+				}
+			}
+		}
+		if (oSelect != null)
+		{
+			oCB.SelectItem(oCB.FindItemValue(oSelect));
+			this.__FillListBox(oSelect);
+		}
+	}
+
 	public virtual __Array GroupElementCaches
 	{
 		get { return aSelectedGroupElements; }

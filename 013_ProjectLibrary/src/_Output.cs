@@ -437,6 +437,35 @@ public partial class ChooseChangeListDialog : VO.DialogWindow
 	protected VO.PushButton oOKPB;
 	protected VO.PushButton oDelPB;
 
+	/// <summary>
+	/// ChooseChangeListDialog(oOwner, oProject): the project's change lists in a combo box with a
+	/// log note under it; New and Delete edit the list, OK (result 1) takes the chosen one.
+	/// </summary>
+	public ChooseChangeListDialog(__Usual oOwner, __Usual oProject)
+		: base(__Usual.ToObject(oOwner), "IDD_DEFDLG", true)
+	{
+		this.oProject = (Torvoza.Galtenix.Classes.Project)__Usual.ToObject(oProject);
+		this.Caption = Languages.Language.GetLang("LANG_CHANGE_LIST");
+
+		var oDrawer = new DynamicGUIDrawer();
+		oChangeListGE = new GUIElementComboBox(new __Array(), 4, new VO.Dimension(300, 20), "", false);
+		oDrawer.Add(Languages.Language.GetLang("LANG_CHANGE_LIST"), oChangeListGE);
+		oLogNoteGE = new GUIElementMultiLine(new __Array(new __Usual[] { 300, 4 }), 2);
+		oDrawer.Add(Languages.Language.GetLang("LANG_LOG_NOTE"), oLogNoteGE);
+		oDrawer.Draw(this, new VO.Point(5, 5));
+
+		var oNewPB = new VO.PushButton(this, 101, new VO.Point(5, 5), new VO.Dimension(80, 24), Languages.Language.GetLang("LANG_NEW"));
+		oNewPB.HyperLabel = new VO.HyperLabel(new __Symbol("New"), Languages.Language.GetLang("LANG_NEW"));
+		oDelPB = new VO.PushButton(this, 102, new VO.Point(90, 5), new VO.Dimension(80, 24), Languages.Language.GetLang("LANG_DELETE"));
+		oDelPB.HyperLabel = new VO.HyperLabel(new __Symbol("Delete"), Languages.Language.GetLang("LANG_DELETE"));
+		oOKPB = new VO.PushButton(this, 103, new VO.Point(175, 5), new VO.Dimension(80, 24), Languages.Language.GetLang("LANG_OK"));
+		oOKPB.HyperLabel = new VO.HyperLabel(new __Symbol("Ok"), Languages.Language.GetLang("LANG_OK"));
+		var oCancelPB = new VO.PushButton(this, 104, new VO.Point(260, 5), new VO.Dimension(80, 24), Languages.Language.GetLang("LANG_CANCEL"));
+		oCancelPB.HyperLabel = new VO.HyperLabel(new __Symbol("Cancel"), Languages.Language.GetLang("LANG_CANCEL"));
+
+		_LoadChangeLists(null);
+	}
+
 	public virtual Torvoza.Galtenix.Classes.Changelist SelectedChangeList
 	{
 		get { return oSelectedChangeList; }

@@ -86,6 +86,8 @@ namespace VO
         }
         public virtual Icon IconSm { get; set; }
         public virtual Menu Menu { get; set; }
+        /// <summary>The window's accelerator table (VO Window:Accelerator).</summary>
+        public virtual object Accelerator { get; set; }
         public virtual __Usual ContextMenu { get; set; }
         public virtual ToolBar ToolBar { get; set; }
         public virtual StatusBar StatusBar { get; set; }

@@ -185,7 +185,7 @@ namespace Desktop.DynGui.GuiElements
 			suspendColorUpdate = false;
 		}
 
-		private sealed class RichTextBoxContextMenu : ContextMenu, IContextMenu
+		private sealed class RichTextBoxContextMenu : System.Windows.Controls.ContextMenu, IContextMenu
 		{
 			#region IContextMenu implementation
 

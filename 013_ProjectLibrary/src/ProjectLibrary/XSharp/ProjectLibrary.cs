@@ -9,9 +9,9 @@ using static XSharp.RT.Functions;
 using static Library_XSharp.Functions;
 
 using Desktop.Common;
-using Desktop.Common.DynGui.Editor.Helper;
 using Desktop.Common.DynGui.Manager;
 using Desktop.Common.Dialogs.Legacy;
+using Desktop.Common.Dialogs.Legacy.Implementation;
 using Frontend.WPF.Services;
 using Frontend.Infrastructure.DI;
 using Domain.DynGui;
