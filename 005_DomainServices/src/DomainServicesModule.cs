@@ -25,6 +25,7 @@ namespace Domain.Services
             Bind<ICreateOccurrenceService>().To<CreateOccurrenceService>();
             Bind<Systems.IPrimarySystemService>().To<Systems.PrimarySystemService>();
             Bind<Rooms.IRoomNameDescriptionService>().To<Rooms.RoomNameDescriptionService>();
+            Bind<Rooms.IRoomDeletionService>().To<Rooms.RoomDeletionService>();
             Bind<TemplateOccurrences.IDeleteTemplateOccurrenceService>().To<TemplateOccurrences.DeleteTemplateOccurrenceService>();
             Bind<Files.IGenericFileTypeService>().To<Files.GenericFileTypeService>();
             Bind<Files.IGenericFileService>().To<Files.GenericFileService>();
