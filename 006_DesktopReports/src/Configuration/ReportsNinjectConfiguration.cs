@@ -32,6 +32,8 @@ namespace Desktop.Reports.Configuration
 
             Bind<IReportApiConfiguration>().To<ReportApiConfiguration>().InSingletonScope();
             NativeServices.AddTransient<TokenHttpMessageHandler>();
+            // The token handler of the message handler is bound in the kernel only.
+            NativeServices.AddTransient(_ => Kernel.Get<ITokenHandler>());
             // The base address is looked up from the kernel when a client is built. If the kernel
             // or address is null, the client gets no base address.
             NativeServices.AddHttpClient<ReportApiClient>(httpClient =>
