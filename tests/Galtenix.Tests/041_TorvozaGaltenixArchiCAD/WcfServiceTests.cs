@@ -83,6 +83,8 @@ public sealed class WcfServiceTests
         model.AddObject("O2", "Z2", new Dictionary<string, string> { [ArticleCode] = "LAMP-2" });
         model.AddObject("O3", "Z2", new Dictionary<string, string> { [ArticleCode] = "BED-1" });
         model.AddObject("O4", "Z1", new Dictionary<string, string> { [ArticleCode] = "BED-1" });
+        model.AddObject("3F2504E0-4F89-11D3-9A0C-0305E82C3301", "Z2", new Dictionary<string, string> { [ArticleCode] = "LAMP-2" });
+        model.AddObject("00000000-0000-0000-0000-000000000041", "Z1", new Dictionary<string, string> { [ArticleCode] = "LAMP-2" });
         return model;
     }
 
@@ -160,6 +162,29 @@ public sealed class WcfServiceTests
             ArchiCad.EnterContext();
             Assert.Empty(ArchiCad.SelectedObjectGuids);
             Assert.Null(ArchiCad.SelectedZoneId);
+        });
+    }
+
+    [Fact]
+    public void Selecting_occurrences_by_IFC_GUID_selects_the_objects_those_GUIDs_stand_for_in_the_model_or_in_the_rooms_zone()
+    {
+        WithAddIn((executer, endPoint) =>
+        {
+            var roomId = Insert(executer, "INSERT INTO room (room_func_no, name) VALUES ('1.01', 'Ward') RETURNING id");
+            var articleId = Insert(executer, "INSERT INTO article (no, name) VALUES ('LAMP-2', 'Lamp') RETURNING article_id");
+            var ifcGuids = new[] { "0$9GJWJuaHqveC0mNeB3C1", "0000000000000000000011" };
+
+            Assert.True(endPoint.SelectOccurrenceByIfcGuid(null, articleId, ifcGuids, out var errMsg), errMsg);
+            ArchiCad.EnterContext();
+            Assert.Equal(new[] { "3F2504E0-4F89-11D3-9A0C-0305E82C3301", "00000000-0000-0000-0000-000000000041" }, ArchiCad.SelectedObjectGuids);
+
+            Assert.True(endPoint.SelectOccurrenceByIfcGuid(roomId, articleId, ifcGuids, out errMsg), errMsg);
+            ArchiCad.EnterContext();
+            Assert.Equal(new[] { "3F2504E0-4F89-11D3-9A0C-0305E82C3301" }, ArchiCad.SelectedObjectGuids);
+
+            // A text that is no IFC GUID comes back as a message; nothing is queued for ArchiCAD.
+            Assert.False(endPoint.SelectOccurrenceByIfcGuid(null, articleId, new[] { "not-a-guid" }, out errMsg));
+            Assert.Contains("not-a-guid", errMsg);
         });
     }
 }
