@@ -13,6 +13,10 @@ using static Library_XSharp.Functions;
 /// </summary>
 public class TdbComponentCacheFilter : TdbTypeFilter
 {
+    public TdbComponentCacheFilter(Project oProject) : base(oProject)
+    {
+    }
+
     public override bool Include(DynDataCache oWC)
     {
         // With no view type, every cache is included.
@@ -46,7 +50,7 @@ public class TdbComponentCacheFilter : TdbTypeFilter
             {
                 // FindValue returns a 1-based position, where 0 means not found; 3, for example,
                 // selects aClassificationType[2].
-                nTypeNo = oClassificationTypeHash.FindValue((uint)String2Symbol(oNewItem.ClassificationId));
+                nTypeNo = (uint)oClassificationTypeHash.FindValue((uint)String2Symbol(oNewItem.ClassificationId));
                 if (nTypeNo != 0)
                 {
                     cNewViewType = (string)(aClassificationType[(int)nTypeNo - 1]);

@@ -3,6 +3,7 @@ using VO;
 using UsualTypeAlias = global::XSharp.__Usual;
 
 using static XSharp.RT.Functions;
+using static f;
 using static Library_XSharp.Functions;
 
 public class TdbComponentDataWindow : TdbDataWindow
@@ -18,7 +19,7 @@ public class TdbComponentDataWindow : TdbDataWindow
         {
             return true;
         }
-        if (!IsInstanceOfUsual(oFieldDataManager.Item, _TdbComponent))
+        if (!IsInstanceOfUsual(oFieldDataManager.Item, _tdbcomponent))
         {
             DebugOutput("ERROR: Not a component!", oFieldDataManager.Item);
             return true;
@@ -44,7 +45,7 @@ public class TdbComponentDataWindow : TdbDataWindow
     public override bool Load(DBItem oItem, bool lSavingFirst)
     {
         TdbComponent oItemCasted;
-        if (!IsInstanceOfUsual(oItem, _TdbComponent))
+        if (!IsInstanceOfUsual(oItem, _tdbcomponent))
         {
             if (!Empty(oItem))
             {
@@ -68,7 +69,7 @@ public class TdbComponentDataWindow : TdbDataWindow
     public override bool Save(params UsualTypeAlias[] args)
     {
         TdbComponent oLastComponent;
-        if (!IsInstanceOfUsual(oFieldDataManager.Item, _TdbComponent))
+        if (!IsInstanceOfUsual(oFieldDataManager.Item, _tdbcomponent))
         {
             if (!Empty(oFieldDataManager.Item))
             {

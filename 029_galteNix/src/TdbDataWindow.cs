@@ -1,8 +1,10 @@
-using Torvoza.Galtenix.Frontend.Windows;
 using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.ProjectLibrary;
+using TdbTypeFilter = VO.TdbTypeFilter;
 using UsualTypeAlias = global::XSharp.__Usual;
 
 using static XSharp.RT.Functions;
+using static f;
 
 public class TdbDataWindow : FlatFlagWindow
 {

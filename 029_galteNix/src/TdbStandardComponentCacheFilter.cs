@@ -11,6 +11,10 @@ using static XSharp.RT.Functions;
 /// </summary>
 public class TdbStandardComponentCacheFilter : TdbTypeFilter
 {
+    public TdbStandardComponentCacheFilter(Project oProject) : base(oProject)
+    {
+    }
+
     public override bool Include(DynDataCache oWC)
     {
         return true;

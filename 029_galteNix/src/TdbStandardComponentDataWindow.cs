@@ -1,15 +1,15 @@
-using Torvoza.Galtenix.Frontend.Windows;
 using Torvoza.Galtenix.Classes;
 using UsualTypeAlias = global::XSharp.__Usual;
 
 using static XSharp.RT.Functions;
+using static f;
 
 public class TdbStandardComponentDataWindow : TdbDataWindow
 {
     public override bool Load(DBItem oItem, bool lSavingFirst)
     {
         TdbStandardComponent oItemCasted;
-        if (!IsInstanceOfUsual(oItem, _TdbStandardComponent))
+        if (!IsInstanceOfUsual(oItem, _tdbstandardcomponent))
         {
             if (!Empty(oItem))
             {

@@ -1,8 +1,8 @@
-using Torvoza.Galtenix.Frontend.Windows;
 using Torvoza.Galtenix.Classes;
 using UsualTypeAlias = global::XSharp.__Usual;
 
 using static XSharp.RT.Functions;
+using static f;
 
 
 /// <summary>
@@ -14,7 +14,7 @@ public class TdbSystemDataWindow : TdbDataWindow
     public override bool Load(DBItem oItem, bool lSavingFirst)
     {
         TdbSystem oItemCasted;
-        if (!IsInstanceOfUsual(oItem, _TdbSystem))
+        if (!IsInstanceOfUsual(oItem, _tdbsystem))
         {
             if (!Empty(oItem))
                 Library_XSharp.Functions.DebugOutput("ERROR: not a TdbSystem!", oItem);

@@ -12,6 +12,10 @@ using static Library_XSharp.Functions;
 /// </summary>
 public class TdbSystemTypeFilter : TdbTypeFilter
 {
+    public TdbSystemTypeFilter(Project oProject) : base(oProject)
+    {
+    }
+
     public override bool SetItem(DBItem oItem)
     {
         TdbSystem oOldItem = default, oNewItem = default;
@@ -33,7 +37,7 @@ public class TdbSystemTypeFilter : TdbTypeFilter
             {
                 // FindValue returns a 1-based index, and 0 means not found, which gives an empty
                 // view type.
-                nTypeNo = oClassificationTypeHash.FindValue((uint)String2Symbol(oNewItem.ClassificationNumber));
+                nTypeNo = (uint)oClassificationTypeHash.FindValue((uint)String2Symbol(oNewItem.ClassificationNumber));
                 if (nTypeNo != 0)
                 {
                     cNewViewType = (string)(aClassificationType[(int)nTypeNo - 1]);

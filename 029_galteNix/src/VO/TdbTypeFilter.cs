@@ -47,6 +47,25 @@ public class TdbTypeFilter : DynamicCacheFilter
 
 		protected bool lUserViewTypeChanged;
 
+		/// <summary>
+		/// A filter over the project's TDB view types (tdb_user_view); the maps start empty, so an
+		/// item finds no view type until a subclass builds its classification map.
+		/// </summary>
+		public TdbTypeFilter(Project oProject) : base(oProject, "tdb_user_view")
+		{
+			aClassificationType = new __Array();
+			oClassificationTypeHash = new HashTable();
+			oTypeGroupElementHash = new HashTable();
+		}
+
+		/// <summary>Chooses the view type and reads its elements; true when the type changed.</summary>
+		public new virtual bool SetViewType(string cViewType)
+		{
+			bool lChanged = this.cViewType != (cViewType ?? "");
+			base.SetViewType(cViewType);
+			return lChanged;
+		}
+
         public virtual bool UserViewTypeChanged
          { 
              set
@@ -173,7 +192,7 @@ public class TdbTypeFilter : DynamicCacheFilter
 			{
 
 				cTemp = Functions.FromDBToString((oQuery .FieldGetByName((string)cAttribute)));
-				oClassificationTypeHash.AddKeyValuePair((uint)String2Symbol(cTemp),i);
+				oClassificationTypeHash.AddKeyValuePair((uint)String2Symbol(cTemp),(int)i);
 				aClassificationType[(int) i - 1]= Functions.FromDBToString((oQuery .FieldGetByName("view_type")));
 
 				oQuery .Skip(1);
