@@ -2,6 +2,7 @@ using Array = XSharp.__Array;
 using Variant = XSharp.__Usual;
 using VO;
 using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.Desktop.Dialogs;
 using static XSharp.RT.Functions;
 
 public class TdbMaintenanceTabWindow : DBItemTabInListWindow {
@@ -9,7 +10,7 @@ public class TdbMaintenanceTabWindow : DBItemTabInListWindow {
 
     /// <summary>
     /// args[0] is the event symbol and args[1] the item. Only TdbMaintenance items are passed on;
-    /// symAdd adds a row and any other event updates it.
+    /// f._add adds a row and any other event updates it.
     /// </summary>
     public override Variant Notify(params Variant[] args)
     {
@@ -26,13 +27,13 @@ public class TdbMaintenanceTabWindow : DBItemTabInListWindow {
 
         if (!Empty(this.oListWindow) && !Empty(oItem) && IsObject(oItem))
         {
-            if (uEvent == symAdd)
+            if (uEvent == f._add)
             {
-                this.oListWindow._UpdateItem(oItem, symAdd);
+                this.oListWindow._UpdateItem((DBRecord)Variant.ToObject(oItem), f._add);
             }
             else
             {
-                this.oListWindow._UpdateItem(oItem, symUpdate);
+                this.oListWindow._UpdateItem((DBRecord)Variant.ToObject(oItem), f._update);
             }
         }
         return NIL;
