@@ -6,6 +6,10 @@ public class RFPFieldTreeWindow : FieldTreeWindow
 {
 	public RFPFieldTreeWindow(Window oOwner, Torvoza.Galtenix.Classes.Project oProject, Point oPoint, Dimension oDimension) : base(oOwner, oProject, oPoint, oDimension, oProject.RFPWindowCache)
 	{
+		// TreeWindow lays the panes out before the project is set; now that it is, the layout
+		// follows the project's view filters.
+		SetCustomLayout();
+		Layout = oCustomLayout;
 		BuildTreeView();
 	}
 
@@ -32,7 +36,7 @@ public class RFPFieldTreeWindow : FieldTreeWindow
 	{
 		// A second pane is reserved for the filter selector only when view filters exist, and the
 		// tree moves to pane 2.
-		if (!Empty(oProject.RfpViewFilterNames))
+		if (!Empty(oProject?.RfpViewFilterNames))
 		{
 			oCustomLayout = new Dimension(1, 2);
 			nTreeWiewPaneIndex = 2;

@@ -3,8 +3,6 @@ using System;
 using System.Linq;
 using XSharp;
 using VO;
-using galteNix_Frontend_Infrastructure;
-using Drawing;
 using Torvoza.Galtenix.Library;
 using Functions = XSharp.RT.Functions;
 
