@@ -359,6 +359,9 @@ CREATE TABLE user_responsibility (username text REFERENCES users, responsibility
   PRIMARY KEY (username, responsibility));
 
 -- 013 ProjectLibrary
+-- The change lists that saves are logged to (ChangeListManager, Changelist, ChooseChangeListDialog).
+CREATE TABLE change_list (id serial PRIMARY KEY, name text NOT NULL, description text,
+  created timestamp DEFAULT now(), created_by text DEFAULT current_user);
 
 -- 029 galteNix
 -- The room name editor (RoomNameRecordName, RoomNameRecordDesc): the room names, and the drawing

@@ -525,6 +525,11 @@ namespace Library_XSharp
             return !oControl.IsEnabled();
         }
 
+        public static bool Control_IsEnabled(Control oControl)
+        {
+            return oControl.IsEnabled();
+        }
+
         private const uint DM_SETDEFID = 0x0401;
 
         /// <summary>
