@@ -2,6 +2,7 @@ using Torvoza.Galtenix.Addins.Syncing;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;
 using Domain;
+using Frontend.Integration.AttributeConfiguration;
 using Infrastructure.ORM;
 using Infrastructure.ORM.Property;
 using Infrastructure.ORM.Property.Mapper;
@@ -15,13 +16,13 @@ namespace Torvoza.Galtenix.ORM
     /// Definition manager for articles: combines the attribute id translator, the article property
     /// mapper and the frontend import attribute factory.
     /// </summary>
-    public class ArticleConfigurationAttributeDefinitionManager : ConfigurationAttributeDefinitionManager<Article>
+    public class ArticleConfigurationAttributeDefinitionManager : ConfigurationAttributeDefinitionManager<Domain.Article>
     {
         /// <summary>
         /// Uses the default article translator and the cache of the current project instance.
         /// </summary>
-        public ArticleConfigurationAttributeDefinitionManager(IItemPropertyMapper<Article> articlePropertyMapper)
-            : this(new ArticleConfigurationAttributeTranslator(), articlePropertyMapper, ProjectBase.CurrentInstance.Cache)
+        public ArticleConfigurationAttributeDefinitionManager(IItemPropertyMapper<Domain.Article> articlePropertyMapper)
+            : this(new ArticleConfigurationAttributeTranslator(ProjectBase.CurrentInstance.Cache), articlePropertyMapper, ProjectBase.CurrentInstance.Cache)
         {
         }
 
@@ -29,7 +30,7 @@ namespace Torvoza.Galtenix.ORM
         /// Lets a caller supply a different translator while still taking the cache from the
         /// current project instance.
         /// </summary>
-        public ArticleConfigurationAttributeDefinitionManager(IConfigAttributeIdTranslator attributeTranslator, IItemPropertyMapper<Article> articlePropertyMapper)
+        public ArticleConfigurationAttributeDefinitionManager(IConfigAttributeIdTranslator attributeTranslator, IItemPropertyMapper<Domain.Article> articlePropertyMapper)
             : this(attributeTranslator, articlePropertyMapper, ProjectBase.CurrentInstance.Cache)
         {
         }
@@ -38,20 +39,20 @@ namespace Torvoza.Galtenix.ORM
         /// The current project instance must already exist, because its application data and query
         /// executers are read here, when the object is built.
         /// </summary>
-        public ArticleConfigurationAttributeDefinitionManager(IConfigAttributeIdTranslator attributeTranslator, IItemPropertyMapper<Article> propertyMapper, IItemCache cache)
+        public ArticleConfigurationAttributeDefinitionManager(IConfigAttributeIdTranslator attributeTranslator, IItemPropertyMapper<Domain.Article> propertyMapper, IItemCache cache)
             : base(
                 attributeTranslator,
                 propertyMapper,
                 new FrontendArticleImportAttributesFactory(
                     propertyMapper,
-                    new DbItemMapperBuilder<Article>(),
+                    new DbItemMapperBuilder<Domain.Article>(),
                     cache,
                     QueryLegacy.GetExecuterUI(),
                     QueryLegacy.GetExecuterUI(),
                     new ImportAttributeUtils(
                         QueryLegacy.GetExecuterUI(),
                         Domain.Services.DbItemBuilderFactory.CreateLegacy(() => QueryLegacy.GetExecuterUI(), () => ProjectBase.CurrentInstance, DbItemMapperFactory.Instance)),
-                    new ItemPropertyMapperAttributeDescriptorBuilder<Article>(propertyMapper),
+                    new ItemPropertyMapperAttributeDescriptorBuilder<Domain.Article>(propertyMapper),
                     ProjectBase.CurrentInstance.AppData))
         {
         }

@@ -1,8 +1,10 @@
 using Domain;
+using Frontend.Integration.AttributeConfiguration;
 using Infrastructure.ORM.Property.Mapper;
 using Integration.Concepts.Import;
 using Integration.Concepts.Syncing;
 using Torvoza.Galtenix.Addins.Syncing;
+using Torvoza.Galtenix.Classes;
 
 namespace Torvoza.Galtenix.ORM
 {
@@ -12,7 +14,7 @@ namespace Torvoza.Galtenix.ORM
     public class RoomTemplateConfigurationAttributeDefinitionManager : ConfigurationAttributeDefinitionManager<RoomTemplate>
     {
         public RoomTemplateConfigurationAttributeDefinitionManager(IItemPropertyMapper<RoomTemplate> roomTemplatePropertyMapper)
-            : base(new RoomTemplateConfigurationAttributeTranslator(), roomTemplatePropertyMapper, new SimpleImportAttributeProvider<RoomTemplate>())
+            : base(new RoomTemplateConfigurationAttributeTranslator(ProjectBase.CurrentInstance.Cache), roomTemplatePropertyMapper, new SimpleImportAttributeProvider<RoomTemplate>())
         {
         }
     }
