@@ -1,3 +1,5 @@
+using Frontend.Controls.WPF.GridListView.Builders;
+using Frontend.Controls.WPF.ParametricItemList;
 using Frontend.Controls.WPF.Progress;
 using Frontend.Infrastructure.DI;
 
@@ -11,6 +13,10 @@ namespace Frontend.Controls.WPF
         public override void Load()
         {
             Bind<IBackgroundProgressDialogService>().To<BackgroundProgressDialogService>();
+            Bind<IColumnBuilderFactory>().To<ColumnBuilderFactory>();
+            Bind<IColumnBuilder>().To<ColumnBuilder>();
+            Bind(typeof(IColumnBuilder<>)).To(typeof(ColumnBuilder<>));
+            Bind(typeof(IParametricItemViewModelFactory<,>)).To(typeof(ParametricItemViewModelFactory<,>));
         }
     }
 }
