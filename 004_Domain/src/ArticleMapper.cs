@@ -30,6 +30,8 @@ namespace Domain
                         $" JOIN classification_type t ON t.id = ac.classification_type_id WHERE ac.article_id = {alias}.article_id AND t.is_number_giving AND t.is_item_classification" +
                         " AND NOT t.is_system_classification ORDER BY t.id LIMIT 1)")
                     .BindTo(x => x.ClassificationNumber);
+                // The article's entry of each classification type.
+                ExtraRelatedItems<ClassificationEntry>("article_classification", "article_id", "classification_type_id", "classification_entry_id");
                 BelongsTo<Responsibility>("responsibility").BindTo(x => x.Responsibility).ForeignKeyType(AttributeStorageType.String);
                 BelongsTo<BudgetGroup>("budget_group").BindTo(x => x.BudgetGroup).ForeignKeyType(AttributeStorageType.String);
             }

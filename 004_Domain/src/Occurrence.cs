@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Infrastructure.ORM;
 
 namespace Domain
@@ -39,6 +40,12 @@ namespace Domain
 
         /// <summary>The id of the occurrence's primary system; 0 when it has none.</summary>
         public int PrimarySystemId { get; set; }
+
+        /// <summary>
+        /// The systems the occurrence was made a member of (rows of system_occurrence_map, which
+        /// the caller writes); not read with the occurrence.
+        /// </summary>
+        public List<System> MemberOfSystems { get; set; }
 
         public bool IsSubOccurrence => ParentOccurrenceId.HasValue;
 

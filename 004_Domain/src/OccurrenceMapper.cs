@@ -31,6 +31,7 @@ namespace Domain
                 SerialId("occurrence_id").WithPublicId("id").BindTo(x => x.Id);
                 Value("occurrence_no").BindTo(x => x.ClassificationNumber).WithLabelConstant("LANG_NUMBER");
                 Value("article_id").BindTo(x => x.ArticleId);
+                BelongsTo<Article>("article_id").BindTo(x => x.Article);
                 Value("room_id").BindTo(x => x.RoomId);
                 Value("equipment_list_type_id").BindTo(x => x.EquipmentListTypeId);
                 Value("parent_occurrence_id").BindTo(x => x.ParentOccurrenceId);

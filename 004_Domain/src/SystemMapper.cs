@@ -27,6 +27,8 @@ namespace Domain
                 Value("no").BindTo(x => x.Number).WithLabelConstant("LANG_NUMBER");
                 Value("name").BindTo(x => x.Name).WithLabelConstant("LANG_NAME");
                 Value("guid").BindTo(x => x.Guid);
+                // The system's entry of each classification type.
+                ExtraRelatedItems<ClassificationEntry>("system_classification", "system_id", "classification_type_id", "classification_entry_id");
                 BelongsTo<Occurrence>("system_component_id").BindTo(x => x.SystemComponent);
             }
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using Desktop.Common.CommonDialogs;
 using Domain;
 using Infrastructure.ORM.Attribute;
 
@@ -22,5 +23,11 @@ namespace Desktop.Common
             DbSelectAttributeDefinition filesCountAttribute,
             Action<IList<FileMeta>, ICollection<AttributeDefinition>> reloadAction,
             bool multiSelect);
+
+        /// <summary>
+        /// Opens the selection dialog of one classification entry of the type; the result tells
+        /// whether the user chose one.
+        /// </summary>
+        SelectSingleEntityResultSet<ClassificationEntry> SelectClassification(ClassificationType classificationType);
     }
 }

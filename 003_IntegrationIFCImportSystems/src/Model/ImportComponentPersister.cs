@@ -5,6 +5,7 @@ using Domain;
 using Domain.Services;
 using Domain.Services.Systems;
 using Ifc.Base.IfcClasses;
+using Infrastructure.Data;
 using Infrastructure.Extensions;
 using Infrastructure.ORM;
 using Infrastructure.ORM.Attribute;
@@ -28,6 +29,7 @@ namespace Integration.IFCImport.Systems.Model
 		private readonly IClassificationEntryCacheManager systemClassificationCache;
 		private readonly IItemPropertyMapperFactory itemPropertyMapperFactory;
 		private readonly IDbItemBuilderFactory dbItemMapperBuilderFactory;
+		private readonly ISqlExecuter executer;
 
 		public ImportComponentPersister(
 			ICreateOccurrenceService createOccurrenceService,
@@ -38,9 +40,11 @@ namespace Integration.IFCImport.Systems.Model
 			IDbItemPersister<Article> articleDbPersister,
 			IClassificationEntryCacheManager systemClassificationCache,
 			IItemPropertyMapperFactory itemPropertyMapperFactory,
-			IDbItemBuilderFactory dbItemMapperBuilderFactory
+			IDbItemBuilderFactory dbItemMapperBuilderFactory,
+			ISqlExecuter executer
 			)
 		{
+			this.executer = executer;
 			this.guidPersister = guidPersister;
 			this.articlePersister = articlePersister;
 			this.primarySystemService = primarySystemService;
@@ -121,6 +125,11 @@ namespace Integration.IFCImport.Systems.Model
 			// membership.
 			occurrence.MemberOfSystems.AddUnique(inSystem.System);
 			occurrencePersister.Save(occurrence);
+			// The occurrence persister writes no collection: the membership row is written here.
+			executer.ExecuteNonQuery(
+				"INSERT INTO system_occurrence_map (system_id, occurrence_id) SELECT :system_id, :occurrence_id" +
+				" WHERE NOT EXISTS (SELECT 1 FROM system_occurrence_map WHERE system_id = :system_id AND occurrence_id = :occurrence_id)",
+				new ParamDictionary { { "system_id", inSystem.System.Id }, { "occurrence_id", occurrence.Id } });
 
 			// Membership is saved first, so the system is already listed when it becomes primary.
 			if (primary)

@@ -75,6 +75,16 @@ namespace Infrastructure.ORM
             return copy;
         }
 
+        public IDbItemBuilder<TItem> WithAttributes(params AttributeDefinition[] attributesToLoad)
+        {
+            return WithAttributes((IEnumerable<AttributeDefinition>)attributesToLoad);
+        }
+
+        public IDbItemBuilder<TItem> WithAttribute(AttributeDefinition attribute)
+        {
+            return WithAttributes(new[] { attribute });
+        }
+
         public IDbItemBuilder<TItem> SortBy<TProperty>(Expression<Func<TItem, TProperty>> property)
         {
             return SortBy(new[] { new OrderByAttribute(Mapper.GetPropertyPath(property), OrderByDirection.Ascending) });
@@ -162,6 +172,7 @@ namespace Infrastructure.ORM
                 return new List<TItem>();
 
             LoadRelations(items);
+            LoadExtraRelations(items, attributesToLoad);
             return items;
         }
 
@@ -178,6 +189,7 @@ namespace Infrastructure.ORM
                 return new List<TItem>();
 
             LoadRelations(items);
+            LoadExtraRelations(items, attributesToLoad);
             return items;
         }
 
@@ -256,6 +268,19 @@ namespace Infrastructure.ORM
 
             foreach (var collection in Mapper.HasManyDefinitions)
                 collection.LoadInto(items, executer);
+        }
+
+        /// <summary>
+        /// The related items of the relations whose attribute was asked for and that the item
+        /// keeps without a property (see <see cref="IExtraRelatedItemDefinition"/>).
+        /// </summary>
+        private void LoadExtraRelations(List<TItem> items, List<AttributeDefinition> attributesToLoad)
+        {
+            if (items.Count == 0 || attributesToLoad == null)
+                return;
+
+            foreach (var relation in attributesToLoad.OfType<IDbRelationAttributeDefinition>().Select(a => a.Relation).OfType<IExtraRelatedItemDefinition>().Distinct())
+                relation.LoadInto(items, executer);
         }
 
         private IEnumerable<IRelatedItemDefinition> RelationsToLoad()

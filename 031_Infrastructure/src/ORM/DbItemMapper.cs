@@ -156,6 +156,18 @@ namespace Infrastructure.ORM
                    ?? throw new OrmException($"{typeof(TItem).Name}.{name} is no relation of its mapper.");
         }
 
+        /// <summary>
+        /// The relation to the related item of the key value, of the map relation the mapper
+        /// declares for the related type.
+        /// </summary>
+        public IExtraRelatedItemDefinition GetExtraRelation<TRelated>(object key)
+            where TRelated : DbParametricItem
+        {
+            var definition = builder.ExtraRelatedItemsDefinitions.FirstOrDefault(d => d.RelatedItemType == typeof(TRelated))
+                             ?? throw new OrmException($"{typeof(TItem).Name} has no map relation to {typeof(TRelated).Name}.");
+            return definition.Get(key);
+        }
+
         public DbAttributeDefinition CloneValueAttribute(DbAttributeDefinition definition)
         {
             return (definition as DbValueAttributeDefinition)?.Clone();

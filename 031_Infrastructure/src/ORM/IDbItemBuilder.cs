@@ -28,6 +28,11 @@ namespace Infrastructure.ORM
         /// <summary>Loads these attributes (and the keys) instead of the mapper's default ones.</summary>
         IDbItemBuilder<TItem> WithAttributes(IEnumerable<AttributeDefinition> attributes);
 
+        IDbItemBuilder<TItem> WithAttributes(params AttributeDefinition[] attributes);
+
+        /// <summary>Loads this attribute too.</summary>
+        IDbItemBuilder<TItem> WithAttribute(AttributeDefinition attribute);
+
         IDbItemBuilder<TItem> SortBy<TProperty>(Expression<Func<TItem, TProperty>> property);
 
         IDbItemBuilder<TItem> SortBy(IEnumerable<OrderByAttribute> orderBy);

@@ -19,6 +19,15 @@ namespace Infrastructure.Preferences
     public static class DbPreferenceServiceExtensions
     {
         /// <summary>
+        /// The name of the classification the project's technical database (systems and
+        /// components) follows, e.g. "TFM 3451:2009"; empty when none is set.
+        /// </summary>
+        public static string GetTbdClassificationCode(this IDbPreferenceService service)
+        {
+            return service.GetPreference("tdb-classification-code", string.Empty);
+        }
+
+        /// <summary>
         /// The preference's value as <typeparamref name="T"/>; the default when it has none or its
         /// text is no <typeparamref name="T"/> (booleans also read "1"/"0", "yes"/"no", "on"/"off").
         /// </summary>

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Windows;
 using Desktop.Common;
 using Desktop.Common.Classification;
+using Desktop.Common.CommonDialogs;
 using Domain;
 using Frontend.Controls.WPF.GridListView.Builders;
 using Frontend.Infrastructure;
@@ -84,6 +85,22 @@ namespace Torvoza.Galtenix.MIDAFEN2
         /// Read permission is the default, so entries are selectable unless the caller asks for a
         /// stricter level.
         /// </summary>
+        /// <summary>
+        /// The classification dialog over the main window; its callback runs only when the user
+        /// confirms a choice.
+        /// </summary>
+        public SelectSingleEntityResultSet<ClassificationEntry> SelectClassification(ClassificationType classificationType)
+        {
+            var userClickedOk = false;
+            ClassificationEntry selected = null;
+            ClassificationSingle(classificationType, entry =>
+            {
+                userClickedOk = true;
+                selected = entry;
+            });
+            return new SelectSingleEntityResultSet<ClassificationEntry>(userClickedOk, selected);
+        }
+
         public void ClassificationSingle(ClassificationType classificationType, System.Action<ClassificationEntry> callback, PermissionLevel permissionLevel = PermissionLevel.Read)
         {
             global::MIDAFEN2.Dialogs.ClassificationSingle(getMainWindow(), classificationType, callback, preferenceService, executer, boldManager, itemCache, columnBuilderFactory, propertyMapperFactory, permissionLevel);

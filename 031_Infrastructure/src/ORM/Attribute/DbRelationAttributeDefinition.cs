@@ -5,12 +5,18 @@ using Infrastructure.ORM.Relations;
 
 namespace Infrastructure.ORM.Attribute
 {
+    /// <summary>An attribute whose value is the related item of a relation, whatever its type.</summary>
+    public interface IDbRelationAttributeDefinition
+    {
+        IRelatedItemDefinition Relation { get; }
+    }
+
     /// <summary>
     /// An attribute whose value is the related item of a relation; it is stored in the
     /// relation's foreign key attributes.
     /// </summary>
     public class DbRelationAttributeDefinition<TDbItem> : AttributeDefinition,
-        IGetValueThroughDefinition, ISetValueThroughDefinition, IHasDependentDbAttributeDefinitions
+        IGetValueThroughDefinition, ISetValueThroughDefinition, IHasDependentDbAttributeDefinitions, IDbRelationAttributeDefinition
         where TDbItem : DbParametricItem
     {
         public DbRelationAttributeDefinition(IRelatedItemDefinition relation, FormattableString labelFormat, FormattableString attributeGroupFormat)
@@ -41,7 +47,10 @@ namespace Infrastructure.ORM.Attribute
         public void SetValue(object value, DbParametricItem forItem)
         {
             var related = value as TDbItem;
-            Relation.PropertyInfo?.SetValue(forItem, related);
+            if (Relation is IExtraRelatedItemDefinition extra)
+                extra.SetRelatedObject(forItem, related);
+            else
+                Relation.PropertyInfo?.SetValue(forItem, related);
 
             var foreignKeys = Relation.ForeignKeyDefinitions.ToList();
             for (var i = 0; i < foreignKeys.Count && i < Relation.ReferencedKeyDefinitions.Count; i++)

@@ -23,6 +23,7 @@ namespace Infrastructure.ORM.MapperBuilders
         private readonly List<IRelatedlItemDefinitionBuilder> relationBuilders = new List<IRelatedlItemDefinitionBuilder>();
         private readonly List<IHasManyDefinition> hasManyDefinitions = new List<IHasManyDefinition>();
         private readonly List<AttributeDefinition> otherAttributes = new List<AttributeDefinition>();
+        private readonly List<IExtraRelatedItemsDefinition> extraRelatedItems = new List<IExtraRelatedItemsDefinition>();
 
         protected DbItemMapperBuilderBase(string relationName)
             : this(relationName, relationName)
@@ -56,6 +57,8 @@ namespace Infrastructure.ORM.MapperBuilders
         internal IReadOnlyList<IHasManyDefinition> HasManyDefinitions => hasManyDefinitions;
 
         internal IReadOnlyList<AttributeDefinition> OtherAttributes => otherAttributes;
+
+        internal IReadOnlyList<IExtraRelatedItemsDefinition> ExtraRelatedItemsDefinitions => extraRelatedItems;
 
         /// <summary>
         /// Declares the attributes and relations.
@@ -131,6 +134,18 @@ namespace Infrastructure.ORM.MapperBuilders
             where TChild : DbParametricItem
         {
             return HasMany(collectionProperty, null);
+        }
+
+        /// <summary>
+        /// The related items the map relation pairs with this item, at most one per value of its
+        /// key column (e.g. one classification entry per classification type).
+        /// </summary>
+        protected ExtraRelatedItemsDefinition<TItem, TRelated> ExtraRelatedItems<TRelated>(string mapRelationName, string ownerColumn, string keyColumn, string relatedColumn)
+            where TRelated : DbParametricItem, new()
+        {
+            var definition = new ExtraRelatedItemsDefinition<TItem, TRelated>(mapRelationName, ownerColumn, keyColumn, relatedColumn);
+            extraRelatedItems.Add(definition);
+            return definition;
         }
 
         /// <summary>

@@ -220,6 +220,10 @@ namespace Infrastructure.ORM.Persistence
                 if (!definition.PropertyInfo.DeclaringType.IsInstanceOfType(item))
                     continue;
 
+                // A loaded item read with some attributes only keeps the others as they are.
+                if (!item.IsNew && !item.HasAttribute(definition))
+                    continue;
+
                 var attribute = item.GetOrCreateAttribute(definition);
                 attribute.Value = definition.PropertyInfo.GetValue(item);
             }

@@ -49,6 +49,21 @@ namespace Infrastructure.ORM.Property.Mapper
         IItemPropertyMapper<TRelated> GetRelatedMapper<TRelated>(Expression<Func<TItem, TRelated>> relation)
             where TRelated : DbParametricItem, new();
 
+        /// <summary>
+        /// The attribute whose value is the item's related item of the key value (an item stands
+        /// for its key), kept in a map relation the mapper declares (e.g. the article's entry of a
+        /// classification type).
+        /// </summary>
+        DbRelationAttributeDefinition<TRelated> GetExtraRelatedPropertyDefinition<TRelated>(object key)
+            where TRelated : DbParametricItem, new();
+
+        /// <summary>
+        /// As <see cref="GetExtraRelatedPropertyDefinition{TRelated}"/>, for the map relation of
+        /// <typeparamref name="TOwner"/>; a related mapper gives it read through its relation.
+        /// </summary>
+        DbRelationAttributeDefinition<TRelated> GetExtraRelatedPropertyDefinition<TOwner, TRelated>(object key)
+            where TOwner : DbParametricItem
+            where TRelated : DbParametricItem, new();
     }
 
     /// <summary>

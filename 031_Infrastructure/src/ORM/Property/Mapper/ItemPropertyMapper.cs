@@ -60,6 +60,28 @@ namespace Infrastructure.ORM.Property.Mapper
             return new RelatedItemPropertyMapper<TRelated>(MapperFactory.Get<TRelated>(), DbMapper.GetRelation(relation));
         }
 
+        public DbRelationAttributeDefinition<TRelated> GetExtraRelatedPropertyDefinition<TRelated>(object key)
+            where TRelated : DbParametricItem, new()
+        {
+            return GetExtraRelatedPropertyDefinition<TItem, TRelated>(key);
+        }
+
+        public DbRelationAttributeDefinition<TRelated> GetExtraRelatedPropertyDefinition<TOwner, TRelated>(object key)
+            where TOwner : DbParametricItem
+            where TRelated : DbParametricItem, new()
+        {
+            return (DbRelationAttributeDefinition<TRelated>)GetExtraRelation<TOwner, TRelated>(key).AttributeDefinition;
+        }
+
+        private static IExtraRelatedItemDefinition GetExtraRelation<TOwner, TRelated>(object key)
+            where TOwner : DbParametricItem
+            where TRelated : DbParametricItem
+        {
+            var mapper = DbItemMapperFactory.Instance.Get<TOwner>() as DbItemMapper<TOwner>
+                         ?? throw new OrmException($"{typeof(TOwner).Name} has no mapper that declares map relations.");
+            return mapper.GetExtraRelation<TRelated>(key);
+        }
+
         public IEnumerable<AttributeDefinition> GetBaseProperties()
         {
             return properties.Count == 0 && relatedProperties.Count == 0 ? DbMapper.AllAttributes.ToList() : properties.ToList();
@@ -185,6 +207,17 @@ namespace Infrastructure.ORM.Property.Mapper
                 where TOther : DbParametricItem, new()
             {
                 throw new OrmException("A related mapper reaches one relation deep.");
+            }
+
+            public DbRelationAttributeDefinition<TOther> GetExtraRelatedPropertyDefinition<TOther>(object key)
+                where TOther : DbParametricItem, new()
+                => GetExtraRelatedPropertyDefinition<TRelated, TOther>(key);
+
+            public DbRelationAttributeDefinition<TOther> GetExtraRelatedPropertyDefinition<TOwner, TOther>(object key)
+                where TOwner : DbParametricItem
+                where TOther : DbParametricItem, new()
+            {
+                return (DbRelationAttributeDefinition<TOther>)GetExtraRelation<TOwner, TOther>(key).Through(relation).AttributeDefinition;
             }
 
             public IEnumerable<AttributeDefinition> GetBaseProperties() => inner.GetBaseProperties().Select(Wrap).Where(d => d != null).ToList();
