@@ -28,7 +28,7 @@ namespace Frontend.Infrastructure.Ninject
         public static IBindingWhenInNamedWithOrOnSyntax<T> ToImplementation<T>(this IBindingToSyntax<T> syntax, bool includeNonPublic = false)
         {
             var service = typeof(T);
-            var candidates = (includeNonPublic ? service.Assembly.GetTypes() : service.Assembly.GetExportedTypes())
+            var candidates = (includeNonPublic ? LoadableTypes(service.Assembly) : service.Assembly.GetExportedTypes())
                 .Where(t => t.IsClass && !t.IsAbstract && !t.ContainsGenericParameters && service.IsAssignableFrom(t))
                 .ToList();
             if (candidates.Count != 1)
@@ -37,6 +37,21 @@ namespace Frontend.Infrastructure.Ninject
             }
 
             return syntax.To(candidates[0]);
+        }
+
+        /// <summary>
+        /// Types whose dependencies cannot be loaded are skipped (as Configure does).
+        /// </summary>
+        private static Type[] LoadableTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return e.Types.Where(t => t != null).ToArray();
+            }
         }
     }
 }

@@ -2,6 +2,7 @@ using Desktop.Bimplus.Configuration;
 using Desktop.Bimplus.Dialogs;
 using Frontend.Infrastructure.DI;
 using Frontend.Infrastructure.Ninject;
+using Integration.Bimplus;
 using Integration.Bimplus.AttributeConfigurations;
 using Integration.Bimplus.ConfigSettings;
 using Integration.Bimplus.Http;
@@ -11,6 +12,7 @@ using Integration.Concepts.Syncing;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Logging.Abstractions;
 using Microsoft.Extensions.Options;
+using Ninject;
 using Ninject.Activation;
 
 namespace Desktop.Bimplus.Configuration
@@ -45,6 +47,17 @@ namespace Desktop.Bimplus.Configuration
 
             Bind<IBimplusRoomAttributeConfigurationBuilderWrite>().To<RoomAttributeConfigurationBuilder>()
                 .InSingletonScope();
+
+            Bind<IBimplusHttpAuthorizer>().To<BimplusHttpAuthorizer>();
+            Bind<IBimplusHttpClientHandler>().To<BimplusHttpClientHandler>();
+            Bind<IBimplusApi>().To<BimplusApi>();
+
+            // The one Bimplus data source of the client: the data source registry finds its type and
+            // takes it from the kernel, the room attributes read it as IBimplusDataSource.
+            Bind<ClientBimplusDataSource>().ToSelf().InSingletonScope();
+            Bind<IClientBimplusDataSource, IBimplusDataSource>().ToMethod(context => context.Kernel.Get<ClientBimplusDataSource>());
+            Bind<IBimplusRoomAttributeConfigurationManager>().To<BimplusRoomAttributeConfigurationManager>().InSingletonScope();
+            Bind<IBimplusAttributeConfigurationProvider>().To<BimplusAttributeConfigurationProvider>();
 
             // The connect and disconnect commands and the login dialog share one connection service.
             Bind<IBimplusConnectionService>().To<BimplusConnectionService>().InSingletonScope();
