@@ -1,7 +1,6 @@
 using Desktop.Common.Commands.StaticRules;
 using Desktop.Common.Commands;
 using Desktop.Common.Events;
-using Desktop.DynGui.Commands;
 using Domain;
 using Frontend.Infrastructure.Notification;
 using Languages;
