@@ -14,5 +14,8 @@ namespace Domain
         public int? ParentId { get; set; }
 
         public string ProjectId { get; set; }
+
+        /// <summary>The level's name followed by its number (the label of its tree node).</summary>
+        public string NameAndNumber => string.IsNullOrEmpty(Number) ? Name : Name + " " + Number;
     }
 }
