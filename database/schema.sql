@@ -220,67 +220,35 @@ CREATE TABLE file_classification_map (
   PRIMARY KEY (fileid, classification_id));
 
 -- The files of each kind of item (ArticleFileMapper ... ProjectFileMapper, ResponsibilityFileMapper, TdbFileMapper):
--- one table a kind with the file columns, the items a file is attached to in <table>_map and its
--- classifications in <table>_classification_map.
-CREATE TABLE article_file (fileid serial PRIMARY KEY, document_name text NOT NULL, document_type text, description text,
-  size integer NOT NULL DEFAULT 0, compressed_size integer NOT NULL DEFAULT 0, revision integer NOT NULL DEFAULT 0,
-  uploaded timestamp NOT NULL DEFAULT now(), uploaded_by text DEFAULT current_user,
-  updated timestamp NOT NULL DEFAULT now(), updated_by text DEFAULT current_user);
+-- one table a kind, inheriting the file columns (and ids) of file, so file holds every file;
+-- the items a file is attached to in <table>_map and its classifications in <table>_classification_map.
+CREATE TABLE article_file (PRIMARY KEY (fileid)) INHERITS (file);
 CREATE TABLE article_file_map (fileid integer NOT NULL REFERENCES article_file ON DELETE CASCADE, article_id integer NOT NULL REFERENCES article ON DELETE CASCADE, PRIMARY KEY (fileid, article_id));
 CREATE TABLE article_file_classification_map (fileid integer NOT NULL REFERENCES article_file ON DELETE CASCADE, classification_id integer NOT NULL REFERENCES file_classification ON DELETE CASCADE, PRIMARY KEY (fileid, classification_id));
-CREATE TABLE occurrence_file (fileid serial PRIMARY KEY, document_name text NOT NULL, document_type text, description text,
-  size integer NOT NULL DEFAULT 0, compressed_size integer NOT NULL DEFAULT 0, revision integer NOT NULL DEFAULT 0,
-  uploaded timestamp NOT NULL DEFAULT now(), uploaded_by text DEFAULT current_user,
-  updated timestamp NOT NULL DEFAULT now(), updated_by text DEFAULT current_user);
+CREATE TABLE occurrence_file (PRIMARY KEY (fileid)) INHERITS (file);
 CREATE TABLE occurrence_file_map (fileid integer NOT NULL REFERENCES occurrence_file ON DELETE CASCADE, occurrence_id integer NOT NULL REFERENCES occurrence ON DELETE CASCADE, PRIMARY KEY (fileid, occurrence_id));
 CREATE TABLE occurrence_file_classification_map (fileid integer NOT NULL REFERENCES occurrence_file ON DELETE CASCADE, classification_id integer NOT NULL REFERENCES file_classification ON DELETE CASCADE, PRIMARY KEY (fileid, classification_id));
-CREATE TABLE offered_article_file (fileid serial PRIMARY KEY, document_name text NOT NULL, document_type text, description text,
-  size integer NOT NULL DEFAULT 0, compressed_size integer NOT NULL DEFAULT 0, revision integer NOT NULL DEFAULT 0,
-  uploaded timestamp NOT NULL DEFAULT now(), uploaded_by text DEFAULT current_user,
-  updated timestamp NOT NULL DEFAULT now(), updated_by text DEFAULT current_user);
+CREATE TABLE offered_article_file (PRIMARY KEY (fileid)) INHERITS (file);
 CREATE TABLE offered_article_file_map (fileid integer NOT NULL REFERENCES offered_article_file ON DELETE CASCADE, offered_article_id integer NOT NULL REFERENCES offered_article ON DELETE CASCADE, PRIMARY KEY (fileid, offered_article_id));
 CREATE TABLE offered_article_file_classification_map (fileid integer NOT NULL REFERENCES offered_article_file ON DELETE CASCADE, classification_id integer NOT NULL REFERENCES file_classification ON DELETE CASCADE, PRIMARY KEY (fileid, classification_id));
-CREATE TABLE system_file (fileid serial PRIMARY KEY, document_name text NOT NULL, document_type text, description text,
-  size integer NOT NULL DEFAULT 0, compressed_size integer NOT NULL DEFAULT 0, revision integer NOT NULL DEFAULT 0,
-  uploaded timestamp NOT NULL DEFAULT now(), uploaded_by text DEFAULT current_user,
-  updated timestamp NOT NULL DEFAULT now(), updated_by text DEFAULT current_user);
+CREATE TABLE system_file (PRIMARY KEY (fileid)) INHERITS (file);
 CREATE TABLE system_file_map (fileid integer NOT NULL REFERENCES system_file ON DELETE CASCADE, system_id integer NOT NULL REFERENCES tdb_system ON DELETE CASCADE, PRIMARY KEY (fileid, system_id));
 CREATE TABLE system_file_classification_map (fileid integer NOT NULL REFERENCES system_file ON DELETE CASCADE, classification_id integer NOT NULL REFERENCES file_classification ON DELETE CASCADE, PRIMARY KEY (fileid, classification_id));
-CREATE TABLE room_file (fileid serial PRIMARY KEY, document_name text NOT NULL, document_type text, description text,
-  size integer NOT NULL DEFAULT 0, compressed_size integer NOT NULL DEFAULT 0, revision integer NOT NULL DEFAULT 0,
-  uploaded timestamp NOT NULL DEFAULT now(), uploaded_by text DEFAULT current_user,
-  updated timestamp NOT NULL DEFAULT now(), updated_by text DEFAULT current_user);
+CREATE TABLE room_file (PRIMARY KEY (fileid)) INHERITS (file);
 CREATE TABLE room_file_map (fileid integer NOT NULL REFERENCES room_file ON DELETE CASCADE, room_id integer NOT NULL REFERENCES room ON DELETE CASCADE, PRIMARY KEY (fileid, room_id));
 CREATE TABLE room_file_classification_map (fileid integer NOT NULL REFERENCES room_file ON DELETE CASCADE, classification_id integer NOT NULL REFERENCES file_classification ON DELETE CASCADE, PRIMARY KEY (fileid, classification_id));
-CREATE TABLE standard_room_file (fileid serial PRIMARY KEY, document_name text NOT NULL, document_type text, description text,
-  size integer NOT NULL DEFAULT 0, compressed_size integer NOT NULL DEFAULT 0, revision integer NOT NULL DEFAULT 0,
-  uploaded timestamp NOT NULL DEFAULT now(), uploaded_by text DEFAULT current_user,
-  updated timestamp NOT NULL DEFAULT now(), updated_by text DEFAULT current_user);
+CREATE TABLE standard_room_file (PRIMARY KEY (fileid)) INHERITS (file);
 CREATE TABLE standard_room_file_map (fileid integer NOT NULL REFERENCES standard_room_file ON DELETE CASCADE, room_id integer NOT NULL REFERENCES standard_room ON DELETE CASCADE, PRIMARY KEY (fileid, room_id));
 CREATE TABLE standard_room_file_classification_map (fileid integer NOT NULL REFERENCES standard_room_file ON DELETE CASCADE, classification_id integer NOT NULL REFERENCES file_classification ON DELETE CASCADE, PRIMARY KEY (fileid, classification_id));
-CREATE TABLE room_function_structure_file (fileid serial PRIMARY KEY, document_name text NOT NULL, document_type text, description text,
-  size integer NOT NULL DEFAULT 0, compressed_size integer NOT NULL DEFAULT 0, revision integer NOT NULL DEFAULT 0,
-  uploaded timestamp NOT NULL DEFAULT now(), uploaded_by text DEFAULT current_user,
-  updated timestamp NOT NULL DEFAULT now(), updated_by text DEFAULT current_user);
+CREATE TABLE room_function_structure_file (PRIMARY KEY (fileid)) INHERITS (file);
 CREATE TABLE room_function_structure_file_map (fileid integer NOT NULL REFERENCES room_function_structure_file ON DELETE CASCADE, level_id integer NOT NULL REFERENCES room_function_structure ON DELETE CASCADE, PRIMARY KEY (fileid, level_id));
 CREATE TABLE room_function_structure_file_classification_map (fileid integer NOT NULL REFERENCES room_function_structure_file ON DELETE CASCADE, classification_id integer NOT NULL REFERENCES file_classification ON DELETE CASCADE, PRIMARY KEY (fileid, classification_id));
-CREATE TABLE project_file (fileid serial PRIMARY KEY, document_name text NOT NULL, document_type text, description text,
-  size integer NOT NULL DEFAULT 0, compressed_size integer NOT NULL DEFAULT 0, revision integer NOT NULL DEFAULT 0,
-  uploaded timestamp NOT NULL DEFAULT now(), uploaded_by text DEFAULT current_user,
-  updated timestamp NOT NULL DEFAULT now(), updated_by text DEFAULT current_user);
+CREATE TABLE project_file (PRIMARY KEY (fileid)) INHERITS (file);
 CREATE TABLE project_file_map (fileid integer NOT NULL REFERENCES project_file ON DELETE CASCADE, project_id text NOT NULL REFERENCES project ON DELETE CASCADE, PRIMARY KEY (fileid, project_id));
 CREATE TABLE project_file_classification_map (fileid integer NOT NULL REFERENCES project_file ON DELETE CASCADE, classification_id integer NOT NULL REFERENCES file_classification ON DELETE CASCADE, PRIMARY KEY (fileid, classification_id));
-CREATE TABLE article_responsibility_file (fileid serial PRIMARY KEY, document_name text NOT NULL, document_type text, description text,
-  size integer NOT NULL DEFAULT 0, compressed_size integer NOT NULL DEFAULT 0, revision integer NOT NULL DEFAULT 0,
-  uploaded timestamp NOT NULL DEFAULT now(), uploaded_by text DEFAULT current_user,
-  updated timestamp NOT NULL DEFAULT now(), updated_by text DEFAULT current_user,
-  responsibility text REFERENCES responsibility ON DELETE CASCADE);
+CREATE TABLE article_responsibility_file (responsibility text REFERENCES responsibility ON DELETE CASCADE, PRIMARY KEY (fileid)) INHERITS (file);
 CREATE TABLE article_responsibility_file_classification_map (fileid integer NOT NULL REFERENCES article_responsibility_file ON DELETE CASCADE, classification_id integer NOT NULL REFERENCES file_classification ON DELETE CASCADE, PRIMARY KEY (fileid, classification_id));
-CREATE TABLE tdb_file (fileid serial PRIMARY KEY, document_name text NOT NULL, document_type text, description text,
-  size integer NOT NULL DEFAULT 0, compressed_size integer NOT NULL DEFAULT 0, revision integer NOT NULL DEFAULT 0,
-  uploaded timestamp NOT NULL DEFAULT now(), uploaded_by text DEFAULT current_user,
-  updated timestamp NOT NULL DEFAULT now(), updated_by text DEFAULT current_user,
-  project_id text REFERENCES project ON DELETE CASCADE);
+CREATE TABLE tdb_file (project_id text REFERENCES project ON DELETE CASCADE, PRIMARY KEY (fileid)) INHERITS (file);
 
 
 -- Classifications (ClassificationTypeMapper, ClassificationEntryMapper, ClassificationEntryFilters):

@@ -30,6 +30,7 @@ namespace Domain.Services
             Bind<Files.IGenericFileTypeService>().To<Files.GenericFileTypeService>();
             Bind<Files.IGenericFileService>().To<Files.GenericFileService>();
             Bind<Files.IUncategorizedFilesService>().To<Files.UncategorizedFilesService>();
+            Bind<Files.IFileClassificationService>().To<Files.FileClassificationService>();
         }
     }
 }

@@ -27,6 +27,7 @@ namespace Desktop.Common
             // The main views: ViewRegistration adds one module per view configuration the user may see.
             Bind<IModuleManager>().To<ModuleManager>().InSingletonScope();
             Bind<ISaveFileDialogService>().To<SaveFileDialogService>();
+            Bind<Files.IFilePersisterServiceFactory>().To<Files.FilePersisterServiceFactory>();
             Bind<IViewsHandler>().ToMethod(context => new ViewsHandler(paneType => (IPaneViewModel) context.Kernel.Get(paneType)));
         }
     }

@@ -19,7 +19,7 @@ public sealed class UncategorizedFilesServiceTests : IDisposable
     public void Dispose() => executer.Dispose();
 
     private IUncategorizedFilesService ServiceFor(User user) => new UncategorizedFilesService(user, new GenericFileTypeService(DbItemMapperFactory.Instance),
-        new GenericFileService(), new NpgsqlTestItemBuilderFactory(executer), ItemPropertyMapperFactory.CreateNew());
+        new GenericFileService(new GenericFileTypeService(DbItemMapperFactory.Instance), new NpgsqlTestItemBuilderFactory(executer), DbItemMapperFactory.Instance), new NpgsqlTestItemBuilderFactory(executer), ItemPropertyMapperFactory.CreateNew());
 
     [Fact]
     public void Files_without_classification_are_found_for_the_kinds_the_user_may_read_and_classified_ones_are_not()

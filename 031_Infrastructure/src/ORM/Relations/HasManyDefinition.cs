@@ -16,6 +16,13 @@ namespace Infrastructure.ORM.Relations
 
         Type ChildType { get; }
 
+        /// <summary>The map relation that pairs items with their children (null without one), and its two key columns.</summary>
+        string MapRelation { get; }
+
+        string MapParentKeyColumn { get; }
+
+        string MapChildKeyColumn { get; }
+
         void LoadInto(IReadOnlyCollection<DbParametricItem> owners, ISqlReadExecuter executer);
     }
 
@@ -41,6 +48,12 @@ namespace Infrastructure.ORM.Relations
         public PropertyInfo PropertyInfo { get; }
 
         public Type ChildType => typeof(TChild);
+
+        public string MapRelation => mapRelation;
+
+        public string MapParentKeyColumn => parentKeyColumn;
+
+        public string MapChildKeyColumn => childKeyColumn;
 
         /// <summary>
         /// The children are those the map relation pairs with the item.
