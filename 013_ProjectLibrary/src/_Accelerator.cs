@@ -1,8 +1,9 @@
 using XSharp;
 
 /// <summary>
-/// _Accelerator(nKey): an accelerator table that takes the given virtual key (9 is Tab) away from
-/// the window's controls, so the key no longer moves between them.
+/// _Accelerator(nKey): the accelerator table a window sets in EnableAccelerators, naming the key it
+/// takes for itself (DynamicTabWindow gives 9, Tab, so Tab stays out of its tab dialog). The VO
+/// stand-in routes no keys, so the table only holds the key.
 /// </summary>
 public class _Accelerator
 {
