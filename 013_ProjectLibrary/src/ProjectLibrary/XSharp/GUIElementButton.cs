@@ -330,13 +330,13 @@ using Usual = XSharp.__Usual;
 			uint nWidthNum;
 			uint nWidthDen;
 			nOrgOA = unchecked( (int)ptOrgOA.ToInt64( ) );
-			uiH1 = unchecked( (uint)( ( nOrgOA & (int)0xF0000000 ) / 0x0F000000 ) );
-			uiH2 = unchecked( (uint)( ( nOrgOA & 0x0F000000 ) / 0x00F00000 ) );
-			wH1 = unchecked( (uint)( ( nOrgOA & 0x00F00000 ) / 0x000F0000 ) );
-			wH2 = unchecked( (uint)( ( nOrgOA & 0x000F0000 ) / 0x0000F000 ) );
-			lH1 = unchecked( (uint)( ( nOrgOA & 0x0000F000 ) / 0x00000F00 ) );
-			lH2 = unchecked( (uint)( ( nOrgOA & 0x00000F00 ) / 0x000000F0 ) );
-			rH1 = unchecked( (uint)( ( nOrgOA & 0x000000F0 ) / 0x0000000F ) );
+			uiH1 = unchecked( ( (uint)nOrgOA & 0xF0000000 ) / 0x10000000 );
+			uiH2 = unchecked( (uint)( ( nOrgOA & 0x0F000000 ) / 0x01000000 ) );
+			wH1 = unchecked( (uint)( ( nOrgOA & 0x00F00000 ) / 0x00100000 ) );
+			wH2 = unchecked( (uint)( ( nOrgOA & 0x000F0000 ) / 0x00010000 ) );
+			lH1 = unchecked( (uint)( ( nOrgOA & 0x0000F000 ) / 0x00001000 ) );
+			lH2 = unchecked( (uint)( ( nOrgOA & 0x00000F00 ) / 0x00000100 ) );
+			rH1 = unchecked( (uint)( ( nOrgOA & 0x000000F0 ) / 0x00000010 ) );
 			rH2 = unchecked( (uint)( ( nOrgOA & 0x0000000F ) / 0x00000001 ) );
 			// With equal denominators the numerators are just added. A zero denominator is raised
 			// to 1 only when the two differ.
