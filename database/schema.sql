@@ -362,6 +362,9 @@ CREATE TABLE user_responsibility (username text REFERENCES users, responsibility
 -- The change lists that saves are logged to (ChangeListManager, Changelist, ChooseChangeListDialog).
 CREATE TABLE change_list (id serial PRIMARY KEY, name text NOT NULL, description text,
   created timestamp DEFAULT now(), created_by text DEFAULT current_user);
+-- The component types (classifications) the TDB component-type chooser searches
+-- (TdbAbstractChooseTypeAndStandardCompDialog._SearchComponentTypes).
+CREATE TABLE tdb_component_classification (classification text PRIMARY KEY, name text, examples text, synonyms text);
 
 -- 029 galteNix
 -- The room name editor (RoomNameRecordName, RoomNameRecordDesc): the room names, and the drawing

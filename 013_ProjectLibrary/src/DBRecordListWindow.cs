@@ -18,6 +18,15 @@ public partial class DBRecordListWindow : DBRecordListWindowCommon
     protected __Array aListViewColumWidth;
     protected __Array aListViewColumType;
     protected bool lReadOnly;
+
+    public DBRecordListWindow()
+    {
+    }
+
+    public DBRecordListWindow(object oOwner, Torvoza.Galtenix.Classes.Project oProject, string cListHeader = null)
+        : base(oOwner, oProject, cListHeader)
+    {
+    }
     public virtual __Array ListViewColumFields
     {
         set

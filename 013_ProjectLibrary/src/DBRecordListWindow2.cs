@@ -30,6 +30,15 @@ public class DBRecordListWindow2 : DBRecordListWindow
 	protected bool lReadColumnSettingsInBuild = true;
 	protected DBRecordListWindowProperties oProperties = new DBRecordListWindowProperties();
 
+	public DBRecordListWindow2()
+	{
+	}
+
+	public DBRecordListWindow2(object oOwner, Project oProject, string cListHeader = null)
+		: base(oOwner, oProject, cListHeader)
+	{
+	}
+
 	public virtual __Array Columns => aColumns;
 
 	public virtual DBRecordListWindowProperties Properties

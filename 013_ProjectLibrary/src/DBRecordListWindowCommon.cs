@@ -21,6 +21,18 @@ public abstract class DBRecordListWindowCommon : ListWindowCommon
 	protected Project oProject;
 	#region Fields
 	protected __Array aItems;
+
+	protected DBRecordListWindowCommon()
+	{
+	}
+
+	/// <summary>DBRecordListWindowCommon(oOwner, oProject, cListHeader): an empty list of the project's records.</summary>
+	protected DBRecordListWindowCommon(object oOwner, Project oProject, string cListHeader = null)
+		: base(oOwner, cListHeader)
+	{
+		this.oProject = oProject;
+		aItems = new __Array(new __Usual[0]);
+	}
 	protected string cDialogCaption;
 	protected __Array aDialogElementWidths;
 	protected __Array aDialogCharacterWidths;

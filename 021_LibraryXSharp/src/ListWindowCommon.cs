@@ -30,6 +30,33 @@ public abstract class ListWindowCommon : FixedSplitWindow, IExport2Excel, IExpor
     protected VO.Event oLastSelectionEvent;
     protected int nObjectCol;
 
+    private const int LVS_REPORT = 0x0001;
+    private const int LVS_SHOWSELALWAYS = 0x0008;
+
+    protected ListWindowCommon()
+    {
+    }
+
+    /// <summary>
+    /// ListWindowCommon(oOwner, cListHeader): the list view in the last pane, under a 20-pixel
+    /// header pane holding the header text when one is given (the layout Resize keeps).
+    /// </summary>
+    protected ListWindowCommon(object oOwner, string cListHeader = null)
+        : base(oOwner)
+    {
+        this.cListHeader = cListHeader ?? "";
+        int nPane = 1;
+        if (!string.IsNullOrEmpty(this.cListHeader))
+        {
+            Layout = new VO.Dimension(1, 2);
+            oListHeader = new VO.FixedText(this, -1, new VO.Point(0, 0), new VO.Dimension(200, 20), this.cListHeader);
+            SetPaneClient(oListHeader, 1);
+            nPane = 2;
+        }
+        oListView = new FastSortListView(this, 1000, new VO.Point(0, 0), new VO.Dimension(200, 200), LVS_REPORT | LVS_SHOWSELALWAYS);
+        SetPaneClient(oListView, nPane);
+    }
+
 
     #region public interface
 

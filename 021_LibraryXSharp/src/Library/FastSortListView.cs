@@ -18,6 +18,15 @@ namespace Library
         private const short LVSCW_AUTOSIZE_USEHEADER = -2;
         private const uint LVM_GETHEADER = 0x101F;
         private const uint HDM_GETITEM = 0x1203;
+
+        public FastSortListView()
+        {
+        }
+
+        public FastSortListView(object oOwner, object nId = null, object oPoint = null, object oDimension = null, object kStyle = null)
+            : base(oOwner, nId, oPoint, oDimension, kStyle)
+        {
+        }
         private const uint HDM_SETITEM = 0x1204;
         private const uint HDI_FORMAT = 0x0004;
         private const uint HDF_SORTUP = 0x0400;

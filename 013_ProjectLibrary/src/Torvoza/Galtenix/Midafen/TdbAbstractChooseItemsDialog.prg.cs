@@ -28,6 +28,27 @@ namespace  Torvoza.Galtenix.Midafen
 		protected bool lUseMultipleSelect;
 		protected bool lOkSuccess;
 
+		public TdbAbstractChooseItemsDialog()
+		{
+		}
+
+		/// <summary>
+		/// TdbAbstractChooseItemsDialog(oOwner, oProject): a modal chooser with OK (default button 1),
+		/// Cancel and the search button (100); the subclass adds the list window that suits it.
+		/// </summary>
+		public TdbAbstractChooseItemsDialog(object oOwner, object oProject)
+			: base(oOwner is __Usual uOwner ? __Usual.ToObject(uOwner) : oOwner, "IDD_DEFDLG", true)
+		{
+			this.oProject = (Project)(oProject is __Usual uProject ? __Usual.ToObject(uProject) : oProject);
+			aSelected = new __Array();
+			PushButton oOkPB = new PushButton(this, 1, new Point(430, 8), new Dimension(80, 24), Language.GetLang("LANG_OK"));
+			oOkPB.HyperLabel = new HyperLabel(new __Symbol("Ok"), Language.GetLang("LANG_OK"));
+			PushButton oCancelPB = new PushButton(this, 2, new Point(518, 8), new Dimension(80, 24), Language.GetLang("LANG_CANCEL"));
+			oCancelPB.HyperLabel = new HyperLabel(new __Symbol("Cancel"), Language.GetLang("LANG_CANCEL"));
+			oSearchPB = new PushButton(this, 100, new Point(430, 392), new Dimension(80, 24), Language.GetLang("LANG_SEARCH"));
+			oSearchPB.HyperLabel = new HyperLabel(new __Symbol("Search"), Language.GetLang("LANG_SEARCH"));
+		}
+
 		public virtual __Array SelectedItems
 		{
 			get

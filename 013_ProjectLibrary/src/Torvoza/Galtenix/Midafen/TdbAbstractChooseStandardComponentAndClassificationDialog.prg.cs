@@ -22,6 +22,28 @@ namespace  Torvoza.Galtenix.Midafen
 		protected TdbSystem oSystem;
 		protected string cComponentType;
 
+		public TdbAbstractChooseTypeAndStandardCompDialog()
+		{
+		}
+
+		/// <summary>
+		/// TdbAbstractChooseTypeAndStandardCompDialog(oOwner, oProject, oSystem): the headers, the
+		/// search field with its button, the suggestions button (for the system's classification),
+		/// the hit line and the type and standard-component list.
+		/// </summary>
+		public TdbAbstractChooseTypeAndStandardCompDialog(object oOwner, object oProject, object oSystem)
+			: base(oOwner, oProject)
+		{
+			this.oSystem = (TdbSystem)(oSystem is __Usual uSystem ? __Usual.ToObject(uSystem) : oSystem);
+			oTopHeader = new FixedText(this, -1, new Point(8, 440), new Dimension(590, 20), "");
+			oSubHeader = new FixedText(this, -1, new Point(8, 420), new Dimension(590, 20), "");
+			oSearchSLE = new TdbComponentDialogSearch(this, 101, new Point(8, 392), new Dimension(414, 24));
+			oSuggestionPB = new PushButton(this, 102, new Point(518, 392), new Dimension(80, 24), Language.GetLang("LANG_TDB_COMPONENT_SUGGESTIONS"));
+			oSuggestionPB.HyperLabel = new HyperLabel(new __Symbol("ShowSuggestions"), Language.GetLang("LANG_TDB_COMPONENT_SUGGESTIONS"));
+			oListDesc = new FixedText(this, -1, new Point(8, 364), new Dimension(590, 20), "");
+			oListWin = new TdbChooseTypeAndStandardCompListWindow(this, this.oProject);
+		}
+
 		/// <summary>
 		/// The list switches to the standard-component columns before the empty-type check, so even
 		/// an empty result leaves that layout showing. The first row that fails to load stops the

@@ -17,6 +17,12 @@ namespace  Torvoza.Galtenix.Midafen
 	/// </summary>
 	public class TdbChooseComponentTypeDialog : TdbAbstractChooseTypeAndStandardCompDialog
 	{
+		/// <summary>TdbChooseComponentTypeDialog(oOwner, oProject, oSystem): picks the component type (classification) for a component of the system.</summary>
+		public TdbChooseComponentTypeDialog(object oOwner, object oProject, object oSystem)
+			: base(oOwner, oProject, oSystem)
+		{
+		}
+
 		public override __Array DoSearch(params __Usual[] uParams)
 		{
 			return this._SearchComponentTypes();

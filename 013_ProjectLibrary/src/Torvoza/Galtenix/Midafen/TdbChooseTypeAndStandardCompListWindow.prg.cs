@@ -27,6 +27,11 @@ namespace  Torvoza.Galtenix.Midafen
 		protected bool lTypeSearchListView;
 		protected bool lTypeSuggestionListView;
 
+		public TdbChooseTypeAndStandardCompListWindow(object oOwner, Project oProject)
+			: base(oOwner, oProject)
+		{
+		}
+
 		public virtual void BuildStdCompListView(params __Usual[] uParams)
 		{
 			if (lStdCompListView)

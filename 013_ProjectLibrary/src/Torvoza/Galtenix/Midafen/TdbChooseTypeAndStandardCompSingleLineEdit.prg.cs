@@ -19,6 +19,11 @@ namespace  Torvoza.Galtenix.Midafen
 	/// </summary>
 	public class TdbComponentDialogSearch : SingleLineEdit
 	{
+		public TdbComponentDialogSearch(object oOwner, object nId = null, object oPoint = null, object oDimension = null, object kStyle = null)
+			: base(oOwner, nId, oPoint, oDimension, kStyle)
+		{
+		}
+
 		public override __Usual FocusChange(params __Usual[] uParams)
 		{
 			__Usual oFCE = (uParams != null && uParams.Length >= 1) ? uParams[0] : __Usual._NIL;
