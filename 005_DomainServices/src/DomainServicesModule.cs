@@ -12,7 +12,6 @@ namespace Domain.Services
     {
         public override void Load()
         {
-            Bind<Infrastructure.ORM.IDbItemMapperFactory>().To<Infrastructure.ORM.DbItemMapperFactory>().InSingletonScope();
             Bind<Infrastructure.ORM.IDbItemBuilderFactory>().To<DbItemBuilderFactory>();
             Bind<Infrastructure.ORM.Persistence.IDbItemPersisterFactory, Infrastructure.ORM.Persistence.IMultiDbItemPersisterFactory>().To<DbItemPersisterFactory>();
             Bind<IProjectService>().To<ProjectService>();

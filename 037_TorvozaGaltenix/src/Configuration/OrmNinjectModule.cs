@@ -23,6 +23,8 @@ namespace Torvoza.Galtenix.Configuration
 
             // One mapper factory is kept for the whole kernel.
             Bind<IItemPropertyMapperFactory>().ToMethod(c => ItemPropertyMapperFactory.CreateNew()).InSingletonScope();
+            // The definition managers take the property mapper of their item type from that factory.
+            Bind(typeof(IItemPropertyMapper<>)).ToMethod<IItemPropertyMapper>(CreatePropertyMapper);
 
             Bind<IConfigurationAttributeDefinitionManager<Domain.Article>>().To<ArticleConfigurationAttributeDefinitionManager>();
             Bind<IConfigurationAttributeDefinitionManager<Domain.Occurrence>>().To<OccurrenceConfigurationAttributeDefinitionManager>();
@@ -42,6 +44,13 @@ namespace Torvoza.Galtenix.Configuration
         private static IDbItemMapper CreateItemMapper(Ninject.Activation.IContext context)
         {
             return context.Kernel.Get<IDbItemMapperFactory>().Get(context.GenericArguments[0]);
+        }
+
+        private static IItemPropertyMapper CreatePropertyMapper(Ninject.Activation.IContext context)
+        {
+            return (IItemPropertyMapper)typeof(IItemPropertyMapperFactory).GetMethod(nameof(IItemPropertyMapperFactory.Get))
+                .MakeGenericMethod(context.GenericArguments[0])
+                .Invoke(context.Kernel.Get<IItemPropertyMapperFactory>(), null);
         }
 
         private static DbItemBuilder CreateBuilder(Ninject.Activation.IContext context)

@@ -1,5 +1,6 @@
 using Domain;
 using Domain.Services;
+using Frontend.Integration.Responsibility;
 using Infrastructure.ORM;
 using Infrastructure.ORM.Property;
 using Infrastructure.ORM.Property.Mapper;
@@ -16,7 +17,7 @@ namespace Torvoza.Galtenix.ORM
     /// Definition manager for occurrences; every collaborator is taken from the current project
     /// instance when the object is built.
     /// </summary>
-    public class OccurrenceConfigurationAttributeDefinitionManager : ConfigurationAttributeDefinitionManager<Occurrence>
+    public class OccurrenceConfigurationAttributeDefinitionManager : ConfigurationAttributeDefinitionManager<Domain.Occurrence>
     {
         /// <summary>
         /// The factory is asked for the occurrence mapper several times, once for each collaborator
@@ -26,9 +27,9 @@ namespace Torvoza.Galtenix.ORM
             : base(
                 new OccurrenceAttributeConfigurationTranslator(
                     ProjectBase.CurrentInstance.WindowCacheProvider),
-                itemPropertyMapper.Get<Occurrence>(),
+                itemPropertyMapper.Get<Domain.Occurrence>(),
                 new OccurrenceImportAttributesFactory(
-                    itemPropertyMapper.Get<Occurrence>(),
+                    itemPropertyMapper.Get<Domain.Occurrence>(),
                     ProjectBase.CurrentInstance.Cache,
                     QueryLegacy.GetExecuterUI(),
                     new ImportAttributeUtils(
@@ -38,8 +39,8 @@ namespace Torvoza.Galtenix.ORM
                     ProjectBase.CurrentInstance.Cache,
                     ProjectBase.CurrentInstance.WindowCacheProvider,
                     new Domain.ClassificationDepthHelper(QueryLegacy.GetExecuterUI())),
-                new ItemPropertyMapperAttributeDescriptorBuilder<Occurrence>(itemPropertyMapper.Get<Occurrence>()),
-                new DbItemMapperBuilder<Article>(),
+                new ItemPropertyMapperAttributeDescriptorBuilder<Domain.Occurrence>(itemPropertyMapper.Get<Domain.Occurrence>()),
+                new DbItemMapperBuilder<Domain.Article>(),
                 new ArticleSwapper(Domain.Services.DbItemBuilderFactory.CreateLegacy(() => QueryLegacy.GetExecuterUI(), () => ProjectBase.CurrentInstance, DbItemMapperFactory.Instance)),
                 new OccurrenceResponsibilityProvider(ProjectBase.CurrentInstance.CurrentUser, ProjectBase.CurrentInstance.Cache)))
         {

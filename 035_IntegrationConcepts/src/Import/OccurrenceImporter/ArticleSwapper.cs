@@ -1,0 +1,15 @@
+using Infrastructure.ORM;
+
+namespace Integration.Concepts.Import.OccurrenceImporter
+{
+    /// <summary>
+    /// Handed to the occurrence import attributes with the readers of the items; the files of the
+    /// first commit make it and call none of its members.
+    /// </summary>
+    public class ArticleSwapper
+    {
+        public ArticleSwapper(IDbItemBuilderFactory builderFactory)
+        {
+        }
+    }
+}
