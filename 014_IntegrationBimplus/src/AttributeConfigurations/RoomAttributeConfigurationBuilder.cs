@@ -4,7 +4,7 @@ using Domain;
 using Integration.Bimplus.Rooms;
 using Integration.Concepts;
 using Integration.Concepts.Configurations;
-using Integration.Concepts.Rooms;
+using Torvoza.Galtenix.ORM;
 using System;
 using Infrastructure.Preferences;
 using Integration.Bimplus.ConfigSettings;

@@ -1,7 +1,9 @@
+using Desktop.Bimplus.Configuration;
 using Desktop.Ifc;
 using Desktop.Ifc.Commands;
 using Domain;
 using Frontend.Infrastructure.Notification;
+using Frontend.Infrastructure.DI;
 using Frontend.Integration;
 using Galtenix.Client.Configuration;
 using Galtenix.Tests.IntegrationIfc;
@@ -45,7 +47,8 @@ public class OpenImportSystemsCommandTests
 
     private static (StandardKernel Kernel, User User, ImportDialog Dialog) Container()
     {
-        var kernel = new StandardKernel(new ClientModule(), new IntegrationIfcModule(), new FrontendIntegrationModule(), new DesktopIfcModule());
+        var kernel = new StandardKernel(new ClientModule(), new IntegrationIfcModule(), new FrontendIntegrationModule(), new DesktopIfcModule(),
+            new FrontendInfrastructureModule(), new BimplusNinjectModule());
         var user = new User();
         var dialog = new ImportDialog();
         kernel.Bind<Mediator>().ToConstant(new Mediator("test"));
