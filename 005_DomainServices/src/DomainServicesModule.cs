@@ -19,6 +19,9 @@ namespace Domain.Services
             Bind<IArticleLevelService>().To<ArticleLevelService>();
             Bind<IFieldDataManagerFactory>().To<FieldDataManagerFactory>();
             Bind<IReportDescriptorProvider>().To<ReportDescriptorProvider>();
+            Bind<IArticleReports>().To<ArticleReports>();
+            Bind<IRoomReports>().To<RoomReports>();
+            Bind<IRoomTemplateReports>().To<RoomTemplateReports>();
             Bind<IGetOccurrenceService>().To<GetOccurrenceService>();
             Bind<IOccurrenceIfcGuidProvider>().To<OccurrenceIfcGuidProvider>();
             Bind<IOccurrenceIfcGuidPersister>().To<OccurrenceIfcGuidPersister>();
