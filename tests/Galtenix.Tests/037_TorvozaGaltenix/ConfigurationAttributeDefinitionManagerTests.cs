@@ -13,7 +13,7 @@ using Xunit;
 namespace Galtenix.Tests.TorvozaGaltenix;
 
 /// <summary>
-/// The definition managers of articles and rooms, made as the program makes them (for the
+/// The definition managers of articles, rooms and occurrences, made as the program makes them (for the
 /// project open now): stored ids go through the type's translator, and only writable attributes
 /// take imported values.
 /// </summary>
@@ -62,5 +62,19 @@ public sealed class ConfigurationAttributeDefinitionManagerTests : IDisposable
         Assert.Equal("room_func_no", rooms.AttributeIdTranslator.TranslateId("room_func_no"));
         Assert.NotNull(rooms.GetImportAttribute(mappers.Get<Domain.Room>().GetPropertyRecursiveById("name")));
         Assert.Null(rooms.GetImportAttribute(mappers.Get<Domain.Room>().GetPropertyRecursiveById("id")));
+    }
+
+    [Fact]
+    public void Occurrence_quantities_import_as_numbers_and_the_id_takes_no_value()
+    {
+        var mappers = ItemPropertyMapperFactory.CreateNew();
+        // The screen definitions are read only when stored ids are translated.
+        ProjectBase.CurrentInstance.WindowCacheProvider = new Desktop.Common.DynGui.DesktopWindowCacheManager(null, ProjectBase.CurrentInstance.CurrentUser);
+        var occurrences = new OccurrenceConfigurationAttributeDefinitionManager(mappers);
+
+        var quantity = occurrences.GetImportAttribute(mappers.Get<Domain.Occurrence>().GetPropertyRecursiveById("quantity")).Converter;
+        Assert.Equal(3m, Convert.ToDecimal(quantity.Convert("3").Value));
+        Assert.False(quantity.Convert("three").IsValid);
+        Assert.Null(occurrences.GetImportAttribute(mappers.Get<Domain.Occurrence>().GetPropertyRecursiveById("occurrence_id")));
     }
 }
