@@ -5,6 +5,7 @@ using Desktop.Common.MainViews;
 using Galtenix.Client.MainViews.Configuration;
 using Galtenix.Client.MainViews.ViewTypes;
 using Frontend.Infrastructure.DI;
+using Infrastructure.Extensions;
 using Infrastructure.TypeDiscovery;
 
 namespace Galtenix.Client.MainViews
