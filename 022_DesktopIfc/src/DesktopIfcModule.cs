@@ -14,6 +14,9 @@ namespace Desktop.Ifc
         {
             // Made per use: the matcher takes the source that is current when it is made.
             Bind<IIfcOccurrenceMatcher>().To<IfcOccurrenceMatcher>();
+            // The systems import that OpenImportSystemsCommand opens, and the warnings it shows.
+            Bind<IMidafenImportViewModelWrapper>().To<Galtenix.Client.Bim.MidafenImportViewModelWrapper>();
+            Bind<Integration.IFCImport.Systems.DialogService.IIfcErrorDialogService>().To<Integration.IFCImport.Systems.DialogService.IfcErrorDialogService>();
         }
     }
 }

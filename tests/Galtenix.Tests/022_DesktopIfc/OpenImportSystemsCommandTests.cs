@@ -50,7 +50,7 @@ public class OpenImportSystemsCommandTests
         var dialog = new ImportDialog();
         kernel.Bind<Mediator>().ToConstant(new Mediator("test"));
         kernel.Bind<IUserPermission>().ToConstant(user);
-        kernel.Bind<IMidafenImportViewModelWrapper>().ToConstant(dialog);
+        kernel.Rebind<IMidafenImportViewModelWrapper>().ToConstant(dialog);
         return (kernel, user, dialog);
     }
 
