@@ -13,6 +13,7 @@ using Frontend.WPF.Services;
 using Frontend.WPF.Utils;
 using Infrastructure;
 using Infrastructure.Exceptions;
+using Infrastructure.Extensions;
 using Infrastructure.ORM;
 using Infrastructure.ORM.Attribute;
 using Integration.Concepts;

@@ -56,9 +56,9 @@ namespace Infrastructure.Extensions
         }
 
         /// <summary>A read-only copy of the sequence.</summary>
-        public static IReadOnlyList<T> AsReadOnly<T>(this IEnumerable<T> source)
+        public static ReadOnlyList<T> AsReadOnly<T>(this IEnumerable<T> source)
         {
-            return source.ToList().AsReadOnly();
+            return new ReadOnlyList<T>(source);
         }
 
         /// <summary>
