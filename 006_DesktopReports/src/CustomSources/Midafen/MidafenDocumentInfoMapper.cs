@@ -2,7 +2,7 @@ using Domain;
 using Infrastructure;
 using Infrastructure.ORM;
 using Infrastructure.ORM.MapperBuilders;
-using Infrastructure.ORM.Attribute.Builders;
+using Infrastructure.ORM.Attribute;
 using Infrastructure.ORM.Property.Mapper;
 
 namespace Desktop.Reports.CustomSources.Midafen

@@ -3,7 +3,7 @@ using Infrastructure.ORM;
 using Infrastructure.ORM.MapperBuilders;
 using System;
 using Domain;
-using Infrastructure.ORM.Attribute.Builders;
+using Infrastructure.ORM.Attribute;
 
 namespace Desktop.Reports.CustomSources.Midafen
 {
