@@ -8,7 +8,19 @@ namespace Domain
     {
         public int LevelId { get; set; }
 
+        /// <summary>
+        /// The project the room belongs to, read through its level (room_function_structure);
+        /// the room table has no project column of its own.
+        /// </summary>
+        public string ProjectId { get; set; }
+
         public bool Deleted { get; set; }
+
+        /// <summary>
+        /// Whether the room is part of the room programme: the programme gives it its programmed
+        /// area (programmed_sqm); a room taken only from a model has none.
+        /// </summary>
+        public bool InRoomProgram { get; set; }
 
         /// <summary>The room's actual (designed) area in sqm (actual_sqm).</summary>
         public decimal? DesignedArea { get; set; }

@@ -24,6 +24,8 @@ namespace Domain
             {
                 SerialId("id").BindTo(x => x.Id);
                 Value("level").BindTo(x => x.LevelId);
+                SelectAttribute("project_id", alias => $"(SELECT rfs.project_id FROM room_function_structure rfs WHERE rfs.id = {alias}.level)")
+                    .BindTo(x => x.ProjectId);
                 Value("room_func_no").BindTo(x => x.RoomFunctionNumber).WithLabelConstant("LANG_ROOM_FUNCTION_NUMBER");
                 Value("name").BindTo(x => x.Name).WithLabelConstant("LANG_NAME");
                 Value("description").BindTo(x => x.Description).WithLabelConstant("LANG_DESCRIPTION");
@@ -31,6 +33,7 @@ namespace Domain
                 Value("rfp_standard_room").BindTo(x => x.RdsTemplateId);
                 Value("deleted").BindTo(x => x.Deleted);
                 Value("actual_sqm").BindTo(x => x.DesignedArea);
+                SelectAttribute("in_room_program", alias => $"({alias}.programmed_sqm IS NOT NULL)").BindTo(x => x.InRoomProgram);
                 SelectAttribute("equipment_lists", alias => $"(SELECT string_agg(ret.equipment_list_type_id || ':' || ret.type, ',') FROM room_equipment_type ret WHERE ret.room_id = {alias}.id)")
                     .BindTo(x => x.EquipmentLists);
             }
