@@ -12,13 +12,15 @@ namespace Domain.Services
     {
         public override void Load()
         {
-            Bind<Infrastructure.ORM.IDbItemMapperFactory>().To<Infrastructure.ORM.DbItemMapperFactory>().InSingletonScope();
             Bind<Infrastructure.ORM.IDbItemBuilderFactory>().To<DbItemBuilderFactory>();
             Bind<Infrastructure.ORM.Persistence.IDbItemPersisterFactory, Infrastructure.ORM.Persistence.IMultiDbItemPersisterFactory>().To<DbItemPersisterFactory>();
             Bind<IProjectService>().To<ProjectService>();
             Bind<IArticleLevelService>().To<ArticleLevelService>();
             Bind<IFieldDataManagerFactory>().To<FieldDataManagerFactory>();
             Bind<IReportDescriptorProvider>().To<ReportDescriptorProvider>();
+            Bind<IArticleReports>().To<ArticleReports>();
+            Bind<IRoomReports>().To<RoomReports>();
+            Bind<IRoomTemplateReports>().To<RoomTemplateReports>();
             Bind<IGetOccurrenceService>().To<GetOccurrenceService>();
             Bind<IOccurrenceIfcGuidProvider>().To<OccurrenceIfcGuidProvider>();
             Bind<IOccurrenceIfcGuidPersister>().To<OccurrenceIfcGuidPersister>();
@@ -30,6 +32,7 @@ namespace Domain.Services
             Bind<Files.IGenericFileTypeService>().To<Files.GenericFileTypeService>();
             Bind<Files.IGenericFileService>().To<Files.GenericFileService>();
             Bind<Files.IUncategorizedFilesService>().To<Files.UncategorizedFilesService>();
+            Bind<Files.IFileClassificationService>().To<Files.FileClassificationService>();
         }
     }
 }
