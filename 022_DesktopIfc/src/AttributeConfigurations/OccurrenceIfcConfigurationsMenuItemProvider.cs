@@ -17,6 +17,7 @@ namespace Desktop.Ifc.AttributeConfigurations
    using Infrastructure.Extensions;
 
    using Integration.Concepts.Configurations;
+   using Integration.Ifc;
    using Integration.Ifc.Configuration;
 
    /// <summary>
@@ -100,7 +101,7 @@ namespace Desktop.Ifc.AttributeConfigurations
       /// <returns>
       /// The <see cref="Task"/>.
       /// </returns>
-      protected override Task<IList<object>> GetMenuItemsInternalAsync(CancellationToken cancellationToken = default)
+      protected override IList<object> GetMenuItems()
       {
          // Unsubscribe all configurations
          foreach (var attributeConfigurationVm in this.menuItems?.Where(vm => vm is AttributeConfigurationMenuItemViewModel).Cast<AttributeConfigurationMenuItemViewModel>().Where(vm => !vm.IsSeparator).EmptyIfNull())
@@ -137,7 +138,7 @@ namespace Desktop.Ifc.AttributeConfigurations
             this.menuItems.Add(editConfigItem);
          }
 
-         return Task.FromResult(this.menuItems);
+         return this.menuItems;
       }
 
       /// <summary>

@@ -17,6 +17,7 @@ namespace Desktop.Ifc.AttributeConfigurations
    using Infrastructure.Extensions;
 
    using Integration.Concepts.Configurations;
+   using Integration.Ifc;
    using Integration.Ifc.Configuration;
 
    /// <summary>
@@ -100,7 +101,7 @@ namespace Desktop.Ifc.AttributeConfigurations
       /// <returns>
       /// The <see cref="Task"/>.
       /// </returns>
-      protected override Task<IList<object>> GetMenuItemsInternalAsync(CancellationToken cancellationToken = default)
+      protected override IList<object> GetMenuItems()
       {
          // Unsubscribe all configurations
          if (this.menuItems != null)
@@ -139,7 +140,7 @@ namespace Desktop.Ifc.AttributeConfigurations
             this.menuItems.Add(editConfigItem);
          }
 
-         return Task.FromResult(this.menuItems);
+         return this.menuItems;
       }
 
       /// <summary>
