@@ -18,7 +18,7 @@ using Infrastructure.ORM;
 namespace Desktop.Articles.Commands
 {
 	/// <summary>
-	/// Opens the change log of the first selected article.
+	/// Opens the change log of the article handed in as the parameter.
 	/// </summary>
 	public class NonGlobalSelectionShowArticleLogCommand : AsyncDesktopCommand
 	{
@@ -30,15 +30,13 @@ namespace Desktop.Articles.Commands
 		protected override bool CanExecuteCore(object parameter)
 		{
 			// Requires a parameter whose exact runtime type is Article; subclasses do not qualify.
-			// The article shown, however, comes from the scope selection.
 			return parameter != null && parameter.GetType() == typeof(Article);
 		}
 
 		protected override Task ExecuteCoreAsync(object parameter, CancellationToken cancellationToken)
 		{
-			if (parameter == null)
-				return Task.CompletedTask;
-			var article = Scope.For<Article>().Selection.Get().FirstOrDefault();
+			// The article is the one handed in, not the scope's selection.
+			var article = parameter as Article;
 			if (article == null)
 				return Task.CompletedTask;
 
