@@ -44,6 +44,15 @@ namespace Torvoza.Galtenix.Classes
 		}
 
 		/// <summary>
+		/// Starts the menu action table afresh. Its entries (the ids, bitmaps, permissions and labels
+		/// of the VO menu resource) stand in no file; the table holds what AddAction puts in.
+		/// </summary>
+		public virtual void InitActions()
+		{
+			aActions = new __Array();
+		}
+
+		/// <summary>
 		/// Puts an action into the table at the index of its AID (AID - 1024).
 		/// </summary>
 		public virtual void AddAction(Action oAction)
