@@ -8,7 +8,6 @@ namespace Desktop.Rooms.Commands
     using Desktop.Common.Commands;
     using Desktop.Common.Commands.StaticRules;
     using Desktop.Common.Files;
-    using Desktop.Common.Lists;
     using Domain;
     using Domain.Services.Files;
     using Frontend.Infrastructure.Notification;

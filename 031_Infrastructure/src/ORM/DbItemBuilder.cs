@@ -8,6 +8,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Infrastructure.Data;
 using Infrastructure.ORM.Attribute;
+using Infrastructure.ORM.Filter;
 using Infrastructure.ORM.Relations;
 
 namespace Infrastructure.ORM
@@ -95,6 +96,19 @@ namespace Infrastructure.ORM
             var copy = Copy();
             copy.orderBy = orderBy.Concat(order).ToList();
             return copy;
+        }
+
+        public IDbItemBuilder<TItem> SortBy(OrderByCollection order)
+        {
+            return SortBy((order ?? new OrderByCollection())
+                .Select(o => new { Definition = Mapper.GetAttributeDefinition(o.AttributeId) as DbAttributeDefinition, o.Direction })
+                .Where(o => o.Definition != null)
+                .Select(o => new OrderByAttribute(o.Definition, o.Direction)));
+        }
+
+        public List<AttributeDefinition> GetDefaultAttributeDefinitions()
+        {
+            return Mapper.DefaultAttributes.Cast<AttributeDefinition>().ToList();
         }
 
         public IDbItemBuilder<TItem> Including<TProperty>(Expression<Func<TItem, TProperty>> relatedProperty)

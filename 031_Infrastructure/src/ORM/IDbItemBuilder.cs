@@ -4,6 +4,7 @@ using System.Linq.Expressions;
 using System.Threading;
 using System.Threading.Tasks;
 using Infrastructure.ORM.Attribute;
+using Infrastructure.ORM.Filter;
 
 namespace Infrastructure.ORM
 {
@@ -36,6 +37,12 @@ namespace Infrastructure.ORM
         IDbItemBuilder<TItem> SortBy<TProperty>(Expression<Func<TItem, TProperty>> property);
 
         IDbItemBuilder<TItem> SortBy(IEnumerable<OrderByAttribute> orderBy);
+
+        /// <summary>Sorts by the attributes the descriptions name by string id; other names are left out.</summary>
+        IDbItemBuilder<TItem> SortBy(OrderByCollection orderBy);
+
+        /// <summary>The attributes read when the caller names none (the mapper's defaults).</summary>
+        List<AttributeDefinition> GetDefaultAttributeDefinitions();
 
         /// <summary>Also loads the related item (or the collection) the property holds.</summary>
         IDbItemBuilder<TItem> Including<TProperty>(Expression<Func<TItem, TProperty>> relatedProperty);

@@ -34,7 +34,7 @@ namespace Desktop.Common.Files
 		/// Opens the multi-select file dialog; the chosen files are linked to the entities that
 		/// were passed in, so a later selection change does not affect them.
 		/// </summary>
-		protected void LinkFilesToEntities(IList<TEntity> entities)
+		protected void LinkFilesToEntities(IEnumerable<TEntity> entities)
 		{
 			this.legacyDialog.Value.FileMultiple(
 				this.Title,

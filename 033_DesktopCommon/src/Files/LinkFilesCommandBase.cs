@@ -56,7 +56,7 @@ namespace Desktop.Common.Files
 			var searchTermFilter = new DbFilterBuilder<FileMeta>()
 				.Where(fileMeta => fileMeta.Name)
 				.Contains(searchTerm)
-				.GetFilter();
+				.ToFilter();
 			var results = builder
 				.Filter(searchTermFilter.And(sourceTypeFilter))
 				.WithAttributes(attributes)

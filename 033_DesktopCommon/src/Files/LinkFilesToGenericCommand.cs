@@ -84,7 +84,7 @@ namespace Desktop.Common.Files
 		{
 			return new IStaticPermissionCheck[]
 			{
-				new HasOneOfPermission(new IPermissionCheck[]
+				new HasOneOfPermission(new IStaticPermissionCheck[]
 				{
 					new HasAtLeastWriteSystemPermission(this.userPermission),
 					new HasAtLeastLimitedRoomPermission(this.userPermission),

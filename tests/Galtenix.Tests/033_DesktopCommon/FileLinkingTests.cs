@@ -87,4 +87,31 @@ public sealed class FileLinkingTests : IDisposable
         Assert.True(FileService().CanEditFileFunc<Article>(reader)(new Article()));
         Assert.False(FileService().CanEditFileFunc<Article>(UserWith(PermissionLevel.None))(new Article()));
     }
+
+    [Fact]
+    public void Linking_files_to_the_focused_kind_needs_an_editable_selection_and_keeps_the_kind_when_the_focus_leaves()
+    {
+        var user = new User("anna", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { RoomRights = PermissionLevel.Write };
+        var scope = new Frontend.Infrastructure.Notification.Mediator("files");
+        var command = new LinkFilesToGenericCommand(scope, user, new GenericFileTypeService(DbItemMapperFactory.Instance), new Lazy<IGenericFileService>(FileService),
+            null!, new Lazy<IFileClassificationService>(() => null!), null!, null!, new Lazy<Desktop.Common.ILegacyDialog>(() => null!), null!);
+        var refreshed = 0;
+        command.CanExecuteChanged += (_, _) => refreshed++;
+
+        scope.Focus.Set<object, Room>();
+        var withoutSelection = command.CanExecute(null);
+        var refreshedBefore = refreshed;
+        scope.For<Room>().Selection.Set(new Room());
+        var refreshedOnRoomSelection = refreshed > refreshedBefore;
+        var withSelection = command.CanExecute(null);
+        scope.Focus.Set<object>();
+        var afterFocusLeft = command.CanExecute(null);
+        user.RoomRights = PermissionLevel.Read;
+
+        Assert.False(withoutSelection);
+        Assert.True(refreshedOnRoomSelection);
+        Assert.True(withSelection);
+        Assert.True(afterFocusLeft);
+        Assert.False(command.CanExecute(null));
+    }
 }

@@ -3,7 +3,6 @@ using System.Linq;
 using Desktop.Common.Commands;
 using Desktop.Common.Commands.StaticRules;
 using Desktop.Common.Files;
-using Desktop.Common.Lists;
 using Domain;
 using Domain.Services.Files;
 using Frontend.Infrastructure.Notification;
