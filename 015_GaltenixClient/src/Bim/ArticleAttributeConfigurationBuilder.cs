@@ -1,10 +1,11 @@
 using Desktop.Common.AttributeConfiguration;
-using static Desktop.Common.Registry.Registry;
+using Desktop.Common.Registry;
 using Domain;
 using Frontend.Infrastructure.Preferences;
 using Infrastructure.ORM.Property.Mapper;
 using Integration.Concepts;
 using Integration.Concepts.Configurations;
+using Torvoza.Galtenix.ORM;
 using Integration.Ifc.Articles;
 
 namespace Galtenix.Client.Bim

@@ -1,11 +1,11 @@
 using Desktop.Common.AttributeConfiguration;
-using static Desktop.Common.Registry.Registry;
+using Desktop.Common.Registry;
 using Domain;
 using Frontend.Infrastructure.Preferences;
 using Infrastructure.ORM.Property.Mapper;
 using Integration.Concepts;
 using Integration.Concepts.Configurations;
-using Integration.Concepts.Rooms;
+using Torvoza.Galtenix.ORM;
 using Integration.Ifc.Room;
 
 namespace Galtenix.Client.Bim

@@ -7,5 +7,9 @@ namespace Integration.Concepts.Configurations
     public enum BuiltInConfigurationId
     {
         BimplusRoom = -1,
+        IfcArticle = -2,
+        IfcOccurrence = -3,
+        IfcRoom = -4,
+        IfcSystem = -5,
     }
 }
