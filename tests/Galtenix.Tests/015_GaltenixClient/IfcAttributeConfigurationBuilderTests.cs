@@ -79,7 +79,7 @@ public class IfcAttributeConfigurationBuilderTests
         Assert.True(config.IsValid, config.ValidateErrorMessages);
         Assert.Equal("ifc-system", config.Type);
         Assert.Equal("Name", config.KeyAttributeDefinition.ExternalAttributeDefinition.StringId);
-        Assert.Empty(config.NotLinkedModelElements.Where(a => a.StringId == "LongName"));
+        Assert.DoesNotContain(config.NotLinkedModelElements, a => a.StringId == "LongName");
 
         Assert.True(builder.SetLastUsedConfiguration(config));
         Assert.Equal(config.Name, preferences.Values["ifc-system-configuration"]);
