@@ -42,6 +42,7 @@ namespace Desktop.Bimplus
                 var rooms = roomBuilder
                     .Filter(new DbFilter("level IN (SELECT id FROM room_function_structure WHERE project_id = :project_id)",
                         new ParamDictionary { { "project_id", projectService.GetCurrentProject().Id } }))
+                    .WithAttributes(roomBuilder.GetDefaultAttributeDefinitions())
                     .WithAttributes(options.AttributeConfiguration?.AllGaltenixDbAttributes.OfType<AttributeDefinition>() ?? Enumerable.Empty<AttributeDefinition>())
                     .Get();
 

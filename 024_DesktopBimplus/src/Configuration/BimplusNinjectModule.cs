@@ -33,6 +33,8 @@ namespace Desktop.Bimplus.Configuration
 
             // sync manager
             Bind<ISyncManager<IExternalRoom, Domain.Room>>().To<SyncManager<IExternalRoom, Domain.Room>>();
+            Bind<Integration.Concepts.Syncing.Executer.SyncExecuter<IExternalRoom, Domain.Room>>().To<BimplusRoomSyncExecuter>();
+            Bind<IBimPlusRoomSyncService>().To<BimPlusRoomSyncService>();
 
             // The HTTP client factory, token provider, token cache and attribute builder are
             // singletons, so they are shared for the whole kernel lifetime.

@@ -39,7 +39,8 @@ namespace Galtenix.Tests.DesktopBimplus
     /// The room sync (J095) as BimPlusRoomSyncService runs it: the rooms of the current project
     /// (read from PostgreSQL) and the rooms of the connected Bimplus project (read from the Bimplus
     /// stand-in through BimplusRoomHandler) are matched by the configuration's key and handed to
-    /// the sync executer's steps; rooms of other projects take no part.
+    /// the sync executer's steps; rooms of other projects take no part. BimplusRoomSyncExecuter deletes
+    /// the rooms found only here unless they are in the room programme, and creates none unless asked.
     /// </summary>
     public sealed class BimPlusRoomSyncServiceTests : IDisposable
     {
@@ -135,45 +136,23 @@ namespace Galtenix.Tests.DesktopBimplus
             public ConfigMatchType IsMatch(IHaveCategory externalItem) => ConfigMatchType.NoMatch;
         }
 
-        /// <summary>Records where each room went.</summary>
-        private sealed class RecordingExecuter(ISyncMatchFactory factory) : SyncExecuter<IExternalRoom, Room>(factory)
-        {
-            public List<(string Local, string Remote)> Linked { get; } = new();
-            public List<string> OnlyRemote { get; } = new();
-            public List<string> OnlyLocal { get; } = new();
-
-            protected override bool OnLinked(ILinkedItem<IExternalRoom, Room> item, ISyncManager<IExternalRoom, Room> syncManager, SyncExecuterOptions options, SyncExecuterResult<IExternalRoom, Room> result)
-            {
-                Linked.Add((item.GaltenixItem.RoomFunctionNumber, item.ExternalElement.Number));
-                return true;
-            }
-
-            protected override bool OnExistsOnlyInExternalSystem(IExternalRoom item, ISyncManager<IExternalRoom, Room> syncManager, SyncExecuterOptions options, SyncExecuterResult<IExternalRoom, Room> result)
-            {
-                OnlyRemote.Add(item.Number);
-                return true;
-            }
-
-            protected override bool OnExistsOnlyInGaltenix(Room item, ISyncManager<IExternalRoom, Room> syncManager, SyncExecuterOptions options, SyncExecuterResult<IExternalRoom, Room> result)
-            {
-                OnlyLocal.Add(item.RoomFunctionNumber);
-                return true;
-            }
-        }
-
         private int Level(string project) =>
             Convert.ToInt32(executer.ExecuteScalar($"INSERT INTO room_function_structure (project_id, no, name) VALUES ('{project}', '1', 'Level 1') RETURNING id", null));
 
-        private void Room(int level, string number) =>
-            executer.ExecuteScalar($"INSERT INTO room (level, room_func_no, name) VALUES ({level}, '{number}', 'Room {number}') RETURNING id", null);
+        private void Room(int level, string number, string programmedSqm = "NULL") =>
+            executer.ExecuteScalar($"INSERT INTO room (level, room_func_no, name, programmed_sqm) VALUES ({level}, '{number}', 'Room {number}', {programmedSqm}) RETURNING id", null);
+
+        private string[] RoomNumbers(int level) =>
+            ((string)executer.ExecuteScalar($"SELECT string_agg(room_func_no, ' ' ORDER BY room_func_no) FROM room WHERE level = {level}", null)).Split(' ');
 
         [Fact]
-        public async Task The_current_projects_rooms_are_matched_with_the_Bimplus_rooms_by_key()
+        public async Task The_current_projects_rooms_found_only_here_are_deleted_unless_programmed_and_none_are_made()
         {
             var projectId = "sync-" + Guid.NewGuid().ToString("N");
             var ours = Level(projectId);
             Room(ours, "1.01");
             Room(ours, "1.02");
+            Room(ours, "1.03", "20");
             Room(Level("other-" + projectId), "9.01");
 
             server.AddUser("anna@example.org", "secret");
@@ -197,18 +176,17 @@ namespace Galtenix.Tests.DesktopBimplus
             var source = new ConnectedSource(api, syncOptions,
                 () => new BimplusRoomHandler(api, syncOptions, new NoConfiguration(), matchFactory, new BimplusRoomAttributeManager(null)));
             var registry = new FrontendExternalDataSourceRegistry(new ExternalDataSourceRegistry(new Sources(source)));
-            var run = new RecordingExecuter(matchFactory);
+            var run = new BimplusRoomSyncExecuter(matchFactory, new Domain.Services.Rooms.RoomDeletionService(DbItemPersisterFactory.CreateLegacy(() => executer, DbItemMapperFactory.Instance)), api, syncOptions, new Project(projectId));
             var service = new BimPlusRoomSyncService(registry, new NpgsqlTestItemBuilderFactory(executer).Get<Room>(), new Project(projectId), run);
 
             var key = new AttributeConfigurationElement { Direction = AttributeConfigurationElementDirection.Key };
             key.SetGaltenixAttributeDefinition(DbItemMapperManager.GetInstance<Room>().GetAttributeDefinition("room_func_no"), "room_func_no", _ => Maybe<IImportAttribute>.Nothing, "room_func_no");
             key.ExternalAttributeDefinition = new ExternalAttributeDefinitionCommon(BimPlusRoomAttributeIds.IfcId, $"IFC id", $"IFC");
 
-            await service.SyncAsync(null, new SyncExecuterOptions { AttributeConfiguration = new Configuration(key) });
+            var result = await service.SyncAsync(null, new SyncExecuterOptions { AttributeConfiguration = new Configuration(key), DeleteFromGaltenix = true });
 
-            Assert.Equal(new[] { ("1.01", "1.01") }, run.Linked);
-            Assert.Equal(new[] { "1.02" }, run.OnlyLocal);
-            Assert.Equal(new[] { "3.03" }, run.OnlyRemote);
+            Assert.Equal(new[] { "1.02" }, result.DeletedFromGaltenix.Select(r => r.RoomFunctionNumber));
+            Assert.Equal(new[] { "1.01", "1.03" }, RoomNumbers(ours));
         }
     }
 }
