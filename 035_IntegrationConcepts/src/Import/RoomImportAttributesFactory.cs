@@ -1,6 +1,4 @@
 using System;
-using System.Globalization;
-using System.Reflection;
 using Domain;
 using Domain.Services;
 using Infrastructure.Data;
@@ -20,8 +18,7 @@ namespace Integration.Concepts.Import
     /// </summary>
     public class RoomImportAttributesFactory : IImportAttributeProvider
     {
-        private readonly IDbItemBuilderFactory builderFactory;
-        private readonly SimpleImportAttributeProvider<Room> simpleAttributes = new SimpleImportAttributeProvider<Room>();
+        private readonly ImportAttributeUtils utils;
 
         public RoomImportAttributesFactory(
             IItemPropertyMapper<Room> propertyMapper,
@@ -30,29 +27,12 @@ namespace Integration.Concepts.Import
             Func<IProject> getProject,
             IDbItemMapperFactory mapperFactory)
         {
-            builderFactory = DbItemBuilderFactory.CreateLegacy(getExecuter, getProject, mapperFactory);
+            utils = new ImportAttributeUtils(null, DbItemBuilderFactory.CreateLegacy(getExecuter, getProject, mapperFactory));
         }
 
         public IImportAttribute GetImportAttribute(IAttributeDefinition attributeDefinition)
         {
-            if (!(attributeDefinition is AttributeDefinition definition) || definition.IsReadOnly)
-            {
-                return null;
-            }
-
-            var type = definition.GetType();
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(DbRelationAttributeDefinition<>))
-            {
-                var relatedType = type.GetGenericArguments()[0];
-                return (IImportAttribute)Activator.CreateInstance(
-                    typeof(RelationByIdImportAttribute<>).MakeGenericType(relatedType),
-                    BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public,
-                    null,
-                    new object[] { definition, builderFactory.Get(relatedType), null, null },
-                    CultureInfo.InvariantCulture);
-            }
-
-            return simpleAttributes.GetImportAttribute(definition);
+            return utils.GetImportAttribute<Room>(attributeDefinition as AttributeDefinition);
         }
     }
 }
