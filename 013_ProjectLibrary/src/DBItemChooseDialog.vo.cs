@@ -34,6 +34,42 @@ public abstract class DBItemChooseDialog : ResizableDialog
 	protected PushButton oRemoveButton;
 	protected __Array aItems;
 	protected bool lAllowAddingItemMoreThanOnce;
+
+	/// <summary>
+	/// The chooser's frame: the tab control that the subclass fills with its choose (tree) and
+	/// search tabs, OK and Cancel; with lMultiple also the list of chosen items and the buttons that
+	/// add and remove items (OK is enabled once the list holds an item).
+	/// </summary>
+	protected DBItemChooseDialog(Window oOwner, Torvoza.Galtenix.Classes.Project oProject, bool lMultiple)
+		: base(oOwner, "IDD_DEFDLG", true)
+	{
+		this.oProject = oProject;
+		aItems = new __Array();
+		Caption = Languages.Language.GetLang("LANG_CHOOSE");
+		Size = new Dimension(lMultiple ? 900 : 500, 520);
+		oTabControl = new MyTabControl(this, 100, new Point(10, 45), new Dimension(470, 460));
+		oOKButton = new PushButton(this, 101, new Point(lMultiple ? 710 : 310, 10), new Dimension(80, 24), Languages.Language.GetLang("LANG_OK"));
+		oOKButton.HyperLabel = new HyperLabel(new __Symbol("OK"), Languages.Language.GetLang("LANG_OK"));
+		oCancelButton = new PushButton(this, 102, new Point(lMultiple ? 800 : 400, 10), new Dimension(80, 24), Languages.Language.GetLang("LANG_CANCEL"));
+		oCancelButton.HyperLabel = new HyperLabel(new __Symbol("Cancel"), Languages.Language.GetLang("LANG_CANCEL"));
+		if (lMultiple)
+		{
+			oAddButton = ChooseButton(111, 85, ">", "AddSelectedItems");
+			oAddAllButton = ChooseButton(112, 115, ">>", "AddAllItems");
+			oRemoveButton = ChooseButton(113, 145, "<", "RemoveSelectedItems");
+			oRemoveAllButton = ChooseButton(114, 175, "<<", "RemoveAllItems");
+			oChosenList = new FastSortListView(this, 110, new Point(580, 45), new Dimension(300, 460), 0x0001 | 0x0008);
+			oChosenList.AddColumn(new ListViewColumn(40, h._value));
+			oOKButton.Disable();
+		}
+	}
+
+	private PushButton ChooseButton(int nId, int nY, string cText, string cMethod)
+	{
+		PushButton oButton = new PushButton(this, nId, new Point(500, nY), new Dimension(60, 24), cText);
+		oButton.HyperLabel = new HyperLabel(new __Symbol(cMethod), cText);
+		return oButton;
+	}
     #region Properties
  
     public virtual Torvoza.Galtenix.Classes.DBItem ChoosenItem 

@@ -18,6 +18,13 @@ public class DBItemChooseDialogSearchListWindow : DBRecordListWindow2
 {
 	protected DBItemChooseDialogSearchWindow oWin;
 
+	/// <summary>The found items of the chooser's search tab (oWin).</summary>
+	public DBItemChooseDialogSearchListWindow(DBItemChooseDialogSearchWindow oWin, Torvoza.Galtenix.Classes.Project oProject)
+		: base(oWin, oProject)
+	{
+		this.oWin = oWin;
+	}
+
 
     #region Events
 	public override void DoOpen(DBRecord oItem)

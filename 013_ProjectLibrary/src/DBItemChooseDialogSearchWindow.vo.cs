@@ -29,6 +29,26 @@ public class DBItemChooseDialogSearchWindow : DialogWindow
 	protected string cSearchOrderAttr;
 	protected Torvoza.Galtenix.Classes.LevelItemFactory oItemFactory;
 	#endregion
+
+	/// <summary>
+	/// The search tab of the item chooser: a search field with its button over the list of found
+	/// items, whose opened item goes to the chooser (oOwner). The subclass gives the query, the
+	/// searched attributes, the item factory and the list's columns.
+	/// </summary>
+	public DBItemChooseDialogSearchWindow(__Usual oOwner, __Usual oProject)
+		: base(__Usual.ToObject(oOwner))
+	{
+		this.oProject = (Torvoza.Galtenix.Classes.Project)__Usual.ToObject(oProject);
+		oChooseDialog = __Usual.ToObject(oOwner) as DBItemChooseDialog;
+		oSearchManager = new SearchManager();
+		aSearchParams = new __Array();
+		oSearchSLE = new SingleLineEdit(this, 100, new Point(10, 10), new Dimension(330, 22));
+		PushButton oSearchPB = new PushButton(this, 101, new Point(350, 10), new Dimension(90, 22), Languages.Language.GetLang("LANG_SEARCH"));
+		oSearchPB.HyperLabel = new HyperLabel(new __Symbol("Search"), Languages.Language.GetLang("LANG_SEARCH"));
+		oListWin = new DBItemChooseDialogSearchListWindow(this, this.oProject);
+		oListWin.Origin = new Point(10, 40);
+		oListWin.Size = new Dimension(430, 380);
+	}
     #region Properties
 
 	public DBItemChooseDialogSearchListWindow ListWindow 

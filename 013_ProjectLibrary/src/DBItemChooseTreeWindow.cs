@@ -6,4 +6,8 @@ using Torvoza.Galtenix.Classes;
 /// </summary>
 public class DBItemChooseTreeWindow : LevelItemTreeWindow
 {
+	public DBItemChooseTreeWindow(object oOwner, Project oProject)
+		: base(oOwner, oProject)
+	{
+	}
 }

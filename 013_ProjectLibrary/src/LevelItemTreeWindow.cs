@@ -33,6 +33,23 @@ public class LevelItemTreeWindow : TreeWindow
 	protected bool lEdit;
 	protected int nItemId;
 
+	public LevelItemTreeWindow()
+	{
+	}
+
+	/// <summary>
+	/// The tree of a project's level items; the subclass gives the top item and the factories
+	/// (aBuildFactories) that BuildTreeView reads the levels and items with.
+	/// </summary>
+	public LevelItemTreeWindow(object oOwner, Torvoza.Galtenix.Classes.Project oProject, object oPoint = null, object oDimension = null, object kStyle = null)
+		: base(oOwner, oPoint, oDimension, kStyle)
+	{
+		this.oProject = oProject;
+		aBuildFactories = new __Array(new __Usual[0]);
+		aAddedLevelItems = new __Array(new __Usual[0]);
+		aRestLevelItems = new __Array(new __Usual[0]);
+	}
+
 	public virtual bool _AddLevelItem(Torvoza.Galtenix.Classes.LevelItem oLevelItem)
 	{
 		if (RT.Empty((object)oTreeView) || RT.Empty((object)oLevelItem))

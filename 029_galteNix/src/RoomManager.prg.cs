@@ -5,6 +5,7 @@ using Desktop.Common.Events;
 using Frontend.Infrastructure.Notification;
 using Languages;
 using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.Events;
 using Torvoza.Galtenix.Library;
 using VO;
 using XSharp;
@@ -110,9 +111,9 @@ public class RoomManager : NewManager
                 // A room with no equipment is converted without asking, and it also counts as the
                 // dialog having been shown, so later shared rooms in the same call are not asked
                 // about.
-                case EquipmentType.NoEquipment:
+                case (int)Domain.EquipmentStatus.NoEquipmentList:
                     break;
-                case EquipmentType.RoomEquipment:
+                case (int)Domain.EquipmentStatus.Unique:
                     // A room that already has room-specific equipment stops the whole loop and
                     // returns false, even if earlier rooms were converted.
                     return false;
@@ -313,7 +314,7 @@ public class RoomManager : NewManager
         }
         // When the room has no equipment of this list type, it is created only after the user
         // agrees; otherwise the window is not opened.
-        if (oRoom.EquipmentTypeFor(oListType) == EquipmentType.NoEquipment)
+        if (oRoom.EquipmentTypeFor(oListType) == (int)Domain.EquipmentStatus.NoEquipmentList)
         {
             // Lower permission values mean more rights here, so only users ranked below READ may
             // create equipment.

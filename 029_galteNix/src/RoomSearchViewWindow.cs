@@ -12,6 +12,12 @@ public class RoomSearchViewWindow : AbstractSearchViewWindow
 	/// </summary>
 	private const int ACCESS_READ_WRITE = 4;
 
+	/// <summary>The advanced room search of the project (RoomManager.GetAdvancedSearch).</summary>
+	public RoomSearchViewWindow(__Usual oOwner, __Usual oProject)
+		: base(__Usual.ToObject(oOwner), (Project)__Usual.ToObject(oProject))
+	{
+	}
+
 	public override void BuildSearchFields(params __Usual[] args)
 	{
 		__Array aRoomSearchFields;

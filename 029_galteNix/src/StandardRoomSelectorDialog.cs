@@ -38,6 +38,25 @@ public class StandardRoomSelectorDialog : ListSelectorDialog
     private IList<EquipmentListType> oEquipmentListTypes;
 
     /// <summary>
+    /// The chooser of standard rooms and templates: which kinds it offers (all, standard rooms,
+    /// the templates of the given equipment list types, RFP and surface treatment templates) as
+    /// radio buttons over the list.
+    /// </summary>
+    public StandardRoomSelectorDialog(Window oOwner, Project oProject, bool lShowAll, bool lShowStandardRooms, IList<EquipmentListType> oEquipmentListTypes, bool lShowRFPTemplates, bool lShowRoomSurfaceTreatmentTemplates)
+        : base(oOwner)
+    {
+        this.oProject = oProject;
+        this.lShowAll = lShowAll;
+        this.lShowStandardRooms = lShowStandardRooms;
+        this.oEquipmentListTypes = oEquipmentListTypes;
+        this.lShowRFPTemplates = lShowRFPTemplates;
+        this.lShowRoomSurfaceTreatmentTemplates = lShowRoomSurfaceTreatmentTemplates;
+        // The radio values 1-4 are the fixed choices; the equipment list types follow them.
+        EQUIPMENT_TEMPLATE_BASE = 5;
+        ConfigureDialog();
+    }
+
+    /// <summary>
     /// The base handler runs first; the list is reloaded only when the clicked control is a radio
     /// button, since every radio button changes the query.
     /// </summary>

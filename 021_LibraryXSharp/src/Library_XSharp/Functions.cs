@@ -499,6 +499,15 @@ namespace Library_XSharp
         // ---------- windows and controls ----------
 
         /// <summary>
+        /// The handle of the WPF client's main window, the parent of the legacy windows opened
+        /// from the shell (zero when no client application runs).
+        /// </summary>
+        public static IntPtr GetWpfMainWindowHandler()
+        {
+            return Frontend.Infrastructure.GaltenixClient.Current?.MainWindowHandle ?? IntPtr.Zero;
+        }
+
+        /// <summary>
         /// Centres the window (first argument) over the window given as sixth argument, else over
         /// its owner, else on the screen.
         /// </summary>

@@ -16,6 +16,16 @@ using static XSharp.RT.Functions;
     {
         private EventHandler<int>? eDialogClosingEvent;
 
+        /// <summary>
+        /// The search dialog over the article fields: the article field tree on the left, the search
+        /// rows on the right; its saved searches are those of type "ArticleReport".
+        /// </summary>
+        public ArticleReportSearchViewWindow(object oOwner, Project oProject)
+            : base(oOwner, oProject)
+        {
+            oSplitWin.BuildSplitWin(new ArticleFieldTreeWindow(oSplitWin, oProject, new Point(0, 0), new Dimension(400, 400)), "ArticleReport");
+        }
+
         public virtual EventHandler<int>? DialogClosingEvent
         {
             get { return eDialogClosingEvent; }
@@ -60,6 +70,15 @@ using static XSharp.RT.Functions;
     public class ArticleSearchViewWindow : AbstractSearchViewWindow
     {
         private bool lShowPurchaseData = false;
+
+        /// <summary>
+        /// The advanced article search of the project (ArticleManager.GetAdvancedSearch).
+        /// </summary>
+        public ArticleSearchViewWindow(Window oOwner, Project oProject, bool lShowPurchaseData)
+            : base(oOwner, oProject)
+        {
+            this.lShowPurchaseData = lShowPurchaseData;
+        }
 
         [ClipperCallingConvention(new string[] { })]
         public override void BuildSearchFields(params __Usual[] aParams)

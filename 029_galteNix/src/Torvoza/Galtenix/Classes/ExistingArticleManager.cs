@@ -13,6 +13,10 @@ namespace Torvoza.Galtenix.Classes
         protected __Usual aStatus;
         protected __Usual aLevels;
 
+        public ExistingArticleManager(Project oProject) : base(oProject)
+        {
+        }
+
         /// <summary>
         /// Loaded once for the project, ordered by level number, and cached; null if the query
         /// fails.
