@@ -22,4 +22,9 @@ namespace Infrastructure
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
+
+    public static class ReadOnlyList
+    {
+        public static ReadOnlyList<T> AsReadOnly<T>(IEnumerable<T> items) => new ReadOnlyList<T>(items);
+    }
 }
