@@ -344,6 +344,13 @@ CREATE TABLE rfp_article_constraint (
   id serial PRIMARY KEY, rfp_flag_no text NOT NULL, rfp_group_no text NOT NULL, rfp_group_element_no text NOT NULL, rfp_field_no text NOT NULL,
   article_flag_no text NOT NULL, article_group_no text NOT NULL, article_group_element_no text NOT NULL, article_field_no text NOT NULL,
   count_down boolean NOT NULL DEFAULT false, operator text, severity integer NOT NULL DEFAULT 3);
+-- The orders of the agreements of tenders, and the change log of an order that the item's log
+-- window reads (LogViewWindowItem, LogRecordManagerSimpleOrder).
+CREATE TABLE tender_order (tender_id integer NOT NULL, agreement_id integer NOT NULL, order_id integer NOT NULL,
+  no text, name text, PRIMARY KEY (tender_id, agreement_id, order_id));
+CREATE TABLE tender_order_log (id serial PRIMARY KEY, tender_id integer NOT NULL, agreement_id integer NOT NULL, order_id integer NOT NULL,
+  time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, action text, field text, old_value text, new_value text,
+  note text, change_list integer REFERENCES change_list ON DELETE SET NULL);
 
 -- 008 IfcBaseIfcClasses
 -- The IFC model store (Ifc.Base.IfcObjectStore): one table per IFC entity class, ifc_<entity>,

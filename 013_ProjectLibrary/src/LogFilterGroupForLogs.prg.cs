@@ -29,6 +29,13 @@ public class LogFilterGroupForLogs : LogFilterGroup
 
     protected __Array aLogFieldRestrictions = new __Array(new __Usual[0]);
 
+    /// <summary>aLogs holds the LogRecordManager objects to choose from; cLogViewSubType preselects one.</summary>
+    public LogFilterGroupForLogs(__Array aLogs, string cLogViewSubType)
+    {
+        this.aLogs = aLogs;
+        this.cLogViewSubType = cLogViewSubType ?? "";
+    }
+
 
     public virtual bool LogFilterSet
     {

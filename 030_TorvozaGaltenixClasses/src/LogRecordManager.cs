@@ -98,6 +98,14 @@ namespace Torvoza.Galtenix.Classes
     
 public class LogRecordManagerArticleData : LogRecordManager
     {
+        public LogRecordManagerArticleData(Project oProject, string cLogName)
+            : base(new __Usual((object)oProject))
+        {
+            this.cLogName = cLogName;
+            this.cLogTable = "log_article";
+        }
+
+
         public override string LogTableToGetActionsFrom { get { return "log_article_action_field_view"; } }
         public override Domain.DynGui.WindowCache WindowCache { get { return oProject.ArticleTypeWindowCache; } }
         

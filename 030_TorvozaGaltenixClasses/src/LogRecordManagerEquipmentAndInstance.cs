@@ -9,6 +9,12 @@ namespace Torvoza.Galtenix.Classes
 	/// </summary>
 	public class LogRecordManagerEquipmentAndInstance : LogRecordManagerMultipleLogs
 	{
+		public LogRecordManagerEquipmentAndInstance(Project oProject, string cLogName, string cLogViewSubType, LogRecordManager[] aLogs, bool lExcludeLogWhenNotSelected)
+			: base(oProject, cLogName, cLogViewSubType, aLogs, lExcludeLogWhenNotSelected)
+		{
+		}
+
+
 		public override string LogTableToGetActionsFrom
 		{
 			get

@@ -10,6 +10,16 @@ namespace Torvoza.Galtenix.Classes
 	/// </summary>
 	public class LogRecordManagerEquipmentInRoom : LogRecordManagerRoomLogs
 	{
+		public LogRecordManagerEquipmentInRoom(Project oProject, string cLogName, Domain.EquipmentListType oListType)
+			: base(new __Usual((object)oProject))
+		{
+			this.cLogName = cLogName;
+			this.cLogTable = "log_article_room_quantity";
+			this.oListType = oListType;
+			cLogUniqueId = oListType.Id.ToString();
+		}
+
+
 		protected Domain.EquipmentListType oListType;
 
 		public override string LogTableToGetActionsFrom

@@ -12,6 +12,22 @@ namespace Torvoza.Galtenix.Classes
 	/// </summary>
 	public class LogRecordManagerMultipleLogs : LogRecordManager
 	{
+		/// <summary>Only for the groups that nothing creates with their logs.</summary>
+		public LogRecordManagerMultipleLogs()
+		{
+			Logs = new LogRecordManager[0];
+		}
+
+		public LogRecordManagerMultipleLogs(Project oProject, string cLogName, string cLogViewSubType, LogRecordManager[] aLogs, bool lExcludeLogWhenNotSelected)
+			: base(new __Usual((object)oProject))
+		{
+			this.cLogName = cLogName;
+			this.cLogViewSubType = cLogViewSubType;
+			Logs = aLogs;
+			ExcludeLogWhenNotSelected = lExcludeLogWhenNotSelected;
+		}
+
+
 
 		protected virtual LogRecordManager[] Logs { get; set; }
 

@@ -12,6 +12,22 @@ namespace Torvoza.Galtenix.Classes
 	/// </summary>
 	public class LogRecordManagerRoomDynData : LogRecordManagerRoomLogs
 	{
+		/// <summary>
+		/// cDynTablePrefix names the flag/group/group_element/field tables of the data (e.g. "rfp").
+		/// </summary>
+		public LogRecordManagerRoomDynData(Project oProject, string cLogName, string cLogTable, string cDynTablePrefix, string cLogViewSubType)
+			: base(new __Usual((object)oProject))
+		{
+			this.cLogName = cLogName;
+			this.cLogTable = cLogTable;
+			this.cDynTablePrefix = cDynTablePrefix;
+			this.cLogViewSubType = cLogViewSubType;
+			cOldValueField = "";
+			cNewValueField = "";
+			cFieldPrefixClause = "";
+		}
+
+
 		protected string cDynTablePrefix;
 
 		protected string cOldValueField; // Replace old_value with this expression. Useful when log the value is ident & text, and you want to log the text instead of ident

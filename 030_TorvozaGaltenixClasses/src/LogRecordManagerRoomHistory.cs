@@ -10,6 +10,14 @@ namespace Torvoza.Galtenix.Classes
 	/// </summary>
 	public class LogRecordManagerRoomHistory : LogRecordManagerRoomLogs
 	{
+		public LogRecordManagerRoomHistory(Project oProject, string cLogName)
+			: base(new __Usual((object)oProject))
+		{
+			this.cLogName = cLogName;
+			this.cLogTable = "log_room";
+		}
+
+
 		public override string LogTableToGetActionsFrom
 		{
 			get

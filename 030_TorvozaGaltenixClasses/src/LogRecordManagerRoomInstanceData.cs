@@ -11,6 +11,15 @@ namespace Torvoza.Galtenix.Classes
 	/// </summary>
 	public class LogRecordManagerRoomInstanceData : LogRecordManagerRoomDynData
 	{
+		public LogRecordManagerRoomInstanceData(Project oProject, string cLogName, string cLogTable, string cDynTablePrefix, Domain.EquipmentListType oListType)
+			: base(oProject, cLogName, cLogTable, cDynTablePrefix, "")
+		{
+			this.oListType = oListType;
+			// Each list type reads the same log table: the id tells the rows apart for BuildLogRecord.
+			cLogUniqueId = oListType.Id.ToString();
+		}
+
+
 		protected Domain.EquipmentListType oListType;
 
 		public override WindowCache WindowCache

@@ -9,6 +9,11 @@ namespace Torvoza.Galtenix.Classes
 	/// </summary>
 	public abstract class LogRecordManagerRoomLogs : LogRecordManager
 	{
+		protected LogRecordManagerRoomLogs(params __Usual[] args)
+			: base(args)
+		{
+		}
+
 		public override bool LimitToObject(object oLimitToObject, SearchViewWindowResult oRestriction, bool lRestrictionAdded)
 		{
 			if (XSharp.RT.Functions.IsInstanceOfUsual(oLimitToObject, (string)h._room))

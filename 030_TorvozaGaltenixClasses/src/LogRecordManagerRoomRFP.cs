@@ -9,6 +9,12 @@ namespace Torvoza.Galtenix.Classes
 	/// </summary>
 	public class LogRecordManagerRoomRFP : LogRecordManagerRoomDynData
 	{
+		public LogRecordManagerRoomRFP(Project oProject, string cLogName, string cLogTable, string cDynTablePrefix, string cLogViewSubType)
+			: base(oProject, cLogName, cLogTable, cDynTablePrefix, cLogViewSubType)
+		{
+		}
+
+
 		public override WindowCache WindowCache
 		{
 			get

@@ -12,6 +12,12 @@ namespace Torvoza.Galtenix.Classes
 	/// </summary>
 	public class LogRecordManagerSimpleExistingEquipment : LogRecordManagerSimpleLogs
 	{
+		public LogRecordManagerSimpleExistingEquipment(Project oProject, string cLogName, string cLogTable, string cFields, string cFromClause, string cItemNoAttr, int nEditLogRecordPermissionGroup, bool lUseChangeList, string cLimitLogToProjectAttrib, string cLogViewSubType)
+			: base(oProject, cLogName, cLogTable, cFields, cFromClause, cItemNoAttr, nEditLogRecordPermissionGroup, lUseChangeList, cLimitLogToProjectAttrib, cLogViewSubType)
+		{
+		}
+
+
 		public override WindowCache WindowCache
 		{
 			get

@@ -13,6 +13,30 @@ namespace Torvoza.Galtenix.Classes
 	/// </summary>
 	public class LogRecordManagerSimpleLogs : LogRecordManager
 	{
+		/// <summary>Only for the managers that nothing creates with their settings.</summary>
+		public LogRecordManagerSimpleLogs()
+		{
+		}
+
+		/// <summary>
+		/// cFields must also select the "tablename" column (the log table), which the log windows
+		/// hand back to BuildLogRecord.
+		/// </summary>
+		public LogRecordManagerSimpleLogs(Project oProject, string cLogName, string cLogTable, string cFields, string cFromClause, string cItemNoAttr, int nEditLogRecordPermissionGroup, bool lUseChangeList, string cLimitLogToProjectAttrib, string cLogViewSubType)
+			: base(new __Usual((object)oProject))
+		{
+			this.cLogName = cLogName;
+			this.cLogTable = cLogTable;
+			this.cFields = cFields;
+			this.cFromClause = cFromClause;
+			this.cItemNoAttr = cItemNoAttr;
+			this.nEditLogRecordPermissionGroup = nEditLogRecordPermissionGroup;
+			this.lUseChangeList = lUseChangeList;
+			this.cLimitLogToProjectAttrib = cLimitLogToProjectAttrib;
+			this.cLogViewSubType = cLogViewSubType;
+		}
+
+
 		protected string cFields; // The fields to select, i.e. "log.id AS log_id, account_no, account_name, account_type, log.revenue_calculated, log.residential_calculated, log.office_calculated" (important for some subclasses with classes dependent on the last fields). Omit log_name as the log name field will be appended after these fields
 		protected string cFromClause; // The full from-clause, e.g. "account_log log JOIN account"
 		protected string cItemNoAttr; // Used for search

@@ -12,6 +12,12 @@ namespace Torvoza.Galtenix.Classes
 	/// </summary>
 	public class LogRecordManagerSimpleOrder : LogRecordManagerSimplePurchase
 	{
+		public LogRecordManagerSimpleOrder(Project oProject, string cLogName, string cLogTable, string cFields, string cFromClause, string cItemNoAttr, int nEditLogRecordPermissionGroup, bool lUseChangeList, string cLimitLogToProjectAttrib, string cLogViewSubType, string cFlagPlacement)
+			: base(oProject, cLogName, cLogTable, cFields, cFromClause, cItemNoAttr, nEditLogRecordPermissionGroup, lUseChangeList, cLimitLogToProjectAttrib, cLogViewSubType, cFlagPlacement)
+		{
+		}
+
+
 		public override bool LimitToObject(object oLimitToObject, SearchViewWindowResult oRestriction, bool lRestrictionAdded)
 		{
 			if (XSharp.RT.Functions.IsInstanceOfUsual(oLimitToObject, (string)h._order) || XSharp.RT.Functions.IsInstanceOf(oLimitToObject, (string)h._additionorder))

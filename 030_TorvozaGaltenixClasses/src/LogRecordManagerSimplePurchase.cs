@@ -8,6 +8,13 @@ namespace Torvoza.Galtenix.Classes
 {
 	public class LogRecordManagerSimplePurchase : LogRecordManagerSimpleLogs
 	{
+		public LogRecordManagerSimplePurchase(Project oProject, string cLogName, string cLogTable, string cFields, string cFromClause, string cItemNoAttr, int nEditLogRecordPermissionGroup, bool lUseChangeList, string cLimitLogToProjectAttrib, string cLogViewSubType, string cFlagPlacement)
+			: base(oProject, cLogName, cLogTable, cFields, cFromClause, cItemNoAttr, nEditLogRecordPermissionGroup, lUseChangeList, cLimitLogToProjectAttrib, cLogViewSubType)
+		{
+			this.cFlagPlacement = cFlagPlacement;
+		}
+
+
 		protected string cFlagPlacement;
 
 		/// <summary>

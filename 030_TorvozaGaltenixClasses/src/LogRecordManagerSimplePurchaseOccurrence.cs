@@ -5,6 +5,12 @@ namespace Torvoza.Galtenix.Classes
 {
     public class LogRecordManagerSimplePurchaseOccurrence : LogRecordManagerSimpleLogs
     {
+		public LogRecordManagerSimplePurchaseOccurrence(Project oProject, string cLogName, string cLogTable, string cFields, string cFromClause, string cItemNoAttr, int nEditLogRecordPermissionGroup, bool lUseChangeList, string cLimitLogToProjectAttrib, string cLogViewSubType)
+			: base(oProject, cLogName, cLogTable, cFields, cFromClause, cItemNoAttr, nEditLogRecordPermissionGroup, lUseChangeList, cLimitLogToProjectAttrib, cLogViewSubType)
+		{
+		}
+
+
         public override bool LimitToObject(
             Object oLimitToObject,
             SearchViewWindowResult oRestriction,

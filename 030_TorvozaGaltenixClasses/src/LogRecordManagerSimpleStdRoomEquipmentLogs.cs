@@ -7,6 +7,13 @@ namespace Torvoza.Galtenix.Classes
     /// </summary>
     public class LogRecordManagerSimpleStdRoomEquipmentLogs : LogRecordManagerSimpleStdRoomLogs
     {
+        public LogRecordManagerSimpleStdRoomEquipmentLogs(Project oProject, string cLogName, string cLogTable, string cFields, string cFromClause, string cItemNoAttr, int nEditLogRecordPermissionGroup, bool lUseChangeList, string cLimitLogToProjectAttrib, string cLogViewSubType, Domain.EquipmentListType oListType)
+            : base(oProject, cLogName, cLogTable, cFields, cFromClause, cItemNoAttr, nEditLogRecordPermissionGroup, lUseChangeList, cLimitLogToProjectAttrib, cLogViewSubType)
+        {
+            this.oListType = oListType;
+        }
+
+
         protected Domain.EquipmentListType oListType;
         public override GetLogQueryInfo[] GetLogQuery(
             SearchViewWindowResult oRestriction)

@@ -9,6 +9,12 @@ namespace Torvoza.Galtenix.Classes
 {
 	public class LogRecordManagerSimpleTdbComponent:LogRecordManagerSimpleLogs
 	{
+		public LogRecordManagerSimpleTdbComponent(Project oProject, string cLogName, string cLogTable, string cFields, string cFromClause, string cItemNoAttr, int nEditLogRecordPermissionGroup, bool lUseChangeList, string cLimitLogToProjectAttrib, string cLogViewSubType)
+			: base(oProject, cLogName, cLogTable, cFields, cFromClause, cItemNoAttr, nEditLogRecordPermissionGroup, lUseChangeList, cLimitLogToProjectAttrib, cLogViewSubType)
+		{
+		}
+
+
 		/// <summary>
 		/// Flags shown in the component log: spec, component and comp_and_sys placements, in that
 		/// order. Returns null when the project has no window cache.

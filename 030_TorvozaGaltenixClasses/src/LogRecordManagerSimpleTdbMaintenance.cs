@@ -6,6 +6,12 @@ namespace Torvoza.Galtenix.Classes
 {
 	public class LogRecordManagerSimpleTdbMaintenance:LogRecordManagerSimpleLogs
 	{
+		public LogRecordManagerSimpleTdbMaintenance(Project oProject, string cLogName, string cLogTable, string cFields, string cFromClause, string cItemNoAttr, int nEditLogRecordPermissionGroup, bool lUseChangeList, string cLimitLogToProjectAttrib, string cLogViewSubType)
+			: base(oProject, cLogName, cLogTable, cFields, cFromClause, cItemNoAttr, nEditLogRecordPermissionGroup, lUseChangeList, cLimitLogToProjectAttrib, cLogViewSubType)
+		{
+		}
+
+
 		/// <summary>
 		/// Limits the log to one maintenance item by ID; relies on the query using the alias m.
 		/// </summary>

@@ -6,6 +6,12 @@ namespace Torvoza.Galtenix.Classes
 {
 	public class LogRecordManagerSimpleTdbStandardComponent:LogRecordManagerSimpleLogs
 	{
+		public LogRecordManagerSimpleTdbStandardComponent(Project oProject, string cLogName, string cLogTable, string cFields, string cFromClause, string cItemNoAttr, int nEditLogRecordPermissionGroup, bool lUseChangeList, string cLimitLogToProjectAttrib, string cLogViewSubType)
+			: base(oProject, cLogName, cLogTable, cFields, cFromClause, cItemNoAttr, nEditLogRecordPermissionGroup, lUseChangeList, cLimitLogToProjectAttrib, cLogViewSubType)
+		{
+		}
+
+
 		/// <summary>
 		/// Flags shown in the standard component log: spec, component and comp_and_sys placements.
 		/// Returns null when there is no window cache.

@@ -8,6 +8,12 @@ namespace Torvoza.Galtenix.Classes
 {
 	public class LogRecordManagerSimpleTdbSystem:LogRecordManagerSimpleLogs
 	{
+		public LogRecordManagerSimpleTdbSystem(Project oProject, string cLogName, string cLogTable, string cFields, string cFromClause, string cItemNoAttr, int nEditLogRecordPermissionGroup, bool lUseChangeList, string cLimitLogToProjectAttrib, string cLogViewSubType)
+			: base(oProject, cLogName, cLogTable, cFields, cFromClause, cItemNoAttr, nEditLogRecordPermissionGroup, lUseChangeList, cLimitLogToProjectAttrib, cLogViewSubType)
+		{
+		}
+
+
 		/// <summary>
 		/// Flags shown in the system log: spec, system and comp_and_sys placements. Returns null
 		/// when there is no window cache.

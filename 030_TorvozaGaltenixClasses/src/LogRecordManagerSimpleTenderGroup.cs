@@ -5,6 +5,12 @@ namespace Torvoza.Galtenix.Classes
 {
     public class LogRecordManagerSimpleTenderGroup : LogRecordManagerSimplePurchase
     {
+		public LogRecordManagerSimpleTenderGroup(Project oProject, string cLogName, string cLogTable, string cFields, string cFromClause, string cItemNoAttr, int nEditLogRecordPermissionGroup, bool lUseChangeList, string cLimitLogToProjectAttrib, string cLogViewSubType, string cFlagPlacement)
+			: base(oProject, cLogName, cLogTable, cFields, cFromClause, cItemNoAttr, nEditLogRecordPermissionGroup, lUseChangeList, cLimitLogToProjectAttrib, cLogViewSubType, cFlagPlacement)
+		{
+		}
+
+
         public override bool LimitToObject(
             Object oLimitToObject,
             SearchViewWindowResult oRestriction,

@@ -8,6 +8,12 @@ namespace Torvoza.Galtenix.Classes
 	/// </summary>
 	public class LogRecordManagerTdbSystemAndComponent:LogRecordManagerMultipleLogs
 	{
+		public LogRecordManagerTdbSystemAndComponent(Project oProject, string cLogName, string cLogViewSubType, LogRecordManager[] aLogs, bool lExcludeLogWhenNotSelected)
+			: base(oProject, cLogName, cLogViewSubType, aLogs, lExcludeLogWhenNotSelected)
+		{
+		}
+
+
 		public override WindowCache WindowCache
 		{
 			get
