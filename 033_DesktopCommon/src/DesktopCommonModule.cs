@@ -28,6 +28,7 @@ namespace Desktop.Common
             Bind<IModuleManager>().To<ModuleManager>().InSingletonScope();
             Bind<ISaveFileDialogService>().To<SaveFileDialogService>();
             Bind<Files.IFilePersisterServiceFactory>().To<Files.FilePersisterServiceFactory>();
+            Bind<DialogServices.IArticleDialogService>().To<DialogServices.ArticleDialogService>();
             Bind<IViewsHandler>().ToMethod(context => new ViewsHandler(paneType => (IPaneViewModel) context.Kernel.Get(paneType)));
         }
     }

@@ -1,9 +1,7 @@
 using Desktop.Common.MainViews;
 using Desktop.Common.PaneTitles;
 using Domain;
-using Frontend.Controls.WPF.Commands;
 using Frontend.Controls.WPF.GridListView.Builders;
-using Frontend.Controls.WPF.GridListView.Query;
 using Frontend.Controls.WPF.Lists;
 using Frontend.Controls.WPF.ParametricItemList;
 using Frontend.Infrastructure.Events;

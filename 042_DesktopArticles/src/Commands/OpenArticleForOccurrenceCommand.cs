@@ -8,7 +8,6 @@ using Desktop.Common.Commands.StaticRules;
 using Desktop.Common.DialogServices;
 using Desktop.Common.Events;
 using Desktop.Common.MainViews;
-using Desktop.Common.Models;
 using Desktop.Common.Occurrences;
 using Domain;
 using Frontend.Controls.WPF.ParametricItemList;
