@@ -154,6 +154,16 @@ CREATE TABLE report (
   id serial PRIMARY KEY, name text, flag_no text, module text, shared boolean NOT NULL DEFAULT false,
   built_in boolean NOT NULL DEFAULT false, created_by text, static_choices text, rdl text, parent_id integer NOT NULL DEFAULT 0);
 
+-- Existing (reused) equipment (030 ExistingArticle, 004 ExistingEquipmentMapper); the status is kept by its name.
+CREATE TABLE article_existing_equipment_status (name text PRIMARY KEY);
+CREATE TABLE article_existing_equipment (
+  id serial PRIMARY KEY, project_id text, status text REFERENCES article_existing_equipment_status, article_model text,
+  current_room text, current_building text, article_name text, article_code text, manufacture text, supplier text,
+  price numeric, value numeric, barcode bigint, transfer_cost numeric, purcase_date date, registration_no text,
+  upgrade_cost numeric, comment text, room_id integer, article_id integer, quantity_id integer NOT NULL DEFAULT 0,
+  current_level_1 text, current_level_2 text, current_level_3 text, different_spec boolean NOT NULL DEFAULT false,
+  different_spec_comment text);
+
 -- Stored DynGui values of existing equipment (ExistingEquipmentDataMapper reads the view, writes the table).
 CREATE TABLE existing_article_data (
   existing_article_id integer NOT NULL, flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL,

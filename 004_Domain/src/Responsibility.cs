@@ -8,5 +8,7 @@ namespace Domain
         public string Code { get; set; }
 
         public string Name { get; set; }
+
+        public string CodeAndName => Code + " - " + Name;
     }
 }

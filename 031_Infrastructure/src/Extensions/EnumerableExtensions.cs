@@ -35,6 +35,15 @@ namespace Infrastructure.Extensions
         }
 
         /// <summary>
+        /// Adds the item (null too) and returns the same list, for chaining.
+        /// </summary>
+        public static List<T> AddAndReturnList<T>(this List<T> list, T item)
+        {
+            list.Add(item);
+            return list;
+        }
+
+        /// <summary>
         /// Always a new list, so the caller may change it without touching the source.
         /// </summary>
         public static List<T> CopyList<T>(this IEnumerable<T> source)

@@ -14,17 +14,10 @@ namespace Torvoza.Galtenix.Configuration
         {
             this.Bind<IUiThreadMarshaller>().To<UiThreadMarshaller>();
 
-            // Both preference services are the current project's application data, read at each
-            // request.
-            this.Bind<IUserPreferenceService>().ToMethod(_ => GetUserPreferenceService());
-            this.Bind<IDbPreferenceService>().ToMethod(_ => GetDbPreferenceService());
+            // The preference services are bound once, by SharedCsLibraryModule.
 
             // A new decimal-digits provider is created per request.
             this.Bind<IAttributeDecimalDigitsProvider>().To<AttributeDecimalDigitsProvider>();
         }
-
-        private static IUserPreferenceService GetUserPreferenceService() => ProjectBase.CurrentInstance.AppData;
-
-        private static IDbPreferenceService GetDbPreferenceService() => ProjectBase.CurrentInstance.AppData;
     }
 }

@@ -8,7 +8,7 @@ namespace Infrastructure.ORM.Attribute
     /// The description of one attribute of an item: its ids, texts, type and whether it may be
     /// changed. Where its value is stored is up to the kind of definition.
     /// </summary>
-    public abstract class AttributeDefinition : IAttributeDefinition
+    public abstract partial class AttributeDefinition : IAttributeDefinition
     {
         private static readonly FormattableString EmptyFormat = FormattableStringFactory.Create(string.Empty);
 

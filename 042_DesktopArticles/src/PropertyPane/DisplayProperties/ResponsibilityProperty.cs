@@ -4,8 +4,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using Desktop.Common.DisplayProperties;
 using Domain;
-using Frontend.Infrastructure.Property.Model;
-using Frontend.Integration.Projection.ArticleImporter;
 using Infrastructure.Extensions;
 using Infrastructure.ORM;
 using Infrastructure.ORM.Property.Mapper;

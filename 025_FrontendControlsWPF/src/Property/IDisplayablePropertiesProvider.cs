@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using Infrastructure.ORM;
+
+namespace Frontend.Controls.WPF.Property
+{
+    /// <summary>
+    /// Supplies the property groups of the item it is loaded with, and the rules
+    /// (<see cref="PropertyActions"/>) between its rows.
+    /// </summary>
+    public interface IDisplayablePropertiesProvider
+    {
+        /// <summary>The rules between the rows; null when the provider has none yet.</summary>
+        IList<IPropertyAction> PropertyActions { get; }
+
+        void Load(DbParametricItem item);
+
+        IDisplayablePropertiesGroupCollection GetDisplayablePropertiesGroupCollection();
+    }
+}
