@@ -9,7 +9,7 @@ using static XSharp.RT.Functions;
 /// </summary>
 public class ArticleLevelChooseTreeWindow : DBItemChooseTreeWindow
 {
-    public ArticleLevelChooseTreeWindow(ArticleChooseDialog oOwner, Project oProject, string cWhereCondition, Domain.EquipmentListType oListType)
+    public ArticleLevelChooseTreeWindow(object oOwner, Project oProject, string cWhereCondition, Domain.EquipmentListType oListType)
         : base(oOwner, oProject)
     {
         var oLevelFactory = new ArticleLevelItemFactory(oProject, oListType);

@@ -2,6 +2,7 @@ using VO;
 using VOWin32APILibrary;
 using Torvoza.Galtenix.AddOns.ArchiCAD;
 using Library_XSharp;
+using Torvoza.Galtenix;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Services;
 using XSharp;

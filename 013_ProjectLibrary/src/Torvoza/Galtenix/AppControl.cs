@@ -228,7 +228,10 @@ namespace Torvoza.Galtenix {
             // password forces the change-password flow.
             if (!oLoginViewModel.OidcLogin && !this.CheckPassword(oLoginViewModel.Password))
             {
-                Frontend.Infrastructure.DI.Container.Instance.Get<ChangePassword>().Start();
+                // Waited for off the UI thread (its await would come back to the blocked thread);
+                // the change ends the process.
+                var oChangePassword = Frontend.Infrastructure.DI.Container.Instance.Get<ChangePassword>();
+                System.Threading.Tasks.Task.Run(() => oChangePassword.StartAsync()).GetAwaiter().GetResult();
             }
 
             // The language prompt is skipped for auto login, leaving the culture set in the
