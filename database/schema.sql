@@ -22,7 +22,7 @@ CREATE TABLE IF NOT EXISTS preferences (
 DO $$
 DECLARE m text;
 BEGIN
-  FOREACH m IN ARRAY ARRAY['rfp', 'tdb', 'report', 'system', 'function_program', 'purchase'] LOOP
+  FOREACH m IN ARRAY ARRAY['rfp', 'tdb', 'report', 'system', 'function_program', 'purchase', 'article'] LOOP
     EXECUTE format('CREATE TABLE %I (
       flag_no text PRIMARY KEY, name text, flag_template text, flag_position integer NOT NULL DEFAULT 0,
       placement text NOT NULL DEFAULT '''')', m || '_flag');

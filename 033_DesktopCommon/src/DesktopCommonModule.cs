@@ -28,6 +28,9 @@ namespace Desktop.Common
             Bind<IModuleManager>().To<ModuleManager>().InSingletonScope();
             Bind<ISaveFileDialogService>().To<SaveFileDialogService>();
             Bind<Files.IFilePersisterServiceFactory>().To<Files.FilePersisterServiceFactory>();
+            // The DynGui form layouts: one cache keeper for the session, loading through the factory.
+            Bind<DynGui.Manager.IWindowCacheFactory>().To<DynGui.Manager.WindowCacheFactory>();
+            Bind<Domain.DynGui.IWindowCacheProvider, Domain.DynGui.IWindowCacheManager>().To<DynGui.DesktopWindowCacheManager>().InSingletonScope();
             Bind<IViewsHandler>().ToMethod(context => new ViewsHandler(paneType => (IPaneViewModel) context.Kernel.Get(paneType)));
         }
     }

@@ -91,7 +91,7 @@ using Torvoza.Galtenix.Classes;
             // The wait cursor covers building the editor, which may load caches; the normal cursor
             // returns only on success, as there is no try/finally.
             ShowWaitCursor();
-            var oWindow =  new ArticleDynamicTabWindowEditor(oParentPointer, oProject, new ArticleTypeCacheManager(oProject.User, new MessageBoxService()), Container.Instance.Get<IWindowCacheProvider>().ArticleTypeWindowCache, ElementType.Article);
+            var oWindow =  new ArticleDynamicTabWindowEditor(oParentPointer, oProject, new ArticleTypeCacheManager(oProject.User, new MessageBoxService()), Container.Instance.Get<IWindowCacheProvider>().ArticleTypeWindowCache, ElementType.TypeOnly);
             ShowNormalCursor();
             return oWindow;
         }
@@ -130,7 +130,7 @@ using Torvoza.Galtenix.Classes;
     }
     /// <summary>
     /// Occurrences share the article editor class but use the instance cache manager and window
-    /// cache, with ElementType.Occurrence.
+    /// cache, with ElementType.Input.
     /// </summary>
     public class OccurrenceDynGuiEditorDialogStarter
     {
@@ -141,7 +141,7 @@ using Torvoza.Galtenix.Classes;
             ShowWaitCursor();
             // The element type passed here decides what new group caches are stamped with in
             // ConfigureNewChild.
-            var oWindow = new ArticleDynamicTabWindowEditor(oParentPointer, oProject, new ArticleInstanceCacheManager(new MessageBoxService()), Container.Instance.Get<IWindowCacheProvider>().ArticleInstanceWindowCache, ElementType.Occurrence);
+            var oWindow = new ArticleDynamicTabWindowEditor(oParentPointer, oProject, new ArticleInstanceCacheManager(new MessageBoxService()), Container.Instance.Get<IWindowCacheProvider>().ArticleInstanceWindowCache, ElementType.Input);
             ShowNormalCursor();
             return oWindow;
         }
