@@ -24,6 +24,7 @@ namespace Desktop.Common
             // Each perspective gets its own panes; a pane view model is made by the container.
             Bind<ICommandFactory>().To<CommandFactory>();
             Bind<ITitleGenerationRules>().To<TitleGenerationRules>().InSingletonScope();
+            Bind<ITitleHandler>().To<TitleHandler>();
             // The main views: ViewRegistration adds one module per view configuration the user may see.
             Bind<IModuleManager>().To<ModuleManager>().InSingletonScope();
             Bind<ISaveFileDialogService>().To<SaveFileDialogService>();

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using Desktop.Common.MainViews;
@@ -33,6 +34,8 @@ namespace Desktop.Common.Lists
         private ITitleBuilder titleController;
         private bool isPaneVisible;
         private bool initialized;
+        // Kept untyped: the sort type is WPF's (WindowsBase), loaded only when a sort is set.
+        private object sortDescription;
 
         protected ListViewModelBase(
             Mediator scope,
@@ -50,6 +53,8 @@ namespace Desktop.Common.Lists
             ColumnBuilder = columnBuilder;
             this.titleGenerationRules = titleGenerationRules;
             this.viewModelFactory = viewModelFactory;
+            module.Views.Shown += OnPaneShown;
+            module.Views.Hidden += OnPaneHidden;
         }
 
         public Mediator Scope { get; }
@@ -71,7 +76,12 @@ namespace Desktop.Common.Lists
         /// <summary>Restricts the items read (what the navigation selected); null reads all.</summary>
         public DbFilter NavigationFilter { get; set; }
 
-        public SortDescriptionCollection SortDescription { get; set; } = new SortDescriptionCollection();
+        /// <summary>The order of the rows; null keeps the reader's order.</summary>
+        public SortDescriptionCollection SortDescription
+        {
+            get => (SortDescriptionCollection)sortDescription;
+            set => sortDescription = value;
+        }
 
         public abstract string PaneName { get; }
 
@@ -169,8 +179,11 @@ namespace Desktop.Common.Lists
             var builder = GetBuilder();
             if (NavigationFilter != null)
                 builder = builder.Filter(NavigationFilter);
-            return builder.SortBy(SortDescription.ToOrderByCollection());
+            return sortDescription == null ? builder : builder.SortBy(GetOrderBy());
         }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private OrderByCollection GetOrderBy() => SortDescription.ToOrderByCollection();
 
         protected void ShowItems(IEnumerable<TItem> items)
         {
@@ -179,6 +192,7 @@ namespace Desktop.Common.Lists
                 Items.Add(viewModelFactory.Create(item));
         }
 
+        /// <summary>The first time the pane is shown it sets its columns, follows its scope and reads its items.</summary>
         private void EnsureInitialized()
         {
             if (initialized)
@@ -186,6 +200,19 @@ namespace Desktop.Common.Lists
             initialized = true;
             OnInitialize();
             OnSubscribeToEvents();
+            ReloadAll();
+        }
+
+        private void OnPaneShown(IPaneContainerViewModel<IView> pane)
+        {
+            if (ReferenceEquals(pane.ViewModel, this))
+                IsPaneVisible = true;
+        }
+
+        private void OnPaneHidden(IPaneContainerViewModel<IView> pane)
+        {
+            if (ReferenceEquals(pane.ViewModel, this))
+                IsPaneVisible = false;
         }
     }
 }
