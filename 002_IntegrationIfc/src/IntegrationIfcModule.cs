@@ -1,16 +1,19 @@
 using System;
 using Frontend.Infrastructure.DI;
 using Ifc.Base;
+using Integration.Concepts.ExternalDataSources;
 using Integration.Concepts.ExternalDataSources.Occurrences;
 using Integration.Concepts.ExternalDataSources.Rooms;
+using Integration.Ifc.Configuration;
 using Ninject;
 
 namespace Integration.Ifc
 {
     /// <summary>
     /// The bindings of the IFC integration (found by Configure.DiscoverAndConfigure like every
-    /// IoCModule of the program): one data source for the program, and the store of its
-    /// connected model for the jobs that take a Func&lt;IIfcObjectStore&gt;.
+    /// IoCModule of the program): one data source for the program, the store of its connected
+    /// model for the jobs that take a Func&lt;IIfcObjectStore&gt;, and the current attribute
+    /// configurations.
     /// </summary>
     public class IntegrationIfcModule : IoCModule
     {
@@ -29,6 +32,9 @@ namespace Integration.Ifc
             Bind<ISyncManagerFactory<IfcSyncManager<IExternalRoom, Domain.Room>, Domain.Room, IExternalRoom>>()
                 .To<IfcSyncManagerFactory<IExternalRoom, Domain.Room>>();
             Bind<IIfcOccurrenceSyncer>().To<IfcOccurrenceSyncer>();
+            // The current room, article, occurrence and system mappings the IFC jobs read, over
+            // the configuration managers the desktop binds.
+            Bind<IIfcConfigurationProvider>().To<IfcAttributeConfigurationProvider>().InSingletonScope();
         }
     }
 }

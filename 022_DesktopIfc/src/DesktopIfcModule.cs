@@ -1,12 +1,16 @@
 using Frontend.Infrastructure.DI;
+using Desktop.Ifc.AttributeConfigurations;
+using Integration.Concepts.Configurations;
 using Integration.Ifc;
+using Integration.Ifc.Articles;
 
 namespace Desktop.Ifc
 {
     /// <summary>
     /// The bindings of the IFC desktop (found by Configure.DiscoverAndConfigure like every
     /// IoCModule); the registry of external data sources its commands take is bound in
-    /// Frontend.Integration's module.
+    /// Frontend.Integration's module. The IFC attribute configurations of each kind are kept by
+    /// the managers bound here.
     /// </summary>
     public class DesktopIfcModule : IoCModule
     {
@@ -17,6 +21,13 @@ namespace Desktop.Ifc
             // The systems import that OpenImportSystemsCommand opens, and the warnings it shows.
             Bind<IMidafenImportViewModelWrapper>().To<Galtenix.Client.Bim.MidafenImportViewModelWrapper>();
             Bind<Integration.IFCImport.Systems.DialogService.IIfcErrorDialogService>().To<Integration.IFCImport.Systems.DialogService.IfcErrorDialogService>();
+            // One manager of IFC attribute configurations a kind: each keeps the valid ones and the
+            // one in use until a cache clear.
+            Bind<IArticleConfigurationManager>().To<IfcArticleConfigurationManager>().InSingletonScope();
+            Bind<IRoomConfigurationManager>().To<IfcRoomConfigurationManager>().InSingletonScope();
+            Bind<IOccurrenceConfigurationManager>().To<IfcOccurrenceConfigurationManager>().InSingletonScope();
+            Bind<ISystemConfigurationManager>().To<IfcSystemConfigurationManager>().InSingletonScope();
+            Bind<IArticleIfcConfigurationProvider>().To<ArticleIfcConfigurationProvider>().InSingletonScope();
         }
     }
 }

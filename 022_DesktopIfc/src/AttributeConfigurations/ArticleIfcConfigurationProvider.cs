@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Galtenix.Client.Bim;
 using Integration.Concepts;
 using Integration.Concepts.Configurations;
 using Integration.Ifc.Articles;

@@ -37,7 +37,11 @@ namespace Desktop.Ifc.AttributeConfigurations
         /// <summary>
         /// Created on first use and kept until a cache-clear event resets it.
         /// </summary>
-        private IAttributeConfigurationBuilderWrite ConfigurationBuilder => configurationBuilder ?? (configurationBuilder = getConfigurationBuilder.Invoke());
+        protected IAttributeConfigurationBuilderWrite ConfigurationBuilder
+        {
+            get => configurationBuilder ?? (configurationBuilder = getConfigurationBuilder.Invoke());
+            set => configurationBuilder = value;
+        }
 
         public void InvalidateCachedAttributeConfigurations()
         {

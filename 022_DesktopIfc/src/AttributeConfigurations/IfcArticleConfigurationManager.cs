@@ -2,6 +2,8 @@ namespace Desktop.Ifc.AttributeConfigurations
 {
    using System;
 
+   using Galtenix.Client.Bim;
+
    using Integration.Concepts.Configurations;
    using Integration.Ifc.Articles;
 

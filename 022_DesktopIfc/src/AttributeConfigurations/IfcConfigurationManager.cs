@@ -5,7 +5,7 @@ namespace Desktop.Ifc.AttributeConfigurations
    using Frontend.Infrastructure;
    using Frontend.Infrastructure.Notification;
 
-   using Integration.Concepts.Comparison;
+   using Integration.Concepts;
    using Integration.Concepts.Configurations;
    using Integration.Ifc;
 
