@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using System.Linq;
+using Ifc.Base.IfcClasses;
+using Integration.Concepts.ExternalDataSources.Articles;
+using Integration.Ifc.Model;
+
+namespace Integration.Ifc.Articles
+{
+    /// <summary>
+    /// An article of the IFC model: the elements or types that share one key value. Its values are
+    /// read from the first of them.
+    /// </summary>
+    public class IfcArticle : IfcExternalObject, IExternalArticle
+    {
+        public IfcArticle(IfcObjectDefinition ifcObject)
+            : this(new[] { ifcObject })
+        {
+        }
+
+        public IfcArticle(IEnumerable<IfcObjectDefinition> objects)
+            : this(objects.ToList())
+        {
+        }
+
+        private IfcArticle(IList<IfcObjectDefinition> objects)
+            : base(objects.First())
+        {
+            Objects = objects;
+        }
+
+        /// <summary>The elements or types the article stands for.</summary>
+        public IList<IfcObjectDefinition> Objects { get; }
+    }
+}
