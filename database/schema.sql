@@ -1256,6 +1256,27 @@ CREATE TABLE sync_setup_option (id serial PRIMARY KEY, sync_setup_id integer NOT
 CREATE TABLE excel_export (id serial PRIMARY KEY, name text);
 CREATE TABLE report_favorite (id serial PRIMARY KEY, report_id integer NOT NULL REFERENCES report ON DELETE CASCADE, username text, shared boolean NOT NULL DEFAULT false);
 CREATE TABLE excel_export_favorite (id serial PRIMARY KEY, excel_export_id integer NOT NULL REFERENCES excel_export ON DELETE CASCADE, username text, shared boolean NOT NULL DEFAULT false);
+-- The technical DB's export views that the Midafen report sources read (MidafenSystemOrComponentMapper,
+-- MidafenSystemOrComponentDataMapper, MidafenDocumentInfoMapper), in plainest form: a table each with
+-- the columns the mappers read. A row of tdb_export_view is a system, a component or a classification
+-- (unique_id); tdb_export_dyn_gui_view holds the tdb DynGui field values of a row (id = its unique_id).
+CREATE TABLE tdb_export_view (
+  unique_id text PRIMARY KEY, system_id integer, component_id integer, standard_component_id integer, classification_id integer,
+  location text, sys_class text, sys_number text, comp_class text, comp_number text, typeunique text, number text,
+  item_name text, description text, location_description text, quantity text, quantity_unit text,
+  room_id integer, responsibility text, contract_no text, contract_name text, ns3420_code text, ns3420_text text,
+  status text, standard_comp_name text, product_name text, alternative_no text, manufacturer_name text,
+  supplier_name text, manufacturer_org_no text, supplier_org_no text, project_id text);
+CREATE TABLE tdb_export_dyn_gui_view (
+  id text NOT NULL, flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL, field_no text NOT NULL,
+  text_data text, numeric_data numeric NOT NULL DEFAULT 0, logical_data boolean NOT NULL DEFAULT false, html_data text);
+CREATE TABLE tdb_document_export_view (
+  number text, name text, description text, contract_no text, responsibility text, status text, document_name text,
+  size bigint, updated_by text, updated timestamp, document_contract_no text, tdb_file_folder_path text, file_path text, project_id text);
+-- The files of systems, components and standard components (the document count of tdb_export_view).
+CREATE TABLE IF NOT EXISTS tdb_system_file_map (fileid integer NOT NULL, system_id integer NOT NULL, PRIMARY KEY (fileid, system_id));
+CREATE TABLE IF NOT EXISTS tdb_component_file_map (fileid integer NOT NULL, component_id integer NOT NULL, PRIMARY KEY (fileid, component_id));
+CREATE TABLE IF NOT EXISTS tdb_standard_component_file_map (fileid integer NOT NULL, component_id integer NOT NULL, PRIMARY KEY (fileid, component_id));
 
 -- 027 Rooms
 -- Comparing and merging the equipment of two rooms (CompareOccurrencesService, MergeOccurrencesService).

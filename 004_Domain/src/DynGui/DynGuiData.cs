@@ -25,4 +25,13 @@ namespace Domain.DynGui
         /// <summary>The formatted text of a text area; TextValue then holds its plain text.</summary>
         public string HtmlValue { get; set; }
     }
+
+    /// <summary>
+    /// The stored value of one DynGui field whose definition rows are of type
+    /// <typeparamref name="TField"/> (e.g. MidafenDataField, the tdb_field rows).
+    /// </summary>
+    public class DynGuiData<TField> : DynGuiData
+        where TField : DynGuiField
+    {
+    }
 }

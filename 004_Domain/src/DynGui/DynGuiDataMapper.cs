@@ -22,12 +22,32 @@ namespace Domain.DynGui
         }
     }
 
+    /// <summary>
+    /// The mapper of the values of the DynGui fields of type <typeparamref name="TField"/> (the
+    /// field rows that define them).
+    /// </summary>
+    public class DynGuiDataMapper<TData, TField> : DynGuiDataMapper<TData>
+        where TData : DynGuiData<TField>, new()
+        where TField : DynGuiField
+    {
+        protected DynGuiDataMapper(DynGuiDataMapperBuilder<TData> builder)
+            : base(builder)
+        {
+        }
+    }
+
     /// <summary>The key and value columns every *_data relation has.</summary>
     public class DynGuiDataMapperBuilder<TData> : DbItemMapperBuilderBase<TData>
         where TData : DynGuiData, new()
     {
         public DynGuiDataMapperBuilder(string relationName, string readRelationName)
             : base(relationName, readRelationName)
+        {
+        }
+
+        /// <summary>Values read from and written to the one relation (or only read, from a view).</summary>
+        public DynGuiDataMapperBuilder(string relationName)
+            : base(relationName)
         {
         }
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
 using System.Linq.Expressions;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using Infrastructure.Data;
@@ -187,6 +188,7 @@ namespace Infrastructure.ORM
 
             LoadRelations(items);
             LoadExtraRelations(items, attributesToLoad);
+            LoadCustomAttributes(items, attributesToLoad);
             return items;
         }
 
@@ -204,6 +206,7 @@ namespace Infrastructure.ORM
 
             LoadRelations(items);
             LoadExtraRelations(items, attributesToLoad);
+            LoadCustomAttributes(items, attributesToLoad);
             return items;
         }
 
@@ -295,6 +298,57 @@ namespace Infrastructure.ORM
 
             foreach (var relation in attributesToLoad.OfType<IDbRelationAttributeDefinition>().Select(a => a.Relation).OfType<IExtraRelatedItemDefinition>().Distinct())
                 relation.LoadInto(items, executer);
+        }
+
+        /// <summary>
+        /// The attributes the mapper's custom attribute handlers add to the type (see
+        /// <see cref="ICustomAttributeHandler"/>); ask for them with WithAttributes.
+        /// </summary>
+        public List<AttributeDefinition> GetCustomAttributeDefinitions()
+        {
+            return CustomAttributeHandlers().SelectMany(h => h.GetAttributeDefinitions()).ToList();
+        }
+
+        private void LoadCustomAttributes(List<TItem> items, List<AttributeDefinition> attributesToLoad)
+        {
+            if (items.Count == 0 || attributesToLoad == null || attributesToLoad.All(a => a is DbAttributeDefinition))
+                return;
+
+            foreach (var handler in CustomAttributeHandlers())
+                handler.Load(items, attributesToLoad);
+        }
+
+        private IEnumerable<ICustomAttributeHandler> CustomAttributeHandlers()
+        {
+            if (!(Mapper is DbItemMapper<TItem> mapper))
+                return Enumerable.Empty<ICustomAttributeHandler>();
+
+            var builderFactory = new ExecuterItemBuilderFactory(executer);
+            return mapper.CustomAttributeHandlerTypes
+                .Select(t => (ICustomAttributeHandler)Activator.CreateInstance(t, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { builderFactory }, null))
+                .ToList();
+        }
+
+        /// <summary>The readers a custom attribute handler reads with: over this reader's executer.</summary>
+        private sealed class ExecuterItemBuilderFactory : IDbItemBuilderFactory
+        {
+            private readonly ISqlReadExecuter executer;
+
+            public ExecuterItemBuilderFactory(ISqlReadExecuter executer)
+            {
+                this.executer = executer;
+            }
+
+            public IDbItemBuilder<T> Get<T>() where T : DbParametricItem, new()
+            {
+                return new DbItemBuilder<T>(DbItemMapperFactory.Instance.Get<T>(), executer);
+            }
+
+            public DbItemBuilder Get(Type itemType)
+            {
+                var builderType = typeof(DbItemBuilder<>).MakeGenericType(itemType);
+                return (DbItemBuilder)Activator.CreateInstance(builderType, DbItemMapperFactory.Instance.Get(itemType), executer);
+            }
         }
 
         private IEnumerable<IRelatedItemDefinition> RelationsToLoad()

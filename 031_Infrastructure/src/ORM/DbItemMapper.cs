@@ -109,6 +109,9 @@ namespace Infrastructure.ORM
 
         public DbFilter DefaultFilter => builder.DefaultFilter;
 
+        /// <summary>The types of the handlers that add attributes without a column (see <see cref="ICustomAttributeHandler"/>).</summary>
+        public IReadOnlyList<Type> CustomAttributeHandlerTypes => builder.CustomAttributeHandlers;
+
         public IEnumerable<DbAttributeDefinition> GetKeys()
         {
             return ValueAttributes.Where(a => a.IsKey()).ToList();

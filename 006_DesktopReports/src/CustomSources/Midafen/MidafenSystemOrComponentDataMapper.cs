@@ -12,7 +12,7 @@ namespace Desktop.Reports.CustomSources.Midafen
 	{
 		public MidafenSystemOrComponentDataMapper() : base(new MidafenSystemOrComponentDataMapperBuilder()) { }
 
-		sealed class MidafenSystemOrComponentDataMapperBuilder : DynGuiDataMapperBuilder<MidafenDataField>
+		sealed class MidafenSystemOrComponentDataMapperBuilder : DynGuiDataMapperBuilder<MidafenSystemOrComponentData>
 		{
 			public MidafenSystemOrComponentDataMapperBuilder() : base("tdb_export_dyn_gui_view") { }
 
@@ -24,7 +24,7 @@ namespace Desktop.Reports.CustomSources.Midafen
 
 				// The key type matches MidafenSystemOrComponent.Id (string storage, number type), so
 				// rows join on the same unique_id value.
-				BelongsTo<MidafenSystemOrComponent>("id").BindTo(x => x.MidafenSystemOrComponent).ForeignKeyType(new AttributeType(AttributeStorageType.STRING, AttributeDataType.NUMBER));
+				BelongsTo<MidafenSystemOrComponent>("id").References(x => x.Id).BindTo(x => x.MidafenSystemOrComponent).ForeignKeyType(new AttributeType(AttributeStorageType.STRING, AttributeDataType.NUMBER));
 			}
 		}
 	}

@@ -24,6 +24,7 @@ namespace Infrastructure.ORM.MapperBuilders
         private readonly List<IHasManyDefinition> hasManyDefinitions = new List<IHasManyDefinition>();
         private readonly List<AttributeDefinition> otherAttributes = new List<AttributeDefinition>();
         private readonly List<IExtraRelatedItemsDefinition> extraRelatedItems = new List<IExtraRelatedItemsDefinition>();
+        private readonly List<Type> customAttributeHandlers = new List<Type>();
 
         protected DbItemMapperBuilderBase(string relationName)
             : this(relationName, relationName)
@@ -59,6 +60,8 @@ namespace Infrastructure.ORM.MapperBuilders
         internal IReadOnlyList<AttributeDefinition> OtherAttributes => otherAttributes;
 
         internal IReadOnlyList<IExtraRelatedItemsDefinition> ExtraRelatedItemsDefinitions => extraRelatedItems;
+
+        internal IReadOnlyList<Type> CustomAttributeHandlers => customAttributeHandlers;
 
         /// <summary>
         /// Declares the attributes and relations.
@@ -160,6 +163,16 @@ namespace Infrastructure.ORM.MapperBuilders
                 otherAttributes.Add(definition);
 
             return definition;
+        }
+
+        /// <summary>
+        /// Attributes without a column of the relation, given and read by the handler (see
+        /// <see cref="ICustomAttributeHandler"/>).
+        /// </summary>
+        protected void AddCustomAttributeHandler<THandler>()
+            where THandler : ICustomAttributeHandler
+        {
+            customAttributeHandlers.Add(typeof(THandler));
         }
 
         protected override DbContextSelectAttributeDefinitionBuilder<TItem> NewSelectAttribute(string stringId, Func<string, string> selectQueryFunc)
