@@ -11,14 +11,16 @@ namespace Desktop.Common.DisplayProperties
     /// <summary>
     /// Shows an attribute of <typeparamref name="T"/> as a combo box whose options are worked out
     /// from the items being edited (<see cref="GetOptionsFor"/>), each option shown by
-    /// <see cref="DisplayMember"/>. Id, group and read-only state are those of the attribute.
+    /// <see cref="DisplayMember"/>. Id, group and read-only state are those of the attribute; the
+    /// key attribute of a relation stands for the relation, so a chosen option becomes the item's
+    /// related item (and its key the key attribute's value).
     /// </summary>
     public abstract class DisplayableComboBoxAttributeProxy<T, TValue> : IDisplayableAttributeDefinition, IRefreshValueOptions
         where T : DbParametricItem
     {
         protected DisplayableComboBoxAttributeProxy(AttributeDefinition definition)
         {
-            Definition = definition;
+            Definition = AsRelationAttribute(definition);
             Label = definition.Label;
             Options = new List<TValue>();
         }
@@ -47,5 +49,14 @@ namespace Desktop.Common.DisplayProperties
         }
 
         protected abstract IEnumerable<TValue> GetOptionsFor(IEnumerable<T> items);
+
+        private static AttributeDefinition AsRelationAttribute(AttributeDefinition definition)
+        {
+            var relation = DbItemMapperFactory.Instance.Get<T>().RelatedItemDefinitions
+                .FirstOrDefault(r => r.ForeignKeyDefinitions.Any(key => Equals(key, definition)));
+            return relation == null
+                ? definition
+                : new DbRelationAttributeDefinition<DbParametricItem>(relation, definition.LabelFormat, definition.AttributeGroupFormat) { IsReadOnly = definition.IsReadOnly };
+        }
     }
 }
