@@ -345,6 +345,14 @@ CREATE TABLE change_list (id serial PRIMARY KEY, name text NOT NULL, description
 CREATE TABLE tdb_component_classification (classification text PRIMARY KEY, name text, examples text, synonyms text);
 
 -- 029 galteNix
+-- The existing equipment list (ExistingArticleManager.GetAll, Levels): when and by whom an entry
+-- was made, its pictures, the project's levels of existing equipment, and the article it becomes.
+ALTER TABLE article_existing_equipment ADD COLUMN IF NOT EXISTS created timestamp NOT NULL DEFAULT now(),
+  ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user;
+CREATE TABLE IF NOT EXISTS existing_article_image (id serial PRIMARY KEY, existing_article_id integer NOT NULL,
+  position integer NOT NULL DEFAULT 0, note text, username text, time timestamp NOT NULL DEFAULT now(), image bytea);
+CREATE TABLE IF NOT EXISTS article_existing_equipment_level (project_id text NOT NULL, no integer NOT NULL, name text NOT NULL);
+ALTER TABLE article ADD COLUMN IF NOT EXISTS article_func_no text, ADD COLUMN IF NOT EXISTS price numeric;
 -- The room name editor (RoomNameRecordName, RoomNameRecordDesc): the room names, and the drawing
 -- name given to rooms of a name (description null) or of a name and description.
 CREATE TABLE room_name (name text PRIMARY KEY);
