@@ -8,6 +8,7 @@ using XSharp;
 using Languages;
 using Library_XSharp;
 using Torvoza.Galtenix.Classes;
+using Room = Torvoza.Galtenix.Classes.Room;
 using VOWin32APILibrary;
 using static XSharp.RT.Functions;
 using static Library_XSharp.Functions;

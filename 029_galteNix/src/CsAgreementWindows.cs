@@ -1,4 +1,5 @@
 using XSharp;
+using NewPurchaseOccurrenceDialog = Library.NewPurchaseOccurrenceDialog;
 using XSharp.Internal;
 using VO;
 using Torvoza.Galtenix.Classes;

@@ -146,7 +146,7 @@ public class LogViewWindowItem : ResizableDialog, IVulcanDialog
     private static LogRecordManager _PurchaseLog<T>(Project oProject, string cLogName, string cLogTable, string cItemNoAttr, string cFrom, string cLimitToProjectAttrib)
     {
         return (LogRecordManager)Activator.CreateInstance(typeof(T), oProject, cLogName, cLogTable, _SimpleFields(cItemNoAttr, cLogTable),
-            "FROM " + cFrom + _ChangeListJoin, cItemNoAttr, 4, true, cLimitToProjectAttrib, "", "tender");
+            "FROM " + cFrom + _ChangeListJoin, cItemNoAttr, 4, true, cLimitToProjectAttrib, "", "");
     }
 
     /// <summary>Reads the logs the filters choose, limited to the item, newest first.</summary>

@@ -4,6 +4,8 @@ using System.Collections;
 using XSharp;
 using XSharp.RT;
 using VO;
+using Library;
+using PurchaseViewWindow = Torvoza.Galtenix.PurchaseViewWindow;
 using Desktop;
 using Torvoza.Galtenix.Classes;
 

@@ -3,7 +3,7 @@ using Torvoza.Galtenix.Classes;
 public class TenderAnnouncmentWindow : ExportSplitWindow
 {
     protected TenderAnnouncmentListWindow oAnnouncments;
-    protected TenderSendtListWindow oSentTo;
+    protected SupplierTenderContactsListWindow oSentTo;
 
     /// <summary>
     /// Both child lists are loaded without forcing, so a tender that is already shown is not

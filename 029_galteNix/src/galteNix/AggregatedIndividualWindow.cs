@@ -7,7 +7,6 @@ namespace galteNix
 	using Domain;
 	using Infrastructure;
 	using Languages;
-	using Galtenix.Frontend.WinForms;
 
 	/// <summary>
 	/// Aggregated list of offered-article occurrences; individuals are generated or removed for one

@@ -6,8 +6,7 @@ namespace galteNix
 	using Domain;
 	using Infrastructure;
 	using Languages;
-	using Galtenix.Frontend.WPF;
-	using Galtenix.Frontend.WinForms;
+	using Frontend.WPF;
 
 	public class AgreementAggregatedIndividualWindow : AggregatedIndividualWindow
 	{

@@ -8,7 +8,6 @@ namespace galteNix
 	using Domain;
 	using Infrastructure;
 	using Languages;
-	using Galtenix.Frontend.WinForms;
 
 	public class AgreementIndividualWindow : IndividualWindow
 	{

@@ -8,8 +8,7 @@ namespace galteNix
 	using Domain;
 	using Infrastructure;
 	using Languages;
-	using Galtenix.Frontend.WinForms;
-	using Galtenix.Frontend.WPF;
+	using Frontend.WPF;
 
 	public class IndividualSplitWindow : PurchaseOccurrenceSplitWindow
 	{

@@ -19,4 +19,6 @@ public static class DalExtensions
     public static bool IsMethod(this __Usual uValue, string cName) => RT.IsMethod(uValue, cName);
     public static __Usual GetIVar(this object oValue, string cName) => RT.IVarGet(__Usual.ToObject(oValue), cName);
     public static __Usual GetIVar(this __Usual uValue, string cName) => RT.IVarGet(uValue, cName);
+    public static __Usual Send(this __Usual uValue, string cName) => RT.Send(uValue, cName);
+    public static bool IsInstanceOfUsual(this object oValue, string cClassName) => RT.IsInstanceOfUsual(new __Usual(oValue), cClassName);
 }

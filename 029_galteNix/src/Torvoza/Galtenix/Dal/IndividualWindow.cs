@@ -1,8 +1,8 @@
-namespace Torvoza.Galtenix.Dal;
+using Torvoza.Galtenix.Dal;
 
 using XSharp;
 using Languages;
-using Classes;
+using Torvoza.Galtenix.Classes;
 using App = Library_XSharp.Functions;
 using Functions = Library_XSharp.Functions;
 
@@ -17,6 +17,11 @@ public class IndividualWindow : PurchaseOccurrenceInRoomWindow
     protected int nRemoveMenuId = 0;
 
     public virtual LevelItem LevelItem { set { oLevelItem = value; } }
+
+    public IndividualWindow(__Usual oOwner, __Usual oProject, Domain.EquipmentListType oListType)
+        : base(oOwner, oProject, oListType)
+    {
+    }
 
     public override void Delete(params __Usual[] a)
     {
@@ -99,7 +104,7 @@ public class IndividualWindow : PurchaseOccurrenceInRoomWindow
         oGUIElement.DefaultVal = oSelectedItem.AlternativID;
 
         //hent alternativt ID navn fra brukerpreferanser.
-        cAltIDCaption = oProject.AppData.GetPreferenceValue("alt-id-custom");
+        cAltIDCaption = oProject.GetPreferenceValue("alt-id-custom");
         aGuiElementsList.Add(
             (string.IsNullOrEmpty(cAltIDCaption) ? Language.GetLang("LANG_ALT_ID") : cAltIDCaption) + ":",
             oGUIElement

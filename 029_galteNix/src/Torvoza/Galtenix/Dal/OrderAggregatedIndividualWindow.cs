@@ -1,9 +1,9 @@
-namespace Torvoza.Galtenix.Dal;
+using Torvoza.Galtenix.Dal;
 
 using Languages;
 using galteNix;
 using XSharp;
-using Classes;
+using Torvoza.Galtenix.Classes;
 
 public class OrderAggregatedIndividualWindow : AggregatedIndividualWindow
 {

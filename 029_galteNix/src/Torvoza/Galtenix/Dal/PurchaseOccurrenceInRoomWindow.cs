@@ -1,8 +1,8 @@
-namespace Torvoza.Galtenix.Dal;
+using Torvoza.Galtenix.Dal;
 
 using XSharp;
 using Languages;
-using Classes;
+using Torvoza.Galtenix.Classes;
 using Functions = Library_XSharp.Functions;
 
 
@@ -17,6 +17,12 @@ public class PurchaseOccurrenceInRoomWindow : PurchaseOccurrenceWindow
     /// </summary>
     protected PurchaseArticleOccurrenceWindow oArticleWin = null!;
     public virtual PurchaseArticleOccurrenceWindow ArticleWin { set { oArticleWin = value; } }
+
+    /// <summary>The subclasses set their columns and build the list view.</summary>
+    public PurchaseOccurrenceInRoomWindow(__Usual oOwner, __Usual oProject, Domain.EquipmentListType oListType)
+        : base(__Usual.ToObject(oOwner), (Project)__Usual.ToObject(oProject))
+    {
+    }
 
     public override void Delete(params __Usual[] a)
     {
@@ -71,9 +77,10 @@ public class PurchaseOccurrenceInRoomWindow : PurchaseOccurrenceWindow
         if (!oPurchaseOccurrence.Empty() && !oPurchaseOccurrence.Room.Empty())
         {
             // Load is called on the room before the quantity window opens.
-            oPurchaseOccurrence.Room.Load();
-            oProject.RoomManager.OpenRoomArticleQuantityWindow(oPurchaseOccurrence.Room,
-                this, oPurchaseOccurrence.ListType, false);
+            oPurchaseOccurrence.Room.Load(null);
+            // The project holds its room manager as a plain Manager, so the call is late-bound.
+            XSharp.RT.Functions.Send(oProject.RoomManager, "OpenRoomArticleQuantityWindow", oPurchaseOccurrence.Room,
+                this, new __Usual((object)oPurchaseOccurrence.ListType), false);
         }
     }
 

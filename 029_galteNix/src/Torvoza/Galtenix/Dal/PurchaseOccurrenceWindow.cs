@@ -1,8 +1,8 @@
-namespace Torvoza.Galtenix.Dal;
+using Torvoza.Galtenix.Dal;
 
 using XSharp;
 using Languages;
-using Classes;
+using Torvoza.Galtenix.Classes;
 using App = Library_XSharp.Functions;
 using Functions = Library_XSharp.Functions;
 
@@ -14,6 +14,11 @@ public class PurchaseOccurrenceWindow : DBRecordListWindow
 {
     protected DBItem oItem = null!;
     public virtual DBItem Item { get { return oItem; } }
+
+    public PurchaseOccurrenceWindow(object oOwner, Project oProject, string? cListHeader = null)
+        : base(oOwner, oProject, cListHeader)
+    {
+    }
 
     public virtual unsafe void _Delete(string cExtraWarnMsg)
     {

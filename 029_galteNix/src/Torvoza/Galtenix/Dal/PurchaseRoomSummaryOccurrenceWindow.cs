@@ -1,11 +1,11 @@
-namespace Torvoza.Galtenix.Dal;
+using Torvoza.Galtenix.Dal;
 
 using Languages;
 using XSharp;
 using System;
 using System.Collections.Generic;
 using global::Desktop.Common.Dialogs.Legacy;
-using Classes;
+using Torvoza.Galtenix.Classes;
 
 public class PurchaseRoomSummaryOccurrenceWindowStarter
 {
@@ -38,6 +38,25 @@ public class PurchaseRoomSummaryOccurrenceWindow : PurchaseOccurrenceInRoomWindo
 {
     private EventHandler<int>? eDialogClosingEvent;
     public virtual EventHandler<int>? DialogClosingEvent { get => eDialogClosingEvent; set => eDialogClosingEvent = value; }
+
+    /// <summary>The purchase state of the room's equipment: planned to received quantity, one row an article.</summary>
+    public PurchaseRoomSummaryOccurrenceWindow(nint oParentPointer, Project oProject)
+        : base(oParentPointer, new __Usual((object)oProject), (Domain.EquipmentListType)null!)
+    {
+        var symPlanned = new __Symbol("PLANNEDARTICLE");
+        aListViewColumFields = new __Array(new __Usual[] {
+            new __Array(new __Usual[] { 2, symPlanned, "ArticleNumber" }), new __Array(new __Usual[] { 2, symPlanned, "Name" }),
+            "PlannedQuantity", "WasPlannedQuantity", "TenderQuantity", "TenderQuantityOption", "AgreedQuantity", "AgreedQuantityOption",
+            "OrderedQuantity", "AdditionOrderedQuantity", "ReceivedQuantity" });
+        aListViewColumNames = new __Array(new __Usual[] {
+            Language.GetLang("LANG_ARTICLE_NO") + ":", Language.GetLang("LANG_NAME") + ":", Language.GetLang("LANG_PLANNED") + ":",
+            Language.GetLang("LANG_WAS_PLANNED") + ":", Language.GetLang("LANG_TENDER") + ":", Language.GetLang("LANG_QUANTITY_OPTION") + ":",
+            Language.GetLang("LANG_AGREED") + ":", Language.GetLang("LANG_AGREED_OPTION") + ":", Language.GetLang("LANG_ORDERED") + ":",
+            Language.GetLang("LANG_ADDITION_ORDER") + ":", Language.GetLang("LANG_RECEIVED") + ":" });
+        aListViewColumWidth = new __Array(new __Usual[] { 10, 20, 8, 8, 8, 8, 8, 8, 8, 8, 8 });
+        aListViewColumType = new __Array(new __Usual[] { "", "", "", "", "", "", "", "", "", "", "" });
+        BuildListView();
+    }
     public virtual void Focus()
     {
         this.SetFocus();
