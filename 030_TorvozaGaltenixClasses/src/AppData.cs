@@ -31,6 +31,28 @@ namespace Torvoza.Galtenix.Classes
 			}
 		}
 
+		/// <summary>The codes of the currencies prices are given in (table currency), for the currency choices.</summary>
+		public virtual __Array Currencies => _ReadColumn("SELECT code FROM currency ORDER BY code");
+
+		/// <summary>The lifetime cost categories in their order (table lifetimecost_category), the cost types of a year.</summary>
+		public virtual __Array LifetimeCostTypes => _ReadColumn("SELECT name FROM lifetimecost_category ORDER BY no");
+
+		private static __Array _ReadColumn(string cSql)
+		{
+			var aRes = new __Array();
+			var oQuery = new SQLQuery(cSql, new __Array());
+			if (oQuery.Success)
+			{
+				while (!oQuery.EOF)
+				{
+					aRes.Add(oQuery.FieldGet(1));
+					oQuery.Skip();
+				}
+			}
+			oQuery.Close();
+			return aRes;
+		}
+
 		/// <summary>
 		/// The action at index nIndex (its AID less 1024); null for an index the table does not hold.
 		/// </summary>
