@@ -29,7 +29,7 @@ public class FlatDynamicTabWindowEditor:DynamicTabWindowEditor
 		oCurrentFlag = CurrentFlag;
 		if (! Empty(oCurrentFlag))
 		{
-			FlatFlagPreviewWindow oFlatPreviewWindow = new FlatFlagPreviewWindow(new __Usual[]{this, oProject, new __Array(new __Usual[]{oCurrentFlag})});
+			FlatFlagPreviewWindow oFlatPreviewWindow = new FlatFlagPreviewWindow(new __Usual[]{this, oProject, new __Array(new __Usual[]{new __Usual(oCurrentFlag)})});
 			oPreviewWindow = oFlatPreviewWindow;
 			// The preview goes into pane 3. DrawControls is called after Show so that the controls
 			// are drawn into a visible window.
@@ -43,6 +43,13 @@ public class FlatDynamicTabWindowEditor:DynamicTabWindowEditor
 	
 public class ButtonFieldPropertyWindow:FieldEditorPropWindow
 {
+	/// <summary>The button field's pane: the common field rows and the button's caption.</summary>
+	public ButtonFieldPropertyWindow(object oOwner, Project oProject, FieldPropDrawer oDrawer) : base(oOwner, oProject, oDrawer)
+	{
+		oDrawer.Add(Language.GetLang("LANG_CAPTION"), oContainer.bind(new GUIElementText(new Dimension(250, 20)), new __Symbol("TextValue"), new __Symbol("GuiText")));
+		oDrawer.Add(Language.GetLang("LANG_TYPE"), oContainer.bind(new GUIElementComboBox(new __Array(new __Usual[] { new __Array(new __Usual[] { "0", 0 }), new __Array(new __Usual[] { "1", 1 }) }), 4), new __Symbol("Value"), new __Symbol("GuiNumber")));
+		_DrawElements(oDrawer);
+	}
 
 	public override bool Load(DBRecord oItem, bool lForceReload)	{
 		if (  Empty(oItem) )
@@ -68,6 +75,12 @@ public class ButtonFieldPropertyWindow:FieldEditorPropWindow
 
 public class DescFieldPropertyWindow:FieldEditorPropWindow
 {
+	/// <summary>The description (label text) field's pane: the common field rows and its kind (0 or 1).</summary>
+	public DescFieldPropertyWindow(object oOwner, Project oProject, FieldPropDrawer oDrawer) : base(oOwner, oProject, oDrawer)
+	{
+		oDrawer.Add(Language.GetLang("LANG_TYPE"), oContainer.bind(new GUIElementComboBox(new __Array(new __Usual[] { new __Array(new __Usual[] { "0", 0 }), new __Array(new __Usual[] { "1", 1 }) }), 4), new __Symbol("Value"), new __Symbol("GuiNumber")));
+		_DrawElements(oDrawer);
+	}
 
 	public override bool Load(DBRecord oItem, bool lForceReload)	{
 		if (  Empty(oItem) )
@@ -96,6 +109,17 @@ public class EnableByWindow:DialogWindow
 	protected FlagCache oFlag;
  
 	protected TreeViewItem oSelectedItem;
+
+	/// <summary>EnableByWindow(oOwner): a modal choice of the text field that enables another one, in a tree of the flag.</summary>
+	public EnableByWindow(VO.Window oOwner) : base(oOwner, "IDD_DEFDLG", true)
+	{
+		this.Caption = Language.GetLang("LANG_ENABLED_BY");
+		this.Size = new Dimension(400, 500);
+		oTreeView = new Explorer_TreeView(this, 100, new VO.Point(10, 50), new Dimension(370, 400));
+		oTreeView.Show();
+		new PushButton(this, 101, new VO.Point(200, 10), new Dimension(80, 24), "OK").Show();
+		new PushButton(this, 102, new VO.Point(290, 10), new Dimension(90, 24), "Cancel").Show();
+	}
 
 	public virtual string[] Element
 	{
@@ -280,6 +304,19 @@ public class FieldEditorPropWindow:TabEditorWindowNew
 	protected GUIElement oHeight;
 	protected GUIElement oFieldType;
 
+	/// <summary>
+	/// The pane of one field type: the common field rows of the drawer (bound in its container)
+	/// followed by the rows the subclass adds before it draws.
+	/// </summary>
+	public FieldEditorPropWindow(object oOwner, Project oProject, FieldPropDrawer oDrawer) : base(oOwner, oProject)
+	{
+		oContainer = oDrawer.oContainer;
+		oEnableBy = oDrawer.oEnableBy;
+		oWidth = oDrawer.oWidth;
+		oHeight = oDrawer.oHeight;
+		oFieldType = oDrawer.oFieldType;
+	}
+
 	[ClipperCallingConvention(new string[] { })]
 	public virtual void ClearEnableBy(params __Usual[] args)
 	{
@@ -375,7 +412,7 @@ public class FieldEditorPropWindow:TabEditorWindowNew
 		// GuiText.
 		if (IVarGet(__Usual.ToObject(oControl), "Control") == oFieldType.Control)
 		{
-			Send(Owner, "SetCurrentWindow", ((CacheAsDBRecord) oItem).Cache);
+			Send(Owner, "SetCurrentWindow", new __Usual(((CacheAsDBRecord) oItem).Cache));
 			if (IsInstanceOf(((CacheAsDBRecord) oItem).Cache, "FieldCache"))
 			{
 				((CacheAsDBRecord)oItem).FieldCache.GuiText = "";
@@ -439,6 +476,26 @@ public class FlagEditorPropWindow:TabEditorWindowNew
 {
 	private GUIElementComboBox oPlacementControl;
 	private __Array aPlacementOptions;
+
+	/// <summary>
+	/// The flag (tab) pane: name, position and, where the layout places its flags, the placement
+	/// chosen from the options ({text, key}) or typed in; a button shows the flag's preview.
+	/// </summary>
+	public FlagEditorPropWindow(object oOwner, Project oProject, bool lUsePlacement, __Array aPlacementOptions) : base(oOwner, oProject)
+	{
+		DynamicGUIDrawer oDrawer = new DynamicGUIDrawer();
+		this.aPlacementOptions = aPlacementOptions;
+		oDrawer.Add(Language.GetLang("LANG_NAME"), oContainer.bind(new GUIElementText(new Dimension(250, 20)), new __Symbol("TextValue"), new __Symbol("Name")));
+		oDrawer.Add(Language.GetLang("LANG_POSITION"), oContainer.bind(new GUIElementNumeric(3, 0), new __Symbol("Value"), new __Symbol("Position")));
+		oDrawer.Add(Language.GetLang("LANG_TEMPLATE"), oContainer.bind(new GUIElementText(new Dimension(250, 20)), new __Symbol("TextValue"), new __Symbol("Template")));
+		if (lUsePlacement)
+		{
+			oPlacementControl = new GUIElementComboBox(aPlacementOptions, 6, new Dimension(250, 20), __Usual._NIL, false);
+			oDrawer.Add(Language.GetLang("LANG_PLACEMENT"), oContainer.bind(oPlacementControl, new __Symbol("Value"), new __Symbol("Placement")));
+		}
+		oDrawer.Add(new GUIElementButton("RefreshTab", 3, Language.GetLang("LANG_PREVIEW")));
+		_DrawElements(oDrawer);
+	}
 	
 	[ClipperCallingConvention(new string[] { })]
 	public override bool Save(params __Usual[] args)
@@ -471,6 +528,20 @@ public class GroupEditorPropWindow:TabEditorWindowNew
 {
 	private GUIElementNumeric oColumnPositionElem;
 
+	/// <summary>The group pane: label, help text, column and row, frame and template.</summary>
+	public GroupEditorPropWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+	{
+		DynamicGUIDrawer oDrawer = new DynamicGUIDrawer();
+		oColumnPositionElem = new GUIElementNumeric(2, 0);
+		oDrawer.Add(Language.GetLang("LANG_LABEL"), oContainer.bind(new GUIElementText(new Dimension(250, 20)), new __Symbol("TextValue"), new __Symbol("Label")));
+		oDrawer.Add(Language.GetLang("LANG_HELP_TEXT"), oContainer.bind(new GUIElementText(new Dimension(250, 20)), new __Symbol("TextValue"), new __Symbol("HelpText")));
+		oDrawer.Add(Language.GetLang("LANG_COLUMN"), oContainer.bind(oColumnPositionElem, new __Symbol("Value"), new __Symbol("ColumnPosition")));
+		oDrawer.Add(Language.GetLang("LANG_ROW"), oContainer.bind(new GUIElementNumeric(3, 0), new __Symbol("Value"), new __Symbol("RowPosition")));
+		oDrawer.Add(Language.GetLang("LANG_FRAME"), oContainer.bind(new GUIElementLogical(), new __Symbol("Value"), new __Symbol("IsFramed")));
+		oDrawer.Add(Language.GetLang("LANG_TEMPLATE"), oContainer.bind(new GUIElementText(new Dimension(250, 20)), new __Symbol("TextValue"), new __Symbol("Template")));
+		_DrawElements(oDrawer);
+	}
+
 	[ClipperCallingConvention(new string[] { })]
 	public override bool Save(params __Usual[] args)
 	{
@@ -486,6 +557,13 @@ public class GroupEditorPropWindow:TabEditorWindowNew
 
 public class MultiLineFieldPropertyWindow:FieldEditorPropWindow
 {
+	/// <summary>The multi-line text field's pane: the common field rows, its kind (1 or 2) and default text.</summary>
+	public MultiLineFieldPropertyWindow(object oOwner, Project oProject, FieldPropDrawer oDrawer) : base(oOwner, oProject, oDrawer)
+	{
+		oDrawer.Add(Language.GetLang("LANG_TYPE"), oContainer.bind(new GUIElementComboBox(new __Array(new __Usual[] { new __Array(new __Usual[] { "1", 1 }), new __Array(new __Usual[] { "2", 2 }) }), 4), new __Symbol("Value"), new __Symbol("GuiNumber")));
+		oDrawer.Add(Language.GetLang("LANG_DEFAULT"), oContainer.bind(new GUIElementMultiLine(new __Array(new __Usual[] { 250, 3 }), 2), new __Symbol("TextValue"), new __Symbol("DefaultText")));
+		_DrawElements(oDrawer);
+	}
 	public override bool Load(DBRecord oItem, bool lForceReload)
 	{
 		if (Empty(oItem))
@@ -509,6 +587,19 @@ public class NumericFieldPropertyWindow:FieldEditorPropWindow
 {
 	protected GUIElementText oElem;
 
+	/// <summary>
+	/// The number field's pane: the common field rows, the number picture ({digits,decimals}), the
+	/// default and the data type ({caption, id}) of aDataTypes.
+	/// </summary>
+	public NumericFieldPropertyWindow(object oOwner, Project oProject, FieldPropDrawer oDrawer, __Array aDataTypes) : base(oOwner, oProject, oDrawer)
+	{
+		oElem = new GUIElementText(new Dimension(100, 20));
+		oDrawer.Add(Language.GetLang("LANG_FORMAT"), oContainer.bind(oElem, new __Symbol("TextValue"), new __Symbol("GuiText")));
+		oDrawer.Add(Language.GetLang("LANG_DEFAULT"), oContainer.bind(new GUIElementNumeric(9, 2), new __Symbol("Value"), new __Symbol("DefaultNumber")));
+		oDrawer.Add(Language.GetLang("LANG_DATA_TYPE"), oContainer.bind(new GUIElementComboBox(aDataTypes, 4, new Dimension(250, 20), __Usual._NIL, false), new __Symbol("Value"), new __Symbol("DataUnitType")));
+		_DrawElements(oDrawer);
+	}
+
 	[ClipperCallingConvention(new string[] { })]
 	public override bool Save(params __Usual[] args)
 	{
@@ -526,6 +617,23 @@ public class NumericFieldPropertyWindow:FieldEditorPropWindow
 public class RadioFieldPropertyWindow:FieldEditorPropWindow
 {
 	protected GUIElementMultiLine oDCElems;
+
+	/// <summary>
+	/// The choice field's pane: the common field rows, its kind (1 to 7) and the choices, one a
+	/// line ("value ==> label" for a pair), which Load and Save convert.
+	/// </summary>
+	public RadioFieldPropertyWindow(object oOwner, Project oProject, FieldPropDrawer oDrawer) : base(oOwner, oProject, oDrawer)
+	{
+		__Array aKinds = new __Array(new __Usual[0]);
+		for (int i = 1; i <= 7; i++)
+		{
+			AAdd(aKinds, new __Array(new __Usual[] { AsString(i), i }));
+		}
+		oDCElems = new GUIElementMultiLine(new __Array(new __Usual[] { 250, 8 }), 2);
+		oDrawer.Add(Language.GetLang("LANG_TYPE"), oContainer.bind(new GUIElementComboBox(aKinds, 4, __Usual._NIL, __Usual._NIL, false), new __Symbol("Value"), new __Symbol("GuiNumber")));
+		oDrawer.Add(Language.GetLang("LANG_CHOICES"), oDCElems);
+		_DrawElements(oDrawer);
+	}
 
 	public override bool Load(DBRecord oItem, bool lForceReload)
 	{
@@ -669,6 +777,22 @@ public class TabEditorWindowNew:DBItemDetailWindow
 	private const uint WM_MOUSEWHEEL = 0x020A;
 
 	protected ScrollBarHelper oScrollBarHelper;
+
+	/// <summary>
+	/// TabEditorWindowNew(oOwner, oProject): a property pane of the layout editor, editing the
+	/// selected node through its container; this class alone is the editor's empty start pane.
+	/// </summary>
+	public TabEditorWindowNew(object oOwner, Project oProject) : base(oOwner, oProject)
+	{
+		oContainer = new GUIElementDBItemContainer();
+	}
+
+	/// <summary>Draws the pane's rows from the top; scroll bars follow when they are taller than the pane.</summary>
+	protected void _DrawElements(DynamicGUIDrawer oDrawer)
+	{
+		BoundingBox oBB = (BoundingBox)__Usual.ToObject(this.Draw(oDrawer, new VO.Point(10, IVarGet(__Usual.ToObject(this.CanvasArea), "Height") - 10)));
+		oScrollBarHelper = new ScrollBarHelper(this, new Dimension(oBB.Width + 20, oBB.Height + 20));
+	}
 
 	public virtual void Fill(DBRecord oObj)
 	{

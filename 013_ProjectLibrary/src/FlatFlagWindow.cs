@@ -36,6 +36,24 @@ public class FlatFlagWindow : VO.ChildAppWindow
 	protected FlatFlagWindowProperties oProperties;
 	protected DynamicCacheFilter oDynamicCacheFilter = null;
 
+	/// <summary>
+	/// FlatFlagWindow(oOwner, oProject): the flags of one record (FlagCaches) drawn one under
+	/// another in a child window with a vertical scroll bar; nLabelWidth is the label column.
+	/// </summary>
+	public FlatFlagWindow()
+	{
+	}
+
+	public FlatFlagWindow(object oOwner, Project oProject) : base(oOwner)
+	{
+		this.oProject = oProject;
+		oProperties = new FlatFlagWindowProperties();
+		aSubWindows = new __Array(new __Usual[0]);
+		aFlagCaches = new __Array(new __Usual[0]);
+		nLabelWidth = 150;
+		oSB = new VO.WindowVerticalScrollBar(this);
+	}
+
 	private static VO.Point OriginOf(VO.Window oWin)
 	{
 		return (VO.Point)__Usual.ToObject(oWin.Origin);

@@ -187,6 +187,15 @@ namespace Torvoza.Galtenix.Classes
 		}
 
 		/// <summary>
+		/// A standard room read from the current row of a query over standard_room (the query stays
+		/// open for the caller).
+		/// </summary>
+		public StandardRoom(SQLQuery oQuery, Project oProject) : this(FromDBToInt(oQuery.FieldGetByName("id")), oProject, false)
+		{
+			this.Load(oQuery);
+		}
+
+		/// <summary>
 		/// Lets the caller skip the database read when attributes are filled in later.
 		/// </summary>
 		public StandardRoom(int nID, Project oProject, bool lLoadAttributes) : base(nID, oProject)

@@ -72,6 +72,15 @@ namespace Infrastructure
         Date = DateTime,
         Time = DateTime,
 
+        // The names the legacy layout editor (013 DynamicTabWindowEditor) uses.
+        BooleanField = Boolean,
+        FormatText = Decimal,
+        Number = Float,
+        CommentField = Text,
+        RadioButton = Integer,
+        PushButton = Button,
+        DatePicker = DateTime,
+
         /// <summary>Multi-line text shown on yellow that the form does not let the user change.</summary>
         MultiLineStringImmutable = 13,
 

@@ -491,6 +491,13 @@ namespace VO
             : base(owner, id, point, dimension, style) { }
 
         public virtual int LineCount => (Caption ?? "").Split('\n').Length;
+        /// <summary>GetLine(nLine, nMaxLength): the line's text, cut to nMaxLength characters when one is given.</summary>
+        public virtual string GetLine(int line, int maxLength)
+        {
+            string text = GetLine(line);
+            return maxLength > 0 && text.Length > maxLength ? text.Substring(0, maxLength) : text;
+        }
+
         public virtual string GetLine(int line)
         {
             string[] lines = (Caption ?? "").Replace("\r", "").Split('\n');

@@ -114,6 +114,43 @@ namespace Domain.DynGui
             }
         }
 
+        /// <summary>
+        /// Puts a child of this node just before another child (at the end for null) by numbering
+        /// the children's positions anew. A group takes the column of the group it is put before.
+        /// </summary>
+        public void MoveChildBefore(DynDataCache child, DynDataCache before)
+        {
+            if (child is GroupCache group && before is GroupCache beforeGroup)
+                group.ColumnPosition = beforeGroup.ColumnPosition;
+            var siblings = Children.Where(c => c != child
+                && (!(child is GroupCache moved) || ((GroupCache)c).ColumnPosition == moved.ColumnPosition)).ToList();
+            var index = before == null ? -1 : siblings.IndexOf(before);
+            siblings.Insert(index < 0 ? siblings.Count : index, child);
+            for (var i = 0; i < siblings.Count; i++)
+                siblings[i].Position = i + 1;
+            SortChildren();
+        }
+
+        /// <summary>
+        /// Pastes a copy of a node as a new child of this one; null (and nothing added) when this
+        /// node does not hold children of the copied node's kind.
+        /// </summary>
+        public DynDataCache PasteCache(DynDataCache copyFrom, EnableDisableManager manager)
+        {
+            if (copyFrom == null)
+                return null;
+            var child = CreateChild();
+            if (child == null)
+                return null;
+            if (child.GetType() != copyFrom.GetType())
+            {
+                RemoveChild(child);
+                return null;
+            }
+            child.CopyFrom(copyFrom, manager);
+            return child;
+        }
+
         public abstract void PrintContent();
 
         public abstract void RemoveChild(DynDataCache child);

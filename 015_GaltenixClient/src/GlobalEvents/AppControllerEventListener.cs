@@ -25,6 +25,15 @@ namespace Galtenix.Client.GlobalEvents
             messenger.SubscribeTo<RequestImportRoomImageDialog>(OpenRoomImageImporter);
             messenger.SubscribeTo<RequestImportImagesToItemsDialog>(OpenArticleImageImporter);
             messenger.SubscribeTo<RequestImportDocumentsToItemsDialog>(OpenArticleDocumentImporter);
+            messenger.SubscribeTo<RequestImportRoomTemplateEquipmentDialog>(OpenStandardRoomEquipmentImporter);
+            messenger.SubscribeTo<RequestArticleDynGuiEditorDialog>(OpenArticleDynGuiEditor);
+            messenger.SubscribeTo<RequestFunctionProgramDynGuiEditorDialog>(OpenFunctionProgramDynGuiEditor);
+            messenger.SubscribeTo<RequestOccurrenceDynGuiEditorDialog>(OpenOccurrenceDynGuiEditor);
+            messenger.SubscribeTo<RequestMidafenDynGuiEditorDialog>(OpenMidafenDynGuiEditor);
+            messenger.SubscribeTo<RequestRdsDynGuiEditorDialog>(OpenRdsDynGuiEditor);
+            messenger.SubscribeTo<RequestSystemDynGuiEditorDialog>(OpenSystemDynGuiEditor);
+            messenger.SubscribeTo<RequestReportDynGuiEditorDialog>(OpenReportDynGuiEditor);
+            messenger.SubscribeTo<RequestProcurementDynGuiEditorDialog>(OpenProcurementDynGuiEditor);
         }
 
         public void Unsubscribe()
@@ -32,6 +41,15 @@ namespace Galtenix.Client.GlobalEvents
             messenger.UnsubscribeFrom<RequestImportRoomImageDialog>(this);
             messenger.UnsubscribeFrom<RequestImportImagesToItemsDialog>(this);
             messenger.UnsubscribeFrom<RequestImportDocumentsToItemsDialog>(this);
+            messenger.UnsubscribeFrom<RequestImportRoomTemplateEquipmentDialog>(this);
+            messenger.UnsubscribeFrom<RequestArticleDynGuiEditorDialog>(this);
+            messenger.UnsubscribeFrom<RequestFunctionProgramDynGuiEditorDialog>(this);
+            messenger.UnsubscribeFrom<RequestOccurrenceDynGuiEditorDialog>(this);
+            messenger.UnsubscribeFrom<RequestMidafenDynGuiEditorDialog>(this);
+            messenger.UnsubscribeFrom<RequestRdsDynGuiEditorDialog>(this);
+            messenger.UnsubscribeFrom<RequestSystemDynGuiEditorDialog>(this);
+            messenger.UnsubscribeFrom<RequestReportDynGuiEditorDialog>(this);
+            messenger.UnsubscribeFrom<RequestProcurementDynGuiEditorDialog>(this);
         }
 
         private void OpenRoomImageImporter(RequestImportRoomImageDialog request)
@@ -39,6 +57,33 @@ namespace Galtenix.Client.GlobalEvents
 
         private void OpenArticleImageImporter(RequestImportImagesToItemsDialog request)
             => new ArticleImageImporterDialogStarter().Start(CurrentProject);
+
+        private void OpenArticleDynGuiEditor(RequestArticleDynGuiEditorDialog request)
+            => new ArticleDynGuiEditorDialogStarter().Start(CurrentProject);
+
+        private void OpenFunctionProgramDynGuiEditor(RequestFunctionProgramDynGuiEditorDialog request)
+            => new FunctionProgramDynGuiEditorDialogStarter().Start(CurrentProject);
+
+        private void OpenOccurrenceDynGuiEditor(RequestOccurrenceDynGuiEditorDialog request)
+            => new OccurrenceDynGuiEditorDialogStarter().Start(CurrentProject);
+
+        private void OpenMidafenDynGuiEditor(RequestMidafenDynGuiEditorDialog request)
+            => new MidafenDynGuiEditorDialogStarter().Start(CurrentProject);
+
+        private void OpenRdsDynGuiEditor(RequestRdsDynGuiEditorDialog request)
+            => new RdsDynGuiEditorDialogStarter().Start(CurrentProject);
+
+        private void OpenSystemDynGuiEditor(RequestSystemDynGuiEditorDialog request)
+            => new SystemDynGuiEditorDialogStarter().Start(CurrentProject);
+
+        private void OpenReportDynGuiEditor(RequestReportDynGuiEditorDialog request)
+            => new ReportDynGuiEditorDialogStarter().Start(CurrentProject);
+
+        private void OpenProcurementDynGuiEditor(RequestProcurementDynGuiEditorDialog request)
+            => new ProcurementDynGuiEditorDialogStarter().Start(CurrentProject);
+
+        private void OpenStandardRoomEquipmentImporter(RequestImportRoomTemplateEquipmentDialog request)
+            => new galteNix.Scheduling.StandardRoomEquipmentExcelImportDialogStarter().Start(CurrentProject);
 
         private void OpenArticleDocumentImporter(RequestImportDocumentsToItemsDialog request)
             => new ArticleDocumentImporterDialogStarter().Start(CurrentProject);

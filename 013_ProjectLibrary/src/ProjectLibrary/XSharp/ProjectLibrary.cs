@@ -14,6 +14,7 @@ using Desktop.Common.Dialogs.Legacy;
 using Desktop.Common.Dialogs.Legacy.Implementation;
 using Frontend.WPF.Services;
 using Frontend.Infrastructure.DI;
+using Container = Frontend.Infrastructure.DI.Container;
 using Domain.DynGui;
 using Torvoza.Galtenix.Classes;
 

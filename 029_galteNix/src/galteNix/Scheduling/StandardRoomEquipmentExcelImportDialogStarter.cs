@@ -4,6 +4,7 @@ using Desktop.Common.Dialogs.Legacy;
 using Library_XSharp;
 using Languages;
 using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.Desktop.Dialog;
 using XSharp.RT;
 using static XSharp.RT.Functions;
 

@@ -132,8 +132,8 @@ namespace Torvoza.Galtenix.Desktop.Dialog
             lEnableMatchedFields = true;
             Caption = Language.GetLang("LANG_IMPORT_OR_UPDATE_STANDARD_ROOM_EQUIPMENT_FROM_EXCEL");
             ExcelImportAttribute oOccurenceAttr = GetExcelImportAttribute(OCCURRENCE_ID);
-            oOccurenceAttr.CheckBox.ToolTip = Language.GetLang("LANG_MUST_PROVIDE_QUANTITY_ID_TO_UPDATE");
-            oOccurenceAttr.TextField.ToolTip = Language.GetLang("LANG_MUST_PROVIDE_QUANTITY_ID_TO_UPDATE");
+            oOccurenceAttr.CheckBox.ToolTipText = Language.GetLang("LANG_MUST_PROVIDE_QUANTITY_ID_TO_UPDATE");
+            oOccurenceAttr.TextField.ToolTipText = Language.GetLang("LANG_MUST_PROVIDE_QUANTITY_ID_TO_UPDATE");
             // Call changed methods to enable/disable controls based on combobox options
             SelectedImportOptionChanged(cSelectedImportOption);
             SelectedRoomOptionChanged(cSelectedRoomIDOption);
@@ -484,7 +484,7 @@ namespace Torvoza.Galtenix.Desktop.Dialog
             }
             // An empty responsibility set on the list allows any article; otherwise the article's
             // responsibility must be in the set.
-            if (!XSharp.RT.Functions.Empty(oEquipmentList.Responsibilities) && oEquipmentList.Responsibilities.Count > 0 && !oEquipmentList.Responsibilities.Contains(oArticle.Responsibility))
+            if (!XSharp.RT.Functions.Empty(oEquipmentList.Responsibilities) && oEquipmentList.Responsibilities.Length > 0 && !oEquipmentList.Responsibilities.Contains(oArticle.Responsibility))
             {
                 oLogger.LogErr(string.Format(Language.GetLang("LANG_RESPONSIBILITY_OF_ARTICLE_IS_INVALID"), oArticle.Name));
                 return true;

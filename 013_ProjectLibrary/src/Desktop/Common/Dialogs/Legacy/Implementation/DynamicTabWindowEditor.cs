@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using XSharp;
 using Domain.DynGui;
 using Desktop.Common.DynGui.Manager;
+using Torvoza.Galtenix.ProjectLibrary;
 using Infrastructure;
 using Library_XSharp;
 using Languages;
@@ -1393,8 +1394,9 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 				{
 					oCurrentWindow = oNFieldWindow;
 				}
-				else if (nFieldType == FieldDataType.Date || nFieldType == FieldDataType.DateTime)
+				else if (nFieldType == FieldDataType.Memo)
 				{
+					// The multi-line (D) window; date fields (P) take the date picker window below.
 					oCurrentWindow = oDFieldWindow;
 				}
 				else if (nFieldType == FieldDataType.CommentField)
