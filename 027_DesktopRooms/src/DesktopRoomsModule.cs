@@ -13,6 +13,7 @@ namespace Desktop.Rooms
         {
             Bind<ICompareOccurrencesService>().To<CompareOccurrencesService>();
             Bind<IMergeOccurrencesService>().To<MergeOccurrencesService>();
+            Bind<Dialogs.ICopyOrMoveRoomLevelDialogService>().To<Dialogs.CopyOrMoveRoomLevelDialogService>();
         }
     }
 }

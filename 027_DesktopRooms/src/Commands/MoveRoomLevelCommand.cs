@@ -53,7 +53,7 @@ namespace Desktop.Rooms.Commands
 
         protected override IEnumerable<IStaticPermissionCheck> GetMinimumPermissions()
         {
-            yield return new StaticRules.HasAtLeastWriteRoomPermission(userPermission);
+            yield return new Common.Commands.StaticRules.HasAtLeastWriteRoomPermission(userPermission);
         }
 
         protected override bool CanExecuteCore(object parameter)
