@@ -22,7 +22,7 @@ CREATE TABLE IF NOT EXISTS preferences (
 DO $$
 DECLARE m text;
 BEGIN
-  FOREACH m IN ARRAY ARRAY['rfp', 'tdb', 'report', 'system', 'function_program', 'purchase'] LOOP
+  FOREACH m IN ARRAY ARRAY['rfp', 'tdb', 'report', 'system', 'function_program', 'purchase', 'article'] LOOP
     EXECUTE format('CREATE TABLE %I (
       flag_no text PRIMARY KEY, name text, flag_template text, flag_position integer NOT NULL DEFAULT 0,
       placement text NOT NULL DEFAULT '''')', m || '_flag');
@@ -153,6 +153,16 @@ CREATE TABLE report_level (id serial PRIMARY KEY, name text, parent_id integer N
 CREATE TABLE report (
   id serial PRIMARY KEY, name text, flag_no text, module text, shared boolean NOT NULL DEFAULT false,
   built_in boolean NOT NULL DEFAULT false, created_by text, static_choices text, rdl text, parent_id integer NOT NULL DEFAULT 0);
+
+-- Existing (reused) equipment (030 ExistingArticle, 004 ExistingEquipmentMapper); the status is kept by its name.
+CREATE TABLE article_existing_equipment_status (name text PRIMARY KEY);
+CREATE TABLE article_existing_equipment (
+  id serial PRIMARY KEY, project_id text, status text REFERENCES article_existing_equipment_status, article_model text,
+  current_room text, current_building text, article_name text, article_code text, manufacture text, supplier text,
+  price numeric, value numeric, barcode bigint, transfer_cost numeric, purcase_date date, registration_no text,
+  upgrade_cost numeric, comment text, room_id integer, article_id integer, quantity_id integer NOT NULL DEFAULT 0,
+  current_level_1 text, current_level_2 text, current_level_3 text, different_spec boolean NOT NULL DEFAULT false,
+  different_spec_comment text);
 
 -- Stored DynGui values of existing equipment (ExistingEquipmentDataMapper reads the view, writes the table).
 CREATE TABLE existing_article_data (
@@ -344,6 +354,13 @@ CREATE TABLE rfp_article_constraint (
   id serial PRIMARY KEY, rfp_flag_no text NOT NULL, rfp_group_no text NOT NULL, rfp_group_element_no text NOT NULL, rfp_field_no text NOT NULL,
   article_flag_no text NOT NULL, article_group_no text NOT NULL, article_group_element_no text NOT NULL, article_field_no text NOT NULL,
   count_down boolean NOT NULL DEFAULT false, operator text, severity integer NOT NULL DEFAULT 3);
+-- The orders of the agreements of tenders, and the change log of an order that the item's log
+-- window reads (LogViewWindowItem, LogRecordManagerSimpleOrder).
+CREATE TABLE tender_order (tender_id integer NOT NULL, agreement_id integer NOT NULL, order_id integer NOT NULL,
+  no text, name text, PRIMARY KEY (tender_id, agreement_id, order_id));
+CREATE TABLE tender_order_log (id serial PRIMARY KEY, tender_id integer NOT NULL, agreement_id integer NOT NULL, order_id integer NOT NULL,
+  time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, action text, field text, old_value text, new_value text,
+  note text, change_list integer REFERENCES change_list ON DELETE SET NULL);
 
 -- 008 IfcBaseIfcClasses
 -- The IFC model store (Ifc.Base.IfcObjectStore): one table per IFC entity class, ifc_<entity>,
@@ -1256,6 +1273,27 @@ CREATE TABLE sync_setup_option (id serial PRIMARY KEY, sync_setup_id integer NOT
 CREATE TABLE excel_export (id serial PRIMARY KEY, name text);
 CREATE TABLE report_favorite (id serial PRIMARY KEY, report_id integer NOT NULL REFERENCES report ON DELETE CASCADE, username text, shared boolean NOT NULL DEFAULT false);
 CREATE TABLE excel_export_favorite (id serial PRIMARY KEY, excel_export_id integer NOT NULL REFERENCES excel_export ON DELETE CASCADE, username text, shared boolean NOT NULL DEFAULT false);
+-- The technical DB's export views that the Midafen report sources read (MidafenSystemOrComponentMapper,
+-- MidafenSystemOrComponentDataMapper, MidafenDocumentInfoMapper), in plainest form: a table each with
+-- the columns the mappers read. A row of tdb_export_view is a system, a component or a classification
+-- (unique_id); tdb_export_dyn_gui_view holds the tdb DynGui field values of a row (id = its unique_id).
+CREATE TABLE tdb_export_view (
+  unique_id text PRIMARY KEY, system_id integer, component_id integer, standard_component_id integer, classification_id integer,
+  location text, sys_class text, sys_number text, comp_class text, comp_number text, typeunique text, number text,
+  item_name text, description text, location_description text, quantity text, quantity_unit text,
+  room_id integer, responsibility text, contract_no text, contract_name text, ns3420_code text, ns3420_text text,
+  status text, standard_comp_name text, product_name text, alternative_no text, manufacturer_name text,
+  supplier_name text, manufacturer_org_no text, supplier_org_no text, project_id text);
+CREATE TABLE tdb_export_dyn_gui_view (
+  id text NOT NULL, flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL, field_no text NOT NULL,
+  text_data text, numeric_data numeric NOT NULL DEFAULT 0, logical_data boolean NOT NULL DEFAULT false, html_data text);
+CREATE TABLE tdb_document_export_view (
+  number text, name text, description text, contract_no text, responsibility text, status text, document_name text,
+  size bigint, updated_by text, updated timestamp, document_contract_no text, tdb_file_folder_path text, file_path text, project_id text);
+-- The files of systems, components and standard components (the document count of tdb_export_view).
+CREATE TABLE IF NOT EXISTS tdb_system_file_map (fileid integer NOT NULL, system_id integer NOT NULL, PRIMARY KEY (fileid, system_id));
+CREATE TABLE IF NOT EXISTS tdb_component_file_map (fileid integer NOT NULL, component_id integer NOT NULL, PRIMARY KEY (fileid, component_id));
+CREATE TABLE IF NOT EXISTS tdb_standard_component_file_map (fileid integer NOT NULL, component_id integer NOT NULL, PRIMARY KEY (fileid, component_id));
 
 -- 027 Rooms
 -- Comparing and merging the equipment of two rooms (CompareOccurrencesService, MergeOccurrencesService).
