@@ -24,7 +24,7 @@ namespace Desktop.Ifc
             // One manager of IFC attribute configurations a kind: each keeps the valid ones and the
             // one in use until a cache clear.
             Bind<IArticleConfigurationManager>().To<IfcArticleConfigurationManager>().InSingletonScope();
-            Bind<IRoomConfigurationManager>().To<IfcRoomConfigurationManager>().InSingletonScope();
+            Bind<IRoomConfigurationManager, Integration.Ifc.Configuration.IRoomIfcConfigurationManager>().To<IfcRoomConfigurationManager>().InSingletonScope();
             Bind<IOccurrenceConfigurationManager>().To<IfcOccurrenceConfigurationManager>().InSingletonScope();
             Bind<ISystemConfigurationManager>().To<IfcSystemConfigurationManager>().InSingletonScope();
             Bind<IArticleIfcConfigurationProvider>().To<ArticleIfcConfigurationProvider>().InSingletonScope();

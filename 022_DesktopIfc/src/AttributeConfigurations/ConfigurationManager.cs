@@ -49,6 +49,11 @@ namespace Desktop.Ifc.AttributeConfigurations
             selectedConfiguration = null;
         }
 
+        /// <summary>
+        /// The name the IFC jobs call <see cref="InvalidateCachedAttributeConfigurations"/> by.
+        /// </summary>
+        public void ReloadConfigurations() => InvalidateCachedAttributeConfigurations();
+
         public IEnumerable<IAttributeConfiguration> GetAllConfigurations()
         {
             // A null selection counts as not loaded, so an empty or unmatched list reloads on

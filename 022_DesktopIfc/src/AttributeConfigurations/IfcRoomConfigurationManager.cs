@@ -5,12 +5,13 @@ namespace Desktop.Ifc.AttributeConfigurations
    using Galtenix.Client.Bim;
 
    using Integration.Concepts.Configurations;
+   using Integration.Ifc.Configuration;
    using Integration.Ifc.Room;
 
    /// <summary>
    /// The ifc room configuration manager.
    /// </summary>
-   public class IfcRoomConfigurationManager : IfcConfigurationManager, IRoomConfigurationManager
+   public class IfcRoomConfigurationManager : IfcConfigurationManager, IRoomConfigurationManager, IRoomIfcConfigurationManager
    {
       /// <summary>
       /// Initializes a new instance of the <see cref="IfcRoomConfigurationManager"/> class.
