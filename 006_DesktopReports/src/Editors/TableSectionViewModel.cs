@@ -24,7 +24,7 @@ namespace Desktop.Reports.Editors
         private readonly TableSectionDto tableSection;
         private readonly Type entityType;
         private readonly IContentSectionAttributeService attributeService;
-        private TableColumnViewModel selectedColumnVm;
+        private ListColumnViewModel selectedColumnVm;
 
         public TableSectionViewModel(TableSectionDto tableSection, Type entityType,
             IContentSectionAttributeService attributeService)
@@ -37,16 +37,16 @@ namespace Desktop.Reports.Editors
             EditorTitle = Languages.Language.GetLang("LANG_EDIT_TABLE"); // Edit: Table
             Editable = true;
 
-            ColumnVms = new ObservableCollection<TableColumnViewModel>();
+            ColumnVms = new ObservableCollection<ListColumnViewModel>();
             AddRemoveColumnCommand = new DelegateCommand(AddRemoveColumn);
 
             // Load runs last, after ColumnVms and the command exist, because it fills ColumnVms.
             Load();
         }
 
-        public ObservableCollection<TableColumnViewModel> ColumnVms { get; }
+        public ObservableCollection<ListColumnViewModel> ColumnVms { get; }
 
-        public TableColumnViewModel SelectedColumnVm
+        public ListColumnViewModel SelectedColumnVm
         {
             get { return selectedColumnVm; }
             set
@@ -70,7 +70,7 @@ namespace Desktop.Reports.Editors
         {
             if (!tableSection.Columns.Any()) { return; }
 
-            var columns = new List<TableColumnViewModel>();
+            var columns = new List<ListColumnViewModel>();
             foreach (var column in tableSection.Columns)
             {
                 // Unlike card properties, each column is expected to have a Value; there is no
@@ -84,7 +84,7 @@ namespace Desktop.Reports.Editors
                 var descriptor = attributeService.FindAttributeDescriptor(attribute.StringId);
                 if (descriptor == null) { continue; }
 
-                var columnVm = new TableColumnViewModel(column, attribute, descriptor);
+                var columnVm = new ListColumnViewModel(column, attribute);
                 columns.Add(columnVm);
             }
 
@@ -117,7 +117,7 @@ namespace Desktop.Reports.Editors
             return string.Empty;
         }
 
-        private void AddColumnVms(IList<TableColumnViewModel> columnVms)
+        private void AddColumnVms(IList<ListColumnViewModel> columnVms)
         {
             // Cleared even for an empty list, so an empty result leaves no columns.
             ColumnVms.Clear();

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Text.RegularExpressions;
 
 namespace Infrastructure.Extensions
@@ -69,6 +71,12 @@ namespace Infrastructure.Extensions
 
             var keep = Math.Max(0, maxLength - suffix.Length);
             return value.Substring(0, keep) + suffix;
+        }
+
+        /// <summary>The texts that are not null or empty, joined with the separator.</summary>
+        public static string JoinNoEmpty(this IEnumerable<string> values, string separator)
+        {
+            return string.Join(separator, values.Where(v => !string.IsNullOrEmpty(v)));
         }
 
         /// <summary>Ordinal comparison, for identifiers and keys.</summary>
