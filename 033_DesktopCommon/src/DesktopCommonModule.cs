@@ -24,10 +24,15 @@ namespace Desktop.Common
             // Each perspective gets its own panes; a pane view model is made by the container.
             Bind<ICommandFactory>().To<CommandFactory>();
             Bind<ITitleGenerationRules>().To<TitleGenerationRules>().InSingletonScope();
+            Bind<ITitleHandler>().To<TitleHandler>();
             // The main views: ViewRegistration adds one module per view configuration the user may see.
             Bind<IModuleManager>().To<ModuleManager>().InSingletonScope();
             Bind<ISaveFileDialogService>().To<SaveFileDialogService>();
             Bind<Files.IFilePersisterServiceFactory>().To<Files.FilePersisterServiceFactory>();
+            Bind<DialogServices.IArticleDialogService>().To<DialogServices.ArticleDialogService>();
+            // The DynGui form layouts: one cache keeper for the session, loading through the factory.
+            Bind<DynGui.Manager.IWindowCacheFactory>().To<DynGui.Manager.WindowCacheFactory>();
+            Bind<Domain.DynGui.IWindowCacheProvider, Domain.DynGui.IWindowCacheManager>().To<DynGui.DesktopWindowCacheManager>().InSingletonScope();
             Bind<IViewsHandler>().ToMethod(context => new ViewsHandler(paneType => (IPaneViewModel) context.Kernel.Get(paneType)));
         }
     }
