@@ -282,6 +282,25 @@ CREATE VIEW classification_entry_user_can_set_view AS
   UNION ALL
   SELECT NULL::integer, t.id, t.permission FROM classification_type t WHERE t.may_be_unset;
 
+-- The change history of each kind of item (LogEntryBase and its *LogEntryMapper types): one row a
+-- change of a field, with the user, note, change list (change_list.id) and source of the save.
+CREATE TABLE log_article (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, action text, field text,
+  old_value text, new_value text, note text, change_list integer, source text, article_id integer);
+CREATE TABLE log_occurrence (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, action text, field text,
+  old_value text, new_value text, note text, change_list integer, source text, occurrence_id integer);
+CREATE TABLE log_room (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, action text, field text,
+  old_value text, new_value text, note text, change_list integer, source text, room integer);
+CREATE TABLE log_standard_room (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, action text, field text,
+  old_value text, new_value text, note text, change_list integer, source text, standard_room integer);
+CREATE TABLE log_room_function_structure (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, action text, field text,
+  old_value text, new_value text, note text, change_list integer, source text, room_function_structure integer);
+CREATE TABLE log_project (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, action text, field text,
+  old_value text, new_value text, note text, change_list integer, source text, project_id text);
+CREATE TABLE log_system (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, action text, field text,
+  old_value text, new_value text, note text, change_list integer, source text, system_id integer);
+CREATE TABLE log_file (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, action text, field text,
+  old_value text, new_value text, note text, change_list integer, source text, file_id integer, file_revision integer);
+
 -- 005 DomainServices
 
 -- IFC GUIDs of occurrences (OccurrenceIfcGuidPersister/Provider); a GUID belongs to one occurrence.

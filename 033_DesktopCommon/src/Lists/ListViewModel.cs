@@ -56,6 +56,28 @@ namespace Desktop.Common.Lists
             titleHandler.Configure(PaneName, SupportsMultiSelection.Yes, TitleType.PaneNameSelection);
         }
 
+        /// <summary>Runs when the pane starts following its scope (it is shown).</summary>
+        protected virtual Task OnActivatingAsync(CancellationToken cancellationToken) => Task.CompletedTask;
+
+        /// <summary>Runs when the pane stops following its scope (it is closed).</summary>
+        protected virtual Task OnDeactivatingAsync(CancellationToken cancellationToken) => Task.CompletedTask;
+
+        protected override void OnSubscribeToEvents()
+        {
+            base.OnSubscribeToEvents();
+            RunOnUiThread(OnActivatingAsync);
+        }
+
+        protected override void OnUnsubscribeFromEvents()
+        {
+            base.OnUnsubscribeFromEvents();
+            RunOnUiThread(OnDeactivatingAsync);
+        }
+
+        // The show and close notices are synchronous: a failure surfaces on the dispatcher, as
+        // that of an event handler does.
+        private static async void RunOnUiThread(System.Func<CancellationToken, Task> step) => await step(CancellationToken.None);
+
         /// <summary>Reads the items the filter matches and shows them in place of the rows.</summary>
         protected async Task ReloadAsync(DbFilter filter, CancellationToken cancellationToken)
         {

@@ -41,7 +41,7 @@ namespace Desktop.Common.Logs.LogEntries
         {
             // Starts out matching nothing, so the list stays empty until a single entity is
             // selected.
-            Filters.NavigationFilter = DbFilter.NoMatch;
+            NavigationFilter = DbFilter.NoMatch;
             // Newest first; Id breaks ties between entries with the same time, and Field orders
             // changes made in one step.
             SortDescription = new SortDescriptionCollection
@@ -98,7 +98,7 @@ namespace Desktop.Common.Logs.LogEntries
             columnBuilder.SetDefaultColumn(x => x.NewValue);
             columnBuilder.SetDefaultColumn<GaltenixUser, string>(x => x.User, y => y.FullName);
             columnBuilder.SetDefaultColumn(x => x.Note);
-            columnBuilder.SetDefaultColumn<ChangeList, string>(x => x.ChangeList, y => y.Name);
+            columnBuilder.SetDefaultColumn<Domain.ChangeList, string>(x => x.ChangeList, y => y.Name);
             columnBuilder.SetDefaultColumn(x => x.ChangeSource);
         }
 

@@ -1,0 +1,8 @@
+namespace Domain
+{
+    /// <summary>A change history row of one RoomTemplate.</summary>
+    public class RoomTemplateLogEntry : LogEntryBase
+    {
+        public RoomTemplate RoomTemplate { get; set; }
+    }
+}
