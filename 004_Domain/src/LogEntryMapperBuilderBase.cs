@@ -25,6 +25,7 @@ namespace Domain
             // Action and field in one column, as the legacy log lists show them: "Edit - Name".
             SelectAttribute(LogEntryBaseMapper.ActionFieldStringId, alias =>
                     $"{alias}.action || CASE WHEN length({alias}.field) > 0 THEN ' - ' || {alias}.field ELSE '' END")
+                .WithAttributeType(AttributeDataType.String)
                 .WithLabelConstant("LANG_ACTION");
             Value("old_value").BindTo(x => x.OldValue).WithLabelConstant("LANG_OLD_VALUE");
             Value("new_value").BindTo(x => x.NewValue).WithLabelConstant("LANG_NEW_VALUE");
