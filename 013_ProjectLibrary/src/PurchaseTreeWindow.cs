@@ -6,4 +6,12 @@ using Torvoza.Galtenix.Classes;
 /// </summary>
 public class PurchaseTreeWindow : LevelItemTreeWindow
 {
+	public PurchaseTreeWindow()
+	{
+	}
+
+	public PurchaseTreeWindow(object oOwner, Project oProject)
+		: base(oOwner, oProject)
+	{
+	}
 }

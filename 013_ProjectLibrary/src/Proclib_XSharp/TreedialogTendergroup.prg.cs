@@ -10,6 +10,26 @@ using static VOWin32APILibrary.Functions;
     {
         protected TenderGroup oTGI;
 
+        public TenderGroupTreeDialog()
+        {
+        }
+
+        /// <summary>
+        /// The tender group chooser: the project's tender structure under the purchase root; OK is
+        /// enabled once a group without children is picked (LevelItemChanged).
+        /// </summary>
+        public TenderGroupTreeDialog(Window oOwner, Project oProject)
+            : base(oOwner)
+        {
+            Caption = Languages.Language.GetLang("LANG_TENDER_GROUP");
+            var oTree = new TenderGroupTreeWindow(this, oProject);
+            oTree.Origin = new Point(10, 40);
+            oTree.Size = new Dimension(390, 420);
+            oTreeWindow = oTree;
+            oTree.BuildTree();
+            oOkButton.Disable();
+        }
+
         public virtual TenderGroup TenderGroup
         {
             get
@@ -61,6 +81,19 @@ using static VOWin32APILibrary.Functions;
 
     public class TenderGroupTreeWindow : PurchaseTreeWindow
     {
+        public TenderGroupTreeWindow(object oOwner, Project oProject)
+            : base(oOwner, oProject)
+        {
+        }
+
+        /// <summary>The tender groups of article_tender_structure under the purchase root item.</summary>
+        public virtual void BuildTree()
+        {
+            aBuildFactories = new __Array(new __Usual[] { new __Usual((object)new TenderGroupLevelItemFactory()) });
+            oTopLevelItem = new PurchaseItem(0, oProject.Name, oProject);
+            BuildTreeView();
+        }
+
         public override __Usual TreeViewSelectionChanged(params __Usual[] uParams)
         {
             // A missing or empty parameter array is treated as a NIL selection event rather than

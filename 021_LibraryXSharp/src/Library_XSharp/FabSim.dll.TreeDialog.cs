@@ -16,6 +16,28 @@ namespace Library_XSharp
         protected __Array aSelectedItems;
         protected __Array aSelectedItemFuncNos;
 
+        public TreeDialog()
+        {
+        }
+
+        /// <summary>
+        /// TreeDialog(oOwner): a modal dialog with OK (Ok) and Cancel (Cancel) under the tree window
+        /// that the subclass gives it (oTreeWindow); Ok collects the chosen entries.
+        /// </summary>
+        public TreeDialog(object oOwner)
+            : base(oOwner, "IDD_DEFDLG", true)
+        {
+            Size = new VO.Dimension(420, 500);
+            aID = new __Array();
+            aSelectedLevels = new __Array();
+            aSelectedItems = new __Array();
+            aSelectedItemFuncNos = new __Array();
+            oOkButton = new VO.PushButton(this, 1, new VO.Point(230, 8), new VO.Dimension(80, 24), Languages.Language.GetLang("LANG_OK"));
+            oOkButton.HyperLabel = new VO.HyperLabel(new __Symbol("Ok"), Languages.Language.GetLang("LANG_OK"));
+            oCancelButton = new VO.PushButton(this, 2, new VO.Point(320, 8), new VO.Dimension(80, 24), Languages.Language.GetLang("LANG_CANCEL"));
+            oCancelButton.HyperLabel = new VO.HyperLabel(new __Symbol("Cancel"), Languages.Language.GetLang("LANG_CANCEL"));
+        }
+
         public virtual __Array Id
         {
             get { return this.aID; }
