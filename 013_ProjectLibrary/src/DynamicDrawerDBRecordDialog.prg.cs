@@ -14,7 +14,7 @@ public class DynamicDrawerDBRecordDialog : DialogWindow
 	/// lOnlyRead): a dialog that draws the drawer's elements, fills them from the record through the
 	/// container and has OK and Cancel (read-only: Close). OK saves the record through the container.
 	/// </summary>
-	public DynamicDrawerDBRecordDialog(object oOwner, DynamicGUIDrawer oDrawer, GUIElementDBItemContainer oContainer, DBRecord oItem, string cCaption, __Array aElementAlignment, bool lOnlyRead)
+	public DynamicDrawerDBRecordDialog(object oOwner, DynamicGUIDrawer oDrawer, GUIElementDBItemContainer oContainer, DBRecord oItem, string cCaption, __Array aElementAlignment = null, bool lOnlyRead = false)
 		: base(oOwner, "IDD_DEFDLG", true)
 	{
 		const int nBorderMargin = 15;

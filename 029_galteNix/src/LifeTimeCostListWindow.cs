@@ -66,7 +66,7 @@ public class LifeTimeCostListWindow : DBRecordListWindow
         this.aListViewColumNames = new __Array(new __Usual[] { Language.GetLang("LANG_YEAR") });
 
         // Drawer
-        oDialogDrawer.Add(new __Usual[] { Language.GetLang("LANG_YEAR"), oContainer.bindOnlyRead(new __Usual(new GUIElementNumeric(3, 0, __Usual._NIL, new __Usual(new VO.Dimension(90, 20)))), symValue, symYear) });
+        oDialogDrawer.Add(new __Usual[] { Language.GetLang("LANG_YEAR"), oContainer.bindOnlyRead(new GUIElementNumeric(3, 0, __Usual._NIL, new __Usual(new VO.Dimension(90, 20))), symValue, symYear) });
 
         o = ALen(i);
         for (l = 1; l <= o; l++)
@@ -77,7 +77,7 @@ public class LifeTimeCostListWindow : DBRecordListWindow
             AAdd(aListViewColumNames, i[(int)l - 1]);
 
             // Drawer
-            oDialogDrawer.Add(new __Usual[] { i[(int)l - 1], oContainer.bindMethod(new __Usual(new GUIElementNumeric(__Usual._NIL, __Usual._NIL, new __Usual(new priceFieldSpec()), new __Usual(new VO.Dimension(90, 20)))), symValue, "CostForType", i[(int)l - 1]) });
+            oDialogDrawer.Add(new __Usual[] { i[(int)l - 1], oContainer.bindMethod(new GUIElementNumeric(__Usual._NIL, __Usual._NIL, new __Usual(new priceFieldSpec()), new __Usual(new VO.Dimension(90, 20))), symValue, "CostForType", i[(int)l - 1]) });
         }
 
         AAdd(aListViewColumFields, "SumCost");
@@ -274,7 +274,7 @@ public class LifeTimeCostListWindow : DBRecordListWindow
         if (!Empty(oItem))
         {
             DynamicDrawerDBRecordDialog oPW;
-            oPW = new DynamicDrawerDBRecordDialog(new __Usual(this), new __Usual(this.oDialogDrawer), new __Usual(this.oContainer), new __Usual(oItem), Language.GetLang("LANG_LIFETIME_COST"));
+            oPW = new DynamicDrawerDBRecordDialog(this, this.oDialogDrawer, this.oContainer, oItem, Language.GetLang("LANG_LIFETIME_COST"));
             oPW.Show();
 
             if (oPW.Result == 1)

@@ -72,7 +72,7 @@ public class PriceCorrectionListWindow : DBRecordListWindow
 			oGDRI.bind(new __Usual(new GUIElementMultiLine(new __Array(new __Usual[] { 140, 4 }), 2))
 				, new __Symbol("TEXTVALUE"), new __Symbol("COMMENT")) });
 
-		oDOPW = new DynamicDrawerDBRecordDialog(new __Usual(this), new __Usual(oGUI), new __Usual(oGDRI), new __Usual(oPC), Language.GetLang("LANG_PRICE_CORRECTION"));
+		oDOPW = new DynamicDrawerDBRecordDialog(this, oGUI, oGDRI, oPC, Language.GetLang("LANG_PRICE_CORRECTION"));
 		oDOPW.Show();
 		if (oDOPW.Result == 1)
 		{

@@ -11,6 +11,11 @@ namespace galteNix
 
 	public class AgreementIndividualWindow : IndividualWindow
 	{
+		public AgreementIndividualWindow(__Usual oOwner, __Usual oProject, EquipmentListType oListType)
+			: base(oOwner, oProject, oListType)
+		{
+		}
+
 		/// <summary>
 		/// Deletion is refused while the agreement is locked; the user only gets an information
 		/// box.
