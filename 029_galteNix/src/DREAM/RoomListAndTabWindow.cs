@@ -1,7 +1,6 @@
 using XSharp;
 using XSharp.Internal;
 using Languages;
-using Designer;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Services;
 using VO;

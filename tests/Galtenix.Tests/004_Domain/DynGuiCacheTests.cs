@@ -123,4 +123,34 @@ public class DynGuiCacheTests
             cleanup.ExecuteNonQuery();
         }
     }
+
+    [Fact]
+    public void The_layout_editor_pastes_a_copied_element_into_a_group_but_refuses_a_field_there()
+    {
+        var (_, group, switchField, _) = Definition();
+        var manager = new EnableDisableManager("rfp_group", "rfp_group_element", "rfp_field");
+        var otherGroup = group.Flag.CreateGroup();
+
+        var pasted = (GroupElementCache)otherGroup.PasteCache(Assert.Single(group.GroupElements), manager);
+
+        Assert.Same(otherGroup, pasted.Group);
+        Assert.Equal(2, pasted.Fields.Count);
+        Assert.Null(otherGroup.PasteCache(switchField, manager));
+        Assert.Single(otherGroup.GroupElements);
+    }
+
+    [Fact]
+    public void The_layout_editor_moves_an_element_before_its_sibling_or_to_the_end()
+    {
+        var (_, group, _, _) = Definition();
+        var first = Assert.Single(group.GroupElements);
+        var second = group.CreateGroupElement();
+        var third = group.CreateGroupElement();
+
+        group.MoveChildBefore(third, first);
+        Assert.Equal(new[] { third, first, second }, group.GroupElements);
+
+        group.MoveChildBefore(third, null);
+        Assert.Equal(new[] { first, second, third }, group.GroupElements);
+    }
 }
