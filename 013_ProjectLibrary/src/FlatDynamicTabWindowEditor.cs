@@ -484,13 +484,18 @@ public class FlagEditorPropWindow:TabEditorWindowNew
 	public FlagEditorPropWindow(object oOwner, Project oProject, bool lUsePlacement, __Array aPlacementOptions) : base(oOwner, oProject)
 	{
 		DynamicGUIDrawer oDrawer = new DynamicGUIDrawer();
-		this.aPlacementOptions = aPlacementOptions;
+		// The managers give each option as an object[] pair; the combo box takes {text, key} arrays.
+		this.aPlacementOptions = new __Array(new __Usual[0]);
+		foreach (__Usual uOption in aPlacementOptions)
+		{
+			AAdd(this.aPlacementOptions, __Usual.ToObject(uOption) is object[] aPair ? new __Usual(Library_XSharp.Functions.ToVoArray(aPair)) : uOption);
+		}
 		oDrawer.Add(Language.GetLang("LANG_NAME"), oContainer.bind(new GUIElementText(new Dimension(250, 20)), new __Symbol("TextValue"), new __Symbol("Name")));
 		oDrawer.Add(Language.GetLang("LANG_POSITION"), oContainer.bind(new GUIElementNumeric(3, 0), new __Symbol("Value"), new __Symbol("Position")));
 		oDrawer.Add(Language.GetLang("LANG_TEMPLATE"), oContainer.bind(new GUIElementText(new Dimension(250, 20)), new __Symbol("TextValue"), new __Symbol("Template")));
 		if (lUsePlacement)
 		{
-			oPlacementControl = new GUIElementComboBox(aPlacementOptions, 6, new Dimension(250, 20), __Usual._NIL, false);
+			oPlacementControl = new GUIElementComboBox(this.aPlacementOptions, 6, new Dimension(250, 20), __Usual._NIL, false);
 			oDrawer.Add(Language.GetLang("LANG_PLACEMENT"), oContainer.bind(oPlacementControl, new __Symbol("Value"), new __Symbol("Placement")));
 		}
 		oDrawer.Add(new GUIElementButton("RefreshTab", 3, Language.GetLang("LANG_PREVIEW")));
