@@ -6,6 +6,7 @@ using Ifc.Base;
 using Infrastructure.ORM;
 using Integration.Concepts.ExternalDataSources;
 using Integration.Concepts.Model;
+using Integration.Ifc.Occurrences;
 
 namespace Integration.Ifc
 {
@@ -17,7 +18,13 @@ namespace Integration.Ifc
     /// </summary>
     public class IfcEngineDataSource : IIfcDataSource, IFrontendExternalDataSource
     {
+        private readonly Lazy<IfcOccurrenceHandler> occurrenceHandler;
         private IIfcObjectStore objectStore;
+
+        public IfcEngineDataSource(Lazy<IfcOccurrenceHandler> occurrenceHandler)
+        {
+            this.occurrenceHandler = occurrenceHandler;
+        }
 
         public string Name => "IFC";
 
@@ -78,10 +85,14 @@ namespace Integration.Ifc
         }
 
         /// <summary>
-        /// No item handlers for the IFC model are written yet.
+        /// The handler of occurrences (<see cref="IfcOccurrenceHandler"/>); the model has no
+        /// handler of other kinds.
         /// </summary>
         public IExternalObjectHandler<TItem, TExternalItem> GetObjectHandler<TItem, TExternalItem>()
             where TItem : DbParametricItem
-            where TExternalItem : class, IExternalItem => null;
+            where TExternalItem : class, IExternalItem
+        {
+            return occurrenceHandler.Value as IExternalObjectHandler<TItem, TExternalItem>;
+        }
     }
 }

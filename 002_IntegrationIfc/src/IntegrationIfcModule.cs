@@ -32,6 +32,8 @@ namespace Integration.Ifc
             Bind<ISyncManagerFactory<IfcSyncManager<IExternalRoom, Domain.Room>, Domain.Room, IExternalRoom>>()
                 .To<IfcSyncManagerFactory<IExternalRoom, Domain.Room>>();
             Bind<IIfcOccurrenceSyncer>().To<IfcOccurrenceSyncer>();
+            // The data source's occurrence handler matches through this manager.
+            Bind<Integration.Concepts.Syncing.ISyncManager<IExternalOccurrence, Domain.Occurrence>>().To<IfcSyncManager<IExternalOccurrence, Domain.Occurrence>>();
             // The current room, article, occurrence and system mappings the IFC jobs read, over
             // the configuration managers the desktop binds.
             Bind<IIfcConfigurationProvider>().To<IfcAttributeConfigurationProvider>().InSingletonScope();
