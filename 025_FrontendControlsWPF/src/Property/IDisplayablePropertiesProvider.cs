@@ -15,5 +15,11 @@ namespace Frontend.Controls.WPF.Property
         void Load(DbParametricItem item);
 
         IDisplayablePropertiesGroupCollection GetDisplayablePropertiesGroupCollection();
+
+        /// <summary>Writes the loaded item's edited values; false when nothing was stored.</summary>
+        bool Save();
+
+        /// <summary>Writes the items of all the providers (of this provider's kind) together.</summary>
+        bool SaveMultiple(IEnumerable<IDisplayablePropertiesProvider> providers);
     }
 }

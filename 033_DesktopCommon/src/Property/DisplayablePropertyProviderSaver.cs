@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Frontend.Controls.WPF.Property;
-using IntegrationConcepts;
 using static Languages.Language;
 
 namespace Desktop.Common.Property
