@@ -284,6 +284,30 @@ CREATE VIEW classification_entry_user_can_set_view AS
 
 -- 005 DomainServices
 
+-- Room groups (zones) of rooms and room templates, one per zone type (RoomMapper's extra relation, the
+-- legacy room import); zone_type_sums_by_id gives per zone of a type the project's room counts and area
+-- sums (RoomGroupService.GetRoomGroupAreas): gross is the programmed area times the zone's gross/net factor.
+CREATE TABLE zone_room_map (room integer NOT NULL REFERENCES room ON DELETE CASCADE, zone_type integer NOT NULL REFERENCES zone_type ON DELETE CASCADE,
+  zone integer NOT NULL REFERENCES zone ON DELETE CASCADE, PRIMARY KEY (room, zone_type));
+CREATE TABLE zone_std_room_map (room integer NOT NULL REFERENCES standard_room ON DELETE CASCADE, zone_type integer NOT NULL REFERENCES zone_type ON DELETE CASCADE,
+  zone integer NOT NULL REFERENCES zone ON DELETE CASCADE, PRIMARY KEY (room, zone_type));
+CREATE FUNCTION zone_type_sums_by_id(type_id integer, project text)
+  RETURNS TABLE (id integer, no_rooms integer, no_std_rooms integer, sum_programmed numeric, sum_programmed_gross numeric, sum_aqtual numeric)
+  LANGUAGE plpgsql STABLE AS $$
+BEGIN
+  RETURN QUERY
+  SELECT z.id,
+         (SELECT count(*)::integer FROM zone_room_map m JOIN room r ON r.id = m.room JOIN room_function_structure rfs ON rfs.id = r.level
+           WHERE m.zone = z.id AND rfs.project_id = project AND NOT r.deleted),
+         (SELECT count(*)::integer FROM zone_std_room_map s WHERE s.zone = z.id),
+         COALESCE(a.programmed, 0), COALESCE(a.programmed, 0) * z.gross_net_factor, COALESCE(a.actual, 0)
+    FROM zone z
+    LEFT JOIN LATERAL (SELECT sum(r.programmed_sqm) AS programmed, sum(r.actual_sqm) AS actual
+                         FROM zone_room_map m JOIN room r ON r.id = m.room JOIN room_function_structure rfs ON rfs.id = r.level
+                        WHERE m.zone = z.id AND rfs.project_id = project AND NOT r.deleted) a ON true
+   WHERE z.zone_type = type_id;
+END $$;
+
 -- IFC GUIDs of occurrences (OccurrenceIfcGuidPersister/Provider); a GUID belongs to one occurrence.
 CREATE TABLE occurrence_guid (
   occurrence_id integer NOT NULL, ifc_guid text NOT NULL,

@@ -36,6 +36,8 @@ namespace Domain
                 SelectAttribute("in_room_program", alias => $"({alias}.programmed_sqm IS NOT NULL)").BindTo(x => x.InRoomProgram);
                 SelectAttribute("equipment_lists", alias => $"(SELECT string_agg(ret.equipment_list_type_id || ':' || ret.type, ',') FROM room_equipment_type ret WHERE ret.room_id = {alias}.id)")
                     .BindTo(x => x.EquipmentLists);
+                // The room's group (zone) of each room group type.
+                ExtraRelatedItems<RoomGroup>("zone_room_map", "room", "zone_type", "zone");
             }
         }
     }

@@ -28,6 +28,7 @@ namespace Domain.Services
             Bind<Systems.IPrimarySystemService>().To<Systems.PrimarySystemService>();
             Bind<Rooms.IRoomNameDescriptionService>().To<Rooms.RoomNameDescriptionService>();
             Bind<Rooms.IRoomDeletionService>().To<Rooms.RoomDeletionService>();
+            Bind<Rooms.IRoomGroupService>().To<Rooms.RoomGroupService>();
             Bind<TemplateOccurrences.IDeleteTemplateOccurrenceService>().To<TemplateOccurrences.DeleteTemplateOccurrenceService>();
             Bind<Files.IGenericFileTypeService>().To<Files.GenericFileTypeService>();
             Bind<Files.IGenericFileService>().To<Files.GenericFileService>();

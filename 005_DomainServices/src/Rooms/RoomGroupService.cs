@@ -5,7 +5,6 @@ using Infrastructure.Data;
 using Infrastructure.ORM;
 using Infrastructure.ORM.Persistence;
 using Infrastructure.ORM.Property.Mapper;
-using Infrastructure.Services;
 
 namespace Domain.Services.Rooms
 {
@@ -131,7 +130,7 @@ namespace Domain.Services.Rooms
 
                 areas.Add( rooms );
 
-                result.Skip();
+                result.Skip(1);
             }
 
             return areas;

@@ -1,0 +1,19 @@
+namespace Domain
+{
+    using Infrastructure.Data;
+    using Infrastructure.ORM;
+
+    public static class RoomFilters
+    {
+        /// <summary>
+        /// The project's rooms that are in a room group (zone) of the type.
+        /// </summary>
+        public static DbFilter FilterByRoomGroupType(string projectId, int roomGroupTypeId)
+        {
+            var sql = "id IN (SELECT m.room FROM zone_room_map m JOIN room r ON r.id = m.room JOIN room_function_structure rfs ON rfs.id = r.level" +
+                      " WHERE m.zone_type = :room_group_type_id AND rfs.project_id = :project_id)";
+            var parameters = new ParamDictionary { { "room_group_type_id", roomGroupTypeId }, { "project_id", projectId } };
+            return new DbFilter(sql, parameters);
+        }
+    }
+}
