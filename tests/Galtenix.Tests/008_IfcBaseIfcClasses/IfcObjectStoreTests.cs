@@ -64,6 +64,8 @@ public class IfcObjectStoreTests
 
         Assert.Equal(new[] { "Wall A" }, store.GetAll<IfcWall>().Select(w => (string)w.Name));
         Assert.Equal(new[] { "Wall A", "Wall C" }, store.GetAllWithSubtypes<IfcWall>().Select(w => (string)w.Name));
+        // The same class asked for as a list of another type is a query of its own, not the cached list.
+        Assert.Equal(2, store.GetAllWithSubtypes<IfcObjectDefinition>("IfcWall").Count);
     }
 
     [Fact]

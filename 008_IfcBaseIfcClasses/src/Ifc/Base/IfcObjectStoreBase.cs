@@ -178,7 +178,7 @@ namespace Ifc.Base
             // The "full|" prefix keeps these results apart from attributes-only results for the
             // same query, which GetAllWithSubtypes caches without a prefix. Null and empty strings
             // produce the same key.
-            var cacheKey = $"full|{type}|{attributes}|{condition}|{limit}";
+            var cacheKey = $"full|{typeof(TInstanceType).Name}|{type}|{attributes}|{condition}|{limit}";
             if (this.typeQueryCache.TryGetValue(cacheKey, out var cached))
             {
                 // Returns the same shared list on every call. Callers who change it change the
@@ -240,9 +240,9 @@ namespace Ifc.Base
                 type = typeof(TInstanceType).Name;
             }
 
-            // Caches attributes-only results. Once a query has run, later calls return that list
-            // even if the store has changed since, until ClearCache is called.
-            var cacheKey = $"{type}|{attributes}|{condition}|{limit}";
+            // Caches attributes-only results per asked list type. Once a query has run, later calls
+            // return that list even if the store has changed since, until ClearCache is called.
+            var cacheKey = $"{typeof(TInstanceType).Name}|{type}|{attributes}|{condition}|{limit}";
             if (this.typeQueryCache.TryGetValue(cacheKey, out var cached))
             {
                 return (IList<TInstanceType>)cached;
