@@ -336,6 +336,20 @@ public class SearchDropDownMenu : ContextMenu
     protected __Array aAddedAIDS;
     protected _Menu oMenuToRegisterWith;
 
+    /// <summary>
+    /// SearchDropDownMenu(oProject, nGroupPermission, oManager, oMenuToRegisterWith): the saved
+    /// searches of the manager, each registered with the window's menu so that picking one reaches
+    /// its _SAVEDSEARCH handler.
+    /// </summary>
+    public SearchDropDownMenu(__Usual oProject, __Usual nGroupPermission, __Usual oManager, __Usual oMenuToRegisterWith)
+        : base(new __Usual(new __Array(new __Usual[0])), oProject, nGroupPermission)
+    {
+        this.oManager = (Torvoza.Galtenix.Classes.Manager)__Usual.ToObject(oManager);
+        this.oMenuToRegisterWith = (_Menu)__Usual.ToObject(oMenuToRegisterWith);
+        aAddedAIDS = new __Array(new __Usual[0]);
+        Build();
+    }
+
     public virtual void Build(params __Usual[] args)
     {
         __Array aSearch;

@@ -20,6 +20,22 @@ public class DBItemDetailWindow : ResizableDialog, IExport2Excel, IExport2Word
     protected bool lHasChanged;
     protected bool lIsReadOnly;
     protected Array aGUIElements;
+
+    public DBItemDetailWindow()
+    {
+        this.aGUIElements = new Array();
+    }
+
+    /// <summary>
+    /// DBItemDetailWindow(oOwner, oProject, lModal): an empty detail dialog of the project's records;
+    /// the subclass draws its elements (Draw) and binds them through oContainer.
+    /// </summary>
+    public DBItemDetailWindow(object oOwner, Torvoza.Galtenix.Classes.Project oProject, bool lModal = false)
+        : base(oOwner is Usual uOwner ? Usual.ToObject(uOwner) : oOwner, "IDD_DEFDLG", lModal)
+    {
+        this.oProject = oProject;
+        this.aGUIElements = new Array();
+    }
     public virtual bool HasChanged
     {
         get

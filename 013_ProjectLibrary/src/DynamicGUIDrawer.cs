@@ -377,7 +377,7 @@ public class DynamicGUIDrawer
 	/// an array; each call appends exactly one row. An array passed in is used as is and, with a
 	/// string, gets the label inserted at its front.
 	/// </summary>
-	public virtual __Usual Add(params __Usual[] args) // with 2 arguments variation
+	public virtual DynamicGUIDrawer Add(params __Usual[] args) // with 2 arguments variation
 	{
 		int nPCount = args == null ? 0 : args.Length;
 		__Usual u1 = nPCount >= 1 ? args[0] : __Usual._NIL;
@@ -410,7 +410,7 @@ public class DynamicGUIDrawer
 			else
 			{
 				Library_XSharp.Functions.DebugOutput("DynamicGUIDrawer:Add() unable to add. Param 2 unknown");
-				return __Usual._NIL;
+				return null;
 			}
 		}
 		else if (IsObject(u1) && __Usual.ToObject(u1) is GUIElement)
@@ -424,11 +424,12 @@ public class DynamicGUIDrawer
 		else
 		{
 			Library_XSharp.Functions.DebugOutput("DynamicGUIDrawer:Add() unable to add. Param 1 unknown");
-			return __Usual._NIL;
+			return null;
 		}
 
 		AAdd(aGUIElements, aElem);
-		return __Usual._NIL;
+		// The drawer itself is returned, so rows can be added in a chain.
+		return this;
 	}
 
 	public virtual void AddFlagCache(FlagCache oFlagCache, IDynamicCacheFilter oFilter, Window oWindow, bool lAddCheckBoxBeforeLabel)

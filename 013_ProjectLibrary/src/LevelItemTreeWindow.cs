@@ -33,6 +33,21 @@ public class LevelItemTreeWindow : TreeWindow
 	protected bool lEdit;
 	protected int nItemId;
 
+	public LevelItemTreeWindow()
+	{
+	}
+
+	/// <summary>
+	/// LevelItemTreeWindow(oOwner, oProject, oPoint, oDimension): an empty tree of the project's
+	/// level items; the subclass sets the top item and the factories and builds it (BuildTreeView).
+	/// </summary>
+	public LevelItemTreeWindow(object oOwner, Torvoza.Galtenix.Classes.Project oProject, object oPoint = null, object oDimension = null)
+		: base(oOwner, oPoint, oDimension)
+	{
+		this.oProject = oProject;
+		this.aBuildFactories = new __Array();
+	}
+
 	public virtual bool _AddLevelItem(Torvoza.Galtenix.Classes.LevelItem oLevelItem)
 	{
 		if (RT.Empty((object)oTreeView) || RT.Empty((object)oLevelItem))

@@ -14,6 +14,15 @@ public class PartialLevelItemTreeWindow : LevelItemTreeWindow
 {
     protected bool lCreateChildrenOnSelect;
     protected LevelItemFactory oItemFactory;
+
+    public PartialLevelItemTreeWindow()
+    {
+    }
+
+    public PartialLevelItemTreeWindow(object oOwner, Project oProject, object oPoint = null, object oDimension = null)
+        : base(oOwner, oProject, oPoint, oDimension)
+    {
+    }
     public override bool _AddLevelItem(LevelItem oLevelItem)
     {
         TreeViewItem oChild;

@@ -22,6 +22,22 @@ public class SearchableListSelectorDialog : ListSelectorDialog
 	protected internal Project oProject;
 	protected internal DBRecord oNewItem;
 	protected internal __Symbol symIdCol;
+
+	public SearchableListSelectorDialog()
+	{
+	}
+
+	/// <summary>
+	/// SearchableListSelectorDialog(oOwner, oProject): the list selector with the search box (its
+	/// text changes call Search) and a New button (New) above the list.
+	/// </summary>
+	public SearchableListSelectorDialog(object oOwner, Project oProject) : base(oOwner, oProject)
+	{
+		this.oProject = oProject;
+		oSearchSLE = new SearchSLE(this, -1, new Point(5, 8), new Dimension(200, 22));
+		PushButton oNewButton = new PushButton(this, 3, new Point(215, 8), new Dimension(80, 24), Languages.Language.GetLang("LANG_NEW"));
+		oNewButton.HyperLabel = new HyperLabel(new __Symbol("New"), Languages.Language.GetLang("LANG_NEW"));
+	}
 	
 	[ClipperCallingConvention(new string[] { "oControlEvent" })]
 		public override __Usual EditChange(params __Usual[] _p) {

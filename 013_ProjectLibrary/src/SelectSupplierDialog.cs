@@ -16,6 +16,18 @@ using Languages;
 /// </summary>
 public class SelectSupplierDialog : SearchableListSelectorDialog
 {
+	/// <summary>
+	/// SelectSupplierDialog(oOwner, oProject): lists the suppliers a query gives (name,
+	/// supplier_id); the supplier id is the row's id.
+	/// </summary>
+	public SelectSupplierDialog(object oOwner, Project oProject) : base(oOwner, oProject)
+	{
+		((VO.Window) this).Caption = Language.GetLang("LANG_SUPPLIER");
+		symIdCol = new __Symbol("SUPPLIER_ID");
+		aListViewColumFields = new __Array(new __Usual[] { "NAME", "SUPPLIER_ID" });
+		aListViewColumNames = new __Array(new __Usual[] { Language.GetLang("LANG_NAME"), "Id" });
+		aListViewColumWidth = new __Array(new __Usual[] { 40, 8 });
+	}
 	[ClipperCallingConvention(new string[] { })]
 		public override void New(params __Usual[] _) {
 		

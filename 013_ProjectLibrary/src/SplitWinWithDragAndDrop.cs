@@ -23,6 +23,15 @@ public class SplitWinWithDragAndDrop : FixedSplitWindow
     protected Window oDragWindow;
     protected __Array aDragObjects;
 
+    public SplitWinWithDragAndDrop()
+    {
+    }
+
+    public SplitWinWithDragAndDrop(object oOwner, object lHorizontalDrag = null, object lVerticalDrag = null, object kAlignment = null)
+        : base(oOwner, lHorizontalDrag, lVerticalDrag, kAlignment)
+    {
+    }
+
     /// <summary>
     /// Returns the first pane client whose box holds the point, or null; Layout width times height
     /// gives the pane count, e.g. 2 by 1 gives two panes.

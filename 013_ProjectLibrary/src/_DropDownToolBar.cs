@@ -15,6 +15,15 @@ public class _DropDownToolBar : _ToolBar
 
     private static readonly __Symbol SymMainToolBar = new __Symbol("MAINTOOLBAR");
 
+    public _DropDownToolBar()
+    {
+    }
+
+    public _DropDownToolBar(__Usual oProject, __Usual nPermissionGroup) : base(oProject, nPermissionGroup)
+    {
+        _aDropDownMenus = new __Array();
+    }
+
     [ClipperCallingConvention(new string[] { "hToolBar", "nItemId" })]
     public virtual __Usual __GetButtonDropDownMenu(params __Usual[] args)
     {
@@ -35,6 +44,15 @@ public class _DropDownToolBar : _ToolBar
             }
         }
         return new __Usual((object)null);
+    }
+
+    /// <summary>
+    /// Gives the button nItemId the drop-down menu oMenu, which __GetButtonDropDownMenu hands out
+    /// when the button's arrow (or, with lWholeButton, the whole button) is pressed.
+    /// </summary>
+    public virtual void EnableButtonDropDown(int nItemId, _Menu oMenu, bool lWholeButton)
+    {
+        RT.AAdd(_aDropDownMenus, new __Usual(new __Array(new __Usual[] { nItemId, new __Usual(oMenu), lWholeButton })));
     }
 
     [ClipperCallingConvention(new string[] { })]

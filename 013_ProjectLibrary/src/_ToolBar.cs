@@ -16,6 +16,17 @@ public class _ToolBar : ToolBar
 
     private static readonly __Symbol SymAction = new __Symbol("ACTION");
 
+    public _ToolBar()
+    {
+    }
+
+    /// <summary>_ToolBar(oProject, nPermissionGroup): an empty toolbar of the project's actions.</summary>
+    public _ToolBar(__Usual oProject, __Usual nPermissionGroup)
+    {
+        this.oProject = (Project)__Usual.ToObject(oProject);
+        this.nPermissionGroup = RT.IsNumeric(nPermissionGroup) ? (int)nPermissionGroup : 0;
+    }
+
     /// <summary>
     /// Each read increments the shared counter, so every call yields a new ID.
     /// </summary>

@@ -13,6 +13,17 @@ public class _ToolbarWithIcons : _DropDownToolBar
 {
     protected ImageList oImageList;
 
+    public _ToolbarWithIcons()
+    {
+    }
+
+    /// <summary>The icons appended through AppendItemParams go into this toolbar's own 16x16 image list.</summary>
+    public _ToolbarWithIcons(__Usual oProject, __Usual nPermissionGroup) : base(oProject, nPermissionGroup)
+    {
+        oImageList = new ImageList(1, new Dimension(16, 16), __Usual._NIL, __Usual._NIL, 1);
+        this.ImageList = oImageList;
+    }
+
     public virtual int
         AppendItemAID(int nAID, ResourceID oIconResourceId, _Menu oRegisterWithMenu)
     {

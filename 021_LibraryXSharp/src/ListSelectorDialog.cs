@@ -12,6 +12,33 @@ public class ListSelectorDialog : ResizableDialog
 	protected VO.PushButton oOkButton;
 	protected VO.PushButton oCancelButton;
 
+	public ListSelectorDialog()
+	{
+	}
+
+	/// <summary>
+	/// ListSelectorDialog(oOwner, oProject, nWidth, nHeight): a modal dialog (default 500 x 400)
+	/// with the list over its OK (OKButton) and Cancel (CancelButton) buttons; the caller sets the
+	/// columns (ListViewColumFields, -Names, -Width) before filling it.
+	/// </summary>
+	public ListSelectorDialog(object oOwner, object oProject = null, object nWidth = null, object nHeight = null)
+		: base(oOwner is XSharp.__Usual uOwner ? XSharp.__Usual.ToObject(uOwner) : oOwner, "IDD_DEFDLG", true)
+	{
+		int nW = nWidth is XSharp.__Usual uW && XSharp.RT.Functions.IsNumeric(uW) ? (int)uW : nWidth is int iW ? iW : 500;
+		int nH = nHeight is XSharp.__Usual uH && XSharp.RT.Functions.IsNumeric(uH) ? (int)uH : nHeight is int iH ? iH : 400;
+		this.Size = new VO.Dimension(nW, nH);
+		aListViewColumFields = new XSharp.__Array();
+		aListViewColumNames = new XSharp.__Array();
+		aListViewColumWidth = new XSharp.__Array();
+		aSelectedValues = new XSharp.__Array();
+		aSelectedItems = new XSharp.__Array();
+		oListView = new FastSortListView(this, -1, new VO.Point(5, 40), new VO.Dimension(nW - 20, nH - 80), 0x0001 | 0x0008);
+		oOkButton = new VO.PushButton(this, 1, new VO.Point(nW - 190, 8), new VO.Dimension(80, 24), Language.GetLang("LANG_OK"));
+		oOkButton.HyperLabel = new VO.HyperLabel(XSharp.RT.Functions.String2Symbol("OKButton"), Language.GetLang("LANG_OK"));
+		oCancelButton = new VO.PushButton(this, 2, new VO.Point(nW - 100, 8), new VO.Dimension(80, 24), Language.GetLang("LANG_CANCEL"));
+		oCancelButton.HyperLabel = new VO.HyperLabel(XSharp.RT.Functions.String2Symbol("CancelButton"), Language.GetLang("LANG_CANCEL"));
+	}
+
 	protected XSharp.__Array aListViewColumFields;
 	protected XSharp.__Array aListViewColumNames;
 	protected XSharp.__Array aListViewColumWidth;

@@ -1,4 +1,5 @@
 using XSharp;
+using Torvoza.Galtenix.ProjectLibrary;
 
 
 /// <summary>
@@ -10,6 +11,17 @@ public class AbstractTdbListWindow : DynDbRecordListWindow
     protected TdbViewWindow oTdbViewWindow;
     protected bool lUserViewFilterOn;
     protected Torvoza.Galtenix.Classes.DBRecord oLastChangedItem;
+
+    public AbstractTdbListWindow()
+    {
+    }
+
+    /// <summary>A list in the Midafen window (owner a TdbViewWindow) or in a chooser dialog.</summary>
+    public AbstractTdbListWindow(object oOwner, Torvoza.Galtenix.Classes.Project oProject)
+        : base(oOwner, oProject)
+    {
+        this.oTdbViewWindow = oOwner as TdbViewWindow;
+    }
 
     public override void Copy(params __Usual[] args)
     {

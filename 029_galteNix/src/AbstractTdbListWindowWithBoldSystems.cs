@@ -11,6 +11,14 @@ using Torvoza.Galtenix.Classes;
       /// </summary>
       protected Font ptrFontBold;
 
+      public AbstractTdbListWindowWithBoldSystems()
+      {
+      }
+
+      public AbstractTdbListWindowWithBoldSystems(object oOwner, Project oProject) : base(oOwner, oProject)
+      {
+      }
+
       public virtual Torvoza.Galtenix.Classes.DBRecord __GetTdbItem(ListViewItem oLVI)
       {
          return GetDBRecord(oLVI);

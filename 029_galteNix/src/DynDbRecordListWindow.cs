@@ -14,6 +14,15 @@ public class DynDbRecordListWindow : DBRecordListWindow2
     protected __Array aOrgColumns;
     protected Domain.DynGui.WindowCache oWindowCache;
 
+    public DynDbRecordListWindow()
+    {
+    }
+
+    public DynDbRecordListWindow(object oOwner, Torvoza.Galtenix.Classes.Project oProject, string cListHeader = null)
+        : base(oOwner, oProject, cListHeader)
+    {
+    }
+
     public virtual void SetDynamicFieldCacheFilter(DynamicCacheFilter oFilter)
     {
         int iScrollPos;

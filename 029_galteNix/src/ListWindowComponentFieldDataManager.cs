@@ -6,6 +6,17 @@ public class ListWindowComponentFieldDataManager : Torvoza.Galtenix.Classes.List
     protected ListWindowUniqueComponentFieldDataManager oUniqueManager;
     protected ListWindowStandardComponentFieldDataManager oStdManager;
 
+    /// <summary>
+    /// ListWindowComponentFieldDataManager(oProject, oUniqueManager, oStdManager): the component
+    /// rows (keyed by component_id), with the managers of the unique and standard data it reads from.
+    /// </summary>
+    public ListWindowComponentFieldDataManager(params __Usual[] args) : base(args)
+    {
+        this.cItemIdAttribute = "component_id";
+        this.oUniqueManager = args.Length >= 2 ? (ListWindowUniqueComponentFieldDataManager)__Usual.ToObject(args[1]) : null;
+        this.oStdManager = args.Length >= 3 ? (ListWindowStandardComponentFieldDataManager)__Usual.ToObject(args[2]) : null;
+    }
+
     public override Torvoza.Galtenix.Classes.DynamicFieldData Create(SQLQuery oIn)
     {
         // Each query row becomes field data for the component named by its component_id column.

@@ -3,6 +3,12 @@ using XSharp;
 
 public class ListWindowSystemFieldDataManager : Torvoza.Galtenix.Classes.ListWindowFieldDataManager
 {
+    /// <summary>ListWindowSystemFieldDataManager(oProject): the rows are keyed by their system_id column.</summary>
+    public ListWindowSystemFieldDataManager(params __Usual[] args) : base(args)
+    {
+        this.cItemIdAttribute = "system_id";
+    }
+
     public override Torvoza.Galtenix.Classes.DynamicFieldData Create(SQLQuery oIn)
     {
         // Each query row becomes field data for a system built from system_id, with an empty

@@ -17,6 +17,22 @@ using static Library_XSharp.Functions;
       protected SingleLineEdit oSearchNumberSLE;
       protected bool lSearchOnlyEditable = false;
 
+      public TdbAbstractChooseComponentOrSystemDialog()
+      {
+      }
+
+      /// <summary>
+      /// TdbAbstractChooseComponentOrSystemDialog(oOwner, oProject): the chooser's buttons, the list
+      /// of components and systems and, under it, the number and name search fields.
+      /// </summary>
+      public TdbAbstractChooseComponentOrSystemDialog(object oOwner, object oProject)
+         : base(oOwner, oProject)
+      {
+         this.Caption = Language.GetLang("LANG_CHOOSE");
+         this.oListWin = new TdbChooseComponentListWin(this, this.oProject);
+         this._DrawSearchFields((int)IVarGet(__Usual.ToObject(this.CanvasArea), "Width"));
+      }
+
       /// <summary>
       /// Setting a non-empty list moves focus to the list and makes it the default button target so
       /// Enter chooses at once.

@@ -13,6 +13,9 @@ using static Library_XSharp.Functions;
    /// </summary>
    public class TdbAddComponentDialog : TdbAbstractChooseTypeAndStandardCompDialog
    {
+      public TdbAddComponentDialog(object oOwner, object oProject, object oSystem) : base(oOwner, oProject, oSystem)
+      {
+      }
       private static readonly __Symbol symNoItemsSelected = new __Symbol("_NO_ITEMS_SELECTED");
 
       protected bool lChooseTypeView = false;

@@ -4,6 +4,10 @@ using Torvoza.Galtenix.Classes;
 
    public class TdbChooseComponentDialog : TdbAbstractChooseComponentOrSystemDialog
    {
+      public TdbChooseComponentDialog(object oOwner, object oProject) : base(oOwner, oProject)
+      {
+      }
+
       [ClipperCallingConvention(new string[] { })]
       public override __Array DoSearch(params __Usual[] args)
       {

@@ -10,6 +10,12 @@ using static Library_XSharp.Functions;
    {
       private static readonly __Symbol symRemove = new __Symbol("_REMOVE");
 
+      public TdbChooseComponentListWin(object oOwner, Project oProject) : base(oOwner, oProject)
+      {
+         this.AddSimpleColumnCON(Language.GetLang("LANG_NO"), new __Symbol("NUMBER"), 12);
+         this.AddSimpleColumnCON(Language.GetLang("LANG_NAME"), new __Symbol("NAME"), 30);
+      }
+
       [ClipperCallingConvention(new string[] { "oFCE" })]
       public override __Usual FocusChange(params __Usual[] oFCE)
       {

@@ -8,6 +8,15 @@ using Torvoza.Galtenix.Midafen;
    /// </summary>
    public class TdbChooseStandardComponentDialog : TdbAbstractChooseTypeAndStandardCompDialog
    {
+      /// <summary>
+      /// TdbChooseStandardComponentDialog(oOwner, oProject, cComponentType): the suggestions are the
+      /// standard components of the component type (classification) cComponentType.
+      /// </summary>
+      public TdbChooseStandardComponentDialog(object oOwner, object oProject, string cComponentType) : base(oOwner, oProject, null)
+      {
+         this.cComponentType = cComponentType;
+      }
+
       [ClipperCallingConvention(new string[] { })]
       public override __Array DoSearch(params __Usual[] args)
       {

@@ -7,6 +7,8 @@ using XSharp;
 
 using static XSharp.RT.Functions;
 using static Library_XSharp.Functions;
+using static f;
+using static VOWin32APILibrary.Functions;
 
 using __Usual = global::XSharp.__Usual;
 
@@ -36,6 +38,7 @@ public class TdbComponentChooseManager
     protected Window oOwnerWin;
     protected Project oProject;
     protected GUIElementDBItemContainer oContainer;
+    private const int SHOW_MODAL = 3;
 
     /// <summary>
     /// Lists every supplier by name and lets the user pick one. Returns {id, name}, or null when
@@ -74,7 +77,7 @@ public class TdbComponentChooseManager
     /// </summary>
     public virtual bool _IsValid(DBRecord oItem)
     {
-        if (!IsInstanceOfUsual(oItem, _TdbAbstractComponent) && !IsInstanceOfUsual(oItem, _TdbSystem))
+        if (!IsInstanceOfUsual(oItem, _tdbabstractcomponent) && !IsInstanceOfUsual(oItem, _tdbsystem))
         {
             DebugOutput("ERROR oItem is not TdbAbstractComponent or TdbSystem: ", oItem);
             return false;
@@ -115,7 +118,7 @@ public class TdbComponentChooseManager
         TdbComponent oItemCasted;
         Room oRoom;
 
-        if (IsInstanceOfUsual(oItem, _TdbComponent))
+        if (IsInstanceOfUsual(oItem, _tdbcomponent))
         {
             oItemCasted = (TdbComponent)oItem;
         }
@@ -133,7 +136,7 @@ public class TdbComponentChooseManager
             {
                 // The chosen room is loaded before assignment so the tooltip below can read its
                 // function and architect numbers.
-                oRoom.Load();
+                oRoom.Load((SQLQuery)null);
                 oItemCasted.Room = oRoom;
             }
         }
@@ -172,7 +175,7 @@ public class TdbComponentChooseManager
         }
         for (i = 1; i <= nCount; i += 1)
         {
-            if (IsInstanceOfUsual(aComponents[(int)i - 1], _TdbComponent))
+            if (IsInstanceOfUsual(aComponents[(int)i - 1], _tdbcomponent))
             {
                 oComponent = (TdbComponent)__Usual.ToObject(aComponents[(int)i - 1]);
                 if (oComponent.Editable)
@@ -265,7 +268,7 @@ public class TdbComponentChooseManager
         TdbComponent oItemCasted;
         __Array aSelectedItems;
 
-        if (IsInstanceOfUsual(oItem, _TdbComponent))
+        if (IsInstanceOfUsual(oItem, _tdbcomponent))
         {
             oItemCasted = (TdbComponent)oItem;
         }
@@ -320,7 +323,7 @@ public class TdbComponentChooseManager
     {
         TdbComponent oItemCasted;
 
-        if (IsInstanceOfUsual(oItem, _TdbComponent))
+        if (IsInstanceOfUsual(oItem, _tdbcomponent))
         {
             oItemCasted = (TdbComponent)oItem;
         }

@@ -33,6 +33,67 @@ partial class TdbFilePropertiesDialog : ResizableDialog
     protected bool lFileSet;
     protected bool lFolderSet;
 
+    /// <summary>
+    /// TdbFilePropertiesDialog(oOwner, oProject, oFile, lGetOnlyComponentFolders): the file (chosen
+    /// for a new one) with its description, the folders it is filed in and the systems and
+    /// components it belongs to, each group with its choose button; OK stays off until a file and a
+    /// folder are set.
+    /// </summary>
+    public TdbFilePropertiesDialog(object oOwner, Torvoza.Galtenix.Classes.Project oProject, Torvoza.Galtenix.Classes.TdbFileRecord oFile, bool lGetOnlyComponentFolders)
+        : base(oOwner, "IDD_DEFDLG", true)
+    {
+        this.oProject = oProject;
+        this.oFile = oFile;
+        this.lGetOnlyComponentFolders = lGetOnlyComponentFolders;
+        this.Size = new Dimension(520, 640);
+        this.Caption = oFile.Name;
+        int nWidth = (int)IVarGet(__Usual.ToObject(CanvasArea), "Width");
+        int nTop = (int)IVarGet(__Usual.ToObject(CanvasArea), "Height") - 10;
+
+        oContainer = new GUIElementDBItemContainer();
+        if (oFile.IsNew)
+        {
+            oChooseFilePB = _AddHeadingAndButton(GetLang("LANG_FILE"), new __Symbol("ChooseFile"), nTop, 20);
+            nTop -= 50;
+        }
+        var oDrawer = new DynamicGUIDrawer();
+        oDescGE = new GUIElementMultiLine(new __Usual(new __Array(new __Usual[] { nWidth - 40, 60 })));
+        oDrawer.Add(GetLang("LANG_DESCRIPTION"), new __Usual(oContainer.bind(oDescGE, new __Symbol("TextValue"), new __Symbol("Description"))));
+        oDrawer.Draw(this, new Point(20, nTop), 1, new __Array());
+        nTop -= 100;
+
+        oChooseFoldersPB = _AddHeadingAndButton(GetLang("LANG_FOLDERS"), new __Symbol("ChooseFolders"), nTop, 150);
+        oFolderTree = new TdbSelectedFolderTreeWindow(this, oProject);
+        oFolderTree.Origin = new Point(15, nTop - 160);
+        oFolderTree.Size = new Dimension(nWidth - 30, 140);
+        oFolderTree.Show();
+        nTop -= 200;
+
+        oChooseTdbItemsPB = _AddHeadingAndButton(GetLang("LANG_SYSTEMS_AND_COMPONENTS"), new __Symbol("ChooseTdbItems"), nTop, 150);
+        oTdbItemsList = new TdbChooseComponentListWin(this, oProject);
+        oTdbItemsList.Origin = new Point(15, nTop - 160);
+        oTdbItemsList.Size = new Dimension(nWidth - 30, 140);
+        oTdbItemsList.Show();
+        oPBSuggestions = new PushButton(this, -1, new Point(15, 45), new Dimension(120, 24), GetLang("LANG_TDB_COMPONENT_SUGGESTIONS"));
+        oPBSuggestions.HyperLabel = new HyperLabel(new __Symbol("FillTdbItemSuggetsions"), GetLang("LANG_TDB_COMPONENT_SUGGESTIONS"));
+        oPBSuggestions.Disable();
+
+        oOkButton = new PushButton(this, 1, new Point(nWidth - 190, 10), new Dimension(80, 24), GetLang("LANG_OK"));
+        oOkButton.HyperLabel = new HyperLabel(new __Symbol("OK"), GetLang("LANG_OK"));
+        var oCancelButton = new PushButton(this, 2, new Point(nWidth - 100, 10), new Dimension(80, 24), GetLang("LANG_CANCEL"));
+        oCancelButton.HyperLabel = new HyperLabel(new __Symbol("Cancel"), GetLang("LANG_CANCEL"));
+
+        oContainer.Item = oFile;
+        // An existing file is set already; its folders and items are shown.
+        lFileSet = !oFile.IsNew;
+        if (!oFile.IsNew)
+        {
+            SetFolders(oFile.Folders);
+            SetTdbItems(oFile.TdbItems);
+        }
+        _UpdateOKStatus();
+    }
+
     public virtual Torvoza.Galtenix.Classes.TdbGroupByFolder TdbGroupByFolder
     {
         set
@@ -40,7 +101,7 @@ partial class TdbFilePropertiesDialog : ResizableDialog
             oGBFolder = value;
 
             // Enable Suggestions if rights are set
-            if (!oFile.ReadOnly && oProject.User.TdbRights < Torvoza.Galtenix.Classes.UserLanguage.RIGHTS_EDIT)
+            if (!oFile.ReadOnly && oProject.User.TdbRights < global::Domain.PermissionLevel.Edit)
             {
                 oPBSuggestions.Enable();
             }
@@ -297,7 +358,7 @@ partial class TdbFilePropertiesDialog : ResizableDialog
             {
                 oGBFolder = (Torvoza.Galtenix.Classes.TdbGroupByFolder)oFolder;
                 // Enable Suggestions if rights are set
-                if (!oFile.ReadOnly && oProject.User.TdbRights < Torvoza.Galtenix.Classes.UserLanguage.RIGHTS_EDIT)
+                if (!oFile.ReadOnly && oProject.User.TdbRights < global::Domain.PermissionLevel.Edit)
                 {
                     oPBSuggestions.Enable();
                 }

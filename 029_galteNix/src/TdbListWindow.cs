@@ -29,6 +29,17 @@ public class TdbListWindow : AbstractTdbListWindow
     protected TdbComponentChooseManager oChooseManager;
     private TdbSystemClassification oClassification;
 
+    /// <summary>
+    /// TdbListWindow(oOwner, oProject): the systems and components of the Midafen window (number and
+    /// name; the view filter adds dynamic columns), which the choosers of its actions open over.
+    /// </summary>
+    public TdbListWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+    {
+        this.AddSimpleColumnCON(Language.GetLang("LANG_NO"), symNumber, 12);
+        this.AddSimpleColumnCON(Language.GetLang("LANG_NAME"), new __Symbol("NAME"), 30);
+        this.oChooseManager = new TdbComponentChooseManager(new __Usual(this), new __Usual(oProject));
+    }
+
     public virtual TdbSystemClassification Classification
     {
         set

@@ -1,3 +1,4 @@
+using Torvoza.Galtenix.Classes;
 using XSharp;
 
 public class TdbNavigateStandardComponentWindow : DBRecordListWindow

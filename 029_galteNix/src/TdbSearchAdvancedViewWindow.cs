@@ -4,6 +4,11 @@ using Torvoza.Galtenix.Classes;
 
 public class TdbSearchAdvancedViewWindow : AbstractSearchViewWindow
 {
+	/// <summary>The saved searches are the TDB manager's, as the Midafen search drop-down lists them.</summary>
+	public TdbSearchAdvancedViewWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+	{
+		this.oManager = (TdbManager)oProject.TdbManager;
+	}
 
 
 	public override void BuildSearchFields(params XSharp.__Usual[] a)

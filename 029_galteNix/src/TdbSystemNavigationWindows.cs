@@ -4,6 +4,7 @@ using System;
 using XSharp;
 using XSharp.Internal;
 using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.Gui;
 using RT = XSharp.RT.Functions;
 using Win32 = VOWin32APILibrary.Functions;
 using Lib = Library_XSharp.Functions;
@@ -64,7 +65,7 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 	{
 		VO.TreeViewItem oItem;
 		// Acts only while the system tree tab is selected.
-		if (oTC.SelectedTabPage != new __Usual(oSystemTreeWindow) || RT.Empty(oSystemTreeWindow))
+		if (oTC.SelectedTabPage != (object)oSystemTreeWindow || RT.Empty(oSystemTreeWindow))
 		{
 			return;
 		}
@@ -102,7 +103,7 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 
 	public virtual void RebuildSystemTree()
 	{
-		if (oTC.SelectedTabPage != new __Usual(oSystemTreeWindow) || RT.Empty(oSystemTreeWindow))
+		if (oTC.SelectedTabPage != (object)oSystemTreeWindow || RT.Empty(oSystemTreeWindow))
 		{
 			return;
 		}
@@ -111,7 +112,7 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 
 	public virtual void RefreshSystemTree()
 	{
-		if (oTC.SelectedTabPage != new __Usual(oSystemTreeWindow) || RT.Empty(oSystemTreeWindow))
+		if (oTC.SelectedTabPage != (object)oSystemTreeWindow || RT.Empty(oSystemTreeWindow))
 		{
 			return;
 		}
@@ -125,7 +126,7 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 		LevelItem oItem;
 		TdbSystem oNew;
 
-		if (!(oTC.CurrentPage == new __Usual(oSystemTreeWindow)))
+		if (!(oTC.CurrentPage == (object)oSystemTreeWindow))
 		{
 			Lib.DebugOutput("ERROR: only allowd for system tree");
 			return;
@@ -209,7 +210,7 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 
 		base.MouseButtonUp(oMouseEvent);
 
-		if (oTC.CurrentPage != new __Usual(oSystemTreeWindow))
+		if (oTC.CurrentPage != (object)oSystemTreeWindow)
 		{
 			return __Usual._NIL;
 		}
@@ -377,7 +378,7 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 
 		base.MouseDrag(oMouseEvent);
 
-		if (oTC.CurrentPage != new __Usual(oSystemTreeWindow))
+		if (oTC.CurrentPage != (object)oSystemTreeWindow)
 		{
 			Win32.SetCursor(Win32.LoadCursor(null, new __Psz((IntPtr)Win32.IDC_NO)));
 			return __Usual._NIL;
@@ -495,9 +496,9 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 		// The folder tree is used only when it is the current tab and the item is a folder.
 		// Otherwise the system tree is used, and the user is asked first if another tab is
 		// showing. Declining returns false.
-		if (!(oTC.CurrentPage == new __Usual(oFolderTreeWindow) && RT.IsInstanceOf(oLevelItem, "TDBFOLDER")))
+		if (!(oTC.CurrentPage == (object)oFolderTreeWindow && RT.IsInstanceOf(oLevelItem, "TDBFOLDER")))
 		{
-			if (oTC.CurrentPage != new __Usual(oSystemTreeWindow))
+			if (oTC.CurrentPage != (object)oSystemTreeWindow)
 			{
 				if (!Lib.YesNoBox(Languages.Language.GetLang("LANG_CHOOSE_SYSTEM_TREE"), Languages.Language.GetLang("LANG_CHOOSE_SYSTEM_TREE_DESC"), this))
 				{
@@ -547,17 +548,17 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 
 		base.TabSelect(oCNE);
 
-		if (oTC.SelectedTabPage == new __Usual(oSystemTreeWindow))
+		if (oTC.SelectedTabPage == (object)oSystemTreeWindow)
 		{
 			oTdbViewWindow.Notify(symNavigationTabChanged, symSystemTree);
 		}
-		else if (oTC.SelectedTabPage == new __Usual(oStandardComponentWindow))
+		else if (oTC.SelectedTabPage == (object)oStandardComponentWindow)
 		{
 			oTdbViewWindow.Notify(symNavigationTabChanged, symStandardComponents);
 			// Classifications in use are reloaded each time this tab is selected.
 			oStandardComponentWindow.LoadClassificationsInUse();
 		}
-		else if (oTC.SelectedTabPage == new __Usual(oFolderTreeWindow))
+		else if (oTC.SelectedTabPage == (object)oFolderTreeWindow)
 		{
 			oTdbViewWindow.Notify(symNavigationTabChanged, symFolderTree);
 		}

@@ -27,7 +27,7 @@ public class TdbTabWindow : DbItemTabWindow{
         WindowCache oWindowCache;
         IList<FlagCache> aFlags;
         int i, l;
-        string cPosition;
+        int cPosition;
         oWindowCache = oProject.MidafenWindowCache;
         if (Functions.Empty(oWindowCache)) {
             return;

@@ -333,7 +333,7 @@ public class TdbViewWindow : SplitWinWithDragAndDrop
 		oProgressBar.Show(DialogShowState);
 		// The range matches the number of systems, and each system adds one unit. For 5 systems,
 		// progress goes 0 to 5.
-		oProgressBar.Range = new Range(0,nMaxProgress);
+		oProgressBar.Range = new VO.Range(0,nMaxProgress);
 		oProgressBar.UnitSize = 1;
 		for (var i = 1; i <= nMaxProgress; i++)
 		{
@@ -734,8 +734,8 @@ public class TdbViewWindow : SplitWinWithDragAndDrop
         }
         // The single system and component tabs are unloaded so they keep no record while several
         // are selected.
-        this.oSystemTabWindow.Load((object)null, false);
-        this.oComponentTabWindow.Load((object)null, false);
+        this.oSystemTabWindow.Load(__Usual._NIL, false);
+        this.oComponentTabWindow.Load(__Usual._NIL, false);
         oMultipleComponentTabWindow.LoadMultiple(aItems);
     }
 
@@ -905,7 +905,7 @@ public class TdbViewWindow : SplitWinWithDragAndDrop
 		}
 		else if (oEvent == f._listviewisempty)
 		{
-			this.oTabWindow.Load((object)null, false);
+			this.oTabWindow.Load(__Usual._NIL, false);
 		}
 		else if (oEvent == f._navigationtabchanged)
 		{
@@ -1033,7 +1033,7 @@ public class TdbViewWindow : SplitWinWithDragAndDrop
 		// the deleted item.
 		if (this.oListWindow.ListView.ItemCount == 0)
 		{
-			this.oTabWindow.Load((object)null, true);
+			this.oTabWindow.Load(__Usual._NIL, true);
 		}
     }
 
@@ -1119,7 +1119,7 @@ public class TdbViewWindow : SplitWinWithDragAndDrop
 
             return this;
         }
-        return (object)null;
+        return __Usual._NIL;
     }
 	
 }

@@ -64,5 +64,27 @@ namespace Torvoza.Galtenix.Classes
 			}
 			aActions[nIndex] = new __Usual(oAction);
 		}
+
+		/// <summary>
+		/// The projects the signed-in user may see (as the login offers them, sorted by id), each a
+		/// Project over this application data; empty when the query fails.
+		/// </summary>
+		public virtual __Array Projects
+		{
+			get
+			{
+				var aProjects = new __Array();
+				var query = SqlExecuter.ExecuteQuery("SELECT id, name, constructor FROM project WHERE can_see_this_project(id) ORDER BY id");
+				if (!query.Success)
+				{
+					return aProjects;
+				}
+				foreach (var row in query)
+				{
+					aProjects.Add(new __Usual(new Project(DBUtil.FromDbString(row["constructor"]), DBUtil.FromDbString(row["id"]), DBUtil.FromDbString(row["name"]), this, () => SqlExecuter)));
+				}
+				return aProjects;
+			}
+		}
 	}
 }

@@ -19,6 +19,7 @@ namespace Torvoza.Galtenix.Classes
 		protected string cManufacturerOrgNo = "";
 		protected string cSupplierName = "";
 		protected string cSupplierOrgNo = "";
+		protected ListWindowFieldDataManager oListWindowFieldDataManager;
 		protected string cProductName = "";
 		protected string cAlternativeNo = "";
 		protected string cNS3420Code = "";
@@ -79,7 +80,29 @@ namespace Torvoza.Galtenix.Classes
 			set { cManufacturerName = value ?? ""; }
 		}
 
-		public virtual string ManufacturerOrgNo => cManufacturerOrgNo;
+		/// <summary>The manager a list window sets, whose values the list's dynamic columns show (GetDynData).</summary>
+		public virtual ListWindowFieldDataManager ListWindowFieldDataManager
+		{
+			set { this.oListWindowFieldDataManager = value; }
+		}
+
+		/// <summary>
+		/// Returns an empty string when no field data manager has been set.
+		/// </summary>
+		public virtual __Usual GetDynData(string cFieldId)
+		{
+			if (oListWindowFieldDataManager == null)
+			{
+				return "";
+			}
+			return this.oListWindowFieldDataManager.Get(cFieldId, this);
+		}
+
+		public virtual string ManufacturerOrgNo
+		{
+			get { return cManufacturerOrgNo; }
+			set { cManufacturerOrgNo = value ?? ""; }
+		}
 
 		public virtual string SupplierName
 		{
@@ -87,7 +110,11 @@ namespace Torvoza.Galtenix.Classes
 			set { cSupplierName = value ?? ""; }
 		}
 
-		public virtual string SupplierOrgNo => cSupplierOrgNo;
+		public virtual string SupplierOrgNo
+		{
+			get { return cSupplierOrgNo; }
+			set { cSupplierOrgNo = value ?? ""; }
+		}
 
 		public virtual string ProductName
 		{

@@ -28,6 +28,15 @@ namespace Library_XSharp
             System.Diagnostics.Debug.WriteLine(text);
         }
 
+        /// <summary>Writes the array's elements to the debug output, one a line.</summary>
+        public static void DebugArray(__Array aArray)
+        {
+            for (int i = 0; aArray != null && i < aArray.Count; i++)
+            {
+                DebugOutput(i + 1, aArray[i]);
+            }
+        }
+
         /// <summary>Writes the current call stack to the debug output, after a DebugOutput warning.</summary>
         public static void DebugCallStack()
         {
@@ -613,6 +622,31 @@ namespace Library_XSharp
             {
                 aItems.Add(oItem);
                 AddTreeItems(oTreeView, oTreeView.GetFirstChildItem(oItem), aItems);
+            }
+        }
+
+        /// <summary>
+        /// Moves oItem with all its children under the item symNewParent: the subtree is taken out
+        /// and added again below the new parent, children after their parents.
+        /// </summary>
+        public static void TreeView_MoveItem(TreeView oTreeView, __Symbol symNewParent, TreeViewItem oItem)
+        {
+            var aSubTree = new System.Collections.Generic.List<(object, TreeViewItem)>();
+            CollectSubTree(oTreeView, oItem, aSubTree);
+            oTreeView.DeleteItem(oItem);
+            oTreeView.AddItem(symNewParent, oItem);
+            foreach (var (oParentName, oChild) in aSubTree)
+            {
+                oTreeView.AddItem(oParentName, oChild);
+            }
+        }
+
+        private static void CollectSubTree(TreeView oTreeView, TreeViewItem oParent, System.Collections.Generic.List<(object, TreeViewItem)> aSubTree)
+        {
+            for (var oChild = oTreeView.GetFirstChildItem(oParent); oChild != null; oChild = oTreeView.GetNextSiblingItem(oChild))
+            {
+                aSubTree.Add((oParent.NameSym, oChild));
+                CollectSubTree(oTreeView, oChild, aSubTree);
             }
         }
 

@@ -2,6 +2,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.Gui;
 using Domain;
 using VO;
 using XSharp;
@@ -36,6 +37,11 @@ public class SelectTdbFolderTreeWindow : TdbFolderTreeWindow
 		/// it.
 		/// </summary>
 		public SelectedLevelItemTreeWindow oSelectedWindow;
+
+		public SelectTdbFolderTreeWindow(object oOwner, Torvoza.Galtenix.Classes.Project oProject, bool lGetOnlyComponentFolders)
+			: base(oOwner, oProject, lGetOnlyComponentFolders)
+		{
+		}
 
 
 		/// <summary>

@@ -34,6 +34,15 @@ public class SelectedLevelItemTreeWindow : LevelItemTreeWindow
 	{
 		protected bool lReadOnly;
 
+		public SelectedLevelItemTreeWindow()
+		{
+		}
+
+		public SelectedLevelItemTreeWindow(object oOwner, Torvoza.Galtenix.Classes.Project oProject, object oPoint = null, object oDimension = null)
+			: base(oOwner, oProject, oPoint, oDimension)
+		{
+		}
+
 
 
         /// <summary>

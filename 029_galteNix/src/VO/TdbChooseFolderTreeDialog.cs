@@ -37,6 +37,38 @@ public class TdbChooseFolderTreeDialog : ResizableDialog
 		protected Torvoza.Galtenix.Classes.Project oProject;
 		protected __Array aLevels;
 
+		/// <summary>
+		/// TdbChooseFolderTreeDialog(oOwner, oProject, lGetOnlyComponentFolders, aSelectedLevels): the
+		/// folder tree (left; Add or a double-click chooses a folder) beside the chosen folders
+		/// (right; Remove), which start as aSelectedLevels; Ok hands them over (SelectedLevels).
+		/// </summary>
+		public TdbChooseFolderTreeDialog(object oOwner, Torvoza.Galtenix.Classes.Project oProject, bool lGetOnlyComponentFolders, __Array aSelectedLevels)
+			: base(oOwner, "IDD_DEFDLG", true)
+		{
+			this.oProject = oProject;
+			this.Caption = Languages.Language.GetLang("LANG_CHOOSE");
+			this.Size = new Dimension(620, 480);
+			oTreeWindow = new SelectTdbFolderTreeWindow(this, oProject, lGetOnlyComponentFolders);
+			oTreeWindow.Origin = new Point(5, 40);
+			oTreeWindow.Size = new Dimension(290, 390);
+			oSelectedTreeWindow = new TdbSelectedFolderTreeWindow(this, oProject);
+			oSelectedTreeWindow.Origin = new Point(310, 40);
+			oSelectedTreeWindow.Size = new Dimension(290, 390);
+			oTreeWindow.oSelectedWindow = oSelectedTreeWindow;
+			for (int i = 1; aSelectedLevels != null && i <= (int)XSharp.RT.Functions.ALen(aSelectedLevels); i++)
+			{
+				oSelectedTreeWindow.AddLevelItem((Torvoza.Galtenix.Classes.LevelItem)__Usual.ToObject(aSelectedLevels[i - 1]));
+			}
+			var oAddButton = new PushButton(this, -1, new Point(5, 8), new Dimension(80, 24), Languages.Language.GetLang("LANG_ADD"));
+			oAddButton.HyperLabel = new HyperLabel(new __Symbol("Add"), Languages.Language.GetLang("LANG_ADD"));
+			var oRemoveButton = new PushButton(this, -1, new Point(310, 8), new Dimension(80, 24), Languages.Language.GetLang("LANG_REMOVE"));
+			oRemoveButton.HyperLabel = new HyperLabel(new __Symbol("Remove"), Languages.Language.GetLang("LANG_REMOVE"));
+			oOKButton = new PushButton(this, 1, new Point(430, 8), new Dimension(80, 24), Languages.Language.GetLang("LANG_OK"));
+			oOKButton.HyperLabel = new HyperLabel(new __Symbol("Ok"), Languages.Language.GetLang("LANG_OK"));
+			oCancelButton = new PushButton(this, 2, new Point(520, 8), new Dimension(80, 24), Languages.Language.GetLang("LANG_CANCEL"));
+			oCancelButton.HyperLabel = new HyperLabel(new __Symbol("Cancel"), Languages.Language.GetLang("LANG_CANCEL"));
+		}
+
 
         /// <summary>
         /// Set only by Ok. After Cancel it keeps whatever value it held before.

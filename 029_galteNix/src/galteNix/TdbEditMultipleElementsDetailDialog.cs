@@ -2,12 +2,10 @@ using System;
 using XSharp;
 using XSharp.Internal;
 using VO;
-using Torvoza.Galtenix.Application;
 using Torvoza.Galtenix.Classes;
 using Library_XSharp;
 using Infrastructure.DynGUI;
 using Language = Languages.Language;
-using static galteNix.Resources;
 
 namespace galteNix
 {

@@ -65,5 +65,8 @@ namespace Infrastructure.DynGUI
         MarkWarning = Warning,
         MARK_OK = None,
         MARK_INVALID = Error,
+        // The TDB bulk edit marks a field that must be filled in, or may be.
+        Mandatory = MarkNecessary,
+        Optional = None,
     }
 }

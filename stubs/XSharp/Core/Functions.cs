@@ -142,6 +142,22 @@ namespace XSharp.Core
 
         public static uint FError() => _fError;
 
+        /// <summary>Creates the directory (and its parents); 0 on success, else the error code, which FError also gives.</summary>
+        public static int DirMake(string path)
+        {
+            try
+            {
+                Directory.CreateDirectory(path);
+                _fError = 0;
+                return 0;
+            }
+            catch (Exception ex)
+            {
+                _fError = (uint)(ex.HResult & 0xFFFF);
+                return (int)(_fError == 0 ? 5 : _fError);
+            }
+        }
+
         public static string DosErrString(uint code) => code == 0 ? "" : new System.ComponentModel.Win32Exception((int)code).Message;
 
         private static IntPtr Register(FileStream fs)

@@ -12,6 +12,23 @@ namespace galteNix
     {
         protected TdbScopeSearchCB oSearchScopeCB;
 
+        /// <summary>
+        /// Adds, beside the search fields, the scope box: components and systems (""), components
+        /// ("C") or systems ("S").
+        /// </summary>
+        public TdbChooseSystemAndComponentDialog(object oOwner, object oProject) : base(oOwner, oProject)
+        {
+            int nWidth = (int)global::XSharp.RT.Functions.IVarGet(__Usual.ToObject(this.CanvasArea), "Width");
+            int nTop = (int)(global::XSharp.RT.Functions.IVarGet(__Usual.ToObject(this.CanvasArea), "Height") - 55);
+            oSearchScopeCB = new TdbScopeSearchCB(this, -1, new Point(5, nTop), new Dimension(nWidth - 100, 100), 2);
+            oSearchScopeCB.FillUsing(new __Array(new __Usual[] {
+                new __Array(new __Usual[] { Languages.Language.GetLang("LANG_COMPONENTS_AND_SYSTEMS"), "" }),
+                new __Array(new __Usual[] { Languages.Language.GetLang("LANG_COMPONENTS"), "C" }),
+                new __Array(new __Usual[] { Languages.Language.GetLang("LANG_SYSTEMS"), "S" }) }));
+            oSearchScopeCB.CurrentItemNo = 1;
+            oSearchScopeCB.Show();
+        }
+
         [ClipperCallingConvention(new string[] { })]
         public override __Array DoSearch([CompilerGenerated] params __Usual[] a)
         {

@@ -10,6 +10,15 @@ namespace galteNix
 {
     public class TdbChooseSystemDialog : TdbAbstractChooseComponentOrSystemDialog
     {
+        public TdbChooseSystemDialog(object oOwner, object oProject) : base(oOwner, oProject)
+        {
+        }
+
+        /// <summary>The Clipper form: {oOwner, oProject}.</summary>
+        public TdbChooseSystemDialog(params __Usual[] args) : base(args[0], args[1])
+        {
+        }
+
         [ClipperCallingConvention(new string[] { })]
         public override __Array DoSearch([CompilerGenerated] params __Usual[] a)
         {

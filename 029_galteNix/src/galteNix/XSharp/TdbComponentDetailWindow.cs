@@ -6,6 +6,7 @@ using static XSharp.Internal.TypeFactory;
 using Torvoza.Galtenix.Classes;
 using VO;
 using Languages;
+using Functions = global::XSharp.RT.Functions;
 
 namespace galteNix
 {

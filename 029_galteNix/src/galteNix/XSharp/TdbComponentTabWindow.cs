@@ -6,6 +6,7 @@ using static XSharp.Internal.TypeFactory;
 using Torvoza.Galtenix.Classes;
 using VO;
 using Languages;
+using Functions = global::XSharp.RT.Functions;
 
 namespace galteNix
 {
@@ -33,7 +34,7 @@ namespace galteNix
 		{
 			// Reloads only when the specification tab or a dynamic tab, whose names start with
 			// "DynTab_" in any case, is in front.
-			if (oTabControl.SelectedTab == f._spec || Functions.Upper(Functions.Left(Functions.Symbol2String(oTabControl.SelectedTab), 7u)) == Functions.Upper("DynTab_"))
+			if (oTabControl.SelectedTab == f._spec || global::XSharp.Core.Functions.Upper(global::XSharp.Core.Functions.Left(Functions.Symbol2String(oTabControl.SelectedTab), 7u)) == global::XSharp.Core.Functions.Upper("DynTab_"))
 			{
 				Load(new __Usual[] { oItem, true });
 			}

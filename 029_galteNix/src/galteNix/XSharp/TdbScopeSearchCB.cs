@@ -10,6 +10,11 @@ namespace galteNix
 {
     public class TdbScopeSearchCB : ComboBox
     {
+        public TdbScopeSearchCB(object oOwner, object nId = null, object oPoint = null, object oDimension = null, object kStyle = null)
+            : base(oOwner, nId, oPoint, oDimension, kStyle)
+        {
+        }
+
         [ClipperCallingConvention(new string[] { "oFCE" })]
         public override __Usual FocusChange([CompilerGenerated] params __Usual[] a)
         {

@@ -147,7 +147,7 @@ namespace galteNix
 				cTitle += " - " + Languages.Language.GetLang("LANG_FILTER") + ": " + cFilter;
 			}
 
-			this.aBuildFactories = new __Array(new __Usual[] { oLevelItemFactory });
+			this.aBuildFactories = new __Array(new __Usual[] { new __Usual(oLevelItemFactory) });
 			this.oTopLevelItem = new TdbSystemTopItem(0, cTitle, this.oProject);
 			this.BuildTreeView();
 			Send(this.oTdbViewWindow.StatusBar, "SetMessage", " ", 3);
@@ -200,7 +200,7 @@ namespace galteNix
 				cTitle += " - " + Languages.Language.GetLang("LANG_FILTER") + ": " + cNewFilter;
 			}
 
-			this.aBuildFactories = new __Array(new __Usual[] { oLevelItemFactory });
+			this.aBuildFactories = new __Array(new __Usual[] { new __Usual(oLevelItemFactory) });
 			this.oTopLevelItem = new TdbSystemTopItem(0, cTitle, this.oProject);
 			this.BuildTreeView();
 			Send(this.oTdbViewWindow.StatusBar, "SetMessage", " ", 3);
@@ -266,7 +266,7 @@ namespace galteNix
 				DBItem oDBItem = (DBItem)__Usual.ToObject(oEvent.TreeViewItem.Value);
 				// For this rights check only systems may be dragged. Other items just show the
 				// no-entry cursor.
-				if (oProject.User.TdbRights >= TdbRightsEnum.Read && !(oDBItem is TdbSystem))
+				if (oProject.User.TdbRights >= global::Domain.PermissionLevel.Read && !(oDBItem is TdbSystem))
 				{
 					SetCursor(LoadCursor((void*)IntPtr.Zero, new __Psz((IntPtr)IDC_NO)));
 					ShowCursor(true);

@@ -24,6 +24,13 @@ namespace  Torvoza.Galtenix.Midafen
 		{
 		}
 
+		/// <summary>The sixth argument names the field (its HyperLabel), e.g. _SEARCH for the name search.</summary>
+		public TdbComponentDialogSearch(object oOwner, object nId, object oPoint, object oDimension, object kStyle, __Symbol symName)
+			: base(oOwner, nId, oPoint, oDimension, kStyle)
+		{
+			this.HyperLabel = new HyperLabel(symName);
+		}
+
 		public override __Usual FocusChange(params __Usual[] uParams)
 		{
 			__Usual oFCE = (uParams != null && uParams.Length >= 1) ? uParams[0] : __Usual._NIL;

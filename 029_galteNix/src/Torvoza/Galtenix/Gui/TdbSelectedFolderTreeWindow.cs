@@ -12,6 +12,16 @@ using LibFunctions = Library_XSharp.Functions;
 public class TdbSelectedFolderTreeWindow : SelectedLevelItemTreeWindow
 {
 	/// <summary>
+	/// TdbSelectedFolderTreeWindow(oOwner, oProject): the chosen TDB folders under the document
+	/// tree's top item (TopItem).
+	/// </summary>
+	public TdbSelectedFolderTreeWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+	{
+		this.oTopLevelItem = new TdbFolderTopItem(0, Language.GetLang("LANG_DOCUMENTS"), oProject);
+		this.BuildTreeView();
+	}
+
+	/// <summary>
 	/// Narrows the base selection to folders without children, leaving out the top item. The result
 	/// is a new array and is empty when nothing qualifies.
 	/// </summary>
@@ -255,7 +265,7 @@ public class TdbFolderAndMetaFolderTreeWindow : TdbFolderTreeWindow
 			}
 		}
 
-		oPBD.Range = new Range(1, totalSize);
+		oPBD.Range = new VO.Range(1, totalSize);
 		lAbort = false;
 		for (i = 1; i <= l; i++)
 		{
@@ -518,6 +528,25 @@ namespace Torvoza.Galtenix.Gui
 {
 	public class TdbFolderTreeWindow : PartialLevelItemTreeWindow
 	{
+		public TdbFolderTreeWindow()
+		{
+		}
+
+		/// <summary>
+		/// TdbFolderTreeWindow(oOwner, oProject, lGetOnlyComponentFolders): the TDB document folders
+		/// under their top item, loaded as they are opened; only product (component) folders when
+		/// lGetOnlyComponentFolders is set.
+		/// </summary>
+		public TdbFolderTreeWindow(object oOwner, Project oProject, bool lGetOnlyComponentFolders = false)
+			: base(oOwner, oProject)
+		{
+			var oFactory = new TdbFileFolderFactory(new __Usual(oProject));
+			oFactory.GetOnlyComponentFolders = lGetOnlyComponentFolders;
+			this.aBuildFactories = new __Array(new __Usual[] { new __Usual(oFactory) });
+			this.oTopLevelItem = new TdbFolderTopItem(0, Language.GetLang("LANG_DOCUMENTS"), oProject);
+			this.BuildTreeView();
+		}
+
 		[XSharp.Internal.ClipperCallingConvention(new string[] { })]
 		public virtual void Edit(params __Usual[] args)
 		{
@@ -550,7 +579,7 @@ namespace Torvoza.Galtenix.Gui
 					);
 
 			oDialog = new DynamicDrawerDBRecordDialog(this, oDrawer, oFieldDBItemContainer,
-				GetSelectedLevelItem(), Language.GetLang("LANG_EDIT"), true, false);
+				GetSelectedLevelItem(), Language.GetLang("LANG_EDIT"), null, false);
 			oDialog.Show();
 
 			// The record is saved and its tree item updated only when the dialog is confirmed.
