@@ -154,6 +154,16 @@ CREATE TABLE report (
   id serial PRIMARY KEY, name text, flag_no text, module text, shared boolean NOT NULL DEFAULT false,
   built_in boolean NOT NULL DEFAULT false, created_by text, static_choices text, rdl text, parent_id integer NOT NULL DEFAULT 0);
 
+-- Existing (reused) equipment (030 ExistingArticle, 004 ExistingEquipmentMapper); the status is kept by its name.
+CREATE TABLE article_existing_equipment_status (name text PRIMARY KEY);
+CREATE TABLE article_existing_equipment (
+  id serial PRIMARY KEY, project_id text, status text REFERENCES article_existing_equipment_status, article_model text,
+  current_room text, current_building text, article_name text, article_code text, manufacture text, supplier text,
+  price numeric, value numeric, barcode bigint, transfer_cost numeric, purcase_date date, registration_no text,
+  upgrade_cost numeric, comment text, room_id integer, article_id integer, quantity_id integer NOT NULL DEFAULT 0,
+  current_level_1 text, current_level_2 text, current_level_3 text, different_spec boolean NOT NULL DEFAULT false,
+  different_spec_comment text);
+
 -- Stored DynGui values of existing equipment (ExistingEquipmentDataMapper reads the view, writes the table).
 CREATE TABLE existing_article_data (
   existing_article_id integer NOT NULL, flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL,
@@ -344,6 +354,13 @@ CREATE TABLE rfp_article_constraint (
   id serial PRIMARY KEY, rfp_flag_no text NOT NULL, rfp_group_no text NOT NULL, rfp_group_element_no text NOT NULL, rfp_field_no text NOT NULL,
   article_flag_no text NOT NULL, article_group_no text NOT NULL, article_group_element_no text NOT NULL, article_field_no text NOT NULL,
   count_down boolean NOT NULL DEFAULT false, operator text, severity integer NOT NULL DEFAULT 3);
+-- The orders of the agreements of tenders, and the change log of an order that the item's log
+-- window reads (LogViewWindowItem, LogRecordManagerSimpleOrder).
+CREATE TABLE tender_order (tender_id integer NOT NULL, agreement_id integer NOT NULL, order_id integer NOT NULL,
+  no text, name text, PRIMARY KEY (tender_id, agreement_id, order_id));
+CREATE TABLE tender_order_log (id serial PRIMARY KEY, tender_id integer NOT NULL, agreement_id integer NOT NULL, order_id integer NOT NULL,
+  time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, action text, field text, old_value text, new_value text,
+  note text, change_list integer REFERENCES change_list ON DELETE SET NULL);
 
 -- 008 IfcBaseIfcClasses
 -- The IFC model store (Ifc.Base.IfcObjectStore): one table per IFC entity class, ifc_<entity>,
