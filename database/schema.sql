@@ -361,6 +361,10 @@ CREATE TABLE tender_order (tender_id integer NOT NULL, agreement_id integer NOT 
 CREATE TABLE tender_order_log (id serial PRIMARY KEY, tender_id integer NOT NULL, agreement_id integer NOT NULL, order_id integer NOT NULL,
   time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, action text, field text, old_value text, new_value text,
   note text, change_list integer REFERENCES change_list ON DELETE SET NULL);
+-- The Midafen view filters: the view types of the toolbar's filter box, and the data-sheet
+-- elements each type shows (TdbUserViewCacheFilter).
+CREATE TABLE tdb_user_view_type (type text PRIMARY KEY);
+CREATE TABLE tdb_user_view (flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL, type text NOT NULL REFERENCES tdb_user_view_type ON DELETE CASCADE);
 
 -- 008 IfcBaseIfcClasses
 -- The IFC model store (Ifc.Base.IfcObjectStore): one table per IFC entity class, ifc_<entity>,

@@ -341,11 +341,11 @@ public class SearchDropDownMenu : ContextMenu
     /// searches of the manager, each registered with the window's menu so that picking one reaches
     /// its _SAVEDSEARCH handler.
     /// </summary>
-    public SearchDropDownMenu(__Usual oProject, __Usual nGroupPermission, __Usual oManager, __Usual oMenuToRegisterWith)
-        : base(new __Usual(new __Array(new __Usual[0])), oProject, nGroupPermission)
+    public SearchDropDownMenu(object oProject, object nGroupPermission, object oManager, object oMenuToRegisterWith)
+        : base(new __Usual(new __Array(new __Usual[0])), oProject is __Usual uProject ? uProject : new __Usual(oProject), nGroupPermission is __Usual uGroup ? uGroup : new __Usual(nGroupPermission))
     {
-        this.oManager = (Torvoza.Galtenix.Classes.Manager)__Usual.ToObject(oManager);
-        this.oMenuToRegisterWith = (_Menu)__Usual.ToObject(oMenuToRegisterWith);
+        this.oManager = (Torvoza.Galtenix.Classes.Manager)(oManager is __Usual uManager ? __Usual.ToObject(uManager) : oManager);
+        this.oMenuToRegisterWith = (_Menu)(oMenuToRegisterWith is __Usual uMenu ? __Usual.ToObject(uMenu) : oMenuToRegisterWith);
         aAddedAIDS = new __Array(new __Usual[0]);
         Build();
     }

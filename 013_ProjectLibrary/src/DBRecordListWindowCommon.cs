@@ -14,7 +14,7 @@ public abstract class DBRecordListWindowCommon : ListWindowCommon
 	private static readonly __Symbol symRemove = String2Symbol("REMOVE");
 	private static readonly __Symbol symNoRemove = String2Symbol("NOREMOVE");
 	private static readonly __Symbol symNoFocus = String2Symbol("NOFOCUS");
-	private static readonly __Symbol symUpdate = String2Symbol("UPDATE");
+	protected static readonly __Symbol symUpdate = String2Symbol("UPDATE");
 	private static readonly __Symbol symNotify = String2Symbol("NOTIFY");
 	private static readonly __Symbol symOnReturnKeyDown = String2Symbol("ONRETURNKEYDOWN");
 

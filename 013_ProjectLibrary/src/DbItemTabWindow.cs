@@ -16,6 +16,24 @@ public class DbItemTabWindow : OfficeExportDynDataDialog
     protected FixedText oHeading;
     protected FixedIcon oFixedIcon;
     protected bool lQueryCloseDialog;
+
+    public DbItemTabWindow()
+    {
+    }
+
+    /// <summary>
+    /// DbItemTabWindow(oOwner, oProject): the record's heading (with the read-only icon, hidden to
+    /// start) over the tab control that holds its pages; the subclass appends the pages.
+    /// </summary>
+    public DbItemTabWindow(object oOwner, Torvoza.Galtenix.Classes.Project oProject) : base(oOwner, oProject)
+    {
+        int nWidth = (int)Functions.IVarGet(Usual.ToObject(this.CanvasArea), "Width");
+        int nHeight = (int)Functions.IVarGet(Usual.ToObject(this.CanvasArea), "Height");
+        this.oHeading = new FixedText(this, -1, new Point(30, nHeight - 25), new Dimension(nWidth - 200, 20), "");
+        this.oFixedIcon = new FixedIcon(this, -1, new Point(5, nHeight - 25), null, new Dimension(16, 16));
+        this.oFixedIcon.Hide();
+        this.oTabControl = new _TabControl(this, 1, new Point(0, 0), new Dimension(nWidth, nHeight - 35));
+    }
     public virtual Torvoza.Galtenix.Classes.DBItem Item
     {
         get

@@ -22,6 +22,15 @@ public class FileRecordListWindow : DBRecordListWindow
 	private const int RES_OK = 1;
 
 	private static readonly __Symbol SymDoOpen = new __Symbol("_DOOPEN");
+
+	public FileRecordListWindow()
+	{
+	}
+
+	public FileRecordListWindow(object oOwner, Torvoza.Galtenix.Classes.Project oProject, string cListHeader = null)
+		: base(oOwner, oProject, cListHeader)
+	{
+	}
 	private static readonly __Symbol SymProperties = new __Symbol("_PROPERTIES");
 	private static readonly __Symbol SymSaveAs = new __Symbol("_SAVEAS");
 	private static readonly __Symbol SymUpdate = new __Symbol("UPDATE");

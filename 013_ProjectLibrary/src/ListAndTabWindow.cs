@@ -12,6 +12,15 @@ using static VOWin32APILibrary.Functions;
 public class ListAndTabWindow : DBRecordListWindow2
 {
     protected OneBandSearchSLE oSLE;
+
+    public ListAndTabWindow()
+    {
+    }
+
+    public ListAndTabWindow(object oOwner, Torvoza.Galtenix.Classes.Project oProject, string cListHeader = null)
+        : base(oOwner, oProject, cListHeader)
+    {
+    }
     protected DBItemTabInListWindow oTabWindow;
     protected bool lUserCanDeleteFromList;
     protected bool lUserCanEdit;

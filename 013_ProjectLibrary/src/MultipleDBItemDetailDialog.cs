@@ -10,6 +10,20 @@ public abstract class MultipleDBItemDetailDialog : DBItemDetailWindow
 {
 
     protected __Array aItems;
+
+    protected MultipleDBItemDetailDialog()
+    {
+    }
+
+    /// <summary>
+    /// MultipleDBItemDetailDialog(oOwner, oProject): a bulk edit of the items LoadMultiple is given;
+    /// the subclass draws its controls (_DrawControls).
+    /// </summary>
+    protected MultipleDBItemDetailDialog(object oOwner, Torvoza.Galtenix.Classes.Project oProject) : base(oOwner, oProject)
+    {
+        aItems = new __Array();
+        aGUIElementBindings = new __Array();
+    }
     /// <summary>
     /// Entries with five elements add a method base and a parameter in place of the item property;
     /// read-only rows hold null as the checkbox.

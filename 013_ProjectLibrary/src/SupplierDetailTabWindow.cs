@@ -17,6 +17,17 @@ using Functions = XSharp.RT.Functions;
 public class SupplierDetailTabWindow : DbItemTabWindow
 {
 	protected internal SupplierDetailWindow oDetailWin;
+
+	/// <summary>
+	/// SupplierDetailTabWindow(oOwner, oProject): the supplier form as the detail tab (DETAIL); it
+	/// starts disabled until a supplier is loaded.
+	/// </summary>
+	public SupplierDetailTabWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+	{
+		oDetailWin = new SupplierDetailWindow(oTabControl, oProject);
+		((VO.TabControl) oTabControl).AppendTab(h._detail, Languages.Language.GetLang("LANG_DETAILS"), oDetailWin, 0);
+		((VO.Control) oTabControl).Disable();
+	}
 	
 	[ClipperCallingConvention(new string[] { "oItem", "lForceReload" })]
 		public override bool Load(params __Usual[] _p) {

@@ -15,6 +15,11 @@ using Functions = XSharp.RT.Functions;
 /// </summary>
 public class SupplierDetailWindow : SimpleSupplierDialog
 {
+	/// <summary>SupplierDetailWindow(oOwner, oProject): the supplier form as a (modeless) tab page.</summary>
+	public SupplierDetailWindow(object oOwner, Project oProject) : base(oOwner, oProject, null, false)
+	{
+	}
+
 	[ClipperCallingConvention(new string[] { "oFCE" })]
 		public override __Usual FocusChange(params __Usual[] _p) {
 		var oFCE = (_p != null ? _p.Length : 0) > 0 ? _p[0] : __Usual._NIL;

@@ -9,6 +9,18 @@ using VO;
 public class TdbBuildingFilterWindow : DialogWindow{
     protected SearchSingleLineEdit oSLE;
     protected TdbSystemTreeWindow oTreeWindow;
+    /// <summary>
+    /// TdbBuildingFilterWindow(oTreeWindow): the filter text of the system tree with its Search
+    /// (SetFilter) and clear buttons.
+    /// </summary>
+    public TdbBuildingFilterWindow(TdbSystemTreeWindow oTreeWindow) : base(oTreeWindow, "IDD_DEFDLG", false) {
+        this.oTreeWindow = oTreeWindow;
+        this.oSLE = new SearchSingleLineEdit(this, -1, new Point(5, 5), new Dimension(150, 20));
+        var oSearchPB = new PushButton(this, -1, new Point(160, 5), new Dimension(60, 20), Languages.Language.GetLang("LANG_FILTER"));
+        oSearchPB.HyperLabel = new HyperLabel(new __Symbol("Search"), Languages.Language.GetLang("LANG_FILTER"));
+        var oClearPB = new PushButton(this, -1, new Point(225, 5), new Dimension(60, 20), Languages.Language.GetLang("LANG_CLEAR"));
+        oClearPB.HyperLabel = new HyperLabel(new __Symbol("ClearFilter"), Languages.Language.GetLang("LANG_CLEAR"));
+    }
     public virtual void ClearFilter(params __Usual[] args) {
         // Clears the search text and the tree filter together so they stay in step.
         this.oSLE.CurrentText = "";

@@ -9,6 +9,14 @@ using static VOWin32APILibrary.Functions;
 
 class TdbFileRecordListWindow : FileRecordListWindow
 {
+    /// <summary>TdbFileRecordListWindow(oOwner, oProject): the files of the chosen TDB folder (name, description).</summary>
+    public TdbFileRecordListWindow(object oOwner, Torvoza.Galtenix.Classes.Project oProject) : base(oOwner, oProject)
+    {
+        this.ListViewColumFields = new __Array(new __Usual[] { "Name", "Description" });
+        this.ListViewColumNames = new __Array(new __Usual[] { GetLang("LANG_NAME"), GetLang("LANG_DESCRIPTION") });
+        this.ListViewColumWidth = new __Array(new __Usual[] { 30, 40 });
+    }
+
     // Allow for multi upload here
     public virtual __Array _GetFiles(__Usual uFileName)
     {

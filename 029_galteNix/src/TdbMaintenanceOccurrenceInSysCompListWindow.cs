@@ -177,11 +177,11 @@ public class TdbMaintenanceOccurrenceInSysCompListWindow : DBRecordListWindow {
         _Menu menu;
 
         @event = args != null && args.Length >= 1 ? args[0] : NIL;
-        if (!IsInstanceOfUsual(@event.Menu, "Menu"))
+        if (!IsInstanceOfUsual(IVarGet(@event, "Menu"), "Menu"))
         {
             return base.MenuInit(@event);
         }
-        menu = (_Menu) @event.Menu;
+        menu = (_Menu) Variant.ToObject(IVarGet(@event, "Menu"));
         // Commands 1296 and 1297 are the same ids the toolbar registers, so toolbar buttons follow
         // this state.
         if (!(Empty(this.oItem)) && this.oItem.Editable)

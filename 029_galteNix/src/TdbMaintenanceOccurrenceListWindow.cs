@@ -55,7 +55,7 @@ public class TdbMaintenanceOccurrenceListWindow : AbstractTdbListWindowWithBoldS
                 {
                     // The connection takes the editability of the chosen item, which MenuInit
                     // later uses to allow deletion.
-                    maintconn.Editable = selarray[(int) ind - 1].Editable;
+                    maintconn.Editable = (bool) IVarGet(selarray[(int) ind - 1], "Editable");
                     this.Add(maintconn);
                 }
             }
@@ -75,7 +75,7 @@ public class TdbMaintenanceOccurrenceListWindow : AbstractTdbListWindowWithBoldS
         {
             Array items = this.GetSelectedDBRecords();
             // Exactly one editable selection is required; several selections delete nothing.
-            if (ALen(items) == 1 && items[0].Editable)
+            if (ALen(items) == 1 && (bool) IVarGet(items[0], "Editable"))
             {
                 base.Delete();
 
@@ -124,11 +124,11 @@ public class TdbMaintenanceOccurrenceListWindow : AbstractTdbListWindowWithBoldS
         Array selarr;
 
         @event = args != null && args.Length >= 1 ? args[0] : NIL;
-        if (!IsInstanceOfUsual(@event.Menu, "Menu"))
+        if (!IsInstanceOfUsual(IVarGet(@event, "Menu"), "Menu"))
         {
             return base.MenuInit(@event);
         }
-        menu = (_Menu) @event.Menu;
+        menu = (_Menu) Variant.ToObject(IVarGet(@event, "Menu"));
 
         selarr = this.GetSelectedDBRecords();
         // Delete (1297) is enabled only for a single editable connection; add (1296) is always

@@ -12,6 +12,22 @@ public class TdbMaintenanceView : ListAndTabWindow, IVulcanDialog
 {
     System.EventHandler<int> eDialogClosingEvent;
 
+    /// <summary>
+    /// TdbMaintenanceView(oOwner, oProject, lModal): the maintenance routines (routine, interval,
+    /// what they are used for) with the maintenance toolbar (add, delete, show all, show the
+    /// project's); the caller fills it (ShowAllInProject, LoadMaintenance).
+    /// </summary>
+    public TdbMaintenanceView(object oOwner, Project oProject, bool lModal) : base(oOwner, oProject)
+    {
+        this.Caption = Languages.Language.GetLang("LANG_MAINTENANCE_ROUTINES");
+        this.AddSimpleColumnCON(Languages.Language.GetLang("LANG_MAINTENANCE_ROUTINE"), new XSharp.__Symbol("NAME"), 30);
+        this.AddSimpleColumnCON(Languages.Language.GetLang("LANG_MAINTENANCE_INTERVAL"), new XSharp.__Symbol("MAINTENANCEINTERVALTEXT"), 15);
+        this.AddSimpleColumnCON(Languages.Language.GetLang("LANG_USED_FOR"), new XSharp.__Symbol("USEDFOR"), 30);
+        var oMenu = new _Menu(new Variant(oProject), 6);
+        this.Menu = oMenu;
+        this.ToolBar = new TdbMaintenanceToolbar(new Variant(oProject), 6, oMenu);
+    }
+
     public virtual System.EventHandler<int> DialogClosingEvent
     {
         set

@@ -8,6 +8,22 @@ public class TdbNavigateStandardComponentWindow : DBRecordListWindow
 
     protected TdbViewWindow oViewWindow;
 
+    /// <summary>
+    /// TdbNavigateStandardComponentWindow(oOwner, oProject, oViewWindow): the classifications that
+    /// standard components use, under the standard component search (first pane); choosing one,
+    /// searching or showing all fills the view window's standard component list.
+    /// </summary>
+    public TdbNavigateStandardComponentWindow(object oOwner, Project oProject, TdbViewWindow oViewWindow)
+        : base(oOwner, oProject)
+    {
+        this.oViewWindow = oViewWindow;
+        this.ListViewColumFields = new XSharp.__Array(new XSharp.__Usual[] { "Name" });
+        this.ListViewColumNames = new XSharp.__Array(new XSharp.__Usual[] { Languages.Language.GetLang("LANG_CLASSIFICATION") });
+        this.ListViewColumWidth = new XSharp.__Array(new XSharp.__Usual[] { 30 });
+        oSearchWin = new TdbSearchStandardComponentWindow(this);
+        this.SetPaneClient(oSearchWin, 1);
+    }
+
 
 	public override XSharp.__Usual ListViewSelectionChanged(params XSharp.__Usual[] a)
 	{

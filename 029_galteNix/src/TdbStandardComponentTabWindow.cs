@@ -8,6 +8,11 @@ using Languages;
 using VO;
 
 public class TdbStandardComponentTabWindow : TdbTabWindow{
+    /// <summary>The standard component's detail page (_DETAIL) and the dynamic tabs placed on standard components.</summary>
+    public TdbStandardComponentTabWindow(TdbViewWindow oOwner, Project oProject) : base(oOwner, oProject) {
+        this.oTabControl.AppendTab(new __Symbol("_DETAIL"), Language.GetLang("LANG_DETAILS"), new TdbStandardComponentDetailWindow(this.oTabControl, oProject), 0);
+        this.AppendDynamicTabs("standard_component", 2);
+    }
     public override void LoadHeading(DBItem oItem) {
         TdbStandardComponent oStdc;
         if (!Functions.Empty(oItem)) {

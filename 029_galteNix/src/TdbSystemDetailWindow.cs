@@ -15,6 +15,27 @@ public class TdbSystemDetailWindow : TdbItemDetailWindow{
     protected GUIElementComboBox oGEContract;
     protected bool lUserContractsLoaded;
     protected TdbComponentChooseManager oChooseManager;
+    /// <summary>
+    /// TdbSystemDetailWindow(oOwner, oProject): the system's number and name, its room (chosen) and
+    /// its supplier and manufacturer (chosen through the choose manager).
+    /// </summary>
+    public TdbSystemDetailWindow(object oOwner, Project oProject) : base(oOwner, oProject) {
+        oContainer = new GUIElementDBItemContainer();
+        oChooseManager = new TdbComponentChooseManager(new __Usual(this), new __Usual(oProject), new __Usual(oContainer));
+        var oDrawer = new DynamicGUIDrawer();
+        oGeSystemNumber = new GUIElementText(new __Usual(new Dimension(200, 20)));
+        oDrawer.Add(Languages.Language.GetLang("LANG_NUMBER"), new __Usual(oContainer.bind(oGeSystemNumber, new __Symbol("TextValue"), new __Symbol("Number"))));
+        oDrawer.Add(Languages.Language.GetLang("LANG_NAME"), new __Usual(oContainer.bind(new GUIElementText(new __Usual(new Dimension(300, 20))), new __Symbol("TextValue"), new __Symbol("Name"))));
+        oGERoom = new GUIElementButton("ChooseRoom", 1, "...", "", new __Usual(new Dimension(200, 20)));
+        oDrawer.Add(Languages.Language.GetLang("LANG_ROOM"), new __Usual(oContainer.bind(oGERoom, new __Symbol("TextValue"), new __Symbol("RoomFuncNoAndArchitectNo"))));
+        oGERoomName = new GUIElementText(new __Usual(new Dimension(300, 20)));
+        oDrawer.Add(Languages.Language.GetLang("LANG_ROOM_NAME"), new __Usual(oContainer.bind(oGERoomName, new __Symbol("TextValue"), new __Symbol("RoomName"))));
+        oGEManufacturer = new GUIElementButton("ChooseManufacturer", 1, "...", "", new __Usual(new Dimension(300, 20)));
+        oDrawer.Add(Languages.Language.GetLang("LANG_MANUFACTURER"), new __Usual(oContainer.bind(oGEManufacturer, new __Symbol("TextValue"), new __Symbol("ManufacturerName"))));
+        oGESupplier = new GUIElementButton("ChooseSupplier", 1, "...", "", new __Usual(new Dimension(300, 20)));
+        oDrawer.Add(Languages.Language.GetLang("LANG_SUPPLIER"), new __Usual(oContainer.bind(oGESupplier, new __Symbol("TextValue"), new __Symbol("SupplierName"))));
+        this.Draw(new __Usual(oDrawer), new __Usual(new Point(15, ((BoundingBox)this.CanvasArea).Top - 15)), 1, new __Usual(new __Array()));
+    }
     public virtual void ChooseManufacturer(params __Usual[] args) {
         oChooseManager.ChooseManufacturer(oItem);
     }

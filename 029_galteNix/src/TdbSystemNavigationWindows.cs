@@ -31,6 +31,27 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 	protected TdbViewWindow oTdbViewWindow;
 
 	/// <summary>
+	/// TdbSystemNavigationWindows(oViewWindow, oProject): the navigation of the Midafen window, a tab
+	/// control with the system tree (SYSTEMTREE), the standard component classifications
+	/// (STANDARDCOMPONENTS) and the document folders (FOLDERTREE).
+	/// </summary>
+	public TdbSystemNavigationWindows(TdbViewWindow oViewWindow, Project oProject)
+		: base(oViewWindow, "IDD_DEFDLG", false)
+	{
+		this.oProject = oProject;
+		int nWidth = (int)RT.IVarGet(__Usual.ToObject(this.CanvasArea), "Width");
+		int nHeight = (int)RT.IVarGet(__Usual.ToObject(this.CanvasArea), "Height");
+		oTC = new MyTabControl(this, 1, new VO.Point(0, 0), new VO.Dimension(nWidth, nHeight));
+		oSystemTreeWindow = new TdbSystemTreeWindow(oTC, oProject);
+		oTC.AppendTab(symSystemTree, Languages.Language.GetLang("LANG_SYSTEMS"), oSystemTreeWindow, 0);
+		oStandardComponentWindow = new TdbNavigateStandardComponentWindow(oTC, oProject, oViewWindow);
+		oTC.AppendTab(symStandardComponents, Languages.Language.GetLang("LANG_STANDARD_COMPONENTS"), oStandardComponentWindow, 0);
+		oFolderTreeWindow = new TdbFolderTreeWindow(oTC, oProject);
+		oTC.AppendTab(symFolderTree, Languages.Language.GetLang("LANG_DOCUMENTS"), oFolderTreeWindow, 0);
+		this.TdbViewWindow = oViewWindow;
+	}
+
+	/// <summary>
 	/// The view window is also passed to the system tree window.
 	/// </summary>
 	public virtual TdbViewWindow TdbViewWindow

@@ -15,6 +15,24 @@ public class TdbTabWindow : DbItemTabWindow{
     protected PushButton oLogButton;
     protected PushButton oSaveButton;
     protected TdbViewWindow oTdbViewWindow;
+    public TdbTabWindow() {
+    }
+    /// <summary>
+    /// TdbTabWindow(oOwner, oProject): a detail tab window of the Midafen window with its save
+    /// (SaveAll) and log (ShowFullLog) buttons beside the heading; it starts read-only and empty.
+    /// </summary>
+    public TdbTabWindow(TdbViewWindow oOwner, Project oProject) : base(oOwner, oProject) {
+        this.oTdbViewWindow = oOwner;
+        int nWidth = (int)Functions.IVarGet(__Usual.ToObject(this.CanvasArea), "Width");
+        int nHeight = (int)Functions.IVarGet(__Usual.ToObject(this.CanvasArea), "Height");
+        oSaveButton = new PushButton(this, -1, new Point(nWidth - 170, nHeight - 27), new Dimension(80, 22), Languages.Language.GetLang("LANG_SAVE"));
+        oSaveButton.HyperLabel = new HyperLabel(new __Symbol("SaveAll"), Languages.Language.GetLang("LANG_SAVE"));
+        oLogButton = new PushButton(this, -1, new Point(nWidth - 85, nHeight - 27), new Dimension(80, 22), Languages.Language.GetLang("LANG_LOG"));
+        oLogButton.HyperLabel = new HyperLabel(new __Symbol("ShowFullLog"), Languages.Language.GetLang("LANG_LOG"));
+        oSaveButton.Disable();
+        oLogButton.Disable();
+        lIsReadOnly = true;
+    }
     /// <summary>
     /// Adds one tab for each cached flag with this placement. A flag with no position is added at
     /// the end, otherwise it is inserted at that position.

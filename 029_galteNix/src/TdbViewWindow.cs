@@ -60,6 +60,46 @@ public class TdbViewWindow : SplitWinWithDragAndDrop
 	protected bool lEnableAddSystem;
 	private int nDetailTabPane;
 	
+	/// <summary>
+	/// TdbViewWindow(oOwner, oProject): the Midafen window of the project in three panes: the
+	/// navigation (system tree, standard components, document folders), the list (systems and
+	/// components, standard components, or files and folders) and the detail tabs of the list's
+	/// selection, under the TDB toolbar with its quick search and view filter. It starts on the
+	/// system tree.
+	/// </summary>
+	public TdbViewWindow(IntPtr oOwner, Torvoza.Galtenix.Classes.Project oProject) : base(oOwner, true, false)
+	{
+		this.oProject = oProject;
+		this.Caption = Languages.Language.GetLang("LANG_MIDAFEN");
+		this.Layout = new Dimension(3, 1);
+		this.nDetailTabPane = 3;
+		this.EnableStatusBar(true);
+		var oMenu = new _Menu(new __Usual(oProject), 6);
+		this.Menu = oMenu;
+
+		this.oNavWindow = new TdbSystemNavigationWindows(this, oProject);
+		this.oCompSysListWindow = new TdbListWindow(this, oProject);
+		this.oCompSysListWindow.WindowCache = oProject.MidafenWindowCache;
+		this.oStandardComponentList = new TdbStandardComponentListWindow(this, oProject);
+		this.oStandardComponentList.WindowCache = oProject.MidafenWindowCache;
+		this.oSystemTabWindow = new TdbSystemTabWindow(this, oProject);
+		this.oComponentTabWindow = new TdbComponentTabWindow(this, oProject);
+		this.oStandardComponentTabWindow = new TdbStandardComponentTabWindow(this, oProject);
+		this.oMultipleComponentTabWindow = new TdbMultipleElementsTabWindow(this, oProject);
+		this.oFileList = new TdbFileRecordListWindow(this, oProject);
+		this.oFolderList = new TdbFolderRecordListWindow(this, oProject);
+		this.oCurrentFileFolderList = this.oFolderList;
+
+		this.SetPaneClient(this.oNavWindow, 1);
+		this.oListWindow = this.oCompSysListWindow;
+		this.SetPaneClient(this.oListWindow, 2);
+		this.oTabWindow = this.oSystemTabWindow;
+		this.oLastCompSysTabWin = this.oTabWindow;
+		this.SetPaneClient(this.oTabWindow, this.nDetailTabPane);
+		this.lSystemTreeSelected = true;
+		this._AddTdbCompSysToolbar(oMenu, false);
+	}
+
 	public virtual bool IsStandardComponentView { get { return this.lStandardComponentListSelected; } }
 	public virtual __Array ListItems
 	{
@@ -407,7 +447,7 @@ public class TdbViewWindow : SplitWinWithDragAndDrop
 		cContractNo = tdbManager.DefaultContractNo;
 		var oDrawerProperties = new DrawerProperties();
 		oDrawerProperties.ColumnWidth = new __Array(new __Usual[] { 400 });
-		var oContractChoiceDialog = new DynamicGUIDialog(oCurrentOwner, 1, Languages.Language.GetLang("LANG_CHOOSE_CONTRACT"),
+		var oContractChoiceDialog = new DynamicGUIDialog(new __Usual(oCurrentOwner), 1, Languages.Language.GetLang("LANG_CHOOSE_CONTRACT"),
 			new DynamicGUIDrawer(oDrawerProperties)
 			.Add(Languages.Language.GetLang("LANG_CHOOSE_CONTRACT_DESC"))
 			.Add(Languages.Language.GetLang("LANG_CONTRACT"), new GUIElementComboBox(aContracts, 4){DefaultVal=cContractNo}));

@@ -9,6 +9,15 @@ using Torvoza.Galtenix.Classes; // Recommended to use to get access to Project a
 
     protected SupplierViewWindow oViewWindow;
 
+    /// <summary>SupplierListWindow(oViewWindow, oProject): the suppliers whose name holds the view's search text.</summary>
+    public SupplierListWindow(SupplierViewWindow oViewWindow, Project oProject) : base(oViewWindow, oProject)
+    {
+        this.oViewWindow = oViewWindow;
+        this.ListViewColumFields = new __Array(new __Usual[] { "Name", "OrgNo" });
+        this.ListViewColumNames = new __Array(new __Usual[] { Languages.Language.GetLang("LANG_NAME"), Languages.Language.GetLang("LANG_ORG_NO") });
+        this.ListViewColumWidth = new __Array(new __Usual[] { 30, 12 });
+    }
+
     /// <summary>
     /// Deletion runs only when either tender or TDB rights are below 3; after the base delete
     /// empties the list, the owner is reloaded with no supplier.

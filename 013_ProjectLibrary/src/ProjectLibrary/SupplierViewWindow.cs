@@ -16,6 +16,29 @@ public class SupplierViewWindow : FixedSplitWindow, IVulcanDialog
 
     protected Project oProject;
 
+    /// <summary>
+    /// SupplierViewWindow(oOwner, oProject): the suppliers (left; the toolbar's search band filters
+    /// them, its buttons add and remove) beside the chosen supplier's tabs (right).
+    /// </summary>
+    public SupplierViewWindow(IntPtr oOwner, Project oProject) : base(oOwner, true, false)
+    {
+        this.oProject = oProject;
+        this.Caption = Languages.Language.GetLang("LANG_SUPPLIERS");
+        this.Layout = new VO.Dimension(2, 1);
+        var oToolBar = new _ToolBar(new __Usual(oProject), 4);
+        oToolBar.AddItem(Languages.Language.GetLang("LANG_NEW"), Languages.Language.GetLang("LANG_NEW"), new __Symbol("Add"), 3, 4, 0);
+        oToolBar.AddItem(Languages.Language.GetLang("LANG_DELETE"), Languages.Language.GetLang("LANG_DELETE"), new __Symbol("Remove"), 3, 4, 1);
+        this.ToolBar = oToolBar;
+        oSLE = new OneBandSearchSLE(this, oToolBar, -1, new VO.Point(255, 4), new VO.Dimension(60, 40));
+        oSLE.SetCueBanner(Languages.Language.GetLang("LANG_F3_BRINGS_YOU_HERE"));
+        oToolBar.AddBand(h._searchband, oSLE, -1, 180, 20, Languages.Language.GetLang("LANG_SEARCH"));
+        oListWindow = new SupplierListWindow(this, oProject);
+        oDetailWindow = new SupplierDetailTabWindow(this, oProject);
+        this.SetPaneClient(oListWindow, 1);
+        this.SetPaneClient(oDetailWindow, 2);
+        oListWindow.RefreshListView();
+    }
+
     #region IVulcanDialog implementation
     private EventHandler<int> eDialogClosingEvent;
 

@@ -38,6 +38,21 @@ namespace galteNix
         protected TdbComponentClassificationRecord oTFMRec;
 
         /// <summary>
+        /// TdbEditMultipleElementsDetailDialog(oOwner, oProject, oTdbViewWindow): the bulk edit page
+        /// of the Midafen window, which is told (Notify) of each saved item; choosers write into a
+        /// dummy component.
+        /// </summary>
+        public TdbEditMultipleElementsDetailDialog(object oOwner, Torvoza.Galtenix.Classes.Project oProject, TdbViewWindow oTdbViewWindow) : base(oOwner, oProject)
+        {
+            this.oTdbViewWindow = oTdbViewWindow;
+            this.lWithCheckBoxes = true;
+            this.oDummyComp = new Torvoza.Galtenix.Classes.TdbComponent(0, oProject);
+            this.oContainer = new GUIElementDBItemContainer();
+            this.oChooseManager = new TdbComponentChooseManager(new __Usual(this), new __Usual(oProject), new __Usual(this.oContainer));
+            this._DrawControls();
+        }
+
+        /// <summary>
         /// Only TdbComponent items whose Editable is set. Systems and other entries are skipped,
         /// and the result is an empty array when none qualify.
         /// </summary>

@@ -26,6 +26,33 @@ namespace galteNix
 		protected bool lUserContractsLoaded;
 		protected GUIElementCollection oElemCollection;
 		protected TdbComponentChooseManager oChooseManager;
+
+		/// <summary>
+		/// TdbComponentDetailWindow(oOwner, oProject): the component's number and name, its product
+		/// name, alternative number and room, its supplier and manufacturer (chosen through the choose
+		/// manager) and whether it is unique.
+		/// </summary>
+		public TdbComponentDetailWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+		{
+			oContainer = new GUIElementDBItemContainer();
+			oChooseManager = new TdbComponentChooseManager(new __Usual(this), new __Usual(oProject), new __Usual(oContainer));
+			var oDrawer = new DynamicGUIDrawer();
+			oDrawer.Add(Language.GetLang("LANG_NUMBER"), new __Usual(oContainer.bind(new GUIElementText(new __Usual(new Dimension(200, 20))), new __Symbol("TextValue"), new __Symbol("Number"))));
+			oDrawer.Add(Language.GetLang("LANG_NAME"), new __Usual(oContainer.bind(new GUIElementText(new __Usual(new Dimension(300, 20))), new __Symbol("TextValue"), new __Symbol("Name"))));
+			oGEProductName = new GUIElementText(new __Usual(new Dimension(300, 20)));
+			oDrawer.Add(Language.GetLang("LANG_PRODUCT_NAME"), new __Usual(oContainer.bind(oGEProductName, new __Symbol("TextValue"), new __Symbol("ProductName"))));
+			oGEAlternativeNumber = new GUIElementText(new __Usual(new Dimension(200, 20)));
+			oDrawer.Add(Language.GetLang("LANG_ALTERNATIVE_NO"), new __Usual(oContainer.bind(oGEAlternativeNumber, new __Symbol("TextValue"), new __Symbol("AlternativeNo"))));
+			oGERoom = new GUIElementButton("ChooseRoom", 1, "...", "", new __Usual(new Dimension(200, 20)));
+			oDrawer.Add(Language.GetLang("LANG_ROOM"), new __Usual(oContainer.bind(oGERoom, new __Symbol("TextValue"), new __Symbol("RoomFuncNoAndArchitectNo"))));
+			oGEManufacturer = new GUIElementButton("ChooseManufacturer", 1, "...", "", new __Usual(new Dimension(300, 20)));
+			oDrawer.Add(Language.GetLang("LANG_MANUFACTURER"), new __Usual(oContainer.bind(oGEManufacturer, new __Symbol("TextValue"), new __Symbol("ManufacturerName"))));
+			oGESupplier = new GUIElementButton("ChooseSupplier", 1, "...", "", new __Usual(new Dimension(300, 20)));
+			oDrawer.Add(Language.GetLang("LANG_SUPPLIER"), new __Usual(oContainer.bind(oGESupplier, new __Symbol("TextValue"), new __Symbol("SupplierName"))));
+			oGETypeUnique = new GUIElementLogical();
+			oDrawer.Add(Language.GetLang("LANG_UNIQUE"), new __Usual(oContainer.bind(oGETypeUnique, new __Symbol("Value"), new __Symbol("IsUnique"))));
+			this.Draw(new __Usual(oDrawer), new __Usual(new Point(15, ((BoundingBox)this.CanvasArea).Top - 15)), 1, new __Usual(new __Array()));
+		}
 		[ClipperCallingConvention(new string[] { "oE" })]
 		public override __Usual ButtonClick([CompilerGenerated] params __Usual[] a)
 		{

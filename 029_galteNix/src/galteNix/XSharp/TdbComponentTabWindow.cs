@@ -16,6 +16,15 @@ namespace galteNix
 	public class TdbComponentTabWindow : TdbTabWindow
 	{
 		protected bool lFirstShow;
+		protected TdbComponentDetailWindow oDetailWin;
+
+		/// <summary>The component's detail page (_DETAIL) and the dynamic tabs placed on components.</summary>
+		public TdbComponentTabWindow(TdbViewWindow oOwner, Project oProject) : base(oOwner, oProject)
+		{
+			oDetailWin = new TdbComponentDetailWindow(this.oTabControl, oProject);
+			this.oTabControl.AppendTab(new __Symbol("_DETAIL"), Language.GetLang("LANG_DETAILS"), oDetailWin, 0);
+			this.AppendDynamicTabs("component", 2);
+		}
 		public override void LoadHeading(DBItem oItem)
 		{
 			if (!Functions.Empty(oItem))

@@ -12,6 +12,20 @@ namespace galteNix
 	public class TdbSystemTreeWindow : TdbTreeWindow
 	{
 		protected string cFilter;
+		protected TdbBuildingFilterWindow oFilterWindow;
+
+		/// <summary>
+		/// TdbSystemTreeWindow(oOwner, oProject): the project's system classifications and systems
+		/// (loaded as they are opened) under the project, with the building filter above the tree.
+		/// </summary>
+		public TdbSystemTreeWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+		{
+			this.aBuildFactories = new __Array(new __Usual[] { new __Usual(new TdbSystemClassificationLevelItemFactory()) });
+			this.oTopLevelItem = new TdbSystemTopItem(0, oProject.Name, oProject);
+			this.BuildTreeView();
+			oFilterWindow = new TdbBuildingFilterWindow(this);
+			this.SetPaneClient(oFilterWindow, 2);
+		}
 
 		/// <summary>
 		/// Expanding under an active filter passes the parent ID and then the filter; with no

@@ -11,6 +11,14 @@ namespace galteNix
 		protected TdbViewWindow oTdbViewWindow;
 		public virtual TdbViewWindow TdbViewWindow { set { oTdbViewWindow = value; } }
 
+		public TdbTreeWindow()
+		{
+		}
+
+		public TdbTreeWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+		{
+		}
+
 		/// <summary>
 		/// nType 1 adds a classification and 2 a system, as AddSystemClassification and AddSystem
 		/// pass. An empty result from CreateChild adds nothing.

@@ -459,6 +459,15 @@ public class TdbFolderRecordListWindow : DBRecordListWindow
 	protected TdbViewWindow oViewWindow;
 	protected TdbFolder oItem;
 
+	/// <summary>TdbFolderRecordListWindow(oViewWindow, oProject): the subfolders of the chosen TDB folder; opening one selects it in the view window.</summary>
+	public TdbFolderRecordListWindow(TdbViewWindow oViewWindow, Project oProject) : base(oViewWindow, oProject)
+	{
+		this.oViewWindow = oViewWindow;
+		this.ListViewColumFields = new __Array(new __Usual[] { "Name" });
+		this.ListViewColumNames = new __Array(new __Usual[] { Language.GetLang("LANG_FOLDER") });
+		this.ListViewColumWidth = new __Array(new __Usual[] { 40 });
+	}
+
 	public override void DoOpen(DBRecord oItem)
 	{
 		// With no record given, the list's current selection is opened. Records that are not
