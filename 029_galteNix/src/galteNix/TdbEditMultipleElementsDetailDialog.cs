@@ -2,12 +2,10 @@ using System;
 using XSharp;
 using XSharp.Internal;
 using VO;
-using Torvoza.Galtenix.Application;
 using Torvoza.Galtenix.Classes;
 using Library_XSharp;
 using Infrastructure.DynGUI;
 using Language = Languages.Language;
-using static galteNix.Resources;
 
 namespace galteNix
 {
@@ -38,6 +36,21 @@ namespace galteNix
         /// Stays empty until a type is chosen. Save refuses a ticked type while it is empty.
         /// </summary>
         protected TdbComponentClassificationRecord oTFMRec;
+
+        /// <summary>
+        /// TdbEditMultipleElementsDetailDialog(oOwner, oProject, oTdbViewWindow): the bulk edit page
+        /// of the Midafen window, which is told (Notify) of each saved item; choosers write into a
+        /// dummy component.
+        /// </summary>
+        public TdbEditMultipleElementsDetailDialog(object oOwner, Torvoza.Galtenix.Classes.Project oProject, TdbViewWindow oTdbViewWindow) : base(oOwner, oProject)
+        {
+            this.oTdbViewWindow = oTdbViewWindow;
+            this.lWithCheckBoxes = true;
+            this.oDummyComp = new Torvoza.Galtenix.Classes.TdbComponent(0, oProject);
+            this.oContainer = new GUIElementDBItemContainer();
+            this.oChooseManager = new TdbComponentChooseManager(new __Usual(this), new __Usual(oProject), new __Usual(this.oContainer));
+            this._DrawControls();
+        }
 
         /// <summary>
         /// Only TdbComponent items whose Editable is set. Systems and other entries are skipped,

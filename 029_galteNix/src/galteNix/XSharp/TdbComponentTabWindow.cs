@@ -6,6 +6,7 @@ using static XSharp.Internal.TypeFactory;
 using Torvoza.Galtenix.Classes;
 using VO;
 using Languages;
+using Functions = global::XSharp.RT.Functions;
 
 namespace galteNix
 {
@@ -15,6 +16,15 @@ namespace galteNix
 	public class TdbComponentTabWindow : TdbTabWindow
 	{
 		protected bool lFirstShow;
+		protected TdbComponentDetailWindow oDetailWin;
+
+		/// <summary>The component's detail page (_DETAIL) and the dynamic tabs placed on components.</summary>
+		public TdbComponentTabWindow(TdbViewWindow oOwner, Project oProject) : base(oOwner, oProject)
+		{
+			oDetailWin = new TdbComponentDetailWindow(this.oTabControl, oProject);
+			this.oTabControl.AppendTab(new __Symbol("_DETAIL"), Language.GetLang("LANG_DETAILS"), oDetailWin, 0);
+			this.AppendDynamicTabs("component", 2);
+		}
 		public override void LoadHeading(DBItem oItem)
 		{
 			if (!Functions.Empty(oItem))
@@ -33,7 +43,7 @@ namespace galteNix
 		{
 			// Reloads only when the specification tab or a dynamic tab, whose names start with
 			// "DynTab_" in any case, is in front.
-			if (oTabControl.SelectedTab == f._spec || Functions.Upper(Functions.Left(Functions.Symbol2String(oTabControl.SelectedTab), 7u)) == Functions.Upper("DynTab_"))
+			if (oTabControl.SelectedTab == f._spec || global::XSharp.Core.Functions.Upper(global::XSharp.Core.Functions.Left(Functions.Symbol2String(oTabControl.SelectedTab), 7u)) == global::XSharp.Core.Functions.Upper("DynTab_"))
 			{
 				Load(new __Usual[] { oItem, true });
 			}

@@ -12,6 +12,20 @@ namespace galteNix
 	public class TdbSystemTreeWindow : TdbTreeWindow
 	{
 		protected string cFilter;
+		protected TdbBuildingFilterWindow oFilterWindow;
+
+		/// <summary>
+		/// TdbSystemTreeWindow(oOwner, oProject): the project's system classifications and systems
+		/// (loaded as they are opened) under the project, with the building filter above the tree.
+		/// </summary>
+		public TdbSystemTreeWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+		{
+			this.aBuildFactories = new __Array(new __Usual[] { new __Usual(new TdbSystemClassificationLevelItemFactory()) });
+			this.oTopLevelItem = new TdbSystemTopItem(0, oProject.Name, oProject);
+			this.BuildTreeView();
+			oFilterWindow = new TdbBuildingFilterWindow(this);
+			this.SetPaneClient(oFilterWindow, 2);
+		}
 
 		/// <summary>
 		/// Expanding under an active filter passes the parent ID and then the filter; with no
@@ -147,7 +161,7 @@ namespace galteNix
 				cTitle += " - " + Languages.Language.GetLang("LANG_FILTER") + ": " + cFilter;
 			}
 
-			this.aBuildFactories = new __Array(new __Usual[] { oLevelItemFactory });
+			this.aBuildFactories = new __Array(new __Usual[] { new __Usual(oLevelItemFactory) });
 			this.oTopLevelItem = new TdbSystemTopItem(0, cTitle, this.oProject);
 			this.BuildTreeView();
 			Send(this.oTdbViewWindow.StatusBar, "SetMessage", " ", 3);
@@ -200,7 +214,7 @@ namespace galteNix
 				cTitle += " - " + Languages.Language.GetLang("LANG_FILTER") + ": " + cNewFilter;
 			}
 
-			this.aBuildFactories = new __Array(new __Usual[] { oLevelItemFactory });
+			this.aBuildFactories = new __Array(new __Usual[] { new __Usual(oLevelItemFactory) });
 			this.oTopLevelItem = new TdbSystemTopItem(0, cTitle, this.oProject);
 			this.BuildTreeView();
 			Send(this.oTdbViewWindow.StatusBar, "SetMessage", " ", 3);
@@ -266,7 +280,7 @@ namespace galteNix
 				DBItem oDBItem = (DBItem)__Usual.ToObject(oEvent.TreeViewItem.Value);
 				// For this rights check only systems may be dragged. Other items just show the
 				// no-entry cursor.
-				if (oProject.User.TdbRights >= TdbRightsEnum.Read && !(oDBItem is TdbSystem))
+				if (oProject.User.TdbRights >= global::Domain.PermissionLevel.Read && !(oDBItem is TdbSystem))
 				{
 					SetCursor(LoadCursor((void*)IntPtr.Zero, new __Psz((IntPtr)IDC_NO)));
 					ShowCursor(true);
