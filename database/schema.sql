@@ -22,7 +22,7 @@ CREATE TABLE IF NOT EXISTS preferences (
 DO $$
 DECLARE m text;
 BEGIN
-  FOREACH m IN ARRAY ARRAY['rfp', 'tdb', 'report', 'system', 'function_program', 'purchase'] LOOP
+  FOREACH m IN ARRAY ARRAY['rfp', 'tdb', 'report', 'system', 'function_program', 'purchase', 'article'] LOOP
     EXECUTE format('CREATE TABLE %I (
       flag_no text PRIMARY KEY, name text, flag_template text, flag_position integer NOT NULL DEFAULT 0,
       placement text NOT NULL DEFAULT '''')', m || '_flag');
@@ -284,6 +284,30 @@ CREATE VIEW classification_entry_user_can_set_view AS
 
 -- 005 DomainServices
 
+-- Room groups (zones) of rooms and room templates, one per zone type (RoomMapper's extra relation, the
+-- legacy room import); zone_type_sums_by_id gives per zone of a type the project's room counts and area
+-- sums (RoomGroupService.GetRoomGroupAreas): gross is the programmed area times the zone's gross/net factor.
+CREATE TABLE zone_room_map (room integer NOT NULL REFERENCES room ON DELETE CASCADE, zone_type integer NOT NULL REFERENCES zone_type ON DELETE CASCADE,
+  zone integer NOT NULL REFERENCES zone ON DELETE CASCADE, PRIMARY KEY (room, zone_type));
+CREATE TABLE zone_std_room_map (room integer NOT NULL REFERENCES standard_room ON DELETE CASCADE, zone_type integer NOT NULL REFERENCES zone_type ON DELETE CASCADE,
+  zone integer NOT NULL REFERENCES zone ON DELETE CASCADE, PRIMARY KEY (room, zone_type));
+CREATE FUNCTION zone_type_sums_by_id(type_id integer, project text)
+  RETURNS TABLE (id integer, no_rooms integer, no_std_rooms integer, sum_programmed numeric, sum_programmed_gross numeric, sum_aqtual numeric)
+  LANGUAGE plpgsql STABLE AS $$
+BEGIN
+  RETURN QUERY
+  SELECT z.id,
+         (SELECT count(*)::integer FROM zone_room_map m JOIN room r ON r.id = m.room JOIN room_function_structure rfs ON rfs.id = r.level
+           WHERE m.zone = z.id AND rfs.project_id = project AND NOT r.deleted),
+         (SELECT count(*)::integer FROM zone_std_room_map s WHERE s.zone = z.id),
+         COALESCE(a.programmed, 0), COALESCE(a.programmed, 0) * z.gross_net_factor, COALESCE(a.actual, 0)
+    FROM zone z
+    LEFT JOIN LATERAL (SELECT sum(r.programmed_sqm) AS programmed, sum(r.actual_sqm) AS actual
+                         FROM zone_room_map m JOIN room r ON r.id = m.room JOIN room_function_structure rfs ON rfs.id = r.level
+                        WHERE m.zone = z.id AND rfs.project_id = project AND NOT r.deleted) a ON true
+   WHERE z.zone_type = type_id;
+END $$;
+
 -- IFC GUIDs of occurrences (OccurrenceIfcGuidPersister/Provider); a GUID belongs to one occurrence.
 CREATE TABLE occurrence_guid (
   occurrence_id integer NOT NULL, ifc_guid text NOT NULL,
@@ -345,6 +369,14 @@ CREATE TABLE change_list (id serial PRIMARY KEY, name text NOT NULL, description
 CREATE TABLE tdb_component_classification (classification text PRIMARY KEY, name text, examples text, synonyms text);
 
 -- 029 galteNix
+-- The existing equipment list (ExistingArticleManager.GetAll, Levels): when and by whom an entry
+-- was made, its pictures, the project's levels of existing equipment, and the article it becomes.
+ALTER TABLE article_existing_equipment ADD COLUMN IF NOT EXISTS created timestamp NOT NULL DEFAULT now(),
+  ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user;
+CREATE TABLE IF NOT EXISTS existing_article_image (id serial PRIMARY KEY, existing_article_id integer NOT NULL,
+  position integer NOT NULL DEFAULT 0, note text, username text, time timestamp NOT NULL DEFAULT now(), image bytea);
+CREATE TABLE IF NOT EXISTS article_existing_equipment_level (project_id text NOT NULL, no integer NOT NULL, name text NOT NULL);
+ALTER TABLE article ADD COLUMN IF NOT EXISTS article_func_no text, ADD COLUMN IF NOT EXISTS price numeric;
 -- The room name editor (RoomNameRecordName, RoomNameRecordDesc): the room names, and the drawing
 -- name given to rooms of a name (description null) or of a name and description.
 CREATE TABLE room_name (name text PRIMARY KEY);
@@ -1277,6 +1309,27 @@ CREATE TABLE sync_setup_option (id serial PRIMARY KEY, sync_setup_id integer NOT
 CREATE TABLE excel_export (id serial PRIMARY KEY, name text);
 CREATE TABLE report_favorite (id serial PRIMARY KEY, report_id integer NOT NULL REFERENCES report ON DELETE CASCADE, username text, shared boolean NOT NULL DEFAULT false);
 CREATE TABLE excel_export_favorite (id serial PRIMARY KEY, excel_export_id integer NOT NULL REFERENCES excel_export ON DELETE CASCADE, username text, shared boolean NOT NULL DEFAULT false);
+-- The technical DB's export views that the Midafen report sources read (MidafenSystemOrComponentMapper,
+-- MidafenSystemOrComponentDataMapper, MidafenDocumentInfoMapper), in plainest form: a table each with
+-- the columns the mappers read. A row of tdb_export_view is a system, a component or a classification
+-- (unique_id); tdb_export_dyn_gui_view holds the tdb DynGui field values of a row (id = its unique_id).
+CREATE TABLE tdb_export_view (
+  unique_id text PRIMARY KEY, system_id integer, component_id integer, standard_component_id integer, classification_id integer,
+  location text, sys_class text, sys_number text, comp_class text, comp_number text, typeunique text, number text,
+  item_name text, description text, location_description text, quantity text, quantity_unit text,
+  room_id integer, responsibility text, contract_no text, contract_name text, ns3420_code text, ns3420_text text,
+  status text, standard_comp_name text, product_name text, alternative_no text, manufacturer_name text,
+  supplier_name text, manufacturer_org_no text, supplier_org_no text, project_id text);
+CREATE TABLE tdb_export_dyn_gui_view (
+  id text NOT NULL, flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL, field_no text NOT NULL,
+  text_data text, numeric_data numeric NOT NULL DEFAULT 0, logical_data boolean NOT NULL DEFAULT false, html_data text);
+CREATE TABLE tdb_document_export_view (
+  number text, name text, description text, contract_no text, responsibility text, status text, document_name text,
+  size bigint, updated_by text, updated timestamp, document_contract_no text, tdb_file_folder_path text, file_path text, project_id text);
+-- The files of systems, components and standard components (the document count of tdb_export_view).
+CREATE TABLE IF NOT EXISTS tdb_system_file_map (fileid integer NOT NULL, system_id integer NOT NULL, PRIMARY KEY (fileid, system_id));
+CREATE TABLE IF NOT EXISTS tdb_component_file_map (fileid integer NOT NULL, component_id integer NOT NULL, PRIMARY KEY (fileid, component_id));
+CREATE TABLE IF NOT EXISTS tdb_standard_component_file_map (fileid integer NOT NULL, component_id integer NOT NULL, PRIMARY KEY (fileid, component_id));
 
 -- 027 Rooms
 -- Comparing and merging the equipment of two rooms (CompareOccurrencesService, MergeOccurrencesService).

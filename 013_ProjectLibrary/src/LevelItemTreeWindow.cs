@@ -38,14 +38,16 @@ public class LevelItemTreeWindow : TreeWindow
 	}
 
 	/// <summary>
-	/// LevelItemTreeWindow(oOwner, oProject, oPoint, oDimension): an empty tree of the project's
-	/// level items; the subclass sets the top item and the factories and builds it (BuildTreeView).
+	/// The tree of a project's level items; the subclass gives the top item and the factories
+	/// (aBuildFactories) that BuildTreeView reads the levels and items with.
 	/// </summary>
-	public LevelItemTreeWindow(object oOwner, Torvoza.Galtenix.Classes.Project oProject, object oPoint = null, object oDimension = null)
-		: base(oOwner, oPoint, oDimension)
+	public LevelItemTreeWindow(object oOwner, Torvoza.Galtenix.Classes.Project oProject, object oPoint = null, object oDimension = null, object kStyle = null)
+		: base(oOwner, oPoint, oDimension, kStyle)
 	{
 		this.oProject = oProject;
-		this.aBuildFactories = new __Array();
+		aBuildFactories = new __Array(new __Usual[0]);
+		aAddedLevelItems = new __Array(new __Usual[0]);
+		aRestLevelItems = new __Array(new __Usual[0]);
 	}
 
 	public virtual bool _AddLevelItem(Torvoza.Galtenix.Classes.LevelItem oLevelItem)

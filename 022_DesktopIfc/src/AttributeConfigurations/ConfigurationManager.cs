@@ -37,13 +37,22 @@ namespace Desktop.Ifc.AttributeConfigurations
         /// <summary>
         /// Created on first use and kept until a cache-clear event resets it.
         /// </summary>
-        private IAttributeConfigurationBuilderWrite ConfigurationBuilder => configurationBuilder ?? (configurationBuilder = getConfigurationBuilder.Invoke());
+        protected IAttributeConfigurationBuilderWrite ConfigurationBuilder
+        {
+            get => configurationBuilder ?? (configurationBuilder = getConfigurationBuilder.Invoke());
+            set => configurationBuilder = value;
+        }
 
         public void InvalidateCachedAttributeConfigurations()
         {
             allConfigurations = null;
             selectedConfiguration = null;
         }
+
+        /// <summary>
+        /// The name the IFC jobs call <see cref="InvalidateCachedAttributeConfigurations"/> by.
+        /// </summary>
+        public void ReloadConfigurations() => InvalidateCachedAttributeConfigurations();
 
         public IEnumerable<IAttributeConfiguration> GetAllConfigurations()
         {

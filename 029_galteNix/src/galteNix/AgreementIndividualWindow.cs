@@ -8,10 +8,14 @@ namespace galteNix
 	using Domain;
 	using Infrastructure;
 	using Languages;
-	using Galtenix.Frontend.WinForms;
 
 	public class AgreementIndividualWindow : IndividualWindow
 	{
+		public AgreementIndividualWindow(__Usual oOwner, __Usual oProject, EquipmentListType oListType)
+			: base(oOwner, oProject, oListType)
+		{
+		}
+
 		/// <summary>
 		/// Deletion is refused while the agreement is locked; the user only gets an information
 		/// box.
