@@ -336,6 +336,20 @@ public class SearchDropDownMenu : ContextMenu
     protected __Array aAddedAIDS;
     protected _Menu oMenuToRegisterWith;
 
+    /// <summary>
+    /// SearchDropDownMenu(oProject, nGroupPermission, oManager, oMenuToRegisterWith): the saved
+    /// searches of the manager, each registered with the window's menu so that picking one reaches
+    /// its _SAVEDSEARCH handler.
+    /// </summary>
+    public SearchDropDownMenu(object oProject, object nGroupPermission, object oManager, object oMenuToRegisterWith)
+        : base(new __Usual(new __Array(new __Usual[0])), oProject is __Usual uProject ? uProject : new __Usual(oProject), nGroupPermission is __Usual uGroup ? uGroup : new __Usual(nGroupPermission))
+    {
+        this.oManager = (Torvoza.Galtenix.Classes.Manager)(oManager is __Usual uManager ? __Usual.ToObject(uManager) : oManager);
+        this.oMenuToRegisterWith = (_Menu)(oMenuToRegisterWith is __Usual uMenu ? __Usual.ToObject(uMenu) : oMenuToRegisterWith);
+        aAddedAIDS = new __Array(new __Usual[0]);
+        Build();
+    }
+
     public virtual void Build(params __Usual[] args)
     {
         __Array aSearch;
