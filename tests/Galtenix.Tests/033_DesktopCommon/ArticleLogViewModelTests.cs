@@ -26,12 +26,12 @@ namespace Galtenix.Tests.DesktopCommon
         [Fact]
         public async Task The_selected_articles_log_rows_are_read_with_their_user()
         {
-            executer.ExecuteScalar("INSERT INTO users (username, full_name) VALUES ('anna', 'Anna Berg') RETURNING username", null!);
+            executer.ExecuteScalar("INSERT INTO users (username, full_name) VALUES ('anna_log', 'Anna Berg') RETURNING username", null!);
             var desk = Scalar("INSERT INTO article (no, name) VALUES ('A-1', 'Desk') RETURNING article_id");
             var chair = Scalar("INSERT INTO article (no, name) VALUES ('A-2', 'Chair') RETURNING article_id");
-            Scalar($"INSERT INTO log_article (time, username, action, field, old_value, new_value, article_id) VALUES ('2026-01-01', 'anna', 'Edit', 'Name', 'Tabel', 'Table', {desk}) RETURNING id");
-            Scalar($"INSERT INTO log_article (time, username, action, field, old_value, new_value, article_id) VALUES ('2026-02-01', 'anna', 'Edit', 'Name', 'Table', 'Desk', {desk}) RETURNING id");
-            Scalar($"INSERT INTO log_article (time, username, action, field, old_value, new_value, article_id) VALUES ('2026-03-01', 'anna', 'Edit', 'Name', 'Stool', 'Chair', {chair}) RETURNING id");
+            Scalar($"INSERT INTO log_article (time, username, action, field, old_value, new_value, article_id) VALUES ('2026-01-01', 'anna_log', 'Edit', 'Name', 'Tabel', 'Table', {desk}) RETURNING id");
+            Scalar($"INSERT INTO log_article (time, username, action, field, old_value, new_value, article_id) VALUES ('2026-02-01', 'anna_log', 'Edit', 'Name', 'Table', 'Desk', {desk}) RETURNING id");
+            Scalar($"INSERT INTO log_article (time, username, action, field, old_value, new_value, article_id) VALUES ('2026-03-01', 'anna_log', 'Edit', 'Name', 'Stool', 'Chair', {chair}) RETURNING id");
 
             // The list's own constructor sets WPF's sort type (WindowsBase, absent on Linux): the
             // filter the list reads the selected article's rows with is taken from an instance
