@@ -2,6 +2,7 @@ using System;
 
 using Desktop.Articles.ArticleDialog;
 using Desktop.Articles.Managers;
+using Desktop.Common;
 using Desktop.Common.CommonDialogs;
 using Domain.DynGui;
 using Domain.Services.DynGUI;
@@ -33,7 +34,7 @@ using static XSharp.RT.Functions;
 
         public virtual __Usual Toolbar
         {
-            get { return (object?) null; }
+            get { return __Usual._NIL; }
         }
 
         public virtual __Usual Pointer
@@ -98,11 +99,11 @@ using static XSharp.RT.Functions;
             // DBRecordListWindow2 is tested first, so it gets its own container even if it is also
             // a DBRecordListWindow.
             if (IsInstanceOf(oWin, "DBRecordListWindow2"))
-                oContainer = new DBRecord2NextPrevContainer(this);
+                oContainer = new DBRecord2NextPrevContainer(new __Usual(this));
             else if (IsInstanceOf(oWin, "DBRecordListWindow"))
-                oContainer = new DBRecordNextPrevContainer(this);
+                oContainer = new DBRecordNextPrevContainer(new __Usual(this));
             else
-                oContainer = new NextPrevContainer(this);
+                oContainer = new NextPrevContainer(new __Usual(this));
 
             oContainer.ListWindow = oWin;
         }
