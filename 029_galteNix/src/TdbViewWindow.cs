@@ -60,6 +60,46 @@ public class TdbViewWindow : SplitWinWithDragAndDrop
 	protected bool lEnableAddSystem;
 	private int nDetailTabPane;
 	
+	/// <summary>
+	/// TdbViewWindow(oOwner, oProject): the Midafen window of the project in three panes: the
+	/// navigation (system tree, standard components, document folders), the list (systems and
+	/// components, standard components, or files and folders) and the detail tabs of the list's
+	/// selection, under the TDB toolbar with its quick search and view filter. It starts on the
+	/// system tree.
+	/// </summary>
+	public TdbViewWindow(IntPtr oOwner, Torvoza.Galtenix.Classes.Project oProject) : base(oOwner, true, false)
+	{
+		this.oProject = oProject;
+		this.Caption = Languages.Language.GetLang("LANG_MIDAFEN");
+		this.Layout = new Dimension(3, 1);
+		this.nDetailTabPane = 3;
+		this.EnableStatusBar(true);
+		var oMenu = new _Menu(new __Usual(oProject), 6);
+		this.Menu = oMenu;
+
+		this.oNavWindow = new TdbSystemNavigationWindows(this, oProject);
+		this.oCompSysListWindow = new TdbListWindow(this, oProject);
+		this.oCompSysListWindow.WindowCache = oProject.MidafenWindowCache;
+		this.oStandardComponentList = new TdbStandardComponentListWindow(this, oProject);
+		this.oStandardComponentList.WindowCache = oProject.MidafenWindowCache;
+		this.oSystemTabWindow = new TdbSystemTabWindow(this, oProject);
+		this.oComponentTabWindow = new TdbComponentTabWindow(this, oProject);
+		this.oStandardComponentTabWindow = new TdbStandardComponentTabWindow(this, oProject);
+		this.oMultipleComponentTabWindow = new TdbMultipleElementsTabWindow(this, oProject);
+		this.oFileList = new TdbFileRecordListWindow(this, oProject);
+		this.oFolderList = new TdbFolderRecordListWindow(this, oProject);
+		this.oCurrentFileFolderList = this.oFolderList;
+
+		this.SetPaneClient(this.oNavWindow, 1);
+		this.oListWindow = this.oCompSysListWindow;
+		this.SetPaneClient(this.oListWindow, 2);
+		this.oTabWindow = this.oSystemTabWindow;
+		this.oLastCompSysTabWin = this.oTabWindow;
+		this.SetPaneClient(this.oTabWindow, this.nDetailTabPane);
+		this.lSystemTreeSelected = true;
+		this._AddTdbCompSysToolbar(oMenu, false);
+	}
+
 	public virtual bool IsStandardComponentView { get { return this.lStandardComponentListSelected; } }
 	public virtual __Array ListItems
 	{
@@ -333,7 +373,7 @@ public class TdbViewWindow : SplitWinWithDragAndDrop
 		oProgressBar.Show(DialogShowState);
 		// The range matches the number of systems, and each system adds one unit. For 5 systems,
 		// progress goes 0 to 5.
-		oProgressBar.Range = new Range(0,nMaxProgress);
+		oProgressBar.Range = new VO.Range(0,nMaxProgress);
 		oProgressBar.UnitSize = 1;
 		for (var i = 1; i <= nMaxProgress; i++)
 		{
@@ -407,7 +447,7 @@ public class TdbViewWindow : SplitWinWithDragAndDrop
 		cContractNo = tdbManager.DefaultContractNo;
 		var oDrawerProperties = new DrawerProperties();
 		oDrawerProperties.ColumnWidth = new __Array(new __Usual[] { 400 });
-		var oContractChoiceDialog = new DynamicGUIDialog(oCurrentOwner, 1, Languages.Language.GetLang("LANG_CHOOSE_CONTRACT"),
+		var oContractChoiceDialog = new DynamicGUIDialog(new __Usual(oCurrentOwner), 1, Languages.Language.GetLang("LANG_CHOOSE_CONTRACT"),
 			new DynamicGUIDrawer(oDrawerProperties)
 			.Add(Languages.Language.GetLang("LANG_CHOOSE_CONTRACT_DESC"))
 			.Add(Languages.Language.GetLang("LANG_CONTRACT"), new GUIElementComboBox(aContracts, 4){DefaultVal=cContractNo}));
@@ -734,8 +774,8 @@ public class TdbViewWindow : SplitWinWithDragAndDrop
         }
         // The single system and component tabs are unloaded so they keep no record while several
         // are selected.
-        this.oSystemTabWindow.Load((object)null, false);
-        this.oComponentTabWindow.Load((object)null, false);
+        this.oSystemTabWindow.Load(__Usual._NIL, false);
+        this.oComponentTabWindow.Load(__Usual._NIL, false);
         oMultipleComponentTabWindow.LoadMultiple(aItems);
     }
 
@@ -905,7 +945,7 @@ public class TdbViewWindow : SplitWinWithDragAndDrop
 		}
 		else if (oEvent == f._listviewisempty)
 		{
-			this.oTabWindow.Load((object)null, false);
+			this.oTabWindow.Load(__Usual._NIL, false);
 		}
 		else if (oEvent == f._navigationtabchanged)
 		{
@@ -1033,7 +1073,7 @@ public class TdbViewWindow : SplitWinWithDragAndDrop
 		// the deleted item.
 		if (this.oListWindow.ListView.ItemCount == 0)
 		{
-			this.oTabWindow.Load((object)null, true);
+			this.oTabWindow.Load(__Usual._NIL, true);
 		}
     }
 
@@ -1119,7 +1159,7 @@ public class TdbViewWindow : SplitWinWithDragAndDrop
 
             return this;
         }
-        return (object)null;
+        return __Usual._NIL;
     }
 	
 }
