@@ -23,14 +23,14 @@ namespace Desktop.Articles.ArticleDialog
     /// </summary>
     public class OpenDialog
     {
-        private readonly Func<Window> getOwner;
+        private readonly Func<object> getOwner;
         private readonly ISqlExecuter executer;
         private readonly Func<IArticleFieldDataManager> fieldDataManagerFactory;
         private readonly IMessageBoxService messageBoxService = new MessageBoxService();
         private readonly ArticleDialogViewModel viewModel = new ArticleDialogViewModel();
         private ArticleDialogView view;
 
-        public OpenDialog(Func<Window> getOwner, ISqlExecuter executer, IUser user, Mediator parentScope,
+        public OpenDialog(Func<object> getOwner, ISqlExecuter executer, IUser user, Mediator parentScope,
             ArticleLevelInheritedPropertiesManager inheritedPropertiesManager, IWindowCacheProvider windowCacheProvider,
             Lazy<ICommonArticleDialogs> articleDialogs, IVisualTreeService visualTreeService,
             Func<IArticleFieldDataManager> fieldDataManagerFactory, IAttributeDecimalDigitsProvider decimalDigitsProvider)
@@ -52,7 +52,7 @@ namespace Desktop.Articles.ArticleDialog
                 return;
             }
 
-            view = new ArticleDialogView { DataContext = viewModel, Owner = getOwner() };
+            view = new ArticleDialogView { DataContext = viewModel, Owner = getOwner() as Window };
             view.Closed += (sender, args) =>
             {
                 SaveFields();
