@@ -33,6 +33,7 @@ namespace Desktop.Common
             // The DynGui form layouts: one cache keeper for the session, loading through the factory.
             Bind<DynGui.Manager.IWindowCacheFactory>().To<DynGui.Manager.WindowCacheFactory>();
             Bind<Domain.DynGui.IWindowCacheProvider, Domain.DynGui.IWindowCacheManager>().To<DynGui.DesktopWindowCacheManager>().InSingletonScope();
+            Bind<Frontend.WPF.VisualTree.IVisualTreeService>().To<Frontend.WPF.VisualTree.VisualTreeService>();
             Bind<IViewsHandler>().ToMethod(context => new ViewsHandler(paneType => (IPaneViewModel) context.Kernel.Get(paneType)));
         }
     }
