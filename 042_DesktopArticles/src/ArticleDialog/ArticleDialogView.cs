@@ -1,56 +1,15 @@
-using System.Windows;
-using System.Windows.Controls;
-using System.Windows.Data;
-using Frontend.WPF.Dialogs;
+using Desktop.Articles.ProductDialog;
 
 namespace Desktop.Articles.ArticleDialog
 {
     /// <summary>
-    /// The article dialog (absent from the first commit): the article's number and name,
-    /// and buttons that step to the previous and next article of the list.
+    /// The article dialog (absent from the first commit): the product dialog's form, the article's
+    /// number and name with buttons that step to the previous and next article of the list.
     /// </summary>
-    public class ArticleDialogView : DialogWindow
+    public class ArticleDialogView : ProductDialogView
     {
-        public ArticleDialogView()
+        public ArticleDialogView() : base("LANG_ARTICLE")
         {
-            Title = Languages.Language.GetLang("LANG_ARTICLE");
-            SizeToContent = SizeToContent.WidthAndHeight;
-
-            var fields = new Grid { Margin = new Thickness(8) };
-            fields.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
-            fields.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(240) });
-            AddField(fields, 0, "LANG_NUMBER", nameof(ArticleDialogViewModel.Number));
-            AddField(fields, 1, "LANG_NAME", nameof(ArticleDialogViewModel.Name));
-
-            var buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right, Margin = new Thickness(8) };
-            buttons.Children.Add(CommandButton("<", nameof(ArticleDialogViewModel.GoPrevCommand)));
-            buttons.Children.Add(CommandButton(">", nameof(ArticleDialogViewModel.GoNextCommand)));
-
-            var content = new DockPanel();
-            DockPanel.SetDock(buttons, Dock.Bottom);
-            content.Children.Add(buttons);
-            content.Children.Add(fields);
-            Content = content;
-        }
-
-        private static void AddField(Grid grid, int row, string label, string property)
-        {
-            grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
-            var caption = new TextBlock { Text = Languages.Language.GetLang(label), Margin = new Thickness(0, 2, 8, 2) };
-            var value = new TextBox { IsReadOnly = true, Margin = new Thickness(0, 2, 0, 2) };
-            value.SetBinding(TextBox.TextProperty, new Binding(property) { Mode = BindingMode.OneWay });
-            Grid.SetRow(caption, row);
-            Grid.SetRow(value, row);
-            Grid.SetColumn(value, 1);
-            grid.Children.Add(caption);
-            grid.Children.Add(value);
-        }
-
-        private static Button CommandButton(string text, string command)
-        {
-            var button = new Button { Content = text, MinWidth = 40, Margin = new Thickness(4, 0, 0, 0) };
-            button.SetBinding(Button.CommandProperty, new Binding(command));
-            return button;
         }
     }
 }

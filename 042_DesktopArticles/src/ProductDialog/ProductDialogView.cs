@@ -11,9 +11,14 @@ namespace Desktop.Articles.ProductDialog
     /// </summary>
     public class ProductDialogView : DialogWindow
     {
-        public ProductDialogView()
+        public ProductDialogView() : this("LANG_PRODUCT")
         {
-            Title = Languages.Language.GetLang("LANG_PRODUCT");
+        }
+
+        /// <summary>The same form under another title (the article dialog shows it too).</summary>
+        protected ProductDialogView(string titleKey)
+        {
+            Title = Languages.Language.GetLang(titleKey);
             SizeToContent = SizeToContent.WidthAndHeight;
 
             var fields = new Grid { Margin = new Thickness(8) };
