@@ -28,6 +28,23 @@ public class DynamicGUIElemsTreeSelectionWindow : DialogWindow
     protected PushButton oPB3;
     protected PushButton oPB4;
 
+    public DynamicGUIElemsTreeSelectionWindow()
+    {
+    }
+
+    /// <summary>
+    /// Builds the four move buttons between the two trees; the subclass creates oFieldTree and
+    /// oSelectedTree. Resize stacks them from the bottom: PB4 on top.
+    /// </summary>
+    public DynamicGUIElemsTreeSelectionWindow(Window oOwner, Project oProject) : base(oOwner)
+    {
+        this.oProject = oProject;
+        oPB4 = new PushButton(this, 104, new Point(185, 10), new Dimension(30, 24), ">");
+        oPB3 = new PushButton(this, 103, new Point(185, 40), new Dimension(30, 24), ">>");
+        oPB2 = new PushButton(this, 102, new Point(185, 70), new Dimension(30, 24), "<");
+        oPB1 = new PushButton(this, 101, new Point(185, 100), new Dimension(30, 24), "<<");
+    }
+
     public virtual string Description
     {
         get { return cDescription; }
@@ -687,6 +704,14 @@ public class SelectedAttributeTreeWindow : TreeWindow
 {
     private static readonly __Symbol symNull = String2Symbol("NULL");
     private static readonly __Symbol symRoot = String2Symbol("ROOT");
+
+    public SelectedAttributeTreeWindow()
+    {
+    }
+
+    public SelectedAttributeTreeWindow(Window oOwner, Point oPoint, Dimension oDimension) : base(oOwner, oPoint, oDimension)
+    {
+    }
 
     [ClipperCallingConvention(new string[] { "oTVME" })]
     public override __Usual TreeViewMouseButtonDoubleClick(params __Usual[] args)

@@ -38,6 +38,16 @@ using Torvoza.Galtenix.Classes;
 
         protected abstract DynamicGUIElemsTreeSelectionWindow CreateSelectionWindow();
 
+        public DynFieldSelectorDialog(Window oOwner, Project oProject) : base(oOwner)
+        {
+            this.oProject = oProject;
+            // The subclass picks the tree pair; it reads oProject, so that is set first.
+            oFieldDialog = CreateSelectionWindow();
+            oFieldDialog.Show();
+            new PushButton(this, 101, new Point(424, 376), new Dimension(80, 24), Language.GetLang("LANG_OK"));
+            new PushButton(this, 102, new Point(512, 376), new Dimension(80, 24), Language.GetLang("LANG_CANCEL"));
+        }
+
         public virtual __Array SelectedFields
         {
             get { return aSelectedFields; }
