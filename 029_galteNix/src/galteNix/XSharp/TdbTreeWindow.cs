@@ -96,7 +96,7 @@ namespace galteNix
 		{
 			oWindow = new TdbViewWindow((IntPtr)ptrOwner.ToPointer(), (Project)ProjectBase.CurrentInstance);
 			oWindow.Show();
-			return new IntPtr((int)oWindow.Handle());
+			return oWindow.Handle();
 		}
 
 		/// <summary>
