@@ -13,9 +13,9 @@ using static XSharp.RT.Functions;
 /// </summary>
 public class DynamicGUIElemsTreeSelectionWindow : DialogWindow
 {
-    private static readonly __Symbol symNull = String2Symbol("NULL");
-    private static readonly __Symbol symRoot = String2Symbol("ROOT");
-    private static readonly __Symbol symByName = String2Symbol("BYNAME");
+    private static readonly __Symbol symNull = String2Symbol("_NULL");
+    private static readonly __Symbol symRoot = String2Symbol("_ROOT");
+    private static readonly __Symbol symByName = String2Symbol("_BYNAME");
 
     protected FieldTreeWindow oFieldTree;
     protected SelectedAttributeTreeWindow oSelectedTree;
@@ -702,8 +702,8 @@ public class DynamicGUIElemsTreeSelectionWindow : DialogWindow
 
 public class SelectedAttributeTreeWindow : TreeWindow
 {
-    private static readonly __Symbol symNull = String2Symbol("NULL");
-    private static readonly __Symbol symRoot = String2Symbol("ROOT");
+    private static readonly __Symbol symNull = String2Symbol("_NULL");
+    private static readonly __Symbol symRoot = String2Symbol("_ROOT");
 
     public SelectedAttributeTreeWindow()
     {
