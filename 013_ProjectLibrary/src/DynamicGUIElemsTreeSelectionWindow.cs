@@ -13,9 +13,9 @@ using static XSharp.RT.Functions;
 /// </summary>
 public class DynamicGUIElemsTreeSelectionWindow : DialogWindow
 {
-    private static readonly __Symbol symNull = String2Symbol("NULL");
-    private static readonly __Symbol symRoot = String2Symbol("ROOT");
-    private static readonly __Symbol symByName = String2Symbol("BYNAME");
+    private static readonly __Symbol symNull = String2Symbol("_NULL");
+    private static readonly __Symbol symRoot = String2Symbol("_ROOT");
+    private static readonly __Symbol symByName = String2Symbol("_BYNAME");
 
     protected FieldTreeWindow oFieldTree;
     protected SelectedAttributeTreeWindow oSelectedTree;
@@ -27,6 +27,23 @@ public class DynamicGUIElemsTreeSelectionWindow : DialogWindow
     protected PushButton oPB2;
     protected PushButton oPB3;
     protected PushButton oPB4;
+
+    public DynamicGUIElemsTreeSelectionWindow()
+    {
+    }
+
+    /// <summary>
+    /// Builds the four move buttons between the two trees; the subclass creates oFieldTree and
+    /// oSelectedTree. Resize stacks them from the bottom: PB4 on top.
+    /// </summary>
+    public DynamicGUIElemsTreeSelectionWindow(Window oOwner, Project oProject) : base(oOwner)
+    {
+        this.oProject = oProject;
+        oPB4 = new PushButton(this, 104, new Point(185, 10), new Dimension(30, 24), ">");
+        oPB3 = new PushButton(this, 103, new Point(185, 40), new Dimension(30, 24), ">>");
+        oPB2 = new PushButton(this, 102, new Point(185, 70), new Dimension(30, 24), "<");
+        oPB1 = new PushButton(this, 101, new Point(185, 100), new Dimension(30, 24), "<<");
+    }
 
     public virtual string Description
     {
@@ -685,8 +702,16 @@ public class DynamicGUIElemsTreeSelectionWindow : DialogWindow
 
 public class SelectedAttributeTreeWindow : TreeWindow
 {
-    private static readonly __Symbol symNull = String2Symbol("NULL");
-    private static readonly __Symbol symRoot = String2Symbol("ROOT");
+    private static readonly __Symbol symNull = String2Symbol("_NULL");
+    private static readonly __Symbol symRoot = String2Symbol("_ROOT");
+
+    public SelectedAttributeTreeWindow()
+    {
+    }
+
+    public SelectedAttributeTreeWindow(Window oOwner, Point oPoint, Dimension oDimension) : base(oOwner, oPoint, oDimension)
+    {
+    }
 
     [ClipperCallingConvention(new string[] { "oTVME" })]
     public override __Usual TreeViewMouseButtonDoubleClick(params __Usual[] args)
