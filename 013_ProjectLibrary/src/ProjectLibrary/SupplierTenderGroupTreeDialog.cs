@@ -11,6 +11,12 @@ public class SupplierTenderGroupTreeDialog : TenderGroupTreeDialog
     /// </summary>
     private const int TVS_CHECKBOXES = 0x0100;
 
+    /// <summary>The tender group chooser of the supplier register (see TenderGroupTreeDialog).</summary>
+    public SupplierTenderGroupTreeDialog(Window oOwner, Project oProject)
+        : base(oOwner, oProject)
+    {
+    }
+
     public override void LevelItemChanged(LevelItem oLVI, TreeViewItem oOldTVI, TreeViewItem oNewTVI)
     {
         // In checkbox mode the selection comes from the checked items, so single-item OK
