@@ -137,6 +137,21 @@ public class GUIElementDBItemContainer
 		}
 	}
 
+	/// <summary>
+	/// Fills the controls bound to one record property with that property of another record (a
+	/// paste); the shown record itself changes only when the bindings are saved.
+	/// </summary>
+	public virtual void ReLoadPropertyFromItem(DBRecord oSource, __Symbol sItemProperty)
+	{
+		foreach (Binding oBinding in aBindings)
+		{
+			if (oBinding.Element != null && oBinding.ItemProperty != null && string.Equals((string)oBinding.ItemProperty, (string)sItemProperty, System.StringComparison.OrdinalIgnoreCase))
+			{
+				RT.IVarPut(_Target(oBinding), (string)oBinding.ControlProperty, RT.IVarGet(oSource, (string)sItemProperty));
+			}
+		}
+	}
+
 	/// <summary>Writes the values of the editable bindings into the record, without saving it.</summary>
 	public virtual void _SaveBindings()
 	{

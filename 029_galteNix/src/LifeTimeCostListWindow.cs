@@ -23,6 +23,12 @@ public class LifeTimeCostListWindow : DBRecordListWindow
     protected DynamicGUIDrawer oDialogDrawer;
     protected GUIElementDBItemContainer oContainer;
 
+    /// <summary>LifeTimeCostListWindow(oOwner, oProject): empty until Load builds its columns.</summary>
+    public LifeTimeCostListWindow(object oOwner, Project oProject)
+        : base(oOwner, oProject)
+    {
+    }
+
     public override void BuildListView(params __Usual[] a)
     {
         __Array i;

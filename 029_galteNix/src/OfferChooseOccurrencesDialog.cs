@@ -10,6 +10,22 @@ public class OfferChooseOccurrencesDialog : VO.DialogWindow
     protected OKCancelButtonDrawer oBD;
     protected __Array aChecedItems;
 
+    /// <summary>
+    /// OfferChooseOccurrencesDialog(oOwner, oProject, oOffer): the offer's occurrences to offer as a
+    /// checkbox list (all checked) over OK and Cancel; OK hands the checked ones on as Occurrences.
+    /// </summary>
+    public OfferChooseOccurrencesDialog(__Usual oOwner, __Usual oProject, __Usual oOffer)
+        : base(__Usual.ToObject(oOwner), "IDD_DEFDLG", true)
+    {
+        this.oProject = (Project)__Usual.ToObject(oProject);
+        this.oOffer = (Offer)__Usual.ToObject(oOffer);
+        Size = new VO.Dimension(600, 500);
+        oArticleWin = new OfferChooseAOWin(new __Usual(this), oProject, null);
+        oArticleWin.Load(this.oOffer, false);
+        oArticleWin.Show();
+        oBD = new OKCancelButtonDrawer(this);
+    }
+
     //Export
     public virtual __Array Occurrences
     {

@@ -9,12 +9,45 @@ using Languages;
 using Desktop.Common.Dialogs.Legacy;
 using Library_XSharp;
 using static XSharp.RT.Functions;
+using Symbol = XSharp.__Symbol;
 
 public class OfferedArticleDetailBaseWindow : DBItemDetailWindow
 {
     protected GUIElement oAlternativeTo;
     protected GUIElementButton oGEManufacturer;
     public DBRecordListWindowCommon oListWindow;
+
+    public OfferedArticleDetailBaseWindow()
+    {
+    }
+
+    /// <summary>
+    /// OfferedArticleDetailBaseWindow(oOwner, oProject, lShowPrice): the supplier's data of an
+    /// offered article (article no., name, model, make, manufacturer, price and currency when
+    /// lShowPrice, alternative to, comment), bound to the article through the container.
+    /// </summary>
+    public OfferedArticleDetailBaseWindow(object oOwner, Project oProject, bool lShowPrice)
+        : base(oOwner, oProject, false)
+    {
+        const int nMargin = 10;
+        oContainer = new GUIElementDBItemContainer();
+        DynamicGUIDrawer oDrawer = new DynamicGUIDrawer();
+        oDrawer.Add(Language.GetLang("LANG_SUPPLIER_ARTICLE_NO"), new __Usual(oContainer.bind(new GUIElementText(new __Usual(new Dimension(200, 20))), f._textvalue, f._modelno)));
+        oDrawer.Add(Language.GetLang("LANG_SUPPLIERS_MODEL_NAME"), new __Usual(oContainer.bind(new GUIElementText(new __Usual(new Dimension(200, 20))), f._textvalue, f._name)));
+        oDrawer.Add(Language.GetLang("LANG_MODEL"), new __Usual(oContainer.bind(new GUIElementText(new __Usual(new Dimension(200, 20))), f._textvalue, f._modelname)));
+        oDrawer.Add(Language.GetLang("LANG_MANUFACTURE"), new __Usual(oContainer.bind(new GUIElementText(new __Usual(new Dimension(200, 20))), f._textvalue, f._fabricate)));
+        oGEManufacturer = new GUIElementButton("ChooseManufacturer", 1);
+        oDrawer.Add(Language.GetLang("LANG_MANUFACTURER"), new __Usual(oContainer.bindOnlyRead(oGEManufacturer, f._textvalue, f._manufacturername)));
+        if (lShowPrice)
+        {
+            oDrawer.Add(Language.GetLang("LANG_UNIT_PRICE"), new __Usual(oContainer.bind(new GUIElementNumeric(__Usual._NIL, __Usual._NIL, new __Usual(new priceFieldSpec())), f._value, f._price)));
+            oDrawer.Add(Language.GetLang("LANG_CURRENCY"), new __Usual(oContainer.bind(new GUIElementComboBox(oProject.VOAppData.Currencies, 4), f._textvalue, f._currency)));
+        }
+        oAlternativeTo = oContainer.bind(new GUIElementText(new __Usual(new Dimension(200, 20))), f._textvalue, new Symbol("AlternativeToNo"));
+        oDrawer.Add(Language.GetLang("LANG_ALTERNATIVE_TO"), new __Usual(oAlternativeTo));
+        oDrawer.Add(Language.GetLang("LANG_COMMENT"), new __Usual(oContainer.bind(new GUIElementMultiLine(new __Array(new __Usual[] { 140, 4 }), 2), f._textvalue, f._comment)));
+        this.Draw(new __Usual(oDrawer), new __Usual(new Point(nMargin, ((BoundingBox)this.CanvasArea).Top - nMargin)), 1, new __Usual(new __Array()));
+    }
 
     public override bool Load(DBRecord oItem, bool lForceReload)
     {
@@ -103,7 +136,7 @@ public class OfferedArticleDetailBaseWindow : DBItemDetailWindow
         return null;
     }
 
-    public override bool Save(params object[] a)
+    public override bool Save(params __Usual[] a)
     {
         if (base.Save())
         {
@@ -145,7 +178,33 @@ public class OfferedArticleDetailViewWindow : NextPrevSplitWindow, IVulcanDialog
     protected LifeTimeCostListWindow oLifetimeCostListWindow;
     protected PartOfOfferedArticleListWindow oSubComponentsListWindow;
     protected OfferedArticle oCopyItem;
+    protected Project oProject;
     private EventHandler<int> eDialogClosingEvent;
+
+    /// <summary>
+    /// OfferedArticleDetailViewWindow(oOwner, oProject, oItem): the offered article's detail pane
+    /// beside its price corrections, lifetime costs (pane 3, hidden on Show) and sub-components,
+    /// all loaded with the article; the tool bar steps through the list window.
+    /// </summary>
+    public OfferedArticleDetailViewWindow(object oOwner, Project oProject, DBRecord oItem)
+        : base(oOwner)
+    {
+        this.oProject = oProject;
+        this.Caption = Language.GetLang("LANG_OFFERED_ARTICLE");
+        oDetailWindow = new OfferedArticleDetailWindow(this, oProject);
+        oPriceCorrectionListWindow = new PriceCorrectionListWindow(this, oProject);
+        oLifetimeCostListWindow = new LifeTimeCostListWindow(this, oProject);
+        oSubComponentsListWindow = new PartOfOfferedArticleListWindow(this, oProject);
+        this.SetPaneClient(oDetailWindow, 1);
+        this.SetPaneClient(oPriceCorrectionListWindow, 2);
+        this.SetPaneClient(oLifetimeCostListWindow, 3);
+        this.SetPaneClient(oSubComponentsListWindow, 4);
+        OfferedArticle oOA = (OfferedArticle)oItem;
+        oDetailWindow.Load(oOA, false);
+        oPriceCorrectionListWindow.Load(oOA);
+        oLifetimeCostListWindow.Load(oOA);
+        oSubComponentsListWindow.Load(oOA);
+    }
 
     public virtual EventHandler<int> DialogClosingEvent
     {
@@ -185,7 +244,7 @@ public class OfferedArticleDetailViewWindow : NextPrevSplitWindow, IVulcanDialog
         return (string)this.Caption;
     }
 
-    public override object Destroy(params object[] a)
+    public override __Usual Destroy(params __Usual[] a)
     {
         // Raised before base Destroy so the dialog service learns of the close while the window
         // still exists.
@@ -202,14 +261,14 @@ public class OfferedArticleDetailViewWindow : NextPrevSplitWindow, IVulcanDialog
         Send(ToolBar, "EnableItem", 1261);
     }
 
-    public override void EnableAccelerators(params object[] a)
+    public override void EnableAccelerators(params __Usual[] a)
     {
         Accelerator = new _Accelerator(12);
     }
 
-    public override bool FillDataSavingFirst(object xin)
+    public override bool FillDataSavingFirst(__Usual xin)
     {
-        OfferedArticle i = (OfferedArticle)xin;
+        OfferedArticle i = (OfferedArticle)__Usual.ToObject(xin);
         // QueryClose doubles as the save prompt when stepping to another item; if the user
         // cancels, all four panes keep showing the current item.
         if ((bool)QueryClose())
@@ -225,22 +284,22 @@ public class OfferedArticleDetailViewWindow : NextPrevSplitWindow, IVulcanDialog
         return true;
     }
 
-    public override object MenuCommand(params object[] a)
+    public override __Usual MenuCommand(params __Usual[] a)
     {
-        object i = (a != null ? a.Length : 0) >= 1 ? a[0] : null;
+        __Usual i = (a != null ? a.Length : 0) >= 1 ? a[0] : __Usual._NIL;
         // Without edit rights Save, Copy and Paste are skipped, but the command still reaches the
         // base class.
         if (oProject.User.TenderRights == PermissionLevel.Edit)
         {
-            if (ObjectHelper.GVI(i as object, "ItemId") == 1259)
+            if (IVarGet(i, "ItemId") == 1259)
             {
                 Save();
             }
-            else if (ObjectHelper.GVI(i as object, "ItemId") == 1260)
+            else if (IVarGet(i, "ItemId") == 1260)
             {
                 Copy();
             }
-            else if (ObjectHelper.GVI(i as object, "ItemId") == 1261)
+            else if (IVarGet(i, "ItemId") == 1261)
             {
                 Paste();
             }
@@ -265,7 +324,7 @@ public class OfferedArticleDetailViewWindow : NextPrevSplitWindow, IVulcanDialog
         // saves and reloads.
         if (IsMethod(this.Owner, f._notify))
         {
-            Send(this.Owner, f._notify, i, l);
+            Send(this.Owner, f._notify, new __Usual(i), new __Usual(l));
         }
         oDetailWindow.Notify(i, l);
         return null;
@@ -279,9 +338,9 @@ public class OfferedArticleDetailViewWindow : NextPrevSplitWindow, IVulcanDialog
         }
     }
 
-    public override object QueryClose(params object[] a)
+    public override __Usual QueryClose(params __Usual[] a)
     {
-        object i = (a != null ? a.Length : 0) >= 1 ? a[0] : null;
+        __Usual i = (a != null ? a.Length : 0) >= 1 ? a[0] : __Usual._NIL;
         int l;
         bool o = (bool)base.QueryClose(i);
         OfferedArticle r = (OfferedArticle)oDetailWindow.Item;
@@ -314,19 +373,23 @@ public class OfferedArticleDetailViewWindow : NextPrevSplitWindow, IVulcanDialog
         oDetailWindow.Save();
     }
 
-    public override object Show(params object[] a)
+    public override __Usual Show(params __Usual[] a)
     {
         base.Show();
         oDetailWindow.SetFocus();
         // Pane 3 starts hidden each time the window is shown.
         this.HidePane(3);
-        return null;
+        return __Usual._NIL;
     }
 
 }
 
 public class OfferedArticleDetailWindow : OfferedArticleDetailBaseWindow
 {
+    public OfferedArticleDetailWindow(object oOwner, Project oProject)
+        : base(oOwner, oProject, true)
+    {
+    }
 
     public virtual void Cancel(params object[] a)
     {
@@ -354,7 +417,7 @@ public class OfferedArticleDetailWindow : OfferedArticleDetailBaseWindow
         i.ReLoadPropertyFromItem(oOA, f._currency);
     }
 
-    public override object Resize(params object[] a)
+    public override __Usual Resize(params __Usual[] a)
     {
         int o;
         if (a == null)
@@ -365,10 +428,10 @@ public class OfferedArticleDetailWindow : OfferedArticleDetailBaseWindow
         {
             o = a.Length;
         }
-        object i;
+        __Usual i;
         if (o < 1)
         {
-            i = null;
+            i = __Usual._NIL;
         }
         else
         {
@@ -379,8 +442,8 @@ public class OfferedArticleDetailWindow : OfferedArticleDetailBaseWindow
         // canvas.
         if (!this.IsModal)
         {
-            Send(this.Owner, "SetPaneSize", new Dimension(300, ObjectHelper.GVI(ObjectHelper.GVI(this.Owner as object, "CanvasArea"), "Height")), 1);
+            Send(this.Owner, "SetPaneSize", new Dimension(300, IVarGet(IVarGet(this.Owner, "CanvasArea"), "Height")), 1);
         }
-        return null;
+        return __Usual._NIL;
     }
 }

@@ -417,6 +417,11 @@ public class OfferedArticleListWindow : PurchaseArticleOccurrenceWindow
 
 public class OfferedArticleSpesificationDetailNoPriceWindow : OfferedArticleDetailBaseWindow
 {
+    public OfferedArticleSpesificationDetailNoPriceWindow(object oOwner, Project oProject)
+        : base(oOwner, oProject, false)
+    {
+    }
+
     [ClipperCallingConvention(new string[] { "oRE" })]
     public override __Usual Resize(params __Usual[] a)
     {
@@ -433,6 +438,11 @@ public class OfferedArticleSpesificationDetailNoPriceWindow : OfferedArticleDeta
 
 public class OfferedArticleSpesificationDetailWindow : OfferedArticleDetailBaseWindow
 {
+    public OfferedArticleSpesificationDetailWindow(object oOwner, Project oProject)
+        : base(oOwner, oProject, true)
+    {
+    }
+
     [ClipperCallingConvention(new string[] { "oRE" })]
     public override __Usual Resize(params __Usual[] a)
     {

@@ -9,6 +9,35 @@ public class OfferedArticleSpesificationWindow : DynamicTabWindow, IVulcanDialog
 	protected OfferedArticleDetailBaseWindow oDetailWindow;
 	private EventHandler<int> eDialogClosingEvent;
 
+	/// <summary>
+	/// OfferedArticleSpesificationWindow(oOwner, oProject, oListWindow, symType): the offered
+	/// article's supplier data (pane 1) over its article specification tabs (pane 2); the type
+	/// NoPrice leaves out the price fields and reads the specification without prices.
+	/// </summary>
+	public OfferedArticleSpesificationWindow(object oOwner, Project oProject, ListWindowCommon oListWindow, __Symbol symType)
+		: base(new __Usual(oOwner), oProject)
+	{
+		if (symType == new __Symbol("NoPrice"))
+		{
+			oDetailWindow = new OfferedArticleSpesificationDetailNoPriceWindow(this, oProject);
+			oFieldDataManager = new OfferedArticleFieldDataLimitedManager(oProject);
+		}
+		else
+		{
+			oDetailWindow = new OfferedArticleSpesificationDetailWindow(this, oProject);
+			oFieldDataManager = new OfferedArticleFieldDataManager(oProject);
+		}
+		oDetailWindow.oListWindow = oListWindow as DBRecordListWindowCommon;
+		oWindowCache = oProject.ArticleWindowCache;
+		this.SetPaneClient(oDetailWindow, 1);
+		nPane = 2;
+		this.DrawDynamicTabDialog();
+		if (oListWindow != null)
+		{
+			this.ListWindow = oListWindow;
+		}
+	}
+
 	public virtual EventHandler<int> DialogClosingEvent
 	{
 		get { return eDialogClosingEvent; }

@@ -6,6 +6,25 @@ public class PriceCorrectionListWindow : DBRecordListWindow
 {
 	protected OfferedArticle oOfferedArticle;
 
+	/// <summary>
+	/// PriceCorrectionListWindow(oOwner, oProject): the price corrections of an offered article
+	/// (amount, currency, comment); its menu adds and opens them. Load sets the article.
+	/// </summary>
+	public PriceCorrectionListWindow(object oOwner, Project oProject)
+		: base(oOwner, oProject)
+	{
+		ContextMenu oMenu;
+		this.aListViewColumFields = new __Array(new __Usual[] { "Value", "Currency", "Comment" });
+		this.aListViewColumNames = new __Array(new __Usual[] { Language.GetLang("LANG_AMOUNT") + ":", Language.GetLang("LANG_CURRENCY") + ":", Language.GetLang("LANG_COMMENT") + ":" });
+		this.aListViewColumWidth = new __Array(new __Usual[] { 10, 8, 30 });
+		this.aListViewColumType = new __Array(new __Usual[] { "Price", "", "" });
+		this.BuildListView();
+		oMenu = new ContextMenu(new __Array(new __Usual[0]), new __Usual(oProject), 4, 1);
+		oMenu.AddItem(Language.GetLang("LANG_ADD"), new __Symbol("AddMenuCommand"), 1, true);
+		oMenu.AddItem(Language.GetLang("LANG_PROPERTIES"), new __Symbol("PropertiesMenuCommand"), 1, true);
+		oListView.ContextMenu = new __Usual(oMenu);
+	}
+
 	public virtual void AddMenuCommand(params __Usual[] _args)
 	{
 		PriceCorrection oPC;
