@@ -9,21 +9,14 @@ using Desktop.Common.Login;
 using Desktop.Common.ModuleRegistration;
 using Desktop.Common.Uri;
 using Desktop.Common.Warmups;
-using Desktop.IFC.ModuleRegistration;
 using Desktop.Ipc;
-using Desktop.Ipc.galteNix;
 using Domain;
 using Galtenix.Client.Configuration;
-using Galtenix.Client.Admin.ModuleRegistration;
-using Galtenix.Client.Documents.ModuleRegistration;
-using Galtenix.Client.Export.ModuleRegistration;
 using Galtenix.Client.GlobalEvents;
 using Galtenix.Client.Globalization;
-using Galtenix.Client.HostAssistant.Webviews.ModuleRegistration;
 using Galtenix.Client.Ipc;
 using Galtenix.Client.MainViews;
 using Galtenix.Client.Modules;
-using Galtenix.Client.Settings.ModuleRegistration;
 using Galtenix.Client.Warmup;
 using Frontend.Infrastructure;
 using Frontend.Infrastructure.DI;
@@ -42,7 +35,6 @@ using Velopack.Locators;
 using Velopack.Logging;
 using Velopack.Windows;
 using Languages;
-using Xsharp.Common;
 
 namespace Galtenix.Client
 {
