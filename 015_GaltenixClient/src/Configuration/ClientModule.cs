@@ -46,6 +46,7 @@ namespace Galtenix.Client.Configuration
             Bind<IProjectLoginService>().To<ProjectLoginService>().InSingletonScope();
             Bind<ILoginExceptionHandler>().To<LoginExceptionHandler>();
             Bind<IProjectLogoutService>().To<ProjectLogoutService>();
+            Bind<ILoginProvider>().To<ClientLoginProvider>().InSingletonScope();
             Bind<AppData>().ToMethod(context => (AppData)ProjectBase.CurrentInstance.AppData);
 
             // Unhandled errors: shown when meant for the user, else reported.

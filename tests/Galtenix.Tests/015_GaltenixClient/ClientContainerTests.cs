@@ -99,6 +99,34 @@ public class ClientContainerTests
         }
     }
 
+    /// <summary>
+    /// After the login the start path hands the logged-in project the legacy layer's managers
+    /// (ClientApplication runs LegacyManagerInitializer), which the VO windows reach it through.
+    /// </summary>
+    [Fact]
+    public void After_the_login_the_project_gets_the_legacy_managers()
+    {
+        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+        var previousProject = ProjectBase.CurrentInstance;
+        var user = new User("anna", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>());
+        var project = new Project("", "P-1", "Hospital", new AppData(executer, "127.0.0.1", "galtenix_test", user), () => executer);
+        ProjectBase.CurrentInstance = project;
+        try
+        {
+            new Galtenix.Client.LegacyManagerInitializer().InitializeManagers();
+
+            Assert.IsType<RoomManager>(project.RoomManager);
+            Assert.IsType<ArticleManager>(project.ArticleManager);
+            Assert.IsType<ExistingArticleManager>(project.ExistingArticleManager);
+            Assert.IsType<ChangeListManager>(project.ChangeListManager);
+        }
+        finally
+        {
+            ProjectBase.CurrentInstance = previousProject;
+            Messenger.GlobalMessenger.UnsubscribeFrom<CacheClearEvent>(project.AppData);
+        }
+    }
+
     private static Type[] LoadableTypes(Assembly assembly)
     {
         try
