@@ -112,7 +112,7 @@ namespace Integration.Ifc
         {
             foreach (var ifcObject in objects)
             {
-                foreach (var set in PropertySets(ifcObject))
+                foreach (var set in IfcPropertyExtensions.PropertySets(ifcObject))
                 {
                     var setName = (string)set.Name;
                     if (string.IsNullOrEmpty(setName) || set.HasProperties == null)
@@ -129,21 +129,6 @@ namespace Integration.Ifc
                             definitions.Add(Definition(key, propertyName, prefix + setName));
                     }
                 }
-            }
-        }
-
-        private static IEnumerable<IfcPropertySet> PropertySets(IfcObjectDefinition definition)
-        {
-            switch (definition)
-            {
-                case IfcObject obj:
-                    return (obj.IsDefinedBy ?? Enumerable.Empty<IfcRelDefinesByProperties>())
-                        .Select(relation => relation.RelatingPropertyDefinition)
-                        .OfType<IfcPropertySet>();
-                case IfcTypeObject type:
-                    return (type.HasPropertySets ?? Enumerable.Empty<IfcPropertySetDefinition>()).OfType<IfcPropertySet>();
-                default:
-                    return Enumerable.Empty<IfcPropertySet>();
             }
         }
 

@@ -84,7 +84,8 @@ namespace Integration.Ifc
                 .FirstOrDefault(property => string.Equals(property.Name.ToString(), propertyName, StringComparison.OrdinalIgnoreCase));
         }
 
-        private static IEnumerable<IfcPropertySet> PropertySets(IfcObjectDefinition definition)
+        /// <summary>The property sets of an object (through its defining relations) or of a type.</summary>
+        internal static IEnumerable<IfcPropertySet> PropertySets(IfcObjectDefinition definition)
         {
             switch (definition)
             {

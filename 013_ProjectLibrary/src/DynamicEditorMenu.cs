@@ -41,10 +41,4 @@ public class DynamicEditorMenu : _Menu
 		oToolBar.AppendItem(new Resource_IDT_FIND(), 1270);
 		this.ToolBar = oToolBar;
 	}
-
-	private void _AddAction(int nAID, string cMethod, string cLangKey)
-	{
-		string cCaption = Language.GetLang(cLangKey);
-		AppendItem(new Action(nAID, 0, 0, cCaption, 888, nPermissionGroup, new HyperLabel(new __Symbol(cMethod), cCaption, cCaption, cCaption)));
-	}
 }

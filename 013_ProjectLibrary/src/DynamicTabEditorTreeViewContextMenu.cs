@@ -1,6 +1,4 @@
-using Languages;
 using Torvoza.Galtenix.Classes;
-using XSharp;
 
 /// <summary>
 /// DynamicTabEditorTreeViewContextMenu(oProject, nPermissionGroup): the context menu of the layout
@@ -21,11 +19,5 @@ public class DynamicTabEditorTreeViewContextMenu : _Menu
 		_AddAction(1179, "AddSurfaceTreatmentGE", "LANG_ADD_SURFACE_TREATMENT_ELEMENT");
 		_AddAction(1191, "AddYesNoCommentGE", "LANG_ADD_YES_NO_COMMENT_ELEMENT");
 		_AddAction(1192, "AddYesNoCountCommentGE", "LANG_ADD_YES_NO_COUNT_COMMENT_ELEMENT");
-	}
-
-	private void _AddAction(int nAID, string cMethod, string cLangKey)
-	{
-		string cCaption = Language.GetLang(cLangKey);
-		AppendItem(new Action(nAID, 0, 0, cCaption, 888, nPermissionGroup, new VO.HyperLabel(new __Symbol(cMethod), cCaption, cCaption, cCaption)));
 	}
 }

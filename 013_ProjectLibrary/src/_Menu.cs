@@ -104,6 +104,16 @@ public class _Menu : Menu
 	}
 
 	/// <summary>
+	/// Adds the item of a fixed action id (one the window enables by selection) that calls cMethod,
+	/// labelled by the text of cLangKey, for the menu's permission group.
+	/// </summary>
+	protected void _AddAction(int nAID, string cMethod, string cLangKey)
+	{
+		string cCaption = Languages.Language.GetLang(cLangKey);
+		AppendItem(new Action(nAID, 0, 0, cCaption, _NO_PERMISSION, nPermissionGroup, new HyperLabel(new __Symbol(cMethod), cCaption, cCaption, cCaption)));
+	}
+
+	/// <summary>
 	/// Every item kind is added only if the current user has the permission; otherwise nothing is
 	/// added and false is returned.
 	/// </summary>
