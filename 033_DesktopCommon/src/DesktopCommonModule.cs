@@ -34,6 +34,8 @@ namespace Desktop.Common
             Bind<DynGui.Manager.IWindowCacheFactory>().To<DynGui.Manager.WindowCacheFactory>();
             Bind<Domain.DynGui.IWindowCacheProvider, Domain.DynGui.IWindowCacheManager>().To<DynGui.DesktopWindowCacheManager>().InSingletonScope();
             Bind<Frontend.WPF.VisualTree.IVisualTreeService>().To<Frontend.WPF.VisualTree.VisualTreeService>();
+            // One manager for the application, so a report already running blocks the next one.
+            Bind<Reports.IRunningReportsManager>().To<Reports.RunningReportsManager>().InSingletonScope();
             Bind<IViewsHandler>().ToMethod(context => new ViewsHandler(paneType => (IPaneViewModel) context.Kernel.Get(paneType)));
         }
     }

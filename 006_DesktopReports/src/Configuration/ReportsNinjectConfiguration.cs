@@ -22,6 +22,8 @@ namespace Desktop.Reports.Configuration
         {
             Bind<IReportGenerator>().To<ReportGenerator>();
             Bind<IShowReportOptionWindow>().To<ShowReportOptionWindow>();
+            // The systems' report drop-down; the ribbon asking for it gives its selection scope.
+            Bind<ISystemReportMenuItemsProvider>().To<Desktop.Articles.Reports.SystemReportMenuItemsProvider>();
 
             Bind<IReportContextMenuCommandFactory>().To<ReportContextMenuCommandFactory>();
             Bind<IReportCommandFactory>().To<ReportCommandFactory>();

@@ -10,6 +10,8 @@ namespace Desktop.Reports.Configuration
         {
             // Each IListExporter request gets a new ListExporter.
             Bind<IListExporter>().To<ListExporter>();
+            // One chooser of the spreadsheet target for the application.
+            Bind<Integration.Office.ICurrentSpreadSheetWrapper>().To<Integration.Office.CurrentSpreadSheetWrapper>().InSingletonScope();
         }
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Threading;
+using System.Threading.Tasks;
 using XSharp;
 
 namespace Frontend.Controls.WPF.Progress
@@ -42,6 +44,34 @@ namespace Frontend.Controls.WPF.Progress
                 ((VO.DialogWindow)progress.dialog).EndDialog(1);
                 Current = previous;
             }
+        }
+
+        /// <summary>
+        /// Shows the dialog with <paramref name="title"/> and returns at once; <paramref name="func"/>
+        /// runs in the background. When it ends the dialog closes and, on the caller's
+        /// synchronization context where it has one, <paramref name="onSuccess"/> gets its result or
+        /// <paramref name="onError"/> the error it threw.
+        /// </summary>
+        public static void NonModalExecute(string title, Func<object> func, Action<ProgressDialogResult> onSuccess, Action<ProgressDialogResult> onError, LegacyProgressDialogSettings settings)
+        {
+            var previous = Current;
+            var progress = new LegacyProgressDialog(title, settings);
+            Current = progress;
+            ((VO.Window)progress.dialog).Show(3);
+            var scheduler = SynchronizationContext.Current != null ? TaskScheduler.FromCurrentSynchronizationContext() : TaskScheduler.Default;
+            Task.Run(func).ContinueWith(task =>
+            {
+                ((VO.DialogWindow)progress.dialog).EndDialog(1);
+                Current = previous;
+                if (task.IsFaulted)
+                {
+                    onError(new ProgressDialogResult(task.Exception.GetBaseException()));
+                }
+                else
+                {
+                    onSuccess(new ProgressDialogResult(task.Result));
+                }
+            }, scheduler);
         }
 
         /// <summary>Sets the bar to run over <paramref name="numberOfSteps"/> steps.</summary>

@@ -5,14 +5,17 @@ namespace Frontend.Controls.WPF.Progress
     /// </summary>
     public sealed class LegacyProgressDialogSettings
     {
-        public LegacyProgressDialogSettings(bool cancelEnabled = false, bool showStopWatch = false)
+        public LegacyProgressDialogSettings(bool cancelEnabled = false, bool showStopWatch = false, bool showProgressBar = true)
         {
             CancelEnabled = cancelEnabled;
             ShowStopWatch = showStopWatch;
+            ShowProgressBar = showProgressBar;
         }
 
         public bool CancelEnabled { get; }
 
         public bool ShowStopWatch { get; }
+
+        public bool ShowProgressBar { get; }
     }
 }

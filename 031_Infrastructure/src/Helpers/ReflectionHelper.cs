@@ -26,10 +26,35 @@ namespace Infrastructure.Helpers
         }
 
         /// <summary>
+        /// The value at a dotted path of public properties (e.g. a list column's binding path
+        /// "Level.Name"); null where a step is missing or gives null.
+        /// </summary>
+        public static object GetPropertyValueByPath(object source, string path)
+        {
+            return GetPropertyValueByPath(source, path, BindingFlags.Public);
+        }
+
+        /// <summary>
+        /// Calls the public instance method of the object with the arguments and gives its result.
+        /// </summary>
+        public static T InvokeMethod<T>(object source, string methodName, object[] parameters)
+        {
+            var arguments = parameters ?? Array.Empty<object>();
+            var method = source.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+                .First(m => m.Name == methodName && m.GetParameters().Length == arguments.Length);
+            return (T)method.Invoke(source, arguments);
+        }
+
+        /// <summary>
         /// The value at a dotted property path (e.g. "BatchCommand.FinalCommandText"), reading
         /// non-public properties too; null where a step is missing or gives null.
         /// </summary>
         public static object GetPropertyValueByPathInternal(object source, string path)
+        {
+            return GetPropertyValueByPath(source, path, BindingFlags.Public | BindingFlags.NonPublic);
+        }
+
+        private static object GetPropertyValueByPath(object source, string path, BindingFlags visibility)
         {
             var value = source;
             foreach (var name in (path ?? string.Empty).Split('.'))
@@ -37,7 +62,7 @@ namespace Infrastructure.Helpers
                 if (value == null)
                     return null;
 
-                var property = FindProperty(value.GetType(), name);
+                var property = FindProperty(value.GetType(), name, visibility);
                 if (property == null)
                     return null;
 
@@ -51,12 +76,12 @@ namespace Infrastructure.Helpers
         /// The most derived declaration of the property, so one that hides a base class's
         /// property of the same name is no ambiguity.
         /// </summary>
-        private static PropertyInfo FindProperty(Type type, string name)
+        private static PropertyInfo FindProperty(Type type, string name, BindingFlags visibility)
         {
             for (var current = type; current != null; current = current.BaseType)
             {
                 var property = current
-                    .GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .GetProperties(BindingFlags.Instance | visibility | BindingFlags.DeclaredOnly)
                     .FirstOrDefault(p => p.Name == name && p.GetIndexParameters().Length == 0);
                 if (property != null)
                     return property;

@@ -1,7 +1,6 @@
 using Frontend.Controls.WPF.Progress;
 using Domain;
 using TaskDialogInterop;
-using Integration.Office.Interop;
 
 namespace Desktop.Common.Reports
 {
@@ -23,12 +22,12 @@ namespace Desktop.Common.Reports
 
         public void ReportProgress(string text)
         {
-            ProgressDialog.Current.Report(text);
+            LegacyProgressDialog.Current.Report(text);
         }
 
         public void ReportError(string text)
         {
-            ProgressDialog.Current.Report(text);
+            LegacyProgressDialog.Current.Report(text);
         }
     }
 }

@@ -22,8 +22,8 @@ namespace Desktop.Common.Reports
             }
 
             IsRunning = true;
-            var settings = new ProgressDialogSettings(true, false, true);
-            ProgressDialog.NonModalExecute(Language.GetLang("LANG_BUILDING_REPORT"), runReportAction, ex => HandleSuccess(ex, onSuccess), ex => HandleError(ex, onFailure), settings);
+            var settings = new LegacyProgressDialogSettings(true, false, true);
+            LegacyProgressDialog.NonModalExecute(Language.GetLang("LANG_BUILDING_REPORT"), runReportAction, ex => HandleSuccess(ex, onSuccess), ex => HandleError(ex, onFailure), settings);
         }
 
         private void HandleSuccess(ProgressDialogResult successResult, Action<ReportResult> onSuccess)

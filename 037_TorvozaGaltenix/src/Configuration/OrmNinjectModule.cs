@@ -25,6 +25,7 @@ namespace Torvoza.Galtenix.Configuration
             Bind<IItemPropertyMapperFactory>().ToMethod(c => ItemPropertyMapperFactory.CreateNew()).InSingletonScope();
             // The definition managers take the property mapper of their item type from that factory.
             Bind(typeof(IItemPropertyMapper<>)).ToMethod<IItemPropertyMapper>(CreatePropertyMapper);
+            Bind<Infrastructure.ORM.Property.IItemPropertyMapperAttributeDescriptorBuilderFactory>().To<Infrastructure.ORM.Property.ItemPropertyMapperAttributeDescriptorBuilderFactory>();
 
             Bind<IConfigurationAttributeDefinitionManager<Domain.Article>>().To<ArticleConfigurationAttributeDefinitionManager>();
             Bind<IConfigurationAttributeDefinitionManager<Domain.Occurrence>>().To<OccurrenceConfigurationAttributeDefinitionManager>();

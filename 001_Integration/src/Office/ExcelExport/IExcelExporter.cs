@@ -1,6 +1,6 @@
 using Domain;
 using Frontend.Controls.WPF.Lists;
-using Frontend.Infrastructure.ODataFilters;
+using Domain.Services.Filter.OData;
 using Frontend.Infrastructure.Progress;
 using Infrastructure.ORM;
 using Infrastructure.ORM.Attribute;

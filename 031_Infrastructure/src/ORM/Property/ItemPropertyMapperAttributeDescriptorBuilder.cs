@@ -6,7 +6,19 @@ namespace Infrastructure.ORM.Property
     /// <summary>
     /// Gives the descriptors of an item type's attributes, as its property mapper offers them.
     /// </summary>
-    public interface IItemPropertyMapperAttributeDescriptorBuilder<TItem>
+    public interface IItemPropertyMapperAttributeDescriptorBuilder
+    {
+        /// <summary>The descriptor of the attribute; null for null.</summary>
+        IAttributeDescriptor GetAttributeDescriptorForAttributeDefinition(AttributeDefinition definition);
+
+        /// <summary>The descriptor of the item's attribute with the string id; null when it has none.</summary>
+        IAttributeDescriptor GetAttributeDescriptorByStringId(string stringId);
+    }
+
+    /// <summary>
+    /// Gives the descriptors of an item type's attributes, as its property mapper offers them.
+    /// </summary>
+    public interface IItemPropertyMapperAttributeDescriptorBuilder<TItem> : IItemPropertyMapperAttributeDescriptorBuilder
         where TItem : DbParametricItem
     {
         /// <summary>The descriptor of the attribute; null for null.</summary>

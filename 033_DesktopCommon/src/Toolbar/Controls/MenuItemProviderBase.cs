@@ -7,7 +7,7 @@ namespace Desktop.Common.Toolbar.Controls
     /// A ribbon drop-down whose entries are built when the menu is read (e.g. the attribute
     /// configurations to choose from).
     /// </summary>
-    public abstract class MenuItemProviderBase : PropertyChangedImpl
+    public abstract class MenuItemProviderBase : PropertyChangedImpl, IMenuItemProvider
     {
         public abstract bool CanBeVisible { get; }
 
