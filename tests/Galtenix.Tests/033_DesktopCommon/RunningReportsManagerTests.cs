@@ -28,7 +28,8 @@ public class RunningReportsManagerTests
         release.Set();
 
         Assert.Equal("http://127.0.0.1/r.pdf", (await done.Task.WaitAsync(TimeSpan.FromSeconds(10))).Url);
-        Assert.False(manager.IsRunning);
+        // The manager is free again once the success handler has returned.
+        Assert.True(SpinWait.SpinUntil(() => !manager.IsRunning, TimeSpan.FromSeconds(10)));
         Assert.False(secondRan);
     }
 
