@@ -18,6 +18,22 @@ public class OrderChooseOccurrencsDialog : VO.DialogWindow {
 	protected GUIElementComboBox oGEOwner;
 
 	/// <summary>
+	/// OrderChooseOccurrencsDialog(oOwner, oProject, oOrder): the order's occurrences to include as
+	/// a checkbox list over OK and Cancel; OK hands the rows on as Occurrences.
+	/// </summary>
+	public OrderChooseOccurrencsDialog(__Usual oOwner, __Usual oProject, __Usual oOrder)
+		: base(__Usual.ToObject(oOwner), "IDD_DEFDLG", true)
+	{
+		this.oProject = (Project)__Usual.ToObject(oProject);
+		this.oOrder = (Order)__Usual.ToObject(oOrder);
+		Size = new VO.Dimension(600, 500);
+		oArticleWin = new OrderChooseAOWin(new __Usual(this), oProject, null);
+		oArticleWin.Load(this.oOrder, false);
+		oArticleWin.Show();
+		oBD = new OKCancelButtonDrawer(this);
+	}
+
+	/// <summary>
 	/// Returns every row of the article list, ticked or not.
 	/// </summary>
 	public virtual __Array Occurrences {

@@ -8,9 +8,14 @@ using Library;
 using PurchaseViewWindow = Torvoza.Galtenix.PurchaseViewWindow;
 using Desktop;
 using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.ProjectLibrary;
 
 public class OrderChooseOIRWin : PurchaseOccurrenceInRoomWindow
 {
+    public OrderChooseOIRWin(__Usual oOwner, __Usual oProject, Domain.EquipmentListType oListType) : base(oOwner, oProject, oListType)
+    {
+    }
+
     /// <summary>
     /// This is left empty, so placements cannot be deleted from this window.
     /// </summary>
@@ -54,6 +59,10 @@ public class OrderOIRWin : PurchaseOccurrenceInRoomWindow
 {
     protected Order oOrder;
 
+    public OrderOIRWin(__Usual oOwner, __Usual oProject, Domain.EquipmentListType oListType) : base(oOwner, oProject, oListType)
+    {
+    }
+
     public virtual Order Order
     {
         set
@@ -85,7 +94,7 @@ public class OrderOIRWin : PurchaseOccurrenceInRoomWindow
             return;
         }
 
-        oWin = new RoomChooseDialog(oParent, oProject, false);
+        oWin = new RoomChooseDialog((Window)__Usual.ToObject(this.Owner), oProject, false);
         oWin.Caption = Languages.Language.GetLang("LANG_CHOOSE_ROOM_FOR_NEW_PLACEMENT");
         // The normal cursor is shown while the modal room dialog is open, and the wait cursor is
         // restored afterwards.
@@ -530,7 +539,7 @@ public class StartPurchaseViewWindow
     public static PurchaseViewWindow oWin;
     public static unsafe IntPtr Start (IntPtr ptrOwner)
     {
-        oWin = new PurchaseViewWindow(ptrOwner.ToPointer(), ProjectBase.CurrentInstance);
+        oWin = new PurchaseViewWindow((IntPtr)ptrOwner.ToPointer(), (Project)ProjectBase.CurrentInstance);
         oWin.Show();
 
 
@@ -545,6 +554,17 @@ public class StartPurchaseViewWindow
 }
 public partial class PurchaseTabWindow : DbItemTabWindow
 {
+    public PurchaseTabWindow()
+    {
+    }
+
+    /// <summary>
+    /// PurchaseTabWindow(oOwner, oProject): the tab window of one purchase item in the purchase
+    /// view; the subclass appends its pages.
+    /// </summary>
+    public PurchaseTabWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+    {
+    }
 
     public virtual void AppendDynamicTabs (string cPlacement, int nPermissionGroup, int nPermission)
     {

@@ -82,7 +82,7 @@ public class TenderGroupAOWin : PurchaseArticleOccurrenceWindow
                     return;
                 }
                 oSpecStarter = new OfferedArticleSpesificationWindowStarter();
-                oSpecStarter.Start(this.oProject, oOA, null, true, (this.oProject.User.TenderRights > UserRights.Read), "");
+                oSpecStarter.Start(this.oProject, oOA, null, true, (this.oProject.User.TenderRights > Domain.PermissionLevel.Read), "");
             }
         }
     }

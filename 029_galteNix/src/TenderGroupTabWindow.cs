@@ -9,4 +9,16 @@ public class TenderGroupTabWindow : PurchaseTabWindow
     /// Detail window that goes with this tab.
     /// </summary>
     protected TenderGroupDetailWindow oDetailWin;
+
+    /// <summary>
+    /// TenderGroupTabWindow(oOwner, oProject): the group's detail page (_DETAIL) and the dynamic tabs placed on
+    /// tender groups.
+    /// </summary>
+    public TenderGroupTabWindow(object oOwner, Torvoza.Galtenix.Classes.Project oProject) : base(oOwner, oProject)
+    {
+        this.oFieldDataManager = new Torvoza.Galtenix.Classes.TenderGroupFieldDataManager(oProject);
+        oDetailWin = new TenderGroupDetailWindow(this.oTabControl, oProject);
+        this.oTabControl.AppendTab(new XSharp.__Symbol("_DETAIL"), Languages.Language.GetLang("LANG_DETAILS"), oDetailWin, 0);
+        this.AppendDynamicTabs("tendergroup", 4, (int)PermissionLevel.Write);
+    }
 }

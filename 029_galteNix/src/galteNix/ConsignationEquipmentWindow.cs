@@ -25,6 +25,10 @@ namespace galteNix
         /// </summary>
         public __Usual Order;
 
+        public ConsignationEquipmentWindow(__Usual oOwner, __Usual oProject, Domain.EquipmentListType oListType) : base(oOwner, oProject, oListType)
+        {
+        }
+
         [XSharp.Internal.ClipperCallingConvention(new string[] { })]
         public virtual void ChangeQuantity(params __Usual[] a)
         {
@@ -71,7 +75,7 @@ namespace galteNix
                 return;
             }
             Library_XSharp.Functions.DebugOutput();
-            RoomChooseDialog oRoomDlg = new RoomChooseDialog((VO.Window)oParent, oProject, false);
+            RoomChooseDialog oRoomDlg = new RoomChooseDialog((VO.Window)__Usual.ToObject(this.Owner), oProject, false);
             oRoomDlg.Caption = Language.GetLang("LANG_CHOOSE_ROOM_FOR_NEW_PLACEMENT");
             // The normal cursor shows while the room dialog is open, and the wait cursor shows
             // during the update. Line 197 restores the normal cursor on every path after the

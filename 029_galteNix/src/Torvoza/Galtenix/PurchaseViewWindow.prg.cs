@@ -28,6 +28,21 @@ namespace Torvoza.Galtenix
         protected DBRecordListWindow oDragWindow;
         protected bool lDragFirst;
 
+        /// <summary>
+        /// PurchaseViewWindow(oOwner, oProject): the purchase tree of the project in pane 1; pane 2
+        /// gets the tab window of the item selected in it.
+        /// </summary>
+        public PurchaseViewWindow(IntPtr oOwner, Project oProject) : base(oOwner, true, false)
+        {
+            this.oProject = oProject;
+            this.Caption = Language.GetLang("LANG_PURCHASE");
+            this.Layout = new Dimension(2, 1);
+            this.Menu = new _Menu(new __Usual(oProject), 4);
+            oPurchaseTreeWindow = new PurchaseTreeWindow(this, oProject);
+            oPurchaseTreeWindow.BuildPurchaseTree();
+            this.SetPaneClient(oPurchaseTreeWindow, 1);
+        }
+
         public virtual void LevelItemChanged(LevelItem oLI, TreeViewItem oOldTVI, TreeViewItem oNewTVI)
         {
             PurchaseTabWindow i;
@@ -223,7 +238,7 @@ namespace Torvoza.Galtenix
                     oProgressBar = new ProgressBarDialog(this);
                     // Range runs from 0 to n and Position is 1-based, so the last row fills the
                     // bar. With 4 rows the positions are 1 to 4.
-                    oProgressBar.Range = new Range(0, n);
+                    oProgressBar.Range = new VO.Range(0, n);
                     oProgressBar.Caption = Language.GetLang("LANG_MOVING");
                     oProgressBar.Show(3);
 
