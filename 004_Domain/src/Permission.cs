@@ -8,5 +8,6 @@ namespace Domain
         ItemCanSeePrice,
         RoomWrite,
         TdbRead,
+        TenderRead,
     }
 }

@@ -91,6 +91,7 @@ namespace Domain
                 case Permission.ItemCanSeePrice: return CanSeePrice;
                 case Permission.RoomWrite: return RoomRights.HasWritePermission();
                 case Permission.TdbRead: return TdbRights.HasReadPermission();
+                case Permission.TenderRead: return TenderRights.HasReadPermission();
                 default: return false;
             }
         }

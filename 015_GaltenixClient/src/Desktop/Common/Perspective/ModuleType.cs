@@ -5,6 +5,7 @@ namespace Desktop.Common.Perspective
     {
         Midafen,
         FunctionProgram,
-        GraphicalFunctionPlanner
+        GraphicalFunctionPlanner,
+        Purchase
     }
 }
