@@ -166,6 +166,17 @@ public class ListWindow : ListWindowCommon
 	protected __Array aListViewColumNames;
 	protected __Array aListViewColumWidth;
 	protected __Array aListViewColumType;
+
+	public ListWindow()
+	{
+	}
+
+	/// <summary>ListWindow(oOwner, cListHeader): the list view of ListWindowCommon, its columns set by the subclass.</summary>
+	public ListWindow(object oOwner, string cListHeader = null)
+		: base(oOwner, cListHeader)
+	{
+	}
+
 	public virtual __Array ListViewColumFields 
 	{
 		set 

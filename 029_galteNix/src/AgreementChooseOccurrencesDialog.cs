@@ -14,6 +14,25 @@ public class AgreementChooseOccurrencesDialog : VO.DialogWindow
     protected OKCancelButtonDrawer oBD;
     protected __Array aChecedItems;
 
+    /// <summary>
+    /// AgreementChooseOccurrencesDialog(oOwner, oProject, oAgreement): the agreement's offered
+    /// articles as a checkbox list over the room occurrences of the selected one, over OK and
+    /// Cancel; OK hands the checked ones on as Occurrences.
+    /// </summary>
+    public AgreementChooseOccurrencesDialog(__Usual oOwner, __Usual oProject, __Usual oAgreement)
+        : base(__Usual.ToObject(oOwner), "IDD_DEFDLG", true)
+    {
+        this.oProject = (Project)__Usual.ToObject(oProject);
+        Size = new VO.Dimension(600, 600);
+        oArticleWin = new AgreementChooseAOWin(new __Usual(this), oProject, null);
+        oOccurrenceWin = new AgreementChooseOIRWin(new __Usual(this), oProject, null);
+        oOccurrenceWin.AccumulatedWin = oArticleWin;
+        oArticleWin.Load((DBItem)__Usual.ToObject(oAgreement), false);
+        oArticleWin.Show();
+        oOccurrenceWin.Show();
+        oBD = new OKCancelButtonDrawer(this);
+    }
+
     public virtual __Array Occurrences
     {
         get { return aChecedItems; }

@@ -8,6 +8,7 @@ using Languages;
 using Domain;
 using static XSharp.RT.Functions;
 using static Library_XSharp.Functions;
+using Room = Torvoza.Galtenix.Classes.Room;
 
 public class AgreementOIRWin : PurchaseOccurrenceInRoomWindow
 {
@@ -19,6 +20,26 @@ public class AgreementOIRWin : PurchaseOccurrenceInRoomWindow
 	private const int MenuIdProjectProperties = 1203;
 
 	protected Agreement oAgreement;
+
+	/// <summary>
+	/// AgreementOIRWin(oOwner, oProject, oListType): the rooms an offered article of the agreement
+	/// is placed in, with the quantity bought and the quantity held as an option in each room.
+	/// </summary>
+	public AgreementOIRWin(__Usual oOwner, __Usual oProject, Domain.EquipmentListType oListType)
+		: base(oOwner, oProject, oListType)
+	{
+		var symRoom = new __Symbol("ROOM");
+		aListViewColumFields = new __Array(new __Usual[] {
+			new __Array(new __Usual[] { 2, symRoom, "RoomFunctionNumber" }), new __Array(new __Usual[] { 2, symRoom, "Name" }),
+			"EquipmentListName", "Quantity", "QuantityOption", "Owner" });
+		aListViewColumNames = new __Array(new __Usual[] {
+			Language.GetLang("LANG_ROOM_FUNC_NO") + ":", Language.GetLang("LANG_NAME") + ":", Language.GetLang("LANG_EQUIPMENT_LIST") + ":",
+			Language.GetLang("LANG_QUANTITY") + ":", Language.GetLang("LANG_QUANTITY_OPTION") + ":", Language.GetLang("LANG_OWNER") + ":" });
+		aListViewColumWidth = new __Array(new __Usual[] { 10, 20, 12, 9, 9, 8 });
+		aListViewColumType = new __Array(new __Usual[] { "", "", "", "I", "I", "" });
+		BuildListView();
+		oListView.ContextMenu = new ContextMenu(new __Array(new __Usual[] { 1206, 1151, 1076, -1, 1202, 1203 }), oProject, 4, 1);
+	}
 
 	public virtual Agreement Agreement
 	{
@@ -74,7 +95,7 @@ public class AgreementOIRWin : PurchaseOccurrenceInRoomWindow
 
 		// The room list is narrowed to rooms that have equipment types, the only valid targets for
 		// a move.
-		oRoomDialog = new RoomChooseDialog((Window)oParent, oProject, false, "r.id IN (SELECT room_id FROM room_equipment_type)", false);
+		oRoomDialog = new RoomChooseDialog((Window)__Usual.ToObject(this.Owner), oProject, false, "r.id IN (SELECT room_id FROM room_equipment_type)", false);
 		oRoomDialog.Caption = Language.GetLang("LANG_CHOOSE_ROOM_FOR_NEW_PLACEMENT");
 		// The cursor is set to normal while the modal room dialog is open and back to waiting
 		// afterwards, then reset to normal on every path at the end.
@@ -114,11 +135,11 @@ public class AgreementOIRWin : PurchaseOccurrenceInRoomWindow
 
 	/// <summary>
 	/// Opening by double click shows the edit dialog only for users whose tender rights equal
-	/// PermissionLevel._USER; other users get no action.
+	/// PermissionLevel.Write (the ordinary editing user); other users get no action.
 	/// </summary>
 	public override void DoOpen(DBRecord oItem)
 	{
-		if (oProject.User.TenderRights == PermissionLevel._USER)
+		if (oProject.User.TenderRights == PermissionLevel.Write)
 		{
 			this.Properties(oItem);
 		}
@@ -347,6 +368,11 @@ public class AgreementSupplierWindow : AbstractSupplierWindow
 
 public class NewAdditionOrderOccurrenceDialog : NewPurchaseOccurrenceDialog
 {
+	public NewAdditionOrderOccurrenceDialog(__Usual oOwner, __Usual oProject, __Usual oAdditionOrder, __Usual oOfferedArticle)
+		: base(oOwner, oProject, oAdditionOrder, oOfferedArticle)
+	{
+	}
+
 	public override Offer Offer
 	{
 		get
@@ -396,6 +422,11 @@ public class NewAdditionOrderOccurrenceDialog : NewPurchaseOccurrenceDialog
 public class NewAgreementOccurrenceDialog : NewPurchaseOccurrenceDialog
 {
 	protected GUIElementNumeric oGEQuantityOption;
+
+	public NewAgreementOccurrenceDialog(__Usual oOwner, __Usual oProject, __Usual oAgreement, __Usual oOfferedArticle)
+		: base(oOwner, oProject, oAgreement, oOfferedArticle)
+	{
+	}
 
 	public override Offer Offer
 	{

@@ -62,6 +62,59 @@ public class IntegretyRuleEditWindow : DataWindow
     protected FieldCache oRFPField;
     protected FieldCache oArticleField;
     protected RuleObject oRule;
+
+    /// <summary>
+    /// IntegretyRuleEditWindow(oOwner, oProject): the room requirement field tree and the article
+    /// field tree side by side, the chosen fields, the operator, countdown and severity, the rule
+    /// text both ways, and Clear, Cancel and OK; the owner is told RULECHANGED after a save.
+    /// </summary>
+    public IntegretyRuleEditWindow(__Usual oOwner, Project oProject)
+        : base(__Usual.ToObject(oOwner))
+    {
+        this.oNotifyWin = oOwner;
+        this.oProject = oProject;
+        this.Caption = Languages.Language.GetLang("LANG_INTEGRITY_RULE");
+        this.Size = new Dimension(660, 620);
+        oDCGB_RFP = new GroupBox(this, -1, new Point(10, 280), new Dimension(310, 320), Languages.Language.GetLang("LANG_RFP"));
+        oRFPTreeWindow = new RFPFieldTreeWindowBoolAndNumAndRadio(this, oProject, new Point(20, 320), new Dimension(290, 260));
+        oDCL_rfp_field = new FixedText(this, -1, new Point(20, 290), new Dimension(60, 20), Languages.Language.GetLang("LANG_FIELD") + ":");
+        oDCF_rfp_field = new SingleLineEdit(this, -1, new Point(80, 290), new Dimension(230, 20));
+        oDCF_rfp_field.ReadOnly = true;
+        oDCGB_ARTICLE = new GroupBox(this, -1, new Point(330, 280), new Dimension(310, 320), Languages.Language.GetLang("LANG_ARTICLE"));
+        oAritcleTreeWindow = new ArticleFieldTreeWindowBoolAndNumAndRadio(this, oProject, new Point(340, 320), new Dimension(290, 260));
+        oDCL_article_field = new FixedText(this, -1, new Point(340, 290), new Dimension(60, 20), Languages.Language.GetLang("LANG_FIELD") + ":");
+        oDCF_article_field = new SingleLineEdit(this, -1, new Point(400, 290), new Dimension(230, 20));
+        oDCF_article_field.ReadOnly = true;
+        oDCL_operator = new FixedText(this, -1, new Point(10, 250), new Dimension(80, 20), Languages.Language.GetLang("LANG_OPERATOR") + ":");
+        oDCF_operator = new ComboBox(this, -1, new Point(90, 250), new Dimension(80, 120));
+        oDCF_operator.HyperLabel = new HyperLabel(symFOperator);
+        foreach (string cOperator in new[] { "=", "<>", "<", "<=", ">", ">=" })
+        {
+            oDCF_operator.AddItem(cOperator);
+        }
+        oDCCB_countdown = new CheckBox(this, -1, new Point(190, 250), new Dimension(140, 20), Languages.Language.GetLang("LANG_COUNT_DOWN"));
+        oDCCB_countdown.HyperLabel = new HyperLabel(symCbCountdown);
+        oDCL_severity = new FixedText(this, -1, new Point(340, 250), new Dimension(80, 20), Languages.Language.GetLang("LANG_SEVERITY") + ":");
+        oDCCB_severity = new ComboBoxEx(this, -1, new Point(420, 250), new Dimension(80, 120));
+        oDCCB_severity.HyperLabel = new HyperLabel(symCbSeverity);
+        foreach (string cSeverity in new[] { "1", "2", "3" })
+        {
+            oDCCB_severity.AddItem(cSeverity);
+        }
+        oDCL_text = new FixedText(this, -1, new Point(10, 220), new Dimension(300, 20), Languages.Language.GetLang("LANG_RULE") + ":");
+        oDCML_text = new MultiLineEdit(this, -1, new Point(10, 140), new Dimension(630, 80));
+        oDCML_text.ReadOnly = true;
+        oDCL_text_reverse = new FixedText(this, -1, new Point(10, 120), new Dimension(300, 20), Languages.Language.GetLang("LANG_REVERSE") + ":");
+        oDCML_text_revert = new MultiLineEdit(this, -1, new Point(10, 40), new Dimension(630, 80));
+        oDCML_text_revert.ReadOnly = true;
+        oCCPB_CLEAR = new PushButton(this, -1, new Point(370, 8), new Dimension(80, 24), Languages.Language.GetLang("LANG_CLEAR"));
+        oCCPB_CLEAR.HyperLabel = new HyperLabel(new __Symbol("PB_Clear"));
+        oCCPB_CANCEL = new PushButton(this, 2, new Point(460, 8), new Dimension(80, 24), Languages.Language.GetLang("LANG_CANCEL"));
+        oCCPB_CANCEL.HyperLabel = new HyperLabel(new __Symbol("PB_Cancel"));
+        oCCPB_OK = new PushButton(this, 1, new Point(550, 8), new Dimension(80, 24), Languages.Language.GetLang("LANG_OK"));
+        oCCPB_OK.HyperLabel = new HyperLabel(new __Symbol("PB_Ok"));
+        DisableControls();
+    }
     [XSharp.Internal.ClipperCallingConvention(new string[] { })]
     public virtual void ArticleFieldChoosen(params __Usual[] aArgs)
     {

@@ -43,6 +43,25 @@ public partial class IntegrityRuleListWindow : ListWindow, IVulcanDialog
 
 	protected Project oProject;
 	private EventHandler<int> eDialogClosingEvent;
+
+	/// <summary>
+	/// IntegrityRuleListWindow(oOwner, oProject): the rules that pair a room requirement field
+	/// with an article field, with Add, Properties (run) and Remove.
+	/// </summary>
+	public IntegrityRuleListWindow(__Usual oOwner, Project oProject)
+		: base(__Usual.ToObject(oOwner))
+	{
+		this.oProject = oProject;
+		this.Caption = Languages.Language.GetLang("LANG_INTEGRITY_RULES");
+		aListViewColumFields = new __Array(new __Usual[] { "id", "rfp_field", "operator", "article_field", "lang_count_down", "severity" });
+		aListViewColumNames = new __Array(new __Usual[] {
+			"ID", Languages.Language.GetLang("LANG_RFP") + ":", Languages.Language.GetLang("LANG_OPERATOR") + ":",
+			Languages.Language.GetLang("LANG_ARTICLE") + ":", Languages.Language.GetLang("LANG_COUNT_DOWN") + ":", Languages.Language.GetLang("LANG_SEVERITY") + ":" });
+		aListViewColumWidth = new __Array(new __Usual[] { 5, 25, 8, 25, 8, 8 });
+		aListViewColumType = new __Array(new __Usual[] { "N", "", "", "", "", "N" });
+		BuildListView();
+		RefreshListView();
+	}
 	public virtual EventHandler<int> DialogClosingEvent
 	{
 		get
@@ -60,7 +79,7 @@ public partial class IntegrityRuleListWindow : ListWindow, IVulcanDialog
 	public virtual void Add(params __Usual[] aArgs)
 	{
 		ShowWaitCursor();
-		new ArticleRFPRuleEditWindow(this, oProject).Show();
+		new IntegretyRuleEditWindow(this, oProject).Show();
 		ShowNormalCursor();
 	}
 

@@ -8,7 +8,6 @@ using XSharp;
 using VO;
 
 using Domain.Services;
-using Domain.Interfaces.Providers;
 
 using Library;
 using Library_XSharp;
@@ -23,6 +22,22 @@ public partial class RuleRunWindow : ListWindow
 {
 	protected Project oProject;
 	protected int nEditEquipmentAID;
+
+	/// <summary>
+	/// RuleRunWindow(oOwner, oProject): the breaches a rule check finds, one row per room and
+	/// article, with the context menu DoBuildMenu fills from the row.
+	/// </summary>
+	public RuleRunWindow(__Usual oOwner, __Usual oProject)
+		: base(__Usual.ToObject(oOwner))
+	{
+		this.oProject = (Project)__Usual.ToObject(oProject);
+		aListViewColumFields = new __Array(new __Usual[] { "room_id", "article_id" });
+		aListViewColumNames = new __Array(new __Usual[] { Language.GetLang("LANG_ROOM") + ":", Language.GetLang("LANG_ARTICLE") + ":" });
+		aListViewColumWidth = new __Array(new __Usual[] { 10, 10 });
+		aListViewColumType = new __Array(new __Usual[] { "N", "N" });
+		BuildListView();
+		oListView.ContextMenu = new RuleRunWindowMenu(this.oProject, 2);
+	}
 
 
 	public virtual void CheckProject(int nRuleId, bool lReverse)
@@ -208,10 +223,10 @@ public partial class RuleRunWindow : ListWindow
 	}
 
 
-	public override object MenuInit(params object[] args)
+	public override __Usual MenuInit(params __Usual[] args)
 	{
 		// object oMenuEvent    StdWindowMenu
-		var oMenuEvent = args.Length >= 1 ? args[0] : null;
+		var oMenuEvent = args.Length >= 1 ? args[0] : __Usual._NIL;
 
 		if (IsInstanceOfUsual(IVarGet(oMenuEvent, "Menu"), f._rulerunwindowmenu))
 		{
@@ -301,10 +316,10 @@ public partial class RuleRunWindow : ListWindow
 	}
 
 
-	public override object MenuCommand(params object[] args)
+	public override __Usual MenuCommand(params __Usual[] args)
 	{
 		// object oEvent    ***MenuEvent  ***StdWindowMenuEvent
-		var oEvent = args.Length >= 1 ? args[0] : null;
+		var oEvent = args.Length >= 1 ? args[0] : __Usual._NIL;
 
 		// Only items whose id is above 2048 and that carry a hyper label are handled here; the
 		// room is read from the selected row, so the row must still be selected when the submenu
@@ -394,11 +409,11 @@ public class DynFlatTabPageWrapper : FixedSplitWindow
 		}
 	}
 
-	public override object QueryClose(params object[] args)
+	public override __Usual QueryClose(params __Usual[] args)
 	{
-		object rvValue = null;
+		__Usual rvValue = __Usual._NIL;
 		// object oEvent    ***Event
-		var oEvent = args.Length >= 1 ? args[0] : null;
+		var oEvent = args.Length >= 1 ? args[0] : __Usual._NIL;
 
 		// With no flat window, closing is always allowed.
 		if (!Empty(oFlatWindow))

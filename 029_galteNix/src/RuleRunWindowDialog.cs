@@ -12,6 +12,19 @@ using Infrastructure;
 public class RuleRunWindowDialog: DialogWindow
 {
     private RuleRunWindow oRuleRunWin;
+
+    /// <summary>
+    /// RuleRunWindowDialog(oOwner, oProject): a window that holds the rule check's result list.
+    /// </summary>
+    public RuleRunWindowDialog(__Usual oOwner, __Usual oProject)
+        : base(__Usual.ToObject(oOwner), "IDD_DEFDLG", true)
+    {
+        this.Size = new Dimension(700, 500);
+        this.oRuleRunWin = new RuleRunWindow(new __Usual(this), oProject);
+        this.oRuleRunWin.Origin = new Point(0, 0);
+        this.oRuleRunWin.Size = (Dimension)this.CanvasArea.Size;
+        this.oRuleRunWin.Show();
+    }
     
     /// <summary>
     /// Forwards the check to oRuleRunWin. lReverse picks the direction chosen in RuleRunDialog.

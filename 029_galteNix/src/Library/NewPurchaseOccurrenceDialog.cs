@@ -24,6 +24,39 @@ namespace Library
                 
         protected PurchaseOccurrence oNewOccurrence;
 
+        /// <summary>
+        /// NewPurchaseOccurrenceDialog(oOwner, oProject, oItem, oOfferedArticle): a new placement in
+        /// oItem (the agreement or order) of an offered article of its offer: the room, the offered
+        /// article (chosen or new, oOfferedArticle preset), the quantity fields of the derived dialog
+        /// and the owner, over OK and Cancel.
+        /// </summary>
+        public NewPurchaseOccurrenceDialog(__Usual oOwner, __Usual oProject, __Usual oItem, __Usual oOfferedArticle)
+            : base(__Usual.ToObject(oOwner), "IDD_DEFDLG", true)
+        {
+            const int nMargin = 10;
+            this.oProject = (Project)__Usual.ToObject(oProject);
+            this.oItem = (LevelItem)__Usual.ToObject(oItem);
+            this.Caption = Language.GetLang("LANG_NEW_PLACEMENT");
+            oOAContainer = new GUIElementDBItemContainer();
+            DynamicGUIDrawer oDrawer = new DynamicGUIDrawer();
+            GUIElementButton oRoomButton = new GUIElementButton("ChooseRoom", 2);
+            oDrawer.Add(Language.GetLang("LANG_ROOM") + ":", new __Usual(oRoomButton));
+            oDrawer.Add(Language.GetLang("LANG_OFFERED_ARTICLE") + ":", new __Usual(oOAContainer.bindOnlyRead(new GUIElementButton("ChooseOfferedArticle", 2), new __Symbol("TextValue"), new __Symbol("Name"))));
+            oDrawer.Add("", new __Usual(new GUIElementButton("NewOfferedArticle", 3, Language.GetLang("LANG_NEW"), "", new __Usual(new Dimension(80, 20)))));
+            AddQuantityElements(oDrawer);
+            oGEOwner = new GUIElementComboBox(this.oProject.ArticleOwner, 5);
+            oDrawer.Add(Language.GetLang("LANG_OWNER") + ":", new __Usual(oGEOwner));
+            this.Size = new Dimension(420, 300);
+            BoundingBox oBB = oDrawer.Draw(new __Usual(this), new __Usual(new Point(nMargin, ((BoundingBox)this.CanvasArea).Top - nMargin)));
+            oRoomFuncNoSLE = (SingleLineEdit)oRoomButton.Control;
+            oOAContainer.Item = (OfferedArticle)__Usual.ToObject(oOfferedArticle);
+            int nButtonY = oBB.Bottom - 30 - nMargin;
+            var oOKButton = new PushButton(this, 1, new Point(((BoundingBox)this.CanvasArea).Width - 190, nButtonY), new Dimension(80, 24), Language.GetLang("LANG_OK"));
+            oOKButton.HyperLabel = new HyperLabel(new __Symbol("Ok"), Language.GetLang("LANG_OK"));
+            var oCancelButton = new PushButton(this, 2, new Point(((BoundingBox)this.CanvasArea).Width - 100, nButtonY), new Dimension(80, 24), Language.GetLang("LANG_CANCEL"));
+            oCancelButton.HyperLabel = new HyperLabel(new __Symbol("Cancel"), Language.GetLang("LANG_CANCEL"));
+        }
+
         public virtual PurchaseOccurrence Occurrence
         {
             get { return oNewOccurrence; }

@@ -5,6 +5,7 @@ using Torvoza.Galtenix.Classes;
 using VO;
 using XSharp;
 using XSharp.RT;
+using Article = Torvoza.Galtenix.Classes.Article;
 
 namespace galteNix
 {
