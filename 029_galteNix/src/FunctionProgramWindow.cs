@@ -535,3 +535,73 @@ public class RoomDocumentImporterDialogStarter
         VulcanDialogService.ShowDialog(this.BuildWindow);
     }
 }
+// Moved here from RuleRunWindow.cs: the add-field menu of the function-programme field tree (FPFieldTreeSelectorWin).
+public partial class FPAddItemDynMenu : DynamicMenu
+{
+	protected GUICacheContainerLevel oParentLI;
+	protected _Menu oMenuToRegisterWith;
+
+	public virtual GUICacheContainerLevel BuildAddMenuForItem
+	{
+		set
+		{
+			GUICacheContainerLevel oLIArgument = value;
+			oParentLI = oLIArgument;
+		}
+	}
+
+	public override void BuildMenu(__Array aAIDs)
+	{
+		if (Empty(oParentLI))
+		{
+			return;
+		}
+
+		uint i;
+		GUICacheContainerLevel oLI;
+		// An empty list of children not yet added builds no menu at all.
+		var n = ALen(oParentLI.ChildrenNotAdded);
+
+		if (n == 0)
+		{
+			return;
+		}
+
+		for (i = 1; i <= n; i++)
+		{
+			oLI = (GUICacheContainerLevel)oParentLI.ChildrenNotAdded[(int)i - 1];
+
+			// A child that has no children of its own of the same kind becomes a leaf item whose
+			// cargo is the level. Any other child becomes a nested menu of the same type, which
+			// builds itself from that child.
+			if (ALen(oLI.ChildrenNotAdded) == 0)
+			{
+				var nNewMenuId = _NextMenuId;
+
+				var oHyperLabel = new HyperLabelWithCargo(f._addfield, oLI.Label, oLI.Label, oLI.Label);
+				oHyperLabel.Cargo = oLI;
+
+
+				var oAction = new Torvoza.Galtenix.Classes.Action(nNewMenuId, 133, 0, "", 3, 2, oHyperLabel);
+
+				this.AppendItem(oAction);
+				this.EnableItem(nNewMenuId);
+
+				if (!Empty(oMenuToRegisterWith))
+				{
+					// Leaf items are registered with the outer menu so that its command handling
+					// can resolve the new ids.
+					oMenuToRegisterWith.RegisterItem(nNewMenuId, oHyperLabel);
+				}
+			}
+			else
+			{
+				var oSubMenu = new FPAddItemDynMenu(oProject, 2, oMenuToRegisterWith);
+
+				oSubMenu.BuildAddMenuForItem = oLI;
+				this.AppendItem(oSubMenu, 3, oLI.Label);
+				this.EnableSubMenu(oLI.Label, true);
+			}
+		}
+	}
+}

@@ -21,6 +21,30 @@ public class RuleRunDialog : DialogWindow
     /// </summary>
     public bool lReverse;
 
+    /// <summary>
+    /// RuleRunDialog(oOwner, oRule): the rule's text each way, with a button that checks the
+    /// project that way (RunUnder: under-programmed, RunOver: over-programmed) and Cancel. It is
+    /// shown modally at once; Result is 1 after a run choice.
+    /// </summary>
+    public RuleRunDialog(__Usual oOwner, RuleObject oRule)
+        : base(__Usual.ToObject(oOwner), "IDD_DEFDLG", true)
+    {
+        this.Caption = Language.GetLang("LANG_SMALL_RULE");
+        this.Size = new VO.Dimension(540, 300);
+        var oText = new MultiLineEdit(this, -1, new VO.Point(10, 150), new VO.Dimension(390, 100));
+        oText.ReadOnly = true;
+        oText.TextValue = oRule.Evaluate();
+        var oUnderButton = new PushButton(this, -1, new VO.Point(410, 226), new VO.Dimension(110, 24), Language.GetLang("LANG_UNDERPROGRAMMED"));
+        oUnderButton.HyperLabel = new HyperLabel(new __Symbol("RunUnder"));
+        var oTextRevert = new MultiLineEdit(this, -1, new VO.Point(10, 40), new VO.Dimension(390, 100));
+        oTextRevert.ReadOnly = true;
+        oTextRevert.TextValue = oRule.EvaluateRevert();
+        var oOverButton = new PushButton(this, -1, new VO.Point(410, 116), new VO.Dimension(110, 24), Language.GetLang("LANG_OVERPROGRAMMED"));
+        oOverButton.HyperLabel = new HyperLabel(new __Symbol("RunOver"));
+        var oCancelButton = new PushButton(this, 2, new VO.Point(410, 8), new VO.Dimension(110, 24), Language.GetLang("LANG_CANCEL"));
+        this.Show(3);
+    }
+
     [XSharp.Internal.ClipperCallingConvention(new string[] { "oEvent" })]
     public override __Usual Dispatch([System.Runtime.CompilerServices.CompilerGenerated] params __Usual[] a)
     {

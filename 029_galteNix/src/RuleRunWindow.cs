@@ -17,6 +17,12 @@ using Torvoza.Galtenix.Library;
 using static Library_XSharp.Functions;
 using VOGUIClasses;
 using Domain;
+using static XSharp.RT.Functions;
+using static XSharp.Core.Functions;
+using static VOGUIClasses.Functions;
+using Article = Torvoza.Galtenix.Classes.Article;
+using Room = Torvoza.Galtenix.Classes.Room;
+using Range = VO.Range;
 
 public partial class RuleRunWindow : ListWindow
 {
@@ -49,14 +55,14 @@ public partial class RuleRunWindow : ListWindow
 			Lower(lReverse ? Language.GetLang("LANG_OVERPROGRAMMED") : Language.GetLang("LANG_UNDERPROGRAMMED")) + ")";
 
 		var oQuery = new SQLQuery(
-			"SELECT id FROM room_function_structure WHERE parent IS NULL AND project_id=?", oProject.Number);
+			"SELECT id FROM room_function_structure WHERE parent IS NULL AND project_id=?", new __Array(new __Usual[] { oProject.Number }));
 
 		var oDialog = new ProgressBarMLDialog(this, 320, 200, false, true);
 
 		// The progress range is the number of top-level nodes, so one step is one node.
 		oDialog.Range = new Range(0, oQuery.RowCount);
 		oDialog.EnableCancelButton();
-		oDialog.Show(AppearanceType.Modeless);
+		oDialog.Show(3);
 
 		// ApplicationExec lets the modeless dialog paint and take the cancel click while the loop
 		// runs.
@@ -67,7 +73,7 @@ public partial class RuleRunWindow : ListWindow
 			// checked on its own, and its breaches are added to the list before the next node is
 			// checked.
 			var oQueryAux = new SQLQuery("SELECT * FROM check_rule_in_level(?,?,?)",
-				oQuery.FieldGet(1), nRuleId, lReverse);
+				new __Array(new __Usual[] { oQuery.FieldGet(1), nRuleId, lReverse }));
 
 			// A failed query closes both cursors and the dialog before returning, but it does not
 			// restore the normal cursor.
@@ -118,7 +124,7 @@ public partial class RuleRunWindow : ListWindow
 
 		// Ordering by article_id lets rows for the same article sit next to each other in the
 		// list.
-		var oQuery = new SQLQuery("SELECT * FROM check_rules_in_room2(?) ORDER BY article_id", nRoomId);
+		var oQuery = new SQLQuery("SELECT * FROM check_rules_in_room2(?) ORDER BY article_id", new __Array(new __Usual[] { nRoomId }));
 
 		// On failure the window stays hidden and the wait cursor stays on.
 		if (!oQuery.Success)
@@ -141,13 +147,13 @@ public partial class RuleRunWindow : ListWindow
 		var oAM = new ArticleManager(oProject);
 		var itemNIL = GetSelectedItem();
 
-		if (!Empty(itemNIL))
+		if (!XSharp.RT.Functions.Empty(itemNIL))
 		{
 			var item = (ListViewItem)itemNIL;
 			// A row with no article gives an id of zero, and zero opens nothing.
 			var nArticleId = (int)Val(item.GetText(f._article_id));
 
-			if (!Empty(nArticleId))
+			if (!XSharp.RT.Functions.Empty(nArticleId))
 			{
 				oAM.OpenArticle(new Article(nArticleId, oProject, null, false), null);
 			}
@@ -160,7 +166,7 @@ public partial class RuleRunWindow : ListWindow
 		RoomManager oRM = (RoomManager)oProject.RoomManager;
 		var itemNIL = GetSelectedItem();
 
-		if (!Empty(itemNIL))
+		if (!XSharp.RT.Functions.Empty(itemNIL))
 		{
 			var item = (ListViewItem)itemNIL;
 
@@ -168,13 +174,13 @@ public partial class RuleRunWindow : ListWindow
 			var nArticleId = (int)Val(item.GetText(f._article_id));
 
 			// Both ids must be non-zero; a row that lacks either one opens no equipment window.
-			if (!Empty(nRoomId) && !Empty(nArticleId))
+			if (!XSharp.RT.Functions.Empty(nRoomId) && !XSharp.RT.Functions.Empty(nArticleId))
 			{
 				// GROUP BY gives one row for each equipment list type that holds the article, so
 				// at most one window opens per list.
 				var oQuery = new SQLQuery(
 					$@"SELECT equipment_list_type_id FROM article_occurence('room', ?) WHERE article_id = ? GROUP BY equipment_list_type_id",
-					nRoomId, nArticleId);
+					new __Array(new __Usual[] { nRoomId, nArticleId }));
 
 				// The first equipment list that opens is passed false and every later one true;
 				// the flag flips after the first window opens.
@@ -203,12 +209,12 @@ public partial class RuleRunWindow : ListWindow
 		RoomManager oRM = (RoomManager)oProject.RoomManager;
 		var itemNIL = GetSelectedItem();
 
-		if (!Empty(itemNIL))
+		if (!XSharp.RT.Functions.Empty(itemNIL))
 		{
 			var item = (ListViewItem)itemNIL;
 			var nRoomId = (int)Val(item.GetText(f._room_id));
 
-			if (!Empty(nRoomId))
+			if (!XSharp.RT.Functions.Empty(nRoomId))
 			{
 				oRM.EditRFP(new Room(nRoomId, oProject), null, true);
 			}
@@ -240,7 +246,7 @@ public partial class RuleRunWindow : ListWindow
 
 			DoBuildSubMenu(oSubMenu);
 		}
-		return null;
+		return __Usual._NIL;
 	}
 
 	private void DoBuildMenu(RuleRunWindowMenu oMenu)
@@ -250,7 +256,7 @@ public partial class RuleRunWindow : ListWindow
 
 		// if no item under mouse don't build a menu
 		oMenu.ClearMenu();
-		if (Empty(itemNIL))
+		if (XSharp.RT.Functions.Empty(itemNIL))
 		{
 			return;
 		}
@@ -265,7 +271,7 @@ public partial class RuleRunWindow : ListWindow
 		// A row without an article disables the article item. The equipment item then depends on
 		// the room's lists: more than one list gives a submenu, exactly one gives a single item
 		// bound to that list, and none gives no equipment item.
-		if (Empty(nArticleID))
+		if (XSharp.RT.Functions.Empty(nArticleID))
 		{
 			oMenu.DisableItem(nMenuEditArticle);
 			if (aEquipmentListTypes.Count > 1)
@@ -324,13 +330,13 @@ public partial class RuleRunWindow : ListWindow
 		// Only items whose id is above 2048 and that carry a hyper label are handled here; the
 		// room is read from the selected row, so the row must still be selected when the submenu
 		// item fires. Every event is then passed on to the base class.
-		if (IVarGet(oEvent, "ItemId") > 2048 && !Empty(IVarGet(oEvent, "HyperLabel")))
+		if (IVarGet(oEvent, "ItemId") > 2048 && !XSharp.RT.Functions.Empty(IVarGet(oEvent, "HyperLabel")))
 		{
 
 			var item = GetSelectedItem(); // better: item as method parameter since it isn't selected when the submenu appears
 			// The menu item's cargo is the equipment list type that was attached when the item was
 			// built, either by DoBuildSubMenu or by the single-list menu item.
-			var oAggregatedLevel = (EquipmentListType)IVarGet(IVarGet(oEvent, "HyperLabel"), "Cargo");
+			var oAggregatedLevel = (EquipmentListType)__Usual.ToObject(IVarGet(IVarGet(oEvent, "HyperLabel"), "Cargo"));
 			var nRoomIDBecauseRoomCoreIsFirstColumnInThisWindow = (int)Val(item.GetText(f._room_id));
 
 
@@ -362,7 +368,7 @@ public class RuleRunWindowSubContextMenu : ContextMenu
 	/// The empty array gives the base context menu no items of its own; the items are added later
 	/// by DoBuildSubMenu.
 	/// </summary>
-	public RuleRunWindowSubContextMenu(object oProject, object nGroup, List<EquipmentListType> equipmentListsForRoom) : base(new XSharp.__Array(), oProject, nGroup, 3)
+	public RuleRunWindowSubContextMenu(object oProject, object nGroup, List<EquipmentListType> equipmentListsForRoom) : base(new XSharp.__Array(), new __Usual(oProject), new __Usual(nGroup), 3)
 	{ // emtpy __Array allows the call of the derrived contextmenu class
 		_equipmentListsForRoom = equipmentListsForRoom;
 	}
@@ -385,7 +391,7 @@ public class DynFlatTabPageWrapper : FixedSplitWindow
 		get
 		{
 			// With no flat window the wrapper reports no changes, and Save returns false.
-			return !Empty(oFlatWindow) && oFlatWindow.HasChanged;
+			return !XSharp.RT.Functions.Empty(oFlatWindow) && oFlatWindow.HasChanged;
 		}
 	}
 
@@ -395,7 +401,7 @@ public class DynFlatTabPageWrapper : FixedSplitWindow
 
 	public virtual void Export2Excel()
 	{
-		if (!Empty(oFlatWindow))
+		if (!XSharp.RT.Functions.Empty(oFlatWindow))
 		{
 			oFlatWindow.ExportAll2Excel();
 		}
@@ -403,7 +409,7 @@ public class DynFlatTabPageWrapper : FixedSplitWindow
 
 	public virtual void Export2Word()
 	{
-		if (!Empty(oFlatWindow))
+		if (!XSharp.RT.Functions.Empty(oFlatWindow))
 		{
 			oFlatWindow.ExportAll2Word();
 		}
@@ -416,7 +422,7 @@ public class DynFlatTabPageWrapper : FixedSplitWindow
 		var oEvent = args.Length >= 1 ? args[0] : __Usual._NIL;
 
 		// With no flat window, closing is always allowed.
-		if (!Empty(oFlatWindow))
+		if (!XSharp.RT.Functions.Empty(oFlatWindow))
 		{
 			rvValue = oFlatWindow.QueryClose(oEvent);
 
@@ -427,75 +433,6 @@ public class DynFlatTabPageWrapper : FixedSplitWindow
 
 	public virtual bool Save(params object[] args)
 	{
-		return !Empty(oFlatWindow) && oFlatWindow.Save();
-	}
-}
-public partial class FPAddItemDynMenu : DynamicMenu
-{
-	protected GUICacheContainerLevel oParentLI;
-	protected _Menu oMenuToRegisterWith;
-
-	public virtual GUICacheContainerLevel BuildAddMenuForItem
-	{
-		set
-		{
-			GUICacheContainerLevel oLIArgument = value;
-			oParentLI = oLIArgument;
-		}
-	}
-
-	public override void BuildMenu(__Array aAIDs)
-	{
-		if (Empty(oParentLI))
-		{
-			return;
-		}
-
-		uint i;
-		GUICacheContainerLevel oLI;
-		// An empty list of children not yet added builds no menu at all.
-		var n = ALen(oParentLI.ChildrenNotAdded);
-
-		if (n == 0)
-		{
-			return;
-		}
-
-		for (i = 1; i <= n; i++)
-		{
-			oLI = (GUICacheContainerLevel)oParentLI.ChildrenNotAdded[(int)i - 1];
-
-			// A child that has no children of its own of the same kind becomes a leaf item whose
-			// cargo is the level. Any other child becomes a nested menu of the same type, which
-			// builds itself from that child.
-			if (ALen(oLI.ChildrenNotAdded) == 0)
-			{
-				var nNewMenuId = _NextMenuId;
-
-				var oHyperLabel = new HyperLabelWithCargo(f._addfield, oLI.Label, oLI.Label, oLI.Label);
-				oHyperLabel.Cargo = oLI;
-
-
-				var oAction = new Torvoza.Galtenix.Classes.Action(nNewMenuId, 133, 0, "", 3, 2, oHyperLabel);
-
-				this.AppendItem(oAction);
-				this.EnableItem(nNewMenuId);
-
-				if (!Empty(oMenuToRegisterWith))
-				{
-					// Leaf items are registered with the outer menu so that its command handling
-					// can resolve the new ids.
-					oMenuToRegisterWith.RegisterItem(nNewMenuId, oHyperLabel);
-				}
-			}
-			else
-			{
-				var oSubMenu = new FPAddItemDynMenu(oProject, 2, oMenuToRegisterWith);
-
-				oSubMenu.BuildAddMenuForItem = oLI;
-				this.AppendItem(oSubMenu, 3, oLI.Label);
-				this.EnableSubMenu(oLI.Label, true);
-			}
-		}
+		return !XSharp.RT.Functions.Empty(oFlatWindow) && oFlatWindow.Save();
 	}
 }

@@ -34,6 +34,7 @@ namespace Galtenix.Client.GlobalEvents
             messenger.SubscribeTo<RequestSystemDynGuiEditorDialog>(OpenSystemDynGuiEditor);
             messenger.SubscribeTo<RequestReportDynGuiEditorDialog>(OpenReportDynGuiEditor);
             messenger.SubscribeTo<RequestProcurementDynGuiEditorDialog>(OpenProcurementDynGuiEditor);
+            messenger.SubscribeTo<RequestIntegrityRuleDialog>(OpenIntegrityRuleList);
         }
 
         public void Unsubscribe()
@@ -50,6 +51,7 @@ namespace Galtenix.Client.GlobalEvents
             messenger.UnsubscribeFrom<RequestSystemDynGuiEditorDialog>(this);
             messenger.UnsubscribeFrom<RequestReportDynGuiEditorDialog>(this);
             messenger.UnsubscribeFrom<RequestProcurementDynGuiEditorDialog>(this);
+            messenger.UnsubscribeFrom<RequestIntegrityRuleDialog>(this);
         }
 
         private void OpenRoomImageImporter(RequestImportRoomImageDialog request)
@@ -87,5 +89,8 @@ namespace Galtenix.Client.GlobalEvents
 
         private void OpenArticleDocumentImporter(RequestImportDocumentsToItemsDialog request)
             => new ArticleDocumentImporterDialogStarter().Start(CurrentProject);
+
+        private void OpenIntegrityRuleList(RequestIntegrityRuleDialog request)
+            => new IntegrityRuleListWindowStarter().Start(CurrentProject);
     }
 }
