@@ -34,6 +34,8 @@ namespace Desktop.Common
             Bind<DynGui.Manager.IWindowCacheFactory>().To<DynGui.Manager.WindowCacheFactory>();
             Bind<Domain.DynGui.IWindowCacheProvider, Domain.DynGui.IWindowCacheManager>().To<DynGui.DesktopWindowCacheManager>().InSingletonScope();
             Bind<Frontend.WPF.VisualTree.IVisualTreeService>().To<Frontend.WPF.VisualTree.VisualTreeService>();
+            // The property panes ask the providers (every PropertyPanelTypeViewModelProviderBase) for the view model of the focused type.
+            Bind<Property.IPropertyPanelProviderRepository>().To<Property.PropertyPanelProviderRepository>();
             Bind<IViewsHandler>().ToMethod(context => new ViewsHandler(paneType => (IPaneViewModel) context.Kernel.Get(paneType)));
         }
     }

@@ -12,6 +12,9 @@ namespace Frontend.Controls.WPF.Property
         /// <summary>The rules between the rows; null when the provider has none yet.</summary>
         IList<IPropertyAction> PropertyActions { get; }
 
+        /// <summary>True while the loaded item is not stored yet.</summary>
+        bool IsNew { get; }
+
         void Load(DbParametricItem item);
 
         IDisplayablePropertiesGroupCollection GetDisplayablePropertiesGroupCollection();

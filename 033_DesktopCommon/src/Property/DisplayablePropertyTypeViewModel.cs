@@ -20,7 +20,7 @@ namespace Desktop.Common.Property {
 			IPropertyPaneSelectionProvider<T> selectionChangeNotifier,
 			IAttributeDecimalDigitsProvider decimalDigitsProvider) : base(scope, currentModule, selectionChangeNotifier) {
 			this.decimalDigitsProvider = decimalDigitsProvider;
-			Update(Scope.For<T>().Selection.Get());
+			Update(Scope.For<T>().Selection.Get().ToList());
 		}
 
 		/// <summary>

@@ -63,7 +63,7 @@ namespace Desktop.Common.Property {
 		/// </summary>
 		public override void OnIsVisibleChanged() {
 			if (IsPaneVisible) {
-				FocusHandler focus = Scope.Focus;
+				MediatorFocus focus = Scope.Focus;
 				ShowOrCleanIfcProperties(scope.For<IExternalItem>().Selection.Get().FirstOrDefault());
 				OnFocusChanged(focus.GetFocusedEntityType());
 			} else {

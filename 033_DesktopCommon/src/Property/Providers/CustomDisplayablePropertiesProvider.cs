@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Desktop.Common.MainViews;
+using Frontend.Controls.WPF.MultiThreading;
 using Frontend.Infrastructure;
 using Frontend.WPF.View;
 using Frontend.Infrastructure.Notification;
@@ -16,15 +17,20 @@ namespace Desktop.Common.Property.Providers {
 	/// </summary>
 	public class CustomDisplayablePropertiesProvider : PropertyPanelTypeViewModelProviderBase {
 		private readonly IPerspectiveModule currentPerspectiveModule;
+		private readonly IAsyncHelper asyncHelper;
+		private readonly IAttributeDecimalDigitsProvider decimalDigitsProvider;
 		private readonly IList<IIfcExternalObjectDisplayablePropertiesProvider> customDisplayablePropertyProviders;
 
-		public CustomDisplayablePropertiesProvider(Mediator scope, ITypeDiscoverer typeDiscoverer, IPerspectiveModule currentPerspectiveModule) : base(scope) {
+		public CustomDisplayablePropertiesProvider(Mediator scope, ITypeDiscoverer typeDiscoverer, IPerspectiveModule currentPerspectiveModule,
+			IAsyncHelper asyncHelper, IAttributeDecimalDigitsProvider decimalDigitsProvider) : base(scope) {
 			this.currentPerspectiveModule = currentPerspectiveModule;
+			this.asyncHelper = asyncHelper;
+			this.decimalDigitsProvider = decimalDigitsProvider;
 			customDisplayablePropertyProviders = new List<IIfcExternalObjectDisplayablePropertiesProvider>();
 
 			var providerTypes = typeDiscoverer.FindMultiple<IIfcExternalObjectDisplayablePropertiesProvider>();
 			providerTypes.ForEach(type => {
-				customDisplayablePropertyProviders.Add((IIfcExternalObjectDisplayablePropertiesProvider) DI.Container.Instance.Get(type));
+				customDisplayablePropertyProviders.Add((IIfcExternalObjectDisplayablePropertiesProvider) Frontend.Infrastructure.DI.Container.Instance.Get(type));
 			});
 		}
 
@@ -36,7 +42,8 @@ namespace Desktop.Common.Property.Providers {
 			// The first matching provider wins when several support the same type; callers check
 			// CanProvideFor first, since First throws on no match.
 			var matchingProvider = customDisplayablePropertyProviders.First(provider => SupportsType(provider.SupportedTypes, type));
-			return (IDynamicPropertiesViewModel)Activator.CreateInstance(typeof(IfcExternalObjectDisplayablePropertyTypeViewModel<>).MakeGenericType(type), Scope, matchingProvider, currentPerspectiveModule);
+			return (IDynamicPropertiesViewModel)Activator.CreateInstance(typeof(IfcExternalObjectDisplayablePropertyTypeViewModel<>).MakeGenericType(type), Scope, asyncHelper, matchingProvider,
+				MediatorSelectionProvider<object>.CreateFor(type, Scope), currentPerspectiveModule, decimalDigitsProvider);
 		}
 
 		/// <summary>

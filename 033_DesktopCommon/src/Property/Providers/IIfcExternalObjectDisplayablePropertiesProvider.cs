@@ -13,5 +13,8 @@ namespace Desktop.Common.Property.Providers
 		/// </summary>
 		Type SupportedTypes { get; }
 		IExternalIfcItem IfcObject { get; }
+
+		/// <summary>Loads the model item whose properties the provider gives.</summary>
+		void Load(IExternalIfcItem ifcObject);
 	}
 }

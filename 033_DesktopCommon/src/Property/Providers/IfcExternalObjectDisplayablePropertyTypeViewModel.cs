@@ -32,7 +32,7 @@ namespace Desktop.Common.Property.Providers {
 			this.displayablePropertiesProvider = displayablePropertiesProvider;
 			this.decimalDigitsProvider = decimalDigitsProvider;
 
-			Update(Scope.For<T>().Selection.Get());
+			Update(Scope.For<T>().Selection.Get().ToList());
 		}
 
 		protected sealed override void Update(IList<T> originalSelection) {
@@ -54,7 +54,7 @@ namespace Desktop.Common.Property.Providers {
 
 				doWorkInBackground = doWorkInBackground.Bind(() => {
 					asyncHelper.SetAdornerText(Language.GetLang("LANG_FETCHING_PROPERTIES"));
-					displayablePropertiesProvider.Load(selectedItem);
+					displayablePropertiesProvider.Load((IExternalIfcItem) selectedItem);
 					displayablePropertiesGroupCollection = displayablePropertiesProvider.GetDisplayablePropertiesGroupCollection();
 					asyncHelper.SetAdornerText(Language.GetLang("LANG_UPDATING_USER_INTERFACE"));
 

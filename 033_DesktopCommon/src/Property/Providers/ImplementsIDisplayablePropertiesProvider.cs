@@ -1,5 +1,6 @@
 using System;
 
+using Desktop.Common.MainViews;
 using Frontend.WPF.View;
 using Frontend.Controls.WPF.Property;
 using Frontend.Infrastructure.Notification;
@@ -9,7 +10,13 @@ namespace Desktop.Common.Property.Providers {
 	/// Fallback provider for any type that implements the displayable properties interface itself.
 	/// </summary>
 	public class ImplementsIDisplayablePropertiesProvider : PropertyPanelTypeViewModelProviderBase {
-		public ImplementsIDisplayablePropertiesProvider(Mediator scope) : base(scope) { }
+		private readonly IPerspectiveModule currentModule;
+		private readonly IAttributeDecimalDigitsProvider decimalDigitsProvider;
+
+		public ImplementsIDisplayablePropertiesProvider(Mediator scope, IPerspectiveModule currentModule, IAttributeDecimalDigitsProvider decimalDigitsProvider) : base(scope) {
+			this.currentModule = currentModule;
+			this.decimalDigitsProvider = decimalDigitsProvider;
+		}
 
 		public override bool CanProvideFor(Type type) {
 			return typeof(IDisplayablePropertiesProvider).IsAssignableFrom(type);
@@ -18,7 +25,8 @@ namespace Desktop.Common.Property.Providers {
 		public override IDynamicPropertiesViewModel CreateViewModelForType(Type type, IView view) {
 			// The generic view model is built by reflection because the type is only known at run
 			// time.
-			return (IDynamicPropertiesViewModel)Activator.CreateInstance(typeof(DisplayablePropertyTypeViewModel<>).MakeGenericType(type), Scope);
+			return (IDynamicPropertiesViewModel)Activator.CreateInstance(typeof(DisplayablePropertyTypeViewModel<>).MakeGenericType(type), Scope, currentModule,
+				MediatorSelectionProvider<object>.CreateFor(type, Scope), decimalDigitsProvider);
 		}
 	}
 }
