@@ -1,6 +1,7 @@
 using Desktop.Common;
 using Desktop.Common.Notification;
 using Desktop.Common.Property;
+using Desktop.Common.Property.Providers;
 using Frontend.Controls.WPF.Property;
 using Frontend.Infrastructure.Notification;
 using Infrastructure.ORM;
@@ -95,5 +96,19 @@ public class DisplayablePropertyTypeViewModelTests
         Assert.True(pane.PropertyVM.HasChanges);
         Assert.Empty(edited);
         GC.KeepAlive(onEdited);
+    }
+
+    [Fact]
+    public void The_fallback_provider_makes_the_pane_of_a_type_that_describes_its_own_properties()
+    {
+        var scope = new Mediator("notes");
+        var provider = new ImplementsIDisplayablePropertiesProvider(scope, new Perspective(), new AttributeDecimalDigitsProvider());
+        Assert.True(provider.CanProvideFor(typeof(Note)));
+        Assert.False(provider.CanProvideFor(typeof(string)));
+
+        var pane = Assert.IsType<DisplayablePropertyTypeViewModel<Note>>(provider.CreateViewModelForType(typeof(Note), null!));
+        scope.For<Note>().Selection.Set(new Note { Text = "shown", IsNew = false });
+
+        Assert.Equal("shown", pane.PropertyVM.Properties.Single().Value);
     }
 }
