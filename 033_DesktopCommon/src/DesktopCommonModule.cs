@@ -36,6 +36,8 @@ namespace Desktop.Common
             Bind<Frontend.WPF.VisualTree.IVisualTreeService>().To<Frontend.WPF.VisualTree.VisualTreeService>();
             // One manager for the application, so a report already running blocks the next one.
             Bind<Reports.IRunningReportsManager>().To<Reports.RunningReportsManager>().InSingletonScope();
+            // The property panes ask the providers (every PropertyPanelTypeViewModelProviderBase) for the view model of the focused type.
+            Bind<Property.IPropertyPanelProviderRepository>().To<Property.PropertyPanelProviderRepository>();
             Bind<IViewsHandler>().ToMethod(context => new ViewsHandler(paneType => (IPaneViewModel) context.Kernel.Get(paneType)));
         }
     }
