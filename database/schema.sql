@@ -108,7 +108,12 @@ CREATE TABLE room_measurement_type (id serial PRIMARY KEY, name text NOT NULL, p
 CREATE TABLE budget_group (no text PRIMARY KEY, name text);
 CREATE TABLE article (
   article_id serial PRIMARY KEY, no text, name text, level_id integer REFERENCES article_func_structure,
-  responsibility text REFERENCES responsibility, budget_group text REFERENCES budget_group);
+  responsibility text REFERENCES responsibility, budget_group text REFERENCES budget_group, bim_id text);
+-- The sub-articles of articles (the article dialogs' "with sub-articles" filter).
+CREATE TABLE article_sub_article (parent_id integer NOT NULL REFERENCES article ON DELETE CASCADE,
+  sub_id integer NOT NULL REFERENCES article ON DELETE CASCADE, quantity numeric, quantity_calculate boolean, PRIMARY KEY (parent_id, sub_id));
+-- The tender tree's groups (TenderGroupMapper): parent null at the top.
+CREATE TABLE article_tender_structure (level_id serial PRIMARY KEY, parent integer REFERENCES article_tender_structure ON DELETE CASCADE, no text, name text);
 CREATE TABLE offered_article (
   offered_article_id serial PRIMARY KEY, article_id integer REFERENCES article ON DELETE CASCADE, article_no text, article_name text,
   tender_id integer);
@@ -272,7 +277,7 @@ CREATE TABLE classification_type (id serial PRIMARY KEY, name text NOT NULL,
   is_type_classification boolean NOT NULL DEFAULT false,
   permission integer NOT NULL DEFAULT 1, may_be_unset boolean NOT NULL DEFAULT true);
 CREATE TABLE classification_entry (id serial PRIMARY KEY, type_id integer NOT NULL REFERENCES classification_type ON DELETE CASCADE,
-  code text NOT NULL, name text, description text, UNIQUE (type_id, code));
+  code text NOT NULL, name text, description text, parent_id integer REFERENCES classification_entry, UNIQUE (type_id, code));
 CREATE TABLE article_classification (article_id integer NOT NULL, classification_type_id integer NOT NULL REFERENCES classification_type ON DELETE CASCADE,
   classification_entry_id integer NOT NULL REFERENCES classification_entry ON DELETE CASCADE, PRIMARY KEY (article_id, classification_type_id));
 CREATE TABLE system_classification (system_id integer NOT NULL REFERENCES tdb_system ON DELETE CASCADE, classification_type_id integer NOT NULL REFERENCES classification_type ON DELETE CASCADE,

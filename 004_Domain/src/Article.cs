@@ -34,5 +34,12 @@ namespace Domain
         public Responsibility Responsibility { get; set; }
 
         public BudgetGroup BudgetGroup { get; set; }
+
+        public string BimId { get; set; }
+
+        /// <summary>The signed-in user's permission over the article (through its responsibility).</summary>
+        public PermissionLevel UserPermission { get; set; }
+
+        public string NumberAndName => string.IsNullOrEmpty(Number) ? Name : Number + " " + Name;
     }
 }

@@ -26,6 +26,10 @@ namespace Domain
                 Value("no").BindTo(x => x.Number).WithLabelConstant("LANG_NUMBER");
                 Value("name").BindTo(x => x.Name).WithLabelConstant("LANG_NAME");
                 Value("level_id").BindTo(x => x.ArticleLevelId);
+                Value("bim_id").BindTo(x => x.BimId).WithLabelConstant("LANG_BIM_ID");
+                SelectAttribute("user_permission", alias => "(SELECT coalesce(min(ur.rights), 5) FROM user_responsibility ur" +
+                        $" WHERE ur.username = current_user AND ur.responsibility = {alias}.responsibility)")
+                    .BindTo(x => x.UserPermission);
                 SelectAttribute("classification_number", alias => "(SELECT e.code FROM article_classification ac JOIN classification_entry e ON e.id = ac.classification_entry_id" +
                         $" JOIN classification_type t ON t.id = ac.classification_type_id WHERE ac.article_id = {alias}.article_id AND t.is_number_giving AND t.is_item_classification" +
                         " AND NOT t.is_system_classification ORDER BY t.id LIMIT 1)")

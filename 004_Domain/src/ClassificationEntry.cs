@@ -17,6 +17,9 @@ namespace Domain
 
         public string Description { get; set; }
 
+        /// <summary>The entry the entry is filed under; null for an entry at the top.</summary>
+        public int? ParentId { get; set; }
+
         /// <summary> The code and the name as shown in lists, e.g. "432 Ventilation". </summary>
         public string CodeAndName => string.IsNullOrEmpty(Name) ? Code : Code + " " + Name;
     }

@@ -27,6 +27,7 @@ namespace Domain
                 Value("code").BindTo(x => x.Code).WithLabelConstant("LANG_CODE");
                 Value("name").BindTo(x => x.Name).WithLabelConstant("LANG_NAME");
                 Value("description").BindTo(x => x.Description).WithLabelConstant("LANG_DESCRIPTION");
+                Value("parent_id").BindTo(x => x.ParentId);
             }
         }
     }

@@ -16,6 +16,11 @@ namespace Domain
         /// <summary>The tender the product was offered in; null for a product offered in none.</summary>
         public int? TenderId { get; set; }
 
+        /// <summary>The signed-in user's permission over the product (through its article's responsibility).</summary>
+        public PermissionLevel ProductUserPermission { get; set; }
+
+        public string NumberAndName => string.IsNullOrEmpty(Number) ? Name : Number + " " + Name;
+
         /// <summary>A product may be edited only by a user with write rights on equipment.</summary>
         public bool IsReadOnly(IUserPermission user)
         {

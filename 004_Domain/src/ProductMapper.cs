@@ -27,6 +27,9 @@ namespace Domain
                 Value("tender_id").BindTo(x => x.TenderId);
                 Value("article_no").BindTo(x => x.Number).WithLabelConstant("LANG_NUMBER");
                 Value("article_name").BindTo(x => x.Name).WithLabelConstant("LANG_NAME");
+                SelectAttribute("product_user_permission", alias => "(SELECT coalesce(min(ur.rights), 5) FROM article a JOIN user_responsibility ur" +
+                        $" ON ur.responsibility = a.responsibility AND ur.username = current_user WHERE a.article_id = {alias}.article_id)")
+                    .BindTo(x => x.ProductUserPermission);
             }
         }
     }

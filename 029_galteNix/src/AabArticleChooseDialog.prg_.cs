@@ -12,6 +12,7 @@ using VO;
 using Torvoza.Galtenix.Classes;
 using Article = Torvoza.Galtenix.Classes.Article;
 using Project = Torvoza.Galtenix.Classes.Project;
+using TenderGroup = Torvoza.Galtenix.Classes.TenderGroup;
 
 public class ArticleChooseDialog : DBItemChooseDialog
 {

@@ -89,6 +89,8 @@ namespace Infrastructure.ORM
 
         public DbFilter Or(DbFilter other) => Or(this, other);
 
+        public DbFilter Or(DbFilterAttribute attribute) => Or(this, new DbFilter(attribute));
+
         /// <summary>
         /// The attribute's value is one of the values; no values match no row.
         /// </summary>

@@ -119,6 +119,17 @@ namespace Infrastructure.ORM
             return copy;
         }
 
+        /// <summary>
+        /// A reader that loads the attribute (one the mapper does not declare, e.g. a count) along
+        /// with the mapper's default attributes, or along with the attributes asked for.
+        /// </summary>
+        public DbItemBuilder<TItem> WithRuntimeAttribute(AttributeDefinition attribute)
+        {
+            var copy = Copy();
+            copy.attributes = (attributes ?? GetDefaultAttributeDefinitions()).Append(attribute).Distinct().ToList();
+            return copy;
+        }
+
         public List<TItem> Get() => Read(filter, attributes);
 
         public Task<List<TItem>> GetAsync(CancellationToken cancellationToken = default) => ReadAsync(filter, attributes, cancellationToken);
@@ -126,6 +137,16 @@ namespace Infrastructure.ORM
         public List<TItem> GetItems(DbFilter itemFilter = null, IEnumerable<AttributeDefinition> attributesToLoad = null)
         {
             return Read(DbFilter.And(filter, itemFilter), attributesToLoad?.ToList() ?? attributes);
+        }
+
+        /// <summary>
+        /// The items of the filter with the attributes (and those the reader loads anyway), in the
+        /// order given.
+        /// </summary>
+        public List<TItem> GetItems(IEnumerable<AttributeDefinition> attributesToLoad, DbFilter itemFilter, OrderByCollection sortBy = null)
+        {
+            var reader = sortBy == null ? this : (DbItemBuilder<TItem>)SortBy(sortBy);
+            return reader.Read(DbFilter.And(filter, itemFilter), (attributes ?? new List<AttributeDefinition>()).Concat(attributesToLoad).Distinct().ToList());
         }
 
         public TItem GetItem(object id, IEnumerable<AttributeDefinition> attributesToLoad = null)

@@ -1,4 +1,5 @@
 using Desktop.Common;
+using Desktop.Common.Classification;
 using Domain;
 using Frontend.Infrastructure.DI;
 using Torvoza.Galtenix.Classes;
@@ -11,23 +12,9 @@ namespace Torvoza.Galtenix.Configuration
     {
         public override void Load()
         {
-            // The project is resolved once and kept, so a later change of the current project is
-            // not seen through IProject.
-            Bind<IProject>().ToMethod(GetProjectBase).InSingletonScope();
+            // IProject is bound once, in SharedCsLibraryModule.
             Bind<ILegacyDialog>().To<LegacyDialog>();
-        }
-
-        private static ProjectBase GetProjectBase(Ninject.Activation.IContext context)
-        {
-            var result = ProjectBase.CurrentInstance;
-
-            // Fails early with a clear message when no project is open, rather than binding null.
-            if (result == null)
-            {
-                throw new InvalidOperationException("No current project set");
-            }
-
-            return result;
+            Bind<IClassificationTreeWidgetBoldManager>().To<ClassificationTreeWidgetBoldManager>();
         }
     }
 }

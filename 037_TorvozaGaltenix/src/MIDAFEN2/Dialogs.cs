@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using Domain;
-using Domain.Services.Classes;
 using Domain.Services.Files;
 using Frontend.Controls.WPF.GridListView.Builders;
 using Frontend.Controls.WPF.Lists;
@@ -18,15 +17,12 @@ using Infrastructure.ORM;
 using Infrastructure.ORM.Attribute;
 using Infrastructure.ORM.Filter;
 using Infrastructure.ORM.Property.Mapper;
-using Infrastructure.ORM.Read;
 using JetBrains.Annotations;
 using Languages;
 using Desktop.Common.Classification;
 using Desktop.Common.Classification.Search;
 using Desktop.Common.Search;
 using Desktop.Common.SearchLegacy;
-using Desktop.Common.Search.Utility;
-using Desktop.Common.Search.ViewModel.Content;
 using Desktop.Common.TreeGridDefinition;
 using Desktop.Common.TreeGridView.Builders;
 using Torvoza.Galtenix;
@@ -35,6 +31,11 @@ using Torvoza.Galtenix.Library;
 using Torvoza.Galtenix.ORM;
 using Torvoza.Galtenix.MIDAFEN2.ViewModels.TenderGroup;
 using Torvoza.Galtenix.MIDAFEN2.Views.TenderGroup;
+using Article = Domain.Article;
+using ArticleLevel = Domain.ArticleLevel;
+using TenderGroup = Domain.TenderGroup;
+using DbFilter = Infrastructure.ORM.DbFilter;
+using Container = Frontend.Infrastructure.DI.Container;
 
 namespace MIDAFEN2
 {
@@ -54,7 +55,7 @@ namespace MIDAFEN2
             TreeListSelectionDialogParameters<ArticleLevel, Article> articleParams = GetArticleParams(((ArticleLevelMapper) DbItemMapperManager.GetInstance<ArticleLevel>()).GetArticleWithSubArticlesCountAttributeDefinition(), propertyMapperFactory.Get<Article>(), filter);
             var dialog = new SearchSingleDialogViewModel<ArticleLevel, Article>(new SearchSingleDialogView(owner), callback, articleParams, columnBuilderFactory, propertyMapperFactory, preferenceService);
 
-            DialogHelper.ShowModal(dialog.View, owner);
+            DialogHelper.ShowModal(dialog.View, owner, true);
         }
 
         public static void ArticleMultiple(Window owner, [NotNull] Action<IList<Article>> callback,
@@ -199,7 +200,7 @@ namespace MIDAFEN2
             }
             else
             {
-                DialogHelper.Show(dialog.View, dialog);
+                DialogHelper.Show(dialog.View, dialog, false);
             }
 
         }

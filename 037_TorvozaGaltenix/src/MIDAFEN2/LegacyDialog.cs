@@ -14,8 +14,6 @@ using Infrastructure.ORM.Property.Mapper;
 
 namespace Torvoza.Galtenix.MIDAFEN2
 {
-    using static Infrastructure.ORM.Property.Mapper.ItemPropertyMapperFactoryExtensions;
-
     /// <summary>
     /// Adapter that supplies the stored preference, column, mapper, cache and SQL services to the
     /// static selection dialogs. Callers then pass only what varies per call.

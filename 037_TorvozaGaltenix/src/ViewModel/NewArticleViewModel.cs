@@ -21,6 +21,7 @@ using System.Windows;
 using Frontend.Infrastructure;
 using Desktop.Common.Articles;
 using Frontend.Infrastructure.Notification;
+using ArticleLevel = Domain.ArticleLevel;
 
 namespace Torvoza.Galtenix.ViewModel
 {
