@@ -3,6 +3,10 @@ using Desktop.Ifc.AttributeConfigurations;
 using Integration.Concepts.Configurations;
 using Integration.Ifc;
 using Integration.Ifc.Articles;
+using Integration.Ifc.Configuration;
+using Integration.Ifc.Occurrences;
+using Integration.Ifc.Room;
+using Integration.Ifc.Systems;
 
 namespace Desktop.Ifc
 {
@@ -28,6 +32,20 @@ namespace Desktop.Ifc
             Bind<IOccurrenceConfigurationManager>().To<IfcOccurrenceConfigurationManager>().InSingletonScope();
             Bind<ISystemConfigurationManager>().To<IfcSystemConfigurationManager>().InSingletonScope();
             Bind<IArticleIfcConfigurationProvider>().To<ArticleIfcConfigurationProvider>().InSingletonScope();
+            // The attribute configuration settings dialog (OpenAttributeConfiguration) and the editor of
+            // the configuration menus' "edit configurations" item work on the IFC builders and
+            // attribute managers of each kind; a new external attribute is a new IFC property.
+            Bind<IArticleAttributeConfigurationBuilder>().To<Galtenix.Client.Bim.ArticleAttributeConfigurationBuilder>();
+            Bind<IOccurrenceAttributeConfigurationBuilder>().To<Galtenix.Client.Bim.OccurrenceAttributeConfigurationBuilder>();
+            Bind<IRoomAttributeConfigurationBuilder>().To<Galtenix.Client.Bim.RoomAttributeConfigurationBuilder>();
+            Bind<ISystemAttributeConfigurationBuilder>().To<Galtenix.Client.Bim.SystemAttributeConfigurationBuilder>();
+            Bind<Integration.Concepts.IExternalArticleAttributeManager>().To<IfcExternalArticleAttributeManager>();
+            Bind<Integration.Concepts.IExternalOccurrenceAttributeManager>().To<IfcExternalOccurrenceAttributeManager>();
+            Bind<Integration.Concepts.IExternalRoomAttributeManager>().To<IfcExternalRoomAttributeManager>();
+            Bind<Integration.Concepts.IExternalSystemAttributeManager>().To<IfcExternalSystemAttributeManager>();
+            Bind<Frontend.Integration.AttributeConfiguration.IExternalAttributeCreatorFactory>().To<IfcExternalAttributeCreatorFactory>();
+            Bind<IOpenIfcConfigurationDialog>().To<OpenIfcConfigurationDialog>();
+            Bind<Commands.OpenAttributeConfiguration>().ToSelf();
         }
     }
 }

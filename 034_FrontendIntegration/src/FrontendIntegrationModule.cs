@@ -37,6 +37,14 @@ namespace Frontend.Integration
             Bind<ICategoryConfigurationGroupFactory>().To<CategoryConfigurationGroupFactory>();
             Bind<AttributeConfiguration.IAttributeConfigurationGrouper>().To<AttributeConfiguration.AttributeConfigurationGrouper>();
             Bind<AttributeConfiguration.ICategorySelectionRegistryPersister, ICategoryUserPreferenceProvider>().To<AttributeConfiguration.CategorySelectionRegistryPersister>();
+            // The attribute configuration editor and what the settings dialog makes new configurations,
+            // category picks and stored configurations with.
+            Bind<AttributeConfiguration.IAttributeConfigurationEditViewModelFactory>().To<AttributeConfiguration.AttributeConfigurationEditViewModelFactory>();
+            Bind<IAttributeConfigurationPersister>().To<AttributeConfiguration.AttributeConfigurationPersister>();
+            Bind<IAttributeConfigurationElementPersister>().To<AttributeConfigurationElementPersister>();
+            Bind<global::Integration.Concepts.ILinkedItemAttributeConfigurationProvider>().To<AttributeConfiguration.LinkedItemAttributeConfigurationProvider>();
+            Bind<AttributeConfiguration.IAttributeConfigurationFactory>().To<AttributeConfiguration.AttributeConfigurationFactory>();
+            Bind<AttributeConfiguration.ICategoriesProviderFactory>().To<AttributeConfiguration.CategoriesProviderFactory>();
             Bind<IArticleResponsibilityProvider>().To<ArticleResponsibilityProvider>();
             Bind<IOccurrenceResponsibilityProvider>().To<Responsibility.OccurrenceResponsibilityProvider>();
             Bind<IProductResponsibilityProvider>().To<ProductResponsibilityProvider>();

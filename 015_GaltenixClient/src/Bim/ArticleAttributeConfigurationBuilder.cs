@@ -14,7 +14,7 @@ namespace Galtenix.Client.Bim
     /// Builds the IFC attribute mappings for articles and remembers the last used one under the
     /// article configuration key with the "ifc-" prefix.
     /// </summary>
-    public class ArticleAttributeConfigurationBuilder : AttributeConfigurationBuilder
+    public class ArticleAttributeConfigurationBuilder : AttributeConfigurationBuilder, IArticleAttributeConfigurationBuilder
     {
         private readonly IItemCache itemCache;
         private readonly IItemPropertyMapperFactory mapperFactory;

@@ -14,7 +14,7 @@ namespace Galtenix.Client.Bim
     /// Builds the IFC attribute mappings for occurrences and remembers the last used one under the
     /// occurrence configuration key with the "ifc-" prefix.
     /// </summary>
-    public class OccurrenceAttributeConfigurationBuilder : AttributeConfigurationBuilder
+    public class OccurrenceAttributeConfigurationBuilder : AttributeConfigurationBuilder, IOccurrenceAttributeConfigurationBuilder
     {
         private readonly IItemCache itemCache;
         private readonly IItemPropertyMapperFactory mapperFactory;

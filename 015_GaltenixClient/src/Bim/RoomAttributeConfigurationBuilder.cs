@@ -14,7 +14,7 @@ namespace Galtenix.Client.Bim
     /// Builds the IFC attribute mappings for rooms and remembers the last used one under the room
     /// configuration key with the "ifc-" prefix.
     /// </summary>
-    public class RoomAttributeConfigurationBuilder : AttributeConfigurationBuilder
+    public class RoomAttributeConfigurationBuilder : AttributeConfigurationBuilder, IRoomAttributeConfigurationBuilder
     {
         private readonly IItemCache itemCache;
         private readonly IItemPropertyMapperFactory mapperFactory;

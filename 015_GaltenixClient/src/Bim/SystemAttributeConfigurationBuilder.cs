@@ -14,7 +14,7 @@ namespace Galtenix.Client.Bim
     /// Builds the IFC attribute mappings for systems and remembers the last used one under the
     /// system configuration key with the "ifc-" prefix.
     /// </summary>
-    public class SystemAttributeConfigurationBuilder : AttributeConfigurationBuilder
+    public class SystemAttributeConfigurationBuilder : AttributeConfigurationBuilder, ISystemAttributeConfigurationBuilder
     {
         private readonly IItemCache itemCache;
         private readonly IItemPropertyMapperFactory mapperFactory;

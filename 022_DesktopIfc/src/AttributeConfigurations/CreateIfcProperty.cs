@@ -57,7 +57,7 @@ namespace Desktop.Ifc.AttributeConfigurations
                     PropertySetName = groupLabel,
                     PropertyName = label
                 };
-            if (!DialogHelper.ShowDialog(view, vm))
+            if (!DialogHelper.ShowDialog(view, vm, true))
             {
                 return null;
             }

@@ -5,6 +5,7 @@ using Frontend.Infrastructure.Notification;
 using Frontend.Integration.AttributeConfiguration;
 using Frontend.Integration.ConnectionStatus;
 using Frontend.WPF.Dialogs;
+using Integration.Ifc;
 using Language = Languages.Language;
 
 namespace Desktop.Ifc.Commands

@@ -396,7 +396,7 @@ namespace Desktop.Common.AttributeConfiguration
 
             // Replaces the filter on the default view of the unlinked list each time the text
             // changes. The comparison ignores case, so upper-casing the filter first does not
-            // change the result. Label must not be null, while LabelDescription may be. A null
+            // change the result. Label must not be null, while Description may be. A null
             // value throws when the filter runs, because ToUpper is called on it.
             set
             {
@@ -405,7 +405,7 @@ namespace Desktop.Common.AttributeConfiguration
                     var upperCaseFilter = value.ToUpper(CultureInfo.InvariantCulture);
                     var attr = (IExternalAttributeDefinition)o;
                     return attr.Label.Contains(upperCaseFilter, StringComparison.InvariantCultureIgnoreCase) ||
-                    (attr.LabelDescription != null && attr.LabelDescription.Contains(upperCaseFilter, StringComparison.InvariantCultureIgnoreCase));
+                    (attr.Description != null && attr.Description.Contains(upperCaseFilter, StringComparison.InvariantCultureIgnoreCase));
                 };
                 this.externalAttributeFilter = value;
             }

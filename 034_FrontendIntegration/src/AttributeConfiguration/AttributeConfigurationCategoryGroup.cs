@@ -9,23 +9,39 @@ namespace Frontend.Integration.AttributeConfiguration
 	/// The configurations limited to the same categories, as the settings dialog shows them: one
 	/// row labelled with the categories and the configuration chosen for them.
 	/// </summary>
-	public class AttributeConfigurationCategoryGroup : ObservableObject
+	public class AttributeConfigurationCategoryGroup : ObservableObject, IAttributeConfigurationCategoryGroup
 	{
 		private AttributeConfigurationOption currentSelectionOption;
 		private bool isLast;
+		private IEnumerable<IIdentifier> categoryIdentifiers;
 
 		public AttributeConfigurationCategoryGroup(ICategoryConfigurationGroup categoryConfigurationGroup, IEnumerable<AttributeConfigurationOption> options)
 		{
 			CategoryConfigurationGroup = categoryConfigurationGroup;
 			Options = options.ToList();
+			categoryIdentifiers = categoryConfigurationGroup.Categories.ToList();
 		}
 
 		public ICategoryConfigurationGroup CategoryConfigurationGroup { get; }
 
 		/// <summary>
+		/// The categories of the row: the group's, until the user picks others.
+		/// </summary>
+		public IEnumerable<IIdentifier> CategoryIdentifiers
+		{
+			get { return categoryIdentifiers; }
+			set
+			{
+				categoryIdentifiers = value;
+				Notify();
+				Notify(nameof(Label));
+			}
+		}
+
+		/// <summary>
 		/// The categories, e.g. "IfcWall, IfcDoor#Fire door".
 		/// </summary>
-		public string Label => string.Join(", ", CategoryConfigurationGroup.Categories.Select(category => category.Key));
+		public string Label => string.Join(", ", CategoryIdentifiers.Select(category => category.Key));
 
 		public IList<AttributeConfigurationOption> Options { get; }
 

@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using AddIns.UI.Views;
+using Desktop.Common.AttributeConfiguration;
 using Domain;
 using Frontend.Controls.WPF;
 using Frontend.Infrastructure;
@@ -20,6 +22,9 @@ using Languages;
 
 namespace Frontend.Integration.AttributeConfiguration
 {
+	using AttributeConfiguration = global::Integration.Concepts.Configurations.AttributeConfiguration;
+	using UserRight = Domain.PermissionLevel;
+
 	/// <summary>
 	/// View model for the attribute configuration settings dialog. Each of the article, occurrence,
 	/// room and system kinds gets its own AttributeConfigurationsData, built from that kind's

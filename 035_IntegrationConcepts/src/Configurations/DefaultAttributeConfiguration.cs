@@ -1,3 +1,4 @@
+using System.Linq;
 using Domain;
 using Integration.Concepts.Syncing;
 using Languages;
@@ -23,6 +24,16 @@ namespace Integration.Concepts.Configurations
         }
 
         protected IItemCache ItemCache { get; }
+
+        /// <summary>
+        /// After the flags of the stored configurations changed: this one is the default while no
+        /// stored configuration of its type is; it stays offered to every user.
+        /// </summary>
+        public void UpdateDefaultAndAvailableStatus()
+        {
+            IsDefault = !ItemCache.Items<AttributeConfiguration>().Any(configuration => configuration.Type == Type && configuration.IsDefault);
+            AvailableToUsers = true;
+        }
 
         /// <summary>
         /// Maps the database attribute <paramref name="galtenixId"/> to the external attribute

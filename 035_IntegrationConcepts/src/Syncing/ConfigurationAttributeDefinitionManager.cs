@@ -1,5 +1,8 @@
+using System.Collections.Generic;
+using System.Linq;
 using Infrastructure.ORM;
 using Infrastructure.ORM.Attribute;
+using Infrastructure.ORM.Property;
 using Infrastructure.ORM.Property.Mapper;
 using Integration.Concepts.Import;
 
@@ -21,6 +24,7 @@ namespace Integration.Concepts.Syncing
             AttributeIdTranslator = attributeIdTranslator;
             this.propertyMapper = propertyMapper;
             this.importAttributeProvider = importAttributeProvider;
+            DescriptorBuilder = new ItemPropertyMapperAttributeDescriptorBuilder<TItem>(propertyMapper);
         }
 
         /// <summary>
@@ -32,6 +36,8 @@ namespace Integration.Concepts.Syncing
         }
 
         public IConfigAttributeIdTranslator AttributeIdTranslator { get; }
+
+        public IItemPropertyMapperAttributeDescriptorBuilder DescriptorBuilder { get; }
 
         /// <summary>
         /// Null when the item type has no attribute with the id.
@@ -46,6 +52,11 @@ namespace Integration.Concepts.Syncing
         public IImportAttribute GetImportAttribute(IAttributeDefinition attributeDefinition)
         {
             return attributeDefinition == null ? null : importAttributeProvider.GetImportAttribute(attributeDefinition);
+        }
+
+        public IEnumerable<IAttributeDescriptor> GetRuntimeAttributes()
+        {
+            return propertyMapper.GetAllProperties().Select(definition => new AttributeDescriptor(definition)).ToList();
         }
     }
 }

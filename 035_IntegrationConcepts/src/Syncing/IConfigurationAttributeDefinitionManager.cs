@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using Infrastructure.ORM;
 using Infrastructure.ORM.Attribute;
+using Infrastructure.ORM.Property;
 using Integration.Concepts.Import;
 
 namespace Integration.Concepts.Syncing
@@ -15,6 +17,15 @@ namespace Integration.Concepts.Syncing
         IAttributeDescriptor GetAttributeDescriptorForId(string id);
 
         IImportAttribute GetImportAttribute(IAttributeDefinition attributeDefinition);
+
+        /// <summary>The descriptor builder of the item type, which names the type.</summary>
+        IItemPropertyMapperAttributeDescriptorBuilder DescriptorBuilder { get; }
+
+        /// <summary>
+        /// The item type's attributes as they stand at run time (its own and the related items'),
+        /// which the editor's attribute picker offers.
+        /// </summary>
+        IEnumerable<IAttributeDescriptor> GetRuntimeAttributes();
     }
 
     /// <summary>

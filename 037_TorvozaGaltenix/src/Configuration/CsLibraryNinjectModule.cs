@@ -18,6 +18,7 @@ namespace Torvoza.Galtenix.Configuration
             this.Bind<IAsyncHelper>().To<AsyncController>();
             this.Bind<IAppSettings>().To<AppSettings>();
             this.Bind<IItemCache>().ToMethod(GetItemCache);
+            this.Bind<Frontend.Infrastructure.INotThreadSafeItemCache>().ToMethod(c => ProjectBase.CurrentInstance.Cache);
             // Report settings come from the current project's application data, not from a new
             // object.
             this.Bind<IReportSettings>().ToMethod(c => ProjectBase.CurrentInstance.AppData);

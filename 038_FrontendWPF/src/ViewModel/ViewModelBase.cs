@@ -48,7 +48,17 @@ public abstract class ViewModelBase : ViewModels.ViewModel
             return;
         base.Close();
         if (IsClosing)
+        {
+            HandleWindowClosing();
             RequestCloseAction?.Invoke();
+        }
+    }
+
+    /// <summary>
+    /// Runs once when the view model closes, before its window is asked to close.
+    /// </summary>
+    protected virtual void HandleWindowClosing()
+    {
     }
 }
 

@@ -1,12 +1,22 @@
+using System;
 using Infrastructure.ORM.Attribute;
 using Infrastructure.ORM.Property.Mapper;
 
 namespace Infrastructure.ORM.Property
 {
     /// <summary>
+    /// The descriptor builder of some item type.
+    /// </summary>
+    public interface IItemPropertyMapperAttributeDescriptorBuilder
+    {
+        /// <summary>The item type whose attributes are described.</summary>
+        Type EntityType { get; }
+    }
+
+    /// <summary>
     /// Gives the descriptors of an item type's attributes, as its property mapper offers them.
     /// </summary>
-    public interface IItemPropertyMapperAttributeDescriptorBuilder<TItem>
+    public interface IItemPropertyMapperAttributeDescriptorBuilder<TItem> : IItemPropertyMapperAttributeDescriptorBuilder
         where TItem : DbParametricItem
     {
         /// <summary>The descriptor of the attribute; null for null.</summary>
@@ -25,6 +35,8 @@ namespace Infrastructure.ORM.Property
         {
             this.mapper = mapper;
         }
+
+        public Type EntityType => typeof(TItem);
 
         public IAttributeDescriptor GetAttributeDescriptorForAttributeDefinition(AttributeDefinition definition)
         {
