@@ -58,7 +58,11 @@ namespace Desktop.Bimplus.Configuration
             // takes it from the kernel, the room attributes read it as IBimplusDataSource.
             Bind<ClientBimplusDataSource>().ToSelf().InSingletonScope();
             Bind<IClientBimplusDataSource, IBimplusDataSource>().ToMethod(context => context.Kernel.Get<ClientBimplusDataSource>());
-            Bind<IBimplusRoomAttributeConfigurationManager>().To<BimplusRoomAttributeConfigurationManager>().InSingletonScope();
+            // One room configuration manager, also for the attribute configuration editor, which sets
+            // the configuration chosen in it.
+            Bind<BimplusRoomAttributeConfigurationManager>().ToSelf().InSingletonScope();
+            Bind<IBimplusRoomAttributeConfigurationManager>().ToMethod(context => context.Kernel.Get<BimplusRoomAttributeConfigurationManager>());
+            Bind<Dialogs.AttributeConfigurationEditor.IBimplusAttributeConfigurationDialogHelper>().To<Dialogs.AttributeConfigurationEditor.BimplusAttributeConfigurationDialogHelper>();
             Bind<IBimplusAttributeConfigurationProvider>().To<BimplusAttributeConfigurationProvider>();
 
             // The connect and disconnect commands and the login dialog share one connection service.

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Windows;
 using Frontend.Integration.AttributeConfiguration;
-using Frontend.Integration.DataSynchronisation;
 using Frontend.WPF.Dialogs;
 using Infrastructure.Extensions;
 using Infrastructure.Tasks;
@@ -12,10 +11,10 @@ using Integration.Bimplus.ConfigSettings;
 using Integration.Bimplus.Rooms;
 using Integration.Concepts;
 using Integration.Concepts.Configurations;
-using Integration.Concepts.DataSynchronisation;
 using Integration.Concepts.Syncing;
 using Languages;
 using Microsoft.Extensions.Options;
+using AttributeConfigurationWrapper = Integration.Concepts.Configurations.AttributeConfiguration;
 
 namespace Desktop.Bimplus.Dialogs.AttributeConfigurationEditor
 {
