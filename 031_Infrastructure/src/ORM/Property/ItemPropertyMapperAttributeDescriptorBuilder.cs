@@ -1,13 +1,17 @@
+using System;
 using Infrastructure.ORM.Attribute;
 using Infrastructure.ORM.Property.Mapper;
 
 namespace Infrastructure.ORM.Property
 {
     /// <summary>
-    /// Gives the descriptors of an item type's attributes, as its property mapper offers them.
+    /// The descriptor builder of some item type.
     /// </summary>
     public interface IItemPropertyMapperAttributeDescriptorBuilder
     {
+        /// <summary>The item type whose attributes are described.</summary>
+        Type EntityType { get; }
+
         /// <summary>The descriptor of the attribute; null for null.</summary>
         IAttributeDescriptor GetAttributeDescriptorForAttributeDefinition(AttributeDefinition definition);
 
@@ -21,11 +25,6 @@ namespace Infrastructure.ORM.Property
     public interface IItemPropertyMapperAttributeDescriptorBuilder<TItem> : IItemPropertyMapperAttributeDescriptorBuilder
         where TItem : DbParametricItem
     {
-        /// <summary>The descriptor of the attribute; null for null.</summary>
-        IAttributeDescriptor GetAttributeDescriptorForAttributeDefinition(AttributeDefinition definition);
-
-        /// <summary>The descriptor of the item's attribute with the string id; null when it has none.</summary>
-        IAttributeDescriptor GetAttributeDescriptorByStringId(string stringId);
     }
 
     public class ItemPropertyMapperAttributeDescriptorBuilder<TItem> : IItemPropertyMapperAttributeDescriptorBuilder<TItem>
@@ -37,6 +36,8 @@ namespace Infrastructure.ORM.Property
         {
             this.mapper = mapper;
         }
+
+        public Type EntityType => typeof(TItem);
 
         public IAttributeDescriptor GetAttributeDescriptorForAttributeDefinition(AttributeDefinition definition)
         {
