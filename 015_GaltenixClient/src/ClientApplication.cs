@@ -67,6 +67,7 @@ namespace Galtenix.Client
 		private Desktop.Common.Uri.ActivationUri activationUri;
 		private AppControllerEventListener appControllerEventListener;
 		private GlobalEventListener globalEventListener;
+		private DialogEventListener dialogEventListener;
 		private bool isShuttingDown;
 		private Task serviceTask;
 		private CancellationTokenSource serviceTaskCancellationTokenSource;
@@ -171,6 +172,9 @@ namespace Galtenix.Client
 
 			globalEventListener = container.Get<GlobalEventListener>();
 			globalEventListener.Subscribe();
+
+			// Subscribes to the dialog requests as it is made; the field keeps it (and so its handlers) alive.
+			dialogEventListener = container.Get<DialogEventListener>();
 
 			// View-model and guid mappings are registered before the modules that may use them.
 			BootStrapper.AfterLogin(container);

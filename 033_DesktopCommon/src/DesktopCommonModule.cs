@@ -30,6 +30,8 @@ namespace Desktop.Common
             Bind<ISaveFileDialogService>().To<SaveFileDialogService>();
             Bind<Files.IFilePersisterServiceFactory>().To<Files.FilePersisterServiceFactory>();
             Bind<DialogServices.IArticleDialogService>().To<DialogServices.ArticleDialogService>();
+            // The request listeners reuse an open dialog instead of stacking a second copy.
+            Bind<Views.IViewFinder>().To<Views.ViewFinder>();
             // The DynGui form layouts: one cache keeper for the session, loading through the factory.
             Bind<DynGui.Manager.IWindowCacheFactory>().To<DynGui.Manager.WindowCacheFactory>();
             Bind<Domain.DynGui.IWindowCacheProvider, Domain.DynGui.IWindowCacheManager>().To<DynGui.DesktopWindowCacheManager>().InSingletonScope();

@@ -47,6 +47,8 @@ namespace Galtenix.Client.Configuration
             Bind<ILoginExceptionHandler>().To<LoginExceptionHandler>();
             Bind<IProjectLogoutService>().To<ProjectLogoutService>();
             Bind<ILoginProvider>().To<ClientLoginProvider>().InSingletonScope();
+            // One navigator for the session: a request that finds the article dialog open hands it the new list.
+            Bind<Desktop.Articles.ArticleDialog.OpenArticleDialogNavigator>().ToSelf().InSingletonScope();
             Bind<AppData>().ToMethod(context => (AppData)ProjectBase.CurrentInstance.AppData);
 
             // Unhandled errors: shown when meant for the user, else reported.

@@ -1,4 +1,5 @@
 using System.Windows.Input;
+using Domain;
 using Domain.Services.DynGUI;
 using Frontend.WPF.ViewModels;
 
@@ -34,6 +35,15 @@ namespace Desktop.Articles.ArticleDialog
         public ICommand GoNextCommand { get; set; }
 
         public ICommand GoPrevCommand { get; set; }
+
+        /// <summary>The dialog that shows this view model; it reads the articles that <see cref="Load"/> asks for.</summary>
+        internal OpenDialog Opener { get; set; }
+
+        /// <summary>Shows another article in the open dialog.</summary>
+        public void Load(Article article)
+        {
+            Opener?.Load(article.Id);
+        }
 
         public void Show(int id, string articleNumber, string articleName, IArticleFieldDataManager fields)
         {

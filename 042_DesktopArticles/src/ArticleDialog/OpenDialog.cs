@@ -38,6 +38,7 @@ namespace Desktop.Articles.ArticleDialog
             this.getOwner = getOwner;
             this.executer = executer;
             this.fieldDataManagerFactory = fieldDataManagerFactory;
+            viewModel.Opener = this;
         }
 
         public ArticleDialogViewModel ViewModel => viewModel;

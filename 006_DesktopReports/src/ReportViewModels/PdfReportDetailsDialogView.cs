@@ -1,0 +1,39 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using Frontend.WPF.Dialogs;
+
+namespace Desktop.Reports
+{
+    /// <summary>
+    /// The report details dialog (its XAML is absent from the first commit): the report's name and
+    /// the options it was requested with. It makes its own view model, the DataContext.
+    /// </summary>
+    public class PdfReportDetailsDialogView : DialogWindow
+    {
+        public PdfReportDetailsDialogView()
+        {
+            DataContext = new PdfReportDetailsDialogViewModel();
+            Title = Languages.Language.GetLang("LANG_REPORT");
+            Width = 420;
+            Height = 300;
+
+            var name = new TextBlock { Margin = new Thickness(8), FontWeight = FontWeights.Bold };
+            name.SetBinding(TextBlock.TextProperty, new Binding(nameof(PdfReportDetailsDialogViewModel.Name)) { Mode = BindingMode.OneWay });
+
+            var options = new ListView { Margin = new Thickness(8, 0, 8, 8) };
+            options.SetBinding(ItemsControl.ItemsSourceProperty,
+                new Binding(nameof(PdfReportDetailsDialogViewModel.ContentVm) + "." + nameof(PdfReportContentViewModel.ExtraFieldValues)));
+            var columns = new GridView();
+            columns.Columns.Add(new GridViewColumn { Header = Languages.Language.GetLang("LANG_NAME"), DisplayMemberBinding = new Binding("Key") });
+            columns.Columns.Add(new GridViewColumn { DisplayMemberBinding = new Binding("Value") });
+            options.View = columns;
+
+            var content = new DockPanel();
+            DockPanel.SetDock(name, Dock.Top);
+            content.Children.Add(name);
+            content.Children.Add(options);
+            Content = content;
+        }
+    }
+}

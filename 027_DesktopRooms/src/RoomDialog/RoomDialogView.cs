@@ -1,0 +1,69 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using Frontend.WPF.Dialogs;
+
+namespace Desktop.Rooms.RoomDialog
+{
+    /// <summary>
+    /// The room dialog (its XAML is absent from the first commit), shared by rooms and room
+    /// templates: the view model of the given type, made by the container, is its DataContext. It
+    /// shows the room's tabs, the general information tab with the room's number, name and
+    /// description, and buttons that step to the previous and next room.
+    /// </summary>
+    public class RoomDialogView : DialogWindow
+    {
+        public RoomDialogView(Type viewModelType)
+        {
+            DataContext = Frontend.Infrastructure.DI.Container.Instance.Get(viewModelType);
+            SetBinding(TitleProperty, new Binding("Title") { Mode = BindingMode.OneWay });
+            Width = 480;
+            Height = 320;
+
+            var tabs = new TabControl { Margin = new Thickness(8) };
+            tabs.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("Tabs"));
+            tabs.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedItemProperty, new Binding("SelectedTab") { Mode = BindingMode.TwoWay });
+            tabs.DisplayMemberPath = nameof(ITabsViewModel.Header);
+            tabs.ContentTemplate = GeneralInformationTemplate();
+
+            var buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right, Margin = new Thickness(8) };
+            buttons.Children.Add(CommandButton("<", "GoPrevCommand"));
+            buttons.Children.Add(CommandButton(">", "GoNextCommand"));
+
+            var content = new DockPanel();
+            DockPanel.SetDock(buttons, Dock.Bottom);
+            content.Children.Add(buttons);
+            content.Children.Add(tabs);
+            Content = content;
+        }
+
+        private static DataTemplate GeneralInformationTemplate()
+        {
+            var fields = new FrameworkElementFactory(typeof(StackPanel));
+            fields.SetValue(MarginProperty, new Thickness(8));
+            AddField(fields, "LANG_NUMBER", nameof(RoomGeneralInformationTabViewModel.Number));
+            AddField(fields, "LANG_NAME", nameof(RoomGeneralInformationTabViewModel.Name));
+            AddField(fields, "LANG_DESCRIPTION", nameof(RoomGeneralInformationTabViewModel.Description));
+            return new DataTemplate { VisualTree = fields };
+        }
+
+        private static void AddField(FrameworkElementFactory panel, string label, string property)
+        {
+            var caption = new FrameworkElementFactory(typeof(TextBlock));
+            caption.SetValue(TextBlock.TextProperty, Languages.Language.GetLang(label));
+            var value = new FrameworkElementFactory(typeof(TextBox));
+            value.SetValue(TextBox.IsReadOnlyProperty, true);
+            value.SetBinding(TextBox.TextProperty, new Binding(property) { Mode = BindingMode.OneWay });
+            panel.AppendChild(caption);
+            panel.AppendChild(value);
+        }
+
+        private static Button CommandButton(string text, string command)
+        {
+            var button = new Button { Content = text, MinWidth = 40, Margin = new Thickness(4, 0, 0, 0) };
+            button.SetBinding(Button.CommandProperty, new Binding(command));
+            return button;
+        }
+    }
+}
