@@ -3,14 +3,15 @@ using System;
 namespace Frontend.Infrastructure.Notification
 {
     /// <summary>
-    /// A fresh selection scope for a dialog: pushed as the dialog scope while it lives, popped when
+    /// The selection scope of a dialog, kept by name in <see cref="MediatorList"/> (so the item
+    /// caches follow its changes): pushed as the dialog scope while this lives, popped when
     /// disposed.
     /// </summary>
     public sealed class NewMediatorScope : IDisposable
     {
         public NewMediatorScope(string name)
         {
-            Scope = new Mediator(name);
+            Scope = MediatorList.Instance.GetOrAdd(name);
             DialogStatus.PushDialogMediator(Scope);
         }
 

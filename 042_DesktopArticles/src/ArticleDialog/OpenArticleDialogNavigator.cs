@@ -4,6 +4,7 @@ using System.Linq;
 using Desktop.Common.Events;
 using Domain;
 using Frontend.Infrastructure.Commands;
+using Frontend.WPF.Dialogs;
 
 namespace Desktop.Articles.ArticleDialog
 {
@@ -34,7 +35,12 @@ namespace Desktop.Articles.ArticleDialog
         public void OpenItem(Article article, List<Article> articlesToIterateOver)
         {
             Articles = articlesToIterateOver.Any() ? articlesToIterateOver : new List<Article> { article };
-            openDialog = openDialogFactory();
+            // The dialog's parts are made in the scope of the dialog being opened.
+            using (new DialogNinjectRebinder(Frontend.Infrastructure.DI.Container.NinjectInstance))
+            {
+                openDialog = openDialogFactory();
+            }
+
             openDialog.Open(article.Id, new DelegateCommand(() => Step(1)), new DelegateCommand(() => Step(-1)));
         }
 
