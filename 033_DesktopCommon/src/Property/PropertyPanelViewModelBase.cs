@@ -20,7 +20,6 @@ namespace Desktop.Common.Property
             : base(new PropertyPanelView(), scope, currentPerspective)
         {
             PropertyPanelProviderRepository = propertyPanelProviderRepository;
-            View.DataContext = this;
         }
 
         /// <summary>Shown instead of the properties (e.g. why there are none); null for none.</summary>
