@@ -107,11 +107,12 @@ CREATE TABLE room_measurement_type (id serial PRIMARY KEY, name text NOT NULL, p
 -- Budget groups (BudgetGroupMapper), by number.
 CREATE TABLE budget_group (no text PRIMARY KEY, name text);
 CREATE TABLE article (
-  article_id serial PRIMARY KEY, no text, name text, level_id integer REFERENCES article_func_structure,
+  article_id serial PRIMARY KEY, no text, name text, bim_id text, level_id integer REFERENCES article_func_structure,
   responsibility text REFERENCES responsibility, budget_group text REFERENCES budget_group);
 CREATE TABLE offered_article (
   offered_article_id serial PRIMARY KEY, article_id integer REFERENCES article ON DELETE CASCADE, article_no text, article_name text,
-  tender_id integer);
+  tender_id integer, article_model text, fabricate text, comment text, currency text, price numeric,
+  manufacturer_id integer REFERENCES supplier, supplier_id integer REFERENCES supplier, responsibility text REFERENCES responsibility);
 -- The kinds of sub-article links of articles (SubArticleCategoryMapper).
 CREATE TABLE article_sub_category (id serial PRIMARY KEY, name text NOT NULL);
 CREATE TABLE product (
@@ -302,6 +303,45 @@ CREATE TABLE log_file (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT no
   old_value text, new_value text, note text, change_list integer, source text, file_id integer, file_revision integer);
 
 -- 005 DomainServices
+
+-- The versions of products and of their DynGui values (ProductCoreLogManager, ProductDynGuiLogManager
+-- read them through DbItemMapperVersionBuilder): each save ends the row's current version
+-- (version_end 'infinity') and adds the new one; a delete only ends it.
+CREATE TABLE offered_article_data (
+  offered_article_id integer NOT NULL, flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL,
+  field_no text NOT NULL, text_data text, numeric_data numeric, logical_data boolean, html_data text,
+  PRIMARY KEY (offered_article_id, flag_no, group_no, group_element_no, field_no));
+CREATE TABLE offered_article_version (LIKE offered_article,
+  version_start timestamp NOT NULL DEFAULT now(), version_end timestamp NOT NULL DEFAULT 'infinity', username text DEFAULT current_user);
+CREATE TABLE offered_article_data_version (LIKE offered_article_data,
+  version_start timestamp NOT NULL DEFAULT now(), version_end timestamp NOT NULL DEFAULT 'infinity', username text DEFAULT current_user);
+CREATE FUNCTION offered_article_versioning() RETURNS trigger LANGUAGE plpgsql AS $$
+BEGIN
+  IF TG_OP <> 'INSERT' THEN
+    UPDATE offered_article_version SET version_end = clock_timestamp()
+      WHERE offered_article_id = OLD.offered_article_id AND version_end = 'infinity';
+  END IF;
+  IF TG_OP <> 'DELETE' THEN
+    INSERT INTO offered_article_version SELECT NEW.*, clock_timestamp();
+  END IF;
+  RETURN NULL;
+END $$;
+CREATE TRIGGER offered_article_versioning AFTER INSERT OR UPDATE OR DELETE ON offered_article
+  FOR EACH ROW EXECUTE FUNCTION offered_article_versioning();
+CREATE FUNCTION offered_article_data_versioning() RETURNS trigger LANGUAGE plpgsql AS $$
+BEGIN
+  IF TG_OP <> 'INSERT' THEN
+    UPDATE offered_article_data_version SET version_end = clock_timestamp()
+      WHERE offered_article_id = OLD.offered_article_id AND flag_no = OLD.flag_no AND group_no = OLD.group_no
+        AND group_element_no = OLD.group_element_no AND field_no = OLD.field_no AND version_end = 'infinity';
+  END IF;
+  IF TG_OP <> 'DELETE' THEN
+    INSERT INTO offered_article_data_version SELECT NEW.*, clock_timestamp();
+  END IF;
+  RETURN NULL;
+END $$;
+CREATE TRIGGER offered_article_data_versioning AFTER INSERT OR UPDATE OR DELETE ON offered_article_data
+  FOR EACH ROW EXECUTE FUNCTION offered_article_data_versioning();
 
 -- Room groups (zones) of rooms and room templates, one per zone type (RoomMapper's extra relation, the
 -- legacy room import); zone_type_sums_by_id gives per zone of a type the project's room counts and area

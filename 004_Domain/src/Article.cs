@@ -13,6 +13,8 @@ namespace Domain
 
         public string Name { get; set; }
 
+        public string BimId { get; set; }
+
         public int ArticleLevelId { get; set; }
 
         /// <summary>The article level the article is filed under; setting it sets <see cref="ArticleLevelId"/>, which is what is saved.</summary>

@@ -25,6 +25,7 @@ namespace Domain
                 SerialId("article_id").WithPublicId("id").BindTo(x => x.Id);
                 Value("no").BindTo(x => x.Number).WithLabelConstant("LANG_NUMBER");
                 Value("name").BindTo(x => x.Name).WithLabelConstant("LANG_NAME");
+                Value("bim_id").BindTo(x => x.BimId).WithLabelConstant("LANG_BIM_ID");
                 Value("level_id").BindTo(x => x.ArticleLevelId);
                 SelectAttribute("classification_number", alias => "(SELECT e.code FROM article_classification ac JOIN classification_entry e ON e.id = ac.classification_entry_id" +
                         $" JOIN classification_type t ON t.id = ac.classification_type_id WHERE ac.article_id = {alias}.article_id AND t.is_number_giving AND t.is_item_classification" +

@@ -16,6 +16,26 @@ namespace Domain
         /// <summary>The tender the product was offered in; null for a product offered in none.</summary>
         public int? TenderId { get; set; }
 
+        public string ModelNumber { get; set; }
+
+        /// <summary>The brand the product is made under.</summary>
+        public string Make { get; set; }
+
+        public string Comment { get; set; }
+
+        /// <summary>The code of the currency <see cref="Price"/> is given in.</summary>
+        public string Currency { get; set; }
+
+        public decimal? Price { get; set; }
+
+        public Article Article { get; set; }
+
+        public Firm Manufacturer { get; set; }
+
+        public Firm Supplier { get; set; }
+
+        public Responsibility Responsibility { get; set; }
+
         /// <summary>A product may be edited only by a user with write rights on equipment.</summary>
         public bool IsReadOnly(IUserPermission user)
         {

@@ -27,6 +27,15 @@ namespace Domain
                 Value("tender_id").BindTo(x => x.TenderId);
                 Value("article_no").BindTo(x => x.Number).WithLabelConstant("LANG_NUMBER");
                 Value("article_name").BindTo(x => x.Name).WithLabelConstant("LANG_NAME");
+                Value("article_model").BindTo(x => x.ModelNumber).WithLabelConstant("LANG_MODEL");
+                Value("fabricate").BindTo(x => x.Make);
+                Value("comment").BindTo(x => x.Comment).WithLabelConstant("LANG_COMMENT");
+                Value("currency").BindTo(x => x.Currency).WithLabelConstant("LANG_CURRENCY");
+                Value("price").BindTo(x => x.Price).WithAttributeType(AttributeDataType.Decimal).WithLabelConstant("LANG_PRICE");
+                BelongsTo<Article>("article_id").BindTo(x => x.Article).AsReadOnly();
+                BelongsTo<Firm>("manufacturer_id").BindTo(x => x.Manufacturer).AsReadOnly();
+                BelongsTo<Firm>("supplier_id").BindTo(x => x.Supplier).AsReadOnly();
+                BelongsTo<Responsibility>("responsibility").BindTo(x => x.Responsibility).ForeignKeyType(AttributeStorageType.String).AsReadOnly();
             }
         }
     }

@@ -10,7 +10,6 @@ using Frontend.WPF.ViewModels;
 using Infrastructure.Extensions;
 using Infrastructure.ORM;
 using Infrastructure.ORM.Attribute;
-using Infrastructure.ORM.Property.Builder;
 using Infrastructure.ORM.Property.Mapper;
 
 namespace Desktop.Common.Lists
@@ -92,10 +91,10 @@ namespace Desktop.Common.Lists
         private void ReloadAll()
         {
             var builder = this.builderFactory.Get<T>();
-            builder.Reload(Values.AsList(), GetAttributeDefinitionsForVisibleColumns(ColumnDefinitions.ColumnCollection), null);
+            builder.Reload(Values.AsList(), GetAttributeDefinitionsForVisibleColumns(ColumnDefinitions.ColumnCollection));
         }
 
-        private IReadOnlyCollection<IAttributeDefinition> GetAttributeDefinitionsForVisibleColumns(
+        private IReadOnlyCollection<AttributeDefinition> GetAttributeDefinitionsForVisibleColumns(
             IEnumerable<IGridListViewColumnDefinition> columnDefinitions)
         {
             // Each column's StringId is looked up through the property mapper, and every result
@@ -103,7 +102,7 @@ namespace Desktop.Common.Lists
             return columnDefinitions
                 .Select(col => col.StringId)
                 .Select(id => itemPropertyMapper.GetPropertyRecursiveById(id))
-                .Cast<IAttributeDefinition>()
+                .Cast<AttributeDefinition>()
                 .AsList().AsReadOnly();
         }
     }

@@ -1,3 +1,4 @@
+using System;
 using System.Threading;
 using System.Threading.Tasks;
 using Desktop.Common.MainViews;
@@ -17,6 +18,8 @@ namespace Desktop.Common.Panes
     public abstract class BasePaneViewModel<TView> : ViewModel<TView>, IPaneViewModel where TView : IView
     {
         private ITitleBuilder titleController;
+        private readonly ITitleHandler titleHandler;
+        private bool titleConfigured;
         private bool isPaneVisible;
         private bool isSubscribed;
         private bool initialDataLoaded;
@@ -29,6 +32,13 @@ namespace Desktop.Common.Panes
             CurrentPerspective.Views.Hidden += OnPaneHidden;
         }
 
+        /// <summary>A pane whose title the title handler keeps (see <see cref="ConfigureTitle"/>).</summary>
+        protected BasePaneViewModel(TView view, Mediator scope, ITitleHandler titleHandler, IPerspectiveModule currentPerspective)
+            : this(view, scope, currentPerspective)
+        {
+            this.titleHandler = titleHandler;
+        }
+
         /// <summary>The selection and focus scope of the pane's perspective.</summary>
         public Mediator Scope { get; }
 
@@ -36,7 +46,20 @@ namespace Desktop.Common.Panes
 
         IView IPaneViewModel.View => View;
 
-        public Title Title => TitleController.Title;
+        public Title Title
+        {
+            get
+            {
+                if (titleHandler == null)
+                    return TitleController.Title;
+                if (!titleConfigured)
+                {
+                    titleConfigured = true;
+                    ConfigureTitle(titleHandler);
+                }
+                return titleHandler.Title;
+            }
+        }
 
         public string SerializationTag => GuidToPaneConfigurationMap.GetSerializationTagForType(GetType());
 
@@ -66,20 +89,36 @@ namespace Desktop.Common.Panes
         {
         }
 
-        public virtual Task<bool> TryCloseAsync(CanAbort canAbort, CancellationToken cancellationToken = default) => Task.FromResult(true);
+        /// <summary>A pane holds no unsaved edits: it closes (after OnClosingAsync).</summary>
+        public virtual async Task<bool> TryCloseAsync(CanAbort canAbort, CancellationToken cancellationToken = default)
+        {
+            await InvokeOnClosingAsync(cancellationToken);
+            return true;
+        }
 
         public virtual bool CanFocus() => true;
 
         public Task OnFocusedAsync(CancellationToken cancellationToken = default)
         {
             cancellationToken.ThrowIfCancellationRequested();
-            if (CanFocus())
-                Focused();
-            return Task.CompletedTask;
+            if (!CanFocus())
+                return Task.CompletedTask;
+            Focused();
+            return FocusedAsync(cancellationToken);
         }
 
         /// <summary>Sets the focus of the scope to what the pane shows.</summary>
-        protected abstract void Focused();
+        protected virtual void Focused()
+        {
+        }
+
+        /// <summary>As <see cref="Focused"/>, for a pane that does it asynchronously.</summary>
+        protected virtual Task FocusedAsync(CancellationToken cancellationToken) => Task.CompletedTask;
+
+        /// <summary>Names the pane and the selections its title shows, for a pane made with a title handler.</summary>
+        protected virtual void ConfigureTitle(ITitleHandler titleHandler)
+        {
+        }
 
         protected virtual ITitleBuilder CreateTitleController() => new PaneNameTitleBuilder(PaneName);
 
@@ -119,6 +158,7 @@ namespace Desktop.Common.Panes
                 OnInitialDataLoad();
             }
             OnShown();
+            RunOnUiThread(ActivateAsync);
         }
 
         private void OnPaneHidden(IPaneContainerViewModel<IView> pane)
@@ -133,6 +173,10 @@ namespace Desktop.Common.Panes
                 isSubscribed = false;
                 OnUnsubscribeFromEvents();
             }
+            RunOnUiThread(DeactivateAsync);
         }
+
+        // A failure of the activation surfaces on the dispatcher, as that of an event handler does.
+        private static async void RunOnUiThread(Func<CancellationToken, Task> step) => await step(CancellationToken.None);
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Threading;
+using System.Threading.Tasks;
 using Frontend.WPF.PropertyChanged;
 using Frontend.WPF.ViewModel;
 
@@ -11,6 +13,7 @@ namespace Frontend.WPF.ViewModels
     public abstract class ViewModel : PropertyChangedImpl, IViewModelBase
     {
         private Action closeHandlers;
+        private bool initializingDone;
 
         public bool DialogResult { get; set; }
 
@@ -40,6 +43,36 @@ namespace Frontend.WPF.ViewModels
             closeHandlers = null;
             handlers?.Invoke();
         }
+
+        /// <summary>
+        /// The view model is shown: the first time it initializes (<see cref="OnInitializing"/>),
+        /// then it activates.
+        /// </summary>
+        public async Task ActivateAsync(CancellationToken cancellationToken = default)
+        {
+            if (!initializingDone)
+            {
+                initializingDone = true;
+                OnInitializing();
+            }
+
+            await OnActivatingAsync(cancellationToken);
+        }
+
+        /// <summary>The view model is no longer shown.</summary>
+        public Task DeactivateAsync(CancellationToken cancellationToken = default) => OnDeactivatingAsync(cancellationToken);
+
+        protected Task InvokeOnClosingAsync(CancellationToken cancellationToken) => OnClosingAsync(cancellationToken);
+
+        protected virtual void OnInitializing()
+        {
+        }
+
+        protected virtual Task OnActivatingAsync(CancellationToken cancellationToken) => Task.CompletedTask;
+
+        protected virtual Task OnDeactivatingAsync(CancellationToken cancellationToken) => Task.CompletedTask;
+
+        protected virtual Task OnClosingAsync(CancellationToken cancellationToken) => Task.CompletedTask;
     }
 
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Infrastructure.Data;
 using Domain.ORM.Mapper.LogMapper;
-using Infrastructure.AppGlobal;
 using Domain.Services.Logs;
 using Domain.DynGui;
 using Infrastructure.ORM;
@@ -60,7 +59,7 @@ namespace Domain.Services.Logs.Products
                     base.Build();
                     Value("offered_article_id")
                         .BindTo<int>(x => x.ProductId)
-                        .WithAttributeType(Infrastructure.AttributeDataType.id);
+                        .WithAttributeType(Infrastructure.AttributeDataType.Id);
                 }
             }
         }

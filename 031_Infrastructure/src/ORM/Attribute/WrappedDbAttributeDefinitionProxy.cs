@@ -100,9 +100,11 @@ namespace Infrastructure.ORM.Attribute
             return Definition is IContextDbAttributeDefinition context ? context.GetSelectAttrib(relationAlias) : Definition.SelectAttrib;
         }
 
+        // Two underscores: with one, a related column could read back under the name of a column of
+        // the item itself (relation "offered_article_article" + "no" = the item's "article_no").
         public string GetSelectAs(string relationAlias)
         {
-            return relationAlias + "_" + Definition.StringId;
+            return relationAlias + "__" + Definition.StringId;
         }
 
         public object GetValue(DbParametricItem forItem)

@@ -9,6 +9,8 @@ using Desktop.Common.Panes;
 using Domain;
 using Domain.Services.Logs;
 using Frontend.Infrastructure.Notification;
+using Frontend.WPF.View;
+using Frontend.WPF.ViewModel;
 using Frontend.WPF.ViewModels;
 using Languages;
 

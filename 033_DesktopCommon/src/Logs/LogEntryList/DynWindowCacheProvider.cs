@@ -4,7 +4,6 @@ using Domain.DynGui;
 using Domain.Services;
 using Infrastructure.Data;
 
-using Languages = Domain.Services.Languages;
 
 namespace Desktop.Common.Logs.LogEntryList
 {

@@ -80,7 +80,7 @@ namespace Desktop.Common.Logs.LogEntryList
         }
 
         public ObservableCollection<LogEntryListEntryViewModel> LogEntries { get; }
-        public override string PaneName => Language.GetLang("LANG_LOG");
+        protected override string PaneName => Language.GetLang("LANG_LOG");
 
         protected override void ConfigureTitle(ITitleHandler titleHandler)
         {
