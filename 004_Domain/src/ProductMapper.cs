@@ -30,6 +30,16 @@ namespace Domain
                 SelectAttribute("product_user_permission", alias => "(SELECT coalesce(min(ur.rights), 5) FROM article a JOIN user_responsibility ur" +
                         $" ON ur.responsibility = a.responsibility AND ur.username = current_user WHERE a.article_id = {alias}.article_id)")
                     .BindTo(x => x.ProductUserPermission);
+
+                Value("article_model").BindTo(x => x.ModelNumber).WithLabelConstant("LANG_MODEL");
+                Value("fabricate").BindTo(x => x.Make);
+                Value("comment").BindTo(x => x.Comment).WithLabelConstant("LANG_COMMENT");
+                Value("currency").BindTo(x => x.Currency).WithLabelConstant("LANG_CURRENCY");
+                Value("price").BindTo(x => x.Price).WithAttributeType(AttributeDataType.Decimal).WithLabelConstant("LANG_PRICE");
+                BelongsTo<Article>("article_id").BindTo(x => x.Article).AsReadOnly();
+                BelongsTo<Firm>("manufacturer_id").BindTo(x => x.Manufacturer).AsReadOnly();
+                BelongsTo<Firm>("supplier_id").BindTo(x => x.Supplier).AsReadOnly();
+                BelongsTo<Responsibility>("responsibility").BindTo(x => x.Responsibility).ForeignKeyType(AttributeStorageType.String).AsReadOnly();
             }
         }
     }
