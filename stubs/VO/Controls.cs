@@ -467,6 +467,10 @@ namespace VO
         public SingleLineEdit(object owner, object id = null, object point = null, object dimension = null, object style = null)
             : base(owner, id, point, dimension, style) { }
 
+        /// <summary>Text set by code raises the owner's EditChange, as a single-line edit's EN_CHANGE does on WM_SETTEXT.</summary>
+        public override __Usual TextValue { get => base.TextValue; set { base.TextValue = value; GetParent()?.EditChange(new ControlEvent(this)); } }
+        public override __Usual Value { get => base.Value; set { base.Value = value; GetParent()?.EditChange(new ControlEvent(this)); } }
+
         public virtual bool AutoFocusChange { get; set; }
 
         /// <summary>VO's protected wFocusSel: what is selected when the edit gets the focus.</summary>
