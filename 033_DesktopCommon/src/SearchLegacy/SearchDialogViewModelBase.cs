@@ -125,6 +125,7 @@ namespace Desktop.Common.SearchLegacy
             TreeView = new TreeViewWidgetViewModel(new TreeViewWidgetView(), source, UseVirtualization.Yes, false,
                 o => o is TParent parent && (definition.IsBold?.Invoke(parent) ?? false));
             TreeView.SelectionChanged += OnParentSelectionChanged;
+            Notify(nameof(TreeView));
 
             if (loadingStrategy == TreeLoadingStrategy.Eager)
             {
