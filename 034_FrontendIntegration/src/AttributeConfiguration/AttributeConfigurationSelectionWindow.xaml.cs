@@ -4,9 +4,13 @@ namespace Frontend.Integration.AttributeConfiguration
 {
 	/// <summary>
 	/// The window of the attribute configuration settings dialog (AttributeConfigurationSelectionViewModel,
-	/// its DataContext). No layout of it is in the sources: it is a plain window.
+	/// its DataContext).
 	/// </summary>
-	public class AttributeConfigurationSelectionWindow : Window
+	public partial class AttributeConfigurationSelectionWindow : Window
 	{
+		public AttributeConfigurationSelectionWindow()
+		{
+			InitializeComponent();
+		}
 	}
 }
