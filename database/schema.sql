@@ -416,6 +416,32 @@ CREATE TABLE tender_order_log (id serial PRIMARY KEY, tender_id integer NOT NULL
 -- elements each type shows (TdbUserViewCacheFilter).
 CREATE TABLE tdb_user_view_type (type text PRIMARY KEY);
 CREATE TABLE tdb_user_view (flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL, type text NOT NULL REFERENCES tdb_user_view_type ON DELETE CASCADE);
+-- The purchase tree of the purchase view (PurchaseTreeWindow.BuildPurchaseTree): the tender groups
+-- shared by all projects (article_tender_structure; type T group, M main group, S sub group),
+-- each project's tenders under them, and the offers, agreements and addition orders of the tenders.
+CREATE TABLE article_tender_structure (level_id serial PRIMARY KEY, parent integer REFERENCES article_tender_structure ON DELETE CASCADE,
+  no text, name text, tender_demands text, type text);
+-- The depth of a tender group (0 at the top) and its full number (the numbers from the top down, joined with '.').
+CREATE FUNCTION tender_structure_level_depth(integer) RETURNS integer LANGUAGE sql STABLE AS $$
+  WITH RECURSIVE up(level_id, parent) AS (SELECT level_id, parent FROM article_tender_structure WHERE level_id = $1
+    UNION ALL SELECT s.level_id, s.parent FROM article_tender_structure s JOIN up ON s.level_id = up.parent)
+  SELECT (count(*) - 1)::integer FROM up $$;
+CREATE FUNCTION tendergroup_no(integer) RETURNS text LANGUAGE sql STABLE AS $$
+  WITH RECURSIVE up(level_id, parent, no, depth) AS (SELECT level_id, parent, no, 0 FROM article_tender_structure WHERE level_id = $1
+    UNION ALL SELECT s.level_id, s.parent, s.no, up.depth + 1 FROM article_tender_structure s JOIN up ON s.level_id = up.parent)
+  SELECT string_agg(no, '.' ORDER BY depth DESC) FROM up $$;
+CREATE TABLE tender (tender_id serial PRIMARY KEY, tender_structure_id integer REFERENCES article_tender_structure, project_id text,
+  name text, tender_no text);
+CREATE TABLE offer (tender_id integer NOT NULL REFERENCES tender ON DELETE CASCADE, supplier_id integer NOT NULL REFERENCES supplier,
+  no integer, PRIMARY KEY (tender_id, supplier_id));
+CREATE TABLE agreement (agreement_id serial PRIMARY KEY, tender_id integer NOT NULL REFERENCES tender ON DELETE CASCADE,
+  supplier_id integer REFERENCES supplier, name text, no text);
+-- The supplier of an agreement, read in full (Supplier.Load) for its tree label.
+ALTER TABLE supplier ADD COLUMN IF NOT EXISTS address text, ADD COLUMN IF NOT EXISTS address2 text, ADD COLUMN IF NOT EXISTS phone_1 text,
+  ADD COLUMN IF NOT EXISTS phone_2 text, ADD COLUMN IF NOT EXISTS fax_1 text, ADD COLUMN IF NOT EXISTS fax_2 text, ADD COLUMN IF NOT EXISTS email text,
+  ADD COLUMN IF NOT EXISTS homepage text, ADD COLUMN IF NOT EXISTS business_type text, ADD COLUMN IF NOT EXISTS note text, ADD COLUMN IF NOT EXISTS country text;
+CREATE TABLE tender_addition_order (tender_id integer NOT NULL, agreement_id integer NOT NULL, order_id integer NOT NULL,
+  PRIMARY KEY (tender_id, agreement_id, order_id));
 
 -- 008 IfcBaseIfcClasses
 -- The IFC model store (Ifc.Base.IfcObjectStore): one table per IFC entity class, ifc_<entity>,

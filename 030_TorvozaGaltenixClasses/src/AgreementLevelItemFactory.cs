@@ -37,7 +37,10 @@ namespace Torvoza.Galtenix.Classes
             {
                 return null;
             }
-            return new Agreement(oQuery.FieldGetByName("agreement_id") , oQuery.FieldGetByName("supplier_id") , oQuery.FieldGetByName("tender_id") , Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("no")) , XSharp.Core.Functions.AllTrim(Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("name"))) , oProject);
+            var oAgreement = new Agreement(oQuery.FieldGetByName("agreement_id") , oQuery.FieldGetByName("supplier_id") , oQuery.FieldGetByName("tender_id") , Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("no")) , XSharp.Core.Functions.AllTrim(Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("name"))) , oProject);
+            // The tree label names the supplier, so the agreement gets it from its supplier_id.
+            oAgreement.Supplier = new Supplier(oProject, oQuery.FieldGetByName("supplier_id"));
+            return oAgreement;
         }
 
         /// <inheritdoc />
