@@ -49,6 +49,23 @@ public class OrderChooseOIRWin : PurchaseOccurrenceInRoomWindow
 
 public class OrderOccurrenceSplitWindow : PurchaseOccurrenceSplitWindow
 {
+    public OrderOccurrenceSplitWindow()
+    {
+    }
+
+    /// <summary>
+    /// OrderOccurrenceSplitWindow(oOwner, oProject): the order's articles (OrderAOWin) above the
+    /// placements in rooms of the article selected there (OrderOIRWin).
+    /// </summary>
+    public OrderOccurrenceSplitWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+    {
+        this.Layout = new Dimension(1, 2);
+        this.oArticleWin = new OrderAOWin(new __Usual(this), new __Usual(oProject), null);
+        this.oOccurrenceWin = new OrderOIRWin(new __Usual(this), new __Usual(oProject), null);
+        this.SetPaneClient(oArticleWin, 1);
+        this.SetPaneClient(oOccurrenceWin, 2);
+    }
+
     public override bool Load(LevelItem oLI, bool lForceReload)
     {
         ((OrderOIRWin)this.oOccurrenceWin).Order = (Order) oLI;
@@ -365,6 +382,14 @@ public partial class PurchaseDetailDynamicWindow : DBItemDetailWindow
 }
 public class PurchaseExportSplitWindow : FixedSplitWindow, IExport2Excel, IExport2Word
 {
+    public PurchaseExportSplitWindow()
+    {
+    }
+
+    public PurchaseExportSplitWindow(object oOwner) : base(oOwner)
+    {
+    }
+
     public virtual bool Export2Excel()
     {
         ExcelWriter oWriter;
@@ -466,6 +491,19 @@ public class PurchaseOccurrenceSplitWindow : PurchaseExportSplitWindow
     protected Project oProject;
     protected LevelItem oItem;
     protected Window oRealOwner;
+
+    public PurchaseOccurrenceSplitWindow()
+    {
+    }
+
+    /// <summary>
+    /// PurchaseOccurrenceSplitWindow(oOwner, oProject): the subclass puts its article list
+    /// (oArticleWin) and occurrence list (oOccurrenceWin) in the panes.
+    /// </summary>
+    public PurchaseOccurrenceSplitWindow(object oOwner, Project oProject) : base(oOwner)
+    {
+        this.oProject = oProject;
+    }
 
     public virtual void AggregatedOccurrenceChanged(Occurrence oO)
     {
