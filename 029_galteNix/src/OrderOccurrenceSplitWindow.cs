@@ -581,7 +581,7 @@ public class StartPurchaseViewWindow
         oWin.Show();
 
 
-        return new IntPtr ( (int) oWin.Handle());
+        return oWin.Handle();
     }
 
     public static void Dispose ()
