@@ -47,6 +47,9 @@ namespace Domain
         /// </summary>
         public List<System> MemberOfSystems { get; set; }
 
+        /// <summary>Whether a system stands for this occurrence (tdb_system.system_component_id); read only.</summary>
+        public bool IsSystemComponent { get; set; }
+
         public bool IsSubOccurrence => ParentOccurrenceId.HasValue;
 
         /// <summary>The text that names the occurrence to the user: its number.</summary>

@@ -40,6 +40,8 @@ namespace Domain
                 // An occurrence belongs to at most one primary system (table primary_system).
                 SelectAttribute("primary_system_id", alias => $"coalesce((SELECT ps.system_id FROM primary_system ps WHERE ps.occurrence_id = {alias}.occurrence_id), 0)")
                     .BindTo(x => x.PrimarySystemId);
+                SelectAttribute("is_system_component", alias => $"EXISTS (SELECT 1 FROM tdb_system s WHERE s.system_component_id = {alias}.occurrence_id)")
+                    .BindTo(x => x.IsSystemComponent).WithAttributeType(AttributeDataType.Bool);
                 SelectAttribute("ifc_guid", alias => $"(SELECT g.ifc_guid FROM occurrence_guid g WHERE g.occurrence_id = {alias}.occurrence_id ORDER BY g.ifc_guid LIMIT 1)")
                     .WithAttributeType(AttributeDataType.String);
             }

@@ -138,21 +138,21 @@ namespace Desktop.Ifc.Dialogs
             switch(SelectedFilter.SyncType)
             {
                 case FilterType.SelectedOccurrences:
-                    ReadOnlyCollection<Occurrence> selectedOccurrences = scope.For<Occurrence>().Selection.Get();
+                    IReadOnlyList<Occurrence> selectedOccurrences = scope.For<Occurrence>().Selection.Get();
                     // Selected occurrences are reloaded so they carry every configured attribute,
                     // not only what the list view loaded.
                     return reader.Reload(selectedOccurrences, attributes, null);
                 case FilterType.SelectedSystems:
-                    ReadOnlyCollection<Domain.System> selectedSystems = scope.For<Domain.System>().Selection.Get();
-                    return reader.GetItems(attributes, SystemOccurrencesFilters.OccurrencesInSystems(selectedSystems));
+                    IReadOnlyList<Domain.System> selectedSystems = scope.For<Domain.System>().Selection.Get();
+                    return reader.GetItems(SystemOccurrencesFilters.OccurrencesInSystems(selectedSystems), attributes);
                 case FilterType.SelectedSystemComponents:
                     // Only selected occurrences that are system components feed this filter;
                     // others are ignored.
                     IEnumerable<Occurrence> selectedTmp = scope.For<Occurrence>().Selection.Get().Where(c => c.IsSystemComponent);
-                    return reader.GetItems(attributes, SystemOccurrencesFilters.OccurrencesForSystemComponent(selectedTmp));
+                    return reader.GetItems(SystemOccurrencesFilters.OccurrencesForSystemComponent(selectedTmp), attributes);
                 case FilterType.SelectedArticles:
-                    ReadOnlyCollection<Article> selectedArticles = scope.For<Article>().Selection.Get();
-                    return reader.GetItems(attributes, OccurrenceFilters.GetForArticles(selectedArticles));
+                    IReadOnlyList<Article> selectedArticles = scope.For<Article>().Selection.Get();
+                    return reader.GetItems(OccurrenceFilters.GetForArticles(selectedArticles), attributes);
             }
             return new List<Occurrence>();
         }

@@ -178,6 +178,18 @@ namespace Infrastructure.ORM
             return allFound;
         }
 
+        public List<TItem> Reload(IEnumerable<TItem> items, IEnumerable<AttributeDefinition> attributesToLoad, DbFilter filter)
+        {
+            var key = SingleKey();
+            var itemList = items.ToList();
+            var read = GetItems(DbFilter.And(DbFilter.In(key, itemList.Select(i => i.GetValue(key)).ToList()), filter), new AttributeDefinition[] { key })
+                .Select(i => DbItemBuilderHelper.NormalizeKey(i.GetValue(key)))
+                .ToHashSet();
+            var reloaded = itemList.Where(i => read.Contains(DbItemBuilderHelper.NormalizeKey(i.GetValue(key)))).ToList();
+            Reload(reloaded, attributesToLoad);
+            return reloaded;
+        }
+
         private List<TItem> Read(DbFilter readFilter, List<AttributeDefinition> attributesToLoad)
         {
             var query = BuildQuery(readFilter, attributesToLoad, orderBy, out var parameters);

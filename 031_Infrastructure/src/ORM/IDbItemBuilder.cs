@@ -64,6 +64,12 @@ namespace Infrastructure.ORM
         bool Reload(TItem item, IEnumerable<AttributeDefinition> attributes = null);
 
         bool Reload(IEnumerable<TItem> items, IEnumerable<AttributeDefinition> attributes = null);
+
+        /// <summary>
+        /// Reads the attributes of the items again, of those the filter (if any) still reads; gives
+        /// those items.
+        /// </summary>
+        List<TItem> Reload(IEnumerable<TItem> items, IEnumerable<AttributeDefinition> attributes, DbFilter filter);
     }
 
     /// <summary>
