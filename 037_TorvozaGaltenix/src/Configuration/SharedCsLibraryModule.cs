@@ -35,6 +35,9 @@ namespace Torvoza.Galtenix.Configuration
 			// Both preference services resolve to the same AppData object of the current project.
 			Bind<IUserPreferenceService>().ToMethod(_ => GetUserPreferenceService());
 			Bind<IDbPreferenceService>().ToMethod(_ => GetDbPreferenceService());
+			// The article dialog's specification fields, over the current project (as the legacy
+			// ArticleManagerOpenArticle makes them).
+			Bind<Domain.Services.DynGUI.IArticleFieldDataManager>().ToMethod(context => new ArticleFieldDataManager((Project)GetProjectBase(context)));
 			// The user interfaces are bound once, in SecurityNinjectModule; IAppSettings and IItemCache
 			// once, in CsLibraryNinjectModule.
 		}
