@@ -52,6 +52,24 @@ public class RoomNameEditorViewWindow : FixedSplitWindow, IVulcanDialog
     public virtual EventHandler<int> DialogClosingEvent { get; set; }
 
     /// <summary>
+    /// RoomNameEditorViewWindow(oOwner, oProject): the room names, the descriptions of the chosen
+    /// name and the rooms of the chosen name or description, side by side.
+    /// </summary>
+    public RoomNameEditorViewWindow(object oOwner, Project oProject)
+        : base(oOwner)
+    {
+        this.oProject = oProject;
+        this.Caption = Language.GetLang("LANG_ROOM_NAMES");
+        this.Layout = new Dimension(3, 1);
+        oNameList = new RoomNameListEditorWindowName(this, oProject);
+        oDescList = new RoomNameListEditorWindowDesc(this, oProject);
+        oRoomList = new RoomNameOccurrenceListWindow(this, oProject);
+        this.SetPaneClient(oNameList, 1);
+        this.SetPaneClient(oDescList, 2);
+        this.SetPaneClient(oRoomList, 3);
+    }
+
+    /// <summary>
     /// Applies the name and description picked in the dialog to all selected rooms. Nothing happens
     /// if no rooms are selected or the dialog result is not 1.
     /// </summary>

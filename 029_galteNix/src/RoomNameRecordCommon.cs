@@ -32,6 +32,12 @@ public abstract class RoomNameRecordCommon : DBRecord
 	/// <summary>The rooms that carry this row's name (and description).</summary>
 	public abstract __Array Occurrences { get; }
 
+	/// <summary>The name or description text the record stands for.</summary>
+	public virtual string Value
+	{
+		get { return cVal; }
+	}
+
 	/// <summary>Reads the row's value from the first column of the query's current row; the row is then an existing one.</summary>
 	public override bool Load(SQLQuery oQuery)
 	{

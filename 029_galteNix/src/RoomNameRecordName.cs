@@ -1,3 +1,4 @@
+using Torvoza.Galtenix.Classes;
 using XSharp;
 using static XSharp.RT.Functions;
 using static Library_XSharp.Functions;
@@ -11,6 +12,9 @@ public class RoomNameRecordName : RoomNameRecordCommon
 	// Deklarasjon
 	protected int nNoDescs;
 	protected int nNoSimular;
+
+	/// <summary>A room name row of the given text, drawing name and room count.</summary>
+	public RoomNameRecordName(Project oProject, string cName, string cDrawingName, uint nRooms) : base(oProject, cName, cDrawingName, nRooms) { }
 
 	public virtual int NoDescs
 	{

@@ -2,6 +2,7 @@ using XSharp;
 using VO;
 using Torvoza.Galtenix.Classes;
 using static XSharp.RT.Functions;
+using Languages;
 
 /// <summary>
 /// Lets the user pick a room name, then a description from the choices allowed for that name.
@@ -15,6 +16,28 @@ public class SelectRoomNameDialog : DynamicGUIDialog
 	protected string cSelectedDescription;
 	protected Project oProject;
 	protected RoomManager oRoomManager;
+
+	/// <summary>
+	/// SelectRoomNameDialog(oOwner, oProject, aRooms): a room name and a description of it, both
+	/// editable combo boxes (the descriptions follow the chosen name), preset from the first room.
+	/// </summary>
+	public SelectRoomNameDialog(__Usual oOwner, Project oProject, __Array aRooms)
+		: base(oOwner, 1, Language.GetLang("LANG_ROOM_NAME"))
+	{
+		this.oProject = oProject;
+		this.oRoomManager = (RoomManager)oProject.RoomManager;
+		oGERoomName = new GUIElementComboBox(oProject.RoomPreferencesManager.RoomNames, 6);
+		oGEDescription = new GUIElementComboBox(new __Array(), 6);
+		if (ALen(aRooms) > 0)
+		{
+			Room oRoom = (Room)__Usual.ToObject(aRooms[0]);
+			oGERoomName.DefaultVal = oRoom.Name;
+			oGEDescription.DefaultVal = oRoom.Description;
+		}
+		oDrawer = new DynamicGUIDrawer();
+		oDrawer.Add(Language.GetLang("LANG_NAME") + ":", new __Usual(oGERoomName));
+		oDrawer.Add(Language.GetLang("LANG_DESCRIPTION") + ":", new __Usual(oGEDescription));
+	}
 
 	public virtual string SelectedDescription
 	{

@@ -35,6 +35,7 @@ namespace Galtenix.Client.GlobalEvents
             messenger.SubscribeTo<RequestReportDynGuiEditorDialog>(OpenReportDynGuiEditor);
             messenger.SubscribeTo<RequestProcurementDynGuiEditorDialog>(OpenProcurementDynGuiEditor);
             messenger.SubscribeTo<RequestIntegrityRuleDialog>(OpenIntegrityRuleList);
+            messenger.SubscribeTo<RequestRoomNameEditorDialog>(OpenRoomNameEditor);
         }
 
         public void Unsubscribe()
@@ -52,6 +53,7 @@ namespace Galtenix.Client.GlobalEvents
             messenger.UnsubscribeFrom<RequestReportDynGuiEditorDialog>(this);
             messenger.UnsubscribeFrom<RequestProcurementDynGuiEditorDialog>(this);
             messenger.UnsubscribeFrom<RequestIntegrityRuleDialog>(this);
+            messenger.UnsubscribeFrom<RequestRoomNameEditorDialog>(this);
         }
 
         private void OpenRoomImageImporter(RequestImportRoomImageDialog request)
@@ -92,5 +94,8 @@ namespace Galtenix.Client.GlobalEvents
 
         private void OpenIntegrityRuleList(RequestIntegrityRuleDialog request)
             => new IntegrityRuleListWindowStarter().Start(CurrentProject);
+
+        private void OpenRoomNameEditor(RequestRoomNameEditorDialog request)
+            => new RoomNameEditorViewWindowStarter().Start(CurrentProject);
     }
 }
