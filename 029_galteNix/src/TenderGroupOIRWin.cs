@@ -13,7 +13,7 @@ public class TenderGroupOIRWin : PurchaseOccurrenceInRoomWindow
 
     /// <summary>
     /// TenderGroupOIRWin(oOwner, oProject, oListType): the rooms the article of the selected
-    /// tender group row occurs in, with the quantity and option of each.
+    /// tender group row occurs in, with the quantity and priority of each.
     /// </summary>
     public TenderGroupOIRWin(__Usual oOwner, __Usual oProject, Domain.EquipmentListType oListType)
         : base(oOwner, oProject, oListType)
@@ -22,12 +22,12 @@ public class TenderGroupOIRWin : PurchaseOccurrenceInRoomWindow
         this.oManager = (RoomManager)this.oProject.RoomManager;
         aListViewColumFields = new __Array(new __Usual[] {
             new __Array(new __Usual[] { 2, symRoom, "RoomFunctionNumber" }), new __Array(new __Usual[] { 2, symRoom, "Name" }),
-            "EquipmentListName", "Quantity", "QuantityOption" });
+            "EquipmentListName", "NetQuantity", "Priority" });
         aListViewColumNames = new __Array(new __Usual[] {
             Languages.Language.GetLang("LANG_ROOM_FUNC_NO") + ":", Languages.Language.GetLang("LANG_NAME") + ":", Languages.Language.GetLang("LANG_EQUIPMENT_LIST") + ":",
-            Languages.Language.GetLang("LANG_QUANTITY") + ":", Languages.Language.GetLang("LANG_QUANTITY_OPTION") + ":" });
+            Languages.Language.GetLang("LANG_QUANTITY") + ":", Languages.Language.GetLang("LANG_PRIORITY") + ":" });
         aListViewColumWidth = new __Array(new __Usual[] { 10, 20, 12, 9, 9 });
-        aListViewColumType = new __Array(new __Usual[] { "", "", "", "I", "I" });
+        aListViewColumType = new __Array(new __Usual[] { "", "", "", "I", "" });
         BuildListView();
         oListView.ContextMenu = new ContextMenu(new __Array(new __Usual[] { IDM_OIR_QUANTITY_EDIT }), oProject, 4, 1);
     }
