@@ -30,6 +30,36 @@ public class DynamicViewFilterAdminDetailWindow : VO.DialogWindow
 	protected FixedText oFT;	// FixedText control
 
 	private Torvoza.Galtenix.ProjectLibrary.IViewFilterManager oViewFilterManager;
+
+	/// <summary>
+	/// DynamicViewFilterAdminDetailWindow(oViewWin, oProject, cViewTable, cTypeTable, cPrimaryKey):
+	/// the type combo box and the New, Edit, Copy, Delete and Save buttons of the admin window's
+	/// top pane, filled from cTypeTable.
+	/// </summary>
+	public DynamicViewFilterAdminDetailWindow(DynamicViewFilterAdminWindow oViewWin, Torvoza.Galtenix.Classes.Project oProject, string cViewTable, string cTypeTable, string cPrimaryKey)
+		: base(oViewWin)
+	{
+		this.oViewWin = oViewWin;
+		this.oProject = oProject;
+		this.cViewTable = cViewTable;
+		this.cTypeTable = cTypeTable;
+		this.cPrimaryKey = cPrimaryKey;
+		oFT = new FixedText(this, -1, new Point(5, 5), new Dimension(60, 20), Language.GetLang("LANG_VIEW_FILTER") + ":");
+		oViewsCB = new ComboBox(this, 100, new Point(70, 3), new Dimension(200, 200));
+		oPBNew = _AddButton(1, "NewViewType", "LANG_NEW");
+		oPBEdit = _AddButton(2, "Edit", "LANG_EDIT");
+		oPBCopy = _AddButton(3, "Copy", "LANG_COPY");
+		oPBDelete = _AddButton(4, "Delete", "LANG_DELETE");
+		oPBSave = _AddButton(5, "Save", "LANG_SAVE");
+		Load();
+	}
+
+	private PushButton _AddButton(int nPos, string cMethod, string cLangKey)
+	{
+		var oPB = new PushButton(this, 100 + nPos, new Point(200 + 85 * nPos, 3), new Dimension(80, 24), Language.GetLang(cLangKey));
+		oPB.HyperLabel = new HyperLabel(new __Symbol(cMethod), Language.GetLang(cLangKey));
+		return oPB;
+	}
 	public virtual Torvoza.Galtenix.ProjectLibrary.IViewFilterManager ViewFilterManager
 	{
 		set { oViewFilterManager = value; }

@@ -18,6 +18,26 @@ public class DynamicViewFilterAdminWindow : FixedSplitWindow, IVulcanDialog
 	protected VO.Window oWindowToNotifyOnChangeInFilter;
 
 	private EventHandler<int> eDialogClosingEvent;
+
+	/// <summary>
+	/// DynamicViewFilterAdminWindow(oOwner, oProject): the split window; the subclass puts its
+	/// detail pane (oDetail) on top and its trees (oTrees) below.
+	/// </summary>
+	public DynamicViewFilterAdminWindow(object oOwner, Torvoza.Galtenix.Classes.Project oProject)
+		: base(oOwner)
+	{
+		this.oProject = oProject;
+		Layout = new Dimension(1, 2);
+	}
+
+	protected void _SetPanes(DynamicViewFilterAdminDetailWindow oDetail, DynamicViewFilterSelectionWindow oTrees)
+	{
+		this.oDetail = oDetail;
+		this.oTrees = oTrees;
+		SetPaneClient(oDetail, 1);
+		SetPaneClient(oTrees, 2);
+		SetPaneSize(new Dimension(600, 30), 1);
+	}
 	public virtual EventHandler<int> DialogClosingEvent
 	{
 		get { return eDialogClosingEvent; }

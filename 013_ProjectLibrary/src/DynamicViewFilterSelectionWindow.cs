@@ -19,6 +19,23 @@ public class DynamicViewFilterSelectionWindow : DynamicGUIElemsTreeSelectionWind
     private IViewFilterManager oViewFilterManager;
     public virtual IViewFilterManager ViewFilterManager { set { oViewFilterManager = value; } }
 
+    /// <summary>
+    /// DynamicViewFilterSelectionWindow(oOwner, oProject, oCache, oFilter, cViewTable, cTypeTable):
+    /// the fields of oCache on the left, the group elements of the chosen view type on the right;
+    /// disabled until a type is chosen.
+    /// </summary>
+    public DynamicViewFilterSelectionWindow(Window oOwner, Project oProject, WindowCache oCache, DynamicCacheFilter oFilter, string cViewTable, string cTypeTable)
+        : base(oOwner, oProject) {
+        this.oFilter = oFilter;
+        this.cViewTable = cViewTable;
+        this.cTypeTable = cTypeTable;
+        oFieldTree = new FieldTreeWindow(this, oProject, new Point(0, 0), new Dimension(180, 300), oCache);
+        oFieldTree.BuildTreeView();
+        oSelectedTree = new SelectedAttributeTreeWindow(this, new Point(220, 0), new Dimension(180, 300));
+        oSelectedTree.BuildTreeView(Languages.Language.GetLang("LANG_SELECTED_ITEMS"));
+        Disable();
+    }
+
     [ClipperCallingConvention(new string[] { })]
     public override __Usual Disable(params __Usual[] a) {
         base.Disable();

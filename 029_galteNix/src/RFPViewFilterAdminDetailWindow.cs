@@ -10,6 +10,10 @@ using XSharp.Internal;
 using XSharp.RT;
 
 public class RFPViewFilterAdminDetailWindow : DynamicViewFilterAdminDetailWindow {
+    public RFPViewFilterAdminDetailWindow(DynamicViewFilterAdminWindow oViewWin, Project oProject, string cViewTable, string cTypeTable, string cPrimaryKey)
+        : base(oViewWin, oProject, cViewTable, cTypeTable, cPrimaryKey) {
+    }
+
     [ClipperCallingConvention(new string[] { })]
     public override void Edit(params __Usual[] args) {
         string cUserView = "";

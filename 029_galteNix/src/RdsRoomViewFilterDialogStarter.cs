@@ -37,7 +37,7 @@ public class RdsRoomViewFilterDialogStarter
                 button: MessageBoxButton.YesNo, 
                 icon: MessageBoxImage.Question) == MessageBoxResult.Yes)
             {
-                cacheManager.Save(oProject.RFPWindowCache, new SqlExecuter(ErrorHandling.None));
+                cacheManager.Save(oProject.RFPWindowCache, QueryLegacy.GetExecuterUI());
             }
             // The cache is invalidated whether the user answers Yes or No, so the admin window
             // never works from stale layout state.
