@@ -113,7 +113,8 @@ CREATE TABLE article (
 CREATE TABLE article_sub_article (parent_id integer NOT NULL REFERENCES article ON DELETE CASCADE,
   sub_id integer NOT NULL REFERENCES article ON DELETE CASCADE, quantity numeric, quantity_calculate boolean, PRIMARY KEY (parent_id, sub_id));
 -- The tender tree's groups (TenderGroupMapper): parent null at the top.
-CREATE TABLE article_tender_structure (level_id serial PRIMARY KEY, parent integer REFERENCES article_tender_structure ON DELETE CASCADE, no text, name text);
+CREATE TABLE article_tender_structure (level_id serial PRIMARY KEY, parent integer REFERENCES article_tender_structure ON DELETE CASCADE,
+  no text, name text, tender_demands text, type text);
 CREATE TABLE offered_article (
   offered_article_id serial PRIMARY KEY, article_id integer REFERENCES article ON DELETE CASCADE, article_no text, article_name text,
   tender_id integer, article_model text, fabricate text, comment text, currency text, price numeric,
@@ -462,10 +463,8 @@ CREATE TABLE tender_order_log (id serial PRIMARY KEY, tender_id integer NOT NULL
 CREATE TABLE tdb_user_view_type (type text PRIMARY KEY);
 CREATE TABLE tdb_user_view (flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL, type text NOT NULL REFERENCES tdb_user_view_type ON DELETE CASCADE);
 -- The purchase tree of the purchase view (PurchaseTreeWindow.BuildPurchaseTree): the tender groups
--- shared by all projects (article_tender_structure; type T group, M main group, S sub group),
+-- shared by all projects (article_tender_structure, 004 section; type T group, M main group, S sub group),
 -- each project's tenders under them, and the offers, agreements and addition orders of the tenders.
-CREATE TABLE article_tender_structure (level_id serial PRIMARY KEY, parent integer REFERENCES article_tender_structure ON DELETE CASCADE,
-  no text, name text, tender_demands text, type text);
 -- The depth of a tender group (0 at the top) and its full number (the numbers from the top down, joined with '.').
 CREATE FUNCTION tender_structure_level_depth(integer) RETURNS integer LANGUAGE sql STABLE AS $$
   WITH RECURSIVE up(level_id, parent) AS (SELECT level_id, parent FROM article_tender_structure WHERE level_id = $1
