@@ -38,6 +38,7 @@ namespace Integration.IFCImport.Systems.ViewModel
         private readonly IFrontendExternalDataSourceRegistry dataSourceRegistry;
         private readonly IIfcErrorDialogService errorDialogService;
         private readonly TdbImportConfigurationBuilder configurationBuilder;
+        private readonly IDbItemPersisterFactory persisterFactory;
         private IIfcObjectStore objectStore;
         private IList<TdbImportConfiguration> configurations;
         private SystemAndComponentBuilder builder;
@@ -68,6 +69,7 @@ namespace Integration.IFCImport.Systems.ViewModel
             this.dataSourceRegistry = dataSourceRegistry;
             this.errorDialogService = errorDialogService;
             this.configurationBuilder = new TdbImportConfigurationBuilder(configurationBuilder, persisterFactory);
+            this.persisterFactory = persisterFactory;
 
             // Every write of the import goes through the write executer, so one transaction on it
             // holds the systems, occurrences, articles, article levels and GUIDs.
@@ -158,6 +160,29 @@ namespace Integration.IFCImport.Systems.ViewModel
             if (!string.IsNullOrEmpty(warnings))
             {
                 this.errorDialogService.ShowIfcImportMissingAttributesInConfigurationDialog(Language.GetLang("LANG_IFC_IMPORT_MISSING_ATTRIBUTES_IN_CONFIGURATION"), warnings);
+            }
+        }
+
+        /// <summary>
+        /// Opens the configuration editor on the given configuration. The editor saves each change
+        /// at once; when it changed anything the configurations are read again on next use.
+        /// </summary>
+        public void EditConfigurations(TdbImportConfiguration current)
+        {
+            var container = Frontend.Infrastructure.DI.Container.Instance;
+            // No search factory or search column definition builder is made anywhere; the editor
+            // only hands them on to its rows.
+            var viewModel = new IfcImportEditConfigurationViewModel(container.Get<IUser>(), container.Get<IItemPropertyMapperFactory>(),
+                container.Get<IDbItemBuilderFactory>(), null, this.persisterFactory.Get<Domain.Ifc.TdbIfcImportConfiguration>(),
+                this.persisterFactory.Get<Domain.Ifc.TdbIfcImportComponentConfiguration>(),
+                this.persisterFactory.Get<Domain.Ifc.TdbIfcImportComponentAttributeConfiguration>(), null, current);
+            var view = new IfcImportEditConfigurationView { DataContext = viewModel };
+            viewModel.LegacyAddCloseHandler(view.Close);
+            view.ShowDialog();
+
+            if (viewModel.IsDirty)
+            {
+                this.configurations = null;
             }
         }
 

@@ -73,6 +73,7 @@ namespace Integration.IFCImport.Systems.ViewModel
 
             this.CancelCommand = new DelegateCommand(this.Cancel);
             this.OKCommand = new DelegateCommand(this.OK, this.CanOK);
+            this.EditCommand = new DelegateCommand(this.Edit);
         }
 
         public string ApplicationName { get; private set; }
@@ -101,9 +102,22 @@ namespace Integration.IFCImport.Systems.ViewModel
 
         public DelegateCommand OKCommand { get; private set; }
 
+        public DelegateCommand EditCommand { get; private set; }
+
         private void Cancel(object param)
         {
             this.Close();
+        }
+
+        /// <summary>
+        /// Opens the configuration editor on the selected configuration and then lists the
+        /// configurations as they are stored now.
+        /// </summary>
+        private void Edit(object param)
+        {
+            this.importVM.EditConfigurations(this.selectedImportConfiguration);
+            this.ImportConfigurations = new ObservableCollection<TdbImportConfiguration>(this.importVM.Configurations);
+            this.Notify("ImportConfigurations");
         }
 
         private bool CanOK(object param)

@@ -6,6 +6,8 @@ using Ifc.Base.IfcClasses;
 using Infrastructure.ORM;
 using Infrastructure.ORM.Persistence;
 using Integration.IFCImport.Systems.ImportConfiguration;
+using Integration.IFCImport.Systems.ViewModel;
+using Infrastructure.ORM.Property.Mapper;
 using Npgsql;
 using Xunit;
 using Dto = Integration.IFCImport.Systems.ImportConfiguration.Domain;
@@ -65,6 +67,39 @@ public sealed class ImportConfigurationTests : IDisposable
         Assert.Equal("shape", Assert.Single(readRule.TypeAttributes).TdbAttribute);
         Assert.Equal("Pset_AirTerminalOccurrence.Size", Assert.Single(readRule.InstanceAttributes).IfcAttribute);
         Assert.False(read.HasConfigurationChanged());
+    }
+
+    [Fact]
+    public void The_configuration_editor_changes_a_rules_attribute_mapping_and_the_import_reads_it()
+    {
+        var configuration = Builder().CreateNewItem();
+        configuration.Name = "Editor test terminals";
+        configuration.Domain = "HVAC";
+        var rule = configuration.NewComponentConfiguration();
+        rule.IfcClasses.Add("IfcAirTerminal");
+        var size = rule.NewInstanceAttributeConfiguration();
+        size.IfcAttribute = "Pset_AirTerminalOccurrence.Size";
+        size.TdbAttribute = "size";
+        Assert.True(configuration.Save());
+
+        var persisters = new Persisters(executer);
+        var editor = new IfcImportEditConfigurationViewModel(null, ItemPropertyMapperFactory.CreateNew(),
+            new NpgsqlTestItemBuilderFactory(executer), null, persisters.Get<Domain.Ifc.TdbIfcImportConfiguration>(),
+            persisters.Get<Domain.Ifc.TdbIfcImportComponentConfiguration>(), persisters.Get<Domain.Ifc.TdbIfcImportComponentAttributeConfiguration>(),
+            null, configuration);
+
+        // The editor opens on the configuration it is given, its rule and the rule's instance attribute.
+        Assert.Equal("HVAC: Editor test terminals", editor.SelectedImportConfigurationViewModel.DomainAndName);
+        Assert.Equal("Pset_AirTerminalOccurrence.Size", editor.SelectedInstanceAttributeViewModel.IfcAttribute);
+        editor.AddTypeAttributeCommand.Execute(null);
+        editor.SelectedTypeAttributeViewModel.IfcAttribute = "Pset_AirTerminalTypeCommon.Shape";
+        editor.SelectedTypeAttributeViewModel.GaltenixAttribute = "shape";
+        editor.RemoveInstanceAttributeCommand.Execute(null);
+
+        var read = Assert.Single(Assert.Single(Builder().GetAllItems(), c => c.Id == configuration.Id).ComponentConfigurations);
+        Assert.Empty(read.InstanceAttributes);
+        var shape = Assert.Single(read.TypeAttributes);
+        Assert.Equal(("Pset_AirTerminalTypeCommon.Shape", "shape"), (shape.IfcAttribute, shape.TdbAttribute));
     }
 
     [Fact]
