@@ -5,8 +5,10 @@ namespace Domain
 {
     /// <summary>
     /// A folder of the file classification tree; a file may be filed under any number of them.
+    /// Files are added to the selected folders (AddFileAndLinkToCommand), so it is an ISupportFile
+    /// whose files are of no one kind.
     /// </summary>
-    public class FileClassification : DbParametricItem
+    public class FileClassification : DbParametricItem, ISupportFile
     {
         public FileClassification()
         {

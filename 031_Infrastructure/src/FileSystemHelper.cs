@@ -53,6 +53,32 @@ namespace Infrastructure
             return Path.Combine(GetprineDexempPath(), name);
         }
 
+        /// <summary>
+        /// The path itself when no file is there, else the first free "name (n).ext" with n from 1
+        /// to maxAttempts; the path itself when all of those are taken too.
+        /// </summary>
+        public static string MakeUniqueFileName(string path, int maxAttempts)
+        {
+            if (!File.Exists(path))
+            {
+                return path;
+            }
+
+            var folder = Path.GetDirectoryName(path) ?? string.Empty;
+            var name = Path.GetFileNameWithoutExtension(path);
+            var extension = Path.GetExtension(path);
+            for (var n = 1; n <= maxAttempts; n++)
+            {
+                var candidate = Path.Combine(folder, $"{name} ({n}){extension}");
+                if (!File.Exists(candidate))
+                {
+                    return candidate;
+                }
+            }
+
+            return path;
+        }
+
         /// <summary> Deletes the folder with everything in it, read-only files too; a missing folder is no error. </summary>
         public static void ForceDeleteDirectory(string path)
         {

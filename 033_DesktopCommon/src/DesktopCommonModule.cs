@@ -29,6 +29,8 @@ namespace Desktop.Common
             Bind<IModuleManager>().To<ModuleManager>().InSingletonScope();
             Bind<ISaveFileDialogService>().To<SaveFileDialogService>();
             Bind<Files.IFilePersisterServiceFactory>().To<Files.FilePersisterServiceFactory>();
+            Bind<Files.IFileService>().To<Files.FileService>();
+            Bind<Images.Services.IImageUploadServiceResolver>().To<Images.Services.ImageUploadServiceResolver>();
             Bind<DialogServices.IArticleDialogService>().To<DialogServices.ArticleDialogService>();
             // The request listeners reuse an open dialog instead of stacking a second copy.
             Bind<Views.IViewFinder>().To<Views.ViewFinder>();

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Linq.Expressions;
+using Infrastructure.Extensions;
 using Infrastructure.ORM;
 
 namespace Domain.Services.Files
@@ -40,7 +43,9 @@ namespace Domain.Services.Files
     /// </summary>
     public Func<ISupportFile, bool> CanEditFileFunc(Type entityType, IUserPermission userPermission)
     {
-      var canReadKind = ((FileMeta)Activator.CreateInstance(FileTypeFor(entityType))).HasReadPermission(userPermission);
+      // An item whose files are of no one kind (a file classification) has only its own rights checked.
+      var fileType = FileTypeOrNull(entityType);
+      var canReadKind = fileType == null || ((FileMeta)Activator.CreateInstance(fileType)).HasReadPermission(userPermission);
       return entity => canReadKind && !(entity is IPermissionCheck check && check.IsReadOnly(userPermission));
     }
 
@@ -80,12 +85,28 @@ namespace Domain.Services.Files
       return kinds.Select(kind => (FileMeta)readAs.MakeGenericMethod(kind).Invoke(this, new object[] { file })).FirstOrDefault(read => read != null);
     }
 
+    /// <summary>
+    /// The file is new and has its content still on disk (TempPath); its size is that of the file
+    /// there.
+    /// </summary>
+    public FileMeta CreateFor(string name, string path, IEnumerable<FileClassification> classifications)
+    {
+      var file = new FileMeta { Name = name, TempPath = path, IsNew = true, Size = (int)new FileInfo(path).Length };
+      file.Classifications.AddRange(classifications);
+      return file;
+    }
+
     private static Type FileTypeFor(Type entityType)
+    {
+      return FileTypeOrNull(entityType)
+             ?? throw new ArgumentException($"{entityType.Name} carries no files.", nameof(entityType));
+    }
+
+    private static Type FileTypeOrNull(Type entityType)
     {
       return entityType.GetInterfaces()
                .FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(ISupportFile<>))
-               ?.GetGenericArguments()[0]
-             ?? throw new ArgumentException($"{entityType.Name} carries no files.", nameof(entityType));
+               ?.GetGenericArguments()[0];
     }
   }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Infrastructure.ORM;
 
 namespace Domain.Services.Files
@@ -26,5 +27,8 @@ namespace Domain.Services.Files
 
     /// <summary>The file read as the kind it is kept as; null when it is kept as none.</summary>
     FileMeta ReadAsSourceType(FileMeta file);
+
+    /// <summary>A new file, not saved yet, for the file on disk at <paramref name="path"/>, in the classifications.</summary>
+    FileMeta CreateFor(string name, string path, IEnumerable<FileClassification> classifications);
   }
 }

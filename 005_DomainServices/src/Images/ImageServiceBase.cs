@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Domain.Entities;
 using Infrastructure.Data;
@@ -9,7 +11,7 @@ namespace Domain.Services.Images
     /// <summary>
     /// Reads the pictures of one kind of item (TEntity) from its picture table (TImage).
     /// </summary>
-    public abstract class ImageServiceBase<TImage, TEntity>
+    public abstract class ImageServiceBase<TImage, TEntity> : IImageUploadService
         where TImage : Image, new()
         where TEntity : DbParametricItem, ISupportImage
     {
@@ -41,6 +43,26 @@ namespace Domain.Services.Images
             }
 
             return images.Cast<Image>().ToList();
+        }
+
+        /// <summary>
+        /// Stores the picture file after the item's other pictures, under the database user's
+        /// name, and hands the stored picture (without its data) on.
+        /// </summary>
+        public virtual void UploadNewImage(string fileName, ISupportImage entity, Action<Image> onUploaded, ISqlExecuter sqlExecuter)
+        {
+            var mapper = DbItemMapperFactory.Instance.Get<TImage>();
+            var entityColumn = mapper.GetProperty(i => i.EntityId).StringId;
+            var id = sqlExecuter.ExecuteScalar(
+                $"INSERT INTO {mapper.RelationName} ({entityColumn}, position, username, image) " +
+                $"SELECT :entity, COALESCE(MAX(position) + 1, 0), current_user, :image FROM {mapper.RelationName} WHERE {entityColumn} = :entity RETURNING id",
+                new ParamDictionary { { "entity", GetEntityId(entity) }, { "image", File.ReadAllBytes(fileName) } });
+            if (id == null)
+            {
+                return;
+            }
+
+            onUploaded(ItemMapperBuilderFactory.Get<TImage>().GetItem(Convert.ToInt32(id)));
         }
     }
 }

@@ -7,6 +7,7 @@ using Domain;
 using Domain.Services.Files;
 using Frontend.Infrastructure.Notification;
 using Infrastructure.ORM;
+using StaticRules = Desktop.Common.Commands.StaticRules;
 
 namespace Desktop.Common.Files
 {

@@ -429,7 +429,7 @@ namespace Desktop.Common.Files
                 }
                 else if (fileData.Responsibility != null)
                 {
-                    FileMeta i = new ResponsibilityFile();
+                    var i = new ResponsibilityFile();
                     i.CopyFrom(file);
                     i.Responsibility = fileData.Responsibility;
                     file = i;

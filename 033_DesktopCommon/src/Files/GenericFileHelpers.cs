@@ -1,6 +1,7 @@
 namespace Desktop.Common.Files
 {
     using System;
+    using System.Linq;
     using Domain;
     using Languages;
 
@@ -20,6 +21,17 @@ namespace Desktop.Common.Files
             if (entityType == typeof(RoomTemplate)) { return Language.GetLang("LANG_STANDARD_ROOM"); }
             if (entityType == typeof(RoomLevel)) { return Language.GetLang("LANG_FUNCTION_PROGRAM"); }
             return string.Empty;
+        }
+
+        /// <summary>
+        /// The translated name of the item type a file kind is attached to (a RoomFile gives
+        /// "Room"); empty for a file read as no kind.
+        /// </summary>
+        public static string EntityFileTranslated(FileMeta file)
+        {
+            var fileFor = file.GetType().GetInterfaces()
+                .FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(ISupportFileFor<,>));
+            return fileFor == null ? string.Empty : EntityTypeTranslated(fileFor.GetGenericArguments()[1]);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using Domain;
+using Domain.Entities;
 using Infrastructure.Extensions;
 using Infrastructure.ORM;
 

@@ -13,6 +13,11 @@ namespace Desktop.Common.Commands.StaticRules
             this.checks = checks.ToList();
         }
 
+        public HasOneOfPermission(params IStaticPermissionCheck[] checks)
+            : this((IEnumerable<IStaticPermissionCheck>)checks)
+        {
+        }
+
         public bool IsFulfilled() => checks.Any(check => check.IsFulfilled());
     }
 }

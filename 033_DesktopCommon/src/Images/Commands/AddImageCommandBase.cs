@@ -2,6 +2,7 @@ using Desktop.Common.Commands;
 using Desktop.Common.Commands.StaticRules;
 using Desktop.Common.Images.Services;
 using Domain;
+using Domain.Entities;
 using Frontend.Infrastructure.Notification;
 using Frontend.Infrastructure.Preferences;
 using Frontend.WPF.Services;
