@@ -1,6 +1,5 @@
 using Frontend.WPF.Dialogs;
 using Frontend.WPF.ViewModel;
-using Infrastructure.Data.Extensions;
 using Infrastructure.ORM.Property.Mapper;
 using Languages;
 using Torvoza.Galtenix.Settings.Model;

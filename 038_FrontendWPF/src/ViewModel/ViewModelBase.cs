@@ -60,6 +60,13 @@ public abstract class ViewModelBase : ViewModels.ViewModel
     protected virtual void HandleWindowClosing()
     {
     }
+
+    /// <summary>
+    /// Asks a yes/no question; true only for yes.
+    /// </summary>
+    protected bool AskForBool(string message) => Services.SimpleMessageBox.AskForBool(message);
+
+    protected void Error(string message) => Services.SimpleMessageBox.Error(message);
 }
 
 /// <summary>
