@@ -69,4 +69,42 @@ public class SettingsTableTests
             QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
         }
     }
+
+    [Fact]
+    public void A_look_up_rows_links_are_written_with_it_and_an_edit_replaces_only_the_changed_links()
+    {
+        var builder = new NpgsqlConnectionStringBuilder(TestDatabase.ConnectionString);
+        using var connection = new SqlConnection();
+        Assert.True(connection.Connect(builder, PasswordHelper.ConvertToSecureString(builder.Password ?? string.Empty)));
+        var executer = new SqlConnectionExecuter(() => connection, new ThrowingHandler());
+        var kernel = Container.NinjectInstance;
+        if (kernel != null)
+            kernel.Rebind<ISqlExecuter>().ToConstant(executer);
+        else
+            QueryLegacy.StaticExecuterForTestsDoNotEverUse = executer;
+        try
+        {
+            executer.ExecuteNonQuery("CREATE TEMP TABLE settings_group (id serial PRIMARY KEY, name text)", new ParamDictionary());
+            executer.ExecuteNonQuery("CREATE TEMP TABLE settings_group_user (group_id int, user_id int)", new ParamDictionary());
+            var key = new KeySettingsColumn(new NoInsertSettingsColumn(new SettingsColumn("id", DbType.Int32)));
+            var users = new SettingsColumn("user_id", DbType.Int32).ForValues(() => new[] { "1", "2", "3" })
+                .MultiSelect("group_id", "settings_group_user", alias => $"SELECT string_agg(user_id::text, ',' ORDER BY user_id) FROM settings_group_user WHERE group_id = {alias}.id");
+            var table = new SettingsTable(executer, "settings_group", new ISettingsColumn[] { key, new SettingsColumn("name"), users });
+
+            // Composed as the settings page composes them for a table with a multi-select column.
+            var row = new SettingsRow(new[] { "", "Admins", "1,2" }, SettingsRowState.New);
+            Assert.True(new CompositePersister(new DefaultInsertPersister(table), new ManyToManyInsertPersister(table, key, users)).Persist(row));
+            var id = row.Values[0];
+
+            row.Edit(new[] { id, "Admins", "2,3" });
+            Assert.True(new CompositePersister(new DefaultUpdatePersister(table), new ManyToManyUpdatePersister(table, key, users)).Persist(row));
+
+            Assert.Equal(new[] { id, "Admins", "2,3" }, Assert.Single(table.Read()).Values);
+        }
+        finally
+        {
+            kernel?.Unbind<ISqlExecuter>();
+            QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
+        }
+    }
 }
