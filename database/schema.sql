@@ -382,6 +382,10 @@ CREATE TYPE occurrence_comparison_status AS ENUM ('Equal', 'Different', 'OnlyInS
 CREATE TYPE occurrence_comparison_result AS (
   source_occurrence_id integer, target_occurrence_id integer, status occurrence_comparison_status);
 
+-- 007 TorvozaGaltenixSettings
+-- The project's logos (LogoEditDetailViewModel; 030 ProjectImageLarge reads image_large).
+ALTER TABLE project ADD COLUMN image_small bytea, ADD COLUMN image_small2 bytea, ADD COLUMN image_large bytea, ADD COLUMN image_large_print bytea;
+
 -- 017 FrontendInfrastructure
 -- One row per project login (LoginLogger): the project and the client name with its version.
 CREATE TABLE user_log (id serial PRIMARY KEY, project_id text NOT NULL, client text, user_name text NOT NULL DEFAULT current_user, logged_at timestamptz NOT NULL DEFAULT now());

@@ -19,17 +19,22 @@ namespace Domain.Entities
         where TImage : Image, new()
     {
         private readonly string entityKeyColumn;
+        private readonly AttributeDataType? entityKeyType;
 
-        public ImageMapperBuilder(string relationName, string entityKeyColumn)
+        /// <summary>entityKeyType for an item whose key is not a number (the project's is text).</summary>
+        public ImageMapperBuilder(string relationName, string entityKeyColumn, AttributeDataType? entityKeyType = null)
             : base(relationName)
         {
             this.entityKeyColumn = entityKeyColumn;
+            this.entityKeyType = entityKeyType;
         }
 
         public override void Build()
         {
             SerialId("id").BindTo(x => x.Id);
-            Value(entityKeyColumn).WithPublicId("entity_id").BindTo(x => x.EntityId);
+            var entityKey = Value(entityKeyColumn).WithPublicId("entity_id").BindTo(x => x.EntityId);
+            if (entityKeyType != null)
+                entityKey.WithAttributeType(entityKeyType.Value);
             Value("position").BindTo(x => x.Position);
             Value("note").BindTo(x => x.Note);
             Value("username").BindTo(x => x.UserName);

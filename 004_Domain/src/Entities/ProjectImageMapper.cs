@@ -4,7 +4,7 @@ namespace Domain.Entities
     public class ProjectImageMapper : ImageMapper<ProjectImage>
     {
         public ProjectImageMapper()
-            : base(new ImageMapperBuilder<ProjectImage>("project_image", "project_id"))
+            : base(new ImageMapperBuilder<ProjectImage>("project_image", "project_id", Infrastructure.AttributeDataType.Text))
         {
         }
     }
