@@ -1424,3 +1424,9 @@ RETURNS void LANGUAGE sql AS $$
 $$;
 
 -- 009/028/041 ArchiCAD add-in
+
+-- 039 DesktopDynGui
+-- The change log of existing equipment (its last change shown in the Existing Equipment dialog;
+-- the log window reads it too).
+CREATE TABLE IF NOT EXISTS log_existing_article (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user,
+  action text, field text, old_value text, new_value text, note text, existing_article integer);

@@ -21,6 +21,7 @@ namespace Frontend.WPF
             Bind<IOpenFileDialogService>().To<OpenFileDialogService>();
             Bind<ITaskDialogService>().To<TaskDialogService>();
             Bind<IDialogService>().ToMethod(context => DialogServiceBase.CommonDialogService);
+            Bind<Icons.IIconHelper>().To<Icons.IconHelper>();
         }
     }
 }

@@ -46,6 +46,12 @@ namespace Infrastructure.ORM
             }
         }
 
+        /// <summary>The value of the attribute as <typeparamref name="T"/> (a cast: a null or other value throws).</summary>
+        public T GetValue<T>(IAttributeDefinition definition)
+        {
+            return (T) GetValue(definition);
+        }
+
         public object GetValue(IAttributeDefinition definition)
         {
             if (definition is IGetValueThroughDefinition through)

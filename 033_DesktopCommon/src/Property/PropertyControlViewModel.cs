@@ -131,7 +131,7 @@ namespace Desktop.Common.Property
                 }
                 if (!(row.Definition is IDisplayableAttributeDefinition attribute))
                     continue;
-                foreach (var item in items.OfType<IParametricItem>())
+                foreach (var item in items.Select(ItemOf).OfType<IParametricItem>())
                     item.SetValue(attribute.Definition, row.Value);
             }
 
@@ -154,14 +154,18 @@ namespace Desktop.Common.Property
         private List<PropertyRow> RowsOf(IEnumerable<IDisplayablePropertyDefinition> definitions) =>
             (definitions ?? Enumerable.Empty<IDisplayablePropertyDefinition>()).Select(RowOf).Where(row => row != null).ToList();
 
-        /// <summary>The value all items share (read by attribute from items that are parametric), else null.</summary>
+        /// <summary>The value all items share (read by attribute from the items that are parametric), else null.</summary>
         private static object ReadValue(IDisplayablePropertyDefinition definition, IEnumerable<IDisplayablePropertiesProvider> items)
         {
             if (!(definition is IDisplayableAttributeDefinition attribute))
                 return null;
 
-            var values = items.OfType<IParametricItemRead>().Select(item => item.GetValue(attribute.Definition)).Distinct().Take(2).ToList();
+            var values = items.Select(ItemOf).OfType<IParametricItemRead>().Select(item => item.GetValue(attribute.Definition)).Distinct().Take(2).ToList();
             return values.Count == 1 ? values[0] : null;
         }
+
+        /// <summary>The item a provider's rows read and write: the database item it stands for, else the provider itself.</summary>
+        private static object ItemOf(IDisplayablePropertiesProvider provider) =>
+            provider is IDbParametricItemDisplayablePropertiesProvider itemProvider ? itemProvider.Item : provider;
     }
 }

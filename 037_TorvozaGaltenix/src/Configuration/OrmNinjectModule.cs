@@ -37,6 +37,7 @@ namespace Torvoza.Galtenix.Configuration
             // argument.
             Bind(typeof(IDbItemMapper<>)).ToMethod<IDbItemMapper>(CreateItemMapper);
             Bind(typeof(IDbItemPersister<>)).To(typeof(DbItemPersisterBase<>));
+            Bind(typeof(IMultiDbItemPersister<>)).To(typeof(MultiDbItemPersister<>));
             // Importers receive the import persister, while every other consumer gets the base
             // persister.
             Bind(typeof(IDbItemPersister<>)).To(typeof(IImportPersister<>)).WhenInjectedExactlyInto(typeof(IImporterService<>));

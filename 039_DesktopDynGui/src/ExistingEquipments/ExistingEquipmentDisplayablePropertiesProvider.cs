@@ -114,7 +114,7 @@ namespace Desktop.DynGui.ExistingEquipments
                    {
                        mapper.LastChangedByProperty(),
                        mapper.LastChangedProperty(),
-                       mapper.GetProperty(x => x.CreatedBy.Username)
+                       mapper.GetProperty(x => x.CreatedBy.UserName)
                    };
         }
 

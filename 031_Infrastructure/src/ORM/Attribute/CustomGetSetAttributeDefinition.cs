@@ -41,6 +41,14 @@ namespace Infrastructure.ORM.Attribute
         /// </summary>
         public Action<TDbItem, object?>? SetValueAction { get; set; }
 
+        /// <summary>The command that picks the value (given the row), where the value is not typed.</summary>
+        public System.Windows.Input.ICommand? Command { get; set; }
+
+        public Infrastructure.Property.Model.ControlType ControlType { get; set; }
+
+        /// <summary>The member of the value that shows it.</summary>
+        public string? DisplayMemberPath { get; set; }
+
         /// <inheritdoc />
         public object? GetValue(DbParametricItem forItem)
         {
