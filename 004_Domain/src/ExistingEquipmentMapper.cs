@@ -51,7 +51,7 @@ namespace Domain
                     .WithAttributeType(new AttributeType(AttributeDataType.DateTime)).WithLabelConstant("LANG_LAST_CHANGED");
                 SelectAttribute(ExistingEquipmentPropertyMapperExtensions.LastChangedById, alias =>
                         $"coalesce((SELECT l.username FROM log_existing_article l WHERE l.existing_article = {alias}.id ORDER BY l.time DESC LIMIT 1), {alias}.created_by)")
-                    .WithLabelConstant("LANG_LAST_CHANGED_BY");
+                    .WithAttributeType(AttributeType.CreateFromSystemType(typeof(string))).WithLabelConstant("LANG_LAST_CHANGED_BY");
                 SelectAttribute(ExistingEquipmentPropertyMapperExtensions.SpecificationStatusId, alias => $"({alias}.different_spec)")
                     .WithAttributeType(new AttributeType(AttributeDataType.Bool)).WithLabelConstant("LANG_SPESIFICATION");
             }

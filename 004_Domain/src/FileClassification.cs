@@ -30,5 +30,11 @@ namespace Domain
         public IList<FileMeta> Files { get; set; }
 
         public IList<FileClassification> SubClassifications { get; set; }
+
+        /// <summary>The classification tree is shared by all projects: only an administrator may edit it.</summary>
+        public bool IsReadOnly(IUserPermission user)
+        {
+            return !user.IsAdmin;
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Infrastructure.Data;
 using Infrastructure.ORM;
 using Infrastructure.ORM.Persistence;
 using Infrastructure.ORM.Property.Mapper;
@@ -29,6 +30,15 @@ namespace Frontend.Controls.WPF.Property
             this.multiItemPersister = multiItemPersister;
             this.itemPropertyMapperFactory = itemPropertyMapperFactory;
             DisplayablePropertyBuilder = new DisplayablePropertyBuilder<T>();
+        }
+
+        /// <summary>Reads, loads and writes the items over the executer, with the item type's mapper.</summary>
+        protected DbParametricItemDisplayablePropertiesProvider(ISqlExecuter executer, IItemPropertyMapperFactory itemPropertyMapperFactory)
+            : this(new DisplayablePropertiesLoader<T>(new DbItemBuilder<T>(DbItemMapperManager.GetInstance<T>(), executer)),
+                new DbItemPersisterBase<T>(DbItemMapperManager.GetInstance<T>(), executer),
+                new MultiDbItemPersister<T>(DbItemMapperManager.GetInstance<T>(), executer),
+                itemPropertyMapperFactory)
+        {
         }
 
         public T Item { get; private set; }
