@@ -2,13 +2,17 @@ using Torvoza.Galtenix.Classes;
 
 public class AgreementTabWindow : PurchaseTabWindow
 {
+    protected AgreementArticleSplitWindow oArticleSplitWin;
+
     /// <summary>
-    /// AgreementTabWindow(oOwner, oProject): the purchase view's tab window of one agreement: the dynamic tabs
-    /// placed on "agreement", filled through the AgreementFieldDataManager; read-only above Write tender rights.
+    /// AgreementTabWindow(oOwner, oProject): the purchase view's tab window of one agreement: its articles
+    /// with their placements (AGREEMENTARTICLESPLITWINDOW), then the dynamic tabs placed on "agreement", filled through the AgreementFieldDataManager; read-only above Write tender rights.
     /// </summary>
     public AgreementTabWindow(object oOwner, Project oProject) : base(oOwner, oProject)
     {
         this.oFieldDataManager = new AgreementFieldDataManager(oProject);
+        oArticleSplitWin = new AgreementArticleSplitWindow(this.oTabControl, oProject);
+        this.oTabControl.AppendTab(f._agreementarticlesplitwindow, Languages.Language.GetLang("LANG_ARTICLES"), oArticleSplitWin, 0);
         this.AppendDynamicTabs("agreement", 4, (int)Domain.PermissionLevel.Write);
     }
 }

@@ -36,23 +36,27 @@ namespace Galtenix.Client.GlobalEvents
 		private readonly GetMainWindow getMainWindow;
 		private readonly IDbItemBuilderFactory itemMapperBuilderFactory;
 		private readonly Func<IPerspectiveModule> mainViewFactory;
+		private readonly Func<FileViewModelFactory> fileViewModelFactory;
 		private readonly IInjectionFactory<IDialogHelper> dialogHelper;
 
 		public DialogEventListener(IViewFinder viewFinder,
 		                           GetMainWindow getMainWindow,
 		                           IDbItemBuilderFactory itemMapperBuilderFactory,
 		                           Func<IPerspectiveModule> mainViewFactory,
+		                           Func<FileViewModelFactory> fileViewModelFactory, 
 		                           IInjectionFactory<IDialogHelper> dialogHelper)
 		{
 			this.viewFinder = viewFinder;
 			this.getMainWindow = getMainWindow;
 			this.itemMapperBuilderFactory = itemMapperBuilderFactory;
 			this.mainViewFactory = mainViewFactory;
+			this.fileViewModelFactory = fileViewModelFactory;
 			this.dialogHelper = dialogHelper;
 			GlobalMessenger.SubscribeTo<RequestArticleDialog>(OpenArticleDialog);
 			GlobalMessenger.SubscribeTo<RequestRoomDialog<Room>>(OpenRoomDialog<Room, RoomDialogViewModel>);
 			GlobalMessenger.SubscribeTo<RequestRoomDialog<RoomTemplate>>(OpenRoomDialog<RoomTemplate, RoomTemplateDialogViewModel>);
 			GlobalMessenger.SubscribeTo<RequestReportDialog>(ShowReportDialog);
+			GlobalMessenger.SubscribeTo<RequestFileDialog>(ShowFileDialog);
 			GlobalMessenger.SubscribeTo<RequestRoomDialogById<Room>>(OpenRoomDialogById);
 			GlobalMessenger.SubscribeTo<RequestArticleDialogById>(OpenArticleDialogById);
 		}
@@ -192,6 +196,18 @@ namespace Galtenix.Client.GlobalEvents
 				viewModel.ContentVm.SetExtraFieldValues(dialogEvent.Options);
 				dialogHelper.Create().ShowModal(dialogView);
 			}
+		}
+
+		private void ShowFileDialog(RequestFileDialog request)
+		{
+			var viewModel = new FileDialogViewModel(new FileDialogView(getMainWindow()),
+			                                        request.File,
+			                                        fileViewModelFactory(),
+			                                        mainViewFactory());
+			// The result and the possibly changed file are written back onto the request, so the
+			// publisher reads them after Publish returns.
+			request.DialogResult = DialogHelper.StaticShowModalDialog(viewModel.View, viewModel);
+			request.File = viewModel.Dialog.File;
 		}
 
 		/// <summary>

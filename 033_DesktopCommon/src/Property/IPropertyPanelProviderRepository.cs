@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Desktop.Common.Property.Providers;
 
 namespace Desktop.Common.Property
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Infrastructure.TypeDiscovery;
+using Desktop.Common.Property.Providers;
 
 namespace Desktop.Common.Property
 {

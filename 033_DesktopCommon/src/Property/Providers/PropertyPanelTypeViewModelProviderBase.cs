@@ -2,7 +2,7 @@ using System;
 using Frontend.Infrastructure.Notification;
 using Frontend.WPF.View;
 
-namespace Desktop.Common.Property
+namespace Desktop.Common.Property.Providers
 {
     /// <summary>
     /// Makes the property pane view model for the item types it can show.
