@@ -26,6 +26,8 @@ public class ZoneTypeRecordTests
             VoQueryLegacy.StaticExecuterDoNotEverUse = executer;
         try
         {
+            // A rerun on the same database starts from no zone type of these names.
+            executer.ExecuteNonQuery("DELETE FROM zone_type WHERE name IN ('Office 030', 'Offices 030')", new ParamDictionary());
             var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>());
             var project = new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
             var zoneType = new ZoneType(0, "Office 030", project) { IsNew = true };
