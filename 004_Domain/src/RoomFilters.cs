@@ -5,6 +5,10 @@ namespace Domain
 
     public static class RoomFilters
     {
+        /// <summary>The rooms on the levels of the project.</summary>
+        public static DbFilter FilterByProject(string projectId)
+            => new DbFilter("level IN (SELECT id FROM room_function_structure WHERE project_id = :project_id)", new ParamDictionary { { "project_id", projectId } });
+
         /// <summary>
         /// The project's rooms that are in a room group (zone) of the type.
         /// </summary>

@@ -1,3 +1,4 @@
+using System.Linq;
 using Ifc.Base.IfcClasses;
 using Integration.Concepts.ExternalDataSources.Rooms;
 using Integration.Ifc.Model;
@@ -21,5 +22,8 @@ namespace Integration.Ifc.Room
         public string Name => (string)space.LongName;
 
         public string Number => (string)space.Name;
+
+        /// <summary>The name of the storey the space is aggregated in, null when it is in none.</summary>
+        public string LevelName => (string)(space.Decomposes?.Select(r => r.RelatingObject).OfType<IfcBuildingStorey>().FirstOrDefault()?.Name);
     }
 }

@@ -48,6 +48,33 @@ namespace Desktop.Ifc.Dialogs
         private readonly Lazy<IOpenIfcConfigurationDialog> openConfigurationDialog;
         private readonly IRoomIfcConfigurationManager configProvider;
 
+        public ImportRoomsFromIfcViewModel(
+            IProject project,
+            ISqlConnection sqlConnection,
+            IDbItemPersister<Room> roomPersister,
+            IDbItemPersister<RoomLevel> levelPersister,
+            IDbPreferenceService preferenceService,
+            DbItemBuilder<Room> roomBuilder,
+            IExternalDataSourceRegistry dataSourceRegistry,
+            ISyncManagerFactory<IfcSyncManager<IExternalRoom,Room>,Room,IExternalRoom> syncManagerFactory,
+            Lazy<IOpenIfcConfigurationDialog> openConfigurationDialog,
+            IRoomIfcConfigurationManager configProvider)
+            : base(configProvider.GetConfiguration())
+        {
+            this.project = project;
+            this.sqlConnection = sqlConnection;
+            this.roomPersister = roomPersister;
+            this.levelPersister = levelPersister;
+            this.preferenceService = preferenceService;
+            this.roomBuilder = roomBuilder;
+            this.dataSourceRegistry = dataSourceRegistry;
+            this.openConfigurationDialog = openConfigurationDialog;
+            this.configProvider = configProvider;
+            IExternalDataSource externalSource = dataSourceRegistry.GetCurrent();
+            ifcHandler = externalSource.GetObjectHandler<Room,IExternalRoom>();
+            syncManager = syncManagerFactory.Create(AttributeConfiguration, externalSource.Name);
+        }
+
         public override string SpatialItemName => Language.GetLang("LANG_IFC_SPACES");
 
         public override bool IsShownFilterOptions => false;
@@ -65,14 +92,14 @@ namespace Desktop.Ifc.Dialogs
             };
             // The transaction covers all level and room writes, so a failed or cancelled import
             // leaves no partial rooms or levels behind.
-            sqlConnection.BeginTransaction();
+            var transaction = sqlConnection.BeginTransaction();
             try
             {
                 // A false result means the importer refused or stopped; roll back first, then
                 // report the message, so the caller never sees half-written data.
                 if (!roomImporter.ImportRooms(levelsToBeImported, out string message))
                 {
-                    sqlConnection.Rollback();
+                    transaction.Rollback();
                     onImportFailed.Invoke(message);
                     return;
                 }
@@ -81,12 +108,12 @@ namespace Desktop.Ifc.Dialogs
             {
                 // Roll back before rethrowing so the connection is not left with an open
                 // transaction.
-                sqlConnection.Rollback();
+                transaction.Rollback();
                 throw;
             }
             // Commit only after a successful import; the counts are read afterwards and reflect
             // what was committed.
-            sqlConnection.Commit();
+            transaction.Commit();
             var importedRoomsCount = roomImporter.ImportedRoomsCount;
             var importedLevelsCount = roomImporter.ImportedLevelsCount;
             onImportSucceeded.Invoke(importedRoomsCount, importedLevelsCount);

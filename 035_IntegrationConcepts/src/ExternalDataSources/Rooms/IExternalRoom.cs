@@ -1,3 +1,4 @@
+using Desktop.Rooms.ImportRooms.Model;
 using Integration.Concepts.Model;
 
 namespace Integration.Concepts.ExternalDataSources.Rooms
@@ -5,7 +6,7 @@ namespace Integration.Concepts.ExternalDataSources.Rooms
     /// <summary>
     /// A room (space, zone) in an external application.
     /// </summary>
-    public interface IExternalRoom : IExternalItem
+    public interface IExternalRoom : IExternalItem, ISpatialExternalItem
     {
         string Name { get; }
 
