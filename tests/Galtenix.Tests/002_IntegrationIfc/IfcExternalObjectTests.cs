@@ -23,7 +23,9 @@ public class IfcExternalObjectTests
         using var connection = TestDatabase.Open();
         using var command = new NpgsqlCommand("""
             TRUNCATE ifc_instance, ifc_aggregate;
-            INSERT INTO ifc_ifcspace (instanceid, type, globalid, name, longname) VALUES (50, 'IfcSpace', 'space-guid', '101', 'Office');
+            INSERT INTO ifc_ifcspace (instanceid, type, globalid, name, longname, decomposes) VALUES (50, 'IfcSpace', 'space-guid', '101', 'Office', 205);
+            INSERT INTO ifc_ifcbuildingstorey (instanceid, type, globalid, name) VALUES (52, 'IfcBuildingStorey', 'storey-guid', 'Ground floor');
+            INSERT INTO ifc_ifcrelaggregates (instanceid, type, globalid, relatingobject) VALUES (53, 'IfcRelAggregates', 'r-3', 52);
             INSERT INTO ifc_ifcwall (instanceid, type, globalid, name, isdefinedby, istypedby) VALUES (51, 'IfcWall', 'wall-guid', 'Wall A', 200, 201);
             INSERT INTO ifc_ifcpropertyset (instanceid, type, globalid, name, hasproperties) VALUES (60, 'IfcPropertySet', 'pset-1', 'Pset_WallCommon', 202);
             INSERT INTO ifc_ifcpropertysinglevalue (instanceid, type, name, nominalvalue) VALUES (61, 'IfcPropertySingleValue', 'FireRating', 'EI60');
@@ -32,7 +34,7 @@ public class IfcExternalObjectTests
             INSERT INTO ifc_ifcpropertyset (instanceid, type, globalid, name, hasproperties) VALUES (71, 'IfcPropertySet', 'pset-2', 'Pset_WallCommon', 204);
             INSERT INTO ifc_ifcpropertysinglevalue (instanceid, type, name, nominalvalue) VALUES (72, 'IfcPropertySingleValue', 'AcousticRating', 'R40');
             INSERT INTO ifc_ifcreldefinesbytype (instanceid, type, globalid, relatingtype) VALUES (73, 'IfcRelDefinesByType', 'r-2', 70);
-            INSERT INTO ifc_aggregate (aggregateid, position, memberid) VALUES (200, 0, 62), (201, 0, 73), (202, 0, 61), (203, 0, 71), (204, 0, 72);
+            INSERT INTO ifc_aggregate (aggregateid, position, memberid) VALUES (200, 0, 62), (201, 0, 73), (202, 0, 61), (203, 0, 71), (204, 0, 72), (205, 0, 53);
             """, connection);
         command.ExecuteNonQuery();
     }
@@ -45,7 +47,7 @@ public class IfcExternalObjectTests
         var store = new IfcObjectStore(TestDatabase.ConnectionString);
 
         var room = new IfcRoom(store.GetAllWithSubtypes<IfcSpace>().Single());
-        Assert.Equal(("space-guid", "101", "Office"), (room.Id, room.Number, room.Name));
+        Assert.Equal(("space-guid", "101", "Office", "Ground floor"), (room.Id, room.Number, room.Name, room.LevelName));
 
         var wall = new IfcInstance(store.GetAllWithSubtypes<IfcObjectDefinition>("IFCWALL", null, "GlobalId='wall-guid'").Single());
         Assert.Equal("wall-guid", wall.Id);
