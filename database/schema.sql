@@ -1425,6 +1425,12 @@ CREATE TABLE IF NOT EXISTS tdb_component_file_map (fileid integer NOT NULL, comp
 CREATE TABLE IF NOT EXISTS tdb_standard_component_file_map (fileid integer NOT NULL, component_id integer NOT NULL, PRIMARY KEY (fileid, component_id));
 
 -- 027 Rooms
+-- Stored function-programme values of a project (FunctionProgramProjectFieldDataManager; the VO
+-- ProjectFieldData names it too).
+CREATE TABLE function_program_data_project (
+  project_no text NOT NULL, flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL,
+  field_no text NOT NULL, text_data text, numeric_data numeric, logical_data boolean, html_data text,
+  PRIMARY KEY (project_no, flag_no, group_no, group_element_no, field_no));
 -- Comparing and merging the equipment of two rooms (CompareOccurrencesService, MergeOccurrencesService).
 -- Occurrences are matched by their item: both rooms have it (Equal when quantity and existing quantity
 -- agree, else Different), only the source room, or only the target room.

@@ -9,5 +9,7 @@ namespace Domain.Services.DynGUI
         /// </summary>
         [return: global::System.Diagnostics.CodeAnalysis.NotNull]
         IReportFieldDataManager GetReportFieldDataManager();
+
+        IFieldDataManager GetFunctionProgramProjectFieldDataManager(Domain.DynGui.DynGuiModel model);
     }
 }

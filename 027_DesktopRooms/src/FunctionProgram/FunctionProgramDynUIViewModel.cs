@@ -1,13 +1,9 @@
 using Domain;
 using Domain.DynGui;
-using Domain.Services.DynGui;
-using Domain.Services.DynGui.Converters.Factories;
-using Domain.Services.DynGui.FieldGroup;
+using Domain.Services.DynGUI;
 using Frontend.Infrastructure.Notification;
 using Frontend.WPF.ViewModels;
-using Desktop.Rooms.ViewModels;
 using Desktop.DynGui.ViewModels;
-using Desktop.DynGui.Common.EventArg;
 
 
 namespace Desktop.Rooms.FunctionProgram
