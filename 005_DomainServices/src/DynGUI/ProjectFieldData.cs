@@ -5,17 +5,19 @@ namespace Domain.Services.DynGUI
     using Infrastructure.DynGUI;
 
     /// <summary>
-    /// A function-programme field of a project over its stored row: text, numbers and yes/no go
-    /// to their own column of the row.
+    /// A function-programme field of a project over its stored row: by the field's type its value
+    /// is the row's text, numeric or logical column.
     /// </summary>
     public class ProjectFieldData : IDynamicFieldData
     {
         private readonly FunctionProgramDataProject data;
+        private readonly Infrastructure.FieldDataType fieldDataType;
 
         public ProjectFieldData(FieldCache fieldCache, FunctionProgramDataProject data)
         {
             this.data = data;
             this.Label = fieldCache.Label;
+            this.fieldDataType = fieldCache.Type;
             this.FieldType = Infrastructure.FieldDataTypeHelper.GetFieldDatabaseValue(fieldCache.Type);
         }
 
@@ -41,22 +43,29 @@ namespace Domain.Services.DynGUI
         {
             get
             {
-                if (this.data.TextValue != null)
+                switch (this.fieldDataType)
                 {
-                    return this.data.TextValue;
+                    case Infrastructure.FieldDataType.Boolean:
+                        return this.data.LogicValue;
+                    case Infrastructure.FieldDataType.Decimal:
+                    case Infrastructure.FieldDataType.Float:
+                    case Infrastructure.FieldDataType.Integer:
+                        return this.data.NumericValue;
+                    default:
+                        return this.data.TextValue;
                 }
-
-                return this.data.NumericValue != 0 ? this.data.NumericValue : this.data.LogicValue;
             }
             set
             {
-                switch (value)
+                switch (this.fieldDataType)
                 {
-                    case decimal number:
-                        this.data.NumericValue = number;
+                    case Infrastructure.FieldDataType.Boolean:
+                        this.data.LogicValue = global::System.Convert.ToBoolean(value);
                         break;
-                    case bool logic:
-                        this.data.LogicValue = logic;
+                    case Infrastructure.FieldDataType.Decimal:
+                    case Infrastructure.FieldDataType.Float:
+                    case Infrastructure.FieldDataType.Integer:
+                        this.data.NumericValue = global::System.Convert.ToDecimal(value);
                         break;
                     default:
                         this.data.TextValue = value?.ToString();
