@@ -10,6 +10,15 @@ using Functions = XSharp.RT.Functions;
 public class LevelItemListWindow : DBRecordListWindow
 {
 	protected Torvoza.Galtenix.Classes.LevelItemFactory oFactory;
+
+	public LevelItemListWindow()
+	{
+	}
+
+	public LevelItemListWindow(object oOwner, Torvoza.Galtenix.Classes.Project oProject) : base(oOwner, oProject)
+	{
+	}
+
 	public override void RefreshListView(
 	params Usual[] a
 	)

@@ -47,8 +47,8 @@ public class ConsignationEquipmentSearchWindow : ConsignationEquipmentWindow, IV
         // window. Pane 1 gets 250 pixels of height and pane 2 the rest; for example, a 560-pixel
         // canvas leaves 310 for the list.
         this.Size = new Dimension(1000, 600);
-        this.SetPaneSize(new __Usual[] { new Dimension(XSharp.RT.Functions.IVarGet(__Usual.ToObject(this.CanvasArea), "Width"), 250), 1 });
-        this.SetPaneSize(new __Usual[] { new Dimension(XSharp.RT.Functions.IVarGet(__Usual.ToObject(this.CanvasArea), "Width"), XSharp.RT.Functions.IVarGet(__Usual.ToObject(this.CanvasArea), "Height") - 250), 2 });
+        this.SetPaneSize(new Dimension(XSharp.RT.Functions.IVarGet(__Usual.ToObject(this.CanvasArea), "Width"), 250), 1);
+        this.SetPaneSize(new Dimension(XSharp.RT.Functions.IVarGet(__Usual.ToObject(this.CanvasArea), "Width"), XSharp.RT.Functions.IVarGet(__Usual.ToObject(this.CanvasArea), "Height") - 250), 2);
         this.Caption = Language.GetLang("LANG_SEARCH_CONSIGNATIONS_UNITS");
         Library_XSharp.Functions.CenterWin(new __Usual[] { this });
     }

@@ -19,6 +19,11 @@ public partial class ConsignationMenu : ContextMenu
 
 	public virtual HashMap StatusMenuIdMap { get { return oHM; } }
 
+	/// <summary>ConsignationMenu(aIDs, oProject, nPermissionGroup, nType): as ContextMenu.</summary>
+	public ConsignationMenu(params __Usual[] args) : base(args)
+	{
+	}
+
 	[XSharp.Internal.ClipperCallingConvention(new string[] { })]
 	public virtual void AddStatusMenus(params __Usual[] args)
 	{

@@ -4,6 +4,10 @@ using XSharp;
 
 public class ConsignationOrderListWindow : LevelItemListWindow
 {
+    public ConsignationOrderListWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+    {
+    }
+
     /// <summary>
     /// Addition orders get image 2; every other item gets image 1.
     /// </summary>

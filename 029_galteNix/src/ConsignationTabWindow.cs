@@ -4,6 +4,10 @@ using XSharp;
 
 public class ConsignationTabWindow : PurchaseTabWindow
 {
+    public ConsignationTabWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+    {
+    }
+
     public override bool Load(params __Usual[] args)
     {
         int count = args != null ? args.Length : 0;

@@ -23,6 +23,33 @@ public class ConsignationViewWindow : ConsignationOrderListWindow
     protected SearchSingleLineEdit oSearchSLE;
     protected VO.CheckBox oCB;
 
+    /// <summary>
+    /// ConsignationViewWindow(oOwner, oProject): the locked orders (ConsignationOrderLevelItemFactory)
+    /// beside or above the editor of the selected order, with the search bar (Search) over them;
+    /// the layout comes back as Close stored it.
+    /// </summary>
+    public ConsignationViewWindow(__Usual oOwner, Project oProject) : base(__Usual.ToObject(oOwner), oProject)
+    {
+        FabRegistry oGaltenixReg = new FabRegistry("Software\\\\galteNix\\\\", VOWin32APILibrary.Functions.HKEY_CURRENT_USER);
+        string cClass = "Windows\\" + XSharp.RT.Functions.Symbol2String((__Symbol)XSharp.RT.Functions.ClassName(this));
+
+        this.Caption = Languages.Language.GetLang("LANG_CONSIGNATION");
+        this.Menu = new _Menu(new __Usual(oProject), 4);
+        this.oFactory = new ConsignationOrderLevelItemFactory(oProject);
+        oTabWindow = new ConsignationTabWindow(this, oProject);
+        oSearchSLE = new SearchSingleLineEdit(this, -1, new VO.Point(0, 0), new VO.Dimension(150, 20));
+        oCB = new VO.CheckBox(this, -1, new VO.Point(155, 0), new VO.Dimension(80, 20), Languages.Language.GetLang("LANG_EXACT"));
+        this.RefreshListView();
+        if (oGaltenixReg.GetInt(cClass, "ShowLeft", 1) == 1)
+        {
+            this.ShowLeft();
+        }
+        else
+        {
+            this.ShowAbove();
+        }
+    }
+
     [XSharp.Internal.ClipperCallingConvention(new string[] { "oE" })]
     public override unsafe __Usual Close(params __Usual[] args)
     {

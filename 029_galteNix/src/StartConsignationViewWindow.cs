@@ -16,7 +16,7 @@ public class StartConsignationViewWindow
 
     public static unsafe IntPtr Start(IntPtr ptrOwner)
     {
-        ConsignationViewWindow consignationViewWindow = new ConsignationViewWindow((__Usual)ptrOwner.ToPointer(), ProjectBase.CurrentInstance);
+        ConsignationViewWindow consignationViewWindow = new ConsignationViewWindow((__Usual)ptrOwner.ToPointer(), (Project)ProjectBase.CurrentInstance);
         StartConsignationViewWindow.oWin = consignationViewWindow;
         StartConsignationViewWindow.oWin.Show(new __Usual[0]);
 

@@ -9,6 +9,10 @@ namespace Torvoza.Galtenix.Classes
 	{
 		protected string cWhere;
 
+		public ConsignationOrderLevelItemFactory(Project oProject) : base(oProject)
+		{
+		}
+
 		public override string Query
 		{
 			get

@@ -25,6 +25,11 @@ namespace galteNix
         /// </summary>
         protected GUIElement oGE2;
 
+        /// <summary>ConsignationEquipmentDetailDialog(oOwner, oProject): a bulk or single edit.</summary>
+        public ConsignationEquipmentDetailDialog(object oOwner, Project oProject) : base(oOwner, oProject)
+        {
+        }
+
         [XSharp.Internal.ClipperCallingConvention(new string[] { })]
         public override void _DrawControls(params __Usual[] a)
         {
