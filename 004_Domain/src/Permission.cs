@@ -9,5 +9,6 @@ namespace Domain
         RoomWrite,
         TdbRead,
         TenderRead,
+        ConsignationRead,
     }
 }

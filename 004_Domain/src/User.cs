@@ -92,6 +92,7 @@ namespace Domain
                 case Permission.RoomWrite: return RoomRights.HasWritePermission();
                 case Permission.TdbRead: return TdbRights.HasReadPermission();
                 case Permission.TenderRead: return TenderRights.HasReadPermission();
+                case Permission.ConsignationRead: return ConsignationRights.HasReadPermission();
                 default: return false;
             }
         }

@@ -7,7 +7,7 @@ using XSharp;
 /// </summary>
 public class ConsignationArticleMenu : ConsignationMenu
 {
-    public ConsignationArticleMenu(__Usual oProject) : base(new __Array(new __Usual[] { 1334, 3002, 3003, 1335 }), oProject, 4, 1)
+    public ConsignationArticleMenu(__Usual oProject) : base(new __Array(new __Usual[] { 1334, 3002, 3003, 1335 }), oProject, 7, 1)
     {
         AddStatusMenus();
     }

@@ -34,7 +34,7 @@ public class ConsignationViewWindow : ConsignationOrderListWindow
         string cClass = "Windows\\" + XSharp.RT.Functions.Symbol2String((__Symbol)XSharp.RT.Functions.ClassName(this));
 
         this.Caption = Languages.Language.GetLang("LANG_CONSIGNATION");
-        this.Menu = new _Menu(new __Usual(oProject), 4);
+        this.Menu = new _Menu(new __Usual(oProject), 7);
         this.oFactory = new ConsignationOrderLevelItemFactory(oProject);
         oTabWindow = new ConsignationTabWindow(this, oProject);
         oSearchSLE = new SearchSingleLineEdit(this, -1, new VO.Point(0, 0), new VO.Dimension(150, 20));

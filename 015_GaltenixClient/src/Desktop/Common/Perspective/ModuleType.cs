@@ -6,6 +6,7 @@ namespace Desktop.Common.Perspective
         Midafen,
         FunctionProgram,
         GraphicalFunctionPlanner,
-        Purchase
+        Purchase,
+        Consignation
     }
 }
