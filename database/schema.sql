@@ -491,6 +491,19 @@ ALTER TABLE supplier ADD COLUMN IF NOT EXISTS address text, ADD COLUMN IF NOT EX
 CREATE TABLE tender_addition_order (tender_id integer NOT NULL, agreement_id integer NOT NULL, order_id integer NOT NULL,
   PRIMARY KEY (tender_id, agreement_id, order_id));
 
+-- The consignation view (ConsignationOrderLevelItemFactory, ConsignationManager): the delivery
+-- fields of a locked order, the order status types with their options and an order's value per
+-- type, the status options of received equipment, and the received equipment itself.
+ALTER TABLE tender_order ADD COLUMN IF NOT EXISTS locked boolean NOT NULL DEFAULT false, ADD COLUMN IF NOT EXISTS delivery_date date,
+  ADD COLUMN IF NOT EXISTS confirmed_delivery_date date, ADD COLUMN IF NOT EXISTS received_date date,
+  ADD COLUMN IF NOT EXISTS consignation_comment text, ADD COLUMN IF NOT EXISTS supplier_comment text;
+CREATE TABLE consignation_order_status_type (type text PRIMARY KEY, position integer NOT NULL DEFAULT 0);
+CREATE TABLE consignation_order_status_option (type text NOT NULL REFERENCES consignation_order_status_type ON DELETE CASCADE,
+  status text NOT NULL, position integer NOT NULL DEFAULT 0);
+CREATE TABLE consignation_order_status_value (order_id integer NOT NULL, type text NOT NULL, status text, PRIMARY KEY (order_id, type));
+CREATE TABLE consignation_equipment_status_option (status text PRIMARY KEY, position integer NOT NULL DEFAULT 0);
+CREATE TABLE consignation_equipment (id serial PRIMARY KEY, occurrence_id integer NOT NULL, individual_id integer, comment text,
+  quantity integer, followup boolean NOT NULL DEFAULT false, followup_by text, followup_deadline date, status text);
 -- 008 IfcBaseIfcClasses
 -- The IFC model store (Ifc.Base.IfcObjectStore): one table per IFC entity class, ifc_<entity>,
 -- holding that class's own attributes and inheriting its supertype's table, so a query on a

@@ -17,6 +17,7 @@ namespace Galtenix.Client
             project.TdbManager = new TdbManager(project);
             project.FileServiceManager = new FileServiceManager(project);
             project.ChangeListManager = new ChangeListManager(project);
+            project.ConsignationManager = new ConsignationManager(project);
         }
     }
 }

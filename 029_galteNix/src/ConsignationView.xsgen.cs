@@ -26,28 +26,50 @@ public class ConsignationViewWindow : ConsignationOrderListWindow
     /// <summary>
     /// ConsignationViewWindow(oOwner, oProject): the locked orders (ConsignationOrderLevelItemFactory)
     /// beside or above the editor of the selected order, with the search bar (Search) over them;
-    /// the layout comes back as Close stored it.
+    /// Show brings back the layout Close stored.
     /// </summary>
     public ConsignationViewWindow(__Usual oOwner, Project oProject) : base(__Usual.ToObject(oOwner), oProject)
     {
-        FabRegistry oGaltenixReg = new FabRegistry("Software\\\\galteNix\\\\", VOWin32APILibrary.Functions.HKEY_CURRENT_USER);
-        string cClass = "Windows\\" + XSharp.RT.Functions.Symbol2String((__Symbol)XSharp.RT.Functions.ClassName(this));
-
         this.Caption = Languages.Language.GetLang("LANG_CONSIGNATION");
         this.Menu = new _Menu(new __Usual(oProject), 7);
         this.oFactory = new ConsignationOrderLevelItemFactory(oProject);
         oTabWindow = new ConsignationTabWindow(this, oProject);
         oSearchSLE = new SearchSingleLineEdit(this, -1, new VO.Point(0, 0), new VO.Dimension(150, 20));
         oCB = new VO.CheckBox(this, -1, new VO.Point(155, 0), new VO.Dimension(80, 20), Languages.Language.GetLang("LANG_EXACT"));
-        this.RefreshListView();
-        if (oGaltenixReg.GetInt(cClass, "ShowLeft", 1) == 1)
+        // Order columns, then one column per order status type (Order.GetStatus of the type).
+        this.aListViewColumFields = new __Array(new __Usual[] { "No", "Name", new __Array(new __Usual[] { 2, new __Symbol("Agreement"), "No" }), "DeliveryDate", "ConfirmedDeliveryDate", "ReceivedDate" });
+        this.aListViewColumNames = new __Array(new __Usual[] { Languages.Language.GetLang("LANG_ORDER"), Languages.Language.GetLang("LANG_NAME"), Languages.Language.GetLang("LANG_AGREEMENT"), Languages.Language.GetLang("LANG_DELIVERYDATE"), Languages.Language.GetLang("LANG_CONFIRMED_DELIVERY_DATE"), Languages.Language.GetLang("LANG_RECEIVED_DATE") });
+        this.aListViewColumWidth = new __Array(new __Usual[] { 8, 15, 8, 10, 10, 10 });
+        this.aListViewColumType = new __Array(new __Usual[] { "", "", "", "D", "D", "D" });
+        __Array aStatusTypes = ((ConsignationManager)oProject.ConsignationManager).ConsignationOrderStatusTypes;
+        for (int i = 1; i <= (int)XSharp.RT.Functions.ALen(aStatusTypes); i++)
         {
-            this.ShowLeft();
+            XSharp.RT.Functions.AAdd(this.aListViewColumFields, new __Array(new __Usual[] { 1, new __Symbol("GetStatus"), ((__Array)aStatusTypes[i - 1])[0] }));
+            XSharp.RT.Functions.AAdd(this.aListViewColumNames, ((__Array)aStatusTypes[i - 1])[0]);
+            XSharp.RT.Functions.AAdd(this.aListViewColumWidth, 10);
+            XSharp.RT.Functions.AAdd(this.aListViewColumType, "C");
         }
-        else
+        this.BuildListView();
+        this.RefreshListView();
+    }
+
+    /// <summary>
+    /// Lays out the list and the editor as Close stored it (side by side unless stacked was
+    /// stored), then shows the window.
+    /// </summary>
+    public override __Usual Show(params __Usual[] args)
+    {
+        FabRegistry oGaltenixReg = new FabRegistry("Software\\\\galteNix\\\\", VOWin32APILibrary.Functions.HKEY_CURRENT_USER);
+        string cClass = "Windows\\" + XSharp.RT.Functions.Symbol2String((__Symbol)XSharp.RT.Functions.ClassName(this));
+        if (oGaltenixReg.GetInt(cClass, "ShowLeft", 1) == 0)
         {
             this.ShowAbove();
         }
+        else
+        {
+            this.ShowLeft();
+        }
+        return base.Show(args);
     }
 
     [XSharp.Internal.ClipperCallingConvention(new string[] { "oE" })]

@@ -30,7 +30,7 @@ namespace GALTENIX
         }
 
         /// <summary>
-        /// Each manager is given the project it belongs to; all six are replaced on every call.
+        /// Each manager is given the project it belongs to; all seven are replaced on every call.
         /// </summary>
         public override void InitManagers(Torvoza.Galtenix.Classes.Project oProject)
         {
@@ -40,6 +40,7 @@ namespace GALTENIX
             oProject.TdbManager = new TdbManager(oProject);
             oProject.FileServiceManager = new FileServiceManager(oProject);
             oProject.ChangeListManager = new ChangeListManager(oProject);
+            oProject.ConsignationManager = new ConsignationManager(oProject);
         }
 
         public override void InitProjectWindow(Torvoza.Galtenix.Classes.Project oProject)
