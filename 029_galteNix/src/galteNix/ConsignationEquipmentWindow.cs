@@ -27,6 +27,12 @@ namespace galteNix
 
         public ConsignationEquipmentWindow(__Usual oOwner, __Usual oProject, Domain.EquipmentListType oListType) : base(oOwner, oProject, oListType)
         {
+            // The context menu offers the items MenuInit enables, then the status menus, whose ids
+            // the status manager handles.
+            ConsignationMenu oMenu = new ConsignationMenu(new __Array(new __Usual[] { MenuIdDoOpen, MenuIdSetReceived, MenuIdChangeQuantity, MenuIdChangeRoomPlacement, MenuIdRemoveFromConsignation }), oProject, 7, 1);
+            oMenu.AddStatusMenus();
+            oStatusManager = new ConsignationStatusListManager(oProject, new __Usual(this), new __Usual(oMenu.StatusMenuIdMap));
+            this.oListView.ContextMenu = new __Usual(oMenu);
         }
 
         [XSharp.Internal.ClipperCallingConvention(new string[] { })]
