@@ -125,6 +125,68 @@ public class TenderChooseOccurrencsDialog : ResizableDialog
 	protected GUIElementComboBox oGEOwner;
 	protected GUIElementCollection oGEC;
 
+	/// <summary>
+	/// TenderChooseOccurrencsDialog(oOwner, oProject, oTender): the owner restriction, one radio
+	/// group per article priority (set from the tender's priorities) and the room search above the
+	/// tender's articles to purchase as a checkbox list over the room occurrences of the selected
+	/// one, over OK and Cancel; OK hands the rows on as Occurrences.
+	/// </summary>
+	public TenderChooseOccurrencsDialog(__Usual oOwner, __Usual oProject, __Usual oTender)
+		: base(__Usual.ToObject(oOwner), "IDD_DEFDLG", true)
+	{
+		DynamicGUIDrawer oDrawer;
+		GUIElementRadio oGERadio;
+		__Array aOwners, aPO, aTP;
+		uint nI;
+		string cType;
+
+		this.oProject = (Project)__Usual.ToObject(oProject);
+		this.oTender = (Tender)__Usual.ToObject(oTender);
+		Size = new VO.Dimension(800, 700);
+		oDrawer = new DynamicGUIDrawer();
+
+		aOwners = new __Array(new __Usual[] {
+			(__Usual)new __Array(new __Usual[] { Language.GetLang("LANG_NO_RESTRICTION") }),
+			(__Usual)new __Array(new __Usual[] { Language.GetLang("LANG_NOT_SET") }) });
+		if (this.oProject.ArticleOwner != null)
+		{
+			aOwners = Library_XSharp.Functions.ArrayMerge(aOwners, this.oProject.ArticleOwner);
+		}
+		oGEOwner = new GUIElementComboBox(aOwners, 5);
+		oGEOwner.DefaultVal = Language.GetLang("LANG_NO_RESTRICTION");
+		oDrawer.Add(Language.GetLang("LANG_OWNER") + ":", oGEOwner);
+
+		// One group per project priority, in the order of oProject.ArticlePriorities, which
+		// ButtonClick relies on; "N" stands for no type.
+		aGUIElementRadio = new __Array(new __Usual[0]);
+		aPO = this.oProject.ArticlePriorities;
+		aTP = this.oTender.Priorities;
+		for (nI = 1u; nI <= XSharp.RT.Functions.ALen(aPO); nI++)
+		{
+			oGERadio = new GUIElementRadio(new __Array(new __Usual[] {
+				(__Usual)new __Array(new __Usual[] { Language.GetLang("LANG_NONE"), "N" }),
+				(__Usual)new __Array(new __Usual[] { Language.GetLang("LANG_QUANTITY"), "Q" }),
+				(__Usual)new __Array(new __Usual[] { Language.GetLang("LANG_OPTION"), "O" }) }), "", false, "", 3);
+			cType = aTP != null && nI <= XSharp.RT.Functions.ALen(aTP) ? (string)((XSharp.IIndexer)__Usual.ToObject(aTP[(int)nI - 1]))[1] : "";
+			oGERadio.DefaultVal = XSharp.RT.Functions.Empty(cType) ? "N" : cType;
+			XSharp.RT.Functions.AAdd(aGUIElementRadio, oGERadio);
+			oDrawer.Add((string)((XSharp.IIndexer)__Usual.ToObject(aPO[(int)nI - 1]))[0] + ":", oGERadio);
+		}
+
+		oDrawer.Add(Language.GetLang("LANG_ROOM") + ":", new GUIElementButton("SearchRoomAdvanced", 1));
+		oDrawer.Draw(this, new VO.Point(5, XSharp.RT.Functions.IVarGet(__Usual.ToObject(this.CanvasArea), "Top") - 10));
+		oGEC = new GUIElementCollection(oDrawer.GUIElements);
+		oGEC.SetDefaultValues();
+
+		oArticleWin = new TenderChooseAOWin(new __Usual(this), oProject, null);
+		oOccurrenceWin = new TenderChooseOIRWin(new __Usual(this), oProject, null);
+		oOccurrenceWin.AccumulatedWin = oArticleWin;
+		oArticleWin.Load(this.oTender, false);
+		oArticleWin.Show();
+		oOccurrenceWin.Show();
+		oBD = new OKCancelButtonDrawer(this);
+	}
+
 	public virtual __Array Occurrences
 	{
 		get { return oArticleWin.Items; }
