@@ -2,13 +2,18 @@ using Torvoza.Galtenix.Classes;
 
 public class TenderTabWindow : PurchaseTabWindow
 {
+    protected TenderOccurrenceSplitWindow oArticleSplitWin;
+
     /// <summary>
-    /// TenderTabWindow(oOwner, oProject): the purchase view's tab window of one tender: the dynamic tabs
+    /// TenderTabWindow(oOwner, oProject): the purchase view's tab window of one tender: its articles
+    /// with their placements (TENDEROCCURRENCESPLITWINDOW), then the dynamic tabs
     /// placed on "tender", filled through the TenderFieldDataManager; read-only above Write tender rights.
     /// </summary>
     public TenderTabWindow(object oOwner, Project oProject) : base(oOwner, oProject)
     {
         this.oFieldDataManager = new TenderFieldDataManager(oProject);
+        oArticleSplitWin = new TenderOccurrenceSplitWindow(this.oTabControl, oProject);
+        this.oTabControl.AppendTab(f._tenderoccurrencesplitwindow, Languages.Language.GetLang("LANG_ARTICLES"), oArticleSplitWin, 0);
         this.AppendDynamicTabs("tender", 4, (int)Domain.PermissionLevel.Write);
     }
 }
