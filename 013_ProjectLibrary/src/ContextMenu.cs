@@ -134,6 +134,10 @@ public class DynamicMenu : _Menu
     private static readonly __Symbol SymShowSearchBox = new __Symbol("__SHOWSEARCHBOX");
     private static readonly __Symbol SymSearchNext = new __Symbol("_SEARCHNEXT");
 
+    public DynamicMenu(params __Usual[] args) : base(args)
+    {
+    }
+
     public virtual void BuildMenu(__Array aAIDs)
     {
         VO.HyperLabel oLabel;

@@ -110,4 +110,25 @@ public class FlatFlagSubWindow : DynamicFlagWindow
 		this.Load(oFDM, true);
 		XSharp.RT.Functions.Send(this.Owner, "ResizeAndMove", nPosition);
 	}
+
+	/// <summary>
+	/// Takes the element's data out of the field data manager and draws and loads the panel again;
+	/// false when the panel holds no data of the element. The owner moves the panels below.
+	/// </summary>
+	public virtual bool __RemoveGroupElementCache(GroupElementCache oGEC)
+	{
+		if (oFDM == null || !oFDM.ContainsDataOfGroupElement(oGEC))
+		{
+			return false;
+		}
+		oFDM.RemoveGroupElement(oGEC);
+		if (lAutoSaveOnRemoveElement)
+		{
+			oFDM.Save();
+		}
+		aNotAddedGroupElementCaches = new __Array(new __Usual[0]);
+		this.DrawControls();
+		this.Load(oFDM, true);
+		return true;
+	}
 }

@@ -11,6 +11,11 @@ public class FPFieldTreeSelectorWin : LevelItemTreeWindow
 
     protected bool lTreeExpanded = false;
 
+    public FPFieldTreeSelectorWin(FunctionProgramTopWindow oOwner, Project oProject) : base(oOwner, oProject)
+    {
+        oTopWindow = oOwner;
+    }
+
     public virtual bool TreeIsExpanded
     {
         get { return lTreeExpanded; }
@@ -263,7 +268,7 @@ public class FPFieldTreeSelectorWin : LevelItemTreeWindow
         return base.OnKey(oCon, wKeyCode);
     }
 
-    public override __Usual OnTabKey(params __Usual[] args)
+    public virtual __Usual OnTabKey(params __Usual[] args)
     {
         int iCount = args != null ? args.Length : 0;
         __Usual oControl = iCount >= 1 ? args[0] : __Usual._NIL;

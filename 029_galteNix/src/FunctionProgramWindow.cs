@@ -6,12 +6,18 @@ using Torvoza.Galtenix.Classes;
 using Domain.DynGui;
 using Languages;
 using Desktop.Common.Dialogs.Legacy;
+using Torvoza.Galtenix.ProjectLibrary;
 using static XSharp.RT.Functions;
 using static Library_XSharp.Functions;
 
 public class FunctionProgramWindow : FlatFlagWindow
 {
     protected FunctionProgramTopWindow oTopWindow;
+
+    public FunctionProgramWindow(FunctionProgramTopWindow oOwner, Project oProject) : base(oOwner, oProject)
+    {
+        oTopWindow = oOwner;
+    }
 
     /// <summary>
     /// Looks up the flag's 1-based position in aFlagCaches and returns the sub window at the same
@@ -130,6 +136,11 @@ public class GroupElementCacheContainerLevel : GUICacheContainerLevel
     protected AbstractRoomLevel oRoomLevelItem;
     protected bool lHasImages = false;
 
+    public GroupElementCacheContainerLevel(GroupElementCache oGEC, AbstractRoomLevel oRoomLevelItem, Project oProject) : base(oGEC, oGEC.Name, oProject)
+    {
+        this.oRoomLevelItem = oRoomLevelItem;
+    }
+
     public virtual GroupElementCache GroupElementCache
     {
         get { return (GroupElementCache)this.oGUICache; }
@@ -224,6 +235,12 @@ public class GUICacheContainerLevel : LevelItem
     protected DynDataCache oGUICache;
     protected __Array aNotAddedChildren;
 
+    public GUICacheContainerLevel(DynDataCache oGUICache, string cName, Project oProject) : base(0, cName, oProject)
+    {
+        this.oGUICache = oGUICache;
+        aNotAddedChildren = new __Array(new __Usual[0]);
+    }
+
     public virtual SimpleDynCacheFilter CacheFilter
     {
         get
@@ -310,6 +327,10 @@ public class GUICacheContainerLevel : LevelItem
 
 public class GUICacheContainerTopLevel : GUICacheContainerLevel
 {
+    public GUICacheContainerTopLevel(Project oProject) : base(null, "", oProject)
+    {
+    }
+
     public override string Label
     {
         get { return Language.GetLang("LANG_FUNCTION_PROGRAM"); }
@@ -319,6 +340,10 @@ public class GUICacheContainerTopLevel : GUICacheContainerLevel
 public class OnlyWithDataFilter : DynamicCacheFilter
 {
     protected FieldDataManager oFieldDataManager;
+
+    public OnlyWithDataFilter(Project oProject) : base(oProject, "")
+    {
+    }
 
     public override bool Include(DynDataCache oWC)
     {
@@ -337,6 +362,10 @@ public class SimpleDynCacheFilter : DynamicCacheFilter
 {
     protected __Array aGroups;
     protected __Array aElements;
+
+    public SimpleDynCacheFilter(Project oProject) : base(oProject, "")
+    {
+    }
 
     protected override void BuildCacheFilter()
     {
@@ -385,7 +414,7 @@ public class SimpleDynCacheFilter : DynamicCacheFilter
             !(oWC is GroupCache) &&
             !(oWC is FlagCache))
         {
-            DebugOutput("ERROR: Windowcache object is not fieldcache - not including object", oWC);
+            DebugOutput("ERROR: Windowcache object is not fieldcache - not including object", new __Usual((object)oWC));
             return false;
         }
 
@@ -540,6 +569,11 @@ public partial class FPAddItemDynMenu : DynamicMenu
 {
 	protected GUICacheContainerLevel oParentLI;
 	protected _Menu oMenuToRegisterWith;
+
+	public FPAddItemDynMenu(Project oProject, int nPermissionGroup, _Menu oMenuToRegisterWith = null) : base(oProject, nPermissionGroup)
+	{
+		this.oMenuToRegisterWith = oMenuToRegisterWith;
+	}
 
 	public virtual GUICacheContainerLevel BuildAddMenuForItem
 	{

@@ -18,6 +18,7 @@ namespace Torvoza.Galtenix.ProjectLibrary
 		protected string cViewTable;
 		protected string cViewType = "";
 		protected string cUserViewType = "";
+		protected __Array aFlags;
 		private HashSet<string> oIncluded = new HashSet<string>();
 
 		public DynamicCacheFilter(Project oProject, string cViewTable)
