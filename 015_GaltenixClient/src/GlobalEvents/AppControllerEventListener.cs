@@ -23,6 +23,7 @@ namespace Galtenix.Client.GlobalEvents
         public void Subscribe()
         {
             messenger.SubscribeTo<RequestImportRoomImageDialog>(OpenRoomImageImporter);
+            messenger.SubscribeTo<RequestImportRoomDocumentDialog>(OpenRoomDocumentImporter);
             messenger.SubscribeTo<RequestImportImagesToItemsDialog>(OpenArticleImageImporter);
             messenger.SubscribeTo<RequestImportDocumentsToItemsDialog>(OpenArticleDocumentImporter);
             messenger.SubscribeTo<RequestImportRoomTemplateEquipmentDialog>(OpenStandardRoomEquipmentImporter);
@@ -41,6 +42,7 @@ namespace Galtenix.Client.GlobalEvents
         public void Unsubscribe()
         {
             messenger.UnsubscribeFrom<RequestImportRoomImageDialog>(this);
+            messenger.UnsubscribeFrom<RequestImportRoomDocumentDialog>(this);
             messenger.UnsubscribeFrom<RequestImportImagesToItemsDialog>(this);
             messenger.UnsubscribeFrom<RequestImportDocumentsToItemsDialog>(this);
             messenger.UnsubscribeFrom<RequestImportRoomTemplateEquipmentDialog>(this);
@@ -58,6 +60,9 @@ namespace Galtenix.Client.GlobalEvents
 
         private void OpenRoomImageImporter(RequestImportRoomImageDialog request)
             => new RoomImageImporterDialogStarter().Start(CurrentProject);
+
+        private void OpenRoomDocumentImporter(RequestImportRoomDocumentDialog request)
+            => new RoomDocumentImporterDialogStarter().Start(CurrentProject);
 
         private void OpenArticleImageImporter(RequestImportImagesToItemsDialog request)
             => new ArticleImageImporterDialogStarter().Start(CurrentProject);
