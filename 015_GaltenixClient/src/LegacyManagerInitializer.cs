@@ -10,14 +10,7 @@ namespace Galtenix.Client
     {
         public void InitializeManagers()
         {
-            var project = (Project)ProjectBase.CurrentInstance;
-            project.RoomManager = new RoomManager(project);
-            project.ArticleManager = new ArticleManager(project);
-            project.ExistingArticleManager = new ExistingArticleManager(project);
-            project.TdbManager = new TdbManager(project);
-            project.FileServiceManager = new FileServiceManager(project);
-            project.ChangeListManager = new ChangeListManager(project);
-            project.ConsignationManager = new ConsignationManager(project);
+            GALTENIX.WpfAppController.InitLegacyManagers((Project)ProjectBase.CurrentInstance);
         }
     }
 }

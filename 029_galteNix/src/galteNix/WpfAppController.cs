@@ -29,10 +29,16 @@ namespace GALTENIX
             oApp ??= new App();
         }
 
+        public override void InitManagers(Torvoza.Galtenix.Classes.Project oProject)
+        {
+            InitLegacyManagers(oProject);
+        }
+
         /// <summary>
         /// Each manager is given the project it belongs to; all seven are replaced on every call.
+        /// The client's start path (LegacyManagerInitializer) gives its project the same managers.
         /// </summary>
-        public override void InitManagers(Torvoza.Galtenix.Classes.Project oProject)
+        public static void InitLegacyManagers(Torvoza.Galtenix.Classes.Project oProject)
         {
             oProject.RoomManager = new RoomManager(oProject);
             oProject.ArticleManager = new ArticleManager(oProject);
