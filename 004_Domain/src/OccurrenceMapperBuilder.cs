@@ -12,5 +12,14 @@ namespace Domain
 			: base(mapper, executer)
 		{
 		}
+
+		/// <summary>
+		/// Reads the occurrences of the open project; a project's occurrences are those of its
+		/// database (no table keys occurrences by project).
+		/// </summary>
+		public OccurrenceMapperBuilder(IDbItemMapper<Occurrence> mapper, ISqlExecuter executer, IProject project)
+			: this(mapper, executer)
+		{
+		}
 	}
 }

@@ -26,15 +26,19 @@ namespace Domain.Services
             Bind<IOccurrenceIfcGuidPersister>().To<OccurrenceIfcGuidPersister>();
             Bind<ICreateOccurrenceService>().To<CreateOccurrenceService>();
             Bind<Systems.IPrimarySystemService>().To<Systems.PrimarySystemService>();
+            Bind<Infrastructure.ORM.Filter.IComponentListDbFilters>().To<Infrastructure.ORM.Filter.ComponentListDbFilters>();
+            Bind<Systems.ISystemOccurrenceProvider>().To<Systems.SystemOccurrenceProvider>();
             Bind<Rooms.IRoomNameDescriptionService>().To<Rooms.RoomNameDescriptionService>();
             Bind<Rooms.IRoomDeletionService>().To<Rooms.RoomDeletionService>();
             Bind<Rooms.IRoomGroupService>().To<Rooms.RoomGroupService>();
             Bind<Rooms.IRoomLevelService>().To<Rooms.RoomLevelService>();
+            Bind<ViewFilters.IRoomGroupRdsViewFilterService>().To<ViewFilters.RoomGroupRdsViewFilterService>();
             Bind<TemplateOccurrences.IDeleteTemplateOccurrenceService>().To<TemplateOccurrences.DeleteTemplateOccurrenceService>();
             Bind<Files.IGenericFileTypeService>().To<Files.GenericFileTypeService>();
             Bind<Files.IGenericFileService>().To<Files.GenericFileService>();
             Bind<Files.IUncategorizedFilesService>().To<Files.UncategorizedFilesService>();
             Bind<Files.IFileClassificationService>().To<Files.FileClassificationService>();
+            Bind<Responsibilities.IResponsibilityService>().To<Responsibilities.ResponsibilityService>();
         }
     }
 }
