@@ -1,3 +1,5 @@
+using Domain;
+using Frontend.Infrastructure.BugReporting;
 using Frontend.Infrastructure.Credentials;
 using Frontend.Infrastructure.Data;
 using Frontend.Infrastructure.Data.SqlProxy;
@@ -10,6 +12,7 @@ using Infrastructure.Data;
 using Infrastructure.Preferences;
 using Infrastructure.StaticProxies;
 using Microsoft.Extensions.Options;
+using Ninject;
 using System.Net.Http;
 using Frontend.Infrastructure.Login;
 using Frontend.Infrastructure.Notification;
@@ -29,6 +32,15 @@ namespace Frontend.Infrastructure.DI
             Bind<IUiThread>().ToMethod(context => UiThread.Instance());
             Bind<IMessenger>().ToConstant(Messenger.GlobalMessenger);
             Bind<ILoginLogger>().To<LoginLogger>();
+            Bind<IEnvironmentInformationProvider>().To<EnvironmentInformationProvider>();
+            // Bug reports (ExceptionReporter asks for the factory and the reporter): one reporter per
+            // open project, as its Jira preferences are the project database's and it recognises a
+            // repeated bug only within its own lifetime.
+            Bind<IBugFactory>().To<BugFactory>();
+            Bind<IJiraPreferencesService>().To<JiraAutoReportPreferences>();
+            Bind<IBugReporterFactory>().To<JiraBugReporterFactory>();
+            Bind<IBugReporter>().ToMethod(context => context.Kernel.Get<IBugReporterFactory>().Create())
+                .InScope(context => context.Kernel.Get<IProject>());
             Bind<ILoginStatus>().To<LoginStatus>().InSingletonScope();
             Bind<IIdentity>().To<WindowsUserIdentity>();
             Bind<IEncryptedCredentialStore>().To<EncryptedCredentialStore>();
@@ -43,6 +55,7 @@ namespace Frontend.Infrastructure.DI
             Bind<IHttpClientFactory>().To<CookieHttpClientFactory>().InSingletonScope();
             Bind<IDateTimeProxy>().To<DateTimeProxy>();
             Bind<ModernTokenHolder>().ToSelf().InSingletonScope();
+            Bind<IRefreshService>().To<RefreshService>();
             Bind<ITokenHandler>().To<TokenHandler>().InSingletonScope();
             Bind<IPasswordTokenFetcher>().To<PasswordTokenFetcher>();
             Bind<ISqlProxyRequestExecutor>().To<SqlProxyRequestExecutor>();

@@ -1,4 +1,6 @@
 using Frontend.Infrastructure.BugReporting;
+using Frontend.Infrastructure.DI;
+using Ninject;
 using Infrastructure;
 using Infrastructure.Preferences;
 using Xunit;
@@ -35,42 +37,51 @@ public class JiraBugReporterTests
         return server;
     }
 
+    private sealed class Project : Domain.IProject
+    {
+        public string Id => "P-1";
+        public string DatabaseName => "galtenix_test";
+        public string ServerName => "127.0.0.1";
+    }
+
+    // J153: the client's error reporter takes the bug factory and the reporter from the container.
     [Fact]
     public async Task A_bug_is_reported_as_a_jira_issue_and_its_repeat_as_a_comment_on_it()
     {
         using var server = StartServer();
-        var reporter = new JiraBugReporterFactory(new JiraAutoReportPreferences(new DbPreferences(Preferences(server.Url)))).Create();
-        var bug = new Bug
+        using var kernel = new StandardKernel(new FrontendInfrastructureModule());
+        kernel.Bind<IDbPreferenceService>().ToConstant(new DbPreferences(Preferences(server.Url)));
+        kernel.Bind<Domain.IProject>().ToConstant(new Project());
+        kernel.Bind<Domain.IUser>().ToConstant(new Domain.User("ada", new Dictionary<string, Domain.PermissionLevel>(), new Dictionary<string, string>())
         {
-            Summary = new string('s', 250),
-            Description = "NullReferenceException at Room.Save",
+            FirstName = "Ada", LastName = "Lovelace", RoomRights = Domain.PermissionLevel.Write,
+        });
+        var information = new ExceptionInformation
+        {
+            Exception = new InvalidOperationException("outer", new NullReferenceException("Room " + new string('s', 250))),
             Comment = "It happened while saving a room.",
-            Environment = "Windows 11",
-            ReporterName = "Ada",
-            ReporterEmail = "ada@example.invalid",
-            Host = "127.0.0.1",
-            Database = "galtenix_test",
         };
 
-        var key = await reporter.ReportAsync(bug);
-        var again = await reporter.ReportAsync(new Bug { Summary = "x", Description = bug.Description, Database = "other" });
+        var bug = kernel.Get<IBugFactory>().Create(information);
+        var key = await kernel.Get<IBugReporter>().ReportAsync(bug);
+        var again = await kernel.Get<IBugReporter>().ReportAsync(kernel.Get<IBugFactory>().Create(new ExceptionInformation { Exception = information.Exception }));
 
         Assert.Equal("GAL-1", key);
         Assert.Equal(key, again);
         var issue = Assert.Single(server.Issues);
-        Assert.Equal(new string('s', 197) + "...", (string)issue.Fields["summary"]);
+        Assert.Equal(("NullReferenceException: Room " + new string('s', 250))[..197] + "...", (string)issue.Fields["summary"]);
         Assert.Equal(bug.Description, (string)issue.Fields["description"]);
         Assert.Equal("Bug", (string)issue.Fields["issuetype"]!["name"]);
         Assert.Equal("Major", (string)issue.Fields["priority"]!["name"]);
         Assert.Equal("2", (string)issue.Fields["versions"]![0]!["id"]);
-        Assert.Equal("Ada <ada@example.invalid>", (string)issue.Fields[server.FieldId("Reported by")]);
+        Assert.Equal("Ada Lovelace <NO_EMAIL>", (string)issue.Fields[server.FieldId("Reported by")]);
+        Assert.Equal("127.0.0.1", (string)issue.Fields[server.FieldId("Host")]);
         Assert.Equal("galtenix_test", (string)issue.Fields[server.FieldId("Database")]);
-        // A blank custom field value is left out.
-        Assert.False(issue.Fields.ContainsKey(server.FieldId("Permissions")));
+        Assert.StartsWith("ada: admin False, rooms 2, equipment 5", (string)issue.Fields[server.FieldId("Permissions")]);
         Assert.Equal(2, issue.Comments.Count);
-        Assert.Equal(bug.Comment, issue.Comments[0]);
+        Assert.Equal(information.Comment, issue.Comments[0]);
         Assert.Contains("Issue reoccurred", issue.Comments[1]);
-        Assert.Contains("on other (NO_HOST). No comment attached.", issue.Comments[1]);
+        Assert.Contains("on galtenix_test (127.0.0.1). No comment attached.", issue.Comments[1]);
     }
 
     [Fact]

@@ -1,7 +1,8 @@
 using System.Data.Common;
 using Domain;
 using Frontend.Infrastructure;
-using Frontend.Infrastructure.BugReporting;
+using Frontend.Infrastructure.DI;
+using Ninject;
 using Galtenix.Tests.Support;
 using Infrastructure;
 using Infrastructure.Data;
@@ -17,11 +18,6 @@ public class LoginLoggerTests
         public string Id { get; init; }
         public string DatabaseName => "galtenix";
         public string ServerName => "localhost";
-    }
-
-    private sealed class Environment : IEnvironmentInformationProvider
-    {
-        public IEnvironmentInformation GetEnvironmentInformation() => new EnvironmentInformation { ApplicationName = "Galtenix" };
     }
 
     /// <summary>Runs statements on the test database, binding the named parameters.</summary>
@@ -48,7 +44,12 @@ public class LoginLoggerTests
     public async Task Each_project_login_writes_a_user_log_row_with_the_client_and_its_version()
     {
         var projectId = "P-" + Guid.NewGuid().ToString("N");
-        var logger = new LoginLogger(new Environment(), new TestDatabaseExecuter());
+        // After the login the client takes the logger from the container, over the opened project.
+        using var kernel = new StandardKernel(new FrontendInfrastructureModule());
+        kernel.Bind<ISqlExecuter>().ToConstant(new TestDatabaseExecuter());
+        kernel.Bind<IProject>().ToConstant(new Project { Id = projectId });
+        kernel.Bind<IUser>().ToConstant(new User("anna", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()));
+        var logger = kernel.Get<ILoginLogger>();
 
         logger.LogProjectLogin(new Project { Id = projectId });
         await logger.LogProjectLoginAsync(new Project { Id = projectId });
