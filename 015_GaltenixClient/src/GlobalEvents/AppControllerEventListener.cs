@@ -37,6 +37,9 @@ namespace Galtenix.Client.GlobalEvents
             messenger.SubscribeTo<RequestProcurementDynGuiEditorDialog>(OpenProcurementDynGuiEditor);
             messenger.SubscribeTo<RequestIntegrityRuleDialog>(OpenIntegrityRuleList);
             messenger.SubscribeTo<RequestRoomNameEditorDialog>(OpenRoomNameEditor);
+            messenger.SubscribeTo<RequestImportExistingItemsDialog>(OpenExistingArticleImporter);
+            messenger.SubscribeTo<RequestUpdateRoomTemplateDialog>(OpenRoomTemplateUpdater);
+            messenger.SubscribeTo<RequestArticleLogDialog>(OpenArticleLog);
         }
 
         public void Unsubscribe()
@@ -56,6 +59,9 @@ namespace Galtenix.Client.GlobalEvents
             messenger.UnsubscribeFrom<RequestProcurementDynGuiEditorDialog>(this);
             messenger.UnsubscribeFrom<RequestIntegrityRuleDialog>(this);
             messenger.UnsubscribeFrom<RequestRoomNameEditorDialog>(this);
+            messenger.UnsubscribeFrom<RequestImportExistingItemsDialog>(this);
+            messenger.UnsubscribeFrom<RequestUpdateRoomTemplateDialog>(this);
+            messenger.UnsubscribeFrom<RequestArticleLogDialog>(this);
         }
 
         private void OpenRoomImageImporter(RequestImportRoomImageDialog request)
@@ -102,5 +108,14 @@ namespace Galtenix.Client.GlobalEvents
 
         private void OpenRoomNameEditor(RequestRoomNameEditorDialog request)
             => new RoomNameEditorViewWindowStarter().Start(CurrentProject);
+
+        private void OpenExistingArticleImporter(RequestImportExistingItemsDialog request)
+            => new ExistingArticleExcelImporterDialogStarter().Start(CurrentProject);
+
+        private void OpenRoomTemplateUpdater(RequestUpdateRoomTemplateDialog request)
+            => new RoomTemplateExcelImporterDialogStarter().Start(CurrentProject);
+
+        private void OpenArticleLog(RequestArticleLogDialog request)
+            => new LogViewWindowItemStarter().Start(CurrentProject, "ENUM_LOG_VIEW_TYPE_ARTICLE", request.ArticleId);
     }
 }
