@@ -37,6 +37,7 @@ namespace Galtenix.Client.GlobalEvents
             messenger.SubscribeTo<RequestProcurementDynGuiEditorDialog>(OpenProcurementDynGuiEditor);
             messenger.SubscribeTo<RequestIntegrityRuleDialog>(OpenIntegrityRuleList);
             messenger.SubscribeTo<RequestRoomNameEditorDialog>(OpenRoomNameEditor);
+            messenger.SubscribeTo<RequestArticleLogDialog>(OpenArticleLog);
         }
 
         public void Unsubscribe()
@@ -56,6 +57,7 @@ namespace Galtenix.Client.GlobalEvents
             messenger.UnsubscribeFrom<RequestProcurementDynGuiEditorDialog>(this);
             messenger.UnsubscribeFrom<RequestIntegrityRuleDialog>(this);
             messenger.UnsubscribeFrom<RequestRoomNameEditorDialog>(this);
+            messenger.UnsubscribeFrom<RequestArticleLogDialog>(this);
         }
 
         private void OpenRoomImageImporter(RequestImportRoomImageDialog request)
@@ -102,5 +104,8 @@ namespace Galtenix.Client.GlobalEvents
 
         private void OpenRoomNameEditor(RequestRoomNameEditorDialog request)
             => new RoomNameEditorViewWindowStarter().Start(CurrentProject);
+
+        private void OpenArticleLog(RequestArticleLogDialog request)
+            => new LogViewWindowItemStarter().Start(CurrentProject, "ENUM_LOG_VIEW_TYPE_ARTICLE", request.ArticleId);
     }
 }
