@@ -215,6 +215,24 @@ CREATE FUNCTION create_unique_equipment(p_room_id integer, p_equipment_list_type
   ON CONFLICT (room_id, equipment_list_type_id) DO UPDATE SET type = 1, standard_room_id = NULL;
   SELECT true;
 $$;
+-- The legacy room as it loads (Room.Load, the room searches): its surface-treatment status, its level's
+-- gross/net factor, and the status texts of its requirements, surface treatments and equipment lists,
+-- each the type as text ('0' none), the value RoomAttributeBuilder's status search compares.
+ALTER TABLE room ADD COLUMN IF NOT EXISTS created timestamp DEFAULT now(), ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user,
+  ADD COLUMN IF NOT EXISTS rfp_created timestamp, ADD COLUMN IF NOT EXISTS rfp_created_by text,
+  ADD COLUMN IF NOT EXISTS equipment_created timestamp, ADD COLUMN IF NOT EXISTS equipment_created_by text,
+  ADD COLUMN IF NOT EXISTS room_surface_treatment_type integer NOT NULL DEFAULT 0, ADD COLUMN IF NOT EXISTS room_surface_treatment_standard_room integer,
+  ADD COLUMN IF NOT EXISTS room_surface_treatment_created timestamp, ADD COLUMN IF NOT EXISTS room_surface_treatment_created_by text;
+ALTER TABLE room_function_structure ADD COLUMN IF NOT EXISTS gross_net_factor numeric;
+CREATE FUNCTION room_rfp_type(p_room_id integer) RETURNS text LANGUAGE sql STABLE AS $$
+  SELECT rfp_type::text FROM room WHERE id = p_room_id;
+$$;
+CREATE FUNCTION room_surface_treatment_type(p_room_id integer) RETURNS text LANGUAGE sql STABLE AS $$
+  SELECT room_surface_treatment_type::text FROM room WHERE id = p_room_id;
+$$;
+CREATE FUNCTION room_equipment_type(p_room_id integer, p_equipment_list_type_id integer) RETURNS text LANGUAGE sql STABLE AS $$
+  SELECT COALESCE((SELECT type FROM room_equipment_type WHERE room_id = p_room_id AND equipment_list_type_id = p_equipment_list_type_id), 0)::text;
+$$;
 
 -- Files (FileMapper, FilePropertyMapper) and the file classification tree (FileClassificationMapper):
 -- a file may be filed under any number of classifications; the helper view gives each
