@@ -270,6 +270,8 @@ namespace XSharp.RT
             return AFill(a, value, nStart, nCount);
         }
 
+        public static __Array AFill(__Array a, __Usual value, int start, int count) => AFill(a, value, (uint)start, (uint)count);
+
         public static __Array AFill(__Array a, __Usual value, uint start, uint count)
         {
             for (int i = (int)start - 1; i < a.Length && i < start - 1 + count; i++)
