@@ -3,8 +3,7 @@ using Domain.Services;
 using Domain.Services.Rooms;
 using Galtenix.Tests.InfrastructureTests;
 using Galtenix.Tests.Support;
-using Infrastructure.ORM;
-using Infrastructure.ORM.Property.Mapper;
+using Ninject;
 using Xunit;
 
 namespace Galtenix.Tests.DomainServices;
@@ -21,18 +20,11 @@ public sealed class RoomGroupServiceTests : IDisposable
 
     public void Dispose() => executer.Dispose();
 
-    private sealed class Project : IProject
-    {
-        public string Id => "P1";
-        public string DatabaseName => "galtenix";
-        public string ServerName => "localhost";
-    }
-
     [Fact]
     public void A_saved_zone_gets_a_colour_and_the_projects_rooms_and_areas_are_read_per_zone_of_the_type()
     {
-        var service = new RoomGroupService(executer, new Project(), new NpgsqlTestItemBuilderFactory(executer).Get<Room>(),
-            new DbItemPersisterFactory(() => executer, DbItemMapperFactory.Instance), ItemPropertyMapperFactory.CreateNew().Get<Room>());
+        using var kernel = DomainServicesKernel.Create(executer, "P1");
+        var service = kernel.Get<IRoomGroupService>();
         var type = service.CreateGroupType("Departments");
         Assert.True(service.Save(type));
         var north = service.Create("North", type);

@@ -2,14 +2,13 @@ using Domain;
 using Domain.Services.Files;
 using Galtenix.Tests.InfrastructureTests;
 using Galtenix.Tests.Support;
-using Infrastructure.ORM;
 using Infrastructure.ORM.Attribute;
-using Infrastructure.ORM.Property.Mapper;
+using Ninject;
 using Xunit;
 
 namespace Galtenix.Tests.DomainServices;
 
-/// <summary>Files filed under no classification, found for the kinds of item the user may read, against the test database.</summary>
+/// <summary>J127: files filed under no classification, found for the kinds of item the user may read, through the service the domain services module binds.</summary>
 public sealed class UncategorizedFilesServiceTests : IDisposable
 {
     private readonly NpgsqlTestExecuter executer = new(TestDatabase.Open());
@@ -18,8 +17,7 @@ public sealed class UncategorizedFilesServiceTests : IDisposable
 
     public void Dispose() => executer.Dispose();
 
-    private IUncategorizedFilesService ServiceFor(User user) => new UncategorizedFilesService(user, new GenericFileTypeService(DbItemMapperFactory.Instance),
-        new GenericFileService(new GenericFileTypeService(DbItemMapperFactory.Instance), new NpgsqlTestItemBuilderFactory(executer), DbItemMapperFactory.Instance), new NpgsqlTestItemBuilderFactory(executer), ItemPropertyMapperFactory.CreateNew());
+    private IUncategorizedFilesService ServiceFor(User user) => DomainServicesKernel.Create(executer, user: user).Get<IUncategorizedFilesService>();
 
     [Fact]
     public void Files_without_classification_are_found_for_the_kinds_the_user_may_read_and_classified_ones_are_not()

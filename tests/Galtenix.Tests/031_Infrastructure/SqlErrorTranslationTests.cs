@@ -1,15 +1,16 @@
 using Galtenix.Tests.Support;
-using Frontend.Infrastructure.Data;
 using Infrastructure.Data;
 using Languages;
+using Ninject;
 using Npgsql;
+using Torvoza.Galtenix.Configuration;
 using Xunit;
 
 namespace Galtenix.Tests.InfrastructureTests;
 
 /// <summary>
 /// PostgreSQL errors (SQLSTATE and the application's own error numbers) translated into the
-/// messages the user sees, by the client's database error handler over the 031 handler base.
+/// messages the user sees (J015), by the database error handler the client's container binds, over the 031 handler base.
 /// </summary>
 public sealed class SqlErrorTranslationTests : IDisposable
 {
@@ -23,12 +24,15 @@ public sealed class SqlErrorTranslationTests : IDisposable
         return connection;
     }
 
+    // The handler the client's container gives for ISqlExceptionHandler.
+    private readonly ISqlExceptionHandler handler = new StandardKernel(new DatabaseNinjectModule()).Get<ISqlExceptionHandler>();
+
     public void Dispose() => executer.Dispose();
 
     private SqlError Translate(string sql)
     {
         var e = Assert.Throws<PostgresException>(() => executer.ExecuteNonQuery(sql, null!));
-        return new SqlExceptionHandler().HandleException(e, executer, null!);
+        return handler.HandleException(e, executer, null!);
     }
 
     [Fact]
