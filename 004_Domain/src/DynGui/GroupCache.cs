@@ -112,9 +112,9 @@ namespace Domain.DynGui
             get { return frame; }
             set
             {
-                // Unlike the other setters, this clears HasChanged when the value is unchanged,
-                // even if an earlier edit had set it.
-                HasChanged = frame != value;
+                // An unchanged value keeps an earlier edit's HasChanged (the layout editor's
+                // group pane writes every bound value back).
+                HasChanged |= frame != value;
                 frame = value;
             }
         }

@@ -153,4 +153,24 @@ public class DynGuiCacheTests
         group.MoveChildBefore(third, null);
         Assert.Equal(new[] { first, second, third }, group.GroupElements);
     }
+
+    /// <summary>
+    /// J133: the layout editor's group pane writes every bound value back (label, help text,
+    /// column, row, frame, template); the cache manager saves a group only when it has changed.
+    /// </summary>
+    [Fact]
+    public void A_group_renamed_in_the_layout_editor_stays_changed_when_the_pane_writes_back_its_unchanged_frame()
+    {
+        var (_, group, _, _) = Definition();
+        group.ResetHasChanged();
+
+        group.Label = "Walls";
+        group.HelpText = group.HelpText;
+        group.ColumnPosition = group.ColumnPosition;
+        group.RowPosition = group.RowPosition;
+        group.IsFramed = group.IsFramed;
+        group.Template = group.Template;
+
+        Assert.True(group.HasChanged);
+    }
 }
