@@ -1,13 +1,13 @@
 using System.Globalization;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
+using Desktop.Common;
 using Desktop.Common.Reports;
+using Desktop.Reports.Configuration;
 using Domain;
 using Frontend.Controls.WPF;
 using Frontend.Controls.WPF.Progress;
 using Frontend.Infrastructure.Identity;
 using Frontend.Infrastructure.Progress;
+using Ninject;
 using Xunit;
 
 namespace Galtenix.Tests.DesktopCommon;
@@ -55,35 +55,24 @@ public class ReportGeneratorTests
         public Task ShowDialogAsync(Func<IProgressNotifier, CancellationToken, Task> taskFactory, CancellationToken cancellationToken = default) => throw new NotSupportedException();
     }
 
-    private static int FreePort()
-    {
-        var l = new TcpListener(IPAddress.Loopback, 0);
-        l.Start();
-        var port = ((IPEndPoint)l.LocalEndpoint).Port;
-        l.Stop();
-        return port;
-    }
-
+    /// <summary>
+    /// A report asked for through the generator the report module binds (006
+    /// ReportsNinjectConfiguration, with 033's running-report manager) is posted to the report
+    /// server (stubs/ReportServer) with the token, the culture and the options, and the server's
+    /// error is shown.
+    /// </summary>
     [Fact]
     public async Task A_report_is_posted_to_the_report_server_with_the_token_and_its_error_is_shown()
     {
-        var port = FreePort();
-        using var listener = new HttpListener();
-        listener.Prefixes.Add($"http://127.0.0.1:{port}/");
-        listener.Start();
-        var served = Task.Run(async () =>
-        {
-            var context = await listener.GetContextAsync();
-            string body;
-            using (var reader = new StreamReader(context.Request.InputStream))
-                body = await reader.ReadToEndAsync();
-            var answer = Encoding.UTF8.GetBytes("{\"progress\":\"10%\"}\n{\"error\":\"no template\"}\n");
-            context.Response.OutputStream.Write(answer, 0, answer.Length);
-            context.Response.Close();
-            return (context.Request.HttpMethod, context.Request.Url!.AbsolutePath, context.Request.Headers["Authorization"], body);
-        });
+        using var server = new ReportServer.ReportServer("token-1");
+        using var kernel = new StandardKernel();
+        kernel.Load(new ReportsNinjectConfiguration(), new DesktopCommonModule());
         var errors = new Errors();
-        var generator = new ReportGenerator(new Settings { ReportServerName = $"http://127.0.0.1:{port}" }, new NotRunning(), new Token(), new NoWindow(), errors);
+        kernel.Bind<IReportSettings>().ToConstant(new Settings { ReportServerName = server.Url + "jrxml" });
+        kernel.Bind<ITokenHandler>().To<Token>();
+        kernel.Bind<IBackgroundProgressDialogService>().To<NoWindow>();
+        kernel.Bind<IErrorPresenter>().ToConstant(errors);
+        var generator = kernel.Get<IReportGenerator>();
 
         var culture = CultureInfo.CurrentCulture;
         CultureInfo.CurrentCulture = new CultureInfo("de-DE");
@@ -96,14 +85,10 @@ public class ReportGeneratorTests
             CultureInfo.CurrentCulture = culture;
         }
 
-        var (method, path, authorization, sent) = await served;
-        Assert.Equal("POST", method);
-        Assert.Equal("/jrxml", path);
-        Assert.Equal("Bearer token-1", authorization);
-        Assert.Contains("&language=de&country=DE", sent);
-        Assert.Contains("&report-id=7", sent);
-        Assert.EndsWith("&room=A+1", sent);
-        Assert.Equal(new[] { "no template" }, errors.Shown);
+        var request = Assert.Single(server.Requests);
+        Assert.Equal(("POST", "jrxml", "token-1"), (request.Method, request.Servlet, request.Token));
+        Assert.Equal(("de", "DE", "7", "A 1"), (request.Form["language"], request.Form["country"], request.Form["report-id"], request.Form["room"]));
+        Assert.Equal(new[] { "report 7 does not exist" }, errors.Shown);
     }
 
     [Fact]
