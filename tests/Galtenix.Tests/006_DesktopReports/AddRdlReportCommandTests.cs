@@ -1,3 +1,5 @@
+using Desktop.Common;
+using Desktop.Common.Commands;
 using Desktop.Reports.Toolbar.ToolbarCommands;
 using Domain;
 using Domain.Services;
@@ -5,7 +7,9 @@ using Frontend.Infrastructure.Notification;
 using Frontend.WPF.Dialogs;
 using Galtenix.Tests.InfrastructureTests;
 using Galtenix.Tests.Support;
-using Infrastructure.ORM;
+using Infrastructure.Data;
+using Ninject;
+using Torvoza.Galtenix.Configuration;
 using Xunit;
 
 namespace Galtenix.Tests.DesktopReports
@@ -18,11 +22,13 @@ namespace Galtenix.Tests.DesktopReports
     {
         private readonly NpgsqlTestExecuter executer = new(TestDatabase.Open());
         private readonly string file = Path.GetTempFileName();
+        private readonly StandardKernel kernel = new();
 
         public AddRdlReportCommandTests() => executer.BeginTransaction();
 
         public void Dispose()
         {
+            kernel.Dispose();
             executer.Dispose();
             File.Delete(file);
         }
@@ -38,8 +44,15 @@ namespace Galtenix.Tests.DesktopReports
             }
         }
 
-        private AddRdlReportCommand Command(Mediator scope, IOpenFileDialogService chooser) =>
-            new(scope, chooser, new DbItemPersisterFactory(() => executer, DbItemMapperFactory.Instance));
+        /// <summary>The command as the shell makes it: through the command factory of the container.</summary>
+        private AddRdlReportCommand Command(Mediator scope, IOpenFileDialogService chooser)
+        {
+            kernel.Load(new DesktopCommonModule(), new DomainServicesModule(), new OrmNinjectModule());
+            kernel.Bind<ISqlExecuter>().ToConstant(executer);
+            kernel.Bind<Mediator>().ToConstant(scope);
+            kernel.Bind<IOpenFileDialogService>().ToConstant(chooser);
+            return kernel.Get<ICommandFactory>().Create<AddRdlReportCommand>();
+        }
 
         private long Count(string rdl) =>
             Convert.ToInt64(executer.ExecuteScalar($"SELECT count(*) FROM report WHERE rdl = '{rdl}'", null));
