@@ -14,7 +14,7 @@ namespace Galtenix.Tests.DesktopCommon;
 
 public class ReportGeneratorTests
 {
-    private sealed class Settings : IReportSettings
+    internal sealed class Settings : IReportSettings
     {
         public string ReportServerName { get; init; } = "";
         public bool? SendReportByEmail => null;
@@ -26,12 +26,12 @@ public class ReportGeneratorTests
         public void RunReport(Func<ReportResult> runReportAction, Action<ReportResult> onFailure, Action<ReportResult> onSuccess) => throw new NotSupportedException();
     }
 
-    private sealed class Token : ITokenHandler
+    internal sealed class Token : ITokenHandler
     {
         public Task<string> GetAsync(CancellationToken cancellationToken = default) => Task.FromResult("token-1");
     }
 
-    private sealed class Errors : IErrorPresenter
+    internal sealed class Errors : IErrorPresenter
     {
         public List<string> Shown { get; } = new();
         public void PresentError(string message) => Shown.Add(message);
@@ -39,7 +39,7 @@ public class ReportGeneratorTests
     }
 
     /// <summary>Runs the work without a window, as the dialog service does behind its dialog.</summary>
-    private sealed class NoWindow : IBackgroundProgressDialogService
+    internal sealed class NoWindow : IBackgroundProgressDialogService
     {
         public Task<TResult> ShowDialogAsync<TResult>(Func<IProgressNotifier, CancellationToken, Task<TResult>> taskFactory, TResult defaultResult, CancellationToken cancellationToken = default)
             => taskFactory(ProgressNotifier.Empty, cancellationToken);

@@ -1,10 +1,15 @@
+using Desktop.Common;
 using Desktop.Common.Events;
 using Desktop.Common.Reports;
 using Desktop.Common.Toolbar.Controls;
 using Desktop.Reports.Configuration;
 using Domain;
 using Domain.Services.Reports;
+using Frontend.Controls.WPF;
+using Frontend.Controls.WPF.Progress;
+using Frontend.Infrastructure.Identity;
 using Frontend.Infrastructure.Notification;
+using Galtenix.Tests.DesktopCommon;
 using Infrastructure.ORM;
 using Ninject;
 using Ninject.Parameters;
@@ -28,25 +33,17 @@ public class SystemReportMenuItemsProviderTests
         public bool ClearCache<T>() where T : DbParametricItem, new() => true;
     }
 
-    private sealed class Generator : IReportGenerator
-    {
-        public List<(int, string)> Built { get; } = new();
-        public Task GenerateAsync(int reportId, Dictionary<string, string> optionList, bool doGet = false, CancellationToken cancellationToken = default) => throw new NotSupportedException();
-        public Task GenerateAsync(int reportId, string options, bool doGet = false, CancellationToken cancellationToken = default)
-        {
-            Built.Add((reportId, options));
-            return Task.CompletedTask;
-        }
-        public string GenerateFixedOptions(Dictionary<string, string> options) => throw new NotSupportedException();
-    }
-
     [Fact]
-    public void The_report_menu_lists_the_users_equipment_reports_and_runs_or_opens_the_options_of_the_one_picked()
+    public async Task The_report_menu_lists_the_users_equipment_reports_and_runs_or_opens_the_options_of_the_one_picked()
     {
+        using var server = new ReportServer.ReportServer("token-1");
         using var kernel = new StandardKernel();
-        kernel.Load(new ReportsNinjectConfiguration());
-        var generator = new Generator();
-        kernel.Rebind<IReportGenerator>().ToConstant(generator);
+        kernel.Load(new ReportsNinjectConfiguration(), new DesktopCommonModule());
+        var errors = new ReportGeneratorTests.Errors();
+        kernel.Bind<IReportSettings>().ToConstant(new ReportGeneratorTests.Settings { ReportServerName = server.Url + "jrxml" });
+        kernel.Bind<ITokenHandler>().To<ReportGeneratorTests.Token>();
+        kernel.Bind<IBackgroundProgressDialogService>().To<ReportGeneratorTests.NoWindow>();
+        kernel.Bind<IErrorPresenter>().ToConstant(errors);
         kernel.Bind<IArticleReports>().To<ArticleReports>();
         kernel.Bind<IItemCache>().ToConstant(new Reports());
         var anna = new User("anna", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { EquipmentRights = PermissionLevel.Read };
@@ -62,6 +59,8 @@ public class SystemReportMenuItemsProviderTests
         var requests = new List<RequestReportDialog>();
         Action<RequestReportDialog> listener = requests.Add;
         GlobalMessenger.SubscribeTo(listener);
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("nb-NO");
         try
         {
             buttons[1].Command.Execute(null);
@@ -69,10 +68,17 @@ public class SystemReportMenuItemsProviderTests
         }
         finally
         {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
             GlobalMessenger.UnsubscribeFrom<RequestReportDialog>(listener);
         }
 
-        Assert.Equal((1, string.Empty), Assert.Single(generator.Built));
+        // The report without filters is asked of the report server at once (which holds no
+        // template for it), the other opens its option dialog.
+        for (var wait = 0; errors.Shown.Count == 0 && wait < 100; wait++)
+            await Task.Delay(100);
+        var asked = Assert.Single(server.Requests);
+        Assert.Equal(("1", "token-1"), (asked.Form["report-id"], asked.Token));
+        Assert.Equal(new[] { "report 1 does not exist" }, errors.Shown);
         Assert.Equal(2, Assert.Single(requests).ReportId);
     }
 }
