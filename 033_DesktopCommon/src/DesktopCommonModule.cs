@@ -30,6 +30,8 @@ namespace Desktop.Common
             Bind<ISaveFileDialogService>().To<SaveFileDialogService>();
             Bind<Files.IFilePersisterServiceFactory>().To<Files.FilePersisterServiceFactory>();
             Bind<Files.IFileService>().To<Files.FileService>();
+            Bind<Files.IDesktopGenericFileService>().To<Files.DesktopGenericFileService>();
+            Bind<CommonDialogs.ICommonArticleDialogs>().To<CommonDialogs.CommonArticleDialogs>();
             Bind<Images.Services.IImageUploadServiceResolver>().To<Images.Services.ImageUploadServiceResolver>();
             Bind<DialogServices.IArticleDialogService>().To<DialogServices.ArticleDialogService>();
             // The request listeners reuse an open dialog instead of stacking a second copy.

@@ -1,15 +1,22 @@
 using Desktop.Common;
 using Desktop.Common.Connection.Infrastructure;
+using Desktop.Common.MainViews;
 using Desktop.Common.Warmups;
+using Frontend.Infrastructure;
 using Frontend.Infrastructure.Analytics;
 using Frontend.Infrastructure.BugReporting;
 using Frontend.Infrastructure.Data;
 using Frontend.Infrastructure.DI;
+using Frontend.Infrastructure.Notification;
 using Frontend.Infrastructure.Login;
 using Frontend.Infrastructure.Updates;
+using Galtenix.Client.MainViews.ViewTypes;
 using Infrastructure.Data;
 using Infrastructure.TypeDiscovery;
 using Ninject;
+using Ninject.Activation;
+using System;
+using System.Linq;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Services;
 
@@ -56,6 +63,31 @@ namespace Galtenix.Client.Configuration
             Bind<IErrorHandler>().ToMethod(context => context.Kernel.Get<GaltenixClientErrorHandler>());
             Bind<IBugReportInitializer>().To<ClientBugReportInitializer>().InSingletonScope();
             Bind<IAnalyticsTracking>().To<AnalyticsTracking>().InSingletonScope();
+
+            // The panes and commands of a main view share its selection scope: the mediator that
+            // MediatorList keeps for the main view shown when they are made (the item caches
+            // subscribe to every mediator there). A dialog rebinds it to its own while it is open.
+            Bind<Mediator>().ToMethod(context => MediatorList.Instance.GetOrAdd(CurrentModule(context)));
+            // The main view shown as a perspective: a perspective module itself, or for a custom view
+            // the perspective made over its configuration (e.g. FunctionProgramPerspectiveView), one
+            // per main view.
+            Bind<IPerspectiveModule>().ToMethod(context => PerspectiveOf(context, CurrentModule(context)))
+                .InScope(CurrentModule);
+        }
+
+        private static IModule CurrentModule(IContext context) => context.Kernel.Get<IModuleManager>().CurrentModule;
+
+        private static IPerspectiveModule PerspectiveOf(IContext context, IModule module)
+        {
+            if (module is not CustomModule custom)
+            {
+                return module as IPerspectiveModule;
+            }
+
+            var configurationType = custom.Configuration.GetType();
+            var perspectiveType = context.Kernel.Get<ITypeDiscoverer>().FindMultiple<IPerspectiveModule>()
+                .FirstOrDefault(type => type.GetConstructors().Any(c => c.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { configurationType })));
+            return perspectiveType == null ? null : (IPerspectiveModule)Activator.CreateInstance(perspectiveType, custom.Configuration);
         }
     }
 }

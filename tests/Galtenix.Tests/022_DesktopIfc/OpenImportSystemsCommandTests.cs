@@ -51,7 +51,7 @@ public class OpenImportSystemsCommandTests
             new FrontendInfrastructureModule(), new BimplusNinjectModule());
         var user = new User();
         var dialog = new ImportDialog();
-        kernel.Bind<Mediator>().ToConstant(new Mediator("test"));
+        kernel.Rebind<Mediator>().ToConstant(new Mediator("test"));
         kernel.Bind<IUserPermission>().ToConstant(user);
         kernel.Rebind<IMidafenImportViewModelWrapper>().ToConstant(dialog);
         return (kernel, user, dialog);
