@@ -2,12 +2,15 @@
 // parameter values, answers the model calls of the add-in (041's IArchiCADContextProxy,
 // ICanSelectZones, ICanGetObjectsInRoom, ICanSelectObjectsInModel, IModelMethodsProvider<AcZoneItem>,
 // ICanReadElementParameterValues) from it, and runs the work the add-in queues for ArchiCAD's
-// thread when the host enters the add-in's context again (EnterContext).
+// thread when the host enters the add-in's context again (EnterContext). LoadAddIn does what
+// ArchiCAD's native add-on does when ArchiCAD loads it: it gives the add-in ArchiCAD's main window
+// and hands its model calls to the add-in's handler (041 GaltenixHandler), as the bridge does.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Integration.Concepts;
 using Torvoza.Galtenix.ArchiCAD;
+using Torvoza.Galtenix.ArchiCAD.Configuration;
 
 namespace ArchiCAD.StandIn
 {
@@ -24,6 +27,12 @@ namespace ArchiCAD.StandIn
 
         /// <summary>The objects selected in the model (element GUIDs).</summary>
         public IReadOnlyList<string> SelectedObjectGuids { get; private set; } = Array.Empty<string>();
+
+        public void LoadAddIn(IntPtr mainWindowHandle)
+        {
+            ArchicadConfiguration.CurrentAcWindowHandle = mainWindowHandle;
+            GaltenixHandler.RegisterBridgeInContainer(this);
+        }
 
         public void AddZone(string id, IDictionary<string, string> parameters)
             => zones.Add(new Element(id, null, parameters));

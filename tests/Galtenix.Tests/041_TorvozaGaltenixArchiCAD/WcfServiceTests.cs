@@ -21,9 +21,10 @@ using Room = Domain.Room;
 namespace Galtenix.Tests.TorvozaGaltenixArchiCAD;
 
 /// <summary>
-/// J112: the client selects a room in running ArchiCAD. The call goes over the named pipe the
-/// client uses (033's address) to the add-in's WcfService, which reads the room through the legacy
-/// query API and queues the zone selection for ArchiCAD's thread (the ArchiCAD stand-in).
+/// J112, J150: the client selects a room in running ArchiCAD. The add-in's handler, started as the
+/// bridge starts it, serves the client's calls on the named pipe the client uses (033's address);
+/// its WcfService reads the room through the legacy query API and queues the zone selection for
+/// ArchiCAD's thread (the ArchiCAD stand-in).
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public sealed class WcfServiceTests
@@ -67,12 +68,18 @@ public sealed class WcfServiceTests
     /// <summary>The model ArchiCAD has open: two zones, and in the second two objects of one article and one of another.</summary>
     private static readonly ArchiCadHost ArchiCad = CreateModel();
 
-    /// <summary>WcfService is one instance for the add-in: the first arguments it gets are kept.</summary>
-    private static readonly WcfService Service = WcfService.GetInstance(
-        ArchiCad,
-        new KeyConfiguration(DbItemMapperFactory.Instance.Get<Room>().GetProperty(r => r.RoomFunctionNumber), ZoneNumber),
-        new KeyConfiguration(DbItemMapperFactory.Instance.Get<Article>().GetProperty(a => a.Number), ArticleCode),
-        ArchiCad, ArchiCad, ArchiCad, ArchiCad, ArchiCad);
+    /// <summary>
+    /// The add-in's handler as the bridge gets it from the container, once ArchiCAD's model calls
+    /// (the stand-in) and the room and article configurations are bound.
+    /// </summary>
+    private static GaltenixHandler CreateHandler()
+    {
+        var kernel = new StandardKernel();
+        GaltenixHandler.BindBridge(kernel, ArchiCad);
+        kernel.Bind<IRoomConfigProvider>().ToConstant(new KeyConfiguration(DbItemMapperFactory.Instance.Get<Room>().GetProperty(r => r.RoomFunctionNumber), ZoneNumber));
+        kernel.Bind<IArticleConfigProvider>().ToConstant(new KeyConfiguration(DbItemMapperFactory.Instance.Get<Article>().GetProperty(a => a.Number), ArticleCode));
+        return kernel.Get<GaltenixHandler>();
+    }
 
     private static ArchiCadHost CreateModel()
     {
@@ -104,9 +111,8 @@ public sealed class WcfServiceTests
         var previousProject = ProjectBase.CurrentInstance;
         var appData = new BaseAppData(executer, "127.0.0.1", "galtenix_test", new User("anna", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()));
         ProjectBase.CurrentInstance = new ProjectBase("Builder", "P-1", "Hospital", appData, () => executer);
-        using var host = new ServiceHost(Service, new Uri(DbToArchiCadWcfClient.BaseAddress));
-        host.AddServiceEndpoint(typeof(IDbToModelWcfProxy), new NetNamedPipeBinding(), DbToModelWcfClientBase.EndPointSelectionManager);
-        host.Open();
+        var handler = CreateHandler();
+        handler.StartIpcService();
         try
         {
             var channelFactory = new ChannelFactory<IDbToModelWcfProxy>(new NetNamedPipeBinding(), new EndpointAddress(DbToArchiCadWcfClient.BaseAddress + "/" + DbToModelWcfClientBase.EndPointSelectionManager));
@@ -115,6 +121,7 @@ public sealed class WcfServiceTests
         }
         finally
         {
+            handler.StopIpcServiceAsync().Wait();
             transaction.Rollback();
             ProjectBase.CurrentInstance = previousProject;
             kernel?.Unbind<ISqlExecuter>();

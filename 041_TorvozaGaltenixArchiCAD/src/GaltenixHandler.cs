@@ -1,0 +1,81 @@
+using System;
+using System.Linq;
+using System.ServiceModel;
+using System.Threading.Tasks;
+using Desktop.Common.Wcf;
+using Frontend.Infrastructure;
+using Frontend.Infrastructure.DI;
+using Ninject;
+using Ninject.Syntax;
+using Torvoza.Galtenix.ArchiCAD.Configuration;
+
+namespace Torvoza.Galtenix.ArchiCAD {
+	/// <summary>
+	/// The add-in's managed side as ArchiCAD's bridge (011 Module1) calls it: when ArchiCAD loads the
+	/// add-in the bridge hands over its model calls (RegisterBridgeInContainer), then it forwards the
+	/// native add-on's commands to the handler the container gives out.
+	/// </summary>
+	public sealed class GaltenixHandler {
+		/// <summary>The model calls the bridge answers for the add-in.</summary>
+		private static readonly Type[] BridgeServices = {
+			typeof(IArchiCADContextProxy), typeof(ICanSelectZones), typeof(ICanGetObjectsInRoom), typeof(ICanSelectObjectsInModel),
+			typeof(IModelMethodsProvider<AcZoneItem>), typeof(ICanReadElementParameterValues)
+		};
+
+		private readonly IArchiCADContextProxy context;
+		private readonly IRoomConfigProvider roomConfigProvider;
+		private readonly IArticleConfigProvider articleConfigProvider;
+		private readonly ICanGetObjectsInRoom getObjectsInRoomMethod;
+		private readonly ICanSelectObjectsInModel selectObjectsMethod;
+		private readonly IModelMethodsProvider<AcZoneItem> zonesProvider;
+		private readonly ICanReadElementParameterValues parametersReader;
+		private readonly ICanSelectZones selectZonesMethod;
+
+		private ServiceHost ipcServiceHost;
+
+		public GaltenixHandler(IArchiCADContextProxy context, IRoomConfigProvider roomConfigProvider, IArticleConfigProvider articleConfigProvider,
+			ICanGetObjectsInRoom getObjectsInRoomMethod, ICanSelectObjectsInModel selectObjectsMethod, IModelMethodsProvider<AcZoneItem> zonesProvider,
+			ICanReadElementParameterValues parametersReader, ICanSelectZones selectZonesMethod) {
+			this.context = context;
+			this.roomConfigProvider = roomConfigProvider;
+			this.articleConfigProvider = articleConfigProvider;
+			this.getObjectsInRoomMethod = getObjectsInRoomMethod;
+			this.selectObjectsMethod = selectObjectsMethod;
+			this.zonesProvider = zonesProvider;
+			this.parametersReader = parametersReader;
+			this.selectZonesMethod = selectZonesMethod;
+		}
+
+		/// <summary>
+		/// Called last when ArchiCAD loads the add-in, after ArchicadConfiguration is set: the
+		/// bridge's model calls go into the container and the add-in's application, owned by
+		/// ArchiCAD's main window, becomes the running host application.
+		/// </summary>
+		public static void RegisterBridgeInContainer(object bridge) {
+			BindBridge(Container.NinjectInstance, bridge);
+			GaltenixClient.InitializeGaltenixClient(new GaltenixArchiCadApplication(ArchicadConfiguration.CurrentAcWindowHandle));
+		}
+
+		internal static void BindBridge(IBindingRoot container, object bridge) {
+			foreach (var service in BridgeServices.Where(service => service.IsInstanceOfType(bridge))) {
+				container.Rebind(service).ToConstant(bridge);
+			}
+		}
+
+		/// <summary>
+		/// Serves the client's selection calls (033 DbToArchiCadWcfClient) on ArchiCAD's pipe.
+		/// </summary>
+		public void StartIpcService() {
+			var service = WcfService.GetInstance(context, roomConfigProvider, articleConfigProvider, getObjectsInRoomMethod, selectObjectsMethod, zonesProvider, parametersReader, selectZonesMethod);
+			ipcServiceHost = new ServiceHost(service, new Uri(DbToArchiCadWcfClient.BaseAddress));
+			ipcServiceHost.AddServiceEndpoint(typeof(IDbToModelWcfProxy), new NetNamedPipeBinding(), DbToModelWcfClientBase.EndPointSelectionManager);
+			ipcServiceHost.Open();
+		}
+
+		public Task StopIpcServiceAsync() {
+			var host = ipcServiceHost;
+			ipcServiceHost = null;
+			return host == null ? Task.CompletedTask : Task.Run(() => host.Close());
+		}
+	}
+}
