@@ -127,6 +127,51 @@ public class ClientContainerTests
         }
     }
 
+    /// <summary>
+    /// ClientApplication.OnStartAsync takes each start-up step from the container (before and
+    /// after the login); the steps whose construction needs WPF (the main window's listeners, the
+    /// busy blocker, the login dialog, the add-in offer's task dialog) or the Windows registry (the
+    /// updater) cannot be made on Linux.
+    /// </summary>
+    [Theory]
+    [InlineData(typeof(Desktop.Common.Uri.ActivationUriParser))]
+    [InlineData(typeof(Desktop.Common.Warmups.IWarmUpService<ClientBeforeLoginWarmUp>))]
+    [InlineData(typeof(LanguageInitializer))]
+    [InlineData(typeof(Galtenix.Client.LegacyManagerInitializer))]
+    [InlineData(typeof(AppData))]
+    [InlineData(typeof(Desktop.Common.Warmups.IWarmUpService<ClientWarmUp>))]
+    [InlineData(typeof(Galtenix.Client.GlobalEvents.AppControllerEventListener))]
+    [InlineData(typeof(Galtenix.Client.MainViews.ModuleRegistration))]
+    [InlineData(typeof(Galtenix.Client.RevitPluginService))]
+    [InlineData(typeof(Galtenix.Client.ClientMainWindowFactory))]
+    [InlineData(typeof(Galtenix.Client.Modules.ModuleInitializer))]
+    [InlineData(typeof(Desktop.Common.IApplicationExitProcedure))]
+    public void The_client_container_makes_each_start_up_step_for_the_logged_in_project(Type step)
+    {
+        using var kernel = new ContainerCreator().CreateContainer();
+        foreach (var module in LoadableTypes(typeof(IoCModule).Assembly)
+                     .Where(t => typeof(IoCModule).IsAssignableFrom(t) && !t.IsAbstract)
+                     .Select(t => (NinjectModule)Activator.CreateInstance(t)))
+        {
+            TryLoad(kernel, module);
+        }
+
+        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+        var previousProject = ProjectBase.CurrentInstance;
+        var user = new User("anna", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>());
+        var project = new Project("", "P-1", "Hospital", new AppData(executer, "127.0.0.1", "galtenix_test", user), () => executer);
+        ProjectBase.CurrentInstance = project;
+        try
+        {
+            Assert.IsAssignableFrom(step, kernel.Get(step));
+        }
+        finally
+        {
+            ProjectBase.CurrentInstance = previousProject;
+            Messenger.GlobalMessenger.UnsubscribeFrom<CacheClearEvent>(project.AppData);
+        }
+    }
+
     private static Type[] LoadableTypes(Assembly assembly)
     {
         try
