@@ -68,6 +68,7 @@ namespace Galtenix.Client
 		private AppControllerEventListener appControllerEventListener;
 		private GlobalEventListener globalEventListener;
 		private DialogEventListener dialogEventListener;
+		private ErrorHandling.BindingErrorListener bindingErrorListener;
 		private bool isShuttingDown;
 		private Task serviceTask;
 		private CancellationTokenSource serviceTaskCancellationTokenSource;
@@ -116,6 +117,8 @@ namespace Galtenix.Client
 		protected async override Task OnStartAsync(CancellationToken cancellationToken)
 		{
 			await base.OnStartAsync(cancellationToken);
+
+			SubscribeToUnhandledErrors();
 
 			var warmupDirectory = GaltenixInfo.GetTempDataPath();
 			// The profile root must be set before StartProfile. The profile is written to the temp
@@ -225,6 +228,22 @@ namespace Galtenix.Client
 
 			appControllerEventListener?.Unsubscribe();
 			globalEventListener?.Unsubscribe();
+			bindingErrorListener?.Dispose();
+		}
+
+		/// <summary>
+		/// Errors no code catches (on the dispatcher, in the app domain, in unobserved tasks) and
+		/// bindings that failed with an exception go to the client's error handler.
+		/// </summary>
+		private void SubscribeToUnhandledErrors()
+		{
+			var unhandledExceptionEventHandler = container.Get<UnhandledExceptionEventHandler>();
+			application.DispatcherUnhandledException += unhandledExceptionEventHandler.HandleDispatcherException;
+			AppDomain.CurrentDomain.UnhandledException += unhandledExceptionEventHandler.HandleCurrentDomainException;
+			TaskScheduler.UnobservedTaskException += unhandledExceptionEventHandler.HandleUnobservedTaskSchedulerException;
+
+			bindingErrorListener = new ErrorHandling.BindingErrorListener();
+			bindingErrorListener.ErrorCaught += unhandledExceptionEventHandler.HandleCustomError;
 		}
 
 		protected override ILocalizationProvider GetLocalization()

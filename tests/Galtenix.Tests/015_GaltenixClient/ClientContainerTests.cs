@@ -134,6 +134,7 @@ public class ClientContainerTests
     /// updater) cannot be made on Linux.
     /// </summary>
     [Theory]
+    [InlineData(typeof(Galtenix.Client.UnhandledExceptionEventHandler))]
     [InlineData(typeof(Desktop.Common.Uri.ActivationUriParser))]
     [InlineData(typeof(Desktop.Common.Warmups.IWarmUpService<ClientBeforeLoginWarmUp>))]
     [InlineData(typeof(LanguageInitializer))]
