@@ -48,12 +48,11 @@ namespace Frontend.Infrastructure.Data
             }
 
             /// <summary>
-            /// Stops the timer and ends the track.
+            /// Only stops the timer; EndTrack is not called from here.
             /// </summary>
             public void Dispose()
             {
-                this.timer.Stop();
-                EndTrack(this.timer.Elapsed);
+                this.timer.Stop();                
             }
 
             /// <summary>

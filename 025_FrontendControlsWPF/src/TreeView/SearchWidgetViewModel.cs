@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
+using System.Windows.Input;
 
 using Frontend.Infrastructure.Commands;
 using Frontend.Infrastructure.Notification;

@@ -127,7 +127,7 @@ public class ClientContainerTests
         }
     }
 
-    private static Type[] LoadableTypes(Assembly assembly)
+    internal static Type[] LoadableTypes(Assembly assembly)
     {
         try
         {
@@ -139,7 +139,7 @@ public class ClientContainerTests
         }
     }
 
-    private static bool TryLoad(IKernel kernel, NinjectModule module)
+    internal static bool TryLoad(IKernel kernel, NinjectModule module)
     {
         try
         {

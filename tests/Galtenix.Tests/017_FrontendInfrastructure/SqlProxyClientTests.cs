@@ -2,16 +2,25 @@ using System.Data.Common;
 using Frontend.Infrastructure.Data.SqlProxy;
 using Frontend.Infrastructure.Data.SqlProxy.Commands;
 using Frontend.Infrastructure.Data.SqlProxy.Dtos;
+using Frontend.Infrastructure.DI;
 using Frontend.Infrastructure.Identity;
+using Frontend.Infrastructure.Oidc;
 using Frontend.Infrastructure.Options;
+using Galtenix.Client.Configuration;
+using Galtenix.Tests.GaltenixClient;
 using Galtenix.Tests.Support;
+using Infrastructure.Data;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Options;
+using Ninject;
+using Ninject.Modules;
 using Xunit;
 using ProxyServer = SqlProxyServer.SqlProxyServer;
 
 namespace Galtenix.Tests.FrontendInfrastructure;
 
 /// <summary>The SQL proxy client against the stand-in proxy server over the test database.</summary>
+[Collection(nameof(Galtenix.Tests.TorvozaGaltenix.ProjectBaseTests))]
 public sealed class SqlProxyClientTests : IDisposable
 {
     private readonly ProxyServer server = new(TestDatabase.ConnectionString);
@@ -21,6 +30,13 @@ public sealed class SqlProxyClientTests : IDisposable
     private sealed class Token : ITokenHandler
     {
         public Task<string> GetAsync(CancellationToken cancellationToken = default) => Task.FromResult("token");
+    }
+
+    private sealed class NoDialogs : Frontend.Infrastructure.Oidc.ModernLogin.IModernTokenExpireEvents
+    {
+        public void Expired() { }
+        public void Revived() { }
+        public void RequestingReauthentication() { }
     }
 
     public SqlProxyClientTests()
@@ -43,6 +59,39 @@ public sealed class SqlProxyClientTests : IDisposable
         Command = sql,
         Parameters = parameters?.ToDictionary(p => p.Key, p => new SqlExecuteParameterDto { Type = p.Value.GetType().FullName, Value = p.Value })
     };
+
+    // J013: after the web sign-in (ProjectLoginWithOidcService sets the proxy's database and the
+    // token) the client's container makes the proxy executer over SqlProxyClient, the cookie HTTP
+    // client factory and the token handler, and SQL runs through the proxy.
+    [Fact]
+    public void After_the_web_sign_in_the_containers_proxy_executer_runs_sql_through_the_proxy()
+    {
+        using var kernel = new ContainerCreator().CreateContainer();
+        foreach (var module in ClientContainerTests.LoadableTypes(typeof(IoCModule).Assembly)
+                     .Where(t => typeof(IoCModule).IsAssignableFrom(t) && !t.IsAbstract)
+                     .Select(t => (NinjectModule)Activator.CreateInstance(t)))
+        {
+            ClientContainerTests.TryLoad(kernel, module);
+        }
+
+        // The token events show WPF dialogs; the sign-in's SqlProxyServerOptionsMapper.SetInstance
+        // also reads the Windows registry.
+        kernel.Rebind<Frontend.Infrastructure.Oidc.ModernLogin.IModernTokenExpireEvents>().ToConstant(new NoDialogs());
+        kernel.Rebind<IOptions<SqlProxyServerOptions>>().ToConstant(Options.Create(new SqlProxyServerOptions { SqlProxyUrl = server.Address.ToString() }));
+        Torvoza.Galtenix.SQL.SqlProxyExecutorOptionsForClient.Instance = new Torvoza.Galtenix.SQL.SqlProxyExecutorOptionsForClient("galtenix_test", "tests");
+        AuthenticatingTokenHolder.Initialize("http://127.0.0.1:9/token", "token", TimeSpan.FromHours(1), "refresh");
+        try
+        {
+            var executer = kernel.Get<SqlProxyWriteExecuter>();
+
+            Assert.Equal(6L, Convert.ToInt64(executer.ExecuteScalar("SELECT sum(n) FROM generate_series(1, :n) AS n", new ParamDictionary { { "n", 3 } })));
+        }
+        finally
+        {
+            Torvoza.Galtenix.SQL.SqlProxyExecutorOptionsForClient.Instance = null;
+            AuthenticatingTokenHolder.ClearToken();
+        }
+    }
 
     [Fact]
     public async Task A_query_sent_through_the_proxy_comes_back_as_typed_rows()
