@@ -26,7 +26,9 @@ public class ModernTokenHolderTests
         public void RequestingReauthentication() => Raised.Enqueue("Reauthentication");
     }
 
-    // J010: an expired login token is reported, renewed with its refresh token and reported revived.
+    // The refreshing holder of 017 (bound; nothing in the first commit initializes it, the web
+    // sign-in keeps its token in AuthenticatingTokenHolder): an expired token is reported, renewed
+    // with its refresh token and reported revived.
     [Fact]
     public async Task Reading_an_expired_token_reports_the_expiry_refreshes_it_and_reports_the_revival()
     {
