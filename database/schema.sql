@@ -346,7 +346,8 @@ BEGIN
       WHERE offered_article_id = OLD.offered_article_id AND version_end = 'infinity';
   END IF;
   IF TG_OP <> 'DELETE' THEN
-    INSERT INTO offered_article_version SELECT NEW.*, clock_timestamp();
+    INSERT INTO offered_article_version SELECT (jsonb_populate_record(NULL::offered_article_version, to_jsonb(NEW)
+      || jsonb_build_object('version_start', clock_timestamp(), 'version_end', 'infinity', 'username', current_user))).*;
   END IF;
   RETURN NULL;
 END $$;
@@ -522,6 +523,48 @@ CREATE TABLE consignation_order_status_value (order_id integer NOT NULL, type te
 CREATE TABLE consignation_equipment_status_option (status text PRIMARY KEY, position integer NOT NULL DEFAULT 0);
 CREATE TABLE consignation_equipment (id serial PRIMARY KEY, occurrence_id integer NOT NULL, individual_id integer, comment text,
   quantity integer, followup boolean NOT NULL DEFAULT false, followup_by text, followup_deadline date, status text);
+-- Purchasing of the legacy windows: offers and offered articles (OfferedArticle.Load, TenderArticle.OfferedArticles,
+-- OfferedArticleDetailViewWindow's price-correction and lifetime-cost lists), the evaluation matrix and the supplier
+-- contacts of the tenders' offers (SupplierTenderContactsListWindow).
+-- The articles of a tender with the tender's own name, budget price and notes of each (TenderArticle, the offer lists).
+CREATE TABLE IF NOT EXISTS tender_article (tender_id integer NOT NULL REFERENCES tender ON DELETE CASCADE, article_id integer NOT NULL REFERENCES article ON DELETE CASCADE,
+  name text, price numeric, lifetime integer, lifetime_comment text, note text, progress_comment text, conclusion text, PRIMARY KEY (tender_id, article_id));
+-- An offered article's evaluation text, the article it is an alternative to (with its alternative number),
+-- its status and the offered article it is a part (sub-component) of; kept in its versions too.
+ALTER TABLE offered_article ADD COLUMN IF NOT EXISTS evaluation text, ADD COLUMN IF NOT EXISTS alternative_to integer,
+  ADD COLUMN IF NOT EXISTS alternative_no text, ADD COLUMN IF NOT EXISTS oa_status text, ADD COLUMN IF NOT EXISTS part_of integer;
+ALTER TABLE offered_article_version ADD COLUMN IF NOT EXISTS evaluation text, ADD COLUMN IF NOT EXISTS alternative_to integer,
+  ADD COLUMN IF NOT EXISTS alternative_no text, ADD COLUMN IF NOT EXISTS oa_status text, ADD COLUMN IF NOT EXISTS part_of integer;
+-- The value of one unit of a currency in the base currency (read only by value_to_base_currency; none: 1).
+ALTER TABLE currency ADD COLUMN IF NOT EXISTS rate numeric;
+-- A value in a currency given in the base currency.
+CREATE FUNCTION value_to_base_currency(numeric, text) RETURNS numeric LANGUAGE sql STABLE AS $$
+  SELECT $1 * coalesce((SELECT rate FROM currency WHERE code = $2), 1) $$;
+-- Price corrections of offered articles (PriceCorrection) and their sum in the base currency.
+CREATE TABLE IF NOT EXISTS price_correction (id serial PRIMARY KEY, offered_article_id integer NOT NULL REFERENCES offered_article ON DELETE CASCADE,
+  comment text, value numeric, currency text);
+CREATE FUNCTION offered_article_price_correction(integer) RETURNS numeric LANGUAGE sql STABLE AS $$
+  SELECT coalesce(sum(value_to_base_currency(value, currency)), 0) FROM price_correction WHERE offered_article_id = $1 $$;
+-- The lifetime cost categories in their order and the lifetime costs of offered articles per year
+-- (OfferedArticle.GetLifetimeCosts, LifetimeCost); the present value is their sum (no discount rate is kept).
+CREATE TABLE IF NOT EXISTS lifetimecost_category (name text PRIMARY KEY, no integer NOT NULL DEFAULT 0);
+CREATE TABLE IF NOT EXISTS article_lifetime_cost (offered_article_id integer NOT NULL REFERENCES offered_article ON DELETE CASCADE,
+  type text NOT NULL, year integer NOT NULL, price numeric, PRIMARY KEY (offered_article_id, type, year));
+CREATE FUNCTION present_value(integer) RETURNS numeric LANGUAGE sql STABLE AS $$
+  SELECT coalesce(sum(price), 0) FROM article_lifetime_cost WHERE offered_article_id = $1 $$;
+-- The evaluation matrix: the criteria of a tender article with their weights (summing to 1), the score
+-- of each offered article per criterion (EvaluationMatrixRecord), and an offered article's weighted sum.
+CREATE TABLE IF NOT EXISTS tender_article_evaluation_matrix_criteria (tender_id integer NOT NULL, article_id integer NOT NULL,
+  criteria text NOT NULL, weight numeric, PRIMARY KEY (tender_id, article_id, criteria));
+CREATE TABLE IF NOT EXISTS evaluation_matrix (offered_article integer NOT NULL REFERENCES offered_article ON DELETE CASCADE,
+  article_id integer NOT NULL, tender_id integer NOT NULL, criteria text NOT NULL, value numeric, comment text, PRIMARY KEY (offered_article, criteria));
+CREATE FUNCTION evaluation_sum(integer) RETURNS numeric LANGUAGE sql STABLE AS $$
+  SELECT sum(c.weight * e.value) FROM evaluation_matrix e
+    JOIN tender_article_evaluation_matrix_criteria c USING (tender_id, article_id, criteria) WHERE e.offered_article = $1 $$;
+-- The contact persons of suppliers and the one an offer is sent to.
+CREATE TABLE IF NOT EXISTS supplier_contact (id serial PRIMARY KEY, supplier_id integer NOT NULL REFERENCES supplier ON DELETE CASCADE,
+  first_name text, last_name text, phone_work text, phone_cell text, email text);
+ALTER TABLE offer ADD COLUMN IF NOT EXISTS supplier_contact_id integer;
 -- 008 IfcBaseIfcClasses
 -- The IFC model store (Ifc.Base.IfcObjectStore): one table per IFC entity class, ifc_<entity>,
 -- holding that class's own attributes and inheriting its supertype's table, so a query on a

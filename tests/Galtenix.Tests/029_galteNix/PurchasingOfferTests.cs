@@ -1,0 +1,103 @@
+using Frontend.Infrastructure.DI;
+using Galtenix.Tests.InfrastructureTests;
+using Galtenix.Tests.Support;
+using Infrastructure.Data;
+using Library_XSharp;
+using Ninject;
+using Torvoza.Galtenix.Classes;
+using Xunit;
+using PermissionLevel = Domain.PermissionLevel;
+using User = Domain.User;
+
+namespace Galtenix.Tests.GalteNix;
+
+/// <summary>
+/// Offers of a tender: the offered article's window with its price corrections and lifetime costs (J071),
+/// the evaluation of a tender article's offers (J072) and the offers' supplier contacts (J069).
+/// </summary>
+[Collection("VoQueryLegacyTests")]
+public class PurchasingOfferTests : System.IDisposable
+{
+    private readonly NpgsqlTestExecuter executer = new(TestDatabase.Open());
+    private readonly IKernel? kernel = Container.NinjectInstance;
+    private readonly Project project;
+
+    public PurchasingOfferTests()
+    {
+        if (kernel != null)
+            kernel.Rebind<ISqlExecuter>().ToConstant(executer);
+        else
+            VoQueryLegacy.StaticExecuterDoNotEverUse = executer;
+        Sql("INSERT INTO currency (code, rate) VALUES ('P29', 10), ('Q29', 1)");
+        Sql("INSERT INTO tender (tender_id, project_id, name, tender_no) VALUES (2921, '1', 'Office chairs', '29.1-1')");
+        Sql("INSERT INTO supplier (supplier_id, name) VALUES (2921, 'Seating Ltd'), (2922, 'Chairs Inc')");
+        Sql("INSERT INTO article (article_id, article_func_no, name) VALUES (2921, '29.1', 'Chair')");
+        Sql("INSERT INTO tender_article (tender_id, article_id, name) VALUES (2921, 2921, 'Office chair')");
+        Sql("INSERT INTO offer (tender_id, supplier_id) VALUES (2921, 2921), (2921, 2922)");
+        Sql("INSERT INTO offered_article (offered_article_id, tender_id, article_id, supplier_id, price, currency, article_name) VALUES (2921, 2921, 2921, 2921, 100, 'P29', 'Seat A'), (2922, 2921, 2921, 2922, 500, 'Q29', 'Seat B')");
+        var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { TenderRights = PermissionLevel.Write };
+        project = new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
+    }
+
+    public void Dispose()
+    {
+        Sql("DELETE FROM offered_article WHERE tender_id = 2921");
+        Sql("DELETE FROM tender WHERE tender_id = 2921");
+        Sql("DELETE FROM tender_article_evaluation_matrix_criteria WHERE tender_id = 2921");
+        Sql("DELETE FROM supplier_contact WHERE supplier_id IN (2921, 2922)");
+        Sql("DELETE FROM supplier WHERE supplier_id IN (2921, 2922)");
+        Sql("DELETE FROM article WHERE article_id = 2921");
+        Sql("DELETE FROM lifetimecost_category WHERE name LIKE '%29'");
+        Sql("DELETE FROM currency WHERE code IN ('P29', 'Q29')");
+        kernel?.Unbind<ISqlExecuter>();
+        VoQueryLegacy.StaticExecuterDoNotEverUse = null;
+        executer.Dispose();
+    }
+
+    private void Sql(string sql) => executer.ExecuteNonQuery(sql, new ParamDictionary());
+
+    [Fact]
+    public void The_offered_article_window_shows_its_price_corrections_and_lifetime_costs_in_the_base_currency()
+    {
+        Sql("INSERT INTO price_correction (offered_article_id, comment, value, currency) VALUES (2921, 'Freight', 5, 'P29'), (2921, 'Discount', -20, 'Q29')");
+        Sql("INSERT INTO lifetimecost_category (name, no) VALUES ('Service29', 1), ('Energy29', 2)");
+        Sql("INSERT INTO article_lifetime_cost (offered_article_id, type, year, price) VALUES (2921, 'Service29', 1, 40), (2921, 'Energy29', 1, 2), (2921, 'Service29', 2, 40)");
+        var offered = new OfferedArticle(2921, project, null, null);
+        Assert.True(offered.Load(null));
+
+        var window = new OfferedArticleDetailViewWindow(System.IntPtr.Zero, project, offered);
+
+        Assert.Equal(1000m, (decimal)offered.CurrencyCalculatedPrice);
+        Assert.Equal(1112m, (decimal)offered.LifetimeCostPrice);
+        Assert.Equal(2, ((PriceCorrectionListWindow)window.GetPaneClient(2)).ListView.ItemCount);
+        Assert.Equal(2, ((LifeTimeCostListWindow)window.GetPaneClient(3)).ListView.ItemCount);
+    }
+
+    [Fact]
+    public void A_tender_articles_offers_come_cheapest_first_with_their_weighted_evaluation()
+    {
+        Sql("INSERT INTO tender_article_evaluation_matrix_criteria (tender_id, article_id, criteria, weight) VALUES (2921, 2921, 'Price', 0.6), (2921, 2921, 'Quality', 0.4)");
+        Sql("INSERT INTO evaluation_matrix (offered_article, article_id, tender_id, criteria, value) VALUES (2921, 2921, 2921, 'Price', 2), (2921, 2921, 2921, 'Quality', 9), (2922, 2921, 2921, 'Price', 8), (2922, 2921, 2921, 'Quality', 5)");
+        var tender = new Tender(2921, "Office chairs", 0, project, "29.1-1");
+        var article = new TenderArticle(project, 2921, tender, false);
+
+        var offers = article.OfferedArticles.Select(o => (OfferedArticle)XSharp.__Usual.ToObject(o)).ToList();
+        article._LoadEvaluationMatrixValues(new XSharp.__Array(offers.Select(o => new XSharp.__Usual(o)).ToArray()));
+
+        Assert.Equal(new[] { 2922, 2921 }, offers.Select(o => o.ID));
+        Assert.Equal(new[] { 6.8m, 4.8m }, offers.Select(o => (decimal)o.EvaluationSum));
+        Assert.Equal(9m, (decimal)offers[1].GetEvaluationMatrixValue("Quality"));
+    }
+
+    [Fact]
+    public void The_tenders_contacts_list_each_offers_supplier_with_its_contact_person()
+    {
+        Sql("INSERT INTO supplier_contact (id, supplier_id, first_name, last_name) VALUES (2921, 2921, 'Ann', 'Berg')");
+        Sql("UPDATE offer SET supplier_contact_id = 2921 WHERE tender_id = 2921 AND supplier_id = 2921");
+        var list = new SupplierTenderContactsListWindow();
+
+        Assert.True(list.Load(new Tender(2921, "Office chairs", 0, project, "29.1-1"), true));
+
+        Assert.Equal(2, list.ListView.ItemCount);
+    }
+}
