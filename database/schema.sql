@@ -565,6 +565,81 @@ CREATE FUNCTION evaluation_sum(integer) RETURNS numeric LANGUAGE sql STABLE AS $
 CREATE TABLE IF NOT EXISTS supplier_contact (id serial PRIMARY KEY, supplier_id integer NOT NULL REFERENCES supplier ON DELETE CASCADE,
   first_name text, last_name text, phone_work text, phone_cell text, email text);
 ALTER TABLE offer ADD COLUMN IF NOT EXISTS supplier_contact_id integer;
+-- The purchase of the rooms' equipment (Tender/Agreement/Order/AdditionOrder.Occurrences, the purchase tab windows'
+-- article lists, TenderGroupStatisticsWindow): the tender group an article is bought in, the owner and priority of a
+-- room's article, a purchase occurrence (an article of a room moved to a tender, from the room's occurrence quantity_id)
+-- with what the tender, an agreement, an order and an addition order hold of it.
+-- A tender's notes, budget prices, lock and who made and last changed it (Tender.Load/Save).
+ALTER TABLE tender ADD COLUMN IF NOT EXISTS conclusion text, ADD COLUMN IF NOT EXISTS note text, ADD COLUMN IF NOT EXISTS progress_comment text,
+  ADD COLUMN IF NOT EXISTS created timestamp DEFAULT now(), ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user,
+  ADD COLUMN IF NOT EXISTS last_changed timestamp, ADD COLUMN IF NOT EXISTS last_changed_by text,
+  ADD COLUMN IF NOT EXISTS locked boolean NOT NULL DEFAULT false, ADD COLUMN IF NOT EXISTS budget_price numeric, ADD COLUMN IF NOT EXISTS budget_price_option numeric;
+ALTER TABLE article ADD COLUMN IF NOT EXISTS tender_id integer;
+ALTER TABLE occurrence ADD COLUMN IF NOT EXISTS owner text, ADD COLUMN IF NOT EXISTS priority text;
+CREATE TABLE IF NOT EXISTS purchase_occurrence (occurrence_id serial PRIMARY KEY, quantity_id integer, article_id integer NOT NULL,
+  room_id integer, article_tender_id integer NOT NULL REFERENCES tender ON DELETE CASCADE);
+CREATE TABLE IF NOT EXISTS tender_occurrence (occurrence_id integer PRIMARY KEY REFERENCES purchase_occurrence ON DELETE CASCADE,
+  tender_id integer NOT NULL, room_id integer, quantity numeric, quantity_option numeric, owner text);
+CREATE TABLE IF NOT EXISTS agreement_occurrence (occurrence_id integer PRIMARY KEY REFERENCES purchase_occurrence ON DELETE CASCADE,
+  agreement_id integer NOT NULL, tender_id integer NOT NULL, quantity numeric, quantity_option numeric, room_id integer,
+  offered_article_id integer, owner text);
+CREATE TABLE IF NOT EXISTS order_occurrence (occurrence_id integer PRIMARY KEY REFERENCES purchase_occurrence ON DELETE CASCADE,
+  order_id integer NOT NULL, agreement_id integer NOT NULL, tender_id integer NOT NULL, quantity numeric, room_id integer, owner text);
+CREATE TABLE IF NOT EXISTS addition_order_occurrence (occurrence_id integer PRIMARY KEY REFERENCES purchase_occurrence ON DELETE CASCADE,
+  order_id integer NOT NULL, agreement_id integer NOT NULL, tender_id integer NOT NULL, quantity numeric, room_id integer,
+  offered_article_id integer, owner text);
+-- Moves (part of) a room's article occurrence to a tender (TenderOccurrenceForPurchaseAccumulated.SaveForPurchase):
+-- (quantity_id, room, article, quantity, option quantity, tender, owner).
+CREATE FUNCTION move_to_tender(integer, integer, integer, numeric, numeric, integer, text) RETURNS integer LANGUAGE sql AS $$
+  WITH po AS (INSERT INTO purchase_occurrence (quantity_id, article_id, room_id, article_tender_id) VALUES ($1, $3, $2, $6) RETURNING occurrence_id)
+  INSERT INTO tender_occurrence (occurrence_id, tender_id, room_id, quantity, quantity_option, owner)
+    SELECT occurrence_id, $6, $2, $4, $5, $7 FROM po RETURNING occurrence_id $$;
+-- The purchase occurrences of an item ('tender', 'agreement', 'order' (orders and addition orders) or 'tender-group':
+-- the tendered occurrences of the group's tenders and the room occurrences of the group's articles not yet tendered)
+-- of a project, with the quantity each stage holds; net_quantity is the quantity of the stage asked for (the room's
+-- for a tender group), planned_net_price that quantity at the article's budget price.
+CREATE FUNCTION purchase_occurrence(kind text, item_id integer, project text) RETURNS TABLE (occurrence_id integer,
+  quantity_id integer, article_id integer, room_id integer, tender_id integer, article_tender_id integer, agreement_id integer,
+  order_id integer, offered_article_id integer, owner text, planned_priority text, net_quantity numeric, gross_quantity numeric,
+  planned_net_price numeric, tender_quantity numeric, tender_quantity_option numeric, agreement_quantity numeric,
+  agreement_quantity_option numeric, ordered_quantity numeric, addition_order_quantity numeric, received_quantity numeric,
+  individual_count bigint, order_count integer, consignation_count bigint) LANGUAGE sql STABLE AS $$
+  WITH RECURSIVE grp(level_id) AS (SELECT item_id WHERE kind = 'tender-group'
+    UNION ALL SELECT s.level_id FROM article_tender_structure s JOIN grp ON s.parent = grp.level_id),
+  bought AS (
+    SELECT po.occurrence_id, po.quantity_id, po.article_id, coalesce(oo.room_id, ad.room_id, ao.room_id, toc.room_id, po.room_id) AS room_id,
+      po.article_tender_id AS tender_id, ao.agreement_id, coalesce(oo.order_id, ad.order_id) AS order_id,
+      coalesce(ad.offered_article_id, ao.offered_article_id) AS offered_article_id, coalesce(oo.owner, ad.owner, ao.owner, toc.owner) AS owner,
+      o.priority, toc.quantity AS tender_quantity, toc.quantity_option AS tender_quantity_option, ao.quantity AS agreement_quantity,
+      ao.quantity_option AS agreement_quantity_option, oo.quantity AS ordered_quantity, ad.quantity AS addition_order_quantity,
+      (SELECT sum(ce.quantity) FROM consignation_equipment ce WHERE ce.occurrence_id = po.occurrence_id) AS received_quantity,
+      (oo.occurrence_id IS NOT NULL OR ad.occurrence_id IS NOT NULL)::integer AS order_count,
+      (SELECT count(*) FROM consignation_equipment ce WHERE ce.occurrence_id = po.occurrence_id) AS consignation_count,
+      t.tender_structure_id
+    FROM purchase_occurrence po JOIN tender t ON t.tender_id = po.article_tender_id AND t.project_id = project
+      LEFT JOIN occurrence o ON o.occurrence_id = po.quantity_id
+      LEFT JOIN tender_occurrence toc ON toc.occurrence_id = po.occurrence_id
+      LEFT JOIN agreement_occurrence ao ON ao.occurrence_id = po.occurrence_id
+      LEFT JOIN order_occurrence oo ON oo.occurrence_id = po.occurrence_id
+      LEFT JOIN addition_order_occurrence ad ON ad.occurrence_id = po.occurrence_id)
+  SELECT b.occurrence_id, b.quantity_id, b.article_id, b.room_id, b.tender_id, b.tender_id, b.agreement_id, b.order_id,
+    b.offered_article_id, b.owner, b.priority,
+    CASE kind WHEN 'agreement' THEN b.agreement_quantity WHEN 'order' THEN coalesce(b.ordered_quantity, b.addition_order_quantity)
+      ELSE b.tender_quantity END,
+    CASE kind WHEN 'agreement' THEN b.agreement_quantity WHEN 'order' THEN coalesce(b.ordered_quantity, b.addition_order_quantity)
+      ELSE b.tender_quantity END,
+    b.tender_quantity * a.price, b.tender_quantity, b.tender_quantity_option, b.agreement_quantity, b.agreement_quantity_option,
+    b.ordered_quantity, b.addition_order_quantity, b.received_quantity, 0::bigint, b.order_count, b.consignation_count
+  FROM bought b JOIN article a ON a.article_id = b.article_id
+  WHERE CASE kind WHEN 'tender' THEN b.tender_id = item_id WHEN 'agreement' THEN b.agreement_id = item_id
+    WHEN 'order' THEN b.order_id = item_id WHEN 'tender-group' THEN b.tender_structure_id IN (SELECT level_id FROM grp) ELSE false END
+  UNION ALL
+  SELECT NULL, o.occurrence_id, o.article_id, o.room_id, NULL, NULL, NULL, NULL, NULL, o.owner, o.priority, o.quantity, o.quantity,
+    o.quantity * a.price, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, 0, 0
+  FROM occurrence o JOIN article a ON a.article_id = o.article_id JOIN room r ON r.id = o.room_id AND NOT r.deleted
+    JOIN room_function_structure l ON l.id = r.level AND l.project_id = project
+  WHERE kind = 'tender-group' AND a.tender_id IN (SELECT level_id FROM grp)
+    AND NOT EXISTS (SELECT 1 FROM purchase_occurrence po WHERE po.quantity_id = o.occurrence_id) $$;
 -- 008 IfcBaseIfcClasses
 -- The IFC model store (Ifc.Base.IfcObjectStore): one table per IFC entity class, ifc_<entity>,
 -- holding that class's own attributes and inheriting its supertype's table, so a query on a

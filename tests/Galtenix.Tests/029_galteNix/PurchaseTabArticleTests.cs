@@ -1,0 +1,118 @@
+using Domain.DynGui;
+using Frontend.Infrastructure.DI;
+using Galtenix.Tests.InfrastructureTests;
+using Galtenix.Tests.Support;
+using Infrastructure.Data;
+using Library_XSharp;
+using Ninject;
+using Torvoza.Galtenix.Classes;
+using Xunit;
+using PermissionLevel = Domain.PermissionLevel;
+using PurchaseViewWindow = Torvoza.Galtenix.PurchaseViewWindow;
+using User = Domain.User;
+
+namespace Galtenix.Tests.GalteNix;
+
+/// <summary>
+/// A room's chair moved to a tender, agreed with the supplier and ordered: choosing the tender (J069),
+/// the agreement (J073) or the order (J074) in the purchase tree shows, on the tab window the view opens
+/// for it, the article with the quantity that stage holds.
+/// </summary>
+[Collection("VoQueryLegacyTests")]
+public class PurchaseTabArticleTests
+{
+    private sealed class NoWindowCaches : IWindowCacheProvider
+    {
+        public WindowCache MidafenWindowCache => null;
+        public WindowCache RdsWindowCache => null;
+        public WindowCache ArticleTypeWindowCache => null;
+        public WindowCache ArticleWindowCache => null;
+        public WindowCache ArticleInstanceWindowCache => null;
+        public WindowCache FunctionProgramWindowCache => null;
+        public WindowCache SystemWindowCache => null;
+        public WindowCache TenderWindowCache => null;
+        public WindowCache ReportWindowCache => null;
+    }
+
+    private sealed class OpenPurchaseViewWindow : PurchaseViewWindow
+    {
+        public OpenPurchaseViewWindow(Project project) : base(System.IntPtr.Zero, project)
+        {
+        }
+
+        public PurchaseTreeWindow Tree => oPurchaseTreeWindow;
+    }
+
+    private static XSharp.__Symbol Symbol(string name) => XSharp.RT.Functions.String2Symbol(name);
+
+    private static List<string> FirstRow(VO.ListView list)
+    {
+        var item = list.GetItemAttributes(1);
+        return Enumerable.Range(1, list.ColumnCount)
+            .Select(n => item.GetText(((VO.ListViewColumn)XSharp.__Usual.ToObject(list.GetColumn(n))).NameSym)).ToList();
+    }
+
+    [Theory]
+    [InlineData("Tender2931", typeof(TenderTabWindow), "3")]
+    [InlineData("Agreement2931", typeof(AgreementTabWindow), "2")]
+    [InlineData("ORDER2931", typeof(OrderTabWindow), "1")]
+    public void The_tab_of_a_purchase_item_lists_its_article_with_the_quantity_it_holds(string node, System.Type tabWindowType, string quantity)
+    {
+        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+        var kernel = Container.NinjectInstance;
+        if (kernel != null)
+            kernel.Rebind<ISqlExecuter>().ToConstant(executer);
+        else
+            VoQueryLegacy.StaticExecuterDoNotEverUse = executer;
+        void Sql(string sql) => executer.ExecuteNonQuery(sql, new ParamDictionary());
+        try
+        {
+            Sql("INSERT INTO article_tender_structure (level_id, parent, no, name, type) VALUES (2931, NULL, '29', 'Furniture', 'T'), (2932, 2931, '3', 'Chairs', 'S')");
+            Sql("INSERT INTO tender (tender_id, tender_structure_id, project_id, name, tender_no) VALUES (2931, 2932, '1', 'Office chairs', '29.3-1')");
+            Sql("INSERT INTO supplier (supplier_id, name) VALUES (2931, 'Seating Ltd')");
+            Sql("INSERT INTO article (article_id, article_func_no, name, tender_id, price) VALUES (2931, '29.31', 'Chair', 2932, 50)");
+            Sql("INSERT INTO room_function_structure (id, project_id, no, name) VALUES (2931, '1', '29', 'Floor')");
+            Sql("INSERT INTO room (id, level, room_func_no, name) VALUES (2931, 2931, '29.001', 'Office')");
+            Sql("INSERT INTO occurrence (occurrence_id, article_id, room_id, quantity) VALUES (2931, 2931, 2931, 4)");
+            Sql("INSERT INTO tender_article (tender_id, article_id, name) VALUES (2931, 2931, 'Office chair')");
+            Sql("INSERT INTO offer (tender_id, supplier_id) VALUES (2931, 2931)");
+            Sql("INSERT INTO offered_article (offered_article_id, tender_id, article_id, supplier_id, price, article_no, article_name) VALUES (2931, 2931, 2931, 2931, 40, 'S-1', 'Seat')");
+            Sql("INSERT INTO agreement (agreement_id, tender_id, supplier_id, name, no) VALUES (2931, 2931, 2931, 'Chair deal', 'A-1')");
+            Sql("INSERT INTO tender_order (tender_id, agreement_id, order_id, no, name) VALUES (2931, 2931, 2931, 'O-1', 'First chairs')");
+            Sql("SELECT move_to_tender(2931, 2931, 2931, 3, 0, 2931, NULL)");
+            Sql("INSERT INTO agreement_occurrence (occurrence_id, agreement_id, tender_id, quantity, quantity_option, room_id, offered_article_id) SELECT occurrence_id, 2931, 2931, 2, 0, 2931, 2931 FROM purchase_occurrence WHERE quantity_id = 2931");
+            Sql("INSERT INTO order_occurrence (occurrence_id, order_id, agreement_id, tender_id, quantity, room_id) SELECT occurrence_id, 2931, 2931, 2931, 1, 2931 FROM purchase_occurrence WHERE quantity_id = 2931");
+            var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { TenderRights = PermissionLevel.Write };
+            var project = new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
+            project.WindowCacheProvider = new NoWindowCaches();
+            var window = new OpenPurchaseViewWindow(project);
+            var item = (LevelItem)XSharp.__Usual.ToObject(window.Tree.TreeView.GetItemAttributes(Symbol(node)).Value);
+
+            // As PurchaseViewWindow.LevelItemChanged makes and loads the item's tab window (it sets a wait cursor, Windows only).
+            var tab = (PurchaseTabWindow)System.Activator.CreateInstance(tabWindowType, window, project)!;
+            Assert.True(tab.Load(item, true));
+
+            var articles = (PurchaseOccurrenceSplitWindow)XSharp.__Usual.ToObject(tab.TabControl.GetTabPage(1));
+            var list = ((ListWindowCommon)articles.GetPaneClient(1)).ListView;
+            Assert.Equal(1, list.ItemCount);
+            var row = FirstRow(list);
+            Assert.Contains(row, t => t == "29.31" || t == "S-1");
+            Assert.Contains(quantity, row);
+        }
+        finally
+        {
+            Sql("DELETE FROM tender_order WHERE tender_id = 2931");
+            Sql("DELETE FROM agreement WHERE agreement_id = 2931");
+            Sql("DELETE FROM offered_article WHERE offered_article_id = 2931");
+            Sql("DELETE FROM tender WHERE tender_id = 2931");
+            Sql("DELETE FROM supplier WHERE supplier_id = 2931");
+            Sql("DELETE FROM occurrence WHERE occurrence_id = 2931");
+            Sql("DELETE FROM room WHERE id = 2931");
+            Sql("DELETE FROM room_function_structure WHERE id = 2931");
+            Sql("DELETE FROM article WHERE article_id = 2931");
+            Sql("DELETE FROM article_tender_structure WHERE level_id IN (2932, 2931)");
+            kernel?.Unbind<ISqlExecuter>();
+            VoQueryLegacy.StaticExecuterDoNotEverUse = null;
+        }
+    }
+}
