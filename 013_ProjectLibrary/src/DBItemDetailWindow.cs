@@ -257,11 +257,11 @@ public class DBItemDetailWindow : ResizableDialog, IExport2Excel, IExport2Word
                 {
                     if (lAdd)
                     {
-                        Functions.Send(this.Owner, "Notify", "Add", (Usual)oItem);
+                        Functions.Send(this.Owner, "Notify", h._add, (Usual)oItem);
                     }
                     else
                     {
-                        Functions.Send(this.Owner, "Notify", "Save", (Usual)oItem);
+                        Functions.Send(this.Owner, "Notify", h._save, (Usual)oItem);
                     }
                 }
             }

@@ -24,7 +24,7 @@ public class SupplierDetailTabWindow : DbItemTabWindow
 	/// </summary>
 	public SupplierDetailTabWindow(object oOwner, Project oProject) : base(oOwner, oProject)
 	{
-		oDetailWin = new SupplierDetailWindow(oTabControl, oProject);
+		oDetailWin = new SupplierDetailWindow(this, oProject);
 		((VO.TabControl) oTabControl).AppendTab(h._detail, Languages.Language.GetLang("LANG_DETAILS"), oDetailWin, 0);
 		((VO.Control) oTabControl).Disable();
 	}

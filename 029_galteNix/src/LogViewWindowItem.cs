@@ -268,6 +268,7 @@ public class LogViewWindowItemList : DBRecordListWindow
             Language.GetLang("LANG_FIELD"), Language.GetLang("LANG_OLD_VALUE"), Language.GetLang("LANG_NEW_VALUE"), Language.GetLang("LANG_NOTE") });
         ListViewColumWidth = new __Array(new __Usual[] { 120, 80, 100, 150, 150, 150, 150 });
         ListViewColumType = new __Array(new __Usual[] { "C", "C", "C", "C", "C", "C", "C" });
+        BuildListView();
     }
 
     public override void DoOpen(DBRecord oItem)

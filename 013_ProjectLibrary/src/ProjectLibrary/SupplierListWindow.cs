@@ -16,6 +16,7 @@ using Torvoza.Galtenix.Classes; // Recommended to use to get access to Project a
         this.ListViewColumFields = new __Array(new __Usual[] { "Name", "OrgNo" });
         this.ListViewColumNames = new __Array(new __Usual[] { Languages.Language.GetLang("LANG_NAME"), Languages.Language.GetLang("LANG_ORG_NO") });
         this.ListViewColumWidth = new __Array(new __Usual[] { 30, 12 });
+        BuildListView();
     }
 
     /// <summary>

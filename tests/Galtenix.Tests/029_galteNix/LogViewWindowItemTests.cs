@@ -38,6 +38,9 @@ public class LogViewWindowItemTests
 
             var logs = LogViewWindowItem.BuildLogs(project, "ENUM_LOG_VIEW_TYPE_PURCHASE");
             var records = LogViewWindowItem.ReadLogRecords(logs, new SearchViewWindowResult(0, project), order);
+            // The window's Search hands them to its list (the window itself sets the Win32 wait cursor).
+            var list = new LogViewWindowItemList(null, project) { Items = records };
+            Assert.Equal("bob", list.ListView.GetItemAttributes(1).GetText(new __Symbol("User")));
 
             Assert.Equal(2, records.Length);
             var newest = (LogRecordSimple)__Usual.ToObject(records[0]);

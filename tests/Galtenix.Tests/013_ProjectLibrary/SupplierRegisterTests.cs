@@ -1,0 +1,66 @@
+using Frontend.Infrastructure.DI;
+using Galtenix.Tests.InfrastructureTests;
+using Galtenix.Tests.Support;
+using Infrastructure.Data;
+using Library_XSharp;
+using Ninject;
+using Torvoza.Galtenix.Classes;
+using VO;
+using XSharp;
+using Xunit;
+using PermissionLevel = Domain.PermissionLevel;
+using User = Domain.User;
+
+namespace Galtenix.Tests.ProjectLibrary;
+
+/// <summary>
+/// J066: the supplier register (opened from the TDB view's menu through SupplierViewWindowStarter)
+/// lists the suppliers the search band finds, and a supplier added with New is stored and listed.
+/// </summary>
+[Collection("VoQueryLegacyTests")]
+public class SupplierRegisterTests
+{
+    private sealed class OpenSupplierViewWindow : SupplierViewWindow
+    {
+        public OpenSupplierViewWindow(Project project) : base(System.IntPtr.Zero, project) { }
+        public SupplierListWindow List => oListWindow;
+        public SupplierDetailTabWindow Detail => oDetailWindow;
+    }
+
+    [Fact]
+    public void The_search_lists_the_matching_suppliers_and_a_new_one_is_stored_and_listed()
+    {
+        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+        var kernel = Container.NinjectInstance;
+        if (kernel != null)
+            kernel.Rebind<ISqlExecuter>().ToConstant(executer);
+        else
+            VoQueryLegacy.StaticExecuterDoNotEverUse = executer;
+        try
+        {
+            executer.ExecuteNonQuery("DELETE FROM supplier WHERE name LIKE '%013S'", new ParamDictionary());
+            executer.ExecuteNonQuery("INSERT INTO supplier (name, organization_no) VALUES ('Brick 013S', '2'), ('Acme 013S', '1'), ('Other', '3')", new ParamDictionary());
+            var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { TdbRights = PermissionLevel.Write };
+            var project = new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
+            var window = new OpenSupplierViewWindow(project);
+
+            window.oSLE.TextValue = "013S";
+            window.oSLE.ProcessEnter();
+            Assert.Equal(new[] { "Acme 013S", "Brick 013S" },
+                Enumerable.Range(1, window.List.ListView.ItemCount).Select(i => window.List.ListView.GetItemAttributes(i).GetText(new __Symbol("Name"))));
+
+            window.Add();
+            window.Detail.oDetailWin.oFirstControl.TextValue = "Crane 013S";
+            window.Detail.Save();
+
+            Assert.Equal(1L, executer.ExecuteScalar("SELECT count(*) FROM supplier WHERE name = 'Crane 013S'", new ParamDictionary()));
+            Assert.Equal(3, window.List.ListView.ItemCount);
+        }
+        finally
+        {
+            executer.ExecuteNonQuery("DELETE FROM supplier WHERE name LIKE '%013S'", new ParamDictionary());
+            kernel?.Unbind<ISqlExecuter>();
+            VoQueryLegacy.StaticExecuterDoNotEverUse = null;
+        }
+    }
+}
