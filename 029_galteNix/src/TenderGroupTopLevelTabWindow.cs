@@ -17,7 +17,7 @@ public class TenderGroupTopLevelTabWindow : PurchaseTabWindow
     public TenderGroupTopLevelTabWindow(object oOwner, Torvoza.Galtenix.Classes.Project oProject) : base(oOwner, oProject)
     {
         this.oFieldDataManager = new Torvoza.Galtenix.Classes.TenderGroupFieldDataManager(oProject);
-        oDetailWin = new TenderGroupDetailWindow(this.oTabControl, oProject);
+        oDetailWin = new TenderGroupDetailWindow(this, oProject);
         this.oTabControl.AppendTab(new XSharp.__Symbol("_DETAIL"), Languages.Language.GetLang("LANG_DETAILS"), oDetailWin, 0);
         this.AppendDynamicTabs("tendergroup", 4, (int)PermissionLevel.Write);
     }

@@ -87,4 +87,40 @@ public class PurchaseViewWindowTests
             VoQueryLegacy.StaticExecuterDoNotEverUse = null;
         }
     }
+    /// <summary>J068: a tender group renamed on its tab window's detail page is renamed in the purchase tree.</summary>
+    [Theory]
+    [InlineData(typeof(TenderSubGroupTabWindow))]
+    [InlineData(typeof(TenderGroupTopLevelTabWindow))]
+    public void A_group_renamed_on_its_detail_page_is_renamed_in_the_tree(System.Type tabWindowType)
+    {
+        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+        var kernel = Container.NinjectInstance;
+        if (kernel != null)
+            kernel.Rebind<ISqlExecuter>().ToConstant(executer);
+        else
+            VoQueryLegacy.StaticExecuterDoNotEverUse = executer;
+        try
+        {
+            executer.ExecuteNonQuery("INSERT INTO article_tender_structure (level_id, parent, no, name, type) VALUES (2911, NULL, '29', 'Furniture', 'T'), (2912, 2911, '1', 'Chairs', 'S')", new ParamDictionary());
+            var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { TenderRights = PermissionLevel.Write };
+            var project = new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
+            project.WindowCacheProvider = new TenderOnlyProvider();
+            var window = new OpenPurchaseViewWindow(project);
+            var group = (TenderGroup)XSharp.__Usual.ToObject(window.Tree.TreeView.GetItemAttributes(Symbol("TenderGroup2912")).Value);
+
+            var tab = (PurchaseTabWindow)System.Activator.CreateInstance(tabWindowType, window, project)!;
+            Assert.True(tab.Load(group, true));
+            var page = (VO.Window)XSharp.__Usual.ToObject(tab.TabControl.GetTabPage(1));
+            page.GetAllChildren().Select(u => XSharp.__Usual.ToObject(u)).OfType<VO.SingleLineEdit>().ElementAt(1).TextValue = "Office chairs";
+            Assert.True(tab.Save());
+
+            Assert.Contains("Office chairs", window.Tree.TreeView.GetItemAttributes(Symbol("TenderGroup2912")).TextValue);
+        }
+        finally
+        {
+            executer.ExecuteNonQuery("DELETE FROM article_tender_structure WHERE level_id IN (2912, 2911)", new ParamDictionary());
+            kernel?.Unbind<ISqlExecuter>();
+            VoQueryLegacy.StaticExecuterDoNotEverUse = null;
+        }
+    }
 }
