@@ -575,6 +575,18 @@ ALTER TABLE tender ADD COLUMN IF NOT EXISTS conclusion text, ADD COLUMN IF NOT E
   ADD COLUMN IF NOT EXISTS last_changed timestamp, ADD COLUMN IF NOT EXISTS last_changed_by text,
   ADD COLUMN IF NOT EXISTS locked boolean NOT NULL DEFAULT false, ADD COLUMN IF NOT EXISTS budget_price numeric, ADD COLUMN IF NOT EXISTS budget_price_option numeric;
 ALTER TABLE article ADD COLUMN IF NOT EXISTS tender_id integer;
+-- The name of a tender group (read with the article in Article.Load, the article exports and imports).
+CREATE FUNCTION tendergroup_name(integer) RETURNS text LANGUAGE sql STABLE AS $$ SELECT name FROM article_tender_structure WHERE level_id = $1 $$;
+-- The NKKN classification codes and the one of an article (Article.Load joins them).
+CREATE TABLE IF NOT EXISTS nkkn_group (code text PRIMARY KEY, name text, description text);
+ALTER TABLE article ADD COLUMN IF NOT EXISTS nkkn_group text;
+-- The rest of the legacy article as Article.Load reads it (the tender's articles load their planned article).
+ALTER TABLE article ADD COLUMN IF NOT EXISTS created timestamp DEFAULT now(), ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user,
+  ADD COLUMN IF NOT EXISTS child_number text, ADD COLUMN IF NOT EXISTS price_date date,
+  ADD COLUMN IF NOT EXISTS parent_id integer, ADD COLUMN IF NOT EXISTS price_comment text, ADD COLUMN IF NOT EXISTS price_reference text,
+  ADD COLUMN IF NOT EXISTS bip boolean, ADD COLUMN IF NOT EXISTS spesification_note text, ADD COLUMN IF NOT EXISTS to_be_drawn boolean,
+  ADD COLUMN IF NOT EXISTS ns3420_code text, ADD COLUMN IF NOT EXISTS ns3420_text text, ADD COLUMN IF NOT EXISTS ns3420_revision text,
+  ADD COLUMN IF NOT EXISTS ns3420_sub_text text, ADD COLUMN IF NOT EXISTS ns3420_runno integer;
 ALTER TABLE occurrence ADD COLUMN IF NOT EXISTS owner text, ADD COLUMN IF NOT EXISTS priority text;
 CREATE TABLE IF NOT EXISTS purchase_occurrence (occurrence_id serial PRIMARY KEY, quantity_id integer, article_id integer NOT NULL,
   room_id integer, article_tender_id integer NOT NULL REFERENCES tender ON DELETE CASCADE);

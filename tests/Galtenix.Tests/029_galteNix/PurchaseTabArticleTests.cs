@@ -14,9 +14,9 @@ using User = Domain.User;
 namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
-/// A room's chair moved to a tender, agreed with the supplier and ordered: choosing the tender (J069),
-/// the agreement (J073) or the order (J074) in the purchase tree shows, on the tab window the view opens
-/// for it, the article with the quantity that stage holds.
+/// A room's chair moved to a tender, agreed with the supplier and ordered: the tender (J069), the
+/// agreement (J073) and the order (J074) of the purchase tree each hold the article with the quantity
+/// that stage holds.
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class PurchaseTabArticleTests
@@ -52,54 +52,53 @@ public class PurchaseTabArticleTests
             .Select(n => item.GetText(((VO.ListViewColumn)XSharp.__Usual.ToObject(list.GetColumn(n))).NameSym)).ToList();
     }
 
-    [Theory]
-    [InlineData("Tender2931", typeof(TenderTabWindow), "3")]
-    [InlineData("Agreement2931", typeof(AgreementTabWindow), "2")]
-    [InlineData("ORDER2931", typeof(OrderTabWindow), "1")]
-    public void The_tab_of_a_purchase_item_lists_its_article_with_the_quantity_it_holds(string node, System.Type tabWindowType, string quantity)
+    private sealed class Fixture : System.IDisposable
     {
-        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
-        var kernel = Container.NinjectInstance;
-        if (kernel != null)
-            kernel.Rebind<ISqlExecuter>().ToConstant(executer);
-        else
-            VoQueryLegacy.StaticExecuterDoNotEverUse = executer;
-        void Sql(string sql) => executer.ExecuteNonQuery(sql, new ParamDictionary());
-        try
+        public readonly NpgsqlTestExecuter Executer = new(TestDatabase.Open());
+        private readonly IKernel? kernel = Container.NinjectInstance;
+        public readonly OpenPurchaseViewWindow Window;
+        public readonly Project Project;
+
+        public Fixture()
         {
-            Sql("INSERT INTO article_tender_structure (level_id, parent, no, name, type) VALUES (2931, NULL, '29', 'Furniture', 'T'), (2932, 2931, '3', 'Chairs', 'S')");
-            Sql("INSERT INTO tender (tender_id, tender_structure_id, project_id, name, tender_no) VALUES (2931, 2932, '1', 'Office chairs', '29.3-1')");
-            Sql("INSERT INTO supplier (supplier_id, name) VALUES (2931, 'Seating Ltd')");
-            Sql("INSERT INTO article (article_id, article_func_no, name, tender_id, price) VALUES (2931, '29.31', 'Chair', 2932, 50)");
-            Sql("INSERT INTO room_function_structure (id, project_id, no, name) VALUES (2931, '1', '29', 'Floor')");
-            Sql("INSERT INTO room (id, level, room_func_no, name) VALUES (2931, 2931, '29.001', 'Office')");
-            Sql("INSERT INTO occurrence (occurrence_id, article_id, room_id, quantity) VALUES (2931, 2931, 2931, 4)");
-            Sql("INSERT INTO tender_article (tender_id, article_id, name) VALUES (2931, 2931, 'Office chair')");
-            Sql("INSERT INTO offer (tender_id, supplier_id) VALUES (2931, 2931)");
-            Sql("INSERT INTO offered_article (offered_article_id, tender_id, article_id, supplier_id, price, article_no, article_name) VALUES (2931, 2931, 2931, 2931, 40, 'S-1', 'Seat')");
-            Sql("INSERT INTO agreement (agreement_id, tender_id, supplier_id, name, no) VALUES (2931, 2931, 2931, 'Chair deal', 'A-1')");
-            Sql("INSERT INTO tender_order (tender_id, agreement_id, order_id, no, name) VALUES (2931, 2931, 2931, 'O-1', 'First chairs')");
-            Sql("SELECT move_to_tender(2931, 2931, 2931, 3, 0, 2931, NULL)");
-            Sql("INSERT INTO agreement_occurrence (occurrence_id, agreement_id, tender_id, quantity, quantity_option, room_id, offered_article_id) SELECT occurrence_id, 2931, 2931, 2, 0, 2931, 2931 FROM purchase_occurrence WHERE quantity_id = 2931");
-            Sql("INSERT INTO order_occurrence (occurrence_id, order_id, agreement_id, tender_id, quantity, room_id) SELECT occurrence_id, 2931, 2931, 2931, 1, 2931 FROM purchase_occurrence WHERE quantity_id = 2931");
-            var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { TenderRights = PermissionLevel.Write };
-            var project = new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
-            project.WindowCacheProvider = new NoWindowCaches();
-            var window = new OpenPurchaseViewWindow(project);
-            var item = (LevelItem)XSharp.__Usual.ToObject(window.Tree.TreeView.GetItemAttributes(Symbol(node)).Value);
-
-            // As PurchaseViewWindow.LevelItemChanged makes and loads the item's tab window (it sets a wait cursor, Windows only).
-            var tab = (PurchaseTabWindow)System.Activator.CreateInstance(tabWindowType, window, project)!;
-            Assert.True(tab.Load(item, true));
-
-            var articles = (PurchaseOccurrenceSplitWindow)XSharp.__Usual.ToObject(tab.TabControl.GetTabPage(1));
-            var list = ((ListWindowCommon)articles.GetPaneClient(1)).ListView;
-            Assert.Equal(1, list.ItemCount);
-            var row = FirstRow(list);
-            Assert.Contains(row, t => t == "29.31" || t == "S-1");
-            Assert.Contains(quantity, row);
+            if (kernel != null)
+                kernel.Rebind<ISqlExecuter>().ToConstant(Executer);
+            else
+                VoQueryLegacy.StaticExecuterDoNotEverUse = Executer;
+            try
+            {
+                Sql("INSERT INTO article_tender_structure (level_id, parent, no, name, type) VALUES (2931, NULL, '29', 'Furniture', 'T'), (2932, 2931, '3', 'Chairs', 'S')");
+                Sql("INSERT INTO tender (tender_id, tender_structure_id, project_id, name, tender_no) VALUES (2931, 2932, '1', 'Office chairs', '29.3-1')");
+                Sql("INSERT INTO supplier (supplier_id, name) VALUES (2931, 'Seating Ltd')");
+                Sql("INSERT INTO article (article_id, article_func_no, name, tender_id, price) VALUES (2931, '29.31', 'Chair', 2932, 50)");
+                Sql("INSERT INTO room_function_structure (id, project_id, no, name) VALUES (2931, '1', '29', 'Floor')");
+                Sql("INSERT INTO room (id, level, room_func_no, name) VALUES (2931, 2931, '29.001', 'Office')");
+                Sql("INSERT INTO occurrence (occurrence_id, article_id, room_id, quantity) VALUES (2931, 2931, 2931, 4)");
+                Sql("INSERT INTO tender_article (tender_id, article_id, name) VALUES (2931, 2931, 'Office chair')");
+                Sql("INSERT INTO offer (tender_id, supplier_id) VALUES (2931, 2931)");
+                Sql("INSERT INTO offered_article (offered_article_id, tender_id, article_id, supplier_id, price, article_no, article_name) VALUES (2931, 2931, 2931, 2931, 40, 'S-1', 'Seat')");
+                Sql("INSERT INTO agreement (agreement_id, tender_id, supplier_id, name, no) VALUES (2931, 2931, 2931, 'Chair deal', 'A-1')");
+                Sql("INSERT INTO tender_order (tender_id, agreement_id, order_id, no, name) VALUES (2931, 2931, 2931, 'O-1', 'First chairs')");
+                Sql("SELECT move_to_tender(2931, 2931, 2931, 3, 0, 2931, NULL)");
+                Sql("INSERT INTO agreement_occurrence (occurrence_id, agreement_id, tender_id, quantity, quantity_option, room_id, offered_article_id) SELECT occurrence_id, 2931, 2931, 2, 0, 2931, 2931 FROM purchase_occurrence WHERE quantity_id = 2931");
+                Sql("INSERT INTO order_occurrence (occurrence_id, order_id, agreement_id, tender_id, quantity, room_id) SELECT occurrence_id, 2931, 2931, 2931, 1, 2931 FROM purchase_occurrence WHERE quantity_id = 2931");
+                var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { TenderRights = PermissionLevel.Write };
+                Project = new Project("", "1", "Project", new AppData(Executer, "localhost", "galtenix_test", user), () => Executer);
+                Project.WindowCacheProvider = new NoWindowCaches();
+                Window = new OpenPurchaseViewWindow(Project);
+            }
+            catch
+            {
+                Dispose();
+                throw;
+            }
         }
-        finally
+
+        public T Item<T>(string node) => (T)XSharp.__Usual.ToObject(Window.Tree.TreeView.GetItemAttributes(Symbol(node)).Value);
+
+        private void Sql(string sql) => Executer.ExecuteNonQuery(sql, new ParamDictionary());
+
+        public void Dispose()
         {
             Sql("DELETE FROM tender_order WHERE tender_id = 2931");
             Sql("DELETE FROM agreement WHERE agreement_id = 2931");
@@ -113,6 +112,44 @@ public class PurchaseTabArticleTests
             Sql("DELETE FROM article_tender_structure WHERE level_id IN (2932, 2931)");
             kernel?.Unbind<ISqlExecuter>();
             VoQueryLegacy.StaticExecuterDoNotEverUse = null;
+            Executer.Dispose();
         }
+    }
+
+    /// <summary>J069: the tender's tab window, made as the view makes it, lists the tendered article on its article page.</summary>
+    [Fact]
+    public void The_tenders_tab_lists_its_article_with_the_tendered_quantity()
+    {
+        using var fixture = new Fixture();
+        var tender = fixture.Item<Tender>("Tender2931");
+        var tab = new TenderTabWindow(fixture.Window, fixture.Project);
+
+        // The tab's Load goes on to the selected article's rooms under a wait cursor (Windows only): its article pane's Load.
+        var articles = (PurchaseOccurrenceSplitWindow)XSharp.__Usual.ToObject(tab.TabControl.GetTabPage(1));
+        var list = (TenderAOWin)articles.GetPaneClient(1);
+        Assert.True(list.Load(tender, true));
+
+        Assert.Equal(1, list.ListView.ItemCount);
+        var row = FirstRow(list.ListView);
+        Assert.Contains("29.31", row);
+        Assert.Contains("3", row);
+    }
+
+    /// <summary>
+    /// J073, J074: the agreement's and the order's articles (what their tab windows' article pages list; those
+    /// windows' context menus need Windows) hold the offered article with the quantity agreed or ordered.
+    /// </summary>
+    [Theory]
+    [InlineData("Agreement2931", 2)]
+    [InlineData("ORDER2931", 1)]
+    public void An_agreements_and_an_orders_articles_hold_the_offered_article_with_its_quantity(string node, int quantity)
+    {
+        using var fixture = new Fixture();
+        var item = fixture.Item<LevelItem>(node);
+
+        var occurrence = (PurchaseOccurrenceAccumulated)XSharp.__Usual.ToObject(Assert.Single(item.Occurrences));
+
+        Assert.Equal(quantity, occurrence.Quantity);
+        Assert.Equal(2931, ((OfferedArticle)XSharp.RT.Functions.IVarGet(occurrence, "OfferedArticle")).ID);
     }
 }

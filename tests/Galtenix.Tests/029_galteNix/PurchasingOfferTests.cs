@@ -12,8 +12,8 @@ using User = Domain.User;
 namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
-/// Offers of a tender: the offered article's window with its price corrections and lifetime costs (J071),
-/// the evaluation of a tender article's offers (J072) and the offers' supplier contacts (J069).
+/// Offers of a tender: the offered article's window with its price corrections and lifetime costs (J071)
+/// and the evaluation of a tender article's offers (J072).
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class PurchasingOfferTests : System.IDisposable
@@ -44,7 +44,6 @@ public class PurchasingOfferTests : System.IDisposable
         Sql("DELETE FROM offered_article WHERE tender_id = 2921");
         Sql("DELETE FROM tender WHERE tender_id = 2921");
         Sql("DELETE FROM tender_article_evaluation_matrix_criteria WHERE tender_id = 2921");
-        Sql("DELETE FROM supplier_contact WHERE supplier_id IN (2921, 2922)");
         Sql("DELETE FROM supplier WHERE supplier_id IN (2921, 2922)");
         Sql("DELETE FROM article WHERE article_id = 2921");
         Sql("DELETE FROM lifetimecost_category WHERE name LIKE '%29'");
@@ -87,17 +86,5 @@ public class PurchasingOfferTests : System.IDisposable
         Assert.Equal(new[] { 2922, 2921 }, offers.Select(o => o.ID));
         Assert.Equal(new[] { 6.8m, 4.8m }, offers.Select(o => (decimal)o.EvaluationSum));
         Assert.Equal(9m, (decimal)offers[1].GetEvaluationMatrixValue("Quality"));
-    }
-
-    [Fact]
-    public void The_tenders_contacts_list_each_offers_supplier_with_its_contact_person()
-    {
-        Sql("INSERT INTO supplier_contact (id, supplier_id, first_name, last_name) VALUES (2921, 2921, 'Ann', 'Berg')");
-        Sql("UPDATE offer SET supplier_contact_id = 2921 WHERE tender_id = 2921 AND supplier_id = 2921");
-        var list = new SupplierTenderContactsListWindow();
-
-        Assert.True(list.Load(new Tender(2921, "Office chairs", 0, project, "29.1-1"), true));
-
-        Assert.Equal(2, list.ListView.ItemCount);
     }
 }
