@@ -561,10 +561,14 @@ CREATE TABLE IF NOT EXISTS evaluation_matrix (offered_article integer NOT NULL R
 CREATE FUNCTION evaluation_sum(integer) RETURNS numeric LANGUAGE sql STABLE AS $$
   SELECT sum(c.weight * e.value) FROM evaluation_matrix e
     JOIN tender_article_evaluation_matrix_criteria c USING (tender_id, article_id, criteria) WHERE e.offered_article = $1 $$;
--- The contact persons of suppliers and the one an offer is sent to.
+-- The contact persons of suppliers (SupplierContact), the one an offer is sent to, and the tender groups a
+-- supplier delivers in with the contact person for each (TenderGroupSupplierRelation, Supplier.TenderGroups).
 CREATE TABLE IF NOT EXISTS supplier_contact (id serial PRIMARY KEY, supplier_id integer NOT NULL REFERENCES supplier ON DELETE CASCADE,
-  first_name text, last_name text, phone_work text, phone_cell text, email text);
+  first_name text, last_name text, position text, phone_work text, phone_cell text, fax text, email text, note text);
 ALTER TABLE offer ADD COLUMN IF NOT EXISTS supplier_contact_id integer;
+CREATE TABLE IF NOT EXISTS supplier_tendergroup_map (supplier_id integer NOT NULL REFERENCES supplier ON DELETE CASCADE,
+  tender_group_id integer NOT NULL REFERENCES article_tender_structure ON DELETE CASCADE, supplier_contact integer,
+  PRIMARY KEY (supplier_id, tender_group_id));
 -- The purchase of the rooms' equipment (Tender/Agreement/Order/AdditionOrder.Occurrences, the purchase tab windows'
 -- article lists, TenderGroupStatisticsWindow): the tender group an article is bought in, the owner and priority of a
 -- room's article, a purchase occurrence (an article of a room moved to a tender, from the room's occurrence quantity_id)
@@ -576,7 +580,8 @@ ALTER TABLE tender ADD COLUMN IF NOT EXISTS conclusion text, ADD COLUMN IF NOT E
   ADD COLUMN IF NOT EXISTS locked boolean NOT NULL DEFAULT false, ADD COLUMN IF NOT EXISTS budget_price numeric, ADD COLUMN IF NOT EXISTS budget_price_option numeric;
 ALTER TABLE article ADD COLUMN IF NOT EXISTS tender_id integer;
 -- The name of a tender group (read with the article in Article.Load, the article exports and imports).
-CREATE FUNCTION tendergroup_name(integer) RETURNS text LANGUAGE sql STABLE AS $$ SELECT name FROM article_tender_structure WHERE level_id = $1 $$;
+CREATE OR REPLACE FUNCTION tendergroup_name(p_level_id integer) RETURNS text LANGUAGE sql STABLE AS $$
+  SELECT name FROM article_tender_structure WHERE level_id = p_level_id $$;
 -- The NKKN classification codes and the one of an article (Article.Load joins them).
 CREATE TABLE IF NOT EXISTS nkkn_group (code text PRIMARY KEY, name text, description text);
 ALTER TABLE article ADD COLUMN IF NOT EXISTS nkkn_group text;
@@ -606,15 +611,20 @@ CREATE FUNCTION move_to_tender(integer, integer, integer, numeric, numeric, inte
   WITH po AS (INSERT INTO purchase_occurrence (quantity_id, article_id, room_id, article_tender_id) VALUES ($1, $3, $2, $6) RETURNING occurrence_id)
   INSERT INTO tender_occurrence (occurrence_id, tender_id, room_id, quantity, quantity_option, owner)
     SELECT occurrence_id, $6, $2, $4, $5, $7 FROM po RETURNING occurrence_id $$;
--- The purchase occurrences of an item ('tender', 'agreement', 'order' (orders and addition orders) or 'tender-group':
--- the tendered occurrences of the group's tenders and the room occurrences of the group's articles not yet tendered)
--- of a project, with the quantity each stage holds; net_quantity is the quantity of the stage asked for (the room's
--- for a tender group), planned_net_price that quantity at the article's budget price.
+-- The purchase occurrences of an item ('tender', 'agreement', 'order' (orders and addition orders), 'tender-group':
+-- the tendered occurrences of the group's tenders and the room occurrences of the group's articles not yet tendered,
+-- 'room-with-moved': the room's occurrences, tendered or not, and those moved to or from it on the way) of a project,
+-- with the quantity each stage holds and the room each stage puts it in. net_quantity is the quantity of the stage asked
+-- for (a room occurrence's planned quantity less its existing equipment), gross_quantity that with the existing
+-- equipment, planned_net_price the net quantity at the article's budget price; was_planned_quantity is the quantity moved
+-- out of the room's plan into the tender.
 CREATE FUNCTION purchase_occurrence(kind text, item_id integer, project text) RETURNS TABLE (occurrence_id integer,
   quantity_id integer, article_id integer, room_id integer, tender_id integer, article_tender_id integer, agreement_id integer,
-  order_id integer, offered_article_id integer, owner text, planned_priority text, net_quantity numeric, gross_quantity numeric,
-  planned_net_price numeric, tender_quantity numeric, tender_quantity_option numeric, agreement_quantity numeric,
+  order_id integer, offered_article_id integer, owner text, planned_priority text, equipment_list_type_id integer,
+  net_quantity numeric, gross_quantity numeric, planned_net_price numeric, planned_quantity_net numeric, planned_quantity_gross numeric,
+  was_planned_quantity numeric, tender_quantity numeric, tender_quantity_option numeric, agreement_quantity numeric,
   agreement_quantity_option numeric, ordered_quantity numeric, addition_order_quantity numeric, received_quantity numeric,
+  planned_room integer, was_planned_room integer, agreement_room integer, ordered_room integer, addition_order_room integer,
   individual_count bigint, order_count integer, consignation_count bigint) LANGUAGE sql STABLE AS $$
   WITH RECURSIVE grp(level_id) AS (SELECT item_id WHERE kind = 'tender-group'
     UNION ALL SELECT s.level_id FROM article_tender_structure s JOIN grp ON s.parent = grp.level_id),
@@ -622,9 +632,12 @@ CREATE FUNCTION purchase_occurrence(kind text, item_id integer, project text) RE
     SELECT po.occurrence_id, po.quantity_id, po.article_id, coalesce(oo.room_id, ad.room_id, ao.room_id, toc.room_id, po.room_id) AS room_id,
       po.article_tender_id AS tender_id, ao.agreement_id, coalesce(oo.order_id, ad.order_id) AS order_id,
       coalesce(ad.offered_article_id, ao.offered_article_id) AS offered_article_id, coalesce(oo.owner, ad.owner, ao.owner, toc.owner) AS owner,
-      o.priority, toc.quantity AS tender_quantity, toc.quantity_option AS tender_quantity_option, ao.quantity AS agreement_quantity,
+      o.priority, o.equipment_list_type_id, o.quantity - o.existing_quantity AS planned_net, o.quantity AS planned_gross,
+      toc.quantity AS tender_quantity, toc.quantity_option AS tender_quantity_option, ao.quantity AS agreement_quantity,
       ao.quantity_option AS agreement_quantity_option, oo.quantity AS ordered_quantity, ad.quantity AS addition_order_quantity,
       (SELECT sum(ce.quantity) FROM consignation_equipment ce WHERE ce.occurrence_id = po.occurrence_id) AS received_quantity,
+      o.room_id AS planned_room, po.room_id AS was_planned_room, ao.room_id AS agreement_room, oo.room_id AS ordered_room,
+      ad.room_id AS addition_order_room,
       (oo.occurrence_id IS NOT NULL OR ad.occurrence_id IS NOT NULL)::integer AS order_count,
       (SELECT count(*) FROM consignation_equipment ce WHERE ce.occurrence_id = po.occurrence_id) AS consignation_count,
       t.tender_structure_id
@@ -635,23 +648,30 @@ CREATE FUNCTION purchase_occurrence(kind text, item_id integer, project text) RE
       LEFT JOIN order_occurrence oo ON oo.occurrence_id = po.occurrence_id
       LEFT JOIN addition_order_occurrence ad ON ad.occurrence_id = po.occurrence_id)
   SELECT b.occurrence_id, b.quantity_id, b.article_id, b.room_id, b.tender_id, b.tender_id, b.agreement_id, b.order_id,
-    b.offered_article_id, b.owner, b.priority,
+    b.offered_article_id, b.owner, b.priority, b.equipment_list_type_id,
     CASE kind WHEN 'agreement' THEN b.agreement_quantity WHEN 'order' THEN coalesce(b.ordered_quantity, b.addition_order_quantity)
       ELSE b.tender_quantity END,
     CASE kind WHEN 'agreement' THEN b.agreement_quantity WHEN 'order' THEN coalesce(b.ordered_quantity, b.addition_order_quantity)
       ELSE b.tender_quantity END,
-    b.tender_quantity * a.price, b.tender_quantity, b.tender_quantity_option, b.agreement_quantity, b.agreement_quantity_option,
-    b.ordered_quantity, b.addition_order_quantity, b.received_quantity, 0::bigint, b.order_count, b.consignation_count
+    b.tender_quantity * a.price, b.planned_net, b.planned_gross, b.tender_quantity, b.tender_quantity, b.tender_quantity_option,
+    b.agreement_quantity, b.agreement_quantity_option, b.ordered_quantity, b.addition_order_quantity, b.received_quantity,
+    b.planned_room, b.was_planned_room, b.agreement_room, b.ordered_room, b.addition_order_room, 0::bigint, b.order_count, b.consignation_count
   FROM bought b JOIN article a ON a.article_id = b.article_id
   WHERE CASE kind WHEN 'tender' THEN b.tender_id = item_id WHEN 'agreement' THEN b.agreement_id = item_id
-    WHEN 'order' THEN b.order_id = item_id WHEN 'tender-group' THEN b.tender_structure_id IN (SELECT level_id FROM grp) ELSE false END
+    WHEN 'order' THEN b.order_id = item_id WHEN 'tender-group' THEN b.tender_structure_id IN (SELECT level_id FROM grp)
+    WHEN 'room-with-moved' THEN item_id IN (b.room_id, b.planned_room, b.was_planned_room, b.agreement_room, b.ordered_room, b.addition_order_room)
+    ELSE false END
   UNION ALL
-  SELECT NULL, o.occurrence_id, o.article_id, o.room_id, NULL, NULL, NULL, NULL, NULL, o.owner, o.priority, o.quantity, o.quantity,
-    o.quantity * a.price, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 0, 0, 0
+  SELECT NULL, o.occurrence_id, o.article_id, o.room_id, NULL, NULL, NULL, NULL, NULL, o.owner, o.priority, o.equipment_list_type_id,
+    o.quantity - o.existing_quantity, o.quantity, (o.quantity - o.existing_quantity) * a.price, o.quantity - o.existing_quantity, o.quantity,
+    NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, o.room_id, NULL, NULL, NULL, NULL, 0, 0, 0
   FROM occurrence o JOIN article a ON a.article_id = o.article_id JOIN room r ON r.id = o.room_id AND NOT r.deleted
     JOIN room_function_structure l ON l.id = r.level AND l.project_id = project
-  WHERE kind = 'tender-group' AND a.tender_id IN (SELECT level_id FROM grp)
-    AND NOT EXISTS (SELECT 1 FROM purchase_occurrence po WHERE po.quantity_id = o.occurrence_id) $$;
+  WHERE NOT EXISTS (SELECT 1 FROM purchase_occurrence po WHERE po.quantity_id = o.occurrence_id)
+    AND CASE kind WHEN 'tender-group' THEN a.tender_id IN (SELECT level_id FROM grp) WHEN 'room-with-moved' THEN o.room_id = item_id
+      ELSE false END $$;
+-- The offered articles as the room's purchase summary reads them.
+CREATE VIEW offered_article_limited AS SELECT * FROM offered_article;
 -- 008 IfcBaseIfcClasses
 -- The IFC model store (Ifc.Base.IfcObjectStore): one table per IFC entity class, ifc_<entity>,
 -- holding that class's own attributes and inheriting its supertype's table, so a query on a

@@ -245,9 +245,10 @@ namespace Torvoza.Galtenix.Classes
             }
 
             cReceivedQuantity = __Quantity2String(oQuery.FieldGetByName("received_quantity"));
-            // When both counts are equal, including both zero, status becomes 10 and overrides
-            // every earlier value; otherwise any consignation gives 11.
-            if (Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("order_count")) == Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("consignation_count")))
+            // When every order is consigned, status becomes 10 and overrides every earlier value;
+            // otherwise any consignation gives 11.
+            if (Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("order_count")) == Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("consignation_count"))
+                && Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("order_count")) > 0)
             {
                 nStatus = 10;
             }

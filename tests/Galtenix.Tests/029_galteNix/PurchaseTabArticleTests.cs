@@ -6,6 +6,7 @@ using Infrastructure.Data;
 using Library_XSharp;
 using Ninject;
 using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.Library;
 using Xunit;
 using PermissionLevel = Domain.PermissionLevel;
 using PurchaseViewWindow = Torvoza.Galtenix.PurchaseViewWindow;
@@ -16,7 +17,7 @@ namespace Galtenix.Tests.GalteNix;
 /// <summary>
 /// A room's chair moved to a tender, agreed with the supplier and ordered: the tender (J069), the
 /// agreement (J073) and the order (J074) of the purchase tree each hold the article with the quantity
-/// that stage holds.
+/// that stage holds, and the room's purchase summary shows every stage (J075).
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class PurchaseTabArticleTests
@@ -64,7 +65,7 @@ public class PurchaseTabArticleTests
             if (kernel != null)
                 kernel.Rebind<ISqlExecuter>().ToConstant(Executer);
             else
-                VoQueryLegacy.StaticExecuterDoNotEverUse = Executer;
+                VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = Executer;
             try
             {
                 Sql("INSERT INTO article_tender_structure (level_id, parent, no, name, type) VALUES (2931, NULL, '29', 'Furniture', 'T'), (2932, 2931, '3', 'Chairs', 'S')");
@@ -105,13 +106,13 @@ public class PurchaseTabArticleTests
             Sql("DELETE FROM offered_article WHERE offered_article_id = 2931");
             Sql("DELETE FROM tender WHERE tender_id = 2931");
             Sql("DELETE FROM supplier WHERE supplier_id = 2931");
-            Sql("DELETE FROM occurrence WHERE occurrence_id = 2931");
+            Sql("DELETE FROM occurrence WHERE room_id = 2931");
             Sql("DELETE FROM room WHERE id = 2931");
             Sql("DELETE FROM room_function_structure WHERE id = 2931");
             Sql("DELETE FROM article WHERE article_id = 2931");
             Sql("DELETE FROM article_tender_structure WHERE level_id IN (2932, 2931)");
             kernel?.Unbind<ISqlExecuter>();
-            VoQueryLegacy.StaticExecuterDoNotEverUse = null;
+            VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
             Executer.Dispose();
         }
     }
@@ -151,5 +152,27 @@ public class PurchaseTabArticleTests
 
         Assert.Equal(quantity, occurrence.Quantity);
         Assert.Equal(2931, ((OfferedArticle)XSharp.RT.Functions.IVarGet(occurrence, "OfferedArticle")).ID);
+    }
+
+    /// <summary>
+    /// J075: the room's purchase summary (the window the purchase lists' rooms open) shows the chair moved to the tender
+    /// with what each stage holds of it, ordered and not yet received, and the room's planned table not yet tendered.
+    /// </summary>
+    [Fact]
+    public void The_rooms_purchase_summary_shows_each_stage_and_only_received_orders_as_delivered()
+    {
+        using var fixture = new Fixture();
+        fixture.Executer.ExecuteNonQuery("INSERT INTO occurrence (occurrence_id, article_id, room_id, quantity) VALUES (2932, 2931, 2931, 2)", new ParamDictionary());
+        var room = new Room(2931, fixture.Project);
+
+        var rows = ((XSharp.__Array)room.PurhcaseSummaryOccurrence()).Select(o => (PurchaseSummaryOccurrence)XSharp.__Usual.ToObject(o)).ToList();
+
+        Assert.Equal(2, rows.Count);
+        var bought = Assert.Single(rows, r => r.OrderedQuantity != "");
+        Assert.Equal(("3", "2", "1"), (bought.TenderQuantity, bought.AgreedQuantity, bought.OrderedQuantity));
+        Assert.Equal(5, bought.StatusIndex);
+        var planned = Assert.Single(rows, r => r != bought);
+        Assert.Equal("2", planned.PlannedQuantityNet);
+        Assert.Equal(99, planned.StatusIndex);
     }
 }
