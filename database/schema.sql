@@ -569,16 +569,18 @@ ALTER TABLE offer ADD COLUMN IF NOT EXISTS supplier_contact_id integer;
 CREATE TABLE IF NOT EXISTS supplier_tendergroup_map (supplier_id integer NOT NULL REFERENCES supplier ON DELETE CASCADE,
   tender_group_id integer NOT NULL REFERENCES article_tender_structure ON DELETE CASCADE, supplier_contact integer,
   PRIMARY KEY (supplier_id, tender_group_id));
--- The purchase of the rooms' equipment (Tender/Agreement/Order/AdditionOrder.Occurrences, the purchase tab windows'
--- article lists, TenderGroupStatisticsWindow): the tender group an article is bought in, the owner and priority of a
--- room's article, a purchase occurrence (an article of a room moved to a tender, from the room's occurrence quantity_id)
--- with what the tender, an agreement, an order and an addition order hold of it.
+-- The signed-in user, as the legacy saves record who changed a row (Tender.Save's last_changed_by).
+CREATE OR REPLACE FUNCTION _current_user() RETURNS text LANGUAGE sql STABLE AS $$ SELECT current_user::text $$;
+-- The announcements of a tender (TenderAnnouncement, Tender.Announcements; an announced tender is locked) and the
+-- announcers offered (TenderAnnouncement.Announcers). The ids are drawn from supplier_contact_id_seq, as Save reads them.
+CREATE TABLE IF NOT EXISTS tender_announcement (announcement_id integer PRIMARY KEY, tender_id integer NOT NULL REFERENCES tender ON DELETE CASCADE,
+  announcer text, reference text, announcement_date date);
+CREATE TABLE IF NOT EXISTS tender_announcers (name text PRIMARY KEY);
 -- A tender's notes, budget prices, lock and who made and last changed it (Tender.Load/Save).
 ALTER TABLE tender ADD COLUMN IF NOT EXISTS conclusion text, ADD COLUMN IF NOT EXISTS note text, ADD COLUMN IF NOT EXISTS progress_comment text,
   ADD COLUMN IF NOT EXISTS created timestamp DEFAULT now(), ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user,
   ADD COLUMN IF NOT EXISTS last_changed timestamp, ADD COLUMN IF NOT EXISTS last_changed_by text,
   ADD COLUMN IF NOT EXISTS locked boolean NOT NULL DEFAULT false, ADD COLUMN IF NOT EXISTS budget_price numeric, ADD COLUMN IF NOT EXISTS budget_price_option numeric;
-ALTER TABLE article ADD COLUMN IF NOT EXISTS tender_id integer;
 -- The name of a tender group (read with the article in Article.Load, the article exports and imports).
 CREATE OR REPLACE FUNCTION tendergroup_name(p_level_id integer) RETURNS text LANGUAGE sql STABLE AS $$
   SELECT name FROM article_tender_structure WHERE level_id = p_level_id $$;
@@ -592,6 +594,11 @@ ALTER TABLE article ADD COLUMN IF NOT EXISTS created timestamp DEFAULT now(), AD
   ADD COLUMN IF NOT EXISTS bip boolean, ADD COLUMN IF NOT EXISTS spesification_note text, ADD COLUMN IF NOT EXISTS to_be_drawn boolean,
   ADD COLUMN IF NOT EXISTS ns3420_code text, ADD COLUMN IF NOT EXISTS ns3420_text text, ADD COLUMN IF NOT EXISTS ns3420_revision text,
   ADD COLUMN IF NOT EXISTS ns3420_sub_text text, ADD COLUMN IF NOT EXISTS ns3420_runno integer;
+-- The purchase of the rooms' equipment (Tender/Agreement/Order/AdditionOrder.Occurrences, the purchase tab windows'
+-- article lists, TenderGroupStatisticsWindow): the tender group an article is bought in, the owner and priority of a
+-- room's article, a purchase occurrence (an article of a room moved to a tender, from the room's occurrence quantity_id)
+-- with what the tender, an agreement, an order and an addition order hold of it.
+ALTER TABLE article ADD COLUMN IF NOT EXISTS tender_id integer;
 ALTER TABLE occurrence ADD COLUMN IF NOT EXISTS owner text, ADD COLUMN IF NOT EXISTS priority text;
 CREATE TABLE IF NOT EXISTS purchase_occurrence (occurrence_id serial PRIMARY KEY, quantity_id integer, article_id integer NOT NULL,
   room_id integer, article_tender_id integer NOT NULL REFERENCES tender ON DELETE CASCADE);

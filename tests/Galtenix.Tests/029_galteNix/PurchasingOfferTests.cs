@@ -12,8 +12,8 @@ using User = Domain.User;
 namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
-/// Offers of a tender: the offered article's window with its price corrections and lifetime costs (J071)
-/// and the evaluation of a tender article's offers (J072).
+/// A tender and its offers: its announcements (J069), the offered article's window with its price
+/// corrections and lifetime costs (J071) and the evaluation of a tender article's offers (J072).
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class PurchasingOfferTests : System.IDisposable
@@ -86,5 +86,22 @@ public class PurchasingOfferTests : System.IDisposable
         Assert.Equal(new[] { 2922, 2921 }, offers.Select(o => o.ID));
         Assert.Equal(new[] { 6.8m, 4.8m }, offers.Select(o => (decimal)o.EvaluationSum));
         Assert.Equal(9m, (decimal)offers[1].GetEvaluationMatrixValue("Quality"));
+    }
+
+    /// <summary>J069: an announced tender is locked and lists the announcement (its list window has no creator in the first commit).</summary>
+    [Fact]
+    public void An_announced_tender_is_locked_and_lists_its_announcement()
+    {
+        var tender = new Tender(2921, "Office chairs", 0, project, "29.1-1");
+        Assert.True(tender.Load(null));
+        var announcement = new TenderAnnouncement(0, 2921, project, tender) { Announcer = "Doffin", Reference = "2026-17" };
+
+        Assert.True(announcement.Save());
+
+        var read = new Tender(2921, "Office chairs", 0, project, "29.1-1");
+        Assert.True(read.Load(null));
+        Assert.True(read.Locked);
+        Assert.Equal("Office chairs", read.Name);
+        Assert.Equal("2026-17", ((TenderAnnouncement)XSharp.__Usual.ToObject(Assert.Single(read.Announcements))).Reference);
     }
 }
