@@ -16,6 +16,7 @@ namespace Galtenix.Tests.DesktopReports
     /// The reports and favourites as the report module (ReportsNinjectConfiguration) binds their
     /// repository, read from the test database for the signed-in user.
     /// </summary>
+    [Collection("RequestReportDialogTests")] // listens on the global messenger, as SystemReportMenuItemsProviderTests does
     public sealed class ReportRepositoryTests : IDisposable
     {
         private readonly NpgsqlTestExecuter executer = new(TestDatabase.Open());

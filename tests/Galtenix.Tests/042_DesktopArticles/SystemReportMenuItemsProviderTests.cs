@@ -18,6 +18,7 @@ using static Frontend.Infrastructure.Notification.Messenger;
 
 namespace Galtenix.Tests.DesktopArticles;
 
+[Collection("RequestReportDialogTests")] // listens on the global messenger, as ReportRepositoryTests does
 public class SystemReportMenuItemsProviderTests
 {
     private sealed class Reports : IItemCache
