@@ -1,4 +1,3 @@
-using Torvoza.Galtenix.Addins.Syncing;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;
 using Domain;

@@ -7,7 +7,6 @@ using Infrastructure.ORM.Property.Mapper;
 using Integration.Concepts.Import;
 using Integration.Concepts.Import.OccurrenceImporter;
 using Integration.Concepts.Syncing;
-using Torvoza.Galtenix.Addins.Syncing;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;
 
@@ -25,8 +24,8 @@ namespace Torvoza.Galtenix.ORM
         /// </summary>
         public OccurrenceConfigurationAttributeDefinitionManager(IItemPropertyMapperFactory itemPropertyMapper)
             : base(
-                new OccurrenceAttributeConfigurationTranslator(
-                    ProjectBase.CurrentInstance.WindowCacheProvider),
+                new Frontend.Integration.AttributeConfiguration.OccurrenceAttributeConfigurationTranslator(
+                    new Domain.DynGui.DynGuiModelProvider(ProjectBase.CurrentInstance.WindowCacheProvider)),
                 itemPropertyMapper.Get<Domain.Occurrence>(),
                 new OccurrenceImportAttributesFactory(
                     itemPropertyMapper.Get<Domain.Occurrence>(),

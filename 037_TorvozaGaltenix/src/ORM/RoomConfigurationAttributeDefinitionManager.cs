@@ -4,7 +4,6 @@ using Infrastructure.ORM;
 using Infrastructure.ORM.Property.Mapper;
 using Integration.Concepts.Import;
 using Integration.Concepts.Syncing;
-using Torvoza.Galtenix.Addins.Syncing;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;
 

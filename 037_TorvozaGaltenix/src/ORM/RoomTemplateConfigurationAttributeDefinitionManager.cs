@@ -3,7 +3,6 @@ using Frontend.Integration.AttributeConfiguration;
 using Infrastructure.ORM.Property.Mapper;
 using Integration.Concepts.Import;
 using Integration.Concepts.Syncing;
-using Torvoza.Galtenix.Addins.Syncing;
 using Torvoza.Galtenix.Classes;
 
 namespace Torvoza.Galtenix.ORM

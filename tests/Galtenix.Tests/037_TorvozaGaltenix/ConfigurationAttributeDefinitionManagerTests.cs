@@ -1,4 +1,5 @@
 using Domain;
+using Domain.DynGui;
 using Frontend.Infrastructure.DI;
 using Ninject;
 using Galtenix.Tests.InfrastructureTests;
@@ -76,5 +77,42 @@ public sealed class ConfigurationAttributeDefinitionManagerTests : IDisposable
         Assert.Equal(3m, Convert.ToDecimal(quantity.Convert("3").Value));
         Assert.False(quantity.Convert("three").IsValid);
         Assert.Null(occurrences.GetImportAttribute(mappers.Get<Domain.Occurrence>().GetPropertyRecursiveById("occurrence_id")));
+    }
+
+    private sealed class Layouts(WindowCache occurrencePart, WindowCache articlePart) : IWindowCacheProvider
+    {
+        public WindowCache RdsWindowCache => WindowCache.Empty;
+        public WindowCache ArticleTypeWindowCache => articlePart;
+        public WindowCache ArticleWindowCache => WindowCache.Empty;
+        public WindowCache ArticleInstanceWindowCache => occurrencePart;
+        public WindowCache FunctionProgramWindowCache => WindowCache.Empty;
+        public WindowCache SystemWindowCache => WindowCache.Empty;
+        public WindowCache TenderWindowCache => WindowCache.Empty;
+        public WindowCache ReportWindowCache => WindowCache.Empty;
+        public WindowCache MidafenWindowCache => WindowCache.Empty;
+    }
+
+    private static WindowCache Layout(string flagNo, string groupNo, string elementNo, string fieldNo)
+    {
+        var window = new WindowCache("Article", false);
+        var flag = window.CreateFlag();
+        flag.FlagNo = flagNo;
+        var group = flag.CreateGroup();
+        group.GroupNo = groupNo;
+        var element = group.CreateGroupElement();
+        element.GroupElementNo = elementNo;
+        element.CreateField().FieldNo = fieldNo;
+        return window;
+    }
+
+    [Fact]
+    public void An_occurrence_field_and_an_article_field_with_the_same_joined_numbers_translate_to_the_occurrence_field()
+    {
+        // Flag 1, group 12 and flag 11, group 2 both give the stored id dyn_article_11234.
+        ProjectBase.CurrentInstance.WindowCacheProvider = new Layouts(Layout("1", "12", "3", "4"), Layout("11", "2", "3", "4"));
+        var occurrences = new OccurrenceConfigurationAttributeDefinitionManager(ItemPropertyMapperFactory.CreateNew());
+
+        Assert.Equal("occurrence_data_1_12_3_4", occurrences.AttributeIdTranslator.TranslateId("dyn_article_11234"));
+        Assert.Equal("owner_name", occurrences.AttributeIdTranslator.TranslateId("owner"));
     }
 }
