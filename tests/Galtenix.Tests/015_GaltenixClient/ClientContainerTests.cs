@@ -16,6 +16,7 @@ using Galtenix.Tests.InfrastructureTests;
 using Galtenix.Tests.Support;
 using Infrastructure.Data;
 using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.Library;
 using Galtenix.Client.Warmup;
 using Ninject;
 using Ninject.Modules;
@@ -125,6 +126,65 @@ public class ClientContainerTests
             ProjectBase.CurrentInstance = previousProject;
             Messenger.GlobalMessenger.UnsubscribeFrom<CacheClearEvent>(project.AppData);
         }
+    }
+
+    /// <summary>
+    /// The IFC desktop's attribute configuration settings (J090), a command that no ribbon shows (no
+    /// ribbon tab stands in the first commit), is made by the client's container after the login
+    /// with its dialog's view model and all they take.
+    /// </summary>
+    [Fact]
+    public void After_the_login_the_attribute_configuration_settings_command_and_its_dialog_are_made_by_the_container()
+    {
+        using var kernel = new ContainerCreator().CreateContainer();
+        foreach (var module in LoadableTypes(typeof(IoCModule).Assembly)
+                     .Where(t => typeof(IoCModule).IsAssignableFrom(t) && !t.IsAbstract)
+                     .Select(t => (NinjectModule)Activator.CreateInstance(t)))
+        {
+            TryLoad(kernel, module);
+        }
+
+        // The WPF framework's module, whose Load needs WPF, binds these two so.
+        kernel.Rebind<Frontend.WPF.Dialogs.IDialogHelper>().To<Frontend.WPF.Dialogs.DialogHelper>();
+        kernel.Rebind<Frontend.WPF.Services.IMessageBoxService>().To<Frontend.WPF.Services.MessageBoxService>();
+        // The user's preferences live in the Windows registry, which Linux has not.
+        kernel.Rebind<Frontend.Infrastructure.Preferences.IUserPreferenceService>().ToConstant(new Preferences());
+        kernel.Bind<Mediator>().ToConstant(new Mediator("test"));
+        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+        var previousProject = ProjectBase.CurrentInstance;
+        var user = new User("anna", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { EquipmentRights = PermissionLevel.Write, SystemRights = PermissionLevel.Write };
+        var appData = new BaseAppData(executer, "127.0.0.1", "galtenix_test", user);
+        ProjectBase.CurrentInstance = new ProjectBase("Builder", "P-1", "Hospital", appData, () => executer);
+        // The program's project reads these from its container (Container.Instance); the definition
+        // managers reach the database the legacy way (QueryLegacy).
+        ProjectBase.CurrentInstance.WindowCacheProvider = kernel.Get<Domain.DynGui.IWindowCacheProvider>();
+        if (Container.NinjectInstance != null)
+            Container.NinjectInstance.Rebind<ISqlExecuter>().ToConstant(executer);
+        else
+            QueryLegacy.StaticExecuterForTestsDoNotEverUse = executer;
+        try
+        {
+            Assert.True(kernel.Get<Desktop.Ifc.Commands.OpenAttributeConfiguration>().CanExecute(null));
+            var settings = kernel.Get<Frontend.Integration.AttributeConfiguration.AttributeConfigurationSelectionViewModel>();
+            // Each kind offers at least its built-in configuration.
+            Assert.All(new[] { settings.ArticleAttributeConfigs, settings.OccurrenceAttributeConfigs, settings.RoomAttributeConfigs, settings.SystemAttributeConfigs },
+                data => Assert.Contains(data.AvailableConfigurations, o => o.Configuration.Name == global::Languages.Language.GetLang("LANG_DEFAULT")));
+        }
+        finally
+        {
+            Container.NinjectInstance?.Unbind<ISqlExecuter>();
+            QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
+            ProjectBase.CurrentInstance = previousProject;
+            Messenger.GlobalMessenger.UnsubscribeFrom<CacheClearEvent>(appData);
+        }
+    }
+
+    private sealed class Preferences : Frontend.Infrastructure.Preferences.IUserPreferenceService
+    {
+        private readonly Dictionary<string, object> values = new();
+        public object GetPreference(string key, object defaultValue) => values.TryGetValue(key, out var value) ? value : defaultValue;
+        public void SetUserPreferenceValue(string key, object value) => values[key] = value;
+        public void SetUserProjectPreferenceValue(string key, object value) => values[key] = value;
     }
 
     private static Type[] LoadableTypes(Assembly assembly)
