@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Ifc.Base.IfcClasses;
 using Integration.Ifc;
-using Integration.Ifc.Translators;
 using Integration.IFCImport.Systems.ImportConfiguration;
 using Torvoza.Galtenix.Classes;
 
