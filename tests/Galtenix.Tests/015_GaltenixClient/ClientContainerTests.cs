@@ -195,7 +195,8 @@ public class ClientContainerTests
         kernel.Rebind<Frontend.WPF.Services.IMessageBoxService>().To<Frontend.WPF.Services.MessageBoxService>();
         // The user's preferences live in the Windows registry, which Linux has not.
         kernel.Rebind<Frontend.Infrastructure.Preferences.IUserPreferenceService>().ToConstant(new Preferences());
-        kernel.Bind<Mediator>().ToConstant(new Mediator("test"));
+        // The scope of the perspective the command is made in.
+        kernel.Rebind<Mediator>().ToConstant(new Mediator("test"));
         using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
         var previousProject = ProjectBase.CurrentInstance;
         var user = new User("anna", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { EquipmentRights = PermissionLevel.Write, SystemRights = PermissionLevel.Write };
