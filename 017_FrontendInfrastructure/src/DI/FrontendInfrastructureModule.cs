@@ -3,6 +3,8 @@ using Frontend.Infrastructure.BugReporting;
 using Frontend.Infrastructure.Credentials;
 using Frontend.Infrastructure.Data;
 using Frontend.Infrastructure.Data.SqlProxy;
+using Frontend.Infrastructure.Documents;
+using Frontend.Infrastructure.FileServices;
 using Frontend.Infrastructure.Http;
 using Frontend.Infrastructure.Identity;
 using Frontend.Infrastructure.Oidc;
@@ -65,6 +67,12 @@ namespace Frontend.Infrastructure.DI
             Bind<ISqlExecuterErrorHandler>().To<UIExecuterErrorHandler>();
             Bind<IDbCommandExecuter>().To<DbCommandExecuter>();
             Bind<IDatabaseLanguage>().To<DatabaseLanguage>();
+
+            // Documents go through the open project's document service.
+            Bind<IFileServicePreferences>().To<FileServicePreferences>();
+            Bind<IUploadService>().To<UploadService>();
+            Bind<IDownloadService>().To<DownloadService>();
+            Bind<IDeleteService>().To<DeleteService>();
         }
     }
 }
