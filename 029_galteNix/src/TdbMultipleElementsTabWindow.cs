@@ -13,7 +13,7 @@ public class TdbMultipleElementsTabWindow : TdbTabWindow{
     protected bool lFirstShow;
     /// <summary>The bulk edit page (_DETAIL) for the systems and components selected together.</summary>
     public TdbMultipleElementsTabWindow(TdbViewWindow oOwner, Project oProject) : base(oOwner, oProject) {
-        oDetailWin = new TdbEditMultipleElementsDetailDialog(this.oTabControl, oProject, oOwner);
+        oDetailWin = new TdbEditMultipleElementsDetailDialog(this, oProject, oOwner);
         this.oTabControl.AppendTab(new __Symbol("_DETAIL"), Language.GetLang("LANG_DETAILS"), oDetailWin, 0);
     }
     public override void LoadHeading(DBItem oItem) {

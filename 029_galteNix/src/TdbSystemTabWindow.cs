@@ -11,7 +11,7 @@ public class TdbSystemTabWindow : TdbTabWindow{
     protected TdbSystemDetailWindow oDetailWin;
     /// <summary>The system's detail page (_DETAIL) and the dynamic tabs placed on systems.</summary>
     public TdbSystemTabWindow(TdbViewWindow oOwner, Project oProject) : base(oOwner, oProject) {
-        oDetailWin = new TdbSystemDetailWindow(this.oTabControl, oProject);
+        oDetailWin = new TdbSystemDetailWindow(this, oProject);
         this.oTabControl.AppendTab(new __Symbol("_DETAIL"), Language.GetLang("LANG_DETAILS"), oDetailWin, 0);
         this.AppendDynamicTabs("system", 2);
     }

@@ -21,7 +21,7 @@ namespace galteNix
 		/// <summary>The component's detail page (_DETAIL) and the dynamic tabs placed on components.</summary>
 		public TdbComponentTabWindow(TdbViewWindow oOwner, Project oProject) : base(oOwner, oProject)
 		{
-			oDetailWin = new TdbComponentDetailWindow(this.oTabControl, oProject);
+			oDetailWin = new TdbComponentDetailWindow(this, oProject);
 			this.oTabControl.AppendTab(new __Symbol("_DETAIL"), Language.GetLang("LANG_DETAILS"), oDetailWin, 0);
 			this.AppendDynamicTabs("component", 2);
 		}
