@@ -429,6 +429,101 @@ ALTER TABLE room ADD COLUMN IF NOT EXISTS drawing_no text, ADD COLUMN IF NOT EXI
 CREATE TABLE IF NOT EXISTS room_measurement (room_id integer NOT NULL REFERENCES room ON DELETE CASCADE,
   type integer NOT NULL, value numeric);
 
+-- Rooms, room levels, zones, standard rooms, articles and classification codes of the legacy windows (029)
+-- The room data-sheet (RFP) view types: the default one and those users may choose (RoomManager's
+-- default and last used view filter, Project.LoadRfpViewFilterData).
+CREATE TABLE IF NOT EXISTS rfp_view_type (type text PRIMARY KEY, default_type boolean NOT NULL DEFAULT false, user_view boolean NOT NULL DEFAULT false);
+-- Room levels as the legacy level tree keeps them (RoomLevel.Save/Load, the RoomLevel*Factory queries):
+-- planned gross and net area, designed gross area and colour of a level.
+ALTER TABLE room_function_structure ADD COLUMN IF NOT EXISTS gross_area numeric, ADD COLUMN IF NOT EXISTS net_area numeric,
+  ADD COLUMN IF NOT EXISTS designed_gross_area numeric, ADD COLUMN IF NOT EXISTS color text;
+-- Every (ancestor, descendant) pair of room levels (RoomLevel.Save's room count, RoomLevelAreaFactory).
+CREATE VIEW room_function_structure_tree_helper AS
+  WITH RECURSIVE t (parent_id, child_id) AS (
+    SELECT parent, id FROM room_function_structure WHERE parent IS NOT NULL
+    UNION SELECT f.parent, t.child_id FROM t JOIN room_function_structure f ON f.id = t.parent_id WHERE f.parent IS NOT NULL)
+  SELECT parent_id, child_id FROM t;
+-- A level's full number: the numbers of its levels from the top down, joined by '.' (RoomLevel.FullNo, the level queries).
+CREATE FUNCTION full_room_level_no(p_id integer) RETURNS text LANGUAGE sql STABLE AS $$
+  WITH RECURSIVE up (id, parent, no, depth) AS (
+    SELECT id, parent, no, 0 FROM room_function_structure WHERE id = p_id
+    UNION ALL SELECT f.id, f.parent, f.no, up.depth + 1 FROM up JOIN room_function_structure f ON f.id = up.parent)
+  SELECT string_agg(no, '.' ORDER BY depth DESC) FROM up;
+$$;
+-- Diagrams (pictures) of room levels (RoomLevel's images, FunctionProgramDiagramPicture, the level queries' diagram_count).
+CREATE TABLE diagram (id serial PRIMARY KEY, level_id integer NOT NULL REFERENCES room_function_structure ON DELETE CASCADE,
+  name text, description text, image bytea);
+-- A room level with its areas (RoomLevel.Load through the RoomLevel*Factory queries): its own planned and
+-- designed areas, their sums over the level and the levels below it, the rooms directly on it and the sums
+-- of the programmed and designed (actual) areas of the rooms on it and below it that are not deleted.
+CREATE VIEW level_sqm_sum AS
+  SELECT f.id, f.project_id, f.parent, f.no, f.name, f.gross_net_factor,
+         f.gross_area AS programmed_gross_area, f.net_area AS programmed_net_area, f.designed_gross_area,
+         (SELECT count(*) FROM room r WHERE r.level = f.id) AS no_rooms,
+         (SELECT sum(l.gross_area) FROM room_function_structure l WHERE l.id = f.id OR l.id IN (SELECT child_id FROM room_function_structure_tree_helper WHERE parent_id = f.id)) AS sum_gross_area,
+         (SELECT sum(l.net_area) FROM room_function_structure l WHERE l.id = f.id OR l.id IN (SELECT child_id FROM room_function_structure_tree_helper WHERE parent_id = f.id)) AS sum_net_area,
+         (SELECT sum(l.designed_gross_area) FROM room_function_structure l WHERE l.id = f.id OR l.id IN (SELECT child_id FROM room_function_structure_tree_helper WHERE parent_id = f.id)) AS sum_designed_gross_area,
+         a.sum_programmed, a.sum_aqtual
+    FROM room_function_structure f
+    LEFT JOIN LATERAL (SELECT sum(r.programmed_sqm) AS sum_programmed, sum(r.actual_sqm) AS sum_aqtual FROM room r
+                        WHERE NOT r.deleted AND (r.level = f.id OR r.level IN (SELECT child_id FROM room_function_structure_tree_helper WHERE parent_id = f.id))) a ON true;
+-- Deletes a room level with the levels and rooms below it (RoomLevel.Save, RoomLevelTopItem).
+CREATE FUNCTION delete_room_level(p_id integer) RETURNS boolean LANGUAGE plpgsql AS $$
+DECLARE levels integer[];
+BEGIN
+  levels := ARRAY(SELECT child_id FROM room_function_structure_tree_helper WHERE parent_id = p_id) || p_id;
+  DELETE FROM room WHERE level = ANY (levels);
+  DELETE FROM room_function_structure WHERE id = ANY (levels);
+  RETURN true;
+END $$;
+-- Marks a room as deleted, with the user's note in the room's log (Room.Mark; Room.Unmark clears the mark).
+CREATE FUNCTION delete_room(p_room_id text, p_note text) RETURNS boolean LANGUAGE sql AS $$
+  UPDATE room SET deleted = true WHERE id = p_room_id::integer;
+  INSERT INTO log_room (action, field, old_value, new_value, note, room) VALUES ('UPDATE', 'deleted', 'false', 'true', p_note, p_room_id::integer);
+  SELECT true;
+$$;
+-- Standard rooms and room templates (StandardRoom, StandardRoomSelectorDialog): template_type null for a
+-- standard room, 'R' requirements (RFP), 'S' surface treatment, 'E' equipment template of an equipment list type.
+ALTER TABLE standard_room ADD COLUMN IF NOT EXISTS programmed_sqm numeric, ADD COLUMN IF NOT EXISTS template_type text,
+  ADD COLUMN IF NOT EXISTS room_note text, ADD COLUMN IF NOT EXISTS equipment_list_type_id integer REFERENCES equipment_list_type ON DELETE CASCADE,
+  ADD COLUMN IF NOT EXISTS created timestamp DEFAULT now(), ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user;
+-- Zones as the legacy zone tree loads them (Zone.Load): when and by whom made, and a classification reference.
+ALTER TABLE zone ADD COLUMN IF NOT EXISTS created timestamp DEFAULT now(), ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user,
+  ADD COLUMN IF NOT EXISTS classification_reference text;
+-- Classification codes (NKKN) of articles (NKKNListWindow, Article.Load): a code may refer to another code.
+CREATE TABLE IF NOT EXISTS nkkn_group (code text PRIMARY KEY, name text, description text, reference text);
+-- Article levels as the legacy article tree keeps them (ArticleLevel, ArticleManager): level_id is the
+-- level's id under the legacy name (kept equal to id), view_type the level's article view filter.
+ALTER TABLE article_func_structure ADD COLUMN IF NOT EXISTS level_id integer UNIQUE, ADD COLUMN IF NOT EXISTS view_type text;
+CREATE FUNCTION article_func_structure_level_id() RETURNS trigger LANGUAGE plpgsql AS $$
+BEGIN
+  IF NEW.level_id IS NULL THEN NEW.level_id := NEW.id; ELSE NEW.id := NEW.level_id; END IF;
+  RETURN NEW;
+END $$;
+CREATE TRIGGER article_func_structure_level_id BEFORE INSERT OR UPDATE ON article_func_structure
+  FOR EACH ROW EXECUTE FUNCTION article_func_structure_level_id();
+-- Articles as the legacy Article loads and saves them; the database numbers a new article
+-- (article_func_no: its level's number, '.', its running number in the level).
+ALTER TABLE article ADD COLUMN IF NOT EXISTS article_func_no text, ADD COLUMN IF NOT EXISTS child_number text,
+  ADD COLUMN IF NOT EXISTS parent_id integer, ADD COLUMN IF NOT EXISTS tender_id integer, ADD COLUMN IF NOT EXISTS nkkn_group text,
+  ADD COLUMN IF NOT EXISTS price numeric, ADD COLUMN IF NOT EXISTS price_date date, ADD COLUMN IF NOT EXISTS price_comment text,
+  ADD COLUMN IF NOT EXISTS price_reference text, ADD COLUMN IF NOT EXISTS bip boolean, ADD COLUMN IF NOT EXISTS spesification_note text,
+  ADD COLUMN IF NOT EXISTS to_be_drawn boolean, ADD COLUMN IF NOT EXISTS ns3420_code text, ADD COLUMN IF NOT EXISTS ns3420_text text,
+  ADD COLUMN IF NOT EXISTS ns3420_revision text, ADD COLUMN IF NOT EXISTS ns3420_sub_text text, ADD COLUMN IF NOT EXISTS ns3420_runno integer,
+  ADD COLUMN IF NOT EXISTS created timestamp DEFAULT now(), ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user;
+CREATE FUNCTION article_func_no() RETURNS trigger LANGUAGE plpgsql AS $$
+BEGIN
+  IF NEW.article_func_no IS NULL THEN
+    NEW.article_func_no := (SELECT no FROM article_func_structure WHERE id = NEW.level_id) || '.' || (SELECT count(*) + 1 FROM article WHERE level_id = NEW.level_id);
+  END IF;
+  RETURN NEW;
+END $$;
+CREATE TRIGGER article_func_no BEFORE INSERT ON article FOR EACH ROW EXECUTE FUNCTION article_func_no();
+-- The name of an article's tender group (the article queries' tender_level_name).
+CREATE FUNCTION tendergroup_name(p_level_id integer) RETURNS text LANGUAGE sql STABLE AS $$
+  SELECT name FROM article_tender_structure WHERE level_id = p_level_id;
+$$;
+
 -- 037 TorvozaGaltenix
 -- The projects the login offers (ProjectBuilder.GetProjectQuery): the project's builder (constructor)
 -- and whether the signed-in user may see a project; plainest form: every user sees every project.

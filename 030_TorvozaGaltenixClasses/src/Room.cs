@@ -2030,7 +2030,7 @@ SELECT
         {
             SQLQuery q;
 
-            q = new SQLQuery("UPDATE room SET deleted=FALSE WHERE id=?", new Array(ID.AsString()));
+            q = new SQLQuery("UPDATE room SET deleted=FALSE WHERE id=?", new Array(ID));
 
             if (q.Success)
             {
