@@ -454,12 +454,12 @@ $$;
 CREATE TABLE diagram (id serial PRIMARY KEY, level_id integer NOT NULL REFERENCES room_function_structure ON DELETE CASCADE,
   name text, description text, image bytea);
 -- A room level with its areas (RoomLevel.Load through the RoomLevel*Factory queries): its own planned and
--- designed areas, their sums over the level and the levels below it, the rooms directly on it and the sums
+-- designed areas, their sums over the level and the levels below it, the rooms directly on it not deleted and the sums
 -- of the programmed and designed (actual) areas of the rooms on it and below it that are not deleted.
 CREATE VIEW level_sqm_sum AS
   SELECT f.id, f.project_id, f.parent, f.no, f.name, f.gross_net_factor,
          f.gross_area AS programmed_gross_area, f.net_area AS programmed_net_area, f.designed_gross_area,
-         (SELECT count(*) FROM room r WHERE r.level = f.id) AS no_rooms,
+         (SELECT count(*) FROM room r WHERE r.level = f.id AND NOT r.deleted) AS no_rooms,
          (SELECT sum(l.gross_area) FROM room_function_structure l WHERE l.id = f.id OR l.id IN (SELECT child_id FROM room_function_structure_tree_helper WHERE parent_id = f.id)) AS sum_gross_area,
          (SELECT sum(l.net_area) FROM room_function_structure l WHERE l.id = f.id OR l.id IN (SELECT child_id FROM room_function_structure_tree_helper WHERE parent_id = f.id)) AS sum_net_area,
          (SELECT sum(l.designed_gross_area) FROM room_function_structure l WHERE l.id = f.id OR l.id IN (SELECT child_id FROM room_function_structure_tree_helper WHERE parent_id = f.id)) AS sum_designed_gross_area,
@@ -490,6 +490,12 @@ ALTER TABLE standard_room ADD COLUMN IF NOT EXISTS programmed_sqm numeric, ADD C
 -- Zones as the legacy zone tree loads them (Zone.Load): when and by whom made, and a classification reference.
 ALTER TABLE zone ADD COLUMN IF NOT EXISTS created timestamp DEFAULT now(), ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user,
   ADD COLUMN IF NOT EXISTS classification_reference text;
+-- The change logs of a standard room's data, requirements, equipment and surface treatments
+-- (StandardRoom.GetLastChanged reads the newest entry of each).
+ALTER TABLE log_standard_room ADD COLUMN IF NOT EXISTS room integer;
+CREATE TABLE IF NOT EXISTS log_rfp_data_std_room (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, room integer);
+CREATE TABLE IF NOT EXISTS log_article_std_room_quantity (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, room_id integer);
+CREATE TABLE IF NOT EXISTS log_room_surface_treatment_data_std_room (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, room integer);
 -- Classification codes (NKKN) of articles (NKKNListWindow, Article.Load): a code may refer to another code.
 CREATE TABLE IF NOT EXISTS nkkn_group (code text PRIMARY KEY, name text, description text, reference text);
 -- Article levels as the legacy article tree keeps them (ArticleLevel, ArticleManager): level_id is the

@@ -497,12 +497,15 @@ namespace Library_XSharp
 
         public static void ShowWaitCursor()
         {
-            SetCursor(LoadCursor(IntPtr.Zero, (IntPtr)VOWin32APILibrary.Functions.IDC_WAIT));
+            // Windows alone has the cursor (user32); elsewhere the legacy windows show none.
+            if (OperatingSystem.IsWindows())
+                SetCursor(LoadCursor(IntPtr.Zero, (IntPtr)VOWin32APILibrary.Functions.IDC_WAIT));
         }
 
         public static void ShowNormalCursor()
         {
-            SetCursor(LoadCursor(IntPtr.Zero, (IntPtr)VOWin32APILibrary.Functions.IDC_ARROW));
+            if (OperatingSystem.IsWindows())
+                SetCursor(LoadCursor(IntPtr.Zero, (IntPtr)VOWin32APILibrary.Functions.IDC_ARROW));
         }
 
         // ---------- windows and controls ----------
