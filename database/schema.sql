@@ -438,25 +438,25 @@ CREATE TABLE IF NOT EXISTS rfp_view_type (type text PRIMARY KEY, default_type bo
 ALTER TABLE room_function_structure ADD COLUMN IF NOT EXISTS gross_area numeric, ADD COLUMN IF NOT EXISTS net_area numeric,
   ADD COLUMN IF NOT EXISTS designed_gross_area numeric, ADD COLUMN IF NOT EXISTS color text;
 -- Every (ancestor, descendant) pair of room levels (RoomLevel.Save's room count, RoomLevelAreaFactory).
-CREATE VIEW room_function_structure_tree_helper AS
+CREATE OR REPLACE VIEW room_function_structure_tree_helper AS
   WITH RECURSIVE t (parent_id, child_id) AS (
     SELECT parent, id FROM room_function_structure WHERE parent IS NOT NULL
     UNION SELECT f.parent, t.child_id FROM t JOIN room_function_structure f ON f.id = t.parent_id WHERE f.parent IS NOT NULL)
   SELECT parent_id, child_id FROM t;
 -- A level's full number: the numbers of its levels from the top down, joined by '.' (RoomLevel.FullNo, the level queries).
-CREATE FUNCTION full_room_level_no(p_id integer) RETURNS text LANGUAGE sql STABLE AS $$
+CREATE OR REPLACE FUNCTION full_room_level_no(p_id integer) RETURNS text LANGUAGE sql STABLE AS $$
   WITH RECURSIVE up (id, parent, no, depth) AS (
     SELECT id, parent, no, 0 FROM room_function_structure WHERE id = p_id
     UNION ALL SELECT f.id, f.parent, f.no, up.depth + 1 FROM up JOIN room_function_structure f ON f.id = up.parent)
   SELECT string_agg(no, '.' ORDER BY depth DESC) FROM up;
 $$;
 -- Diagrams (pictures) of room levels (RoomLevel's images, FunctionProgramDiagramPicture, the level queries' diagram_count).
-CREATE TABLE diagram (id serial PRIMARY KEY, level_id integer NOT NULL REFERENCES room_function_structure ON DELETE CASCADE,
+CREATE TABLE IF NOT EXISTS diagram (id serial PRIMARY KEY, level_id integer NOT NULL REFERENCES room_function_structure ON DELETE CASCADE,
   name text, description text, image bytea);
 -- A room level with its areas (RoomLevel.Load through the RoomLevel*Factory queries): its own planned and
 -- designed areas, their sums over the level and the levels below it, the rooms directly on it not deleted and the sums
 -- of the programmed and designed (actual) areas of the rooms on it and below it that are not deleted.
-CREATE VIEW level_sqm_sum AS
+CREATE OR REPLACE VIEW level_sqm_sum AS
   SELECT f.id, f.project_id, f.parent, f.no, f.name, f.gross_net_factor,
          f.gross_area AS programmed_gross_area, f.net_area AS programmed_net_area, f.designed_gross_area,
          (SELECT count(*) FROM room r WHERE r.level = f.id AND NOT r.deleted) AS no_rooms,
@@ -468,7 +468,7 @@ CREATE VIEW level_sqm_sum AS
     LEFT JOIN LATERAL (SELECT sum(r.programmed_sqm) AS sum_programmed, sum(r.actual_sqm) AS sum_aqtual FROM room r
                         WHERE NOT r.deleted AND (r.level = f.id OR r.level IN (SELECT child_id FROM room_function_structure_tree_helper WHERE parent_id = f.id))) a ON true;
 -- Deletes a room level with the levels and rooms below it (RoomLevel.Save, RoomLevelTopItem).
-CREATE FUNCTION delete_room_level(p_id integer) RETURNS boolean LANGUAGE plpgsql AS $$
+CREATE OR REPLACE FUNCTION delete_room_level(p_id integer) RETURNS boolean LANGUAGE plpgsql AS $$
 DECLARE levels integer[];
 BEGIN
   levels := ARRAY(SELECT child_id FROM room_function_structure_tree_helper WHERE parent_id = p_id) || p_id;
@@ -477,7 +477,7 @@ BEGIN
   RETURN true;
 END $$;
 -- Marks a room as deleted, with the user's note in the room's log (Room.Mark; Room.Unmark clears the mark).
-CREATE FUNCTION delete_room(p_room_id text, p_note text) RETURNS boolean LANGUAGE sql AS $$
+CREATE OR REPLACE FUNCTION delete_room(p_room_id text, p_note text) RETURNS boolean LANGUAGE sql AS $$
   UPDATE room SET deleted = true WHERE id = p_room_id::integer;
   INSERT INTO log_room (action, field, old_value, new_value, note, room) VALUES ('UPDATE', 'deleted', 'false', 'true', p_note, p_room_id::integer);
   SELECT true;
@@ -501,12 +501,12 @@ CREATE TABLE IF NOT EXISTS nkkn_group (code text PRIMARY KEY, name text, descrip
 -- Article levels as the legacy article tree keeps them (ArticleLevel, ArticleManager): level_id is the
 -- level's id under the legacy name (kept equal to id), view_type the level's article view filter.
 ALTER TABLE article_func_structure ADD COLUMN IF NOT EXISTS level_id integer UNIQUE, ADD COLUMN IF NOT EXISTS view_type text;
-CREATE FUNCTION article_func_structure_level_id() RETURNS trigger LANGUAGE plpgsql AS $$
+CREATE OR REPLACE FUNCTION article_func_structure_level_id() RETURNS trigger LANGUAGE plpgsql AS $$
 BEGIN
   IF NEW.level_id IS NULL THEN NEW.level_id := NEW.id; ELSE NEW.id := NEW.level_id; END IF;
   RETURN NEW;
 END $$;
-CREATE TRIGGER article_func_structure_level_id BEFORE INSERT OR UPDATE ON article_func_structure
+CREATE OR REPLACE TRIGGER article_func_structure_level_id BEFORE INSERT OR UPDATE ON article_func_structure
   FOR EACH ROW EXECUTE FUNCTION article_func_structure_level_id();
 -- Articles as the legacy Article loads and saves them; the database numbers a new article
 -- (article_func_no: its level's number, '.', its running number in the level).
@@ -517,16 +517,16 @@ ALTER TABLE article ADD COLUMN IF NOT EXISTS article_func_no text, ADD COLUMN IF
   ADD COLUMN IF NOT EXISTS to_be_drawn boolean, ADD COLUMN IF NOT EXISTS ns3420_code text, ADD COLUMN IF NOT EXISTS ns3420_text text,
   ADD COLUMN IF NOT EXISTS ns3420_revision text, ADD COLUMN IF NOT EXISTS ns3420_sub_text text, ADD COLUMN IF NOT EXISTS ns3420_runno integer,
   ADD COLUMN IF NOT EXISTS created timestamp DEFAULT now(), ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user;
-CREATE FUNCTION article_func_no() RETURNS trigger LANGUAGE plpgsql AS $$
+CREATE OR REPLACE FUNCTION article_func_no() RETURNS trigger LANGUAGE plpgsql AS $$
 BEGIN
   IF NEW.article_func_no IS NULL THEN
     NEW.article_func_no := (SELECT no FROM article_func_structure WHERE id = NEW.level_id) || '.' || (SELECT count(*) + 1 FROM article WHERE level_id = NEW.level_id);
   END IF;
   RETURN NEW;
 END $$;
-CREATE TRIGGER article_func_no BEFORE INSERT ON article FOR EACH ROW EXECUTE FUNCTION article_func_no();
+CREATE OR REPLACE TRIGGER article_func_no BEFORE INSERT ON article FOR EACH ROW EXECUTE FUNCTION article_func_no();
 -- The name of an article's tender group (the article queries' tender_level_name).
-CREATE FUNCTION tendergroup_name(p_level_id integer) RETURNS text LANGUAGE sql STABLE AS $$
+CREATE OR REPLACE FUNCTION tendergroup_name(p_level_id integer) RETURNS text LANGUAGE sql STABLE AS $$
   SELECT name FROM article_tender_structure WHERE level_id = p_level_id;
 $$;
 

@@ -497,15 +497,12 @@ namespace Library_XSharp
 
         public static void ShowWaitCursor()
         {
-            // Windows alone has the cursor (user32); elsewhere the legacy windows show none.
-            if (OperatingSystem.IsWindows())
-                SetCursor(LoadCursor(IntPtr.Zero, (IntPtr)VOWin32APILibrary.Functions.IDC_WAIT));
+            SetCursor(LoadCursor(IntPtr.Zero, (IntPtr)VOWin32APILibrary.Functions.IDC_WAIT));
         }
 
         public static void ShowNormalCursor()
         {
-            if (OperatingSystem.IsWindows())
-                SetCursor(LoadCursor(IntPtr.Zero, (IntPtr)VOWin32APILibrary.Functions.IDC_ARROW));
+            SetCursor(LoadCursor(IntPtr.Zero, (IntPtr)VOWin32APILibrary.Functions.IDC_ARROW));
         }
 
         // ---------- windows and controls ----------

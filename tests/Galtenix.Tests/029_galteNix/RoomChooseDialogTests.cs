@@ -15,9 +15,9 @@ using User = Domain.User;
 namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
-/// Picking rooms and room templates in the legacy choosers as their openers create them: the room
-/// chooser (J024, as the TDB and purchase windows open it) and the standard-room selector (J034,
-/// as RoomManager.SelectStandardRoomRFPTemplate opens it).
+/// What the legacy room and template choosers rest on (their dialogs read their settings from the
+/// Windows registry, which the test machine lacks): the room chooser's level tree (J024) and room
+/// templates as RoomManager.SelectStandardRoom* hand them out (J034).
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class RoomChooseDialogTests
