@@ -456,6 +456,87 @@ CREATE TABLE change_list (id serial PRIMARY KEY, name text NOT NULL, description
 CREATE TABLE tdb_component_classification (classification text PRIMARY KEY, name text, examples text, synonyms text);
 
 -- 029 galteNix
+-- The technical database (TDB) of the legacy windows: systems under system classifications, their
+-- components (of a component classification, optionally made from a standard component), the
+-- contracts, locations and statuses they are given, and maintenance routines (030 TdbManager,
+-- TdbSystem, TdbComponent, TdbStandardComponent; 029 TdbViewWindow, TdbMaintenance*, TdbEditMultipleElementsDetailDialog).
+CREATE TABLE IF NOT EXISTS tdb_system_classification (id serial PRIMARY KEY, parent integer,
+  name text, description text, guid text, system_number text);
+ALTER TABLE tdb_system ADD COLUMN IF NOT EXISTS classification_id integer REFERENCES tdb_system_classification,
+  ADD COLUMN IF NOT EXISTS description text, ADD COLUMN IF NOT EXISTS location text, ADD COLUMN IF NOT EXISTS location_description text,
+  ADD COLUMN IF NOT EXISTS responsibility text, ADD COLUMN IF NOT EXISTS status text, ADD COLUMN IF NOT EXISTS contract_no text,
+  ADD COLUMN IF NOT EXISTS room_id integer, ADD COLUMN IF NOT EXISTS ns3420_code text, ADD COLUMN IF NOT EXISTS ns3420_text text,
+  ADD COLUMN IF NOT EXISTS ns3420_revision text, ADD COLUMN IF NOT EXISTS ns3420_sub_text text, ADD COLUMN IF NOT EXISTS ns3420_runno integer,
+  ADD COLUMN IF NOT EXISTS supplier integer, ADD COLUMN IF NOT EXISTS manufacturer integer, ADD COLUMN IF NOT EXISTS system_number text,
+  ADD COLUMN IF NOT EXISTS created timestamp DEFAULT now(), ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user;
+CREATE TABLE IF NOT EXISTS tdb_standard_component (id serial PRIMARY KEY, name text, description text, manufacturer integer, supplier integer,
+  product_name text, alternative_no text);
+CREATE TABLE IF NOT EXISTS tdb_standard_component_classification (standard_component integer NOT NULL REFERENCES tdb_standard_component ON DELETE CASCADE,
+  classification text NOT NULL, PRIMARY KEY (standard_component, classification));
+CREATE TABLE IF NOT EXISTS tdb_component (id serial PRIMARY KEY, no text, classification text, system integer REFERENCES tdb_system ON DELETE CASCADE,
+  name text, description text, location_description text, quantity numeric, quantity_unit text, is_unique boolean NOT NULL DEFAULT true,
+  room_id integer, responsibility text, status text, contract_no text, manufacturer integer, supplier integer, product_name text,
+  alternative_no text, project_id text, ns3420_code text, ns3420_text text, ns3420_revision text, ns3420_sub_text text, ns3420_runno integer,
+  standard_component_id integer REFERENCES tdb_standard_component ON DELETE SET NULL, component_number text);
+-- The database gives a new system the next run number under its classification and a new component the
+-- next one in its system; the system number is the classification's number and the run number joined
+-- with '.', a component's number its system's number and its run number.
+CREATE FUNCTION tdb_system_number() RETURNS trigger LANGUAGE plpgsql AS $$
+BEGIN
+  IF COALESCE(NEW.no, '') = '' THEN
+    NEW.no := (SELECT COALESCE(max(no::integer), 0) + 1 FROM tdb_system WHERE classification_id = NEW.classification_id AND no ~ '^[0-9]+$')::text;
+  END IF;
+  NEW.system_number := (SELECT system_number FROM tdb_system_classification WHERE id = NEW.classification_id) || '.' || NEW.no;
+  RETURN NEW;
+END $$;
+CREATE TRIGGER tdb_system_number BEFORE INSERT OR UPDATE ON tdb_system FOR EACH ROW EXECUTE FUNCTION tdb_system_number();
+CREATE FUNCTION tdb_component_number() RETURNS trigger LANGUAGE plpgsql AS $$
+BEGIN
+  IF COALESCE(NEW.no, '') = '' THEN
+    NEW.no := (SELECT COALESCE(max(no::integer), 0) + 1 FROM tdb_component WHERE system = NEW.system AND no ~ '^[0-9]+$')::text;
+  END IF;
+  NEW.component_number := (SELECT system_number FROM tdb_system WHERE id = NEW.system) || '.' || NEW.no;
+  RETURN NEW;
+END $$;
+CREATE TRIGGER tdb_component_number BEFORE INSERT OR UPDATE ON tdb_component FOR EACH ROW EXECUTE FUNCTION tdb_component_number();
+CREATE FUNCTION tdb_system_components_number() RETURNS trigger LANGUAGE plpgsql AS $$
+BEGIN
+  UPDATE tdb_component SET component_number = NEW.system_number || '.' || no WHERE system = NEW.id;
+  RETURN NULL;
+END $$;
+CREATE TRIGGER tdb_system_components_number AFTER UPDATE OF system_number ON tdb_system FOR EACH ROW EXECUTE FUNCTION tdb_system_components_number();
+-- The contracts of a project and the users limited to some of them; a limited user may edit in his
+-- contracts only, any other user in all (can_user_edit_in_tdb_contract(contract no, project)).
+CREATE TABLE IF NOT EXISTS tdb_contract (no text NOT NULL, name text, project_id text NOT NULL, PRIMARY KEY (no, project_id));
+CREATE TABLE IF NOT EXISTS tdb_contract_user_map (contract_no text NOT NULL, project_id text NOT NULL, username text NOT NULL);
+CREATE FUNCTION can_user_edit_in_tdb_contract(text, text) RETURNS boolean LANGUAGE sql STABLE AS $$
+  SELECT NOT EXISTS (SELECT * FROM tdb_contract_user_map WHERE project_id = $2 AND username = current_user)
+    OR EXISTS (SELECT * FROM tdb_contract_user_map WHERE contract_no = $1 AND project_id = $2 AND username = current_user) $$;
+-- A user's stored choices per project (the default contract of new TDB entries: key midafen-default-contract-no).
+CREATE TABLE IF NOT EXISTS user_preference (key text NOT NULL, project_id text, username text NOT NULL DEFAULT current_user, value text);
+-- The locations and element statuses offered for systems and components.
+CREATE TABLE IF NOT EXISTS tdb_location (no text PRIMARY KEY, name text);
+CREATE TABLE IF NOT EXISTS tdb_element_status (status text PRIMARY KEY);
+-- Moves a system and its components to a project with the given contract (TdbViewWindow's move between projects).
+CREATE FUNCTION move_system(integer, text, text) RETURNS void LANGUAGE sql AS $$
+  UPDATE tdb_system SET project_id = $2, contract_no = $3 WHERE id = $1;
+  UPDATE tdb_component SET project_id = $2, contract_no = $3 WHERE system = $1 $$;
+-- Maintenance routines, the systems and components they are used for, and the options of their fields;
+-- tdb_get_maintenance_used gives the numbers of the systems and components a routine is used for, joined with ', '.
+CREATE TABLE IF NOT EXISTS tdb_maintenance (id serial PRIMARY KEY, maintenance_routine text, maintenance_description text, cost numeric,
+  interval_type text, maintenance_interval integer, maintenance_interval_action text, maintenance_interval_hours integer, duration integer,
+  responsible_staff text, internal_control_type text);
+CREATE TABLE IF NOT EXISTS tdb_maintenance_system (system_id integer NOT NULL REFERENCES tdb_system ON DELETE CASCADE,
+  maintenance_id integer NOT NULL REFERENCES tdb_maintenance ON DELETE CASCADE);
+CREATE TABLE IF NOT EXISTS tdb_maintenance_component (component_id integer NOT NULL REFERENCES tdb_component ON DELETE CASCADE,
+  maintenance_id integer NOT NULL REFERENCES tdb_maintenance ON DELETE CASCADE);
+CREATE TABLE IF NOT EXISTS tdb_maintenance_interval_option (value integer PRIMARY KEY, label text);
+CREATE TABLE IF NOT EXISTS tdb_maintenance_staff (value text PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS tdb_maintenance_control_option (value text PRIMARY KEY, is_default boolean NOT NULL DEFAULT false);
+CREATE FUNCTION tdb_get_maintenance_used(integer) RETURNS text LANGUAGE sql STABLE AS $$
+  SELECT string_agg(number, ', ' ORDER BY number) FROM (
+    SELECT s.system_number AS number FROM tdb_maintenance_system m JOIN tdb_system s ON s.id = m.system_id WHERE m.maintenance_id = $1
+    UNION ALL SELECT c.component_number FROM tdb_maintenance_component m JOIN tdb_component c ON c.id = m.component_id WHERE m.maintenance_id = $1) used $$;
 -- The existing equipment list (ExistingArticleManager.GetAll, Levels): when and by whom an entry
 -- was made, its pictures, the project's levels of existing equipment, and the article it becomes.
 ALTER TABLE article_existing_equipment ADD COLUMN IF NOT EXISTS created timestamp NOT NULL DEFAULT now(),

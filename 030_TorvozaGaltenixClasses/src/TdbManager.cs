@@ -535,7 +535,7 @@ namespace Torvoza.Galtenix.Classes
         {
             if (Empty(oSystemsHashMap))
             {
-                Library_XSharp.Functions.DebugOutput("ERROR: Empty hash");
+                oSystemsHashMap = new HashMap();
             }
 
             TdbSystem systemToReturn = new TdbSystem(0, cName, oProject);
@@ -744,7 +744,7 @@ namespace Torvoza.Galtenix.Classes
         {
             if (Empty(oSystemsHashMap))
             {
-                Library_XSharp.Functions.DebugOutput("ERROR: Empty hash");
+                oSystemsHashMap = new HashMap();
             }
 
             TdbSystem oObject = (TdbSystem)__Usual.ToObject(oSystemsHashMap.Get(nId));
