@@ -517,6 +517,20 @@ CREATE TABLE IF NOT EXISTS user_preference (key text NOT NULL, project_id text, 
 -- The locations and element statuses offered for systems and components.
 CREATE TABLE IF NOT EXISTS tdb_location (no text PRIMARY KEY, name text);
 CREATE TABLE IF NOT EXISTS tdb_element_status (status text PRIMARY KEY);
+-- Relations between components, between systems and from a component to a system, each with a role
+-- (TdbConnection and its kinds; TdbComponent.Relations), and the roles offered (TdbComponentRelationListWindow).
+CREATE TABLE IF NOT EXISTS tdb_component_relation (related_component integer NOT NULL REFERENCES tdb_component ON DELETE CASCADE,
+  relating_component integer NOT NULL REFERENCES tdb_component ON DELETE CASCADE, role text);
+CREATE TABLE IF NOT EXISTS tdb_system_relation (related_system integer NOT NULL REFERENCES tdb_system ON DELETE CASCADE,
+  relating_system integer NOT NULL REFERENCES tdb_system ON DELETE CASCADE, role text);
+CREATE TABLE IF NOT EXISTS tdb_component_system_relation (related_system integer NOT NULL REFERENCES tdb_system ON DELETE CASCADE,
+  relating_component integer NOT NULL REFERENCES tdb_component ON DELETE CASCADE, role text);
+CREATE TABLE IF NOT EXISTS tdb_relation_role (role text PRIMARY KEY);
+-- The document folders of a project (TdbFileFolder; parent null at the top, component folders hold
+-- component documents) and the documents filed in each (TdbFileRecord).
+CREATE TABLE IF NOT EXISTS tdb_file_folder (folder_id serial PRIMARY KEY, name text NOT NULL, parent_folder integer REFERENCES tdb_file_folder ON DELETE CASCADE,
+  project_id text, component_folder boolean NOT NULL DEFAULT false, position integer NOT NULL DEFAULT 0);
+CREATE TABLE IF NOT EXISTS tdb_folder_file_map (fileid integer NOT NULL, document_name text, folder_id integer NOT NULL REFERENCES tdb_file_folder ON DELETE CASCADE);
 -- Moves a system and its components to a project with the given contract (TdbViewWindow's move between projects).
 CREATE FUNCTION move_system(integer, text, text) RETURNS void LANGUAGE sql AS $$
   UPDATE tdb_system SET project_id = $2, contract_no = $3 WHERE id = $1;

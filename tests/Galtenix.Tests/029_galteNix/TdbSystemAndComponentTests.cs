@@ -17,7 +17,8 @@ namespace Galtenix.Tests.GalteNix;
 /// <summary>
 /// The technical database (Midafen/TDB) through the project's TdbManager as the program sets it up
 /// (WpfAppController.InitLegacyManagers): a system made under a system classification, a component
-/// in it, moving the component to another system, and a maintenance routine used for the system.
+/// in it, moving the component to another system, a maintenance routine used for the system, a
+/// component's relations, the quick search of the choose dialogs and the toolbar, and document folders.
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class TdbSystemAndComponentTests
@@ -39,7 +40,7 @@ public class TdbSystemAndComponentTests
         }
         finally
         {
-            executer.ExecuteNonQuery("DELETE FROM tdb_system WHERE project_id = @p", new ParamDictionary { { "p", projectNo } });
+            executer.ExecuteNonQuery("DELETE FROM tdb_system WHERE project_id LIKE @p", new ParamDictionary { { "p", projectNo + "%" } });
             kernel?.Unbind<ISqlExecuter>();
             VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
         }
@@ -106,6 +107,64 @@ public class TdbSystemAndComponentTests
             var used = Assert.Single(loaded.Occurrences);
             Assert.Same(system, ((TdbMaintenanceConnection)__Usual.ToObject(used)).Item);
             executer.ExecuteNonQuery("DELETE FROM tdb_maintenance WHERE id = @id", new ParamDictionary { { "id", routine.ID } });
+        });
+    }
+
+    [Fact]
+    public void A_component_lists_its_related_components_and_systems_with_their_roles()
+    {
+        InTdb("60", (executer, project) =>
+        {
+            executer.ExecuteNonQuery("INSERT INTO tdb_component_classification (classification, name) VALUES ('QA60', 'Valve') ON CONFLICT DO NOTHING", new ParamDictionary());
+            var system = NewSystem(project, "3660");
+            var served = NewSystem(project, "3760");
+            var type = (TdbComponentClassificationRecord)((TdbManager)project.TdbManager).GetComponentClassificationRecordsHashTable()["QA60"];
+            var factory = new TdbSystemLevelItemFactory();
+            var pump = factory.CreateChildComponent(system, project, type, "Pump");
+            var valve = factory.CreateChildComponent(system, project, type, "Valve");
+            Assert.True(new TdbComponentConnection(valve, pump, "feeds", project).Save());
+            Assert.True(new TdbComponentSystemConnection(served, pump, "serves", project).Save());
+
+            var relations = pump.Relations.Select(r => (TdbConnection)__Usual.ToObject(r)).Select(r => (r.Related.ID, r.Role));
+
+            Assert.Equal(new[] { (valve.ID, "feeds"), (served.ID, "serves") }, relations);
+        });
+    }
+
+    [Fact]
+    public void The_quick_search_finds_the_project_s_systems_and_components_by_number_or_name()
+    {
+        InTdb("61", (executer, project) =>
+        {
+            executer.ExecuteNonQuery("INSERT INTO tdb_component_classification (classification, name) VALUES ('QA61', 'Heater') ON CONFLICT DO NOTHING", new ParamDictionary());
+            var system = NewSystem(project, "3661");
+            var type = (TdbComponentClassificationRecord)((TdbManager)project.TdbManager).GetComponentClassificationRecordsHashTable()["QA61"];
+            var heater = new TdbSystemLevelItemFactory().CreateChildComponent(system, project, type, "Heater 61");
+            executer.ExecuteNonQuery("INSERT INTO tdb_system (project_id, classification_id, name) VALUES ('61b', @c, 'Other project')", new ParamDictionary { { "c", system.ClassificationId } });
+
+            var found = ((TdbManager)project.TdbManager).SearchComponentsAndSystems("3661", "3661", "", "", 0u, false, true);
+
+            Assert.Equal(new[] { system.ID, heater.ID }, found.Select(f => ((DBItem)__Usual.ToObject(f)).ID));
+        });
+    }
+
+    [Fact]
+    public void A_new_document_folder_takes_the_next_free_number_after_its_name()
+    {
+        InTdb("63", (executer, project) =>
+        {
+            var factory = new TdbFileFolderFactory(project);
+            var top = new TdbFolderTopItem(0, "Documents", project);
+            try
+            {
+                var names = Enumerable.Range(0, 3).Select(_ => ((TdbFileFolder)factory.CreateChild(top, project)).Name).ToArray();
+
+                Assert.Equal(new[] { names[0], names[0] + "1", names[0] + "2" }, names);
+            }
+            finally
+            {
+                executer.ExecuteNonQuery("DELETE FROM tdb_file_folder WHERE project_id = '63'", new ParamDictionary());
+            }
         });
     }
 }
