@@ -517,6 +517,15 @@ CREATE TABLE IF NOT EXISTS user_preference (key text NOT NULL, project_id text, 
 -- The locations and element statuses offered for systems and components.
 CREATE TABLE IF NOT EXISTS tdb_location (no text PRIMARY KEY, name text);
 CREATE TABLE IF NOT EXISTS tdb_element_status (status text PRIMARY KEY);
+-- Makes a component use a standard component (its own product fields are then the standard's), or
+-- makes it unique again, keeping the standard's product fields as its own if asked (TdbComponent.MakeStandard, MakeUnique).
+CREATE FUNCTION tdb_make_standard(integer, integer) RETURNS void LANGUAGE sql AS $$
+  UPDATE tdb_component SET standard_component_id = $2, is_unique = false, manufacturer = NULL, supplier = NULL, product_name = NULL,
+    alternative_no = NULL WHERE id = $1 $$;
+CREATE FUNCTION tdb_make_unique(integer, boolean) RETURNS void LANGUAGE sql AS $$
+  UPDATE tdb_component c SET manufacturer = s.manufacturer, supplier = s.supplier, product_name = s.product_name, alternative_no = s.alternative_no
+    FROM tdb_standard_component s WHERE $2 AND c.id = $1 AND s.id = c.standard_component_id;
+  UPDATE tdb_component SET standard_component_id = NULL, is_unique = true WHERE id = $1 $$;
 -- Relations between components, between systems and from a component to a system, each with a role
 -- (TdbConnection and its kinds; TdbComponent.Relations), and the roles offered (TdbComponentRelationListWindow).
 CREATE TABLE IF NOT EXISTS tdb_component_relation (related_component integer NOT NULL REFERENCES tdb_component ON DELETE CASCADE,

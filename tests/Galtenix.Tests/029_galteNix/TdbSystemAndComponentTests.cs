@@ -17,8 +17,9 @@ namespace Galtenix.Tests.GalteNix;
 /// <summary>
 /// The technical database (Midafen/TDB) through the project's TdbManager as the program sets it up
 /// (WpfAppController.InitLegacyManagers): a system made under a system classification, a component
-/// in it, moving the component to another system, a maintenance routine used for the system, a
-/// component's relations, the quick search of the choose dialogs and the toolbar, and document folders.
+/// in it, a component made standard, moving a component to another system, a maintenance routine
+/// used for a system, a component's relations, the quick search of the choose dialogs and the
+/// toolbar, and document folders.
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class TdbSystemAndComponentTests
@@ -166,5 +167,36 @@ public class TdbSystemAndComponentTests
                 executer.ExecuteNonQuery("DELETE FROM tdb_file_folder WHERE project_id = '63'", new ParamDictionary());
             }
         });
+    }
+
+    [Fact]
+    public void A_component_made_standard_shows_the_standard_which_gets_the_component_s_type_once_asked()
+    {
+        var questions = 0;
+        VO.TextBox.Answer = box => { questions++; return VOGUIClasses.Functions.BOXREPLYYES; };
+        try
+        {
+            InTdb("57s", (executer, project) =>
+            {
+                executer.ExecuteNonQuery("INSERT INTO tdb_component_classification (classification, name) VALUES ('QA57s', 'Fan') ON CONFLICT DO NOTHING", new ParamDictionary());
+                var system = NewSystem(project, "3757");
+                var type = (TdbComponentClassificationRecord)((TdbManager)project.TdbManager).GetComponentClassificationRecordsHashTable()["QA57s"];
+                var component = new TdbSystemLevelItemFactory().CreateChildComponent(system, project, type, "Exhaust fan");
+                var standard = new TdbStandardComponent(0, project) { Name = "Fan X-200" };
+                Assert.True(standard.Save());
+
+                Assert.True(component.MakeStandard(standard, true));
+
+                var loaded = new TdbComponent(component.ID, project);
+                Assert.True(loaded.Load(null));
+                Assert.Equal((1, "Fan X-200"), (questions, loaded.StandardComponentName));
+                Assert.Equal(1L, executer.ExecuteScalar("SELECT count(*) FROM tdb_standard_component_classification WHERE standard_component = @s AND classification = 'QA57s'", new ParamDictionary { { "s", standard.ID } }));
+                executer.ExecuteNonQuery("DELETE FROM tdb_standard_component WHERE id = @s", new ParamDictionary { { "s", standard.ID } });
+            });
+        }
+        finally
+        {
+            VO.TextBox.Answer = null;
+        }
     }
 }
