@@ -19,7 +19,7 @@ namespace Galtenix.Tests.GalteNix;
 /// (WpfAppController.InitLegacyManagers): a system made under a system classification, a component
 /// in it, a component made standard, moving a component to another system, a maintenance routine
 /// used for a system, a component's relations, the quick search of the choose dialogs and the
-/// toolbar, and document folders.
+/// toolbar, document folders, and the contracts offered (the bulk edit dialog's choice).
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class TdbSystemAndComponentTests
@@ -198,5 +198,30 @@ public class TdbSystemAndComponentTests
         {
             VO.TextBox.Answer = null;
         }
+    }
+
+    [Fact]
+    public void A_user_limited_to_a_contract_is_offered_it_alone_and_new_systems_get_it()
+    {
+        InTdb("58", (executer, project) =>
+        {
+            executer.ExecuteNonQuery("INSERT INTO tdb_contract (no, name, project_id) VALUES ('K1', 'Heating', '58'), ('K2', 'Plumbing', '58')", new ParamDictionary());
+            try
+            {
+                string[] Choices() => ((TdbManager)project.TdbManager).Contracts.Select(c => (string)((__Array)__Usual.ToObject(c))[1]).ToArray();
+                Assert.Equal(new[] { "", "K1", "K2" }, Choices());
+
+                executer.ExecuteNonQuery("INSERT INTO tdb_contract_user_map (contract_no, project_id, username) VALUES ('K2', '58', current_user)", new ParamDictionary());
+                GALTENIX.WpfAppController.InitLegacyManagers(project);
+
+                Assert.Equal(new[] { "K2" }, Choices());
+                Assert.Equal("K2", NewSystem(project, "3958").ContractNo);
+            }
+            finally
+            {
+                executer.ExecuteNonQuery("DELETE FROM tdb_contract_user_map WHERE project_id = '58'", new ParamDictionary());
+                executer.ExecuteNonQuery("DELETE FROM tdb_contract WHERE project_id = '58'", new ParamDictionary());
+            }
+        });
     }
 }
