@@ -2,15 +2,20 @@
 // http://wsFile.wsServer.galtenix.torvoza.no) that 017's UploadService, DownloadService and
 // DeleteService talk to over SOAP 1.1 (BasicHttpBinding). One address answers the operations of
 // the three port types, told apart by the body's element:
-//   create(server, database, user, password, source, name, type, size, revision) -> new id
-//   replace(server, database, user, password, fileId, name, type, size, revision) -> fileId
+//   create(server, database, user, password, source, name, type, size, revision) -> new id:
+//     inserts the file's row into the table of its kind (source) in that database and answers
+//     the id the table gives it
+//   replace(server, database, user, password, fileId, name, type, size, revision) -> fileId:
+//     sets the row's name, type, size, revision and updated
 //   append(fileId, data base64) / appendBase64(fileId, data) -> bytes received so far
 //   appendFinished(fileId)        stores what was received as the document's content
 //   start(server, database, user, password, fileId) -> the document's size
 //   read(fileId, offset, length)  -> up to length bytes from offset
-//   delete(server, database, user, password, fileId) -> true
-// An unknown document, or a transfer not begun, is answered with a SOAP fault. Documents are
-// kept in memory, with the database and metadata they were sent with; it listens on 127.0.0.1.
+//   delete(server, database, user, password, fileId) -> true: deletes the row as well
+// The database is reached on the request's server, at the PostgreSQL port the service is given,
+// as the request's user with its password. An unknown document or kind, a failing statement, or
+// a transfer not begun, is answered with a SOAP fault. Documents' content is kept in memory,
+// with the database and metadata they were sent with; it listens on 127.0.0.1.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,6 +25,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using System.Xml.Linq;
+using Npgsql;
 
 namespace DocumentServer
 {
@@ -33,10 +39,22 @@ namespace DocumentServer
         private readonly Dictionary<int, Document> pending = new Dictionary<int, Document>();
         private readonly Dictionary<int, MemoryStream> transfers = new Dictionary<int, MemoryStream>();
         private readonly object sync = new object();
-        private int lastId;
+        private readonly int databasePort;
 
-        public DocumentServer()
+        /// <summary>The kind tables of the file sources (the tables inherit file).</summary>
+        private static readonly Dictionary<string, string> Tables = new Dictionary<string, string>
         {
+            ["AGREEMENT_FILE"] = "agreement_file", ["ARTICLE_FILE"] = "article_file", ["OCCURENCE_FILE"] = "occurrence_file",
+            ["OFFERED_ARTICLE_FILE"] = "offered_article_file", ["SYSTEM_DOCUMENT"] = "system_file", ["ROOM_SHEET"] = "room_file",
+            ["ROOM_LEVEL_SHEET"] = "room_function_structure_file", ["PROJECT_FILE"] = "project_file",
+            ["RESPONSIBILITY_FILE"] = "article_responsibility_file", ["ROOM_TEMPLATE_SHEET"] = "standard_room_file",
+            ["OFFER_FILE"] = "offer_file", ["ORDER_FILE"] = "order_file", ["TENDER_FILE"] = "tender_file",
+            ["TENDERGROUP_FILE"] = "tendergroup_file", ["TDB_FILE"] = "tdb_file",
+        };
+
+        public DocumentServer(int databasePort = 5432)
+        {
+            this.databasePort = databasePort;
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             var port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -129,14 +147,19 @@ namespace DocumentServer
             {
                 case "create":
                 {
-                    var id = ++lastId;
+                    var table = Tables.TryGetValue(Text("source"), out var kind) ? kind : throw new InvalidOperationException($"unknown file source {Text("source")}");
+                    var id = Convert.ToInt32(Execute(call, $"INSERT INTO {table} (document_name, document_type, size, revision) VALUES (@name, @type, @size, @revision) RETURNING fileid",
+                        ("name", Text("name")), ("type", Text("type")), ("size", Number("size")), ("revision", Number("revision"))));
                     Begin(id, Text("server"), Text("database"), Text("user"), Text("source"), Text("name"), Text("type"), Number("size"), Number("revision"));
                     return new object[] { id };
                 }
                 case "replace":
                 {
                     var id = Number("fileId");
-                    Begin(id, Text("server"), Text("database"), Text("user"), Stored(id).Source, Text("name"), Text("type"), Number("size"), Number("revision"));
+                    var source = Stored(id).Source;
+                    Execute(call, "UPDATE file SET document_name = @name, document_type = @type, size = @size, revision = @revision, updated = now() WHERE fileid = @fileid",
+                        ("name", Text("name")), ("type", Text("type")), ("size", Number("size")), ("revision", Number("revision")), ("fileid", id));
+                    Begin(id, Text("server"), Text("database"), Text("user"), source, Text("name"), Text("type"), Number("size"), Number("revision"));
                     return new object[] { id };
                 }
                 case "append":
@@ -166,11 +189,30 @@ namespace DocumentServer
                 {
                     var id = Number("fileId");
                     Stored(id);
+                    Execute(call, "DELETE FROM file WHERE fileid = @fileid", ("fileid", id));
                     documents.Remove(id);
                     return new object[] { true };
                 }
                 default:
                     throw new InvalidOperationException($"unknown operation {call.Name}");
+            }
+        }
+
+        /// <summary>Runs one statement in the request's database; its first value, if any.</summary>
+        private object Execute(XElement call, string sql, params (string Name, object Value)[] parameters)
+        {
+            var builder = new NpgsqlConnectionStringBuilder
+            {
+                Host = (string)call.Element(Ns + "server"), Port = databasePort, Database = (string)call.Element(Ns + "database"),
+                Username = (string)call.Element(Ns + "user"), Password = (string)call.Element(Ns + "password"),
+            };
+            using (var connection = new NpgsqlConnection(builder.ConnectionString))
+            using (var command = new NpgsqlCommand(sql, connection))
+            {
+                connection.Open();
+                foreach (var (name, value) in parameters)
+                    command.Parameters.AddWithValue(name, value);
+                return command.ExecuteScalar();
             }
         }
 

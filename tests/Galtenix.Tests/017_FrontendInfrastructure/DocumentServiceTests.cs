@@ -1,10 +1,15 @@
+using Desktop.Common;
 using Desktop.Common.Files;
 using Domain;
 using Frontend.Infrastructure.DI;
 using Frontend.Infrastructure.Documents;
+using Galtenix.Tests.InfrastructureTests;
+using Galtenix.Tests.Support;
+using Infrastructure.Data;
 using Infrastructure.ORM;
 using Infrastructure.Preferences;
 using Ninject;
+using Npgsql;
 using Xunit;
 
 namespace Galtenix.Tests.FrontendInfrastructure;
@@ -18,16 +23,18 @@ public class DocumentServiceTests
         public void SetDatabasePreferenceValue(string key, string value) => throw new NotSupportedException();
     }
 
+    private static readonly NpgsqlConnectionStringBuilder Database = new(TestDatabase.ConnectionString);
+
     private sealed class Project : IProject
     {
         public string Id => "P-1";
-        public string DatabaseName => "galtenix";
-        public string ServerName => "db-host";
+        public string DatabaseName => Database.Database!;
+        public string ServerName => Database.Host!;
     }
 
     private sealed class User : IUserIdentity
     {
-        public string UserName => "anna";
+        public string UserName => Database.Username!;
     }
 
     private sealed class Progress : IFileProgress
@@ -42,19 +49,24 @@ public class DocumentServiceTests
     }
 
     /// <summary>
-    /// J122/J063: a document saved as FilePersisterService does (new, then replaced) goes to the
-    /// service in chunks with the project's database and comes back byte-equal; once deleted, its
+    /// J122/J063: a new document saved as the file dialog does (the container's FilePersisterService:
+    /// Save) goes to the service in chunks with the project's database, which gives it its row in
+    /// the kind's table; replaced, it comes back byte-equal; once deleted, its row is gone and its
     /// download fails and is reported.
     /// </summary>
     [Fact]
     public void A_document_sent_and_replaced_comes_back_equal_and_is_gone_once_deleted()
     {
-        using var server = new DocumentServer.DocumentServer();
-        using var kernel = new StandardKernel(new FrontendInfrastructureModule());
+        using var server = new DocumentServer.DocumentServer(Database.Port);
+        using var kernel = new StandardKernel(new FrontendInfrastructureModule(), new DesktopCommonModule());
+        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
         kernel.Bind<IDbPreferenceService>().ToConstant(new DbPreferences(server.Url));
         kernel.Bind<IProject>().To<Project>();
         kernel.Bind<IUserIdentity>().To<User>();
-        var persisters = new FilePersisterServiceFactory(null!, DbItemMapperFactory.Instance, new Lazy<IUploadService>(() => kernel.Get<IUploadService>()));
+        kernel.Bind<ISqlExecuter>().ToConstant(executer);
+        kernel.Bind<IDbItemMapperFactory>().ToConstant(DbItemMapperFactory.Instance);
+        var persisters = kernel.Get<IFilePersisterServiceFactory>();
+        object Row(int id) => executer.ExecuteScalar("SELECT document_name || ' ' || size FROM tdb_file WHERE fileid = :fileid", new ParamDictionary { ["fileid"] = id });
         var first = Path.GetTempFileName();
         var second = Path.GetTempFileName();
         var target = Path.GetTempFileName();
@@ -66,7 +78,8 @@ public class DocumentServiceTests
         try
         {
             var file = new TdbFile { Name = "plan.pdf", Type = "pdf", IsNew = true, DatabaseSource = nameof(FileSource.TDB_FILE) };
-            var sent = persisters.GetFor(file, new FileData(file) { Path = first, Size = 3 }).SaveFileToStorage(progress);
+            var saved = persisters.GetFor(file, new FileData(file) { Path = first, Size = 3 }).Save(progress);
+            var row = Row(file.Id);
             file.IsNew = false;
             var replaced = persisters.GetFor(file, new FileData(file) { Path = second, Size = content.Length, Revision = 1 }).SaveFileToStorage(progress);
             var fetched = kernel.Get<IDownloadService>().Download(file.Id, target, progress);
@@ -74,10 +87,13 @@ public class DocumentServiceTests
             var stored = server.Get(file.Id);
             kernel.Get<IDeleteService>().Delete(file.Id);
 
-            Assert.True(sent && replaced && fetched);
+            Assert.Same(file, saved);
+            Assert.Equal("plan.pdf 3", row);
+            Assert.Null(Row(file.Id));
+            Assert.True(replaced && fetched);
             Assert.Equal(content, fetchedContent);
             Assert.Equal(content.Length, progress.Last);
-            Assert.Equal(("galtenix", "anna", "TDB_FILE", 1), (stored.Database, stored.User, stored.Source, stored.Revision));
+            Assert.Equal((Database.Database, Database.Username, "TDB_FILE", 1), (stored.Database, stored.User, stored.Source, stored.Revision));
             Assert.Empty(progress.Errors);
             Assert.False(kernel.Get<IDownloadService>().Download(file.Id, target, progress));
             Assert.Single(progress.Errors);
