@@ -430,6 +430,107 @@ ALTER TABLE room ADD COLUMN IF NOT EXISTS drawing_no text, ADD COLUMN IF NOT EXI
 CREATE TABLE IF NOT EXISTS room_measurement (room_id integer NOT NULL REFERENCES room ON DELETE CASCADE,
   type integer NOT NULL, value numeric);
 
+-- Rooms, room levels, zones, standard rooms, articles and classification codes of the legacy windows (029)
+-- The room data-sheet (RFP) view types: the default one and those users may choose (RoomManager's
+-- default and last used view filter, Project.LoadRfpViewFilterData).
+CREATE TABLE IF NOT EXISTS rfp_view_type (type text PRIMARY KEY, default_type boolean NOT NULL DEFAULT false, user_view boolean NOT NULL DEFAULT false);
+-- Room levels as the legacy level tree keeps them (RoomLevel.Save/Load, the RoomLevel*Factory queries):
+-- planned gross and net area, designed gross area and colour of a level.
+ALTER TABLE room_function_structure ADD COLUMN IF NOT EXISTS gross_area numeric, ADD COLUMN IF NOT EXISTS net_area numeric,
+  ADD COLUMN IF NOT EXISTS designed_gross_area numeric, ADD COLUMN IF NOT EXISTS color text;
+-- Every (ancestor, descendant) pair of room levels (RoomLevel.Save's room count, RoomLevelAreaFactory).
+CREATE OR REPLACE VIEW room_function_structure_tree_helper AS
+  WITH RECURSIVE t (parent_id, child_id) AS (
+    SELECT parent, id FROM room_function_structure WHERE parent IS NOT NULL
+    UNION SELECT f.parent, t.child_id FROM t JOIN room_function_structure f ON f.id = t.parent_id WHERE f.parent IS NOT NULL)
+  SELECT parent_id, child_id FROM t;
+-- A level's full number: the numbers of its levels from the top down, joined by '.' (RoomLevel.FullNo, the level queries).
+CREATE OR REPLACE FUNCTION full_room_level_no(p_id integer) RETURNS text LANGUAGE sql STABLE AS $$
+  WITH RECURSIVE up (id, parent, no, depth) AS (
+    SELECT id, parent, no, 0 FROM room_function_structure WHERE id = p_id
+    UNION ALL SELECT f.id, f.parent, f.no, up.depth + 1 FROM up JOIN room_function_structure f ON f.id = up.parent)
+  SELECT string_agg(no, '.' ORDER BY depth DESC) FROM up;
+$$;
+-- Diagrams (pictures) of room levels (RoomLevel's images, FunctionProgramDiagramPicture, the level queries' diagram_count).
+CREATE TABLE IF NOT EXISTS diagram (id serial PRIMARY KEY, level_id integer NOT NULL REFERENCES room_function_structure ON DELETE CASCADE,
+  name text, description text, image bytea);
+-- A room level with its areas (RoomLevel.Load through the RoomLevel*Factory queries): its own planned and
+-- designed areas, their sums over the level and the levels below it, the rooms directly on it not deleted and the sums
+-- of the programmed and designed (actual) areas of the rooms on it and below it that are not deleted.
+CREATE OR REPLACE VIEW level_sqm_sum AS
+  SELECT f.id, f.project_id, f.parent, f.no, f.name, f.gross_net_factor,
+         f.gross_area AS programmed_gross_area, f.net_area AS programmed_net_area, f.designed_gross_area,
+         (SELECT count(*) FROM room r WHERE r.level = f.id AND NOT r.deleted) AS no_rooms,
+         (SELECT sum(l.gross_area) FROM room_function_structure l WHERE l.id = f.id OR l.id IN (SELECT child_id FROM room_function_structure_tree_helper WHERE parent_id = f.id)) AS sum_gross_area,
+         (SELECT sum(l.net_area) FROM room_function_structure l WHERE l.id = f.id OR l.id IN (SELECT child_id FROM room_function_structure_tree_helper WHERE parent_id = f.id)) AS sum_net_area,
+         (SELECT sum(l.designed_gross_area) FROM room_function_structure l WHERE l.id = f.id OR l.id IN (SELECT child_id FROM room_function_structure_tree_helper WHERE parent_id = f.id)) AS sum_designed_gross_area,
+         a.sum_programmed, a.sum_aqtual
+    FROM room_function_structure f
+    LEFT JOIN LATERAL (SELECT sum(r.programmed_sqm) AS sum_programmed, sum(r.actual_sqm) AS sum_aqtual FROM room r
+                        WHERE NOT r.deleted AND (r.level = f.id OR r.level IN (SELECT child_id FROM room_function_structure_tree_helper WHERE parent_id = f.id))) a ON true;
+-- Deletes a room level with the levels and rooms below it (RoomLevel.Save, RoomLevelTopItem).
+CREATE OR REPLACE FUNCTION delete_room_level(p_id integer) RETURNS boolean LANGUAGE plpgsql AS $$
+DECLARE levels integer[];
+BEGIN
+  levels := ARRAY(SELECT child_id FROM room_function_structure_tree_helper WHERE parent_id = p_id) || p_id;
+  DELETE FROM room WHERE level = ANY (levels);
+  DELETE FROM room_function_structure WHERE id = ANY (levels);
+  RETURN true;
+END $$;
+-- Marks a room as deleted, with the user's note in the room's log (Room.Mark; Room.Unmark clears the mark).
+CREATE OR REPLACE FUNCTION delete_room(p_room_id text, p_note text) RETURNS boolean LANGUAGE sql AS $$
+  UPDATE room SET deleted = true WHERE id = p_room_id::integer;
+  INSERT INTO log_room (action, field, old_value, new_value, note, room) VALUES ('UPDATE', 'deleted', 'false', 'true', p_note, p_room_id::integer);
+  SELECT true;
+$$;
+-- Standard rooms and room templates (StandardRoom, StandardRoomSelectorDialog): template_type null for a
+-- standard room, 'R' requirements (RFP), 'S' surface treatment, 'E' equipment template of an equipment list type.
+ALTER TABLE standard_room ADD COLUMN IF NOT EXISTS programmed_sqm numeric, ADD COLUMN IF NOT EXISTS template_type text,
+  ADD COLUMN IF NOT EXISTS room_note text, ADD COLUMN IF NOT EXISTS equipment_list_type_id integer REFERENCES equipment_list_type ON DELETE CASCADE,
+  ADD COLUMN IF NOT EXISTS created timestamp DEFAULT now(), ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user;
+-- Zones as the legacy zone tree loads them (Zone.Load): when and by whom made, and a classification reference.
+ALTER TABLE zone ADD COLUMN IF NOT EXISTS created timestamp DEFAULT now(), ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user,
+  ADD COLUMN IF NOT EXISTS classification_reference text;
+-- The change logs of a standard room's data, requirements, equipment and surface treatments
+-- (StandardRoom.GetLastChanged reads the newest entry of each).
+ALTER TABLE log_standard_room ADD COLUMN IF NOT EXISTS room integer;
+CREATE TABLE IF NOT EXISTS log_rfp_data_std_room (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, room integer);
+CREATE TABLE IF NOT EXISTS log_article_std_room_quantity (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, room_id integer);
+CREATE TABLE IF NOT EXISTS log_room_surface_treatment_data_std_room (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, room integer);
+-- Classification codes (NKKN) of articles (NKKNListWindow, Article.Load): a code may refer to another code.
+CREATE TABLE IF NOT EXISTS nkkn_group (code text PRIMARY KEY, name text, description text, reference text);
+-- Article levels as the legacy article tree keeps them (ArticleLevel, ArticleManager): level_id is the
+-- level's id under the legacy name (kept equal to id), view_type the level's article view filter.
+ALTER TABLE article_func_structure ADD COLUMN IF NOT EXISTS level_id integer UNIQUE, ADD COLUMN IF NOT EXISTS view_type text;
+CREATE OR REPLACE FUNCTION article_func_structure_level_id() RETURNS trigger LANGUAGE plpgsql AS $$
+BEGIN
+  IF NEW.level_id IS NULL THEN NEW.level_id := NEW.id; ELSE NEW.id := NEW.level_id; END IF;
+  RETURN NEW;
+END $$;
+CREATE OR REPLACE TRIGGER article_func_structure_level_id BEFORE INSERT OR UPDATE ON article_func_structure
+  FOR EACH ROW EXECUTE FUNCTION article_func_structure_level_id();
+-- Articles as the legacy Article loads and saves them; the database numbers a new article
+-- (article_func_no: its level's number, '.', its running number in the level).
+ALTER TABLE article ADD COLUMN IF NOT EXISTS article_func_no text, ADD COLUMN IF NOT EXISTS child_number text,
+  ADD COLUMN IF NOT EXISTS parent_id integer, ADD COLUMN IF NOT EXISTS tender_id integer, ADD COLUMN IF NOT EXISTS nkkn_group text,
+  ADD COLUMN IF NOT EXISTS price numeric, ADD COLUMN IF NOT EXISTS price_date date, ADD COLUMN IF NOT EXISTS price_comment text,
+  ADD COLUMN IF NOT EXISTS price_reference text, ADD COLUMN IF NOT EXISTS bip boolean, ADD COLUMN IF NOT EXISTS spesification_note text,
+  ADD COLUMN IF NOT EXISTS to_be_drawn boolean, ADD COLUMN IF NOT EXISTS ns3420_code text, ADD COLUMN IF NOT EXISTS ns3420_text text,
+  ADD COLUMN IF NOT EXISTS ns3420_revision text, ADD COLUMN IF NOT EXISTS ns3420_sub_text text, ADD COLUMN IF NOT EXISTS ns3420_runno integer,
+  ADD COLUMN IF NOT EXISTS created timestamp DEFAULT now(), ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user;
+CREATE OR REPLACE FUNCTION article_func_no() RETURNS trigger LANGUAGE plpgsql AS $$
+BEGIN
+  IF NEW.article_func_no IS NULL THEN
+    NEW.article_func_no := (SELECT no FROM article_func_structure WHERE id = NEW.level_id) || '.' || (SELECT count(*) + 1 FROM article WHERE level_id = NEW.level_id);
+  END IF;
+  RETURN NEW;
+END $$;
+CREATE OR REPLACE TRIGGER article_func_no BEFORE INSERT ON article FOR EACH ROW EXECUTE FUNCTION article_func_no();
+-- The name of an article's tender group (the article queries' tender_level_name).
+CREATE OR REPLACE FUNCTION tendergroup_name(p_level_id integer) RETURNS text LANGUAGE sql STABLE AS $$
+  SELECT name FROM article_tender_structure WHERE level_id = p_level_id;
+$$;
+
 -- 037 TorvozaGaltenix
 -- The projects the login offers (ProjectBuilder.GetProjectQuery): the project's builder (constructor)
 -- and whether the signed-in user may see a project; plainest form: every user sees every project.
@@ -457,6 +558,110 @@ CREATE TABLE change_list (id serial PRIMARY KEY, name text NOT NULL, description
 CREATE TABLE tdb_component_classification (classification text PRIMARY KEY, name text, examples text, synonyms text);
 
 -- 029 galteNix
+-- The technical database (TDB) of the legacy windows: systems under system classifications, their
+-- components (of a component classification, optionally made from a standard component), the
+-- contracts, locations and statuses they are given, and maintenance routines (030 TdbManager,
+-- TdbSystem, TdbComponent, TdbStandardComponent; 029 TdbViewWindow, TdbMaintenance*, TdbEditMultipleElementsDetailDialog).
+CREATE TABLE IF NOT EXISTS tdb_system_classification (id serial PRIMARY KEY, parent integer,
+  name text, description text, guid text, system_number text);
+ALTER TABLE tdb_system ADD COLUMN IF NOT EXISTS classification_id integer REFERENCES tdb_system_classification,
+  ADD COLUMN IF NOT EXISTS description text, ADD COLUMN IF NOT EXISTS location text, ADD COLUMN IF NOT EXISTS location_description text,
+  ADD COLUMN IF NOT EXISTS responsibility text, ADD COLUMN IF NOT EXISTS status text, ADD COLUMN IF NOT EXISTS contract_no text,
+  ADD COLUMN IF NOT EXISTS room_id integer, ADD COLUMN IF NOT EXISTS ns3420_code text, ADD COLUMN IF NOT EXISTS ns3420_text text,
+  ADD COLUMN IF NOT EXISTS ns3420_revision text, ADD COLUMN IF NOT EXISTS ns3420_sub_text text, ADD COLUMN IF NOT EXISTS ns3420_runno integer,
+  ADD COLUMN IF NOT EXISTS supplier integer, ADD COLUMN IF NOT EXISTS manufacturer integer, ADD COLUMN IF NOT EXISTS system_number text,
+  ADD COLUMN IF NOT EXISTS created timestamp DEFAULT now(), ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user;
+CREATE TABLE IF NOT EXISTS tdb_standard_component (id serial PRIMARY KEY, name text, description text, manufacturer integer, supplier integer,
+  product_name text, alternative_no text);
+CREATE TABLE IF NOT EXISTS tdb_standard_component_classification (standard_component integer NOT NULL REFERENCES tdb_standard_component ON DELETE CASCADE,
+  classification text NOT NULL, PRIMARY KEY (standard_component, classification));
+CREATE TABLE IF NOT EXISTS tdb_component (id serial PRIMARY KEY, no text, classification text, system integer REFERENCES tdb_system ON DELETE CASCADE,
+  name text, description text, location_description text, quantity numeric, quantity_unit text, is_unique boolean NOT NULL DEFAULT true,
+  room_id integer, responsibility text, status text, contract_no text, manufacturer integer, supplier integer, product_name text,
+  alternative_no text, project_id text, ns3420_code text, ns3420_text text, ns3420_revision text, ns3420_sub_text text, ns3420_runno integer,
+  standard_component_id integer REFERENCES tdb_standard_component ON DELETE SET NULL, component_number text);
+-- The database gives a new system the next run number under its classification and a new component the
+-- next one in its system; the system number is the classification's number and the run number joined
+-- with '.', a component's number its system's number and its run number.
+CREATE FUNCTION tdb_system_number() RETURNS trigger LANGUAGE plpgsql AS $$
+BEGIN
+  IF COALESCE(NEW.no, '') = '' THEN
+    NEW.no := (SELECT COALESCE(max(no::integer), 0) + 1 FROM tdb_system WHERE classification_id = NEW.classification_id AND no ~ '^[0-9]+$')::text;
+  END IF;
+  NEW.system_number := (SELECT system_number FROM tdb_system_classification WHERE id = NEW.classification_id) || '.' || NEW.no;
+  RETURN NEW;
+END $$;
+CREATE TRIGGER tdb_system_number BEFORE INSERT OR UPDATE ON tdb_system FOR EACH ROW EXECUTE FUNCTION tdb_system_number();
+CREATE FUNCTION tdb_component_number() RETURNS trigger LANGUAGE plpgsql AS $$
+BEGIN
+  IF COALESCE(NEW.no, '') = '' THEN
+    NEW.no := (SELECT COALESCE(max(no::integer), 0) + 1 FROM tdb_component WHERE system = NEW.system AND no ~ '^[0-9]+$')::text;
+  END IF;
+  NEW.component_number := (SELECT system_number FROM tdb_system WHERE id = NEW.system) || '.' || NEW.no;
+  RETURN NEW;
+END $$;
+CREATE TRIGGER tdb_component_number BEFORE INSERT OR UPDATE ON tdb_component FOR EACH ROW EXECUTE FUNCTION tdb_component_number();
+CREATE FUNCTION tdb_system_components_number() RETURNS trigger LANGUAGE plpgsql AS $$
+BEGIN
+  UPDATE tdb_component SET component_number = NEW.system_number || '.' || no WHERE system = NEW.id;
+  RETURN NULL;
+END $$;
+CREATE TRIGGER tdb_system_components_number AFTER UPDATE OF system_number ON tdb_system FOR EACH ROW EXECUTE FUNCTION tdb_system_components_number();
+-- The contracts of a project and the users limited to some of them; a limited user may edit in his
+-- contracts only, any other user in all (can_user_edit_in_tdb_contract(contract no, project)).
+CREATE TABLE IF NOT EXISTS tdb_contract (no text NOT NULL, name text, project_id text NOT NULL, PRIMARY KEY (no, project_id));
+CREATE TABLE IF NOT EXISTS tdb_contract_user_map (contract_no text NOT NULL, project_id text NOT NULL, username text NOT NULL);
+CREATE FUNCTION can_user_edit_in_tdb_contract(text, text) RETURNS boolean LANGUAGE sql STABLE AS $$
+  SELECT NOT EXISTS (SELECT * FROM tdb_contract_user_map WHERE project_id = $2 AND username = current_user)
+    OR EXISTS (SELECT * FROM tdb_contract_user_map WHERE contract_no = $1 AND project_id = $2 AND username = current_user) $$;
+-- A user's stored choices per project (the default contract of new TDB entries: key midafen-default-contract-no).
+CREATE TABLE IF NOT EXISTS user_preference (key text NOT NULL, project_id text, username text NOT NULL DEFAULT current_user, value text);
+-- The locations and element statuses offered for systems and components.
+CREATE TABLE IF NOT EXISTS tdb_location (no text PRIMARY KEY, name text);
+CREATE TABLE IF NOT EXISTS tdb_element_status (status text PRIMARY KEY);
+-- Makes a component use a standard component (its own product fields are then the standard's), or
+-- makes it unique again, keeping the standard's product fields as its own if asked (TdbComponent.MakeStandard, MakeUnique).
+CREATE FUNCTION tdb_make_standard(integer, integer) RETURNS void LANGUAGE sql AS $$
+  UPDATE tdb_component SET standard_component_id = $2, is_unique = false, manufacturer = NULL, supplier = NULL, product_name = NULL,
+    alternative_no = NULL WHERE id = $1 $$;
+CREATE FUNCTION tdb_make_unique(integer, boolean) RETURNS void LANGUAGE sql AS $$
+  UPDATE tdb_component c SET manufacturer = s.manufacturer, supplier = s.supplier, product_name = s.product_name, alternative_no = s.alternative_no
+    FROM tdb_standard_component s WHERE $2 AND c.id = $1 AND s.id = c.standard_component_id;
+  UPDATE tdb_component SET standard_component_id = NULL, is_unique = true WHERE id = $1 $$;
+-- Relations between components, between systems and from a component to a system, each with a role
+-- (TdbConnection and its kinds; TdbComponent.Relations), and the roles offered (TdbComponentRelationListWindow).
+CREATE TABLE IF NOT EXISTS tdb_component_relation (related_component integer NOT NULL REFERENCES tdb_component ON DELETE CASCADE,
+  relating_component integer NOT NULL REFERENCES tdb_component ON DELETE CASCADE, role text);
+CREATE TABLE IF NOT EXISTS tdb_system_relation (related_system integer NOT NULL REFERENCES tdb_system ON DELETE CASCADE,
+  relating_system integer NOT NULL REFERENCES tdb_system ON DELETE CASCADE, role text);
+CREATE TABLE IF NOT EXISTS tdb_component_system_relation (related_system integer NOT NULL REFERENCES tdb_system ON DELETE CASCADE,
+  relating_component integer NOT NULL REFERENCES tdb_component ON DELETE CASCADE, role text);
+CREATE TABLE IF NOT EXISTS tdb_relation_role (role text PRIMARY KEY);
+-- The document folders of a project (TdbFileFolder; parent null at the top, component folders hold
+-- component documents) and the documents filed in each (TdbFileRecord).
+CREATE TABLE IF NOT EXISTS tdb_file_folder (folder_id serial PRIMARY KEY, name text NOT NULL, parent_folder integer REFERENCES tdb_file_folder ON DELETE CASCADE,
+  project_id text, component_folder boolean NOT NULL DEFAULT false, position integer NOT NULL DEFAULT 0);
+CREATE TABLE IF NOT EXISTS tdb_folder_file_map (fileid integer NOT NULL, document_name text, folder_id integer NOT NULL REFERENCES tdb_file_folder ON DELETE CASCADE);
+-- Moves a system and its components to a project with the given contract (TdbViewWindow's move between projects).
+CREATE FUNCTION move_system(integer, text, text) RETURNS void LANGUAGE sql AS $$
+  UPDATE tdb_system SET project_id = $2, contract_no = $3 WHERE id = $1;
+  UPDATE tdb_component SET project_id = $2, contract_no = $3 WHERE system = $1 $$;
+-- Maintenance routines, the systems and components they are used for, and the options of their fields;
+-- tdb_get_maintenance_used gives the numbers of the systems and components a routine is used for, joined with ', '.
+CREATE TABLE IF NOT EXISTS tdb_maintenance (id serial PRIMARY KEY, maintenance_routine text, maintenance_description text, cost numeric,
+  interval_type text, maintenance_interval integer, maintenance_interval_action text, maintenance_interval_hours integer, duration integer,
+  responsible_staff text, internal_control_type text);
+CREATE TABLE IF NOT EXISTS tdb_maintenance_system (system_id integer NOT NULL REFERENCES tdb_system ON DELETE CASCADE,
+  maintenance_id integer NOT NULL REFERENCES tdb_maintenance ON DELETE CASCADE);
+CREATE TABLE IF NOT EXISTS tdb_maintenance_component (component_id integer NOT NULL REFERENCES tdb_component ON DELETE CASCADE,
+  maintenance_id integer NOT NULL REFERENCES tdb_maintenance ON DELETE CASCADE);
+CREATE TABLE IF NOT EXISTS tdb_maintenance_interval_option (value integer PRIMARY KEY, label text);
+CREATE TABLE IF NOT EXISTS tdb_maintenance_staff (value text PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS tdb_maintenance_control_option (value text PRIMARY KEY, is_default boolean NOT NULL DEFAULT false);
+CREATE FUNCTION tdb_get_maintenance_used(integer) RETURNS text LANGUAGE sql STABLE AS $$
+  SELECT string_agg(number, ', ' ORDER BY number) FROM (
+    SELECT s.system_number AS number FROM tdb_maintenance_system m JOIN tdb_system s ON s.id = m.system_id WHERE m.maintenance_id = $1
+    UNION ALL SELECT c.component_number FROM tdb_maintenance_component m JOIN tdb_component c ON c.id = m.component_id WHERE m.maintenance_id = $1) used $$;
 -- The existing equipment list (ExistingArticleManager.GetAll, Levels): when and by whom an entry
 -- was made, its pictures, the project's levels of existing equipment, and the article it becomes.
 ALTER TABLE article_existing_equipment ADD COLUMN IF NOT EXISTS created timestamp NOT NULL DEFAULT now(),
