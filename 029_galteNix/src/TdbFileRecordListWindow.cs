@@ -15,6 +15,7 @@ class TdbFileRecordListWindow : FileRecordListWindow
         this.ListViewColumFields = new __Array(new __Usual[] { "Name", "Description" });
         this.ListViewColumNames = new __Array(new __Usual[] { GetLang("LANG_NAME"), GetLang("LANG_DESCRIPTION") });
         this.ListViewColumWidth = new __Array(new __Usual[] { 30, 40 });
+        BuildListView();
     }
 
     // Allow for multi upload here

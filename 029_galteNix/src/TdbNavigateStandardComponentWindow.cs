@@ -20,6 +20,7 @@ public class TdbNavigateStandardComponentWindow : DBRecordListWindow
         this.ListViewColumFields = new XSharp.__Array(new XSharp.__Usual[] { "Name" });
         this.ListViewColumNames = new XSharp.__Array(new XSharp.__Usual[] { Languages.Language.GetLang("LANG_CLASSIFICATION") });
         this.ListViewColumWidth = new XSharp.__Array(new XSharp.__Usual[] { 30 });
+        BuildListView();
         oSearchWin = new TdbSearchStandardComponentWindow(this);
         this.SetPaneClient(oSearchWin, 1);
     }

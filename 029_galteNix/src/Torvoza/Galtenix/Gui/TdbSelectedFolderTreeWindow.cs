@@ -466,6 +466,7 @@ public class TdbFolderRecordListWindow : DBRecordListWindow
 		this.ListViewColumFields = new __Array(new __Usual[] { "Name" });
 		this.ListViewColumNames = new __Array(new __Usual[] { Language.GetLang("LANG_FOLDER") });
 		this.ListViewColumWidth = new __Array(new __Usual[] { 40 });
+		BuildListView();
 	}
 
 	public override void DoOpen(DBRecord oItem)
