@@ -663,13 +663,13 @@ CREATE FUNCTION tdb_get_maintenance_used(integer) RETURNS text LANGUAGE sql STAB
     SELECT s.system_number AS number FROM tdb_maintenance_system m JOIN tdb_system s ON s.id = m.system_id WHERE m.maintenance_id = $1
     UNION ALL SELECT c.component_number FROM tdb_maintenance_component m JOIN tdb_component c ON c.id = m.component_id WHERE m.maintenance_id = $1) used $$;
 -- The existing equipment list (ExistingArticleManager.GetAll, Levels): when and by whom an entry
--- was made, its pictures, the project's levels of existing equipment, and the article it becomes.
+-- was made, its pictures and the project's levels of existing equipment (the article it becomes is read
+-- with the article columns of the 030 section).
 ALTER TABLE article_existing_equipment ADD COLUMN IF NOT EXISTS created timestamp NOT NULL DEFAULT now(),
   ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user;
 CREATE TABLE IF NOT EXISTS existing_article_image (id serial PRIMARY KEY, existing_article_id integer NOT NULL,
   position integer NOT NULL DEFAULT 0, note text, username text, time timestamp NOT NULL DEFAULT now(), image bytea);
 CREATE TABLE IF NOT EXISTS article_existing_equipment_level (project_id text NOT NULL, no integer NOT NULL, name text NOT NULL);
-ALTER TABLE article ADD COLUMN IF NOT EXISTS article_func_no text, ADD COLUMN IF NOT EXISTS price numeric;
 -- The room name editor (RoomNameRecordName, RoomNameRecordDesc): the room names, and the drawing
 -- name given to rooms of a name (description null) or of a name and description.
 CREATE TABLE room_name (name text PRIMARY KEY);
@@ -786,24 +786,10 @@ ALTER TABLE tender ADD COLUMN IF NOT EXISTS conclusion text, ADD COLUMN IF NOT E
   ADD COLUMN IF NOT EXISTS created timestamp DEFAULT now(), ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user,
   ADD COLUMN IF NOT EXISTS last_changed timestamp, ADD COLUMN IF NOT EXISTS last_changed_by text,
   ADD COLUMN IF NOT EXISTS locked boolean NOT NULL DEFAULT false, ADD COLUMN IF NOT EXISTS budget_price numeric, ADD COLUMN IF NOT EXISTS budget_price_option numeric;
--- The name of a tender group (read with the article in Article.Load, the article exports and imports).
-CREATE OR REPLACE FUNCTION tendergroup_name(p_level_id integer) RETURNS text LANGUAGE sql STABLE AS $$
-  SELECT name FROM article_tender_structure WHERE level_id = p_level_id $$;
--- The NKKN classification codes and the one of an article (Article.Load joins them).
-CREATE TABLE IF NOT EXISTS nkkn_group (code text PRIMARY KEY, name text, description text);
-ALTER TABLE article ADD COLUMN IF NOT EXISTS nkkn_group text;
--- The rest of the legacy article as Article.Load reads it (the tender's articles load their planned article).
-ALTER TABLE article ADD COLUMN IF NOT EXISTS created timestamp DEFAULT now(), ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user,
-  ADD COLUMN IF NOT EXISTS child_number text, ADD COLUMN IF NOT EXISTS price_date date,
-  ADD COLUMN IF NOT EXISTS parent_id integer, ADD COLUMN IF NOT EXISTS price_comment text, ADD COLUMN IF NOT EXISTS price_reference text,
-  ADD COLUMN IF NOT EXISTS bip boolean, ADD COLUMN IF NOT EXISTS spesification_note text, ADD COLUMN IF NOT EXISTS to_be_drawn boolean,
-  ADD COLUMN IF NOT EXISTS ns3420_code text, ADD COLUMN IF NOT EXISTS ns3420_text text, ADD COLUMN IF NOT EXISTS ns3420_revision text,
-  ADD COLUMN IF NOT EXISTS ns3420_sub_text text, ADD COLUMN IF NOT EXISTS ns3420_runno integer;
 -- The purchase of the rooms' equipment (Tender/Agreement/Order/AdditionOrder.Occurrences, the purchase tab windows'
--- article lists, TenderGroupStatisticsWindow): the tender group an article is bought in, the owner and priority of a
--- room's article, a purchase occurrence (an article of a room moved to a tender, from the room's occurrence quantity_id)
+-- article lists, TenderGroupStatisticsWindow; the tender group an article is bought in, article.tender_id, stands in the 030 section):
+-- the owner and priority of a room's article, a purchase occurrence (an article of a room moved to a tender, from the room's occurrence quantity_id)
 -- with what the tender, an agreement, an order and an addition order hold of it.
-ALTER TABLE article ADD COLUMN IF NOT EXISTS tender_id integer;
 ALTER TABLE occurrence ADD COLUMN IF NOT EXISTS owner text, ADD COLUMN IF NOT EXISTS priority text;
 CREATE TABLE IF NOT EXISTS purchase_occurrence (occurrence_id serial PRIMARY KEY, quantity_id integer, article_id integer NOT NULL,
   room_id integer, article_tender_id integer NOT NULL REFERENCES tender ON DELETE CASCADE);
