@@ -247,8 +247,8 @@ namespace Torvoza.Galtenix.Classes
             cReceivedQuantity = __Quantity2String(oQuery.FieldGetByName("received_quantity"));
             // When every order is consigned, status becomes 10 and overrides every earlier value;
             // otherwise any consignation gives 11.
-            if (Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("order_count")) == Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("consignation_count"))
-                && Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("order_count")) > 0)
+            var nOrderCount = Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("order_count"));
+            if (nOrderCount > 0 && nOrderCount == Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("consignation_count")))
             {
                 nStatus = 10;
             }
