@@ -30,15 +30,9 @@ public class ArticleManagerTests
 
     private static Project OpenProject(NpgsqlTestExecuter executer, string number, PermissionLevel equipmentRights)
     {
-        var kernel = Container.NinjectInstance;
-        if (kernel != null)
-            kernel.Rebind<ISqlExecuter>().ToConstant(executer);
-        else
-            VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = executer;
-        var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { EquipmentRights = equipmentRights };
-        var project = new Project("", number, "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
-        GALTENIX.WpfAppController.InitLegacyManagers(project);
-        return project;
+        var user = LegacyProject.Tester();
+        user.EquipmentRights = equipmentRights;
+        return LegacyProject.Open(executer, number, user);
     }
 
     private static void Close(NpgsqlTestExecuter executer, string prefix)

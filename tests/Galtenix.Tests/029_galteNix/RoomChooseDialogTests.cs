@@ -32,15 +32,8 @@ public class RoomChooseDialogTests
 
     private static Project OpenProject(NpgsqlTestExecuter executer, string number)
     {
-        var kernel = Container.NinjectInstance;
-        if (kernel != null)
-            kernel.Rebind<ISqlExecuter>().ToConstant(executer);
-        else
-            VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = executer;
-        var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>());
-        var project = new Project("", number, "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
+        var project = LegacyProject.Open(executer, number, LegacyProject.Tester());
         ProjectBase.CurrentInstance = project;
-        GALTENIX.WpfAppController.InitLegacyManagers(project);
         return project;
     }
 

@@ -32,11 +32,6 @@ public class RoomEquipmentListTests
     public void A_template_list_opens_as_it_is_and_a_room_without_one_gets_a_unique_list_once_asked()
     {
         using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
-        var kernel = Container.NinjectInstance;
-        if (kernel != null)
-            kernel.Rebind<ISqlExecuter>().ToConstant(executer);
-        else
-            VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = executer;
         var requests = new Requests();
         var questions = 0;
         Messenger.GlobalMessenger.SubscribeTo<RequestRoomDialogById<Domain.Room>>(requests.Handle);
@@ -49,9 +44,9 @@ public class RoomEquipmentListTests
             var templated = (int)executer.ExecuteScalar($"INSERT INTO room (level, room_func_no, name) VALUES ({level}, '1.01', 'Office') RETURNING id", new ParamDictionary());
             var bare = (int)executer.ExecuteScalar($"INSERT INTO room (level, room_func_no, name) VALUES ({level}, '1.02', 'Store') RETURNING id", new ParamDictionary());
             executer.ExecuteNonQuery($"INSERT INTO room_equipment_type (room_id, equipment_list_type_id, type) VALUES ({templated}, {listType}, 2)", new ParamDictionary());
-            var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { EquipmentRights = PermissionLevel.FullAccess };
-            var project = new Project("", "48", "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
-            GALTENIX.WpfAppController.InitLegacyManagers(project);
+            var user = LegacyProject.Tester();
+            user.EquipmentRights = PermissionLevel.FullAccess;
+            var project = LegacyProject.Open(executer, "48", user);
             var manager = (RoomManager)project.RoomManager;
             var furniture = project.RoomPreferencesManager.EquipmentListTypeByID(listType);
             int TypeOf(int room) => (int)executer.ExecuteScalar($"SELECT COALESCE((SELECT type FROM room_equipment_type WHERE room_id = {room} AND equipment_list_type_id = {listType}), 0)", new ParamDictionary());
@@ -74,7 +69,7 @@ public class RoomEquipmentListTests
             executer.ExecuteNonQuery($"DELETE FROM room WHERE level = {level}", new ParamDictionary());
             executer.ExecuteNonQuery($"DELETE FROM room_function_structure WHERE id = {level}", new ParamDictionary());
             executer.ExecuteNonQuery($"DELETE FROM equipment_list_type WHERE id = {listType}", new ParamDictionary());
-            kernel?.Unbind<ISqlExecuter>();
+            Container.NinjectInstance?.Unbind<ISqlExecuter>();
             VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
         }
     }

@@ -34,14 +34,8 @@ public class RoomManagerTests
     /// </summary>
     private static Project OpenProject(NpgsqlTestExecuter executer, string number, PermissionLevel admRights, PermissionLevel roomRights)
     {
-        var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>());
-        var kernel = Container.NinjectInstance;
-        if (kernel != null)
-            kernel.Rebind<ISqlExecuter>().ToConstant(executer);
-        else
-            VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = executer;
-        var project = new Project("", number, "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
-        GALTENIX.WpfAppController.InitLegacyManagers(project);
+        var user = LegacyProject.Tester();
+        var project = LegacyProject.Open(executer, number, user);
         user.AdmRights = admRights;
         user.RoomRights = roomRights;
         return project;

@@ -27,22 +27,14 @@ public class TdbSystemAndComponentTests
     private static void InTdb(string projectNo, Action<NpgsqlTestExecuter, Project> test)
     {
         using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
-        var kernel = Container.NinjectInstance;
-        if (kernel != null)
-            kernel.Rebind<ISqlExecuter>().ToConstant(executer);
-        else
-            VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = executer;
         try
         {
-            var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>());
-            var project = new Project("", projectNo, "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
-            GALTENIX.WpfAppController.InitLegacyManagers(project);
-            test(executer, project);
+            test(executer, LegacyProject.Open(executer, projectNo, LegacyProject.Tester()));
         }
         finally
         {
             executer.ExecuteNonQuery("DELETE FROM tdb_system WHERE project_id LIKE @p", new ParamDictionary { { "p", projectNo + "%" } });
-            kernel?.Unbind<ISqlExecuter>();
+            Container.NinjectInstance?.Unbind<ISqlExecuter>();
             VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
         }
     }
