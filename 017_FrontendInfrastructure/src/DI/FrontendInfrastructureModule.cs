@@ -57,6 +57,9 @@ namespace Frontend.Infrastructure.DI
             Bind<IHttpClientFactory>().To<CookieHttpClientFactory>().InSingletonScope();
             Bind<IDateTimeProxy>().To<DateTimeProxy>();
             Bind<ModernTokenHolder>().ToSelf().InSingletonScope();
+            // The web sign-in starts the holder and gives its refreshes the token endpoint.
+            Bind<IModernTokenHolder>().ToMethod(context => context.Kernel.Get<ModernTokenHolder>());
+            Bind<ModernLoginOptions>().ToSelf().InSingletonScope();
             Bind<IRefreshService>().To<RefreshService>();
             Bind<ITokenHandler>().To<TokenHandler>().InSingletonScope();
             Bind<IPasswordTokenFetcher>().To<PasswordTokenFetcher>();

@@ -37,12 +37,6 @@ namespace Frontend.Infrastructure.Oidc
             {
                 return this.modernTokenHolder.AccessToken;
             }
-            // The web sign-in (ProjectLoginWithOidcService) keeps its token, renewed by its own
-            // rotator, in AuthenticatingTokenHolder.
-            if (AuthenticatingTokenHolder.Initialized)
-            {
-                return AuthenticatingTokenHolder.AccessToken;
-            }
             return await this.HandlePasswordTokenAsync(cancellationToken);
         }
 

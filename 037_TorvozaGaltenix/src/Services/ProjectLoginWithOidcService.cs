@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Frontend.Infrastructure.DI;
-using Frontend.Infrastructure.Oidc;
+using Frontend.Infrastructure.Oidc.ModernLogin;
 using Frontend.Infrastructure.Options;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.SQL;
@@ -23,11 +23,16 @@ namespace Torvoza.Galtenix.Services
     {
         private readonly IProjectBuilder projectBuilder;
         private readonly ISqlSchemaVersionValidator sqlSchemaVersionValidator;
+        private readonly ModernLoginOptions modernLoginOptions;
+        private readonly Func<IModernTokenHolder> modernTokenHolder;
 
-        public ProjectLoginWithOidcService(IProjectBuilder projectBuilder, ISqlSchemaVersionValidator sqlSchemaVersionValidator)
+        public ProjectLoginWithOidcService(IProjectBuilder projectBuilder, ISqlSchemaVersionValidator sqlSchemaVersionValidator,
+            ModernLoginOptions modernLoginOptions, Func<IModernTokenHolder> modernTokenHolder)
         {
             this.projectBuilder = projectBuilder;
             this.sqlSchemaVersionValidator = sqlSchemaVersionValidator;
+            this.modernLoginOptions = modernLoginOptions;
+            this.modernTokenHolder = modernTokenHolder;
         }
 
         public ProjectLoginResult Login(string applicationName, ILoginData loginData, string sqlProxyUrl)
@@ -74,20 +79,22 @@ namespace Torvoza.Galtenix.Services
             ClearGlobalSqlProxySettings();
         }
 
-        private static void SetGlobalSqlProxySettings(string applicationName, ILoginData loginData, string sqlProxyUrl)
+        private void SetGlobalSqlProxySettings(string applicationName, ILoginData loginData, string sqlProxyUrl)
         {
             // The database name is trimmed, so surrounding whitespace in the login data does not
             // reach the proxy.
             SqlProxyExecutorOptionsForClient.Instance = new SqlProxyExecutorOptionsForClient(loginData.Database.Trim(), applicationName);
             SqlProxyServerOptionsMapper.SetInstance(sqlProxyUrl);
-            AuthenticatingTokenHolder.Initialize(loginData.TokenEndpoint, loginData.AccessToken, loginData.ExpiresIn, loginData.RefreshToken);
+            // The token goes to the refreshing holder the token handler reads (017 ModernLogin).
+            modernLoginOptions.TokenEndpoint = loginData.TokenEndpoint;
+            modernTokenHolder().Initialize(loginData.AccessToken, loginData.ExpiresIn, loginData.RefreshToken);
         }
 
-        private static void ClearGlobalSqlProxySettings()
+        private void ClearGlobalSqlProxySettings()
         {
             SqlProxyExecutorOptionsForClient.Instance = null;
             SqlProxyServerOptionsMapper.ClearInstance();
-            AuthenticatingTokenHolder.ClearToken();
+            modernTokenHolder().Deinitialize();
         }
 
         private void VerifySqlSchemaVersion()

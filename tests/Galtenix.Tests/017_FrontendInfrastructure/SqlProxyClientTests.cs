@@ -79,7 +79,7 @@ public sealed class SqlProxyClientTests : IDisposable
         kernel.Rebind<Frontend.Infrastructure.Oidc.ModernLogin.IModernTokenExpireEvents>().ToConstant(new NoDialogs());
         kernel.Rebind<IOptions<SqlProxyServerOptions>>().ToConstant(Options.Create(new SqlProxyServerOptions { SqlProxyUrl = server.Address.ToString() }));
         Torvoza.Galtenix.SQL.SqlProxyExecutorOptionsForClient.Instance = new Torvoza.Galtenix.SQL.SqlProxyExecutorOptionsForClient("galtenix_test", "tests");
-        AuthenticatingTokenHolder.Initialize("http://127.0.0.1:9/token", "token", TimeSpan.FromHours(1), "refresh");
+        kernel.Get<Frontend.Infrastructure.Oidc.ModernLogin.IModernTokenHolder>().Initialize("token", TimeSpan.FromHours(1), "refresh");
         try
         {
             var executer = kernel.Get<SqlProxyWriteExecuter>();
@@ -89,7 +89,7 @@ public sealed class SqlProxyClientTests : IDisposable
         finally
         {
             Torvoza.Galtenix.SQL.SqlProxyExecutorOptionsForClient.Instance = null;
-            AuthenticatingTokenHolder.ClearToken();
+            kernel.Get<Frontend.Infrastructure.Oidc.ModernLogin.IModernTokenHolder>().Deinitialize();
         }
     }
 

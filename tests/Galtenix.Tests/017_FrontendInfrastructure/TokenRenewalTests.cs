@@ -1,8 +1,11 @@
+using System.Collections.Concurrent;
 using Frontend.Infrastructure.DI;
 using Frontend.Infrastructure.Identity;
-using Frontend.Infrastructure.Oidc;
 using Frontend.Infrastructure.Oidc.ModernLogin;
+using Galtenix.Client.Configuration;
+using Galtenix.Tests.GaltenixClient;
 using Ninject;
+using Ninject.Modules;
 using Xunit;
 
 namespace Galtenix.Tests.FrontendInfrastructure;
@@ -10,38 +13,82 @@ namespace Galtenix.Tests.FrontendInfrastructure;
 [Collection(nameof(Galtenix.Tests.TorvozaGaltenix.ProjectBaseTests))]
 public class TokenRenewalTests
 {
-    private sealed class NoDialogs : IModernTokenExpireEvents
+    private sealed class Events : IModernTokenExpireEvents
     {
-        public void Expired() { }
-        public void Revived() { }
-        public void RequestingReauthentication() { }
+        public readonly ConcurrentQueue<string> Raised = new();
+        public void Expired() => Raised.Enqueue("Expired");
+        public void Revived() => Raised.Enqueue("Revived");
+        public void RequestingReauthentication() => Raised.Enqueue("Reauthentication");
     }
 
-    // J010: the web sign-in's token (ProjectLoginWithOidcService puts it in AuthenticatingTokenHolder)
-    // is renewed with its refresh token a minute before it expires, and the container's token
-    // handler, which the SQL proxy client asks, hands out the new one.
+    private static IKernel ClientContainer(Events events)
+    {
+        var kernel = new ContainerCreator().CreateContainer();
+        foreach (var module in ClientContainerTests.LoadableTypes(typeof(IoCModule).Assembly)
+                     .Where(t => typeof(IoCModule).IsAssignableFrom(t) && !t.IsAbstract)
+                     .Select(t => (NinjectModule)Activator.CreateInstance(t)))
+        {
+            ClientContainerTests.TryLoad(kernel, module);
+        }
+
+        // The client's expiry events are 033's dialogs (TokenEvents, WPF): recorded here instead.
+        kernel.Rebind<IModernTokenExpireEvents>().ToConstant(events);
+        return kernel;
+    }
+
+    // J010: the web sign-in (ProjectLoginWithOidcService) fills the container's login options and
+    // starts its token holder; the token handler, which the SQL proxy client asks, hands out the
+    // token, an expired one is reported, renewed at the sign-in's token endpoint and reported
+    // revived, and the logout ends it.
     [Fact]
-    public async Task The_web_sign_ins_token_is_renewed_before_it_expires_and_the_new_one_is_handed_out()
+    public async Task The_web_sign_ins_token_is_renewed_when_it_expires_and_the_new_one_is_handed_out()
     {
         using var server = new OidcServer.OidcServer(TimeSpan.FromHours(1));
         server.Start();
         server.AddRefreshToken("refresh-1");
-        using var kernel = new StandardKernel(new FrontendInfrastructureModule());
-        kernel.Bind<IModernTokenExpireEvents>().ToConstant(new NoDialogs());
+        var events = new Events();
+        using var kernel = ClientContainer(events);
         var tokens = kernel.Get<ITokenHandler>();
+        var holder = kernel.Get<IModernTokenHolder>();
 
-        AuthenticatingTokenHolder.Initialize(server.TokenEndpoint, "access-1", TimeSpan.FromMinutes(1) + TimeSpan.FromMilliseconds(300), "refresh-1");
+        kernel.Get<ModernLoginOptions>().TokenEndpoint = server.TokenEndpoint;
+        holder.Initialize("access-1", TimeSpan.Zero, "refresh-1");
         try
         {
-            Assert.Equal("access-1", await tokens.GetAsync());
-            for (var i = 0; i < 100 && await tokens.GetAsync() == "access-1"; i++)
+            Assert.False(holder.HasValidToken);
+            await tokens.GetAsync();
+            for (var i = 0; i < 100 && !(holder.HasValidToken && events.Raised.Count == 2); i++)
                 await Task.Delay(50);
 
             Assert.Equal(Assert.Single(server.IssuedAccessTokens), await tokens.GetAsync());
+            // Each event runs on its own pool task, so their order is not fixed.
+            Assert.Equal(new[] { "Expired", "Revived" }, events.Raised.OrderBy(e => e));
         }
         finally
         {
-            AuthenticatingTokenHolder.ClearToken();
+            holder.Deinitialize();
         }
+
+        Assert.False(holder.InUse);
+    }
+
+    // J010: a refresh token the server refuses ends the session: the holder asks for a new login.
+    [Fact]
+    public async Task A_refused_refresh_asks_for_a_new_login_and_drops_the_token()
+    {
+        using var server = new OidcServer.OidcServer(TimeSpan.FromHours(1));
+        server.Start();
+        var events = new Events();
+        using var kernel = ClientContainer(events);
+        var holder = kernel.Get<IModernTokenHolder>();
+
+        kernel.Get<ModernLoginOptions>().TokenEndpoint = server.TokenEndpoint;
+        holder.Initialize("access-1", TimeSpan.Zero, "unknown");
+        await kernel.Get<ITokenHandler>().GetAsync();
+        for (var i = 0; i < 100 && events.Raised.Count < 2; i++)
+            await Task.Delay(50);
+
+        Assert.Equal(new[] { "Expired", "Reauthentication" }, events.Raised.OrderBy(e => e));
+        Assert.False(holder.InUse);
     }
 }

@@ -17,10 +17,12 @@ namespace Frontend.Infrastructure.Oidc.ModernLogin
         internal const string HttpClientName = nameof(RefreshClient);
 
         private readonly IHttpClientFactory httpClientFactory;
+        private readonly ModernLoginOptions loginOptions;
 
-        public RefreshClient(IHttpClientFactory httpClientFactory)
+        public RefreshClient(IHttpClientFactory httpClientFactory, ModernLoginOptions loginOptions)
         {
             this.httpClientFactory = httpClientFactory;
+            this.loginOptions = loginOptions;
         }
 
         internal async Task<SlidingToken> GetRefreshedTokenAsync(string refreshToken)
@@ -29,6 +31,7 @@ namespace Frontend.Infrastructure.Oidc.ModernLogin
 
             var options = new RefreshTokenRequest
             {
+                Address = this.loginOptions.TokenEndpoint,
                 ClientId = "YOUR_CLIENT_ID",
                 ClientSecret = "YOUR_CLIENT_SECRET",
                 Scope = "offline_access dr-std",
