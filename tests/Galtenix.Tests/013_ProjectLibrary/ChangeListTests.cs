@@ -20,6 +20,7 @@ namespace Galtenix.Tests.ProjectLibrary;
 [Collection("VoQueryLegacyTests")]
 public class ChangeListTests
 {
+    // J130
     [Fact]
     public void The_chooser_lists_the_change_lists_by_name_and_OK_gives_the_chosen_one_with_the_note()
     {

@@ -32,6 +32,7 @@ public class ServerDisconnectedTests
         public void ExitApplication(string message, Exception? exception) => ExitApplication(message);
     }
 
+    // J014
     [Fact]
     public void A_lost_connection_exits_the_application_unless_the_dialog_reconnects_and_reports_during_the_exit_are_ignored()
     {

@@ -31,6 +31,7 @@ public class SqlExecuterTests
         return connection;
     }
 
+    // J012
     [Fact]
     public void The_executer_runs_parameterised_commands_on_the_connection_when_no_proxy_is_set()
     {
