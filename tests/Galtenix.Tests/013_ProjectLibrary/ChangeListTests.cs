@@ -15,7 +15,7 @@ namespace Galtenix.Tests.ProjectLibrary;
 
 /// <summary>
 /// Logging saves to a change list (ChangeListManager): the chooser lists the project's change
-/// lists by name and OK hands back the chosen one carrying the note typed under it.
+/// lists by name and OK hands back the chosen one carrying the note typed under it (J021).
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class ChangeListTests

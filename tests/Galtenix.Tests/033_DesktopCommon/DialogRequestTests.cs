@@ -5,6 +5,7 @@ using Xunit;
 
 namespace Galtenix.Tests.DesktopCommon;
 
+// J122
 public class DialogRequestTests
 {
     private sealed class FileDialogListener

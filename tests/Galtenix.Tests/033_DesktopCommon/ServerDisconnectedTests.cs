@@ -5,6 +5,7 @@ using Xunit;
 
 namespace Galtenix.Tests.DesktopCommon;
 
+// J014
 public class ServerDisconnectedTests
 {
     private sealed class Dialog : IServerDisconnectedDialogService

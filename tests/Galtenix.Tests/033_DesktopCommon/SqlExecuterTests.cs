@@ -9,6 +9,7 @@ using Xunit;
 
 namespace Galtenix.Tests.DesktopCommon;
 
+// J012
 public class SqlExecuterTests
 {
     private sealed class Handler : ISqlQueryErrorHandler
@@ -61,6 +62,47 @@ public class SqlExecuterTests
         Assert.Equal(2, handler.Calls);
         // The connection is still usable after the handled error.
         Assert.Equal(1, executer.ExecuteScalar("SELECT 1", new ParamDictionary()));
+    }
+}
+
+/// <summary>
+/// J012/J014: a query cut off by a lost connection (here: a timeout) runs once more on the same
+/// command, its timeout doubled but never above ten minutes; a second failure is not retried.
+/// </summary>
+public class SqlQueryRetryTests
+{
+    private sealed class FailingQuery(ISqlConnection connection, int failures) : SqlQuery<SqlNonQueryResult>(connection, new ThrowingSqlQueryErrorHandler(null!))
+    {
+        public List<int> Timeouts { get; } = new();
+        protected override SqlNonQueryResult CreateEmptyResult() => SqlNonQueryResult.Empty;
+        protected override SqlNonQueryResult CreateErrorResult(DbException exception) => new(exception);
+        protected override Task<SqlNonQueryResult> RunQueryAsync(NpgsqlCommand command, CancellationToken cancellationToken = default) => Task.FromResult(RunQuery(command));
+
+        protected override SqlNonQueryResult RunQuery(NpgsqlCommand command)
+        {
+            Timeouts.Add(command.CommandTimeout);
+            if (Timeouts.Count <= failures)
+                throw new TimeoutException("Timeout during reading attempt");
+            return new SqlNonQueryResult(command.ExecuteNonQuery());
+        }
+    }
+
+    [Fact]
+    public void A_timed_out_query_is_retried_once_with_twice_its_timeout_up_to_ten_minutes_and_a_second_timeout_is_a_lost_connection()
+    {
+        var builder = new NpgsqlConnectionStringBuilder(TestDatabase.ConnectionString);
+        using var connection = new SqlConnection();
+        Assert.True(connection.Connect(builder, PasswordHelper.ConvertToSecureString(builder.Password ?? string.Empty)));
+
+        var once = new FailingQuery(connection, 1);
+        Assert.True(once.ExecuteQuery("SELECT 1", null).Success);
+        var twice = new FailingQuery(connection, 2);
+        Assert.Throws<SqlDisconnectException>(() => twice.ExecuteQuery("SELECT 1", null));
+
+        // The connection gives 60 s (debug builds) or 600 s.
+        Assert.Contains(once.Timeouts[0], new[] { 60, 600 });
+        Assert.Equal(Math.Min(2 * once.Timeouts[0], 600), once.Timeouts[1]);
+        Assert.Equal(2, twice.Timeouts.Count);
     }
 }
 
