@@ -19,7 +19,8 @@ namespace Frontend.Integration
     /// before handing out handlers, the factory of sync matches, the user's answers where a sync
     /// meets missing or repeated keys, the units values are asked for in, the occurrences the
     /// occurrence chain reads, the grouping of configurations by category (and into the settings
-    /// dialog's rows), the choices stored per set of categories, and the responsibilities a user may give articles, occurrences and products.
+    /// dialog's rows), the choices stored per set of categories, the responsibilities a user may give articles, occurrences and products,
+    /// and the named sync setups with their options.
     /// </summary>
     public class FrontendIntegrationModule : IoCModule
     {
@@ -48,6 +49,8 @@ namespace Frontend.Integration
             Bind<IArticleResponsibilityProvider>().To<ArticleResponsibilityProvider>();
             Bind<IOccurrenceResponsibilityProvider>().To<Responsibility.OccurrenceResponsibilityProvider>();
             Bind<IProductResponsibilityProvider>().To<ProductResponsibilityProvider>();
+            Bind<global::Integration.Concepts.Configurations.SyncSetup.ISyncSetupBuilder>().To<global::Integration.Concepts.Configurations.SyncSetup.SyncSetupBuilder>();
+            Bind<global::Integration.Concepts.Configurations.SyncSetup.ISyncSetupPersister>().To<global::Integration.Concepts.Configurations.SyncSetup.SyncSetupPersister>();
         }
     }
 }

@@ -13,8 +13,9 @@ namespace Integration.Office
 {
     /// <summary>
     /// Spreadsheet in Microsoft Excel (the COM target), driven by late-bound automation through
-    /// the host's "Excel.Application" ProgID: no interop assembly is needed, and a machine without
-    /// Excel gets an ExcelWrapperException from StartExcel. Rows and columns count from 1.
+    /// the host's "Excel.Application" ProgID (resolved as X#'s OleAutoObject does): no interop
+    /// assembly is needed, and a machine without Excel gets an ExcelWrapperException from
+    /// StartExcel. Rows and columns count from 1.
     /// </summary>
     public class ExcelWrapperBase : ISpreadSheet, ISpreadSheetWriter, ISpreadSheetReader, IExcelWrapperBase
     {
@@ -120,8 +121,9 @@ namespace Integration.Office
                 return;
             }
 
-            var excelType = Type.GetTypeFromProgID(ProgId);
-            if (excelType == null)
+            // The host's automation object by its ProgID: the registered Excel (or a stand-in).
+            var excel = new XSharp.OleAutoObject(ProgId);
+            if (!excel.fInit)
             {
                 throw new ExcelWrapperException("Microsoft Excel is not installed.");
             }
@@ -130,7 +132,7 @@ namespace Integration.Office
             {
                 try
                 {
-                    application = Activator.CreateInstance(excelType);
+                    application = excel.__ComObject;
                     application.Visible = false;
                     application.DisplayAlerts = false;
                     workbook = string.IsNullOrEmpty(filePath)

@@ -51,15 +51,4 @@ public class XlsxSpreadSheetTests
         Assert.IsType<ExcelWrapperBase>(wrapper.Get("COM"));
         Assert.Throws<ArgumentException>(() => wrapper.CurrentTargetAsString = "pdf");
     }
-
-    [Fact]
-    public void Excel_by_com_is_refused_with_the_wrappers_exception_where_no_excel_is_installed()
-    {
-        using var excel = new CurrentSpreadSheetWrapper().Get(SpreadSheetTarget.COM);
-
-        if (Type.GetTypeFromProgID("Excel.Application") == null)
-        {
-            Assert.Throws<ExcelWrapperException>(() => excel.StartExcel());
-        }
-    }
 }

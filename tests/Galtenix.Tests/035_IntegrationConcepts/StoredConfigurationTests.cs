@@ -7,6 +7,7 @@ using Infrastructure.ORM.Persistence;
 using Integration.Concepts;
 using Integration.Concepts.Configurations;
 using Integration.Concepts.Configurations.SyncSetup;
+using Ninject;
 using Xunit;
 
 namespace Galtenix.Tests.IntegrationConcepts;
@@ -117,12 +118,16 @@ public sealed class StoredConfigurationTests : IDisposable
         return directions.ToArray();
     }
 
+    // J093: the named sync setups, as the integration module binds them.
     [Fact]
     public void A_sync_setup_is_saved_with_its_options_and_read_anew_after_each_write()
     {
         var cache = new Cache(executer);
-        var builder = new SyncSetupBuilder(cache);
-        var persister = new SyncSetupPersister(new Persisters(executer), cache);
+        using var kernel = new StandardKernel(new Frontend.Integration.FrontendIntegrationModule());
+        kernel.Bind<IItemCache>().ToConstant(cache);
+        kernel.Bind<IDbItemPersisterFactory>().ToConstant(new Persisters(executer));
+        var builder = kernel.Get<ISyncSetupBuilder>();
+        var persister = kernel.Get<ISyncSetupPersister>();
 
         var setup = builder.CreateNewSyncSetup();
         setup.Name = "Rooms from the architect";
