@@ -530,6 +530,150 @@ CREATE OR REPLACE TRIGGER article_func_no BEFORE INSERT ON article FOR EACH ROW 
 CREATE OR REPLACE FUNCTION tendergroup_name(p_level_id integer) RETURNS text LANGUAGE sql STABLE AS $$
   SELECT name FROM article_tender_structure WHERE level_id = p_level_id;
 $$;
+-- The systems, and the components of those systems, of a system classification in a project (TdbManager
+-- GetSystemsByClassification/GetComponentsByClassification, the TDB view's list of a classification chosen in its
+-- tree): with recursive true also those of the classifications below it; a non-empty filter keeps the systems
+-- whose number is like it (the tree's system filter). The rows have the columns of TdbManager's system and
+-- component queries. (plpgsql: the TDB columns and file maps are made in later sections.)
+CREATE FUNCTION tdb_systems(p_classification integer, p_project text, p_filter text, p_recursive boolean)
+RETURNS TABLE (id integer, name text, no text, description text, guid text, system_number text, classification_id integer,
+  classification_number text, location text, location_description text, status text, responsibility text, contract_no text,
+  contract_text text, room_id integer, room_func_no text, room_name text, room_description text, arcitect_no text, user_room_no text,
+  ns3420_code text, ns3420_text text, ns3420_revision text, ns3420_sub_text text, ns3420_runno integer, manufacturer integer,
+  manufacturer_name text, manufacturer_org_no text, supplier integer, supplier_name text, supplier_org_no text, editable boolean,
+  document_count bigint, project_id text, created timestamp, created_by text) LANGUAGE plpgsql STABLE AS $$
+#variable_conflict use_column
+BEGIN
+  RETURN QUERY WITH RECURSIVE cls(id) AS (SELECT p_classification
+      UNION SELECT c.id FROM tdb_system_classification c JOIN cls ON c.parent = cls.id WHERE p_recursive)
+    SELECT t.id, t.name, t.no, t.description, t.guid, t.system_number, t.classification_id, cl.system_number, t.location,
+      t.location_description, t.status, t.responsibility, t.contract_no, contr.no || ' - ' || contr.name, t.room_id, r.room_func_no,
+      r.name, r.description, r.arcitect_no, r.user_room_no, t.ns3420_code, t.ns3420_text, t.ns3420_revision, t.ns3420_sub_text,
+      t.ns3420_runno, t.manufacturer, m.name, m.organization_no, t.supplier, sup.name, sup.organization_no,
+      can_user_edit_in_tdb_contract(t.contract_no, t.project_id), (SELECT count(*) FROM tdb_system_file_map f WHERE f.system_id = t.id),
+      t.project_id, t.created, t.created_by
+    FROM tdb_system t JOIN tdb_system_classification cl ON cl.id = t.classification_id
+      LEFT JOIN room r ON r.id = t.room_id LEFT JOIN tdb_contract contr ON contr.no = t.contract_no AND contr.project_id = t.project_id
+      LEFT JOIN supplier sup ON sup.supplier_id = t.supplier LEFT JOIN supplier m ON m.supplier_id = t.manufacturer
+    WHERE t.project_id = p_project AND t.classification_id IN (SELECT id FROM cls)
+      AND (coalesce(p_filter, '') = '' OR t.system_number ILIKE p_filter);
+END $$;
+CREATE FUNCTION tdb_components(p_classification integer, p_project text, p_filter text, p_recursive boolean)
+RETURNS TABLE (id integer, name text, no text, description text, system integer, classification text, classification_name text,
+  component_number text, location text, location_description text, quantity numeric, quantity_unit text, is_unique boolean,
+  status text, responsibility text, contract_no text, contract_text text, room_id integer, room_func_no text, room_name text,
+  room_description text, arcitect_no text, user_room_no text, ns3420_code text, ns3420_text text, ns3420_revision text,
+  ns3420_sub_text text, ns3420_runno integer, manufacturer integer, manufacturer_name text, manufacturer_org_no text, supplier integer,
+  supplier_name text, supplier_org_no text, product_name text, alternative_no text, standard_component_id integer, std_name text,
+  std_manufacturer_name text, std_manufacturer_org_no text, std_supplier_name text, std_supplier_org_no text, std_product_name text,
+  std_alternative_no text, editable boolean, document_count bigint, project_id text) LANGUAGE plpgsql STABLE AS $$
+#variable_conflict use_column
+BEGIN
+  RETURN QUERY SELECT c.id, c.name, c.no, c.description, c.system, c.classification, cl.name, c.component_number, sys.location,
+      c.location_description, c.quantity, c.quantity_unit, c.is_unique, c.status, c.responsibility, c.contract_no,
+      contr.no || ' - ' || contr.name, c.room_id, r.room_func_no, r.name, r.description, r.arcitect_no, r.user_room_no, c.ns3420_code,
+      c.ns3420_text, c.ns3420_revision, c.ns3420_sub_text, c.ns3420_runno, c.manufacturer, m.name, m.organization_no, c.supplier,
+      sup.name, sup.organization_no, c.product_name, c.alternative_no, c.standard_component_id, std.name, std_man.name,
+      std_man.organization_no, std_sup.name, std_sup.organization_no, std.product_name, std.alternative_no,
+      can_user_edit_in_tdb_contract(c.contract_no, c.project_id),
+      (SELECT count(*) FROM tdb_component_file_map f WHERE f.component_id = c.id)
+        + (SELECT count(*) FROM tdb_standard_component_file_map f WHERE f.component_id = c.standard_component_id),
+      c.project_id
+    FROM tdb_systems(p_classification, p_project, p_filter, p_recursive) sys JOIN tdb_component c ON c.system = sys.id
+      JOIN tdb_component_classification cl ON cl.classification = c.classification
+      LEFT JOIN room r ON r.id = c.room_id LEFT JOIN tdb_contract contr ON contr.no = c.contract_no AND contr.project_id = c.project_id
+      LEFT JOIN supplier sup ON sup.supplier_id = c.supplier LEFT JOIN supplier m ON m.supplier_id = c.manufacturer
+      LEFT JOIN tdb_standard_component std ON std.id = c.standard_component_id
+      LEFT JOIN supplier std_sup ON std_sup.supplier_id = std.supplier LEFT JOIN supplier std_man ON std_man.supplier_id = std.manufacturer;
+END $$;
+-- The TDB's DynGui values (specifications) of systems, components and standard components (the Tdb*FieldData
+-- records: one row a field), the change logs of the TDB's items (the Midafen log view, a component's last change),
+-- the documents of tenders, tender groups, offers, agreements and orders (their *File records and GetFiles), and an
+-- article's permission level (1 full ... 5 none; a new offered article's planned article is chosen among those of 2 or lower).
+CREATE TABLE tdb_data_system (system_id integer NOT NULL, flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL,
+  field_no text NOT NULL, text_data text, numeric_data numeric, logical_data boolean, html_data text,
+  PRIMARY KEY (system_id, flag_no, group_no, group_element_no, field_no));
+CREATE TABLE tdb_data_component (component_id integer NOT NULL, flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL,
+  field_no text NOT NULL, text_data text, numeric_data numeric, logical_data boolean, html_data text,
+  PRIMARY KEY (component_id, flag_no, group_no, group_element_no, field_no));
+CREATE TABLE tdb_data_standard_component (standard_component_id integer NOT NULL, flag_no text NOT NULL, group_no text NOT NULL,
+  group_element_no text NOT NULL, field_no text NOT NULL, text_data text, numeric_data numeric, logical_data boolean, html_data text,
+  PRIMARY KEY (standard_component_id, flag_no, group_no, group_element_no, field_no));
+-- A component's values (TdbComponentFieldDataManager): its own (tablename tdb_data_component) and, for a component
+-- made from a standard component, the standard's values it does not set itself (tablename tdb_data_standard_component);
+-- has_std_data and std_* give the standard's value of a field the component sets too.
+CREATE FUNCTION tdb_component_data(p_component integer) RETURNS TABLE (flag_no text, group_no text, group_element_no text,
+  field_no text, type text, read_only boolean, text_data text, numeric_data numeric, logical_data boolean, html_data text, tablename text,
+  has_std_data boolean, std_text_data text, std_numeric_data numeric, std_logical_data boolean) LANGUAGE plpgsql STABLE AS $$
+#variable_conflict use_column
+BEGIN
+  RETURN QUERY SELECT k.flag_no, k.group_no, k.group_element_no, k.field_no, f.type, f.read_only,
+      CASE WHEN o.component_id IS NULL THEN s.text_data ELSE o.text_data END,
+      CASE WHEN o.component_id IS NULL THEN s.numeric_data ELSE o.numeric_data END,
+      CASE WHEN o.component_id IS NULL THEN s.logical_data ELSE o.logical_data END,
+      CASE WHEN o.component_id IS NULL THEN s.html_data ELSE o.html_data END,
+      CASE WHEN o.component_id IS NULL THEN 'tdb_data_standard_component' ELSE 'tdb_data_component' END,
+      o.component_id IS NOT NULL AND s.standard_component_id IS NOT NULL,
+      CASE WHEN o.component_id IS NULL THEN NULL ELSE s.text_data END,
+      CASE WHEN o.component_id IS NULL THEN NULL ELSE s.numeric_data END,
+      CASE WHEN o.component_id IS NULL THEN NULL ELSE s.logical_data END
+    FROM (SELECT * FROM tdb_data_component WHERE component_id = p_component) o
+      FULL JOIN (SELECT d.* FROM tdb_data_standard_component d JOIN tdb_component c ON c.standard_component_id = d.standard_component_id
+                  WHERE c.id = p_component) s USING (flag_no, group_no, group_element_no, field_no)
+      CROSS JOIN LATERAL (SELECT coalesce(o.flag_no, s.flag_no) AS flag_no, coalesce(o.group_no, s.group_no) AS group_no,
+        coalesce(o.group_element_no, s.group_element_no) AS group_element_no, coalesce(o.field_no, s.field_no) AS field_no) k
+      JOIN tdb_field f ON f.flag_no = k.flag_no AND f.group_no = k.group_no AND f.group_element_no = k.group_element_no AND f.field_no = k.field_no;
+END $$;
+-- Copying values: a copied component takes the original's own values (TdbComponent.Copy); copying a
+-- specification replaces the target's values by the source's, a component's as it shows them (CopySpesificationFrom);
+-- one field of a component's specification to another component (TdbListWindow's copy of chosen fields).
+CREATE FUNCTION tdb_copy_component(p_from integer, p_to integer) RETURNS void LANGUAGE sql AS $$
+  INSERT INTO tdb_data_component (component_id, flag_no, group_no, group_element_no, field_no, text_data, numeric_data, logical_data, html_data)
+  SELECT p_to, flag_no, group_no, group_element_no, field_no, text_data, numeric_data, logical_data, html_data FROM tdb_data_component WHERE component_id = p_from;
+$$;
+CREATE FUNCTION tdb_copy_component_spesification(p_from integer, p_to integer) RETURNS void LANGUAGE sql AS $$
+  DELETE FROM tdb_data_component WHERE component_id = p_to;
+  INSERT INTO tdb_data_component (component_id, flag_no, group_no, group_element_no, field_no, text_data, numeric_data, logical_data, html_data)
+  SELECT p_to, flag_no, group_no, group_element_no, field_no, text_data, numeric_data, logical_data, html_data FROM tdb_component_data(p_from);
+$$;
+CREATE FUNCTION tdb_copy_component_spesification_field(p_from integer, p_to integer, p_flag text, p_group text, p_element text, p_field text)
+RETURNS void LANGUAGE sql AS $$
+  DELETE FROM tdb_data_component WHERE component_id = p_to AND flag_no = p_flag AND group_no = p_group AND group_element_no = p_element AND field_no = p_field;
+  INSERT INTO tdb_data_component (component_id, flag_no, group_no, group_element_no, field_no, text_data, numeric_data, logical_data, html_data)
+  SELECT p_to, flag_no, group_no, group_element_no, field_no, text_data, numeric_data, logical_data, html_data FROM tdb_component_data(p_from)
+  WHERE flag_no = p_flag AND group_no = p_group AND group_element_no = p_element AND field_no = p_field;
+$$;
+CREATE FUNCTION tdb_copy_system_spesification(p_from integer, p_to integer) RETURNS void LANGUAGE sql AS $$
+  DELETE FROM tdb_data_system WHERE system_id = p_to;
+  INSERT INTO tdb_data_system (system_id, flag_no, group_no, group_element_no, field_no, text_data, numeric_data, logical_data, html_data)
+  SELECT p_to, flag_no, group_no, group_element_no, field_no, text_data, numeric_data, logical_data, html_data FROM tdb_data_system WHERE system_id = p_from;
+$$;
+CREATE FUNCTION tdb_copy_standard_component_spesification(p_from integer, p_to integer) RETURNS void LANGUAGE sql AS $$
+  DELETE FROM tdb_data_standard_component WHERE standard_component_id = p_to;
+  INSERT INTO tdb_data_standard_component (standard_component_id, flag_no, group_no, group_element_no, field_no, text_data, numeric_data, logical_data, html_data)
+  SELECT p_to, flag_no, group_no, group_element_no, field_no, text_data, numeric_data, logical_data, html_data
+  FROM tdb_data_standard_component WHERE standard_component_id = p_from;
+$$;
+CREATE TABLE tdb_system_log (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, action text, field text,
+  old_value text, new_value text, note text, system_id integer);
+CREATE TABLE tdb_component_log (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, action text, field text,
+  old_value text, new_value text, note text, component_id integer);
+CREATE TABLE tdb_standard_component_log (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, action text, field text,
+  old_value text, new_value text, note text, standard_component_id integer);
+CREATE TABLE tdb_maintenance_log (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, action text, field text,
+  old_value text, new_value text, note text, maintenance_id integer);
+CREATE TABLE tender_file (PRIMARY KEY (fileid)) INHERITS (file);
+CREATE TABLE tender_file_map (fileid integer NOT NULL REFERENCES tender_file ON DELETE CASCADE, tender_id integer NOT NULL, PRIMARY KEY (fileid, tender_id));
+CREATE TABLE tendergroup_file (PRIMARY KEY (fileid)) INHERITS (file);
+CREATE TABLE tendergroup_file_map (fileid integer NOT NULL REFERENCES tendergroup_file ON DELETE CASCADE, tendergroup_id integer NOT NULL, PRIMARY KEY (fileid, tendergroup_id));
+CREATE TABLE offer_file (PRIMARY KEY (fileid)) INHERITS (file);
+CREATE TABLE offer_file_map (fileid integer NOT NULL REFERENCES offer_file ON DELETE CASCADE, tender_id integer NOT NULL, supplier_id integer NOT NULL,
+  PRIMARY KEY (fileid, tender_id, supplier_id));
+CREATE TABLE agreement_file (PRIMARY KEY (fileid)) INHERITS (file);
+CREATE TABLE agreement_file_map (fileid integer NOT NULL REFERENCES agreement_file ON DELETE CASCADE, agreement_id integer NOT NULL, PRIMARY KEY (fileid, agreement_id));
+CREATE TABLE order_file (PRIMARY KEY (fileid)) INHERITS (file);
+CREATE TABLE order_file_map (fileid integer NOT NULL REFERENCES order_file ON DELETE CASCADE, order_id integer NOT NULL, PRIMARY KEY (fileid, order_id));
+ALTER TABLE article ADD COLUMN IF NOT EXISTS article_permission integer NOT NULL DEFAULT 1;
 
 -- 037 TorvozaGaltenix
 -- The projects the login offers (ProjectBuilder.GetProjectQuery): the project's builder (constructor)

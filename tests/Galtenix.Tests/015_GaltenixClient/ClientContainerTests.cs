@@ -61,7 +61,7 @@ public class ClientContainerTests
     }
 
     /// <summary>
-    /// After the login the client sets the texts' language from the project's 'language'
+    /// J139: after the login the client sets the texts' language from the project's 'language'
     /// preference: LanguageInitializer reads it through IDatabaseLanguage, which the container
     /// builds over the current project's preferences.
     /// </summary>
@@ -101,7 +101,7 @@ public class ClientContainerTests
     }
 
     /// <summary>
-    /// After the login the start path hands the logged-in project the legacy layer's managers
+    /// J002: after the login the start path hands the logged-in project the legacy layer's managers
     /// (ClientApplication runs LegacyManagerInitializer), which the VO windows reach it through.
     /// </summary>
     [Fact]

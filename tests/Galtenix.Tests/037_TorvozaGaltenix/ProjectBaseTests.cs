@@ -44,4 +44,24 @@ public sealed class ProjectBaseTests : IDisposable
         executer.ExecuteNonQuery("INSERT INTO preferences (name, value) VALUES ('default-priority', '2')", null!);
         Assert.Equal("2", OpenProject().GetDefaultPriority());
     }
+
+    /// <summary>
+    /// J140: a database preference is written once (inserted, then updated) and read by every project opened
+    /// after it; a preference without a value gives its default value.
+    /// </summary>
+    [Fact]
+    public void A_database_preference_is_inserted_then_updated_and_a_preference_without_value_gives_its_default()
+    {
+        executer.ExecuteNonQuery("DELETE FROM preferences WHERE name IN ('test-140', 'test-140-default');" +
+            "INSERT INTO preferences (name, value, default_value) VALUES ('test-140-default', NULL, 'm2')", null!);
+        var appData = OpenProject().AppData;
+
+        appData.SetDatabasePreferenceValue("test-140", "a");
+        appData.SetDatabasePreferenceValue("test-140", "b");
+
+        var reopened = OpenProject().AppData;
+        Assert.Equal("b", reopened.GetDatabasePreference("test-140", "none"));
+        Assert.Equal("m2", reopened.GetDatabasePreference("test-140-default", "none"));
+        Assert.Equal("none", reopened.GetDatabasePreference("test-140-missing", "none"));
+    }
 }
