@@ -654,14 +654,17 @@ CREATE FUNCTION tdb_copy_standard_component_spesification(p_from integer, p_to i
   SELECT p_to, flag_no, group_no, group_element_no, field_no, text_data, numeric_data, logical_data, html_data
   FROM tdb_data_standard_component WHERE standard_component_id = p_from;
 $$;
+-- (A log row of a component's or standard component's value names the value's field.)
 CREATE TABLE tdb_system_log (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, action text, field text,
-  old_value text, new_value text, note text, system_id integer);
+  old_value text, new_value text, note text, change_list integer, system_id integer);
 CREATE TABLE tdb_component_log (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, action text, field text,
-  old_value text, new_value text, note text, component_id integer);
+  old_value text, new_value text, note text, change_list integer, component_id integer,
+  flag_no text, group_no text, group_element_no text, field_no text);
 CREATE TABLE tdb_standard_component_log (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, action text, field text,
-  old_value text, new_value text, note text, standard_component_id integer);
+  old_value text, new_value text, note text, change_list integer, standard_component_id integer,
+  flag_no text, group_no text, group_element_no text, field_no text);
 CREATE TABLE tdb_maintenance_log (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, action text, field text,
-  old_value text, new_value text, note text, maintenance_id integer);
+  old_value text, new_value text, note text, change_list integer, maintenance_id integer);
 CREATE TABLE tender_file (PRIMARY KEY (fileid)) INHERITS (file);
 CREATE TABLE tender_file_map (fileid integer NOT NULL REFERENCES tender_file ON DELETE CASCADE, tender_id integer NOT NULL, PRIMARY KEY (fileid, tender_id));
 CREATE TABLE tendergroup_file (PRIMARY KEY (fileid)) INHERITS (file);

@@ -12,7 +12,7 @@ using Xunit;
 namespace Galtenix.Tests.TorvozaGaltenixClasses;
 
 /// <summary>
-/// J056 and J059 through the project's TdbManager and TDB records as the program sets them up. J056: the TDB view's list of a system classification chosen in its tree (TdbViewWindow.FillListFromClassification)
+/// J056, J057's log and J059 through the project's TdbManager and TDB records as the program sets them up. J056: the TDB view's list of a system classification chosen in its tree (TdbViewWindow.FillListFromClassification)
 /// through the project's TdbManager as the program sets it up: the classification's systems, with the
 /// recursive choice those of the classifications below it, kept by the tree's system-number filter, and the
 /// components of those systems. J059: copying a specification (a component's as it shows it: its own values
@@ -84,6 +84,44 @@ public class TdbListAndSpecificationTests
         {
             executer.ExecuteNonQuery(@"DELETE FROM tdb_data_component WHERE component_id IN (30591, 30592); DELETE FROM tdb_data_standard_component WHERE standard_component_id IN (30590, 30593);
                 DELETE FROM tdb_component WHERE id IN (30591, 30592); DELETE FROM tdb_standard_component WHERE id IN (30590, 30593); DELETE FROM tdb_flag WHERE flag_no = '3059'", new ParamDictionary());
+            Container.NinjectInstance?.Unbind<ISqlExecuter>();
+            VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
+        }
+    }
+
+    /// <summary>
+    /// J057's log (the TDB tab window's log button: the Midafen log view of a component): the component's own
+    /// log entries and its standard component's entries of values the component does not set itself.
+    /// </summary>
+    [Fact]
+    public void A_components_log_holds_its_own_entries_and_its_standard_s_entries_of_values_it_does_not_set()
+    {
+        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+        try
+        {
+            var project = LegacyProject.Open(executer, "P3057", LegacyProject.Tester());
+            executer.ExecuteNonQuery(@"
+                INSERT INTO tdb_system_classification (id, name, system_number) VALUES (30571, 'Heating', '3057');
+                INSERT INTO tdb_system (id, project_id, name, classification_id) VALUES (30571, 'P3057', 'Main', 30571);
+                INSERT INTO tdb_standard_component (id, name) VALUES (30570, 'Pump type');
+                INSERT INTO tdb_component (id, system, name, standard_component_id, is_unique, project_id) VALUES (30572, 30571, 'Pump', 30570, false, 'P3057');
+                INSERT INTO tdb_data_component (component_id, flag_no, group_no, group_element_no, field_no, numeric_data) VALUES (30572, '3057', '1', '1', '2', 7);
+                INSERT INTO tdb_component_log (component_id, time, username, field, old_value, new_value) VALUES (30572, '2026-01-02', 'ann', 'name', 'Pmp', 'Pump');
+                INSERT INTO tdb_standard_component_log (standard_component_id, time, username, field, old_value, new_value, flag_no, group_no, group_element_no, field_no)
+                  VALUES (30570, '2026-01-01', 'bob', 'Colour', '', 'red', '3057', '1', '1', '1'), (30570, '2026-01-03', 'cid', 'Power', '5', '6', '3057', '1', '1', '2');",
+                new ParamDictionary());
+
+            var records = LogViewWindowItem.ReadLogRecords(LogViewWindowItem.BuildLogs(project, "ENUM_LOG_VIEW_TYPE_MIDAFEN"),
+                new SearchViewWindowResult(0, project), new TdbComponent(30572, project));
+
+            Assert.Equal(new[] { ("ann", "3057.1.1"), ("bob", "3057.1.1") },
+                Functions.ToDotNetArray(records).Cast<LogRecordSimple>().Select(r => (r.User, r.ItemNo)).OrderBy(r => r.User));
+        }
+        finally
+        {
+            executer.ExecuteNonQuery(@"DELETE FROM tdb_component_log WHERE component_id = 30572; DELETE FROM tdb_standard_component_log WHERE standard_component_id = 30570;
+                DELETE FROM tdb_data_component WHERE component_id = 30572; DELETE FROM tdb_system WHERE id = 30571; DELETE FROM tdb_standard_component WHERE id = 30570;
+                DELETE FROM tdb_system_classification WHERE id = 30571", new ParamDictionary());
             Container.NinjectInstance?.Unbind<ISqlExecuter>();
             VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
         }
