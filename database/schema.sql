@@ -771,6 +771,11 @@ CREATE FUNCTION evaluation_sum(integer) RETURNS numeric LANGUAGE sql STABLE AS $
 CREATE TABLE IF NOT EXISTS supplier_contact (id serial PRIMARY KEY, supplier_id integer NOT NULL REFERENCES supplier ON DELETE CASCADE,
   first_name text, last_name text, position text, phone_work text, phone_cell text, fax text, email text, note text);
 ALTER TABLE offer ADD COLUMN IF NOT EXISTS supplier_contact_id integer;
+-- An offer's own fields (Offer.Load/Save: the offer's detail page saves its contact person through them).
+ALTER TABLE offer ADD COLUMN IF NOT EXISTS recived timestamp, ADD COLUMN IF NOT EXISTS offer_approved boolean, ADD COLUMN IF NOT EXISTS offer_approved_comment text,
+  ADD COLUMN IF NOT EXISTS supplier_approved boolean, ADD COLUMN IF NOT EXISTS supplier_approved_comment text, ADD COLUMN IF NOT EXISTS evaluation text,
+  ADD COLUMN IF NOT EXISTS created timestamp DEFAULT now(), ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user, ADD COLUMN IF NOT EXISTS last_changed timestamp,
+  ADD COLUMN IF NOT EXISTS last_changed_by text, ADD COLUMN IF NOT EXISTS opening_sum numeric, ADD COLUMN IF NOT EXISTS opening_comment text;
 CREATE TABLE IF NOT EXISTS supplier_tendergroup_map (supplier_id integer NOT NULL REFERENCES supplier ON DELETE CASCADE,
   tender_group_id integer NOT NULL REFERENCES article_tender_structure ON DELETE CASCADE, supplier_contact integer,
   PRIMARY KEY (supplier_id, tender_group_id));

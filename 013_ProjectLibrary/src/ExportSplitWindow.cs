@@ -10,6 +10,14 @@ using static XSharp.RT.Functions;
 /// </summary>
 public class ExportSplitWindow : FixedSplitWindow, IExport2Excel, IExport2Word
 {
+    public ExportSplitWindow()
+    {
+    }
+
+    public ExportSplitWindow(object oOwner) : base(oOwner)
+    {
+    }
+
     public virtual bool Export2Excel()
     {
         ExcelWriter oWriter;

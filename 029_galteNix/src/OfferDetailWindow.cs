@@ -8,6 +8,19 @@ public class OfferDetailWindow : DBItemDetailWindow
 
     protected GUIElementComboBox oContactList;
 
+    /// <summary>
+    /// OfferDetailWindow(oOwner, oProject): the offer's contact person, chosen among its supplier's
+    /// contacts (Load fills the choices, Save sets the offer's TenderContact).
+    /// </summary>
+    public OfferDetailWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+    {
+        oContainer = new GUIElementDBItemContainer();
+        oContactList = new GUIElementComboBox(new __Array(new __Usual[0]), 4, new VO.Dimension(300, 20), __Usual._NIL, false);
+        var oDrawer = new DynamicGUIDrawer();
+        oDrawer.Add(Languages.Language.GetLang("LANG_SUPPLIER_CONTACT_TO_OFFER"), new __Usual(oContactList));
+        this.Draw(new __Usual(oDrawer), new __Usual(new VO.Point(15, ((VO.BoundingBox)this.CanvasArea).Top - 15)), 1, new __Usual(new __Array()));
+    }
+
     //Load method
     public override bool Load(DBRecord oItem, bool lForceReload)
     {

@@ -14,6 +14,10 @@ using static XSharp.RT.Functions;
 
 public class TdbComponentRelationListWindow : TdbRelationListWindow
 {
+    public TdbComponentRelationListWindow(TdbTabWindow oOwner, Project oProject, TdbViewWindow oTdbViewWindow) : base(oOwner, oProject, oTdbViewWindow)
+    {
+    }
+
     public virtual void _AddRelations(__Array aItems)
     {
         uint nCnt, i;
@@ -244,6 +248,21 @@ public class TdbRelationListWindow : DbItemTabListWindow
     protected TdbViewWindow oTdbViewWindow;
     protected bool lIsReadOnly;
 
+    /// <summary>
+    /// TdbRelationListWindow(oOwner, oProject, oTdbViewWindow): a page of a TDB tab window listing the
+    /// item's relations (relating item, role, related item); GoTo selects the other end in the
+    /// Midafen window. It starts read-only, as its tab window does.
+    /// </summary>
+    public TdbRelationListWindow(TdbTabWindow oOwner, Project oProject, TdbViewWindow oTdbViewWindow) : base(oOwner, oProject)
+    {
+        this.oTdbViewWindow = oTdbViewWindow;
+        this.lIsReadOnly = true;
+        this.ListViewColumFields = new __Array(new __Usual[] { new __Array(new __Usual[] { 2, "Relating", "Label" }), "Role", new __Array(new __Usual[] { 2, "Related", "Label" }) });
+        this.ListViewColumNames = new __Array(new __Usual[] { Language.GetLang("LANG_FROM"), Language.GetLang("LANG_ROLE"), Language.GetLang("LANG_TO") });
+        this.ListViewColumWidth = new __Array(new __Usual[] { 35, 20, 35 });
+        BuildListView();
+    }
+
     public virtual bool IsReadOnly
     {
         get
@@ -409,6 +428,10 @@ public class TdbRelationListWindow : DbItemTabListWindow
 
 public class TdbSystemRelationListWindow : TdbRelationListWindow
 {
+    public TdbSystemRelationListWindow(TdbTabWindow oOwner, Project oProject, TdbViewWindow oTdbViewWindow) : base(oOwner, oProject, oTdbViewWindow)
+    {
+    }
+
     public virtual void _AddRelations(__Array aItems)
     {
         uint nCnt, i;
@@ -571,6 +594,14 @@ public class TdbRoomListWindow : NextPrevDBRecordListWindow
 public class DbItemTabListWindow : DBRecordListWindow
 {
     protected DBItem oItem;
+
+    public DbItemTabListWindow()
+    {
+    }
+
+    public DbItemTabListWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+    {
+    }
 
     public virtual bool Load(DBRecord oItem, bool lForceReload)
     {

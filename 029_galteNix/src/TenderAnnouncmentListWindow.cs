@@ -4,6 +4,15 @@ public class TenderAnnouncmentListWindow : DBRecordListWindow
 {
     protected Tender oTender;
 
+    /// <summary>TenderAnnouncmentListWindow(oOwner, oProject): the tender's announcements (date, announcer, reference).</summary>
+    public TenderAnnouncmentListWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+    {
+        this.ListViewColumFields = new XSharp.__Array(new XSharp.__Usual[] { "AnnouncementDate", "Announcer", "Reference" });
+        this.ListViewColumNames = new XSharp.__Array(new XSharp.__Usual[] { Languages.Language.GetLang("LANG_DATE"), Languages.Language.GetLang("LANG_ANNOUNCER"), Languages.Language.GetLang("LANG_REFERENCE") });
+        this.ListViewColumWidth = new XSharp.__Array(new XSharp.__Usual[] { 15, 30, 30 });
+        BuildListView();
+    }
+
     public override void Add(DBRecord oItem)
     {
         TenderAnnouncement oAnnouncment;

@@ -6,6 +6,19 @@ public class TenderAnnouncmentWindow : ExportSplitWindow
     protected SupplierTenderContactsListWindow oSentTo;
 
     /// <summary>
+    /// TenderAnnouncmentWindow(oOwner, oProject): the tender's announcements above the suppliers it
+    /// was sent to (those with an offer, with their contact).
+    /// </summary>
+    public TenderAnnouncmentWindow(object oOwner, Project oProject) : base(oOwner)
+    {
+        this.Layout = new VO.Dimension(1, 2);
+        oAnnouncments = new TenderAnnouncmentListWindow(this, oProject);
+        oSentTo = new SupplierTenderContactsListWindow(this, oProject);
+        this.SetPaneClient(oAnnouncments, 1);
+        this.SetPaneClient(oSentTo, 2);
+    }
+
+    /// <summary>
     /// Both child lists are loaded without forcing, so a tender that is already shown is not
     /// reloaded. If the announcements fail, the sent-to list is not loaded.
     /// </summary>

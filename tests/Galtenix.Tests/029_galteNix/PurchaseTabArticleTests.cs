@@ -1,4 +1,3 @@
-using Domain.DynGui;
 using Frontend.Infrastructure.DI;
 using Galtenix.Tests.InfrastructureTests;
 using Galtenix.Tests.Support;
@@ -17,24 +16,12 @@ namespace Galtenix.Tests.GalteNix;
 /// <summary>
 /// A room's chair moved to a tender, agreed with the supplier and ordered: the tender (J069), the
 /// agreement (J073) and the order (J074) of the purchase tree each hold the article with the quantity
-/// that stage holds, and the room's purchase summary shows every stage (J075).
+/// that stage holds, and the room's purchase summary shows every stage (J075); the tender's
+/// announcement page (J069) and the offer's detail page (J071).
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class PurchaseTabArticleTests
 {
-    private sealed class NoWindowCaches : IWindowCacheProvider
-    {
-        public WindowCache MidafenWindowCache => null;
-        public WindowCache RdsWindowCache => null;
-        public WindowCache ArticleTypeWindowCache => null;
-        public WindowCache ArticleWindowCache => null;
-        public WindowCache ArticleInstanceWindowCache => null;
-        public WindowCache FunctionProgramWindowCache => null;
-        public WindowCache SystemWindowCache => null;
-        public WindowCache TenderWindowCache => null;
-        public WindowCache ReportWindowCache => null;
-    }
-
     private sealed class OpenPurchaseViewWindow : PurchaseViewWindow
     {
         public OpenPurchaseViewWindow(Project project) : base(System.IntPtr.Zero, project)
@@ -174,5 +161,54 @@ public class PurchaseTabArticleTests
         var planned = Assert.Single(rows, r => r != bought);
         Assert.Equal("2", planned.PlannedQuantityNet);
         Assert.Equal(99, planned.StatusIndex);
+    }
+
+    /// <summary>
+    /// J069: the tender's announcement page (TENDERANNOUNCMENTWINDOW) lists its announcement above the suppliers
+    /// with an offer, each with the offer's contact person.
+    /// </summary>
+    [Fact]
+    public void The_tenders_announcement_page_lists_the_announcement_and_the_offering_supplier_with_its_contact()
+    {
+        using var fixture = new Fixture();
+        fixture.Executer.ExecuteNonQuery("INSERT INTO supplier_contact (id, supplier_id, first_name, last_name) VALUES (2931, 2931, 'Kari', 'Nordmann')", new ParamDictionary());
+        fixture.Executer.ExecuteNonQuery("UPDATE offer SET supplier_contact_id = 2931 WHERE tender_id = 2931", new ParamDictionary());
+        fixture.Executer.ExecuteNonQuery("INSERT INTO tender_announcement (announcement_id, tender_id, announcer, reference) VALUES (2931, 2931, 'Doffin', '2026-31')", new ParamDictionary());
+        var tab = new TenderTabWindow(fixture.Window, fixture.Project);
+
+        var page = (TenderAnnouncmentWindow)XSharp.__Usual.ToObject(tab.TabControl.GetTabPage(2));
+        Assert.True(page.Load(fixture.Item<Tender>("Tender2931"), true));
+
+        Assert.Contains("2026-31", FirstRow(((TenderAnnouncmentListWindow)page.GetPaneClient(1)).ListView));
+        var sentTo = FirstRow(((SupplierTenderContactsListWindow)page.GetPaneClient(2)).ListView);
+        Assert.Equal(("Seating Ltd", "Kari Nordmann"), (sentTo[0], sentTo[6]));
+    }
+
+    /// <summary>
+    /// J071: the offer's detail page (OFFERDETAILWINDOW) offers a blank and its supplier's contacts; the contact
+    /// chosen is saved as the offer's, the blank clears it.
+    /// </summary>
+    [Fact]
+    public void The_offers_detail_page_offers_the_suppliers_contacts_and_saves_the_one_chosen()
+    {
+        using var fixture = new Fixture();
+        fixture.Executer.ExecuteNonQuery("INSERT INTO supplier_contact (id, supplier_id, first_name, last_name) VALUES (2931, 2931, 'Kari', 'Nordmann'), (2932, 2931, 'Ola', 'Hansen')", new ParamDictionary());
+        var tab = new OfferTabWindow(fixture.Window, fixture.Project);
+        var page = (OfferDetailWindow)XSharp.__Usual.ToObject(tab.TabControl.GetTabPage(1));
+        var combo = page.GetAllChildren().Select(c => XSharp.__Usual.ToObject(c)).OfType<VO.ComboBox>().Single();
+
+        Assert.True(page.Load(fixture.Item<Offer>("Offer2931Supplier2931"), true));
+        Assert.Equal(3, combo.ItemCount);
+        combo.Value = 2932;
+        page.ListBoxSelect(new VO.ControlEvent(combo));
+        Assert.True(page.Save());
+        Assert.Equal(2932, fixture.Executer.ExecuteScalar("SELECT supplier_contact_id FROM offer WHERE tender_id = 2931", new ParamDictionary()));
+
+        Assert.True(page.Load(fixture.Item<Offer>("Offer2931Supplier2931"), true));
+        Assert.Equal(2932, (int)combo.Value);
+        combo.Value = XSharp.__Usual._NIL;
+        page.ListBoxSelect(new VO.ControlEvent(combo));
+        Assert.True(page.Save());
+        Assert.Null(fixture.Executer.ExecuteScalar("SELECT supplier_contact_id FROM offer WHERE tender_id = 2931", new ParamDictionary()));
     }
 }

@@ -88,7 +88,7 @@ public class PurchasingOfferTests : System.IDisposable
         Assert.Equal(9m, (decimal)offers[1].GetEvaluationMatrixValue("Quality"));
     }
 
-    /// <summary>J069: an announced tender is locked and lists the announcement (its list window has no creator in the first commit).</summary>
+    /// <summary>J069: an announced tender is locked and lists the announcement.</summary>
     [Fact]
     public void An_announced_tender_is_locked_and_lists_its_announcement()
     {

@@ -121,6 +121,13 @@ public class TdbSystemAndComponentTests
             var relations = pump.Relations.Select(r => (TdbConnection)__Usual.ToObject(r)).Select(r => (r.Related.ID, r.Role));
 
             Assert.Equal(new[] { (valve.ID, "feeds"), (served.ID, "serves") }, relations);
+
+            // J060: the component tab window's relation page lists them, relating item, role, related item.
+            project.WindowCacheProvider = new NoWindowCaches();
+            var page = (TdbComponentRelationListWindow)__Usual.ToObject(new galteNix.TdbComponentTabWindow(null!, project).TabControl.GetTabPage(2));
+            Assert.True(page.Load(pump, true));
+            Assert.Equal(2, page.ListView.ItemCount);
+            Assert.Equal("feeds", page.ListView.GetItemAttributes(1).GetText(XSharp.RT.Functions.String2Symbol("Role")));
         });
     }
 

@@ -1,0 +1,17 @@
+using Domain.DynGui;
+
+namespace Galtenix.Tests.Support;
+
+/// <summary>A project's window caches when no dynamic form is laid out: the windows add no dynamic tabs.</summary>
+internal sealed class NoWindowCaches : IWindowCacheProvider
+{
+    public WindowCache MidafenWindowCache => null!;
+    public WindowCache RdsWindowCache => null!;
+    public WindowCache ArticleTypeWindowCache => null!;
+    public WindowCache ArticleWindowCache => null!;
+    public WindowCache ArticleInstanceWindowCache => null!;
+    public WindowCache FunctionProgramWindowCache => null!;
+    public WindowCache SystemWindowCache => null!;
+    public WindowCache TenderWindowCache => null!;
+    public WindowCache ReportWindowCache => null!;
+}
