@@ -258,8 +258,33 @@ namespace Torvoza.Galtenix.Classes
 			oQuery.Close();
 		}
 
+		/// <summary>
+		/// One label per equipment the consignation windows pass (their PrintLabel), on the label
+		/// printer: its bar code and, by name, the texts the template holds (room, article,
+		/// alternative id, serial and individual number).
+		/// </summary>
 		public virtual void PrintLabels(__Array aOrders, Window oWindow)
 		{
+			LabelPrinter oPrinter = new LabelPrinter(oWindow);
+			uint nLen = ALen(aOrders);
+			if (nLen == 0 || !oPrinter.Start() || !oPrinter.Open())
+			{
+				return;
+			}
+			for (uint i = 1; i <= nLen; i++)
+			{
+				object oEquipment = __Usual.ToObject(aOrders[(int)i - 1]);
+				foreach (string cField in new[] { "RoomText", "ArticleText", "AlternativID", "SerialNo", "IndividNo" })
+				{
+					oPrinter.SetText(cField, AsString(IVarGet(oEquipment, cField)));
+				}
+				oPrinter.SetBarCode(AsString(IVarGet(oEquipment, "BarCode")));
+				if (i < nLen)
+				{
+					oPrinter.NextLabel();
+				}
+			}
+			oPrinter.Print();
 		}
 
 		// Properties

@@ -23,6 +23,10 @@ namespace BrssCom
         public List<(int Options, string JobName, IReadOnlyDictionary<int, string> Texts, IReadOnlyDictionary<int, string> Barcodes)> PrintedLabels { get; } =
             new List<(int, string, IReadOnlyDictionary<int, string>, IReadOnlyDictionary<int, string>)>();
 
+        /// <summary>The printer's output: every label any document printed, its texts by field name and its barcodes.</summary>
+        public static List<(IReadOnlyDictionary<string, string> Texts, IReadOnlyDictionary<int, string> Barcodes)> Output { get; } =
+            new List<(IReadOnlyDictionary<string, string>, IReadOnlyDictionary<int, string>)>();
+
         public bool Open(string fileName)
         {
             if (string.IsNullOrEmpty(fileName) || !File.Exists(fileName)) return false;
@@ -64,6 +68,9 @@ namespace BrssCom
         {
             if (FileName == null) return false;
             PrintedLabels.Add((options, jobName, new Dictionary<int, string>(texts), new Dictionary<int, string>(barcodes)));
+            var named = new Dictionary<string, string>();
+            foreach (var text in texts) named[textFields[text.Key]] = text.Value;
+            lock (Output) Output.Add((named, new Dictionary<int, string>(barcodes)));
             return true;
         }
 
