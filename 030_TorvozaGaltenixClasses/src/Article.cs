@@ -314,7 +314,7 @@ namespace Torvoza.Galtenix.Classes
 		{
 			get
 			{
-				Array aImages = new Array(0);
+				Array aImages = new Array();
 				// The parent images come first, marked readonly, and the article's own images
 				// follow. The outer ORDER BY readonly DESC decides the final order. The ORDER BY
 				// inside each UNION branch does not fix that order.
@@ -551,14 +551,14 @@ namespace Torvoza.Galtenix.Classes
 					if (!oQuery.Success)
 					{
 						oQuery.Close();
-						return new Array(0);
+						return new Array();
 					}
 
-					Array aNames = new Array(0);
-					Array aDepths = new Array(0);
-					Array aValues = new Array(0);
+					Array aNames = new Array();
+					Array aDepths = new Array();
+					Array aValues = new Array();
 
-					aPlacement = new Array(0);
+					aPlacement = new Array();
 					while (!oQuery.EOF)
 					{
 						Functions.AAdd(aNames, DBFunctions.FromDBToString(oQuery.FieldGetByName("name")));
@@ -855,7 +855,7 @@ namespace Torvoza.Galtenix.Classes
 			// FileRecord instances in the FileServiceManager.Files collection.
 			FileServiceManager fileServiceManager = oProject.FileServiceManager;
 			
-			Array aFiles = new Array(0);
+			Array aFiles = new Array();
 
 			oQuery = new SQLQuery(cQuery, new Array(nID,nID), false);
 			if(oQuery.Success)
@@ -1142,8 +1142,8 @@ namespace Torvoza.Galtenix.Classes
 						
 			// On a failed query this returns an empty array, so callers cannot tell a failure
 			// apart from an article that has no sub-articles.
-			Array aSubArticles = new Array(0);
-			Array aQueryReplaceTokens = new Array(0);
+			Array aSubArticles = new Array();
+			Array aQueryReplaceTokens = new Array();
 
 			string cQuery = "SELECT a.*, n.name as nkkn_name, n.description as nkkn_description, tendergroup_name(a.tender_id) as tender_level_name, (select count(*) > 0 from article_file_map file where file.article_id = a.article_id) as has_docs, (SELECT count(*) FROM article_image img WHERE img.article_id=a.article_id) as image_count " +
 							", sub.quantity as quantity, sub.quantity_calculate, CASE WHEN sub.quantity_calculate IS TRUE THEN '%1' ELSE '%2' END AS quantity_calculate_string";
@@ -1176,7 +1176,7 @@ namespace Torvoza.Galtenix.Classes
 			if(!oQuery.Success)
 			{
 				oQuery.Close();
-				return new Array(0);
+				return new Array();
 			}
 
 			// Each row becomes an Article loaded from this same query, so the query must contain
@@ -1258,11 +1258,11 @@ namespace Torvoza.Galtenix.Classes
 			if(!oQuery.Success)
 			{
 				oQuery.Close();
-				return new Array(0);
+				return new Array();
 			}
 			else
 			{
-				aRooms = new Array(0);
+				aRooms = new Array();
 				while (!oQuery.EOF)
 				{
 					oRoom = new Room((int)oQuery.FieldGetByName("id"), oProject, oQuery, false);
