@@ -429,11 +429,63 @@ ALTER TABLE room ADD COLUMN IF NOT EXISTS drawing_no text, ADD COLUMN IF NOT EXI
   ADD COLUMN IF NOT EXISTS treatment_height numeric;
 CREATE TABLE IF NOT EXISTS room_measurement (room_id integer NOT NULL REFERENCES room ON DELETE CASCADE,
   type integer NOT NULL, value numeric);
+-- The requirement (RFP) and surface-treatment values of rooms and standard rooms (RFPFieldData,
+-- RoomLevelFieldData, Room.Delete*); a room's data-sheet status is room.rfp_type / room_surface_treatment_type
+-- (IRFPType: 0 none, 1 unique, 2 a standard room's, 3 derived from one).
+CREATE TABLE IF NOT EXISTS rfp_data_room (room integer NOT NULL REFERENCES room ON DELETE CASCADE, flag_no text NOT NULL, group_no text NOT NULL,
+  group_element_no text NOT NULL, field_no text NOT NULL, text_data text, numeric_data numeric, logical_data boolean, html_data text);
+CREATE TABLE IF NOT EXISTS rfp_data_std_room (room integer NOT NULL REFERENCES standard_room ON DELETE CASCADE, flag_no text NOT NULL, group_no text NOT NULL,
+  group_element_no text NOT NULL, field_no text NOT NULL, text_data text, numeric_data numeric, logical_data boolean, html_data text);
+CREATE TABLE IF NOT EXISTS room_surface_treatment_data_room (LIKE rfp_data_room);
+CREATE TABLE IF NOT EXISTS room_surface_treatment_data_std_room (LIKE rfp_data_std_room);
+-- Gives a room its requirements (Room.CreateUniqueRFP/CreateStandardRFP/CreateDerivedRFP/CreateCopiedRFP):
+-- its own (1), a standard room's (2), its own over a standard room's (3), or its own copied from a standard room's (1).
+CREATE OR REPLACE FUNCTION set_room_rfp(p_room_id integer, p_type integer, p_standard_room integer) RETURNS boolean LANGUAGE sql AS $$
+  UPDATE room SET rfp_type = p_type, rfp_standard_room = p_standard_room, rfp_created = now(), rfp_created_by = current_user WHERE id = p_room_id;
+  SELECT true;
+$$;
+CREATE OR REPLACE FUNCTION create_unique_rfp(p_room_id integer) RETURNS boolean LANGUAGE sql AS $$ SELECT set_room_rfp(p_room_id, 1, NULL) $$;
+CREATE OR REPLACE FUNCTION create_inherited_rfp(p_room_id text, p_std integer) RETURNS boolean LANGUAGE sql AS $$ SELECT set_room_rfp(p_room_id::integer, 2, p_std) $$;
+CREATE OR REPLACE FUNCTION create_dependent_rfp(p_room_id text, p_std integer) RETURNS boolean LANGUAGE sql AS $$ SELECT set_room_rfp(p_room_id::integer, 3, p_std) $$;
+CREATE OR REPLACE FUNCTION create_copied_rfp(p_room_id text, p_std integer) RETURNS boolean LANGUAGE sql AS $$
+  INSERT INTO rfp_data_room (room, flag_no, group_no, group_element_no, field_no, text_data, numeric_data, logical_data, html_data)
+    SELECT p_room_id::integer, flag_no, group_no, group_element_no, field_no, text_data, numeric_data, logical_data, html_data FROM rfp_data_std_room WHERE room = p_std;
+  SELECT set_room_rfp(p_room_id::integer, 1, NULL);
+$$;
+-- Takes a room's requirements away with their values (Room.DeleteRFP).
+CREATE OR REPLACE FUNCTION delete_rfp(p_room_id integer) RETURNS boolean LANGUAGE sql AS $$
+  DELETE FROM rfp_data_room WHERE room = p_room_id;
+  UPDATE room SET rfp_type = 0, rfp_standard_room = NULL, rfp_created = NULL, rfp_created_by = NULL WHERE id = p_room_id;
+  SELECT true;
+$$;
+-- The same for surface treatments (Room.Create*RoomSurfaceTreatment, DeleteRoomSurfaceTreatment).
+CREATE OR REPLACE FUNCTION set_room_surface_treatment(p_room_id integer, p_type integer, p_standard_room integer) RETURNS boolean LANGUAGE sql AS $$
+  UPDATE room SET room_surface_treatment_type = p_type, room_surface_treatment_standard_room = p_standard_room,
+    room_surface_treatment_created = now(), room_surface_treatment_created_by = current_user WHERE id = p_room_id;
+  SELECT true;
+$$;
+CREATE OR REPLACE FUNCTION create_unique_room_surface_treatment(p_room_id text) RETURNS boolean LANGUAGE sql AS $$ SELECT set_room_surface_treatment(p_room_id::integer, 1, NULL) $$;
+CREATE OR REPLACE FUNCTION create_inherited_room_surface_treatment(p_room_id text, p_std integer) RETURNS boolean LANGUAGE sql AS $$ SELECT set_room_surface_treatment(p_room_id::integer, 2, p_std) $$;
+CREATE OR REPLACE FUNCTION create_dependent_room_surface_treatment(p_room_id text, p_std integer) RETURNS boolean LANGUAGE sql AS $$ SELECT set_room_surface_treatment(p_room_id::integer, 3, p_std) $$;
+CREATE OR REPLACE FUNCTION create_copied_room_surface_treatment(p_room_id text, p_std integer) RETURNS boolean LANGUAGE sql AS $$
+  INSERT INTO room_surface_treatment_data_room (room, flag_no, group_no, group_element_no, field_no, text_data, numeric_data, logical_data, html_data)
+    SELECT p_room_id::integer, flag_no, group_no, group_element_no, field_no, text_data, numeric_data, logical_data, html_data FROM room_surface_treatment_data_std_room WHERE room = p_std;
+  SELECT set_room_surface_treatment(p_room_id::integer, 1, NULL);
+$$;
+CREATE OR REPLACE FUNCTION delete_room_surface_treatment(p_room_id integer) RETURNS boolean LANGUAGE sql AS $$
+  DELETE FROM room_surface_treatment_data_room WHERE room = p_room_id;
+  UPDATE room SET room_surface_treatment_type = 0, room_surface_treatment_standard_room = NULL,
+    room_surface_treatment_created = NULL, room_surface_treatment_created_by = NULL WHERE id = p_room_id;
+  SELECT true;
+$$;
 
 -- Rooms, room levels, zones, standard rooms, articles and classification codes of the legacy windows (029)
 -- The room data-sheet (RFP) view types: the default one and those users may choose (RoomManager's
 -- default and last used view filter, Project.LoadRfpViewFilterData).
 CREATE TABLE IF NOT EXISTS rfp_view_type (type text PRIMARY KEY, default_type boolean NOT NULL DEFAULT false, user_view boolean NOT NULL DEFAULT false);
+-- The group elements of the room data sheet each RFP view type shows (RfpViewFilter, RfpViewAdminWindow).
+CREATE TABLE IF NOT EXISTS rfp_view (flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL,
+  type text NOT NULL REFERENCES rfp_view_type ON UPDATE CASCADE ON DELETE CASCADE);
 -- Room levels as the legacy level tree keeps them (RoomLevel.Save/Load, the RoomLevel*Factory queries):
 -- planned gross and net area, designed gross area and colour of a level.
 ALTER TABLE room_function_structure ADD COLUMN IF NOT EXISTS gross_area numeric, ADD COLUMN IF NOT EXISTS net_area numeric,
@@ -530,6 +582,12 @@ CREATE OR REPLACE TRIGGER article_func_no BEFORE INSERT ON article FOR EACH ROW 
 CREATE OR REPLACE FUNCTION tendergroup_name(p_level_id integer) RETURNS text LANGUAGE sql STABLE AS $$
   SELECT name FROM article_tender_structure WHERE level_id = p_level_id;
 $$;
+-- Article view filters (ArticleViewFilterManager, ArticleViewAdminWindow): the view types and, per type,
+-- the group elements of the article form it shows; a level takes its view type (article_func_structure.view_type)
+-- from the nearest level above it that has one.
+CREATE TABLE IF NOT EXISTS article_view_type (type text PRIMARY KEY);
+CREATE TABLE IF NOT EXISTS article_view (flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL,
+  type text NOT NULL REFERENCES article_view_type ON UPDATE CASCADE ON DELETE CASCADE);
 
 -- 037 TorvozaGaltenix
 -- The projects the login offers (ProjectBuilder.GetProjectQuery): the project's builder (constructor)

@@ -1,0 +1,56 @@
+using Domain.DynGui;
+using Frontend.Infrastructure.DI;
+using Galtenix.Tests.InfrastructureTests;
+using Galtenix.Tests.Support;
+using Infrastructure.Data;
+using Library_XSharp;
+using Ninject;
+using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.Library;
+using Xunit;
+
+namespace Galtenix.Tests.GalteNix;
+
+/// <summary>
+/// J031: the room data sheet's default view filter as the project's room manager loads it (at its
+/// start for room users, and again after the view-filter admin window saved): the one default view
+/// type's filter shows the group elements stored for it, with their groups and flags, and no others.
+/// </summary>
+[Collection("VoQueryLegacyTests")]
+public class RfpViewFilterTests
+{
+    [Fact]
+    public void The_default_view_filter_shows_the_elements_stored_for_the_default_type_only()
+    {
+        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+        try
+        {
+            executer.ExecuteNonQuery("INSERT INTO rfp_view_type (type, default_type) VALUES ('Ward-31', true), ('Lab-31', false)", new ParamDictionary());
+            executer.ExecuteNonQuery("INSERT INTO rfp_view (type, flag_no, group_no, group_element_no) VALUES ('Ward-31', '31', '1', '2'), ('Lab-31', '31', '1', '3')", new ParamDictionary());
+            var project = LegacyProject.Open(executer, "31", LegacyProject.Tester());
+            var manager = (RoomManager)project.RoomManager;
+            var window = new WindowCache("RFP", true);
+            var flag = window.CreateFlag();
+            flag.FlagNo = "31";
+            var group = flag.CreateGroup();
+            group.GroupNo = "1";
+            var shown = group.CreateGroupElement();
+            shown.GroupElementNo = "2";
+            var other = group.CreateGroupElement();
+            other.GroupElementNo = "3";
+
+            manager.LoadRfpViewFilter();
+
+            var filter = manager.CurrentRfpViewFilter;
+            Assert.Equal("Ward-31", filter.ViewType);
+            Assert.True(filter.Include(flag) && filter.Include(group) && filter.Include(shown));
+            Assert.False(filter.Include(other));
+        }
+        finally
+        {
+            executer.ExecuteNonQuery("DELETE FROM rfp_view_type WHERE type IN ('Ward-31', 'Lab-31')", new ParamDictionary());
+            Container.NinjectInstance?.Unbind<ISqlExecuter>();
+            VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
+        }
+    }
+}
