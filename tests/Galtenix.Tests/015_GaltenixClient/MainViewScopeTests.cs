@@ -40,7 +40,7 @@ public class MainViewScopeTests
         public void PresentError(string title, string message, string? detail = null) => throw new InvalidOperationException(message);
     }
 
-    private static void WithClientContainer(Action<IKernel, IModuleManager> test)
+    internal static void WithClientContainer(Action<IKernel, IModuleManager> test)
     {
         using var kernel = new ContainerCreator().CreateContainer();
         foreach (var module in ClientContainerTests.LoadableTypes(typeof(IoCModule).Assembly)
