@@ -12,7 +12,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopRooms;
 
 /// <summary>
-/// The function-programme form of a project stores a field value in function_program_data_project
+/// J027: the function-programme form of a project stores a field value in function_program_data_project
 /// and reads it back when the project is loaded again.
 /// </summary>
 public sealed class FunctionProgramDynUIViewModelTests : IDisposable

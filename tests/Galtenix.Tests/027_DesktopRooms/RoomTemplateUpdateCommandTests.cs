@@ -7,7 +7,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopRooms
 {
     /// <summary>
-    /// Updating room templates from Excel starts at 027's command: for a user who may write rooms
+    /// J035: updating room templates from Excel starts at 027's command: for a user who may write rooms
     /// it asks for the update dialog on the global messenger and then tells the room template
     /// lists to reload.
     /// </summary>

@@ -12,7 +12,7 @@ using User = Domain.User;
 
 namespace Galtenix.Tests.GalteNix;
 
-/// <summary>The room name editor lists the room names and the descriptions of the chosen name (RoomNameChanged itself sets the
+/// <summary>J032: the room name editor lists the room names and the descriptions of the chosen name (RoomNameChanged itself sets the
 /// Win32 wait cursor, so the test hands the name to the description pane as it does).</summary>
 [Collection("VoQueryLegacyTests")]
 public class RoomNameEditorTests
