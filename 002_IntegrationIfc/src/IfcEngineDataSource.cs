@@ -19,11 +19,18 @@ namespace Integration.Ifc
     public class IfcEngineDataSource : IIfcDataSource, IFrontendExternalDataSource
     {
         private readonly Lazy<IfcOccurrenceHandler> occurrenceHandler;
+        private readonly Lazy<Room.IfcRoomHandler> roomHandler;
+        private readonly Lazy<Systems.IfcSystemHandler> systemHandler;
+        private readonly Lazy<Articles.IfcArticleHandler> articleHandler;
         private IIfcObjectStore objectStore;
 
-        public IfcEngineDataSource(Lazy<IfcOccurrenceHandler> occurrenceHandler)
+        public IfcEngineDataSource(Lazy<IfcOccurrenceHandler> occurrenceHandler, Lazy<Room.IfcRoomHandler> roomHandler,
+            Lazy<Systems.IfcSystemHandler> systemHandler, Lazy<Articles.IfcArticleHandler> articleHandler)
         {
             this.occurrenceHandler = occurrenceHandler;
+            this.roomHandler = roomHandler;
+            this.systemHandler = systemHandler;
+            this.articleHandler = articleHandler;
         }
 
         public string Name => "IFC";
@@ -85,13 +92,19 @@ namespace Integration.Ifc
         }
 
         /// <summary>
-        /// The handler of occurrences (<see cref="IfcOccurrenceHandler"/>); the model has no
-        /// handler of other kinds.
+        /// The handler of the kind asked for: occurrences (the model's elements), rooms (its
+        /// spaces), systems or articles; null for any other kind.
         /// </summary>
         public IExternalObjectHandler<TItem, TExternalItem> GetObjectHandler<TItem, TExternalItem>()
             where TItem : DbParametricItem
             where TExternalItem : class, IExternalItem
         {
+            if (typeof(TItem) == typeof(Domain.Room))
+                return roomHandler.Value as IExternalObjectHandler<TItem, TExternalItem>;
+            if (typeof(TItem) == typeof(Domain.System))
+                return systemHandler.Value as IExternalObjectHandler<TItem, TExternalItem>;
+            if (typeof(TItem) == typeof(Domain.Article))
+                return articleHandler.Value as IExternalObjectHandler<TItem, TExternalItem>;
             return occurrenceHandler.Value as IExternalObjectHandler<TItem, TExternalItem>;
         }
     }

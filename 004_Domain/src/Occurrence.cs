@@ -8,6 +8,7 @@ namespace Domain
     {
         private RoomEquipmentType roomEquipmentType;
         private Article article;
+        private Room room;
 
         public int Id { get; set; }
 
@@ -27,6 +28,17 @@ namespace Domain
         }
 
         public int? RoomId { get; set; }
+
+        /// <summary>The room the occurrence is in, when read with it; setting it sets <see cref="RoomId"/>, which is what is saved.</summary>
+        public Room Room
+        {
+            get => room;
+            set
+            {
+                room = value;
+                RoomId = value?.Id;
+            }
+        }
 
         /// <summary>The equipment list of the room the occurrence is on (with <see cref="RoomId"/>).</summary>
         public int? EquipmentListTypeId { get; set; }

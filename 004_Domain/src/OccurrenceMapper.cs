@@ -33,6 +33,7 @@ namespace Domain
                 Value("article_id").BindTo(x => x.ArticleId);
                 BelongsTo<Article>("article_id").BindTo(x => x.Article);
                 Value("room_id").BindTo(x => x.RoomId);
+                BelongsTo<Room>("room_id").BindTo(x => x.Room);
                 Value("equipment_list_type_id").BindTo(x => x.EquipmentListTypeId);
                 Value("parent_occurrence_id").BindTo(x => x.ParentOccurrenceId);
                 Value("quantity").BindTo(x => x.Quantity).WithAttributeType(AttributeDataType.Decimal);

@@ -1,5 +1,7 @@
 namespace Domain
 {
+    using global::System.Collections.Generic;
+    using global::System.Linq;
     using Infrastructure.Data;
     using Infrastructure.ORM;
 
@@ -8,6 +10,11 @@ namespace Domain
         /// <summary>The rooms on the levels of the project.</summary>
         public static DbFilter FilterByProject(string projectId)
             => new DbFilter("level IN (SELECT id FROM room_function_structure WHERE project_id = :project_id)", new ParamDictionary { { "project_id", projectId } });
+
+        /// <summary>The rooms holding an occurrence of one of the articles.</summary>
+        public static DbFilter FilterByArticleOccursIn(IEnumerable<Article> articles)
+            => DbFilter.For<Room>(f => f.Where(r => r.Id).In("SELECT room_id FROM occurrence WHERE article_id = ANY(:article_ids)",
+                new KeyValuePair<string, object>("article_ids", articles.Select(a => a.Id).ToArray())));
 
         /// <summary>
         /// The project's rooms that are in a room group (zone) of the type.

@@ -23,6 +23,7 @@ namespace Domain.Services
             Bind<IRoomTemplateReports>().To<RoomTemplateReports>();
             Bind<IGetOccurrenceService>().To<GetOccurrenceService>();
             Bind<IOccurrenceIfcGuidProvider>().To<OccurrenceIfcGuidProvider>();
+            Bind<IArticleOccurrenceService>().To<ArticleOccurrenceService>();
             Bind<IOccurrenceIfcGuidPersister>().To<OccurrenceIfcGuidPersister>();
             Bind<ICreateOccurrenceService>().To<CreateOccurrenceService>();
             Bind<Systems.IPrimarySystemService>().To<Systems.PrimarySystemService>();

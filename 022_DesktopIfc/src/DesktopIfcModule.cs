@@ -46,6 +46,9 @@ namespace Desktop.Ifc
             Bind<Frontend.Integration.AttributeConfiguration.IExternalAttributeCreatorFactory>().To<IfcExternalAttributeCreatorFactory>();
             Bind<IOpenIfcConfigurationDialog>().To<OpenIfcConfigurationDialog>();
             Bind<Commands.OpenAttributeConfiguration>().ToSelf();
+            // The IFC viewer pane (IfcViewerViewModel) follows the article perspective's
+            // selections and hands the viewer's picks to its scope through this handler.
+            Bind<BaseIfcViewerEventHandler>().To<Articles.ArticleIfcViewerEventHandler>();
         }
     }
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Ifc.Base.IfcClasses;
 using Integration.Concepts.ExternalDataSources.Articles;
+using Integration.Concepts.Model;
 using Integration.Ifc.Model;
 
 namespace Integration.Ifc.Articles
@@ -10,7 +11,7 @@ namespace Integration.Ifc.Articles
     /// An article of the IFC model: the elements or types that share one key value. Its values are
     /// read from the first of them.
     /// </summary>
-    public class IfcArticle : IfcExternalObject, IExternalArticle
+    public class IfcArticle : IfcExternalObject, IExternalArticle, IManyExternalItems
     {
         public IfcArticle(IfcObjectDefinition ifcObject)
             : this(new[] { ifcObject })
@@ -30,5 +31,17 @@ namespace Integration.Ifc.Articles
 
         /// <summary>The elements or types the article stands for.</summary>
         public IList<IfcObjectDefinition> Objects { get; }
+
+        /// <summary>
+        /// The GlobalIds of the model's objects the article stands for: its elements, or the
+        /// elements its types define.
+        /// </summary>
+        public IEnumerable<string> Ids => Objects
+            .SelectMany(o => o is IfcTypeObject type
+                ? (type.Types ?? Enumerable.Empty<IfcRelDefinesByType>()).SelectMany(r => r.RelatedObjects ?? Enumerable.Empty<IfcObject>()).Cast<IfcObjectDefinition>()
+                : new[] { o })
+            .Select(o => (string)o.GlobalId)
+            .Distinct()
+            .ToList();
     }
 }

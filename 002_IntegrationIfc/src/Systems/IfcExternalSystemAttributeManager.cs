@@ -16,8 +16,8 @@ namespace Integration.Ifc.Systems
         {
         }
 
-        protected override Type EntityClass => typeof(IfcSystem);
+        protected override Type EntityClass => typeof(global::Ifc.Base.IfcClasses.IfcSystem);
 
-        protected override IEnumerable<IfcObjectDefinition> ReadObjects(IIfcObjectStore store) => store.GetAllWithSubtypes<IfcSystem>();
+        protected override IEnumerable<IfcObjectDefinition> ReadObjects(IIfcObjectStore store) => store.GetAllWithSubtypes<global::Ifc.Base.IfcClasses.IfcSystem>();
     }
 }

@@ -90,7 +90,7 @@ namespace Desktop.Ifc.Articles
 			}
 
 			new SimpleTypeSwitch()
-				.Case<Article>(() => OnArticleSelectionChanged(Scope.For<Article>().Selection.Get()))
+				.Case<Article>(() => OnArticleSelectionChanged(Scope.For<Article>().Selection.Get().ToList()))
 				.CaseDefault()
 				.Switch(obj);
 		}
@@ -179,7 +179,7 @@ namespace Desktop.Ifc.Articles
 					if (HighlightArticleOption == HighlightOccurrenceOption.RoomOccursIn)
 					{
 						var galtenixRooms = RoomBuilder
-							.GetItems(roomHandler.AttributeConfiguration.AllGaltenixDbAttributes, RoomFilters.FilterByArticleOccursIn(articles));
+							.GetItems(RoomFilters.FilterByArticleOccursIn(articles), roomHandler.AttributeConfiguration.AllGaltenixDbAttributes.OfType<Infrastructure.ORM.Attribute.DbAttributeDefinition>());
 
 						var externalRooms = roomHandler.GetMatchResult(galtenixRooms).Linked.Select(l => l.ExternalElement);
 

@@ -154,6 +154,25 @@ namespace Infrastructure.ORM
         {
             return new DbFilterCondition<TItem>(null, null, DbItemMapperFactory.Instance.Get<TItem>().GetPropertyPath(property));
         }
+
+        /// <summary>
+        /// The item has a <typeparamref name="TRelated"/> (one whose relation to
+        /// <typeparamref name="TItem"/> names it) meeting the condition.
+        /// </summary>
+        public DbFilterExpression<TItem> WhereExists<TRelated>(Func<DbFilterBuilder<TRelated>, DbFilterExpression<TRelated>> buildCondition)
+            where TRelated : DbParametricItem
+        {
+            var relatedMapper = DbItemMapperFactory.Instance.Get<TRelated>();
+            var relation = relatedMapper.RelatedItemDefinitions.FirstOrDefault(r => r.RelatedItemType == typeof(TItem))
+                           ?? throw new OrmException($"{typeof(TRelated).Name} has no relation to {typeof(TItem).Name}.");
+            var condition = DbFilter.For(buildCondition);
+            var fromPart = relatedMapper.ReadRelationName == relatedMapper.RelationName
+                ? relatedMapper.ReadRelationName
+                : $"{relatedMapper.ReadRelationName} {relatedMapper.RelationName}";
+            var query = $"EXISTS (SELECT 1 FROM {fromPart} WHERE {relation.ForeignKeyDefinitions.First().SelectAttrib} = {relation.ReferencedKeyDefinitions.First().SelectAttrib}" +
+                        (condition.IsEmpty ? ")" : $" AND ({condition.Query}))");
+            return new DbFilterExpression<TItem>(DbFilter.FromParts(query, condition.Parameters, condition.Attributes));
+        }
     }
 
     /// <summary>

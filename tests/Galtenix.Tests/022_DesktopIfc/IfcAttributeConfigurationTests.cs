@@ -86,7 +86,7 @@ public class IfcAttributeConfigurationTests
 
         Assert.Equal(BuiltInConfigurationId.IfcSystem, (BuiltInConfigurationId)systems.Id);
         Assert.True(systems.IsValid, systems.ValidateErrorMessages);
-        var system = new IfcInstance(kernel.Get<Func<IIfcObjectStore>>()().GetAllWithSubtypes<IfcSystem>().Single());
+        var system = new IfcInstance(kernel.Get<Func<IIfcObjectStore>>()().GetAllWithSubtypes<Ifc.Base.IfcClasses.IfcSystem>().Single());
         Assert.Equal("360.01", system.GetElementValue(systems.ExternalAttributeKeyDefinition).Value);
         // IfcSystem has no LongName: the mapped key stands for itself and reads nothing here.
         var longName = systems.Elements.Single(e => e.ExternalAttributeId == "LongName");

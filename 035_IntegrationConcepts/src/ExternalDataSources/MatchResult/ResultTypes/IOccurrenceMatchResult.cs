@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using Integration.Concepts.ExternalDataSources.Occurrences;
+using Integration.Concepts.ExternalDataSources.Rooms;
+
+namespace Integration.Concepts.ExternalDataSources.MatchResult.ResultTypes
+{
+    /// <summary>
+    /// One row of the comparison of database occurrences with the external model: the model's
+    /// instances it stands for and the external room they are in (null when in none).
+    /// </summary>
+    public interface IOccurrenceMatchResult
+    {
+        IEnumerable<IExternalOccurrence> ExternalInstances { get; }
+
+        IExternalRoom ExternalRoom { get; }
+    }
+}
