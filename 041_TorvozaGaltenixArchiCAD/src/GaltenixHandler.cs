@@ -5,6 +5,11 @@ using System.Threading.Tasks;
 using Desktop.Common.Wcf;
 using Frontend.Infrastructure;
 using Frontend.Infrastructure.DI;
+using Frontend.Infrastructure.DotNet;
+using Frontend.Infrastructure.FrameworkConfiguration;
+using Galtenix.Client.Configuration;
+using Galtenix.Client.Warmup;
+using Integration.Concepts;
 using Ninject;
 using Ninject.Syntax;
 using Torvoza.Galtenix.ArchiCAD.Configuration;
@@ -48,10 +53,12 @@ namespace Torvoza.Galtenix.ArchiCAD {
 
 		/// <summary>
 		/// Called last when ArchiCAD loads the add-in, after ArchicadConfiguration is set: the
-		/// bridge's model calls go into the container and the add-in's application, owned by
-		/// ArchiCAD's main window, becomes the running host application.
+		/// bridge's model calls go into the container (made as the client makes its own: ArchiCAD
+		/// starts no client) and the add-in's application, owned by ArchiCAD's main window, becomes
+		/// the running host application.
 		/// </summary>
 		public static void RegisterBridgeInContainer(object bridge) {
+			Configure.DiscoverAndConfigure<ContainerCreator>(builder => builder.Include(DesktopClientConfiguration.NamesOfAssembliesToReflect));
 			BindBridge(Container.NinjectInstance, bridge);
 			GaltenixClient.InitializeGaltenixClient(new GaltenixArchiCadApplication(ArchicadConfiguration.CurrentAcWindowHandle));
 		}
@@ -60,6 +67,30 @@ namespace Torvoza.Galtenix.ArchiCAD {
 			foreach (var service in BridgeServices.Where(service => service.IsInstanceOfType(bridge))) {
 				container.Rebind(service).ToConstant(bridge);
 			}
+
+			container.Rebind<IRoomConfigProvider>().ToMethod(context => new AcCurrentConfigProvider(() => context.Kernel.Get<RoomAttributeConfigurationBuilder>()));
+			container.Rebind<IArticleConfigProvider>().ToMethod(context => new AcCurrentConfigProvider(() => context.Kernel.Get<ObjectAttributeConfigurationBuilder>()));
+		}
+
+		/// <summary>
+		/// The name of the configuration zones are linked to rooms by, for ArchiCAD to show; false
+		/// when it cannot be read.
+		/// </summary>
+		public bool TryGetRoomConfigName(ref string configName) => TryGetConfigName(roomConfigProvider.GetCurrentConfig, ref configName);
+
+		/// <summary>
+		/// The name of the configuration objects are linked to articles by; false when it cannot be read.
+		/// </summary>
+		public bool TryGetObjectConfigName(ref string configName) => TryGetConfigName(articleConfigProvider.GetCurrentConfig, ref configName);
+
+		private static bool TryGetConfigName(Func<IAttributeConfigurationExtended> getCurrentConfig, ref string configName) {
+			string name = null;
+			if (!DotNetDispatcher.ExecuteSafely(() => name = getCurrentConfig().Name, out _)) {
+				return false;
+			}
+
+			configName = name;
+			return true;
 		}
 
 		/// <summary>

@@ -11,7 +11,11 @@ using Infrastructure.ORM.Attribute;
 using Integration.Concepts;
 using Integration.Concepts.Configurations;
 using Ninject;
+using Frontend.Infrastructure.Preferences;
+using Languages;
 using Torvoza.Galtenix.ArchiCAD;
+using Torvoza.Galtenix.ArchiCAD.Classes;
+using Torvoza.Galtenix.Configuration;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;
 using Xunit;
@@ -33,52 +37,41 @@ public sealed class WcfServiceTests
 
     private const string ArticleCode = "Article code";
 
-    /// <summary>
-    /// A configuration keyed by one database attribute and one ArchiCAD parameter: rooms by their
-    /// function number in the zones' "Zone number", articles by their number in the objects' "Article code".
-    /// </summary>
-    private sealed class KeyConfiguration : IAttributeConfigurationExtended, IRoomConfigProvider, IArticleConfigProvider
-    {
-        public KeyConfiguration(DbAttributeDefinition key, string parameter)
-        {
-            GaltenixAttributeKeyDefinition = key;
-            KeyAttributeDefinition = new AttributeConfigurationElement { ExternalAttributeDefinition = new ExternalAttributeDefinitionCommon(parameter, $"{parameter}", $"Model") };
-        }
+    private static readonly string ArticleNumberId = DbItemMapperFactory.Instance.Get<Article>().GetProperty(a => a.Number).StringId;
 
-        public IAttributeConfigurationExtended GetCurrentConfig() => this;
-        public int Id => 1;
-        public string Name => KeyAttributeDefinition.ExternalAttributeDefinition.StringId;
-        public string Type => "ac";
-        public bool IsDefault => true;
-        public bool IsReadOnly => false;
-        public bool IsValid => true;
-        public string ValidateErrorMessages => string.Empty;
-        public IEnumerable<IAttributeConfigurationElement> Elements => new[] { KeyAttributeDefinition };
-        public IAttributeConfigurationElement KeyAttributeDefinition { get; }
-        public DbAttributeDefinition GaltenixAttributeKeyDefinition { get; }
-        IAttributeDefinition IAttributeConfiguration.GaltenixAttributeKeyDefinition => GaltenixAttributeKeyDefinition;
-        public IExternalAttributeDefinition ExternalAttributeKeyDefinition => KeyAttributeDefinition.ExternalAttributeDefinition;
-        public IEnumerable<DbAttributeDefinition> AllGaltenixDbAttributes => new[] { GaltenixAttributeKeyDefinition };
-        IEnumerable<IAttributeDefinition> IAttributeConfiguration.AllGaltenixDbAttributes => AllGaltenixDbAttributes;
-        public bool HasApplicableToLimitation => false;
-        public IIdentifierCollection ApplicableTo => throw new NotSupportedException();
-        public ConfigMatchType IsMatch(IHaveCategory externalItem) => throw new NotSupportedException();
+    /// <summary>The user's preferences (the Windows registry on Windows).</summary>
+    private sealed class Preferences : IUserPreferenceService
+    {
+        public readonly Dictionary<string, object> Values = new();
+        public object GetPreference(string key, object defaultValue) => Values.TryGetValue(key, out var value) ? value : defaultValue;
+        public void SetUserPreferenceValue(string key, object value) => Values[key] = value;
+        public void SetUserProjectPreferenceValue(string key, object value) => Values[key] = value;
     }
+
+    private static readonly Preferences UserPreferences = new();
 
     /// <summary>The model ArchiCAD has open: two zones, and in the second two objects of one article and one of another.</summary>
     private static readonly ArchiCadHost ArchiCad = CreateModel();
 
+    private static GaltenixHandler handler;
+
     /// <summary>
-    /// The add-in's handler as the bridge gets it from the container, once ArchiCAD's model calls
-    /// (the stand-in) and the room and article configurations are bound.
+    /// The add-in's handler as the bridge gets it from the container (the library's ORM, security
+    /// and project modules), once ArchiCAD's model calls (the stand-in) are bound.
     /// </summary>
     private static GaltenixHandler CreateHandler()
     {
-        var kernel = new StandardKernel();
+        var kernel = new StandardKernel(new OrmNinjectModule(), new SecurityNinjectModule(), new CsLibraryNinjectModule());
+        kernel.Bind<IUserPreferenceService>().ToConstant(UserPreferences);
         GaltenixHandler.BindBridge(kernel, ArchiCad);
-        kernel.Bind<IRoomConfigProvider>().ToConstant(new KeyConfiguration(DbItemMapperFactory.Instance.Get<Room>().GetProperty(r => r.RoomFunctionNumber), ZoneNumber));
-        kernel.Bind<IArticleConfigProvider>().ToConstant(new KeyConfiguration(DbItemMapperFactory.Instance.Get<Article>().GetProperty(a => a.Number), ArticleCode));
         return kernel.Get<GaltenixHandler>();
+    }
+
+    /// <summary>Stores an ArchiCAD attribute configuration keyed by one database attribute and one ArchiCAD parameter.</summary>
+    private static void StoreConfiguration(NpgsqlTestExecuter executer, string type, string name, bool isDefault, string galtenixKey, string parameter)
+    {
+        var id = Insert(executer, $"INSERT INTO external_app_configuration (name, config_type, available_to_users, is_default) VALUES ('{name}', '{type}', true, {isDefault}) RETURNING id");
+        Insert(executer, $"INSERT INTO external_app_configuration_element (configuration, galtenix_attribute_id, direction, external_attribute_id) VALUES ({id}, '{galtenixKey}', 0, '{parameter}') RETURNING id");
     }
 
     private static ArchiCadHost CreateModel()
@@ -99,7 +92,7 @@ public sealed class WcfServiceTests
     /// Runs the client's calls against the add-in's service over the named pipe, with the test
     /// database as the add-in's open project.
     /// </summary>
-    private static void WithAddIn(Action<NpgsqlTestExecuter, IDbToModelWcfProxy> calls)
+    private static void WithAddIn(Action<NpgsqlTestExecuter, IDbToModelWcfProxy> calls, bool storeConfigurations = true)
     {
         using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
         var transaction = executer.BeginTransaction();
@@ -111,7 +104,13 @@ public sealed class WcfServiceTests
         var previousProject = ProjectBase.CurrentInstance;
         var appData = new BaseAppData(executer, "127.0.0.1", "galtenix_test", new User("anna", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()));
         ProjectBase.CurrentInstance = new ProjectBase("Builder", "P-1", "Hospital", appData, () => executer);
-        var handler = CreateHandler();
+        if (storeConfigurations)
+        {
+            StoreConfiguration(executer, ArchicadAttributeConfigurationTypes.Room, "Zones by number", true, "room_func_no", ZoneNumber);
+            StoreConfiguration(executer, ArchicadAttributeConfigurationTypes.Article, "Objects by article number", true, ArticleNumberId, ArticleCode);
+        }
+
+        handler = CreateHandler();
         handler.StartIpcService();
         try
         {
@@ -193,5 +192,49 @@ public sealed class WcfServiceTests
             Assert.False(endPoint.SelectOccurrenceByIfcGuid(null, articleId, new[] { "not-a-guid" }, out errMsg));
             Assert.Contains("not-a-guid", errMsg);
         });
+    }
+
+    /// <summary>
+    /// J112, J108: zones are found by the configuration last chosen (the user's preference), else
+    /// by the stored default; with none stored by the built-in one, which maps nothing, so the
+    /// client's selection is refused with a message and nothing is queued for ArchiCAD.
+    /// </summary>
+    [Fact]
+    public void The_zone_configuration_is_the_last_chosen_else_the_default_and_without_one_a_selection_is_refused()
+    {
+        WithAddIn((executer, endPoint) =>
+        {
+            var roomId = Insert(executer, "INSERT INTO room (room_func_no, name) VALUES ('1.01', 'Ward') RETURNING id");
+            string name = null;
+
+            Assert.True(handler.TryGetRoomConfigName(ref name));
+            Assert.Equal(Language.GetLang("LANG_DEFAULT"), name);
+            ArchiCad.ClearSelection();
+            Assert.False(endPoint.SelectRoomById(roomId, out var errMsg));
+            Assert.False(string.IsNullOrEmpty(errMsg));
+            ArchiCad.EnterContext();
+            Assert.Null(ArchiCad.SelectedZoneId);
+
+            StoreConfiguration(executer, ArchicadAttributeConfigurationTypes.Room, "Zones by name", false, "name", "Zone name");
+            StoreConfiguration(executer, ArchicadAttributeConfigurationTypes.Room, "Zones by number", true, "room_func_no", ZoneNumber);
+            ProjectBase.CurrentInstance.Cache.ClearCache<AttributeConfiguration>();
+            ProjectBase.CurrentInstance.Cache.ClearCache<AttributeConfigurationElement>();
+            Assert.True(handler.TryGetRoomConfigName(ref name));
+            Assert.Equal("Zones by number", name);
+            Assert.True(endPoint.SelectRoomById(roomId, out errMsg), errMsg);
+            ArchiCad.EnterContext();
+            Assert.Equal("Z2", ArchiCad.SelectedZoneId);
+
+            UserPreferences.Values["archicad-addon-room-configuration"] = "Zones by name";
+            try
+            {
+                Assert.True(handler.TryGetRoomConfigName(ref name));
+                Assert.Equal("Zones by name", name);
+            }
+            finally
+            {
+                UserPreferences.Values.Clear();
+            }
+        }, storeConfigurations: false);
     }
 }
