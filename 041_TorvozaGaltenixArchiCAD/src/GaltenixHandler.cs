@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.ServiceModel;
 using System.Threading.Tasks;
+using Desktop.Common;
 using Desktop.Common.Wcf;
 using Frontend.Infrastructure;
 using Frontend.Infrastructure.DI;
@@ -70,6 +71,7 @@ namespace Torvoza.Galtenix.ArchiCAD {
 
 			container.Rebind<IRoomConfigProvider>().ToMethod(context => new AcCurrentConfigProvider(() => context.Kernel.Get<RoomAttributeConfigurationBuilder>()));
 			container.Rebind<IArticleConfigProvider>().ToMethod(context => new AcCurrentConfigProvider(() => context.Kernel.Get<ObjectAttributeConfigurationBuilder>()));
+			container.Rebind<IApplicationExitProcedure>().To<ArchicadExitProcedure>();
 		}
 
 		/// <summary>

@@ -1,4 +1,7 @@
 using AddIns.Exceptions;
+using ArchiCAD.StandIn;
+using Desktop.Common;
+using Ninject;
 using Frontend.Infrastructure.Login;
 using Torvoza.Galtenix.ArchiCAD;
 using Xunit;
@@ -6,8 +9,9 @@ using Xunit;
 namespace Galtenix.Tests.TorvozaGaltenixArchiCAD;
 
 /// <summary>
-/// J098: the add-in shuts down by logging out and raising an add-on error that the error handler
-/// lets pass without a message.
+/// J098: the add-in shuts down (its exit procedure, registered when ArchiCAD hands over the
+/// bridge) by logging out and raising an add-on error that the error handler lets pass without a
+/// message.
 /// </summary>
 public class ArchicadExitProcedureTests
 {
@@ -28,7 +32,10 @@ public class ArchicadExitProcedureTests
     public void Exiting_logs_out_and_ends_with_an_add_on_error_carrying_the_message_and_cause()
     {
         var login = new CountingLoginProvider();
-        var exit = new ArchicadExitProcedure(login);
+        using var kernel = new StandardKernel();
+        kernel.Bind<ILoginProvider>().ToConstant(login);
+        GaltenixHandler.BindBridge(kernel, new ArchiCadHost());
+        var exit = kernel.Get<IApplicationExitProcedure>();
         var cause = new InvalidOperationException("server gone");
 
         var error = Assert.Throws<AddinShutdownException>(() => exit.ExitApplication("Connection lost", cause));
