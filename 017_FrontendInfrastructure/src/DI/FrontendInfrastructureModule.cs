@@ -5,6 +5,7 @@ using Frontend.Infrastructure.Data;
 using Frontend.Infrastructure.Data.SqlProxy;
 using Frontend.Infrastructure.Documents;
 using Frontend.Infrastructure.FileServices;
+using Frontend.Infrastructure.Helpers;
 using Frontend.Infrastructure.Http;
 using Frontend.Infrastructure.Identity;
 using Frontend.Infrastructure.Oidc;
@@ -44,6 +45,7 @@ namespace Frontend.Infrastructure.DI
             Bind<IBugReporter>().ToMethod(context => context.Kernel.Get<IBugReporterFactory>().Create())
                 .InScope(context => context.Kernel.Get<IProject>());
             Bind<ILoginStatus>().To<LoginStatus>().InSingletonScope();
+            Bind<ISafeExecutor>().To<SafeExecutor>();
             Bind<IIdentity>().To<WindowsUserIdentity>();
             Bind<IEncryptedCredentialStore>().To<EncryptedCredentialStore>();
             Bind<ICredentialsHelper>().To<CredentialsHelper>();
