@@ -677,6 +677,10 @@ CREATE TABLE agreement_file_map (fileid integer NOT NULL REFERENCES agreement_fi
 CREATE TABLE order_file (PRIMARY KEY (fileid)) INHERITS (file);
 CREATE TABLE order_file_map (fileid integer NOT NULL REFERENCES order_file ON DELETE CASCADE, order_id integer NOT NULL, PRIMARY KEY (fileid, order_id));
 ALTER TABLE article ADD COLUMN IF NOT EXISTS article_permission integer NOT NULL DEFAULT 1;
+-- The legacy file records show who uploaded a file by the user's first and last name (FileRecord.Load); a TDB
+-- document belongs to a contract (TdbFileRecord, the GetTdbFiles*Manager queries).
+ALTER TABLE users ADD COLUMN IF NOT EXISTS first_name text, ADD COLUMN IF NOT EXISTS last_name text;
+ALTER TABLE tdb_file ADD COLUMN IF NOT EXISTS contract_no text;
 
 -- 037 TorvozaGaltenix
 -- The projects the login offers (ProjectBuilder.GetProjectQuery): the project's builder (constructor)
