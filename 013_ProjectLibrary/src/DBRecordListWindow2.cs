@@ -176,6 +176,10 @@ public class DBRecordListWindow2 : DBRecordListWindow
 				{
 					AAdd(aOrder, nPos);
 				}
+				else if (!Empty(cPos))
+				{
+					AAdd(aOrder, String2Symbol(cPos));
+				}
 			}
 			aSavedColOrder = aOrder;
 		}

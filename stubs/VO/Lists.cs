@@ -297,21 +297,39 @@ namespace VO
             return i == null ? null : GetItemAttributes(i.ItemIndex);
         }
 
-        /// <summary>The order the columns are shown in, as 0-based column positions.</summary>
+        /// <summary>
+        /// The columns in the order they are shown, as VO gives them: their name symbols (the form
+        /// GetColumn and ListViewItem.GetText take). An assigned order may name the columns or give
+        /// their 0-based positions (Win32's form).
+        /// </summary>
         public virtual __Array ColumnOrderArray
         {
             get
             {
-                if (_columnOrder != null && _columnOrder.Length == _columns.Count)
-                    return _columnOrder.Clone();
                 var a = new __Array();
-                for (int i = 0; i < _columns.Count; i++) a.Add(i);
+                var order = _columnOrder != null && _columnOrder.Count == _columns.Count && _columnOrder.All(_columns.Contains) ? _columnOrder : _columns;
+                foreach (var c in order) a.Add(c.NameSym);
                 return a;
             }
-            set => _columnOrder = value?.Clone();
+            set
+            {
+                if (value == null)
+                {
+                    _columnOrder = null;
+                    return;
+                }
+                var order = new List<ListViewColumn>();
+                for (int i = 0; i < (int)value.Length; i++)
+                {
+                    object e = Arg(value[i]);
+                    ListViewColumn c = e is __Symbol || e is string ? GetColumn(e) : GetColumn(ToInt(e) + 1);
+                    if (c != null && !order.Contains(c)) order.Add(c);
+                }
+                _columnOrder = order;
+            }
         }
 
-        private __Array _columnOrder;
+        private List<ListViewColumn> _columnOrder;
 
         public virtual __Array GetAllSelectedItems(params __Usual[] args) => GetSelectedItems();
 

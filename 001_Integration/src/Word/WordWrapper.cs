@@ -6,8 +6,8 @@ namespace Integration.Word
 {
     /// <summary>
     /// Writes a document in Microsoft Word by late-bound automation through the host's
-    /// "Word.Application" ProgID. Text is appended at the end of the document; the text added
-    /// after BeginRange can be turned into a table.
+    /// "Word.Application" ProgID (resolved as X#'s OleAutoObject does). Text is appended at the
+    /// end of the document; the text added after BeginRange can be turned into a table.
     /// </summary>
     public class WordWrapper : IWordWrapper
     {
@@ -28,15 +28,16 @@ namespace Integration.Word
         /// </summary>
         public virtual void Start()
         {
-            var wordType = Type.GetTypeFromProgID(ProgId);
-            if (wordType == null)
+            // The host's automation object by its ProgID: the registered Word (or a stand-in).
+            var word = new XSharp.OleAutoObject(ProgId);
+            if (!word.fInit)
             {
                 throw new WordWrapperException("LANG_MICROSOFT_WORD_IS_NOT_INSTALLED");
             }
 
             try
             {
-                application = Activator.CreateInstance(wordType);
+                application = word.__ComObject;
                 application.Visible = false;
                 document = application.Documents.Add();
             }
@@ -76,7 +77,8 @@ namespace Integration.Word
         }
 
         /// <summary>
-        /// A paragraph in one of Word's built-in styles (e.g. -2 for "Heading 1").
+        /// A paragraph in one of Word's built-in styles (e.g. -2 for "Heading 1"); the range
+        /// RangeToTable converts starts after it.
         /// </summary>
         public void AppendHeader(string text, int style)
         {
@@ -84,6 +86,7 @@ namespace Integration.Word
             range.InsertAfter(text ?? string.Empty);
             range.Style = style;
             range.InsertParagraphAfter();
+            BeginRange();
         }
 
         public void FillHeaderFooter(string headerText, string footerText)
@@ -95,8 +98,9 @@ namespace Integration.Word
         }
 
         /// <summary>
-        /// Turns the text added since BeginRange into a table: a row a paragraph, cells split on
-        /// the separator; format is one of Word's table formats.
+        /// Turns the text added since BeginRange (or the last header or table) into a table: a row
+        /// a paragraph, cells split on the separator; format is one of Word's table formats. The
+        /// next range starts after the table.
         /// </summary>
         public void RangeToTable(string separator = "\t", int format = 16, bool autofit = false)
         {
@@ -106,6 +110,7 @@ namespace Integration.Word
             dynamic table = range.ConvertToTable(fieldSeparator);
             table.AutoFormat(format);
             table.AutoFitBehavior(autofit ? WdAutoFitBehavior.wdAutoFitContent : WdAutoFitBehavior.wdAutoFitFixed);
+            BeginRange();
         }
 
         public void Show()
