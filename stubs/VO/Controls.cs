@@ -469,7 +469,8 @@ namespace VO
 
         /// <summary>Text set by code raises the owner's EditChange, as a single-line edit's EN_CHANGE does on WM_SETTEXT.</summary>
         public override __Usual TextValue { get => base.TextValue; set { base.TextValue = value; GetParent()?.EditChange(new ControlEvent(this)); } }
-        public override __Usual Value { get => base.Value; set { base.Value = value; GetParent()?.EditChange(new ControlEvent(this)); } }
+        /// <summary>With a numeric field spec the edit's value is the number its text reads, as VO's FieldSpec:Val gives it.</summary>
+        public override __Usual Value { get => FieldSpec?.ValType == "N" ? XSharp.RT.Functions.Val(base.Value) : base.Value; set { base.Value = value; GetParent()?.EditChange(new ControlEvent(this)); } }
 
         public virtual bool AutoFocusChange { get; set; }
 

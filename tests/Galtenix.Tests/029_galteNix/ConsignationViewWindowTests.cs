@@ -12,7 +12,7 @@ using User = Domain.User;
 namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
-/// The consignation view opens on the orders to receive: locked orders only, with their agreement.
+/// The consignation view opens on the orders to receive: locked orders only, with their agreement (J076).
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class ConsignationViewWindowTests

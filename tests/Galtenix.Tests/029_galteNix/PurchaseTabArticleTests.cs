@@ -17,7 +17,7 @@ namespace Galtenix.Tests.GalteNix;
 /// A room's chair moved to a tender, agreed with the supplier and ordered: the tender (J069), the
 /// agreement (J073) and the order (J074) of the purchase tree each hold the article with the quantity
 /// that stage holds, and the room's purchase summary shows every stage (J075); the tender's
-/// announcement page (J069) and the offer's detail page (J071).
+/// announcement page (J069), its cost page (J072) and the offer's detail page (J071).
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class PurchaseTabArticleTests
@@ -210,5 +210,27 @@ public class PurchaseTabArticleTests
         page.ListBoxSelect(new VO.ControlEvent(combo));
         Assert.True(page.Save());
         Assert.Null(fixture.Executer.ExecuteScalar("SELECT supplier_contact_id FROM offer WHERE tender_id = 2931", new ParamDictionary()));
+    }
+
+    /// <summary>
+    /// J072: the tender's cost page (COSTSUMWINDOW): the budget's sum follows the buy and option values as
+    /// they are typed, and saving stores the budget on the tender.
+    /// </summary>
+    [Fact]
+    public void The_tenders_cost_page_sums_the_budget_as_typed_and_saves_it()
+    {
+        using var fixture = new Fixture();
+        var tab = new TenderTabWindow(fixture.Window, fixture.Project);
+        var page = (Torvoza.Galtenix.CostSumWindow)XSharp.__Usual.ToObject(tab.TabControl.GetTabPage(3));
+        Assert.True(page.Load(fixture.Item<Tender>("Tender2931"), true));
+        var edits = page.GetAllChildren().Select(c => XSharp.__Usual.ToObject(c)).OfType<VO.SingleLineEdit>().ToList();
+
+        edits[0].Value = 1000;
+        edits[1].Value = 250;
+        page.Save();
+
+        Assert.Equal(1250, (int)edits[2].Value);
+        Assert.Equal((1000m, 250m), ((decimal)fixture.Executer.ExecuteScalar("SELECT budget_price FROM tender WHERE tender_id = 2931", new ParamDictionary()),
+            (decimal)fixture.Executer.ExecuteScalar("SELECT budget_price_option FROM tender WHERE tender_id = 2931", new ParamDictionary())));
     }
 }

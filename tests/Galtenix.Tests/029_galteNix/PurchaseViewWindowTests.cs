@@ -15,7 +15,7 @@ namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
 /// The purchase view opens on the purchase tree: the tender groups (shared by all projects), under
-/// them the open project's tenders only, and under a tender its agreements with their orders.
+/// them the open project's tenders only, and under a tender its agreements with their orders (J067).
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class PurchaseViewWindowTests

@@ -13,7 +13,7 @@ namespace Galtenix.Tests.GalteNix;
 /// <summary>
 /// The TDB specification copy (TdbListWindow's copy of a component's specification) picks its
 /// fields in Midafen2ExcelAttributeSelectionWindow: only component fields are offered, and "add
-/// all" hands them on as the selected fields.
+/// all" hands them on as the selected fields (J059).
 /// </summary>
 public class TdbSpecificationFieldPickerTests
 {

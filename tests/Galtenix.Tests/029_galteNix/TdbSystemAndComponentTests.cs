@@ -19,7 +19,8 @@ namespace Galtenix.Tests.GalteNix;
 /// (WpfAppController.InitLegacyManagers): a system made under a system classification, a component
 /// in it, a component made standard, moving a component to another system, a maintenance routine
 /// used for a system, a component's relations, the quick search of the choose dialogs and the
-/// toolbar, document folders, and the contracts offered (the bulk edit dialog's choice).
+/// toolbar, document folders, and the contracts offered (the bulk edit dialog's choice): J057, J059 (move),
+/// J062, J060, J061 (and the toolbar's search, J056), J063, J058.
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class TdbSystemAndComponentTests

@@ -12,6 +12,31 @@ namespace Torvoza.Galtenix
     {
         protected GUIElement oValueOption, oValueBuy, oValueSum;
 
+        /// <summary>
+        /// CostSumWindow(oOwner, oProject): the tender's budget to buy and as option, their sum (which
+        /// follows them), and read-only beside it the tender's value and the agreed value with their
+        /// sums and what the agreements leave of the budget (the Tender's value accesses).
+        /// </summary>
+        public CostSumWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+        {
+            oContainer = new GUIElementDBItemContainer();
+            oValueBuy = new GUIElementNumeric(12, 2);
+            oValueOption = new GUIElementNumeric(12, 2);
+            oValueSum = new GUIElementNumeric(12, 2);
+            oValueSum.SetAlwaysReadOnly(true);
+            var oDrawer = new DynamicGUIDrawer();
+            oDrawer.Add(Languages.Language.GetLang("LANG_BUDGET_PRICE"), new __Usual(oContainer.bind(oValueBuy, new __Symbol("Value"), new __Symbol("BudgetPrice"))));
+            oDrawer.Add(Languages.Language.GetLang("LANG_BUDGET_PRICE_OPTION"), new __Usual(oContainer.bind(oValueOption, new __Symbol("Value"), new __Symbol("BudgetPriceOption"))));
+            oDrawer.Add(Languages.Language.GetLang("LANG_SUM"), new __Usual(oValueSum));
+            foreach (var cValue in new[] { "Value", "ValueOption", "SumValue", "AgreementValue", "AgreementValueOption", "SumAgreementValue", "TenderAgreementBudgetBalance", "TenderAgreementBudgetBalanceOption", "TenderAgreementBudgetBalanceSum" })
+            {
+                var oElement = new GUIElementNumeric(12, 2);
+                oElement.SetAlwaysReadOnly(true);
+                oDrawer.Add(Languages.Language.GetLang("LANG_" + cValue.ToUpperInvariant()), new __Usual(oContainer.bindOnlyRead(oElement, new __Symbol("Value"), String2Symbol(cValue))));
+            }
+            this.Draw(new __Usual(oDrawer), new __Usual(new Point(15, ((BoundingBox)this.CanvasArea).Top - 15)), 1, new __Usual(new __Array()));
+        }
+
         public override __Usual EditChange(params __Usual[] args)
         {
             __Usual oControlEvent = args != null && args.Length >= 1 ? args[0] : __Usual._NIL;
