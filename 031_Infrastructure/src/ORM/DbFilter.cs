@@ -169,9 +169,15 @@ namespace Infrastructure.ORM
             var fromPart = relatedMapper.ReadRelationName == relatedMapper.RelationName
                 ? relatedMapper.ReadRelationName
                 : $"{relatedMapper.ReadRelationName} {relatedMapper.RelationName}";
-            var query = $"EXISTS (SELECT 1 FROM {fromPart} WHERE {relation.ForeignKeyDefinitions.First().SelectAttrib} = {relation.ReferencedKeyDefinitions.First().SelectAttrib}" +
+            // The condition's attributes read through relations of TRelated are joined inside the
+            // sub query; the item's own query needs no join for them.
+            var joins = DbItemBuilderHelper.GetAttributeDefinitionsIncludingDependentAttributes(condition.Attributes.Select(a => a.Definition))
+                .OfType<IDbExternalFromAttributeDefinition>()
+                .Select(d => " LEFT JOIN " + d.FromPart)
+                .Distinct();
+            var query = $"EXISTS (SELECT 1 FROM {fromPart}{string.Concat(joins)} WHERE {relation.ForeignKeyDefinitions.First().SelectAttrib} = {relation.ReferencedKeyDefinitions.First().SelectAttrib}" +
                         (condition.IsEmpty ? ")" : $" AND ({condition.Query}))");
-            return new DbFilterExpression<TItem>(DbFilter.FromParts(query, condition.Parameters, condition.Attributes));
+            return new DbFilterExpression<TItem>(DbFilter.FromParts(query, condition.Parameters, Enumerable.Empty<DbFilterAttribute>()));
         }
     }
 
