@@ -13,44 +13,19 @@ namespace Integration.Ifc.Articles
     /// <see cref="GetIfcArticlesStrategy"/>), matched with the database's articles by the key of the
     /// article configuration in use.
     /// </summary>
-    public class IfcArticleHandler : IExternalObjectHandler<Domain.Article, IExternalArticle>
+    public class IfcArticleHandler : IfcObjectHandler<Domain.Article, IExternalArticle>
     {
-        private readonly IIfcConfigurationProvider configurationProvider;
-        private readonly IfcExternalArticleAttributeManager attributeManager;
-        private readonly Func<IIfcObjectStore> getStore;
-        private readonly ISyncMatchFactory matchFactory;
-
         public IfcArticleHandler(IIfcConfigurationProvider configurationProvider, IfcExternalArticleAttributeManager attributeManager,
             Func<IIfcObjectStore> getStore, ISyncMatchFactory matchFactory)
+            : base(configurationProvider, attributeManager, getStore, matchFactory)
         {
-            this.configurationProvider = configurationProvider;
-            this.attributeManager = attributeManager;
-            this.getStore = getStore;
-            this.matchFactory = matchFactory;
         }
 
-        public IAttributeConfiguration AttributeConfiguration => configurationProvider.GetCurrentArticleAttributeConfiguration();
+        public override IAttributeConfiguration AttributeConfiguration => ConfigurationProvider.GetCurrentArticleAttributeConfiguration();
 
-        public IExternalAttributeManager ExternalAttributeManager => attributeManager;
-
-        public IEnumerable<IExternalArticle> GetExternalItems()
+        public override IEnumerable<IExternalArticle> GetExternalItems()
         {
-            return GetIfcArticlesStrategy.Create(getStore, new ArticleConfig(AttributeConfiguration)).GetExternalItems();
-        }
-
-        public ISyncMatchResult<IExternalArticle, Domain.Article> GetMatchResult(IEnumerable<Domain.Article> items)
-        {
-            return GetMatchResult(items, GetExternalItems());
-        }
-
-        public ISyncMatchResult<IExternalArticle, Domain.Article> GetMatchResult(IEnumerable<Domain.Article> items, IEnumerable<IExternalArticle> externalItems)
-        {
-            return matchFactory.GetSyncManager<IExternalArticle, Domain.Article>(AttributeConfiguration).Match(items, externalItems, false);
-        }
-
-        /// <summary>Nothing is kept between calls: the articles are read from the store each time.</summary>
-        public void OnDataSourceChanged()
-        {
+            return GetIfcArticlesStrategy.Create(GetStore, new ArticleConfig(AttributeConfiguration)).GetExternalItems();
         }
     }
 }

@@ -14,44 +14,19 @@ namespace Integration.Ifc.Room
     /// The rooms of the IFC data source: the model's spaces, matched with the database's rooms by
     /// the key of the room configuration in use.
     /// </summary>
-    public class IfcRoomHandler : IExternalObjectHandler<Domain.Room, IExternalRoom>
+    public class IfcRoomHandler : IfcObjectHandler<Domain.Room, IExternalRoom>
     {
-        private readonly IIfcConfigurationProvider configurationProvider;
-        private readonly IfcExternalRoomAttributeManager attributeManager;
-        private readonly Func<IIfcObjectStore> getStore;
-        private readonly ISyncMatchFactory matchFactory;
-
         public IfcRoomHandler(IIfcConfigurationProvider configurationProvider, IfcExternalRoomAttributeManager attributeManager,
             Func<IIfcObjectStore> getStore, ISyncMatchFactory matchFactory)
+            : base(configurationProvider, attributeManager, getStore, matchFactory)
         {
-            this.configurationProvider = configurationProvider;
-            this.attributeManager = attributeManager;
-            this.getStore = getStore;
-            this.matchFactory = matchFactory;
         }
 
-        public IAttributeConfiguration AttributeConfiguration => configurationProvider.GetCurrentRoomAttributeConfiguration();
+        public override IAttributeConfiguration AttributeConfiguration => ConfigurationProvider.GetCurrentRoomAttributeConfiguration();
 
-        public IExternalAttributeManager ExternalAttributeManager => attributeManager;
-
-        public IEnumerable<IExternalRoom> GetExternalItems()
+        public override IEnumerable<IExternalRoom> GetExternalItems()
         {
-            return getStore().GetAllWithSubtypes<IfcSpace>().Select(space => new IfcRoom(space)).ToList();
-        }
-
-        public ISyncMatchResult<IExternalRoom, Domain.Room> GetMatchResult(IEnumerable<Domain.Room> items)
-        {
-            return GetMatchResult(items, GetExternalItems());
-        }
-
-        public ISyncMatchResult<IExternalRoom, Domain.Room> GetMatchResult(IEnumerable<Domain.Room> items, IEnumerable<IExternalRoom> externalItems)
-        {
-            return matchFactory.GetSyncManager<IExternalRoom, Domain.Room>(AttributeConfiguration).Match(items, externalItems, false);
-        }
-
-        /// <summary>Nothing is kept between calls: the spaces are read from the store each time.</summary>
-        public void OnDataSourceChanged()
-        {
+            return GetStore().GetAllWithSubtypes<IfcSpace>().Select(space => new IfcRoom(space)).ToList();
         }
     }
 }

@@ -13,44 +13,19 @@ namespace Integration.Ifc.Systems
     /// The systems of the IFC data source: the model's systems, matched with the database's
     /// systems by the key of the system configuration in use.
     /// </summary>
-    public class IfcSystemHandler : IExternalObjectHandler<Domain.System, IExternalSystem>
+    public class IfcSystemHandler : IfcObjectHandler<Domain.System, IExternalSystem>
     {
-        private readonly IIfcConfigurationProvider configurationProvider;
-        private readonly IfcExternalSystemAttributeManager attributeManager;
-        private readonly Func<IIfcObjectStore> getStore;
-        private readonly ISyncMatchFactory matchFactory;
-
         public IfcSystemHandler(IIfcConfigurationProvider configurationProvider, IfcExternalSystemAttributeManager attributeManager,
             Func<IIfcObjectStore> getStore, ISyncMatchFactory matchFactory)
+            : base(configurationProvider, attributeManager, getStore, matchFactory)
         {
-            this.configurationProvider = configurationProvider;
-            this.attributeManager = attributeManager;
-            this.getStore = getStore;
-            this.matchFactory = matchFactory;
         }
 
-        public IAttributeConfiguration AttributeConfiguration => configurationProvider.GetCurrentSystemAttributeConfiguration();
+        public override IAttributeConfiguration AttributeConfiguration => ConfigurationProvider.GetCurrentSystemAttributeConfiguration();
 
-        public IExternalAttributeManager ExternalAttributeManager => attributeManager;
-
-        public IEnumerable<IExternalSystem> GetExternalItems()
+        public override IEnumerable<IExternalSystem> GetExternalItems()
         {
-            return getStore().GetAllWithSubtypes<global::Ifc.Base.IfcClasses.IfcSystem>().Select(system => new IfcSystem(system)).ToList();
-        }
-
-        public ISyncMatchResult<IExternalSystem, Domain.System> GetMatchResult(IEnumerable<Domain.System> items)
-        {
-            return GetMatchResult(items, GetExternalItems());
-        }
-
-        public ISyncMatchResult<IExternalSystem, Domain.System> GetMatchResult(IEnumerable<Domain.System> items, IEnumerable<IExternalSystem> externalItems)
-        {
-            return matchFactory.GetSyncManager<IExternalSystem, Domain.System>(AttributeConfiguration).Match(items, externalItems, false);
-        }
-
-        /// <summary>Nothing is kept between calls: the systems are read from the store each time.</summary>
-        public void OnDataSourceChanged()
-        {
+            return GetStore().GetAllWithSubtypes<global::Ifc.Base.IfcClasses.IfcSystem>().Select(system => new IfcSystem(system)).ToList();
         }
     }
 }
