@@ -478,6 +478,41 @@ CREATE OR REPLACE FUNCTION delete_room_surface_treatment(p_room_id integer) RETU
     room_surface_treatment_created = NULL, room_surface_treatment_created_by = NULL WHERE id = p_room_id;
   SELECT true;
 $$;
+-- Requirement values of zones (RfpZoneFieldData), keyed by the zone type's and the zone's names.
+CREATE TABLE IF NOT EXISTS rfp_data_zone (zone_type text NOT NULL, zone text NOT NULL, flag_no text NOT NULL, group_no text NOT NULL,
+  group_element_no text NOT NULL, field_no text NOT NULL, text_data text, numeric_data numeric, logical_data boolean, html_data text);
+-- A room's or standard room's data sheet (RFPFieldDataManager, StdRFPFieldDataManager: both draw ids from room_id_seq):
+-- per field the value of its zone (read-only), else a room's own (rfp_type 1, 3), else its standard room's (2, 3) or a
+-- standard room's own; table_name names the table the value comes from, the std_* columns the standard room's value a
+-- derived value is compared with.
+CREATE OR REPLACE FUNCTION get_rfp2(p_room integer)
+RETURNS TABLE (room integer, flag_no text, group_no text, group_element_no text, field_no text, text_data text, numeric_data numeric,
+  logical_data boolean, html_data text, table_name text, zone_type text, zone text, has_std_data boolean, std_text_data text,
+  std_numeric_data numeric, std_logical_data boolean, std_html_data text) LANGUAGE sql STABLE AS $$
+  WITH r AS (SELECT id, rfp_type, rfp_standard_room FROM room WHERE id = p_room),
+  own AS (SELECT d.* FROM rfp_data_room d JOIN r ON d.room = r.id AND r.rfp_type IN (1, 3)),
+  std AS (SELECT d.* FROM rfp_data_std_room d WHERE d.room = CASE WHEN EXISTS (SELECT FROM r)
+           THEN (SELECT rfp_standard_room FROM r WHERE rfp_type IN (2, 3)) ELSE p_room END),
+  zon AS (SELECT d.* FROM rfp_data_zone d JOIN zone z ON z.name = d.zone JOIN zone_type zt ON zt.id = z.zone_type AND zt.name = d.zone_type
+           JOIN (SELECT m.zone FROM zone_room_map m WHERE m.room = p_room
+                 UNION SELECT m.zone FROM zone_std_room_map m WHERE m.room = p_room AND NOT EXISTS (SELECT FROM r)) m ON m.zone = z.id)
+  SELECT room, flag_no, group_no, group_element_no, field_no, text_data, numeric_data, logical_data, html_data, table_name, zone_type, zone,
+         has_std_data, std_text_data, std_numeric_data, std_logical_data, std_html_data
+    FROM (SELECT DISTINCT ON (flag_no, group_no, group_element_no, field_no) * FROM (
+      SELECT p_room AS room, flag_no, group_no, group_element_no, field_no, z.text_data, z.numeric_data, z.logical_data, z.html_data,
+             'rfp_data_zone' AS table_name, z.zone_type, z.zone, s.room IS NOT NULL AS has_std_data, s.text_data AS std_text_data,
+             s.numeric_data AS std_numeric_data, s.logical_data AS std_logical_data, s.html_data AS std_html_data, 0 AS rank
+        FROM zon z LEFT JOIN std s USING (flag_no, group_no, group_element_no, field_no)
+      UNION ALL
+      SELECT p_room, flag_no, group_no, group_element_no, field_no, o.text_data, o.numeric_data, o.logical_data, o.html_data,
+             'rfp_data_room', NULL, NULL, s.room IS NOT NULL, s.text_data, s.numeric_data, s.logical_data, s.html_data, 1
+        FROM own o LEFT JOIN std s USING (flag_no, group_no, group_element_no, field_no)
+      UNION ALL
+      SELECT p_room, flag_no, group_no, group_element_no, field_no, s.text_data, s.numeric_data, s.logical_data, s.html_data,
+             'rfp_data_std_room', NULL, NULL, true, s.text_data, s.numeric_data, s.logical_data, s.html_data, 2
+        FROM std s) a
+    ORDER BY flag_no, group_no, group_element_no, field_no, rank) b;
+$$;
 
 -- Rooms, room levels, zones, standard rooms, articles and classification codes of the legacy windows (029)
 -- The room data-sheet (RFP) view types: the default one and those users may choose (RoomManager's
