@@ -513,6 +513,10 @@ RETURNS TABLE (room integer, flag_no text, group_no text, group_element_no text,
         FROM std s) a
     ORDER BY flag_no, group_no, group_element_no, field_no, rank) b;
 $$;
+-- Saved searches of the search windows (Manager.SavedSearches, SearchViewWindowResult.Save) by the manager's type
+-- ('Room', 'Article', ...): the condition text shown and the query parts as text; a null or empty user is everyone's.
+CREATE TABLE IF NOT EXISTS report_saved (id serial PRIMARY KEY, name text, username text, type text, query_text text,
+  left_from_part text, from_part text, where_part text);
 
 -- Rooms, room levels, zones, standard rooms, articles and classification codes of the legacy windows (029)
 -- The room data-sheet (RFP) view types: the default one and those users may choose (RoomManager's
