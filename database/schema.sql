@@ -513,6 +513,9 @@ RETURNS TABLE (room integer, flag_no text, group_no text, group_element_no text,
         FROM std s) a
     ORDER BY flag_no, group_no, group_element_no, field_no, rank) b;
 $$;
+-- The article priorities a tender takes occurrences of, and how (TenderChooseOccurrencsDialog, Tender.Priorities):
+-- a priority without a row is not taken.
+CREATE TABLE IF NOT EXISTS tender_priority (tender_id integer NOT NULL, priority text NOT NULL, type text NOT NULL, PRIMARY KEY (tender_id, priority));
 -- Saved searches of the search windows (Manager.SavedSearches, SearchViewWindowResult.Save) by the manager's type
 -- ('Room', 'Article', ...): the condition text shown and the query parts as text; a null or empty user is everyone's.
 CREATE TABLE IF NOT EXISTS report_saved (id serial PRIMARY KEY, name text, username text, type text, query_text text,
