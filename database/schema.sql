@@ -1029,6 +1029,11 @@ ALTER TABLE offer ADD COLUMN IF NOT EXISTS recived timestamp, ADD COLUMN IF NOT 
   ADD COLUMN IF NOT EXISTS last_changed_by text, ADD COLUMN IF NOT EXISTS opening_sum numeric, ADD COLUMN IF NOT EXISTS opening_comment text;
 -- An agreement's purchase and option sums (Agreement.Load; the tender's cost page sums them, Tender.LoadValues).
 ALTER TABLE agreement ADD COLUMN IF NOT EXISTS sum_purchase numeric, ADD COLUMN IF NOT EXISTS sum_option numeric;
+-- The rest of an agreement's row (Agreement.Load and Save, which the agreement's cost page saves through).
+ALTER TABLE agreement ADD COLUMN IF NOT EXISTS locked boolean NOT NULL DEFAULT false, ADD COLUMN IF NOT EXISTS agreement_date date,
+  ADD COLUMN IF NOT EXISTS direct_purchase boolean NOT NULL DEFAULT false, ADD COLUMN IF NOT EXISTS comment text,
+  ADD COLUMN IF NOT EXISTS created timestamp DEFAULT now(), ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user,
+  ADD COLUMN IF NOT EXISTS last_changed timestamp, ADD COLUMN IF NOT EXISTS last_changed_by text;
 CREATE TABLE IF NOT EXISTS supplier_tendergroup_map (supplier_id integer NOT NULL REFERENCES supplier ON DELETE CASCADE,
   tender_group_id integer NOT NULL REFERENCES article_tender_structure ON DELETE CASCADE, supplier_contact integer,
   PRIMARY KEY (supplier_id, tender_group_id));

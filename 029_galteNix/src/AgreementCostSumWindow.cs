@@ -9,6 +9,24 @@ public class AgreementCostSumWindow : DBItemDetailWindow
     protected GUIElement oValueOption;
     protected GUIElement oValueSum;
 
+    /// <summary>
+    /// AgreementCostSumWindow(oOwner, oProject): the agreement's sums to buy and as option
+    /// (Agreement.SumPurchase/SumOption) and their sum, which follows them.
+    /// </summary>
+    public AgreementCostSumWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+    {
+        oContainer = new GUIElementDBItemContainer();
+        oValueBuy = new GUIElementNumeric(12, 2);
+        oValueOption = new GUIElementNumeric(12, 2);
+        oValueSum = new GUIElementNumeric(12, 2);
+        oValueSum.SetAlwaysReadOnly(true);
+        var oDrawer = new DynamicGUIDrawer();
+        oDrawer.Add(Languages.Language.GetLang("LANG_SUM_PURCHASE"), new __Usual(oContainer.bind(oValueBuy, new __Symbol("Value"), new __Symbol("SumPurchase"))));
+        oDrawer.Add(Languages.Language.GetLang("LANG_SUM_OPTION"), new __Usual(oContainer.bind(oValueOption, new __Symbol("Value"), new __Symbol("SumOption"))));
+        oDrawer.Add(Languages.Language.GetLang("LANG_SUM"), new __Usual(oValueSum));
+        this.Draw(new __Usual(oDrawer), new __Usual(new Point(15, ((BoundingBox)this.CanvasArea).Top - 15)), 1, new __Usual(new __Array()));
+    }
+
     [XSharp.Internal.ClipperCallingConvention(new string[] { "oControlEvent" })]
     public override __Usual EditChange([System.Runtime.CompilerServices.CompilerGenerated()] params __Usual[] args) {
         __Usual oControlEvent = ((args == null || args.Length < 1) ? __Usual._NIL : args[0]); // only parameter

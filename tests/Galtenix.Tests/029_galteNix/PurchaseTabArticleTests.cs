@@ -17,7 +17,7 @@ namespace Galtenix.Tests.GalteNix;
 /// A room's chair moved to a tender, agreed with the supplier and ordered: the tender (J069), the
 /// agreement (J073) and the order (J074) of the purchase tree each hold the article with the quantity
 /// that stage holds, and the room's purchase summary shows every stage (J075); the tender's
-/// announcement page (J069), its cost page (J072) and the offer's detail page (J071).
+/// announcement page (J069), its cost page (J072), the agreement's cost page (J073) and the offer's detail page (J071).
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class PurchaseTabArticleTests
@@ -232,5 +232,26 @@ public class PurchaseTabArticleTests
         Assert.Equal(1250, (int)edits[2].Value);
         Assert.Equal((1000m, 250m), ((decimal)fixture.Executer.ExecuteScalar("SELECT budget_price FROM tender WHERE tender_id = 2931", new ParamDictionary()),
             (decimal)fixture.Executer.ExecuteScalar("SELECT budget_price_option FROM tender WHERE tender_id = 2931", new ParamDictionary())));
+    }
+
+    /// <summary>
+    /// J073: the agreement's cost page (AGREEMENTCOSTSUMWINDOW, made as AgreementTabWindow makes it; that window's article
+    /// page needs Windows): its sum follows the buy and option sums as typed, and saving stores them on the agreement.
+    /// </summary>
+    [Fact]
+    public void The_agreements_cost_page_sums_as_typed_and_saves_the_sums()
+    {
+        using var fixture = new Fixture();
+        var page = new AgreementCostSumWindow(fixture.Window, fixture.Project);
+        Assert.True(page.Load(fixture.Item<Agreement>("Agreement2931"), true));
+        var edits = page.GetAllChildren().Select(c => XSharp.__Usual.ToObject(c)).OfType<VO.SingleLineEdit>().ToList();
+
+        edits[0].Value = 800;
+        edits[1].Value = 120;
+        page.Save();
+
+        Assert.Equal(920, (int)edits[2].Value);
+        Assert.Equal((800m, 120m), ((decimal)fixture.Executer.ExecuteScalar("SELECT sum_purchase FROM agreement WHERE agreement_id = 2931", new ParamDictionary()),
+            (decimal)fixture.Executer.ExecuteScalar("SELECT sum_option FROM agreement WHERE agreement_id = 2931", new ParamDictionary())));
     }
 }
