@@ -16,6 +16,9 @@ namespace Languages
 
         public static FormattableString Empty { get; } = FormattableStringFactory.Create(string.Empty);
 
+        /// <summary>Texts the views bind to (<c>{x:Static Language.CurrentLanguage}</c>).</summary>
+        public static CurrentLanguageTexts CurrentLanguage { get; } = new CurrentLanguageTexts();
+
         private static ILanguageLoader CreateLoader()
         {
             var loader = new ResourceLanguageLoader();
@@ -79,6 +82,12 @@ namespace Languages
             }
 
             return text + ".";
+        }
+
+        /// <summary>The texts of the current language that views bind to.</summary>
+        public sealed class CurrentLanguageTexts
+        {
+            public string SearchString => GetLang("LANG_SEARCH");
         }
 
         /// <summary>

@@ -6,14 +6,15 @@ using Domain;
 namespace Desktop.Rooms.Configuration
 {
     /// <summary>
-    /// Links the room-level tree pane (which the room-level commands focus) to the room levels it
-    /// shows.
+    /// Links the room-level tree pane (which the room-level commands focus) and the room-level
+    /// navigation pane to the room levels they show.
     /// </summary>
     public class RegisterRoomsViewModelMappings : INeedToRegisterViewModelMappings
     {
         public void RegisterViewModelMappings()
         {
             ViewModelMapper.AddViewModelTypeMapping(typeof(RoomLevelTreeViewModel), typeof(RoomLevel));
+            ViewModelMapper.AddViewModelTypeMapping(typeof(ViewModels.RoomLevelLazyNavigationPaneViewModel), typeof(RoomLevel));
         }
     }
 }

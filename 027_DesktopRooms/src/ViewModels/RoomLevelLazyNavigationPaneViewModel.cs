@@ -1,7 +1,4 @@
-using Desktop.Common.Infrastructure.ApplicationEvents;
-using Desktop.Common.Messaging;
 using Desktop.Common.Navigation;
-using Desktop.Services.CrossModuleModification.RoomTypeExchange;
 using Domain;
 using Frontend.Controls.WPF.LazyTreeView;
 using Frontend.Infrastructure.Notification;

@@ -39,4 +39,12 @@ public static class WpfExtensions
 
         return null;
     }
+
+    /// <summary>The nearest visual ancestor of type <typeparamref name="T"/>, or null.</summary>
+    public static T? TryFindParent<T>(this DependencyObject child)
+        where T : DependencyObject
+    {
+        var parent = VisualTreeHelper.GetParent(child);
+        return parent as T ?? parent?.TryFindParent<T>();
+    }
 }
