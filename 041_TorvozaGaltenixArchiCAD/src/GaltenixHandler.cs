@@ -36,12 +36,13 @@ namespace Torvoza.Galtenix.ArchiCAD {
 		private readonly IModelMethodsProvider<AcZoneItem> zonesProvider;
 		private readonly ICanReadElementParameterValues parametersReader;
 		private readonly ICanSelectZones selectZonesMethod;
+		private readonly ArchicadLoginProvider loginProvider;
 
 		private ServiceHost ipcServiceHost;
 
 		public GaltenixHandler(IArchiCADContextProxy context, IRoomConfigProvider roomConfigProvider, IArticleConfigProvider articleConfigProvider,
 			ICanGetObjectsInRoom getObjectsInRoomMethod, ICanSelectObjectsInModel selectObjectsMethod, IModelMethodsProvider<AcZoneItem> zonesProvider,
-			ICanReadElementParameterValues parametersReader, ICanSelectZones selectZonesMethod) {
+			ICanReadElementParameterValues parametersReader, ICanSelectZones selectZonesMethod, ArchicadLoginProvider loginProvider) {
 			this.context = context;
 			this.roomConfigProvider = roomConfigProvider;
 			this.articleConfigProvider = articleConfigProvider;
@@ -50,6 +51,7 @@ namespace Torvoza.Galtenix.ArchiCAD {
 			this.zonesProvider = zonesProvider;
 			this.parametersReader = parametersReader;
 			this.selectZonesMethod = selectZonesMethod;
+			this.loginProvider = loginProvider;
 		}
 
 		/// <summary>
@@ -72,7 +74,13 @@ namespace Torvoza.Galtenix.ArchiCAD {
 			container.Rebind<IRoomConfigProvider>().ToMethod(context => new AcCurrentConfigProvider(() => context.Kernel.Get<RoomAttributeConfigurationBuilder>()));
 			container.Rebind<IArticleConfigProvider>().ToMethod(context => new AcCurrentConfigProvider(() => context.Kernel.Get<ObjectAttributeConfigurationBuilder>()));
 			container.Rebind<IApplicationExitProcedure>().To<ArchicadExitProcedure>();
+			container.Rebind<ArchicadLoginProvider>().ToSelf().InSingletonScope();
+			container.Rebind<Frontend.Integration.Sync.ILoginProvider>().ToMethod(context => context.Kernel.Get<ArchicadLoginProvider>());
 		}
+
+		public bool IsLoggedIn() => loginProvider.IsLoggedIn;
+
+		public void Logout() => loginProvider.Logout();
 
 		/// <summary>
 		/// The name of the configuration zones are linked to rooms by, for ArchiCAD to show; false

@@ -22,6 +22,8 @@ namespace AddIns.UI.ViewModels
         InstanceConfig = 1 << 6,
         ArticleResponsibilities = 1 << 8,
         Categories = 1 << 9,
+        SetArchiCADSurfacesToMainArticleCategories = 1 << 11,
+        RelinkAlreadyLinkedArticles = 1 << 12,
 
         /// <summary>
         /// 65535 sets bits 0 to 15, which covers every defined flag and some unused bits.

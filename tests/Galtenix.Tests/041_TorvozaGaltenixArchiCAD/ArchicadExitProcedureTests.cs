@@ -21,9 +21,13 @@ public class ArchicadExitProcedureTests
 
         public Task<bool> NotifyAndLoginAsync(CancellationToken cancellationToken = default) => Task.FromResult(true);
 
+        /// <summary>Run while logging out, as a lost connection calls the exit procedure again.</summary>
+        public Action DuringLogout = () => { };
+
         public Task NotifyAndLogoutAsync(CancellationToken cancellationToken = default)
         {
             Logouts++;
+            DuringLogout();
             return Task.CompletedTask;
         }
     }
@@ -43,5 +47,27 @@ public class ArchicadExitProcedureTests
         Assert.Equal("Connection lost", error.Message);
         Assert.Same(cause, error.InnerException);
         Assert.Equal(1, login.Logouts);
+    }
+
+    /// <summary>
+    /// An exit asked for while the exit logs out ends at once, without a second logout; once that
+    /// exit is over (the add-in stays loaded in ArchiCAD and may be logged in again), a later exit
+    /// logs out again.
+    /// </summary>
+    [Fact]
+    public void An_exit_during_the_exits_logout_skips_the_logout_and_a_later_exit_logs_out_again()
+    {
+        var login = new CountingLoginProvider();
+        var exit = new ArchicadExitProcedure(login);
+        AddinShutdownException nested = null;
+        login.DuringLogout = () => nested = Assert.Throws<AddinShutdownException>(() => exit.ExitApplication("again"));
+
+        Assert.Throws<AddinShutdownException>(() => exit.ExitApplication("Connection lost"));
+        Assert.Equal("again", nested.Message);
+        Assert.Equal(1, login.Logouts);
+
+        login.DuringLogout = () => { };
+        Assert.Throws<AddinShutdownException>(() => exit.ExitApplication("Connection lost"));
+        Assert.Equal(2, login.Logouts);
     }
 }

@@ -63,6 +63,9 @@ public sealed class WcfServiceTests
     {
         var kernel = new StandardKernel(new OrmNinjectModule(), new SecurityNinjectModule(), new CsLibraryNinjectModule());
         kernel.Bind<IUserPreferenceService>().ToConstant(UserPreferences);
+        var loginStatus = new Frontend.Infrastructure.Login.LoginStatus();
+        kernel.Bind<Frontend.Infrastructure.Login.ILoginStatus>().ToConstant(loginStatus);
+        kernel.Bind<Frontend.Infrastructure.Login.ILoginProvider>().ToConstant(new ArchicadLoginTests.SignIn(loginStatus));
         GaltenixHandler.BindBridge(kernel, ArchiCad);
         return kernel.Get<GaltenixHandler>();
     }
