@@ -13,6 +13,9 @@ namespace Domain
 
         public int? ParentId { get; set; }
 
+        /// <summary>The article view type the level sets for its articles and the levels below it; null for none.</summary>
+        public string ViewType { get; set; }
+
         /// <summary>
         /// The level above; setting it sets <see cref="ParentId"/> to its id (a new level's
         /// parent is saved first).

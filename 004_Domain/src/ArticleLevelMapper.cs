@@ -105,6 +105,7 @@ namespace Domain
                 Value("no").BindTo(x => x.Number).WithLabelConstant("LANG_NUMBER");
                 Value("name").BindTo(x => x.Name).WithLabelConstant("LANG_NAME");
                 Value("parent").BindTo(x => x.ParentId);
+                Value("view_type").BindTo(x => x.ViewType);
             }
         }
     }

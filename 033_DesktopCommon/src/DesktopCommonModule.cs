@@ -44,6 +44,8 @@ namespace Desktop.Common
             Bind<Reports.IRunningReportsManager>().To<Reports.RunningReportsManager>().InSingletonScope();
             // The property panes ask the providers (every PropertyPanelTypeViewModelProviderBase) for the view model of the focused type.
             Bind<Property.IPropertyPanelProviderRepository>().To<Property.PropertyPanelProviderRepository>();
+            // The specification forms take the articles' view filters from their article levels.
+            Bind<Managers.IArticleLevelInheritedPropertiesManager>().To<Desktop.Articles.Managers.ArticleLevelInheritedPropertiesManager>();
             // The refreshable login's token holder (017) reports expiry and revival through these.
             Bind<Frontend.Infrastructure.Oidc.ModernLogin.IModernTokenExpireEvents>().To<Authentication.TokenEvents>();
             Bind<IViewsHandler>().ToMethod(context => new ViewsHandler(paneType => (IPaneViewModel) context.Kernel.Get(paneType)));

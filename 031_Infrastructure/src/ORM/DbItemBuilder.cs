@@ -50,6 +50,12 @@ namespace Infrastructure.ORM
             UseMapperDefaultFilter = true;
         }
 
+        /// <summary>A reader over the mapper and executer the legacy code names itself.</summary>
+        public static DbItemBuilder<TItem> CreateLegacy(IDbItemMapper<TItem> mapper, ISqlReadExecuter executer)
+        {
+            return new DbItemBuilder<TItem>(mapper, executer);
+        }
+
         public IDbItemMapper<TItem> Mapper { get; }
 
         public override Type ItemType => typeof(TItem);
@@ -194,6 +200,10 @@ namespace Infrastructure.ORM
                     target.LoadValue(attribute.Value);
                     item.ApplyToBoundProperty(target);
                 }
+
+                // The related items read with the fresh copy (Including, or always loaded) go to the item too.
+                foreach (var relation in RelationsToLoad().Where(r => r.PropertyInfo != null && r.PropertyInfo.CanWrite && r != SetByOwner))
+                    relation.PropertyInfo.SetValue(item, relation.PropertyInfo.GetValue(fresh));
             }
 
             return allFound;

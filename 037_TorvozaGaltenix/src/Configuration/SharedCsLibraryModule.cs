@@ -38,6 +38,9 @@ namespace Torvoza.Galtenix.Configuration
 			// The article dialog's specification fields, over the current project (as the legacy
 			// ArticleManagerOpenArticle makes them).
 			Bind<Domain.Services.DynGUI.IArticleFieldDataManager>().ToMethod(context => new ArticleFieldDataManager((Project)GetProjectBase(context)));
+			// The specification pane's product and existing-equipment fields, likewise.
+			Bind<Domain.Services.DynGUI.IProductFieldDataManager>().ToMethod(context => new ProductFieldDataManager((Project)GetProjectBase(context)));
+			Bind<Domain.Services.DynGUI.IExistingEquipmentFieldDataManager>().ToMethod(context => new ExistingArticleFieldDataManager((Project)GetProjectBase(context)));
 			// The user interfaces are bound once, in SecurityNinjectModule; IAppSettings and IItemCache
 			// once, in CsLibraryNinjectModule.
 		}

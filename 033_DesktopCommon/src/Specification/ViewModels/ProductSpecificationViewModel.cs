@@ -44,11 +44,12 @@ namespace Desktop.Common.Specification.ViewModels
         {
             get
             {
-                // An empty selection is always read-only; otherwise editing is allowed if at least
-                // one product grants more than read-only permission.
+                // An empty selection is always read-only; otherwise so is a selection holding a
+                // product the user has less than read permission over (PermissionLevel: fewer
+                // rights compare higher).
                 if (!products.Empty())
                 {
-                    return products.Any(a => a.ProductUserPermission > ProductUserPermission.ReadOnly);
+                    return products.Any(a => a.ProductUserPermission > PermissionLevel.Read);
                 }
                 return true;
             }

@@ -236,17 +236,17 @@ namespace Desktop.Common.Specification.ViewModels
             }
         }
 
-        private void OnArticleSelectionChanged(IList<Article> selection)
+        private void OnArticleSelectionChanged(IEnumerable<Article> selection)
         {
             RefreshPane(() => new ArticleSpecificationViewModel(Scope, user, selection, propertiesManager, messageBoxService, articleFieldDataManager));
         }
 
-        private void OnProductSelectionChanged(IList<Product> selection)
+        private void OnProductSelectionChanged(IEnumerable<Product> selection)
         {
             RefreshPane(() => new ProductSpecificationViewModel(Scope, user, selection, propertiesManager, messageBoxService, sqlExecuter, productFieldDataManager));
         }
 
-        private void OnExistingEquipmentChanged(IList<ExistingEquipment> selection)
+        private void OnExistingEquipmentChanged(IEnumerable<ExistingEquipment> selection)
         {
             RefreshPane(() => new ExistingEquipmentSpecificationViewModel(Scope, user, selection, propertiesManager, messageBoxService, sqlExecuter, existingEquipmentFieldDataManager));
         }
@@ -283,7 +283,7 @@ namespace Desktop.Common.Specification.ViewModels
         /// Sub-articles have no specification, so the pane shows the empty one after still giving
         /// the old one a chance to save.
         /// </summary>
-        private void OnSubArticleSelectionChanged(IList<SubArticle> subs)
+        private void OnSubArticleSelectionChanged(IEnumerable<SubArticle> subs)
         {
             if (!IsPaneVisible)
             {
