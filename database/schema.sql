@@ -781,6 +781,51 @@ ALTER TABLE tdb_file ADD COLUMN IF NOT EXISTS contract_no text;
 CREATE TABLE IF NOT EXISTS article_view_type (type text PRIMARY KEY);
 CREATE TABLE IF NOT EXISTS article_view (flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL,
   type text NOT NULL REFERENCES article_view_type ON UPDATE CASCADE ON DELETE CASCADE);
+-- The change logs of the rooms' requirement and surface-treatment values (sql22a): the database logs each change of a value
+-- (the log window, LogRecordManagerRoomRFP; Room.TabWindowUpdatedByOtherUser), its value as text (a number, true/false, the
+-- html of a formatted text, else the text); get_rfp_room_log and get_room_surface_treatment_room_log give a room's entries
+-- (Room.GetLastChangedRFP/GetLastChangedRoomSurfaceTreatment with the id as text, the room search with the id).
+CREATE TABLE IF NOT EXISTS log_rfp_data_room (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT clock_timestamp(), username text DEFAULT current_user,
+  action text, old_value text, new_value text, note text, change_list integer, room integer, flag_no text, group_no text, group_element_no text, field_no text);
+CREATE TABLE IF NOT EXISTS log_room_surface_treatment_data_room (LIKE log_rfp_data_room INCLUDING DEFAULTS);
+CREATE OR REPLACE FUNCTION log_room_data_value() RETURNS trigger LANGUAGE plpgsql AS $$
+DECLARE o text; n text; k rfp_data_room;
+BEGIN
+  IF TG_OP <> 'INSERT' THEN o := coalesce(OLD.numeric_data::text, OLD.logical_data::text, OLD.html_data, OLD.text_data); k := OLD; END IF;
+  IF TG_OP <> 'DELETE' THEN n := coalesce(NEW.numeric_data::text, NEW.logical_data::text, NEW.html_data, NEW.text_data); k := NEW; END IF;
+  IF TG_OP = 'UPDATE' AND o IS NOT DISTINCT FROM n THEN RETURN NULL; END IF;
+  EXECUTE format('INSERT INTO %I (action, old_value, new_value, room, flag_no, group_no, group_element_no, field_no) VALUES ($1, $2, $3, $4, $5, $6, $7, $8)', TG_ARGV[0])
+    USING TG_OP, o, n, k.room, k.flag_no, k.group_no, k.group_element_no, k.field_no;
+  RETURN NULL;
+END $$;
+CREATE OR REPLACE TRIGGER log_rfp_data_room AFTER INSERT OR UPDATE OR DELETE ON rfp_data_room
+  FOR EACH ROW EXECUTE FUNCTION log_room_data_value('log_rfp_data_room');
+CREATE OR REPLACE TRIGGER log_room_surface_treatment_data_room AFTER INSERT OR UPDATE OR DELETE ON room_surface_treatment_data_room
+  FOR EACH ROW EXECUTE FUNCTION log_room_data_value('log_room_surface_treatment_data_room');
+CREATE OR REPLACE FUNCTION get_rfp_room_log(p_room integer) RETURNS SETOF log_rfp_data_room LANGUAGE sql STABLE AS $$
+  SELECT * FROM log_rfp_data_room WHERE room = p_room $$;
+CREATE OR REPLACE FUNCTION get_rfp_room_log(p_room text) RETURNS SETOF log_rfp_data_room LANGUAGE sql STABLE AS $$
+  SELECT * FROM get_rfp_room_log(p_room::integer) $$;
+CREATE OR REPLACE FUNCTION get_room_surface_treatment_room_log(p_room integer) RETURNS SETOF log_room_surface_treatment_data_room LANGUAGE sql STABLE AS $$
+  SELECT * FROM log_room_surface_treatment_data_room WHERE room = p_room $$;
+CREATE OR REPLACE FUNCTION get_room_surface_treatment_room_log(p_room text) RETURNS SETOF log_room_surface_treatment_data_room LANGUAGE sql STABLE AS $$
+  SELECT * FROM get_room_surface_treatment_room_log(p_room::integer) $$;
+-- A room's data sheet as of the end of a day (RFPFieldHistoryDataManager; no day: as now): get_rfp2 with the room's own values
+-- changed since then taken back to the value the first later change found (a field first given later has none).
+CREATE OR REPLACE FUNCTION get_rfp2(p_room integer, p_date date)
+RETURNS TABLE (room integer, flag_no text, group_no text, group_element_no text, field_no text, text_data text, numeric_data numeric,
+  logical_data boolean, html_data text, table_name text, zone_type text, zone text, has_std_data boolean, std_text_data text,
+  std_numeric_data numeric, std_logical_data boolean, std_html_data text) LANGUAGE sql STABLE AS $$
+  WITH later AS (SELECT DISTINCT ON (flag_no, group_no, group_element_no, field_no) l.* FROM log_rfp_data_room l
+                  WHERE l.room = p_room AND l.time >= p_date + 1 ORDER BY flag_no, group_no, group_element_no, field_no, l.time, l.id)
+  SELECT g.* FROM get_rfp2(p_room) g
+   WHERE NOT EXISTS (SELECT FROM later l WHERE (l.flag_no, l.group_no, l.group_element_no, l.field_no) = (g.flag_no, g.group_no, g.group_element_no, g.field_no)
+                       AND (g.table_name = 'rfp_data_room' OR l.action <> 'INSERT'))
+  UNION ALL
+  SELECT p_room, l.flag_no, l.group_no, l.group_element_no, l.field_no, CASE WHEN f.type NOT IN ('N', 'd', 'l', 'X') THEN l.old_value END,
+         CASE WHEN f.type IN ('N', 'd') THEN l.old_value::numeric END, CASE WHEN f.type = 'l' THEN l.old_value::boolean END,
+         CASE WHEN f.type = 'X' THEN l.old_value END, 'rfp_data_room', NULL, NULL, false, NULL, NULL, NULL, NULL
+    FROM later l JOIN rfp_field f USING (flag_no, group_no, group_element_no, field_no) WHERE l.action <> 'INSERT' $$;
 
 -- 037 TorvozaGaltenix
 -- The projects the login offers (ProjectBuilder.GetProjectQuery): the project's builder (constructor)
@@ -1133,6 +1178,70 @@ CREATE FUNCTION purchase_occurrence(kind text, item_id integer, project text) RE
       ELSE false END $$;
 -- The offered articles as the room's purchase summary reads them.
 CREATE VIEW offered_article_limited AS SELECT * FROM offered_article;
+-- The integrity rules (IntegrityRuleListWindow, RuleObject, RuleRunWindow; sql22a). A field's name in the rule list: its group's,
+-- element's and own labels joined with ' - ' (as FieldCache.FieldGroupName); the values of articles (ArticleFieldData).
+CREATE OR REPLACE FUNCTION get_rfp_field_name(p_flag text, p_group text, p_element text, p_field text) RETURNS text LANGUAGE sql STABLE AS $$
+  SELECT concat_ws(' - ', nullif(g.group_label, ''), nullif(e.group_element_label, ''), nullif(f.field_label, ''))
+    FROM rfp_field f JOIN rfp_group_element e USING (flag_no, group_no, group_element_no) JOIN rfp_group g USING (flag_no, group_no)
+   WHERE f.flag_no = p_flag AND f.group_no = p_group AND f.group_element_no = p_element AND f.field_no = p_field $$;
+CREATE OR REPLACE FUNCTION get_article_field_name(p_flag text, p_group text, p_element text, p_field text) RETURNS text LANGUAGE sql STABLE AS $$
+  SELECT concat_ws(' - ', nullif(g.group_label, ''), nullif(e.group_element_label, ''), nullif(f.field_label, ''))
+    FROM article_field f JOIN article_group_element e USING (flag_no, group_no, group_element_no) JOIN article_group g USING (flag_no, group_no)
+   WHERE f.flag_no = p_flag AND f.group_no = p_group AND f.group_element_no = p_element AND f.field_no = p_field $$;
+CREATE TABLE IF NOT EXISTS article_data (article_id integer NOT NULL REFERENCES article ON DELETE CASCADE, flag_no text NOT NULL, group_no text NOT NULL,
+  group_element_no text NOT NULL, field_no text NOT NULL, text_data text, numeric_data numeric, logical_data boolean, html_data text,
+  inherited_from integer, PRIMARY KEY (article_id, flag_no, group_no, group_element_no, field_no));
+-- A field's value as a number for the rules: a number itself, yes 1 and no 0, a choice its text when that is a number,
+-- else its place among the field's choices (1 the first).
+CREATE OR REPLACE FUNCTION rule_field_value(p_type text, p_text text, p_numeric numeric, p_logical boolean, p_choices text[])
+RETURNS numeric LANGUAGE sql IMMUTABLE AS $$
+  SELECT CASE WHEN p_type IN ('N', 'd') THEN p_numeric WHEN p_type = 'l' THEN p_logical::integer
+    WHEN p_text ~ '^\s*-?[0-9]+([.,][0-9]+)?\s*$' THEN replace(trim(p_text), ',', '.')::numeric
+    ELSE array_position(p_choices, p_text) END $$;
+CREATE OR REPLACE FUNCTION rule_holds(p_left numeric, p_operator text, p_right numeric) RETURNS boolean LANGUAGE sql IMMUTABLE AS $$
+  SELECT CASE p_operator WHEN '=' THEN p_left = p_right WHEN '<>' THEN p_left <> p_right WHEN '<' THEN p_left < p_right
+    WHEN '<=' THEN p_left <= p_right WHEN '>' THEN p_left > p_right WHEN '>=' THEN p_left >= p_right END $$;
+-- The breaches of a rule in the given rooms that are not deleted: one row a room and article (article_id null: the room
+-- as a whole). A room's requirement is its data-sheet value (get_rfp2), its articles its occurrences with their
+-- article_data values. Checked as written (p_reverse not true: under-programmed) or in reverse (over-programmed):
+-- - count down: the room when fewer (reverse: more) of its articles, by quantity, have the article field (above 0: yes,
+--   or a choice made) than its requirement;
+-- - else a yes/no requirement: the room with yes and no such article (reverse: each such article in a room without yes);
+-- - else each article whose value v does not stand to the requirement r as the operator says, v op r (reverse: r op v).
+CREATE OR REPLACE FUNCTION check_rule_in_rooms(p_rule integer, p_reverse boolean, p_rooms integer[])
+RETURNS TABLE (room_id integer, article_id integer, rule_id integer, severity integer) LANGUAGE sql STABLE AS $$
+  WITH c AS (SELECT c.*, rf.type AS rfp_type, rf.data_enum AS rfp_choices, af.type AS article_type, af.data_enum AS article_choices,
+                    coalesce(p_reverse, false) AS reverse
+               FROM rfp_article_constraint c
+               JOIN rfp_field rf ON (rf.flag_no, rf.group_no, rf.group_element_no, rf.field_no) = (c.rfp_flag_no, c.rfp_group_no, c.rfp_group_element_no, c.rfp_field_no)
+               JOIN article_field af ON (af.flag_no, af.group_no, af.group_element_no, af.field_no) = (c.article_flag_no, c.article_group_no, c.article_group_element_no, c.article_field_no)
+              WHERE c.id = p_rule),
+  req AS (SELECT r.id AS room_id, (SELECT rule_field_value(c.rfp_type, d.text_data, d.numeric_data, d.logical_data, c.rfp_choices) FROM get_rfp2(r.id) d
+                  WHERE (d.flag_no, d.group_no, d.group_element_no, d.field_no) = (c.rfp_flag_no, c.rfp_group_no, c.rfp_group_element_no, c.rfp_field_no)) AS value
+            FROM room r, c WHERE r.id = ANY (p_rooms) AND NOT r.deleted),
+  art AS (SELECT o.room_id, o.article_id, sum(o.quantity) AS quantity,
+                 rule_field_value(c.article_type, d.text_data, d.numeric_data, d.logical_data, c.article_choices) AS value
+            FROM occurrence o CROSS JOIN c LEFT JOIN article_data d ON d.article_id = o.article_id AND (d.flag_no, d.group_no, d.group_element_no, d.field_no)
+                 = (c.article_flag_no, c.article_group_no, c.article_group_element_no, c.article_field_no)
+           WHERE o.room_id IN (SELECT room_id FROM req) GROUP BY 1, 2, 4),
+  n AS (SELECT q.room_id, q.value, coalesce((SELECT sum(a.quantity) FROM art a WHERE a.room_id = q.room_id AND a.value > 0), 0) AS count FROM req q)
+  SELECT n.room_id, NULL::integer, c.id, c.severity FROM c, n
+   WHERE c.count_down AND CASE WHEN c.reverse THEN n.count > n.value ELSE n.count < n.value END
+     OR NOT c.count_down AND c.rfp_type = 'l' AND NOT c.reverse AND n.value = 1 AND n.count = 0
+  UNION ALL
+  SELECT a.room_id, a.article_id, c.id, c.severity FROM c, req q JOIN art a USING (room_id)
+   WHERE NOT c.count_down AND (c.rfp_type = 'l' AND c.reverse AND coalesce(q.value, 0) = 0 AND a.value > 0
+     OR c.rfp_type <> 'l' AND NOT CASE WHEN c.reverse THEN rule_holds(q.value, c.operator, a.value) ELSE rule_holds(a.value, c.operator, q.value) END)
+$$;
+-- The breaches of a rule in the rooms of a level and the levels below it (RuleRunWindow.CheckProject runs it on each top
+-- level of the project), and of every rule, as written, in one room (RuleRunWindow.CheckRoom).
+CREATE OR REPLACE FUNCTION check_rule_in_level(p_level integer, p_rule integer, p_reverse boolean)
+RETURNS TABLE (room_id integer, article_id integer, rule_id integer, severity integer) LANGUAGE sql STABLE AS $$
+  SELECT * FROM check_rule_in_rooms(p_rule, p_reverse, ARRAY(SELECT id FROM room WHERE level = p_level
+    OR level IN (SELECT child_id FROM room_function_structure_tree_helper WHERE parent_id = p_level))) $$;
+CREATE OR REPLACE FUNCTION check_rules_in_room2(p_room integer)
+RETURNS TABLE (room_id integer, article_id integer, rule_id integer, severity integer) LANGUAGE sql STABLE AS $$
+  SELECT x.* FROM rfp_article_constraint c, check_rule_in_rooms(c.id, false, ARRAY[p_room]) x $$;
 -- 008 IfcBaseIfcClasses
 -- The IFC model store (Ifc.Base.IfcObjectStore): one table per IFC entity class, ifc_<entity>,
 -- holding that class's own attributes and inheriting its supertype's table, so a query on a

@@ -1,0 +1,108 @@
+using Galtenix.Tests.InfrastructureTests;
+using Galtenix.Tests.Support;
+using Infrastructure.Data;
+using Library_XSharp;
+using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.Library;
+using XSharp;
+using Xunit;
+
+namespace Galtenix.Tests.GalteNix;
+
+/// <summary>
+/// J039: an integrity rule run. The rule list's run (IntegrityRuleListWindow.Properties) loads the rule (RuleObject) and the
+/// result window checks each top level of the project (check_rule_in_level) into its room/article list; a room's check runs
+/// every rule as written (check_rules_in_room2). CheckProject and CheckRoom set the Win32 wait cursor first, so the probe
+/// fills the window's list from the queries they run.
+/// </summary>
+[Collection("VoQueryLegacyTests")]
+public class RuleRunTests
+{
+    private sealed class RuleRunProbe : RuleRunWindow
+    {
+        public RuleRunProbe(Project project) : base(__Usual._NIL, new __Usual(project)) { }
+        public void Fill(string sql, params __Usual[] args) { var q = new SQLQuery(sql, new __Array(args)); FillListView(q, false); q.Close(); }
+        public string Rows() => string.Join(" ", Enumerable.Range(1, oListView.ItemCount).Select(n => oListView.GetItemAttributes(n))
+            .Select(i => i.GetText(new __Symbol("room_id")) + ":" + i.GetText(new __Symbol("article_id"))).OrderBy(s => s));
+    }
+
+    private static int Id(NpgsqlTestExecuter db, string sql) => (int)db.ExecuteScalar(sql + " RETURNING id", new ParamDictionary());
+
+    [Theory]
+    // Under-programmed (as written) and over-programmed (reverse): a number compared article by article, the room with a
+    // yes requirement and no such article / such an article in a room without yes, the count of such articles (by quantity).
+    [InlineData("number", false, "lab:socket")]
+    [InlineData("number", true, "office:socket")]
+    [InlineData("yes/no", false, "lab:")]
+    [InlineData("yes/no", true, "office:sink")]
+    [InlineData("count", false, "lab:")]
+    [InlineData("count", true, "")]
+    public void A_rule_run_lists_the_rooms_and_articles_that_break_the_rule(string kind, bool reverse, string expected)
+    {
+        using var db = new NpgsqlTestExecuter(TestDatabase.Open());
+        int top = 0;
+        try
+        {
+            foreach (var sql in new[] {
+                "INSERT INTO rfp_flag (flag_no) VALUES ('R39') ON CONFLICT DO NOTHING", "INSERT INTO article_flag (flag_no) VALUES ('A39') ON CONFLICT DO NOTHING",
+                "INSERT INTO rfp_group (flag_no, group_no, group_label) VALUES ('R39', '1', 'Power') ON CONFLICT DO NOTHING",
+                "INSERT INTO article_group (flag_no, group_no) VALUES ('A39', '1') ON CONFLICT DO NOTHING",
+                "INSERT INTO rfp_group_element (flag_no, group_no, group_element_no) VALUES ('R39', '1', '1') ON CONFLICT DO NOTHING",
+                "INSERT INTO article_group_element (flag_no, group_no, group_element_no) VALUES ('A39', '1', '1') ON CONFLICT DO NOTHING",
+                "INSERT INTO rfp_field (flag_no, group_no, group_element_no, field_no, type, field_label) VALUES ('R39', '1', '1', '1', 'N', 'Sockets'), ('R39', '1', '1', '2', 'l', 'Water') ON CONFLICT DO NOTHING",
+                "INSERT INTO article_field (flag_no, group_no, group_element_no, field_no, type) VALUES ('A39', '1', '1', '1', 'N'), ('A39', '1', '1', '2', 'l') ON CONFLICT DO NOTHING" })
+                db.ExecuteNonQuery(sql, new ParamDictionary());
+            top = Id(db, "INSERT INTO room_function_structure (project_id, no, name) VALUES ('P39', '1', 'House')");
+            var floor = Id(db, $"INSERT INTO room_function_structure (project_id, no, name, parent) VALUES ('P39', '1', 'Floor', {top})");
+            var lab = Id(db, $"INSERT INTO room (level, room_func_no, name, rfp_type) VALUES ({floor}, '1.1', 'Lab', 1)");
+            var office = Id(db, $"INSERT INTO room (level, room_func_no, name, rfp_type) VALUES ({floor}, '1.2', 'Office', 1)");
+            var socket = (int)db.ExecuteScalar("INSERT INTO article (no, name) VALUES ('S39', 'Socket') RETURNING article_id", new ParamDictionary());
+            var sink = (int)db.ExecuteScalar("INSERT INTO article (no, name) VALUES ('W39', 'Sink') RETURNING article_id", new ParamDictionary());
+            var names = new Dictionary<string, string> { [$"{lab}:"] = "lab:", [$"{office}:"] = "office:", [$"{socket}"] = "socket", [$"{sink}"] = "sink", [""] = "" };
+            // The lab needs 4 sockets and water, the office 2 sockets; a socket box gives 3, the office has two sinks.
+            db.ExecuteNonQuery($@"INSERT INTO rfp_data_room (room, flag_no, group_no, group_element_no, field_no, numeric_data, logical_data) VALUES
+                ({lab}, 'R39', '1', '1', '1', 4, NULL), ({lab}, 'R39', '1', '1', '2', NULL, true), ({office}, 'R39', '1', '1', '1', 2, NULL);
+              INSERT INTO article_data (article_id, flag_no, group_no, group_element_no, field_no, numeric_data, logical_data) VALUES
+                ({socket}, 'A39', '1', '1', '1', 3, NULL), ({sink}, 'A39', '1', '1', '2', NULL, true);
+              INSERT INTO occurrence (article_id, room_id, quantity) VALUES ({socket}, {lab}, 1), ({socket}, {office}, 1), ({sink}, {office}, 2)", new ParamDictionary());
+            var rule = kind switch
+            {
+                "number" => Id(db, "INSERT INTO rfp_article_constraint (rfp_flag_no, rfp_group_no, rfp_group_element_no, rfp_field_no, article_flag_no, article_group_no, article_group_element_no, article_field_no, operator, severity) VALUES ('R39', '1', '1', '1', 'A39', '1', '1', '1', '>=', 2)"),
+                "yes/no" => Id(db, "INSERT INTO rfp_article_constraint (rfp_flag_no, rfp_group_no, rfp_group_element_no, rfp_field_no, article_flag_no, article_group_no, article_group_element_no, article_field_no, operator, severity) VALUES ('R39', '1', '1', '2', 'A39', '1', '1', '2', '', 1)"),
+                _ => Id(db, "INSERT INTO rfp_article_constraint (rfp_flag_no, rfp_group_no, rfp_group_element_no, rfp_field_no, article_flag_no, article_group_no, article_group_element_no, article_field_no, count_down, operator, severity) VALUES ('R39', '1', '1', '1', 'A39', '1', '1', '2', true, '', 3)"),
+            };
+            var user = LegacyProject.Tester();
+            var project = LegacyProject.Open(db, "P39", user);
+            // Rights after the start (the room manager reads the Windows registry for room users); the layouts follow them.
+            (user.RoomRights, user.EquipmentRights) = (Domain.PermissionLevel.Read, Domain.PermissionLevel.Read);
+            project.WindowCacheProvider = new Desktop.Common.DynGui.DesktopWindowCacheManager(
+                new Desktop.Common.DynGui.Manager.WindowCacheFactory(null!, db, null!, () => user), user);
+            if (kind == "number")
+                Assert.Contains("Power - Sockets", new RuleObject(rule, project).Evaluate());
+
+            var window = new RuleRunProbe(project);
+            var levels = new SQLQuery("SELECT id FROM room_function_structure WHERE parent IS NULL AND project_id=?", new __Array(new __Usual[] { project.Number }));
+            for (; !levels.EOF; levels.Skip(1))
+                window.Fill("SELECT * FROM check_rule_in_level(?,?,?)", levels.FieldGet(1), rule, reverse);
+            levels.Close();
+
+            string Named(string row) => names[row[..(row.IndexOf(':') + 1)]] + names[row[(row.IndexOf(':') + 1)..]];
+            Assert.Equal(expected, string.Join(" ", window.Rows().Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(Named)));
+            if (!reverse)
+            {
+                // The lab's own check runs every rule (here the one) as written.
+                var room = new RuleRunProbe(project);
+                room.Fill("SELECT * FROM check_rules_in_room2(?) ORDER BY article_id", lab);
+                Assert.Equal(expected, string.Join(" ", room.Rows().Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(Named)));
+            }
+        }
+        finally
+        {
+            db.ExecuteNonQuery("DELETE FROM rfp_article_constraint WHERE rfp_flag_no = 'R39'; DELETE FROM occurrence WHERE room_id IN (SELECT r.id FROM room r JOIN room_function_structure f ON f.id = r.level WHERE f.project_id = 'P39')", new ParamDictionary());
+            db.ExecuteNonQuery("DELETE FROM article WHERE no IN ('S39', 'W39');", new ParamDictionary());
+            db.ExecuteNonQuery($"SELECT delete_room_level({top})", new ParamDictionary());
+            Frontend.Infrastructure.DI.Container.NinjectInstance?.Unbind<ISqlExecuter>();
+            VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
+        }
+    }
+}
