@@ -781,6 +781,57 @@ ALTER TABLE tdb_file ADD COLUMN IF NOT EXISTS contract_no text;
 CREATE TABLE IF NOT EXISTS article_view_type (type text PRIMARY KEY);
 CREATE TABLE IF NOT EXISTS article_view (flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL,
   type text NOT NULL REFERENCES article_view_type ON UPDATE CASCADE ON DELETE CASCADE);
+-- Every ancestor of each article (article.parent_id, a child article's parent): one row per pair, the
+-- inherited pictures and files of a child article (Article.Images, GetFiles, OfferedArticle's files) and Article.IsDescendant.
+CREATE VIEW article_children AS
+  WITH RECURSIVE up(parent_id, child_id) AS (SELECT parent_id, article_id FROM article WHERE parent_id IS NOT NULL
+    UNION SELECT a.parent_id, up.child_id FROM up JOIN article a ON a.article_id = up.parent_id WHERE a.parent_id IS NOT NULL)
+  SELECT parent_id, child_id FROM up;
+-- The IFC instances a TDB component was imported from (TdbComponent.SaveAndUpdateGuids, GetComponentsFromGuids, TdbManager's GUID cache).
+CREATE TABLE IF NOT EXISTS tdb_component_import_instances (component integer NOT NULL, instance_guid text NOT NULL);
+-- The documents of a project's TDB systems and components (the TDB document tree, TdbSelectedFolderTreeWindow's grouping
+-- factories and GetTdbFilesForMetaDataManager). A component's documents are its own and those of its standard component.
+-- The limits, 0 or '' for none: a document folder (tdb_folder_file_map), the item's contract ('ISNULL': none), the parent
+-- of the item's system's classification (the grouping by system classification), a component classification.
+-- tdb_system_file_count/tdb_component_file_count(project, folder) give per item with documents their number.
+-- (plpgsql: the TDB tables and file maps stand further down the file.)
+CREATE FUNCTION tdb_get_file_records_from_meta(p_project text, p_types text, p_comp_classification text, p_folder integer,
+  p_contract text, p_sys_classification integer) RETURNS TABLE (fileid integer) LANGUAGE plpgsql STABLE AS $$
+BEGIN
+  RETURN QUERY SELECT DISTINCT f.fileid FROM (
+      SELECT m.fileid, s.contract_no, s.classification_id, NULL::text AS classification, 'systemFiles' AS type
+        FROM tdb_system_file_map m JOIN tdb_system s ON s.id = m.system_id WHERE s.project_id = p_project
+      UNION ALL SELECT m.fileid, c.contract_no, s.classification_id, c.classification, 'componentFiles'
+        FROM tdb_component c JOIN tdb_system s ON s.id = c.system
+          JOIN tdb_component_file_map m ON m.component_id = c.id
+        WHERE c.project_id = p_project
+      UNION ALL SELECT m.fileid, c.contract_no, s.classification_id, c.classification, 'componentFiles'
+        FROM tdb_component c JOIN tdb_system s ON s.id = c.system
+          JOIN tdb_standard_component_file_map m ON m.component_id = c.standard_component_id
+        WHERE c.project_id = p_project) f
+    WHERE (p_types = 'allFiles' OR f.type = p_types)
+      AND (coalesce(p_comp_classification, '') = '' OR f.classification = p_comp_classification)
+      AND (coalesce(p_folder, 0) = 0 OR f.fileid IN (SELECT ff.fileid FROM tdb_folder_file_map ff WHERE ff.folder_id = p_folder))
+      AND (coalesce(p_contract, '') = '' OR p_contract = 'ISNULL' AND f.contract_no IS NULL OR f.contract_no = p_contract)
+      AND (coalesce(p_sys_classification, 0) = 0
+        OR f.classification_id IN (SELECT sc.id FROM tdb_system_classification sc WHERE sc.parent = p_sys_classification));
+END $$;
+CREATE FUNCTION tdb_system_file_count(p_project text, p_folder integer) RETURNS TABLE (item_id integer, file_count bigint) LANGUAGE plpgsql STABLE AS $$
+BEGIN
+  RETURN QUERY SELECT m.system_id, count(*) FROM tdb_system_file_map m JOIN tdb_system s ON s.id = m.system_id
+    WHERE s.project_id = p_project
+      AND (coalesce(p_folder, 0) = 0 OR m.fileid IN (SELECT ff.fileid FROM tdb_folder_file_map ff WHERE ff.folder_id = p_folder))
+    GROUP BY m.system_id;
+END $$;
+CREATE FUNCTION tdb_component_file_count(p_project text, p_folder integer) RETURNS TABLE (item_id integer, file_count bigint) LANGUAGE plpgsql STABLE AS $$
+BEGIN
+  RETURN QUERY SELECT c.id, count(*) FROM tdb_component c
+      JOIN (SELECT component_id AS id, fileid FROM tdb_component_file_map UNION ALL
+        SELECT s.id, m.fileid FROM tdb_component s JOIN tdb_standard_component_file_map m ON m.component_id = s.standard_component_id) f ON f.id = c.id
+    WHERE c.project_id = p_project
+      AND (coalesce(p_folder, 0) = 0 OR f.fileid IN (SELECT ff.fileid FROM tdb_folder_file_map ff WHERE ff.folder_id = p_folder))
+    GROUP BY c.id;
+END $$;
 
 -- 037 TorvozaGaltenix
 -- The projects the login offers (ProjectBuilder.GetProjectQuery): the project's builder (constructor)
@@ -1067,8 +1118,11 @@ CREATE TABLE IF NOT EXISTS addition_order_occurrence (occurrence_id integer PRIM
   order_id integer NOT NULL, agreement_id integer NOT NULL, tender_id integer NOT NULL, quantity numeric, room_id integer,
   offered_article_id integer, owner text);
 -- Moves (part of) a room's article occurrence to a tender (TenderOccurrenceForPurchaseAccumulated.SaveForPurchase):
--- (quantity_id, room, article, quantity, option quantity, tender, owner).
+-- (quantity_id, room, article, quantity, option quantity, tender, owner). An article new to the tender becomes one of its
+-- articles (tender_article, under the article's name and budget price), as the tender's article lists read them.
 CREATE FUNCTION move_to_tender(integer, integer, integer, numeric, numeric, integer, text) RETURNS integer LANGUAGE sql AS $$
+  INSERT INTO tender_article (tender_id, article_id, name, price) SELECT $6, article_id, name, price FROM article WHERE article_id = $3
+    ON CONFLICT DO NOTHING;
   WITH po AS (INSERT INTO purchase_occurrence (quantity_id, article_id, room_id, article_tender_id) VALUES ($1, $3, $2, $6) RETURNING occurrence_id)
   INSERT INTO tender_occurrence (occurrence_id, tender_id, room_id, quantity, quantity_option, owner)
     SELECT occurrence_id, $6, $2, $4, $5, $7 FROM po RETURNING occurrence_id $$;
@@ -1133,6 +1187,30 @@ CREATE FUNCTION purchase_occurrence(kind text, item_id integer, project text) RE
       ELSE false END $$;
 -- The offered articles as the room's purchase summary reads them.
 CREATE VIEW offered_article_limited AS SELECT * FROM offered_article;
+-- The room occurrences a tender may still take (Tender.OccurrencesToPurchase: TenderAOWin's choose-occurrences dialog,
+-- whose rows go on to move_to_tender): those, in not deleted rooms of the tender's project, of the articles of the
+-- tender's group and its subgroups whose priority the tender takes as quantity (tender_priority type 'Q') or as option
+-- ('O'); what is left of each, its planned quantity less its existing equipment and less what tenders took of it already
+-- (quantity and option), goes into the column of that type. quantity_id is the room's occurrence.
+CREATE FUNCTION get_occurrences_to_purchase(integer) RETURNS TABLE (quantity_id integer, article_id integer, room_id integer,
+  quantity numeric, quantity_option numeric, owner text) LANGUAGE sql STABLE AS $$
+  WITH RECURSIVE grp(level_id) AS (SELECT tender_structure_id FROM tender WHERE tender_id = $1
+    UNION ALL SELECT s.level_id FROM article_tender_structure s JOIN grp ON s.parent = grp.level_id),
+  rest AS (
+    SELECT o.occurrence_id, o.article_id, o.room_id, o.owner, tp.type, o.quantity - o.existing_quantity
+      - coalesce((SELECT sum(coalesce(toc.quantity, 0) + coalesce(toc.quantity_option, 0)) FROM purchase_occurrence po
+          JOIN tender_occurrence toc ON toc.occurrence_id = po.occurrence_id WHERE po.quantity_id = o.occurrence_id), 0) AS left_over
+    FROM tender t JOIN tender_priority tp ON tp.tender_id = t.tender_id AND tp.type IN ('Q', 'O')
+      JOIN occurrence o ON o.priority = tp.priority
+      JOIN article a ON a.article_id = o.article_id AND a.tender_id IN (SELECT level_id FROM grp)
+      JOIN room r ON r.id = o.room_id AND NOT r.deleted
+      JOIN room_function_structure l ON l.id = r.level AND l.project_id = t.project_id
+    WHERE t.tender_id = $1)
+  SELECT occurrence_id, article_id, room_id, CASE type WHEN 'Q' THEN left_over ELSE 0 END, CASE type WHEN 'O' THEN left_over ELSE 0 END, owner
+  FROM rest WHERE left_over > 0 $$;
+-- The change log of purchase occurrences (the log window of PurchaseOccurrenceInRoomWindow, LogRecordManagerSimplePurchaseOccurrence).
+CREATE TABLE IF NOT EXISTS purchase_occurrence_log (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user,
+  action text, field text, old_value text, new_value text, note text, change_list integer, occurrence_id integer);
 -- 008 IfcBaseIfcClasses
 -- The IFC model store (Ifc.Base.IfcObjectStore): one table per IFC entity class, ifc_<entity>,
 -- holding that class's own attributes and inheriting its supertype's table, so a query on a

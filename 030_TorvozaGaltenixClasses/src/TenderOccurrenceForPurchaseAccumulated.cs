@@ -2,9 +2,10 @@ namespace Torvoza.Galtenix.Classes
 {
 	public class TenderOccurrenceForPurchaseAccumulated : TenderOccurrenceAccumulated
 	{
-		/// <summary>The accumulated occurrence of an item (oItem) in a purchase item (oOccursIn).</summary>
+		/// <summary>The accumulated occurrence of an item (oItem) in a purchase item (oOccursIn), without room occurrences yet.</summary>
 		public TenderOccurrenceForPurchaseAccumulated(DBItem oItem, DBItem oOccursIn, Project oProject) : base(oItem, oOccursIn, oProject)
 		{
+			aRoomOccurrences = new XSharp.__Array();
 		}
 
 		protected XSharp.__Array aRoomOccurrences;
