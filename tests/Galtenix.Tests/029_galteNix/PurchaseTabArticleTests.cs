@@ -254,4 +254,27 @@ public class PurchaseTabArticleTests
         Assert.Equal((800m, 120m), ((decimal)fixture.Executer.ExecuteScalar("SELECT sum_purchase FROM agreement WHERE agreement_id = 2931", new ParamDictionary()),
             (decimal)fixture.Executer.ExecuteScalar("SELECT sum_option FROM agreement WHERE agreement_id = 2931", new ParamDictionary())));
     }
+
+    /// <summary>J075: the log of a room's agreed chair (PurchaseOccurrenceInRoomWindow.ShowLog) holds that purchase occurrence's entries only.</summary>
+    [Fact]
+    public void A_purchase_occurrences_log_holds_only_its_entries()
+    {
+        using var fixture = new Fixture();
+        var agreed = (PurchaseOccurrenceAccumulated)XSharp.__Usual.ToObject(Assert.Single(fixture.Item<Agreement>("Agreement2931").Occurrences));
+        var offered = (OfferedArticle)XSharp.RT.Functions.IVarGet(agreed, "OfferedArticle");
+        var occurrence = (PurchaseOccurrence)XSharp.__Usual.ToObject(Assert.Single(offered.AgreementOccurrences(2931)));
+        try
+        {
+            fixture.Executer.ExecuteNonQuery($"INSERT INTO purchase_occurrence_log (occurrence_id, username, field, new_value) VALUES ({occurrence.OccurrenceId}, 'ann', 'quantity', '2'), ({occurrence.OccurrenceId + 100000}, 'bob', 'quantity', '9')", new ParamDictionary());
+
+            var records = LogViewWindowItem.ReadLogRecords(LogViewWindowItem.BuildLogs(fixture.Project, "ENUM_LOG_VIEW_TYPE_PURCHASE_OCCURRENCE"), new SearchViewWindowResult(0, fixture.Project), occurrence);
+
+            var entry = (LogRecordSimple)XSharp.__Usual.ToObject(Assert.Single(records));
+            Assert.Equal(("ann", "2"), (entry.User, entry.NewValue));
+        }
+        finally
+        {
+            fixture.Executer.ExecuteNonQuery($"DELETE FROM purchase_occurrence_log WHERE occurrence_id IN ({occurrence.OccurrenceId}, {occurrence.OccurrenceId + 100000})", new ParamDictionary());
+        }
+    }
 }
