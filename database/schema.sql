@@ -108,7 +108,10 @@ CREATE TABLE room_measurement_type (id serial PRIMARY KEY, name text NOT NULL, p
 CREATE TABLE budget_group (no text PRIMARY KEY, name text);
 CREATE TABLE article (
   article_id serial PRIMARY KEY, no text, name text, level_id integer REFERENCES article_func_structure,
-  responsibility text REFERENCES responsibility, budget_group text REFERENCES budget_group, bim_id text);
+  responsibility text REFERENCES responsibility, budget_group text REFERENCES budget_group, bim_id text,
+  parent_id integer REFERENCES article);
+-- The article rows as the make-child command (042 MakeChildCommand) writes them.
+CREATE VIEW article_table AS SELECT * FROM article;
 -- The sub-articles of articles (the article dialogs' "with sub-articles" filter).
 CREATE TABLE article_sub_article (parent_id integer NOT NULL REFERENCES article ON DELETE CASCADE,
   sub_id integer NOT NULL REFERENCES article ON DELETE CASCADE, quantity numeric, quantity_calculate boolean, PRIMARY KEY (parent_id, sub_id));

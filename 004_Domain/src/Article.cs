@@ -41,5 +41,17 @@ namespace Domain
         public PermissionLevel UserPermission { get; set; }
 
         public string NumberAndName => string.IsNullOrEmpty(Number) ? Name : Number + " " + Name;
+
+        /// <summary>The article this article is a child of; null for none.</summary>
+        public Article Parent { get; set; }
+
+        /// <summary>
+        /// An article may be edited only by a user with write rights on equipment who has at least
+        /// write permission over the article's responsibility.
+        /// </summary>
+        public bool IsReadOnly(IUserPermission user)
+        {
+            return !user.EquipmentRights.HasWritePermission() || UserPermission > PermissionLevel.Write;
+        }
     }
 }

@@ -38,6 +38,8 @@ namespace Domain
                 ExtraRelatedItems<ClassificationEntry>("article_classification", "article_id", "classification_type_id", "classification_entry_id");
                 BelongsTo<Responsibility>("responsibility").BindTo(x => x.Responsibility).ForeignKeyType(AttributeStorageType.String);
                 BelongsTo<BudgetGroup>("budget_group").BindTo(x => x.BudgetGroup).ForeignKeyType(AttributeStorageType.String);
+                BelongsTo<ArticleLevel>("level_id").BindTo(x => x.Level);
+                BelongsTo<Article>("parent_id").BindTo(x => x.Parent);
             }
         }
     }

@@ -16,6 +16,7 @@ namespace Domain.Services
             Bind<Infrastructure.ORM.Persistence.IDbItemPersisterFactory, Infrastructure.ORM.Persistence.IMultiDbItemPersisterFactory>().To<DbItemPersisterFactory>();
             Bind<IProjectService>().To<ProjectService>();
             Bind<IArticleLevelService>().To<ArticleLevelService>();
+            Bind<ICopySubsService>().To<CopySubsService>();
             Bind<IFieldDataManagerFactory>().To<FieldDataManagerFactory>();
             Bind<IReportDescriptorProvider>().To<ReportDescriptorProvider>();
             Bind<IArticleReports>().To<ArticleReports>();

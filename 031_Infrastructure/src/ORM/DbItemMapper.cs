@@ -2,6 +2,7 @@ using Infrastructure.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Linq.Expressions;
 using System.Reflection;
 using Infrastructure.ORM.Attribute;
@@ -20,16 +21,32 @@ namespace Infrastructure.ORM
         private readonly DbItemMapperBuilderBase<TItem> builder;
         private readonly Lazy<List<IRelatedItemDefinition>> relations;
         private readonly Lazy<List<DbAttributeDefinition>> valueAttributes;
+        private readonly Lazy<List<DbAttributeDefinition>> ownAttributes;
+
+        // While the relations are built, a relation to the item's own type (a parent) reads the keys from the item's own attributes.
+        private readonly ThreadLocal<bool> buildingRelations = new ThreadLocal<bool>();
 
         public DbItemMapper(DbItemMapperBuilderBase<TItem> builder)
         {
             this.builder = builder;
             builder.Build();
 
-            relations = new Lazy<List<IRelatedItemDefinition>>(() => builder.RelationBuilders.Select(b => b.Build()).ToList());
+            relations = new Lazy<List<IRelatedItemDefinition>>(() =>
+            {
+                buildingRelations.Value = true;
+                try
+                {
+                    return builder.RelationBuilders.Select(b => b.Build()).ToList();
+                }
+                finally
+                {
+                    buildingRelations.Value = false;
+                }
+            });
+            ownAttributes = new Lazy<List<DbAttributeDefinition>>(() => builder.AttributeBuilders.Select(b => b()).ToList());
             valueAttributes = new Lazy<List<DbAttributeDefinition>>(() =>
             {
-                var attributes = builder.AttributeBuilders.Select(b => b()).ToList();
+                var attributes = ownAttributes.Value.ToList();
                 foreach (var relation in relations.Value)
                 {
                     foreach (var foreignKey in relation.ForeignKeyDefinitions)
@@ -97,7 +114,7 @@ namespace Infrastructure.ORM
 
         public string ReadRelationName => builder.ReadRelationName;
 
-        public IEnumerable<DbAttributeDefinition> ValueAttributes => valueAttributes.Value;
+        public IEnumerable<DbAttributeDefinition> ValueAttributes => buildingRelations.Value ? ownAttributes.Value : valueAttributes.Value;
 
         public IEnumerable<DbAttributeDefinition> DefaultAttributes => ValueAttributes;
 

@@ -70,6 +70,10 @@ namespace Infrastructure.ORM
         /// those items.
         /// </summary>
         List<TItem> Reload(IEnumerable<TItem> items, IEnumerable<AttributeDefinition> attributes, DbFilter filter);
+
+        /// <summary>Reads the items' default attributes again; gives those still there.</summary>
+        Task<List<TItem>> RefreshAsync(IEnumerable<TItem> items, CancellationToken cancellationToken = default) =>
+            Task.FromResult(Reload(items, null, null));
     }
 
     /// <summary>

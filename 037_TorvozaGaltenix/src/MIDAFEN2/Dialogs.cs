@@ -58,6 +58,23 @@ namespace MIDAFEN2
             DialogHelper.ShowModal(dialog.View, owner, true);
         }
 
+        /// <summary>
+        /// One article over which the signed-in user has at least the permission, of those the
+        /// filter (if any) reads.
+        /// </summary>
+        public static void ArticleSingleWithPermission(Window owner, Action<Article> callback, PermissionLevel minimumPermission, DbFilter filter,
+            IUserPreferenceService preferenceService, IColumnBuilderFactory columnBuilderFactory,
+            IItemPropertyMapperFactory propertyMapperFactory)
+        {
+            var mapper = (ArticleLevelMapper) DbItemMapperManager.GetInstance<ArticleLevel>();
+            var permissionFilter = new DbFilter(new DbFilterAttribute(propertyMapperFactory.Get<Article>().GetDbProperty(a => a.UserPermission), "<=", minimumPermission));
+            var articleParams = GetArticleParams(mapper.GetArticleCountWithPermissionAttributeDefinition(minimumPermission), propertyMapperFactory.Get<Article>(),
+                filter == null ? permissionFilter : filter.And(permissionFilter));
+            var dialog = new SearchSingleDialogViewModel<ArticleLevel, Article>(new SearchSingleDialogView(owner), callback, articleParams, columnBuilderFactory, propertyMapperFactory, preferenceService);
+
+            DialogHelper.ShowModal(dialog.View, owner, true);
+        }
+
         public static void ArticleMultiple(Window owner, [NotNull] Action<IList<Article>> callback,
             IUserPreferenceService preferenceService, IColumnBuilderFactory columnBuilderFactory,
             IItemPropertyMapperFactory propertyMapperFactory,

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Infrastructure.ORM.Attribute;
 
@@ -29,6 +30,10 @@ namespace Infrastructure.ORM.Relations
         DbParametricItem GetRelatedObject(DbParametricItem forItem);
 
         DbParametricItem GetOrCreateRelatedObject(DbParametricItem forItem);
+
+        /// <summary>Whether the item refers to a related item: the related item is set or its foreign key holds a value.</summary>
+        bool HasRelatedObjectFor(DbParametricItem forItem) =>
+            GetRelatedObject(forItem) != null || ForeignKeyDefinitions.Any(k => forItem.GetValue(k) is { } value && value != DBNull.Value);
     }
 
     /// <summary>
