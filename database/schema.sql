@@ -1211,6 +1211,16 @@ CREATE FUNCTION get_occurrences_to_purchase(integer) RETURNS TABLE (quantity_id 
 -- The change log of purchase occurrences (the log window of PurchaseOccurrenceInRoomWindow, LogRecordManagerSimplePurchaseOccurrence).
 CREATE TABLE IF NOT EXISTS purchase_occurrence_log (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user,
   action text, field text, old_value text, new_value text, note text, change_list integer, occurrence_id integer);
+-- The item individuals of purchase occurrences (ArticleIndividual; OfferedArticle.Individuals, its order and addition-order
+-- occurrences count the received ones). The legacy names of the room and room-template occurrences the purchase queries join
+-- by a purchase occurrence's quantity_id (OfferedArticle.OrderOccurrences): the room occurrences (occurrence) and the
+-- room templates' occurrences (standard_room_occurrence, of no equipment list kind).
+CREATE TABLE IF NOT EXISTS article_individual (individual_id serial PRIMARY KEY, occurrence_id integer NOT NULL REFERENCES purchase_occurrence ON DELETE CASCADE,
+  no text, note text, barcode text, alt_id text, owner text, serial_no text);
+CREATE VIEW article_room_quantity AS SELECT occurrence_id AS quantity_id, room_id, article_id, quantity, existing_quantity, owner, priority,
+  equipment_list_type_id FROM occurrence;
+CREATE VIEW article_std_room_quantity AS SELECT id AS quantity_id, standard_room_id AS room_id, article_id, quantity, NULL::integer AS equipment_list_type_id
+  FROM standard_room_occurrence;
 -- 008 IfcBaseIfcClasses
 -- The IFC model store (Ifc.Base.IfcObjectStore): one table per IFC entity class, ifc_<entity>,
 -- holding that class's own attributes and inheriting its supertype's table, so a query on a

@@ -277,4 +277,30 @@ public class PurchaseTabArticleTests
             fixture.Executer.ExecuteNonQuery($"DELETE FROM purchase_occurrence_log WHERE occurrence_id IN ({occurrence.OccurrenceId}, {occurrence.OccurrenceId + 100000})", new ParamDictionary());
         }
     }
+
+    /// <summary>
+    /// J074: the order's room pane (OrderOccurrenceSplitWindow: OfferedArticle.OrderOccurrences) gives the ordered chair's room
+    /// with the quantity ordered and agreed, ordered until a consignation receives it all.
+    /// </summary>
+    [Fact]
+    public void An_orders_room_occurrence_is_ordered_until_its_consignation_receives_it()
+    {
+        using var fixture = new Fixture();
+        var order = fixture.Item<Order>("ORDER2931");
+        var ordered = (PurchaseOccurrenceAccumulated)XSharp.__Usual.ToObject(Assert.Single(order.Occurrences));
+        var offered = (OfferedArticle)XSharp.RT.Functions.IVarGet(ordered, "OfferedArticle");
+        OrderOccurrence Room() => (OrderOccurrence)XSharp.__Usual.ToObject(Assert.Single(offered.OrderOccurrences(2931, 2931)));
+
+        var room = Room();
+        Assert.Equal(("29.001", 1, 2, 5), (room.Room.RoomFunctionNumber, room.Quantity, room.QuantityInAgreement, room.StatusIndex));
+        fixture.Executer.ExecuteNonQuery("INSERT INTO consignation_equipment (occurrence_id, quantity) SELECT occurrence_id, 1 FROM purchase_occurrence WHERE quantity_id = 2931", new ParamDictionary());
+        try
+        {
+            Assert.Equal((1, 10), (Room().QuantityInConsignation, Room().StatusIndex));
+        }
+        finally
+        {
+            fixture.Executer.ExecuteNonQuery("DELETE FROM consignation_equipment WHERE occurrence_id IN (SELECT occurrence_id FROM purchase_occurrence WHERE quantity_id = 2931)", new ParamDictionary());
+        }
+    }
 }
