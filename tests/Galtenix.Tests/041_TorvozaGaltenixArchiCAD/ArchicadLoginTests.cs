@@ -65,7 +65,8 @@ public class ArchicadLoginTests
         // The warm-up preloads on WPF's dispatcher, which Linux lacks: reaching it is the warm-up
         // running after the login, and before the login is announced.
         signIn.Accept = true;
-        Assert.Throws<FileNotFoundException>(() => panel.LoginCommand.Execute(null));
+        var warmUp = Assert.Throws<FileNotFoundException>(() => panel.LoginCommand.Execute(null));
+        Assert.StartsWith("WindowsBase,", warmUp.FileName);
         Assert.True(handler.IsLoggedIn());
         Assert.Equal(new[] { false }, changes);
         Assert.Equal(2, signIn.Logins);
