@@ -1,11 +1,10 @@
 // Stands in for MindFusion.Diagramming.Wpf (a diagram control no registry serves here): a plain
-// control that keeps the nodes and links the code puts into it; it draws nothing.
+// object (no WPF control) that keeps the nodes and links the code puts into it; it draws nothing.
 using System.Collections.ObjectModel;
-using System.Windows.Controls;
 
 namespace MindFusion.Diagramming.Wpf
 {
-    public class Diagram : Control
+    public class Diagram
     {
         public Diagram()
         {
