@@ -10,6 +10,7 @@ using VO;
 public class TdbStandardComponentTabWindow : TdbTabWindow{
     /// <summary>The standard component's detail page (_DETAIL) and the dynamic tabs placed on standard components.</summary>
     public TdbStandardComponentTabWindow(TdbViewWindow oOwner, Project oProject) : base(oOwner, oProject) {
+        this.oFieldDataManager = new TdbStandardComponentFieldDataManager(oProject);
         this.oTabControl.AppendTab(new __Symbol("_DETAIL"), Language.GetLang("LANG_DETAILS"), new TdbStandardComponentDetailWindow(this, oProject), 0);
         this.AppendDynamicTabs("standard_component", 2);
     }

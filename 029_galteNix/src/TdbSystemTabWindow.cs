@@ -11,6 +11,7 @@ public class TdbSystemTabWindow : TdbTabWindow{
     protected TdbSystemDetailWindow oDetailWin;
     /// <summary>The system's detail page (_DETAIL), its relations to other systems and the dynamic tabs placed on systems.</summary>
     public TdbSystemTabWindow(TdbViewWindow oOwner, Project oProject) : base(oOwner, oProject) {
+        this.oFieldDataManager = new TdbSystemFieldDataManager(oProject);
         oDetailWin = new TdbSystemDetailWindow(this, oProject);
         this.oTabControl.AppendTab(new __Symbol("_DETAIL"), Language.GetLang("LANG_DETAILS"), oDetailWin, 0);
         this.oTabControl.AppendTab(f._tdbsystemrelationlistwindow, Language.GetLang("LANG_RELATIONS"), new TdbSystemRelationListWindow(this, oProject, oOwner), 0);

@@ -5,7 +5,7 @@ namespace Galtenix.Tests.Support;
 /// <summary>A project's window caches when no dynamic form is laid out: the windows add no dynamic tabs.</summary>
 internal sealed class NoWindowCaches : IWindowCacheProvider
 {
-    public WindowCache MidafenWindowCache => null!;
+    public WindowCache MidafenWindowCache { get; init; } = null!;
     public WindowCache RdsWindowCache => null!;
     public WindowCache ArticleTypeWindowCache => null!;
     public WindowCache ArticleWindowCache => null!;

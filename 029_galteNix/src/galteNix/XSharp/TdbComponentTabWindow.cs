@@ -21,6 +21,7 @@ namespace galteNix
 		/// <summary>The component's detail page (_DETAIL), its relations to components and systems and the dynamic tabs placed on components.</summary>
 		public TdbComponentTabWindow(TdbViewWindow oOwner, Project oProject) : base(oOwner, oProject)
 		{
+			this.oFieldDataManager = new TdbComponentFieldDataManager(oProject);
 			oDetailWin = new TdbComponentDetailWindow(this, oProject);
 			this.oTabControl.AppendTab(new __Symbol("_DETAIL"), Language.GetLang("LANG_DETAILS"), oDetailWin, 0);
 			this.oTabControl.AppendTab(f._tdbcomponentrelationlistwindow, Language.GetLang("LANG_RELATIONS"), new TdbComponentRelationListWindow(this, oProject, oOwner), 0);
