@@ -9,6 +9,20 @@ public class TenderGroupStatisticsWindow : ListWindow
     protected Project oProject;
 
     /// <summary>
+    /// TenderGroupStatisticsWindow(oOwner, oProject): the page of the tender group tab windows with
+    /// one row per priority and owner, in the columns Load's query gives.
+    /// </summary>
+    public TenderGroupStatisticsWindow(object oOwner, Project oProject) : base(oOwner)
+    {
+        this.oProject = oProject;
+        this.ListViewColumFields = new __Array(new __Usual[] { "planned_priority", "owner", "count_article", "count_tender_article", "count_offer_article", "count_agreement_article", "net", "net_price" });
+        this.ListViewColumNames = new __Array(new __Usual[] { Languages.Language.GetLang("LANG_PRIORITY"), Languages.Language.GetLang("LANG_OWNER"), Languages.Language.GetLang("LANG_ARTICLES"), Languages.Language.GetLang("LANG_TENDER"), Languages.Language.GetLang("LANG_OFFER"), Languages.Language.GetLang("LANG_AGREEMENT"), Languages.Language.GetLang("LANG_NET"), Languages.Language.GetLang("LANG_NET_PRICE") });
+        this.ListViewColumWidth = new __Array(new __Usual[] { 10, 15, 10, 10, 10, 10, 10, 12 });
+        this.ListViewColumType = new __Array(new __Usual[] { "", "", "I", "I", "I", "I", "I", "Price" });
+        BuildListView();
+    }
+
+    /// <summary>
     /// Statistics per priority and owner for one tender group in the project. The inner query sets
     /// an article id only when the occurrence is tendered, under agreement, or tendered with
     /// offers. The outer query counts distinct ids for each of these, and count(DISTINCT) skips the

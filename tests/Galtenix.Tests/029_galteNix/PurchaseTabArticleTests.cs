@@ -17,7 +17,8 @@ namespace Galtenix.Tests.GalteNix;
 /// A room's chair moved to a tender, agreed with the supplier and ordered: the tender (J069), the
 /// agreement (J073) and the order (J074) of the purchase tree each hold the article with the quantity
 /// that stage holds, and the room's purchase summary shows every stage (J075); the tender's
-/// announcement page (J069), its cost page (J072), the agreement's cost page (J073) and the offer's detail page (J071).
+/// announcement page (J069), its cost page (J072), the agreement's cost page (J073), the offer's detail page (J071) and
+/// the tender group's statistics (J068).
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class PurchaseTabArticleTests
@@ -139,6 +140,24 @@ public class PurchaseTabArticleTests
 
         Assert.Equal(quantity, occurrence.Quantity);
         Assert.Equal(2931, ((OfferedArticle)XSharp.RT.Functions.IVarGet(occurrence, "OfferedArticle")).ID);
+    }
+
+    /// <summary>
+    /// J068: a tender group's statistics page (TenderGroupStatisticsWindow, as the group's tab window makes it) counts the
+    /// group's chair once each as an article, tendered, offered and agreed.
+    /// </summary>
+    [Fact]
+    public void The_tender_groups_statistics_page_counts_the_article_at_each_stage()
+    {
+        using var fixture = new Fixture();
+        var tab = new TenderSubGroupTabWindow(fixture.Window, fixture.Project);
+        Assert.True(tab.TabControl.SelectTab(Symbol("TENDERGROUPSTATISTICSWINDOW")));
+
+        Assert.True(tab.Load(fixture.Item<TenderGroup>("TenderGroup2932"), true));
+
+        var page = (TenderGroupStatisticsWindow)XSharp.__Usual.ToObject(tab.TabControl.CurrentPage);
+        Assert.Equal(1, page.ListView.ItemCount);
+        Assert.Equal(new[] { "1", "1", "1", "1" }, FirstRow(page.ListView).Skip(2).Take(4).Select(t => t.Trim()));
     }
 
     /// <summary>
