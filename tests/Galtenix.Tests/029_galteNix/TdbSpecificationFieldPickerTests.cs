@@ -12,8 +12,8 @@ namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
 /// The TDB specification copy (TdbListWindow's copy of a component's specification) picks its
-/// fields in Midafen2ExcelAttributeSelectionWindow: only component fields are offered, and "add
-/// all" hands them on as the selected fields (J059).
+/// fields in TdbDynFieldSelectorDialog over Midafen2ExcelAttributeSelectionWindow: only component
+/// fields are offered, and "add all" then OK ends the dialog with them as the selected fields (J059, J065).
 /// </summary>
 public class TdbSpecificationFieldPickerTests
 {
@@ -28,6 +28,15 @@ public class TdbSpecificationFieldPickerTests
         public WindowCache SystemWindowCache => null;
         public WindowCache TenderWindowCache => null;
         public WindowCache ReportWindowCache => null;
+    }
+
+    private sealed class OpenSelectorDialog : galteNix.TdbDynFieldSelectorDialog
+    {
+        public OpenSelectorDialog(Project project) : base(null, project)
+        {
+        }
+
+        public DynamicGUIElemsTreeSelectionWindow Picker => oFieldDialog;
     }
 
     private static FieldCache AddField(WindowCache cache, string flagNo, string placement, string fieldNo)
@@ -58,11 +67,12 @@ public class TdbSpecificationFieldPickerTests
         AddField(cache, "20", "system", "6");
         project.WindowCacheProvider = new MidafenOnlyProvider { MidafenWindowCache = cache };
 
-        var window = new galteNix.Midafen2ExcelAttributeSelectionWindow(null, project, "component");
-        window.AddAll();
-        var selected = new __Array();
-        window.GetSelectedFields(selected, null);
+        var dialog = new OpenSelectorDialog(project);
+        dialog.Picker.AddAll();
+        dialog.Ok();
 
+        Assert.Equal(1, (int)dialog.Result);
+        var selected = dialog.SelectedFields;
         Assert.Equal(1, (int)selected.Length);
         Assert.Same(componentField, __Usual.ToObject(selected[0]));
     }
