@@ -1133,6 +1133,13 @@ CREATE FUNCTION purchase_occurrence(kind text, item_id integer, project text) RE
       ELSE false END $$;
 -- The offered articles as the room's purchase summary reads them.
 CREATE VIEW offered_article_limited AS SELECT * FROM offered_article;
+-- An order's DynGui values (OrderFieldData: the order tabs of the purchase view and the consignation view), one row a field.
+CREATE TABLE IF NOT EXISTS order_data (tender_id integer NOT NULL, agreement_id integer NOT NULL, order_id integer NOT NULL,
+  flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL, field_no text NOT NULL, text_data text,
+  numeric_data numeric, logical_data boolean, html_data text,
+  PRIMARY KEY (tender_id, agreement_id, order_id, flag_no, group_no, group_element_no, field_no));
+-- When and by whom an order was made (Order.Load reads them whenever an order's tab window loads it).
+ALTER TABLE tender_order ADD COLUMN IF NOT EXISTS created timestamp DEFAULT now(), ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user;
 -- 008 IfcBaseIfcClasses
 -- The IFC model store (Ifc.Base.IfcObjectStore): one table per IFC entity class, ifc_<entity>,
 -- holding that class's own attributes and inheriting its supertype's table, so a query on a

@@ -4,8 +4,16 @@ using XSharp;
 
 public class ConsignationTabWindow : PurchaseTabWindow
 {
+    /// <summary>
+    /// ConsignationTabWindow(oOwner, oProject): the dynamic tabs of the selected order placed on "order" and on
+    /// "consignation_order", filled through the ConsignationFieldDataManager (which reads both); read-only above Write
+    /// consignation rights.
+    /// </summary>
     public ConsignationTabWindow(object oOwner, Project oProject) : base(oOwner, oProject)
     {
+        this.oFieldDataManager = new ConsignationFieldDataManager(oProject);
+        this.AppendDynamicTabs("order", 7, (int)Domain.PermissionLevel.Write);
+        this.AppendDynamicTabs("consignation_order", 7, (int)Domain.PermissionLevel.Write);
     }
 
     public override bool Load(params __Usual[] args)

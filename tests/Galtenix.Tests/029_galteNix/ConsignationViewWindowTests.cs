@@ -12,7 +12,8 @@ using User = Domain.User;
 namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
-/// The consignation view opens on the orders to receive: locked orders only, with their agreement (J076).
+/// The consignation view opens on the orders to receive: locked orders only, with their agreement, and shows the
+/// selected order's dynamic tabs (J076).
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class ConsignationViewWindowTests
@@ -24,6 +25,8 @@ public class ConsignationViewWindowTests
         }
 
         public XSharp.__Array Items => aItems;
+
+        public ConsignationTabWindow Tabs => oTabWindow;
     }
 
     [Fact]
@@ -44,6 +47,7 @@ public class ConsignationViewWindowTests
             var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>());
             var project = new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
             project.ConsignationManager = new ConsignationManager(project);
+            project.WindowCacheProvider = new NoWindowCaches();
 
             var window = new OpenConsignationViewWindow(project);
 
@@ -57,6 +61,63 @@ public class ConsignationViewWindowTests
             executer.ExecuteNonQuery("DELETE FROM agreement WHERE agreement_id = 2911", new ParamDictionary());
             executer.ExecuteNonQuery("DELETE FROM tender WHERE tender_id = 2911", new ParamDictionary());
             executer.ExecuteNonQuery("DELETE FROM supplier WHERE supplier_id = 2911", new ParamDictionary());
+            kernel?.Unbind<ISqlExecuter>();
+            VoQueryLegacy.StaticExecuterDoNotEverUse = null;
+        }
+    }
+
+    /// <summary>
+    /// J076: the view's tab window shows the order's tabs placed on "order" and on "consignation_order", each with the
+    /// value stored for the order.
+    /// </summary>
+    [Fact]
+    public void The_orders_tabs_show_its_order_and_consignation_values()
+    {
+        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+        var kernel = Container.NinjectInstance;
+        if (kernel != null)
+            kernel.Rebind<ISqlExecuter>().ToConstant(executer);
+        else
+            VoQueryLegacy.StaticExecuterDoNotEverUse = executer;
+        try
+        {
+            var cache = new Domain.DynGui.WindowCache("Tender", true);
+            foreach (var (flagNo, placement, value) in new[] { ("2913", "order", "Dock 3"), ("2914", "consignation_order", "All received") })
+            {
+                var flag = cache.CreateFlag();
+                (flag.FlagNo, flag.Label, flag.Placement) = (flagNo, placement, placement);
+                var group = flag.CreateGroup();
+                group.GroupNo = "1";
+                var element = group.CreateGroupElement();
+                element.GroupElementNo = "1";
+                var field = element.CreateField();
+                (field.FieldNo, field.Label, field.Type) = ("1", "Note", Infrastructure.FieldDataType.Text);
+                executer.ExecuteNonQuery("INSERT INTO purchase_flag (flag_no, placement) VALUES (@f, @p); INSERT INTO purchase_group (flag_no, group_no) VALUES (@f, '1'); " +
+                    "INSERT INTO purchase_group_element (flag_no, group_no, group_element_no) VALUES (@f, '1', '1'); INSERT INTO purchase_field (flag_no, group_no, group_element_no, field_no) VALUES (@f, '1', '1', '1'); " +
+                    "INSERT INTO order_data (tender_id, agreement_id, order_id, flag_no, group_no, group_element_no, field_no, text_data) VALUES (2913, 2913, 2913, @f, '1', '1', '1', @v)",
+                    new ParamDictionary { { "f", flagNo }, { "p", placement }, { "v", value } });
+            }
+            executer.ExecuteNonQuery("INSERT INTO tender (tender_id, project_id, name, tender_no) VALUES (2913, '1', 'Desks', '29.1-3'); INSERT INTO supplier (supplier_id, name) VALUES (2913, 'Desk Ltd'); " +
+                "INSERT INTO agreement (agreement_id, tender_id, supplier_id, name, no) VALUES (2913, 2913, 2913, 'Desk deal', 'A-3'); " +
+                "INSERT INTO tender_order (tender_id, agreement_id, order_id, no, name, locked) VALUES (2913, 2913, 2913, 'O-3', 'Sent', true)", new ParamDictionary());
+            var project = new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", LegacyProject.Tester()), () => executer);
+            project.ConsignationManager = new ConsignationManager(project);
+            project.WindowCacheProvider = new NoWindowCaches { TenderWindowCache = cache };
+            var window = new OpenConsignationViewWindow(project);
+            var order = window.Items.Select(i => (Order)XSharp.__Usual.ToObject(i)).Single(o => o.ID == 2913);
+
+            foreach (var (flagNo, value) in new[] { ("2913", "Dock 3"), ("2914", "All received") })
+            {
+                Assert.True(window.Tabs.TabControl.SelectTab(XSharp.RT.Functions.String2Symbol("DynTab_" + flagNo)));
+                Assert.True(window.Tabs.Load(order, true));
+                var page = (VO.Window)XSharp.__Usual.ToObject(window.Tabs.TabControl.CurrentPage);
+                Assert.Contains(value, page.GetAllChildren().Select(u => XSharp.__Usual.ToObject(u)).OfType<VO.SingleLineEdit>().Select(e => e.TextValue.ToString()));
+            }
+        }
+        finally
+        {
+            executer.ExecuteNonQuery("DELETE FROM order_data WHERE order_id = 2913; DELETE FROM purchase_flag WHERE flag_no IN ('2913', '2914'); DELETE FROM tender_order WHERE tender_id = 2913; " +
+                "DELETE FROM agreement WHERE agreement_id = 2913; DELETE FROM tender WHERE tender_id = 2913; DELETE FROM supplier WHERE supplier_id = 2913", new ParamDictionary());
             kernel?.Unbind<ISqlExecuter>();
             VoQueryLegacy.StaticExecuterDoNotEverUse = null;
         }

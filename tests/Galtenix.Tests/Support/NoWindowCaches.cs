@@ -2,7 +2,7 @@ using Domain.DynGui;
 
 namespace Galtenix.Tests.Support;
 
-/// <summary>A project's window caches when no dynamic form is laid out: the windows add no dynamic tabs.</summary>
+/// <summary>A project's window caches when no dynamic form is laid out but the Midafen or tender form a test gives: the windows add no other dynamic tabs.</summary>
 internal sealed class NoWindowCaches : IWindowCacheProvider
 {
     public WindowCache MidafenWindowCache { get; init; } = null!;
@@ -12,6 +12,6 @@ internal sealed class NoWindowCaches : IWindowCacheProvider
     public WindowCache ArticleInstanceWindowCache => null!;
     public WindowCache FunctionProgramWindowCache => null!;
     public WindowCache SystemWindowCache => null!;
-    public WindowCache TenderWindowCache => null!;
+    public WindowCache TenderWindowCache { get; init; } = null!;
     public WindowCache ReportWindowCache => null!;
 }
