@@ -1140,6 +1140,20 @@ CREATE TABLE IF NOT EXISTS order_data (tender_id integer NOT NULL, agreement_id 
   PRIMARY KEY (tender_id, agreement_id, order_id, flag_no, group_no, group_element_no, field_no));
 -- When and by whom an order was made (Order.Load reads them whenever an order's tab window loads it).
 ALTER TABLE tender_order ADD COLUMN IF NOT EXISTS created timestamp DEFAULT now(), ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user;
+-- The DynGui values of tender groups, tenders, offers and agreements (TenderGroupFieldData, TenderFieldData, OfferFieldData,
+-- DynamicAgreementFieldData: the dynamic tabs of their tab windows), one row a field, keyed as those classes key them.
+CREATE TABLE IF NOT EXISTS tender_group_data (tender_group_id integer NOT NULL, flag_no text NOT NULL, group_no text NOT NULL,
+  group_element_no text NOT NULL, field_no text NOT NULL, text_data text, numeric_data numeric, logical_data boolean, html_data text,
+  PRIMARY KEY (tender_group_id, flag_no, group_no, group_element_no, field_no));
+CREATE TABLE IF NOT EXISTS tender_data (tender_id integer NOT NULL, flag_no text NOT NULL, group_no text NOT NULL,
+  group_element_no text NOT NULL, field_no text NOT NULL, text_data text, numeric_data numeric, logical_data boolean, html_data text,
+  PRIMARY KEY (tender_id, flag_no, group_no, group_element_no, field_no));
+CREATE TABLE IF NOT EXISTS offer_data (tender_id integer NOT NULL, supplier_id integer NOT NULL, flag_no text NOT NULL, group_no text NOT NULL,
+  group_element_no text NOT NULL, field_no text NOT NULL, text_data text, numeric_data numeric, logical_data boolean, html_data text,
+  PRIMARY KEY (tender_id, supplier_id, flag_no, group_no, group_element_no, field_no));
+CREATE TABLE IF NOT EXISTS agreement_data (tender_id integer NOT NULL, agreement_id integer NOT NULL, flag_no text NOT NULL, group_no text NOT NULL,
+  group_element_no text NOT NULL, field_no text NOT NULL, text_data text, numeric_data numeric, logical_data boolean, html_data text,
+  PRIMARY KEY (tender_id, agreement_id, flag_no, group_no, group_element_no, field_no));
 -- 008 IfcBaseIfcClasses
 -- The IFC model store (Ifc.Base.IfcObjectStore): one table per IFC entity class, ifc_<entity>,
 -- holding that class's own attributes and inheriting its supertype's table, so a query on a

@@ -276,14 +276,14 @@ public abstract class GUIElement
 		}
 	}
 
-	/// <summary>Writes the element's value into its field data in the manager, loaded or not.</summary>
+	/// <summary>Writes the element's value into its field data in the manager, loaded or not (made there when the item has none yet).</summary>
 	public virtual void SaveValueToManagerNotLoaded(FieldDataManager oFieldDataManager)
 	{
 		if (oFieldDataManager == null || oFieldCache == null)
 		{
 			return;
 		}
-		DynamicFieldData oData = oFieldDataManager.GetFieldVulcan(oFieldCache);
+		DynamicFieldData oData = oFieldDataManager.GetFieldVulcan(oFieldCache) ?? oFieldDataManager.Create(oFieldCache);
 		if (oData != null)
 		{
 			oData.Value = Value;

@@ -161,6 +161,48 @@ public class PurchaseTabArticleTests
     }
 
     /// <summary>
+    /// J068, J069, J071: a value typed on a dynamic tab of the tender group's, the tender's and the offer's tab windows is
+    /// saved for the item in its value table.
+    /// </summary>
+    [Theory]
+    [InlineData(typeof(TenderSubGroupTabWindow), "TenderGroup2932", "tendergroup", "tender_group_data")]
+    [InlineData(typeof(TenderTabWindow), "Tender2931", "tender", "tender_data")]
+    [InlineData(typeof(OfferTabWindow), "Offer2931Supplier2931", "offer", "offer_data")]
+    public void A_value_typed_on_a_dynamic_tab_is_saved_for_the_item(System.Type tabWindowType, string node, string placement, string table)
+    {
+        using var fixture = new Fixture();
+        var cache = new Domain.DynGui.WindowCache("Tender", true);
+        var flag = cache.CreateFlag();
+        (flag.FlagNo, flag.Label, flag.Placement, flag.Enabled) = ("2931", "Notes", placement, true);
+        var group = flag.CreateGroup();
+        group.GroupNo = "1";
+        var element = group.CreateGroupElement();
+        element.GroupElementNo = "1";
+        var field = element.CreateField();
+        (field.FieldNo, field.Label, field.Type) = ("1", "Note", Infrastructure.FieldDataType.Text);
+        fixture.Executer.ExecuteNonQuery("INSERT INTO purchase_flag (flag_no, placement) VALUES ('2931', @p); INSERT INTO purchase_group (flag_no, group_no) VALUES ('2931', '1'); " +
+            "INSERT INTO purchase_group_element (flag_no, group_no, group_element_no) VALUES ('2931', '1', '1'); INSERT INTO purchase_field (flag_no, group_no, group_element_no, field_no) VALUES ('2931', '1', '1', '1')",
+            new ParamDictionary { { "p", placement } });
+        try
+        {
+            fixture.Project.WindowCacheProvider = new NoWindowCaches { TenderWindowCache = cache };
+            var tab = (PurchaseTabWindow)System.Activator.CreateInstance(tabWindowType, fixture.Window, fixture.Project)!;
+            Assert.True(tab.TabControl.SelectTab(Symbol("DynTab_2931")));
+            Assert.True(tab.Load(fixture.Item<DBItem>(node), true));
+
+            var page = (VO.Window)XSharp.__Usual.ToObject(tab.TabControl.CurrentPage);
+            page.GetAllChildren().Select(u => XSharp.__Usual.ToObject(u)).OfType<VO.SingleLineEdit>().Single().TextValue = "Checked";
+            Assert.True(tab.Save());
+
+            Assert.Equal("Checked", fixture.Executer.ExecuteScalar($"SELECT text_data FROM {table} WHERE flag_no = '2931'", new ParamDictionary()));
+        }
+        finally
+        {
+            fixture.Executer.ExecuteNonQuery($"DELETE FROM {table} WHERE flag_no = '2931'; DELETE FROM purchase_flag WHERE flag_no = '2931'", new ParamDictionary());
+        }
+    }
+
+    /// <summary>
     /// J075: the room's purchase summary (the window the purchase lists' rooms open) shows the chair moved to the tender
     /// with what each stage holds of it, ordered and not yet received, and the room's planned table not yet tendered.
     /// </summary>
