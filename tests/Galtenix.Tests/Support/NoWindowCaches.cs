@@ -2,16 +2,16 @@ using Domain.DynGui;
 
 namespace Galtenix.Tests.Support;
 
-/// <summary>A project's window caches when no dynamic form is laid out: the windows add no dynamic tabs.</summary>
+/// <summary>A project's window caches when no dynamic form is laid out but the Midafen or tender form a test gives: the windows add no other dynamic tabs.</summary>
 internal sealed class NoWindowCaches : IWindowCacheProvider
 {
-    public WindowCache MidafenWindowCache => null!;
+    public WindowCache MidafenWindowCache { get; init; } = null!;
     public WindowCache RdsWindowCache => null!;
     public WindowCache ArticleTypeWindowCache => null!;
     public WindowCache ArticleWindowCache => null!;
     public WindowCache ArticleInstanceWindowCache => null!;
     public WindowCache FunctionProgramWindowCache => null!;
     public WindowCache SystemWindowCache => null!;
-    public WindowCache TenderWindowCache => null!;
+    public WindowCache TenderWindowCache { get; init; } = null!;
     public WindowCache ReportWindowCache => null!;
 }
