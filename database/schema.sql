@@ -826,6 +826,24 @@ RETURNS TABLE (room integer, flag_no text, group_no text, group_element_no text,
          CASE WHEN f.type IN ('N', 'd') THEN l.old_value::numeric END, CASE WHEN f.type = 'l' THEN l.old_value::boolean END,
          CASE WHEN f.type = 'X' THEN l.old_value END, 'rfp_data_room', NULL, NULL, false, NULL, NULL, NULL, NULL
     FROM later l JOIN rfp_field f USING (flag_no, group_no, group_element_no, field_no) WHERE l.action <> 'INSERT' $$;
+-- Named programmed areas of rooms (sql22a; RoomPreferencesManager.RoomSqmAttributeNames, Room.LoadSqms/GetSqm/SetSqm, ImportRoom.SetSqm,
+-- the room search's PROG_SQM_* columns): the names, and per room one area a name (0 until set, never negative), which the
+-- database gives every room for every name, since the client only updates them.
+CREATE TABLE IF NOT EXISTS sqm_name (id serial PRIMARY KEY, name text NOT NULL UNIQUE);
+CREATE TABLE IF NOT EXISTS room_sqm (room integer NOT NULL REFERENCES room ON DELETE CASCADE,
+  name text NOT NULL REFERENCES sqm_name (name) ON UPDATE CASCADE ON DELETE CASCADE,
+  sqm numeric NOT NULL DEFAULT 0 CONSTRAINT room_sqm_sqm_check CHECK (sqm >= 0), PRIMARY KEY (room, name));
+CREATE OR REPLACE FUNCTION room_sqm_rows() RETURNS trigger LANGUAGE plpgsql AS $$
+BEGIN
+  IF TG_TABLE_NAME = 'room' THEN
+    INSERT INTO room_sqm (room, name) SELECT NEW.id, name FROM sqm_name;
+  ELSE
+    INSERT INTO room_sqm (room, name) SELECT id, NEW.name FROM room;
+  END IF;
+  RETURN NULL;
+END $$;
+CREATE OR REPLACE TRIGGER room_sqm_rows AFTER INSERT ON room FOR EACH ROW EXECUTE FUNCTION room_sqm_rows();
+CREATE OR REPLACE TRIGGER room_sqm_rows AFTER INSERT ON sqm_name FOR EACH ROW EXECUTE FUNCTION room_sqm_rows();
 
 -- 037 TorvozaGaltenix
 -- The projects the login offers (ProjectBuilder.GetProjectQuery): the project's builder (constructor)

@@ -1,0 +1,45 @@
+using Galtenix.Tests.InfrastructureTests;
+using Galtenix.Tests.Support;
+using Infrastructure.Data;
+using Library_XSharp;
+using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.Library;
+using Xunit;
+
+namespace Galtenix.Tests.TorvozaGaltenixClasses;
+
+/// <summary>
+/// J037: a room's named programmed areas (sqm_name, room_sqm), which the area import writes through Room.SetSqm: each name's
+/// area is stored, the room's programmed area is their sum, and a negative area is refused by the check the error translation names.
+/// </summary>
+[Collection("VoQueryLegacyTests")]
+public class RoomNamedAreaTests
+{
+    [Fact]
+    public void A_rooms_named_areas_are_stored_and_sum_to_its_programmed_area()
+    {
+        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+        int level = 0;
+        try
+        {
+            executer.ExecuteNonQuery("INSERT INTO sqm_name (name) VALUES ('Net 37s'), ('Side 37s')", new ParamDictionary());
+            level = (int)executer.ExecuteScalar("INSERT INTO room_function_structure (project_id, no, name) VALUES ('37s', '1', 'Ward') RETURNING id", new ParamDictionary());
+            var id = (int)executer.ExecuteScalar($"INSERT INTO room (level, room_func_no, name) VALUES ({level}, '1.01', 'Lab') RETURNING id", new ParamDictionary());
+            var project = LegacyProject.Open(executer, "37s", LegacyProject.Tester());
+            var room = new Room(id, project);
+
+            Assert.True(room.SetSqm("Net 37s", 8));
+            Assert.True(room.SetSqm("Side 37s", 4.5));
+            Assert.Equal(12.5, (double)room.ProgrammedSqm);
+            Assert.Equal(4.5, (double)new Room(id, project).GetSqm("Side 37s"));
+            Assert.Equal("room_sqm_sqm_check", Assert.Throws<Npgsql.PostgresException>(() => room.SetSqm("Net 37s", -1)).ConstraintName);
+            Assert.Equal(8m, executer.ExecuteScalar($"SELECT sqm FROM room_sqm WHERE room = {id} AND name = 'Net 37s'", new ParamDictionary()));
+        }
+        finally
+        {
+            executer.ExecuteNonQuery($"DELETE FROM sqm_name WHERE name LIKE '% 37s'; DELETE FROM room WHERE level = {level}; DELETE FROM room_function_structure WHERE id = {level}", new ParamDictionary());
+            Frontend.Infrastructure.DI.Container.NinjectInstance?.Unbind<ISqlExecuter>();
+            VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
+        }
+    }
+}
