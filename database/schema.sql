@@ -844,6 +844,12 @@ BEGIN
 END $$;
 CREATE OR REPLACE TRIGGER room_sqm_rows AFTER INSERT ON room FOR EACH ROW EXECUTE FUNCTION room_sqm_rows();
 CREATE OR REPLACE TRIGGER room_sqm_rows AFTER INSERT ON sqm_name FOR EACH ROW EXECUTE FUNCTION room_sqm_rows();
+-- The descriptions of rooms and standard rooms by the names of room_description_field / standard_room_description_field
+-- (sql22a; AbstractRoom.GetRoomDescription/SetRoomDescription, the room import's description columns, the room searches).
+CREATE TABLE IF NOT EXISTS room_description (room integer NOT NULL REFERENCES room ON DELETE CASCADE, name text NOT NULL, value text,
+  PRIMARY KEY (room, name));
+CREATE TABLE IF NOT EXISTS standard_room_description (room integer NOT NULL REFERENCES standard_room ON DELETE CASCADE, name text NOT NULL, value text,
+  PRIMARY KEY (room, name));
 
 -- 037 TorvozaGaltenix
 -- The projects the login offers (ProjectBuilder.GetProjectQuery): the project's builder (constructor)

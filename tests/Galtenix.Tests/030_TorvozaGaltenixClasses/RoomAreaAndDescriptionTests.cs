@@ -9,14 +9,16 @@ using Xunit;
 namespace Galtenix.Tests.TorvozaGaltenixClasses;
 
 /// <summary>
-/// J037: a room's named programmed areas (sqm_name, room_sqm), which the area import writes through Room.SetSqm: each name's
-/// area is stored, the room's programmed area is their sum, and a negative area is refused by the check the error translation names.
+/// J037: the values the room import writes through the room: its named programmed areas (sqm_name, room_sqm; Room.SetSqm) and
+/// its descriptions (room_description; RoomDescriptionImportAttribute through AbstractRoom.Get/SetRoomDescription).
 /// </summary>
 [Collection("VoQueryLegacyTests")]
-public class RoomNamedAreaTests
+public class RoomAreaAndDescriptionTests
 {
+    // Each name's area is stored, the programmed area is their sum, a negative area is refused by the check the error
+    // translation names (CheckConstraintViolation).
     [Fact]
-    public void A_rooms_named_areas_are_stored_and_sum_to_its_programmed_area()
+    public void A_rooms_named_areas_and_descriptions_are_stored_as_the_import_writes_them()
     {
         using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
         int level = 0;
@@ -34,6 +36,12 @@ public class RoomNamedAreaTests
             Assert.Equal(4.5, (double)new Room(id, project).GetSqm("Side 37s"));
             Assert.Equal("room_sqm_sqm_check", Assert.Throws<Npgsql.PostgresException>(() => room.SetSqm("Net 37s", -1)).ConstraintName);
             Assert.Equal(8m, executer.ExecuteScalar($"SELECT sqm FROM room_sqm WHERE room = {id} AND name = 'Net 37s'", new ParamDictionary()));
+
+            // A description is replaced, and an empty one removed.
+            Assert.True(room.SetRoomDescription("Use 37s", "Teaching") && room.SetRoomDescription("Use 37s", "Research"));
+            Assert.Equal("Research", new Room(id, project).GetRoomDescription("Use 37s"));
+            Assert.True(room.SetRoomDescription("Use 37s", ""));
+            Assert.Equal("", room.GetRoomDescription("Use 37s"));
         }
         finally
         {
