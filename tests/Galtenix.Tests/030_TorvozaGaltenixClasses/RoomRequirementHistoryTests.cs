@@ -12,7 +12,8 @@ namespace Galtenix.Tests.TorvozaGaltenixClasses;
 /// <summary>
 /// J030: a room's requirement values as of a past day (RFPFieldHistoryDataManager over get_rfp2(room, day)): the database logs
 /// each change of a room's value (log_rfp_data_room), and the day's values are the current ones taken back over the later
-/// changes; a value first given later is not there. (Nothing in the first commit creates the manager.)
+/// changes; a value first given later is not there. (Nothing in the first commit creates the manager.) The room's last
+/// change of its requirements is the log's newest entry.
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class RoomRequirementHistoryTests
@@ -52,6 +53,8 @@ public class RoomRequirementHistoryTests
 
             Assert.Equal(number, fields.TryGetValue("1", out var n) ? (double)n.Value : null);
             Assert.Equal(text, fields.TryGetValue("2", out var t) ? (string)t.Value : null);
+            // The room shows its requirements' last change from the same log (Room.GetLastChangedRFP, get_rfp_room_log).
+            Assert.Contains("2022", new Room(id, project).RFPChanged);
         }
         finally
         {
