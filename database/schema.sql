@@ -1266,6 +1266,13 @@ RETURNS TABLE (room_id integer, article_id integer, rule_id integer, severity in
 CREATE OR REPLACE FUNCTION check_rules_in_room2(p_room integer)
 RETURNS TABLE (room_id integer, article_id integer, rule_id integer, severity integer) LANGUAGE sql STABLE AS $$
   SELECT x.* FROM rfp_article_constraint c, check_rule_in_rooms(c.id, false, ARRAY[p_room]) x $$;
+-- The value of one data-sheet field of each room of a project, as the room shows it (get_rfp2): the room search's join for a
+-- data-sheet condition (RFPSearchAttribute, sql22a).
+CREATE OR REPLACE FUNCTION get_all_rfp_data_in_project(p_flag text, p_group text, p_element text, p_field text, p_project text)
+RETURNS TABLE (room integer, text_data text, numeric_data numeric, logical_data boolean, html_data text) LANGUAGE sql STABLE AS $$
+  SELECT r.id, d.text_data, d.numeric_data, d.logical_data, d.html_data
+    FROM room r JOIN room_function_structure f ON f.id = r.level AND f.project_id = p_project CROSS JOIN LATERAL get_rfp2(r.id) d
+   WHERE (d.flag_no, d.group_no, d.group_element_no, d.field_no) = (p_flag, p_group, p_element, p_field) $$;
 -- 008 IfcBaseIfcClasses
 -- The IFC model store (Ifc.Base.IfcObjectStore): one table per IFC entity class, ifc_<entity>,
 -- holding that class's own attributes and inheriting its supertype's table, so a query on a
