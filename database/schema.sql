@@ -826,6 +826,30 @@ RETURNS TABLE (room integer, flag_no text, group_no text, group_element_no text,
          CASE WHEN f.type IN ('N', 'd') THEN l.old_value::numeric END, CASE WHEN f.type = 'l' THEN l.old_value::boolean END,
          CASE WHEN f.type = 'X' THEN l.old_value END, 'rfp_data_room', NULL, NULL, false, NULL, NULL, NULL, NULL
     FROM later l JOIN rfp_field f USING (flag_no, group_no, group_element_no, field_no) WHERE l.action <> 'INSERT' $$;
+-- Named programmed areas of rooms (sql22a; RoomPreferencesManager.RoomSqmAttributeNames, Room.LoadSqms/GetSqm/SetSqm, ImportRoom.SetSqm,
+-- the room search's PROG_SQM_* columns): the names, and per room one area a name (0 until set, never negative), which the
+-- database gives every room for every name, since the client only updates them.
+CREATE TABLE IF NOT EXISTS sqm_name (id serial PRIMARY KEY, name text NOT NULL UNIQUE);
+CREATE TABLE IF NOT EXISTS room_sqm (room integer NOT NULL REFERENCES room ON DELETE CASCADE,
+  name text NOT NULL REFERENCES sqm_name (name) ON UPDATE CASCADE ON DELETE CASCADE,
+  sqm numeric NOT NULL DEFAULT 0 CONSTRAINT room_sqm_sqm_check CHECK (sqm >= 0), PRIMARY KEY (room, name));
+CREATE OR REPLACE FUNCTION room_sqm_rows() RETURNS trigger LANGUAGE plpgsql AS $$
+BEGIN
+  IF TG_TABLE_NAME = 'room' THEN
+    INSERT INTO room_sqm (room, name) SELECT NEW.id, name FROM sqm_name;
+  ELSE
+    INSERT INTO room_sqm (room, name) SELECT id, NEW.name FROM room;
+  END IF;
+  RETURN NULL;
+END $$;
+CREATE OR REPLACE TRIGGER room_sqm_rows AFTER INSERT ON room FOR EACH ROW EXECUTE FUNCTION room_sqm_rows();
+CREATE OR REPLACE TRIGGER room_sqm_rows AFTER INSERT ON sqm_name FOR EACH ROW EXECUTE FUNCTION room_sqm_rows();
+-- The descriptions of rooms and standard rooms by the names of room_description_field / standard_room_description_field
+-- (sql22a; AbstractRoom.GetRoomDescription/SetRoomDescription, the room import's description columns, the room searches).
+CREATE TABLE IF NOT EXISTS room_description (room integer NOT NULL REFERENCES room ON DELETE CASCADE, name text NOT NULL, value text,
+  PRIMARY KEY (room, name));
+CREATE TABLE IF NOT EXISTS standard_room_description (room integer NOT NULL REFERENCES standard_room ON DELETE CASCADE, name text NOT NULL, value text,
+  PRIMARY KEY (room, name));
 -- Every ancestor of each article (article.parent_id, a child article's parent): one row per pair, the
 -- inherited pictures and files of a child article (Article.Images, GetFiles, OfferedArticle's files) and Article.IsDescendant.
 CREATE VIEW article_children AS
@@ -1296,6 +1320,13 @@ RETURNS TABLE (room_id integer, article_id integer, rule_id integer, severity in
 CREATE OR REPLACE FUNCTION check_rules_in_room2(p_room integer)
 RETURNS TABLE (room_id integer, article_id integer, rule_id integer, severity integer) LANGUAGE sql STABLE AS $$
   SELECT x.* FROM rfp_article_constraint c, check_rule_in_rooms(c.id, false, ARRAY[p_room]) x $$;
+-- The value of one data-sheet field of each room of a project, as the room shows it (get_rfp2): the room search's join for a
+-- data-sheet condition (RFPSearchAttribute, sql22a).
+CREATE OR REPLACE FUNCTION get_all_rfp_data_in_project(p_flag text, p_group text, p_element text, p_field text, p_project text)
+RETURNS TABLE (room integer, text_data text, numeric_data numeric, logical_data boolean, html_data text) LANGUAGE sql STABLE AS $$
+  SELECT r.id, d.text_data, d.numeric_data, d.logical_data, d.html_data
+    FROM room r JOIN room_function_structure f ON f.id = r.level AND f.project_id = p_project CROSS JOIN LATERAL get_rfp2(r.id) d
+   WHERE (d.flag_no, d.group_no, d.group_element_no, d.field_no) = (p_flag, p_group, p_element, p_field) $$;
 -- The room occurrences a tender may still take (Tender.OccurrencesToPurchase: TenderAOWin's choose-occurrences dialog,
 -- whose rows go on to move_to_tender): those, in not deleted rooms of the tender's project, of the articles of the
 -- tender's group and its subgroups whose priority the tender takes as quantity (tender_priority type 'Q') or as option
