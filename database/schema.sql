@@ -829,6 +829,30 @@ RETURNS TABLE (room integer, flag_no text, group_no text, group_element_no text,
          CASE WHEN f.type IN ('N', 'd') THEN l.old_value::numeric END, CASE WHEN f.type = 'l' THEN l.old_value::boolean END,
          CASE WHEN f.type = 'X' THEN l.old_value END, 'rfp_data_room', NULL, NULL, false, NULL, NULL, NULL, NULL
     FROM later l JOIN rfp_field f USING (flag_no, group_no, group_element_no, field_no) WHERE l.action <> 'INSERT' $$;
+-- Named programmed areas of rooms (sql22a; RoomPreferencesManager.RoomSqmAttributeNames, Room.LoadSqms/GetSqm/SetSqm, ImportRoom.SetSqm,
+-- the room search's PROG_SQM_* columns): the names, and per room one area a name (0 until set, never negative), which the
+-- database gives every room for every name, since the client only updates them.
+CREATE TABLE IF NOT EXISTS sqm_name (id serial PRIMARY KEY, name text NOT NULL UNIQUE);
+CREATE TABLE IF NOT EXISTS room_sqm (room integer NOT NULL REFERENCES room ON DELETE CASCADE,
+  name text NOT NULL REFERENCES sqm_name (name) ON UPDATE CASCADE ON DELETE CASCADE,
+  sqm numeric NOT NULL DEFAULT 0 CONSTRAINT room_sqm_sqm_check CHECK (sqm >= 0), PRIMARY KEY (room, name));
+CREATE OR REPLACE FUNCTION room_sqm_rows() RETURNS trigger LANGUAGE plpgsql AS $$
+BEGIN
+  IF TG_TABLE_NAME = 'room' THEN
+    INSERT INTO room_sqm (room, name) SELECT NEW.id, name FROM sqm_name;
+  ELSE
+    INSERT INTO room_sqm (room, name) SELECT id, NEW.name FROM room;
+  END IF;
+  RETURN NULL;
+END $$;
+CREATE OR REPLACE TRIGGER room_sqm_rows AFTER INSERT ON room FOR EACH ROW EXECUTE FUNCTION room_sqm_rows();
+CREATE OR REPLACE TRIGGER room_sqm_rows AFTER INSERT ON sqm_name FOR EACH ROW EXECUTE FUNCTION room_sqm_rows();
+-- The descriptions of rooms and standard rooms by the names of room_description_field / standard_room_description_field
+-- (sql22a; AbstractRoom.GetRoomDescription/SetRoomDescription, the room import's description columns, the room searches).
+CREATE TABLE IF NOT EXISTS room_description (room integer NOT NULL REFERENCES room ON DELETE CASCADE, name text NOT NULL, value text,
+  PRIMARY KEY (room, name));
+CREATE TABLE IF NOT EXISTS standard_room_description (room integer NOT NULL REFERENCES standard_room ON DELETE CASCADE, name text NOT NULL, value text,
+  PRIMARY KEY (room, name));
 -- Every ancestor of each article (article.parent_id, a child article's parent): one row per pair, the
 -- inherited pictures and files of a child article (Article.Images, GetFiles, OfferedArticle's files) and Article.IsDescendant.
 CREATE VIEW article_children AS
@@ -1299,6 +1323,13 @@ RETURNS TABLE (room_id integer, article_id integer, rule_id integer, severity in
 CREATE OR REPLACE FUNCTION check_rules_in_room2(p_room integer)
 RETURNS TABLE (room_id integer, article_id integer, rule_id integer, severity integer) LANGUAGE sql STABLE AS $$
   SELECT x.* FROM rfp_article_constraint c, check_rule_in_rooms(c.id, false, ARRAY[p_room]) x $$;
+-- The value of one data-sheet field of each room of a project, as the room shows it (get_rfp2): the room search's join for a
+-- data-sheet condition (RFPSearchAttribute, sql22a).
+CREATE OR REPLACE FUNCTION get_all_rfp_data_in_project(p_flag text, p_group text, p_element text, p_field text, p_project text)
+RETURNS TABLE (room integer, text_data text, numeric_data numeric, logical_data boolean, html_data text) LANGUAGE sql STABLE AS $$
+  SELECT r.id, d.text_data, d.numeric_data, d.logical_data, d.html_data
+    FROM room r JOIN room_function_structure f ON f.id = r.level AND f.project_id = p_project CROSS JOIN LATERAL get_rfp2(r.id) d
+   WHERE (d.flag_no, d.group_no, d.group_element_no, d.field_no) = (p_flag, p_group, p_element, p_field) $$;
 -- The room occurrences a tender may still take (Tender.OccurrencesToPurchase: TenderAOWin's choose-occurrences dialog,
 -- whose rows go on to move_to_tender): those, in not deleted rooms of the tender's project, of the articles of the
 -- tender's group and its subgroups whose priority the tender takes as quantity (tender_priority type 'Q') or as option
@@ -1323,6 +1354,37 @@ CREATE FUNCTION get_occurrences_to_purchase(integer) RETURNS TABLE (quantity_id 
 -- The change log of purchase occurrences (the log window of PurchaseOccurrenceInRoomWindow, LogRecordManagerSimplePurchaseOccurrence).
 CREATE TABLE IF NOT EXISTS purchase_occurrence_log (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user,
   action text, field text, old_value text, new_value text, note text, change_list integer, occurrence_id integer);
+-- The item individuals of purchase occurrences (ArticleIndividual; OfferedArticle.Individuals, its order and addition-order
+-- occurrences count the received ones). The legacy names of the room and room-template occurrences the purchase queries join
+-- by a purchase occurrence's quantity_id (OfferedArticle.OrderOccurrences): the room occurrences (occurrence) and the
+-- room templates' occurrences (standard_room_occurrence, of no equipment list kind).
+CREATE TABLE IF NOT EXISTS article_individual (individual_id serial PRIMARY KEY, occurrence_id integer NOT NULL REFERENCES purchase_occurrence ON DELETE CASCADE,
+  no text, note text, barcode text, alt_id text, owner text, serial_no text);
+CREATE VIEW article_room_quantity AS SELECT occurrence_id AS quantity_id, room_id, article_id, quantity, existing_quantity, owner, priority,
+  equipment_list_type_id FROM occurrence;
+CREATE VIEW article_std_room_quantity AS SELECT id AS quantity_id, standard_room_id AS room_id, article_id, quantity, NULL::integer AS equipment_list_type_id
+  FROM standard_room_occurrence;
+-- An order's DynGui values (OrderFieldData: the order tabs of the purchase view and the consignation view), one row a field.
+CREATE TABLE IF NOT EXISTS order_data (tender_id integer NOT NULL, agreement_id integer NOT NULL, order_id integer NOT NULL,
+  flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL, field_no text NOT NULL, text_data text,
+  numeric_data numeric, logical_data boolean, html_data text,
+  PRIMARY KEY (tender_id, agreement_id, order_id, flag_no, group_no, group_element_no, field_no));
+-- When and by whom an order was made (Order.Load reads them whenever an order's tab window loads it).
+ALTER TABLE tender_order ADD COLUMN IF NOT EXISTS created timestamp DEFAULT now(), ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user;
+-- The DynGui values of tender groups, tenders, offers and agreements (TenderGroupFieldData, TenderFieldData, OfferFieldData,
+-- DynamicAgreementFieldData: the dynamic tabs of their tab windows), one row a field, keyed as those classes key them.
+CREATE TABLE IF NOT EXISTS tender_group_data (tender_group_id integer NOT NULL, flag_no text NOT NULL, group_no text NOT NULL,
+  group_element_no text NOT NULL, field_no text NOT NULL, text_data text, numeric_data numeric, logical_data boolean, html_data text,
+  PRIMARY KEY (tender_group_id, flag_no, group_no, group_element_no, field_no));
+CREATE TABLE IF NOT EXISTS tender_data (tender_id integer NOT NULL, flag_no text NOT NULL, group_no text NOT NULL,
+  group_element_no text NOT NULL, field_no text NOT NULL, text_data text, numeric_data numeric, logical_data boolean, html_data text,
+  PRIMARY KEY (tender_id, flag_no, group_no, group_element_no, field_no));
+CREATE TABLE IF NOT EXISTS offer_data (tender_id integer NOT NULL, supplier_id integer NOT NULL, flag_no text NOT NULL, group_no text NOT NULL,
+  group_element_no text NOT NULL, field_no text NOT NULL, text_data text, numeric_data numeric, logical_data boolean, html_data text,
+  PRIMARY KEY (tender_id, supplier_id, flag_no, group_no, group_element_no, field_no));
+CREATE TABLE IF NOT EXISTS agreement_data (tender_id integer NOT NULL, agreement_id integer NOT NULL, flag_no text NOT NULL, group_no text NOT NULL,
+  group_element_no text NOT NULL, field_no text NOT NULL, text_data text, numeric_data numeric, logical_data boolean, html_data text,
+  PRIMARY KEY (tender_id, agreement_id, flag_no, group_no, group_element_no, field_no));
 -- 008 IfcBaseIfcClasses
 -- The IFC model store (Ifc.Base.IfcObjectStore): one table per IFC entity class, ifc_<entity>,
 -- holding that class's own attributes and inheriting its supertype's table, so a query on a

@@ -17,7 +17,8 @@ namespace Galtenix.Tests.GalteNix;
 /// A room's chair moved to a tender, agreed with the supplier and ordered: the tender (J069), the
 /// agreement (J073) and the order (J074) of the purchase tree each hold the article with the quantity
 /// that stage holds, and the room's purchase summary shows every stage (J075); the tender's
-/// announcement page (J069), its cost page (J072), the agreement's cost page (J073) and the offer's detail page (J071).
+/// announcement page (J069), its cost page (J072), the agreement's cost page (J073), the offer's detail page (J071) and
+/// the tender group's statistics (J068).
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class PurchaseTabArticleTests
@@ -139,6 +140,66 @@ public class PurchaseTabArticleTests
 
         Assert.Equal(quantity, occurrence.Quantity);
         Assert.Equal(2931, ((OfferedArticle)XSharp.RT.Functions.IVarGet(occurrence, "OfferedArticle")).ID);
+    }
+
+    /// <summary>
+    /// J068: a tender group's statistics page (TenderGroupStatisticsWindow, as the group's tab window makes it) counts the
+    /// group's chair once each as an article, tendered, offered and agreed.
+    /// </summary>
+    [Fact]
+    public void The_tender_groups_statistics_page_counts_the_article_at_each_stage()
+    {
+        using var fixture = new Fixture();
+        var tab = new TenderSubGroupTabWindow(fixture.Window, fixture.Project);
+        Assert.True(tab.TabControl.SelectTab(Symbol("TENDERGROUPSTATISTICSWINDOW")));
+
+        Assert.True(tab.Load(fixture.Item<TenderGroup>("TenderGroup2932"), true));
+
+        var page = (TenderGroupStatisticsWindow)XSharp.__Usual.ToObject(tab.TabControl.CurrentPage);
+        Assert.Equal(1, page.ListView.ItemCount);
+        Assert.Equal(new[] { "1", "1", "1", "1" }, FirstRow(page.ListView).Skip(2).Take(4).Select(t => t.Trim()));
+    }
+
+    /// <summary>
+    /// J068, J069, J071: a value typed on a dynamic tab of the tender group's, the tender's and the offer's tab windows is
+    /// saved for the item in its value table.
+    /// </summary>
+    [Theory]
+    [InlineData(typeof(TenderSubGroupTabWindow), "TenderGroup2932", "tendergroup", "tender_group_data")]
+    [InlineData(typeof(TenderTabWindow), "Tender2931", "tender", "tender_data")]
+    [InlineData(typeof(OfferTabWindow), "Offer2931Supplier2931", "offer", "offer_data")]
+    public void A_value_typed_on_a_dynamic_tab_is_saved_for_the_item(System.Type tabWindowType, string node, string placement, string table)
+    {
+        using var fixture = new Fixture();
+        var cache = new Domain.DynGui.WindowCache("Tender", true);
+        var flag = cache.CreateFlag();
+        (flag.FlagNo, flag.Label, flag.Placement, flag.Enabled) = ("2931", "Notes", placement, true);
+        var group = flag.CreateGroup();
+        group.GroupNo = "1";
+        var element = group.CreateGroupElement();
+        element.GroupElementNo = "1";
+        var field = element.CreateField();
+        (field.FieldNo, field.Label, field.Type) = ("1", "Note", Infrastructure.FieldDataType.Text);
+        fixture.Executer.ExecuteNonQuery("INSERT INTO purchase_flag (flag_no, placement) VALUES ('2931', @p); INSERT INTO purchase_group (flag_no, group_no) VALUES ('2931', '1'); " +
+            "INSERT INTO purchase_group_element (flag_no, group_no, group_element_no) VALUES ('2931', '1', '1'); INSERT INTO purchase_field (flag_no, group_no, group_element_no, field_no) VALUES ('2931', '1', '1', '1')",
+            new ParamDictionary { { "p", placement } });
+        try
+        {
+            fixture.Project.WindowCacheProvider = new NoWindowCaches { TenderWindowCache = cache };
+            var tab = (PurchaseTabWindow)System.Activator.CreateInstance(tabWindowType, fixture.Window, fixture.Project)!;
+            Assert.True(tab.TabControl.SelectTab(Symbol("DynTab_2931")));
+            Assert.True(tab.Load(fixture.Item<DBItem>(node), true));
+
+            var page = (VO.Window)XSharp.__Usual.ToObject(tab.TabControl.CurrentPage);
+            page.GetAllChildren().Select(u => XSharp.__Usual.ToObject(u)).OfType<VO.SingleLineEdit>().Single().TextValue = "Checked";
+            Assert.True(tab.Save());
+
+            Assert.Equal("Checked", fixture.Executer.ExecuteScalar($"SELECT text_data FROM {table} WHERE flag_no = '2931'", new ParamDictionary()));
+        }
+        finally
+        {
+            fixture.Executer.ExecuteNonQuery($"DELETE FROM {table} WHERE flag_no = '2931'; DELETE FROM purchase_flag WHERE flag_no = '2931'", new ParamDictionary());
+        }
     }
 
     /// <summary>
@@ -275,6 +336,32 @@ public class PurchaseTabArticleTests
         finally
         {
             fixture.Executer.ExecuteNonQuery($"DELETE FROM purchase_occurrence_log WHERE occurrence_id IN ({occurrence.OccurrenceId}, {occurrence.OccurrenceId + 100000})", new ParamDictionary());
+        }
+    }
+
+    /// <summary>
+    /// J074: the order's room pane (OrderOccurrenceSplitWindow: OfferedArticle.OrderOccurrences) gives the ordered chair's room
+    /// with the quantity ordered and agreed, ordered until a consignation receives it all.
+    /// </summary>
+    [Fact]
+    public void An_orders_room_occurrence_is_ordered_until_its_consignation_receives_it()
+    {
+        using var fixture = new Fixture();
+        var order = fixture.Item<Order>("ORDER2931");
+        var ordered = (PurchaseOccurrenceAccumulated)XSharp.__Usual.ToObject(Assert.Single(order.Occurrences));
+        var offered = (OfferedArticle)XSharp.RT.Functions.IVarGet(ordered, "OfferedArticle");
+        OrderOccurrence Room() => (OrderOccurrence)XSharp.__Usual.ToObject(Assert.Single(offered.OrderOccurrences(2931, 2931)));
+
+        var room = Room();
+        Assert.Equal(("29.001", 1, 2, 5), (room.Room.RoomFunctionNumber, room.Quantity, room.QuantityInAgreement, room.StatusIndex));
+        fixture.Executer.ExecuteNonQuery("INSERT INTO consignation_equipment (occurrence_id, quantity) SELECT occurrence_id, 1 FROM purchase_occurrence WHERE quantity_id = 2931", new ParamDictionary());
+        try
+        {
+            Assert.Equal((1, 10), (Room().QuantityInConsignation, Room().StatusIndex));
+        }
+        finally
+        {
+            fixture.Executer.ExecuteNonQuery("DELETE FROM consignation_equipment WHERE occurrence_id IN (SELECT occurrence_id FROM purchase_occurrence WHERE quantity_id = 2931)", new ParamDictionary());
         }
     }
 }
