@@ -904,6 +904,46 @@ BEGIN
       AND (coalesce(p_folder, 0) = 0 OR f.fileid IN (SELECT ff.fileid FROM tdb_folder_file_map ff WHERE ff.folder_id = p_folder))
     GROUP BY c.id;
 END $$;
+-- The articles of a room or a room template (their ids share room_id_seq), one row an occurrence (RuleRunWindow.EditEquipmentInRoom,
+-- RoomImportAttribute, StandardRoom.GetArticleOccurrences): kind 'room' adds a row for each sub-article of an occurrence's article
+-- (table_name 'article_sub_article', read-only), 'room-no-subarticle' leaves them out; a list type given keeps that equipment list's.
+-- gross is the planned quantity, net that less the existing equipment, the prices those at the article's price. The occurrence
+-- columns the legacy saves write (RoomArticleOccurrence, StandardRoomArticleOccurrence.Save) that it reads:
+ALTER TABLE occurrence ADD COLUMN IF NOT EXISTS comment text, ADD COLUMN IF NOT EXISTS category_id integer;
+ALTER TABLE standard_room_occurrence ADD COLUMN IF NOT EXISTS owner text, ADD COLUMN IF NOT EXISTS priority text,
+  ADD COLUMN IF NOT EXISTS comment text, ADD COLUMN IF NOT EXISTS equipment_list_type_id integer, ADD COLUMN IF NOT EXISTS category_id integer;
+CREATE FUNCTION article_occurence(p_kind text, p_room_id integer, p_list_type integer DEFAULT NULL) RETURNS TABLE (quantity_id integer,
+  article_id integer, room_id integer, room_func_no text, name text, article_func_no text, quantity numeric, existing_quantity numeric,
+  real_existing_quantity bigint, gross numeric, net numeric, gross_price numeric, net_price numeric, priority text, owner text,
+  comment text, status text, table_name text, equipment_list_type_id integer, project_id text, no_subarticle bigint, to_tender boolean,
+  responsibility text, sub_article_parent_id integer, article_sub_category_id integer) LANGUAGE plpgsql STABLE AS $$
+BEGIN
+  RETURN QUERY WITH occ AS (
+    SELECT o.occurrence_id AS quantity_id, o.article_id, o.room_id, r.room_func_no, r.name, o.quantity, o.existing_quantity, o.priority,
+      o.owner, o.comment, 'article_room_quantity'::text AS table_name, o.equipment_list_type_id, l.project_id, o.category_id
+    FROM occurrence o JOIN room r ON r.id = o.room_id LEFT JOIN room_function_structure l ON l.id = r.level WHERE o.room_id = p_room_id
+    UNION ALL
+    SELECT so.id, so.article_id, so.standard_room_id, sr.room_func_no, sr.name, so.quantity, so.existing_quantity, so.priority,
+      so.owner, so.comment, 'article_std_room_quantity', so.equipment_list_type_id, NULL, so.category_id
+    FROM standard_room_occurrence so JOIN standard_room sr ON sr.id = so.standard_room_id WHERE so.standard_room_id = p_room_id),
+  rows AS (
+    SELECT occ.*, NULL::integer AS sub_article_parent_id, NULL::text AS status FROM occ
+    UNION ALL
+    SELECT occ.quantity_id, s.sub_id, occ.room_id, occ.room_func_no, occ.name,
+      CASE WHEN s.quantity_calculate THEN occ.quantity * coalesce(s.quantity, 1) ELSE coalesce(s.quantity, 1) END, 0::numeric,
+      occ.priority, occ.owner, NULL, 'article_sub_article', occ.equipment_list_type_id, occ.project_id, NULL, occ.article_id, pa.article_func_no
+    FROM occ JOIN article_sub_article s ON s.parent_id = occ.article_id JOIN article pa ON pa.article_id = occ.article_id
+    WHERE p_kind = 'room')
+  SELECT x.quantity_id, x.article_id, x.room_id, x.room_func_no, x.name, a.article_func_no, x.quantity, x.existing_quantity,
+    (SELECT count(*) FROM article_existing_equipment e WHERE e.quantity_id = x.quantity_id AND e.article_id = x.article_id),
+    x.quantity, x.quantity - x.existing_quantity, x.quantity * a.price, (x.quantity - x.existing_quantity) * a.price, x.priority, x.owner,
+    x.comment, x.status, x.table_name, x.equipment_list_type_id, x.project_id,
+    CASE WHEN x.sub_article_parent_id IS NULL THEN (SELECT count(*) FROM article_sub_article s WHERE s.parent_id = x.article_id) ELSE 0 END,
+    x.table_name = 'article_room_quantity' AND EXISTS (SELECT 1 FROM purchase_occurrence po WHERE po.quantity_id = x.quantity_id),
+    a.responsibility, x.sub_article_parent_id, NULL::integer
+  FROM rows x JOIN article a ON a.article_id = x.article_id
+  WHERE p_list_type IS NULL OR x.equipment_list_type_id = p_list_type;
+END $$;
 
 -- 037 TorvozaGaltenix
 -- The projects the login offers (ProjectBuilder.GetProjectQuery): the project's builder (constructor)
@@ -1362,8 +1402,8 @@ CREATE TABLE IF NOT EXISTS article_individual (individual_id serial PRIMARY KEY,
   no text, note text, barcode text, alt_id text, owner text, serial_no text);
 CREATE VIEW article_room_quantity AS SELECT occurrence_id AS quantity_id, room_id, article_id, quantity, existing_quantity, owner, priority,
   equipment_list_type_id FROM occurrence;
-CREATE VIEW article_std_room_quantity AS SELECT id AS quantity_id, standard_room_id AS room_id, article_id, quantity, NULL::integer AS equipment_list_type_id
-  FROM standard_room_occurrence;
+CREATE VIEW article_std_room_quantity AS SELECT id AS quantity_id, standard_room_id AS room_id, article_id, quantity, NULL::integer AS equipment_list_type_id,
+  category_id FROM standard_room_occurrence;
 -- An order's DynGui values (OrderFieldData: the order tabs of the purchase view and the consignation view), one row a field.
 CREATE TABLE IF NOT EXISTS order_data (tender_id integer NOT NULL, agreement_id integer NOT NULL, order_id integer NOT NULL,
   flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL, field_no text NOT NULL, text_data text,

@@ -1,0 +1,54 @@
+using System.Linq;
+using Galtenix.Tests.InfrastructureTests;
+using Galtenix.Tests.Support;
+using Infrastructure.Data;
+using Library_XSharp;
+using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.Library;
+using Xunit;
+
+namespace Galtenix.Tests.TorvozaGaltenixClasses;
+
+/// <summary>
+/// J036: the template equipment Excel update (029 StandardRoomEquipmentExcelImportDialog.FindOccurrence) matches
+/// rows against a template's occurrences as StandardRoom reads them through article_occurence: each of the
+/// template's articles on its list, its sub-articles read-only under it, and none for another list.
+/// </summary>
+[Collection("VoQueryLegacyTests")]
+public class RoomTemplateEquipmentTests
+{
+    [Fact]
+    public void A_templates_occurrences_give_its_articles_with_their_sub_articles_by_list()
+    {
+        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+        int template = 0, furniture = 0, other = 0, parent = 0, sub = 0;
+        try
+        {
+            furniture = (int)executer.ExecuteScalar("INSERT INTO equipment_list_type (name) VALUES ('Furniture-36') RETURNING id", new ParamDictionary());
+            other = (int)executer.ExecuteScalar("INSERT INTO equipment_list_type (name) VALUES ('Medical-36') RETURNING id", new ParamDictionary());
+            parent = (int)executer.ExecuteScalar("INSERT INTO article (no, name, article_func_no, price) VALUES ('36.1', 'Bed', '36.1', 10) RETURNING article_id", new ParamDictionary());
+            sub = (int)executer.ExecuteScalar("INSERT INTO article (no, name, article_func_no, price) VALUES ('36.2', 'Mattress', '36.2', 2) RETURNING article_id", new ParamDictionary());
+            executer.ExecuteNonQuery($"INSERT INTO article_sub_article VALUES ({parent}, {sub}, 2, true)", new ParamDictionary());
+            template = (int)executer.ExecuteScalar("INSERT INTO standard_room (id, room_func_no, name, template_type) VALUES (nextval('room_id_seq'), 'E-36', 'Ward', 'E') RETURNING id", new ParamDictionary());
+            var quantityId = (int)executer.ExecuteScalar($"INSERT INTO standard_room_occurrence (standard_room_id, article_id, quantity, equipment_list_type_id, priority) VALUES ({template}, {parent}, 3, {furniture}, '1') RETURNING id", new ParamDictionary());
+            var user = LegacyProject.Tester();
+            var project = LegacyProject.Open(executer, "36", user);
+            var room = new StandardRoom(template, project);
+
+            var occurrences = room.Occurrences.Select(u => (StandardRoomArticleOccurrence)XSharp.__Usual.ToObject(u)).ToList();
+
+            Assert.Equal(new[] { (parent, 3, false), (sub, 6, true) }, occurrences.Select(o => (o.Article.ID, o.Quantity, o.SubArticle)));
+            Assert.All(occurrences, o => Assert.Equal((quantityId, furniture), (o.ID, o.ListType.Id)));
+            Assert.False(occurrences[1].Editable);
+            Assert.Empty(room.GetArticleOccurrences(true, null, project.RoomPreferencesManager.EquipmentListTypeByID(other)));
+        }
+        finally
+        {
+            executer.ExecuteNonQuery($"DELETE FROM standard_room WHERE id = {template}", new ParamDictionary());
+            executer.ExecuteNonQuery($"DELETE FROM article WHERE article_id IN ({parent}, {sub})", new ParamDictionary());
+            executer.ExecuteNonQuery($"DELETE FROM equipment_list_type WHERE id IN ({furniture}, {other})", new ParamDictionary());
+            Frontend.Infrastructure.DI.Container.NinjectInstance?.Unbind<ISqlExecuter>();
+            VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
+        }
+    }
+}
