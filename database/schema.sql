@@ -1402,8 +1402,13 @@ CREATE TABLE IF NOT EXISTS article_individual (individual_id serial PRIMARY KEY,
   no text, note text, barcode text, alt_id text, owner text, serial_no text);
 CREATE VIEW article_room_quantity AS SELECT occurrence_id AS quantity_id, room_id, article_id, quantity, existing_quantity, owner, priority,
   equipment_list_type_id FROM occurrence;
-CREATE VIEW article_std_room_quantity AS SELECT id AS quantity_id, standard_room_id AS room_id, article_id, quantity, NULL::integer AS equipment_list_type_id,
-  category_id FROM standard_room_occurrence;
+-- Rooms' and templates' occurrences take their ids from one sequence (StandardRoomArticleOccurrence.Save draws
+-- article_room_quantity_seq, then writes through the view), as rooms and templates share room_id_seq.
+CREATE SEQUENCE article_room_quantity_seq;
+ALTER TABLE occurrence ALTER occurrence_id SET DEFAULT nextval('article_room_quantity_seq');
+ALTER TABLE standard_room_occurrence ALTER id SET DEFAULT nextval('article_room_quantity_seq');
+CREATE VIEW article_std_room_quantity AS SELECT id AS quantity_id, standard_room_id AS room_id, article_id, quantity, equipment_list_type_id,
+  category_id, comment, owner, priority FROM standard_room_occurrence;
 -- An order's DynGui values (OrderFieldData: the order tabs of the purchase view and the consignation view), one row a field.
 CREATE TABLE IF NOT EXISTS order_data (tender_id integer NOT NULL, agreement_id integer NOT NULL, order_id integer NOT NULL,
   flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL, field_no text NOT NULL, text_data text,

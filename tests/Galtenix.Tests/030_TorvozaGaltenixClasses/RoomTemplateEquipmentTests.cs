@@ -41,6 +41,13 @@ public class RoomTemplateEquipmentTests
             Assert.All(occurrences, o => Assert.Equal((quantityId, furniture), (o.ID, o.ListType.Id)));
             Assert.False(occurrences[1].Editable);
             Assert.Empty(room.GetArticleOccurrences(true, null, project.RoomPreferencesManager.EquipmentListTypeByID(other)));
+
+            // The update writes matched rows back and adds new ones through the same view (ids from the shared sequence).
+            occurrences[0].Quantity = 5;
+            var added = new StandardRoomArticleOccurrence(occurrences[1].Article, room, occurrences[0].ListType, project) { IsNew = true, Editable = true, Priority = "1", Quantity = 4 };
+            Assert.True(occurrences[0].Save() && added.Save());
+            Assert.Equal(new[] { (parent, 5), (sub, 10), (sub, 4) }, room.GetArticleOccurrences(true, null, occurrences[0].ListType)
+                .Select(u => (ArticleOccurrence)XSharp.__Usual.ToObject(u)).Select(o => (o.Article.ID, o.Quantity)).OrderBy(o => o.Item1 != parent));
         }
         finally
         {
