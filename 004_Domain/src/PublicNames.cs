@@ -16,6 +16,9 @@ namespace Domain
             return ToCasing(Plural(name), casing);
         }
 
+        /// <summary>The public name of the type in the plural ("ExistingEquipment" gives "ExistingEquipments").</summary>
+        public static string GetPluralNameForType<T>() => ToPlural(typeof(T).Name, PublicNameCasingConvention.Pascal);
+
         /// <summary>English plural: "y" after a consonant gives "ies", a hissing end takes "es".</summary>
         private static string Plural(string name)
         {

@@ -13,6 +13,7 @@ namespace Frontend.Controls.WPF
         public override void Load()
         {
             Bind<IBackgroundProgressDialogService>().To<BackgroundProgressDialogService>();
+            Bind<Frontend.Infrastructure.Progress.IProgressDialogService>().To<BackgroundProgressDialogService>();
             Bind<ILoadingMessageService>().To<LoadingMessageService>();
             Bind<IColumnBuilderFactory>().To<ColumnBuilderFactory>();
             Bind<IColumnBuilder>().To<ColumnBuilder>();

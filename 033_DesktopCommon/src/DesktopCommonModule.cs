@@ -44,6 +44,7 @@ namespace Desktop.Common
             Bind<Reports.IRunningReportsManager>().To<Reports.RunningReportsManager>().InSingletonScope();
             // The property panes ask the providers (every PropertyPanelTypeViewModelProviderBase) for the view model of the focused type.
             Bind<Property.IPropertyPanelProviderRepository>().To<Property.PropertyPanelProviderRepository>();
+            Bind<Property.IDisplayablePropertiesProviderFactory>().To<Property.DisplayablePropertiesProviderFactory>();
             // The specification forms take the articles' view filters from their article levels.
             Bind<Managers.IArticleLevelInheritedPropertiesManager>().To<Desktop.Articles.Managers.ArticleLevelInheritedPropertiesManager>();
             // The refreshable login's token holder (017) reports expiry and revival through these.

@@ -28,5 +28,8 @@ namespace Frontend.Infrastructure.Progress
         public static ProgressMessage Normal(string text) => new ProgressMessage(text, ProgressMessageType.Information);
 
         public static ProgressMessage Error(string text) => new ProgressMessage(text, ProgressMessageType.Error);
+
+        /// <summary>The message's text (what a progress dialog shows of it).</summary>
+        public static explicit operator string(ProgressMessage message) => message.Text;
     }
 }

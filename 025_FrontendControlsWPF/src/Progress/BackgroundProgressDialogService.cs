@@ -12,7 +12,7 @@ namespace Frontend.Controls.WPF.Progress
 	/// and one owner, so every dialog it creates later shares whatever WithOptions and WithOwner
 	/// have set so far.
 	/// </summary>
-	public class BackgroundProgressDialogService : IBackgroundProgressDialogService, IProgressDialogBuilder<IBackgroundProgressDialogService>, IProgressWindow, IProgressDialog
+	public class BackgroundProgressDialogService : IBackgroundProgressDialogService, IProgressDialogBuilder<IBackgroundProgressDialogService>, Frontend.Infrastructure.Progress.IProgressDialogService, IProgressWindow, IProgressDialog
 	{
 		private readonly IGaltenixClientApplication? application;
 		private readonly ProgressDialogOptions options;
@@ -32,6 +32,18 @@ namespace Frontend.Controls.WPF.Progress
 		{
 			optionsBuilder.ThrowIfNull(nameof(optionsBuilder));
 			optionsBuilder(options);
+			return this;
+		}
+
+		Frontend.Infrastructure.Progress.IProgressDialogService IProgressDialogBuilder<Frontend.Infrastructure.Progress.IProgressDialogService>.WithOptions(Action<ProgressDialogOptions> optionsBuilder)
+		{
+			WithOptions(optionsBuilder);
+			return this;
+		}
+
+		Frontend.Infrastructure.Progress.IProgressDialogService IProgressDialogBuilder<Frontend.Infrastructure.Progress.IProgressDialogService>.WithOwner(System.Windows.Window owner)
+		{
+			WithOwner(owner);
 			return this;
 		}
 

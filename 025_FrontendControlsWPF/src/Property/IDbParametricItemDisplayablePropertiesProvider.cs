@@ -1,4 +1,5 @@
 using Infrastructure.ORM;
+using Infrastructure.Property.Model;
 
 namespace Frontend.Controls.WPF.Property
 {
@@ -9,5 +10,8 @@ namespace Frontend.Controls.WPF.Property
     public interface IDbParametricItemDisplayablePropertiesProvider : IDisplayablePropertiesProvider
     {
         DbParametricItem Item { get; }
+
+        /// <summary>True when the row of the definition may not be edited for the item.</summary>
+        bool IsPropertyReadOnly(IDisplayablePropertyDefinition definition);
     }
 }

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
 using Infrastructure.ORM;
 
 namespace Frontend.Controls.WPF.Property
@@ -24,5 +26,19 @@ namespace Frontend.Controls.WPF.Property
 
         /// <summary>Writes the items of all the providers (of this provider's kind) together.</summary>
         bool SaveMultiple(IEnumerable<IDisplayablePropertiesProvider> providers);
+
+        /// <summary>The asynchronous form of <see cref="Save"/>.</summary>
+        Task<bool> SaveAsync(CancellationToken cancellationToken = default)
+        {
+            cancellationToken.ThrowIfCancellationRequested();
+            return Task.FromResult(Save());
+        }
+
+        /// <summary>The asynchronous form of <see cref="SaveMultiple"/>.</summary>
+        Task<bool> SaveMultipleAsync(IEnumerable<IDisplayablePropertiesProvider> providers, CancellationToken cancellationToken = default)
+        {
+            cancellationToken.ThrowIfCancellationRequested();
+            return Task.FromResult(SaveMultiple(providers));
+        }
     }
 }

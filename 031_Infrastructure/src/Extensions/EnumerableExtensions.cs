@@ -102,6 +102,15 @@ namespace Infrastructure.Extensions
             return enumerator.MoveNext() && !enumerator.MoveNext();
         }
 
+        /// <summary>Makes the list hold the items instead of what it held.</summary>
+        public static void ReplaceAll<T>(this IList<T> list, IEnumerable<T> items)
+        {
+            var newItems = items.ToList();
+            list.Clear();
+            foreach (var item in newItems)
+                list.Add(item);
+        }
+
         public static bool HasMultiple<T>(this IEnumerable<T> source)
         {
             return source != null && source.Skip(1).Any();

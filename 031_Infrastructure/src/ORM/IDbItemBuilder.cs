@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Linq.Expressions;
 using System.Threading;
 using System.Threading.Tasks;
@@ -70,6 +71,13 @@ namespace Infrastructure.ORM
         /// those items.
         /// </summary>
         List<TItem> Reload(IEnumerable<TItem> items, IEnumerable<AttributeDefinition> attributes, DbFilter filter);
+
+        /// <summary>
+        /// Reads again the database attributes the definitions stand for, of the items the filter
+        /// (if any) still reads; gives those items.
+        /// </summary>
+        Task<List<TItem>> ReloadAsync(IEnumerable<TItem> items, IEnumerable<IAttributeDefinition> definitions, DbFilter filter, CancellationToken cancellationToken = default) =>
+            Task.FromResult(Reload(items, definitions?.SelectMany(definition => definition.ToDbAttributes()).Distinct().Cast<AttributeDefinition>().ToList(), filter));
 
         /// <summary>Reads the items' default attributes again; gives those still there.</summary>
         Task<List<TItem>> RefreshAsync(IEnumerable<TItem> items, CancellationToken cancellationToken = default) =>

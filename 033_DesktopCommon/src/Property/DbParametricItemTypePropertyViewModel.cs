@@ -14,6 +14,7 @@ using Frontend.WPF.View;
 using Infrastructure.DynGUI;
 using Infrastructure.Extensions;
 using Infrastructure.ORM;
+using Infrastructure.ORM.Attribute;
 using Infrastructure.Property.Model;
 using Languages;
 using System;

@@ -9,7 +9,6 @@ using Frontend.Infrastructure.Progress;
 using Infrastructure.Data;
 using Infrastructure.ORM;
 using Languages;
-using Shims.System.Linq;
 
 namespace Desktop.Common.Property
 {

@@ -1,13 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Input;
 using Frontend.Controls.WPF.Property;
 using Frontend.Infrastructure.Commands;
 using Frontend.WPF.PropertyChanged;
+using Frontend.WPF.Services;
 using Infrastructure.DynGUI;
 using Infrastructure.ORM;
 using Infrastructure.Property.Model;
+using Languages;
 
 namespace Desktop.Common.Property
 {
@@ -21,22 +25,35 @@ namespace Desktop.Common.Property
     {
         private List<PropertyRow> rows = new List<PropertyRow>();
         private List<IPropertyChangedAction> changedActions = new List<IPropertyChangedAction>();
+        private readonly IMessageBoxService messageBoxService;
 
         public PropertyControlViewModel(bool isMultiEdit)
         {
             IsMultiEdit = isMultiEdit;
             Items = new List<IDisplayablePropertiesProvider>();
-            SaveCommand = new DelegateCommand(o =>
+            SaveCommand = new AsyncDelegateCommand(async cancellationToken =>
             {
-                if (Save())
+                if (await SaveAsync(cancellationToken))
                     SaveButtonClicked?.Invoke();
+            });
+            ResetCommand = new AsyncDelegateCommand(cancellationToken =>
+            {
+                LoadItem(Items.ToList());
+                return Task.CompletedTask;
             });
         }
 
-        public event Action<PropertyControlViewModelSaveEventArgs> Saved;
+        /// <param name="messageBoxService">Asks whether to save the changes (<see cref="AskToSaveOrCancel"/>, <see cref="AskToSaveAsync"/>).</param>
+        public PropertyControlViewModel(bool isMultiEdit, IMessageBoxService messageBoxService)
+            : this(isMultiEdit)
+        {
+            this.messageBoxService = messageBoxService;
+        }
+
+        public PropertyControlSaveEvent Saved { get; set; } = new PropertyControlSaveEvent();
 
         /// <summary>Raised instead of <see cref="Saved"/> when all the items are new.</summary>
-        public event Action<PropertyControlViewModelSaveEventArgs> Added;
+        public PropertyControlSaveEvent Added { get; set; } = new PropertyControlSaveEvent();
 
         /// <summary>Raised after the save button saved the rows.</summary>
         public event Action SaveButtonClicked;
@@ -58,16 +75,24 @@ namespace Desktop.Common.Property
 
         public ICommand SaveCommand { get; }
 
+        /// <summary>Discards the changes: the rows show the items' values again.</summary>
+        public AsyncCommand ResetCommand { get; }
+
+        /// <summary>True while the rows are being saved.</summary>
+        public bool IsSaving { get; private set; }
+
         /// <summary>
-        /// Shows the values of the items: a row per definition, read from the items; the rules of
-        /// the first item's provider are told that the rows are loaded.
+        /// Shows the values of the items: a row per definition, read from the items (read-only where
+        /// a provider of the items forbids editing it); the rules of the first item's provider are
+        /// told that the rows are loaded.
         /// </summary>
         public void LoadItem(IList<IDisplayablePropertiesProvider> items)
         {
             Items = items.ToList();
             rows.ForEach(row => row.ValueChanged -= OnRowValueChanged);
             rows = (Definitions ?? Enumerable.Empty<IDisplayablePropertyDefinition>())
-                .Select(definition => new PropertyRow(definition, ReadValue(definition, Items)))
+                .Select(definition => new PropertyRow(definition, ReadValue(definition, Items),
+                    Items.OfType<IDbParametricItemDisplayablePropertiesProvider>().Any(provider => provider.IsPropertyReadOnly(definition))))
                 .ToList();
 
             var actions = Items.FirstOrDefault()?.PropertyActions ?? new List<IPropertyAction>();
@@ -86,6 +111,13 @@ namespace Desktop.Common.Property
             Notify(nameof(Properties));
         }
 
+        public Task LoadItemAsync(IList<IDisplayablePropertiesProvider> items, CancellationToken cancellationToken = default)
+        {
+            cancellationToken.ThrowIfCancellationRequested();
+            LoadItem(items);
+            return Task.CompletedTask;
+        }
+
         public void SetFocus()
         {
             FocusRequested?.Invoke();
@@ -98,15 +130,36 @@ namespace Desktop.Common.Property
         /// </summary>
         public bool Save()
         {
+            return SaveAsync().GetAwaiter().GetResult();
+        }
+
+        /// <summary>
+        /// <see cref="Save"/> for handlers that save asynchronously: the edited rows are written to
+        /// the items before such a handler stores them.
+        /// </summary>
+        public async Task<bool> SaveAsync(CancellationToken cancellationToken = default)
+        {
             if (!HasChanges || Items.Count == 0)
                 return true;
 
             var args = new PropertyControlViewModelSaveEventArgs(Items, SaveItems);
-            var handler = Items.All(item => item.IsNew) && Added != null ? Added : Saved;
-            if (handler != null)
-                handler(args);
-            else
-                args.Cancel = !SaveItems(Items);
+            var handler = Items.All(item => item.IsNew) && Added.HasHandlers ? Added : Saved;
+            IsSaving = true;
+            try
+            {
+                if (handler.HasHandlers)
+                {
+                    if (handler.HasAsyncHandlers)
+                        WriteRows(Items);
+                    await handler.RaiseAsync(args, cancellationToken);
+                }
+                else
+                    args.Cancel = !SaveItems(Items);
+            }
+            finally
+            {
+                IsSaving = false;
+            }
 
             if (args.Cancel)
                 return false;
@@ -115,12 +168,49 @@ namespace Desktop.Common.Property
             return true;
         }
 
+        /// <summary>Asks whether to save the changes: yes, no (discard) or cancel. No changes: no.</summary>
+        public AskResult AskToSaveOrCancel()
+        {
+            if (!HasChanges)
+                return AskResult.No;
+
+            switch (messageBoxService.YesNoCancel(Language.GetLang("LANG_DATA_CHANGED_DESC"), Language.GetLang("LANG_DATA_CHANGED_CAPTION")))
+            {
+                case System.Windows.MessageBoxResult.Yes:
+                    return AskResult.Yes;
+                case System.Windows.MessageBoxResult.No:
+                    return AskResult.No;
+                default:
+                    return AskResult.Cancel;
+            }
+        }
+
+        /// <summary>With changes, asks whether to save them: saves on yes, discards them otherwise.</summary>
+        public async Task AskToSaveAsync(CancellationToken cancellationToken = default)
+        {
+            if (!HasChanges)
+                return;
+
+            if (messageBoxService.YesNo(Language.GetLang("LANG_DATA_CHANGED_DESC"), Language.GetLang("LANG_DATA_CHANGED_CAPTION")) == System.Windows.MessageBoxResult.Yes)
+                await SaveAsync(cancellationToken);
+            else
+                await ResetCommand.ExecuteAsync(null, cancellationToken);
+        }
+
         private bool SaveItems(IEnumerable<IDisplayablePropertiesProvider> providers)
         {
             var items = providers.ToList();
             if (items.Count == 0)
                 return true;
 
+            WriteRows(items);
+            return items.Count == 1 ? items[0].Save() : items[0].SaveMultiple(items);
+        }
+
+        /// <summary>Writes the changed rows to the items (the rules of the rows first).</summary>
+        private void WriteRows(IEnumerable<IDisplayablePropertiesProvider> providers)
+        {
+            var items = providers.ToList();
             foreach (var row in rows.Where(row => row.HasChanged))
             {
                 foreach (var action in changedActions.Where(a => a.SourceDefinitions.Contains(row.Definition)))
@@ -134,8 +224,6 @@ namespace Desktop.Common.Property
                 foreach (var item in items.Select(ItemOf).OfType<IParametricItem>())
                     item.SetValue(attribute.Definition, row.Value);
             }
-
-            return items.Count == 1 ? items[0].Save() : items[0].SaveMultiple(items);
         }
 
         private void OnRowValueChanged(PropertyRow source)

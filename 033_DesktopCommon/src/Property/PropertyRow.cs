@@ -13,11 +13,12 @@ namespace Desktop.Common.Property
     {
         private object value;
 
-        public PropertyRow(IDisplayablePropertyDefinition definition, object value)
+        /// <param name="isReadOnly">True when a provider of the loaded items forbids editing the row.</param>
+        public PropertyRow(IDisplayablePropertyDefinition definition, object value, bool isReadOnly = false)
         {
             Definition = definition;
             this.value = value;
-            IsReadOnly = definition.IsReadOnly;
+            IsReadOnly = isReadOnly || definition.IsReadOnly;
         }
 
         public IDisplayablePropertyDefinition Definition { get; }

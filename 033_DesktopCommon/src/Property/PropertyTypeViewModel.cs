@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using Desktop.Common.MainViews;
 using Frontend.Infrastructure.Notification;
 using Frontend.WPF.PropertyChanged;
@@ -76,8 +78,20 @@ namespace Desktop.Common.Property
             return true;
         }
 
-        /// <summary>Shows the selection (called on each selection change while not suspended).</summary>
-        protected abstract void Update(IList<T> originalSelection);
+        /// <summary>
+        /// Shows the selection (called on each selection change while not suspended); unless
+        /// overridden, through <see cref="UpdateAsync"/>.
+        /// </summary>
+        protected virtual void Update(IList<T> originalSelection)
+        {
+            _ = UpdateAsync(originalSelection.ToList());
+        }
+
+        /// <summary>Shows the selection, for panes that load it asynchronously.</summary>
+        protected virtual Task UpdateAsync(IReadOnlyCollection<T> currentSelection, CancellationToken cancellationToken = default)
+        {
+            return Task.CompletedTask;
+        }
 
         protected void RaiseSelectionHandled()
         {

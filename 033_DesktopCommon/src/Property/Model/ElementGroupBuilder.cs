@@ -14,7 +14,7 @@ namespace Desktop.Common.Property.Model
     /// field's id is its definition's id; its control follows the attribute's data type, a
     /// definition with value choices (or options) is shown as a combo box.
     /// </summary>
-    public class ElementGroupBuilder
+    public class ElementGroupBuilder : IDynElementGroupBuilder
     {
         private readonly IAttributeDecimalDigitsProvider decimalDigitsProvider;
 
