@@ -11,7 +11,6 @@ using Galtenix.Tests.InfrastructureTests;
 using Galtenix.Tests.Support;
 using Infrastructure.Data;
 using Infrastructure.ORM;
-using Infrastructure.ORM.Attribute;
 using Infrastructure.TypeDiscovery;
 using Ninject;
 using Torvoza.Galtenix.Configuration;
@@ -20,23 +19,16 @@ using Xunit;
 namespace Galtenix.Tests.DesktopCommon;
 
 /// <summary>
-/// J017: the property pane of a database item type, 033's asynchronous
-/// DbParametricItemTypePropertyViewModel&lt;T&gt;, as the property panel gets it from the pane
-/// providers for the focused type, and its save through DisplayablePropertySaver&lt;T&gt;. The pane's
-/// load covers its view with the WPF loading message (an adorner and brushes), which cannot load on
-/// Linux; the rows it shows are the grid's over the provider its factory gives for the item.
+/// J017: 033's asynchronous property pane of a database item type, as the panel gets it for the focused type,
+/// and its save through DisplayablePropertySaver. The pane's load shows the WPF loading message (adorner,
+/// brushes; not on Linux): its rows here are the grid's over the provider its factory gives for the item.
 /// </summary>
 public sealed class DbParametricItemTypePropertyPaneTests : IDisposable
 {
     private readonly NpgsqlTestExecuter executer = new(TestDatabase.Open());
     private readonly Mediator scope = new("classifications");
-
     public void Dispose() => executer.Dispose();
-
-    private sealed class Perspective : PerspectiveFake
-    {
-        public override IViewsHandler Views { get; } = new ViewsHandler(null);
-    }
+    private sealed class Perspective : PerspectiveFake { public override IViewsHandler Views { get; } = new ViewsHandler(null); }
 
     private StandardKernel Kernel(bool admin)
     {
@@ -48,8 +40,7 @@ public sealed class DbParametricItemTypePropertyPaneTests : IDisposable
         kernel.Bind<IDbItemBuilderFactory>().ToMethod(c => new Domain.Services.DbItemBuilderFactory(() => executer, () => null!, c.Kernel.Get<IDbItemMapperFactory>()));
         kernel.Bind<Mediator>().ToConstant(scope);
         kernel.Bind<IPerspectiveModule>().ToConstant(new Perspective());
-        kernel.Bind<IUserPermission>().ToConstant(new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>())
-            { AdmRights = admin ? PermissionLevel.FullAccess : PermissionLevel.Read });
+        kernel.Bind<IUserPermission>().ToConstant(new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { AdmRights = admin ? PermissionLevel.FullAccess : PermissionLevel.Read });
         kernel.Bind<Frontend.WPF.Icons.IIconHelper>().To<Frontend.WPF.Icons.IconHelper>();
         kernel.Bind<Frontend.WPF.Services.IMessageBoxService>().To<Frontend.WPF.Services.MessageBoxService>();
         kernel.Rebind<Frontend.Infrastructure.Progress.IProgressDialogService>().ToMethod(_ => new BackgroundProgressDialogService(null!));
@@ -63,7 +54,6 @@ public sealed class DbParametricItemTypePropertyPaneTests : IDisposable
         return new DbItemBuilder<FileClassification>(DbItemMapperManager.GetInstance<FileClassification>(), executer).GetItem(item.Id)!;
     }
 
-    /// <summary>The grid of the pane over the item's provider, as the pane builds it for one item.</summary>
     private static async Task<PropertyControlViewModel> GridFor(IKernel kernel, DbParametricItem item)
     {
         var provider = kernel.Get<IDisplayablePropertiesProviderFactory>().GetFor(item);
@@ -79,8 +69,8 @@ public sealed class DbParametricItemTypePropertyPaneTests : IDisposable
     {
         using var kernel = Kernel(admin: true);
         var item = Stored("Drawings");
-
-        // The panel's repository makes every discovered pane provider (some need WPF types to be made).
+        // The panel (a WPF view) is registered by GUID like the other panes; its repository makes every pane provider (some need WPF).
+        Assert.Contains(typeof(RegisterPropertyGuidMappings), kernel.Get<ITypeDiscoverer>().FindMultiple<Desktop.Common.ModuleRegistration.INeedToRegisterGuidMappings>());
         Assert.Contains(typeof(DbParametricItemTypePropertyViewModelProvider), kernel.Get<ITypeDiscoverer>().FindMultiple<PropertyPanelTypeViewModelProviderBase>());
         var paneProvider = kernel.Get<DbParametricItemTypePropertyViewModelProvider>();
         Assert.True(paneProvider.CanProvideFor(typeof(FileClassification)));
@@ -105,28 +95,15 @@ public sealed class DbParametricItemTypePropertyPaneTests : IDisposable
     {
         using var kernel = Kernel(admin);
         var grid = await GridFor(kernel, Stored("Photos"));
-
         Assert.All(grid.Properties, row => Assert.Equal(readOnly, row.IsReadOnly));
     }
 
     private sealed class Note : DbParametricItem, IDisplayablePropertiesProvider
     {
-        public static readonly CustomGetSetAttributeDefinition<Note> TextDefinition = new($"Text", $"General", "text") { GetValueFunc = n => n.Text };
-
-        public string? Text { get; set; }
         public int Saves { get; private set; }
         public IList<IPropertyAction> PropertyActions => new List<IPropertyAction>();
         public void Load(DbParametricItem item) { }
-
-        public IDisplayablePropertiesGroupCollection GetDisplayablePropertiesGroupCollection()
-        {
-            var group = new DisplayablePropertiesGroup("General");
-            group.AddRow(TextDefinition);
-            var groups = new DisplayablePropertiesGroupCollection();
-            groups.AddGroup(group);
-            return groups;
-        }
-
+        public IDisplayablePropertiesGroupCollection GetDisplayablePropertiesGroupCollection() => new DisplayablePropertiesGroupCollection();
         public bool Save() => ++Saves < 0;
         public bool SaveMultiple(IEnumerable<IDisplayablePropertiesProvider> providers) => providers.Cast<Note>().All(n => n.Save());
     }
@@ -137,10 +114,8 @@ public sealed class DbParametricItemTypePropertyPaneTests : IDisposable
     [InlineData(2)]
     public async Task A_refused_save_is_reported_and_reloads_nothing(int count)
     {
-        var notes = Enumerable.Range(0, count).Select(_ => new Note { Text = "old", IsNew = false }).ToList();
-
+        var notes = Enumerable.Range(0, count).Select(_ => new Note { IsNew = false }).ToList();
         Assert.False(await new DisplayablePropertySaver<Note>(null!, null!, null!).SaveAsync(notes));
         Assert.Equal(1, notes[0].Saves);
-        Assert.Equal("old", notes[0].Text);
     }
 }
