@@ -1174,12 +1174,27 @@ CREATE FUNCTION present_value(integer) RETURNS numeric LANGUAGE sql STABLE AS $$
 -- The evaluation matrix: the criteria of a tender article with their weights (summing to 1), the score
 -- of each offered article per criterion (EvaluationMatrixRecord), and an offered article's weighted sum.
 CREATE TABLE IF NOT EXISTS tender_article_evaluation_matrix_criteria (tender_id integer NOT NULL, article_id integer NOT NULL,
-  criteria text NOT NULL, weight numeric, PRIMARY KEY (tender_id, article_id, criteria));
+  criteria text NOT NULL, weight numeric CONSTRAINT tender_article_evaluation_matrix_criteria_weight CHECK (weight BETWEEN 0 AND 1),
+  PRIMARY KEY (tender_id, article_id, criteria));
 CREATE TABLE IF NOT EXISTS evaluation_matrix (offered_article integer NOT NULL REFERENCES offered_article ON DELETE CASCADE,
   article_id integer NOT NULL, tender_id integer NOT NULL, criteria text NOT NULL, value numeric, comment text, PRIMARY KEY (offered_article, criteria));
 CREATE FUNCTION evaluation_sum(integer) RETURNS numeric LANGUAGE sql STABLE AS $$
   SELECT sum(c.weight * e.value) FROM evaluation_matrix e
     JOIN tender_article_evaluation_matrix_criteria c USING (tender_id, article_id, criteria) WHERE e.offered_article = $1 $$;
+-- The standard criteria (their weight check named as 031's CheckConstraintViolation knows it) and the copies of
+-- ChangeEvaluationMatrixDialog: copy_evaluation_matrix(from article, from tender, to article, to tender) gives the
+-- target tender article the source's criteria in place of its own (a copy onto itself changes nothing);
+-- copy_standard_evaluation_matrix(article, tender) gives it the standard criteria the same way.
+CREATE TABLE IF NOT EXISTS evaluation_matrix_criteria (criteria text PRIMARY KEY, weight numeric CHECK (weight BETWEEN 0 AND 1));
+CREATE FUNCTION copy_evaluation_matrix(bigint, bigint, bigint, bigint) RETURNS void LANGUAGE sql AS $$
+  DELETE FROM tender_article_evaluation_matrix_criteria WHERE article_id = $3 AND tender_id = $4 AND ($1, $2) IS DISTINCT FROM ($3, $4);
+  INSERT INTO tender_article_evaluation_matrix_criteria (tender_id, article_id, criteria, weight)
+    SELECT $4, $3, criteria, weight FROM tender_article_evaluation_matrix_criteria WHERE article_id = $1 AND tender_id = $2
+    ON CONFLICT DO NOTHING $$;
+CREATE FUNCTION copy_standard_evaluation_matrix(bigint, bigint) RETURNS void LANGUAGE sql AS $$
+  DELETE FROM tender_article_evaluation_matrix_criteria WHERE article_id = $1 AND tender_id = $2;
+  INSERT INTO tender_article_evaluation_matrix_criteria (tender_id, article_id, criteria, weight)
+    SELECT $2, $1, criteria, weight FROM evaluation_matrix_criteria $$;
 -- The contact persons of suppliers (SupplierContact), the one an offer is sent to, and the tender groups a
 -- supplier delivers in with the contact person for each (TenderGroupSupplierRelation, Supplier.TenderGroups).
 CREATE TABLE IF NOT EXISTS supplier_contact (id serial PRIMARY KEY, supplier_id integer NOT NULL REFERENCES supplier ON DELETE CASCADE,

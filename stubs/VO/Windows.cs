@@ -423,13 +423,27 @@ namespace VO
 
         public virtual bool IsModal { get; protected set; } = true;
         public virtual __Usual Result { get; set; }
+        /// <summary>The result EndDialog was last given, as a number (VO's nResult).</summary>
+        protected int nResult;
         public virtual __Usual Ok(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual Cancel(params __Usual[] args) => __Usual._NIL;
+
+        /// <summary>Answers a modal dialog in place of a user when it shows (tests set it); null: it returns at once.</summary>
+        public static Action<DialogWindow> Answer { get; set; }
+
+        public override __Usual Show(params __Usual[] args)
+        {
+            base.Show(args);
+            if (IsModal && Answer != null)
+                Answer(this);
+            return __Usual._NIL;
+        }
 
         /// <summary>Ends the dialog with the given result (default 0).</summary>
         public virtual __Usual EndDialog(params __Usual[] args)
         {
             Result = args != null && args.Length > 0 ? args[0] : (__Usual)0;
+            nResult = Result.IsNumeric ? (int)Result : 0;
             Visible = false;
             return Result;
         }

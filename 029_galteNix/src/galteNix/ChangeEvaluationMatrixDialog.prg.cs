@@ -18,6 +18,11 @@ namespace galteNix
     {
         protected TenderArticle oTA;
 
+        /// <summary>ChangeEvaluationMatrixDialog(oOwner, oProject, oTenderArticle): the criteria of the tender article.</summary>
+        public ChangeEvaluationMatrixDialog(object oOwner, Project oProject, DBItem oItem) : base(oOwner, oProject, oItem)
+        {
+        }
+
         #region PROPERTIES
         public virtual EventHandler<int> DialogClosingEvent { get; set; }
 
