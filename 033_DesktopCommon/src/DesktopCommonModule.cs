@@ -33,6 +33,10 @@ namespace Desktop.Common
             Bind<Files.IDesktopGenericFileService>().To<Files.DesktopGenericFileService>();
             Bind<CommonDialogs.ICommonArticleDialogs>().To<CommonDialogs.CommonArticleDialogs>();
             Bind<Images.Services.IImageUploadServiceResolver>().To<Images.Services.ImageUploadServiceResolver>();
+            // The image export dialog (ImageExportDialogViewModel<,>) of the article pictures; nothing opens it yet.
+            Bind(typeof(Images.Services.IImageExportService<,>)).To(typeof(Images.Services.ImageExportService<,>));
+            Bind<Images.Factories.IImageFileNameFactory<Domain.Article, Domain.Entities.ArticleImage>>().To<Images.Factories.ArticleImageFileNameFactory>();
+            Bind<Frontend.Controls.WPF.Property.IDisplayablePropertiesProviderFactory>().To<Frontend.Controls.WPF.Property.DisplayablePropertiesProviderFactory>();
             Bind<DialogServices.IArticleDialogService>().To<DialogServices.ArticleDialogService>();
             // The request listeners reuse an open dialog instead of stacking a second copy.
             Bind<Views.IViewFinder>().To<Views.ViewFinder>();

@@ -186,5 +186,18 @@ namespace Infrastructure.Extensions
         {
             return values == null ? new List<T>() : values.OfType<T>().ToList();
         }
+
+        /// <summary>
+        /// Empties the collection and adds the items, in their order.
+        /// </summary>
+        public static void ReplaceAll<T>(this ICollection<T> collection, IEnumerable<T> items)
+        {
+            var newItems = items.ToList();
+            collection.Clear();
+            foreach (var item in newItems)
+            {
+                collection.Add(item);
+            }
+        }
     }
 }

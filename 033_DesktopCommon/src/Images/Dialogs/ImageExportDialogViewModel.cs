@@ -3,6 +3,7 @@ using Desktop.Common.Images.Exceptions;
 using Desktop.Common.Images.Factories;
 using Desktop.Common.Images.Services;
 using Domain;
+using Domain.Entities;
 using Frontend.Controls.WPF.Property;
 using Frontend.Infrastructure.Commands;
 using Frontend.WPF.Services;
@@ -114,7 +115,7 @@ namespace Desktop.Common.Images.Dialogs
         {
             using (var folderBrowseDialog = new FolderBrowserDialog())
             {
-                if (folderBrowseDialog.ShowDialog() != DialogResult.OK)
+                if (folderBrowseDialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
                 {
                     return;
                 }
