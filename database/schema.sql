@@ -329,6 +329,10 @@ CREATE TABLE log_system (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT 
 CREATE TABLE log_file (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, action text, field text,
   old_value text, new_value text, note text, change_list integer, source text, file_id integer, file_revision integer);
 
+-- Whether an article is to be placed in the model: the occurrence comparison (033) states its
+-- rows by it.
+ALTER TABLE article ADD COLUMN to_be_modeled boolean NOT NULL DEFAULT false;
+
 -- 005 DomainServices
 
 -- The versions of products and of their DynGui values (ProductCoreLogManager, ProductDynGuiLogManager

@@ -37,6 +37,9 @@ namespace Domain
 
         public string BimId { get; set; }
 
+        /// <summary>Whether the article is to be placed in the model (to_be_modeled).</summary>
+        public bool ToBeModeled { get; set; }
+
         /// <summary>The signed-in user's permission over the article (through its responsibility).</summary>
         public PermissionLevel UserPermission { get; set; }
 

@@ -27,6 +27,7 @@ namespace Domain
                 Value("name").BindTo(x => x.Name).WithLabelConstant("LANG_NAME");
                 Value("level_id").BindTo(x => x.ArticleLevelId);
                 Value("bim_id").BindTo(x => x.BimId).WithLabelConstant("LANG_BIM_ID");
+                Value("to_be_modeled").BindTo(x => x.ToBeModeled);
                 SelectAttribute("user_permission", alias => "(SELECT coalesce(min(ur.rights), 5) FROM user_responsibility ur" +
                         $" WHERE ur.username = current_user AND ur.responsibility = {alias}.responsibility)")
                     .BindTo(x => x.UserPermission);

@@ -48,6 +48,8 @@ namespace Desktop.Common
             Bind<Managers.IArticleLevelInheritedPropertiesManager>().To<Desktop.Articles.Managers.ArticleLevelInheritedPropertiesManager>();
             // The refreshable login's token holder (017) reports expiry and revival through these.
             Bind<Frontend.Infrastructure.Oidc.ModernLogin.IModernTokenExpireEvents>().To<Authentication.TokenEvents>();
+            // The occurrence comparison list's rows, with their status by the current IFC configurations.
+            Bind<Occurrences.ExternalComparison.Rows.IOccurrenceMatchResultRowViewModelFactory>().To<Occurrences.ExternalComparison.Rows.OccurrenceMatchResultRowViewModelFactory>();
             Bind<IViewsHandler>().ToMethod(context => new ViewsHandler(paneType => (IPaneViewModel) context.Kernel.Get(paneType)));
         }
     }

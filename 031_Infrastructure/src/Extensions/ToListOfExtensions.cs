@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -12,6 +13,12 @@ namespace Infrastructure.Extensions
         public static List<T> ToListOf<T>(this IEnumerable<T> source)
         {
             return source.ToList();
+        }
+
+        /// <summary>An untyped sequence (a list control's selected items) as a list of the given type.</summary>
+        public static List<T> ToListOf<T>(this IEnumerable source)
+        {
+            return source.Cast<T>().ToList();
         }
     }
 }

@@ -5,6 +5,7 @@ using Desktop.Common.PaneTitles;
 using Desktop.Common.Panes;
 using Frontend.Controls.WPF.GridListView;
 using Frontend.Controls.WPF.GridListView.AddRemoveColumns;
+using Frontend.Controls.WPF.GridListView.Builders;
 using Frontend.Controls.WPF.MultiThreading;
 using Frontend.Infrastructure.Commands;
 using Frontend.Infrastructure.Notification;
