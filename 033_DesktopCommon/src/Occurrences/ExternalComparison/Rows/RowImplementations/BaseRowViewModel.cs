@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Desktop.Common.Perspective;
 using Integration.Concepts.ExternalDataSources.MatchResult.ResultTypes;
 using Integration.Concepts.ExternalDataSources.Occurrences;
@@ -45,28 +46,10 @@ namespace Desktop.Common.Occurrences.ExternalComparison.Rows.RowImplementations
         public abstract string RoomName { get; }
 
         /// <summary>The planned quantity: the sum of the occurrences' quantities.</summary>
-        public decimal PlannedQuantity
-        {
-            get
-            {
-                decimal quantity = 0;
-                foreach (var occurrence in Occurrences)
-                    quantity += occurrence.Quantity;
-                return quantity;
-            }
-        }
+        public decimal PlannedQuantity => Occurrences.Sum(o => o.Quantity);
 
         /// <summary>The modelled quantity: the number of model instances.</summary>
-        public int ModelledQuantity
-        {
-            get
-            {
-                var count = 0;
-                foreach (var unused in ExternalInstances)
-                    count++;
-                return count;
-            }
-        }
+        public int ModelledQuantity => ExternalInstances.Count();
 
         /// <summary>The value of the configuration's key attribute the item has; null when it has none.</summary>
         protected static string KeyValueOf(Integration.Concepts.Model.IReadOnlyExternalItem item, Integration.Concepts.IAttributeConfiguration configuration)
