@@ -2334,6 +2334,14 @@ CREATE TABLE sync_setup_option (id serial PRIMARY KEY, sync_setup_id integer NOT
 -- 002/003 IFC import
 
 -- 033 DesktopCommon
+-- The product an occurrence is bought as (033 AssignProductImplementation sets it after a product is created for
+-- its article); the occurrences the assignments may change, with the user's permission over each (as the product's,
+-- through its article's responsibility; 5 without one).
+ALTER TABLE occurrence ADD COLUMN IF NOT EXISTS product_id integer REFERENCES offered_article ON DELETE SET NULL;
+CREATE VIEW purchase_occurrence_view AS SELECT o.occurrence_id, o.article_id, o.product_id,
+  (SELECT coalesce(min(ur.rights), 5) FROM article a JOIN user_responsibility ur ON ur.responsibility = a.responsibility
+    AND ur.username = current_user WHERE a.article_id = o.article_id) AS occurrence_permission
+  FROM occurrence o;
 
 -- 006 Reports
 -- Stored Excel export definitions and the favourites of reports and Excel exports (ReportRepository):

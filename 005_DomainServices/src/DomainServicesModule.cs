@@ -41,6 +41,7 @@ namespace Domain.Services
             Bind<Files.IUncategorizedFilesService>().To<Files.UncategorizedFilesService>();
             Bind<Files.IFileClassificationService>().To<Files.FileClassificationService>();
             Bind<Responsibilities.IResponsibilityService>().To<Responsibilities.ResponsibilityService>();
+            Bind<Products.IProductDisplayablePropertyMapperSettings>().To<Products.ProductDisplayablePropertyMapperSettings>();
         }
     }
 }

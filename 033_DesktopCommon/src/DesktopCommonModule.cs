@@ -48,6 +48,10 @@ namespace Desktop.Common
             Bind<Managers.IArticleLevelInheritedPropertiesManager>().To<Desktop.Articles.Managers.ArticleLevelInheritedPropertiesManager>();
             // The refreshable login's token holder (017) reports expiry and revival through these.
             Bind<Frontend.Infrastructure.Oidc.ModernLogin.IModernTokenExpireEvents>().To<Authentication.TokenEvents>();
+            // The positional (?) queries of the product assignments, over the program's executer.
+            Bind<Infrastructure.Data.ISqlExecuterWithParams>().To<Connection.Infrastructure.SqlExecuterWithParams>();
+            Bind<Products.ICreateProductService>().To<Products.CreateProductService>();
+            Bind<Firms.Services.ICreateFirmDialogService>().To<Firms.Services.CreateFirmDialogService>();
             Bind<IViewsHandler>().ToMethod(context => new ViewsHandler(paneType => (IPaneViewModel) context.Kernel.Get(paneType)));
         }
     }

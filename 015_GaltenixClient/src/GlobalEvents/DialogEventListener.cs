@@ -59,6 +59,7 @@ namespace Galtenix.Client.GlobalEvents
 			GlobalMessenger.SubscribeTo<RequestFileDialog>(ShowFileDialog);
 			GlobalMessenger.SubscribeTo<RequestRoomDialogById<Room>>(OpenRoomDialogById);
 			GlobalMessenger.SubscribeTo<RequestArticleDialogById>(OpenArticleDialogById);
+			GlobalMessenger.SubscribeTo<RequestNewProductDialog>(ShowNewProductDialog);
 		}
 
 		private static void LoadRoom<TViewType>(RequestRoomDialog<TViewType> request, 
@@ -208,6 +209,11 @@ namespace Galtenix.Client.GlobalEvents
 			// publisher reads them after Publish returns.
 			request.DialogResult = DialogHelper.StaticShowModalDialog(viewModel.View, viewModel);
 			request.File = viewModel.Dialog.File;
+		}
+
+		private static void ShowNewProductDialog(RequestNewProductDialog request)
+		{
+			request.DialogResult = new Desktop.Common.Dialogs.Product.NewProductDialogView(request.Product).ShowDialog() == true;
 		}
 
 		/// <summary>
