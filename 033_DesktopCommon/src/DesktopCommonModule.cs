@@ -54,6 +54,10 @@ namespace Desktop.Common
             Bind<Frontend.Infrastructure.Oidc.ModernLogin.IModernTokenExpireEvents>().To<Authentication.TokenEvents>();
             // The occurrence comparison list's rows, with their status by the current IFC configurations.
             Bind<Occurrences.ExternalComparison.Rows.IOccurrenceMatchResultRowViewModelFactory>().To<Occurrences.ExternalComparison.Rows.OccurrenceMatchResultRowViewModelFactory>();
+            // The positional (?) queries of the product assignments, over the program's executer.
+            Bind<Infrastructure.Data.ISqlExecuterWithParams>().To<Connection.Infrastructure.SqlExecuterWithParams>();
+            Bind<Products.ICreateProductService>().To<Products.CreateProductService>();
+            Bind<Firms.Services.ICreateFirmDialogService>().To<Firms.Services.CreateFirmDialogService>();
             Bind<IViewsHandler>().ToMethod(context => new ViewsHandler(paneType => (IPaneViewModel) context.Kernel.Get(paneType)));
         }
     }
