@@ -33,6 +33,10 @@ namespace Desktop.Common
             Bind<Files.IDesktopGenericFileService>().To<Files.DesktopGenericFileService>();
             Bind<CommonDialogs.ICommonArticleDialogs>().To<CommonDialogs.CommonArticleDialogs>();
             Bind<Images.Services.IImageUploadServiceResolver>().To<Images.Services.ImageUploadServiceResolver>();
+            // The image export dialog (ImageExportDialogViewModel<,>) of the article pictures; nothing opens it yet.
+            Bind(typeof(Images.Services.IImageExportService<,>)).To(typeof(Images.Services.ImageExportService<,>));
+            Bind<Images.Factories.IImageFileNameFactory<Domain.Article, Domain.Entities.ArticleImage>>().To<Images.Factories.ArticleImageFileNameFactory>();
+            Bind<Frontend.Controls.WPF.Property.IDisplayablePropertiesProviderFactory>().To<Frontend.Controls.WPF.Property.DisplayablePropertiesProviderFactory>();
             Bind<DialogServices.IArticleDialogService>().To<DialogServices.ArticleDialogService>();
             // The request listeners reuse an open dialog instead of stacking a second copy.
             Bind<Views.IViewFinder>().To<Views.ViewFinder>();
@@ -44,11 +48,16 @@ namespace Desktop.Common
             Bind<Reports.IRunningReportsManager>().To<Reports.RunningReportsManager>().InSingletonScope();
             // The property panes ask the providers (every PropertyPanelTypeViewModelProviderBase) for the view model of the focused type.
             Bind<Property.IPropertyPanelProviderRepository>().To<Property.PropertyPanelProviderRepository>();
-            Bind<Property.IDisplayablePropertiesProviderFactory>().To<Property.DisplayablePropertiesProviderFactory>();
             // The specification forms take the articles' view filters from their article levels.
             Bind<Managers.IArticleLevelInheritedPropertiesManager>().To<Desktop.Articles.Managers.ArticleLevelInheritedPropertiesManager>();
             // The refreshable login's token holder (017) reports expiry and revival through these.
             Bind<Frontend.Infrastructure.Oidc.ModernLogin.IModernTokenExpireEvents>().To<Authentication.TokenEvents>();
+            // The occurrence comparison list's rows, with their status by the current IFC configurations.
+            Bind<Occurrences.ExternalComparison.Rows.IOccurrenceMatchResultRowViewModelFactory>().To<Occurrences.ExternalComparison.Rows.OccurrenceMatchResultRowViewModelFactory>();
+            // The positional (?) queries of the product assignments, over the program's executer.
+            Bind<Infrastructure.Data.ISqlExecuterWithParams>().To<Connection.Infrastructure.SqlExecuterWithParams>();
+            Bind<Products.ICreateProductService>().To<Products.CreateProductService>();
+            Bind<Firms.Services.ICreateFirmDialogService>().To<Firms.Services.CreateFirmDialogService>();
             Bind<IViewsHandler>().ToMethod(context => new ViewsHandler(paneType => (IPaneViewModel) context.Kernel.Get(paneType)));
         }
     }

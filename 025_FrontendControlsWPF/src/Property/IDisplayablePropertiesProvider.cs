@@ -14,6 +14,9 @@ namespace Frontend.Controls.WPF.Property
         /// <summary>The rules between the rows; null when the provider has none yet.</summary>
         IList<IPropertyAction> PropertyActions { get; }
 
+        /// <summary>What the pane shows as the loaded item's name (empty for none).</summary>
+        string Label => string.Empty;
+
         /// <summary>True while the loaded item is not stored yet.</summary>
         bool IsNew { get; }
 

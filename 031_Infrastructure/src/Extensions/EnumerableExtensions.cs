@@ -102,15 +102,6 @@ namespace Infrastructure.Extensions
             return enumerator.MoveNext() && !enumerator.MoveNext();
         }
 
-        /// <summary>Makes the list hold the items instead of what it held.</summary>
-        public static void ReplaceAll<T>(this IList<T> list, IEnumerable<T> items)
-        {
-            var newItems = items.ToList();
-            list.Clear();
-            foreach (var item in newItems)
-                list.Add(item);
-        }
-
         public static bool HasMultiple<T>(this IEnumerable<T> source)
         {
             return source != null && source.Skip(1).Any();
@@ -194,6 +185,19 @@ namespace Infrastructure.Extensions
         public static List<T> ObjectArrayToList<T>(this object[] values)
         {
             return values == null ? new List<T>() : values.OfType<T>().ToList();
+        }
+
+        /// <summary>
+        /// Empties the collection and adds the items, in their order.
+        /// </summary>
+        public static void ReplaceAll<T>(this ICollection<T> collection, IEnumerable<T> items)
+        {
+            var newItems = items.ToList();
+            collection.Clear();
+            foreach (var item in newItems)
+            {
+                collection.Add(item);
+            }
         }
     }
 }

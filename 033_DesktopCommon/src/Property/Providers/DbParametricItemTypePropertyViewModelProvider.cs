@@ -1,4 +1,5 @@
 using System;
+using Frontend.Controls.WPF.Property;
 using Frontend.Infrastructure.Notification;
 using Frontend.WPF.View;
 using Infrastructure.ORM;

@@ -1,40 +1,38 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Frontend.Controls.WPF.Property;
 using Infrastructure.ORM;
 using Infrastructure.TypeDiscovery;
 using Ninject;
 using Ninject.Syntax;
 
-namespace Desktop.Common.Property
+namespace Frontend.Controls.WPF.Property
 {
     /// <summary>
-    /// Gives for a database item the program's properties provider of its type (the
-    /// <see cref="DbParametricItemDisplayablePropertiesProvider{T}"/> subclass for it), made by the
-    /// container and loaded with the item.
+    /// The provider bound in the container for the item's kind, else the program's provider class
+    /// for its type (the <see cref="DbParametricItemDisplayablePropertiesProvider{T}"/> subclass of
+    /// that type, made by the container), loaded with the item.
     /// </summary>
     public class DisplayablePropertiesProviderFactory : IDisplayablePropertiesProviderFactory
     {
         private readonly IResolutionRoot resolutionRoot;
         private readonly List<Type> providerTypes;
 
-        public DisplayablePropertiesProviderFactory(ITypeDiscoverer typeDiscoverer, IResolutionRoot resolutionRoot)
+        public DisplayablePropertiesProviderFactory(IResolutionRoot resolutionRoot, ITypeDiscoverer typeDiscoverer)
         {
             this.resolutionRoot = resolutionRoot;
             providerTypes = typeDiscoverer.FindMultiple<IDbParametricItemDisplayablePropertiesProvider>().Where(type => ItemTypeOf(type) != null).ToList();
         }
 
-        /// <summary>True when a provider stands for items of the type.</summary>
+        /// <summary>True when a provider class stands for items of the type.</summary>
         public bool CanProvideFor(Type itemType) => ProviderTypeFor(itemType) != null;
 
-        public IDisplayablePropertiesProvider GetFor(DbParametricItem item)
+        public IDisplayablePropertiesProvider GetFor<T>(T item) where T : DbParametricItem
         {
             var providerType = ProviderTypeFor(item.GetType());
-            if (providerType == null)
-                return null;
-
-            var provider = (IDisplayablePropertiesProvider) resolutionRoot.Get(providerType);
+            var provider = (IDisplayablePropertiesProvider) resolutionRoot.TryGet<DbParametricItemDisplayablePropertiesProvider<T>>()
+                           ?? (providerType == null ? null : (IDisplayablePropertiesProvider) resolutionRoot.Get(providerType))
+                           ?? throw new InvalidOperationException("No properties provider is bound for " + typeof(T).Name + ".");
             provider.Load(item);
             return provider;
         }
