@@ -54,6 +54,20 @@ public partial class ConsignationMenu : ContextMenu
 
 public class ConsignationOccurrenceSplitWindow : PurchaseOccurrenceSplitWindow
 {
+	/// <summary>
+	/// ConsignationOccurrenceSplitWindow(oOwner, oProject): the consignation order's articles (ConsignationArticleWindow)
+	/// above the equipment in rooms of the article selected there (ConsignationEquipmentWindow).
+	/// </summary>
+	public ConsignationOccurrenceSplitWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+	{
+		this.Layout = new Dimension(1, 2);
+		this.oArticleWin = new ConsignationArticleWindow(new __Usual(this), new __Usual(oProject), null);
+		this.oOccurrenceWin = new ConsignationEquipmentWindow(new __Usual(this), new __Usual(oProject), null);
+		this.oOccurrenceWin.ArticleWin = this.oArticleWin;
+		this.SetPaneClient(oArticleWin, 1);
+		this.SetPaneClient(oOccurrenceWin, 2);
+	}
+
 	[XSharp.Internal.ClipperCallingConvention(new string[] { "oFocusChangeEvent" })]
 	public override __Usual FocusChange(params __Usual[] args)
 	{

@@ -5,13 +5,15 @@ using XSharp;
 public class ConsignationTabWindow : PurchaseTabWindow
 {
     /// <summary>
-    /// ConsignationTabWindow(oOwner, oProject): the dynamic tabs of the selected order placed on "order" and on
+    /// ConsignationTabWindow(oOwner, oProject): the order's articles with their equipment in rooms
+    /// (CONSIGNATIONOCCURRENCESPLITWINDOW), then the dynamic tabs of the selected order placed on "order" and on
     /// "consignation_order", filled through the ConsignationFieldDataManager (which reads both); read-only above Write
     /// consignation rights.
     /// </summary>
     public ConsignationTabWindow(object oOwner, Project oProject) : base(oOwner, oProject)
     {
         this.oFieldDataManager = new ConsignationFieldDataManager(oProject);
+        this.oTabControl.AppendTab(f._consignationoccurrencesplitwindow, Languages.Language.GetLang("LANG_ARTICLES"), new ConsignationOccurrenceSplitWindow(this.oTabControl, oProject), 0);
         this.AppendDynamicTabs("order", 7, (int)Domain.PermissionLevel.Write);
         this.AppendDynamicTabs("consignation_order", 7, (int)Domain.PermissionLevel.Write);
     }

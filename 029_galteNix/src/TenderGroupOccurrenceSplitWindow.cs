@@ -8,6 +8,22 @@ using RT = XSharp.RT.Functions;
 public class TenderGroupOccurrenceSplitWindow : PurchaseOccurrenceSplitWindow
 {
     /// <summary>
+    /// TenderGroupOccurrenceSplitWindow(oOwner, oProject, oRealOwner): the tender group's articles (TenderGroupAOWin)
+    /// above the rooms the article selected there occurs in (TenderGroupOIRWin); an article dragged from the list is
+    /// handed to oRealOwner (the purchase view) to drop.
+    /// </summary>
+    public TenderGroupOccurrenceSplitWindow(object oOwner, Project oProject, VO.Window oRealOwner) : base(oOwner, oProject)
+    {
+        this.oRealOwner = oRealOwner;
+        this.Layout = new VO.Dimension(1, 2);
+        this.oArticleWin = new TenderGroupAOWin(new __Usual(this), new __Usual(oProject), null);
+        this.oOccurrenceWin = new TenderGroupOIRWin(new __Usual(this), new __Usual(oProject), null);
+        this.oOccurrenceWin.ArticleWin = this.oArticleWin;
+        this.SetPaneClient(oArticleWin, 1);
+        this.SetPaneClient(oOccurrenceWin, 2);
+    }
+
+    /// <summary>
     /// Loads the occurrence pane with the row's Article, or its OfferedArticle when there is no
     /// Article. A null or other occurrence type clears the pane with a forced load. A row with
     /// neither only writes a debug message and leaves the pane as it was.

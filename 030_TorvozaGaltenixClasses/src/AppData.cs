@@ -9,7 +9,7 @@ namespace Torvoza.Galtenix.Classes
 	/// The application data of the legacy (VO) client: the shared preferences of BaseAppData plus the
 	/// shell window and the menu action table that menus and toolbars look up by index (AID - 1024).
 	/// </summary>
-	public class AppData : BaseAppData
+	public partial class AppData : BaseAppData
 	{
 		protected AppWindow oShellWindow;
 		protected __Array aActions = new __Array();
@@ -66,12 +66,13 @@ namespace Torvoza.Galtenix.Classes
 		}
 
 		/// <summary>
-		/// Starts the menu action table afresh. Its entries (the ids, bitmaps, permissions and labels
-		/// of the VO menu resource) stand in no file; the table holds what AddAction puts in.
+		/// Starts the menu action table afresh and puts in the entries the windows name by number (the
+		/// VO menu resource stands in no file: its entries are written from the windows that use them).
 		/// </summary>
 		public virtual void InitActions()
 		{
 			aActions = new __Array();
+			AddPurchaseActions();
 		}
 
 		/// <summary>

@@ -23,15 +23,31 @@ namespace VO
             public Menu SubMenu;
             public bool Enabled = true;
             public bool Checked;
+            public bool Default;
             public HyperLabel HyperLabel;
         }
 
         internal readonly List<Item> Items = new List<Item>();
 
+        private static readonly Dictionary<IntPtr, WeakReference<Menu>> _byHandle = new Dictionary<IntPtr, WeakReference<Menu>>();
+
         public Menu()
         {
             hMenu = _handle;
+            lock (_byHandle)
+                _byHandle[_handle] = new WeakReference<Menu>(this);
         }
+
+        /// <summary>The stand-in menu of the handle (the Win32 menu functions answer from it); null for any other handle.</summary>
+        internal static Menu FromHandle(IntPtr handle)
+        {
+            lock (_byHandle)
+                return _byHandle.TryGetValue(handle, out var r) && r.TryGetTarget(out var m) ? m : null;
+        }
+
+        /// <summary>The item at the position (byPosition) or of the id, null when there is none.</summary>
+        internal Item ItemAt(uint item, bool byPosition) =>
+            byPosition ? (item < Items.Count ? Items[(int)item] : null) : AllItems().FirstOrDefault(i => i.SubMenu == null && i.ID == item);
 
         public Menu(object resourceID) : this()
         {
@@ -86,10 +102,16 @@ namespace VO
                 item.ID = ToInt(i);
                 if (Arg(text) is Menu sub2)
                     item.SubMenu = sub2;
+                else if (Arg(text) is HyperLabel label)
+                {
+                    // A hyper label as the new item names its command and gives its caption.
+                    item.HyperLabel = label;
+                    item.Text = label.Caption;
+                }
                 else
                     item.Text = ToText(text);
             }
-            item.HyperLabel = Arg(hyperLabel) as HyperLabel;
+            item.HyperLabel = Arg(hyperLabel) as HyperLabel ?? item.HyperLabel;
             Items.Add(item);
             return true;
         }

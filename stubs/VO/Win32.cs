@@ -159,6 +159,9 @@ namespace VOWin32APILibrary
         public const uint MF_SEPARATOR = 0x800;
         public const uint MF_BYPOSITION = 0x400;
         public const uint MIIM_STATE = 0x1;
+        public const uint MFS_GRAYED = 0x3;
+        public const uint MFS_CHECKED = 0x8;
+        public const uint MFS_DEFAULT = 0x1000;
         public const uint MIIM_ID = 0x2;
         public const uint MIIM_SUBMENU = 0x4;
         public const uint MIIM_STRING = 0x40;
@@ -290,22 +293,88 @@ namespace VOWin32APILibrary
         [DllImport(User32, EntryPoint = "SetWindowLongA")] public static extern int SetWindowLong(__Ptr hWnd, int nIndex, int dwNewLong);
         [DllImport(User32)] public static extern int GetScrollPos(__Ptr hWnd, int nBar);
         [DllImport(User32)] public static extern int SetScrollPos(__Ptr hWnd, int nBar, int nPos, bool bRedraw);
-        [DllImport(User32)] public static extern int GetMenuItemCount(__Ptr hMenu);
-        [DllImport(User32)] public static extern bool SetMenuDefaultItem(__Ptr hMenu, uint uItem, uint fByPos);
-        [DllImport(User32, EntryPoint = "GetMenuStringA")] public static extern int GetMenuString(__Ptr hMenu, uint uIDItem, __Psz lpString, int cchMax, uint flags);
+        [DllImport(User32, EntryPoint = "GetMenuItemCount")] private static extern int _GetMenuItemCount(__Ptr hMenu);
+        [DllImport(User32, EntryPoint = "SetMenuDefaultItem")] private static extern bool _SetMenuDefaultItem(__Ptr hMenu, uint uItem, uint fByPos);
+        [DllImport(User32, EntryPoint = "GetMenuStringA")] private static extern int _GetMenuString(__Ptr hMenu, uint uIDItem, __Psz lpString, int cchMax, uint flags);
         [DllImport(User32)] public static extern bool ScrollWindow(__Ptr hWnd, int xAmount, int yAmount, VO._winRECT* lpRect, VO._winRECT* lpClipRect);
-        [DllImport(User32)] public static extern bool EnableMenuItem(__Ptr hMenu, uint uIDEnableItem, uint uEnable);
+        [DllImport(User32, EntryPoint = "EnableMenuItem")] private static extern bool _EnableMenuItem(__Ptr hMenu, uint uIDEnableItem, uint uEnable);
         [DllImport(User32)] public static extern bool DeleteMenu(__Ptr hMenu, uint uPosition, uint uFlags);
         [DllImport(User32)] public static extern bool RemoveMenu(__Ptr hMenu, uint uPosition, uint uFlags);
         [DllImport(User32, EntryPoint = "InsertMenuA")] public static extern bool InsertMenu(__Ptr hMenu, uint uPosition, uint uFlags, __Ptr uIDNewItem, __Psz lpNewItem);
-        [DllImport(User32, EntryPoint = "GetMenuItemInfoA")] public static extern bool GetMenuItemInfo(__Ptr hMenu, uint item, bool byPosition, VO._winMENUITEMINFO* lpmii);
-        [DllImport(User32, EntryPoint = "SetMenuItemInfoA")] public static extern bool SetMenuItemInfo(__Ptr hMenu, uint item, bool byPosition, VO._winMENUITEMINFO* lpmii);
+        [DllImport(User32, EntryPoint = "GetMenuItemInfoA")] private static extern bool _GetMenuItemInfo(__Ptr hMenu, uint item, bool byPosition, VO._winMENUITEMINFO* lpmii);
+        [DllImport(User32, EntryPoint = "SetMenuItemInfoA")] private static extern bool _SetMenuItemInfo(__Ptr hMenu, uint item, bool byPosition, VO._winMENUITEMINFO* lpmii);
         [DllImport(User32, EntryPoint = "DrawTextA")] public static extern int DrawText(__Ptr hDC, __Psz lpString, int nCount, VO._winRECT* lpRect, uint uFormat);
         [DllImport(User32, EntryPoint = "MessageBoxA")] public static extern int MessageBox(__Ptr hWnd, __Psz lpText, __Psz lpCaption, uint uType);
         [DllImport("gdi32.dll")] public static extern bool DeleteObject(__Ptr hObject);
         [DllImport("shell32.dll", EntryPoint = "ShellExecuteA")] public static extern __Ptr ShellExecute(__Ptr hWnd, __Psz lpOperation, __Psz lpFile, __Psz lpParameters, __Psz lpDirectory, int nShowCmd);
         [DllImport("kernel32.dll", EntryPoint = "SetFileAttributesA")] public static extern bool SetFileAttributes(__Psz lpFileName, uint dwFileAttributes);
         [DllImport("kernel32.dll", EntryPoint = "DeleteFileA")] public static extern bool DeleteFile(__Psz lpFileName);
+
+        // The menu functions: a handle of the stand-in's own menus (VO.Menu, which Windows does not know)
+        // is answered from that menu's items; any other handle goes to Windows.
+        public static int GetMenuItemCount(__Ptr hMenu) => VO.Menu.FromHandle(hMenu) is VO.Menu m ? m.ItemCount : _GetMenuItemCount(hMenu);
+
+        public static int GetMenuString(__Ptr hMenu, uint uIDItem, __Psz lpString, int cchMax, uint flags)
+        {
+            if (!(VO.Menu.FromHandle(hMenu) is VO.Menu m))
+                return _GetMenuString(hMenu, uIDItem, lpString, cchMax, flags);
+            byte[] text = System.Text.Encoding.Default.GetBytes(m.ItemAt(uIDItem, (flags & MF_BYPOSITION) != 0)?.Text ?? "");
+            int n = Math.Max(0, Math.Min(text.Length, cchMax - 1));
+            if (!lpString.IsEmpty && cchMax > 0)
+            {
+                Marshal.Copy(text, 0, lpString.Address, n);
+                Marshal.WriteByte(lpString.Address, n, 0);
+            }
+            return n;
+        }
+
+        public static bool EnableMenuItem(__Ptr hMenu, uint uIDEnableItem, uint uEnable)
+        {
+            if (!(VO.Menu.FromHandle(hMenu) is VO.Menu m))
+                return _EnableMenuItem(hMenu, uIDEnableItem, uEnable);
+            var item = m.ItemAt(uIDEnableItem, (uEnable & MF_BYPOSITION) != 0);
+            if (item != null)
+                item.Enabled = (uEnable & (MF_GRAYED | MF_DISABLED)) == 0;
+            return item != null;
+        }
+
+        public static bool SetMenuDefaultItem(__Ptr hMenu, uint uItem, uint fByPos)
+        {
+            if (!(VO.Menu.FromHandle(hMenu) is VO.Menu m))
+                return _SetMenuDefaultItem(hMenu, uItem, fByPos);
+            var item = m.ItemAt(uItem, fByPos != 0);
+            foreach (var i in m.Items)
+                i.Default = i == item;
+            return item != null;
+        }
+
+        public static bool GetMenuItemInfo(__Ptr hMenu, uint item, bool byPosition, VO._winMENUITEMINFO* lpmii)
+        {
+            if (!(VO.Menu.FromHandle(hMenu) is VO.Menu m))
+                return _GetMenuItemInfo(hMenu, item, byPosition, lpmii);
+            var i = m.ItemAt(item, byPosition);
+            if (i == null)
+                return false;
+            lpmii->fState = (i.Enabled ? 0u : MFS_GRAYED) | (i.Checked ? MFS_CHECKED : 0u) | (i.Default ? MFS_DEFAULT : 0u);
+            lpmii->wID = (uint)i.ID;
+            return true;
+        }
+
+        public static bool SetMenuItemInfo(__Ptr hMenu, uint item, bool byPosition, VO._winMENUITEMINFO* lpmii)
+        {
+            if (!(VO.Menu.FromHandle(hMenu) is VO.Menu m))
+                return _SetMenuItemInfo(hMenu, item, byPosition, lpmii);
+            var i = m.ItemAt(item, byPosition);
+            if (i == null)
+                return false;
+            if ((lpmii->fMask & MIIM_STATE) != 0)
+            {
+                i.Enabled = (lpmii->fState & MFS_GRAYED) == 0;
+                i.Checked = (lpmii->fState & MFS_CHECKED) != 0;
+                i.Default = (lpmii->fState & MFS_DEFAULT) != 0;
+            }
+            return true;
+        }
 
         public static int TabCtrl_GetCurSel(__Ptr hWnd) => SendMessage(hWnd, TCM_GETCURSEL, 0, 0);
         public static bool TabCtrl_SetItem(__Ptr hWnd, int index, VO._winTC_ITEM* item) => SendMessage(hWnd, TCM_SETITEMA, (uint)index, (int)(IntPtr)item) != 0;

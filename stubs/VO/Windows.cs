@@ -236,8 +236,21 @@ namespace VO
         {
             var oEvent = args != null && args.Length > 0 ? __Usual.ToObject(args[0]) as ControlEvent : null;
             string cName = oEvent?.Control?.NameSym.ToString();
-            if (string.IsNullOrEmpty(cName) || string.Equals(cName, nameof(ButtonClick), StringComparison.OrdinalIgnoreCase))
+            if (string.Equals(cName, nameof(ButtonClick), StringComparison.OrdinalIgnoreCase))
                 return __Usual._NIL;
+            return SendByName(cName);
+        }
+
+        /// <summary>
+        /// Runs the window's public method of the name that takes no arguments (or a params array); with
+        /// lNilArguments a method with parameters is also run, each NIL (null, its default, or zero) as
+        /// VO's Send passes them. NIL when the window has no such method.
+        /// </summary>
+        private __Usual SendByName(string cName, bool lNilArguments = false)
+        {
+            if (string.IsNullOrEmpty(cName))
+                return __Usual._NIL;
+            System.Reflection.MethodInfo oWithArguments = null;
             foreach (var m in GetType().GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
             {
                 if (!string.Equals(m.Name, cName, StringComparison.OrdinalIgnoreCase) || m.IsGenericMethodDefinition)
@@ -247,9 +260,18 @@ namespace VO
                     return new __Usual(m.Invoke(this, null));
                 if (p.Length == 1 && p[0].ParameterType == typeof(__Usual[]))
                     return new __Usual(m.Invoke(this, new object[] { new __Usual[0] }));
+                oWithArguments ??= m;
             }
-            return __Usual._NIL;
+            if (!lNilArguments || oWithArguments == null)
+                return __Usual._NIL;
+            var aParameters = oWithArguments.GetParameters();
+            var aArguments = new object[aParameters.Length];
+            for (int i = 0; i < aParameters.Length; i++)
+                aArguments[i] = aParameters[i].HasDefaultValue ? aParameters[i].DefaultValue
+                    : aParameters[i].ParameterType.IsValueType ? Activator.CreateInstance(aParameters[i].ParameterType) : null;
+            return new __Usual(oWithArguments.Invoke(this, aArguments));
         }
+
         public virtual __Usual ButtonDoubleClick(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual EditChange(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual EditFocusChange(params __Usual[] args) => __Usual._NIL;
@@ -270,7 +292,18 @@ namespace VO
         public virtual __Usual MouseButtonDoubleClick(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual MouseDrag(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual MouseMove(params __Usual[] args) => __Usual._NIL;
-        public virtual __Usual MenuCommand(params __Usual[] args) => __Usual._NIL;
+        /// <summary>
+        /// A menu command runs the window's method named by the chosen item's hyper label (how VO ties
+        /// a menu or context-menu item to the window that owns the menu).
+        /// </summary>
+        public virtual __Usual MenuCommand(params __Usual[] args)
+        {
+            var oEvent = args != null && args.Length > 0 ? __Usual.ToObject(args[0]) as MenuCommandEvent : null;
+            string cName = oEvent?.NameSym.ToString();
+            if (string.Equals(cName, nameof(MenuCommand), StringComparison.OrdinalIgnoreCase))
+                return __Usual._NIL;
+            return SendByName(cName, true);
+        }
         public virtual __Usual MenuInit(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual MenuSelect(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual ListViewColumnClick(params __Usual[] args) => __Usual._NIL;

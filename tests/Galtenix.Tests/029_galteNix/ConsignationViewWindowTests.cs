@@ -46,6 +46,7 @@ public class ConsignationViewWindowTests
             executer.ExecuteNonQuery("INSERT INTO tender_order (tender_id, agreement_id, order_id, no, name, locked) VALUES (2911, 2911, 2911, 'O-1', 'Sent', true), (2911, 2911, 2912, 'O-2', 'Draft', false)", new ParamDictionary());
             var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>());
             var project = new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
+            ((AppData)project.AppData).InitActions(); // as the client's start fills the menu action table
             project.ConsignationManager = new ConsignationManager(project);
             project.WindowCacheProvider = new NoWindowCaches();
 
@@ -101,6 +102,7 @@ public class ConsignationViewWindowTests
                 "INSERT INTO agreement (agreement_id, tender_id, supplier_id, name, no) VALUES (2913, 2913, 2913, 'Desk deal', 'A-3'); " +
                 "INSERT INTO tender_order (tender_id, agreement_id, order_id, no, name, locked) VALUES (2913, 2913, 2913, 'O-3', 'Sent', true)", new ParamDictionary());
             var project = new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", LegacyProject.Tester()), () => executer);
+            ((AppData)project.AppData).InitActions(); // as the client's start fills the menu action table
             project.ConsignationManager = new ConsignationManager(project);
             project.WindowCacheProvider = new NoWindowCaches { TenderWindowCache = cache };
             var window = new OpenConsignationViewWindow(project);

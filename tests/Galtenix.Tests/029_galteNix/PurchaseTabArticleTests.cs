@@ -34,9 +34,9 @@ public class PurchaseTabArticleTests
 
     private static XSharp.__Symbol Symbol(string name) => XSharp.RT.Functions.String2Symbol(name);
 
-    private static List<string> FirstRow(VO.ListView list)
+    private static List<string> FirstRow(VO.ListView list, int row = 1)
     {
-        var item = list.GetItemAttributes(1);
+        var item = list.GetItemAttributes(row);
         return Enumerable.Range(1, list.ColumnCount)
             .Select(n => item.GetText(((VO.ListViewColumn)XSharp.__Usual.ToObject(list.GetColumn(n))).NameSym)).ToList();
     }
@@ -73,6 +73,7 @@ public class PurchaseTabArticleTests
                 Sql("INSERT INTO order_occurrence (occurrence_id, order_id, agreement_id, tender_id, quantity, room_id) SELECT occurrence_id, 2931, 2931, 2931, 1, 2931 FROM purchase_occurrence WHERE quantity_id = 2931");
                 var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { TenderRights = PermissionLevel.Write };
                 Project = new Project("", "1", "Project", new AppData(Executer, "localhost", "galtenix_test", user), () => Executer);
+                ((AppData)Project.AppData).InitActions(); // as the client's start fills the menu action table
                 Project.WindowCacheProvider = new NoWindowCaches();
                 Window = new OpenPurchaseViewWindow(Project);
             }
@@ -91,7 +92,7 @@ public class PurchaseTabArticleTests
         {
             Sql("DELETE FROM tender_order WHERE tender_id = 2931");
             Sql("DELETE FROM agreement WHERE agreement_id = 2931");
-            Sql("DELETE FROM offered_article WHERE offered_article_id = 2931");
+            Sql("DELETE FROM offered_article WHERE tender_id = 2931");
             Sql("DELETE FROM tender WHERE tender_id = 2931");
             Sql("DELETE FROM supplier WHERE supplier_id = 2931");
             Sql("DELETE FROM occurrence WHERE room_id = 2931");
@@ -363,5 +364,45 @@ public class PurchaseTabArticleTests
         {
             fixture.Executer.ExecuteNonQuery("DELETE FROM consignation_equipment WHERE occurrence_id IN (SELECT occurrence_id FROM purchase_occurrence WHERE quantity_id = 2931)", new ParamDictionary());
         }
+    }
+
+    /// <summary>A context-menu command as VO hands it to the list window whose menu it is .</summary>
+    private static void Choose(DBRecordListWindow list, int aid)
+    {
+        list.MenuCommand(new VO.MenuCommandEvent((VO.Menu)XSharp.__Usual.ToObject(list.ListView.ContextMenu), aid, list));
+    }
+
+    /// <summary>
+    /// J071: the offer's article page (OFFEREDARTICLELISTWINDOW, as OfferTabWindow makes it) lists the offer's articles.
+    /// </summary>
+    [Fact]
+    public void The_offers_article_page_lists_its_offered_articles()
+    {
+        using var fixture = new Fixture();
+        fixture.Executer.ExecuteNonQuery("INSERT INTO offered_article (offered_article_id, tender_id, article_id, supplier_id, price, article_no, article_name) VALUES (2932, 2931, 2931, 2931, 45, 'S-2', 'Stool')", new ParamDictionary());
+        var page = (OfferedArticleListWindow)XSharp.__Usual.ToObject(new OfferTabWindow(fixture.Window, fixture.Project).TabControl.GetTabPage(2));
+
+        Assert.True(page.Load(fixture.Item<Offer>("Offer2931Supplier2931"), true));
+
+        Assert.Equal(new[] { "S-1", "S-2" }, Enumerable.Range(1, page.ListView.ItemCount).Select(n => FirstRow(page.ListView, n).Single(t => t.StartsWith("S-"))).OrderBy(t => t));
+    }
+
+    /// <summary>
+    /// J073: on the agreement's article page (AgreementArticleSplitWindow) the article list's context-menu Delete
+    /// (action 1151) takes the chosen offered article out of the agreement.
+    /// </summary>
+    [Fact]
+    public void The_agreements_article_page_deletes_the_chosen_article_through_its_context_menu()
+    {
+        using var fixture = new Fixture();
+        fixture.Project.User.TenderRights = PermissionLevel.FullAccess;
+        var split = (PurchaseOccurrenceSplitWindow)XSharp.__Usual.ToObject(new AgreementTabWindow(fixture.Window, fixture.Project).TabControl.GetTabPage(1));
+        var articles = (AgreementArticleAggregatedOccurrenceWindow)split.GetPaneClient(1);
+        Assert.True(articles.Load(fixture.Item<Agreement>("Agreement2931"), true));
+
+        articles.ListView.SelectItem(1);
+        Choose(articles, 1151);
+
+        Assert.Equal(0L, fixture.Executer.ExecuteScalar("SELECT count(*) FROM agreement_occurrence WHERE agreement_id = 2931", new ParamDictionary()));
     }
 }

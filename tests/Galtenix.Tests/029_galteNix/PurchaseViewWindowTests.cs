@@ -62,6 +62,7 @@ public class PurchaseViewWindowTests
             executer.ExecuteNonQuery("INSERT INTO tender_order (tender_id, agreement_id, order_id, no, name) VALUES (2901, 2901, 2901, 'O-1', 'First chairs')", new ParamDictionary());
             var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>());
             var project = new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
+            ((AppData)project.AppData).InitActions(); // as the client's start fills the menu action table
             project.WindowCacheProvider = new TenderOnlyProvider();
 
             var window = new OpenPurchaseViewWindow(project);
@@ -104,6 +105,7 @@ public class PurchaseViewWindowTests
             executer.ExecuteNonQuery("INSERT INTO article_tender_structure (level_id, parent, no, name, type) VALUES (2911, NULL, '29', 'Furniture', 'T'), (2912, 2911, '1', 'Chairs', 'S')", new ParamDictionary());
             var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { TenderRights = PermissionLevel.Write };
             var project = new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
+            ((AppData)project.AppData).InitActions(); // as the client's start fills the menu action table
             project.WindowCacheProvider = new TenderOnlyProvider();
             var window = new OpenPurchaseViewWindow(project);
             var group = (TenderGroup)XSharp.__Usual.ToObject(window.Tree.TreeView.GetItemAttributes(Symbol("TenderGroup2912")).Value);
