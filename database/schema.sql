@@ -1430,6 +1430,12 @@ CREATE TABLE IF NOT EXISTS offer_data (tender_id integer NOT NULL, supplier_id i
 CREATE TABLE IF NOT EXISTS agreement_data (tender_id integer NOT NULL, agreement_id integer NOT NULL, flag_no text NOT NULL, group_no text NOT NULL,
   group_element_no text NOT NULL, field_no text NOT NULL, text_data text, numeric_data numeric, logical_data boolean, html_data text,
   PRIMARY KEY (tender_id, agreement_id, flag_no, group_no, group_element_no, field_no));
+-- The articles bought in a tender group or a group below it (TenderGroup.Occurrences, the tender group's articles
+-- page: articles_below_tender_group(group) AS t(article_id int4)).
+CREATE OR REPLACE FUNCTION articles_below_tender_group(group_id integer) RETURNS SETOF record LANGUAGE sql STABLE AS $$
+  WITH RECURSIVE grp(level_id) AS (SELECT group_id
+    UNION ALL SELECT s.level_id FROM article_tender_structure s JOIN grp ON s.parent = grp.level_id)
+  SELECT a.article_id FROM article a WHERE a.tender_id IN (SELECT level_id FROM grp) $$;
 -- 008 IfcBaseIfcClasses
 -- The IFC model store (Ifc.Base.IfcObjectStore): one table per IFC entity class, ifc_<entity>,
 -- holding that class's own attributes and inheriting its supertype's table, so a query on a

@@ -405,4 +405,22 @@ public class PurchaseTabArticleTests
 
         Assert.Equal(0L, fixture.Executer.ExecuteScalar("SELECT count(*) FROM agreement_occurrence WHERE agreement_id = 2931", new ParamDictionary()));
     }
+
+    /// <summary>
+    /// J068: a tender group's articles page (TENDERGROUPAOWIN: TenderGroupOccurrenceSplitWindow, as the group's tab window
+    /// makes it) lists the group's chair with its net quantity.
+    /// </summary>
+    [Fact]
+    public void The_tender_groups_articles_page_lists_its_article()
+    {
+        using var fixture = new Fixture();
+        var tab = new TenderSubGroupTabWindow(fixture.Window, fixture.Project);
+        Assert.True(tab.TabControl.SelectTab(Symbol("TENDERGROUPAOWIN")));
+        var articles = (TenderGroupAOWin)((PurchaseOccurrenceSplitWindow)XSharp.__Usual.ToObject(tab.TabControl.CurrentPage)).GetPaneClient(1);
+
+        Assert.True(articles.Load(fixture.Item<TenderGroup>("TenderGroup2932"), true));
+
+        Assert.Equal(1, articles.ListView.ItemCount);
+        Assert.Contains("29.31", FirstRow(articles.ListView));
+    }
 }
