@@ -976,6 +976,12 @@ CREATE TABLE tdb_component_classification (classification text PRIMARY KEY, name
 -- components (of a component classification, optionally made from a standard component), the
 -- contracts, locations and statuses they are given, and maintenance routines (030 TdbManager,
 -- TdbSystem, TdbComponent, TdbStandardComponent; 029 TdbViewWindow, TdbMaintenance*, TdbEditMultipleElementsDetailDialog).
+-- The room list window's rooms of a level (RoomItemListWindow._BuildQuery): the rooms of the level and of
+-- all levels below it, as one id column the query names; the room number and wall area deduction it reads.
+ALTER TABLE room ADD COLUMN IF NOT EXISTS no text, ADD COLUMN IF NOT EXISTS wall_area_deduction numeric;
+CREATE OR REPLACE FUNCTION get_room_below_level(p_level integer) RETURNS SETOF record LANGUAGE sql STABLE AS $$
+  WITH RECURSIVE below(id) AS (SELECT p_level UNION SELECT f.id FROM room_function_structure f JOIN below b ON f.parent = b.id)
+  SELECT r.id FROM room r JOIN below b ON r.level = b.id $$;
 CREATE TABLE IF NOT EXISTS tdb_system_classification (id serial PRIMARY KEY, parent integer,
   name text, description text, guid text, system_number text);
 ALTER TABLE tdb_system ADD COLUMN IF NOT EXISTS classification_id integer REFERENCES tdb_system_classification,

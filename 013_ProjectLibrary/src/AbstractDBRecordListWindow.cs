@@ -30,6 +30,16 @@ public abstract class AbstractDBRecordListWindow : DBRecordListWindow2
     protected Array aHiddenExtraColWidths;
     protected bool lExtraColsHidden;
 
+    protected AbstractDBRecordListWindow()
+    {
+    }
+
+    /// <summary>AbstractDBRecordListWindow(oOwner, oProject): the list of the project's records.</summary>
+    protected AbstractDBRecordListWindow(object oOwner, Project oProject)
+        : base(oOwner, oProject)
+    {
+    }
+
     public abstract string _BuildQuery(LevelItem oLevel, Array aOnlyThisItems, SearchViewWindowResult oAdvancedSearchRes, Array aParamsOut);
     public abstract int GetItemIndexByQueryResult(SQLQuery oQuery);
 

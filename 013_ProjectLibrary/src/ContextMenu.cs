@@ -442,6 +442,17 @@ public class EquipmentCreationMenu : DynamicMenu
     protected __Array aRooms;
 
     /// <summary>
+    /// EquipmentCreationMenu(oProject, nPermissionGroup, oListType, aRooms): the sub-menu of one
+    /// equipment list type for the selected rooms, built when it opens.
+    /// </summary>
+    public EquipmentCreationMenu(Torvoza.Galtenix.Classes.Project oProject, int nPermissionGroup, Domain.EquipmentListType oListType, __Array aRooms)
+        : base(new __Usual(oProject), nPermissionGroup)
+    {
+        this.oListType = oListType;
+        this.aRooms = aRooms;
+    }
+
+    /// <summary>
     /// Returns the 1-based position of oListType among the project's list types, as text for the
     /// shortcut hint. The third type gives "3", shown as "CTRL + 3". A type not in the list falls
     /// back to "1".

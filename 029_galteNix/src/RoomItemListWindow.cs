@@ -19,7 +19,7 @@ using static syriVik.Functions;
 /// List window for the rooms of one level, one zone or one search result. It owns the deleted-rooms
 /// flag, the quick-search box and the two CAD links whose state controls the context menu.
 /// </summary>
-public class RoomItemListWindow : RoomListAndTabWindow
+public partial class RoomItemListWindow : RoomListAndTabWindow
 {
     protected RoomManager oManager;
     protected VO.CheckBox oShowDeletedRoomsCB;
@@ -288,6 +288,7 @@ public class RoomItemListWindow : RoomListAndTabWindow
         if (lSelection)
         {
             oMenu.AppendItem(new __Usual(new RFPCreationMenu(new __Usual(oProject), 2)), 3, Language.GetLang("LANG_RFP"));
+            oMenu.AppendItem(new __Usual(new RoomSurfaceTreatmentCreationMenu(new __Usual(oProject), 5)), 3, Language.GetLang("LANG_ROOM_SURFACE_TREATMENT"));
             // Equipment creation submenus are added only when EquipmentRights is below 4.
             if ((int)oProject.User.EquipmentRights < 4)
             {
@@ -956,7 +957,7 @@ public class RoomItemListWindow : RoomListAndTabWindow
 
     public virtual bool EquipmentListTypesAreReady(params __Usual[] paramList)
     {
-        return !Empty(oProject) && !Empty(oProject.RoomPreferencesManager) && !Empty<EquipmentListType>(oProject.RoomPreferencesManager.EquipmentListTypes);
+        return !Empty(oProject) && !Empty(oProject.RoomPreferencesManager) && oProject.RoomPreferencesManager.EquipmentListTypes.Count > 0;
     }
 
     /// <summary>
@@ -996,6 +997,7 @@ public class RoomItemListWindow : RoomListAndTabWindow
             "r.name ILIKE ? OR r.room_func_no ILIKE ? OR r.description ILIKE ? OR r.user_room_no  ILIKE ? OR r.arcitect_no ILIKE ? OR room_func_no ILIKE ? OR EXISTS (SELECT rd.room FROM room_description rd WHERE r.id = rd.room and rd.value ILIKE ?) ",
             aParams,
             Language.GetLang("LANG_QUICK_SEARCH"), Language.GetLang("LANG_CONTAINS"), cOriginSearch);
+        Load(oRes, true);
     }
 
     public virtual void SearchAdvanced(params __Usual[] paramList)
@@ -1013,6 +1015,10 @@ public class RoomItemListWindow : RoomListAndTabWindow
             {
                 oRes = oWin.SearchBuilderResult;
             }
+        }
+        if (!Empty(oRes))
+        {
+            Load(oRes, true);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Torvoza.Galtenix.Classes
 	/// The application data of the legacy (VO) client: the shared preferences of BaseAppData plus the
 	/// shell window and the menu action table that menus and toolbars look up by index (AID - 1024).
 	/// </summary>
-	public class AppData : BaseAppData
+	public partial class AppData : BaseAppData
 	{
 		protected AppWindow oShellWindow;
 		protected __Array aActions = new __Array();
@@ -72,6 +72,7 @@ namespace Torvoza.Galtenix.Classes
 		public virtual void InitActions()
 		{
 			aActions = new __Array();
+			InitRoomListAndTdbActions();
 		}
 
 		/// <summary>

@@ -13,6 +13,20 @@ public class RoomlistItemDesc : ListItemDesc
         protected __Usual lSkipChecksOnValidity;
 
         
+        /// <summary>
+        /// The row of a room in the room list: its name, and its requirements, equipment, surface
+        /// finishes and room core statuses that the list's filters (IncludeItem) read.
+        /// </summary>
+        public RoomlistItemDesc(__Usual uRoom, string cName, int nRFPStatus, int nEquipmentStatus, int nRoomSurfaceTreatmentStatus, int nRoomCoreStatus)
+            : base(cName)
+        {
+            this.oRoom = (Room)__Usual.ToObject(uRoom);
+            this.nRFPStatus = nRFPStatus;
+            this.nEquipmentStatus = nEquipmentStatus;
+            this.nRoomSurfaceTreatmentStatus = nRoomSurfaceTreatmentStatus;
+            this.nRoomCoreStatus = nRoomCoreStatus;
+        }
+
         public virtual Room Room { get { return this.oRoom; } }
         public virtual bool SkipChecksOnValidity { get { return (bool) this.lSkipChecksOnValidity; } }
 

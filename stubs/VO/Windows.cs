@@ -270,7 +270,33 @@ namespace VO
         public virtual __Usual MouseButtonDoubleClick(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual MouseDrag(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual MouseMove(params __Usual[] args) => __Usual._NIL;
-        public virtual __Usual MenuCommand(params __Usual[] args) => __Usual._NIL;
+        /// <summary>
+        /// A menu command runs the method of the window named by its item's hyper label (how VO ties a
+        /// menu or toolbar item to its handler), or else that of the nearest owner window having one;
+        /// a method taking arguments gets the MenuCommandEvent. The window's own MenuCommand runs this
+        /// first through base.
+        /// </summary>
+        public virtual __Usual MenuCommand(params __Usual[] args)
+        {
+            var oEvent = args != null && args.Length > 0 ? __Usual.ToObject(args[0]) as MenuCommandEvent : null;
+            string cName = oEvent?.NameSym.ToString();
+            if (string.IsNullOrEmpty(cName) || string.Equals(cName, nameof(MenuCommand), StringComparison.OrdinalIgnoreCase))
+                return __Usual._NIL;
+            for (Window oWindow = this; oWindow != null; oWindow = __Usual.ToObject(oWindow.Owner) as Window)
+            {
+                foreach (var m in oWindow.GetType().GetMethods(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
+                {
+                    if (!string.Equals(m.Name, cName, StringComparison.OrdinalIgnoreCase) || m.IsGenericMethodDefinition)
+                        continue;
+                    var p = m.GetParameters();
+                    if (p.Length == 0)
+                        return new __Usual(m.Invoke(oWindow, null));
+                    if (p.Length == 1 && p[0].ParameterType == typeof(__Usual[]))
+                        return new __Usual(m.Invoke(oWindow, new object[] { new __Usual[] { new __Usual(oEvent) } }));
+                }
+            }
+            return __Usual._NIL;
+        }
         public virtual __Usual MenuInit(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual MenuSelect(params __Usual[] args) => __Usual._NIL;
         public virtual __Usual ListViewColumnClick(params __Usual[] args) => __Usual._NIL;

@@ -16,6 +16,16 @@ namespace DREAM
         private static readonly __Symbol symSave = new __Symbol("save");
         private static readonly __Symbol symUpdate = new __Symbol("update");
 
+        protected RoomListAndTabWindow()
+        {
+        }
+
+        /// <summary>RoomListAndTabWindow(oOwner, oProject): the list of the project's rooms.</summary>
+        protected RoomListAndTabWindow(object oOwner, Project oProject)
+            : base(oOwner, oProject)
+        {
+        }
+
         [ClipperCallingConvention(new string[] { "sEvent", "uExtra" })]
         public virtual __Usual Notify(params __Usual[] args)
         {

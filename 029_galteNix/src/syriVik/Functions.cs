@@ -6,7 +6,7 @@ using static Library_XSharp.Functions;
 
 namespace syriVik
 {
-    public static class Functions
+    public static partial class Functions
     {
         /// <summary>
         /// Walks a window's child tree for debugging; each line is tagged with the depth, starting

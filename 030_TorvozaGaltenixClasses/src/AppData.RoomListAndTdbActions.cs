@@ -1,0 +1,55 @@
+using XSharp;
+using static syriVik.Functions;
+
+namespace Torvoza.Galtenix.Classes
+{
+	public partial class AppData
+	{
+		/// <summary>
+		/// The menu action table's entries for the Midafen (TDB) view window's toolbar and the room
+		/// list window's menus. Each names the window method the item calls (VO sends a menu command
+		/// to the method of the label's symbol), its caption, and the permission group and level
+		/// the window passes.
+		/// </summary>
+		protected virtual void InitRoomListAndTdbActions()
+		{
+			// TdbViewWindow toolbar (permission group 6, technical database).
+			_AddWindowAction(1230, "ADDCOMPONENT", "LANG_COMPONENT", 2, 6);
+			_AddWindowAction(1240, "ADDSYSTEM", "LANG_SYSTEM", 2, 6);
+			_AddWindowAction(1239, "SAVE", "LANG_SAVE", 2, 6);
+			_AddWindowAction(1301, "OPENTDBMAINTENANCEWINDOW", "LANG_MAINTENANCE_ROUTINES", 3, 6);
+			_AddWindowAction(1154, "OPENSUPPLIERWINDOW", "LANG_SUPPLIERS", 3, 6);
+			_AddWindowAction(1292, "SEARCHADVANCED", "LANG_SEARCH", 3, 6);
+			_AddWindowAction(1263, "CHOOSEDEFAULTCONTRACTNO", "LANG_CHOOSE_CONTRACT", 3, 6);
+			_AddWindowAction(1390, "IMPORTSYSTEMSANDCOMPONENTSFROMEXCEL", "LANG_UPDATE_SYSTEMS_AND_COMPONENTS_FROM_EXCEL", 2, 6);
+
+			// RoomItemListWindow toolbar and room menu (permission group 2, rooms).
+			_AddWindowAction(ID_IDM_MENU_NEW, "ADDROOM", "LANG_NEW", 2, 2);
+			_AddWindowAction(ID_IDM_MENU_FIND, "SEARCHADVANCED", "LANG_SEARCH", 3, 2);
+			_AddWindowAction(ID_IDM_MENU_EDIT, "EDITROOM", "LANG_EDIT", 3, 2);
+			_AddWindowAction(ID_IDM_OPENRFP, "EDITRFP", "LANG_RFP", 3, 2);
+			_AddWindowAction(ID_IDM_UNDOMARK, "UNMARKROOM", "LANG_REACTIVATE_ROOM", 2, 2);
+			_AddWindowAction(ID_IDM_ARCHICAD, "SHOWROOMINARCHICAD", "LANG_ARCHICAD", 3, 2);
+			_AddWindowAction(ID_IDM_REVITLINK, "SHOWINREVIT", "Revit", 3, 2);
+			// RoomItemListWindow requirements sub-menu (RFPCreationMenu, group 2).
+			_AddWindowAction(ID_IDM_FIX_AREA_POS_HEIGHT, "CREATEUNIQUERFP", "LANG_UNIQUE", 2, 2);
+			_AddWindowAction(ID_IDM_RFP_NEGATIVE_VALUES, "CREATESTANDARDRFP", "LANG_STANDARD", 2, 2);
+			_AddWindowAction(ID_IDM_RFP_WARNING, "CREATEDERIVEDRFP", "LANG_DERIVED", 2, 2);
+			_AddWindowAction(ID_IDM_ENABLERFP, "CREATECOPIEDRFP", "LANG_COPIED", 2, 2);
+			_AddWindowAction(ID_IDM_DELETE_RFP, "DELETERFP", "LANG_DELETE", 2, 2);
+			// RoomItemListWindow surface finishes items (group 5, surface treatments).
+			_AddWindowAction(ID_IDM_ROOMSURFACETREATMENTLIST, "EDITROOMSURFACETREATMENT", "LANG_ROOM_SURFACE_TREATMENT", 3, 5);
+			_AddWindowAction(ID_IDM_FIX_FINISH_AREA_POS_HEIGHT, "CREATEUNIQUEROOMSURFACETREATMENT", "LANG_UNIQUE", 2, 5);
+			_AddWindowAction(ID_IDM_FINISH_NEGATIVE_VALUES, "CREATESTANDARDROOMSURFACETREATMENT", "LANG_STANDARD", 2, 5);
+			_AddWindowAction(ID_IDM_FINISH_WARNING, "CREATEDERIVEDROOMSURFACETREATMENT", "LANG_DERIVED", 2, 5);
+			_AddWindowAction(ID_IDM_ENABLE_FINISH, "CREATECOPIEDROOMSURFACETREATMENT", "LANG_COPIED", 2, 5);
+			_AddWindowAction(ID_IDM_DELETE_FINISH, "DELETEROOMSURFACETREATMENT", "LANG_DELETE", 2, 5);
+		}
+
+		private void _AddWindowAction(int nAID, string cMethod, string cLangKey, int nPermission, int nPermissionGroup)
+		{
+			string cCaption = Languages.Language.GetLang(cLangKey);
+			AddAction(new Action(nAID, 0, 0, cCaption, nPermission, nPermissionGroup, new __Usual(new VO.HyperLabel(new __Symbol(cMethod), cCaption, cCaption, cCaption))));
+		}
+	}
+}
