@@ -12,11 +12,17 @@ using static XSharp.RT.Functions;
 /// </summary>
 public partial class RoomItemListWindow
 {
-    /// <summary>RoomItemListWindow(oOwner, oProject): the room list over the project's room manager.</summary>
+    /// <summary>
+    /// RoomItemListWindow(oOwner, oProject): the room list over the project's room manager, its list
+    /// view built with the room's function number and name (as the other list windows build theirs).
+    /// </summary>
     public RoomItemListWindow(object oOwner, Project oProject)
         : base(oOwner, oProject)
     {
         oManager = (RoomManager)oProject.RoomManager;
+        AddSimpleColumnCON(Languages.Language.GetLang("LANG_ROOM_FUNC_NO"), new __Symbol("ROOMFUNCTIONNUMBER"), 12);
+        AddSimpleColumnCON(Languages.Language.GetLang("LANG_NAME"), new __Symbol("NAME"), 30);
+        BuildListView();
     }
 
     public virtual void CreateUniqueRFP(params __Usual[] a) => _ForSelectedRooms(o => o.CreateUniqueRFP());

@@ -86,10 +86,17 @@ namespace VO
                 item.ID = ToInt(i);
                 if (Arg(text) is Menu sub2)
                     item.SubMenu = sub2;
+                else if (Arg(text) is HyperLabel label)
+                {
+                    // VO's AppendItem(nItemID, oHyperLabel): the label names the item's command and gives its caption.
+                    item.HyperLabel = label;
+                    item.Text = label.Caption;
+                }
                 else
                     item.Text = ToText(text);
             }
-            item.HyperLabel = Arg(hyperLabel) as HyperLabel;
+            if (item.HyperLabel == null)
+                item.HyperLabel = Arg(hyperLabel) as HyperLabel;
             Items.Add(item);
             return true;
         }
