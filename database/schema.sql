@@ -329,6 +329,10 @@ CREATE TABLE log_system (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT 
 CREATE TABLE log_file (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user, action text, field text,
   old_value text, new_value text, note text, change_list integer, source text, file_id integer, file_revision integer);
 
+-- Whether an article is to be placed in the model: the occurrence comparison (033) states its
+-- rows by it.
+ALTER TABLE article ADD COLUMN to_be_modeled boolean NOT NULL DEFAULT false;
+
 -- 005 DomainServices
 
 -- The versions of products and of their DynGui values (ProductCoreLogManager, ProductDynGuiLogManager
@@ -1180,12 +1184,27 @@ CREATE FUNCTION present_value(integer) RETURNS numeric LANGUAGE sql STABLE AS $$
 -- The evaluation matrix: the criteria of a tender article with their weights (summing to 1), the score
 -- of each offered article per criterion (EvaluationMatrixRecord), and an offered article's weighted sum.
 CREATE TABLE IF NOT EXISTS tender_article_evaluation_matrix_criteria (tender_id integer NOT NULL, article_id integer NOT NULL,
-  criteria text NOT NULL, weight numeric, PRIMARY KEY (tender_id, article_id, criteria));
+  criteria text NOT NULL, weight numeric CONSTRAINT tender_article_evaluation_matrix_criteria_weight CHECK (weight BETWEEN 0 AND 1),
+  PRIMARY KEY (tender_id, article_id, criteria));
 CREATE TABLE IF NOT EXISTS evaluation_matrix (offered_article integer NOT NULL REFERENCES offered_article ON DELETE CASCADE,
   article_id integer NOT NULL, tender_id integer NOT NULL, criteria text NOT NULL, value numeric, comment text, PRIMARY KEY (offered_article, criteria));
 CREATE FUNCTION evaluation_sum(integer) RETURNS numeric LANGUAGE sql STABLE AS $$
   SELECT sum(c.weight * e.value) FROM evaluation_matrix e
     JOIN tender_article_evaluation_matrix_criteria c USING (tender_id, article_id, criteria) WHERE e.offered_article = $1 $$;
+-- The standard criteria (their weight check named as 031's CheckConstraintViolation knows it) and the copies of
+-- ChangeEvaluationMatrixDialog: copy_evaluation_matrix(from article, from tender, to article, to tender) gives the
+-- target tender article the source's criteria in place of its own (a copy onto itself changes nothing);
+-- copy_standard_evaluation_matrix(article, tender) gives it the standard criteria the same way.
+CREATE TABLE IF NOT EXISTS evaluation_matrix_criteria (criteria text PRIMARY KEY, weight numeric CHECK (weight BETWEEN 0 AND 1));
+CREATE FUNCTION copy_evaluation_matrix(bigint, bigint, bigint, bigint) RETURNS void LANGUAGE sql AS $$
+  DELETE FROM tender_article_evaluation_matrix_criteria WHERE article_id = $3 AND tender_id = $4 AND ($1, $2) IS DISTINCT FROM ($3, $4);
+  INSERT INTO tender_article_evaluation_matrix_criteria (tender_id, article_id, criteria, weight)
+    SELECT $4, $3, criteria, weight FROM tender_article_evaluation_matrix_criteria WHERE article_id = $1 AND tender_id = $2
+    ON CONFLICT DO NOTHING $$;
+CREATE FUNCTION copy_standard_evaluation_matrix(bigint, bigint) RETURNS void LANGUAGE sql AS $$
+  DELETE FROM tender_article_evaluation_matrix_criteria WHERE article_id = $1 AND tender_id = $2;
+  INSERT INTO tender_article_evaluation_matrix_criteria (tender_id, article_id, criteria, weight)
+    SELECT $2, $1, criteria, weight FROM evaluation_matrix_criteria $$;
 -- The contact persons of suppliers (SupplierContact), the one an offer is sent to, and the tender groups a
 -- supplier delivers in with the contact person for each (TenderGroupSupplierRelation, Supplier.TenderGroups).
 CREATE TABLE IF NOT EXISTS supplier_contact (id serial PRIMARY KEY, supplier_id integer NOT NULL REFERENCES supplier ON DELETE CASCADE,
@@ -1436,6 +1455,12 @@ CREATE TABLE IF NOT EXISTS offer_data (tender_id integer NOT NULL, supplier_id i
 CREATE TABLE IF NOT EXISTS agreement_data (tender_id integer NOT NULL, agreement_id integer NOT NULL, flag_no text NOT NULL, group_no text NOT NULL,
   group_element_no text NOT NULL, field_no text NOT NULL, text_data text, numeric_data numeric, logical_data boolean, html_data text,
   PRIMARY KEY (tender_id, agreement_id, flag_no, group_no, group_element_no, field_no));
+-- The articles bought in a tender group or a group below it (TenderGroup.Occurrences, the tender group's articles
+-- page: articles_below_tender_group(group) AS t(article_id int4)).
+CREATE OR REPLACE FUNCTION articles_below_tender_group(group_id integer) RETURNS SETOF record LANGUAGE sql STABLE AS $$
+  WITH RECURSIVE grp(level_id) AS (SELECT group_id
+    UNION ALL SELECT s.level_id FROM article_tender_structure s JOIN grp ON s.parent = grp.level_id)
+  SELECT a.article_id FROM article a WHERE a.tender_id IN (SELECT level_id FROM grp) $$;
 -- 008 IfcBaseIfcClasses
 -- The IFC model store (Ifc.Base.IfcObjectStore): one table per IFC entity class, ifc_<entity>,
 -- holding that class's own attributes and inheriting its supertype's table, so a query on a
@@ -2340,6 +2365,14 @@ CREATE TABLE sync_setup_option (id serial PRIMARY KEY, sync_setup_id integer NOT
 -- 002/003 IFC import
 
 -- 033 DesktopCommon
+-- The product an occurrence is bought as (033 AssignProductImplementation sets it after a product is created for
+-- its article); the occurrences the assignments may change, with the user's permission over each (as the product's,
+-- through its article's responsibility; 5 without one).
+ALTER TABLE occurrence ADD COLUMN IF NOT EXISTS product_id integer REFERENCES offered_article ON DELETE SET NULL;
+CREATE VIEW purchase_occurrence_view AS SELECT o.occurrence_id, o.article_id, o.product_id,
+  (SELECT coalesce(min(ur.rights), 5) FROM article a JOIN user_responsibility ur ON ur.responsibility = a.responsibility
+    AND ur.username = current_user WHERE a.article_id = o.article_id) AS occurrence_permission
+  FROM occurrence o;
 
 -- 006 Reports
 -- Stored Excel export definitions and the favourites of reports and Excel exports (ReportRepository):

@@ -95,11 +95,22 @@ public partial class RoomItemListWindow
         _ForSelectedRooms(o => o.DeleteEquipment(oListType));
     }
 
-    /// <summary>The list type a command's label carries (the menu command event's hyper label cargo).</summary>
+    protected VO.MenuCommandEvent oMenuCommandEvent;
+
+    /// <summary>
+    /// Keeps the command's event while VO runs the method its label names: the equipment list entries
+    /// carry their list type in the label's cargo.
+    /// </summary>
+    public override __Usual MenuCommand(params __Usual[] args)
+    {
+        oMenuCommandEvent = args != null && args.Length > 0 ? __Usual.ToObject(args[0]) as VO.MenuCommandEvent : null;
+        return base.MenuCommand(args);
+    }
+
+    /// <summary>The list type the current menu command's label carries (its hyper label cargo).</summary>
     protected virtual EquipmentListType _ListTypeOf(__Usual[] a)
     {
-        object oEvent = a != null && a.Length > 0 ? __Usual.ToObject(a[0]) : null;
-        VO.HyperLabel oLabel = (oEvent as VO.MenuCommandEvent)?.HyperLabel;
+        VO.HyperLabel oLabel = oMenuCommandEvent?.HyperLabel;
         return oLabel is HyperLabelWithCargo oCargoLabel ? (EquipmentListType)__Usual.ToObject(oCargoLabel.Cargo) : null;
     }
 

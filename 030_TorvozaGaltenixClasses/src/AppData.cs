@@ -66,12 +66,13 @@ namespace Torvoza.Galtenix.Classes
 		}
 
 		/// <summary>
-		/// Starts the menu action table afresh. Its entries (the ids, bitmaps, permissions and labels
-		/// of the VO menu resource) stand in no file; the table holds what AddAction puts in.
+		/// Starts the menu action table afresh and puts in the entries the windows name by number (the
+		/// VO menu resource stands in no file: its entries are written from the windows that use them).
 		/// </summary>
 		public virtual void InitActions()
 		{
 			aActions = new __Array();
+			AddPurchaseActions();
 			InitRoomListAndTdbActions();
 		}
 
