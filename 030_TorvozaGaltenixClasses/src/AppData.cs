@@ -73,6 +73,7 @@ namespace Torvoza.Galtenix.Classes
 		{
 			aActions = new __Array();
 			AddPurchaseActions();
+			InitRoomListAndTdbActions();
 		}
 
 		/// <summary>
