@@ -11,6 +11,7 @@ namespace Frontend.Infrastructure.Commands
     public class AsyncDelegateCommand : AsyncCommand
     {
         private readonly Func<object, CancellationToken, Task> execute;
+        private readonly Func<object, bool> canExecute;
 
         public AsyncDelegateCommand(Func<CancellationToken, Task> execute)
         {
@@ -23,6 +24,15 @@ namespace Frontend.Infrastructure.Commands
         {
             this.execute = execute ?? throw new ArgumentNullException(nameof(execute));
         }
+
+        /// <summary>A command that may execute only while <paramref name="canExecute"/> says so.</summary>
+        public AsyncDelegateCommand(Func<object, CancellationToken, Task> execute, Func<object, bool> canExecute)
+            : this(execute)
+        {
+            this.canExecute = canExecute;
+        }
+
+        protected override bool CanExecuteCore(object parameter) => canExecute?.Invoke(parameter) ?? true;
 
         protected override Task ExecuteCoreAsync(object parameter, CancellationToken cancellationToken)
             => execute(parameter, cancellationToken);

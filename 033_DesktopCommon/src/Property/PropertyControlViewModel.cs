@@ -76,7 +76,8 @@ namespace Desktop.Common.Property
                 var target = RowOf(action.TargetDefinition);
                 if (target == null)
                     continue;
-                target.Rule = action;
+                // The first rule of a row decides its read-only state, as the provider's IsPropertyReadOnly does.
+                target.Rule ??= action;
                 if (action is IPropertyChangedAction changedAction)
                     changedAction.PropertyHasBeenLoaded(target, RowsOf(changedAction.SourceDefinitions));
             }

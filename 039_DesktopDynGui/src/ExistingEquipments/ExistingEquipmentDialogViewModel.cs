@@ -4,26 +4,28 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
+using Desktop.Common;
 using Desktop.Common.Articles;
-using Desktop.Common.Configuration;
+using Desktop.Common.DynGui;
 using Desktop.Common.ExistingEquipments;
 using Desktop.Common.Managers;
 using Desktop.Common.MainViews;
 using Desktop.Common.Property;
 using Desktop.Common.Property.Model;
 using Desktop.DynGui.ExistingEquipments.DialogDataProviders;
-using Desktop.DynGui.Specification.ViewModels;
+using Desktop.Common.Specification.ViewModels;
 using Domain;
 using Domain.DynGui;
-using Domain.Extensions;
 using Domain.Services;
-using Domain.Services.DynGui;
+using Domain.Services.DynGUI;
+using Infrastructure.Data;
 using Frontend.Infrastructure;
 using Frontend.Infrastructure.Commands;
 using Frontend.WPF.Services;
 using Frontend.Infrastructure.Notification;
 using Frontend.WPF;
 using Frontend.WPF.Dialogs;
+using Frontend.WPF.ViewModel;
 using Frontend.WPF.ViewModels;
 using Frontend.WPF.VisualTree;
 using Infrastructure.ORM;
@@ -53,7 +55,7 @@ public sealed class ExistingEquipmentDialogViewModel : ViewModel, IExistingEquip
     private ExistingEquipment item = null!;
     private bool showHelpText;
 
-    public ExistingEquipmentDialogViewModel([PerspectiveContext]Mediator globalMediator, Mediator dialogMediator, IUserPermission user, IPerspectiveModule module, IArticleLevelInheritedPropertiesManager articleLevelInheritedPropertiesManager, IMessageBoxService messageBoxService, IDynGuiModelProvider modelProvider, IFieldDataManagerFactory fieldDataManagerFactory, IDbItemPersister<ExistingEquipment> persister, ExistingEquipmentLabel label, Func<ExistingEquipmentDisplayablePropertiesProvider> propertiesProvider, IDbItemBuilder<ExistingEquipment> builder, IPropertiesDrawer propertiesDrawer, IAttributeDecimalDigitsProvider decimalDigitsProvider, IVisualTreeService visualTreeService)
+    public ExistingEquipmentDialogViewModel([PerspectiveContext]Mediator globalMediator, Mediator dialogMediator, IUser user, IPerspectiveModule module, IArticleLevelInheritedPropertiesManager articleLevelInheritedPropertiesManager, IMessageBoxService messageBoxService, IDynGuiModelProvider modelProvider, ISqlExecuter executer, Func<IExistingEquipmentFieldDataManager> getFieldDataManager, IDbItemPersister<ExistingEquipment> persister, ExistingEquipmentLabel label, Func<ExistingEquipmentDisplayablePropertiesProvider> propertiesProvider, IDbItemBuilder<ExistingEquipment> builder, IPropertiesDrawer propertiesDrawer, IAttributeDecimalDigitsProvider decimalDigitsProvider, IVisualTreeService visualTreeService)
     {
         this.globalMediator = globalMediator;
         this.dialogMediator = dialogMediator;
@@ -68,7 +70,7 @@ public sealed class ExistingEquipmentDialogViewModel : ViewModel, IExistingEquip
         DynGuiModel = modelProvider.ArticleDataModel!;
         Properties = new(new ElementGroupBuilder(decimalDigitsProvider), propertiesDrawer);
         // The specification starts with an empty list and gets the real item only in LoadAsync.
-        Specification = new(this.globalMediator, new List<ExistingEquipment>(), articleLevelInheritedPropertiesManager, messageBoxService, builder, fieldDataManagerFactory, this.user, DynGuiModel!);
+        Specification = new(this.globalMediator, user, new List<ExistingEquipment>(), articleLevelInheritedPropertiesManager, messageBoxService, executer, getFieldDataManager);
         // Save is enabled by write permission alone; SaveAsync itself checks whether each tab has
         // anything to save.
         SaveCommand = new(async (_, ct) => await SaveAsync(ct), _ => CanSave());
@@ -209,10 +211,10 @@ public sealed class ExistingEquipmentDialogViewModel : ViewModel, IExistingEquip
         {
             // Yes saves and then allows closing; No falls through and allows closing without
             // saving; only Cancel blocks.
-            case YesNoCancelResult.Yes:
+            case MessageBoxResult.Yes:
                 await SaveAsync(cancellationToken);
                 break;
-            case YesNoCancelResult.Cancel:
+            case MessageBoxResult.Cancel:
                 return false;
         }
 

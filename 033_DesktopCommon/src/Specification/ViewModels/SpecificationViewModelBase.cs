@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using Desktop.Common.DynGui;
 using Desktop.Common.Managers;
 using Domain;
@@ -53,7 +55,23 @@ namespace Desktop.Common.Specification.ViewModels
             DoSave();
         }
 
-        private bool HasUnsavedChanges()
+        /// <summary>Shows the specification of <paramref name="items"/> instead of the items shown so far.</summary>
+        public Task LoadArticlesAsync(IEnumerable<TItem> items, CancellationToken cancellationToken = default)
+        {
+            Items.Clear();
+            foreach (var item in items)
+                Items.Add(item);
+            Load();
+            return Task.CompletedTask;
+        }
+
+        public Task SaveAsync(CancellationToken cancellationToken = default)
+        {
+            Save();
+            return Task.CompletedTask;
+        }
+
+        public bool HasUnsavedChanges()
         {
             return Items.Any() && FieldDataBinder != null && FieldDataBinder.HasAnyFieldDataChanged();
         }
