@@ -68,7 +68,6 @@ namespace Galtenix.Tests.DesktopDynGui
 
         private DbItemBuilder<T> Builder<T>() where T : DbParametricItem, new() => new(DbItemMapperManager.GetInstance<T>(), executer);
         private DbItemPersisterBase<ExistingEquipment> Persister() => new(DbItemMapperManager.GetInstance<ExistingEquipment>(), executer);
-
         private int Scalar(string sql) => Convert.ToInt32(executer.ExecuteScalar(sql, null));
         private static PropertyRow Row(PropertyDialogViewModel dialog, string id) => dialog.PropertyVM.Properties.Single(row => row.Definition.Id == id);
 
@@ -82,14 +81,12 @@ namespace Galtenix.Tests.DesktopDynGui
             provider.Load(item);
             var data = new ExistingEquipmentDialogDataProviderFactory().Create(item, provider, Mappers.Get<ExistingEquipment>(), Builder<ExistingEquipment>(), new Statuses(status), "new");
             var dialog = new PropertyDialogViewModel(new ElementGroupBuilder(null!), null!);
-
             await dialog.LoadAsync(data, null!);
             Assert.False(dialog.CanSave());
             Row(dialog, "article_name").Value = "Lab bench";
             Row(dialog, "Status").Value = status;
             Assert.True(dialog.CanSave());
             await dialog.SaveAsync();
-
             Assert.False(dialog.CanSave());
             Assert.Equal(1, Scalar($"SELECT count(*) FROM article_existing_equipment WHERE id = {item.Id} AND article_name = 'Lab bench' AND status = '{status.Name}'"));
         }
@@ -103,7 +100,6 @@ namespace Galtenix.Tests.DesktopDynGui
             var item = Builder<ExistingEquipment>().Including(x => x.Article).Including(x => x.Room).GetItem(id);
             var dialog = new ExistingEquipmentDialogViewModel(new Mediator("ee"), new Mediator("dialog"), user, null!, new NoFilter(), null!, new NoModels(), executer, () => null!, Persister(),
                 new ExistingEquipmentLabel(), () => new Provider(Builder<ExistingEquipment>(), Persister(), user), Builder<ExistingEquipment>(), null!, null!, null!);
-
             await dialog.LoadAsync(item);
             Assert.Equal(Language.GetLang("LANG_EXISTING_EQUIPMENT") + ": Old", dialog.Title);
             var room = Row(dialog.Properties, "custom_room_attribute");
@@ -119,7 +115,6 @@ namespace Galtenix.Tests.DesktopDynGui
             Assert.False(dialog.SaveCommand.CanExecute(null));
             user.EquipmentRights = PermissionLevel.Write;
             await dialog.SaveCommand.ExecuteAsync(null, default);
-
             Assert.Equal(1, Scalar($"SELECT count(*) FROM article_existing_equipment WHERE id = {id} AND article_name = 'New' AND article_id = {stool} AND quantity_id = 0"));
         }
     }
