@@ -18,9 +18,10 @@ namespace Library_XSharp
     public static partial class Functions
     {
         /// <summary>
-        /// The last id handed to a menu or toolbar item; the callers count it up.
+        /// The last id handed to a menu or toolbar item; the callers count it up. Generated ids start
+        /// above 2048: TdbViewWindow tells its saved-search entries by ids above it.
         /// </summary>
-        public static int MenuIDCounter;
+        public static int MenuIDCounter = 2048;
 
         public static void DebugOutput(params __Usual[] uArgs)
         {
