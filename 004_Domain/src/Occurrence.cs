@@ -4,7 +4,7 @@ using Infrastructure.ORM;
 namespace Domain
 {
     /// <summary>An occurrence of an article (equipment) in a room.</summary>
-    public class Occurrence : DbParametricItem, ISupportImage, ISupportFile<OccurrenceFile>
+    public class Occurrence : AbstractOccurrence, ISupportImage, ISupportFile<OccurrenceFile>
     {
         private RoomEquipmentType roomEquipmentType;
         private Article article;
@@ -17,7 +17,7 @@ namespace Domain
         public int ArticleId { get; set; }
 
         /// <summary>The article the occurrence is of; setting it sets <see cref="ArticleId"/>, which is what is saved.</summary>
-        public Article Article
+        public override Article Article
         {
             get => article;
             set

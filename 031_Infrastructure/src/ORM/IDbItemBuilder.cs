@@ -53,6 +53,9 @@ namespace Infrastructure.ORM
 
         List<TItem> GetItems(DbFilter filter = null, IEnumerable<AttributeDefinition> attributes = null);
 
+        /// <summary>The same read with the attributes named first.</summary>
+        List<TItem> GetItems(IEnumerable<AttributeDefinition> attributes, DbFilter filter) => GetItems(filter, attributes);
+
         /// <summary>The item with the key value, or null.</summary>
         TItem GetItem(object id, IEnumerable<AttributeDefinition> attributes = null);
 
