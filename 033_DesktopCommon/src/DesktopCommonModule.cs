@@ -54,6 +54,7 @@ namespace Desktop.Common
             Bind<Frontend.Infrastructure.Oidc.ModernLogin.IModernTokenExpireEvents>().To<Authentication.TokenEvents>();
             // The occurrence comparison list's rows, with their status by the current IFC configurations.
             Bind<Occurrences.ExternalComparison.Rows.IOccurrenceMatchResultRowViewModelFactory>().To<Occurrences.ExternalComparison.Rows.OccurrenceMatchResultRowViewModelFactory>();
+            Bind<Occurrences.ExternalComparison.Rows.IOccurrenceMatchResultRowViewModelProvider>().To<Occurrences.ExternalComparison.Rows.OccurrenceMatchResultRowViewModelProvider>();
             // The positional (?) queries of the product assignments, over the program's executer.
             Bind<Infrastructure.Data.ISqlExecuterWithParams>().To<Connection.Infrastructure.SqlExecuterWithParams>();
             Bind<Products.ICreateProductService>().To<Products.CreateProductService>();

@@ -32,6 +32,10 @@ namespace Frontend.Integration
                 .ToMethod(context => context.Kernel.Get<FrontendExternalDataSourceRegistry>());
             Bind<IExternalDataSourceValidator>().To<ExternalDataSourceValidator>();
             Bind<ISyncMatchFactory>().To<SyncMatchFactory>();
+            // The comparison of planned occurrences with the model's instances (033's occurrence match list).
+            Bind<global::Integration.Concepts.ExternalDataSources.Occurrences.IExternalOccurrenceMatcher>().To<global::Integration.Concepts.ExternalDataSources.Occurrences.ExternalOccurrenceMatcher>();
+            Bind<global::Integration.Concepts.ExternalDataSources.Occurrences.IExternalOccurrenceProvider>().To<global::Integration.Concepts.ExternalDataSources.Occurrences.ExternalOccurrenceProvider>();
+            Bind<global::Integration.Concepts.ExternalDataSources.Occurrences.IOccurrenceMatchFactory>().To<global::Integration.Concepts.ExternalDataSources.Occurrences.OccurrenceMatchFactory>();
             Bind<ISyncManagerFailureHandler>().To<Sync.SyncManagerFailureHandler>();
             Bind<global::Infrastructure.Units.IUnitPreferences>().To<Units.UnitPreferences>();
             Bind<global::Integration.Concepts.Components.Services.IOccurrencesManager>().To<global::Integration.Concepts.Components.Services.OccurrencesManager>();
