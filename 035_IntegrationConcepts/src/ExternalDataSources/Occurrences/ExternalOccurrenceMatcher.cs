@@ -74,12 +74,13 @@ namespace Integration.Concepts.ExternalDataSources.Occurrences
                 var roomsInModel = occurrencesInModel.GetNonNullDistinctRooms().AsList();
                 // Candidate rooms are those whose key matches a model room plus rooms already
                 // holding this article in galteNix, so rooms that lost the article in the model
-                // still take part.
+                // still take part; both reads give their own objects, so a room is taken once by id.
                 var allGaltenixRooms = GetMatchingGaltenixRooms(roomsInModel, articleDefinitionsList)
                                         .AsList()
                                         .Union(occurrencesInGaltenix.Where(o => o.Room != null)
                                                                   .Select(o => o.Room))
-                                        .Distinct();
+                                        .GroupBy(r => r.Id)
+                                        .Select(g => g.First());
 
                 var roomMatches = externalRoomMatcher.GetMatches(allGaltenixRooms, roomsInModel);
 
