@@ -1151,7 +1151,8 @@ CREATE TABLE consignation_order_status_option (type text NOT NULL REFERENCES con
 CREATE TABLE consignation_order_status_value (order_id integer NOT NULL, type text NOT NULL, status text, PRIMARY KEY (order_id, type));
 CREATE TABLE consignation_equipment_status_option (status text PRIMARY KEY, position integer NOT NULL DEFAULT 0);
 CREATE TABLE consignation_equipment (id serial PRIMARY KEY, occurrence_id integer NOT NULL, individual_id integer, comment text,
-  quantity integer, followup boolean NOT NULL DEFAULT false, followup_by text, followup_deadline date, status text);
+  quantity integer, followup boolean NOT NULL DEFAULT false, followup_by text, followup_deadline date, status text,
+  received timestamp NOT NULL DEFAULT now(), received_by text DEFAULT current_user);
 -- Purchasing of the legacy windows: offers and offered articles (OfferedArticle.Load, TenderArticle.OfferedArticles,
 -- OfferedArticleDetailViewWindow's price-correction and lifetime-cost lists), the evaluation matrix and the supplier
 -- contacts of the tenders' offers (SupplierTenderContactsListWindow).

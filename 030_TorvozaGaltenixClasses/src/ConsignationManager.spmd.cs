@@ -16,6 +16,23 @@ namespace Torvoza.Galtenix.Classes
 			oAgreements = new HashMap();
 			oOrders = new HashMap();
 			oSuppliers = new HashMap();
+
+			// One row an individual of an order's (addition order's) occurrence, or the occurrence
+			// itself when it has none, with what was received of it (consignation_equipment).
+			// Readers append "WHERE order_id=? AND agreement_id=? AND offered_article_id=?" and
+			// order by room_func_no, article_func_no and ai.no.
+			_cEquipmentSelectPart = "SELECT ce.id, ce.received, ce.received_by, ce.quantity, ce.comment, ce.followup, ce.followup_by, ce.followup_deadline, ce.status, " +
+				"CASE WHEN ai.individual_id IS NULL THEN oc.quantity ELSE 1 END AS ordered_quantity, COALESCE(ai.owner, oc.owner) AS owner, " +
+				"oc.occurrence_id, po.quantity_id, order_id, agreement_id, offered_article_id, a.bim_id, a.article_func_no, a.name AS planned_article_name, " +
+				"r.id AS room_id, r.name, r.room_func_no, r.arcitect_no, r.user_room_no, r.description, " +
+				"ai.individual_id, ai.no AS ai_no, ai.barcode, ai.note, a.article_func_no||'.'||ai.no AS article_individual_no, ai.alt_id, ai.serial_no ";
+			_cEquipmentOrderFromPart = "FROM order_occurrence oc JOIN agreement_occurrence ao USING (occurrence_id, agreement_id, tender_id) ";
+			_cEquipmentAdditionOrderFromPart = "FROM addition_order_occurrence oc ";
+			_cEquipmentFromPart = "JOIN purchase_occurrence po USING (occurrence_id) JOIN room r ON r.id = oc.room_id LEFT JOIN article a ON a.article_id = po.article_id " +
+				"LEFT JOIN article_individual ai USING (occurrence_id) " +
+				"LEFT JOIN consignation_equipment ce ON ce.occurrence_id = oc.occurrence_id AND ce.individual_id IS NOT DISTINCT FROM ai.individual_id ";
+			cEquipmentOrderQuery = _cEquipmentSelectPart + _cEquipmentOrderFromPart + _cEquipmentFromPart;
+			cEquipmentAdditionOrderQuery = _cEquipmentSelectPart + _cEquipmentAdditionOrderFromPart + _cEquipmentFromPart;
 		}
 
 		// Arrays

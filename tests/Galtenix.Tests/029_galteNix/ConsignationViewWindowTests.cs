@@ -124,4 +124,52 @@ public class ConsignationViewWindowTests
             VoQueryLegacy.StaticExecuterDoNotEverUse = null;
         }
     }
+
+    /// <summary>
+    /// J076: an order's equipment list (ConsignationEquipmentWindow, through the offered article) holds one row an
+    /// individual of the article's order occurrences, with what was received of it, from the manager's query.
+    /// </summary>
+    [Fact]
+    public void The_orders_equipment_lists_each_individual_with_its_receipt()
+    {
+        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+        var kernel = Container.NinjectInstance;
+        if (kernel != null)
+            kernel.Rebind<ISqlExecuter>().ToConstant(executer);
+        else
+            VoQueryLegacy.StaticExecuterDoNotEverUse = executer;
+        try
+        {
+            executer.ExecuteNonQuery("INSERT INTO tender (tender_id, project_id, name, tender_no) VALUES (2915, '1', 'Lamps', '29.1-5'); INSERT INTO supplier (supplier_id, name) VALUES (2915, 'Lamp Ltd'); " +
+                "INSERT INTO agreement (agreement_id, tender_id, supplier_id, name, no) VALUES (2915, 2915, 2915, 'Lamp deal', 'A-5'); " +
+                "INSERT INTO tender_order (tender_id, agreement_id, order_id, no, name, locked) VALUES (2915, 2915, 2915, 'O-5', 'Sent', true); " +
+                "INSERT INTO article (article_id, name, article_func_no) VALUES (2915, 'Desk lamp', '29.5'); INSERT INTO room (id, room_func_no, name) VALUES (2915, 'R-29.5', 'Office 5'); " +
+                "INSERT INTO purchase_occurrence (occurrence_id, article_id, room_id, article_tender_id) VALUES (2915, 2915, 2915, 2915); " +
+                "INSERT INTO agreement_occurrence (occurrence_id, agreement_id, tender_id, quantity, room_id, offered_article_id) VALUES (2915, 2915, 2915, 2, 2915, 2915); " +
+                "INSERT INTO order_occurrence (occurrence_id, order_id, agreement_id, tender_id, quantity, room_id) VALUES (2915, 2915, 2915, 2915, 2, 2915); " +
+                "INSERT INTO article_individual (individual_id, occurrence_id, no) VALUES (2915, 2915, '1'), (2916, 2915, '2'); " +
+                "INSERT INTO consignation_equipment (occurrence_id, individual_id, comment, quantity) VALUES (2915, 2916, 'Scratched', 1)", new ParamDictionary());
+            var project = new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", LegacyProject.Tester()), () => executer);
+            ((AppData)project.AppData).InitActions(); // as the client's start fills the menu action table
+            project.ConsignationManager = new ConsignationManager(project);
+            project.WindowCacheProvider = new NoWindowCaches();
+            var order = new OpenConsignationViewWindow(project).Items.Select(i => (Order)XSharp.__Usual.ToObject(i)).Single(o => o.ID == 2915);
+
+            var equipment = new OfferedArticle(2915, project, null, null).GetConsignationOrderEquipment(order)
+                .Select(u => (ConsignationOrderEquipment)XSharp.__Usual.ToObject(u)).ToList();
+
+            Assert.Equal(new[] { "29.5.1", "29.5.2" }, equipment.Select(e => e.IndividNo));
+            Assert.Equal(new[] { false, true }, equipment.Select(e => e.Received));
+            Assert.Equal("Scratched", equipment[1].Comment);
+            Assert.All(equipment, e => Assert.Equal("R-29.5", ((Room)e.OccursIn).RoomFunctionNumber));
+        }
+        finally
+        {
+            executer.ExecuteNonQuery("DELETE FROM consignation_equipment WHERE occurrence_id = 2915; DELETE FROM purchase_occurrence WHERE occurrence_id = 2915; DELETE FROM room WHERE id = 2915; " +
+                "DELETE FROM article WHERE article_id = 2915; DELETE FROM tender_order WHERE tender_id = 2915; DELETE FROM agreement WHERE agreement_id = 2915; " +
+                "DELETE FROM tender WHERE tender_id = 2915; DELETE FROM supplier WHERE supplier_id = 2915", new ParamDictionary());
+            kernel?.Unbind<ISqlExecuter>();
+            VoQueryLegacy.StaticExecuterDoNotEverUse = null;
+        }
+    }
 }
