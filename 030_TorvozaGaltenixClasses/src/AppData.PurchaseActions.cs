@@ -1,5 +1,3 @@
-using XSharp;
-
 namespace Torvoza.Galtenix.Classes
 {
 	public partial class AppData
@@ -19,46 +17,39 @@ namespace Torvoza.Galtenix.Classes
 			// The placements in rooms (OrderOIRWin, AdditionOrderOIRWin, AgreementOIRWin,
 			// TenderGroupOIRWin, ConsignationEquipmentWindow: PurchaseOccurrenceInRoomWindow), and the
 			// purchase tree's items (1142 as "Log").
-			AddAction(new Action(1076, 0, 0, "", nRead, 4, _Label("OPENROOMARTICLEQUANTITYWINDOW", "LANG_EQUIPMENT_IN_ROOM")));
-			AddAction(new Action(1142, 0, 0, "", nRead, 4, _Label("SHOWLOG", "LANG_SHOW_LOG")));
-			AddAction(new Action(1151, 0, 0, "", nWrite, 4, _Label("DELETE", "LANG_DELETE")));
-			AddAction(new Action(1202, 0, 0, "", nRead, 4, _Label("PROPERTIESMENUCOMMAND", "LANG_PROPERTIES")));
-			AddAction(new Action(1203, 0, 0, "", nWrite, 4, _Label("CHANGEROOMPLACEMENT", "LANG_CHOOSE_ROOM_FOR_NEW_PLACEMENT")));
-			AddAction(new Action(1206, 0, 0, "", nWrite, 4, _Label("ADDOCCURRENCE", "LANG_NEW_PLACEMENT")));
-			AddAction(new Action(1238, 0, 0, "", nRead, 4, _Label("OPENPURCHASESUMMARYOCCURRENCEWINDOW", "LANG_PURCHASE")));
-			AddAction(new Action(1246, 0, 0, "", nRead, 4, _Label("DOOPENMENUCOMMAND", "LANG_EDIT")));
+			_AddWindowAction(1076, "OPENROOMARTICLEQUANTITYWINDOW", "LANG_EQUIPMENT_IN_ROOM", nRead, 4);
+			_AddWindowAction(1142, "SHOWLOG", "LANG_SHOW_LOG", nRead, 4);
+			_AddWindowAction(1151, "DELETE", "LANG_DELETE", nWrite, 4);
+			_AddWindowAction(1202, "PROPERTIESMENUCOMMAND", "LANG_PROPERTIES", nRead, 4);
+			_AddWindowAction(1203, "CHANGEROOMPLACEMENT", "LANG_CHOOSE_ROOM_FOR_NEW_PLACEMENT", nWrite, 4);
+			_AddWindowAction(1206, "ADDOCCURRENCE", "LANG_NEW_PLACEMENT", nWrite, 4);
+			_AddWindowAction(1238, "OPENPURCHASESUMMARYOCCURRENCEWINDOW", "LANG_PURCHASE", nRead, 4);
+			_AddWindowAction(1246, "DOOPENMENUCOMMAND", "LANG_EDIT", nRead, 4);
 
 			// The article lists of a purchase level: the tender group's (TenderGroupAOWin), the
 			// offer's (OfferedArticleListWindow), the agreement's (AgreementArticleAggregatedOccurrenceWindow)
 			// and the order's (OrderAOWin); the add items each fetch from the stage before.
-			AddAction(new Action(1069, 0, 0, "", nRead, 3, _Label("ARTICLEMENUOPENARTICLE", "LANG_OPEN_ARTICLE")));
-			AddAction(new Action(1197, 0, 0, "", nWrite, 4, _Label("ADDALTERNATIVEOFFEREDARTICLE", "LANG_ALTERNATIVE_TO")));
-			AddAction(new Action(1198, 0, 0, "", nRead, 4, _Label("OPENTENDERARTICLE", "LANG_TENDER_ARTICLE")));
-			AddAction(new Action(1204, 0, 0, "", nWrite, 4, _Label("ADDMENUCOMMAND", "LANG_ADD")));
-			AddAction(new Action(1205, 0, 0, "", nWrite, 4, _Label("ADDMENUCOMMAND", "LANG_ADD")));
-			AddAction(new Action(1208, 0, 0, "", nWrite, 4, _Label("ADDMENUCOMMAND", "LANG_ADD")));
-			AddAction(new Action(1266, 0, 0, "", nWrite, 4, _Label("IMPORTOFFEREDARTICLESFROMEXCEL", "LANG_IMPORT_FROM_EXCEL")));
-			AddAction(new Action(1283, 0, 0, "", nRead, 4, _Label("OPENOFFEREDARTICLESPESIFICATION", "LANG_SPESIFICATION")));
-			AddAction(new Action(1284, 0, 0, "", nRead, 4, _Label("DOOPENMENUCOMMAND", "LANG_OPEN_OFFERED_ARTICLE")));
+			_AddWindowAction(1069, "ARTICLEMENUOPENARTICLE", "LANG_OPEN_ARTICLE", nRead, 3);
+			_AddWindowAction(1197, "ADDALTERNATIVEOFFEREDARTICLE", "LANG_ALTERNATIVE_TO", nWrite, 4);
+			_AddWindowAction(1198, "OPENTENDERARTICLE", "LANG_TENDER_ARTICLE", nRead, 4);
+			_AddWindowAction(1204, "ADDMENUCOMMAND", "LANG_ADD", nWrite, 4);
+			_AddWindowAction(1205, "ADDMENUCOMMAND", "LANG_ADD", nWrite, 4);
+			_AddWindowAction(1208, "ADDMENUCOMMAND", "LANG_ADD", nWrite, 4);
+			_AddWindowAction(1266, "IMPORTOFFEREDARTICLESFROMEXCEL", "LANG_IMPORT_FROM_EXCEL", nWrite, 4);
+			_AddWindowAction(1283, "OPENOFFEREDARTICLESPESIFICATION", "LANG_SPESIFICATION", nRead, 4);
+			_AddWindowAction(1284, "DOOPENMENUCOMMAND", "LANG_OPEN_OFFERED_ARTICLE", nRead, 4);
 
 			// The choosers' check lists (TenderChooseAOWin, AgreementChooseOIRWin), as 021's list windows label them.
-			AddAction(new Action(1241, 0, 0, "", 888, 888, _Label("SELECTALL", "LANG_SELECT_ALL")));
-			AddAction(new Action(1242, 0, 0, "", 888, 888, _Label("DESELECTALL", "LANG_DESELECT_ALL")));
+			_AddWindowAction(1241, "SELECTALL", "LANG_SELECT_ALL", 888, 888);
+			_AddWindowAction(1242, "DESELECTALL", "LANG_DESELECT_ALL", 888, 888);
 
 			// The consignation view's article list (ConsignationArticleWindow) and equipment list
 			// (ConsignationEquipmentWindow).
-			AddAction(new Action(1334, 0, 0, "", nRead, 7, _Label("OPENOFFEREDARTICLESPESIFICATION", "LANG_SPESIFICATION")));
-			AddAction(new Action(1335, 0, 0, "", nWrite, 7, _Label("NEWPARTOF", "LANG_SUB_COMPONENT_OF")));
-			AddAction(new Action(3001, 0, 0, "", nWrite, 7, _Label("CHANGEQUANTITY", "LANG_CHANGE_CONSIGNATION_QUANTITY")));
-			AddAction(new Action(3002, 0, 0, "", nRead, 7, _Label("DOOPENMENUCOMMAND", "LANG_EDIT")));
-			AddAction(new Action(3003, 0, 0, "", nRead, 7, _Label("PRINTLABEL", "LANG_LABEL")));
-		}
-
-		/// <summary>The label of an action: the window method's symbol, captioned by the text of the language key.</summary>
-		private static __Usual _Label(string cMethod, string cLangKey)
-		{
-			string cCaption = Languages.Language.GetLang(cLangKey);
-			return new __Usual(new VO.HyperLabel(new __Symbol(cMethod), cCaption, cCaption, cCaption));
+			_AddWindowAction(1334, "OPENOFFEREDARTICLESPESIFICATION", "LANG_SPESIFICATION", nRead, 7);
+			_AddWindowAction(1335, "NEWPARTOF", "LANG_SUB_COMPONENT_OF", nWrite, 7);
+			_AddWindowAction(3001, "CHANGEQUANTITY", "LANG_CHANGE_CONSIGNATION_QUANTITY", nWrite, 7);
+			_AddWindowAction(3002, "DOOPENMENUCOMMAND", "LANG_EDIT", nRead, 7);
+			_AddWindowAction(3003, "PRINTLABEL", "LANG_LABEL", nRead, 7);
 		}
 	}
 }

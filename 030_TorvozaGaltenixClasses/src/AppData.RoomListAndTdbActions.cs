@@ -1,4 +1,3 @@
-using XSharp;
 using static syriVik.Functions;
 
 namespace Torvoza.Galtenix.Classes
@@ -44,12 +43,6 @@ namespace Torvoza.Galtenix.Classes
 			_AddWindowAction(ID_IDM_FINISH_WARNING, "CREATEDERIVEDROOMSURFACETREATMENT", "LANG_DERIVED", 2, 5);
 			_AddWindowAction(ID_IDM_ENABLE_FINISH, "CREATECOPIEDROOMSURFACETREATMENT", "LANG_COPIED", 2, 5);
 			_AddWindowAction(ID_IDM_DELETE_FINISH, "DELETEROOMSURFACETREATMENT", "LANG_DELETE", 2, 5);
-		}
-
-		private void _AddWindowAction(int nAID, string cMethod, string cLangKey, int nPermission, int nPermissionGroup)
-		{
-			string cCaption = Languages.Language.GetLang(cLangKey);
-			AddAction(new Action(nAID, 0, 0, cCaption, nPermission, nPermissionGroup, new __Usual(new VO.HyperLabel(new __Symbol(cMethod), cCaption, cCaption, cCaption))));
 		}
 	}
 }

@@ -77,6 +77,16 @@ namespace Torvoza.Galtenix.Classes
 		}
 
 		/// <summary>
+		/// Puts in the action of a window's menu item: its label names the window method the item
+		/// calls, captioned (and tipped) by the text of the language key.
+		/// </summary>
+		protected void _AddWindowAction(int nAID, string cMethod, string cLangKey, int nPermission, int nPermissionGroup)
+		{
+			string cCaption = Languages.Language.GetLang(cLangKey);
+			AddAction(new Action(nAID, 0, 0, cCaption, nPermission, nPermissionGroup, new __Usual(new VO.HyperLabel(new __Symbol(cMethod), cCaption, cCaption, cCaption))));
+		}
+
+		/// <summary>
 		/// Puts an action into the table at the index of its AID (AID - 1024).
 		/// </summary>
 		public virtual void AddAction(Action oAction)
