@@ -436,7 +436,14 @@ namespace Galtenix.Client
 				{
 					serviceTaskCancellationTokenSource.Cancel();
 				}
-				await serviceTask;
+				try
+				{
+					await serviceTask;
+				}
+				catch (OperationCanceledException)
+				{
+					// The pipe task ends by this cancellation; the exit goes on.
+				}
 				serviceTask = null;
 			}
 		}
