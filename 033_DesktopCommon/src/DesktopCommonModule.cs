@@ -21,6 +21,7 @@ namespace Desktop.Common
         {
             // One handler for the application: it ignores further reports while the exit runs.
             Bind<IServerDisconnectedHandler>().To<ServerDisconnectedHandler>().InSingletonScope();
+            Bind<IServerDisconnectedDialogService>().To<ServerDisconnectedDialogService>();
             // Each perspective gets its own panes; a pane view model is made by the container.
             Bind<ICommandFactory>().To<CommandFactory>();
             Bind<ITitleGenerationRules>().To<TitleGenerationRules>().InSingletonScope();

@@ -33,13 +33,18 @@ public class ServerDisconnectedTests
         public void ExitApplication(string message, Exception? exception) => ExitApplication(message);
     }
 
-    // J014
+    // J014: SqlQuery.TryReconnect takes the handler from the client's container, which binds 033's
+    // dialog service (its WPF dialog does not show on Linux: the test answers in its place).
     [Fact]
     public void A_lost_connection_exits_the_application_unless_the_dialog_reconnects_and_reports_during_the_exit_are_ignored()
     {
+        using var kernel = Galtenix.Tests.GaltenixClient.ClientContainerTests.ClientKernel();
+        Assert.NotEmpty(kernel.GetBindings(typeof(IServerDisconnectedDialogService)));
         var dialog = new Dialog { Answer = true };
         var exit = new Exit();
-        var handler = new ServerDisconnectedHandler(dialog, exit);
+        kernel.Rebind<IServerDisconnectedDialogService>().ToConstant(dialog);
+        kernel.Rebind<IApplicationExitProcedure>().ToConstant(exit);
+        var handler = Ninject.ResolutionExtensions.Get<Frontend.Infrastructure.Connection.IServerDisconnectedHandler>(kernel);
 
         handler.Reconnect(() => true);
         Assert.Empty(exit.Messages);
@@ -111,7 +116,7 @@ public class DesktopCommonModuleTests
     {
         using var kernel = new Ninject.StandardKernel(new DesktopCommonModule());
 
-        kernel.Bind<IServerDisconnectedDialogService>().To<NoDialog>();
+        kernel.Rebind<IServerDisconnectedDialogService>().To<NoDialog>();
         kernel.Bind<IApplicationExitProcedure>().To<NoExit>();
 
         var handler = Ninject.ResolutionExtensions.Get<Frontend.Infrastructure.Connection.IServerDisconnectedHandler>(kernel);
