@@ -1,8 +1,8 @@
 namespace Frontend.Infrastructure.BugReporting
 {
     /// <summary>
-    /// Starts catching the application's unhandled errors for reporting once a project is open
-    /// (reports go to where the project's preferences say), and stops it at logout.
+    /// Sets up the application's bug reporting once a project is open (reports go to where the
+    /// project's preferences say), and ends it at logout.
     /// </summary>
     public interface IBugReportInitializer
     {

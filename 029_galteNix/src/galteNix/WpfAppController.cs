@@ -54,7 +54,15 @@ namespace GALTENIX
             this.oProject = oProject;
             // The add-on prompt runs before the legacy interface is initialised.
             this.ArhciCADRegistration();
+            InitLegacyRuntime();
+        }
 
+        /// <summary>
+        /// The VO start-up and the X# runtime settings the legacy code rests on; the client's start
+        /// path (LegacyManagerInitializer) runs them too.
+        /// </summary>
+        public static void InitLegacyRuntime()
+        {
             // Init the VO way
             VOGUIClasses.Functions.__InitFunctionPointer();
             VOGUIClasses.Functions.__WCRegisterCustomControl();

@@ -101,8 +101,9 @@ public class ClientContainerTests
     }
 
     /// <summary>
-    /// J002: after the login the start path hands the logged-in project the legacy layer's managers
-    /// (ClientApplication runs LegacyManagerInitializer), which the VO windows reach it through.
+    /// J002: after the login the start path starts the legacy layer (ClientApplication runs
+    /// LegacyManagerInitializer): the X# runtime settings, and the logged-in project's managers,
+    /// which the VO windows reach it through.
     /// </summary>
     [Fact]
     public void After_the_login_the_project_gets_the_legacy_managers()
@@ -116,6 +117,9 @@ public class ClientContainerTests
         {
             new Galtenix.Client.LegacyManagerInitializer().InitializeManagers();
 
+            // The X# settings the legacy code rests on (WpfAppController.InitLegacyRuntime).
+            Assert.True(XSharp.RuntimeState.Exact);
+            Assert.Equal(12, XSharp.RuntimeState.Digits);
             Assert.IsType<RoomManager>(project.RoomManager);
             Assert.IsType<ArticleManager>(project.ArticleManager);
             Assert.IsType<ExistingArticleManager>(project.ExistingArticleManager);
@@ -123,6 +127,9 @@ public class ClientContainerTests
         }
         finally
         {
+            XSharp.Core.Functions.SetExact(false);
+            XSharp.Core.Functions.SetDigit(10);
+            XSharp.Core.Functions.SetInternational("CLIPPER");
             ProjectBase.CurrentInstance = previousProject;
             Messenger.GlobalMessenger.UnsubscribeFrom<CacheClearEvent>(project.AppData);
         }
@@ -232,6 +239,15 @@ public class ClientContainerTests
         public object GetPreference(string key, object defaultValue) => values.TryGetValue(key, out var value) ? value : defaultValue;
         public void SetUserPreferenceValue(string key, object value) => values[key] = value;
         public void SetUserProjectPreferenceValue(string key, object value) => values[key] = value;
+    }
+
+    /// <summary>The client's container as Configure.DiscoverAndConfigure fills it, less the modules whose Load needs WPF.</summary>
+    internal static IKernel ClientKernel()
+    {
+        var kernel = new ContainerCreator().CreateContainer();
+        foreach (var type in LoadableTypes(typeof(IoCModule).Assembly).Where(t => typeof(IoCModule).IsAssignableFrom(t) && !t.IsAbstract))
+            TryLoad(kernel, (NinjectModule)Activator.CreateInstance(type));
+        return kernel;
     }
 
     internal static Type[] LoadableTypes(Assembly assembly)
