@@ -20,8 +20,10 @@ namespace Galtenix.Client.MainViews
         private readonly List<Type> types;
         private readonly List<IViewConfiguration> mainViewConfigurations;
 
-        public ViewRegistration(IModuleManager moduleManager, IInstancesOf<IViewConfiguration> configurations, ITypeDiscoverer discover)
+        public ViewRegistration(IModuleManager moduleManager, IInstancesOf<IViewConfiguration> instances, ITypeDiscoverer discover)
         {
+            // Each enumeration of the instances makes new configurations: they are made once here.
+            var configurations = instances.ToList();
             // Validation covers every custom configuration, including ones later filtered out for
             // this user.
             ValidateConfigurations(configurations);
@@ -45,7 +47,7 @@ namespace Galtenix.Client.MainViews
             }
         }
 
-        private static void ValidateConfigurations(IInstancesOf<IViewConfiguration> configurations)
+        private static void ValidateConfigurations(IEnumerable<IViewConfiguration> configurations)
         {
             var validator = new CustomMainViewValidator();
 
