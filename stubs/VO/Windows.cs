@@ -1,9 +1,11 @@
 // Stand-in for the VO GUI window classes (Window, AppWindow, ChildAppWindow, TopAppWindow, ShellWindow,
 // DialogWindow, DataWindow, SplitWindow, DataDialog): they keep what the code sets (caption, size, origin,
 // menus, controls, the dialog result). Nothing is drawn: Show marks the window visible and returns at once,
-// a modal dialog returns with the Result its own code set.
+// a modal dialog returns with the Result its own code set. On Windows a window (not a dialog) shown under a
+// native owner window gets an empty native child window of it, whose handle it hands out (a WPF HwndHost hosts it).
 using System;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using XSharp;
 
 namespace VO
@@ -137,6 +139,8 @@ namespace VO
         /// <summary>The window's handle: a number unique to this window (no native window exists).</summary>
         public virtual __Ptr Handle(params __Usual[] args)
         {
+            if (_native != IntPtr.Zero)
+                return _native;
             if (!_registered)
             {
                 VOGUIClasses.Functions.RegisterHandle(_handle, this);
@@ -147,11 +151,32 @@ namespace VO
 
         private bool _registered;
 
+        /// <summary>The native child window made when the window is shown under a native owner (Windows only).</summary>
+        private IntPtr _native;
+
         public virtual __Usual Show(params __Usual[] args)
         {
             Visible = true;
+            object o = Arg((object)Owner);
+            IntPtr owner = o is Window w ? w._native : o is IntPtr ip ? ip : o is __Ptr pp ? pp.Value : IntPtr.Zero;
+            if (_native == IntPtr.Zero && owner != IntPtr.Zero && !(this is DialogWindow) && OperatingSystem.IsWindows() && IsWindow(owner))
+            {
+                // WS_CHILD | WS_VISIBLE | WS_CLIPSIBLINGS | WS_CLIPCHILDREN
+                _native = CreateWindowExW(0, "STATIC", Caption, 0x56000000, Origin.X, Origin.Y, Size.Width, Size.Height, owner, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero);
+                if (_native != IntPtr.Zero)
+                    VOGUIClasses.Functions.RegisterHandle(_native, this);
+            }
             return __Usual._NIL;
         }
+
+        [DllImport("user32.dll", CharSet = CharSet.Unicode)]
+        private static extern IntPtr CreateWindowExW(int exStyle, string className, string windowName, uint style, int x, int y, int width, int height, IntPtr parent, IntPtr menu, IntPtr instance, IntPtr param);
+
+        [DllImport("user32.dll")]
+        private static extern bool IsWindow(IntPtr hWnd);
+
+        [DllImport("user32.dll")]
+        private static extern bool DestroyWindow(IntPtr hWnd);
 
         public virtual __Usual Hide(params __Usual[] args)
         {
@@ -195,6 +220,11 @@ namespace VO
             lInDestroy = true;
             Visible = false;
             Destroyed = true;
+            if (_native != IntPtr.Zero)
+            {
+                DestroyWindow(_native);
+                _native = IntPtr.Zero;
+            }
             return __Usual._NIL;
         }
 
