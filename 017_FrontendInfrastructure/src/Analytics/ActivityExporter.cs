@@ -1,3 +1,4 @@
+// Stand-in for the exporter to the outside analytics collector (no collector here): activities go to the log.
 using Infrastructure;
 
 namespace Frontend.Infrastructure.Analytics

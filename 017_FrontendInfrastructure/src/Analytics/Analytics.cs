@@ -1,3 +1,5 @@
+// Stand-in for the outside usage analytics service (its client library is not part of the code base):
+// it keeps the application's name and exporter and exports the start activity to the log (ActivityExporter).
 namespace Frontend.Infrastructure.Analytics
 {
     /// <summary>

@@ -1,3 +1,5 @@
+// Stand-in for the outside usage analytics service's tracking (not part of the code base): it only marks
+// tracking as switched on for the open project.
 namespace Frontend.Infrastructure.Analytics
 {
     /// <summary>
