@@ -125,6 +125,13 @@ namespace XSharp.Core
         {
             bool old = RuntimeState.International;
             RuntimeState.International = string.Equals(mode, "WINDOWS", StringComparison.OrdinalIgnoreCase);
+            // Windows mode takes the date format and the separators from the regional settings
+            // (the current culture); Clipper mode the American ones.
+            var culture = RuntimeState.International ? CultureInfo.CurrentCulture : CultureInfo.InvariantCulture;
+            RuntimeState.DateFormat = System.Text.RegularExpressions.Regex.Replace(culture.DateTimeFormat.ShortDatePattern, "d+|M+|y+",
+                m => m.Value[0] == 'd' ? "DD" : m.Value[0] == 'M' ? "MM" : m.Length > 2 ? "YYYY" : "YY");
+            RuntimeState.DecimalSep = culture.NumberFormat.NumberDecimalSeparator[0];
+            RuntimeState.ThousandSep = culture.NumberFormat.NumberGroupSeparator.FirstOrDefault(' ');
             return old;
         }
 
