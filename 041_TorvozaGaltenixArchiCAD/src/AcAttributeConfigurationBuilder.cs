@@ -24,6 +24,8 @@ namespace Torvoza.Galtenix.ArchiCAD {
 			this.externalAttributeManager = externalAttributeManager;
 		}
 
+		public AcExternalAttributeManager ExternalAttributeManager => externalAttributeManager;
+
 		public IAttributeConfigurationExtended GetCurrentConfig() {
 			IAttributeConfigurationBuilderRead builder = this;
 			return builder.GetLastUsedOrDefaultBaseConfigurations(AllConfigurations(externalAttributeManager).Where(conf => !conf.HasApplicableToLimitation)).First();

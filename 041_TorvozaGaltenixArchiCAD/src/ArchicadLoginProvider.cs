@@ -2,7 +2,6 @@ using System;
 using Frontend.Infrastructure.Helpers.NitoAsync;
 using Frontend.Infrastructure.Login;
 using Frontend.Integration.Sync;
-using Torvoza.Galtenix.ArchiCAD.Configuration;
 using HostLoginProvider = Frontend.Infrastructure.Login.ILoginProvider;
 using ILoginProvider = Frontend.Integration.Sync.ILoginProvider;
 
@@ -17,11 +16,14 @@ namespace Torvoza.Galtenix.ArchiCAD
     {
         private readonly HostLoginProvider hostLoginProvider;
         private readonly ILoginStatus loginStatus;
+        private readonly Action postLogin;
 
-        public ArchicadLoginProvider(HostLoginProvider hostLoginProvider, ILoginStatus loginStatus)
+        /// <param name="postLogin">The add-in's warm-up (ArchicadWarmup.PostLogin, as the bridge binds it).</param>
+        public ArchicadLoginProvider(HostLoginProvider hostLoginProvider, ILoginStatus loginStatus, Action postLogin)
         {
             this.hostLoginProvider = hostLoginProvider;
             this.loginStatus = loginStatus;
+            this.postLogin = postLogin;
         }
 
         public event EventHandler CloseProject;
@@ -38,7 +40,7 @@ namespace Torvoza.Galtenix.ArchiCAD
             var isLoggedIn = AsyncContext.Run(() => hostLoginProvider.NotifyAndLoginAsync());
             if (isLoggedIn)
             {
-                ArchicadWarmup.PostLogin();
+                postLogin();
             }
 
             LoginChanged?.Invoke(this, new LoggedInChangedEventArgs(isLoggedIn));

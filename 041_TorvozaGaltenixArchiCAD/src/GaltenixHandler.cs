@@ -2,18 +2,28 @@ using System;
 using System.Linq;
 using System.ServiceModel;
 using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+using AddIns.UI.Panel;
 using Desktop.Common;
+using Desktop.Common.Events;
 using Desktop.Common.Wcf;
 using Frontend.Infrastructure;
 using Frontend.Infrastructure.DI;
 using Frontend.Infrastructure.DotNet;
 using Frontend.Infrastructure.FrameworkConfiguration;
+using Frontend.Integration.AttributeConfiguration;
+using Frontend.WPF.Dialogs;
 using Galtenix.Client.Configuration;
+using Galtenix.Client.GlobalEvents;
 using Galtenix.Client.Warmup;
 using Integration.Concepts;
+using Languages;
 using Ninject;
 using Ninject.Syntax;
 using Torvoza.Galtenix.ArchiCAD.Configuration;
+using static Frontend.Infrastructure.Notification.Messenger;
+using ConfigurationWrapper = Integration.Concepts.Configurations.AttributeConfiguration;
 
 namespace Torvoza.Galtenix.ArchiCAD {
 	/// <summary>
@@ -25,8 +35,11 @@ namespace Torvoza.Galtenix.ArchiCAD {
 		/// <summary>The model calls the bridge answers for the add-in.</summary>
 		private static readonly Type[] BridgeServices = {
 			typeof(IArchiCADContextProxy), typeof(ICanSelectZones), typeof(ICanGetObjectsInRoom), typeof(ICanSelectObjectsInModel),
-			typeof(IModelMethodsProvider<AcZoneItem>), typeof(ICanReadElementParameterValues)
+			typeof(IModelMethodsProvider<AcZoneItem>), typeof(ICanReadElementParameterValues), typeof(ICanGetSelectedZones), typeof(ICanGetObjects)
 		};
+
+		/// <summary>The client's listener of dialog requests, which opens the room dialog ArchiCAD asks for.</summary>
+		private static DialogEventListener dialogEventListener;
 
 		private readonly IArchiCADContextProxy context;
 		private readonly IRoomConfigProvider roomConfigProvider;
@@ -37,12 +50,21 @@ namespace Torvoza.Galtenix.ArchiCAD {
 		private readonly ICanReadElementParameterValues parametersReader;
 		private readonly ICanSelectZones selectZonesMethod;
 		private readonly ArchicadLoginProvider loginProvider;
+		private readonly ICanGetSelectedZones selectedZonesReader;
+		private readonly ICanGetObjects objectsReader;
+		private readonly Func<RoomAttributeConfigurationBuilder> roomConfigurations;
+		private readonly Func<ObjectAttributeConfigurationBuilder> objectConfigurations;
+		private readonly Lazy<IAttributeConfigurationEditViewModelFactory> configurationEditorViewModelFactory;
 
 		private ServiceHost ipcServiceHost;
 
+		private UserControl propertyPanel;
+
 		public GaltenixHandler(IArchiCADContextProxy context, IRoomConfigProvider roomConfigProvider, IArticleConfigProvider articleConfigProvider,
 			ICanGetObjectsInRoom getObjectsInRoomMethod, ICanSelectObjectsInModel selectObjectsMethod, IModelMethodsProvider<AcZoneItem> zonesProvider,
-			ICanReadElementParameterValues parametersReader, ICanSelectZones selectZonesMethod, ArchicadLoginProvider loginProvider) {
+			ICanReadElementParameterValues parametersReader, ICanSelectZones selectZonesMethod, ArchicadLoginProvider loginProvider,
+			ICanGetSelectedZones selectedZonesReader, ICanGetObjects objectsReader, Func<RoomAttributeConfigurationBuilder> roomConfigurations,
+			Func<ObjectAttributeConfigurationBuilder> objectConfigurations, Lazy<IAttributeConfigurationEditViewModelFactory> configurationEditorViewModelFactory) {
 			this.context = context;
 			this.roomConfigProvider = roomConfigProvider;
 			this.articleConfigProvider = articleConfigProvider;
@@ -52,6 +74,11 @@ namespace Torvoza.Galtenix.ArchiCAD {
 			this.parametersReader = parametersReader;
 			this.selectZonesMethod = selectZonesMethod;
 			this.loginProvider = loginProvider;
+			this.selectedZonesReader = selectedZonesReader;
+			this.objectsReader = objectsReader;
+			this.roomConfigurations = roomConfigurations;
+			this.objectConfigurations = objectConfigurations;
+			this.configurationEditorViewModelFactory = configurationEditorViewModelFactory;
 		}
 
 		/// <summary>
@@ -64,6 +91,8 @@ namespace Torvoza.Galtenix.ArchiCAD {
 			Configure.DiscoverAndConfigure<ContainerCreator>(builder => builder.Include(DesktopClientConfiguration.NamesOfAssembliesToReflect));
 			BindBridge(Container.NinjectInstance, bridge);
 			GaltenixClient.InitializeGaltenixClient(new GaltenixArchiCadApplication(ArchicadConfiguration.CurrentAcWindowHandle));
+			// Started as the client starts it: the field keeps it (and so its handlers) alive.
+			dialogEventListener = Container.Instance.Get<DialogEventListener>();
 		}
 
 		internal static void BindBridge(IBindingRoot container, object bridge) {
@@ -74,13 +103,68 @@ namespace Torvoza.Galtenix.ArchiCAD {
 			container.Rebind<IRoomConfigProvider>().ToMethod(context => new AcCurrentConfigProvider(() => context.Kernel.Get<RoomAttributeConfigurationBuilder>()));
 			container.Rebind<IArticleConfigProvider>().ToMethod(context => new AcCurrentConfigProvider(() => context.Kernel.Get<ObjectAttributeConfigurationBuilder>()));
 			container.Rebind<IApplicationExitProcedure>().To<ArchicadExitProcedure>();
-			container.Rebind<ArchicadLoginProvider>().ToSelf().InSingletonScope();
+			container.Rebind<ArchicadLoginProvider>().ToSelf().InSingletonScope().WithConstructorArgument("postLogin", (Action)ArchicadWarmup.PostLogin);
 			container.Rebind<Frontend.Integration.Sync.ILoginProvider>().ToMethod(context => context.Kernel.Get<ArchicadLoginProvider>());
+			// The bridge asks for the handler at each call; the selection service and the panel it
+			// started and made are the one handler's.
+			container.Rebind<GaltenixHandler>().ToSelf().InSingletonScope();
 		}
 
 		public bool IsLoggedIn() => loginProvider.IsLoggedIn;
 
 		public void Logout() => loginProvider.Logout();
+
+		/// <summary>
+		/// The add-in's panel in ArchiCAD's property palette: the login panel (028 LoginView) while
+		/// the add-in is logged out; what it shows once logged in stands in no file.
+		/// </summary>
+		public UserControl CreatePropertyPanel() {
+			var loginView = new LoginView { DataContext = new LoginViewModel(loginProvider) };
+			void ShowLogin(bool isLoggedIn) => loginView.Visibility = isLoggedIn ? Visibility.Collapsed : Visibility.Visible;
+			ShowLogin(loginProvider.IsLoggedIn);
+			loginProvider.LoginChanged += (sender, e) => ShowLogin(e.IsLoggedIn);
+			propertyPanel = new UserControl { Content = loginView };
+			return propertyPanel;
+		}
+
+		public void SetPropertyPanelVisibility(bool visible) {
+			if (propertyPanel != null) {
+				propertyPanel.Visibility = visible ? Visibility.Visible : Visibility.Collapsed;
+			}
+		}
+
+		/// <summary>
+		/// Opens the room data sheet (the room dialog) of the room the selected zone is linked to,
+		/// through the request the client's dialog listener answers; false with the message when it fails.
+		/// </summary>
+		public bool TryOpenRDSForSelectedZone(int roomId, ref string errMsg) => DotNetDispatcher.ExecuteSafely(
+			() => GlobalMessenger.Publish(new RequestRoomDialogById<Domain.Room>(roomId, null, RoomDialogTabType.GeneralInformation, 0, null)), out errMsg);
+
+		/// <summary>
+		/// Opens the editor of the room (zone) configurations as the sync options do; the one selected
+		/// when it closes is the one in use. Without selected zones the editor warns that zone
+		/// properties are not listed.
+		/// </summary>
+		public bool OpenAttributeConfiguration(ref string errMsg) => DotNetDispatcher.ExecuteSafely(() => OpenConfigurationEditor(roomConfigurations(), "Room <-> Zone configuration",
+			selectedZonesReader.GetSelectedZones().Any() ? null : Language.GetLang("LANG_WARNING_ZONE_PROPERTIES_NOT_SHOWN")), out errMsg);
+
+		/// <summary>
+		/// Opens the editor of the article (object) configurations, as for rooms; the objects looked
+		/// for are the selected ones, by the key of the configuration in use.
+		/// </summary>
+		public bool OpenObjectConfiguration(string objectGuid, ref string errMsg) => DotNetDispatcher.ExecuteSafely(() => {
+			var keyParameterId = articleConfigProvider.GetCurrentConfig()?.ExternalAttributeKeyDefinition?.StringId ?? string.Empty;
+			OpenConfigurationEditor(objectConfigurations(), "Item <-> Object configuration",
+				objectsReader.GetObjects(GetObjectsOption.Selected, keyParameterId).Any() ? null : Language.GetLang("LANG_WARNING_OBJECT_PROPERTIES_NOT_SHOWN"));
+		}, out errMsg);
+
+		private void OpenConfigurationEditor(AcAttributeConfigurationBuilder builder, string title, string warningMessage) {
+			var availableConfigurations = builder.AllValidConfigurations(builder.ExternalAttributeManager).OfType<ConfigurationWrapper>();
+			var viewModel = configurationEditorViewModelFactory.Value.Create(availableConfigurations, string.Empty, builder, builder.ExternalAttributeManager,
+				builder.GaltenixAttributeManager, title, false, Language.GetLang("LANG_ARCHICAD"), null, null, null, warningMessage);
+			DialogServiceBase.CommonDialogService.ShowDialog<AttributeConfigurationEditWindow>(null, viewModel);
+			builder.SetLastUsedConfiguration(viewModel.SelectedAttributeConfiguration.Configuration);
+		}
 
 		/// <summary>
 		/// The name of the configuration zones are linked to rooms by, for ArchiCAD to show; false

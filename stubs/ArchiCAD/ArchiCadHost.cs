@@ -2,12 +2,16 @@
 // parameter values, answers the model calls of the add-in (041's IArchiCADContextProxy,
 // ICanSelectZones, ICanGetObjectsInRoom, ICanSelectObjectsInModel, IModelMethodsProvider<AcZoneItem>,
 // ICanReadElementParameterValues) from it, and runs the work the add-in queues for ArchiCAD's
-// thread when the host enters the add-in's context again (EnterContext). LoadAddIn does what
-// ArchiCAD's native add-on does when ArchiCAD loads it: it gives the add-in ArchiCAD's main window
-// and hands its model calls to the add-in's handler (041 GaltenixHandler), as the bridge does.
+// thread when the host enters the add-in's context again (EnterContext). It does the native add-on's
+// part (011 Module1) in its order and forms: LoadAddIn gives the add-in ArchiCAD's main window and
+// hands its model calls to the add-in's handler (041 GaltenixHandler), then starts the add-in's
+// selection service; UnloadAddIn stops it; the log-in state, log-out and the property palette's
+// panel are asked of the handler.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Controls;
+using Frontend.Infrastructure.DI;
 using Integration.Concepts;
 using Torvoza.Galtenix.ArchiCAD;
 using Torvoza.Galtenix.ArchiCAD.Configuration;
@@ -15,7 +19,7 @@ using Torvoza.Galtenix.ArchiCAD.Configuration;
 namespace ArchiCAD.StandIn
 {
     public sealed class ArchiCadHost : IArchiCADContextProxy, ICanSelectZones, ICanGetObjectsInRoom, ICanSelectObjectsInModel,
-        IModelMethodsProvider<AcZoneItem>, ICanReadElementParameterValues
+        IModelMethodsProvider<AcZoneItem>, ICanReadElementParameterValues, ICanGetSelectedZones, ICanGetObjects
     {
         private readonly object sync = new object();
         private readonly Queue<Action> contextQueue = new Queue<Action>();
@@ -28,10 +32,43 @@ namespace ArchiCAD.StandIn
         /// <summary>The objects selected in the model (element GUIDs).</summary>
         public IReadOnlyList<string> SelectedObjectGuids { get; private set; } = Array.Empty<string>();
 
-        public void LoadAddIn(IntPtr mainWindowHandle)
+        /// <summary>The add-in's handler, as the bridge asks the add-in's container for it.</summary>
+        private Func<GaltenixHandler> handler;
+
+        public void LoadAddIn(IntPtr mainWindowHandle) => LoadAddIn(mainWindowHandle, bridge =>
+        {
+            GaltenixHandler.RegisterBridgeInContainer(bridge);
+            return () => Container.Instance.Get<GaltenixHandler>();
+        });
+
+        /// <summary>
+        /// As LoadAddIn, with the add-in's container made by the given registration instead of the
+        /// add-in's own (which loads the WPF parts too, and WPF does not run on Linux).
+        /// </summary>
+        public void LoadAddIn(IntPtr mainWindowHandle, Func<object, Func<GaltenixHandler>> registerBridge)
         {
             ArchicadConfiguration.CurrentAcWindowHandle = mainWindowHandle;
-            GaltenixHandler.RegisterBridgeInContainer(this);
+            handler = registerBridge(this);
+            handler().StartIpcService();
+        }
+
+        /// <summary>ArchiCAD unloads the add-in: its selection service is down when this returns.</summary>
+        public void UnloadAddIn() => handler().StopIpcServiceAsync().Wait();
+
+        public bool IsLoggedIn() => handler().IsLoggedIn();
+
+        public bool Logout()
+        {
+            handler().Logout();
+            return true;
+        }
+
+        /// <summary>ArchiCAD's property palette asks for the add-in's panel and shows it.</summary>
+        public UserControl ShowPropertyPanel()
+        {
+            var panel = handler().CreatePropertyPanel();
+            handler().SetPropertyPanelVisibility(true);
+            return panel;
         }
 
         public void AddZone(string id, IDictionary<string, string> parameters)
@@ -81,6 +118,14 @@ namespace ArchiCAD.StandIn
             SelectedZoneId = null;
             SelectedObjectGuids = Array.Empty<string>();
         }
+
+        public IEnumerable<AcZoneItem> GetSelectedZones()
+            => SelectedZoneId == null ? Enumerable.Empty<AcZoneItem>() : new[] { new AcZoneItem(SelectedZoneId) };
+
+        public IEnumerable<AcObjectInstance> GetObjects(GetObjectsOption option, string keyParameterId)
+            => objects.Where(o => SelectedObjectGuids.Contains(o.Id))
+                .Select(o => new AcObjectInstance(o.Id, o.Parameters.TryGetValue(keyParameterId, out var value) ? value : null))
+                .ToList();
 
         public IEnumerable<AcObjectInstance> GetObjectsInRoom(AcZoneItem zone, string keyParameterId)
             => objects.Where(o => o.ZoneId == zone.Id)

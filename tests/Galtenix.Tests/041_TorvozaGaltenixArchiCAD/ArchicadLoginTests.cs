@@ -23,12 +23,14 @@ public class ArchicadLoginTests
         public bool Accept;
         public int Logins;
         public int Logouts;
+        public readonly List<string> Calls = new();
 
         public SignIn(ILoginStatus loginStatus) : base(null, loginStatus) { }
 
         public override Task<bool> LoginOnlyAsync(CancellationToken cancellationToken)
         {
             Logins++;
+            Calls.Add("host login");
             return Task.FromResult(Accept);
         }
 
@@ -46,6 +48,9 @@ public class ArchicadLoginTests
         var signIn = new SignIn(kernel.Get<ILoginStatus>());
         kernel.Bind<Frontend.Infrastructure.Login.ILoginProvider>().ToConstant(signIn);
         GaltenixHandler.BindBridge(kernel, new ArchiCadHost());
+        // The bridge's warm-up (ArchicadWarmup.PostLogin) queues its preloads on WPF's dispatcher,
+        // which Linux lacks: here it notes when it runs.
+        kernel.Rebind<ArchicadLoginProvider>().ToSelf().InSingletonScope().WithConstructorArgument("postLogin", (Action)(() => signIn.Calls.Add("warm-up")));
         return (kernel, signIn, kernel.Get<GaltenixHandler>());
     }
 
@@ -55,21 +60,15 @@ public class ArchicadLoginTests
         var (kernel, signIn, handler) = LoadAddIn();
         using var _ = kernel;
         var panel = kernel.Get<LoginViewModel>();
-        var changes = new List<bool>();
-        kernel.Get<ILoginProvider>().LoginChanged += (_, e) => changes.Add(e.IsLoggedIn);
+        kernel.Get<ILoginProvider>().LoginChanged += (_, e) => signIn.Calls.Add("logged in: " + e.IsLoggedIn);
 
         panel.LoginCommand.Execute(null);
         Assert.False(handler.IsLoggedIn());
-        Assert.Equal(new[] { false }, changes);
 
-        // The warm-up preloads on WPF's dispatcher, which Linux lacks: reaching it is the warm-up
-        // running after the login, and before the login is announced.
         signIn.Accept = true;
-        var warmUp = Assert.Throws<FileNotFoundException>(() => panel.LoginCommand.Execute(null));
-        Assert.StartsWith("WindowsBase,", warmUp.FileName);
+        panel.LoginCommand.Execute(null);
         Assert.True(handler.IsLoggedIn());
-        Assert.Equal(new[] { false }, changes);
-        Assert.Equal(2, signIn.Logins);
+        Assert.Equal(new[] { "host login", "logged in: False", "host login", "warm-up", "logged in: True" }, signIn.Calls);
     }
 
     [Fact]

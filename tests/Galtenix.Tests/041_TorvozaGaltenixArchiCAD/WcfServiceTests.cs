@@ -1,8 +1,10 @@
 using System.ServiceModel;
 using ArchiCAD.StandIn;
+using Desktop.Common.Events;
 using Desktop.Common.Wcf;
 using Domain;
 using Frontend.Infrastructure.DI;
+using Frontend.Infrastructure.Notification;
 using Galtenix.Tests.InfrastructureTests;
 using Galtenix.Tests.Support;
 using Infrastructure.Data;
@@ -55,20 +57,25 @@ public sealed class WcfServiceTests
 
     private static GaltenixHandler handler;
 
+    private static Frontend.Infrastructure.Login.LoginStatus loginStatus;
+
     /// <summary>
-    /// The add-in's handler as the bridge gets it from the container (the library's ORM, security
-    /// and project modules), once ArchiCAD's model calls (the stand-in) are bound.
+    /// The add-in's container as the bridge makes it, from the library's ORM, security and project
+    /// modules (its own loads the WPF parts too), once ArchiCAD's model calls (the stand-in) are bound.
     /// </summary>
-    private static GaltenixHandler CreateHandler()
+    private static IKernel CreateAddInContainer(object bridge)
     {
         var kernel = new StandardKernel(new OrmNinjectModule(), new SecurityNinjectModule(), new CsLibraryNinjectModule());
         kernel.Bind<IUserPreferenceService>().ToConstant(UserPreferences);
-        var loginStatus = new Frontend.Infrastructure.Login.LoginStatus();
+        loginStatus = new Frontend.Infrastructure.Login.LoginStatus();
         kernel.Bind<Frontend.Infrastructure.Login.ILoginStatus>().ToConstant(loginStatus);
         kernel.Bind<Frontend.Infrastructure.Login.ILoginProvider>().ToConstant(new ArchicadLoginTests.SignIn(loginStatus));
-        GaltenixHandler.BindBridge(kernel, ArchiCad);
-        return kernel.Get<GaltenixHandler>();
+        GaltenixHandler.BindBridge(kernel, bridge);
+        return kernel;
     }
+
+    private static IDbToModelWcfProxy ClientChannel(NetNamedPipeBinding binding = null) => new ChannelFactory<IDbToModelWcfProxy>(binding ?? new NetNamedPipeBinding(),
+        new EndpointAddress(DbToArchiCadWcfClient.BaseAddress + "/" + DbToModelWcfClientBase.EndPointSelectionManager)).CreateChannel();
 
     /// <summary>Stores an ArchiCAD attribute configuration keyed by one database attribute and one ArchiCAD parameter.</summary>
     private static void StoreConfiguration(NpgsqlTestExecuter executer, string type, string name, bool isDefault, string galtenixKey, string parameter)
@@ -113,17 +120,19 @@ public sealed class WcfServiceTests
             StoreConfiguration(executer, ArchicadAttributeConfigurationTypes.Article, "Objects by article number", true, ArticleNumberId, ArticleCode);
         }
 
-        handler = CreateHandler();
-        handler.StartIpcService();
+        ArchiCad.LoadAddIn(new IntPtr(41), bridge =>
+        {
+            var addIn = CreateAddInContainer(bridge);
+            handler = addIn.Get<GaltenixHandler>();
+            return () => addIn.Get<GaltenixHandler>();
+        });
         try
         {
-            var channelFactory = new ChannelFactory<IDbToModelWcfProxy>(new NetNamedPipeBinding(), new EndpointAddress(DbToArchiCadWcfClient.BaseAddress + "/" + DbToModelWcfClientBase.EndPointSelectionManager));
-            calls(executer, channelFactory.CreateChannel());
-            channelFactory.Close();
+            calls(executer, ClientChannel());
         }
         finally
         {
-            handler.StopIpcServiceAsync().Wait();
+            ArchiCad.UnloadAddIn();
             transaction.Rollback();
             ProjectBase.CurrentInstance = previousProject;
             kernel?.Unbind<ISqlExecuter>();
@@ -132,6 +141,58 @@ public sealed class WcfServiceTests
     }
 
     private static int Insert(NpgsqlTestExecuter executer, string sql) => Convert.ToInt32(executer.ExecuteScalar(sql, new ParamDictionary()));
+
+    /// <summary>
+    /// J097, J150, J098: ArchiCAD (the stand-in doing the native add-on's part) loads the add-in,
+    /// whose selection service then answers the client (DbToArchiCadWcfClient's endpoint and call;
+    /// the client class itself shows WPF message boxes); ArchiCAD asks the add-in whether it is
+    /// logged in and logs it out; after the unload the client finds no service.
+    /// </summary>
+    [Fact]
+    public void ArchiCAD_loads_the_add_in_whose_selection_service_answers_the_client_until_the_unload()
+    {
+        WithAddIn((executer, endPoint) =>
+        {
+            var roomId = Insert(executer, "INSERT INTO room (room_func_no, name) VALUES ('1.01', 'Ward') RETURNING id");
+            ArchiCad.ClearSelection();
+            Assert.True(endPoint.SelectRoomById(roomId, out var errMsg), errMsg);
+            ArchiCad.EnterContext();
+            Assert.Equal("Z2", ArchiCad.SelectedZoneId);
+
+            Assert.False(ArchiCad.IsLoggedIn());
+            loginStatus.IsLoggedIn = true;
+            Assert.True(ArchiCad.IsLoggedIn());
+            Assert.True(ArchiCad.Logout());
+            Assert.False(ArchiCad.IsLoggedIn());
+        });
+
+        Assert.Throws<EndpointNotFoundException>(() => ClientChannel(new NetNamedPipeBinding { SendTimeout = TimeSpan.FromSeconds(1) }).SelectRoomById(1, out _));
+    }
+
+    /// <summary>
+    /// J101: ArchiCAD opens the room data sheet of the selected zone's room through the room dialog
+    /// request by id, which the client's dialog listener answers (on its general tab).
+    /// </summary>
+    [Fact]
+    public void ArchiCAD_opens_the_rooms_data_sheet_through_the_clients_room_dialog_request()
+    {
+        var requests = new List<RequestRoomDialogById<Room>>();
+        Action<RequestRoomDialogById<Room>> onRequest = requests.Add;
+        Messenger.GlobalMessenger.SubscribeTo(onRequest);
+        try
+        {
+            string errMsg = "unset";
+            Assert.True(CreateAddInContainer(ArchiCad).Get<GaltenixHandler>().TryOpenRDSForSelectedZone(7, ref errMsg));
+            Assert.Null(errMsg);
+            var request = Assert.Single(requests);
+            Assert.Equal((7, RoomDialogTabType.GeneralInformation), (request.RoomId, request.DefaultTab));
+            Assert.Null(request.AvailableRoomIds);
+        }
+        finally
+        {
+            Messenger.GlobalMessenger.UnsubscribeFrom<RequestRoomDialogById<Room>>(requests);
+        }
+    }
 
     [Fact]
     public void Selecting_a_room_from_the_client_selects_the_zone_whose_key_is_the_rooms_function_number_on_ArchiCADs_next_context_entry()
