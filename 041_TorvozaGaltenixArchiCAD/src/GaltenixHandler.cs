@@ -149,8 +149,9 @@ namespace Torvoza.Galtenix.ArchiCAD {
 			selectedZonesReader.GetSelectedZones().Any() ? null : Language.GetLang("LANG_WARNING_ZONE_PROPERTIES_NOT_SHOWN")), out errMsg);
 
 		/// <summary>
-		/// Opens the editor of the article (object) configurations, as for rooms; the objects looked
-		/// for are the selected ones, by the key of the configuration in use.
+		/// Opens the editor of the article (object) configurations, as for rooms. As in the sync
+		/// options' command, the objects looked for are the selected ones (by the key of the
+		/// configuration in use), not the one ArchiCAD names.
 		/// </summary>
 		public bool OpenObjectConfiguration(string objectGuid, ref string errMsg) => DotNetDispatcher.ExecuteSafely(() => {
 			var keyParameterId = articleConfigProvider.GetCurrentConfig()?.ExternalAttributeKeyDefinition?.StringId ?? string.Empty;
