@@ -43,11 +43,17 @@ namespace Domain.Services.DynGUI
         public override IDerivedFieldData[] GetAllDerivedData() => Array.Empty<IDerivedFieldData>();
 
         /// <summary>
-        /// Projects are keyed by their number, not by an integer id.
+        /// Projects are keyed by their number, not by an integer id: a project is loaded with
+        /// LoadFrom, and the DynGuiControl's LoadById (with this manager's ItemId) reads it again.
         /// </summary>
         public override void LoadById(int id)
         {
-            throw new NotSupportedException("Projects are loaded with LoadFrom");
+            if (!this.HasItem())
+            {
+                throw new NotSupportedException("Projects are loaded with LoadFrom");
+            }
+
+            this.Refresh(this.Item);
         }
 
         public override IDynamicFieldData CreateField(FieldCache fieldDefinition)

@@ -80,6 +80,10 @@ namespace Desktop.Rooms.FunctionProgram
                     // unframed wherever else that model is shown.
                     value.IsFramed = false;
                     DynUiVm = new FunctionProgramDynUIViewModel(fieldDataManagerFactory, model);
+                    if (currentSelection is ProjectEntity project)
+                    {
+                        DynUiVm.LoadProject(project);
+                    }
                 }
                 // The form is replaced before selectedGroup changes, so handlers of the
                 // SelectedGroup notification see the matching DynUiVm.
@@ -127,6 +131,10 @@ namespace Desktop.Rooms.FunctionProgram
         {
             // Only the first selected project is kept; an empty selection sets the entity to null.
             currentSelection = project.FirstOrDefault();
+            if (DynUiVm != null && currentSelection is ProjectEntity selected)
+            {
+                DynUiVm.LoadProject(selected);
+            }
         }
     }
 }

@@ -2,6 +2,7 @@ using Desktop.Rooms.FunctionProgram;
 using Domain;
 using Domain.DynGui;
 using Domain.Services.DynGUI;
+using Frontend.Infrastructure.Notification;
 using Galtenix.Tests.InfrastructureTests;
 using Galtenix.Tests.Support;
 using Infrastructure;
@@ -12,8 +13,10 @@ using Xunit;
 namespace Galtenix.Tests.DesktopRooms;
 
 /// <summary>
-/// J027: the function-programme form of a project stores a field value in function_program_data_project
-/// and reads it back when the project is loaded again.
+/// J027: the Function Programme pane (FunctionProgramViewModel) loads the project selected in its
+/// scope into the chosen group's form, the form its DynGuiControl draws; a value saved through the
+/// form's field data manager (function_program_data_project) is read again, and another project
+/// shows its own values.
 /// </summary>
 public sealed class FunctionProgramDynUIViewModelTests : IDisposable
 {
@@ -31,7 +34,7 @@ public sealed class FunctionProgramDynUIViewModelTests : IDisposable
     private void DeleteRows() => executer.ExecuteScalar("DELETE FROM function_program_data_project WHERE project_no = 'P-7'", null);
 
     [Fact]
-    public void A_project_keeps_the_value_of_its_function_programme_field()
+    public void Choosing_a_group_shows_the_selected_projects_function_programme_values()
     {
         var window = new WindowCache("FunctionProgram", true);
         var flag = window.CreateFlag();
@@ -47,15 +50,22 @@ public sealed class FunctionProgramDynUIViewModelTests : IDisposable
             new NpgsqlTestItemBuilderFactory(executer).Get<FunctionProgramDataProject>(),
             new DbItemPersisterBase<FunctionProgramDataProject>(DbItemMapperManager.GetInstance<FunctionProgramDataProject>(), executer),
             executer);
-        var project = new ProjectEntity { Id = "P-7" };
+        var scope = new Mediator("FunctionProgram");
+        var pane = new FunctionProgramViewModel(scope, factory, null!, new DynGuiModelProvider(new NoWindowCaches { FunctionProgramWindowCache = window }));
+        scope.For<ProjectEntity>().Selection.Set(new ProjectEntity { Id = "P-7" });
 
-        var form = new FunctionProgramDynUIViewModel(factory, new DynGuiModel(window));
-        form.LoadProject(project);
+        pane.SelectedGroup = Assert.Single(pane.Groups);
+        var form = pane.DynUiVm;
+        Assert.Same(group, form.WindowCache.Flags.Single().Groups.Single());
+        Assert.Same(form.FieldDataManager, Assert.Single(form.FieldDataManagers));
         form.FieldDataManager.CreateField(field).ValueAsObject = "Offices";
         Assert.True(form.FieldDataManager.Save());
 
-        var again = new FunctionProgramDynUIViewModel(factory, new DynGuiModel(window));
-        again.LoadProject(project);
-        Assert.Equal("Offices", again.FieldDataManager.GetField(field).ValueAsObject);
+        pane.SelectedGroup = null;
+        pane.SelectedGroup = pane.Groups.Single();
+        Assert.Equal("Offices", pane.DynUiVm.FieldDataManager.GetField(field).ValueAsObject);
+
+        scope.For<ProjectEntity>().Selection.Set(new ProjectEntity { Id = "P-8" });
+        Assert.Null(pane.DynUiVm.FieldDataManager.GetField(field));
     }
 }

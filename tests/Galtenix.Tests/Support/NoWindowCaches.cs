@@ -10,7 +10,7 @@ internal sealed class NoWindowCaches : IWindowCacheProvider
     public WindowCache ArticleTypeWindowCache => null!;
     public WindowCache ArticleWindowCache => null!;
     public WindowCache ArticleInstanceWindowCache => null!;
-    public WindowCache FunctionProgramWindowCache => null!;
+    public WindowCache FunctionProgramWindowCache { get; init; } = null!;
     public WindowCache SystemWindowCache => null!;
     public WindowCache TenderWindowCache { get; init; } = null!;
     public WindowCache ReportWindowCache => null!;
