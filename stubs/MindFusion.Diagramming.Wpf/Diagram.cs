@@ -15,6 +15,21 @@ namespace MindFusion.Diagramming.Wpf
         public DiagramNodeCollection Nodes { get; }
 
         public DiagramLinkCollection Links { get; }
+
+        /// <summary>The behaviour that turns the user's drawing gestures into nodes and links.</summary>
+        public Behaviors.BehaviorBase CustomBehavior { get; set; }
+
+        /// <summary>
+        /// Stands in for the gesture that draws a node on the canvas: the behaviour makes the node and
+        /// the diagram keeps it; null when no behaviour draws.
+        /// </summary>
+        public DiagramNode DrawNode()
+        {
+            var node = CustomBehavior?.DrawNode();
+            if (node != null)
+                Nodes.Add(node);
+            return node;
+        }
     }
 
     public abstract class DiagramItem

@@ -10,6 +10,8 @@ namespace MindFusion.Diagramming.Wpf.Behaviors
         }
 
         public Diagram Diagram { get; }
+
+        internal virtual DiagramNode DrawNode() => null;
     }
 
     public class LinkNodesBehavior : BehaviorBase
@@ -17,6 +19,8 @@ namespace MindFusion.Diagramming.Wpf.Behaviors
         public LinkNodesBehavior(Diagram diagram) : base(diagram)
         {
         }
+
+        internal override DiagramNode DrawNode() => CreateNode();
 
         protected virtual DiagramNode CreateNode() => new DiagramNode(Diagram);
 

@@ -77,4 +77,32 @@ public class PlannerRequirementTests
             VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
         }
     }
+
+    /// <summary>
+    /// The planner's control (FunctionPlannerControl) shows MainViewModel's diagram control, which
+    /// draws rooms with RoomBehaviour, and its tree: a drawn room shows in the tree as used in the
+    /// diagram; a read-only planner draws nothing.
+    /// </summary>
+    [Fact]
+    public void A_room_drawn_on_the_planners_diagram_shows_in_its_tree()
+    {
+        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+        try
+        {
+            var project = LegacyProject.Open(executer, "142", LegacyProject.Tester());
+            var planner = new MainViewModel(new ModelDiagram(project), new MindFusion.Diagramming.Wpf.Diagram(), false);
+
+            var node = Assert.IsType<RoomNode>(planner.DiagramControl.DrawNode());
+
+            var item = Assert.IsType<RoomItemViewModel>(Assert.Single(planner.TreeItems));
+            Assert.Same(node.Room, item.Room);
+            Assert.True(item.IsUsedInCurrentDiagram);
+            Assert.Null(new MainViewModel(new ModelDiagram(project), new MindFusion.Diagramming.Wpf.Diagram(), true).DiagramControl.DrawNode());
+        }
+        finally
+        {
+            Container.NinjectInstance?.Unbind<ISqlExecuter>();
+            VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
+        }
+    }
 }
