@@ -3,6 +3,8 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
 using Domain;
+using Domain.DynGui;
+using Domain.Services.DynGUI;
 using Frontend.Infrastructure.Commands;
 using Frontend.Infrastructure.Notification;
 using Frontend.WPF.ViewModels;
@@ -17,14 +19,21 @@ namespace Desktop.Rooms.RoomDialog
     public abstract class AbstractRoomDialogViewModel<TRoom> : ViewModel where TRoom : AbstractRoom, new()
     {
         private readonly Mediator scope;
-        private readonly RoomGeneralInformationTabViewModel generalInformation = new RoomGeneralInformationTabViewModel();
+        private readonly RoomGeneralInformationTabViewModel generalInformation;
         private List<TRoom> availableRooms = new List<TRoom>();
         private TRoom room;
         private ITabsViewModel selectedTab;
 
-        protected AbstractRoomDialogViewModel(string title)
+        protected AbstractRoomDialogViewModel(string title) : this(title, null, null)
+        {
+        }
+
+        /// <param name="dataSheet">The data-sheet form shown on the general information tab, or null.</param>
+        /// <param name="dataSheetManager">The room's data-sheet field data manager, or null for none.</param>
+        protected AbstractRoomDialogViewModel(string title, WindowCache dataSheet, IFieldDataManager dataSheetManager)
         {
             Title = title;
+            generalInformation = new RoomGeneralInformationTabViewModel(dataSheet, dataSheetManager);
             scope = DialogStatus.GetDialogMediator() ?? new Mediator(typeof(TRoom).Name + "Dialog");
             Tabs = new ObservableCollection<ITabsViewModel> { generalInformation };
             GoNextCommand = new DelegateCommand(() => Step(1), () => CanStep(1));
@@ -56,6 +65,7 @@ namespace Desktop.Rooms.RoomDialog
         {
             Room = roomToShow;
             generalInformation.Room = roomToShow;
+            OnRoomLoaded(roomToShow);
             scope.For<TRoom>().Selection.Set(roomToShow);
             RaiseCanExecuteChanged();
         }
@@ -79,6 +89,12 @@ namespace Desktop.Rooms.RoomDialog
             availableRooms = new List<TRoom>();
             Room = null;
             generalInformation.Room = null;
+            OnRoomLoaded(null);
+        }
+
+        /// <summary>Shows the room (null: none) in the tabs a derived dialog adds.</summary>
+        protected virtual void OnRoomLoaded(TRoom roomToShow)
+        {
         }
 
         private int IndexOfShownRoom() => room == null ? -1 : availableRooms.FindIndex(r => r.Id == room.Id);

@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using Desktop.Common.DynGui;
 using Frontend.WPF.Dialogs;
 
 namespace Desktop.Rooms.RoomDialog
@@ -9,8 +10,9 @@ namespace Desktop.Rooms.RoomDialog
     /// <summary>
     /// The room dialog (its XAML is absent from the first commit), shared by rooms and room
     /// templates: the view model of the given type, made by the container, is its DataContext. It
-    /// shows the room's tabs, the general information tab with the room's number, name and
-    /// description, and buttons that step to the previous and next room.
+    /// shows the room's tabs (the general information tab with the room's number, name, description
+    /// and data sheet, the equipment lists and the equipment-type list), and buttons that step to the
+    /// previous and next room.
     /// </summary>
     public class RoomDialogView : DialogWindow
     {
@@ -25,7 +27,11 @@ namespace Desktop.Rooms.RoomDialog
             tabs.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("Tabs"));
             tabs.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedItemProperty, new Binding("SelectedTab") { Mode = BindingMode.TwoWay });
             tabs.DisplayMemberPath = nameof(ITabsViewModel.Header);
-            tabs.ContentTemplate = GeneralInformationTemplate();
+            tabs.Resources.Add(new DataTemplateKey(typeof(RoomGeneralInformationTabViewModel)), GeneralInformationTemplate());
+            tabs.Resources.Add(new DataTemplateKey(typeof(RoomEquipmentListTabViewModel)), ListTemplate(nameof(RoomEquipmentListTabViewModel.Occurrences),
+                ("LANG_NUMBER", "ClassificationNumber"), ("LANG_NAME", "Article.Name"), ("LANG_QUANTITY", "Quantity")));
+            tabs.Resources.Add(new DataTemplateKey(typeof(RoomEquipmentTypeListTabViewModel)), ListTemplate(nameof(RoomEquipmentTypeListTabViewModel.Lists),
+                ("LANG_EQUIPMENT_LIST", "Key"), ("LANG_TYPE", "Value")));
 
             var buttons = new StackPanel { Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right, Margin = new Thickness(8) };
             buttons.Children.Add(CommandButton("<", "GoPrevCommand"));
@@ -45,7 +51,32 @@ namespace Desktop.Rooms.RoomDialog
             AddField(fields, "LANG_NUMBER", nameof(RoomGeneralInformationTabViewModel.Number));
             AddField(fields, "LANG_NAME", nameof(RoomGeneralInformationTabViewModel.Name));
             AddField(fields, "LANG_DESCRIPTION", nameof(RoomGeneralInformationTabViewModel.Description));
+            // The room's data sheet, loaded by the room's id through the data-sheet field data manager.
+            var dataSheet = new FrameworkElementFactory(typeof(DynGuiControl));
+            dataSheet.SetValue(DynGuiControl.DrawingStyleProperty, DynGuiControl.DrawerStyle.Flat);
+            dataSheet.SetBinding(DynGuiControl.WindowCacheProperty, new Binding(nameof(RoomGeneralInformationTabViewModel.WindowCache)));
+            dataSheet.SetBinding(DynGuiControl.FieldDataManagersProperty, new Binding(nameof(RoomGeneralInformationTabViewModel.FieldDataManagers)));
+            dataSheet.SetBinding(DynGuiControl.ItemsProperty, new Binding(nameof(RoomGeneralInformationTabViewModel.VOItems)));
+            dataSheet.SetBinding(DynGuiControl.FieldDataBinderProperty, new Binding(nameof(RoomGeneralInformationTabViewModel.FieldDataBinder)) { Mode = BindingMode.TwoWay });
+            fields.AppendChild(dataSheet);
+            var save = new FrameworkElementFactory(typeof(Button));
+            save.SetValue(ContentControl.ContentProperty, Languages.Language.GetLang("LANG_SAVE"));
+            save.SetValue(HorizontalAlignmentProperty, HorizontalAlignment.Right);
+            save.SetBinding(Button.CommandProperty, new Binding(nameof(RoomGeneralInformationTabViewModel.SaveCommand)));
+            fields.AppendChild(save);
             return new DataTemplate { VisualTree = fields };
+        }
+
+        /// <summary>A read-only grid over the tab's list, one column a (caption, property path).</summary>
+        private static DataTemplate ListTemplate(string items, params (string Caption, string Path)[] columns)
+        {
+            var list = new FrameworkElementFactory(typeof(ListView));
+            list.SetBinding(ItemsControl.ItemsSourceProperty, new Binding(items));
+            var view = new GridView();
+            foreach (var column in columns)
+                view.Columns.Add(new GridViewColumn { Header = Languages.Language.GetLang(column.Caption), DisplayMemberBinding = new Binding(column.Path) });
+            list.SetValue(ListView.ViewProperty, view);
+            return new DataTemplate { VisualTree = list };
         }
 
         private static void AddField(FrameworkElementFactory panel, string label, string property)

@@ -41,6 +41,8 @@ namespace Torvoza.Galtenix.Configuration
 			// The specification pane's product and existing-equipment fields, likewise.
 			Bind<Domain.Services.DynGUI.IProductFieldDataManager>().ToMethod(context => new ProductFieldDataManager((Project)GetProjectBase(context)));
 			Bind<Domain.Services.DynGUI.IExistingEquipmentFieldDataManager>().ToMethod(context => new ExistingArticleFieldDataManager((Project)GetProjectBase(context)));
+			// The room dialog's data sheet (general information tab), likewise.
+			Bind<Domain.Services.DynGUI.IRoomRdsFieldDataManager>().ToMethod(context => new RFPFieldDataManager((Project)GetProjectBase(context)));
 			// The user interfaces are bound once, in SecurityNinjectModule; IAppSettings and IItemCache
 			// once, in CsLibraryNinjectModule.
 		}

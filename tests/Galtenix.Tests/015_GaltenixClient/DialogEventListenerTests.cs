@@ -3,6 +3,8 @@ using Desktop.Common.Events;
 using Desktop.Rooms.RoomDialog;
 using Domain;
 using Galtenix.Client.GlobalEvents;
+using Galtenix.Tests.InfrastructureTests;
+using Galtenix.Tests.Support;
 using Xunit;
 
 namespace Galtenix.Tests.GaltenixClient;
@@ -22,7 +24,8 @@ public class DialogEventListenerTests
     {
         var lab = new Room { Id = 1, RoomFunctionNumber = "1.01", Name = "Lab" };
         var office = new Room { Id = 2, RoomFunctionNumber = "1.02", Name = "Office" };
-        var dialog = new RoomDialogViewModel();
+        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+        var dialog = new RoomDialogViewModel(new NpgsqlTestItemBuilderFactory(executer), new NoWindowCaches(), null);
         dialog.Load(lab);
 
         LoadRoom(new RequestRoomDialog<Room>(new Room { Id = 1, Name = "Lab as stored" }, new[] { lab, office }), dialog);
@@ -34,9 +37,9 @@ public class DialogEventListenerTests
         Assert.Same(office, dialog.Room);
         Assert.False(dialog.GoNextCommand.CanExecute(null));
 
-        LoadRoom(new RequestRoomDialog<Room>(lab, new Room[0], RoomDialogTabType.EquipmentList, 7, null), dialog);
+        LoadRoom(new RequestRoomDialog<Room>(lab, new Room[0], RoomDialogTabType.EquipmentList, 0, null), dialog);
 
-        // Another room is loaded; no equipment list tab has list 7, so the first tab stays.
+        // Another room is loaded; no equipment list tab has list 0 (list ids start at 1), so the first tab stays.
         Assert.Same(lab, dialog.Room);
         Assert.Equal(RoomDialogTabType.GeneralInformation, dialog.SelectedTab.TabType);
     }
