@@ -1471,6 +1471,8 @@ CREATE OR REPLACE FUNCTION articles_below_tender_group(group_id integer) RETURNS
 CREATE SEQUENCE ifc_id_seq;
 CREATE TABLE ifc_instance (instanceid bigint NOT NULL DEFAULT nextval('ifc_id_seq'), type text NOT NULL);
 CREATE TABLE ifc_aggregate (aggregateid bigint NOT NULL, position integer NOT NULL, memberid bigint, value double precision);
+-- The model the tables hold (its name) and the IFC file it was loaded from (stubs/IfcLoader).
+CREATE TABLE ifc_model (name text PRIMARY KEY, source_file text NOT NULL);
 CREATE TABLE ifc_ifcroot ("globalid" text, "name" text, "description" text, "ownerhistory" bigint) INHERITS (ifc_instance);
 CREATE TABLE ifc_ifcobjectdefinition ("hasassignments" bigint, "nests" bigint, "isnestedby" bigint, "hascontext" bigint, "isdecomposedby" bigint, "decomposes" bigint, "hasassociations" bigint) INHERITS (ifc_ifcroot);
 CREATE TABLE ifc_ifcobject ("objecttype" text, "isdeclaredby" bigint, "declares" bigint, "istypedby" bigint, "isdefinedby" bigint) INHERITS (ifc_ifcobjectdefinition);
