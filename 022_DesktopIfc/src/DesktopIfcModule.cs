@@ -49,6 +49,10 @@ namespace Desktop.Ifc
             // The IFC viewer pane (IfcViewerViewModel) follows the article perspective's
             // selections and hands the viewer's picks to its scope through this handler.
             Bind<BaseIfcViewerEventHandler>().To<Articles.ArticleIfcViewerEventHandler>();
+            // The connect action asks for the model through this dialog; the external item property
+            // pane (033 ExternalItemPropertyPanelViewModel) shows a model item's properties through this provider.
+            Bind<Dialogs.IConnectIfcModelDialog>().To<Dialogs.ConnectIfcModelDialog>();
+            Bind<Desktop.Common.Property.Providers.IIfcExternalObjectDisplayablePropertiesProvider>().To<IfcExternalObjectDisplayablePropertiesProvider>();
         }
     }
 }
