@@ -9,6 +9,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -81,7 +82,11 @@ public static class IfcModelLoader
         {
             var type = ClassOf(entity.Type);
             if (type != null && !type.IsAbstract && typeof(Instance).IsAssignableFrom(type) && !geometry.Any(g => g.IsAssignableFrom(type)))
-                instances[entity.Id] = (Instance) newInstance.MakeGenericMethod(type).Invoke(store, null);
+            {
+                var instance = (Instance) newInstance.MakeGenericMethod(type).Invoke(store, null);
+                instance.Load(columns.EmptyRow(instance));
+                instances[entity.Id] = instance;
+            }
         }
 
         var inverses = new Dictionary<(Instance Target, PropertyInfo Inverse), IList>();
@@ -286,6 +291,23 @@ public static class IfcModelLoader
             using var reader = command.ExecuteReader();
             while (reader.Read())
                 types[reader.GetString(0) + "." + reader.GetString(1)] = reader.GetString(2);
+        }
+
+        /// <summary>
+        /// The row of an instance just added (all its attributes empty), so that setting its
+        /// attributes does not read it back from the database first.
+        /// </summary>
+        public DataRow EmptyRow(Instance instance)
+        {
+            var prefix = IfcDatabaseCommand.TableName(instance.ClassName) + ".";
+            var table = new DataTable();
+            foreach (var column in types.Keys.Where(key => key.StartsWith(prefix, StringComparison.Ordinal)))
+                table.Columns.Add(column.Substring(prefix.Length), typeof(object));
+            var row = table.NewRow();
+            row["instanceid"] = instance.InstanceId;
+            row["type"] = instance.ClassName;
+            table.Rows.Add(row);
+            return row;
         }
 
         public bool Has(string className, string attribute) => types.ContainsKey(Key(className, attribute));
