@@ -33,6 +33,49 @@ namespace Torvoza.Galtenix.Classes
 				"LEFT JOIN consignation_equipment ce ON ce.occurrence_id = oc.occurrence_id AND ce.individual_id IS NOT DISTINCT FROM ai.individual_id ";
 			cEquipmentOrderQuery = _cEquipmentSelectPart + _cEquipmentOrderFromPart + _cEquipmentFromPart;
 			cEquipmentAdditionOrderQuery = _cEquipmentSelectPart + _cEquipmentAdditionOrderFromPart + _cEquipmentFromPart;
+
+			// The same rows for the equipment search (GetEquipmentWithFilter), with the order,
+			// agreement and supplier the filter's conditions name (o, a, s; the article is art).
+			_cEquipmentSearchSelectPart = "SELECT ce.id, ce.received, ce.received_by, ce.quantity, ce.comment, ce.followup, ce.followup_by, ce.followup_deadline, ce.status, " +
+				"CASE WHEN ai.individual_id IS NULL THEN oc.quantity ELSE 1 END AS ordered_quantity, COALESCE(ai.owner, oc.owner) AS owner, " +
+				"oc.occurrence_id, po.quantity_id, oc.order_id, oc.agreement_id, oa.offered_article_id, po.article_id, art.bim_id, art.article_func_no, art.name AS planned_article_name, " +
+				"r.id AS room_id, r.name, r.room_func_no, r.arcitect_no, r.user_room_no, r.description, " +
+				"ai.individual_id, ai.no AS ai_no, ai.barcode, ai.note, art.article_func_no||'.'||ai.no AS article_individual_no, ai.alt_id, ai.serial_no, " +
+				"oa.price AS oa_price, oa.currency, oa.article_no, oa.article_name, oa.article_model, oa.fabricate, oa.comment AS offered_comment, oa.evaluation, " +
+				"oa.alternative_to, oa.alternative_no, oa.oa_status, oa.part_of, pa.article_func_no AS part_of_func_no, oa.manufacturer_id, m.name AS manufacturer_name, " +
+				"0 AS evaluation_sum, 0 AS sum_price_corrections, value_to_base_currency(oa.price, oa.currency) AS currency_calculated_price, 0 AS present_value ";
+			_cEquipmentSearchFromPart1 = "JOIN purchase_occurrence po USING (occurrence_id) JOIN room r ON r.id = oc.room_id LEFT JOIN article art ON art.article_id = po.article_id " +
+				"LEFT JOIN supplier m ON m.supplier_id = oa.manufacturer_id LEFT JOIN offered_article poa ON poa.offered_article_id = oa.part_of LEFT JOIN article pa ON pa.article_id = poa.article_id " +
+				"LEFT JOIN article_individual ai USING (occurrence_id) " +
+				"LEFT JOIN consignation_equipment ce ON ce.occurrence_id = oc.occurrence_id AND ce.individual_id IS NOT DISTINCT FROM ai.individual_id ";
+			_cEquipmentSearchFromPart2 = "JOIN tender_order o ON o.order_id = oc.order_id AND o.agreement_id = oc.agreement_id AND o.tender_id = oc.tender_id " +
+				"JOIN agreement a ON a.agreement_id = oc.agreement_id LEFT JOIN supplier s ON s.supplier_id = a.supplier_id ";
+
+			// One row an offered article of an order (addition order), its equipment summed
+			// (BuildAccumulated, ConsignationOrderEquipmentAccumulated.Load): ordered and received
+			// quantity, rows and received rows, any follow-up, and the status when all received
+			// rows share one. The order id is the parameter; the single-article queries add
+			// "AND oa.offered_article_id=?" before the grouping.
+			_cEquipmentAccumulatedSelectPart1 = "SELECT oa.offered_article_id, po.article_id, a.article_func_no, a.bim_id, COALESCE(ta.name, a.name) AS name, " +
+				"oa.article_no, oa.article_name, oa.article_model, oa.fabricate, m.name AS manufacturer_name, pa.article_func_no AS part_of_func_no, ";
+			_cEquipmentAccumulatedSelectPart2 = "SUM(CASE WHEN ai.individual_id IS NULL THEN oc.quantity ELSE 1 END) AS quantity_ordered, COALESCE(SUM(ce.quantity), 0) AS quantity_received, " +
+				"count(*) AS order_count, count(ce.id) AS received_count, ";
+			_cEquipmentAccumulatedSelectPart3 = "COALESCE(bool_or(ce.followup), false) AS any_followup, CASE WHEN count(DISTINCT ce.status) = 1 THEN min(ce.status) END AS common_status ";
+			_cEquipmentOrderJoinPart = "JOIN offered_article oa ON oa.offered_article_id = ao.offered_article_id ";
+			_cEquipmentAdditionOrderJoinPart = "JOIN offered_article oa ON oa.offered_article_id = oc.offered_article_id ";
+			cEquipmentOrderSearchQuery = _cEquipmentSearchSelectPart + _cEquipmentOrderFromPart + _cEquipmentOrderJoinPart + _cEquipmentSearchFromPart1 + _cEquipmentSearchFromPart2;
+			cEquipmentAdditionOrderSearchQuery = _cEquipmentSearchSelectPart + _cEquipmentAdditionOrderFromPart + _cEquipmentAdditionOrderJoinPart + _cEquipmentSearchFromPart1 + _cEquipmentSearchFromPart2;
+			_cEquipmentAccumulatedFromPart = "JOIN purchase_occurrence po USING (occurrence_id) LEFT JOIN article a ON a.article_id = po.article_id " +
+				"LEFT JOIN tender_article ta ON ta.tender_id = oc.tender_id AND ta.article_id = po.article_id LEFT JOIN supplier m ON m.supplier_id = oa.manufacturer_id " +
+				"LEFT JOIN offered_article poa ON poa.offered_article_id = oa.part_of LEFT JOIN article pa ON pa.article_id = poa.article_id " +
+				"LEFT JOIN article_individual ai USING (occurrence_id) " +
+				"LEFT JOIN consignation_equipment ce ON ce.occurrence_id = oc.occurrence_id AND ce.individual_id IS NOT DISTINCT FROM ai.individual_id " +
+				"WHERE oc.order_id=?";
+			_cEquipmentAccumulatedGroupOrderPart = " GROUP BY oa.offered_article_id, po.article_id, a.article_func_no, a.bim_id, ta.name, a.name, m.name, pa.article_func_no ORDER BY a.article_func_no";
+			cOrderEquipmentAccumulatedQuery = _cEquipmentAccumulatedSelectPart1 + _cEquipmentAccumulatedSelectPart2 + _cEquipmentAccumulatedSelectPart3 +
+				_cEquipmentOrderFromPart + _cEquipmentOrderJoinPart + _cEquipmentAccumulatedFromPart;
+			cAdditionOrderEquipmentAccumulatedQuery = _cEquipmentAccumulatedSelectPart1 + _cEquipmentAccumulatedSelectPart2 + _cEquipmentAccumulatedSelectPart3 +
+				_cEquipmentAdditionOrderFromPart + _cEquipmentAdditionOrderJoinPart + _cEquipmentAccumulatedFromPart;
 		}
 
 		// Arrays

@@ -496,14 +496,17 @@ namespace Library_XSharp
             }
         }
 
+        /// <summary>The wait (normal) cursor of the Windows desktop; none where no Windows desktop runs.</summary>
         public static void ShowWaitCursor()
         {
-            SetCursor(LoadCursor(IntPtr.Zero, (IntPtr)VOWin32APILibrary.Functions.IDC_WAIT));
+            if (OperatingSystem.IsWindows())
+                SetCursor(LoadCursor(IntPtr.Zero, (IntPtr)VOWin32APILibrary.Functions.IDC_WAIT));
         }
 
         public static void ShowNormalCursor()
         {
-            SetCursor(LoadCursor(IntPtr.Zero, (IntPtr)VOWin32APILibrary.Functions.IDC_ARROW));
+            if (OperatingSystem.IsWindows())
+                SetCursor(LoadCursor(IntPtr.Zero, (IntPtr)VOWin32APILibrary.Functions.IDC_ARROW));
         }
 
         // ---------- windows and controls ----------

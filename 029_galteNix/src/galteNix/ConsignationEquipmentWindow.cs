@@ -27,6 +27,8 @@ namespace galteNix
 
         public ConsignationEquipmentWindow(__Usual oOwner, __Usual oProject, Domain.EquipmentListType oListType) : base(oOwner, oProject, oListType)
         {
+            this.SetColumns();
+            this.BuildListView();
             // The context menu offers the items MenuInit enables, then the status menus, whose ids
             // the status manager handles.
             ConsignationMenu oMenu = new ConsignationMenu(new __Array(new __Usual[] { MenuIdDoOpen, MenuIdSetReceived, MenuIdChangeQuantity, MenuIdChangeRoomPlacement, MenuIdRemoveFromConsignation }), oProject, 7, 1);

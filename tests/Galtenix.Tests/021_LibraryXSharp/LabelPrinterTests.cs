@@ -43,46 +43,4 @@ public class LabelPrinterTests
             File.Delete(template);
         }
     }
-
-    /// <summary>An equipment row of the consignation windows, as far as a label reads it.</summary>
-    public sealed class Equipment
-    {
-        public string RoomText { get; init; } = "";
-        public string ArticleText { get; init; } = "";
-        public string AlternativID { get; init; } = "";
-        public string SerialNo { get; init; } = "";
-        public string IndividNo { get; init; } = "";
-        public string BarCode { get; init; } = "";
-    }
-
-    /// <summary>
-    /// J077: the consignation windows' PrintLabel sends the chosen equipment to the consignation manager
-    /// ("printLabels", late-bound), which prints one label each with its texts and bar code.
-    /// </summary>
-    [Fact]
-    public void The_consignation_manager_prints_one_label_per_equipment_with_its_texts_and_bar_code()
-    {
-        string template = Path.Combine(XSharp.Core.Functions.WorkDir(), "label.lbx");
-        File.WriteAllText(template, "");
-        try
-        {
-            var equipment = new[]
-            {
-                new Equipment { RoomText = "29.001 - Office", ArticleText = "29.31 - Chair", SerialNo = "S-77", BarCode = "B-7701" },
-                new Equipment { RoomText = "29.002 - Store", ArticleText = "29.32 - Table", SerialNo = "S-78", BarCode = "B-7702" },
-            };
-            var manager = new Torvoza.Galtenix.Classes.ConsignationManager(null!);
-
-            XSharp.RT.Functions.Send(manager, "printLabels", new __Array(equipment.Select(e => new __Usual(e)).ToArray()), __Usual._NIL);
-
-            var labels = BrssCom.Document.Output.Where(l => l.Barcodes[0].StartsWith("B-77")).ToList();
-            Assert.Equal(new[] { "B-7701", "B-7702" }, labels.Select(l => l.Barcodes[0]));
-            Assert.Equal(new[] { "29.31 - Chair", "29.32 - Table" }, labels.Select(l => l.Texts["ArticleText"]));
-            Assert.Equal("29.002 - Store", labels[1].Texts["RoomText"]);
-        }
-        finally
-        {
-            File.Delete(template);
-        }
-    }
 }

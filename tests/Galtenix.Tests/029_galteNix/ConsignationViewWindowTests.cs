@@ -5,6 +5,8 @@ using Infrastructure.Data;
 using Library_XSharp;
 using Ninject;
 using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.Library;
+using galteNix;
 using Xunit;
 using PermissionLevel = Domain.PermissionLevel;
 using User = Domain.User;
@@ -45,10 +47,11 @@ public class ConsignationViewWindowTests
             executer.ExecuteNonQuery("INSERT INTO agreement (agreement_id, tender_id, supplier_id, name, no) VALUES (2911, 2911, 2911, 'Chair deal', 'A-1')", new ParamDictionary());
             executer.ExecuteNonQuery("INSERT INTO tender_order (tender_id, agreement_id, order_id, no, name, locked) VALUES (2911, 2911, 2911, 'O-1', 'Sent', true), (2911, 2911, 2912, 'O-2', 'Draft', false)", new ParamDictionary());
             var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>());
-            var project = new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
+            var project = new Project("", "1", "Project", new RegistrylessAppData(executer, user), () => executer);
             ((AppData)project.AppData).InitActions(); // as the client's start fills the menu action table
             project.ConsignationManager = new ConsignationManager(project);
             project.WindowCacheProvider = new NoWindowCaches();
+            ProjectBase.CurrentInstance = project; // as the client's login sets it
 
             var window = new OpenConsignationViewWindow(project);
 
@@ -64,6 +67,7 @@ public class ConsignationViewWindowTests
             executer.ExecuteNonQuery("DELETE FROM supplier WHERE supplier_id = 2911", new ParamDictionary());
             kernel?.Unbind<ISqlExecuter>();
             VoQueryLegacy.StaticExecuterDoNotEverUse = null;
+            ProjectBase.CurrentInstance = null;
         }
     }
 
@@ -101,10 +105,11 @@ public class ConsignationViewWindowTests
             executer.ExecuteNonQuery("INSERT INTO tender (tender_id, project_id, name, tender_no) VALUES (2913, '1', 'Desks', '29.1-3'); INSERT INTO supplier (supplier_id, name) VALUES (2913, 'Desk Ltd'); " +
                 "INSERT INTO agreement (agreement_id, tender_id, supplier_id, name, no) VALUES (2913, 2913, 2913, 'Desk deal', 'A-3'); " +
                 "INSERT INTO tender_order (tender_id, agreement_id, order_id, no, name, locked) VALUES (2913, 2913, 2913, 'O-3', 'Sent', true)", new ParamDictionary());
-            var project = new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", LegacyProject.Tester()), () => executer);
+            var project = new Project("", "1", "Project", new RegistrylessAppData(executer, LegacyProject.Tester()), () => executer);
             ((AppData)project.AppData).InitActions(); // as the client's start fills the menu action table
             project.ConsignationManager = new ConsignationManager(project);
             project.WindowCacheProvider = new NoWindowCaches { TenderWindowCache = cache };
+            ProjectBase.CurrentInstance = project; // as the client's login sets it
             var window = new OpenConsignationViewWindow(project);
             var order = window.Items.Select(i => (Order)XSharp.__Usual.ToObject(i)).Single(o => o.ID == 2913);
 
@@ -122,54 +127,111 @@ public class ConsignationViewWindowTests
                 "DELETE FROM agreement WHERE agreement_id = 2913; DELETE FROM tender WHERE tender_id = 2913; DELETE FROM supplier WHERE supplier_id = 2913", new ParamDictionary());
             kernel?.Unbind<ISqlExecuter>();
             VoQueryLegacy.StaticExecuterDoNotEverUse = null;
+            ProjectBase.CurrentInstance = null;
         }
     }
 
     /// <summary>
-    /// J076: an order's equipment list (ConsignationEquipmentWindow, through the offered article) holds one row an
-    /// individual of the article's order occurrences, with what was received of it, from the manager's query.
+    /// The consignation view with order O-5 of two desk lamps, each an individual (bar codes B-29151, B-29152), the
+    /// second received; gives the order's article list and equipment list (CONSIGNATIONOCCURRENCESPLITWINDOW) and the
+    /// lamp's row in the article list.
     /// </summary>
-    [Fact]
-    public void The_orders_equipment_lists_each_individual_with_its_receipt()
+    private static void WithOrdersLists(Action<ConsignationArticleWindow, ConsignationEquipmentWindow, PurchaseOccurrenceSplitWindow> test)
     {
         using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
-        var kernel = Container.NinjectInstance;
-        if (kernel != null)
-            kernel.Rebind<ISqlExecuter>().ToConstant(executer);
-        else
-            VoQueryLegacy.StaticExecuterDoNotEverUse = executer;
+        void Sql(string sql) => executer.ExecuteNonQuery(sql, new ParamDictionary());
         try
         {
-            executer.ExecuteNonQuery("INSERT INTO tender (tender_id, project_id, name, tender_no) VALUES (2915, '1', 'Lamps', '29.1-5'); INSERT INTO supplier (supplier_id, name) VALUES (2915, 'Lamp Ltd'); " +
+            Sql("INSERT INTO tender (tender_id, project_id, name, tender_no) VALUES (2915, '1', 'Lamps', '29.1-5'); INSERT INTO supplier (supplier_id, name) VALUES (2915, 'Lamp Ltd'); " +
                 "INSERT INTO agreement (agreement_id, tender_id, supplier_id, name, no) VALUES (2915, 2915, 2915, 'Lamp deal', 'A-5'); " +
                 "INSERT INTO tender_order (tender_id, agreement_id, order_id, no, name, locked) VALUES (2915, 2915, 2915, 'O-5', 'Sent', true); " +
                 "INSERT INTO article (article_id, name, article_func_no) VALUES (2915, 'Desk lamp', '29.5'); INSERT INTO room (id, room_func_no, name) VALUES (2915, 'R-29.5', 'Office 5'); " +
+                "INSERT INTO offered_article (offered_article_id, tender_id, article_id, supplier_id, article_no, article_name) VALUES (2915, 2915, 2915, 2915, 'L-5', 'Lumo'); " +
                 "INSERT INTO purchase_occurrence (occurrence_id, article_id, room_id, article_tender_id) VALUES (2915, 2915, 2915, 2915); " +
                 "INSERT INTO agreement_occurrence (occurrence_id, agreement_id, tender_id, quantity, room_id, offered_article_id) VALUES (2915, 2915, 2915, 2, 2915, 2915); " +
                 "INSERT INTO order_occurrence (occurrence_id, order_id, agreement_id, tender_id, quantity, room_id) VALUES (2915, 2915, 2915, 2915, 2, 2915); " +
-                "INSERT INTO article_individual (individual_id, occurrence_id, no) VALUES (2915, 2915, '1'), (2916, 2915, '2'); " +
-                "INSERT INTO consignation_equipment (occurrence_id, individual_id, comment, quantity) VALUES (2915, 2916, 'Scratched', 1)", new ParamDictionary());
-            var project = new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", LegacyProject.Tester()), () => executer);
+                "INSERT INTO article_individual (individual_id, occurrence_id, no, barcode) VALUES (2915, 2915, '1', 'B-29151'), (2916, 2915, '2', 'B-29152'); " +
+                "INSERT INTO consignation_equipment (occurrence_id, individual_id, comment, quantity) VALUES (2915, 2916, 'Scratched', 1)");
+            var user = LegacyProject.Tester();
+            user.ConsignationRights = PermissionLevel.FullAccess; // the equipment list's menu is for full access
+            Container.NinjectInstance?.Rebind<ISqlExecuter>().ToConstant(executer);
+            VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = executer;
+            var project = new Project("", "1", "Project", new RegistrylessAppData(executer, user), () => executer);
+            GALTENIX.WpfAppController.InitLegacyManagers(project);
             ((AppData)project.AppData).InitActions(); // as the client's start fills the menu action table
-            project.ConsignationManager = new ConsignationManager(project);
             project.WindowCacheProvider = new NoWindowCaches();
-            var order = new OpenConsignationViewWindow(project).Items.Select(i => (Order)XSharp.__Usual.ToObject(i)).Single(o => o.ID == 2915);
+            ProjectBase.CurrentInstance = project; // as the client's login sets it
+            var window = new OpenConsignationViewWindow(project);
+            var order = window.Items.Select(i => (Order)XSharp.__Usual.ToObject(i)).Single(o => o.ID == 2915);
+            Assert.True(window.Tabs.TabControl.SelectTab(XSharp.RT.Functions.String2Symbol("CONSIGNATIONOCCURRENCESPLITWINDOW")));
+            Assert.True(window.Tabs.Load(order, true));
+            var split = (PurchaseOccurrenceSplitWindow)XSharp.__Usual.ToObject(window.Tabs.TabControl.CurrentPage);
 
-            var equipment = new OfferedArticle(2915, project, null, null).GetConsignationOrderEquipment(order)
-                .Select(u => (ConsignationOrderEquipment)XSharp.__Usual.ToObject(u)).ToList();
-
-            Assert.Equal(new[] { "29.5.1", "29.5.2" }, equipment.Select(e => e.IndividNo));
-            Assert.Equal(new[] { false, true }, equipment.Select(e => e.Received));
-            Assert.Equal("Scratched", equipment[1].Comment);
-            Assert.All(equipment, e => Assert.Equal("R-29.5", ((Room)e.OccursIn).RoomFunctionNumber));
+            test((ConsignationArticleWindow)split.GetPaneClient(1), (ConsignationEquipmentWindow)split.GetPaneClient(2), split);
         }
         finally
         {
-            executer.ExecuteNonQuery("DELETE FROM consignation_equipment WHERE occurrence_id = 2915; DELETE FROM purchase_occurrence WHERE occurrence_id = 2915; DELETE FROM room WHERE id = 2915; " +
-                "DELETE FROM article WHERE article_id = 2915; DELETE FROM tender_order WHERE tender_id = 2915; DELETE FROM agreement WHERE agreement_id = 2915; " +
-                "DELETE FROM tender WHERE tender_id = 2915; DELETE FROM supplier WHERE supplier_id = 2915", new ParamDictionary());
-            kernel?.Unbind<ISqlExecuter>();
-            VoQueryLegacy.StaticExecuterDoNotEverUse = null;
+            Sql("DELETE FROM consignation_equipment WHERE occurrence_id = 2915; DELETE FROM purchase_occurrence WHERE occurrence_id = 2915; DELETE FROM room WHERE id = 2915; " +
+                "DELETE FROM offered_article WHERE offered_article_id = 2915; DELETE FROM article WHERE article_id = 2915; DELETE FROM tender_order WHERE tender_id = 2915; " +
+                "DELETE FROM agreement WHERE agreement_id = 2915; DELETE FROM tender WHERE tender_id = 2915; DELETE FROM supplier WHERE supplier_id = 2915");
+            Container.NinjectInstance?.Unbind<ISqlExecuter>();
+            VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
+            ProjectBase.CurrentInstance = null;
+        }
+    }
+
+    private static List<string> Column(VO.ListView list, string field) =>
+        Enumerable.Range(1, list.ItemCount).Select(n => list.GetItemAttributes(n).GetText(XSharp.RT.Functions.String2Symbol(field))).ToList();
+
+    /// <summary>
+    /// J076: the order's article list sums the lamp's equipment (two ordered, one received), and the equipment list
+    /// below it, for the article chosen there, shows each individual with its receipt.
+    /// </summary>
+    [Fact]
+    public void The_orders_article_list_sums_its_equipment_and_the_equipment_list_shows_each_individual()
+    {
+        WithOrdersLists((articles, equipment, split) =>
+        {
+            var lamp = (ConsignationOrderEquipmentAccumulated)XSharp.__Usual.ToObject(Assert.Single(articles.Items));
+            Assert.Equal((2, 1, 10, "Lumo"), (lamp.OrderedQuantity, lamp.Quantity, lamp.StatusIndex, lamp.OfferedArticle.Name));
+
+            split.AggregatedOccurrenceChanged(lamp);
+
+            Assert.Equal(new[] { "29.5.1", "29.5.2" }, Column(equipment.ListView, "IndividNo"));
+            Assert.Equal(new[] { "", "Scratched" }, Column(equipment.ListView, "Comment").Select(c => c.Trim()));
+        });
+    }
+
+    /// <summary>
+    /// J077: the equipment list's label command (3003) prints one label per chosen individual with its bar code.
+    /// </summary>
+    [Fact]
+    public void The_equipment_lists_label_command_prints_a_label_per_chosen_individual()
+    {
+        string template = Path.Combine(XSharp.Core.Functions.WorkDir(), "label.lbx");
+        File.WriteAllText(template, "");
+        try
+        {
+            WithOrdersLists((articles, equipment, split) =>
+            {
+                split.AggregatedOccurrenceChanged((ConsignationOrderEquipmentAccumulated)XSharp.__Usual.ToObject(articles.Items[0]));
+                foreach (var row in new[] { 1, 2 })
+                {
+                    var item = equipment.ListView.GetItemAttributes(row);
+                    item.Selected = true; // the user picks both rows
+                    equipment.ListView.SetItemAttributes(item);
+                }
+
+                equipment.MenuCommand(new VO.MenuCommandEvent((VO.Menu)XSharp.__Usual.ToObject(equipment.ListView.ContextMenu), 3003, equipment));
+
+                var labels = BrssCom.Document.Output.Where(l => l.Barcodes[0].StartsWith("B-2915")).ToList();
+                Assert.Equal(new[] { "B-29151", "B-29152" }, labels.Select(l => l.Barcodes[0]));
+                Assert.Equal(new[] { "29.5.1", "29.5.2" }, labels.Select(l => l.Texts["IndividNo"]));
+            });
+        }
+        finally
+        {
+            File.Delete(template);
         }
     }
 }
