@@ -2444,3 +2444,13 @@ $$;
 -- the log window reads it too).
 CREATE TABLE IF NOT EXISTS log_existing_article (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user,
   action text, field text, old_value text, new_value text, note text, existing_article integer);
+
+-- The purchase tree's new items (its context menu: LevelItemTreeWindow.Add): a new order's (addition order's) id and
+-- number in its agreement (Order.Save: the next of the agreement's orders), a new tender's number in its tender group
+-- (Tender.Save: the group's full number, '-', the next of its tenders), a new tender group's id (TenderGroup.Save).
+CREATE SEQUENCE tender_order_order_id_seq;
+CREATE SEQUENCE article_tender_structure_id_seq;
+CREATE FUNCTION create_order_no(integer) RETURNS text LANGUAGE sql STABLE AS $$
+  SELECT (count(*) + 1)::text FROM tender_order WHERE agreement_id = $1 $$;
+CREATE FUNCTION create_tender_no(integer) RETURNS text LANGUAGE sql STABLE AS $$
+  SELECT tendergroup_no($1) || '-' || (count(*) + 1) FROM tender WHERE tender_structure_id = $1 $$;

@@ -10,9 +10,37 @@ public class PurchaseTreeWindow : LevelItemTreeWindow
 	{
 	}
 
+	/// <summary>
+	/// PurchaseTreeWindow(oOwner, oProject): its context menu is a DynamicMenu, which MenuInit fills
+	/// from the selected item's ContextMenuAIDs.
+	/// </summary>
 	public PurchaseTreeWindow(object oOwner, Project oProject)
 		: base(oOwner, oProject)
 	{
+		((VO.Control)oTreeView).ContextMenu = new DynamicMenu(oProject, 4);
+	}
+
+	/// <summary>
+	/// The menu items 1139, 1141 and 1189 add the selected item's child of type 1, 2 and 4 (Add):
+	/// a tender group's tender, tender group and subgroup, the purchase root's tender group, an
+	/// agreement's addition order (1) and order (any other type).
+	/// </summary>
+	[XSharp.Internal.ClipperCallingConvention(new string[] { })]
+	public virtual void NewTenderOrAdditionOrder(params XSharp.__Usual[] args)
+	{
+		this.Add(1);
+	}
+
+	[XSharp.Internal.ClipperCallingConvention(new string[] { })]
+	public virtual void NewTenderGroupOrOrder(params XSharp.__Usual[] args)
+	{
+		this.Add(2);
+	}
+
+	[XSharp.Internal.ClipperCallingConvention(new string[] { })]
+	public virtual void NewSubGroup(params XSharp.__Usual[] args)
+	{
+		this.Add(4);
 	}
 
 	/// <summary>

@@ -50,6 +50,17 @@ namespace Torvoza.Galtenix.Classes
 			_AddWindowAction(3001, "CHANGEQUANTITY", "LANG_CHANGE_CONSIGNATION_QUANTITY", nWrite, 7);
 			_AddWindowAction(3002, "DOOPENMENUCOMMAND", "LANG_EDIT", nRead, 7);
 			_AddWindowAction(3003, "PRINTLABEL", "LANG_LABEL", nRead, 7);
+
+			// The purchase tree's items (PurchaseTreeWindow's DynamicMenu, from the selected item's
+			// ContextMenuAIDs, which caption 1139, 1141 and 1189 by the item): the child of type 1,
+			// 2 or 4, and delete. Adding an offer (1158) and 1159 name no method the code tells:
+			// their items do nothing.
+			_AddWindowAction(1139, "NEWTENDERORADDITIONORDER", "LANG_NEW", nWrite, 4);
+			_AddWindowAction(1140, "DELETELEVEL", "LANG_DELETE", nWrite, 4);
+			_AddWindowAction(1141, "NEWTENDERGROUPORORDER", "LANG_NEW", nWrite, 4);
+			_AddWindowAction(1189, "NEWSUBGROUP", "LANG_NEW", nWrite, 4);
+			_AddWindowAction(1158, "", "LANG_ADD_OFFER", nWrite, 4);
+			_AddWindowAction(1159, "", "", nWrite, 4);
 		}
 	}
 }

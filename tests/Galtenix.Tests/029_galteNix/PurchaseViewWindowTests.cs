@@ -6,6 +6,7 @@ using Infrastructure.Data;
 using Library_XSharp;
 using Ninject;
 using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.Library;
 using Xunit;
 using PermissionLevel = Domain.PermissionLevel;
 using PurchaseViewWindow = Torvoza.Galtenix.PurchaseViewWindow;
@@ -20,18 +21,9 @@ namespace Galtenix.Tests.GalteNix;
 [Collection("VoQueryLegacyTests")]
 public class PurchaseViewWindowTests
 {
-    private sealed class TenderOnlyProvider : IWindowCacheProvider
-    {
-        public WindowCache MidafenWindowCache => null;
-        public WindowCache RdsWindowCache => null;
-        public WindowCache ArticleTypeWindowCache => null;
-        public WindowCache ArticleWindowCache => null;
-        public WindowCache ArticleInstanceWindowCache => null;
-        public WindowCache FunctionProgramWindowCache => null;
-        public WindowCache SystemWindowCache => null;
-        public WindowCache TenderWindowCache => null;
-        public WindowCache ReportWindowCache => null;
-    }
+    /// <summary>The client's layouts of the dynamic tabs (its container's window cache manager) over the test database.</summary>
+    private static IWindowCacheProvider ProgramsLayouts(NpgsqlTestExecuter executer, User user) =>
+        new Desktop.Common.DynGui.DesktopWindowCacheManager(new Desktop.Common.DynGui.Manager.WindowCacheFactory(null!, executer, null!, () => user), user);
 
     private sealed class OpenPurchaseViewWindow : PurchaseViewWindow
     {
@@ -63,7 +55,7 @@ public class PurchaseViewWindowTests
             var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>());
             var project = new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
             ((AppData)project.AppData).InitActions(); // as the client's start fills the menu action table
-            project.WindowCacheProvider = new TenderOnlyProvider();
+            project.WindowCacheProvider = ProgramsLayouts(executer, user);
 
             var window = new OpenPurchaseViewWindow(project);
             var tree = window.Tree.TreeView;
@@ -103,10 +95,12 @@ public class PurchaseViewWindowTests
         try
         {
             executer.ExecuteNonQuery("INSERT INTO article_tender_structure (level_id, parent, no, name, type) VALUES (2911, NULL, '29', 'Furniture', 'T'), (2912, 2911, '1', 'Chairs', 'S')", new ParamDictionary());
+            executer.ExecuteNonQuery("INSERT INTO purchase_flag (flag_no, name, placement) VALUES ('2911', 'Notes', 'tendergroup'); INSERT INTO purchase_group (flag_no, group_no) VALUES ('2911', '1'); " +
+                "INSERT INTO purchase_group_element (flag_no, group_no, group_element_no) VALUES ('2911', '1', '1'); INSERT INTO purchase_field (flag_no, group_no, group_element_no, field_no, field_label) VALUES ('2911', '1', '1', '1', 'Note')", new ParamDictionary());
             var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { TenderRights = PermissionLevel.Write };
             var project = new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
             ((AppData)project.AppData).InitActions(); // as the client's start fills the menu action table
-            project.WindowCacheProvider = new TenderOnlyProvider();
+            project.WindowCacheProvider = ProgramsLayouts(executer, user);
             var window = new OpenPurchaseViewWindow(project);
             var group = (TenderGroup)XSharp.__Usual.ToObject(window.Tree.TreeView.GetItemAttributes(Symbol("TenderGroup2912")).Value);
 
@@ -117,12 +111,52 @@ public class PurchaseViewWindowTests
             Assert.True(tab.Save());
 
             Assert.Contains("Office chairs", window.Tree.TreeView.GetItemAttributes(Symbol("TenderGroup2912")).TextValue);
+            Assert.True(tab.TabControl.SelectTab(Symbol("DynTab_2911"))); // the group's tab from the program's layouts
         }
         finally
         {
+            executer.ExecuteNonQuery("DELETE FROM purchase_flag WHERE flag_no = '2911'", new ParamDictionary());
             executer.ExecuteNonQuery("DELETE FROM article_tender_structure WHERE level_id IN (2912, 2911)", new ParamDictionary());
             kernel?.Unbind<ISqlExecuter>();
             VoQueryLegacy.StaticExecuterDoNotEverUse = null;
+        }
+    }
+
+    /// <summary>
+    /// J073, J074: the purchase tree's context menu, as its MenuInit fills it for the chosen agreement, offers "add
+    /// order" (1141); choosing it stores a new order of the agreement and shows it under the agreement.
+    /// </summary>
+    [Fact]
+    public void The_trees_context_menu_adds_an_order_to_the_chosen_agreement()
+    {
+        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+        try
+        {
+            executer.ExecuteNonQuery("INSERT INTO article_tender_structure (level_id, parent, no, name, type) VALUES (2921, NULL, '29', 'Furniture', 'T'), (2922, 2921, '2', 'Desks', 'S'); " +
+                "INSERT INTO tender (tender_id, tender_structure_id, project_id, name, tender_no) VALUES (2921, 2922, '1', 'Desks', '29.2-1'); INSERT INTO supplier (supplier_id, name) VALUES (2921, 'Desk Ltd'); " +
+                "INSERT INTO agreement (agreement_id, tender_id, supplier_id, name, no) VALUES (2921, 2921, 2921, 'Desk deal', 'A-2')", new ParamDictionary());
+            var user = LegacyProject.Tester();
+            user.TenderRights = PermissionLevel.Write;
+            var project = LegacyProject.Open(executer, "1", user);
+            ((AppData)project.AppData).InitActions(); // as the client's start fills the menu action table
+            project.WindowCacheProvider = ProgramsLayouts(executer, user);
+            var tree = new OpenPurchaseViewWindow(project).Tree;
+            var menu = (VO.Menu)XSharp.__Usual.ToObject(((VO.Control)tree.TreeView).ContextMenu);
+            tree.TreeView.SelectItem(Symbol("Agreement2921"));
+
+            tree.MenuInit(new VO.MenuCommandEvent(menu, 0, tree));
+            Assert.Equal(global::Languages.Language.GetLang("LANG_ADD_ORDER"), menu.HyperLabel(1141).Caption);
+            tree.MenuCommand(new VO.MenuCommandEvent(menu, 1141, tree));
+
+            var orderId = executer.ExecuteScalar("SELECT order_id FROM tender_order WHERE agreement_id = 2921", new ParamDictionary());
+            Assert.Equal(Symbol("Agreement2921"), tree.TreeView.GetItemAttributes(Symbol("ORDER" + orderId)).Parent.NameSym);
+        }
+        finally
+        {
+            executer.ExecuteNonQuery("DELETE FROM tender_order WHERE tender_id = 2921; DELETE FROM agreement WHERE agreement_id = 2921; DELETE FROM tender WHERE tender_id = 2921; " +
+                "DELETE FROM supplier WHERE supplier_id = 2921; DELETE FROM article_tender_structure WHERE level_id IN (2922, 2921)", new ParamDictionary());
+            Container.NinjectInstance?.Unbind<ISqlExecuter>();
+            VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
         }
     }
 }
