@@ -15,6 +15,16 @@ using Functions = XSharp.RT.Functions;
 public class SupplierAgreementsListWindow : ListWindow
 {
 	protected internal Project oProject;
+
+	/// <summary>SupplierAgreementsListWindow(oOwner, oProject): the columns of the fields Load reads.</summary>
+	public SupplierAgreementsListWindow(object oOwner, Project oProject) : base(oOwner)
+	{
+		this.oProject = oProject;
+		this.ListViewColumFields = new __Array(new __Usual[] { "tender_no", "tender_name", "agreement_date", "agreement_no", "agreement_name" });
+		this.ListViewColumNames = new __Array(new __Usual[] { Languages.Language.GetLang("LANG_TENDER_NO"), Languages.Language.GetLang("LANG_TENDER"), Languages.Language.GetLang("LANG_DATE"), Languages.Language.GetLang("LANG_AGREEMENT_NO"), Languages.Language.GetLang("LANG_AGREEMENT") });
+		this.ListViewColumWidth = new __Array(new __Usual[] { 10, 25, 10, 10, 25 });
+		BuildListView();
+	}
 	
 	public virtual bool Load(Supplier oSupplier, bool lForceReload)
 	{

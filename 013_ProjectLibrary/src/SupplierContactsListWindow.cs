@@ -18,6 +18,15 @@ using Functions = XSharp.RT.Functions;
 public class SupplierContactsListWindow : DBRecordListWindow
 {
 	protected internal Supplier oSupplier;
+
+	/// <summary>SupplierContactsListWindow(oOwner, oProject): the contacts' names, positions, phones and e-mail.</summary>
+	public SupplierContactsListWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+	{
+		this.ListViewColumFields = new __Array(new __Usual[] { "FirstName", "LastName", "Position", "PhoneWork", "PhoneCell", "Email" });
+		this.ListViewColumNames = new __Array(new __Usual[] { Language.GetLang("LANG_FIRST_NAME"), Language.GetLang("LANG_LAST_NAME"), Language.GetLang("LANG_POSITION"), Language.GetLang("LANG_PHONE_WORK"), Language.GetLang("LANG_PHONE_CELL"), Language.GetLang("LANG_EMAIL") });
+		this.ListViewColumWidth = new __Array(new __Usual[] { 15, 20, 15, 12, 12, 25 });
+		BuildListView();
+	}
 	
 	public override void Add(DBRecord oItem)
 	{

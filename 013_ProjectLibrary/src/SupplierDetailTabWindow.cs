@@ -19,13 +19,21 @@ public class SupplierDetailTabWindow : DbItemTabWindow
 	protected internal SupplierDetailWindow oDetailWin;
 
 	/// <summary>
-	/// SupplierDetailTabWindow(oOwner, oProject): the supplier form as the detail tab (DETAIL); it
-	/// starts disabled until a supplier is loaded.
+	/// SupplierDetailTabWindow(oOwner, oProject): the supplier form as the detail tab (DETAIL), then
+	/// its agreements, tender groups, the TDB systems, components and standard components it
+	/// delivers, and its contacts (each page the list of its class, named by it); it starts
+	/// disabled until a supplier is loaded.
 	/// </summary>
 	public SupplierDetailTabWindow(object oOwner, Project oProject) : base(oOwner, oProject)
 	{
 		oDetailWin = new SupplierDetailWindow(this, oProject);
 		((VO.TabControl) oTabControl).AppendTab(h._detail, Languages.Language.GetLang("LANG_DETAILS"), oDetailWin, 0);
+		((VO.TabControl) oTabControl).AppendTab(new __Symbol("SUPPLIERAGREEMENTSLISTWINDOW"), Languages.Language.GetLang("LANG_AGREEMENT"), new SupplierAgreementsListWindow(this, oProject), 0);
+		((VO.TabControl) oTabControl).AppendTab(new __Symbol("SUPPLIERTENDERGROUPLISTWINDOW"), Languages.Language.GetLang("LANG_TENDER_GROUP"), new SupplierTenderGroupListWindow(this, oProject), 0);
+		((VO.TabControl) oTabControl).AppendTab(new __Symbol("SUPPLIERTDBSYSTEMOCCURRENCESLISTWINDOW"), Languages.Language.GetLang("LANG_SYSTEMS"), new SupplierTdbSystemOccurrencesListWindow(this, oProject), 0);
+		((VO.TabControl) oTabControl).AppendTab(new __Symbol("SUPPLIERTDBCOMPONENTOCCURRENCESLISTWINDOW"), Languages.Language.GetLang("LANG_COMPONENTS"), new SupplierTdbComponentOccurrencesListWindow(this, oProject), 0);
+		((VO.TabControl) oTabControl).AppendTab(new __Symbol("SUPPLIERTDBSTANDARDCOMPONENTOCCURRENCESLISTWINDOW"), Languages.Language.GetLang("LANG_STANDARD_COMPONENTS"), new SupplierTdbStandardComponentOccurrencesListWindow(this, oProject), 0);
+		((VO.TabControl) oTabControl).AppendTab(new __Symbol("SUPPLIERCONTACTSLISTWINDOW"), Languages.Language.GetLang("LANG_CONTACT_PERSON"), new SupplierContactsListWindow(this, oProject), 0);
 		((VO.Control) oTabControl).Disable();
 	}
 	

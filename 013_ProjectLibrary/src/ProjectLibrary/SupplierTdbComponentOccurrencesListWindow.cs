@@ -4,6 +4,10 @@ using Torvoza.Galtenix.Classes; // Recommended to use to get access to Project a
 
 public class SupplierTdbComponentOccurrencesListWindow : SupplierTdbOccurrencesListWindow
 {
+    public SupplierTdbComponentOccurrencesListWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+    {
+    }
+
     /// <summary>
     /// Lists the components delivered by the current supplier; Load must have set oSupplier first.
     /// </summary>

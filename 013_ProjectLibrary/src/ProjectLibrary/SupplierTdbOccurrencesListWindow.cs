@@ -9,6 +9,16 @@ using Torvoza.Galtenix.Classes; // Recommended to use to get access to Project a
 public class SupplierTdbOccurrencesListWindow : DBRecordListWindow
 {
     protected Supplier oSupplier;
+
+    /// <summary>SupplierTdbOccurrencesListWindow(oOwner, oProject): the names of the items the subclass fetches.</summary>
+    public SupplierTdbOccurrencesListWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+    {
+        this.ListViewColumFields = new __Array(new __Usual[] { "Name" });
+        this.ListViewColumNames = new __Array(new __Usual[] { Languages.Language.GetLang("LANG_NAME") });
+        this.ListViewColumWidth = new __Array(new __Usual[] { 40 });
+        BuildListView();
+    }
+
     public override void Delete(params __Usual[] args)
     {
         // Do nothing. Don't want to have delete functionality by default.

@@ -4,6 +4,10 @@ using Torvoza.Galtenix.Classes; // Recommended to use to get access to Project a
 
 public class SupplierTdbStandardComponentOccurrencesListWindow : SupplierTdbOccurrencesListWindow
 {
+    public SupplierTdbStandardComponentOccurrencesListWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+    {
+    }
+
     /// <summary>
     /// Lists the standard components delivered by the current supplier, which Load sets.
     /// </summary>

@@ -8,6 +8,17 @@ public class SupplierTenderGroupListWindow : SupplierTenderGroupRelationListWndo
 {
     protected Supplier oSupplier;
 
+    /// <summary>SupplierTenderGroupListWindow(oOwner, oProject): the supplier's tender groups, each with its contact person.</summary>
+    public SupplierTenderGroupListWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+    {
+        this.ListViewColumFields = new __Array(new __Usual[] {
+            new __Array(new __Usual[] { 2, new __Symbol("TENDERGROUP"), "FullNo" }), new __Array(new __Usual[] { 2, new __Symbol("TENDERGROUP"), "Name" }),
+            new __Array(new __Usual[] { 2, new __Symbol("CONTACT"), "Name" }) });
+        this.ListViewColumNames = new __Array(new __Usual[] { Languages.Language.GetLang("LANG_NUMBER"), Languages.Language.GetLang("LANG_TENDER_GROUP"), Languages.Language.GetLang("LANG_CONTACT_PERSON") });
+        this.ListViewColumWidth = new __Array(new __Usual[] { 10, 30, 25 });
+        BuildListView();
+    }
+
     public virtual void AddMenuCommand(params __Usual[] args)
     {
         // Relations need a saved supplier to refer to, so an unsaved one is stopped here with a

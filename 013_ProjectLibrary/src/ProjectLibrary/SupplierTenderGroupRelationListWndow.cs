@@ -6,6 +6,10 @@ using Torvoza.Galtenix.Classes; // Recommended to use to get access to Project a
 
 public class SupplierTenderGroupRelationListWndow : DBRecordListWindow
 {
+    public SupplierTenderGroupRelationListWndow(object oOwner, Project oProject) : base(oOwner, oProject)
+    {
+    }
+
     public override void Delete(params __Usual[] args)
     {
         // Only rights values 0 and 1 may delete; anything higher returns silently.

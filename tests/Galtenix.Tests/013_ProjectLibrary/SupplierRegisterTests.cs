@@ -5,6 +5,7 @@ using Infrastructure.Data;
 using Library_XSharp;
 using Ninject;
 using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.Library;
 using VO;
 using XSharp;
 using Xunit;
@@ -61,6 +62,42 @@ public class SupplierRegisterTests
             executer.ExecuteNonQuery("DELETE FROM supplier WHERE name LIKE '%013S'", new ParamDictionary());
             kernel?.Unbind<ISqlExecuter>();
             VoQueryLegacy.StaticExecuterDoNotEverUse = null;
+        }
+    }
+
+    /// <summary>
+    /// J066: the chosen supplier's tab window (SupplierDetailTabWindow, as the register makes it) shows its contacts and
+    /// its agreements on their pages.
+    /// </summary>
+    [Fact]
+    public void The_suppliers_contacts_and_agreements_pages_list_its_contacts_and_agreements()
+    {
+        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+        try
+        {
+            executer.ExecuteNonQuery("INSERT INTO supplier (supplier_id, name) VALUES (1366, 'Desk 013S'); INSERT INTO supplier_contact (id, supplier_id, first_name, last_name) VALUES (1366, 1366, 'Kari', 'Nordmann'); " +
+                "INSERT INTO tender (tender_id, project_id, name, tender_no) VALUES (1366, '1', 'Desks', '13.6-1'); INSERT INTO agreement (agreement_id, tender_id, supplier_id, name, no) VALUES (1366, 1366, 1366, 'Desk deal', 'A-136')", new ParamDictionary());
+            var user = LegacyProject.Tester();
+            user.TenderRights = PermissionLevel.Write;
+            var window = new OpenSupplierViewWindow(LegacyProject.Open(executer, "1", user));
+            window.oSLE.TextValue = "Desk 013S";
+            window.oSLE.ProcessEnter();
+            var supplier = (Supplier)XSharp.__Usual.ToObject(Assert.Single(window.List.Items));
+
+            foreach (var (page, field, text) in new[] { ("SUPPLIERCONTACTSLISTWINDOW", "LastName", "Nordmann"), ("SUPPLIERAGREEMENTSLISTWINDOW", "agreement_no", "A-136") })
+            {
+                Assert.True(window.Detail.TabControl.SelectTab(new __Symbol(page)));
+                window.Detail.Load(supplier, true);
+                var list = ((ListWindowCommon)XSharp.__Usual.ToObject(window.Detail.TabControl.CurrentPage)).ListView;
+                Assert.Equal(text, list.GetItemAttributes(1).GetText(new __Symbol(field)));
+            }
+        }
+        finally
+        {
+            executer.ExecuteNonQuery("DELETE FROM agreement WHERE agreement_id = 1366; DELETE FROM tender WHERE tender_id = 1366; DELETE FROM supplier_contact WHERE id = 1366; " +
+                "DELETE FROM supplier WHERE supplier_id = 1366", new ParamDictionary());
+            Container.NinjectInstance?.Unbind<ISqlExecuter>();
+            VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
         }
     }
 }
