@@ -195,7 +195,7 @@ public class ConsignationViewWindowTests
             var lamp = (ConsignationOrderEquipmentAccumulated)XSharp.__Usual.ToObject(Assert.Single(articles.Items));
             Assert.Equal((2, 1, 10, "Lumo"), (lamp.OrderedQuantity, lamp.Quantity, lamp.StatusIndex, lamp.OfferedArticle.Name));
 
-            split.AggregatedOccurrenceChanged(lamp);
+            split.AggregatedOccurrenceChanged(lamp); // the split window's hand-over of the chosen article (no list selection calls it yet)
 
             Assert.Equal(new[] { "29.5.1", "29.5.2" }, Column(equipment.ListView, "IndividNo"));
             Assert.Equal(new[] { "", "Scratched" }, Column(equipment.ListView, "Comment").Select(c => c.Trim()));
