@@ -97,6 +97,8 @@ CREATE TABLE project (id text PRIMARY KEY, name text);
 CREATE TABLE users (username text PRIMARY KEY, full_name text);
 CREATE TABLE supplier (supplier_id serial PRIMARY KEY, name text, organization_no text);
 CREATE TABLE responsibility (code text PRIMARY KEY, name text);
+-- The legacy responsibility choices (030 Project.ArticleResponsibility).
+CREATE TABLE article_responsibility (responsibility text PRIMARY KEY, name text);
 CREATE TABLE article_func_structure (id serial PRIMARY KEY, no text, name text, parent integer REFERENCES article_func_structure);
 -- The names of the depths of the article function structure (ArticleGroupNameMapper), by depth.
 CREATE TABLE article_func_structure_name (no integer PRIMARY KEY, name text NOT NULL);

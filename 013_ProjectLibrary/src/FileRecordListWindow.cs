@@ -30,6 +30,10 @@ public class FileRecordListWindow : DBRecordListWindow
 	public FileRecordListWindow(object oOwner, Torvoza.Galtenix.Classes.Project oProject, string cListHeader = null)
 		: base(oOwner, oProject, cListHeader)
 	{
+		// A double-click opens the file; the context menu's items follow the selection.
+		this.sDefaultAction = SymDoOpen;
+		this.aFileExtMap = new __Array();
+		this.oListView.ContextMenu = new __Usual(new FileRecordListWindowMenu(oProject, 888));
 	}
 	private static readonly __Symbol SymProperties = new __Symbol("_PROPERTIES");
 	private static readonly __Symbol SymSaveAs = new __Symbol("_SAVEAS");

@@ -20,7 +20,7 @@ public class TdbListWindow : AbstractTdbListWindow
     private static readonly __Symbol symSpesificationDataChanged = new __Symbol("SPESIFICATIONDATACHANGED");
     private static readonly __Symbol symStandardComponentChanged = new __Symbol("STANDARDCOMPONENTCHANGED");
     private static readonly __Symbol symMenuItemId = new __Symbol("MENUITEMID");
-    private static readonly __Symbol symMenuClass = new __Symbol("__MENU");
+    private static readonly __Symbol symMenuClass = new __Symbol("_MENU");
     private static readonly __Symbol symUpdate = new __Symbol("UPDATE");
     private static readonly __Symbol symRemove = new __Symbol("REMOVE");
 
@@ -38,6 +38,9 @@ public class TdbListWindow : AbstractTdbListWindow
         this.AddSimpleColumnCON(Language.GetLang("LANG_NO"), symNumber, 12);
         this.AddSimpleColumnCON(Language.GetLang("LANG_NAME"), new __Symbol("NAME"), 30);
         this.oChooseManager = new TdbComponentChooseManager(new __Usual(this), new __Usual(oProject));
+        // The context menu of the items MenuInit enables by the selection; each id is an entry
+        // of the menu action table naming this window's method.
+        this.oListView.ContextMenu = new __Usual(new ContextMenu(new __Array(new __Usual[] { 1230, -1, 1248, 1289, -1, 1229, 1231, 1368, 1233, -1, 1250, 1251, 1285, 1286, 1288 }), new __Usual(oProject), 6));
     }
 
     public virtual TdbSystemClassification Classification

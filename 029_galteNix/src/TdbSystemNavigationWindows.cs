@@ -48,6 +48,10 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 		oTC.AppendTab(symStandardComponents, Languages.Language.GetLang("LANG_STANDARD_COMPONENTS"), oStandardComponentWindow, 0);
 		oFolderTreeWindow = new TdbFolderTreeWindow(oTC, oProject);
 		oTC.AppendTab(symFolderTree, Languages.Language.GetLang("LANG_DOCUMENTS"), oFolderTreeWindow, 0);
+		// The trees' context menus are built from the chosen item's ContextMenuAIDs when they open
+		// (LevelItemTreeWindow.MenuInit).
+		oSystemTreeWindow.TreeView.ContextMenu = new __Usual(new DynamicMenu(new __Usual(oProject), 6));
+		oFolderTreeWindow.TreeView.ContextMenu = new __Usual(new DynamicMenu(new __Usual(oProject), 6));
 		this.TdbViewWindow = oViewWindow;
 	}
 

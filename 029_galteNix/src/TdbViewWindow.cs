@@ -98,6 +98,10 @@ public class TdbViewWindow : SplitWinWithDragAndDrop
 		this.SetPaneClient(this.oTabWindow, this.nDetailTabPane);
 		this.lSystemTreeSelected = true;
 		this._AddTdbCompSysToolbar(oMenu, false);
+		// The window menu's items moving chosen systems to another project or fetching them from
+		// one (DoMoveSystemToAnotherProject).
+		oMenu.Add(Languages.Language.GetLang("LANG_MOVE_SYSTEMS_TO_OTHER_PROJECT"), f._movesystemstootherproject, 2, true, 6);
+		oMenu.Add(Languages.Language.GetLang("LANG_GET_SYSTEMS_FROM_OTHER_PROJECT"), f._getsystemsfromotherproject, 2, true, 6);
 	}
 
 	public virtual bool IsStandardComponentView { get { return this.lStandardComponentListSelected; } }

@@ -5,7 +5,7 @@ namespace Torvoza.Galtenix.Classes
 	public partial class AppData
 	{
 		/// <summary>
-		/// The menu action table's entries for the Midafen (TDB) view window's toolbar and the room
+		/// The menu action table's entries for the Midafen (TDB) view window's toolbar, list and trees, and the room
 		/// list window's menus. Each names the window method the item calls (VO sends a menu command
 		/// to the method of the label's symbol), its caption, and the permission group and level
 		/// the window passes.
@@ -21,6 +21,29 @@ namespace Torvoza.Galtenix.Classes
 			_AddWindowAction(1292, "SEARCHADVANCED", "LANG_SEARCH", 3, 6);
 			_AddWindowAction(1263, "CHOOSEDEFAULTCONTRACTNO", "LANG_CHOOSE_CONTRACT", 3, 6);
 			_AddWindowAction(1390, "IMPORTSYSTEMSANDCOMPONENTSFROMEXCEL", "LANG_UPDATE_SYSTEMS_AND_COMPONENTS_FROM_EXCEL", 2, 6);
+			// TdbListWindow context menu (the eleven ids its MenuInit enables by the selection).
+			_AddWindowAction(1229, "COPY", "LANG_COPY", 2, 6);
+			_AddWindowAction(1231, "COPYMULTIPLE", "LANG_COPY_MULTIPLE", 2, 6);
+			_AddWindowAction(1233, "DELETE", "LANG_DELETE", 2, 6);
+			_AddWindowAction(1248, "GOTO", "LANG_OPEN", 3, 6);
+			_AddWindowAction(1250, "COPYCOMPONENTSPESIFICATIONFROM", "LANG_COPY_COMPONENT_SPESIFICATION_FROM", 2, 6);
+			_AddWindowAction(1251, "COPYCOMPONENTSPESIFICATIONTO", "LANG_COPY_COMPONENT_SPESIFICATION_TO", 2, 6);
+			_AddWindowAction(1285, "CREATESTANDARDCOMPONENTDATA", "LANG_STANDARD_COMPONENT", 2, 6);
+			_AddWindowAction(1286, "DROPSTANDARDCOMPONENTDATA", "LANG_REMOVE", 2, 6);
+			_AddWindowAction(1288, "CREATESTANDARDCOMPONENTFROMUNIQUECOMPONENT", "LANG_NEW", 2, 6);
+			_AddWindowAction(1289, "GOTOSTANDARDCOMPONENT", "LANG_STANDARD_COMPONENT", 3, 6);
+			_AddWindowAction(1368, "COPYTOANOTHERLOCATION", "LANG_LOCATION_CODE", 2, 6);
+			// The navigation trees' items (ContextMenuAIDs of the system classifications and
+			// systems, of the document folders): TdbSystemTreeWindow and TdbFolderTreeWindow.
+			_AddWindowAction(1217, "ADDSYSTEMCLASSIFICATION", "LANG_ADD_NEW_SYSTEM_CLASSIFICATION", 2, 6);
+			_AddWindowAction(1219, "DELETELEVEL", "LANG_DELETE", 2, 6);
+			_AddWindowAction(1235, "RENAMELEVEL", "LANG_RENAME_LEVEL", 2, 6);
+			_AddWindowAction(1236, "SHOWALLCHILDSYSTEMS", "LANG_SHOW_ALL_SYSTEMS", 3, 6);
+			_AddWindowAction(1237, "SHOWALLCHILDSYSTEMSWITHCOMPONENTS", "LANG_SHOW_ALL_SYSTEMS_WITH_COMPONENTS", 3, 6);
+			_AddWindowAction(1280, "ADDINLINE", "LANG_NEW", 2, 6);
+			_AddWindowAction(1281, "DELETELEVEL", "LANG_DELETE", 2, 6);
+			_AddWindowAction(1282, "EDIT", "LANG_EDIT", 2, 6);
+			_AddWindowAction(1344, "DOWNLOADFILES", "LANG_MIDAFEN_DOWNLOAD_ALL_FILES", 3, 6);
 
 			// RoomItemListWindow toolbar and room menu (permission group 2, rooms).
 			_AddWindowAction(ID_IDM_MENU_NEW, "ADDROOM", "LANG_NEW", 2, 2);

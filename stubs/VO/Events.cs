@@ -1,4 +1,4 @@
-// Stand-in for the VO GUI event classes (Event, ControlEvent, MenuCommandEvent, ResizeEvent, MouseEvent,
+// Stand-in for the VO GUI event classes (Event, ControlEvent, MenuCommandEvent, MenuInitEvent, ResizeEvent, MouseEvent,
 // KeyEvent, ScrollEvent, FocusChangeEvent, the list/tree view events): they carry what the window's
 // handler reads. The stand-in raises them only when the code calls a handler itself.
 using System;
@@ -78,6 +78,20 @@ namespace VO
 
     public class MenuSelectEvent : MenuCommandEvent
     {
+    }
+
+    /// <summary>A menu about to open: VO sends MenuInit with it to the window the menu belongs to.</summary>
+    public class MenuInitEvent : Event
+    {
+        public MenuInitEvent() { }
+
+        public MenuInitEvent(Menu menu, Window window = null)
+        {
+            Menu = menu;
+            Window = window;
+        }
+
+        public virtual Menu Menu { get; set; }
     }
 
     public class ResizeEvent : Event

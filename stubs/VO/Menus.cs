@@ -281,6 +281,13 @@ namespace VO
         public virtual bool IsItemEnabled(object menuID) => _buttons.Any(b => b.MenuID == ToInt(menuID) && b.Enabled);
         public virtual bool IsItemPressed(object menuID) => _buttons.Any(b => b.MenuID == ToInt(menuID) && b.Pressed);
 
+        /// <summary>IsEnabled(nID, symLookUp): whether the button is enabled, found by its menu item id (#MENUITEMID) or its button id.</summary>
+        public virtual bool IsEnabled(object id, object lookUp)
+        {
+            bool byMenuItem = string.Equals(Arg(lookUp)?.ToString(), "MENUITEMID", StringComparison.OrdinalIgnoreCase);
+            return _buttons.Any(b => (byMenuItem ? b.MenuID : b.ButtonID) == ToInt(id) && b.Enabled);
+        }
+
         public virtual __Usual DeleteItem(object menuID)
         {
             int id = ToInt(menuID);

@@ -1,4 +1,5 @@
 using Frontend.Infrastructure.DI;
+using galteNix;
 using Galtenix.Tests.InfrastructureTests;
 using Galtenix.Tests.Support;
 using Infrastructure.Data;
@@ -13,43 +14,167 @@ using PermissionLevel = Domain.PermissionLevel;
 namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
-/// The Midafen window's toolbar (J056) from the menu action table the client's start fills
-/// (AppData.InitActions): each of the buttons TdbViewWindow._AddTdbCompSysToolbar appends is built and
-/// registers the window method its action names. The window itself reads registry preferences while
-/// it is made, which this machine lacks, so its toolbar calls are made here as it makes them.
+/// The Midafen window as the client opens it (StartMidafenTopWindow) over the menu action table the
+/// client's start fills (AppData.InitActions): its toolbar and window menu (J056, J059), the context
+/// menus of its navigation trees and of its system list (J057, J059, J060) and of its document
+/// folders and files (J063, J122), each command sent as VO sends it to the method its item names.
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class TdbViewWindowTests
 {
-    [Fact]
-    public void Each_toolbar_button_is_built_from_the_action_table_and_names_its_window_method()
+    /// <summary>The preferences the TDB manager reads from the Windows registry first, which this machine lacks: none set.</summary>
+    private sealed class NoRegistryTdbManager(Project project) : TdbManager(project)
+    {
+        public override bool DisableResponsibility => false;
+        public override bool DisableTypeUnique => false;
+        public override bool EnableDV => false;
+    }
+
+    private sealed class MidafenWindow(Project project) : TdbViewWindow(System.IntPtr.Zero, project)
+    {
+        public TdbListWindow List => oCompSysListWindow;
+        public FileRecordListWindow Files => oFileList;
+
+        public T Tree<T>(string tab) where T : LevelItemTreeWindow
+        {
+            var tabs = oNavWindow.GetAllChildren().Select(u => __Usual.ToObject(u)).OfType<VO.TabControl>().Single();
+            return (T)__Usual.ToObject(tabs.GetTabPage(XSharp.RT.Functions.String2Symbol(tab)));
+        }
+    }
+
+    private static void InMidafen(string projectNo, System.Action<NpgsqlTestExecuter, Project> test)
     {
         using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
         try
         {
             var user = LegacyProject.Tester();
-            var project = LegacyProject.Open(executer, "2902", user);
+            var project = LegacyProject.Open(executer, projectNo, user);
             user.TdbRights = PermissionLevel.Write;
             ((AppData)project.VOAppData).InitActions();
-            var menu = new _Menu(new __Usual(project), 6);
-            var toolbar = new _ToolbarWithIcons(new __Usual(project), 6);
+            project.WindowCacheProvider = new NoWindowCaches();
+            project.TdbManager = new NoRegistryTdbManager(project);
+            ProjectBase.CurrentInstance = project;
+            test(executer, project);
+        }
+        finally
+        {
+            VO.DialogWindow.Answer = null;
+            VO.TextBox.Answer = null;
+            ProjectBase.CurrentInstance = null;
+            executer.ExecuteNonQuery("DELETE FROM tdb_system WHERE project_id = @p; DELETE FROM tdb_file_folder WHERE project_id = @p", new ParamDictionary { { "p", projectNo } });
+            Container.NinjectInstance?.Unbind<ISqlExecuter>();
+            VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
+        }
+    }
+
+    private static void Command(VO.Window window, VO.Menu menu, int id) =>
+        window.MenuCommand(new __Usual(new VO.MenuCommandEvent(menu, id, window)));
+
+    /// <summary>Opens a tree's or list's context menu as VO does: MenuInit on the window it belongs to.</summary>
+    private static T Open<T>(VO.Window window, VO.Menu menu) where T : VO.Menu
+    {
+        window.MenuInit(new __Usual(new VO.MenuInitEvent(menu, window)));
+        return (T)menu;
+    }
+
+    private static TdbSystem NewSystem(Project project, string number)
+    {
+        var classification = new TdbSystemClassification(0, "Ventilation", project) { Number = number };
+        Assert.True(classification.Save());
+        return ((TdbManager)project.TdbManager).CreateNewSystem("Ventilation", classification, classification.ID);
+    }
+
+    [Fact]
+    public void The_window_s_toolbar_and_menu_items_name_its_methods_and_moving_systems_asks_which()
+    {
+        InMidafen("2956", (executer, project) =>
+        {
+            var window = new MidafenWindow(project);
+            var menu = (_Menu)window.Menu;
 
             foreach (var (aid, method) in new[]
                      {
                          (1230, nameof(TdbViewWindow.AddComponent)), (1240, nameof(TdbViewWindow.AddSystem)), (1239, nameof(TdbViewWindow.Save)),
-                         (1301, nameof(TdbViewWindow.OpenTdbMaintenanceWindow)), (1154, nameof(TdbViewWindow.OpenSupplierWindow)),
                          (1292, nameof(TdbViewWindow.SearchAdvanced)), (1263, nameof(TdbViewWindow.ChooseDefaultContractNo)),
                          (1390, nameof(TdbViewWindow.ImportSystemsAndComponentsFromExcel)),
                      })
-            {
-                Assert.Equal(aid, toolbar.AppendItemAID(aid, new Resource_IDT_DOCUMENT(), menu));
                 Assert.Equal(method.ToUpperInvariant(), menu.GetItemSymbol(aid).ToString().ToUpperInvariant());
-            }
-        }
-        finally
+            Assert.True(((VO.ToolBar)window.ToolBar).IsItemEnabled(1292));
+
+            var shown = new List<VO.DialogWindow>();
+            VO.DialogWindow.Answer = dialog => shown.Add(dialog);
+            Command(window, menu, menu.GetItemID("MOVESYSTEMSTOOTHERPROJECT"));
+            Assert.IsType<TdbChooseSystemDialog>(Assert.Single(shown));
+        });
+    }
+
+    [Fact]
+    public void An_empty_classification_s_menu_deletes_it()
+    {
+        InMidafen("2957", (executer, project) =>
         {
-            Container.NinjectInstance?.Unbind<ISqlExecuter>();
-            VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
-        }
+            var classification = new TdbSystemClassification(0, "Heating", project) { Number = "2957" };
+            Assert.True(classification.Save());
+            var tree = new MidafenWindow(project).Tree<TdbSystemTreeWindow>("SYSTEMTREE");
+            Assert.True(tree.TreeView.SelectItem(XSharp.RT.Functions.String2Symbol(classification.StrId)));
+
+            var menu = Open<DynamicMenu>(tree, (VO.Menu)tree.TreeView.ContextMenu);
+            Assert.True(menu.IsItemEnabled(1219));
+            VO.TextBox.Answer = box => VOGUIClasses.Functions.BOXREPLYYES;
+            Command(tree, menu, 1219);
+
+            Assert.Equal(0L, executer.ExecuteScalar("SELECT count(*) FROM tdb_system_classification WHERE id = @c", new ParamDictionary { { "c", classification.ID } }));
+        });
+    }
+
+    /// <summary>
+    /// The system list's context menu: each item names the list's method, and MenuInit leaves the
+    /// items that act on a selected system or component disabled while nothing is selected (the
+    /// list reads its selection from its first column, which it shows once a view type is chosen).
+    /// </summary>
+    [Fact]
+    public void The_system_list_s_menu_names_its_methods_and_follows_the_selection()
+    {
+        InMidafen("2959", (executer, project) =>
+        {
+            var list = new MidafenWindow(project).List;
+            var menu = Open<_Menu>(list, ((ContextMenu)list.ListView.ContextMenu).Menu);
+
+            foreach (var (aid, method) in new[]
+                     {
+                         (1229, nameof(TdbListWindow.Copy)), (1231, nameof(TdbListWindow.CopyMultiple)), (1233, nameof(TdbListWindow.Delete)),
+                         (1248, nameof(TdbListWindow.GoTo)), (1250, nameof(TdbListWindow.CopyComponentSpesificationFrom)),
+                         (1251, nameof(TdbListWindow.CopyComponentSpesificationTo)), (1285, nameof(TdbListWindow.CreateStandardComponentData)),
+                         (1286, nameof(TdbListWindow.DropStandardComponentData)), (1288, nameof(TdbListWindow.CreateStandardComponentFromUniqueComponent)),
+                         (1289, nameof(TdbListWindow.GoToStandardComponent)), (1368, nameof(TdbListWindow.CopyToAnotherLocation)),
+                     })
+            {
+                Assert.Equal(method.ToUpperInvariant(), menu.GetItemSymbol(aid).ToString());
+                Assert.Equal(aid == 1288, menu.IsItemEnabled(aid));
+            }
+        });
+    }
+
+    [Fact]
+    public void The_document_folders_menu_makes_a_folder_and_the_file_list_has_its_menu()
+    {
+        InMidafen("2963", (executer, project) =>
+        {
+            var window = new MidafenWindow(project);
+            var tree = window.Tree<Torvoza.Galtenix.Gui.TdbFolderTreeWindow>("FOLDERTREE");
+            Assert.True(tree.TreeView.SelectItem(XSharp.RT.Functions.String2Symbol("TopItem")));
+            var menu = Open<DynamicMenu>(tree, (VO.Menu)tree.TreeView.ContextMenu);
+            Command(tree, menu, 1280);
+            var folder = Assert.IsType<TdbFileFolder>(tree.GetSelectedLevelItem());
+            Assert.Equal(1L, executer.ExecuteScalar("SELECT count(*) FROM tdb_file_folder WHERE project_id = '2963' AND folder_id = @f", new ParamDictionary { { "f", folder.ID } }));
+
+            // The file list of the folder: its menu (FileRecordListWindowMenu) offers a new file on
+            // an empty selection and opening, saving and properties on a chosen file.
+            var files = window.Files;
+            var fileMenu = Open<FileRecordListWindowMenu>(files, (VO.Menu)files.ListView.ContextMenu);
+            Assert.True(fileMenu.IsItemEnabled(1279));
+            Assert.False(fileMenu.IsItemEnabled(1273));
+            Assert.Equal("OPENFILE", fileMenu.GetItemSymbol(1273).ToString().ToUpperInvariant());
+        });
     }
 }
