@@ -44,6 +44,9 @@ namespace Torvoza.Galtenix.Classes
 			_AddWindowAction(1281, "DELETELEVEL", "LANG_DELETE", 2, 6);
 			_AddWindowAction(1282, "EDIT", "LANG_EDIT", 2, 6);
 			_AddWindowAction(1344, "DOWNLOADFILES", "LANG_MIDAFEN_DOWNLOAD_ALL_FILES", 3, 6);
+			// A system's 1247 names no method the code tells: its item does nothing (an id without an
+			// entry throws when the menu is built).
+			_AddWindowAction(1247, "", "", 2, 6);
 
 			// RoomItemListWindow toolbar and room menu (permission group 2, rooms).
 			_AddWindowAction(ID_IDM_MENU_NEW, "ADDROOM", "LANG_NEW", 2, 2);
