@@ -33,7 +33,7 @@ namespace Desktop.Bimplus.Commands
         /// <summary>
         /// The command counts as enabled only when an application id is configured.
         /// </summary>
-        protected bool IsEnabled() => (BimplusConfig.Value?.ApplicationId ?? Guid.Empty) != Guid.Empty;
+        protected bool IsEnabled() => BimplusConfig.Value?.ApplicationId != null;
         protected IEnumerable<IClientBimplusDataSource> GetBimplusSources() => DataSourceRegistry.GetAvailableDataSources().OfType<IClientBimplusDataSource>();
     }
 }

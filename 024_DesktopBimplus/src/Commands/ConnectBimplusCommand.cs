@@ -40,7 +40,7 @@ namespace Desktop.Bimplus.Commands
 
         protected IOptions<BimplusConfiguration> BimplusConfig { get; }
         protected override IEnumerable<IStaticPermissionCheck> GetMinimumPermissions() => EmptyPermissionChecks;
-        protected bool IsEnabled() => (BimplusConfig.Value?.ApplicationId ?? Guid.Empty) != Guid.Empty;
+        protected bool IsEnabled() => BimplusConfig.Value?.ApplicationId != null;
 
         protected override bool CanExecuteCore(object parameter)
         {

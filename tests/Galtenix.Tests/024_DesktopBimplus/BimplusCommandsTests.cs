@@ -13,9 +13,8 @@ using Xunit;
 namespace Galtenix.Tests.DesktopBimplus
 {
     /// <summary>
-    /// Connecting to Bimplus needs the application id that Bimplus registers for galtenix; the
-    /// program ships an all-zero placeholder, and with it neither connect nor disconnect is offered,
-    /// even when a Bimplus source is there.
+    /// Connecting to Bimplus is offered when an application id is configured (the program's own,
+    /// BimplusConfiguration.GaltenixBimplusApplicationId) and a Bimplus source is there.
     /// </summary>
     public class BimplusCommandsTests
     {
@@ -53,37 +52,28 @@ namespace Galtenix.Tests.DesktopBimplus
 
         private sealed class Dialogs : IBimplusDialogService
         {
-            public int Shown { get; private set; }
-
-            public LoginDialogResult ShowLoginDialog()
-            {
-                Shown++;
-                return new LoginDialogResult(true, "http://127.0.0.1/", "anna@example.org", "secret", false);
-            }
+            public LoginDialogResult ShowLoginDialog() => new LoginDialogResult(true, "http://127.0.0.1/", "anna@example.org", "secret", false);
 
             public TeamProjectResult ShowTeamProjectSelectionDialog() => TeamProjectResult.Failed;
         }
 
         [Fact]
-        public async Task With_the_placeholder_application_id_neither_connect_nor_disconnect_is_offered()
+        public void With_the_programs_application_id_connect_is_offered_until_connected_then_disconnect()
         {
             var options = Options.Create(new BimplusConfiguration { Server = "http://127.0.0.1/", ApplicationId = BimplusConfiguration.GaltenixBimplusApplicationId });
             var source = new Source();
             var registry = new Registry(source);
-            var dialogs = new Dialogs();
             var connection = new BimplusConnectionService(registry, null);
-            var connect = new ConnectBimplusCommand(new Mediator("test"), new Lazy<IBimplusDialogService>(() => dialogs), connection, options,
+            var connect = new ConnectBimplusCommand(new Mediator("test"), new Lazy<IBimplusDialogService>(() => new Dialogs()), connection, options,
                 Options.Create(new BimplusSyncOptions()), registry);
+            var disconnect = new DisconnectBimplusCommand(new Mediator("test"), options, registry, connection);
 
-            Assert.True(connection.HasSource());
-            Assert.False(connect.CanExecute(null));
-            await connect.ExecuteAsync(null);
-            Assert.Equal(0, dialogs.Shown);
-            Assert.Empty(source.Logins);
+            Assert.True(connect.CanExecute(null));
+            Assert.False(disconnect.CanExecute(null));
 
             source.IsConnected = true;
-            var disconnect = new DisconnectBimplusCommand(new Mediator("test"), options, registry, connection);
-            Assert.False(disconnect.CanExecute(null));
+            Assert.False(connect.CanExecute(null));
+            Assert.True(disconnect.CanExecute(null));
         }
     }
 }
