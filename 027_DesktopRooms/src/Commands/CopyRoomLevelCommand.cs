@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Desktop.Common.Commands;
-using Desktop.Common.LazyTreeViews;
 using Desktop.Rooms.Dialogs;
 using Desktop.Rooms.Services;
 using Domain;
@@ -165,7 +164,7 @@ namespace Desktop.Rooms.Commands
                 if (entityProjectId == this.project.Id)
                 {
                     // set focus on the room level tree
-                    await Scope.Focus.SetAsync<RoomLevelTreeViewModel, RoomLevel>(cancellationToken);
+                    await Scope.Focus.SetAsync<Desktop.Rooms.ViewModels.RoomLevelLazyNavigationPaneViewModel, RoomLevel>(cancellationToken);
                     // Focus moves to the tree before the add event and the selection, so the new
                     // level is added and selected in the view the user is looking at.
                     await Scope.For<RoomLevel>().Add.After.FireAsync(new[] { roomLevelCopied }, cancellationToken);

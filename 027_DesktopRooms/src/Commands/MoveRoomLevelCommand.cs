@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Desktop.Common.Commands;
-using Desktop.Common.LazyTreeViews;
 using Desktop.Rooms.Dialogs;
 using Desktop.Rooms.Services;
 using Domain;
@@ -146,7 +145,7 @@ namespace Desktop.Rooms.Commands
                     await operation.CompleteAsync(roomLevelSource, cancellationToken);
 
                     // set focus on the room level tree when we are in current project
-                    await Scope.Focus.SetAsync<RoomLevelTreeViewModel, RoomLevel>(cancellationToken);
+                    await Scope.Focus.SetAsync<Desktop.Rooms.ViewModels.RoomLevelLazyNavigationPaneViewModel, RoomLevel>(cancellationToken);
                     // The moved object is selected again so the tree shows it at its new place.
                     await Scope.For<RoomLevel>().Selection.SetAsync(roomLevelSource, cancellationToken);
                 }

@@ -25,7 +25,7 @@ namespace Desktop.Common.Lists
     /// the item reader the pane names (sorted as set) and shows one row view model per item. The
     /// pane gives the focus of its scope to itself and its item type.
     /// </summary>
-    public abstract class ListViewModelBase<TItem, TViewModel> : PropertyChangedImpl, IPaneViewModel
+    public abstract class ListViewModelBase<TItem, TViewModel> : PropertyChangedImpl, IPaneViewModel, IListPane
         where TItem : DbParametricItem, new()
         where TViewModel : ParametricItemListItemViewModel<TItem>
     {
@@ -85,7 +85,7 @@ namespace Desktop.Common.Lists
 
         public abstract string PaneName { get; }
 
-        /// <summary>The list is the grid-list control, which stands in no file: the pane has no view of its own.</summary>
+        /// <summary>The pane has no view of its own: the main window shows it in the shared <see cref="ListPaneView"/>.</summary>
         public IView View { get; protected set; }
 
         public virtual Title Title => TitleController.Title;
@@ -140,6 +140,10 @@ namespace Desktop.Common.Lists
                 return;
             Items.Add(viewModelFactory.Create(item));
         }
+
+        /// <summary>The rows the user chose become the selection of the pane's scope.</summary>
+        public void SelectRows(System.Collections.IList rows) =>
+            Scope.For<TItem>().Selection.SetFor(this, rows.OfType<TViewModel>().Select(row => row.Item).ToList());
 
         /// <summary>Reads the items the filter matches and shows them in place of the rows.</summary>
         public void Load(DbFilter filter)

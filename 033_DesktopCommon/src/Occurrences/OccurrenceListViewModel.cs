@@ -1,5 +1,6 @@
 using Desktop.Common.Lists;
 using Desktop.Common.MainViews;
+using Desktop.Common.Panes;
 using Desktop.Common.PaneTitles;
 using Domain;
 using Frontend.Controls.WPF.GridListView.Builders;
@@ -21,6 +22,15 @@ namespace Desktop.Common.Occurrences
         }
 
         public override string PaneName => Language.GetLang("LANG_OCCURRENCES");
+
+        public override PaneDockPosition DefaultPaneDockPosition => PaneDockPosition.Main;
+
+        protected override void SetInitialDefaultColumns(IColumnBuilder<Occurrence> columnBuilder)
+        {
+            columnBuilder.SetDefaultColumn(occurrence => occurrence.Article, article => article.Number, 100);
+            columnBuilder.SetDefaultColumn(occurrence => occurrence.Article, article => article.Name, 250);
+            columnBuilder.SetDefaultColumn(occurrence => occurrence.Quantity, 60);
+        }
 
         protected override IDbItemBuilder<Occurrence> GetBuilder() => ItemMapperBuilderFactory.Get<Occurrence>().Including(occurrence => occurrence.Article);
     }

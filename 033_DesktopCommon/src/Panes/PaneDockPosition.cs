@@ -4,6 +4,8 @@ namespace Desktop.Common.Panes
     public enum PaneDockPosition
     {
         Right,
-        BottomOfMainList
+        BottomOfMainList,
+        /// <summary>The main list region of the perspective.</summary>
+        Main
     }
 }

@@ -1,5 +1,6 @@
 using Desktop.Common.Lists;
 using Desktop.Common.MainViews;
+using Desktop.Common.Panes;
 using Desktop.Common.PaneTitles;
 using Domain;
 using Frontend.Controls.WPF.GridListView.Builders;
@@ -21,6 +22,14 @@ namespace Desktop.Articles.ViewModels
         }
 
         public override string PaneName => Language.GetLang("LANG_ARTICLES");
+
+        public override PaneDockPosition DefaultPaneDockPosition => PaneDockPosition.Main;
+
+        protected override void SetInitialDefaultColumns(IColumnBuilder<Article> columnBuilder)
+        {
+            columnBuilder.SetDefaultColumn(article => article.Number, 100);
+            columnBuilder.SetDefaultColumn(article => article.Name, 250);
+        }
 
         protected override IDbItemBuilder<Article> GetBuilder() => ItemMapperBuilderFactory.Get<Article>();
     }

@@ -1,0 +1,59 @@
+using Desktop.Common.Lists;
+using Desktop.Common.MainViews;
+using Desktop.Common.Panes;
+using Desktop.Common.PaneTitles;
+using Domain;
+using Frontend.Controls.WPF.GridListView.Builders;
+using Frontend.Controls.WPF.ParametricItemList;
+using Frontend.Infrastructure.Notification;
+using Infrastructure.ORM;
+using Languages;
+
+namespace Desktop.Rooms.ViewModels
+{
+    /// <summary>The list of the project's rooms (the room perspective's main list, whose rooms the data sheet steps through).</summary>
+    public class RoomListViewModel : ListViewModel<Room>
+    {
+        public RoomListViewModel(Mediator scope, ParametricItemListConfiguration configuration, IProject project, IPerspectiveModule module,
+            IDbItemBuilderFactory itemMapperBuilderFactory, IColumnBuilder<Room> columnBuilder, ITitleHandler titleHandler,
+            IParametricItemViewModelFactory<Room, ParametricItemListItemViewModel<Room>> viewModelFactory)
+            : base(scope, configuration, project, module, itemMapperBuilderFactory, columnBuilder, titleHandler, viewModelFactory)
+        {
+        }
+
+        public override string PaneName => Language.GetLang("LANG_ROOMS");
+
+        public override PaneDockPosition DefaultPaneDockPosition => PaneDockPosition.Main;
+
+        protected override void SetInitialDefaultColumns(IColumnBuilder<Room> columnBuilder)
+        {
+            columnBuilder.SetDefaultColumn(room => room.RoomFunctionNumber, 80);
+            columnBuilder.SetDefaultColumn(room => room.Name, 200);
+        }
+
+        protected override IDbItemBuilder<Room> GetBuilder() => ItemMapperBuilderFactory.Get<Room>();
+    }
+
+    /// <summary>The list of the project's room templates.</summary>
+    public class RoomTemplateListViewModel : ListViewModel<RoomTemplate>
+    {
+        public RoomTemplateListViewModel(Mediator scope, ParametricItemListConfiguration configuration, IProject project, IPerspectiveModule module,
+            IDbItemBuilderFactory itemMapperBuilderFactory, IColumnBuilder<RoomTemplate> columnBuilder, ITitleHandler titleHandler,
+            IParametricItemViewModelFactory<RoomTemplate, ParametricItemListItemViewModel<RoomTemplate>> viewModelFactory)
+            : base(scope, configuration, project, module, itemMapperBuilderFactory, columnBuilder, titleHandler, viewModelFactory)
+        {
+        }
+
+        public override string PaneName => Language.GetLang("LANG_ROOM_TEMPLATES");
+
+        public override PaneDockPosition DefaultPaneDockPosition => PaneDockPosition.Main;
+
+        protected override void SetInitialDefaultColumns(IColumnBuilder<RoomTemplate> columnBuilder)
+        {
+            columnBuilder.SetDefaultColumn(template => template.RoomFunctionNumber, 80);
+            columnBuilder.SetDefaultColumn(template => template.Name, 200);
+        }
+
+        protected override IDbItemBuilder<RoomTemplate> GetBuilder() => ItemMapperBuilderFactory.Get<RoomTemplate>();
+    }
+}
