@@ -5,7 +5,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
+using Desktop.Common;
+using Desktop.Common.Lists;
 using Desktop.Common.MainViews;
+using Desktop.Common.Panes;
 using Frontend.Infrastructure.Commands;
 using Galtenix.Client.MainViews.ViewTypes;
 using Galtenix.Client.Toolbar;
@@ -14,7 +17,9 @@ namespace Galtenix.Client
 {
     /// <summary>
     /// The client's main window: the ribbon toolbar on top, the sidebar with one button per main
-    /// view that has one (in their desired order, each also on its key), and the chosen main view.
+    /// view that has one (in their desired order, each also on its key), and the chosen main view:
+    /// a custom view, or the panes of a perspective's layout in plain regions (the main lists, the
+    /// pane below them, the right-hand tabs), with the perspective's ribbon.
     /// </summary>
     public sealed class ClientMainWindow : Window
     {
@@ -22,6 +27,7 @@ namespace Galtenix.Client
         private readonly Func<Type, UIElement> createView;
         private readonly Dictionary<IModule, UIElement> views = new Dictionary<IModule, UIElement>();
         private readonly Dictionary<IModule, ToggleButton> buttons = new Dictionary<IModule, ToggleButton>();
+        private readonly ToolbarView toolbar;
 
         public ClientMainWindow(string title, IModuleManager moduleManager, Func<Type, UIElement> createView)
         {
@@ -31,7 +37,7 @@ namespace Galtenix.Client
             WindowState = WindowState.Maximized;
             WindowStartupLocation = WindowStartupLocation.CenterScreen;
 
-            var toolbar = new ToolbarView();
+            toolbar = new ToolbarView();
             DockPanel.SetDock(toolbar, Dock.Top);
             var sidebar = new StackPanel();
             DockPanel.SetDock(sidebar, Dock.Left);
@@ -82,8 +88,8 @@ namespace Galtenix.Client
         };
 
         /// <summary>
-        /// A custom main view is made the first time it is chosen and kept; a perspective has no
-        /// view of its own to show.
+        /// A main view is made the first time it is chosen and kept; the ribbon shows the chosen
+        /// perspective's toolbar (a custom view has none).
         /// </summary>
         private void ShowModule(IModule module)
         {
@@ -92,13 +98,87 @@ namespace Galtenix.Client
                 pair.Value.IsChecked = pair.Key.IsSelected;
             }
 
-            if (!views.TryGetValue(module, out var view) && module is CustomModule custom)
+            if (!views.TryGetValue(module, out var view))
             {
-                view = createView(custom.ViewType);
+                view = module switch
+                {
+                    CustomModule custom => createView(custom.ViewType),
+                    PerspectiveModule perspective => CreatePerspectiveView(perspective),
+                    _ => null
+                };
                 views.Add(module, view);
             }
 
             MainViews.Content = view;
+            toolbar.Show((module as PerspectiveModule)?.ToolbarConfiguration);
+        }
+
+        /// <summary>
+        /// Shows each pane of the perspective's layout through its views handler and places its
+        /// view in the region the layout names; a list pane is shown in the shared list view.
+        /// Choosing a pane's tab activates the pane.
+        /// </summary>
+        private static UIElement CreatePerspectiveView(PerspectiveModule perspective)
+        {
+            var regions = new Dictionary<PaneDockPosition, TabControl>
+            {
+                { PaneDockPosition.Main, new TabControl() },
+                { PaneDockPosition.BottomOfMainList, new TabControl() },
+                { PaneDockPosition.Right, new TabControl() }
+            };
+            foreach (var layoutPane in perspective.CurrentLayout?.Panes ?? Array.Empty<Desktop.Common.Perspective.LayoutPane>())
+            {
+                if (!GuidToPaneConfigurationMap.GuidToPaneConfigurationMapping.TryGetValue(layoutPane.PaneGuid, out var configuration))
+                {
+                    continue;
+                }
+
+                var paneType = configuration.PaneViewModelType;
+                perspective.Views.Show(paneType);
+                var pane = perspective.Views.GetIfShown(paneType)?.ViewModel;
+                if (pane == null)
+                {
+                    continue;
+                }
+
+                var tab = new TabItem { Content = pane.View as UIElement ?? (pane is IListPane ? new ListPaneView { DataContext = pane } : null), Tag = paneType };
+                tab.SetBinding(HeaderedContentControl.HeaderProperty, new System.Windows.Data.Binding(nameof(pane.Title.Value)) { Source = pane.Title });
+                regions[layoutPane.DockPosition].Items.Add(tab);
+            }
+
+            foreach (var region in regions.Values)
+            {
+                region.SelectedIndex = region.Items.Count > 0 ? 0 : -1;
+                region.SelectionChanged += (sender, args) =>
+                {
+                    if (ReferenceEquals(args.OriginalSource, sender) && ((TabControl)sender).SelectedItem is TabItem { Tag: Type paneType })
+                    {
+                        perspective.Views.Show(paneType);
+                    }
+                };
+            }
+
+            var grid = new Grid();
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(3, GridUnitType.Star) });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+            grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(2, GridUnitType.Star) });
+            grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
+            Place(grid, regions[PaneDockPosition.Main], 0, 0, 1);
+            Place(grid, new GridSplitter { Height = 4, HorizontalAlignment = HorizontalAlignment.Stretch }, 1, 0, 1);
+            Place(grid, regions[PaneDockPosition.BottomOfMainList], 2, 0, 1);
+            Place(grid, new GridSplitter { Width = 4, VerticalAlignment = VerticalAlignment.Stretch }, 0, 1, 3);
+            Place(grid, regions[PaneDockPosition.Right], 0, 2, 3);
+            return grid;
+        }
+
+        private static void Place(Grid grid, UIElement element, int row, int column, int rowSpan)
+        {
+            Grid.SetRow(element, row);
+            Grid.SetColumn(element, column);
+            Grid.SetRowSpan(element, rowSpan);
+            grid.Children.Add(element);
         }
     }
 }

@@ -23,7 +23,7 @@ namespace Desktop.Common.MainViews
 
         public string IconResourceName => Configuration.IconResourceName;
 
-        public bool IsSelected { get; set; }
+        public virtual bool IsSelected { get; set; }
 
         public bool HasMainButton => Configuration.HasSidebarButton;
 

@@ -7,7 +7,10 @@ using Desktop.Common.Toolbar;
 
 namespace Desktop.Common.MainViews
 {
-    /// <summary>A perspective made from its configuration: it starts in the default layout with the configured toolbar.</summary>
+    /// <summary>
+    /// A perspective made from its configuration: it starts in the default layout; it reads its
+    /// toolbar the first time it is chosen, when its panes' and commands' scope is its own.
+    /// </summary>
     public class PerspectiveModule : ModuleBase<IPerspectiveViewConfiguration>, IPerspectiveModule
     {
         public PerspectiveModule(IPerspectiveViewConfiguration configuration, IViewsHandler views) : base(configuration)
@@ -15,7 +18,17 @@ namespace Desktop.Common.MainViews
             Views = views;
             LayoutChoices = configuration.Layouts?.ToList() ?? new List<Layout>();
             CurrentLayout = configuration.DefaultLayout;
-            ToolbarConfiguration = configuration.ToolbarConfiguration;
+        }
+
+        public override bool IsSelected
+        {
+            get => base.IsSelected;
+            set
+            {
+                base.IsSelected = value;
+                if (value && ToolbarConfiguration == null)
+                    ToolbarConfiguration = Configuration.ToolbarConfiguration;
+            }
         }
 
         public IViewsHandler Views { get; }
@@ -24,7 +37,7 @@ namespace Desktop.Common.MainViews
 
         public Layout CurrentLayout { get; set; }
 
-        public IToolbarConfiguration ToolbarConfiguration { get; }
+        public IToolbarConfiguration ToolbarConfiguration { get; private set; }
 
         public IFocusRules FocusRules => Configuration.FocusRules;
     }

@@ -53,7 +53,7 @@ public class MainViewScopeTests
 
         using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
         var previousProject = ProjectBase.CurrentInstance;
-        var appData = new BaseAppData(executer, "127.0.0.1", "galtenix_test", new User("anna", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { RoomRights = PermissionLevel.Write });
+        var appData = new BaseAppData(executer, "127.0.0.1", "galtenix_test", new User("anna", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { RoomRights = PermissionLevel.Write, EquipmentRights = PermissionLevel.Write });
         ProjectBase.CurrentInstance = new ProjectBase("Builder", "P-1", "Hospital", appData, () => executer);
         try
         {

@@ -7,6 +7,8 @@ namespace Desktop.Common.Perspective
         FunctionProgram,
         GraphicalFunctionPlanner,
         Purchase,
-        Consignation
+        Consignation,
+        Rooms,
+        Articles
     }
 }

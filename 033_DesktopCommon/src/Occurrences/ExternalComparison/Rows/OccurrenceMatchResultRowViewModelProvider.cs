@@ -15,12 +15,12 @@ namespace Desktop.Common.Occurrences.ExternalComparison.Rows
     /// <summary>
     /// The comparison list's rows: of the matcher's results for linked articles (rooms), of the
     /// model's instances of unlinked model articles (rooms), and of the planned occurrences of
-    /// articles (rooms) the model lacks. The rows are those of the article and room perspectives
-    /// (<see cref="ModuleType.Midafen"/>).
+    /// articles (rooms) the model lacks. The rows are those of the article perspective
+    /// (<see cref="ModuleType.Articles"/>).
     /// </summary>
     public class OccurrenceMatchResultRowViewModelProvider : IOccurrenceMatchResultRowViewModelProvider
     {
-        private const ModuleType Perspective = ModuleType.Midafen;
+        private const ModuleType Perspective = ModuleType.Articles;
         private readonly IExternalOccurrenceMatcher matcher;
         private readonly IExternalOccurrenceProvider externalOccurrenceProvider;
         private readonly IArticleOccurrenceService occurrenceService;

@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using Desktop.Common;
+using Desktop.Common.Commands;
+using Desktop.Common.MainViews;
+using Desktop.Common.ModuleRegistration;
+using Desktop.Common.Notification;
+using Desktop.Common.Panes;
+using Desktop.Common.Perspective;
+using Frontend.Infrastructure.Notification;
+using Infrastructure.TypeDiscovery;
+using Ninject;
+using Xunit;
+
+namespace Galtenix.Tests.GaltenixClient;
+
+/// <summary>
+/// The Rooms and Articles perspectives as the view registration makes them after the login: each
+/// names its panes by the GUIDs the modules register, and when it is chosen its ribbon is made by
+/// the container in its scope (J017, J018, J022, J023, J026, J032, J035, J036, J038, J039, J044–J046,
+/// J052, J053, J078, J081, J084–J088, J090–J096, J113, J114, J123–J125, J128, J133, J134).
+/// </summary>
+[Collection(nameof(Galtenix.Tests.TorvozaGaltenix.ProjectBaseTests))]
+public class PerspectiveTests
+{
+    /// <summary>
+    /// The client's command factory, telling which commands and menus it could not make on Linux because they
+    /// need WPF (a WPF assembly, or a service only the WPF module binds); those stay unmade here.
+    /// </summary>
+    private sealed class LinuxCommandFactory(ICommandFactory factory) : ICommandFactory
+    {
+        public List<object> Made { get; } = new();
+        public List<Type> NeedWpf { get; } = new();
+
+        public T Create<T>() where T : class
+        {
+            try
+            {
+                var command = factory.Create<T>();
+                Made.Add(command);
+                return command;
+            }
+            catch (Exception e) when (e is FileNotFoundException { FileName: var file } && (file.StartsWith("PresentationFramework") || file.StartsWith("WindowsBase"))
+                                      || e is ActivationException && WpfServices.Any(service => e.Message.StartsWith($"Error activating {service}")))
+            {
+                NeedWpf.Add(typeof(T));
+                return (T)RuntimeHelpers.GetUninitializedObject(typeof(T));
+            }
+        }
+
+        /// <summary>Services that 038's FrontendWpfModule binds, which does not load on Linux.</summary>
+        private static readonly string[] WpfServices = { "IWpfUtilWrapper", "IMessageBoxService", "IDialogHelper", "GetMainWindow" };
+    }
+
+    [Theory]
+    [InlineData(ModuleType.Rooms)]
+    [InlineData(ModuleType.Articles)]
+    public void A_perspective_names_registered_panes_and_its_ribbon_is_made_when_it_is_chosen(ModuleType type)
+    {
+        MainViewScopeTests.WithClientContainer((kernel, modules) =>
+        {
+            // A registration naming a pane whose view is WPF cannot run on Linux: its panes are left unchecked.
+            foreach (var registration in kernel.Get<IInstancesOf<INeedToRegisterGuidMappings>>())
+                TryRegister(registration);
+            var commands = new LinuxCommandFactory(kernel.Get<ICommandFactory>());
+            // Made with the container's services as the container makes it (its WPF-typed key properties keep Ninject's own scan from running on Linux).
+            var configuration = kernel.Get<ITypeDiscoverer>().FindMultiple<IPerspectiveViewConfiguration>()
+                .Select(t => t.GetConstructors().Single())
+                .Select(c => (IPerspectiveViewConfiguration)c.Invoke(c.GetParameters().Select(p => p.ParameterType == typeof(ICommandFactory) ? commands : kernel.Get(p.ParameterType)).ToArray()))
+                .Single(c => c.ModuleType == type);
+            var perspective = new PerspectiveModule(configuration, kernel.Get<IViewsHandler>());
+            modules.AddModule(perspective);
+
+            Assert.True(configuration.AvailableToCurrentUser);
+            Assert.Null(perspective.ToolbarConfiguration);
+            modules.ChangeModule(perspective);
+
+            // Each pane docks where it declares; the main lists' GUIDs resolve on Linux.
+            var map = GuidToPaneConfigurationMap.GuidToPaneConfigurationMapping;
+            Assert.All(perspective.CurrentLayout.Panes.Where(pane => pane.DockPosition == PaneDockPosition.Main), pane => Assert.True(map.ContainsKey(pane.PaneGuid), pane.PaneGuid));
+            Assert.All(perspective.CurrentLayout.Panes.Where(pane => map.ContainsKey(pane.PaneGuid)), pane =>
+                Assert.Equal(pane.DockPosition, ((IPaneViewModel)RuntimeHelpers.GetUninitializedObject(map[pane.PaneGuid].PaneViewModelType)).DefaultPaneDockPosition));
+
+            var items = perspective.ToolbarConfiguration.Tabs.SelectMany(tab => tab.Groups).SelectMany(group => group.Items).ToList();
+            Assert.Equal(items.Count(item => item.Button != null || item.MenuItemProvider != null), commands.Made.Count + commands.NeedWpf.Count);
+            Assert.All(items, item => Assert.True(item.Command != null || item.MenuItemProvider != null, item.Title));
+            var scope = kernel.Get<Mediator>();
+            Assert.All(items.Where(item => commands.Made.Contains(item.Command)), item => Assert.Same(scope, item.Button.Scope));
+        });
+    }
+
+    private static void TryRegister(INeedToRegisterGuidMappings registration)
+    {
+        try
+        {
+            registration.RegisterGuidToTypeMappings();
+        }
+        catch (ArgumentException)
+        {
+            // Registered by an earlier test: the map is static.
+        }
+        catch (FileNotFoundException)
+        {
+        }
+    }
+}
