@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Desktop.Common.Lists;
 using Desktop.Common.MainViews;
 using Desktop.Common.Panes;
@@ -19,6 +20,9 @@ namespace Desktop.Rooms.ViewModels
             IParametricItemViewModelFactory<Room, ParametricItemListItemViewModel<Room>> viewModelFactory)
             : base(scope, configuration, project, module, itemMapperBuilderFactory, columnBuilder, titleHandler, viewModelFactory)
         {
+            // The project's rooms that are not deleted, as the room-level navigation reads them.
+            NavigationFilter = new DbFilter("deleted = false AND level IN (SELECT id FROM room_function_structure WHERE project_id = :project)",
+                new Dictionary<string, object> { { "project", project.Id } });
         }
 
         public override string PaneName => Language.GetLang("LANG_ROOMS");
