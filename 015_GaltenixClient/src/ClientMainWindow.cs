@@ -116,7 +116,8 @@ namespace Galtenix.Client
         /// <summary>
         /// Shows each pane of the perspective's layout through its views handler and places its
         /// view in the region the layout names; a list pane is shown in the shared list view.
-        /// Choosing a pane's tab activates the pane.
+        /// Choosing a pane's tab or working in its view activates the pane (the scope's focus);
+        /// the first main list starts active.
         /// </summary>
         private static UIElement CreatePerspectiveView(PerspectiveModule perspective)
         {
@@ -141,7 +142,12 @@ namespace Galtenix.Client
                     continue;
                 }
 
-                var tab = new TabItem { Content = pane.View as UIElement ?? (pane is IListPane ? new ListPaneView { DataContext = pane } : null), Tag = paneType };
+                var view = pane.View as UIElement ?? (pane is IListPane ? new ListPaneView { DataContext = pane } : null);
+                if (view != null)
+                {
+                    view.GotKeyboardFocus += (sender, args) => perspective.Views.Show(paneType);
+                }
+                var tab = new TabItem { Content = view, Tag = paneType };
                 tab.SetBinding(HeaderedContentControl.HeaderProperty, new System.Windows.Data.Binding(nameof(pane.Title.Value)) { Source = pane.Title });
                 regions[layoutPane.DockPosition].Items.Add(tab);
             }
@@ -156,6 +162,11 @@ namespace Galtenix.Client
                         perspective.Views.Show(paneType);
                     }
                 };
+            }
+
+            if (regions[PaneDockPosition.Main].Items.Count > 0)
+            {
+                perspective.Views.Show((Type)((TabItem)regions[PaneDockPosition.Main].Items[0]).Tag);
             }
 
             var grid = new Grid();
