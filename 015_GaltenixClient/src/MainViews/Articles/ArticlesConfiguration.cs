@@ -50,6 +50,7 @@ namespace Galtenix.Client.MainViews.Articles
                 new LayoutPane("{3F6C2B91-8E4D-4A7B-B1C5-7D20E9A46F13}", PaneDockPosition.Right), // PropertyPanelViewModel
                 new LayoutPane("{5B0E3C1A-7D44-4E8B-9A6F-2C61D8F0B4A7}", PaneDockPosition.Right), // LogPaneViewModel
                 new LayoutPane("{249CB812-06D3-4199-A8A4-53164536E6B4}", PaneDockPosition.Right), // OccurrenceMatchListInArticlePerspectivePaneViewModel
+                new LayoutPane("{5CB35AED-5D7A-4F7D-A524-D18A6AAA6CF7}", PaneDockPosition.Right), // ExternalItemPropertyPanelViewModel
                 new LayoutPane("{A186CDF5-1F03-4C9D-8F16-9057F7951650}", PaneDockPosition.Right)) // IfcViewerViewModel
             {
                 IsDefaultForType = true
@@ -78,6 +79,8 @@ namespace Galtenix.Client.MainViews.Articles
                 .Add(Language.GetLang("LANG_REPORTS"), commands.Create<ArticleReportMenuItemProvider>());
 
             tab.AddGroup(Language.GetLang("LANG_IFC"))
+                .Add(commands.Create<ConnectIfcModelCommand>())
+                .Add(commands.Create<DisconnectIfcModelCommand>())
                 .Add(commands.Create<SynchronizeOccurrencesWithIfcCommand>())
                 .Add(commands.Create<OpenImportSystemsCommand>())
                 .Add(Language.GetLang("LANG_ARTICLE"), commands.Create<ArticleIfcConfigurationsMenuItemProvider>())
