@@ -656,7 +656,8 @@ public class SaveChangeListSplitButtonController : SplitButtonController
 	/// SaveChangeListSplitButtonController(oProject, cSavedPreferenceKey, lForceChangeList,
 	/// lAllowChangeList, lAllowLogNote): the save button of a form with its drop-down of save kinds:
 	/// plain save (left out when saving in a change list is forced), save in a change list and save
-	/// with a log note, as allowed. The last kind chosen is kept under the preference key.
+	/// with a log note, as allowed; each option is {symbol, menu text, button text}, the button
+	/// texts those of SaveDropDownMenu. The last kind chosen is kept under the preference key.
 	/// </summary>
 	public SaveChangeListSplitButtonController(Torvoza.Galtenix.Classes.Project oProject, string cSavedPreferenceKey, bool lForceChangeList, bool lAllowChangeList, bool lAllowLogNote)
 		: base(new __Usual(oProject), new __Usual(_SaveButtonOptions(lForceChangeList, lAllowChangeList, lAllowLogNote)), cSavedPreferenceKey)
@@ -668,15 +669,15 @@ public class SaveChangeListSplitButtonController : SplitButtonController
 		__Array aOptions = new __Array();
 		if (!lForceChangeList)
 		{
-			RTFunctions.AAdd(aOptions, new __Array(new __Usual[] { new __Symbol("BUTTONSAVE"), Languages.Language.GetLang("LANG_SAVE") }));
+			RTFunctions.AAdd(aOptions, new __Array(new __Usual[] { new __Symbol("BUTTONSAVE"), Languages.Language.GetLang("LANG_SAVE"), Languages.Language.GetLang("LANG_SAVE") }));
 		}
 		if (lForceChangeList || lAllowChangeList)
 		{
-			RTFunctions.AAdd(aOptions, new __Array(new __Usual[] { new __Symbol("BUTTONSAVECHANGELIST"), Languages.Language.GetLang("LANG_SAVE") + " (" + Languages.Language.GetLang("LANG_CHANGE_LIST") + ")" }));
+			RTFunctions.AAdd(aOptions, new __Array(new __Usual[] { new __Symbol("BUTTONSAVECHANGELIST"), Languages.Language.GetLang("LANG_SAVE") + " (" + Languages.Language.GetLang("LANG_CHANGE_LIST") + ")", Languages.Language.GetLang("LANG_SAVE") + " (*)" }));
 		}
 		if (lAllowLogNote)
 		{
-			RTFunctions.AAdd(aOptions, new __Array(new __Usual[] { new __Symbol("BUTTONSAVENOTE"), Languages.Language.GetLang("LANG_SAVE") + " (" + Languages.Language.GetLang("LANG_LOG_NOTE") + ")" }));
+			RTFunctions.AAdd(aOptions, new __Array(new __Usual[] { new __Symbol("BUTTONSAVENOTE"), Languages.Language.GetLang("LANG_SAVE") + " (" + Languages.Language.GetLang("LANG_LOG_NOTE") + ")", Languages.Language.GetLang("LANG_SAVE") }));
 		}
 		return aOptions;
 	}
