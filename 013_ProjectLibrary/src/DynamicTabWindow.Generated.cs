@@ -272,7 +272,20 @@ public class DynamicTabWindow : NextPrevSplitWindow
 	public virtual bool Save(params __Usual[] args)
 	{
 		bool lReturn;
+		bool lNote = false;
+		// The split save button's variant (drawn only with the button pane): a save in a change
+		// list or with a log note runs inside the log the user chooses, and is committed with it.
+		bool lLog = lDrawButtonPane && (oTabDialog.SaveUsingChangeList || (lNote = oTabDialog.SaveUsingLogNote));
+		ChangeListManager oCLM = (ChangeListManager)oProject.ChangeListManager;
+		if (lLog && !oCLM.BeginLogToChangeList(lNote, this))
+		{
+			return false;
+		}
 		lReturn = oTabDialog.Save();
+		if (lLog)
+		{
+			lReturn = lReturn ? oCLM.CommitLogToChangeList() : oCLM.RollbackLogToChangeList();
+		}
 		// SAVED is sent even when the dialog save returns false, so the edited marker is cleared
 		// either way.
 		this.Notify(new __Symbol("SAVED"));
