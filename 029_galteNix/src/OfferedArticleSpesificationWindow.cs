@@ -29,6 +29,7 @@ public class OfferedArticleSpesificationWindow : DynamicTabWindow, IVulcanDialog
 		}
 		oDetailWindow.oListWindow = oListWindow as DBRecordListWindowCommon;
 		oWindowCache = oProject.ArticleWindowCache;
+		oTabWindowDrawerProperties = new TabWindowDrawerProperties();
 		this.SetPaneClient(oDetailWindow, 1);
 		nPane = 2;
 		this.DrawDynamicTabDialog();

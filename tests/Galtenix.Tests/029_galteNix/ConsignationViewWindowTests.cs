@@ -203,6 +203,25 @@ public class ConsignationViewWindowTests
     }
 
     /// <summary>
+    /// J076: the article list's specification command (1334) opens the offered article's window, built as its
+    /// starter builds it (VulcanDialogService then shows it, a WPF frame): its tabs are drawn and it loads the article.
+    /// </summary>
+    [Fact]
+    public void The_article_lists_specification_window_loads_the_offered_article()
+    {
+        WithOrdersLists((articles, equipment, split) =>
+        {
+            var lamp = (ConsignationOrderEquipmentAccumulated)XSharp.__Usual.ToObject(articles.Items[0]);
+            var project = (Project)ProjectBase.CurrentInstance;
+            project.WindowCacheProvider = new NoWindowCaches { ArticleWindowCache = new Domain.DynGui.WindowCache("Article", false) };
+            var window = new OfferedArticleSpesificationWindow(IntPtr.Zero, project, articles, default);
+
+            Assert.True(window.Load(lamp.OfferedArticle, false, false));
+            Assert.EndsWith("(Lumo)", (string)window.Caption);
+        });
+    }
+
+    /// <summary>
     /// J077: the equipment list's label command (3003) prints one label per chosen individual with its bar code.
     /// </summary>
     [Fact]

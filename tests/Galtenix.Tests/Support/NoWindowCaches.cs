@@ -8,7 +8,7 @@ internal sealed class NoWindowCaches : IWindowCacheProvider
     public WindowCache MidafenWindowCache { get; init; } = null!;
     public WindowCache RdsWindowCache => null!;
     public WindowCache ArticleTypeWindowCache => null!;
-    public WindowCache ArticleWindowCache => null!;
+    public WindowCache ArticleWindowCache { get; init; } = null!;
     public WindowCache ArticleInstanceWindowCache => null!;
     public WindowCache FunctionProgramWindowCache { get; init; } = null!;
     public WindowCache SystemWindowCache => null!;
