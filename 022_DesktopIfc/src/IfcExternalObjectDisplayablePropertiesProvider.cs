@@ -48,7 +48,7 @@ namespace Desktop.Ifc
 			values.Clear();
 			groups = new DisplayablePropertiesGroupCollection();
 			var definition = (ifcObject as IfcExternalObject)?.IfcObject
-				?? dataSource.ObjectStore.GetAllWithSubtypes<IfcObjectDefinition>("IfcObjectDefinition", null, $"GlobalId='{ifcObject.Id.Replace("'", "''")}'").FirstOrDefault();
+				?? dataSource.ObjectStore.GetAllWithSubtypes<IfcObjectDefinition>("IfcObjectDefinition").FirstOrDefault(o => (string)o.GlobalId == ifcObject.Id);
 			if (definition == null)
 				return;
 
