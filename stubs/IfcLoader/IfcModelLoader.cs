@@ -1,8 +1,8 @@
 // Part of the stand-in IFC loader (it stands in for the service that fills the IFC model store):
 // writes the entities of an IFC file through 008's own writer (IIfcWriter.New<T> of IfcObjectStore,
 // then the classes' setters) into the store's tables. An entity's values are its attributes in the
-// order 008's classes declare them, inherited first (a public settable property is an attribute;
-// for the few classes declared in another order than the IFC schema, see SchemaOrder);
+// order of the IFC schema (IFC4X3), inherited first: a public settable property is an attribute, in
+// the order 008's classes declare them, or for the classes declared in another order, SchemaOrder's;
 // references stay references; inverse lists (IsDefinedBy, ContainedInStructure, ...) are filled
 // from the references that point back. No geometry: representations, placements, profiles and
 // styles are not loaded. The file's path is kept with the model in ifc_model.
@@ -40,8 +40,8 @@ public static class IfcModelLoader
     };
 
     /// <summary>
-    /// The classes whose own attributes 008 declares in another order than the IFC schema (and so
-    /// than the file): their attributes in the schema's order.
+    /// The classes whose own attributes 008 declares in another order than the IFC schema (IFC4X3,
+    /// and so than the file): their attributes in the schema's order.
     /// </summary>
     private static readonly Dictionary<string, string[]> SchemaOrder = new()
     {
@@ -53,6 +53,58 @@ public static class IfcModelLoader
         ["IfcSite"] = new[] { "RefLatitude", "RefLongitude", "RefElevation", "LandTitleNumber", "SiteAddress" },
         ["IfcTypeProduct"] = new[] { "RepresentationMaps", "Tag" },
         ["IfcRelSpaceBoundary"] = new[] { "RelatingSpace", "RelatedBuildingElement", "ConnectionGeometry", "PhysicalOrVirtualBoundary", "InternalOrExternalBoundary" },
+        ["IfcAlignmentHorizontalSegment"] = new[] { "StartPoint", "StartDirection", "StartRadiusOfCurvature", "EndRadiusOfCurvature", "SegmentLength", "GravityCenterLineHeight", "PredefinedType" },
+        ["IfcAppliedValue"] = new[] { "Name", "Description", "AppliedValue", "UnitBasis", "ApplicableDate", "FixedUntilDate", "Category", "Condition", "ArithmeticOperator", "Components" },
+        ["IfcAsset"] = new[] { "Identification", "OriginalValue", "CurrentValue", "TotalReplacementCost", "Owner", "User", "ResponsiblePerson", "IncorporationDate", "DepreciatedValue" },
+        ["IfcClassificationReference"] = new[] { "ReferencedSource", "Description", "Sort" },
+        ["IfcConstraint"] = new[] { "Name", "Description", "ConstraintGrade", "ConstraintSource", "CreatingActor", "CreationTime", "UserDefinedGrade" },
+        ["IfcCurrencyRelationship"] = new[] { "RelatingMonetaryUnit", "RelatedMonetaryUnit", "ExchangeRate", "RateDateTime", "RateSource" },
+        ["IfcCurveStyleFontAndScaling"] = new[] { "Name", "CurveStyleFont", "CurveFontScaling" },
+        ["IfcDerivedUnit"] = new[] { "Elements", "UnitType", "UserDefinedType", "Name" },
+        ["IfcDerivedUnitElement"] = new[] { "Unit", "Exponent" },
+        ["IfcDocumentInformation"] = new[] { "Identification", "Name", "Description", "Location", "Purpose", "IntendedUse", "Scope", "Revision", "DocumentOwner", "Editors", "CreationTime", "LastRevisionTime", "ElectronicFormat", "ValidFrom", "ValidUntil", "Confidentiality", "Status" },
+        ["IfcDocumentInformationRelationship"] = new[] { "RelatingDocument", "RelatedDocuments", "RelationshipType" },
+        ["IfcDoorLiningProperties"] = new[] { "LiningDepth", "LiningThickness", "ThresholdDepth", "ThresholdThickness", "TransomThickness", "TransomOffset", "LiningOffset", "ThresholdOffset", "CasingThickness", "CasingDepth", "ShapeAspectStyle", "LiningToPanelOffsetX", "LiningToPanelOffsetY" },
+        ["IfcGrid"] = new[] { "UAxes", "VAxes", "WAxes", "PredefinedType" },
+        ["IfcGridAxis"] = new[] { "AxisTag", "AxisCurve", "SameSense" },
+        ["IfcIndexedColourMap"] = new[] { "MappedTo", "Opacity", "Colours", "ColourIndex" },
+        ["IfcInventory"] = new[] { "PredefinedType", "Jurisdiction", "ResponsiblePersons", "LastUpdateDate", "CurrentValue", "OriginalValue" },
+        ["IfcLibraryInformation"] = new[] { "Name", "Version", "Publisher", "VersionDate", "Location", "Description" },
+        ["IfcMaterialConstituent"] = new[] { "Name", "Description", "Material", "Fraction", "Category" },
+        ["IfcMaterialLayer"] = new[] { "Material", "LayerThickness", "IsVentilated", "Name", "Description", "Category", "Priority" },
+        ["IfcMaterialLayerSet"] = new[] { "MaterialLayers", "LayerSetName", "Description" },
+        ["IfcMaterialLayerSetUsage"] = new[] { "ForLayerSet", "LayerSetDirection", "DirectionSense", "OffsetFromReferenceLine", "ReferenceExtent" },
+        ["IfcMaterialProfile"] = new[] { "Name", "Description", "Material", "Profile", "Priority", "Category" },
+        ["IfcMaterialProfileSetUsage"] = new[] { "ForProfileSet", "CardinalPoint", "ReferenceExtent" },
+        ["IfcMaterialProfileSetUsageTapering"] = new[] { "ForProfileEndSet", "CardinalEndPoint" },
+        ["IfcMaterialRelationship"] = new[] { "RelatingMaterial", "RelatedMaterials", "MaterialExpression" },
+        ["IfcObjective"] = new[] { "BenchmarkValues", "LogicalAggregator", "ObjectiveQualifier", "UserDefinedQualifier" },
+        ["IfcPhysicalComplexQuantity"] = new[] { "HasQuantities", "Discrimination", "Quality", "Usage" },
+        ["IfcPostalAddress"] = new[] { "InternalLocation", "AddressLines", "PostalBox", "Town", "Region", "PostalCode", "Country" },
+        ["IfcPresentationLayerAssignment"] = new[] { "Name", "Description", "AssignedItems", "Identifier" },
+        ["IfcPropertyBoundedValue"] = new[] { "UpperBoundValue", "LowerBoundValue", "Unit", "SetPointValue" },
+        ["IfcPropertyDependencyRelationship"] = new[] { "DependingProperty", "DependantProperty", "Expression" },
+        ["IfcPropertyTableValue"] = new[] { "DefiningValues", "DefinedValues", "Expression", "DefiningUnit", "DefinedUnit", "CurveInterpolation" },
+        ["IfcRecurrencePattern"] = new[] { "RecurrenceType", "DayComponent", "WeekdayComponent", "MonthComponent", "Position", "Interval", "Occurrences", "TimePeriods" },
+        ["IfcRelConnectsPathElements"] = new[] { "RelatingPriorities", "RelatedPriorities", "RelatedConnectionType", "RelatingConnectionType" },
+        ["IfcRelConnectsStructuralMember"] = new[] { "RelatingStructuralMember", "RelatedStructuralConnection", "AppliedCondition", "AdditionalConditions", "SupportedLength", "ConditionCoordinateSystem" },
+        ["IfcRelConnectsWithRealizingElements"] = new[] { "RealizingElements", "ConnectionType" },
+        ["IfcRelInterferesElements"] = new[] { "RelatingElement", "RelatedElement", "InterferenceGeometry", "InterferenceType", "ImpliedOrder", "InterferenceSpace" },
+        ["IfcRelSequence"] = new[] { "RelatingProcess", "RelatedProcess", "TimeLag", "SequenceType", "UserDefinedSequenceType" },
+        ["IfcShapeAspect"] = new[] { "ShapeRepresentations", "Name", "Description", "ProductDefinitional", "PartOfProductDefinitionShape" },
+        ["IfcSimplePropertyTemplate"] = new[] { "TemplateType", "PrimaryMeasureType", "SecondaryMeasureType", "Enumerators", "PrimaryUnit", "SecondaryUnit", "Expression", "AccessState" },
+        ["IfcStructuralActivity"] = new[] { "AppliedLoad", "GlobalOrLocal" },
+        ["IfcStructuralResultGroup"] = new[] { "TheoryType", "ResultForLoadGroup", "IsLinear" },
+        ["IfcSurfaceReinforcementArea"] = new[] { "SurfaceReinforcement1", "SurfaceReinforcement2", "ShearReinforcement" },
+        ["IfcSurfaceStyleShading"] = new[] { "SurfaceColour", "Transparency" },
+        ["IfcTableRow"] = new[] { "RowCells", "IsHeading" },
+        ["IfcTask"] = new[] { "Status", "WorkMethod", "IsMilestone", "Priority", "TaskTime", "PredefinedType" },
+        ["IfcTelecomAddress"] = new[] { "TelephoneNumbers", "FacsimileNumbers", "PagerNumber", "ElectronicMailAddresses", "WWWHomePageURL", "MessagingIDs" },
+        ["IfcTextStyleFontModel"] = new[] { "FontFamily", "FontStyle", "FontVariant", "FontWeight", "FontSize" },
+        ["IfcWindowLiningProperties"] = new[] { "LiningDepth", "LiningThickness", "TransomThickness", "MullionThickness", "FirstTransomOffset", "SecondTransomOffset", "FirstMullionOffset", "SecondMullionOffset", "ShapeAspectStyle", "LiningOffset", "LiningToPanelOffsetX", "LiningToPanelOffsetY" },
+        ["IfcWorkCalendar"] = new[] { "WorkingTimes", "ExceptionTimes", "PredefinedType" },
+        ["IfcWorkControl"] = new[] { "CreationDate", "Creators", "Purpose", "Duration", "TotalFloat", "StartTime", "FinishTime" },
+        ["IfcWorkTime"] = new[] { "RecurrencePattern", "StartDate", "FinishDate" },
     };
 
     private static readonly Assembly Schema = typeof(IfcRoot).Assembly;
