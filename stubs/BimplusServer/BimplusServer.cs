@@ -6,6 +6,7 @@
 //   GET    v2/teams                           the teams
 //   GET    v2/{team}/projects                 the team's projects
 //   GET    v2/{team}/objects/{id}?type=Room   the rooms of a project (id of the project) or one room (its id)
+//   GET    v2/{team}/objects/{project id}     the project's object: its "project" group names its properties template
 //   PUT    v2/{team}/objects/{id}             sets the attribute values sent, answers the room's type and attributes
 // Every call but authorize needs "Authorization: <token_type> <access_token>" with a live token (else 401).
 using System;
@@ -24,7 +25,7 @@ namespace BimplusServer;
 public sealed class BimplusServer : IDisposable
 {
     private sealed record Team(Guid Id, string Slug, string Name);
-    private sealed record Project(Guid Id, string TeamSlug, string Name);
+    private sealed record Project(Guid Id, string TeamSlug, string Name, Guid PropertiesTemplate);
     private sealed record Room(Guid Id, Guid ProjectId, Guid ElementType, JObject Attributes);
 
     private readonly HttpListener listener = new();
@@ -73,7 +74,7 @@ public sealed class BimplusServer : IDisposable
 
     public Guid AddProject(string teamSlug, string name)
     {
-        var project = new Project(Guid.NewGuid(), teamSlug, name);
+        var project = new Project(Guid.NewGuid(), teamSlug, name, Guid.NewGuid());
         lock (sync) projects.Add(project);
         return project.Id;
     }
@@ -213,6 +214,13 @@ public sealed class BimplusServer : IDisposable
 
     private (int, JToken) GetObjects(string team, Guid id, string type)
     {
+        if (type == null && projects.SingleOrDefault(p => p.Id == id && p.TeamSlug == team) is { } project)
+            return (200, new JObject
+            {
+                ["id"] = project.Id,
+                ["type"] = "Project",
+                ["attributes"] = new JObject { ["project"] = new JObject { ["properties template"] = project.PropertiesTemplate } }
+            });
         if (type != null && type != "Room")
             return (200, new JArray());
         var inTeam = rooms.Where(r => projects.Any(p => p.Id == r.ProjectId && p.TeamSlug == team)).ToList();

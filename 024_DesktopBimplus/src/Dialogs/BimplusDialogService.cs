@@ -15,13 +15,13 @@ namespace Desktop.Bimplus.Dialogs
     {
         private readonly IDialogHelper dialogHelper;
         private readonly IMessageBoxService messageBoxService;
-        private readonly BimplusLoginControl bimplusLoginControl;
+        private readonly Func<BimplusLoginControl> bimplusLoginControl;
         private readonly IBimplusApi api;
-        private readonly Lazy<TeamProjectDialog> teamProjectDialog;
+        private readonly Func<TeamProjectDialog> teamProjectDialog;
         private readonly IBimplusConnectionService connectionService;
 
         public BimplusDialogService(IDialogHelper dialogHelper, IMessageBoxService messageBoxService,
-            BimplusLoginControl bimplusLoginControl, IBimplusApi api, Lazy<TeamProjectDialog> teamProjectDialog, IBimplusConnectionService connectionService)
+            Func<BimplusLoginControl> bimplusLoginControl, IBimplusApi api, Func<TeamProjectDialog> teamProjectDialog, IBimplusConnectionService connectionService)
         {
             this.dialogHelper = dialogHelper;
             this.messageBoxService = messageBoxService;
@@ -34,11 +34,13 @@ namespace Desktop.Bimplus.Dialogs
 
         public LoginDialogResult ShowLoginDialog()
         {
-            var viewModel = (BimplusLoginViewModel) this.bimplusLoginControl.DataContext;
-            // The login control and its view model are reused between calls, so the result is
-            // reset first; closing the window without OK leaves it false.
+            // A fresh control and view model each time (the login is asked again after a refused
+            // sign-in, and a control has one window); closing the window without OK leaves the
+            // result false.
+            var bimplusLoginControl = this.bimplusLoginControl();
+            var viewModel = (BimplusLoginViewModel) bimplusLoginControl.DataContext;
             viewModel.DialogResult = false;
-            this.dialogHelper.ShowModal(this.bimplusLoginControl, viewModel, Language.GetLang(Language.Token.LANG_LOGIN_TO_BIMPLUS) ?? string.Empty);
+            this.dialogHelper.ShowModal(bimplusLoginControl, viewModel, Language.GetLang(Language.Token.LANG_LOGIN_TO_BIMPLUS) ?? string.Empty);
 
             // Password and remember flag are passed back as entered; storing them is up to the
             // caller.
@@ -47,9 +49,8 @@ namespace Desktop.Bimplus.Dialogs
 
         public TeamProjectResult ShowTeamProjectSelectionDialog()
         {
-            var teamProjectDialog = this.teamProjectDialog.Value;
+            var teamProjectDialog = this.teamProjectDialog();
             var viewModel = (TeamProjectViewModel) teamProjectDialog.DataContext;
-            // Reset because the dialog instance is created once and reused on later opens.
             viewModel.DialogResult = false;
 
             if (this.dialogHelper.ShowModal(teamProjectDialog, viewModel, Language.GetLang(Language.Token.LANG_BIMPLUS_SYNC) ?? string.Empty))

@@ -8,9 +8,20 @@ namespace Desktop.Bimplus.Dialogs
 {
     public partial class BimplusLoginControl : UserControl
     {
-        public BimplusLoginControl()
+        public BimplusLoginControl(BimplusLoginViewModel viewModel)
         {
             this.InitializeComponent();
+            this.DataContext = viewModel;
+            // A remembered password shows in the box; typing sets it again (PasswordChanged).
+            this.passwordTB.Password = viewModel.Password ?? string.Empty;
+        }
+
+        /// <summary>
+        /// A password box's text can't be bound: each change is handed to the view model.
+        /// </summary>
+        private void PasswordTB_OnPasswordChanged(object sender, RoutedEventArgs e)
+        {
+            ((BimplusLoginViewModel)this.DataContext).Password = this.passwordTB.Password;
         }
 
         /// <summary>

@@ -8,11 +8,12 @@ namespace Desktop.Bimplus.Dialogs
     public partial class TeamProjectDialog : UserControl
     {
         /// <summary>
-        /// Its DataContext must be a TeamProjectViewModel, which the dialog service casts to.
+        /// Its DataContext is its TeamProjectViewModel, which the dialog service casts to.
         /// </summary>
-        public TeamProjectDialog()
+        public TeamProjectDialog(TeamProjectViewModel viewModel)
         {
             this.InitializeComponent();
+            this.DataContext = viewModel;
         }
     }
 }

@@ -1,6 +1,7 @@
 using System.Net.Http;
 using Desktop.Bimplus;
 using Desktop.Bimplus.Configuration;
+using Desktop.Bimplus.Dialogs;
 using Frontend.Integration.ConnectionStatus;
 using Infrastructure.Preferences;
 using Infrastructure.StaticProxies;
@@ -82,6 +83,34 @@ namespace Galtenix.Tests.DesktopBimplus
             Assert.True(await source.DisconnectAsync());
             Assert.False(registry.IsConnected);
             Assert.Null(registry.GetCurrentDataSource());
+        }
+
+        /// <summary>
+        /// Once signed in, the connect command asks for a team and project (J094): the dialog's view
+        /// model, as the container makes it, lists the user's teams and the chosen team's projects,
+        /// and its OK is offered once both are chosen.
+        /// </summary>
+        [Fact]
+        public async Task The_team_and_project_dialogs_view_model_lists_the_teams_and_the_chosen_teams_projects()
+        {
+            server.AddUser("anna@example.org", "secret");
+            server.AddTeam("planning", "Planning");
+            server.AddTeam("other", "Other");
+            var hospital = server.AddProject("planning", "Hospital");
+            server.AddProject("other", "School");
+            var source = Assert.IsAssignableFrom<IClientBimplusDataSource>(Assert.Single(kernel.Get<IFrontendExternalDataSourceRegistry>().GetAvailableDataSources()));
+            Assert.True(await source.ConnectAsync("anna@example.org", "secret"));
+
+            var dialog = kernel.Get<TeamProjectViewModel>();
+            Assert.Equal(new[] { "Planning", "Other" }, dialog.Teams.Select(team => team.DisplayName));
+            Assert.False(dialog.OkCommand.CanExecute(null));
+            dialog.Team = dialog.Teams.First();
+            dialog.Project = Assert.Single(dialog.Projects);
+            Assert.True(dialog.OkCommand.CanExecute(null));
+            dialog.OkCommand.Execute(null);
+
+            Assert.True(dialog.DialogResult);
+            Assert.Equal(("planning", hospital), (dialog.TeamSlug, dialog.ProjectId));
         }
     }
 }
