@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using Desktop.Common.Events;
 using Desktop.Common.Lists;
 using Desktop.Common.MainViews;
 using Desktop.Common.Panes;
@@ -36,6 +39,21 @@ namespace Desktop.Rooms.ViewModels
         }
 
         protected override IDbItemBuilder<Room> GetBuilder() => ItemMapperBuilderFactory.Get<Room>();
+
+        // While shown, the list reads its rooms again when they were changed in bulk (the Bimplus sync).
+        protected override void OnSubscribeToEvents()
+        {
+            base.OnSubscribeToEvents();
+            Messenger.GlobalMessenger.SubscribeTo<RefreshRoomsEvent>(OnRefreshRoomsAsync);
+        }
+
+        protected override void OnUnsubscribeFromEvents()
+        {
+            base.OnUnsubscribeFromEvents();
+            Messenger.GlobalMessenger.UnsubscribeFrom<RefreshRoomsEvent>(this);
+        }
+
+        private Task OnRefreshRoomsAsync(RefreshRoomsEvent message, CancellationToken cancellationToken) => ForceReloadAsync(cancellationToken);
     }
 
     /// <summary>The list of the project's room templates.</summary>
@@ -59,5 +77,20 @@ namespace Desktop.Rooms.ViewModels
         }
 
         protected override IDbItemBuilder<RoomTemplate> GetBuilder() => ItemMapperBuilderFactory.Get<RoomTemplate>();
+
+        // While shown, the list reads its templates again after the Excel update and the equipment import.
+        protected override void OnSubscribeToEvents()
+        {
+            base.OnSubscribeToEvents();
+            Messenger.GlobalMessenger.SubscribeTo<RefreshRoomTemplatesEvent>(OnRefreshRoomTemplatesAsync);
+        }
+
+        protected override void OnUnsubscribeFromEvents()
+        {
+            base.OnUnsubscribeFromEvents();
+            Messenger.GlobalMessenger.UnsubscribeFrom<RefreshRoomTemplatesEvent>(this);
+        }
+
+        private Task OnRefreshRoomTemplatesAsync(RefreshRoomTemplatesEvent message, CancellationToken cancellationToken) => ForceReloadAsync(cancellationToken);
     }
 }

@@ -11,6 +11,7 @@ namespace Galtenix.Tests.DesktopRooms
     /// equipment rights (not room rights), asks for the import dialog (the client's legacy-dialog
     /// listener opens the VO importer) and then tells the room template lists to reload.
     /// </summary>
+    [Collection(nameof(RoomListTests))]
     public class RoomTemplateImportEquipmentCommandTests
     {
         [Fact]

@@ -11,6 +11,7 @@ namespace Galtenix.Tests.DesktopRooms
     /// it asks for the update dialog on the global messenger and then tells the room template
     /// lists to reload.
     /// </summary>
+    [Collection(nameof(RoomListTests))]
     public class RoomTemplateUpdateCommandTests
     {
         [Fact]
