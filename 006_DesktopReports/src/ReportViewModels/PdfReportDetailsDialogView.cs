@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using Frontend.WPF.Dialogs;
 
@@ -7,13 +8,14 @@ namespace Desktop.Reports
 {
     /// <summary>
     /// The report details dialog (its XAML is absent from the first commit): the report's name and
-    /// the options it was requested with. It makes its own view model, the DataContext.
+    /// the options it was requested with, and a button that builds the report and closes the dialog.
+    /// Its view model is the DataContext.
     /// </summary>
     public class PdfReportDetailsDialogView : DialogWindow
     {
-        public PdfReportDetailsDialogView()
+        public PdfReportDetailsDialogView(PdfReportDetailsDialogViewModel viewModel)
         {
-            DataContext = new PdfReportDetailsDialogViewModel();
+            DataContext = viewModel;
             Title = Languages.Language.GetLang("LANG_REPORT");
             Width = 420;
             Height = 300;
@@ -29,9 +31,15 @@ namespace Desktop.Reports
             columns.Columns.Add(new GridViewColumn { DisplayMemberBinding = new Binding("Value") });
             options.View = columns;
 
+            var run = new Button { Content = Languages.Language.GetLang("LANG_OK"), IsDefault = true, Margin = new Thickness(8, 0, 8, 8), MinWidth = 80, HorizontalAlignment = HorizontalAlignment.Right };
+            run.SetBinding(ButtonBase.CommandProperty, new Binding(nameof(PdfReportDetailsDialogViewModel.RunCommand)));
+            run.Click += (sender, args) => DialogResult = true;
+
             var content = new DockPanel();
             DockPanel.SetDock(name, Dock.Top);
+            DockPanel.SetDock(run, Dock.Bottom);
             content.Children.Add(name);
+            content.Children.Add(run);
             content.Children.Add(options);
             Content = content;
         }

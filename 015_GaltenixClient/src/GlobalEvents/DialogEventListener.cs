@@ -38,13 +38,15 @@ namespace Galtenix.Client.GlobalEvents
 		private readonly Func<IPerspectiveModule> mainViewFactory;
 		private readonly Func<FileViewModelFactory> fileViewModelFactory;
 		private readonly IInjectionFactory<IDialogHelper> dialogHelper;
+		private readonly Func<PdfReportDetailsDialogViewModel> reportDialogViewModelFactory;
 
 		public DialogEventListener(IViewFinder viewFinder,
 		                           GetMainWindow getMainWindow,
 		                           IDbItemBuilderFactory itemMapperBuilderFactory,
 		                           Func<IPerspectiveModule> mainViewFactory,
 		                           Func<FileViewModelFactory> fileViewModelFactory, 
-		                           IInjectionFactory<IDialogHelper> dialogHelper)
+		                           IInjectionFactory<IDialogHelper> dialogHelper,
+		                           Func<PdfReportDetailsDialogViewModel> reportDialogViewModelFactory)
 		{
 			this.viewFinder = viewFinder;
 			this.getMainWindow = getMainWindow;
@@ -52,6 +54,7 @@ namespace Galtenix.Client.GlobalEvents
 			this.mainViewFactory = mainViewFactory;
 			this.fileViewModelFactory = fileViewModelFactory;
 			this.dialogHelper = dialogHelper;
+			this.reportDialogViewModelFactory = reportDialogViewModelFactory;
 			GlobalMessenger.SubscribeTo<RequestArticleDialog>(OpenArticleDialog);
 			GlobalMessenger.SubscribeTo<RequestRoomDialog<Room>>(OpenRoomDialog<Room, RoomDialogViewModel>);
 			GlobalMessenger.SubscribeTo<RequestRoomDialog<RoomTemplate>>(OpenRoomDialog<RoomTemplate, RoomTemplateDialogViewModel>);
@@ -190,8 +193,8 @@ namespace Galtenix.Client.GlobalEvents
 				return;
 			using (var scope = new NewMediatorScope("ReportDialog"))
 			{
-				var dialogView = new PdfReportDetailsDialogView();
-				var viewModel = (PdfReportDetailsDialogViewModel) dialogView.DataContext;
+				var viewModel = reportDialogViewModelFactory();
+				var dialogView = new PdfReportDetailsDialogView(viewModel);
 				viewModel.Report = report;
 				scope.Scope.For<Report>().Selection.Set(report);
 				viewModel.ContentVm.SetExtraFieldValues(dialogEvent.Options);
