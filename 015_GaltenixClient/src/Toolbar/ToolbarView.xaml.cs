@@ -110,7 +110,7 @@ namespace Galtenix.Client.Toolbar
             }
         }
 
-        /// <summary>A menu entry: a toolbar button, or an item with a header and a command (a separator when it says so).</summary>
+        /// <summary>A menu entry: a toolbar button, or an item with a header and a command (a separator when it says so, checkable when it carries IsChecked).</summary>
         private static Control CreateMenuItem(object entry)
         {
             if (entry is ToolbarButtonViewModel button)
@@ -125,13 +125,19 @@ namespace Galtenix.Client.Toolbar
                 return new RibbonSeparator();
             }
 
-            return new RibbonMenuItem
+            var menuItem = new RibbonMenuItem
             {
                 Header = Read("Header", entry.ToString()),
                 Command = Read<ICommand>("Command", null),
-                IsChecked = Read("IsChecked", false),
                 IsEnabled = Read("Enabled", true)
             };
+            // An entry that carries IsChecked is checkable: a click toggles it on the entry before its command runs.
+            if (type.GetProperty("IsChecked") != null)
+            {
+                menuItem.IsCheckable = true;
+                menuItem.SetBinding(MenuItem.IsCheckedProperty, new Binding("IsChecked") { Source = entry, Mode = BindingMode.TwoWay });
+            }
+            return menuItem;
         }
 
         private void FrameworkElement_OnLoaded(object sender, RoutedEventArgs e)
