@@ -33,7 +33,7 @@ namespace Desktop.Rooms.RoomDialog
         {
             var occurrences = roomToShow == null
                 ? new List<Occurrence>()
-                : items.Get<Occurrence>().Filter(f => f.Where(o => o.RoomId).IsEqualTo(roomToShow.Id)).Get();
+                : items.Get<Occurrence>().Filter(f => f.Where(o => o.RoomId).IsEqualTo(roomToShow.Id)).Including(o => o.Article).Get();
             foreach (var list in equipmentLists)
                 list.Occurrences = occurrences.Where(o => o.EquipmentListTypeId == list.EquipmentListId).ToList();
             equipmentTypes.Room = roomToShow;

@@ -24,7 +24,7 @@ public class RoomDialogTests
     public void The_room_dialog_shows_the_rooms_equipment_list_and_its_data_sheet()
     {
         using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
-        int listType = 0, level = 0;
+        int listType = 0, level = 0, article = 0;
         try
         {
             foreach (var sql in new[] {
@@ -36,7 +36,8 @@ public class RoomDialogTests
             listType = (int)executer.ExecuteScalar("INSERT INTO equipment_list_type (name) VALUES ('Lab-26') RETURNING id", new ParamDictionary());
             level = (int)executer.ExecuteScalar("INSERT INTO room_function_structure (project_id, no, name) VALUES ('26', '1', 'Ground floor') RETURNING id", new ParamDictionary());
             var room = (int)executer.ExecuteScalar($"INSERT INTO room (level, room_func_no, name, rfp_type) VALUES ({level}, '1.01', 'Lab', 1) RETURNING id", new ParamDictionary());
-            executer.ExecuteNonQuery($"INSERT INTO occurrence (occurrence_no, room_id, equipment_list_type_id, quantity) VALUES ('E-26', {room}, {listType}, 3)", new ParamDictionary());
+            article = (int)executer.ExecuteScalar("INSERT INTO article (no, name) VALUES ('A-26', 'Fume hood') RETURNING article_id", new ParamDictionary());
+            executer.ExecuteNonQuery($"INSERT INTO occurrence (occurrence_no, article_id, room_id, equipment_list_type_id, quantity) VALUES ('E-26', {article}, {room}, {listType}, 3)", new ParamDictionary());
             executer.ExecuteNonQuery($"INSERT INTO rfp_data_room (room, flag_no, group_no, group_element_no, field_no, text_data) VALUES ({room}, 'T26', '1', '1', '1', 'north')", new ParamDictionary());
             var user = LegacyProject.Tester();
             var project = LegacyProject.Open(executer, "26", user);
@@ -48,7 +49,8 @@ public class RoomDialogTests
             dialog.Load(items.Get<Domain.Room>().GetItem(room));
 
             var list = (RoomEquipmentListTabViewModel)Assert.Single(dialog.Tabs, t => t is IEquipmentListTab l && l.EquipmentListId == listType);
-            Assert.Equal(("E-26", 3m), (Assert.Single(list.Occurrences).ClassificationNumber, list.Occurrences[0].Quantity));
+            // The list's columns: number, the article's name, quantity.
+            Assert.Equal(("E-26", "Fume hood", 3m), (Assert.Single(list.Occurrences).ClassificationNumber, list.Occurrences[0].Article.Name, list.Occurrences[0].Quantity));
             var general = Assert.IsType<RoomGeneralInformationTabViewModel>(dialog.Tabs[0]);
             Assert.Equal(RoomDialogTabType.GeneralInformation, general.TabType);
             var dataSheet = Assert.Single(general.FieldDataManagers);
@@ -58,6 +60,7 @@ public class RoomDialogTests
         finally
         {
             executer.ExecuteNonQuery($"DELETE FROM occurrence WHERE equipment_list_type_id = {listType}", new ParamDictionary());
+            executer.ExecuteNonQuery($"DELETE FROM article WHERE article_id = {article}", new ParamDictionary());
             executer.ExecuteNonQuery($"DELETE FROM room WHERE level = {level}", new ParamDictionary());
             executer.ExecuteNonQuery($"DELETE FROM room_function_structure WHERE id = {level}", new ParamDictionary());
             executer.ExecuteNonQuery($"DELETE FROM equipment_list_type WHERE id = {listType}", new ParamDictionary());
