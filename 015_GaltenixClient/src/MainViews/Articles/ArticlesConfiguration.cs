@@ -72,7 +72,6 @@ namespace Galtenix.Client.MainViews.Articles
                 .Add(commands.Create<CreateProductForArticleCommand>())
                 .Add(commands.Create<LinkFilesToArticlesCommand>())
                 .Add(commands.Create<LinkFilesToOccurrencesCommand>())
-                .Add(commands.Create<LinkFilesToProductsCommand>())
                 .Add(commands.Create<AddImageCommandBase>())
                 .Add(commands.Create<RequestDialogCommand<RequestImportImagesToItemsDialog>>().Shown(Language.GetLang("LANG_ADD_IMAGES"), writeEquipment))
                 .Add(commands.Create<RequestDialogCommand<RequestImportDocumentsToItemsDialog>>().Shown(Language.GetLang("LANG_FILES"), writeEquipment))
