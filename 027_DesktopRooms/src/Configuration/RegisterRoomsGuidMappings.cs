@@ -7,8 +7,8 @@ using Infrastructure.Extensions;
 namespace Desktop.Rooms.Configuration
 {
     /// <summary>
-    /// Registers the GUIDs of the room-level navigation pane and the room and room-template lists, so
-    /// a pane layout names them and is resolved back to their view models.
+    /// Registers the room-level navigation pane's GUID, so a saved pane layout names it and is
+    /// resolved back to RoomLevelLazyNavigationPaneViewModel.
     /// </summary>
     public class RegisterRoomsGuidMappings : INeedToRegisterGuidMappings
     {
@@ -17,8 +17,6 @@ namespace Desktop.Rooms.Configuration
             var paneConfigurationGuidMappings = new Dictionary<string, PaneConfiguration>(System.StringComparer.OrdinalIgnoreCase)
             {
                 { "{3F9D2B61-84C7-4E0A-B5D3-6A1E7C28F940}", new PaneConfiguration(typeof(RoomLevelLazyNavigationPaneViewModel), null) },
-                { "{D21965D9-CA87-4D8D-9BE2-0A6BB0EF0049}", new PaneConfiguration(typeof(RoomListViewModel), null) },
-                { "{A5C3A7CF-D6DE-47FA-BA48-6F0573053715}", new PaneConfiguration(typeof(RoomTemplateListViewModel), null) },
             };
 
             GuidToPaneConfigurationMap.GuidToPaneConfigurationMapping.AddRangeUnique(paneConfigurationGuidMappings);

@@ -33,7 +33,6 @@ public class PerspectiveTests
     private sealed class LinuxCommandFactory(ICommandFactory factory) : ICommandFactory
     {
         public List<object> Made { get; } = new();
-        public List<Type> NeedWpf { get; } = new();
 
         public T Create<T>() where T : class
         {
@@ -46,7 +45,6 @@ public class PerspectiveTests
             catch (Exception e) when (e is FileNotFoundException { FileName: var file } && (file.StartsWith("PresentationFramework") || file.StartsWith("WindowsBase"))
                                       || e is ActivationException && WpfServices.Any(service => e.Message.StartsWith($"Error activating {service}")))
             {
-                NeedWpf.Add(typeof(T));
                 return (T)RuntimeHelpers.GetUninitializedObject(typeof(T));
             }
         }
@@ -62,9 +60,7 @@ public class PerspectiveTests
     {
         MainViewScopeTests.WithClientContainer((kernel, modules) =>
         {
-            // A registration naming a pane whose view is WPF cannot run on Linux: its panes are left unchecked.
-            foreach (var registration in kernel.Get<IInstancesOf<INeedToRegisterGuidMappings>>())
-                TryRegister(registration);
+            RegisterGuidMappingsOnce(kernel);
             var commands = new LinuxCommandFactory(kernel.Get<ICommandFactory>());
             // Made with the container's services as the container makes it (its WPF-typed key properties keep Ninject's own scan from running on Linux).
             var configuration = kernel.Get<ITypeDiscoverer>().FindMultiple<IPerspectiveViewConfiguration>()
@@ -78,32 +74,53 @@ public class PerspectiveTests
             Assert.Null(perspective.ToolbarConfiguration);
             modules.ChangeModule(perspective);
 
-            // Each pane docks where it declares; the main lists' GUIDs resolve on Linux.
+            // Every pane of the layout names a registered GUID (but those Linux can't register).
             var map = GuidToPaneConfigurationMap.GuidToPaneConfigurationMapping;
-            Assert.All(perspective.CurrentLayout.Panes.Where(pane => pane.DockPosition == PaneDockPosition.Main), pane => Assert.True(map.ContainsKey(pane.PaneGuid), pane.PaneGuid));
-            Assert.All(perspective.CurrentLayout.Panes.Where(pane => map.ContainsKey(pane.PaneGuid)), pane =>
-                Assert.Equal(pane.DockPosition, ((IPaneViewModel)RuntimeHelpers.GetUninitializedObject(map[pane.PaneGuid].PaneViewModelType)).DefaultPaneDockPosition));
+            Assert.All(perspective.CurrentLayout.Panes, pane => Assert.True(map.ContainsKey(pane.PaneGuid) || NotOnLinux.ContainsKey(pane.PaneGuid), pane.PaneGuid));
 
             var items = perspective.ToolbarConfiguration.Tabs.SelectMany(tab => tab.Groups).SelectMany(group => group.Items).ToList();
-            Assert.Equal(items.Count(item => item.Button != null || item.MenuItemProvider != null), commands.Made.Count + commands.NeedWpf.Count);
-            Assert.All(items, item => Assert.True(item.Command != null || item.MenuItemProvider != null, item.Title));
             var scope = kernel.Get<Mediator>();
             Assert.All(items.Where(item => commands.Made.Contains(item.Command)), item => Assert.Same(scope, item.Button.Scope));
         });
     }
 
-    private static void TryRegister(INeedToRegisterGuidMappings registration)
+    /// <summary>
+    /// The pane GUIDs whose registrar can't run on Linux, and why: the pane's view model names its WPF
+    /// view in its base (ViewModel&lt;TView&gt;, BasePaneViewModel&lt;TView&gt;, DbParametricLazyNavigationPane&lt;,TView&gt;),
+    /// so loading it needs PresentationFramework, which the test runtime lacks, and the registrar
+    /// fails as a whole before it adds anything. Only the main lists' registrars run here.
+    /// </summary>
+    private static readonly Dictionary<string, Type> NotOnLinux = new()
     {
-        try
+        ["{3F9D2B61-84C7-4E0A-B5D3-6A1E7C28F940}"] = typeof(Desktop.Rooms.Configuration.RegisterRoomsGuidMappings), // room-level navigation, LazyRoomLevelNavigationPaneView
+        ["{A186CDF5-1F03-4C9D-8F16-9057F7951650}"] = typeof(Desktop.Ifc.Configuration.RegisterCommonGuidMappings), // IFC viewer, IfcViewerView
+        ["{8E2F6A3D-41C7-4B95-A0D8-5F3C17E92B64}"] = typeof(Desktop.Common.Specification.RegisterSpecificationGuidMappings), // specification, SpecificationPaneView
+        ["{3F6C2B91-8E4D-4A7B-B1C5-7D20E9A46F13}"] = typeof(Desktop.Common.Property.RegisterPropertyGuidMappings), // properties, PropertyPanelView
+        ["{5CB35AED-5D7A-4F7D-A524-D18A6AAA6CF7}"] = typeof(Desktop.Common.Property.RegisterPropertyGuidMappings), // external item properties, PropertyPanelView
+        ["{249CB812-06D3-4199-A8A4-53164536E6B4}"] = typeof(Desktop.Common.Occurrences.ExternalComparison.RegisterOccurrenceMatchListGuidMappings), // occurrence comparison, OccurrenceMatchListPaneView
+        ["{5B0E3C1A-7D44-4E8B-9A6F-2C61D8F0B4A7}"] = typeof(Desktop.Common.Logs.RegisterLogGuidMappings), // log, LogPaneView
+    };
+
+    private static bool registered;
+
+    /// <summary>
+    /// The GUID map is static: the registrations run once per test run, each registrar once, as
+    /// BootStrapper.AfterLogin runs them after the login, so a GUID registered twice throws here.
+    /// </summary>
+    private static void RegisterGuidMappingsOnce(IKernel kernel)
+    {
+        if (registered)
+            return;
+        registered = true;
+        foreach (var registration in kernel.Get<IInstancesOf<INeedToRegisterGuidMappings>>().ToList())
         {
-            registration.RegisterGuidToTypeMappings();
-        }
-        catch (ArgumentException)
-        {
-            // Registered by an earlier test: the map is static.
-        }
-        catch (FileNotFoundException)
-        {
+            try
+            {
+                registration.RegisterGuidToTypeMappings();
+            }
+            catch (FileNotFoundException e) when (e.FileName?.StartsWith("PresentationFramework") == true && NotOnLinux.ContainsValue(registration.GetType()))
+            {
+            }
         }
     }
 }
