@@ -62,7 +62,7 @@ namespace Galtenix.Client.Configuration
             Bind<GaltenixClientErrorHandler>().ToSelf().InSingletonScope();
             Bind<IErrorHandler>().ToMethod(context => context.Kernel.Get<GaltenixClientErrorHandler>());
             Bind<IBugReportInitializer>().To<ClientBugReportInitializer>().InSingletonScope();
-            Bind<IAnalyticsTracking>().To<AnalyticsTracking>().InSingletonScope();
+            Bind<IAnalyticsTracking>().To<Tracking>().InSingletonScope();
 
             // The panes and commands of a main view share its selection scope: the mediator that
             // MediatorList keeps for the main view shown when they are made (the item caches
@@ -88,6 +88,11 @@ namespace Galtenix.Client.Configuration
             var perspectiveType = context.Kernel.Get<ITypeDiscoverer>().FindMultiple<IPerspectiveModule>()
                 .FirstOrDefault(type => type.GetConstructors().Any(c => c.GetParameters().Select(p => p.ParameterType).SequenceEqual(new[] { configurationType })));
             return perspectiveType == null ? null : (IPerspectiveModule)Activator.CreateInstance(perspectiveType, custom.Configuration);
+        }
+
+        /// <summary>The analytics service's tracking (stubs/Analytics, which can't name the client's interface) as IAnalyticsTracking.</summary>
+        private sealed class Tracking : AnalyticsTracking, IAnalyticsTracking
+        {
         }
     }
 }
