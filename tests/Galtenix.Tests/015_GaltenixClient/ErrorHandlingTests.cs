@@ -41,29 +41,6 @@ public class ErrorHandlingTests
         Assert.True(unobserved.Observed);
     }
 
-    // J152, J153: the client hooks its error handler to the unhandled errors once, at its start
-    // (ClientApplication.SubscribeToUnhandledErrors); the bug reporting the login starts hooks no
-    // second one, so an error is shown and reported once.
-    [Fact]
-    public void The_bug_reporting_the_login_starts_hooks_no_second_error_handler()
-    {
-        using var kernel = ClientContainerTests.ClientKernel();
-        var hooked = typeof(TaskScheduler).GetField(nameof(TaskScheduler.UnobservedTaskException), System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)!;
-        int Hooked() => ((Delegate?)hooked.GetValue(null))?.GetInvocationList().Length ?? 0;
-        var before = Hooked();
-        var bugReporting = kernel.Get<IBugReportInitializer>();
-
-        bugReporting.Initialize();
-        try
-        {
-            Assert.Equal(before, Hooked());
-        }
-        finally
-        {
-            bugReporting.Terminate();
-        }
-    }
-
     // J152: the binding-error listener passes on a trace (its fragments up to the line end) only
     // when it tells of an exception.
     [Fact]

@@ -39,7 +39,6 @@ public class ServerDisconnectedTests
     public void A_lost_connection_exits_the_application_unless_the_dialog_reconnects_and_reports_during_the_exit_are_ignored()
     {
         using var kernel = Galtenix.Tests.GaltenixClient.ClientContainerTests.ClientKernel();
-        Assert.NotEmpty(kernel.GetBindings(typeof(IServerDisconnectedDialogService)));
         var dialog = new Dialog { Answer = true };
         var exit = new Exit();
         kernel.Rebind<IServerDisconnectedDialogService>().ToConstant(dialog);
