@@ -143,14 +143,13 @@ namespace Desktop.Common
 
         private static void ValidateExceptions(IExceptionInformation exceptionInformation)
         {
-            // Dereferences Exception directly, so this path expects an exception object rather
-            // than only a CustomError.
+            // A custom error (e.g. a binding error) comes without an exception object.
             GaltenixClient.Current.Dispatcher.Invoke(() =>
             {
                 var systemFontManagerExceptionHandler =
                     new SystemFontManagerExceptionHandler(new MessageBoxService());
                 systemFontManagerExceptionHandler.CheckExceptions(exceptionInformation.Exception,
-                    exceptionInformation.Exception.InnerException);
+                    exceptionInformation.Exception?.InnerException);
             });
         }
 
