@@ -2,6 +2,7 @@ using System;
 using Frontend.Infrastructure.Helpers.NitoAsync;
 using Frontend.Infrastructure.Login;
 using Frontend.Integration.Sync;
+using Torvoza.Galtenix.ArchiCAD.Configuration;
 using HostLoginProvider = Frontend.Infrastructure.Login.ILoginProvider;
 using ILoginProvider = Frontend.Integration.Sync.ILoginProvider;
 
@@ -16,14 +17,11 @@ namespace Torvoza.Galtenix.ArchiCAD
     {
         private readonly HostLoginProvider hostLoginProvider;
         private readonly ILoginStatus loginStatus;
-        private readonly Action postLogin;
 
-        /// <param name="postLogin">The add-in's warm-up (ArchicadWarmup.PostLogin, as the bridge binds it).</param>
-        public ArchicadLoginProvider(HostLoginProvider hostLoginProvider, ILoginStatus loginStatus, Action postLogin)
+        public ArchicadLoginProvider(HostLoginProvider hostLoginProvider, ILoginStatus loginStatus)
         {
             this.hostLoginProvider = hostLoginProvider;
             this.loginStatus = loginStatus;
-            this.postLogin = postLogin;
         }
 
         public event EventHandler CloseProject;
@@ -40,7 +38,7 @@ namespace Torvoza.Galtenix.ArchiCAD
             var isLoggedIn = AsyncContext.Run(() => hostLoginProvider.NotifyAndLoginAsync());
             if (isLoggedIn)
             {
-                postLogin();
+                ArchicadWarmup.PostLogin();
             }
 
             LoginChanged?.Invoke(this, new LoggedInChangedEventArgs(isLoggedIn));

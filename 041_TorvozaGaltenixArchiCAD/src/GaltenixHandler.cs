@@ -4,6 +4,7 @@ using System.ServiceModel;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
 using AddIns.UI.Panel;
 using Desktop.Common;
 using Desktop.Common.Events;
@@ -89,10 +90,17 @@ namespace Torvoza.Galtenix.ArchiCAD {
 		/// </summary>
 		public static void RegisterBridgeInContainer(object bridge) {
 			Configure.DiscoverAndConfigure<ContainerCreator>(builder => builder.Include(DesktopClientConfiguration.NamesOfAssembliesToReflect));
-			BindBridge(Container.NinjectInstance, bridge);
 			GaltenixClient.InitializeGaltenixClient(new GaltenixArchiCadApplication(ArchicadConfiguration.CurrentAcWindowHandle));
-			// Started as the client starts it: the field keeps it (and so its handlers) alive.
-			dialogEventListener = Container.Instance.Get<DialogEventListener>();
+			RegisterBridgeIn(Container.NinjectInstance, bridge);
+		}
+
+		/// <summary>
+		/// The bridge's model calls go into the add-in's container, and the client's dialog listener
+		/// starts as the client starts it: the field keeps it (and so its handlers) alive.
+		/// </summary>
+		internal static void RegisterBridgeIn(IKernel container, object bridge) {
+			BindBridge(container, bridge);
+			dialogEventListener = container.Get<DialogEventListener>();
 		}
 
 		internal static void BindBridge(IBindingRoot container, object bridge) {
@@ -103,7 +111,7 @@ namespace Torvoza.Galtenix.ArchiCAD {
 			container.Rebind<IRoomConfigProvider>().ToMethod(context => new AcCurrentConfigProvider(() => context.Kernel.Get<RoomAttributeConfigurationBuilder>()));
 			container.Rebind<IArticleConfigProvider>().ToMethod(context => new AcCurrentConfigProvider(() => context.Kernel.Get<ObjectAttributeConfigurationBuilder>()));
 			container.Rebind<IApplicationExitProcedure>().To<ArchicadExitProcedure>();
-			container.Rebind<ArchicadLoginProvider>().ToSelf().InSingletonScope().WithConstructorArgument("postLogin", (Action)ArchicadWarmup.PostLogin);
+			container.Rebind<ArchicadLoginProvider>().ToSelf().InSingletonScope();
 			container.Rebind<Frontend.Integration.Sync.ILoginProvider>().ToMethod(context => context.Kernel.Get<ArchicadLoginProvider>());
 			// The bridge asks for the handler at each call; the selection service and the panel it
 			// started and made are the one handler's.
@@ -131,6 +139,27 @@ namespace Torvoza.Galtenix.ArchiCAD {
 			if (propertyPanel != null) {
 				propertyPanel.Visibility = visible ? Visibility.Visible : Visibility.Collapsed;
 			}
+		}
+
+		/// <summary>
+		/// ArchiCAD hands the palette's keys to the add-in: a special key (Enter, Tab, the arrows, ...)
+		/// goes to the panel's focused element as its press and release, another key as the text it
+		/// types. False when nothing in the panel has the focus.
+		/// </summary>
+		public bool PassKeyPressedEventToWPFUserControl(char key, bool isSpecial, Key specialKey) {
+			if (propertyPanel == null || !propertyPanel.IsKeyboardFocusWithin) {
+				return false;
+			}
+
+			if (!isSpecial) {
+				return TextCompositionManager.StartComposition(new TextComposition(InputManager.Current, Keyboard.FocusedElement, key.ToString()));
+			}
+
+			foreach (var routedEvent in new[] { Keyboard.KeyDownEvent, Keyboard.KeyUpEvent }) {
+				Keyboard.FocusedElement.RaiseEvent(new KeyEventArgs(Keyboard.PrimaryDevice, PresentationSource.FromVisual(propertyPanel), 0, specialKey) { RoutedEvent = routedEvent });
+			}
+
+			return true;
 		}
 
 		/// <summary>

@@ -1,16 +1,17 @@
-// Stands in for the ArchiCAD host program: it keeps a model of zones and objects with their
-// parameter values, answers the model calls of the add-in (041's IArchiCADContextProxy,
-// ICanSelectZones, ICanGetObjectsInRoom, ICanSelectObjectsInModel, IModelMethodsProvider<AcZoneItem>,
-// ICanReadElementParameterValues) from it, and runs the work the add-in queues for ArchiCAD's
-// thread when the host enters the add-in's context again (EnterContext). It does the native add-on's
-// part (011 Module1) in its order and forms: LoadAddIn gives the add-in ArchiCAD's main window and
-// hands its model calls to the add-in's handler (041 GaltenixHandler), then starts the add-in's
-// selection service; UnloadAddIn stops it; the log-in state, log-out and the property palette's
-// panel are asked of the handler.
+// Stands in for the ArchiCAD host program: it keeps a model of zones (each linked to a room of the
+// project, or to none) and objects with their parameter values, answers the model calls of the
+// add-in (041's IArchiCADContextProxy, ICanSelectZones, ICanGetObjectsInRoom, ICanSelectObjectsInModel,
+// IModelMethodsProvider<AcZoneItem>, ICanReadElementParameterValues, ICanGetSelectedZones,
+// ICanGetObjects) from it, and runs the work the add-in queues for ArchiCAD's thread when the host
+// enters the add-in's context again (EnterContext). It does the native add-on's part (011 Module1) in
+// its order and forms: LoadAddIn gives the add-in ArchiCAD's main window and hands its model calls to
+// the add-in's handler (041 GaltenixHandler), then starts the add-in's selection service; UnloadAddIn
+// stops it; the log-in state and log-out are asked of the handler, and the user's commands go to it:
+// the room data sheet of the selected zone's room, the zone and object configuration editors, the
+// names of the configurations in use.
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Windows.Controls;
 using Frontend.Infrastructure.DI;
 using Integration.Concepts;
 using Torvoza.Galtenix.ArchiCAD;
@@ -63,16 +64,43 @@ namespace ArchiCAD.StandIn
             return true;
         }
 
-        /// <summary>ArchiCAD's property palette asks for the add-in's panel and shows it.</summary>
-        public UserControl ShowPropertyPanel()
+        /// <summary>The user opens the room data sheet of the selected zone: the add-in gets the room the zone is linked to.</summary>
+        public bool OpenRoomDataSheet(out string errMsg)
         {
-            var panel = handler().CreatePropertyPanel();
-            handler().SetPropertyPanelVisibility(true);
-            return panel;
+            errMsg = null;
+            return handler().TryOpenRDSForSelectedZone(zones.Single(z => z.Id == SelectedZoneId).RoomId, ref errMsg);
         }
 
-        public void AddZone(string id, IDictionary<string, string> parameters)
-            => zones.Add(new Element(id, null, parameters));
+        /// <summary>The user opens the editor of the zone (room) configurations.</summary>
+        public bool OpenZoneConfiguration(out string errMsg)
+        {
+            errMsg = null;
+            return handler().OpenAttributeConfiguration(ref errMsg);
+        }
+
+        /// <summary>The user opens the editor of the object (article) configurations on the selected object.</summary>
+        public bool OpenObjectConfiguration(out string errMsg)
+        {
+            errMsg = null;
+            return handler().OpenObjectConfiguration(SelectedObjectGuids.FirstOrDefault(), ref errMsg);
+        }
+
+        /// <summary>ArchiCAD shows the name of the configuration zones are linked to rooms by.</summary>
+        public bool TryGetRoomConfigName(out string configName)
+        {
+            configName = null;
+            return handler().TryGetRoomConfigName(ref configName);
+        }
+
+        /// <summary>ArchiCAD shows the name of the configuration objects are linked to articles by.</summary>
+        public bool TryGetObjectConfigName(out string configName)
+        {
+            configName = null;
+            return handler().TryGetObjectConfigName(ref configName);
+        }
+
+        public void AddZone(string id, IDictionary<string, string> parameters, int linkedRoomId = 0)
+            => zones.Add(new Element(id, null, parameters) { RoomId = linkedRoomId });
 
         public void AddObject(string guid, string zoneId, IDictionary<string, string> parameters)
             => objects.Add(new Element(guid, zoneId, parameters));
@@ -162,6 +190,9 @@ namespace ArchiCAD.StandIn
             public string Id { get; }
 
             public string ZoneId { get; }
+
+            /// <summary>The project's room a zone is linked to (0: none).</summary>
+            public int RoomId { get; init; }
 
             public Dictionary<string, string> Parameters { get; }
         }

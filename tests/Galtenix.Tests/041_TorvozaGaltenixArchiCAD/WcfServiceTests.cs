@@ -1,3 +1,4 @@
+using System.Reflection;
 using System.ServiceModel;
 using ArchiCAD.StandIn;
 using Desktop.Common.Events;
@@ -5,6 +6,7 @@ using Desktop.Common.Wcf;
 using Domain;
 using Frontend.Infrastructure.DI;
 using Frontend.Infrastructure.Notification;
+using Galtenix.Tests.GaltenixClient;
 using Galtenix.Tests.InfrastructureTests;
 using Galtenix.Tests.Support;
 using Infrastructure.Data;
@@ -39,6 +41,9 @@ public sealed class WcfServiceTests
 
     private const string ArticleCode = "Article code";
 
+    /// <summary>The room the second zone is linked to.</summary>
+    private const int LinkedRoomId = 44101;
+
     private static readonly string ArticleNumberId = DbItemMapperFactory.Instance.Get<Article>().GetProperty(a => a.Number).StringId;
 
     /// <summary>The user's preferences (the Windows registry on Windows).</summary>
@@ -52,26 +57,33 @@ public sealed class WcfServiceTests
 
     private static readonly Preferences UserPreferences = new();
 
-    /// <summary>The model ArchiCAD has open: two zones, and in the second two objects of one article and one of another.</summary>
-    private static readonly ArchiCadHost ArchiCad = CreateModel();
+    /// <summary>The model ArchiCAD has open: two zones, the second linked to a room, and in it two objects of one article and one of another.</summary>
+    internal static readonly ArchiCadHost ArchiCad = CreateModel();
 
-    private static GaltenixHandler handler;
+    /// <summary>The container of the add-in ArchiCAD has loaded.</summary>
+    internal static IKernel AddIn { get; private set; }
 
-    private static Frontend.Infrastructure.Login.LoginStatus loginStatus;
+    /// <summary>The client's dialog listener the add-in started.</summary>
+    private static object DialogListener => typeof(GaltenixHandler).GetField("dialogEventListener", BindingFlags.NonPublic | BindingFlags.Static)!.GetValue(null);
 
     /// <summary>
-    /// The add-in's container as the bridge makes it, from the library's ORM, security and project
-    /// modules (its own loads the WPF parts too), once ArchiCAD's model calls (the stand-in) are bound.
+    /// The add-in's container as RegisterBridgeInContainer makes it, the client's (less the modules
+    /// whose Load needs WPF), with what the client's WPF module, the Windows registry and the host
+    /// application's sign-in give replaced; ArchiCAD's model calls (the stand-in) are bound and the
+    /// client's dialog listener started by the add-in's own registration.
     /// </summary>
-    private static IKernel CreateAddInContainer(object bridge)
+    private static Func<GaltenixHandler> RegisterAddIn(object bridge, ISqlExecuter executer)
     {
-        var kernel = new StandardKernel(new OrmNinjectModule(), new SecurityNinjectModule(), new CsLibraryNinjectModule());
-        kernel.Bind<IUserPreferenceService>().ToConstant(UserPreferences);
-        loginStatus = new Frontend.Infrastructure.Login.LoginStatus();
-        kernel.Bind<Frontend.Infrastructure.Login.ILoginStatus>().ToConstant(loginStatus);
-        kernel.Bind<Frontend.Infrastructure.Login.ILoginProvider>().ToConstant(new ArchicadLoginTests.SignIn(loginStatus));
-        GaltenixHandler.BindBridge(kernel, bridge);
-        return kernel;
+        var kernel = ClientContainerTests.ClientKernel();
+        kernel.Rebind<IUserPreferenceService>().ToConstant(UserPreferences);
+        kernel.Rebind<ISqlExecuter>().ToConstant(executer);
+        // No main window's getter (WPF's module binds it; only the file dialog calls it).
+        kernel.Settings.AllowNullInjection = true;
+        kernel.Rebind<Frontend.Infrastructure.GetMainWindow>().ToMethod(_ => null);
+        kernel.Rebind<Frontend.Infrastructure.Login.ILoginProvider>().ToConstant(new ArchicadLoginTests.SignIn(kernel.Get<Frontend.Infrastructure.Login.ILoginStatus>()));
+        GaltenixHandler.RegisterBridgeIn(kernel, bridge);
+        AddIn = kernel;
+        return () => kernel.Get<GaltenixHandler>();
     }
 
     private static IDbToModelWcfProxy ClientChannel(NetNamedPipeBinding binding = null) => new ChannelFactory<IDbToModelWcfProxy>(binding ?? new NetNamedPipeBinding(),
@@ -88,7 +100,7 @@ public sealed class WcfServiceTests
     {
         var model = new ArchiCadHost();
         model.AddZone("Z1", new Dictionary<string, string> { [ZoneNumber] = "1.00" });
-        model.AddZone("Z2", new Dictionary<string, string> { [ZoneNumber] = "1.01" });
+        model.AddZone("Z2", new Dictionary<string, string> { [ZoneNumber] = "1.01" }, LinkedRoomId);
         model.AddObject("O1", "Z2", new Dictionary<string, string> { [ArticleCode] = "BED-1" });
         model.AddObject("O2", "Z2", new Dictionary<string, string> { [ArticleCode] = "LAMP-2" });
         model.AddObject("O3", "Z2", new Dictionary<string, string> { [ArticleCode] = "BED-1" });
@@ -102,7 +114,7 @@ public sealed class WcfServiceTests
     /// Runs the client's calls against the add-in's service over the named pipe, with the test
     /// database as the add-in's open project.
     /// </summary>
-    private static void WithAddIn(Action<NpgsqlTestExecuter, IDbToModelWcfProxy> calls, bool storeConfigurations = true)
+    internal static void WithAddIn(Action<NpgsqlTestExecuter, IDbToModelWcfProxy> calls, bool storeConfigurations = true)
     {
         using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
         var transaction = executer.BeginTransaction();
@@ -120,12 +132,7 @@ public sealed class WcfServiceTests
             StoreConfiguration(executer, ArchicadAttributeConfigurationTypes.Article, "Objects by article number", true, ArticleNumberId, ArticleCode);
         }
 
-        ArchiCad.LoadAddIn(new IntPtr(41), bridge =>
-        {
-            var addIn = CreateAddInContainer(bridge);
-            handler = addIn.Get<GaltenixHandler>();
-            return () => addIn.Get<GaltenixHandler>();
-        });
+        ArchiCad.LoadAddIn(new IntPtr(41), bridge => RegisterAddIn(bridge, executer));
         try
         {
             calls(executer, ClientChannel());
@@ -133,6 +140,9 @@ public sealed class WcfServiceTests
         finally
         {
             ArchiCad.UnloadAddIn();
+            // The add-in's dialog listener lives as long as ArchiCAD's process: here it stops
+            // listening at the unload, so no later request reaches it.
+            ((WeakHandlerList)typeof(Messenger).GetField("handlers", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(Messenger.GlobalMessenger)).RemoveTarget(DialogListener, _ => true);
             transaction.Rollback();
             ProjectBase.CurrentInstance = previousProject;
             kernel?.Unbind<ISqlExecuter>();
@@ -142,56 +152,64 @@ public sealed class WcfServiceTests
 
     private static int Insert(NpgsqlTestExecuter executer, string sql) => Convert.ToInt32(executer.ExecuteScalar(sql, new ParamDictionary()));
 
-    /// <summary>
-    /// J097, J150, J098: ArchiCAD (the stand-in doing the native add-on's part) loads the add-in,
-    /// whose selection service then answers the client (DbToArchiCadWcfClient's endpoint and call;
-    /// the client class itself shows WPF message boxes); ArchiCAD asks the add-in whether it is
-    /// logged in and logs it out; after the unload the client finds no service.
-    /// </summary>
+    /// <summary>J097, J150: once ArchiCAD has unloaded the add-in, the client finds no selection service.</summary>
     [Fact]
-    public void ArchiCAD_loads_the_add_in_whose_selection_service_answers_the_client_until_the_unload()
+    public void After_ArchiCAD_unloads_the_add_in_the_client_finds_no_selection_service()
     {
-        WithAddIn((executer, endPoint) =>
-        {
-            var roomId = Insert(executer, "INSERT INTO room (room_func_no, name) VALUES ('1.01', 'Ward') RETURNING id");
-            ArchiCad.ClearSelection();
-            Assert.True(endPoint.SelectRoomById(roomId, out var errMsg), errMsg);
-            ArchiCad.EnterContext();
-            Assert.Equal("Z2", ArchiCad.SelectedZoneId);
-
-            Assert.False(ArchiCad.IsLoggedIn());
-            loginStatus.IsLoggedIn = true;
-            Assert.True(ArchiCad.IsLoggedIn());
-            Assert.True(ArchiCad.Logout());
-            Assert.False(ArchiCad.IsLoggedIn());
-        });
+        WithAddIn((_, _) => { });
 
         Assert.Throws<EndpointNotFoundException>(() => ClientChannel(new NetNamedPipeBinding { SendTimeout = TimeSpan.FromSeconds(1) }).SelectRoomById(1, out _));
     }
 
     /// <summary>
-    /// J101: ArchiCAD opens the room data sheet of the selected zone's room through the room dialog
-    /// request by id, which the client's dialog listener answers (on its general tab).
+    /// J101: ArchiCAD's user opens the room data sheet of the selected zone; the add-in asks for the
+    /// room dialog of the zone's room, and the client's dialog listener the add-in started loads that
+    /// room and hands it on to the room dialog (a WPF window: here the test takes it in its place).
     /// </summary>
     [Fact]
-    public void ArchiCAD_opens_the_rooms_data_sheet_through_the_clients_room_dialog_request()
+    public void ArchiCAD_opens_the_data_sheet_of_the_selected_zones_room_through_the_clients_dialog_listener()
     {
-        var requests = new List<RequestRoomDialogById<Room>>();
-        Action<RequestRoomDialogById<Room>> onRequest = requests.Add;
-        Messenger.GlobalMessenger.SubscribeTo(onRequest);
+        var requests = new List<RequestRoomDialog<Room>>();
+        Action<RequestRoomDialog<Room>> onRequest = requests.Add;
         try
         {
-            string errMsg = "unset";
-            Assert.True(CreateAddInContainer(ArchiCad).Get<GaltenixHandler>().TryOpenRDSForSelectedZone(7, ref errMsg));
-            Assert.Null(errMsg);
-            var request = Assert.Single(requests);
-            Assert.Equal((7, RoomDialogTabType.GeneralInformation), (request.RoomId, request.DefaultTab));
-            Assert.Null(request.AvailableRoomIds);
+            WithAddIn((executer, _) =>
+            {
+                Messenger.GlobalMessenger.UnsubscribeFrom<RequestRoomDialog<Room>>(DialogListener);
+                Messenger.GlobalMessenger.SubscribeTo(onRequest);
+                Insert(executer, $"INSERT INTO room (id, room_func_no, name) VALUES ({LinkedRoomId}, '1.01', 'Ward') RETURNING id");
+                ArchiCad.SelectZone(new AcZoneItem("Z2"));
+
+                Assert.True(ArchiCad.OpenRoomDataSheet(out var errMsg), errMsg);
+
+                var request = Assert.Single(requests);
+                Assert.Equal((LinkedRoomId, "Ward", RoomDialogTabType.GeneralInformation), (request.Room.Id, request.Room.Name, request.DefaultTab));
+            });
         }
         finally
         {
-            Messenger.GlobalMessenger.UnsubscribeFrom<RequestRoomDialogById<Room>>(requests);
+            Messenger.GlobalMessenger.UnsubscribeFrom<RequestRoomDialog<Room>>(requests);
         }
+    }
+
+    /// <summary>
+    /// J108: ArchiCAD's user opens the zone configuration editor, and on a selected object the
+    /// object configuration editor: the add-in asks for the editor's window (034
+    /// AttributeConfigurationEditWindow), which is WPF, so on Linux ArchiCAD gets its message.
+    /// </summary>
+    [Fact]
+    public void ArchiCAD_opens_the_zone_and_the_object_configuration_editor()
+    {
+        WithAddIn((_, _) =>
+        {
+            ArchiCad.SelectZone(new AcZoneItem("Z2"));
+            Assert.False(ArchiCad.OpenZoneConfiguration(out var errMsg));
+            Assert.StartsWith("Could not load file or assembly 'PresentationCore", errMsg);
+
+            ArchiCad.SelectObjectsInModel(new[] { "O1" }, null);
+            Assert.False(ArchiCad.OpenObjectConfiguration(out errMsg));
+            Assert.StartsWith("Could not load file or assembly 'PresentationCore", errMsg);
+        });
     }
 
     [Fact]
@@ -224,6 +242,8 @@ public sealed class WcfServiceTests
             var unmodelledRoomId = Insert(executer, "INSERT INTO room (room_func_no, name) VALUES ('9.99', 'Store') RETURNING id");
             var articleId = Insert(executer, "INSERT INTO article (no, name) VALUES ('BED-1', 'Bed') RETURNING article_id");
 
+            Assert.True(ArchiCad.TryGetObjectConfigName(out var configuration));
+            Assert.Equal("Objects by article number", configuration);
             Assert.True(endPoint.SelectOccurrenceByRoomAndArticle(roomId, articleId, out var errMsg), errMsg);
             ArchiCad.EnterContext();
             Assert.Equal(new[] { "O1", "O3" }, ArchiCad.SelectedObjectGuids);
@@ -269,9 +289,7 @@ public sealed class WcfServiceTests
         WithAddIn((executer, endPoint) =>
         {
             var roomId = Insert(executer, "INSERT INTO room (room_func_no, name) VALUES ('1.01', 'Ward') RETURNING id");
-            string name = null;
-
-            Assert.True(handler.TryGetRoomConfigName(ref name));
+            Assert.True(ArchiCad.TryGetRoomConfigName(out var name));
             Assert.Equal(Language.GetLang("LANG_DEFAULT"), name);
             ArchiCad.ClearSelection();
             Assert.False(endPoint.SelectRoomById(roomId, out var errMsg));
@@ -283,7 +301,7 @@ public sealed class WcfServiceTests
             StoreConfiguration(executer, ArchicadAttributeConfigurationTypes.Room, "Zones by number", true, "room_func_no", ZoneNumber);
             ProjectBase.CurrentInstance.Cache.ClearCache<AttributeConfiguration>();
             ProjectBase.CurrentInstance.Cache.ClearCache<AttributeConfigurationElement>();
-            Assert.True(handler.TryGetRoomConfigName(ref name));
+            Assert.True(ArchiCad.TryGetRoomConfigName(out name));
             Assert.Equal("Zones by number", name);
             Assert.True(endPoint.SelectRoomById(roomId, out errMsg), errMsg);
             ArchiCad.EnterContext();
@@ -292,7 +310,7 @@ public sealed class WcfServiceTests
             UserPreferences.Values["archicad-addon-room-configuration"] = "Zones by name";
             try
             {
-                Assert.True(handler.TryGetRoomConfigName(ref name));
+                Assert.True(ArchiCad.TryGetRoomConfigName(out name));
                 Assert.Equal("Zones by name", name);
             }
             finally
