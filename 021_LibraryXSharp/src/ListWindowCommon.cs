@@ -631,6 +631,22 @@ public abstract class ListWindowCommon : FixedSplitWindow, IExport2Excel, IExpor
     }
 
 
+    /// <summary>
+    /// The message ListViewItemChanged posts (1025) runs after the notification: the flag clears, so
+    /// the next change posts again, and ListViewSelectionChanged gets the last selection event kept.
+    /// </summary>
+    public override __Usual Dispatch(params __Usual[] _args)
+    {
+        __Usual oEvent = (_args == null || _args.Length < 1) ? __Usual._NIL : _args[0];
+        if (!RtFunctions.Empty(oEvent) && ((VO.Event)__Usual.ToObject(oEvent)).uMsg == 1025u)
+        {
+            lIgnoreSelectionChangedMsg = false;
+            ListViewSelectionChanged(new __Usual(oLastSelectionEvent));
+            return 1;
+        }
+        return base.Dispatch(oEvent);
+    }
+
     [ClipperCallingConvention(new string[] { "oEvent" })]
     public virtual __Usual ListViewSelectionChanged(params __Usual[] _args)
     {

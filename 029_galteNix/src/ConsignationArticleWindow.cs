@@ -233,7 +233,7 @@ public class ConsignationArticleWindow : PurchaseArticleOccurrenceWindow
 
 		// Only a real menu object is handled, so events without a menu pass through after the base
 		// initialisation.
-		if (!XSharp.RT.Functions.Empty(oEvent) && XSharp.RT.Functions.IsInstanceOfUsual(XSharp.RT.Functions.IVarGet(XSharp.__Usual.ToObject(oEvent), "Menu"), (string)new XSharp.__Symbol("__Menu")))
+		if (!XSharp.RT.Functions.Empty(oEvent) && XSharp.RT.Functions.IsInstanceOfUsual(XSharp.RT.Functions.IVarGet(XSharp.__Usual.ToObject(oEvent), "Menu"), f.__menu))
 		{
 			oMenu = (_Menu)XSharp.__Usual.ToObject(XSharp.RT.Functions.IVarGet(XSharp.__Usual.ToObject(oEvent), "Menu"));
 

@@ -31,7 +31,14 @@ public class ConsignationViewWindow : ConsignationOrderListWindow
     public ConsignationViewWindow(__Usual oOwner, Project oProject) : base(__Usual.ToObject(oOwner), oProject)
     {
         this.Caption = Languages.Language.GetLang("LANG_CONSIGNATION");
-        this.Menu = new _Menu(new __Usual(oProject), 7);
+        _Menu oMenu = new _Menu(new __Usual(oProject), 7);
+        // The window's own commands, which MenuCommand runs by their ids.
+        foreach (int nAID in new[] { MenuSave, MenuSearchConsignationEquipment, MenuViewLog, MenuSwitchView })
+        {
+            oMenu.AppendItem(nAID);
+            oMenu.EnableItem(nAID);
+        }
+        this.Menu = oMenu;
         this.oFactory = new ConsignationOrderLevelItemFactory(oProject);
         oTabWindow = new ConsignationTabWindow(this, oProject);
         oSearchSLE = new SearchSingleLineEdit(this, -1, new VO.Point(0, 0), new VO.Dimension(150, 20));

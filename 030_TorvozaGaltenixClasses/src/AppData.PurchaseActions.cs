@@ -50,6 +50,13 @@ namespace Torvoza.Galtenix.Classes
 			_AddWindowAction(3001, "CHANGEQUANTITY", "LANG_CHANGE_CONSIGNATION_QUANTITY", nWrite, 7);
 			_AddWindowAction(3002, "DOOPENMENUCOMMAND", "LANG_EDIT", nRead, 7);
 			_AddWindowAction(3003, "PRINTLABEL", "LANG_LABEL", nRead, 7);
+			// The consignation view's own menu (ConsignationViewWindow): save, the equipment search, the
+			// log and the view switch, which its MenuCommand runs by id after the base, so they name no
+			// method (a named one would run twice).
+			_AddWindowAction(1258, "", "LANG_SAVE", nWrite, 7);
+			_AddWindowAction(1257, "", "LANG_SEARCH_CONSIGNATIONS_UNITS", nRead, 7);
+			_AddWindowAction(3004, "", "LANG_LOG", nRead, 7);
+			_AddWindowAction(1303, "", "LANG_VIEW", nRead, 7);
 
 			// The purchase tree's items (PurchaseTreeWindow's DynamicMenu, from the selected item's
 			// ContextMenuAIDs, which caption 1139, 1141 and 1189 by the item): the child of type 1,

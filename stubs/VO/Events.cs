@@ -1,6 +1,7 @@
 // Stand-in for the VO GUI event classes (Event, ControlEvent, MenuCommandEvent, MenuInitEvent, ResizeEvent, MouseEvent,
 // KeyEvent, ScrollEvent, FocusChangeEvent, the list/tree view events): they carry what the window's
-// handler reads. The stand-in raises them only when the code calls a handler itself.
+// handler reads. The stand-in raises them only when the code calls a handler itself, except a list view's
+// ListViewItemChanged (see ListView.SelectItem) and the messages posted to a window (see GuiFunctions.cs).
 using System;
 using XSharp;
 
@@ -17,7 +18,7 @@ namespace VO
             this.hWnd = Arg(hWnd) is IntPtr p ? p : IntPtr.Zero;
             Message = (uint)ToInt(message);
             this.wParam = (uint)ToInt(wParam);
-            this.lParam = ToInt(lParam);
+            this.lParam = Arg(lParam) is IntPtr l ? l : (IntPtr)ToInt(lParam);
             Window = Arg(window) as Window;
         }
 
@@ -25,7 +26,8 @@ namespace VO
         public virtual uint Message { get; set; }
         public virtual uint uMsg { get => Message; set => Message = value; }
         public virtual uint wParam { get; set; }
-        public virtual int lParam { get; set; }
+        /// <summary>The message's LPARAM: pointer-sized, as it may point at the notification's data.</summary>
+        public virtual IntPtr lParam { get; set; }
         public virtual Window Window { get; set; }
         public virtual object oWindow => Window;
         public virtual int Result { get; set; }

@@ -1,6 +1,6 @@
 // Stand-in for the VO GUI library's functions and defines (VOGUIClasses.Functions): ApplicationExec,
 // GetFocusedObject, the library's start-up procedures, and the GUI constants (box replies, button kinds,
-// owner alignment, pointer and view kinds).
+// owner alignment, pointer and view kinds); the thread's queue of messages posted to the stand-in's windows.
 using System;
 using XSharp;
 
@@ -59,9 +59,54 @@ namespace VOGUIClasses
 
         private static object _focused;
 
-        /// <summary>Runs the message loop (EXECWHILEEVENT: until no message is left). No screen: nothing waits.</summary>
+        /// <summary>Runs the message loop (EXECWHILEEVENT: until no message is left): hands on the posted messages. No screen: nothing waits.</summary>
         public static void ApplicationExec(params __Usual[] args)
         {
+            DispatchPosted();
+        }
+
+        // The messages posted to the stand-in's windows, per thread as Windows keeps them, and how deep the
+        // thread is in events the stand-in raises.
+        [ThreadStatic] private static System.Collections.Generic.Queue<VO.Event> _posted;
+        [ThreadStatic] private static int _eventDepth;
+
+        /// <summary>
+        /// PostMessage to a stand-in window's handle: the message waits in the thread's queue until the
+        /// event the stand-in is raising returns (or ApplicationExec runs), then goes to the window's
+        /// Dispatch, as VO's message loop hands it on. False when no stand-in window has the handle.
+        /// </summary>
+        internal static bool Post(IntPtr handle, uint message, uint wParam, int lParam)
+        {
+            if (!(__WCGetControlByHandle(handle) is VO.Window oWindow))
+                return false;
+            (_posted ??= new System.Collections.Generic.Queue<VO.Event>()).Enqueue(new VO.Event(handle, message, wParam, lParam, oWindow));
+            return true;
+        }
+
+        /// <summary>Raises an event on the window's code; when the outermost one returns, the posted messages are dispatched.</summary>
+        internal static void RaiseEvent(Action raise)
+        {
+            _eventDepth++;
+            try
+            {
+                raise();
+            }
+            finally
+            {
+                _eventDepth--;
+            }
+            if (_eventDepth == 0)
+                DispatchPosted();
+        }
+
+        private static void DispatchPosted()
+        {
+            while (_posted != null && _posted.Count > 0)
+            {
+                VO.Event oEvent = _posted.Dequeue();
+                if (!oEvent.Window.Destroyed)
+                    oEvent.Window.Dispatch(oEvent);
+            }
         }
 
         /// <summary>The window or control that was last given the focus through the VO classes.</summary>

@@ -1,9 +1,12 @@
 // Stand-in for the VO GUI list controls: ListView with ListViewItem and ListViewColumn, TreeView with
 // TreeViewItem, and TabControl. They hold the columns, items, values, images and selection the code
-// sets; positions in a ListView are 1-based (0: none), TreeView items are named by symbol.
+// sets; positions in a ListView are 1-based (0: none), TreeView items are named by symbol. A ListView's
+// SelectItem that changes an item's selection raises its owner window's ListViewItemChanged, as Windows
+// sends LVN_ITEMCHANGED (the event's lParam points at the notification's NMLISTVIEW while it is handled).
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.InteropServices;
 using XSharp;
 
 namespace VO
@@ -381,11 +384,52 @@ namespace VO
             int pos = ToInt(position);
             bool sel = !(Arg(select) is bool b) || b;
             if (pos < 1 || pos > _items.Count) return false;
+            bool lChanged = _items[pos - 1].Selected != sel;
             if (sel)
                 foreach (ListViewItem i in _items) i.Selected = false;
             _items[pos - 1].Selected = sel;
             _items[pos - 1].Focused = sel;
+            if (lChanged)
+                RaiseItemChanged(pos);
             return true;
+        }
+
+        [StructLayout(LayoutKind.Sequential)]
+        private struct NMLISTVIEW
+        {
+            public IntPtr hwndFrom;
+            public UIntPtr idFrom;
+            public uint code;
+            public int iItem;
+            public int iSubItem;
+            public uint uNewState;
+            public uint uOldState;
+            public uint uChanged;
+            public int ptActionX;
+            public int ptActionY;
+            public IntPtr lParam;
+        }
+
+        /// <summary>
+        /// LVN_ITEMCHANGED of the item's selection (LVIF_STATE, LVIS_SELECTED) to the owner window's
+        /// ListViewItemChanged; the messages the window posts meanwhile are dispatched when it returns.
+        /// </summary>
+        private void RaiseItemChanged(int pos)
+        {
+            if (!(GetParent() is Window oOwner))
+                return;
+            uint nState = _items[pos - 1].Selected ? 2u : 0u;
+            IntPtr pInfo = Marshal.AllocHGlobal(Marshal.SizeOf<NMLISTVIEW>());
+            try
+            {
+                Marshal.StructureToPtr(new NMLISTVIEW { hwndFrom = Handle(), code = unchecked((uint)-101), iItem = pos - 1, uNewState = nState, uOldState = nState ^ 2u, uChanged = 8u }, pInfo, false);
+                var oEvent = new ListViewItemEvent(this, GetItemAttributes(pos)) { hWnd = oOwner.Handle(), Message = 0x004E, lParam = pInfo };
+                VOGUIClasses.Functions.RaiseEvent(() => oOwner.ListViewItemChanged(oEvent));
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(pInfo);
+            }
         }
 
         public virtual __Usual DeselectItem(object position) => SelectItem(position, false);

@@ -1,6 +1,7 @@
 // Stand-in for VOWin32APILibrary: the Win32 constants the legacy code names and the Win32 functions it
 // calls, declared as P/Invoke to the real Windows functions (user32, gdi32, shell32, kernel32, comctl32
-// messages). Handles are PTR (XSharp.__Ptr). Also the Win32 structures the code fills (namespace VO).
+// messages); PostMessage to a stand-in window queues it for the window's Dispatch. Handles are PTR
+// (XSharp.__Ptr). Also the Win32 structures the code fills (namespace VO).
 using System;
 using System.Runtime.InteropServices;
 using XSharp;
@@ -277,7 +278,11 @@ namespace VOWin32APILibrary
         [DllImport(User32)] public static extern bool ReleaseCapture();
         [DllImport(User32, EntryPoint = "SendMessageA")] public static extern int SendMessage(__Ptr hWnd, uint msg, uint wParam, int lParam);
         [DllImport(User32, EntryPoint = "SendMessageA")] public static extern int SendMessage(__Ptr hWnd, uint msg, uint wParam, IntPtr lParam);
-        [DllImport(User32, EntryPoint = "PostMessageA")] public static extern bool PostMessage(__Ptr hWnd, uint msg, uint wParam, int lParam);
+        [DllImport(User32, EntryPoint = "PostMessageA")] private static extern bool _PostMessage(__Ptr hWnd, uint msg, uint wParam, int lParam);
+
+        /// <summary>A message to a stand-in window waits in its thread's queue (VOGUIClasses.Functions.Post); others go to Windows.</summary>
+        public static bool PostMessage(__Ptr hWnd, uint msg, uint wParam, int lParam)
+            => VOGUIClasses.Functions.Post(hWnd, msg, wParam, lParam) || _PostMessage(hWnd, msg, wParam, lParam);
         [DllImport(User32)] public static extern bool EnableWindow(__Ptr hWnd, bool bEnable);
         [DllImport(User32)] public static extern __Ptr SetParent(__Ptr hWndChild, __Ptr hWndNewParent);
         [DllImport(User32)] public static extern __Ptr GetParent(__Ptr hWnd);

@@ -66,8 +66,8 @@ public class SupplierRegisterTests
     }
 
     /// <summary>
-    /// J066: the chosen supplier's tab window (SupplierDetailTabWindow, as the register makes it) shows its contacts and
-    /// its agreements on their pages.
+    /// J066: the supplier chosen in the register's list opens in its tab window (SupplierDetailTabWindow, as the register
+    /// makes it), which shows its contacts and its agreements on their pages.
     /// </summary>
     [Fact]
     public void The_suppliers_contacts_and_agreements_pages_list_its_contacts_and_agreements()
@@ -82,12 +82,15 @@ public class SupplierRegisterTests
             var window = new OpenSupplierViewWindow(LegacyProject.Open(executer, "1", user));
             window.oSLE.TextValue = "Desk 013S";
             window.oSLE.ProcessEnter();
-            var supplier = (Supplier)XSharp.__Usual.ToObject(Assert.Single(window.List.Items));
+            Assert.Single(window.List.Items);
+            Assert.True(window.Detail.TabControl.SelectTab(new __Symbol("SUPPLIERCONTACTSLISTWINDOW")));
+
+            Assert.True((bool)window.List.ListView.SelectItem(1)); // the supplier chosen in the list
 
             foreach (var (page, field, text) in new[] { ("SUPPLIERCONTACTSLISTWINDOW", "LastName", "Nordmann"), ("SUPPLIERAGREEMENTSLISTWINDOW", "agreement_no", "A-136") })
             {
                 Assert.True(window.Detail.TabControl.SelectTab(new __Symbol(page)));
-                window.Detail.Load(supplier, true);
+                window.Detail.TabSelect(new ControlNotifyEvent(window.Detail.TabControl)); // the tab control's event
                 var list = ((ListWindowCommon)XSharp.__Usual.ToObject(window.Detail.TabControl.CurrentPage)).ListView;
                 Assert.Equal(text, list.GetItemAttributes(1).GetText(new __Symbol(field)));
             }

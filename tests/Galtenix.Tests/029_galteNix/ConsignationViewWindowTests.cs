@@ -111,12 +111,14 @@ public class ConsignationViewWindowTests
             project.WindowCacheProvider = new NoWindowCaches { TenderWindowCache = cache };
             ProjectBase.CurrentInstance = project; // as the client's login sets it
             var window = new OpenConsignationViewWindow(project);
-            var order = window.Items.Select(i => (Order)XSharp.__Usual.ToObject(i)).Single(o => o.ID == 2913);
+            Assert.True(window.Tabs.TabControl.SelectTab(XSharp.RT.Functions.String2Symbol("DynTab_2913")));
+
+            ChooseRow(window.ListView, "No", "O-3"); // the order's row chosen in the list loads it into the tab window
 
             foreach (var (flagNo, value) in new[] { ("2913", "Dock 3"), ("2914", "All received") })
             {
                 Assert.True(window.Tabs.TabControl.SelectTab(XSharp.RT.Functions.String2Symbol("DynTab_" + flagNo)));
-                Assert.True(window.Tabs.Load(order, true));
+                window.Tabs.TabSelect(new VO.ControlNotifyEvent(window.Tabs.TabControl)); // the tab control's event
                 var page = (VO.Window)XSharp.__Usual.ToObject(window.Tabs.TabControl.CurrentPage);
                 Assert.Contains(value, page.GetAllChildren().Select(u => XSharp.__Usual.ToObject(u)).OfType<VO.SingleLineEdit>().Select(e => e.TextValue.ToString()));
             }
@@ -136,7 +138,7 @@ public class ConsignationViewWindowTests
     /// second received; gives the order's article list and equipment list (CONSIGNATIONOCCURRENCESPLITWINDOW) and the
     /// lamp's row in the article list.
     /// </summary>
-    private static void WithOrdersLists(Action<ConsignationArticleWindow, ConsignationEquipmentWindow, PurchaseOccurrenceSplitWindow> test)
+    private static void WithOrdersLists(Action<ConsignationArticleWindow, ConsignationEquipmentWindow, PurchaseOccurrenceSplitWindow, OpenConsignationViewWindow> test)
     {
         using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
         void Sql(string sql) => executer.ExecuteNonQuery(sql, new ParamDictionary());
@@ -162,12 +164,11 @@ public class ConsignationViewWindowTests
             project.WindowCacheProvider = new NoWindowCaches();
             ProjectBase.CurrentInstance = project; // as the client's login sets it
             var window = new OpenConsignationViewWindow(project);
-            var order = window.Items.Select(i => (Order)XSharp.__Usual.ToObject(i)).Single(o => o.ID == 2915);
             Assert.True(window.Tabs.TabControl.SelectTab(XSharp.RT.Functions.String2Symbol("CONSIGNATIONOCCURRENCESPLITWINDOW")));
-            Assert.True(window.Tabs.Load(order, true));
+            ChooseRow(window.ListView, "No", "O-5");
             var split = (PurchaseOccurrenceSplitWindow)XSharp.__Usual.ToObject(window.Tabs.TabControl.CurrentPage);
 
-            test((ConsignationArticleWindow)split.GetPaneClient(1), (ConsignationEquipmentWindow)split.GetPaneClient(2), split);
+            test((ConsignationArticleWindow)split.GetPaneClient(1), (ConsignationEquipmentWindow)split.GetPaneClient(2), split, window);
         }
         finally
         {
@@ -183,6 +184,10 @@ public class ConsignationViewWindowTests
     private static List<string> Column(VO.ListView list, string field) =>
         Enumerable.Range(1, list.ItemCount).Select(n => list.GetItemAttributes(n).GetText(XSharp.RT.Functions.String2Symbol(field))).ToList();
 
+    /// <summary>The user chooses the row whose column shows the text (the list raises its change to the window).</summary>
+    private static void ChooseRow(VO.ListView list, string field, string text) =>
+        Assert.True((bool)list.SelectItem(Column(list, field).FindIndex(t => t.Trim() == text) + 1));
+
     /// <summary>
     /// J076: the order's article list sums the lamp's equipment (two ordered, one received), and the equipment list
     /// below it, for the article chosen there, shows each individual with its receipt.
@@ -190,12 +195,12 @@ public class ConsignationViewWindowTests
     [Fact]
     public void The_orders_article_list_sums_its_equipment_and_the_equipment_list_shows_each_individual()
     {
-        WithOrdersLists((articles, equipment, split) =>
+        WithOrdersLists((articles, equipment, split, window) =>
         {
             var lamp = (ConsignationOrderEquipmentAccumulated)XSharp.__Usual.ToObject(Assert.Single(articles.Items));
             Assert.Equal((2, 1, 10, "Lumo"), (lamp.OrderedQuantity, lamp.Quantity, lamp.StatusIndex, lamp.OfferedArticle.Name));
 
-            split.AggregatedOccurrenceChanged(lamp); // the split window's hand-over of the chosen article (no list selection calls it yet)
+            Assert.True((bool)articles.ListView.SelectItem(1)); // the lamp chosen in the article list goes to the split window
 
             Assert.Equal(new[] { "29.5.1", "29.5.2" }, Column(equipment.ListView, "IndividNo"));
             Assert.Equal(new[] { "", "Scratched" }, Column(equipment.ListView, "Comment").Select(c => c.Trim()));
@@ -209,15 +214,15 @@ public class ConsignationViewWindowTests
     [Fact]
     public void The_article_lists_specification_window_loads_the_offered_article()
     {
-        WithOrdersLists((articles, equipment, split) =>
+        WithOrdersLists((articles, equipment, split, window) =>
         {
             var lamp = (ConsignationOrderEquipmentAccumulated)XSharp.__Usual.ToObject(articles.Items[0]);
             var project = (Project)ProjectBase.CurrentInstance;
             project.WindowCacheProvider = new NoWindowCaches { ArticleWindowCache = new Domain.DynGui.WindowCache("Article", false) };
-            var window = new OfferedArticleSpesificationWindow(IntPtr.Zero, project, articles, default);
+            var specification = new OfferedArticleSpesificationWindow(IntPtr.Zero, project, articles, default);
 
-            Assert.True(window.Load(lamp.OfferedArticle, false, false));
-            Assert.EndsWith("(Lumo)", (string)window.Caption);
+            Assert.True(specification.Load(lamp.OfferedArticle, false, false));
+            Assert.EndsWith("(Lumo)", (string)specification.Caption);
         });
     }
 
@@ -231,9 +236,9 @@ public class ConsignationViewWindowTests
         File.WriteAllText(template, "");
         try
         {
-            WithOrdersLists((articles, equipment, split) =>
+            WithOrdersLists((articles, equipment, split, window) =>
             {
-                split.AggregatedOccurrenceChanged((ConsignationOrderEquipmentAccumulated)XSharp.__Usual.ToObject(articles.Items[0]));
+                articles.ListView.SelectItem(1); // the lamp chosen in the article list
                 foreach (var row in new[] { 1, 2 })
                 {
                     var item = equipment.ListView.GetItemAttributes(row);
@@ -252,5 +257,23 @@ public class ConsignationViewWindowTests
         {
             File.Delete(template);
         }
+    }
+
+    /// <summary>
+    /// J076: the equipment search the view's menu starts (1257) for the chosen order, built as its starter builds it
+    /// (VulcanDialogService then shows it, a WPF frame): its option pane's search button finds the order's equipment.
+    /// </summary>
+    [Fact]
+    public void The_equipment_search_for_the_chosen_order_finds_its_equipment()
+    {
+        WithOrdersLists((articles, equipment, split, window) =>
+        {
+            var search = new ConsignationEquipmentSearchWindow(IntPtr.Zero, (Project)ProjectBase.CurrentInstance, (Order)window.GetSelectedDBRecord());
+            var options = (VO.Window)search.GetPaneClient(1);
+
+            options.ButtonClick(new VO.ControlEvent(options.GetAllChildren().Select(u => XSharp.__Usual.ToObject(u)).OfType<VO.PushButton>().Single()));
+
+            Assert.Equal(new[] { "B-29151", "B-29152" }, Column(search.ListView, "IndividBarCode").OrderBy(b => b));
+        });
     }
 }

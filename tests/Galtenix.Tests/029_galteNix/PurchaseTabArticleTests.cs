@@ -398,7 +398,7 @@ public class PurchaseTabArticleTests
         fixture.Project.User.TenderRights = PermissionLevel.FullAccess;
         var split = (PurchaseOccurrenceSplitWindow)XSharp.__Usual.ToObject(new AgreementTabWindow(fixture.Window, fixture.Project).TabControl.GetTabPage(1));
         var articles = (AgreementArticleAggregatedOccurrenceWindow)split.GetPaneClient(1);
-        Assert.True(articles.Load(fixture.Item<Agreement>("Agreement2931"), true));
+        Assert.True(split.Load(fixture.Item<Agreement>("Agreement2931"), true)); // as the tab window loads its page
 
         articles.ListView.SelectItem(1);
         Choose(articles, 1151);

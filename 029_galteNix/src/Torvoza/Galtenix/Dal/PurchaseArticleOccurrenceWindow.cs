@@ -20,4 +20,28 @@ public class PurchaseArticleOccurrenceWindow : PurchaseOccurrenceWindow
         : base(XSharp.__Usual.ToObject(oOwner), (Project)XSharp.__Usual.ToObject(oProject), cListHeader.IsString ? (string)cListHeader : null)
     {
     }
+
+    /// <summary>
+    /// The chosen article goes to the owner's AggregatedOccurrenceChanged (the split window fills its
+    /// placements pane); choosing the same one again sends nothing, an emptied list sends NIL.
+    /// </summary>
+    public override XSharp.__Usual ListViewSelectionChanged(params XSharp.__Usual[] args)
+    {
+        DBRecord oNow = this.GetSelectedDBRecord();
+        if ((object)(this.oLastChangedItem) == (object)(oNow))
+        {
+            return XSharp.__Usual._NIL;
+        }
+        if (!XSharp.RT.Functions.Empty((XSharp.__Usual)oNow) || (this.oListView.ItemCount == 0))
+        {
+            this.oLastChangedItem = oNow;
+            if (XSharp.RT.Functions.IsMethod(XSharp.__Usual.ToObject(this.Owner), "AGGREGATEDOCCURRENCECHANGED"))
+            {
+                Library_XSharp.Functions.ShowWaitCursor();
+                XSharp.RT.Functions.Send(this.Owner, (XSharp.__Usual)"AggregatedOccurrenceChanged", (XSharp.__Usual)oNow);
+                Library_XSharp.Functions.ShowNormalCursor();
+            }
+        }
+        return XSharp.__Usual._NIL;
+    }
 }
