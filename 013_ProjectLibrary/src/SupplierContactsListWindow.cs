@@ -26,6 +26,7 @@ public class SupplierContactsListWindow : DBRecordListWindow
 		this.ListViewColumNames = new __Array(new __Usual[] { Language.GetLang("LANG_FIRST_NAME"), Language.GetLang("LANG_LAST_NAME"), Language.GetLang("LANG_POSITION"), Language.GetLang("LANG_PHONE_WORK"), Language.GetLang("LANG_PHONE_CELL"), Language.GetLang("LANG_EMAIL") });
 		this.ListViewColumWidth = new __Array(new __Usual[] { 15, 20, 15, 12, 12, 25 });
 		BuildListView();
+		oListView.ContextMenu = new __Usual(new ContextMenu(new __Array(new __Usual[] { 1204, 1202 }), new __Usual(oProject), 4, 3));
 	}
 	
 	public override void Add(DBRecord oItem)

@@ -29,6 +29,7 @@ public class TenderAOWin : PurchaseArticleOccurrenceWindow
         // as they are.
         aListViewColumType = new XSharp.__Array(new XSharp.__Usual[] { "", "", "", "Price", "", "", "I", "I" });
         BuildListView();
+        oListView.ContextMenu = new XSharp.__Usual(new ContextMenu(new XSharp.__Array(new XSharp.__Usual[] { 1204 }), new XSharp.__Usual(oProject), 4, 3));
     }
 
     public virtual void AddMenuCommand(params XSharp.__Usual[] args)

@@ -11,6 +11,7 @@ public class TenderAnnouncmentListWindow : DBRecordListWindow
         this.ListViewColumNames = new XSharp.__Array(new XSharp.__Usual[] { Languages.Language.GetLang("LANG_DATE"), Languages.Language.GetLang("LANG_ANNOUNCER"), Languages.Language.GetLang("LANG_REFERENCE") });
         this.ListViewColumWidth = new XSharp.__Array(new XSharp.__Usual[] { 15, 30, 30 });
         BuildListView();
+        oListView.ContextMenu = new XSharp.__Usual(new ContextMenu(new XSharp.__Array(new XSharp.__Usual[] { 1204, 1202 }), new XSharp.__Usual(oProject), 4, 3));
     }
 
     public override void Add(DBRecord oItem)

@@ -17,6 +17,7 @@ public class SupplierTenderGroupListWindow : SupplierTenderGroupRelationListWndo
         this.ListViewColumNames = new __Array(new __Usual[] { Languages.Language.GetLang("LANG_NUMBER"), Languages.Language.GetLang("LANG_TENDER_GROUP"), Languages.Language.GetLang("LANG_CONTACT_PERSON") });
         this.ListViewColumWidth = new __Array(new __Usual[] { 10, 30, 25 });
         BuildListView();
+        oListView.ContextMenu = new __Usual(new ContextMenu(new __Array(new __Usual[] { 1204 }), new __Usual(oProject), 4, 3));
     }
 
     public virtual void AddMenuCommand(params __Usual[] args)

@@ -43,6 +43,7 @@ public class SupplierRegisterTests
             executer.ExecuteNonQuery("INSERT INTO supplier (name, organization_no) VALUES ('Brick 013S', '2'), ('Acme 013S', '1'), ('Other', '3')", new ParamDictionary());
             var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { TdbRights = PermissionLevel.Write };
             var project = new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
+            ((AppData)project.AppData).InitActions(); // as the client's start fills the menu action table
             var window = new OpenSupplierViewWindow(project);
 
             window.oSLE.TextValue = "013S";
@@ -79,7 +80,9 @@ public class SupplierRegisterTests
                 "INSERT INTO tender (tender_id, project_id, name, tender_no) VALUES (1366, '1', 'Desks', '13.6-1'); INSERT INTO agreement (agreement_id, tender_id, supplier_id, name, no) VALUES (1366, 1366, 1366, 'Desk deal', 'A-136')", new ParamDictionary());
             var user = LegacyProject.Tester();
             user.TenderRights = PermissionLevel.Write;
-            var window = new OpenSupplierViewWindow(LegacyProject.Open(executer, "1", user));
+            var project = LegacyProject.Open(executer, "1", user);
+            ((AppData)project.AppData).InitActions(); // as the client's start fills the menu action table
+            var window = new OpenSupplierViewWindow(project);
             window.oSLE.TextValue = "Desk 013S";
             window.oSLE.ProcessEnter();
             var supplier = (Supplier)XSharp.__Usual.ToObject(Assert.Single(window.List.Items));
