@@ -976,6 +976,9 @@ CREATE TABLE change_list (id serial PRIMARY KEY, name text NOT NULL, description
 -- The component types (classifications) the TDB component-type chooser searches
 -- (TdbAbstractChooseTypeAndStandardCompDialog._SearchComponentTypes).
 CREATE TABLE tdb_component_classification (classification text PRIMARY KEY, name text, examples text, synonyms text);
+-- The data types a numeric DynGui field may be given (a field's data_type); the layout editor offers
+-- those with a symbol, captioned by their IFC value type and symbol (DynamicTabWindowEditor).
+CREATE TABLE data_type (id serial PRIMARY KEY, symbol text, ifc_value_type text);
 
 -- 029 galteNix
 -- The technical database (TDB) of the legacy windows: systems under system classifications, their

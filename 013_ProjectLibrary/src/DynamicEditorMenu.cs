@@ -34,11 +34,15 @@ public class DynamicEditorMenu : _Menu
 		EnableItem(1091);
 		EnableItem(1092);
 
+		// Each button's id is its icon's index in the tool bar's image list (VO's AppendItem takes
+		// the button id first, then the menu item id).
 		ToolBar oToolBar = new ToolBar();
-		oToolBar.AppendItem(new Resource_IDT_ADD(), 1085);
-		oToolBar.AppendItem(new Resource_IDT_X(), 1086);
-		oToolBar.AppendItem(new Resource_IDT_Y(), 1087);
-		oToolBar.AppendItem(new Resource_IDT_FIND(), 1270);
+		ImageList oImageList = new ImageList(4, new Dimension(16, 16));
+		oToolBar.ImageList = oImageList;
+		oToolBar.AppendItem(oImageList.Add(new Icon(new Resource_IDT_ADD())), 1085);
+		oToolBar.AppendItem(oImageList.Add(new Icon(new Resource_IDT_X())), 1086);
+		oToolBar.AppendItem(oImageList.Add(new Icon(new Resource_IDT_Y())), 1087);
+		oToolBar.AppendItem(oImageList.Add(new Icon(new Resource_IDT_FIND())), 1270);
 		this.ToolBar = oToolBar;
 	}
 }

@@ -259,7 +259,10 @@ namespace VOWin32APILibrary
 
         private const string User32 = "user32.dll";
 
-        [DllImport(User32)] public static extern bool LockWindowUpdate(__Ptr hWnd);
+        [DllImport(User32, EntryPoint = "LockWindowUpdate")] private static extern bool _LockWindowUpdate(__Ptr hWnd);
+
+        /// <summary>Off Windows the stand-in draws no window, so nothing is locked (false).</summary>
+        public static bool LockWindowUpdate(__Ptr hWnd) => OperatingSystem.IsWindows() && _LockWindowUpdate(hWnd);
 
         /// <summary>LockWindowUpdate with a window, a handle, or null to unlock.</summary>
         public static bool LockWindowUpdate(object hWnd)
