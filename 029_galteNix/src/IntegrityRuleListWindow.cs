@@ -60,6 +60,10 @@ public partial class IntegrityRuleListWindow : ListWindow, IVulcanDialog
 		aListViewColumWidth = new __Array(new __Usual[] { 5, 25, 8, 25, 8, 8 });
 		aListViewColumType = new __Array(new __Usual[] { "N", "", "", "", "", "N" });
 		BuildListView();
+		ContextMenu oMenu = new ContextMenu(__Usual._NIL, new __Usual(oProject), 888, 888);
+		oMenu.AddItem(Languages.Language.GetLang("LANG_ADD"), new __Symbol("ADD"), 888, true);
+		oMenu.AddItem(Languages.Language.GetLang("LANG_REMOVE"), new __Symbol("REMOVE"), 888, true);
+		((VO.Control)oListView).ContextMenu = new __Usual(oMenu);
 		RefreshListView();
 	}
 	public virtual EventHandler<int> DialogClosingEvent
@@ -99,6 +103,18 @@ public partial class IntegrityRuleListWindow : ListWindow, IVulcanDialog
 	public virtual string GetCaption()
 	{
 		return (string)Caption;
+	}
+
+	/// <summary>
+	/// Closing the window ends the dialog service's wait: subscribers get 0 before the base teardown.
+	/// </summary>
+	public override __Usual Destroy(params __Usual[] aArgs)
+	{
+		if (eDialogClosingEvent != null)
+		{
+			eDialogClosingEvent.Invoke(this, 0);
+		}
+		return base.Destroy();
 	}
 
 

@@ -254,6 +254,18 @@ public class LogViewWindowItem : ResizableDialog, IVulcanDialog
     {
         return Caption;
     }
+
+    /// <summary>
+    /// Closing the window ends the dialog service's wait: subscribers get 0 before the base teardown.
+    /// </summary>
+    public override __Usual Destroy(params __Usual[] args)
+    {
+        if (DialogClosingEvent != null)
+        {
+            DialogClosingEvent.Invoke(this, 0);
+        }
+        return base.Destroy();
+    }
 }
 
 /// <summary>The entries of LogViewWindowItem: when, who, which log, what, old and new value, note.</summary>

@@ -154,6 +154,18 @@ public class RoomNameEditorViewWindow : FixedSplitWindow, IVulcanDialog
         return Caption;
     }
 
+    /// <summary>
+    /// Closing the window ends the dialog service's wait: subscribers get 0 before the base teardown.
+    /// </summary>
+    public override __Usual Destroy(params __Usual[] args)
+    {
+        if (DialogClosingEvent != null)
+        {
+            DialogClosingEvent.Invoke(this, 0);
+        }
+        return base.Destroy();
+    }
+
     [XSharp.Internal.ClipperCallingConvention(new string[] { "nResult" })]
     public virtual __Usual EndDialog(params __Usual[] args)
     {

@@ -129,6 +129,18 @@ public class TdbMaintenanceView : ListAndTabWindow, IVulcanDialog
         return this.Caption;
     }
 
+    /// <summary>
+    /// Closing the window ends the dialog service's wait: subscribers get 0 before the base teardown.
+    /// </summary>
+    public override Variant Destroy(params Variant[] args)
+    {
+        if (eDialogClosingEvent != null)
+        {
+            eDialogClosingEvent.Invoke(this, 0);
+        }
+        return base.Destroy();
+    }
+
     public virtual void AddMenuCommand()
     {
         // Id 0 marks a routine that is not yet stored.

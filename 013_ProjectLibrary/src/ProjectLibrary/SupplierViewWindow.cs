@@ -72,6 +72,18 @@ public class SupplierViewWindow : FixedSplitWindow, IVulcanDialog
     {
         return (string)Caption;
     }
+
+    /// <summary>
+    /// Closing the window ends the dialog service's wait: subscribers get 0 before the base teardown.
+    /// </summary>
+    public override __Usual Destroy(params __Usual[] args)
+    {
+        if (eDialogClosingEvent != null)
+        {
+            eDialogClosingEvent.Invoke(this, 0);
+        }
+        return base.Destroy();
+    }
     #endregion
 
     public virtual void Add(params __Usual[] args)

@@ -162,6 +162,18 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 			return (string)this.Caption;
 		}
 
+		/// <summary>
+		/// Closing the window ends the dialog service's wait: subscribers get 0 before the base teardown.
+		/// </summary>
+		public override XSharp.__Usual Destroy(params XSharp.__Usual[] args)
+		{
+			if (eDialogClosingEvent != null)
+			{
+				eDialogClosingEvent.Invoke(this, 0);
+			}
+			return base.Destroy();
+		}
+
 		private void Init()
 		{
 			this.Icon = new ICONROFUS();
