@@ -16,6 +16,11 @@ namespace Galtenix.Tests.GalteNix;
 [Collection("VoQueryLegacyTests")]
 public class LogViewWindowItemTests
 {
+    private sealed class LogWindow(Project project, Order order) : LogViewWindowItem(IntPtr.Zero, project, "ENUM_LOG_VIEW_TYPE_PURCHASE", order)
+    {
+        public LogViewWindowItemList Records => oLogWin;
+    }
+
     [Fact]
     public void The_purchase_log_of_an_order_holds_only_that_orders_entries_newest_first()
     {
@@ -36,12 +41,11 @@ public class LogViewWindowItemTests
             var project = new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
             var order = new Order(3, "O-29", "Chairs", 2, 29, new __Usual((object)project));
 
-            var logs = LogViewWindowItem.BuildLogs(project, "ENUM_LOG_VIEW_TYPE_PURCHASE");
-            var records = LogViewWindowItem.ReadLogRecords(logs, new SearchViewWindowResult(0, project), order);
-            // The window's Search hands them to its list (the window itself sets the Win32 wait cursor).
-            var list = new LogViewWindowItemList(null, project) { Items = records };
-            Assert.Equal("bob", list.ListView.GetItemAttributes(1).GetText(new __Symbol("User")));
+            // The consignation view's log command opens it through the starter, whose BuildWindow makes it so; it searches at once.
+            var window = new LogWindow(project, order);
 
+            Assert.Equal("bob", window.Records.ListView.GetItemAttributes(1).GetText(new __Symbol("User")));
+            var records = window.Records.Items;
             Assert.Equal(2, records.Length);
             var newest = (LogRecordSimple)__Usual.ToObject(records[0]);
             Assert.Equal("bob", newest.User);

@@ -114,10 +114,10 @@ public class PurchaseTabArticleTests
         var tender = fixture.Item<Tender>("Tender2931");
         var tab = new TenderTabWindow(fixture.Window, fixture.Project);
 
-        // The tab's Load goes on to the selected article's rooms under a wait cursor (Windows only): its article pane's Load.
+        Assert.True(tab.Load(tender, true));
+
         var articles = (PurchaseOccurrenceSplitWindow)XSharp.__Usual.ToObject(tab.TabControl.GetTabPage(1));
         var list = (TenderAOWin)articles.GetPaneClient(1);
-        Assert.True(list.Load(tender, true));
 
         Assert.Equal(1, list.ListView.ItemCount);
         var row = FirstRow(list.ListView);

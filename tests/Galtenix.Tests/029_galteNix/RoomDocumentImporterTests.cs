@@ -13,9 +13,11 @@ namespace Galtenix.Tests.GalteNix;
 /// <summary>
 /// J125: the room document import (RoomDocumentImporterDialog, opened by the client's legacy-dialog
 /// listener on RequestImportRoomDocumentDialog) puts a file on every room whose identifier is the
-/// file's name; its run sets the wait cursor through user32, so the test reads the rooms it matches
-/// against: the project's rooms not deleted, keyed upper-cased by the identifier chosen in the
-/// dialog (the function number unless changed), rooms sharing one key kept together.
+/// file's name; its run (DoActions) joins the folder and each file's name with a backslash
+/// (FileImportDialog._GetFiles), which Linux takes as part of the name, so there no file matches a
+/// room. The test reads the rooms the run matches against (LoadRoomsMaps): the project's rooms not
+/// deleted, keyed upper-cased by the identifier chosen in the dialog (the function number unless
+/// changed), rooms sharing one key kept together.
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class RoomDocumentImporterTests

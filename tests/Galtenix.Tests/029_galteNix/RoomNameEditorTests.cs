@@ -12,19 +12,10 @@ using User = Domain.User;
 
 namespace Galtenix.Tests.GalteNix;
 
-/// <summary>J032: the room name editor lists the room names and the descriptions of the chosen name (RoomNameChanged itself sets the
-/// Win32 wait cursor, so the test hands the name to the description pane as it does).</summary>
+/// <summary>J032: the room name editor lists the room names and, for the name chosen in its list, that name's descriptions.</summary>
 [Collection("VoQueryLegacyTests")]
 public class RoomNameEditorTests
 {
-    private sealed class EditorProbe : RoomNameEditorViewWindow
-    {
-        public EditorProbe(Project project) : base(null, project) { }
-        public RoomNameRecordName NameRecord(string name) => oNameList.GetNameRecord(name);
-        public void ShowDescriptionsOf(RoomNameRecordName name) => oDescList.NameRec = name;
-        public __Array Descriptions => oDescList.Items;
-    }
-
     [Fact]
     public void The_editor_lists_the_room_names_and_the_descriptions_of_the_chosen_one()
     {
@@ -40,14 +31,15 @@ public class RoomNameEditorTests
             executer.ExecuteNonQuery("INSERT INTO room_name_description (name, description) VALUES ('Office 029E', 'Small')", new ParamDictionary());
             var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>());
             var project = new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
-            var editor = new EditorProbe(project);
+            var editor = new RoomNameEditorViewWindow(IntPtr.Zero, project); // as its starter's BuildWindow makes it
+            var names = (RoomNameListEditorWindowName)editor.GetPaneClient(1);
+            var descriptions = (RoomNameListEditorWindowDesc)editor.GetPaneClient(2);
 
-            var name = editor.NameRecord("Office 029E");
-            Assert.NotNull(name);
-            editor.ShowDescriptionsOf(name);
+            // The name chosen in the list goes to the editor (RoomNameChanged), which shows its descriptions.
+            var row = Enumerable.Range(1, names.ListView.ItemCount).Single(n => names.ListView.GetItemAttributes(n).GetText(new __Symbol("Value")).Trim() == "Office 029E");
+            Assert.True((bool)names.ListView.SelectItem(row));
 
-            Assert.Equal(1, editor.Descriptions.Length);
-            var description = (RoomNameRecordDesc)__Usual.ToObject(editor.Descriptions[0]);
+            var description = (RoomNameRecordDesc)__Usual.ToObject(Assert.Single(descriptions.Items));
             Assert.Equal("Small", description.Value);
             Assert.Equal("Office 029E", description.Name);
         }

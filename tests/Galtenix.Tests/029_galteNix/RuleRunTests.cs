@@ -10,21 +10,16 @@ using Xunit;
 namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
-/// J039: an integrity rule run. The rule list's run (IntegrityRuleListWindow.Properties) loads the rule (RuleObject) and the
-/// result window checks each top level of the project (check_rule_in_level) into its room/article list; a room's check runs
-/// every rule as written (check_rules_in_room2). CheckProject and CheckRoom set the Win32 wait cursor first, so the probe
-/// fills the window's list from the queries they run.
+/// J039: an integrity rule run. The rule chosen in the rule list (IntegrityRuleListWindow) and double-clicked shows the rule
+/// (RuleRunDialog); its under- or over-programmed button runs it: the result window (RuleRunWindowDialog) checks each top
+/// level of the project (check_rule_in_level) into its room/article list. A room's check (RuleRunWindow.CheckRoom, which no
+/// code calls) runs every rule as written (check_rules_in_room2).
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class RuleRunTests
 {
-    private sealed class RuleRunProbe : RuleRunWindow
-    {
-        public RuleRunProbe(Project project) : base(__Usual._NIL, new __Usual(project)) { }
-        public void Fill(string sql, params __Usual[] args) { var q = new SQLQuery(sql, new __Array(args)); FillListView(q, false); q.Close(); }
-        public string Rows() => string.Join(" ", Enumerable.Range(1, oListView.ItemCount).Select(n => oListView.GetItemAttributes(n))
-            .Select(i => i.GetText(new __Symbol("room_id")) + ":" + i.GetText(new __Symbol("article_id"))).OrderBy(s => s));
-    }
+    private static string Rows(VO.ListView list) => string.Join(" ", Enumerable.Range(1, list.ItemCount).Select(n => list.GetItemAttributes(n))
+        .Select(i => i.GetText(new __Symbol("room_id")) + ":" + i.GetText(new __Symbol("article_id"))).OrderBy(s => s));
 
     private static int Id(NpgsqlTestExecuter db, string sql) => (int)db.ExecuteScalar(sql + " RETURNING id", new ParamDictionary());
 
@@ -77,27 +72,41 @@ public class RuleRunTests
             (user.RoomRights, user.EquipmentRights) = (Domain.PermissionLevel.Read, Domain.PermissionLevel.Read);
             project.WindowCacheProvider = new Desktop.Common.DynGui.DesktopWindowCacheManager(
                 new Desktop.Common.DynGui.Manager.WindowCacheFactory(null!, db, null!, () => user), user);
+
+            var rules = new IntegrityRuleListWindow((__Usual)IntPtr.Zero, project); // as its starter's BuildWindow makes it
+            var shownRule = "";
+            RuleRunWindowDialog? run = null;
+            VO.DialogWindow.Answer = shown =>
+            {
+                if (shown is RuleRunDialog choice) // the user reads the rule and presses the way to run it
+                {
+                    var controls = choice.GetAllChildren().Select(c => XSharp.__Usual.ToObject(c)).ToList();
+                    shownRule = string.Join(" | ", controls.OfType<VO.MultiLineEdit>().Select(e => (string)e.TextValue));
+                    controls.OfType<VO.PushButton>().Single(b => b.NameSym.ToString().Equals(reverse ? "RunOver" : "RunUnder", StringComparison.OrdinalIgnoreCase)).Click();
+                }
+                else
+                    run = (RuleRunWindowDialog)shown;
+            };
+            Assert.True((bool)rules.ListView.SelectItem(Enumerable.Range(1, rules.ListView.ItemCount).Single(n => rules.ListView.GetItemAttributes(n).GetText(new __Symbol("ID")).Trim() == rule.ToString())));
+            rules.ListViewMouseButtonDoubleClick(new VO.ListViewMouseEvent { Control = rules.ListView }); // the chosen rule double-clicked
+
             if (kind == "number")
-                Assert.Contains("Power - Sockets", new RuleObject(rule, project).Evaluate());
-
-            var window = new RuleRunProbe(project);
-            var levels = new SQLQuery("SELECT id FROM room_function_structure WHERE parent IS NULL AND project_id=?", new __Array(new __Usual[] { project.Number }));
-            for (; !levels.EOF; levels.Skip(1))
-                window.Fill("SELECT * FROM check_rule_in_level(?,?,?)", levels.FieldGet(1), rule, reverse);
-            levels.Close();
-
+                Assert.Contains("Power - Sockets", shownRule);
+            // The result window's list (the dialog keeps it in a private field).
+            var window = (RuleRunWindow)typeof(RuleRunWindowDialog).GetField("oRuleRunWin", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!.GetValue(run)!;
             string Named(string row) => names[row[..(row.IndexOf(':') + 1)]] + names[row[(row.IndexOf(':') + 1)..]];
-            Assert.Equal(expected, string.Join(" ", window.Rows().Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(Named)));
+            Assert.Equal(expected, string.Join(" ", Rows(window.ListView).Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(Named)));
             if (!reverse)
             {
                 // The lab's own check runs every rule (here the one) as written.
-                var room = new RuleRunProbe(project);
-                room.Fill("SELECT * FROM check_rules_in_room2(?) ORDER BY article_id", lab);
-                Assert.Equal(expected, string.Join(" ", room.Rows().Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(Named)));
+                var room = new RuleRunWindow(__Usual._NIL, new __Usual(project));
+                room.CheckRoom(lab, "1.1");
+                Assert.Equal(expected, string.Join(" ", Rows(room.ListView).Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(Named)));
             }
         }
         finally
         {
+            VO.DialogWindow.Answer = null;
             db.ExecuteNonQuery("DELETE FROM rfp_article_constraint WHERE rfp_flag_no = 'R39'; DELETE FROM occurrence WHERE room_id IN (SELECT r.id FROM room r JOIN room_function_structure f ON f.id = r.level WHERE f.project_id = 'P39')", new ParamDictionary());
             db.ExecuteNonQuery("DELETE FROM article WHERE no IN ('S39', 'W39');", new ParamDictionary());
             db.ExecuteNonQuery($"SELECT delete_room_level({top})", new ParamDictionary());
