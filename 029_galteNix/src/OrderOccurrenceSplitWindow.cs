@@ -76,8 +76,23 @@ public class OrderOIRWin : PurchaseOccurrenceInRoomWindow
 {
     protected Order oOrder;
 
+    /// <summary>
+    /// OrderOIRWin(oOwner, oProject, oListType): the rooms an offered article of the order is placed
+    /// in, with the quantity ordered, agreed and received and the owner in each room.
+    /// </summary>
     public OrderOIRWin(__Usual oOwner, __Usual oProject, Domain.EquipmentListType oListType) : base(oOwner, oProject, oListType)
     {
+        var symRoom = new __Symbol("ROOM");
+        aListViewColumFields = new __Array(new __Usual[] {
+            new __Array(new __Usual[] { 2, symRoom, "RoomFunctionNumber" }), new __Array(new __Usual[] { 2, symRoom, "Name" }),
+            "EquipmentListName", "Quantity", "QuantityInAgreement", "QuantityInConsignation", "Owner" });
+        aListViewColumNames = new __Array(new __Usual[] {
+            Languages.Language.GetLang("LANG_ROOM_FUNC_NO") + ":", Languages.Language.GetLang("LANG_NAME") + ":", Languages.Language.GetLang("LANG_EQUIPMENT_LIST") + ":",
+            Languages.Language.GetLang("LANG_ORDERED_QUANTITY") + ":", Languages.Language.GetLang("LANG_AGREEMENT") + ":",
+            Languages.Language.GetLang("LANG_QUANTITY_RECEIVED") + ":", Languages.Language.GetLang("LANG_OWNER") + ":" });
+        aListViewColumWidth = new __Array(new __Usual[] { 10, 20, 12, 9, 9, 9, 8 });
+        aListViewColumType = new __Array(new __Usual[] { "", "", "", "I", "I", "I", "" });
+        BuildListView();
     }
 
     public virtual Order Order

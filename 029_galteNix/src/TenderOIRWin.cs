@@ -23,6 +23,12 @@ public class TenderOIRWin : PurchaseOccurrenceInRoomWindow
         BuildListView();
     }
 
+    /// <summary>The rooms of the tender article chosen in the tender's article list.</summary>
+    public override __Array GetOccurrenceObjectsFromItem(DBItem oItem)
+    {
+        return ((TenderArticle)oItem).Occurrences;
+    }
+
     /// <summary>
     /// The selected rooms buy what they held as an option and hold as an option what they bought;
     /// each changed occurrence is saved.

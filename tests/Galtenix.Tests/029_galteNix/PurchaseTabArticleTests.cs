@@ -366,6 +366,27 @@ public class PurchaseTabArticleTests
         }
     }
 
+    /// <summary>
+    /// J069, J074, J075: on the tender's and the order's article page (as their tab windows make and load it) the
+    /// article chosen in the list fills the placements pane with its room.
+    /// </summary>
+    [Theory]
+    [InlineData(typeof(TenderTabWindow), "Tender2931")]
+    [InlineData(typeof(OrderTabWindow), "ORDER2931")]
+    public void The_article_chosen_on_a_tenders_and_an_orders_article_page_fills_its_placements(System.Type tabWindowType, string node)
+    {
+        using var fixture = new Fixture();
+        var tab = (PurchaseTabWindow)System.Activator.CreateInstance(tabWindowType, fixture.Window, fixture.Project)!;
+        Assert.True(tab.Load(fixture.Item<LevelItem>(node), true));
+        var split = (PurchaseOccurrenceSplitWindow)XSharp.__Usual.ToObject(tab.TabControl.GetTabPage(1));
+
+        ((DBRecordListWindow)split.GetPaneClient(1)).ListView.SelectItem(1);
+
+        var placements = ((DBRecordListWindow)split.GetPaneClient(2)).ListView;
+        Assert.Equal(1, placements.ItemCount);
+        Assert.Equal("29.001", FirstRow(placements)[0]);
+    }
+
     /// <summary>A context-menu command as VO hands it to the list window whose menu it is .</summary>
     private static void Choose(DBRecordListWindow list, int aid)
     {
