@@ -15,13 +15,14 @@ namespace Galtenix.Tests.DesktopReports;
 
 /// <summary>
 /// J113: a report whose flag has filters opens the report details dialog (015 DialogEventListener
-/// makes its view model through the container and gives it the report and the request's options);
-/// its run command builds the report through the generator the report module binds.
+/// makes its view model through the container and gives it the report and the request's options, none
+/// from the report menu, 033 ArticleReportMenuItemProvider); its run command builds the report through
+/// the generator the report module binds.
 /// </summary>
 public class ReportDetailsDialogTests
 {
     [Fact]
-    public async Task The_report_dialogs_run_asks_the_report_server_for_the_report_with_the_dialogs_options()
+    public async Task The_report_dialogs_run_asks_the_report_server_for_the_report_the_menu_picked()
     {
         using var server = new ReportServer.ReportServer("token-1");
         using var kernel = new StandardKernel();
@@ -33,7 +34,7 @@ public class ReportDetailsDialogTests
         kernel.Bind<IErrorPresenter>().ToConstant(errors);
         var dialog = kernel.Get<Func<PdfReportDetailsDialogViewModel>>()();
         dialog.Report = new Report { Id = 2, Name = "Equipment by level", FlagNumber = "20" };
-        dialog.ContentVm.SetExtraFieldValues(new Dictionary<string, string> { ["room_ids"] = "3,4" });
+        dialog.ContentVm.SetExtraFieldValues(new Dictionary<string, string>());
 
         var culture = CultureInfo.CurrentCulture;
         CultureInfo.CurrentCulture = new CultureInfo("nb-NO");
@@ -47,7 +48,7 @@ public class ReportDetailsDialogTests
         }
 
         var asked = Assert.Single(server.Requests);
-        Assert.Equal(("2", "3,4", "token-1"), (asked.Form["report-id"], asked.Form["room_ids"], asked.Token));
+        Assert.Equal(("2", "token-1"), (asked.Form["report-id"], asked.Token));
         Assert.Equal(new[] { "report 2 does not exist" }, errors.Shown);
     }
 }

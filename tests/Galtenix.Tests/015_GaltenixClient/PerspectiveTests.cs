@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection.Emit;
 using System.Runtime.CompilerServices;
 using Desktop.Common;
 using Desktop.Common.Commands;
@@ -60,7 +61,6 @@ public class PerspectiveTests
     {
         MainViewScopeTests.WithClientContainer((kernel, modules) =>
         {
-            RegisterGuidMappingsOnce(kernel);
             var commands = new LinuxCommandFactory(kernel.Get<ICommandFactory>());
             // Made with the container's services as the container makes it (its WPF-typed key properties keep Ninject's own scan from running on Linux).
             var configuration = kernel.Get<ITypeDiscoverer>().FindMultiple<IPerspectiveViewConfiguration>()
@@ -74,9 +74,10 @@ public class PerspectiveTests
             Assert.Null(perspective.ToolbarConfiguration);
             modules.ChangeModule(perspective);
 
-            // Every pane of the layout names a registered GUID (but those Linux can't register).
-            var map = GuidToPaneConfigurationMap.GuidToPaneConfigurationMapping;
-            Assert.All(perspective.CurrentLayout.Panes, pane => Assert.True(map.ContainsKey(pane.PaneGuid) || NotOnLinux.ContainsKey(pane.PaneGuid), pane.PaneGuid));
+            // Every pane of the layout names a GUID that one registrar BootStrapper.AfterLogin runs registers (two would throw there).
+            var registered = kernel.Get<IInstancesOf<INeedToRegisterGuidMappings>>().SelectMany(RegisteredGuids).ToList();
+            Assert.Empty(registered.GroupBy(guid => guid, StringComparer.OrdinalIgnoreCase).Where(guid => guid.Count() > 1).Select(guid => guid.Key));
+            Assert.All(perspective.CurrentLayout.Panes, pane => Assert.Contains(pane.PaneGuid, registered, StringComparer.OrdinalIgnoreCase));
 
             var items = perspective.ToolbarConfiguration.Tabs.SelectMany(tab => tab.Groups).SelectMany(group => group.Items).ToList();
             var scope = kernel.Get<Mediator>();
@@ -85,42 +86,15 @@ public class PerspectiveTests
     }
 
     /// <summary>
-    /// The pane GUIDs whose registrar can't run on Linux, and why: the pane's view model names its WPF
-    /// view in its base (ViewModel&lt;TView&gt;, BasePaneViewModel&lt;TView&gt;, DbParametricLazyNavigationPane&lt;,TView&gt;),
-    /// so loading it needs PresentationFramework, which the test runtime lacks, and the registrar
-    /// fails as a whole before it adds anything. Only the main lists' registrars run here.
+    /// The GUIDs a registrar's RegisterGuidToTypeMappings registers, read from its IL (the string of each ldstr)
+    /// without running it: most registrars name a view model whose base names its WPF view, which Linux can't load.
     /// </summary>
-    private static readonly Dictionary<string, Type> NotOnLinux = new()
+    private static IEnumerable<string> RegisteredGuids(INeedToRegisterGuidMappings registrar)
     {
-        ["{3F9D2B61-84C7-4E0A-B5D3-6A1E7C28F940}"] = typeof(Desktop.Rooms.Configuration.RegisterRoomsGuidMappings), // room-level navigation, LazyRoomLevelNavigationPaneView
-        ["{A186CDF5-1F03-4C9D-8F16-9057F7951650}"] = typeof(Desktop.Ifc.Configuration.RegisterCommonGuidMappings), // IFC viewer, IfcViewerView
-        ["{8E2F6A3D-41C7-4B95-A0D8-5F3C17E92B64}"] = typeof(Desktop.Common.Specification.RegisterSpecificationGuidMappings), // specification, SpecificationPaneView
-        ["{3F6C2B91-8E4D-4A7B-B1C5-7D20E9A46F13}"] = typeof(Desktop.Common.Property.RegisterPropertyGuidMappings), // properties, PropertyPanelView
-        ["{5CB35AED-5D7A-4F7D-A524-D18A6AAA6CF7}"] = typeof(Desktop.Common.Property.RegisterPropertyGuidMappings), // external item properties, PropertyPanelView
-        ["{249CB812-06D3-4199-A8A4-53164536E6B4}"] = typeof(Desktop.Common.Occurrences.ExternalComparison.RegisterOccurrenceMatchListGuidMappings), // occurrence comparison, OccurrenceMatchListPaneView
-        ["{5B0E3C1A-7D44-4E8B-9A6F-2C61D8F0B4A7}"] = typeof(Desktop.Common.Logs.RegisterLogGuidMappings), // log, LogPaneView
-    };
-
-    private static bool registered;
-
-    /// <summary>
-    /// The GUID map is static: the registrations run once per test run, each registrar once, as
-    /// BootStrapper.AfterLogin runs them after the login, so a GUID registered twice throws here.
-    /// </summary>
-    private static void RegisterGuidMappingsOnce(IKernel kernel)
-    {
-        if (registered)
-            return;
-        registered = true;
-        foreach (var registration in kernel.Get<IInstancesOf<INeedToRegisterGuidMappings>>().ToList())
-        {
-            try
-            {
-                registration.RegisterGuidToTypeMappings();
-            }
-            catch (FileNotFoundException e) when (e.FileName?.StartsWith("PresentationFramework") == true && NotOnLinux.ContainsValue(registration.GetType()))
-            {
-            }
-        }
+        var method = registrar.GetType().GetMethod(nameof(INeedToRegisterGuidMappings.RegisterGuidToTypeMappings));
+        var il = method.GetMethodBody().GetILAsByteArray();
+        for (var i = 0; i + 4 < il.Length; i++)
+            if (il[i] == OpCodes.Ldstr.Value && il[i + 4] == 0x70 && method.Module.ResolveString(BitConverter.ToInt32(il, i + 1)) is var text && Guid.TryParse(text, out _))
+                yield return text;
     }
 }

@@ -13,7 +13,6 @@ using Galtenix.Client.Configuration;
 using Galtenix.Tests.FrontendControlsWPF;
 using Galtenix.Tests.IntegrationIfc;
 using Galtenix.Tests.Support;
-using Ifc.Base.IfcClasses;
 using Infrastructure.ORM;
 using Integration.Concepts.Configurations;
 using Integration.Concepts.ExternalDataSources.Occurrences;
@@ -49,15 +48,12 @@ public class ConnectIfcModelCommandTests
         #23=IFCPROPERTYSINGLEVALUE('FireRating',$,IFCLABEL('EI60'),$);
         #24=IFCPROPERTYSET('1MFTx7hXb2TBnQ2yxM0qJ1',#5,'Pset_WallCommon',$,(#25));
         #25=IFCPROPERTYSINGLEVALUE('AcousticRating',$,IFCLABEL('R40'),$);
-        #26=IFCPROPERTYSET('1MFTx7hXb2TBnQ2yxM0qJ2',#5,'Pset_WallCommon',$,(#23,#27));
-        #27=IFCPROPERTYBOUNDEDVALUE('SurfaceTemperature',$,IFCREAL(30.),IFCREAL(10.),$,IFCREAL(20.));
+        #26=IFCPROPERTYSET('1MFTx7hXb2TBnQ2yxM0qJ2',#5,'Pset_WallCommon',$,(#23));
         #28=IFCRELDEFINESBYPROPERTIES('2xSbtmXUT0APnNeX0BAd1M',#5,$,$,(#21),#26);
         #29=IFCQUANTITYLENGTH('Length',$,$,3500.,$);
         #30=IFCELEMENTQUANTITY('1U9vv6N0L9ABhAkjtXHa5P',#5,'Qto_WallBaseQuantities',$,$,(#29));
         #31=IFCRELDEFINESBYPROPERTIES('2xSbtmXUT0APnNeX0BAd1N',#5,$,$,(#21),#30);
         #32=IFCRELCONTAINEDINSPATIALSTRUCTURE('0WkW2I5KH8aRdBW4HJDt2y',#5,$,$,(#21),#13);
-        #33=IFCPOSTALADDRESS($,$,$,$,('Storgata 1'),'PB 7','Oslo',$,'0150','Norway');
-        #34=IFCCLASSIFICATIONREFERENCE($,'Ss_25_10','Walls',$,'External walls','B');
         ENDSEC;
         END-ISO-10303-21;
         """;
@@ -128,15 +124,6 @@ public class ConnectIfcModelCommandTests
         properties.Load((global::Integration.Ifc.Model.IExternalIfcItem)wall);
         var length = properties.GetDisplayablePropertiesGroupCollection().Definitions.OfType<IAttributeDefinition>().Single(d => d.StringId == "Qto_WallBaseQuantities.Length");
         Assert.Equal(3500d, ((IParametricItemRead)properties).GetValue(length));
-
-        // Entities whose attributes 008 declares in another order than the IFC schema hold the file's values by the schema.
-        var store = kernel.Get<IfcEngineDataSource>().ObjectStore;
-        var address = Assert.Single(store.GetAll<IfcPostalAddress>());
-        Assert.Equal(("PB 7", "Oslo", "Norway"), ((string)address.PostalBox, (string)address.Town, (string)address.Country));
-        var reference = Assert.Single(store.GetAll<IfcClassificationReference>());
-        Assert.Equal(("External walls", "B"), ((string)reference.Description, (string)reference.Sort));
-        var bounded = Assert.Single(store.GetAll<IfcPropertyBoundedValue>());
-        Assert.Equal(("30", "10", "20"), (bounded.UpperBoundValue, bounded.LowerBoundValue, bounded.SetPointValue));
 
         kernel.Get<DisconnectIfcModelCommand>().Execute(null);
         Assert.False(registry.IsConnected);

@@ -35,10 +35,11 @@ public class RoomDialogTests
                 executer.ExecuteNonQuery(sql, new ParamDictionary());
             listType = (int)executer.ExecuteScalar("INSERT INTO equipment_list_type (name) VALUES ('Lab-26') RETURNING id", new ParamDictionary());
             level = (int)executer.ExecuteScalar("INSERT INTO room_function_structure (project_id, no, name) VALUES ('26', '1', 'Ground floor') RETURNING id", new ParamDictionary());
-            var room = (int)executer.ExecuteScalar($"INSERT INTO room (level, room_func_no, name, rfp_type) VALUES ({level}, '1.01', 'Lab', 1) RETURNING id", new ParamDictionary());
+            var room = (int)executer.ExecuteScalar("INSERT INTO room (level, room_func_no, name, rfp_type) VALUES (@level, '1.01', 'Lab', 1) RETURNING id", new ParamDictionary { { "level", level } });
             article = (int)executer.ExecuteScalar("INSERT INTO article (no, name) VALUES ('A-26', 'Fume hood') RETURNING article_id", new ParamDictionary());
-            executer.ExecuteNonQuery($"INSERT INTO occurrence (occurrence_no, article_id, room_id, equipment_list_type_id, quantity) VALUES ('E-26', {article}, {room}, {listType}, 3)", new ParamDictionary());
-            executer.ExecuteNonQuery($"INSERT INTO rfp_data_room (room, flag_no, group_no, group_element_no, field_no, text_data) VALUES ({room}, 'T26', '1', '1', '1', 'north')", new ParamDictionary());
+            executer.ExecuteNonQuery("INSERT INTO occurrence (occurrence_no, article_id, room_id, equipment_list_type_id, quantity) VALUES ('E-26', @article, @room, @listType, 3)",
+                new ParamDictionary { { "article", article }, { "room", room }, { "listType", listType } });
+            executer.ExecuteNonQuery("INSERT INTO rfp_data_room (room, flag_no, group_no, group_element_no, field_no, text_data) VALUES (@room, 'T26', '1', '1', '1', 'north')", new ParamDictionary { { "room", room } });
             var user = LegacyProject.Tester();
             var project = LegacyProject.Open(executer, "26", user);
             // The client's layout provider (bound to IWindowCacheProvider at the start).
@@ -59,11 +60,11 @@ public class RoomDialogTests
         }
         finally
         {
-            executer.ExecuteNonQuery($"DELETE FROM occurrence WHERE equipment_list_type_id = {listType}", new ParamDictionary());
-            executer.ExecuteNonQuery($"DELETE FROM article WHERE article_id = {article}", new ParamDictionary());
-            executer.ExecuteNonQuery($"DELETE FROM room WHERE level = {level}", new ParamDictionary());
-            executer.ExecuteNonQuery($"DELETE FROM room_function_structure WHERE id = {level}", new ParamDictionary());
-            executer.ExecuteNonQuery($"DELETE FROM equipment_list_type WHERE id = {listType}", new ParamDictionary());
+            executer.ExecuteNonQuery("DELETE FROM occurrence WHERE equipment_list_type_id = @id", new ParamDictionary { { "id", listType } });
+            executer.ExecuteNonQuery("DELETE FROM article WHERE article_id = @id", new ParamDictionary { { "id", article } });
+            executer.ExecuteNonQuery("DELETE FROM room WHERE level = @id", new ParamDictionary { { "id", level } });
+            executer.ExecuteNonQuery("DELETE FROM room_function_structure WHERE id = @id", new ParamDictionary { { "id", level } });
+            executer.ExecuteNonQuery("DELETE FROM equipment_list_type WHERE id = @id", new ParamDictionary { { "id", listType } });
             Frontend.Infrastructure.DI.Container.NinjectInstance?.Unbind<ISqlExecuter>();
             VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
         }

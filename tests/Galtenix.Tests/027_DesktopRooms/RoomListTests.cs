@@ -14,6 +14,7 @@ using Galtenix.Tests.DesktopCommon;
 using Galtenix.Tests.FrontendControlsWPF;
 using Galtenix.Tests.InfrastructureTests;
 using Galtenix.Tests.Support;
+using Infrastructure.Data;
 using Infrastructure.ORM.Property.Mapper;
 using Xunit;
 
@@ -53,7 +54,7 @@ namespace Galtenix.Tests.DesktopRooms
             public override IViewsHandler Views { get; } = views;
         }
 
-        private int Scalar(string sql) => Convert.ToInt32(executer.ExecuteScalar(sql, null!));
+        private int Scalar(string sql, object p) => Convert.ToInt32(executer.ExecuteScalar(sql, new ParamDictionary { { "p", p } }));
 
         private static ColumnBuilderFactory Columns() => new(ItemPropertyMapperFactory.CreateNew(), new ColumnBuilderTests.TestPreferences());
 
@@ -76,11 +77,11 @@ namespace Galtenix.Tests.DesktopRooms
         public void The_room_list_shows_the_projects_rooms_not_deleted_and_selects_the_chosen_rows()
         {
             var project = "P-LIST-" + Guid.NewGuid().ToString("N");
-            var level = Scalar($"INSERT INTO room_function_structure (project_id, no, name) VALUES ('{project}', '1', 'Building') RETURNING id");
-            var other = Scalar("INSERT INTO room_function_structure (project_id, no, name) VALUES ('P-OTHER', '1', 'Elsewhere') RETURNING id");
-            Scalar($"INSERT INTO room (level, room_func_no, name) VALUES ({level}, '1.01', 'Lab') RETURNING id");
-            Scalar($"INSERT INTO room (level, room_func_no, name, deleted) VALUES ({level}, '1.02', 'Old', true) RETURNING id");
-            Scalar($"INSERT INTO room (level, room_func_no, name) VALUES ({other}, '9.01', 'Foreign') RETURNING id");
+            var level = Scalar("INSERT INTO room_function_structure (project_id, no, name) VALUES (@p, '1', 'Building') RETURNING id", project);
+            var other = Scalar("INSERT INTO room_function_structure (project_id, no, name) VALUES (@p, '1', 'Elsewhere') RETURNING id", "P-OTHER");
+            Scalar("INSERT INTO room (level, room_func_no, name) VALUES (@p, '1.01', 'Lab') RETURNING id", level);
+            Scalar("INSERT INTO room (level, room_func_no, name, deleted) VALUES (@p, '1.02', 'Old', true) RETURNING id", level);
+            Scalar("INSERT INTO room (level, room_func_no, name) VALUES (@p, '9.01', 'Foreign') RETURNING id", other);
 
             var scope = new Mediator("test");
             var list = RoomList(scope, project);
@@ -95,10 +96,10 @@ namespace Galtenix.Tests.DesktopRooms
         public async Task The_shown_room_list_reads_its_rooms_again_when_the_rooms_are_refreshed()
         {
             var project = "P-LIST-" + Guid.NewGuid().ToString("N");
-            var level = Scalar($"INSERT INTO room_function_structure (project_id, no, name) VALUES ('{project}', '1', 'Building') RETURNING id");
+            var level = Scalar("INSERT INTO room_function_structure (project_id, no, name) VALUES (@p, '1', 'Building') RETURNING id", project);
             var list = RoomList(new Mediator("test"), project);
             Assert.Empty(list.Items);
-            Scalar($"INSERT INTO room (level, room_func_no, name) VALUES ({level}, '1.01', 'Synced') RETURNING id");
+            Scalar("INSERT INTO room (level, room_func_no, name) VALUES (@p, '1.01', 'Synced') RETURNING id", level);
 
             await Messenger.GlobalMessenger.PublishAsync(new RefreshRoomsEvent(), CancellationToken.None);
 
@@ -114,7 +115,7 @@ namespace Galtenix.Tests.DesktopRooms
                 new NpgsqlTestItemBuilderFactory(executer), Columns().Create<RoomTemplate>(), new TitleHandler(scope, new TitleGenerationRules()),
                 new ParametricItemViewModelFactory<RoomTemplate, ParametricItemListItemViewModel<RoomTemplate>>()));
             var name = "Updated " + Guid.NewGuid().ToString("N");
-            Scalar($"INSERT INTO standard_room (room_func_no, name) VALUES ('T-1', '{name}') RETURNING id");
+            Scalar("INSERT INTO standard_room (room_func_no, name) VALUES ('T-1', @p) RETURNING id", name);
             Assert.DoesNotContain(list.Items, row => row.Item.Name == name);
             var user = new User("anna", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { RoomRights = PermissionLevel.Write };
 

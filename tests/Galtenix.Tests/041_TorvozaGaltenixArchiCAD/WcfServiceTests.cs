@@ -92,8 +92,10 @@ public sealed class WcfServiceTests
     /// <summary>Stores an ArchiCAD attribute configuration keyed by one database attribute and one ArchiCAD parameter.</summary>
     private static void StoreConfiguration(NpgsqlTestExecuter executer, string type, string name, bool isDefault, string galtenixKey, string parameter)
     {
-        var id = Insert(executer, $"INSERT INTO external_app_configuration (name, config_type, available_to_users, is_default) VALUES ('{name}', '{type}', true, {isDefault}) RETURNING id");
-        Insert(executer, $"INSERT INTO external_app_configuration_element (configuration, galtenix_attribute_id, direction, external_attribute_id) VALUES ({id}, '{galtenixKey}', 0, '{parameter}') RETURNING id");
+        var id = Insert(executer, "INSERT INTO external_app_configuration (name, config_type, available_to_users, is_default) VALUES (@name, @type, true, @isDefault) RETURNING id",
+            new ParamDictionary { { "name", name }, { "type", type }, { "isDefault", isDefault } });
+        Insert(executer, "INSERT INTO external_app_configuration_element (configuration, galtenix_attribute_id, direction, external_attribute_id) VALUES (@id, @key, 0, @parameter) RETURNING id",
+            new ParamDictionary { { "id", id }, { "key", galtenixKey }, { "parameter", parameter } });
     }
 
     private static ArchiCadHost CreateModel()
@@ -150,7 +152,7 @@ public sealed class WcfServiceTests
         }
     }
 
-    private static int Insert(NpgsqlTestExecuter executer, string sql) => Convert.ToInt32(executer.ExecuteScalar(sql, new ParamDictionary()));
+    private static int Insert(NpgsqlTestExecuter executer, string sql, ParamDictionary parameters = null) => Convert.ToInt32(executer.ExecuteScalar(sql, parameters ?? new ParamDictionary()));
 
     /// <summary>J097, J150: once ArchiCAD has unloaded the add-in, the client finds no selection service.</summary>
     [Fact]
@@ -177,7 +179,7 @@ public sealed class WcfServiceTests
             {
                 Messenger.GlobalMessenger.UnsubscribeFrom<RequestRoomDialog<Room>>(DialogListener);
                 Messenger.GlobalMessenger.SubscribeTo(onRequest);
-                Insert(executer, $"INSERT INTO room (id, room_func_no, name) VALUES ({LinkedRoomId}, '1.01', 'Ward') RETURNING id");
+                Insert(executer, "INSERT INTO room (id, room_func_no, name) VALUES (@id, '1.01', 'Ward') RETURNING id", new ParamDictionary { { "id", LinkedRoomId } });
                 ArchiCad.SelectZone(new AcZoneItem("Z2"));
 
                 Assert.True(ArchiCad.OpenRoomDataSheet(out var errMsg), errMsg);
