@@ -3,11 +3,14 @@
 -- One section a part; each part adds to its own section.
 
 -- 031 Infrastructure
--- The names of the room function structure levels and the program's preferences, read by the
--- database error translation (application error 117: the structure name at the configured depth).
+-- The names of the room function structure levels (a project's, by depth: 030's level names) and the
+-- program's preferences, read by the database error translation (application error 117: the structure
+-- name at the configured depth).
 CREATE TABLE IF NOT EXISTS room_function_structure_name (
-    no integer PRIMARY KEY,
-    name text NOT NULL
+    no integer NOT NULL,
+    name text NOT NULL,
+    project_id text,
+    UNIQUE (project_id, no)
 );
 CREATE TABLE IF NOT EXISTS preferences (
     name text PRIMARY KEY,

@@ -1,4 +1,3 @@
-using System.Reflection;
 using Domain;
 using Frontend.Infrastructure.DI;
 using Galtenix.Tests.GaltenixClient;
@@ -15,7 +14,8 @@ namespace Galtenix.Tests.ProjectLibrary;
 
 /// <summary>
 /// J133: a layout editor as the client's legacy-dialog listener (AppControllerEventListener) opens it: its starter builds
-/// the editor over the client's container, with the editor's tool bar and the data types a numeric field may be given.
+/// the editor over the client's container, with the editor's tool bar and the data types a numeric field may be given, and
+/// shows it; closing it ends the dialog service's wait.
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class LayoutEditorTests
@@ -44,14 +44,13 @@ public class LayoutEditorTests
         {
             var project = LegacyProject.Open(executer, "1", user);
             ProjectBase.CurrentInstance = project;
-            var starter = new RdsDynGuiEditorDialogStarter();
-            // Start keeps the project for the dialog service, which then calls BuildWindow.
-            typeof(RdsDynGuiEditorDialogStarter).GetField("oProject", BindingFlags.NonPublic | BindingFlags.Instance)!.SetValue(starter, project);
+            VO.ToolBar? toolBar = null;
 
-            var editor = starter.BuildWindow(System.IntPtr.Zero, System.Array.Empty<object>());
+            var shown = LegacyDialog.Open(() => new RdsDynGuiEditorDialogStarter().Start(project),
+                editor => toolBar = (VO.ToolBar)XSharp.__Usual.ToObject(((VO.Window)editor).ToolBar));
 
-            var toolBar = (VO.ToolBar)XSharp.__Usual.ToObject(((VO.Window)editor).ToolBar);
-            Assert.True(toolBar.IsItemEnabled(1085));
+            Assert.IsType<Desktop.Common.Dialogs.Legacy.Implementation.DynamicTabWindowEditor>(Assert.Single(shown));
+            Assert.True(toolBar!.IsItemEnabled(1085));
             Assert.False(toolBar.IsItemEnabled(1086));
         }
         finally

@@ -8,6 +8,7 @@ using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;
 using galteNix;
 using Xunit;
+using IVulcanDialog = Desktop.Common.Dialogs.Legacy.IVulcanDialog;
 using PermissionLevel = Domain.PermissionLevel;
 using User = Domain.User;
 
@@ -259,21 +260,65 @@ public class ConsignationViewWindowTests
         }
     }
 
+    /// <summary>The view's menu item run for the chosen order (as VO sends it); user acts on the dialog its starter opens.</summary>
+    private static IVulcanDialog RunMenuItem(OpenConsignationViewWindow window, int item, Action<IVulcanDialog> user) => Assert.Single(LegacyDialog.Open(
+        () => window.MenuCommand(new VO.MenuCommandEvent((VO.Menu)window.Menu, item, window)), user));
+
     /// <summary>
-    /// J076: the equipment search the view's menu starts (1257) for the chosen order, built as its starter builds it
-    /// (VulcanDialogService then shows it, a WPF frame): its option pane's search button finds the order's equipment.
+    /// J076: the view's equipment search item (1257) opens the search for the chosen order through its starter: its
+    /// option pane's search button finds the order's equipment.
     /// </summary>
     [Fact]
     public void The_equipment_search_for_the_chosen_order_finds_its_equipment()
     {
         WithOrdersLists((articles, equipment, split, window) =>
         {
-            var search = new ConsignationEquipmentSearchWindow(IntPtr.Zero, (Project)ProjectBase.CurrentInstance, (Order)window.GetSelectedDBRecord());
-            var options = (VO.Window)search.GetPaneClient(1);
+            var found = new List<string>();
 
-            options.ButtonClick(new VO.ControlEvent(options.GetAllChildren().Select(u => XSharp.__Usual.ToObject(u)).OfType<VO.PushButton>().Single()));
+            var search = RunMenuItem(window, 1257, dialog =>
+            {
+                var options = (VO.Window)((ConsignationEquipmentSearchWindow)dialog).GetPaneClient(1);
+                options.ButtonClick(new VO.ControlEvent(options.GetAllChildren().Select(u => XSharp.__Usual.ToObject(u)).OfType<VO.PushButton>().Single()));
+                found = Column(((ConsignationEquipmentSearchWindow)dialog).ListView, "IndividBarCode");
+            });
 
-            Assert.Equal(new[] { "B-29151", "B-29152" }, Column(search.ListView, "IndividBarCode").OrderBy(b => b));
+            Assert.IsType<ConsignationEquipmentSearchWindow>(search);
+            Assert.Equal(new[] { "B-29151", "B-29152" }, found.OrderBy(b => b));
         });
+    }
+
+    /// <summary>
+    /// J076, J128: the view's log item (3004) opens the chosen order's purchase log through its starter (for a project
+    /// with level names): it holds only that order's entries, newest first.
+    /// </summary>
+    [Fact]
+    public void The_log_item_shows_the_chosen_orders_purchase_log()
+    {
+        using var db = new NpgsqlTestExecuter(TestDatabase.Open());
+        var order = new ParamDictionary { { "p", "1" }, { "level", "Building" }, { "o", 2915 }, { "other", 2916 } };
+        db.ExecuteNonQuery("INSERT INTO room_function_structure_name (project_id, no, name) VALUES (@p, 1, @level); " +
+            "INSERT INTO tender_order_log (tender_id, agreement_id, order_id, time, username, field, old_value, new_value) VALUES " +
+            "(@o, @o, @o, '2026-01-01 10:00', 'ann', 'delivery_date', '', '2026-02-01'), (@o, @o, @o, '2026-01-02 10:00', 'bob', 'delivery_date', '2026-02-01', '2026-03-01'), " +
+            "(@o, @o, @other, '2026-01-03 10:00', 'cid', 'name', 'Desk', 'Desks')", order);
+        try
+        {
+            WithOrdersLists((articles, equipment, split, window) =>
+            {
+                var users = new List<string>();
+
+                var log = RunMenuItem(window, 3004, dialog =>
+                {
+                    var list = (LogViewWindowItemList)typeof(LogViewWindowItem).GetField("oLogWin", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!.GetValue(dialog)!;
+                    users = Column(list.ListView, "User");
+                });
+
+                Assert.IsType<LogViewWindowItem>(log);
+                Assert.Equal(new[] { "bob", "ann" }, users.Select(u => u.Trim()));
+            });
+        }
+        finally
+        {
+            db.ExecuteNonQuery("DELETE FROM tender_order_log WHERE tender_id = @o; DELETE FROM room_function_structure_name WHERE project_id = @p", order);
+        }
     }
 }

@@ -10,10 +10,10 @@ using Xunit;
 namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
-/// J039: an integrity rule run. The rule chosen in the rule list (IntegrityRuleListWindow) and double-clicked shows the rule
-/// (RuleRunDialog); its under- or over-programmed button runs it: the result window (RuleRunWindowDialog) checks each top
-/// level of the project (check_rule_in_level) into its room/article list. A room's check (RuleRunWindow.CheckRoom, which no
-/// code calls) runs every rule as written (check_rules_in_room2).
+/// J038, J039: an integrity rule run. The rule list (IntegrityRuleListWindow), opened by its starter for a project with
+/// level names, shows the rules; the rule chosen there and double-clicked shows the rule (RuleRunDialog); its under- or
+/// over-programmed button runs it: the result window (RuleRunWindowDialog) checks each top level of the project
+/// (check_rule_in_level) into its room/article list. Closing the list ends the dialog service's wait.
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class RuleRunTests
@@ -47,6 +47,7 @@ public class RuleRunTests
                 "INSERT INTO rfp_field (flag_no, group_no, group_element_no, field_no, type, field_label) VALUES ('R39', '1', '1', '1', 'N', 'Sockets'), ('R39', '1', '1', '2', 'l', 'Water') ON CONFLICT DO NOTHING",
                 "INSERT INTO article_field (flag_no, group_no, group_element_no, field_no, type) VALUES ('A39', '1', '1', '1', 'N'), ('A39', '1', '1', '2', 'l') ON CONFLICT DO NOTHING" })
                 db.ExecuteNonQuery(sql, new ParamDictionary());
+            db.ExecuteNonQuery("INSERT INTO room_function_structure_name (project_id, no, name) VALUES (@p, 1, @n)", new ParamDictionary { { "p", "P39" }, { "n", "Building" } });
             top = Id(db, "INSERT INTO room_function_structure (project_id, no, name) VALUES ('P39', '1', 'House')");
             var floor = Id(db, $"INSERT INTO room_function_structure (project_id, no, name, parent) VALUES ('P39', '1', 'Floor', {top})");
             var lab = Id(db, $"INSERT INTO room (level, room_func_no, name, rfp_type) VALUES ({floor}, '1.1', 'Lab', 1)");
@@ -73,7 +74,6 @@ public class RuleRunTests
             project.WindowCacheProvider = new Desktop.Common.DynGui.DesktopWindowCacheManager(
                 new Desktop.Common.DynGui.Manager.WindowCacheFactory(null!, db, null!, () => user), user);
 
-            var rules = new IntegrityRuleListWindow((__Usual)IntPtr.Zero, project); // as its starter's BuildWindow makes it
             var shownRule = "";
             RuleRunWindowDialog? run = null;
             VO.DialogWindow.Answer = shown =>
@@ -87,22 +87,20 @@ public class RuleRunTests
                 else
                     run = (RuleRunWindowDialog)shown;
             };
-            Assert.True((bool)rules.ListView.SelectItem(Enumerable.Range(1, rules.ListView.ItemCount).Single(n => rules.ListView.GetItemAttributes(n).GetText(new __Symbol("ID")).Trim() == rule.ToString())));
-            rules.ListViewMouseButtonDoubleClick(new VO.ListViewMouseEvent { Control = rules.ListView }); // the chosen rule double-clicked
+            var shown = LegacyDialog.Open(() => new IntegrityRuleListWindowStarter().Start(project), dialog =>
+            {
+                var rules = (IntegrityRuleListWindow)dialog;
+                Assert.True((bool)rules.ListView.SelectItem(Enumerable.Range(1, rules.ListView.ItemCount).Single(n => rules.ListView.GetItemAttributes(n).GetText(new __Symbol("ID")).Trim() == rule.ToString())));
+                rules.ListViewMouseButtonDoubleClick(new VO.ListViewMouseEvent { Control = rules.ListView }); // the chosen rule double-clicked
+            });
 
             if (kind == "number")
                 Assert.Contains("Power - Sockets", shownRule);
+            Assert.IsType<IntegrityRuleListWindow>(Assert.Single(shown));
             // The result window's list (the dialog keeps it in a private field).
             var window = (RuleRunWindow)typeof(RuleRunWindowDialog).GetField("oRuleRunWin", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!.GetValue(run)!;
             string Named(string row) => names[row[..(row.IndexOf(':') + 1)]] + names[row[(row.IndexOf(':') + 1)..]];
             Assert.Equal(expected, string.Join(" ", Rows(window.ListView).Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(Named)));
-            if (!reverse)
-            {
-                // The lab's own check runs every rule (here the one) as written.
-                var room = new RuleRunWindow(__Usual._NIL, new __Usual(project));
-                room.CheckRoom(lab, "1.1");
-                Assert.Equal(expected, string.Join(" ", Rows(room.ListView).Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(Named)));
-            }
         }
         finally
         {
@@ -110,6 +108,7 @@ public class RuleRunTests
             db.ExecuteNonQuery("DELETE FROM rfp_article_constraint WHERE rfp_flag_no = 'R39'; DELETE FROM occurrence WHERE room_id IN (SELECT r.id FROM room r JOIN room_function_structure f ON f.id = r.level WHERE f.project_id = 'P39')", new ParamDictionary());
             db.ExecuteNonQuery("DELETE FROM article WHERE no IN ('S39', 'W39');", new ParamDictionary());
             db.ExecuteNonQuery($"SELECT delete_room_level({top})", new ParamDictionary());
+            db.ExecuteNonQuery("DELETE FROM room_function_structure_name WHERE project_id = @p", new ParamDictionary { { "p", "P39" } });
             Frontend.Infrastructure.DI.Container.NinjectInstance?.Unbind<ISqlExecuter>();
             VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
         }

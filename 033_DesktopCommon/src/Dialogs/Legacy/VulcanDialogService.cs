@@ -28,22 +28,11 @@ namespace Desktop.Common.Dialogs.Legacy
             if (dialog is IVulcanDialogThatDrawControls drawing)
                 drawing.DrawControls();
 
-            var frame = new DispatcherFrame();
-            var closed = false;
-            dialog.DialogClosingEvent += (sender, result) =>
-            {
-                closed = true;
-                frame.Continue = false;
-            };
-
             if (owner != IntPtr.Zero)
                 EnableWindow(owner, false);
             try
             {
-                ShowWindow(dialog.GetHandle(), SwShow);
-                dialog.Focus();
-                if (!closed)
-                    Dispatcher.PushFrame(frame);
+                ShowAndWait(dialog);
             }
             finally
             {
@@ -55,6 +44,27 @@ namespace Desktop.Common.Dialogs.Legacy
             }
 
             return dialog;
+        }
+
+        /// <summary>
+        /// Shows the built dialog and returns once it has raised its closing event; meanwhile WPF's dispatcher
+        /// runs the windows' messages. A host without WPF (the tests on Linux, where no window is shown) sets its own.
+        /// </summary>
+        public static Action<IVulcanDialog> ShowAndWait { get; set; } = ShowOnDispatcher;
+
+        private static void ShowOnDispatcher(IVulcanDialog dialog)
+        {
+            var frame = new DispatcherFrame();
+            var closed = false;
+            dialog.DialogClosingEvent += (sender, result) =>
+            {
+                closed = true;
+                frame.Continue = false;
+            };
+            ShowWindow(dialog.GetHandle(), SwShow);
+            dialog.Focus();
+            if (!closed)
+                Dispatcher.PushFrame(frame);
         }
 
         [DllImport("user32.dll")]
