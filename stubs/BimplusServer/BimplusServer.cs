@@ -8,6 +8,10 @@
 //   GET    v2/{team}/objects/{id}?type=Room   the rooms of a project (id of the project) or one room (its id)
 //   GET    v2/{team}/objects/{project id}     the project's object: its "project" group names its properties template
 //   PUT    v2/{team}/objects/{id}             sets the attribute values sent, answers the room's type and attributes
+//   GET    v2/content/freeattributes          the free attributes (group "content", by id) set on the rooms kept
+//   GET    v2/{team}/projects/{id}/attributes the free attributes set on the project's rooms
+//   GET    v2/{team}/element-types/{type}/attributetemplates?projectAttributeTemplate={id}
+//                                              a project's properties template's attribute groups (it keeps none)
 // Every call but authorize needs "Authorization: <token_type> <access_token>" with a live token (else 401).
 using System;
 using System.Collections.Concurrent;
@@ -155,6 +159,9 @@ public sealed class BimplusServer : IDisposable
             if (method == "GET" && segments.Length == 2 && segments[1] == "teams")
                 return (200, new JArray(teams.Select(t => new JObject { ["id"] = t.Id, ["slug"] = t.Slug, ["displayname"] = t.Name, ["name"] = t.Name })));
 
+            if (method == "GET" && segments.Length == 3 && segments[1] == "content" && segments[2] == "freeattributes")
+                return (200, FreeAttributes(rooms));
+
             var team = segments[1];
             if (teams.All(t => t.Slug != team))
                 return NotFound();
@@ -162,6 +169,14 @@ public sealed class BimplusServer : IDisposable
             if (method == "GET" && segments.Length == 3 && segments[2] == "projects")
                 return (200, new JArray(projects.Where(p => p.TeamSlug == team)
                     .Select(p => new JObject { ["id"] = p.Id, ["teamSlug"] = p.TeamSlug, ["name"] = p.Name, ["hasWriteAccess"] = true })));
+
+            if (method == "GET" && segments.Length == 5 && segments[2] == "projects" && segments[4] == "attributes"
+                && Guid.TryParse(segments[3], out var projectId) && projects.Any(p => p.Id == projectId && p.TeamSlug == team))
+                return (200, FreeAttributes(request.QueryString["type"] == "Room" ? rooms.Where(r => r.ProjectId == projectId) : Enumerable.Empty<Room>()));
+
+            if (method == "GET" && segments.Length == 5 && segments[2] == "element-types" && segments[4] == "attributetemplates"
+                && projects.Any(p => p.TeamSlug == team && p.PropertiesTemplate.ToString() == request.QueryString["projectAttributeTemplate"]))
+                return (200, new JArray());
 
             if (segments.Length == 4 && segments[2] == "objects" && Guid.TryParse(segments[3], out var id))
             {
@@ -256,6 +271,12 @@ public sealed class BimplusServer : IDisposable
 
         return (200, new JObject { ["type"] = "Room", ["attributes"] = room.Attributes.DeepClone() });
     }
+
+    /// <summary>The free attributes set on the rooms, each once: the attributes of group "content" named by their id.</summary>
+    private static JArray FreeAttributes(IEnumerable<Room> of) =>
+        new(of.SelectMany(r => (r.Attributes["content"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
+            .Where(attribute => Guid.TryParse(attribute.Name, out _)).Select(attribute => attribute.Name).Distinct()
+            .Select(attributeId => new JObject { ["id"] = attributeId }));
 
     private bool IsAuthorized(HttpListenerRequest request)
     {

@@ -18,11 +18,9 @@ namespace Integration.Bimplus.Rooms
 			IItemCache itemCache,
 			IItemPropertyMapper<Room> mapper, IBimplusDataSource dataSource, IExternalAttributeManager externalAttributeManager) : base(galtenixAttributeManager, "bimplus-room", itemCache, BuiltInConfigurationId.BimplusRoom)
         {
-            // The number is only read from the remote IFC id, never written back, so a local edit
-            // cannot change the key used to match rooms.
-            AddElement(mapper.GetProperty(x => x.RoomFunctionNumber).StringId, BimPlusRoomAttributeIds.IfcId, AttributeConfigurationElementDirection.External_to_Galtenix);
-            // The local number is written into the remote name, so the two mappings for it run in
-            // opposite directions.
+            // The number and the remote IFC id are the key the rooms are matched by.
+            AddElement(mapper.GetProperty(x => x.RoomFunctionNumber).StringId, BimPlusRoomAttributeIds.IfcId, AttributeConfigurationElementDirection.Key);
+            // The local number is also written into the remote name.
             AddElement(mapper.GetProperty(x => x.RoomFunctionNumber).StringId, BimPlusRoomAttributeIds.Name, AttributeConfigurationElementDirection.Galtenix_to_External);
 
             // Blocks on the remote call; the constructor fails if the attribute list cannot be

@@ -31,17 +31,24 @@ namespace Frontend.Infrastructure.Registry
         public static bool ReadBooleanDefaultTrue(Key key) => ReadInt(key, 1) != 0;
 
         public static void WriteString(Key key, string value) =>
-            Microsoft.Win32.Registry.SetValue(key.Path, key.RegistryKey, value ?? string.Empty, Microsoft.Win32.RegistryValueKind.String);
+            SetValue(key, value ?? string.Empty, Microsoft.Win32.RegistryValueKind.String);
 
         public static void WriteStringArray(Key key, string[] values) =>
-            Microsoft.Win32.Registry.SetValue(key.Path, key.RegistryKey, values ?? Array.Empty<string>(), Microsoft.Win32.RegistryValueKind.MultiString);
+            SetValue(key, values ?? Array.Empty<string>(), Microsoft.Win32.RegistryValueKind.MultiString);
 
         public static void WriteInt(Key key, int value) =>
-            Microsoft.Win32.Registry.SetValue(key.Path, key.RegistryKey, value, Microsoft.Win32.RegistryValueKind.DWord);
+            SetValue(key, value, Microsoft.Win32.RegistryValueKind.DWord);
 
         public static void WriteBoolean(Key key, bool value) => WriteInt(key, value ? 1 : 0);
 
-        private static object ReadValue(Key key) => Microsoft.Win32.Registry.GetValue(key.Path, key.RegistryKey, null);
+        // Off Windows there is no registry: every value reads as missing and a write keeps nothing.
+        private static object ReadValue(Key key) => OperatingSystem.IsWindows() ? Microsoft.Win32.Registry.GetValue(key.Path, key.RegistryKey, null) : null;
+
+        private static void SetValue(Key key, object value, Microsoft.Win32.RegistryValueKind kind)
+        {
+            if (OperatingSystem.IsWindows())
+                Microsoft.Win32.Registry.SetValue(key.Path, key.RegistryKey, value, kind);
+        }
 
         /// <summary>
         /// A registry value: its name, its key path, and whether it is left out of settings

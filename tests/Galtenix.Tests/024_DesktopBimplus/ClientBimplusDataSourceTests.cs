@@ -1,14 +1,29 @@
 using System.Net.Http;
 using Desktop.Bimplus;
+using Desktop.Bimplus.Commands;
 using Desktop.Bimplus.Configuration;
 using Desktop.Bimplus.Dialogs;
+using Desktop.Common.Commands;
+using Desktop.Common.Events;
+using Frontend.Infrastructure;
+using Frontend.Infrastructure.Commands;
+using Frontend.Infrastructure.DI;
+using Frontend.Infrastructure.Notification;
 using Frontend.Integration.ConnectionStatus;
+using Galtenix.Tests.GaltenixClient;
+using Galtenix.Tests.InfrastructureTests;
+using Galtenix.Tests.Support;
+using Infrastructure.Data;
 using Infrastructure.Preferences;
 using Infrastructure.StaticProxies;
+using Infrastructure.Tasks;
 using Infrastructure.TypeDiscovery;
 using Integration.Concepts.ConnectionStatus;
 using Integration.Concepts.ExternalDataSources;
+using Newtonsoft.Json.Linq;
 using Ninject;
+using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.Library;
 using Xunit;
 
 namespace Galtenix.Tests.DesktopBimplus
@@ -18,6 +33,7 @@ namespace Galtenix.Tests.DesktopBimplus
     /// source signs in at the server named by the database preference (the Bimplus stand-in), and
     /// the data source registry follows its connection.
     /// </summary>
+    [Collection(nameof(Galtenix.Tests.TorvozaGaltenix.ProjectBaseTests))]
     public sealed class ClientBimplusDataSourceTests : IDisposable
     {
         private readonly BimplusServer.BimplusServer server = new();
@@ -85,32 +101,91 @@ namespace Galtenix.Tests.DesktopBimplus
             Assert.Null(registry.GetCurrentDataSource());
         }
 
+        /// <summary>The user at the Bimplus dialogs (WPF controls): signs in with each password in turn, then chooses the team and project.</summary>
+        private sealed class BimplusUser(IKernel kernel, params string[] passwords) : IBimplusDialogService
+        {
+            public Queue<string> Passwords { get; } = new(passwords);
+
+            public LoginDialogResult ShowLoginDialog() =>
+                new(Passwords.Count > 0, "", "anna@example.org", Passwords.Count > 0 ? Passwords.Dequeue() : null, false);
+
+            public TeamProjectResult ShowTeamProjectSelectionDialog()
+            {
+                var dialog = kernel.Get<TeamProjectViewModel>();
+                dialog.Team = dialog.Teams.Single(team => team.DisplayName == "Planning");
+                dialog.Project = dialog.Projects.Single(project => project.Name == "Hospital");
+                dialog.OkCommand.Execute(null);
+                var template = AsyncHelper.RunSync(() => kernel.Get<global::Integration.Bimplus.IBimplusApi>().GetDefaultAttributeTemplateIdAsync(dialog.TeamSlug, dialog.ProjectId));
+                return new TeamProjectResult(dialog.DialogResult, dialog.TeamSlug, dialog.ProjectId, template!.Value);
+            }
+        }
+
+        private int refreshes;
+
+        private void OnRefreshRooms(RefreshRoomsEvent _) => refreshes++;
+
         /// <summary>
-        /// Once signed in, the connect command asks for a team and project (J094): the dialog's view
-        /// model, as the container makes it, lists the user's teams and the chosen team's projects,
-        /// and its OK is offered once both are chosen.
+        /// J094 and J095 from the Rooms ribbon, through the client's container: connect asks again after a
+        /// refused sign-in, then for the team and project; the sync dialog's OK, with the default
+        /// configuration (none saved), matches the project's rooms with the Bimplus project's by the room
+        /// number, writes the number into the Bimplus room's name, deletes the room found only here and has
+        /// the room lists refreshed.
         /// </summary>
         [Fact]
-        public async Task The_team_and_project_dialogs_view_model_lists_the_teams_and_the_chosen_teams_projects()
+        public async Task From_the_rooms_ribbon_connect_then_sync_runs_the_room_sync_with_the_default_configuration()
         {
             server.AddUser("anna@example.org", "secret");
             server.AddTeam("planning", "Planning");
-            server.AddTeam("other", "Other");
             var hospital = server.AddProject("planning", "Hospital");
-            server.AddProject("other", "School");
-            var source = Assert.IsAssignableFrom<IClientBimplusDataSource>(Assert.Single(kernel.Get<IFrontendExternalDataSourceRegistry>().GetAvailableDataSources()));
-            Assert.True(await source.ConnectAsync("anna@example.org", "secret"));
+            var remote = server.AddRoom(hospital, Guid.NewGuid(), JObject.Parse(@"{ ""ifc"": { ""ifcgloballyuniqueid"": ""1.01"" } }"));
 
-            var dialog = kernel.Get<TeamProjectViewModel>();
-            Assert.Equal(new[] { "Planning", "Other" }, dialog.Teams.Select(team => team.DisplayName));
-            Assert.False(dialog.OkCommand.CanExecute(null));
-            dialog.Team = dialog.Teams.First();
-            dialog.Project = Assert.Single(dialog.Projects);
-            Assert.True(dialog.OkCommand.CanExecute(null));
-            dialog.OkCommand.Execute(null);
+            using var client = ClientContainerTests.ClientKernel();
+            using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+            var projectId = "bimplus-" + Guid.NewGuid().ToString("N");
+            var level = executer.ExecuteScalar("INSERT INTO room_function_structure (project_id, no, name) VALUES (:project, '1', 'Level 1') RETURNING id", new ParamDictionary { { "project", projectId } });
+            foreach (var number in new[] { "1.01", "1.02" })
+                executer.ExecuteNonQuery("INSERT INTO room (level, room_func_no, name) VALUES (:level, :number, 'Lab')", new ParamDictionary { { "level", level }, { "number", number } });
+            var user = new Domain.User("anna", new Dictionary<string, Domain.PermissionLevel>(), new Dictionary<string, string>()) { RoomRights = Domain.PermissionLevel.Write };
+            var transaction = executer.BeginTransaction();
+            executer.ExecuteNonQuery("INSERT INTO preferences (name, value) VALUES ('bimplus-server-url', :url)", new ParamDictionary { { "url", server.Address.ToString() } });
+            var appData = new BaseAppData(executer, "127.0.0.1", "galtenix_test", user);
+            transaction.Rollback();
+            var previousProject = ProjectBase.CurrentInstance;
+            ProjectBase.CurrentInstance = new ProjectBase("Builder", projectId, "Hospital", appData, () => executer);
+            client.Rebind<ISqlExecuter>().ToConstant(executer);
+            // The project's item cache reads the legacy way (QueryLegacy).
+            if (Container.NinjectInstance != null)
+                Container.NinjectInstance.Rebind<ISqlExecuter>().ToConstant(executer);
+            else
+                QueryLegacy.StaticExecuterForTestsDoNotEverUse = executer;
+            // The scope of the Rooms perspective, whose ribbon makes the commands.
+            client.Rebind<Mediator>().ToConstant(new Mediator("rooms"));
+            // Bound so by the WPF framework's module, whose Load needs WPF.
+            client.Rebind<Frontend.WPF.Services.IMessageBoxService>().To<Frontend.WPF.Services.MessageBoxService>();
+            var anna = new BimplusUser(client, "wrong", "secret");
+            client.Rebind<IBimplusDialogService>().ToConstant(anna);
+            Messenger.GlobalMessenger.SubscribeTo<RefreshRoomsEvent>(OnRefreshRooms);
+            try
+            {
+                await client.Get<ICommandFactory>().Create<ConnectBimplusCommand>().ExecuteAsync(null);
+                Assert.Empty(anna.Passwords);
+                Assert.True(client.Get<IFrontendExternalDataSourceRegistry>().IsConnected);
 
-            Assert.True(dialog.DialogResult);
-            Assert.Equal(("planning", hospital), (dialog.TeamSlug, dialog.ProjectId));
+                var sync = client.Get<Func<SynchronizeRoomWithBimPlusViewModel>>()();
+                await ((AsyncCommand)sync.OkCommand).ExecuteAsync(null, CancellationToken.None);
+
+                Assert.Equal("1.01", (string)server.GetRoomAttributes(remote)["general"]!["name"]!);
+                Assert.Equal("1.01", executer.ExecuteScalar("SELECT string_agg(room_func_no, ' ') FROM room WHERE level = :level", new ParamDictionary { { "level", level } }));
+                Assert.Equal(1, refreshes);
+            }
+            finally
+            {
+                Messenger.GlobalMessenger.UnsubscribeFrom<RefreshRoomsEvent>(this);
+                Container.NinjectInstance?.Unbind<ISqlExecuter>();
+                QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
+                ProjectBase.CurrentInstance = previousProject;
+                Messenger.GlobalMessenger.UnsubscribeFrom<CacheClearEvent>(appData);
+            }
         }
     }
 }
