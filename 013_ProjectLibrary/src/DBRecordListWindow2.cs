@@ -136,10 +136,15 @@ public class DBRecordListWindow2 : DBRecordListWindow
 
 	/// <summary>
 	/// Reads the stored settings: for each column "SYMBOL=width,1|0" (shown or not) and the order
-	/// of the shown columns. Fixed columns (include option 2) stay shown.
+	/// of the shown columns. Fixed columns (include option 2) stay shown. They are kept in the Windows
+	/// registry: elsewhere none are stored.
 	/// </summary>
 	public virtual void _ReadColumnSettings()
 	{
+		if (!OperatingSystem.IsWindows())
+		{
+			return;
+		}
 		FabRegistry oReg = _Registry();
 		string cKey = _ColumnSettingsKey();
 		string cColumns = oReg.GetString(cKey, "Columns", "");

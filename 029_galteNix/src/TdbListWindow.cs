@@ -37,6 +37,7 @@ public class TdbListWindow : AbstractTdbListWindow
     {
         this.AddSimpleColumnCON(Language.GetLang("LANG_NO"), symNumber, 12);
         this.AddSimpleColumnCON(Language.GetLang("LANG_NAME"), new __Symbol("NAME"), 30);
+        this.BuildListView();
         this.oChooseManager = new TdbComponentChooseManager(new __Usual(this), new __Usual(oProject));
         // The context menu of the items MenuInit enables by the selection; each id is an entry
         // of the menu action table naming this window's method.

@@ -42,11 +42,13 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 		int nWidth = (int)RT.IVarGet(__Usual.ToObject(this.CanvasArea), "Width");
 		int nHeight = (int)RT.IVarGet(__Usual.ToObject(this.CanvasArea), "Height");
 		oTC = new MyTabControl(this, 1, new VO.Point(0, 0), new VO.Dimension(nWidth, nHeight));
-		oSystemTreeWindow = new TdbSystemTreeWindow(oTC, oProject);
+		// The trees are owned by this window: a node chosen in them reaches LevelItemChanged, which
+		// hands it on to the view window.
+		oSystemTreeWindow = new TdbSystemTreeWindow(this, oProject);
 		oTC.AppendTab(symSystemTree, Languages.Language.GetLang("LANG_SYSTEMS"), oSystemTreeWindow, 0);
 		oStandardComponentWindow = new TdbNavigateStandardComponentWindow(oTC, oProject, oViewWindow);
 		oTC.AppendTab(symStandardComponents, Languages.Language.GetLang("LANG_STANDARD_COMPONENTS"), oStandardComponentWindow, 0);
-		oFolderTreeWindow = new TdbFolderTreeWindow(oTC, oProject);
+		oFolderTreeWindow = new TdbFolderTreeWindow(this, oProject);
 		oTC.AppendTab(symFolderTree, Languages.Language.GetLang("LANG_DOCUMENTS"), oFolderTreeWindow, 0);
 		// The trees' context menus are built from the chosen item's ContextMenuAIDs when they open
 		// (LevelItemTreeWindow.MenuInit).

@@ -2,7 +2,9 @@
 // TreeViewItem, and TabControl. They hold the columns, items, values, images and selection the code
 // sets; positions in a ListView are 1-based (0: none), TreeView items are named by symbol. A ListView's
 // SelectItem that changes an item's selection raises its owner window's ListViewItemChanged, as Windows
-// sends LVN_ITEMCHANGED (the event's lParam points at the notification's NMLISTVIEW while it is handled).
+// sends LVN_ITEMCHANGED (the event's lParam points at the notification's NMLISTVIEW while it is handled), and so
+// does SetItemAttributes that changes it; SelectItem clears the other items only in a LVS_SINGLESEL list.
+// A TreeView's SelectItem that changes the selection raises its owner window's TreeViewSelectionChanged.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -289,8 +291,11 @@ namespace VO
         {
             var i = (ListViewItem)Arg(item);
             if (i.ItemIndex < 1 || i.ItemIndex > _items.Count) return false;
+            bool lChanged = _items[i.ItemIndex - 1].Selected != i.Selected;
             if (!ReferenceEquals(_items[i.ItemIndex - 1], i))
                 _items[i.ItemIndex - 1].CopyFrom(i);
+            if (lChanged)
+                RaiseItemChanged(i.ItemIndex);
             return true;
         }
 
@@ -385,7 +390,7 @@ namespace VO
             bool sel = !(Arg(select) is bool b) || b;
             if (pos < 1 || pos > _items.Count) return false;
             bool lChanged = _items[pos - 1].Selected != sel;
-            if (sel)
+            if (sel && HasStyle(0x4)) // LVS_SINGLESEL: one selected item
                 foreach (ListViewItem i in _items) i.Selected = false;
             _items[pos - 1].Selected = sel;
             _items[pos - 1].Focused = sel;
@@ -733,13 +738,28 @@ namespace VO
 
         public virtual TreeViewItem GetSelectedItem(params __Usual[] args) => _selected;
 
+        /// <summary>
+        /// Selects the item (#DropHighlight: marks it as drop target). A changed selection raises the owner
+        /// window's TreeViewSelectionChanged (TVN_SELCHANGED) unless noEvent says not to.
+        /// </summary>
         public virtual __Usual SelectItem(object item, object code = null, object noEvent = null)
         {
             TreeViewItem i = Find(item);
+            if (string.Equals(ToText(code), "DROPHIGHLIGHT", StringComparison.OrdinalIgnoreCase))
+            {
+                _dropHighlight = i;
+                return true;
+            }
             if (i == null) return false;
+            TreeViewItem oOld = _selected;
             if (_selected != null) _selected.Selected = false;
             _selected = i;
             i.Selected = true;
+            if (oOld != i && !(Arg(noEvent) is bool b && b) && GetParent() is Window oOwner)
+            {
+                var oEvent = new TreeViewSelectionEvent(this, i, oOld) { hWnd = oOwner.Handle(), Message = 0x004E };
+                VOGUIClasses.Functions.RaiseEvent(() => oOwner.TreeViewSelectionChanged(oEvent));
+            }
             return true;
         }
 

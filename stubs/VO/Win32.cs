@@ -272,7 +272,10 @@ namespace VOWin32APILibrary
             __Ptr p = o is VO.Window w ? w.Handle() : o is VO.Control c ? c.Handle() : o is IntPtr ip ? ip : o is __Ptr pp ? pp : IntPtr.Zero;
             return LockWindowUpdate(p);
         }
-        [DllImport(User32)] public static extern short GetKeyState(int nVirtKey);
+        [DllImport(User32, EntryPoint = "GetKeyState")] private static extern short _GetKeyState(int nVirtKey);
+
+        /// <summary>Off Windows the stand-in has no keyboard: no key is down (0).</summary>
+        public static short GetKeyState(int nVirtKey) => OperatingSystem.IsWindows() ? _GetKeyState(nVirtKey) : (short)0;
         [DllImport(User32)] public static extern short GetAsyncKeyState(int nVirtKey);
         [DllImport(User32)] public static extern __Ptr SetCursor(__Ptr hCursor);
         [DllImport(User32, EntryPoint = "LoadCursorA")] public static extern __Ptr LoadCursor(__Ptr hInstance, __Psz lpCursorName);

@@ -130,7 +130,7 @@ public class TdbViewWindowTests
     /// <summary>
     /// The system list's context menu: each item names the list's method, and MenuInit leaves the
     /// items that act on a selected system or component disabled while nothing is selected (the
-    /// list reads its selection from its first column, which it shows once a view type is chosen).
+    /// list reads its selection from the row's record).
     /// </summary>
     [Fact]
     public void The_system_list_s_menu_names_its_methods_and_follows_the_selection()
@@ -151,6 +151,57 @@ public class TdbViewWindowTests
             {
                 Assert.Equal(method.ToUpperInvariant(), menu.GetItemSymbol(aid).ToString());
                 Assert.Equal(aid == 1288, menu.IsItemEnabled(aid));
+            }
+        });
+    }
+
+    /// <summary>
+    /// J056, J057: in the Midafen window as the client opens it, the system's classification chosen in the
+    /// system tree lists the system and its component, and the system's row chosen there loads the system's
+    /// tab window: its value tab (a Midafen flag placed on systems) shows the value stored for the system.
+    /// </summary>
+    [Fact]
+    public void A_system_chosen_through_the_tree_and_the_list_shows_its_values_in_its_tab()
+    {
+        InMidafen("2964", (executer, project) =>
+        {
+            var cache = new Domain.DynGui.WindowCache("Midafen", true);
+            var flag = cache.CreateFlag();
+            (flag.FlagNo, flag.Label, flag.Placement) = ("2964", "Air", "system");
+            var group = flag.CreateGroup();
+            group.GroupNo = "1";
+            var element = group.CreateGroupElement();
+            element.GroupElementNo = "1";
+            var field = element.CreateField();
+            (field.FieldNo, field.Label, field.Type) = ("1", "Air flow", Infrastructure.FieldDataType.Text);
+            executer.ExecuteNonQuery("INSERT INTO tdb_flag (flag_no, placement) VALUES ('2964', 'system'); INSERT INTO tdb_group (flag_no, group_no) VALUES ('2964', '1'); " +
+                "INSERT INTO tdb_group_element (flag_no, group_no, group_element_no) VALUES ('2964', '1', '1'); INSERT INTO tdb_field (flag_no, group_no, group_element_no, field_no) VALUES ('2964', '1', '1', '1'); " +
+                "INSERT INTO tdb_component_classification (classification, name) VALUES ('QA64', 'Fan') ON CONFLICT DO NOTHING", new ParamDictionary());
+            var system = NewSystem(project, "2964");
+            var type = (TdbComponentClassificationRecord)((TdbManager)project.TdbManager).GetComponentClassificationRecordsHashTable()["QA64"];
+            new TdbSystemLevelItemFactory().CreateChildComponent(system, project, type, "Supply fan");
+            executer.ExecuteNonQuery("INSERT INTO tdb_data_system (system_id, flag_no, group_no, group_element_no, field_no, text_data) VALUES (@id, '2964', '1', '1', '1', '2400 m3/h')", new ParamDictionary { { "id", system.ID } });
+            try
+            {
+                project.WindowCacheProvider = new NoWindowCaches { MidafenWindowCache = cache };
+                var starter = new StartMidafenTopWindow();
+                starter.Start(System.IntPtr.Zero);
+                var window = starter.TdbViewWindow;
+                var tab = (TdbSystemTabWindow)window.GetPaneClient(3);
+                Assert.True(tab.TabControl.SelectTab(XSharp.RT.Functions.String2Symbol("DynTab_2964")));
+                var navigation = window.GetPaneClient(1).GetAllChildren().Select(u => __Usual.ToObject(u)).OfType<VO.TabControl>().Single();
+                var tree = (TdbSystemTreeWindow)navigation.GetTabPage(XSharp.RT.Functions.String2Symbol("SYSTEMTREE"));
+                var list = (TdbListWindow)window.GetPaneClient(2);
+
+                Assert.True(tree.TreeView.SelectItem(XSharp.RT.Functions.String2Symbol(system.ParentStrId)));
+                Assert.True((bool)list.ListView.SelectItem(list.ListView.Seek(system.Number, XSharp.RT.Functions.String2Symbol("Number"), true)));
+
+                var page = (VO.Window)__Usual.ToObject(tab.TabControl.CurrentPage);
+                Assert.Contains("2400 m3/h", page.GetAllChildren().Select(u => __Usual.ToObject(u)).OfType<VO.SingleLineEdit>().Select(e => e.TextValue.ToString()));
+            }
+            finally
+            {
+                executer.ExecuteNonQuery("DELETE FROM tdb_data_system WHERE flag_no = '2964'; DELETE FROM tdb_flag WHERE flag_no = '2964'", new ParamDictionary());
             }
         });
     }
