@@ -14,6 +14,7 @@ using static Library_XSharp.Functions;
       {
          this.AddSimpleColumnCON(Language.GetLang("LANG_NO"), new __Symbol("NUMBER"), 12);
          this.AddSimpleColumnCON(Language.GetLang("LANG_NAME"), new __Symbol("NAME"), 30);
+         this.BuildListView();
       }
 
       [ClipperCallingConvention(new string[] { "oFCE" })]

@@ -20,6 +20,7 @@ public class TdbStandardComponentListWindow : AbstractTdbListWindow
         this.AddSimpleColumnCON(Language.GetLang("LANG_PRODUCT_NAME"), new __Symbol("PRODUCTNAME"), 20);
         this.AddSimpleColumnCON(Language.GetLang("LANG_MANUFACTURER"), new __Symbol("MANUFACTURERNAME"), 20);
         this.AddSimpleColumnCON(Language.GetLang("LANG_SUPPLIER"), new __Symbol("SUPPLIERNAME"), 20);
+        this.BuildListView();
     }
 
     /// <summary>

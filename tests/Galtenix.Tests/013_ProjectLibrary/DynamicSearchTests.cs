@@ -46,8 +46,6 @@ public class DynamicSearchTests
 
         var item = tree.TreeView.GetItemAttributes(new __Symbol("20101112"));
         tree.TreeView.SelectItem(item);
-        // The tree hands its selection change to the split window (NotifySelectionChanged).
-        split.TreeViewSelectionChanged(new TreeViewSelectionEvent(tree.TreeView, item, null));
 
         var search = split.oSearchWindow;
         Assert.Equal(1u, search.NumberOfSelectionRows);

@@ -60,7 +60,6 @@ public class RfpReportSearchTests
 
         var item = tree.TreeView.GetItemAttributes(new __Symbol("30101112"));
         tree.TreeView.SelectItem(item);
-        split.TreeViewSelectionChanged(new TreeViewSelectionEvent(tree.TreeView, item, null));
 
         var search = split.oSearchWindow;
         var edits = search.GetAllChildren().Select(u => __Usual.ToObject(u)).OfType<SingleLineEdit>().ToList();
