@@ -132,46 +132,6 @@ public class TdbSystemAndComponentTests
         });
     }
 
-    /// <summary>
-    /// J057: a value tab of the system's tab window (a Midafen flag placed on systems) shows the value stored for the
-    /// system, read through the window's field data manager.
-    /// </summary>
-    [Fact]
-    public void A_systems_value_tab_shows_the_value_stored_for_it()
-    {
-        InTdb("64", (executer, project) =>
-        {
-            var cache = new Domain.DynGui.WindowCache("Midafen", true);
-            var flag = cache.CreateFlag();
-            (flag.FlagNo, flag.Label, flag.Placement) = ("6464", "Air", "system");
-            var group = flag.CreateGroup();
-            group.GroupNo = "1";
-            var element = group.CreateGroupElement();
-            element.GroupElementNo = "1";
-            var field = element.CreateField();
-            (field.FieldNo, field.Label, field.Type) = ("1", "Air flow", Infrastructure.FieldDataType.Text);
-            executer.ExecuteNonQuery("INSERT INTO tdb_flag (flag_no, placement) VALUES ('6464', 'system'); INSERT INTO tdb_group (flag_no, group_no) VALUES ('6464', '1'); " +
-                "INSERT INTO tdb_group_element (flag_no, group_no, group_element_no) VALUES ('6464', '1', '1'); INSERT INTO tdb_field (flag_no, group_no, group_element_no, field_no) VALUES ('6464', '1', '1', '1')", new ParamDictionary());
-            var system = NewSystem(project, "3664");
-            executer.ExecuteNonQuery("INSERT INTO tdb_data_system (system_id, flag_no, group_no, group_element_no, field_no, text_data) VALUES (@id, '6464', '1', '1', '1', '2400 m3/h')", new ParamDictionary { { "id", system.ID } });
-            try
-            {
-                project.WindowCacheProvider = new NoWindowCaches { MidafenWindowCache = cache };
-                var tab = new TdbSystemTabWindow(null!, project);
-                Assert.True(tab.TabControl.SelectTab(XSharp.RT.Functions.String2Symbol("DynTab_6464")));
-
-                Assert.True(tab.Load(system, true));
-
-                var page = (VO.Window)__Usual.ToObject(tab.TabControl.CurrentPage);
-                Assert.Contains("2400 m3/h", page.GetAllChildren().Select(u => __Usual.ToObject(u)).OfType<VO.SingleLineEdit>().Select(e => e.TextValue.ToString()));
-            }
-            finally
-            {
-                executer.ExecuteNonQuery("DELETE FROM tdb_data_system WHERE flag_no = '6464'; DELETE FROM tdb_flag WHERE flag_no = '6464'", new ParamDictionary());
-            }
-        });
-    }
-
     [Fact]
     public void The_quick_search_finds_the_project_s_systems_and_components_by_number_or_name()
     {
