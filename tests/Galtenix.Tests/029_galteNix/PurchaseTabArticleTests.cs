@@ -367,8 +367,9 @@ public class PurchaseTabArticleTests
     }
 
     /// <summary>
-    /// J069, J074, J075: on the tender's and the order's article page (as their tab windows make and load it) the
-    /// article chosen in the list fills the placements pane with its room.
+    /// J067, J069, J074, J075: in the purchase view as the client opens it (StartPurchaseViewWindow), the tender or
+    /// order chosen in the purchase tree shows its tab window, and the article chosen on its article page fills the
+    /// placements pane with its room.
     /// </summary>
     [Theory]
     [InlineData(typeof(TenderTabWindow), "Tender2931")]
@@ -376,15 +377,26 @@ public class PurchaseTabArticleTests
     public void The_article_chosen_on_a_tenders_and_an_orders_article_page_fills_its_placements(System.Type tabWindowType, string node)
     {
         using var fixture = new Fixture();
-        var tab = (PurchaseTabWindow)System.Activator.CreateInstance(tabWindowType, fixture.Window, fixture.Project)!;
-        Assert.True(tab.Load(fixture.Item<LevelItem>(node), true));
-        var split = (PurchaseOccurrenceSplitWindow)XSharp.__Usual.ToObject(tab.TabControl.GetTabPage(1));
+        ProjectBase.CurrentInstance = fixture.Project;
+        try
+        {
+            StartPurchaseViewWindow.Start(System.IntPtr.Zero);
+            var view = StartPurchaseViewWindow.oWin;
+            Assert.True(((PurchaseTreeWindow)view.GetPaneClient(1)).TreeView.SelectItem(Symbol(node)));
 
-        ((DBRecordListWindow)split.GetPaneClient(1)).ListView.SelectItem(1);
+            var tab = (PurchaseTabWindow)view.GetPaneClient(2);
+            Assert.IsType(tabWindowType, tab);
+            var split = (PurchaseOccurrenceSplitWindow)XSharp.__Usual.ToObject(tab.TabControl.GetTabPage(1));
+            Assert.True((bool)((DBRecordListWindow)split.GetPaneClient(1)).ListView.SelectItem(1));
 
-        var placements = ((DBRecordListWindow)split.GetPaneClient(2)).ListView;
-        Assert.Equal(1, placements.ItemCount);
-        Assert.Equal("29.001", FirstRow(placements)[0]);
+            var placements = ((DBRecordListWindow)split.GetPaneClient(2)).ListView;
+            Assert.Equal(1, placements.ItemCount);
+            Assert.Equal("29.001", FirstRow(placements)[0]);
+        }
+        finally
+        {
+            ProjectBase.CurrentInstance = null;
+        }
     }
 
     /// <summary>A context-menu command as VO hands it to the list window whose menu it is .</summary>
