@@ -1,7 +1,12 @@
+using Desktop.Common.Commands;
+using Desktop.Common.Events;
+using Galtenix.Client.GlobalEvents;
+using Galtenix.Tests.GaltenixClient;
 using Galtenix.Tests.InfrastructureTests;
 using Galtenix.Tests.Support;
 using Infrastructure.Data;
 using Library_XSharp;
+using Ninject;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;
 using XSharp;
@@ -10,10 +15,12 @@ using Xunit;
 namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
-/// J038, J039: an integrity rule run. The rule list (IntegrityRuleListWindow), opened by its starter for a project with
-/// level names, shows the rules; the rule chosen there and double-clicked shows the rule (RuleRunDialog); its under- or
-/// over-programmed button runs it: the result window (RuleRunWindowDialog) checks each top level of the project
-/// (check_rule_in_level) into its room/article list. Closing the list ends the dialog service's wait.
+/// J038, J039: an integrity rule run. The rule list (IntegrityRuleListWindow), opened for a project with level names by
+/// the rooms ribbon's integrity-rules command (made by the client's container), whose request the client's legacy-dialog
+/// listener (AppControllerEventListener, subscribed as the client's start does) answers, shows the rules; the rule
+/// chosen there and double-clicked shows the rule (RuleRunDialog); its under- or over-programmed button runs it: the
+/// result window (RuleRunWindowDialog) checks each top level of the project (check_rule_in_level) into its room/article
+/// list. Closing the list ends the dialog service's wait.
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class RuleRunTests
@@ -21,7 +28,7 @@ public class RuleRunTests
     private static string Rows(VO.ListView list) => string.Join(" ", Enumerable.Range(1, list.ItemCount).Select(n => list.GetItemAttributes(n))
         .Select(i => i.GetText(new __Symbol("room_id")) + ":" + i.GetText(new __Symbol("article_id"))).OrderBy(s => s));
 
-    private static int Id(NpgsqlTestExecuter db, string sql) => (int)db.ExecuteScalar(sql + " RETURNING id", new ParamDictionary());
+    private static int Id(NpgsqlTestExecuter db, string sql, ParamDictionary? values = null) => (int)db.ExecuteScalar(sql + " RETURNING id", values ?? new ParamDictionary());
 
     [Theory]
     // Under-programmed (as written) and over-programmed (reverse): a number compared article by article, the room with a
@@ -35,6 +42,11 @@ public class RuleRunTests
     public void A_rule_run_lists_the_rooms_and_articles_that_break_the_rule(string kind, bool reverse, string expected)
     {
         using var db = new NpgsqlTestExecuter(TestDatabase.Open());
+        using var kernel = ClientContainerTests.ClientKernel();
+        // The scope of the rooms perspective the ribbon is made in.
+        kernel.Rebind<Frontend.Infrastructure.Notification.Mediator>().ToConstant(new Frontend.Infrastructure.Notification.Mediator("rooms"));
+        var listener = kernel.Get<AppControllerEventListener>();
+        var previousProject = ProjectBase.CurrentInstance;
         int top = 0;
         try
         {
@@ -49,18 +61,19 @@ public class RuleRunTests
                 db.ExecuteNonQuery(sql, new ParamDictionary());
             db.ExecuteNonQuery("INSERT INTO room_function_structure_name (project_id, no, name) VALUES (@p, 1, @n)", new ParamDictionary { { "p", "P39" }, { "n", "Building" } });
             top = Id(db, "INSERT INTO room_function_structure (project_id, no, name) VALUES ('P39', '1', 'House')");
-            var floor = Id(db, $"INSERT INTO room_function_structure (project_id, no, name, parent) VALUES ('P39', '1', 'Floor', {top})");
-            var lab = Id(db, $"INSERT INTO room (level, room_func_no, name, rfp_type) VALUES ({floor}, '1.1', 'Lab', 1)");
-            var office = Id(db, $"INSERT INTO room (level, room_func_no, name, rfp_type) VALUES ({floor}, '1.2', 'Office', 1)");
+            var floor = Id(db, "INSERT INTO room_function_structure (project_id, no, name, parent) VALUES ('P39', '1', 'Floor', @top)", new ParamDictionary { { "top", top } });
+            var lab = Id(db, "INSERT INTO room (level, room_func_no, name, rfp_type) VALUES (@floor, '1.1', 'Lab', 1)", new ParamDictionary { { "floor", floor } });
+            var office = Id(db, "INSERT INTO room (level, room_func_no, name, rfp_type) VALUES (@floor, '1.2', 'Office', 1)", new ParamDictionary { { "floor", floor } });
             var socket = (int)db.ExecuteScalar("INSERT INTO article (no, name) VALUES ('S39', 'Socket') RETURNING article_id", new ParamDictionary());
             var sink = (int)db.ExecuteScalar("INSERT INTO article (no, name) VALUES ('W39', 'Sink') RETURNING article_id", new ParamDictionary());
             var names = new Dictionary<string, string> { [$"{lab}:"] = "lab:", [$"{office}:"] = "office:", [$"{socket}"] = "socket", [$"{sink}"] = "sink", [""] = "" };
             // The lab needs 4 sockets and water, the office 2 sockets; a socket box gives 3, the office has two sinks.
-            db.ExecuteNonQuery($@"INSERT INTO rfp_data_room (room, flag_no, group_no, group_element_no, field_no, numeric_data, logical_data) VALUES
-                ({lab}, 'R39', '1', '1', '1', 4, NULL), ({lab}, 'R39', '1', '1', '2', NULL, true), ({office}, 'R39', '1', '1', '1', 2, NULL);
+            db.ExecuteNonQuery(@"INSERT INTO rfp_data_room (room, flag_no, group_no, group_element_no, field_no, numeric_data, logical_data) VALUES
+                (@lab, 'R39', '1', '1', '1', 4, NULL), (@lab, 'R39', '1', '1', '2', NULL, true), (@office, 'R39', '1', '1', '1', 2, NULL);
               INSERT INTO article_data (article_id, flag_no, group_no, group_element_no, field_no, numeric_data, logical_data) VALUES
-                ({socket}, 'A39', '1', '1', '1', 3, NULL), ({sink}, 'A39', '1', '1', '2', NULL, true);
-              INSERT INTO occurrence (article_id, room_id, quantity) VALUES ({socket}, {lab}, 1), ({socket}, {office}, 1), ({sink}, {office}, 2)", new ParamDictionary());
+                (@socket, 'A39', '1', '1', '1', 3, NULL), (@sink, 'A39', '1', '1', '2', NULL, true);
+              INSERT INTO occurrence (article_id, room_id, quantity) VALUES (@socket, @lab, 1), (@socket, @office, 1), (@sink, @office, 2)",
+                new ParamDictionary { { "lab", lab }, { "office", office }, { "socket", socket }, { "sink", sink } });
             var rule = kind switch
             {
                 "number" => Id(db, "INSERT INTO rfp_article_constraint (rfp_flag_no, rfp_group_no, rfp_group_element_no, rfp_field_no, article_flag_no, article_group_no, article_group_element_no, article_field_no, operator, severity) VALUES ('R39', '1', '1', '1', 'A39', '1', '1', '1', '>=', 2)"),
@@ -69,6 +82,8 @@ public class RuleRunTests
             };
             var user = LegacyProject.Tester();
             var project = LegacyProject.Open(db, "P39", user);
+            ProjectBase.CurrentInstance = project;
+            listener.Subscribe();
             // Rights after the start (the room manager reads the Windows registry for room users); the layouts follow them.
             (user.RoomRights, user.EquipmentRights) = (Domain.PermissionLevel.Read, Domain.PermissionLevel.Read);
             project.WindowCacheProvider = new Desktop.Common.DynGui.DesktopWindowCacheManager(
@@ -87,7 +102,8 @@ public class RuleRunTests
                 else
                     run = (RuleRunWindowDialog)shown;
             };
-            var shown = LegacyDialog.Open(() => new IntegrityRuleListWindowStarter().Start(project), dialog =>
+            var command = kernel.Get<ICommandFactory>().Create<RequestDialogCommand<RequestIntegrityRuleDialog>>();
+            var shown = LegacyDialog.Open(() => command.Execute(null), dialog =>
             {
                 var rules = (IntegrityRuleListWindow)dialog;
                 Assert.True((bool)rules.ListView.SelectItem(Enumerable.Range(1, rules.ListView.ItemCount).Single(n => rules.ListView.GetItemAttributes(n).GetText(new __Symbol("ID")).Trim() == rule.ToString())));
@@ -104,10 +120,12 @@ public class RuleRunTests
         }
         finally
         {
+            listener.Unsubscribe();
+            ProjectBase.CurrentInstance = previousProject;
             VO.DialogWindow.Answer = null;
             db.ExecuteNonQuery("DELETE FROM rfp_article_constraint WHERE rfp_flag_no = 'R39'; DELETE FROM occurrence WHERE room_id IN (SELECT r.id FROM room r JOIN room_function_structure f ON f.id = r.level WHERE f.project_id = 'P39')", new ParamDictionary());
             db.ExecuteNonQuery("DELETE FROM article WHERE no IN ('S39', 'W39');", new ParamDictionary());
-            db.ExecuteNonQuery($"SELECT delete_room_level({top})", new ParamDictionary());
+            db.ExecuteNonQuery("SELECT delete_room_level(@top)", new ParamDictionary { { "top", top } });
             db.ExecuteNonQuery("DELETE FROM room_function_structure_name WHERE project_id = @p", new ParamDictionary { { "p", "P39" } });
             Frontend.Infrastructure.DI.Container.NinjectInstance?.Unbind<ISqlExecuter>();
             VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
