@@ -11,10 +11,11 @@ namespace Torvoza.Galtenix.Classes
 {
     public class TdbSystem : TdbAbstractSystem
     {
-        /// <summary>A TDB system of the project; id 0 makes a new one.</summary>
+        /// <summary>A TDB system of the project, with no components yet; id 0 makes a new one.</summary>
         public TdbSystem(XSharp.__Usual nId, XSharp.__Usual cName, XSharp.__Usual oProject)
         	: base(Library_XSharp.Functions.FromDBToInt(nId), Library_XSharp.Functions.FromDBToString(cName), (Project)XSharp.__Usual.ToObject(oProject))
         {
+            aComponents = new XSharp.__Array();
         }
 
         protected string cLocation;

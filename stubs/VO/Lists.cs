@@ -457,28 +457,16 @@ namespace VO
             return pos >= 1 && pos <= _items.Count && _items[pos - 1].Selected;
         }
 
-        /// <summary>The 1-based position of the first item whose column text starts with the text (0: none).</summary>
-        public virtual int Seek(object text, object column = null, object exact = null)
-        {
-            string t = ToText(text) ?? "";
-            bool ex = Arg(exact) is bool b && b;
-            for (int i = 0; i < _items.Count; i++)
-            {
-                string s = _items[i].GetText(column);
-                if (ex ? s == t : s.StartsWith(t, StringComparison.OrdinalIgnoreCase))
-                    return i + 1;
-            }
-            return 0;
-        }
-
         /// <summary>
         /// VO's Seek(uValue, kSeekType, oLVIStart, lWrap, lPartial): the first item after oLVIStart
-        /// (from the top without one) whose text is the value, or starts with it when lPartial;
-        /// with lWrap the search goes on from the top. Null when none matches.
+        /// (from the top without one) whose text is the value, or starts with it when lPartial; with
+        /// kSeekType 1 the item whose first column holds the value. With lWrap the search goes on from
+        /// the top. Null when none matches.
         /// </summary>
-        public virtual ListViewItem Seek(object text, object seekType, object start, object wrap, object partial)
+        public virtual ListViewItem Seek(object text, object seekType = null, object start = null, object wrap = null, object partial = null)
         {
             string t = ToText(text) ?? "";
+            bool lValue = ToInt(seekType) == 1;
             bool lPartial = Arg(partial) is bool p && p;
             bool lWrap = Arg(wrap) is bool w && w;
             int nFrom = Arg(start) is ListViewItem s ? _items.IndexOf(s) + 1 : 0;
@@ -487,7 +475,7 @@ namespace VO
             {
                 ListViewItem item = _items[(nFrom + n) % _items.Count];
                 string cText = item.GetText(null) ?? "";
-                if (lPartial ? cText.StartsWith(t, StringComparison.OrdinalIgnoreCase) : string.Equals(cText, t, StringComparison.OrdinalIgnoreCase))
+                if (lValue ? _columns.Count > 0 && Equals(Arg(item.GetValue(_columns[0].NameSym)), Arg(text)) : lPartial ? cText.StartsWith(t, StringComparison.OrdinalIgnoreCase) : string.Equals(cText, t, StringComparison.OrdinalIgnoreCase))
                     return item;
             }
             return null;

@@ -194,7 +194,7 @@ public class TdbViewWindowTests
                 var list = (TdbListWindow)window.GetPaneClient(2);
 
                 Assert.True(tree.TreeView.SelectItem(XSharp.RT.Functions.String2Symbol(system.ParentStrId)));
-                Assert.True((bool)list.ListView.SelectItem(list.ListView.Seek(system.Number, XSharp.RT.Functions.String2Symbol("Number"), true)));
+                Assert.True((bool)list.ListView.SelectItem(Row(list.ListView, system.Number)));
 
                 var page = (VO.Window)__Usual.ToObject(tab.TabControl.CurrentPage);
                 Assert.Contains("2400 m3/h", page.GetAllChildren().Select(u => __Usual.ToObject(u)).OfType<VO.SingleLineEdit>().Select(e => e.TextValue.ToString()));
@@ -226,6 +226,46 @@ public class TdbViewWindowTests
             Assert.True(fileMenu.IsItemEnabled(1279));
             Assert.False(fileMenu.IsItemEnabled(1273));
             Assert.Equal("OPENFILE", fileMenu.GetItemSymbol(1273).ToString().ToUpperInvariant());
+        });
+    }
+
+    /// <summary>The list's row that shows the number.</summary>
+    private static int Row(VO.ListView view, string number) =>
+        Enumerable.Range(1, view.ItemCount).Single(n => view.GetItemAttributes(n).GetText(XSharp.RT.Functions.String2Symbol("Number")) == number);
+
+    /// <summary>
+    /// J059: in the Midafen window as the client opens it, a system with a component chosen in the list and copied from
+    /// the list's menu (1229) gives a new system with a copy of the component; the source system keeps its own.
+    /// </summary>
+    [Fact]
+    public void A_system_chosen_in_the_list_is_copied_with_its_components_from_the_list_s_menu()
+    {
+        InMidafen("2965", (executer, project) =>
+        {
+            executer.ExecuteNonQuery("INSERT INTO tdb_component_classification (classification, name) VALUES ('QA65', 'Damper') ON CONFLICT DO NOTHING", new ParamDictionary());
+            var system = NewSystem(project, "2965");
+            var type = (TdbComponentClassificationRecord)((TdbManager)project.TdbManager).GetComponentClassificationRecordsHashTable()["QA65"];
+            new TdbSystemLevelItemFactory().CreateChildComponent(system, project, type, "Fire damper");
+            var starter = new StartMidafenTopWindow();
+            starter.Start(System.IntPtr.Zero);
+            var window = starter.TdbViewWindow;
+            var navigation = window.GetPaneClient(1).GetAllChildren().Select(u => __Usual.ToObject(u)).OfType<VO.TabControl>().Single();
+            var tree = (TdbSystemTreeWindow)navigation.GetTabPage(XSharp.RT.Functions.String2Symbol("SYSTEMTREE"));
+            var list = (TdbListWindow)window.GetPaneClient(2);
+            Assert.True(tree.TreeView.SelectItem(XSharp.RT.Functions.String2Symbol(system.ParentStrId)));
+            Assert.True((bool)list.ListView.SelectItem(Row(list.ListView, system.Number)));
+
+            VO.TextBox.Answer = box => VOGUIClasses.Functions.BOXREPLYYES;
+            var menu = Open<_Menu>(list, ((ContextMenu)list.ListView.ContextMenu).Menu);
+            Assert.True(menu.IsItemEnabled(1229));
+            Command(list, menu, 1229);
+
+            var components = executer.ExecuteQuery("SELECT s.id, c.name FROM tdb_system s JOIN tdb_component c ON c.system = s.id WHERE s.project_id = @p ORDER BY s.id",
+                new ParamDictionary { { "p", "2965" } }).Select(r => ((int)r["id"], (string)r["name"])).ToList();
+            Assert.Equal(2, components.Count);
+            Assert.Equal((system.ID, "Fire damper"), components[0]);
+            Assert.NotEqual(system.ID, components[1].Item1);
+            Assert.Equal("Fire damper", components[1].Item2);
         });
     }
 }
