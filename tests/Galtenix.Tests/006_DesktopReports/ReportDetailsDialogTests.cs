@@ -1,24 +1,32 @@
 using System.Globalization;
 using Desktop.Common;
+using Desktop.Common.Events;
 using Desktop.Common.Reports;
+using Desktop.Common.Toolbar.Controls;
 using Desktop.Reports;
 using Desktop.Reports.Configuration;
 using Domain;
+using Domain.Services.Reports;
 using Frontend.Controls.WPF;
 using Frontend.Controls.WPF.Progress;
 using Frontend.Infrastructure.Identity;
+using Frontend.Infrastructure.Notification;
+using Galtenix.Tests.DesktopArticles;
 using Galtenix.Tests.DesktopCommon;
 using Ninject;
+using Ninject.Parameters;
 using Xunit;
+using static Frontend.Infrastructure.Notification.Messenger;
 
 namespace Galtenix.Tests.DesktopReports;
 
 /// <summary>
-/// J113: a report whose flag has filters opens the report details dialog (015 DialogEventListener
-/// makes its view model through the container and gives it the report and the request's options, none
-/// from the report menu, 033 ArticleReportMenuItemProvider); its run command builds the report through
-/// the generator the report module binds.
+/// J113: a report whose flag has filters, picked in the report menu (033 ArticleReportMenuItemProvider),
+/// asks for the report details dialog; 015 DialogEventListener makes its view model through the container
+/// and gives it the report and the request's options; its run command builds the report through the
+/// generator the report module binds.
 /// </summary>
+[Collection("RequestReportDialogTests")] // listens on the global messenger, as SystemReportMenuItemsProviderTests does
 public class ReportDetailsDialogTests
 {
     [Fact]
@@ -32,9 +40,27 @@ public class ReportDetailsDialogTests
         kernel.Bind<ITokenHandler>().To<ReportGeneratorTests.Token>();
         kernel.Bind<IBackgroundProgressDialogService>().To<ReportGeneratorTests.NoWindow>();
         kernel.Bind<IErrorPresenter>().ToConstant(errors);
+        kernel.Bind<IArticleReports>().To<ArticleReports>();
+        kernel.Bind<IItemCache>().ToConstant(new SystemReportMenuItemsProviderTests.Reports());
+        var anna = new User("anna", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { EquipmentRights = PermissionLevel.Read };
+        kernel.Bind<IUserPermission>().ToConstant(anna);
+        kernel.Bind<IUserIdentity>().ToConstant(anna);
+        var menu = kernel.Get<ISystemReportMenuItemsProvider>(new ConstructorArgument("scope", new Mediator("systems")));
+        var requests = new List<RequestReportDialog>();
+        Action<RequestReportDialog> listener = requests.Add;
+        GlobalMessenger.SubscribeTo(listener);
+        try
+        {
+            menu.MenuItems.Cast<ToolbarButtonViewModel>().Single(button => button.Title == "Equipment by level").Command.Execute(null);
+        }
+        finally
+        {
+            GlobalMessenger.UnsubscribeFrom<RequestReportDialog>(listener);
+        }
+        var request = Assert.Single(requests);
         var dialog = kernel.Get<Func<PdfReportDetailsDialogViewModel>>()();
-        dialog.Report = new Report { Id = 2, Name = "Equipment by level", FlagNumber = "20" };
-        dialog.ContentVm.SetExtraFieldValues(new Dictionary<string, string>());
+        dialog.Report = kernel.Get<IItemCache>().Items<Report>().Single(report => report.Id == request.ReportId);
+        dialog.ContentVm.SetExtraFieldValues(request.Options);
 
         var culture = CultureInfo.CurrentCulture;
         CultureInfo.CurrentCulture = new CultureInfo("nb-NO");
@@ -47,8 +73,10 @@ public class ReportDetailsDialogTests
             CultureInfo.CurrentCulture = culture;
         }
 
+        // The menu gives the dialog no options, so the report is asked for without any.
         var asked = Assert.Single(server.Requests);
         Assert.Equal(("2", "token-1"), (asked.Form["report-id"], asked.Token));
+        Assert.Equal(new[] { "country", "galtenix-version", "language", "report-id" }, asked.Form.Keys.Order());
         Assert.Equal(new[] { "report 2 does not exist" }, errors.Shown);
     }
 }

@@ -31,7 +31,7 @@ public class PerspectiveTests
     /// The client's command factory, telling which commands and menus it could not make on Linux because they
     /// need WPF (a WPF assembly, or a service only the WPF module binds); those stay unmade here.
     /// </summary>
-    private sealed class LinuxCommandFactory(ICommandFactory factory) : ICommandFactory
+    internal sealed class LinuxCommandFactory(ICommandFactory factory) : ICommandFactory
     {
         public List<object> Made { get; } = new();
 

@@ -1,39 +1,147 @@
+using Desktop.Bimplus.Commands;
+using Desktop.Bimplus.Dialogs;
 using Desktop.Bimplus.Dialogs.AttributeConfigurationEditor;
-using Desktop.Bimplus.Ribbon;
+using Desktop.Common.Commands;
+using Desktop.Common.MainViews;
+using Desktop.Common.Notification;
+using Domain;
+using Frontend.Infrastructure;
 using Frontend.Infrastructure.Commands;
+using Frontend.Infrastructure.DI;
+using Frontend.Infrastructure.Notification;
+using Galtenix.Client.MainViews.Rooms;
+using Galtenix.Tests.GaltenixClient;
+using Galtenix.Tests.InfrastructureTests;
+using Galtenix.Tests.Support;
+using Infrastructure.Data;
+using Infrastructure.ORM.Property.Mapper;
+using Infrastructure.Tasks;
+using Integration.Concepts.Configurations;
+using Newtonsoft.Json.Linq;
+using Ninject;
+using Torvoza.Galtenix.Classes;
+using Torvoza.Galtenix.Library;
 using Xunit;
 
 namespace Galtenix.Tests.DesktopBimplus
 {
     /// <summary>
-    /// J096: the "edit configurations" item of the Bimplus room mapping opens the mapping editor for
-    /// its kind through the dialog helper, and only after the (modal) editor has closed tells its
-    /// listeners, awaiting them, which kind was edited. The helper the Bimplus module binds shows
-    /// a WPF window, so here a recorder takes its place; nothing in the first commit makes the item.
+    /// J096 from the Rooms ribbon, through the client's container: the item that edits the Bimplus room
+    /// configurations opens the editor for the rooms, and once it has closed the room configuration manager
+    /// (joined to the item where 015 RoomsConfiguration makes it) reads the configurations again, so the next
+    /// sync uses the current configuration as edited.
     /// </summary>
-    public class OpenBimplusAttributeConfigurationEditorTests
+    [Collection(nameof(Galtenix.Tests.TorvozaGaltenix.ProjectBaseTests))]
+    public sealed class OpenBimplusAttributeConfigurationEditorTests : IDisposable
     {
-        private sealed class Editor : IBimplusAttributeConfigurationDialogHelper
+        private readonly BimplusServer.BimplusServer server = new();
+
+        public OpenBimplusAttributeConfigurationEditorTests() => server.Start();
+
+        public void Dispose() => server.Dispose();
+
+        /// <summary>The user at the Bimplus dialogs (WPF controls): signs in, then chooses the team and project.</summary>
+        private sealed class BimplusUser(IKernel kernel) : IBimplusDialogService
         {
-            public List<string> Calls { get; } = new();
-            public void OpenBimplusAttributeConfigurationDialog(BimplusAttributeConfigurationType type) => Calls.Add("open " + type);
+            public LoginDialogResult ShowLoginDialog() => new(true, "", "anna@example.org", "secret", false);
+
+            public TeamProjectResult ShowTeamProjectSelectionDialog()
+            {
+                var dialog = kernel.Get<TeamProjectViewModel>();
+                dialog.Team = dialog.Teams.Single();
+                dialog.Project = dialog.Projects.Single();
+                dialog.OkCommand.Execute(null);
+                var template = AsyncHelper.RunSync(() => kernel.Get<global::Integration.Bimplus.IBimplusApi>().GetDefaultAttributeTemplateIdAsync(dialog.TeamSlug, dialog.ProjectId));
+                return new TeamProjectResult(dialog.DialogResult, dialog.TeamSlug, dialog.ProjectId, template!.Value);
+            }
+        }
+
+        /// <summary>
+        /// The user at the editor (024 BimplusAttributeConfigurationDialogHelper, which makes its WPF window
+        /// before it shows it, so on Linux it can't run): in the current room configuration the room's name,
+        /// not its number, goes into the Bimplus room's name; closing, the editor drops the cached
+        /// configurations (AttributeConfigurationEditViewModel.HandleWindowClosing).
+        /// </summary>
+        private sealed class Editor(ISqlExecuter executer, IItemCache itemCache, object element, string name) : IBimplusAttributeConfigurationDialogHelper
+        {
+            public List<BimplusAttributeConfigurationType> Opened { get; } = new();
+
+            public void OpenBimplusAttributeConfigurationDialog(BimplusAttributeConfigurationType type)
+            {
+                Opened.Add(type);
+                executer.ExecuteNonQuery("UPDATE external_app_configuration_element SET galtenix_attribute_id = :name WHERE id = :element", new ParamDictionary { { "name", name }, { "element", element } });
+                itemCache.ClearCache<AttributeConfiguration>();
+                itemCache.ClearCache<AttributeConfigurationElement>();
+            }
         }
 
         [Fact]
-        public async Task The_item_opens_the_editor_for_rooms_and_then_awaits_the_listeners_of_that_kind()
+        public async Task From_the_rooms_ribbon_an_edit_of_the_current_room_configuration_reaches_the_next_sync()
         {
-            var editor = new Editor();
-            var item = new OpenBimplusAttributeConfigurationEditorViewModel(BimplusAttributeConfigurationType.Room,
-                new Lazy<IBimplusAttributeConfigurationDialogHelper>(() => editor));
-            item.ConfigurationsChanged += async (type, _) =>
+            server.AddUser("anna@example.org", "secret");
+            server.AddTeam("planning", "Planning");
+            var hospital = server.AddProject("planning", "Hospital");
+            var remote = server.AddRoom(hospital, Guid.NewGuid(), JObject.Parse(@"{ ""ifc"": { ""ifcgloballyuniqueid"": ""1.01"" } }"));
+
+            using var client = ClientContainerTests.ClientKernel();
+            using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+            var projectId = "bimplus-" + Guid.NewGuid().ToString("N");
+            var level = executer.ExecuteScalar("INSERT INTO room_function_structure (project_id, no, name) VALUES (:project, '1', 'Level 1') RETURNING id", new ParamDictionary { { "project", projectId } });
+            executer.ExecuteNonQuery("INSERT INTO room (level, room_func_no, name) VALUES (:level, '1.01', 'Lab')", new ParamDictionary { { "level", level } });
+            var user = new User("anna", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { RoomRights = PermissionLevel.Write };
+            var transaction = executer.BeginTransaction();
+            executer.ExecuteNonQuery("INSERT INTO preferences (name, value) VALUES ('bimplus-server-url', :url)", new ParamDictionary { { "url", server.Address.ToString() } });
+            var appData = new BaseAppData(executer, "127.0.0.1", "galtenix_test", user);
+            transaction.Rollback();
+            // The current room configuration (a saved one, marked default): the number is the key and goes into the Bimplus room's name.
+            var rooms = client.Get<IItemPropertyMapper<Domain.Room>>();
+            var configuration = executer.ExecuteScalar("INSERT INTO external_app_configuration (name, config_type, available_to_users, is_default) VALUES ('Ours', 'bimplus-room', true, true) RETURNING id", null);
+            var toName = executer.ExecuteScalar("INSERT INTO external_app_configuration_element (configuration, galtenix_attribute_id, direction, external_attribute_id) VALUES (:configuration, :number, :toBimplus, 'attributes.general.name') RETURNING id",
+                new ParamDictionary { { "configuration", configuration }, { "number", rooms.GetProperty(x => x.RoomFunctionNumber).StringId }, { "toBimplus", (int)global::Integration.Concepts.AttributeConfigurationElementDirection.ToExternalApplication } });
+            executer.ExecuteNonQuery("INSERT INTO external_app_configuration_element (configuration, galtenix_attribute_id, direction, external_attribute_id) VALUES (:configuration, :number, :key, 'attributes.ifc.ifcgloballyuniqueid')",
+                new ParamDictionary { { "configuration", configuration }, { "number", rooms.GetProperty(x => x.RoomFunctionNumber).StringId }, { "key", (int)global::Integration.Concepts.AttributeConfigurationElementDirection.Key } });
+            var previousProject = ProjectBase.CurrentInstance;
+            ProjectBase.CurrentInstance = new ProjectBase("Builder", projectId, "Hospital", appData, () => executer);
+            client.Rebind<ISqlExecuter>().ToConstant(executer);
+            if (Container.NinjectInstance != null)
+                Container.NinjectInstance.Rebind<ISqlExecuter>().ToConstant(executer);
+            else
+                QueryLegacy.StaticExecuterForTestsDoNotEverUse = executer;
+            // Bound so by the WPF framework's module, whose Load needs WPF.
+            client.Rebind<Frontend.WPF.Services.IMessageBoxService>().To<Frontend.WPF.Services.MessageBoxService>();
+            client.Rebind<IBimplusDialogService>().ToConstant(new BimplusUser(client));
+            var editor = new Editor(executer, client.Get<IItemCache>(), toName, rooms.GetProperty(x => x.Name).StringId);
+            client.Rebind<IBimplusAttributeConfigurationDialogHelper>().ToConstant(editor);
+            try
             {
-                await Task.Yield();
-                editor.Calls.Add("changed " + type);
-            };
+                // The Rooms perspective chosen: its ribbon is made in its scope.
+                var perspective = new PerspectiveModule(new RoomsConfiguration(user, new PerspectiveTests.LinuxCommandFactory(client.Get<ICommandFactory>()), client), client.Get<IViewsHandler>());
+                client.Get<IModuleManager>().AddModule(perspective);
+                client.Get<IModuleManager>().ChangeModule(perspective);
+                var ribbon = perspective.ToolbarConfiguration.Tabs.SelectMany(tab => tab.Groups).SelectMany(group => group.Items).ToList();
+                await ((ConnectBimplusCommand)ribbon.Single(item => item.Command is ConnectBimplusCommand).Command).ExecuteAsync(null);
+                var sync = client.Get<Func<SynchronizeRoomWithBimPlusViewModel>>();
+                await ((AsyncCommand)sync().OkCommand).ExecuteAsync(null, CancellationToken.None);
+                Assert.Equal("1.01", (string)server.GetRoomAttributes(remote)["general"]!["name"]!);
 
-            await ((AsyncDelegateCommand)item.Command).ExecuteAsync(null!, CancellationToken.None);
+                var edit = ribbon.Single(item => item.Title == global::Languages.Language.GetLang(global::Languages.Language.Token.LANG_EDIT_CONFIGURATIONS));
+                // The item's listeners are held weakly (AsyncWeakEvent): the join outlives a collection.
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+                await ((AsyncDelegateCommand)edit.Command).ExecuteAsync(null!, CancellationToken.None);
+                Assert.Equal(BimplusAttributeConfigurationType.Room, Assert.Single(editor.Opened));
 
-            Assert.Equal(new[] { "open Room", "changed Room" }, editor.Calls);
+                await ((AsyncCommand)sync().OkCommand).ExecuteAsync(null, CancellationToken.None);
+                Assert.Equal("Lab", (string)server.GetRoomAttributes(remote)["general"]!["name"]!);
+            }
+            finally
+            {
+                executer.ExecuteNonQuery("DELETE FROM external_app_configuration WHERE id = :configuration", new ParamDictionary { { "configuration", configuration } });
+                Container.NinjectInstance?.Unbind<ISqlExecuter>();
+                QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
+                ProjectBase.CurrentInstance = previousProject;
+                Messenger.GlobalMessenger.UnsubscribeFrom<CacheClearEvent>(appData);
+            }
         }
     }
 }

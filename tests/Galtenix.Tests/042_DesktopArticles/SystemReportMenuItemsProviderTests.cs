@@ -21,7 +21,7 @@ namespace Galtenix.Tests.DesktopArticles;
 [Collection("RequestReportDialogTests")] // listens on the global messenger, as ReportRepositoryTests does
 public class SystemReportMenuItemsProviderTests
 {
-    private sealed class Reports : IItemCache
+    internal sealed class Reports : IItemCache
     {
         public IEnumerable<T> Items<T>() where T : DbParametricItem, new() => new[]
         {

@@ -17,6 +17,7 @@ using Desktop.Rooms.RoomTemplates.Commands;
 using Desktop.Rooms.ViewModels;
 using Domain;
 using Galtenix.Client.MainViews.Configuration;
+using Integration.Bimplus.Rooms;
 using Languages;
 using Ninject;
 using Ninject.Parameters;
@@ -89,6 +90,8 @@ namespace Galtenix.Client.MainViews.Rooms
             var bimplusConnected = container.Get<HideIfNotConnectedToBimPlusRule>();
             var bimplusAttributes = container.Get<OpenBimplusAttributeConfigurationEditorViewModel>(
                 new ConstructorArgument("configurationType", BimplusAttributeConfigurationType.Room));
+            // After the editor the room configurations are loaded again, so the next sync uses them as edited.
+            bimplusAttributes.ConfigurationsChanged += container.Get<IBimplusRoomAttributeConfigurationManager>().ResetConfigurations;
             tab.AddGroup("BIM")
                 .Add(Language.GetLang("LANG_IFC"), commands.Create<RoomIfcConfigurationsMenuItemProvider>())
                 .Add(commands.Create<OpenAttributeConfiguration>())
