@@ -430,6 +430,8 @@ INSERT INTO sql_schema_version (version) VALUES (1);
 -- The priorities of the articles of a room (Project's priority list; ProjectBase.GetDefaultPriority
 -- falls back to the lowest).
 CREATE TABLE article_room_priority (priority text PRIMARY KEY, description text);
+-- The owners a room's purchased article may have (Project.ArticleOwner: the owner choices of a placement).
+CREATE TABLE article_room_owner (name text PRIMARY KEY);
 -- Zone types as the legacy zone tree keeps them (ZoneType: keyed by name, with a classification).
 ALTER TABLE zone_type ADD COLUMN classification_type text, ADD COLUMN classification_url text,
   ADD COLUMN created timestamp DEFAULT now(), ADD COLUMN created_by text DEFAULT current_user;
@@ -1428,6 +1430,36 @@ CREATE FUNCTION get_occurrences_to_purchase(integer) RETURNS TABLE (quantity_id 
 -- The change log of purchase occurrences (the log window of PurchaseOccurrenceInRoomWindow, LogRecordManagerSimplePurchaseOccurrence).
 CREATE TABLE IF NOT EXISTS purchase_occurrence_log (id serial PRIMARY KEY, time timestamp NOT NULL DEFAULT now(), username text DEFAULT current_user,
   action text, field text, old_value text, new_value text, note text, change_list integer, occurrence_id integer);
+-- The change logs of the legacy items that the log window reads (LogViewWindowItem, LogRecordManagerSimple*): the database
+-- logs each column that an update of an item's row changes (not the row's own last change) into the item's log table, its
+-- values as text, under the item's key (the trigger's arguments: the log table, its key columns and the row's columns that
+-- fill them); a purchase occurrence's rows are its stage's too.
+CREATE OR REPLACE FUNCTION log_item_change() RETURNS trigger LANGUAGE plpgsql AS $$
+DECLARE o jsonb := to_jsonb(OLD); n jsonb := to_jsonb(NEW); f text;
+BEGIN
+  FOR f IN SELECT key FROM jsonb_each(n) WHERE key NOT IN ('last_changed', 'last_changed_by') AND o -> key IS DISTINCT FROM n -> key LOOP
+    EXECUTE format('INSERT INTO %I (action, field, old_value, new_value, %s) SELECT $1, $2, $3, $4, %s FROM (SELECT ($5).*) r', TG_ARGV[0], TG_ARGV[1], TG_ARGV[2])
+      USING TG_OP, f, o ->> f, n ->> f, NEW;
+  END LOOP;
+  RETURN NULL;
+END $$;
+CREATE OR REPLACE TRIGGER log_tender_order AFTER UPDATE ON tender_order
+  FOR EACH ROW EXECUTE FUNCTION log_item_change('tender_order_log', 'tender_id, agreement_id, order_id', 'tender_id, agreement_id, order_id');
+CREATE OR REPLACE TRIGGER log_tdb_system AFTER UPDATE ON tdb_system FOR EACH ROW EXECUTE FUNCTION log_item_change('tdb_system_log', 'system_id', 'id');
+CREATE OR REPLACE TRIGGER log_tdb_component AFTER UPDATE ON tdb_component FOR EACH ROW EXECUTE FUNCTION log_item_change('tdb_component_log', 'component_id', 'id');
+CREATE OR REPLACE TRIGGER log_tdb_standard_component AFTER UPDATE ON tdb_standard_component
+  FOR EACH ROW EXECUTE FUNCTION log_item_change('tdb_standard_component_log', 'standard_component_id', 'id');
+CREATE OR REPLACE TRIGGER log_tdb_maintenance AFTER UPDATE ON tdb_maintenance FOR EACH ROW EXECUTE FUNCTION log_item_change('tdb_maintenance_log', 'maintenance_id', 'id');
+CREATE OR REPLACE TRIGGER log_purchase_occurrence AFTER UPDATE ON purchase_occurrence
+  FOR EACH ROW EXECUTE FUNCTION log_item_change('purchase_occurrence_log', 'occurrence_id', 'occurrence_id');
+CREATE OR REPLACE TRIGGER log_tender_occurrence AFTER UPDATE ON tender_occurrence
+  FOR EACH ROW EXECUTE FUNCTION log_item_change('purchase_occurrence_log', 'occurrence_id', 'occurrence_id');
+CREATE OR REPLACE TRIGGER log_agreement_occurrence AFTER UPDATE ON agreement_occurrence
+  FOR EACH ROW EXECUTE FUNCTION log_item_change('purchase_occurrence_log', 'occurrence_id', 'occurrence_id');
+CREATE OR REPLACE TRIGGER log_order_occurrence AFTER UPDATE ON order_occurrence
+  FOR EACH ROW EXECUTE FUNCTION log_item_change('purchase_occurrence_log', 'occurrence_id', 'occurrence_id');
+CREATE OR REPLACE TRIGGER log_addition_order_occurrence AFTER UPDATE ON addition_order_occurrence
+  FOR EACH ROW EXECUTE FUNCTION log_item_change('purchase_occurrence_log', 'occurrence_id', 'occurrence_id');
 -- The item individuals of purchase occurrences (ArticleIndividual; OfferedArticle.Individuals, its order and addition-order
 -- occurrences count the received ones). The legacy names of the room and room-template occurrences the purchase queries join
 -- by a purchase occurrence's quantity_id (OfferedArticle.OrderOccurrences): the room occurrences (occurrence) and the
@@ -1448,8 +1480,9 @@ CREATE TABLE IF NOT EXISTS order_data (tender_id integer NOT NULL, agreement_id 
   flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL, field_no text NOT NULL, text_data text,
   numeric_data numeric, logical_data boolean, html_data text,
   PRIMARY KEY (tender_id, agreement_id, order_id, flag_no, group_no, group_element_no, field_no));
--- When and by whom an order was made (Order.Load reads them whenever an order's tab window loads it).
-ALTER TABLE tender_order ADD COLUMN IF NOT EXISTS created timestamp DEFAULT now(), ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user;
+-- When and by whom an order was made (Order.Load reads them whenever an order's tab window loads it) and last changed (Order.Save).
+ALTER TABLE tender_order ADD COLUMN IF NOT EXISTS created timestamp DEFAULT now(), ADD COLUMN IF NOT EXISTS created_by text DEFAULT current_user,
+  ADD COLUMN IF NOT EXISTS last_changed timestamp, ADD COLUMN IF NOT EXISTS last_changed_by text;
 -- The DynGui values of tender groups, tenders, offers and agreements (TenderGroupFieldData, TenderFieldData, OfferFieldData,
 -- DynamicAgreementFieldData: the dynamic tabs of their tab windows), one row a field, keyed as those classes key them.
 CREATE TABLE IF NOT EXISTS tender_group_data (tender_group_id integer NOT NULL, flag_no text NOT NULL, group_no text NOT NULL,

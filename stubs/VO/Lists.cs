@@ -533,6 +533,7 @@ namespace VO
         public virtual ListViewItem FindByValue(object value, object column = null)
         {
             __Usual v = new __Usual(Arg(value));
+            column = Arg(column) ?? _columns.FirstOrDefault()?.NameSym;
             for (int i = 0; i < _items.Count; i++)
                 if (_items[i].GetValue(column) == v)
                     return GetItemAttributes(i + 1);

@@ -288,32 +288,36 @@ public class ConsignationViewWindowTests
     }
 
     /// <summary>
-    /// J076, J128: the view's log item (3004) opens the chosen order's purchase log through its starter (for a project
-    /// with level names): it holds only that order's entries, newest first.
+    /// J076, J128: a change of the chosen order is logged by the database (no window of the build edits an order's own row,
+    /// so the order the view's list gives is changed through 030 Order); the view's log item (3004) opens its purchase log
+    /// through its starter (for a project with level names): it holds only that order's entries, newest first.
     /// </summary>
     [Fact]
-    public void The_log_item_shows_the_chosen_orders_purchase_log()
+    public void The_log_item_shows_the_changes_of_the_chosen_order()
     {
         using var db = new NpgsqlTestExecuter(TestDatabase.Open());
         var order = new ParamDictionary { { "p", "1" }, { "level", "Building" }, { "o", 2915 }, { "other", 2916 } };
         db.ExecuteNonQuery("INSERT INTO room_function_structure_name (project_id, no, name) VALUES (@p, 1, @level); " +
             "INSERT INTO tender_order_log (tender_id, agreement_id, order_id, time, username, field, old_value, new_value) VALUES " +
-            "(@o, @o, @o, '2026-01-01 10:00', 'ann', 'delivery_date', '', '2026-02-01'), (@o, @o, @o, '2026-01-02 10:00', 'bob', 'delivery_date', '2026-02-01', '2026-03-01'), " +
-            "(@o, @o, @other, '2026-01-03 10:00', 'cid', 'name', 'Desk', 'Desks')", order);
+            "(@o, @o, @o, '2026-01-01 10:00', 'ann', 'delivery_date', '', '2026-02-01'), (@o, @o, @other, '2026-01-03 10:00', 'cid', 'name', 'Desk', 'Desks')", order);
         try
         {
             WithOrdersLists((articles, equipment, split, window) =>
             {
-                var users = new List<string>();
+                var chosen = (Order)window.GetSelectedDBRecord();
+                chosen.ConsignationComment = "Dock 3";
+                Assert.True(chosen.Save());
+                var rows = new List<string>();
 
                 var log = RunMenuItem(window, 3004, dialog =>
                 {
                     var list = (LogViewWindowItemList)typeof(LogViewWindowItem).GetField("oLogWin", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!.GetValue(dialog)!;
-                    users = Column(list.ListView, "User");
+                    rows = Enumerable.Range(1, list.ListView.ItemCount).Select(n => string.Join(" ", new[] { "User", "What", "OldValue", "NewValue" }
+                        .Select(c => list.ListView.GetItemAttributes(n).GetText(XSharp.RT.Functions.String2Symbol(c)).Trim()))).ToList();
                 });
 
                 Assert.IsType<LogViewWindowItem>(log);
-                Assert.Equal(new[] { "bob", "ann" }, users.Select(u => u.Trim()));
+                Assert.Equal(new[] { db.ExecuteScalar("SELECT current_user", new ParamDictionary()) + " consignation_comment  Dock 3", "ann delivery_date  2026-02-01" }, rows);
             });
         }
         finally

@@ -325,9 +325,10 @@ public class PurchaseTabArticleTests
         var agreed = (PurchaseOccurrenceAccumulated)XSharp.__Usual.ToObject(Assert.Single(fixture.Item<Agreement>("Agreement2931").Occurrences));
         var offered = (OfferedArticle)XSharp.RT.Functions.IVarGet(agreed, "OfferedArticle");
         var occurrence = (PurchaseOccurrence)XSharp.__Usual.ToObject(Assert.Single(offered.AgreementOccurrences(2931)));
+        var ids = new ParamDictionary { { "own", occurrence.OccurrenceId }, { "other", occurrence.OccurrenceId + 100000 } };
         try
         {
-            fixture.Executer.ExecuteNonQuery($"INSERT INTO purchase_occurrence_log (occurrence_id, username, field, new_value) VALUES ({occurrence.OccurrenceId}, 'ann', 'quantity', '2'), ({occurrence.OccurrenceId + 100000}, 'bob', 'quantity', '9')", new ParamDictionary());
+            fixture.Executer.ExecuteNonQuery("INSERT INTO purchase_occurrence_log (occurrence_id, username, field, new_value) VALUES (@own, 'ann', 'quantity', '2'), (@other, 'bob', 'quantity', '9')", ids);
 
             var records = LogViewWindowItem.ReadLogRecords(LogViewWindowItem.BuildLogs(fixture.Project, "ENUM_LOG_VIEW_TYPE_PURCHASE_OCCURRENCE"), new SearchViewWindowResult(0, fixture.Project), occurrence);
 
@@ -336,7 +337,7 @@ public class PurchaseTabArticleTests
         }
         finally
         {
-            fixture.Executer.ExecuteNonQuery($"DELETE FROM purchase_occurrence_log WHERE occurrence_id IN ({occurrence.OccurrenceId}, {occurrence.OccurrenceId + 100000})", new ParamDictionary());
+            fixture.Executer.ExecuteNonQuery("DELETE FROM purchase_occurrence_log WHERE occurrence_id IN (@own, @other)", ids);
         }
     }
 
@@ -380,16 +381,8 @@ public class PurchaseTabArticleTests
         ProjectBase.CurrentInstance = fixture.Project;
         try
         {
-            StartPurchaseViewWindow.Start(System.IntPtr.Zero);
-            var view = StartPurchaseViewWindow.oWin;
-            Assert.True(((PurchaseTreeWindow)view.GetPaneClient(1)).TreeView.SelectItem(Symbol(node)));
+            var placements = ((DBRecordListWindow)ChooseArticle(tabWindowType, node).GetPaneClient(2)).ListView;
 
-            var tab = (PurchaseTabWindow)view.GetPaneClient(2);
-            Assert.IsType(tabWindowType, tab);
-            var split = (PurchaseOccurrenceSplitWindow)XSharp.__Usual.ToObject(tab.TabControl.GetTabPage(1));
-            Assert.True((bool)((DBRecordListWindow)split.GetPaneClient(1)).ListView.SelectItem(1));
-
-            var placements = ((DBRecordListWindow)split.GetPaneClient(2)).ListView;
             Assert.Equal(1, placements.ItemCount);
             Assert.Equal("29.001", FirstRow(placements)[0]);
         }
@@ -397,6 +390,103 @@ public class PurchaseTabArticleTests
         {
             ProjectBase.CurrentInstance = null;
         }
+    }
+
+    /// <summary>
+    /// The purchase view opened by StartPurchaseViewWindow, the node chosen in its purchase tree and the first article on
+    /// its tab window's article page: the page, whose placements pane (2) shows the article's placements.
+    /// </summary>
+    private static PurchaseOccurrenceSplitWindow ChooseArticle(System.Type tabWindowType, string node)
+    {
+        StartPurchaseViewWindow.Start(System.IntPtr.Zero);
+        var view = StartPurchaseViewWindow.oWin;
+        Assert.True(((PurchaseTreeWindow)view.GetPaneClient(1)).TreeView.SelectItem(Symbol(node)));
+
+        var tab = (PurchaseTabWindow)view.GetPaneClient(2);
+        Assert.IsType(tabWindowType, tab);
+        var split = (PurchaseOccurrenceSplitWindow)XSharp.__Usual.ToObject(tab.TabControl.GetTabPage(1));
+        Assert.True((bool)((DBRecordListWindow)split.GetPaneClient(1)).ListView.SelectItem(1));
+        return split;
+    }
+
+    /// <summary>
+    /// J074: the order's placement double-clicked opens its edit dialog, which offers the project's owners; the quantity
+    /// and owner given there are saved and its row shows them.
+    /// </summary>
+    [Fact]
+    public void An_orders_placement_double_clicked_is_edited_and_its_row_shows_the_change()
+    {
+        using var fixture = new Fixture();
+        var owner = new ParamDictionary { { "owner", "Tenant 2931" } };
+        fixture.Executer.ExecuteNonQuery("INSERT INTO article_room_owner (name) VALUES (@owner)", owner);
+        ProjectBase.CurrentInstance = fixture.Project;
+        try
+        {
+            var placements = (DBRecordListWindow)ChooseArticle(typeof(OrderTabWindow), "ORDER2931").GetPaneClient(2);
+            VO.DialogWindow.Answer = dialog => // the user gives 2 and the owner, then presses OK
+            {
+                var controls = dialog.GetAllChildren().Select(c => XSharp.__Usual.ToObject(c)).ToList();
+                controls.OfType<VO.SingleLineEdit>().First().Value = 2; // the quantity, above the owner
+                controls.OfType<VO.ComboBox>().Single().Value = "Tenant 2931";
+                controls.OfType<VO.PushButton>().Single(b => b.NameSym.ToString() == "OKBUTTON").Click();
+            };
+
+            Assert.True((bool)placements.ListView.SelectItem(1));
+            placements.ListViewMouseButtonDoubleClick(new VO.ListViewMouseEvent { Control = placements.ListView });
+
+            Assert.Equal("2 Tenant 2931", fixture.Executer.ExecuteScalar("SELECT quantity || ' ' || owner FROM order_occurrence WHERE order_id = 2931", new ParamDictionary()));
+            var row = FirstRow(placements.ListView);
+            Assert.Equal(("2", "Tenant 2931"), (row[3].Trim(), row[6].Trim()));
+        }
+        finally
+        {
+            VO.DialogWindow.Answer = null;
+            ProjectBase.CurrentInstance = null;
+            fixture.Executer.ExecuteNonQuery("DELETE FROM article_room_owner WHERE name = @owner; " +
+                "DELETE FROM purchase_occurrence_log WHERE occurrence_id IN (SELECT occurrence_id FROM order_occurrence WHERE order_id = 2931)", owner);
+        }
+    }
+
+    /// <summary>
+    /// J069: the tender's article page's Add (1204) opens the choice of the room occurrences its priorities take; a room's
+    /// quantity and option swapped there by its context menu show swapped in its row and in its article's row.
+    /// </summary>
+    [Fact]
+    public void A_rooms_quantity_and_option_swapped_in_the_tenders_choice_show_swapped()
+    {
+        using var fixture = new Fixture();
+        var priority = new ParamDictionary { { "priority", "P2931" } };
+        fixture.Executer.ExecuteNonQuery("INSERT INTO article_room_priority (priority) VALUES (@priority); INSERT INTO tender_priority (tender_id, priority, type) VALUES (2931, @priority, 'Q'); " +
+            "INSERT INTO occurrence (occurrence_id, article_id, room_id, quantity, priority) VALUES (2933, 2931, 2931, 6, @priority)", priority);
+        fixture.Project.User.TenderRights = PermissionLevel.FullAccess; // the swap is offered for full access
+        ProjectBase.CurrentInstance = fixture.Project;
+        var rows = new List<string>();
+        try
+        {
+            var articles = (DBRecordListWindow)ChooseArticle(typeof(TenderTabWindow), "Tender2931").GetPaneClient(1);
+            VO.DialogWindow.Answer = dialog =>
+            {
+                DBRecordListWindow Pane(string field) => (DBRecordListWindow)typeof(TenderChooseOccurrencsDialog)
+                    .GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!.GetValue(dialog)!;
+                Assert.True((bool)Pane("oArticleWin").ListView.SelectItem(1)); // the article, then its room
+                var rooms = Pane("oOccurrenceWin");
+                Assert.True((bool)rooms.ListView.SelectItem(1));
+                VO.Menu menu = ((global::ContextMenu)XSharp.__Usual.ToObject(rooms.ListView.ContextMenu)).Menu; // the pop-up's items
+                rooms.MenuCommand(new VO.MenuCommandEvent(menu, menu.GetItemID("SWAPBUYOPTIONVALUES"), rooms));
+                rows = new[] { Pane("oArticleWin"), rooms }.Select(p => p.ListView.GetItemAttributes(1))
+                    .Select(r => r.GetText(Symbol("Quantity")).Trim() + " " + r.GetText(Symbol("QuantityOption")).Trim()).ToList();
+            };
+
+            Choose(articles, 1204);
+        }
+        finally
+        {
+            VO.DialogWindow.Answer = null;
+            ProjectBase.CurrentInstance = null;
+            fixture.Executer.ExecuteNonQuery("DELETE FROM tender_priority WHERE priority = @priority; DELETE FROM article_room_priority WHERE priority = @priority", priority);
+        }
+
+        Assert.Equal(new[] { "0 6", "0 6" }, rows);
     }
 
     /// <summary>A context-menu command as VO hands it to the list window whose menu it is .</summary>
