@@ -6,8 +6,8 @@ using RT = XSharp.RT.Functions;
 /// Binds form elements to a record: each binding joins a property of the element's control (e.g.
 /// TextValue, Checked, Value) to a property of the record, or to a pair of record methods
 /// "Get"+name / "Set"+name called with a parameter. Setting Item fills the controls from the
-/// record; Save writes the controls back into the record and saves it. Read-only bindings are
-/// filled but never written back.
+/// record; Save writes the controls back into the record and saves it. Read-only bindings, and
+/// bindings to a record property without a setter, are filled but never written back.
 /// </summary>
 public class GUIElementDBItemContainer
 {
@@ -176,7 +176,7 @@ public class GUIElementDBItemContainer
 			{
 				RT.Send(oTarget, "Set" + oBinding.ItemMethodBase, oBinding.Param, uValue);
 			}
-			else
+			else if (!RT.IsAccess(oTarget, (string)oBinding.ItemProperty) || RT.IsAssign(oTarget, (string)oBinding.ItemProperty))
 			{
 				RT.IVarPut(oTarget, (string)oBinding.ItemProperty, uValue);
 			}

@@ -4,7 +4,9 @@
 // SelectItem that changes an item's selection raises its owner window's ListViewItemChanged, as Windows
 // sends LVN_ITEMCHANGED (the event's lParam points at the notification's NMLISTVIEW while it is handled), and so
 // does SetItemAttributes that changes it; SelectItem clears the other items only in a LVS_SINGLESEL list.
-// A TreeView's SelectItem that changes the selection raises its owner window's TreeViewSelectionChanged.
+// A TreeView's SelectItem that changes the selection raises its owner window's TreeViewSelectionChanged;
+// the first Expand of an item raises its owner window's TreeViewItemExpanding and TreeViewItemExpanded
+// (TVN_ITEMEXPANDING, TVN_ITEMEXPANDED), as Windows does on an item's first TVM_EXPAND.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -577,6 +579,7 @@ namespace VO
         public virtual int StateImageIndex { get; set; }
         public virtual int OverlayImageIndex { get; set; }
         public virtual bool Expanded { get; set; }
+        internal bool ExpandedOnce;
         public virtual bool Bold { get; set; }
         public virtual bool Selected { get; set; }
         public virtual bool Focused { get; set; }
@@ -767,10 +770,22 @@ namespace VO
         {
             TreeViewItem i = Find(item);
             if (i == null) return false;
+            bool lFirst = !i.ExpandedOnce;
+            i.ExpandedOnce = true;
+            if (lFirst) RaiseExpand(i, false);
             i.Expanded = true;
+            if (lFirst) RaiseExpand(i, true);
             if (Arg(all) is bool b && b)
-                foreach (TreeViewItem c in i.Children) Expand(c, true);
+                foreach (TreeViewItem c in i.Children.ToList()) Expand(c, true);
             return true;
+        }
+
+        /// <summary>TVN_ITEMEXPANDING (before the item is marked expanded) or TVN_ITEMEXPANDED to the owner window.</summary>
+        private void RaiseExpand(TreeViewItem i, bool expanded)
+        {
+            if (!(GetParent() is Window oOwner)) return;
+            var oEvent = new TreeViewExpandedEvent { Control = this, Window = oOwner, TreeViewItem = i, Expanded = true, hWnd = oOwner.Handle(), Message = 0x004E };
+            VOGUIClasses.Functions.RaiseEvent(() => { if (expanded) oOwner.TreeViewItemExpanded(oEvent); else oOwner.TreeViewItemExpanding(oEvent); });
         }
 
         public virtual __Usual Collapse(object item, object removeChildren = null, object all = null, object force = null)
@@ -868,7 +883,7 @@ namespace VO
         {
             object o = Arg(tab);
             if (o == null) return -1;
-            if (o is int || o is long)
+            if (new __Usual(o).IsLong)
                 return (int)new __Usual(o) - 1;
             if (o is Window w)
                 return _tabs.FindIndex(t => ReferenceEquals(t.Page, w));

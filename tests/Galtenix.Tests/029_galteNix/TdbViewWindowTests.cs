@@ -77,6 +77,15 @@ public class TdbViewWindowTests
         return (T)menu;
     }
 
+    private static IEnumerable<T> Controls<T>(VO.Window window) => window.GetAllChildren().Select(u => __Usual.ToObject(u)).OfType<T>();
+
+    /// <summary>A tab of a tab window chosen as a click on it does: the tab selected and the window's TabSelect (TCN_SELCHANGE).</summary>
+    private static void ChooseTab(DbItemTabWindow window, string tab)
+    {
+        Assert.True(window.TabControl.SelectTab(XSharp.RT.Functions.String2Symbol(tab)));
+        window.TabSelect(new VO.ControlNotifyEvent(window.TabControl));
+    }
+
     private static TdbSystem NewSystem(Project project, string number)
     {
         var classification = new TdbSystemClassification(0, "Ventilation", project) { Number = number };
@@ -158,13 +167,18 @@ public class TdbViewWindowTests
     /// <summary>
     /// J056, J057: in the Midafen window as the client opens it, the system's classification chosen in the
     /// system tree lists the system and its component, and the system's row chosen there loads the system's
-    /// tab window: its value tab (a Midafen flag placed on systems) shows the value stored for the system.
+    /// tab window: its value tab (a Midafen flag placed on systems) shows the value stored for the system;
+    /// a name changed on its detail tab is saved by the window's Save (1239). J058: a second system's row
+    /// chosen as well shows the several-elements tab, whose ticked name Save writes to both; the first
+    /// row let go leaves the second system's tab. J060: a double-click on its relation to a system of
+    /// another classification (whose node is not opened yet) chooses that system in the tree and its tab.
     /// </summary>
     [Fact]
-    public void A_system_chosen_through_the_tree_and_the_list_shows_its_values_in_its_tab()
+    public void A_system_chosen_through_the_tree_and_the_list_shows_and_saves_its_values_and_goes_to_a_related_system()
     {
         InMidafen("2964", (executer, project) =>
         {
+            project.User.TdbRights = PermissionLevel.FullAccess; // a project admin: systems are editable for them
             var cache = new Domain.DynGui.WindowCache("Midafen", true);
             var flag = cache.CreateFlag();
             (flag.FlagNo, flag.Label, flag.Placement) = ("2964", "Air", "system");
@@ -181,6 +195,9 @@ public class TdbViewWindowTests
             var type = (TdbComponentClassificationRecord)((TdbManager)project.TdbManager).GetComponentClassificationRecordsHashTable()["QA64"];
             new TdbSystemLevelItemFactory().CreateChildComponent(system, project, type, "Supply fan");
             executer.ExecuteNonQuery("INSERT INTO tdb_data_system (system_id, flag_no, group_no, group_element_no, field_no, text_data) VALUES (@id, '2964', '1', '1', '1', '2400 m3/h')", new ParamDictionary { { "id", system.ID } });
+            var second = ((TdbManager)project.TdbManager).CreateNewSystem("Exhaust", system.Parent, 0);
+            var related = NewSystem(project, "2965");
+            Assert.True(new TdbSystemConnection(new __Usual(related), new __Usual(second), "Supplies", project).Save());
             try
             {
                 project.WindowCacheProvider = new NoWindowCaches { MidafenWindowCache = cache };
@@ -198,6 +215,33 @@ public class TdbViewWindowTests
 
                 var page = (VO.Window)__Usual.ToObject(tab.TabControl.CurrentPage);
                 Assert.Contains("2400 m3/h", page.GetAllChildren().Select(u => __Usual.ToObject(u)).OfType<VO.SingleLineEdit>().Select(e => e.TextValue.ToString()));
+
+                var menu = (VO.Menu)window.Menu;
+                ChooseTab(tab, "_DETAIL");
+                Controls<VO.SingleLineEdit>((VO.Window)__Usual.ToObject(tab.TabControl.CurrentPage)).Single(e => e.TextValue.ToString() == system.Name && !e.ReadOnly).TextValue = "Supply air";
+                Command(window, menu, 1239);
+                Assert.Equal("Supply air", executer.ExecuteScalar("SELECT name FROM tdb_system WHERE id = @id", new ParamDictionary { { "id", system.ID } }));
+
+                int Row(TdbSystem s) => Enumerable.Range(1, list.ListView.ItemCount).Single(n => ((VO.ListViewItem)list.ListView.GetItemAttributes(n)).GetText(XSharp.RT.Functions.String2Symbol("Number")) == s.Number);
+                Assert.True((bool)list.ListView.SelectItem(Row(second)));
+                var several = Assert.IsType<TdbMultipleElementsTabWindow>(__Usual.ToObject(window.GetPaneClient(3)));
+                var edit = (VO.Window)__Usual.ToObject(several.TabControl.CurrentPage);
+                var controls = Controls<VO.Control>(edit).ToList();
+                var nameTick = Controls<VO.CheckBox>(edit).ElementAt(1); // the name's row (the second): its check box, then its edit
+                nameTick.Checked = true;
+                edit.ButtonClick(new VO.ControlEvent(nameTick));
+                ((VO.SingleLineEdit)controls[controls.IndexOf(nameTick) + 1]).TextValue = "Air";
+                Command(window, menu, 1239);
+                Assert.Equal(2L, executer.ExecuteScalar("SELECT count(*) FROM tdb_system WHERE id IN (@s, @t) AND name = @n", new ParamDictionary { { "s", system.ID }, { "t", second.ID }, { "n", "Air" } }));
+
+                Assert.True((bool)list.ListView.SelectItem(Row(system), false));
+                Assert.Equal(second.ID, tab.Item.ID);
+                ChooseTab(tab, "TdbSystemRelationListWindow");
+                var relations = (TdbSystemRelationListWindow)__Usual.ToObject(tab.TabControl.CurrentPage);
+                Assert.True((bool)relations.ListView.SelectItem(1));
+                relations.ListViewMouseButtonDoubleClick(new VO.ListViewMouseEvent { Control = relations.ListView });
+                Assert.Equal(related.ID, Assert.IsType<TdbSystem>(tree.GetSelectedLevelItem()).ID);
+                Assert.Equal(related.ID, tab.Item.ID);
             }
             finally
             {
