@@ -193,7 +193,7 @@ public class TdbViewWindowTests
                 "INSERT INTO tdb_component_classification (classification, name) VALUES ('QA64', 'Fan') ON CONFLICT DO NOTHING", new ParamDictionary());
             var system = NewSystem(project, "2964");
             var type = (TdbComponentClassificationRecord)((TdbManager)project.TdbManager).GetComponentClassificationRecordsHashTable()["QA64"];
-            new TdbSystemLevelItemFactory().CreateChildComponent(system, project, type, "Supply fan");
+            var component = new TdbSystemLevelItemFactory().CreateChildComponent(system, project, type, "Supply fan");
             executer.ExecuteNonQuery("INSERT INTO tdb_data_system (system_id, flag_no, group_no, group_element_no, field_no, text_data) VALUES (@id, '2964', '1', '1', '1', '2400 m3/h')", new ParamDictionary { { "id", system.ID } });
             var second = ((TdbManager)project.TdbManager).CreateNewSystem("Exhaust", system.Parent, 0);
             var related = NewSystem(project, "2965");
@@ -222,8 +222,7 @@ public class TdbViewWindowTests
                 Command(window, menu, 1239);
                 Assert.Equal("Supply air", executer.ExecuteScalar("SELECT name FROM tdb_system WHERE id = @id", new ParamDictionary { { "id", system.ID } }));
 
-                int Row(TdbSystem s) => Enumerable.Range(1, list.ListView.ItemCount).Single(n => ((VO.ListViewItem)list.ListView.GetItemAttributes(n)).GetText(XSharp.RT.Functions.String2Symbol("Number")) == s.Number);
-                Assert.True((bool)list.ListView.SelectItem(Row(second)));
+                Assert.True((bool)list.ListView.SelectItem(Row(list.ListView, second.Number)));
                 var several = Assert.IsType<TdbMultipleElementsTabWindow>(__Usual.ToObject(window.GetPaneClient(3)));
                 var edit = (VO.Window)__Usual.ToObject(several.TabControl.CurrentPage);
                 var controls = Controls<VO.Control>(edit).ToList();
@@ -234,7 +233,7 @@ public class TdbViewWindowTests
                 Command(window, menu, 1239);
                 Assert.Equal(2L, executer.ExecuteScalar("SELECT count(*) FROM tdb_system WHERE id IN (@s, @t) AND name = @n", new ParamDictionary { { "s", system.ID }, { "t", second.ID }, { "n", "Air" } }));
 
-                Assert.True((bool)list.ListView.SelectItem(Row(system), false));
+                Assert.True((bool)list.ListView.SelectItem(Row(list.ListView, system.Number), false));
                 Assert.Equal(second.ID, tab.Item.ID);
                 ChooseTab(tab, "TdbSystemRelationListWindow");
                 var relations = (TdbSystemRelationListWindow)__Usual.ToObject(tab.TabControl.CurrentPage);
@@ -242,6 +241,12 @@ public class TdbViewWindowTests
                 relations.ListViewMouseButtonDoubleClick(new VO.ListViewMouseEvent { Control = relations.ListView });
                 Assert.Equal(related.ID, Assert.IsType<TdbSystem>(tree.GetSelectedLevelItem()).ID);
                 Assert.Equal(related.ID, tab.Item.ID);
+
+                // A component chosen alone shows its own tab window (its detail page set read-only or not).
+                Assert.True(tree.TreeView.SelectItem(XSharp.RT.Functions.String2Symbol(system.ParentStrId)));
+                foreach (var n in Enumerable.Range(1, list.ListView.ItemCount)) list.ListView.SelectItem(n, false);
+                Assert.True((bool)list.ListView.SelectItem(Row(list.ListView, component.Number)));
+                Assert.Equal(component.ID, Assert.IsType<TdbComponent>(((DbItemTabWindow)__Usual.ToObject(window.GetPaneClient(3))).Item).ID);
             }
             finally
             {
