@@ -139,7 +139,8 @@ CREATE TABLE standard_room (
   rfp_standard_room integer);
 CREATE TABLE room (
   id serial PRIMARY KEY, level integer REFERENCES room_function_structure, room_func_no text, name text, description text,
-  rfp_type integer NOT NULL DEFAULT 0, rfp_standard_room integer, deleted boolean NOT NULL DEFAULT false);
+  rfp_type integer NOT NULL DEFAULT 0, rfp_standard_room integer, deleted boolean NOT NULL DEFAULT false,
+  room_project_id text);
 CREATE TABLE zone_type (id serial PRIMARY KEY, name text NOT NULL UNIQUE, description text);
 CREATE TABLE zone (
   id serial PRIMARY KEY, zone_type integer NOT NULL REFERENCES zone_type ON DELETE CASCADE, name text NOT NULL, description text,

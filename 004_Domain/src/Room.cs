@@ -3,14 +3,14 @@ using System.Linq;
 
 namespace Domain
 {
-    /// <summary>A room of the project, placed on a room level.</summary>
+    /// <summary>A room of the project, placed on a room level (a room found only in Bimplus is made on none).</summary>
     public class Room : GenericRoom, ISupportImage, ISupportFile<RoomFile>
     {
-        public int LevelId { get; set; }
+        public int? LevelId { get; set; }
 
         /// <summary>
         /// The project the room belongs to, read through its level (room_function_structure);
-        /// the room table has no project column of its own.
+        /// a room without a level keeps its project itself (room_project_id).
         /// </summary>
         public string ProjectId { get; set; }
 

@@ -7,9 +7,9 @@ namespace Domain
 
     public static class RoomFilters
     {
-        /// <summary>The rooms on the levels of the project.</summary>
+        /// <summary>The rooms on the levels of the project and its rooms without a level.</summary>
         public static DbFilter FilterByProject(string projectId)
-            => new DbFilter("level IN (SELECT id FROM room_function_structure WHERE project_id = :project_id)", new ParamDictionary { { "project_id", projectId } });
+            => new DbFilter("(level IN (SELECT id FROM room_function_structure WHERE project_id = :project_id) OR room_project_id = :project_id)", new ParamDictionary { { "project_id", projectId } });
 
         /// <summary>The rooms holding an occurrence of one of the articles.</summary>
         public static DbFilter FilterByArticleOccursIn(IEnumerable<Article> articles)

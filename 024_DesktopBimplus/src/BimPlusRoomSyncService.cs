@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Domain;
 using Domain.Services;
 using Frontend.Integration.ConnectionStatus;
-using Infrastructure.Data;
 using Infrastructure.ORM;
 using Infrastructure.ORM.Attribute;
 using Integration.Concepts.ExternalDataSources.Rooms;
@@ -40,8 +39,7 @@ namespace Desktop.Bimplus
                     ?? throw new InvalidOperationException("No connected data source has rooms to synchronise.");
 
                 var rooms = roomBuilder
-                    .Filter(new DbFilter("level IN (SELECT id FROM room_function_structure WHERE project_id = :project_id)",
-                        new ParamDictionary { { "project_id", projectService.GetCurrentProject().Id } }))
+                    .Filter(RoomFilters.FilterByProject(projectService.GetCurrentProject().Id))
                     .WithAttributes(roomBuilder.GetDefaultAttributeDefinitions())
                     .WithAttributes(options.AttributeConfiguration?.AllGaltenixDbAttributes.OfType<AttributeDefinition>() ?? Enumerable.Empty<AttributeDefinition>())
                     .Get();

@@ -8,10 +8,12 @@
 //   GET    v2/{team}/objects/{id}?type=Room   the rooms of a project (id of the project) or one room (its id)
 //   GET    v2/{team}/objects/{project id}     the project's object: its "project" group names its properties template
 //   PUT    v2/{team}/objects/{id}             sets the attribute values sent, answers the room's type and attributes
-//   GET    v2/content/freeattributes          the free attributes (group "content", by id) set on the rooms kept
-//   GET    v2/{team}/projects/{id}/attributes the free attributes set on the project's rooms
+//   GET    v2/content/freeattributes          the free attributes defined (id, name, description, visible, type)
+//   GET    v2/{team}/projects/{id}/attributes the project's free attributes set on its rooms (group "content", by id)
 //   GET    v2/{team}/element-types/{type}/attributetemplates?projectAttributeTemplate={id}
-//                                              a project's properties template's attribute groups (it keeps none)
+//                                              a project's properties template's attribute groups: its free
+//                                              attributes by the group they were defined in
+// A free attribute is defined for a project (AddAttribute); every attribute can be changed (PUT sets any).
 // Every call but authorize needs "Authorization: <token_type> <access_token>" with a live token (else 401).
 using System;
 using System.Collections.Concurrent;
@@ -31,12 +33,14 @@ public sealed class BimplusServer : IDisposable
     private sealed record Team(Guid Id, string Slug, string Name);
     private sealed record Project(Guid Id, string TeamSlug, string Name, Guid PropertiesTemplate);
     private sealed record Room(Guid Id, Guid ProjectId, Guid ElementType, JObject Attributes);
+    private sealed record Attribute(Guid ProjectId, string Group, Guid Id, string Name, string Description, bool Visible, string Type);
 
     private readonly HttpListener listener = new();
     private readonly Dictionary<string, string> passwords = new();
     private readonly List<Team> teams = new();
     private readonly List<Project> projects = new();
     private readonly List<Room> rooms = new();
+    private readonly List<Attribute> attributes = new();
     private readonly ConcurrentDictionary<string, DateTime> accessTokens = new();
     private readonly ConcurrentDictionary<string, string> rememberMeTokens = new();
     private readonly object sync = new();
@@ -89,6 +93,12 @@ public sealed class BimplusServer : IDisposable
         var room = new Room(Guid.NewGuid(), projectId, elementType, attributes ?? new JObject());
         lock (sync) rooms.Add(room);
         return room.Id;
+    }
+
+    /// <summary>A free attribute of the project, in a group of its properties template; rooms hold its value in group "content" under its id.</summary>
+    public void AddAttribute(Guid projectId, string group, Guid id, string name, string description, bool visible, string type)
+    {
+        lock (sync) attributes.Add(new Attribute(projectId, group, id, name, description, visible, type));
     }
 
     public JObject GetRoomAttributes(Guid roomId)
@@ -160,7 +170,7 @@ public sealed class BimplusServer : IDisposable
                 return (200, new JArray(teams.Select(t => new JObject { ["id"] = t.Id, ["slug"] = t.Slug, ["displayname"] = t.Name, ["name"] = t.Name })));
 
             if (method == "GET" && segments.Length == 3 && segments[1] == "content" && segments[2] == "freeattributes")
-                return (200, FreeAttributes(rooms));
+                return (200, new JArray(attributes.GroupBy(a => a.Id).Select(a => Definition(a.First()))));
 
             var team = segments[1];
             if (teams.All(t => t.Slug != team))
@@ -172,11 +182,20 @@ public sealed class BimplusServer : IDisposable
 
             if (method == "GET" && segments.Length == 5 && segments[2] == "projects" && segments[4] == "attributes"
                 && Guid.TryParse(segments[3], out var projectId) && projects.Any(p => p.Id == projectId && p.TeamSlug == team))
-                return (200, FreeAttributes(request.QueryString["type"] == "Room" ? rooms.Where(r => r.ProjectId == projectId) : Enumerable.Empty<Room>()));
+                return (200, FreeAttributes(projectId, request.QueryString["type"] == "Room" ? rooms.Where(r => r.ProjectId == projectId) : Enumerable.Empty<Room>()));
 
             if (method == "GET" && segments.Length == 5 && segments[2] == "element-types" && segments[4] == "attributetemplates"
-                && projects.Any(p => p.TeamSlug == team && p.PropertiesTemplate.ToString() == request.QueryString["projectAttributeTemplate"]))
-                return (200, new JArray());
+                && projects.SingleOrDefault(p => p.TeamSlug == team && p.PropertiesTemplate.ToString() == request.QueryString["projectAttributeTemplate"]) is { } templateProject)
+                return (200, new JArray(attributes.Where(a => a.ProjectId == templateProject.Id).GroupBy(a => a.Group).Select((g, i) => new JObject
+                {
+                    ["id"] = Guid.NewGuid(),
+                    ["name"] = g.Key,
+                    ["orderNumber"] = i,
+                    ["visible"] = true,
+                    ["projectAttributeTemplate"] = templateProject.PropertiesTemplate,
+                    ["elementTypes"] = new JArray(new JObject { ["id"] = segments[3] }),
+                    ["freeAttributes"] = new JArray(g.Select(Definition))
+                })));
 
             if (segments.Length == 4 && segments[2] == "objects" && Guid.TryParse(segments[3], out var id))
             {
@@ -272,11 +291,22 @@ public sealed class BimplusServer : IDisposable
         return (200, new JObject { ["type"] = "Room", ["attributes"] = room.Attributes.DeepClone() });
     }
 
-    /// <summary>The free attributes set on the rooms, each once: the attributes of group "content" named by their id.</summary>
-    private static JArray FreeAttributes(IEnumerable<Room> of) =>
-        new(of.SelectMany(r => (r.Attributes["content"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>())
-            .Where(attribute => Guid.TryParse(attribute.Name, out _)).Select(attribute => attribute.Name).Distinct()
-            .Select(attributeId => new JObject { ["id"] = attributeId }));
+    /// <summary>The project's free attributes set on the rooms, each once: the attributes of group "content" named by their id.</summary>
+    private JArray FreeAttributes(Guid projectId, IEnumerable<Room> of)
+    {
+        var used = of.SelectMany(r => (r.Attributes["content"] as JObject)?.Properties() ?? Enumerable.Empty<JProperty>()).Select(attribute => attribute.Name).ToHashSet();
+        return new(attributes.Where(a => a.ProjectId == projectId && used.Contains(a.Id.ToString())).GroupBy(a => a.Id).Select(a => Definition(a.First())));
+    }
+
+    private static JObject Definition(Attribute attribute) => new()
+    {
+        ["id"] = attribute.Id,
+        ["name"] = attribute.Name,
+        ["description"] = attribute.Description,
+        ["visible"] = attribute.Visible,
+        ["changeable"] = true,
+        ["type"] = attribute.Type
+    };
 
     private bool IsAuthorized(HttpListenerRequest request)
     {

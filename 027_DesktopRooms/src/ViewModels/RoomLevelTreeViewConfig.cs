@@ -31,7 +31,7 @@ namespace Desktop.Rooms.ViewModels
                 item => item is RoomLevel,
                 item => Levels("parent = :id", new Dictionary<string, object> { { "id", ((RoomLevel) item).Id } })
                     .Concat(Rooms("deleted = false AND level = :id", new Dictionary<string, object> { { "id", ((RoomLevel) item).Id } })),
-                item => item is Room room ? Level(room.LevelId) : ((RoomLevel) item).ParentId is int parent ? Level(parent) : null,
+                item => item is Room room ? (room.LevelId is int level ? Level(level) : null) : ((RoomLevel) item).ParentId is int parent ? Level(parent) : null,
                 searchString =>
                 {
                     var parameters = new Dictionary<string, object> { { "project", project.Id }, { "term", "%" + searchString + "%" } };

@@ -24,7 +24,7 @@ namespace Desktop.Rooms.ViewModels
             : base(scope, configuration, project, module, itemMapperBuilderFactory, columnBuilder, titleHandler, viewModelFactory)
         {
             // The project's rooms that are not deleted, as the room-level navigation reads them.
-            NavigationFilter = new DbFilter("deleted = false AND level IN (SELECT id FROM room_function_structure WHERE project_id = :project)",
+            NavigationFilter = new DbFilter("deleted = false AND (level IN (SELECT id FROM room_function_structure WHERE project_id = :project) OR room_project_id = :project)",
                 new Dictionary<string, object> { { "project", project.Id } });
         }
 

@@ -18,6 +18,7 @@ using Infrastructure.Preferences;
 using Infrastructure.StaticProxies;
 using Infrastructure.Tasks;
 using Infrastructure.TypeDiscovery;
+using Integration.Bimplus.Rooms;
 using Integration.Concepts.ConnectionStatus;
 using Integration.Concepts.ExternalDataSources;
 using Newtonsoft.Json.Linq;
@@ -81,27 +82,10 @@ namespace Galtenix.Tests.DesktopBimplus
             System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
         }
 
-        [Fact]
-        public async Task A_refused_sign_in_leaves_it_disconnected_a_good_one_makes_it_the_current_source_until_it_disconnects()
-        {
-            server.AddUser("anna@example.org", "secret");
-            var registry = kernel.Get<IFrontendExternalDataSourceRegistry>();
-            var source = Assert.IsAssignableFrom<IClientBimplusDataSource>(Assert.Single(registry.GetAvailableDataSources()));
-
-            Assert.False(await source.ConnectAsync("anna@example.org", "wrong"));
-            Assert.False(registry.IsConnected);
-
-            Assert.True(await source.ConnectAsync("anna@example.org", "secret"));
-            Assert.True(registry.IsConnected);
-            Assert.Same(source, registry.GetCurrentDataSource());
-            Assert.Same(source, kernel.Get<global::Integration.Bimplus.IBimplusDataSource>());
-
-            Assert.True(await source.DisconnectAsync());
-            Assert.False(registry.IsConnected);
-            Assert.Null(registry.GetCurrentDataSource());
-        }
-
-        /// <summary>The user at the Bimplus dialogs (WPF controls): signs in with each password in turn, then chooses the team and project.</summary>
+        /// <summary>
+        /// The user at the Bimplus dialogs (WPF controls): signs in with each password in turn, then chooses the team and project.
+        /// 024 BimplusDialogService makes the dialogs' WPF controls, which do not load here, so its template fetch after OK is repeated.
+        /// </summary>
         private sealed class BimplusUser(IKernel kernel, params string[] passwords) : IBimplusDialogService
         {
             public Queue<string> Passwords { get; } = new(passwords);
@@ -128,8 +112,9 @@ namespace Galtenix.Tests.DesktopBimplus
         /// J094 and J095 from the Rooms ribbon, through the client's container: connect asks again after a
         /// refused sign-in, then for the team and project; the sync dialog's OK, with the default
         /// configuration (none saved), matches the project's rooms with the Bimplus project's by the room
-        /// number, writes the number into the Bimplus room's name, deletes the room found only here and has
-        /// the room lists refreshed.
+        /// number, writes the number, name and area into the linked Bimplus room, deletes the room found
+        /// only here that is outside the room programme, makes the room found only in Bimplus (no level) and
+        /// has the room lists refreshed; a second sync links that room, adding and deleting nothing.
         /// </summary>
         [Fact]
         public async Task From_the_rooms_ribbon_connect_then_sync_runs_the_room_sync_with_the_default_configuration()
@@ -137,14 +122,24 @@ namespace Galtenix.Tests.DesktopBimplus
             server.AddUser("anna@example.org", "secret");
             server.AddTeam("planning", "Planning");
             var hospital = server.AddProject("planning", "Hospital");
-            var remote = server.AddRoom(hospital, Guid.NewGuid(), JObject.Parse(@"{ ""ifc"": { ""ifcgloballyuniqueid"": ""1.01"" } }"));
+            // The Bimplus project's room attributes, in its properties template's group "Room".
+            server.AddAttribute(hospital, "Room", BimPlusRoomAttributeIds.FunctionId, "Function", "Room function", true, "string");
+            server.AddAttribute(hospital, "Room", BimPlusRoomAttributeIds.NetFloorAreaId, "Net floor area", "Net floor area", true, "double");
+            server.AddAttribute(hospital, "Room", BimPlusRoomAttributeIds.NetPermimeterId, "Net perimeter", "Net perimeter", true, "double");
+            server.AddAttribute(hospital, "Room", BimPlusRoomAttributeIds.HeightId, "Height", "Height", true, "double");
+            // A Bimplus room's name there is its number (the configuration writes the number into it).
+            var remote = server.AddRoom(hospital, Guid.NewGuid(), JObject.Parse(@"{ ""general"": { ""name"": ""1.01"" }, ""ifc"": { ""ifcgloballyuniqueid"": ""1.01"" } }"));
+            server.AddRoom(hospital, Guid.NewGuid(), JObject.Parse(@"{ ""general"": { ""name"": ""2.01"" }, ""ifc"": { ""ifcgloballyuniqueid"": ""2.01"" } }"));
 
             using var client = ClientContainerTests.ClientKernel();
             using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
             var projectId = "bimplus-" + Guid.NewGuid().ToString("N");
             var level = executer.ExecuteScalar("INSERT INTO room_function_structure (project_id, no, name) VALUES (:project, '1', 'Level 1') RETURNING id", new ParamDictionary { { "project", projectId } });
-            foreach (var number in new[] { "1.01", "1.02" })
-                executer.ExecuteNonQuery("INSERT INTO room (level, room_func_no, name) VALUES (:level, :number, 'Lab')", new ParamDictionary { { "level", level }, { "number", number } });
+            // Linked by its number; outside the room programme; in it (a programmed area).
+            executer.ExecuteNonQuery("INSERT INTO room (level, room_func_no, name, actual_sqm, programmed_sqm) VALUES (:level, '1.01', 'Lab', 12.5, NULL), (:level, '1.02', 'Store', NULL, NULL), (:level, '1.03', 'Office', NULL, 20)",
+                new ParamDictionary { { "level", level } });
+            const string projectRooms = "SELECT string_agg(id || ':' || room_func_no || ':' || (level IS NULL), ' ' ORDER BY room_func_no) FROM room WHERE level = :level OR room_project_id = :project";
+            var parameters = new ParamDictionary { { "level", level }, { "project", projectId } };
             var user = new Domain.User("anna", new Dictionary<string, Domain.PermissionLevel>(), new Dictionary<string, string>()) { RoomRights = Domain.PermissionLevel.Write };
             var transaction = executer.BeginTransaction();
             executer.ExecuteNonQuery("INSERT INTO preferences (name, value) VALUES ('bimplus-server-url', :url)", new ParamDictionary { { "url", server.Address.ToString() } });
@@ -174,9 +169,19 @@ namespace Galtenix.Tests.DesktopBimplus
                 var sync = client.Get<Func<SynchronizeRoomWithBimPlusViewModel>>()();
                 await ((AsyncCommand)sync.OkCommand).ExecuteAsync(null, CancellationToken.None);
 
-                Assert.Equal("1.01", (string)server.GetRoomAttributes(remote)["general"]!["name"]!);
-                Assert.Equal("1.01", executer.ExecuteScalar("SELECT string_agg(room_func_no, ' ') FROM room WHERE level = :level", new ParamDictionary { { "level", level } }));
+                var linked = server.GetRoomAttributes(remote);
+                Assert.Equal("1.01", (string)linked["general"]!["name"]!);
+                Assert.Equal("Lab", (string?)linked["content"]?[BimPlusRoomAttributeIds.FunctionId.ToString()]);
+                Assert.Equal(12.5m, (decimal?)linked["content"]?[BimPlusRoomAttributeIds.NetFloorAreaId.ToString()]);
+                var rooms = (string)executer.ExecuteScalar(projectRooms, parameters);
+                Assert.Matches(@"^\d+:1\.01:false \d+:1\.03:false \d+:2\.01:true$", rooms);
                 Assert.Equal(1, refreshes);
+
+                sync = client.Get<Func<SynchronizeRoomWithBimPlusViewModel>>()();
+                await ((AsyncCommand)sync.OkCommand).ExecuteAsync(null, CancellationToken.None);
+
+                Assert.Equal(rooms, executer.ExecuteScalar(projectRooms, parameters));
+                Assert.Equal(2, refreshes);
             }
             finally
             {

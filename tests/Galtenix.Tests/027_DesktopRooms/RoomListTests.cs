@@ -91,15 +91,17 @@ namespace Galtenix.Tests.DesktopRooms
             Assert.Equal("Lab", Assert.Single(scope.For<Room>().Selection.Get()).Name);
         }
 
-        /// <summary>J095: the Bimplus sync changes rooms in bulk, then publishes RefreshRoomsEvent (SynchronizeRoomWithBimPlusViewModel).</summary>
+        /// <summary>
+        /// J095: the Bimplus sync changes rooms in bulk, then publishes RefreshRoomsEvent (SynchronizeRoomWithBimPlusViewModel);
+        /// a room found only in Bimplus is made with its project and no level.
+        /// </summary>
         [Fact]
         public async Task The_shown_room_list_reads_its_rooms_again_when_the_rooms_are_refreshed()
         {
             var project = "P-LIST-" + Guid.NewGuid().ToString("N");
-            var level = Scalar("INSERT INTO room_function_structure (project_id, no, name) VALUES (@p, '1', 'Building') RETURNING id", project);
             var list = RoomList(new Mediator("test"), project);
             Assert.Empty(list.Items);
-            Scalar("INSERT INTO room (level, room_func_no, name) VALUES (@p, '1.01', 'Synced') RETURNING id", level);
+            Scalar("INSERT INTO room (room_project_id, room_func_no, name) VALUES (@p, '2.01', 'Synced') RETURNING id", project);
 
             await Messenger.GlobalMessenger.PublishAsync(new RefreshRoomsEvent(), CancellationToken.None);
 
