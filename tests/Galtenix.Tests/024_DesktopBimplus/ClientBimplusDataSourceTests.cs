@@ -38,55 +38,16 @@ namespace Galtenix.Tests.DesktopBimplus
     public sealed class ClientBimplusDataSourceTests : IDisposable
     {
         private readonly BimplusServer.BimplusServer server = new();
-        private readonly StandardKernel kernel = new();
 
-        public ClientBimplusDataSourceTests()
-        {
-            server.Start();
-            kernel.Load(new BimplusNinjectModule());
-            kernel.Bind<IDbPreferenceService>().ToConstant(new Preferences(server.Address.ToString()));
-            kernel.Bind<IHttpClientFactory>().ToConstant(new ClientFactory());
-            kernel.Bind<IDateTimeProxy>().ToConstant(new SystemClock());
-            kernel.Bind<IExternalDataSourceValidator>().To<ExternalDataSourceValidator>();
-            kernel.Bind<IInstancesOf<IExternalDataSource>>().ToMethod(c => new Sources(c.Kernel.Get<ClientBimplusDataSource>()));
-            kernel.Bind<IExternalDataSourceRegistry>().To<ExternalDataSourceRegistry>().InSingletonScope();
-            kernel.Bind<IFrontendExternalDataSourceRegistry>().To<FrontendExternalDataSourceRegistry>();
-        }
+        public ClientBimplusDataSourceTests() => server.Start();
 
-        public void Dispose()
-        {
-            kernel.Dispose();
-            server.Dispose();
-        }
-
-        private sealed class Preferences(string bimplusServer) : IDbPreferenceService
-        {
-            public object GetDatabasePreference(string key, object defaultValue) => key == "bimplus-server-url" ? bimplusServer : defaultValue;
-            public void SetDatabasePreferenceValue(string key, string value) => throw new NotSupportedException();
-        }
-
-        private sealed class ClientFactory : IHttpClientFactory
-        {
-            public HttpClient CreateClient(string name) => new HttpClient();
-        }
-
-        private sealed class SystemClock : IDateTimeProxy
-        {
-            public DateTime UtcNow => DateTime.UtcNow;
-            public DateTime Now => DateTime.Now;
-        }
-
-        private sealed class Sources(params IExternalDataSource[] sources) : IInstancesOf<IExternalDataSource>
-        {
-            public IEnumerator<IExternalDataSource> GetEnumerator() => ((IEnumerable<IExternalDataSource>)sources).GetEnumerator();
-            System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
-        }
+        public void Dispose() => server.Dispose();
 
         /// <summary>
         /// The user at the Bimplus dialogs (WPF controls): signs in with each password in turn, then chooses the team and project.
         /// 024 BimplusDialogService makes the dialogs' WPF controls, which do not load here, so its template fetch after OK is repeated.
         /// </summary>
-        private sealed class BimplusUser(IKernel kernel, params string[] passwords) : IBimplusDialogService
+        internal sealed class BimplusUser(IKernel kernel, params string[] passwords) : IBimplusDialogService
         {
             public Queue<string> Passwords { get; } = new(passwords);
 

@@ -40,22 +40,6 @@ namespace Galtenix.Tests.DesktopBimplus
 
         public void Dispose() => server.Dispose();
 
-        /// <summary>The user at the Bimplus dialogs (WPF controls): signs in, then chooses the team and project.</summary>
-        private sealed class BimplusUser(IKernel kernel) : IBimplusDialogService
-        {
-            public LoginDialogResult ShowLoginDialog() => new(true, "", "anna@example.org", "secret", false);
-
-            public TeamProjectResult ShowTeamProjectSelectionDialog()
-            {
-                var dialog = kernel.Get<TeamProjectViewModel>();
-                dialog.Team = dialog.Teams.Single();
-                dialog.Project = dialog.Projects.Single();
-                dialog.OkCommand.Execute(null);
-                var template = AsyncHelper.RunSync(() => kernel.Get<global::Integration.Bimplus.IBimplusApi>().GetDefaultAttributeTemplateIdAsync(dialog.TeamSlug, dialog.ProjectId));
-                return new TeamProjectResult(dialog.DialogResult, dialog.TeamSlug, dialog.ProjectId, template!.Value);
-            }
-        }
-
         /// <summary>
         /// The user at the editor (024 BimplusAttributeConfigurationDialogHelper, which makes its WPF window
         /// before it shows it, so on Linux it can't run): in the current room configuration the room's name,
@@ -109,7 +93,7 @@ namespace Galtenix.Tests.DesktopBimplus
                 QueryLegacy.StaticExecuterForTestsDoNotEverUse = executer;
             // Bound so by the WPF framework's module, whose Load needs WPF.
             client.Rebind<Frontend.WPF.Services.IMessageBoxService>().To<Frontend.WPF.Services.MessageBoxService>();
-            client.Rebind<IBimplusDialogService>().ToConstant(new BimplusUser(client));
+            client.Rebind<IBimplusDialogService>().ToConstant(new ClientBimplusDataSourceTests.BimplusUser(client, "secret"));
             var editor = new Editor(executer, client.Get<IItemCache>(), toName, rooms.GetProperty(x => x.Name).StringId);
             client.Rebind<IBimplusAttributeConfigurationDialogHelper>().ToConstant(editor);
             try
