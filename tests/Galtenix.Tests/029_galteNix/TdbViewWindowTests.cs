@@ -201,20 +201,15 @@ public class TdbViewWindowTests
             try
             {
                 project.WindowCacheProvider = new NoWindowCaches { MidafenWindowCache = cache };
-                var starter = new StartMidafenTopWindow();
-                starter.Start(System.IntPtr.Zero);
-                var window = starter.TdbViewWindow;
+                var (window, tree, list) = Start();
                 var tab = (TdbSystemTabWindow)window.GetPaneClient(3);
                 Assert.True(tab.TabControl.SelectTab(XSharp.RT.Functions.String2Symbol("DynTab_2964")));
-                var navigation = window.GetPaneClient(1).GetAllChildren().Select(u => __Usual.ToObject(u)).OfType<VO.TabControl>().Single();
-                var tree = (TdbSystemTreeWindow)navigation.GetTabPage(XSharp.RT.Functions.String2Symbol("SYSTEMTREE"));
-                var list = (TdbListWindow)window.GetPaneClient(2);
 
                 Assert.True(tree.TreeView.SelectItem(XSharp.RT.Functions.String2Symbol(system.ParentStrId)));
                 Assert.True((bool)list.ListView.SelectItem(Row(list.ListView, system.Number)));
 
                 var page = (VO.Window)__Usual.ToObject(tab.TabControl.CurrentPage);
-                Assert.Contains("2400 m3/h", page.GetAllChildren().Select(u => __Usual.ToObject(u)).OfType<VO.SingleLineEdit>().Select(e => e.TextValue.ToString()));
+                Assert.Contains("2400 m3/h", Controls<VO.SingleLineEdit>(page).Select(e => e.TextValue.ToString()));
 
                 var menu = (VO.Menu)window.Menu;
                 ChooseTab(tab, "_DETAIL");
@@ -278,6 +273,16 @@ public class TdbViewWindowTests
         });
     }
 
+    /// <summary>The Midafen window opened by its starter, as the client opens it, with its system tree and its list.</summary>
+    private static (TdbViewWindow window, TdbSystemTreeWindow tree, TdbListWindow list) Start()
+    {
+        var starter = new StartMidafenTopWindow();
+        starter.Start(System.IntPtr.Zero);
+        var window = starter.TdbViewWindow;
+        var navigation = Controls<VO.TabControl>(window.GetPaneClient(1)).Single();
+        return (window, (TdbSystemTreeWindow)navigation.GetTabPage(XSharp.RT.Functions.String2Symbol("SYSTEMTREE")), (TdbListWindow)window.GetPaneClient(2));
+    }
+
     /// <summary>The list's row that shows the number.</summary>
     private static int Row(VO.ListView view, string number) =>
         Enumerable.Range(1, view.ItemCount).Single(n => view.GetItemAttributes(n).GetText(XSharp.RT.Functions.String2Symbol("Number")) == number);
@@ -295,12 +300,7 @@ public class TdbViewWindowTests
             var system = NewSystem(project, "2965");
             var type = (TdbComponentClassificationRecord)((TdbManager)project.TdbManager).GetComponentClassificationRecordsHashTable()["QA65"];
             new TdbSystemLevelItemFactory().CreateChildComponent(system, project, type, "Fire damper");
-            var starter = new StartMidafenTopWindow();
-            starter.Start(System.IntPtr.Zero);
-            var window = starter.TdbViewWindow;
-            var navigation = window.GetPaneClient(1).GetAllChildren().Select(u => __Usual.ToObject(u)).OfType<VO.TabControl>().Single();
-            var tree = (TdbSystemTreeWindow)navigation.GetTabPage(XSharp.RT.Functions.String2Symbol("SYSTEMTREE"));
-            var list = (TdbListWindow)window.GetPaneClient(2);
+            var (window, tree, list) = Start();
             Assert.True(tree.TreeView.SelectItem(XSharp.RT.Functions.String2Symbol(system.ParentStrId)));
             Assert.True((bool)list.ListView.SelectItem(Row(list.ListView, system.Number)));
 
