@@ -65,6 +65,45 @@ namespace Galtenix.Tests.DesktopBimplus
             }
         }
 
+        /// <summary>
+        /// The project opened as the client opens it, for user anna with room write rights (its Bimplus server named by
+        /// the database preference), the client's container reading the test database, and the Bimplus dialogs answered
+        /// by the user. Disposing closes it.
+        /// </summary>
+        internal sealed class OpenProject : IDisposable
+        {
+            private readonly ProjectBase previous = ProjectBase.CurrentInstance;
+            private readonly BaseAppData appData;
+
+            public Domain.User User { get; } = new("anna", new Dictionary<string, Domain.PermissionLevel>(), new Dictionary<string, string>()) { RoomRights = Domain.PermissionLevel.Write };
+
+            public OpenProject(IKernel client, NpgsqlTestExecuter executer, BimplusServer.BimplusServer server, string projectId, IBimplusDialogService user)
+            {
+                var transaction = executer.BeginTransaction();
+                executer.ExecuteNonQuery("INSERT INTO preferences (name, value) VALUES ('bimplus-server-url', :url)", new ParamDictionary { { "url", server.Address.ToString() } });
+                appData = new BaseAppData(executer, "127.0.0.1", "galtenix_test", User);
+                transaction.Rollback();
+                ProjectBase.CurrentInstance = new ProjectBase("Builder", projectId, "Hospital", appData, () => executer);
+                client.Rebind<ISqlExecuter>().ToConstant(executer);
+                // The project's item cache reads the legacy way (QueryLegacy).
+                if (Container.NinjectInstance != null)
+                    Container.NinjectInstance.Rebind<ISqlExecuter>().ToConstant(executer);
+                else
+                    QueryLegacy.StaticExecuterForTestsDoNotEverUse = executer;
+                // Bound so by the WPF framework's module, whose Load needs WPF.
+                client.Rebind<Frontend.WPF.Services.IMessageBoxService>().To<Frontend.WPF.Services.MessageBoxService>();
+                client.Rebind<IBimplusDialogService>().ToConstant(user);
+            }
+
+            public void Dispose()
+            {
+                Container.NinjectInstance?.Unbind<ISqlExecuter>();
+                QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
+                ProjectBase.CurrentInstance = previous;
+                Messenger.GlobalMessenger.UnsubscribeFrom<CacheClearEvent>(appData);
+            }
+        }
+
         private int refreshes;
 
         private void OnRefreshRooms(RefreshRoomsEvent _) => refreshes++;
@@ -101,25 +140,10 @@ namespace Galtenix.Tests.DesktopBimplus
                 new ParamDictionary { { "level", level } });
             const string projectRooms = "SELECT string_agg(id || ':' || room_func_no || ':' || (level IS NULL), ' ' ORDER BY room_func_no) FROM room WHERE level = :level OR room_project_id = :project";
             var parameters = new ParamDictionary { { "level", level }, { "project", projectId } };
-            var user = new Domain.User("anna", new Dictionary<string, Domain.PermissionLevel>(), new Dictionary<string, string>()) { RoomRights = Domain.PermissionLevel.Write };
-            var transaction = executer.BeginTransaction();
-            executer.ExecuteNonQuery("INSERT INTO preferences (name, value) VALUES ('bimplus-server-url', :url)", new ParamDictionary { { "url", server.Address.ToString() } });
-            var appData = new BaseAppData(executer, "127.0.0.1", "galtenix_test", user);
-            transaction.Rollback();
-            var previousProject = ProjectBase.CurrentInstance;
-            ProjectBase.CurrentInstance = new ProjectBase("Builder", projectId, "Hospital", appData, () => executer);
-            client.Rebind<ISqlExecuter>().ToConstant(executer);
-            // The project's item cache reads the legacy way (QueryLegacy).
-            if (Container.NinjectInstance != null)
-                Container.NinjectInstance.Rebind<ISqlExecuter>().ToConstant(executer);
-            else
-                QueryLegacy.StaticExecuterForTestsDoNotEverUse = executer;
+            var anna = new BimplusUser(client, "wrong", "secret");
+            using var project = new OpenProject(client, executer, server, projectId, anna);
             // The scope of the Rooms perspective, whose ribbon makes the commands.
             client.Rebind<Mediator>().ToConstant(new Mediator("rooms"));
-            // Bound so by the WPF framework's module, whose Load needs WPF.
-            client.Rebind<Frontend.WPF.Services.IMessageBoxService>().To<Frontend.WPF.Services.MessageBoxService>();
-            var anna = new BimplusUser(client, "wrong", "secret");
-            client.Rebind<IBimplusDialogService>().ToConstant(anna);
             Messenger.GlobalMessenger.SubscribeTo<RefreshRoomsEvent>(OnRefreshRooms);
             try
             {
@@ -147,10 +171,6 @@ namespace Galtenix.Tests.DesktopBimplus
             finally
             {
                 Messenger.GlobalMessenger.UnsubscribeFrom<RefreshRoomsEvent>(this);
-                Container.NinjectInstance?.Unbind<ISqlExecuter>();
-                QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
-                ProjectBase.CurrentInstance = previousProject;
-                Messenger.GlobalMessenger.UnsubscribeFrom<CacheClearEvent>(appData);
             }
         }
     }

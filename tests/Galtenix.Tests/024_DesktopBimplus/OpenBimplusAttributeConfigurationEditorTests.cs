@@ -72,11 +72,7 @@ namespace Galtenix.Tests.DesktopBimplus
             var projectId = "bimplus-" + Guid.NewGuid().ToString("N");
             var level = executer.ExecuteScalar("INSERT INTO room_function_structure (project_id, no, name) VALUES (:project, '1', 'Level 1') RETURNING id", new ParamDictionary { { "project", projectId } });
             executer.ExecuteNonQuery("INSERT INTO room (level, room_func_no, name) VALUES (:level, '1.01', 'Lab')", new ParamDictionary { { "level", level } });
-            var user = new User("anna", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { RoomRights = PermissionLevel.Write };
-            var transaction = executer.BeginTransaction();
-            executer.ExecuteNonQuery("INSERT INTO preferences (name, value) VALUES ('bimplus-server-url', :url)", new ParamDictionary { { "url", server.Address.ToString() } });
-            var appData = new BaseAppData(executer, "127.0.0.1", "galtenix_test", user);
-            transaction.Rollback();
+            using var project = new ClientBimplusDataSourceTests.OpenProject(client, executer, server, projectId, new ClientBimplusDataSourceTests.BimplusUser(client, "secret"));
             // The current room configuration (a saved one, marked default): the number is the key and goes into the Bimplus room's name.
             var rooms = client.Get<IItemPropertyMapper<Domain.Room>>();
             var configuration = executer.ExecuteScalar("INSERT INTO external_app_configuration (name, config_type, available_to_users, is_default) VALUES ('Ours', 'bimplus-room', true, true) RETURNING id", null);
@@ -84,22 +80,12 @@ namespace Galtenix.Tests.DesktopBimplus
                 new ParamDictionary { { "configuration", configuration }, { "number", rooms.GetProperty(x => x.RoomFunctionNumber).StringId }, { "toBimplus", (int)global::Integration.Concepts.AttributeConfigurationElementDirection.ToExternalApplication } });
             executer.ExecuteNonQuery("INSERT INTO external_app_configuration_element (configuration, galtenix_attribute_id, direction, external_attribute_id) VALUES (:configuration, :number, :key, 'attributes.ifc.ifcgloballyuniqueid')",
                 new ParamDictionary { { "configuration", configuration }, { "number", rooms.GetProperty(x => x.RoomFunctionNumber).StringId }, { "key", (int)global::Integration.Concepts.AttributeConfigurationElementDirection.Key } });
-            var previousProject = ProjectBase.CurrentInstance;
-            ProjectBase.CurrentInstance = new ProjectBase("Builder", projectId, "Hospital", appData, () => executer);
-            client.Rebind<ISqlExecuter>().ToConstant(executer);
-            if (Container.NinjectInstance != null)
-                Container.NinjectInstance.Rebind<ISqlExecuter>().ToConstant(executer);
-            else
-                QueryLegacy.StaticExecuterForTestsDoNotEverUse = executer;
-            // Bound so by the WPF framework's module, whose Load needs WPF.
-            client.Rebind<Frontend.WPF.Services.IMessageBoxService>().To<Frontend.WPF.Services.MessageBoxService>();
-            client.Rebind<IBimplusDialogService>().ToConstant(new ClientBimplusDataSourceTests.BimplusUser(client, "secret"));
             var editor = new Editor(executer, client.Get<IItemCache>(), toName, rooms.GetProperty(x => x.Name).StringId);
             client.Rebind<IBimplusAttributeConfigurationDialogHelper>().ToConstant(editor);
             try
             {
                 // The Rooms perspective chosen: its ribbon is made in its scope.
-                var perspective = new PerspectiveModule(new RoomsConfiguration(user, new PerspectiveTests.LinuxCommandFactory(client.Get<ICommandFactory>()), client), client.Get<IViewsHandler>());
+                var perspective = new PerspectiveModule(new RoomsConfiguration(project.User, new PerspectiveTests.LinuxCommandFactory(client.Get<ICommandFactory>()), client), client.Get<IViewsHandler>());
                 client.Get<IModuleManager>().AddModule(perspective);
                 client.Get<IModuleManager>().ChangeModule(perspective);
                 var ribbon = perspective.ToolbarConfiguration.Tabs.SelectMany(tab => tab.Groups).SelectMany(group => group.Items).ToList();
@@ -121,10 +107,6 @@ namespace Galtenix.Tests.DesktopBimplus
             finally
             {
                 executer.ExecuteNonQuery("DELETE FROM external_app_configuration WHERE id = :configuration", new ParamDictionary { { "configuration", configuration } });
-                Container.NinjectInstance?.Unbind<ISqlExecuter>();
-                QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
-                ProjectBase.CurrentInstance = previousProject;
-                Messenger.GlobalMessenger.UnsubscribeFrom<CacheClearEvent>(appData);
             }
         }
     }
