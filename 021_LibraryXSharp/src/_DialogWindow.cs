@@ -75,6 +75,7 @@ public class _DialogWindow : VO.DialogWindow, IVulcanDialog
         __Usual lModal = default, __Array aWidths = null, __Array aElemWidths = null)
         : base(__Usual.ToObject(oOwner), null, __Usual.ToObject(lModal))
     {
+        aElems = new __Array(new __Usual[0]);
         this.New(nDialogType, cCaption, aLabels, aTypes, aDefault, aWidths, aElemWidths);
     }
 

@@ -19,6 +19,7 @@ namespace Torvoza.Galtenix.Classes
         /// <summary>The accumulated occurrence of an item (oItem) in a purchase item (oOccursIn).</summary>
         public AgreementOccurrenceAccumulatedToInclude(DBItem oItem, DBItem oOccursIn, Project oProject) : base(oItem, oOccursIn, oProject)
         {
+            this.aRoomOccurrences = new XSharp.__Array(new __Usual[0]);
         }
 
 

@@ -3,7 +3,8 @@
 // sets; positions in a ListView are 1-based (0: none), TreeView items are named by symbol. A ListView's
 // SelectItem that changes an item's selection raises its owner window's ListViewItemChanged, as Windows
 // sends LVN_ITEMCHANGED (the event's lParam points at the notification's NMLISTVIEW while it is handled), and so
-// does SetItemAttributes that changes it; SelectItem clears the other items only in a LVS_SINGLESEL list.
+// does SetItemAttributes that changes it or, in a list with check boxes, the item's check state (its state image);
+// SelectItem clears the other items only in a LVS_SINGLESEL list.
 // A TreeView's SelectItem that changes the selection raises its owner window's TreeViewSelectionChanged;
 // the first Expand of an item raises its owner window's TreeViewItemExpanding and TreeViewItemExpanded
 // (TVN_ITEMEXPANDING, TVN_ITEMEXPANDED), as Windows does on an item's first TVM_EXPAND.
@@ -293,11 +294,11 @@ namespace VO
         {
             var i = (ListViewItem)Arg(item);
             if (i.ItemIndex < 1 || i.ItemIndex > _items.Count) return false;
-            bool lChanged = _items[i.ItemIndex - 1].Selected != i.Selected;
+            uint nOldState = State(_items[i.ItemIndex - 1]);
             if (!ReferenceEquals(_items[i.ItemIndex - 1], i))
                 _items[i.ItemIndex - 1].CopyFrom(i);
-            if (lChanged)
-                RaiseItemChanged(i.ItemIndex);
+            if (State(_items[i.ItemIndex - 1]) != nOldState)
+                RaiseItemChanged(i.ItemIndex, nOldState);
             return true;
         }
 
@@ -391,13 +392,13 @@ namespace VO
             int pos = ToInt(position);
             bool sel = !(Arg(select) is bool b) || b;
             if (pos < 1 || pos > _items.Count) return false;
-            bool lChanged = _items[pos - 1].Selected != sel;
+            uint nOldState = State(_items[pos - 1]);
             if (sel && HasStyle(0x4)) // LVS_SINGLESEL: one selected item
                 foreach (ListViewItem i in _items) i.Selected = false;
             _items[pos - 1].Selected = sel;
             _items[pos - 1].Focused = sel;
-            if (lChanged)
-                RaiseItemChanged(pos);
+            if (State(_items[pos - 1]) != nOldState)
+                RaiseItemChanged(pos, nOldState);
             return true;
         }
 
@@ -418,18 +419,24 @@ namespace VO
         }
 
         /// <summary>
-        /// LVN_ITEMCHANGED of the item's selection (LVIF_STATE, LVIS_SELECTED) to the owner window's
-        /// ListViewItemChanged; the messages the window posts meanwhile are dispatched when it returns.
+        /// The item's state as LVN_ITEMCHANGED gives it: LVIS_SELECTED and, in a list with check boxes, the
+        /// state image of its check (INDEXTOSTATEIMAGEMASK 2 checked, 1 not).
         /// </summary>
-        private void RaiseItemChanged(int pos)
+        private uint State(ListViewItem i) => (i.Selected ? 2u : 0u) | (CheckBoxes ? (i.Checked ? 0x2000u : 0x1000u) : 0u);
+
+        /// <summary>
+        /// LVN_ITEMCHANGED of the item's state (LVIF_STATE; its new and old LVIS_SELECTED and check state image) to the
+        /// owner window's ListViewItemChanged; the messages the window posts meanwhile are dispatched when it returns.
+        /// </summary>
+        private void RaiseItemChanged(int pos, uint nOldState)
         {
             if (!(GetParent() is Window oOwner))
                 return;
-            uint nState = _items[pos - 1].Selected ? 2u : 0u;
+            uint nState = State(_items[pos - 1]);
             IntPtr pInfo = Marshal.AllocHGlobal(Marshal.SizeOf<NMLISTVIEW>());
             try
             {
-                Marshal.StructureToPtr(new NMLISTVIEW { hwndFrom = Handle(), code = unchecked((uint)-101), iItem = pos - 1, uNewState = nState, uOldState = nState ^ 2u, uChanged = 8u }, pInfo, false);
+                Marshal.StructureToPtr(new NMLISTVIEW { hwndFrom = Handle(), code = unchecked((uint)-101), iItem = pos - 1, uNewState = nState, uOldState = nOldState, uChanged = 8u }, pInfo, false);
                 var oEvent = new ListViewItemEvent(this, GetItemAttributes(pos)) { hWnd = oOwner.Handle(), Message = 0x004E, lParam = pInfo };
                 VOGUIClasses.Functions.RaiseEvent(() => oOwner.ListViewItemChanged(oEvent));
             }

@@ -49,6 +49,15 @@ namespace VO
         internal Item ItemAt(uint item, bool byPosition) =>
             byPosition ? (item < Items.Count ? Items[(int)item] : null) : AllItems().FirstOrDefault(i => i.SubMenu == null && i.ID == item);
 
+        /// <summary>Takes the item at the position (byPosition) or of the id out of this menu or the sub-menu that holds it; false when there is none.</summary>
+        internal bool RemoveItemAt(uint item, bool byPosition)
+        {
+            Item i = ItemAt(item, byPosition);
+            return i != null && Remove(i);
+        }
+
+        private bool Remove(Item item) => Items.Remove(item) || Items.Any(i => i.SubMenu != null && i.SubMenu.Remove(item));
+
         public Menu(object resourceID) : this()
         {
             ResourceID = Arg(resourceID);

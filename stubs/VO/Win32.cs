@@ -309,7 +309,7 @@ namespace VOWin32APILibrary
         [DllImport(User32, EntryPoint = "GetMenuStringA")] private static extern int _GetMenuString(__Ptr hMenu, uint uIDItem, __Psz lpString, int cchMax, uint flags);
         [DllImport(User32)] public static extern bool ScrollWindow(__Ptr hWnd, int xAmount, int yAmount, VO._winRECT* lpRect, VO._winRECT* lpClipRect);
         [DllImport(User32, EntryPoint = "EnableMenuItem")] private static extern bool _EnableMenuItem(__Ptr hMenu, uint uIDEnableItem, uint uEnable);
-        [DllImport(User32)] public static extern bool DeleteMenu(__Ptr hMenu, uint uPosition, uint uFlags);
+        [DllImport(User32, EntryPoint = "DeleteMenu")] private static extern bool _DeleteMenu(__Ptr hMenu, uint uPosition, uint uFlags);
         [DllImport(User32)] public static extern bool RemoveMenu(__Ptr hMenu, uint uPosition, uint uFlags);
         [DllImport(User32, EntryPoint = "InsertMenuA")] public static extern bool InsertMenu(__Ptr hMenu, uint uPosition, uint uFlags, __Ptr uIDNewItem, __Psz lpNewItem);
         [DllImport(User32, EntryPoint = "GetMenuItemInfoA")] private static extern bool _GetMenuItemInfo(__Ptr hMenu, uint item, bool byPosition, VO._winMENUITEMINFO* lpmii);
@@ -347,6 +347,13 @@ namespace VOWin32APILibrary
             if (item != null)
                 item.Enabled = (uEnable & (MF_GRAYED | MF_DISABLED)) == 0;
             return item != null;
+        }
+
+        public static bool DeleteMenu(__Ptr hMenu, uint uPosition, uint uFlags)
+        {
+            if (!(VO.Menu.FromHandle(hMenu) is VO.Menu m))
+                return _DeleteMenu(hMenu, uPosition, uFlags);
+            return m.RemoveItemAt(uPosition, (uFlags & MF_BYPOSITION) != 0);
         }
 
         public static bool SetMenuDefaultItem(__Ptr hMenu, uint uItem, uint fByPos)

@@ -449,15 +449,17 @@ public class PurchaseTabArticleTests
 
     /// <summary>
     /// J069: the tender's article page's Add (1204) opens the choice of the room occurrences its priorities take; a room's
-    /// quantity and option swapped there by its context menu show swapped in its row and in its article's row.
+    /// quantity and option swapped there by its context menu show swapped in its row, the other room's stay; the article
+    /// ticked and OK moves both rooms to the tender as the rows show them.
     /// </summary>
     [Fact]
-    public void A_rooms_quantity_and_option_swapped_in_the_tenders_choice_show_swapped()
+    public void A_rooms_quantity_and_option_swapped_in_the_tenders_choice_are_tendered_swapped()
     {
         using var fixture = new Fixture();
         var priority = new ParamDictionary { { "priority", "P2931" } };
         fixture.Executer.ExecuteNonQuery("INSERT INTO article_room_priority (priority) VALUES (@priority); INSERT INTO tender_priority (tender_id, priority, type) VALUES (2931, @priority, 'Q'); " +
-            "INSERT INTO occurrence (occurrence_id, article_id, room_id, quantity, priority) VALUES (2933, 2931, 2931, 6, @priority)", priority);
+            "INSERT INTO room (id, level, room_func_no, name) VALUES (2932, 2931, '29.002', 'Meeting'); " +
+            "INSERT INTO occurrence (occurrence_id, article_id, room_id, quantity, priority) VALUES (2933, 2931, 2931, 6, @priority), (2934, 2931, 2932, 5, @priority)", priority);
         fixture.Project.User.TenderRights = PermissionLevel.FullAccess; // the swap is offered for full access
         ProjectBase.CurrentInstance = fixture.Project;
         var rows = new List<string>();
@@ -466,27 +468,35 @@ public class PurchaseTabArticleTests
             var articles = (DBRecordListWindow)ChooseArticle(typeof(TenderTabWindow), "Tender2931").GetPaneClient(1);
             VO.DialogWindow.Answer = dialog =>
             {
-                DBRecordListWindow Pane(string field) => (DBRecordListWindow)typeof(TenderChooseOccurrencsDialog)
-                    .GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!.GetValue(dialog)!;
-                Assert.True((bool)Pane("oArticleWin").ListView.SelectItem(1)); // the article, then its room
-                var rooms = Pane("oOccurrenceWin");
+                if (dialog is not TenderChooseOccurrencsDialog)
+                    return; // the progress of the saves
+                var choice = Pane(dialog, "oArticleWin");
+                Assert.True((bool)choice.ListView.SelectItem(1)); // the article, then its first room
+                var rooms = Pane(dialog, "oOccurrenceWin");
                 Assert.True((bool)rooms.ListView.SelectItem(1));
                 VO.Menu menu = ((global::ContextMenu)XSharp.__Usual.ToObject(rooms.ListView.ContextMenu)).Menu; // the pop-up's items
                 rooms.MenuCommand(new VO.MenuCommandEvent(menu, menu.GetItemID("SWAPBUYOPTIONVALUES"), rooms));
-                rows = new[] { Pane("oArticleWin"), rooms }.Select(p => p.ListView.GetItemAttributes(1))
+                rows = Enumerable.Range(1, rooms.ListView.ItemCount).Select(n => rooms.ListView.GetItemAttributes(n))
                     .Select(r => r.GetText(Symbol("Quantity")).Trim() + " " + r.GetText(Symbol("QuantityOption")).Trim()).ToList();
+                var article = choice.ListView.GetItemAttributes(1); // the user ticks the article
+                article.Checked = true;
+                choice.ListView.SetItemAttributes(article);
+                Press(dialog, "OK");
             };
 
             Choose(articles, 1204);
+
+            Assert.Equal(new[] { "0 6", "5 0" }, rows);
+            Assert.Equal("29.001 0 6 | 29.002 5 0", fixture.Executer.ExecuteScalar("SELECT string_agg(r.room_func_no || ' ' || toc.quantity || ' ' || toc.quantity_option, ' | ' ORDER BY r.room_func_no) " +
+                "FROM tender_occurrence toc JOIN purchase_occurrence po USING (occurrence_id) JOIN room r ON r.id = toc.room_id WHERE po.quantity_id IN (2933, 2934)", new ParamDictionary()));
         }
         finally
         {
             VO.DialogWindow.Answer = null;
             ProjectBase.CurrentInstance = null;
-            fixture.Executer.ExecuteNonQuery("DELETE FROM tender_priority WHERE priority = @priority; DELETE FROM article_room_priority WHERE priority = @priority", priority);
+            fixture.Executer.ExecuteNonQuery("DELETE FROM tender_priority WHERE priority = @priority; DELETE FROM article_room_priority WHERE priority = @priority; " +
+                "DELETE FROM occurrence WHERE room_id = 2932; DELETE FROM room WHERE id = 2932", priority);
         }
-
-        Assert.Equal(new[] { "0 6", "0 6" }, rows);
     }
 
     /// <summary>A context-menu command as VO hands it to the list window whose menu it is .</summary>
@@ -528,6 +538,63 @@ public class PurchaseTabArticleTests
 
         Assert.Equal(0L, fixture.Executer.ExecuteScalar("SELECT count(*) FROM agreement_occurrence WHERE agreement_id = 2931", new ParamDictionary()));
     }
+
+    /// <summary>
+    /// J073: the agreement's article page's Add (1204) opens the choice of the tender's offered articles not yet agreed;
+    /// the articles the user ticks there, after clearing the ticks, are agreed in each of their rooms on OK.
+    /// </summary>
+    [Fact]
+    public void The_articles_ticked_in_the_agreements_choice_are_agreed_in_all_their_rooms()
+    {
+        using var fixture = new Fixture();
+        fixture.Executer.ExecuteNonQuery("INSERT INTO article (article_id, article_func_no, name, tender_id, price) VALUES (2932, '29.32', 'Desk', 2932, 80), (2933, '29.33', 'Lamp', 2932, 20); " +
+            "INSERT INTO room (id, level, room_func_no, name) VALUES (2932, 2931, '29.002', 'Meeting'); " +
+            "INSERT INTO occurrence (occurrence_id, article_id, room_id, quantity) VALUES (2934, 2932, 2931, 2), (2935, 2932, 2932, 1), (2936, 2933, 2932, 3); " +
+            "SELECT move_to_tender(2934, 2931, 2932, 2, 0, 2931, NULL); SELECT move_to_tender(2935, 2932, 2932, 1, 0, 2931, NULL); SELECT move_to_tender(2936, 2932, 2933, 3, 0, 2931, NULL); " +
+            "INSERT INTO offered_article (offered_article_id, tender_id, article_id, supplier_id, price, article_no, article_name) VALUES (2932, 2931, 2932, 2931, 70, 'S-2', 'Desk'), (2933, 2931, 2933, 2931, 15, 'S-3', 'Lamp')", new ParamDictionary());
+        fixture.Project.User.TenderRights = PermissionLevel.FullAccess;
+        ProjectBase.CurrentInstance = fixture.Project;
+        try
+        {
+            var articles = (DBRecordListWindow)ChooseArticle(typeof(AgreementTabWindow), "Agreement2931").GetPaneClient(1);
+            VO.DialogWindow.Answer = dialog =>
+            {
+                if (dialog is not AgreementChooseOccurrencesDialog)
+                    return; // the progress of the saves
+                var choice = Pane(dialog, "oArticleWin");
+                var menu = (VO.Menu)XSharp.__Usual.ToObject(choice.ListView.ContextMenu);
+                choice.MenuCommand(new VO.MenuCommandEvent(menu, menu.GetItemID("DESELECTALL"), choice));
+                Assert.Equal(2, choice.ListView.ItemCount);
+                for (var n = 1; n <= 2; n++) // the user ticks each article
+                {
+                    var item = choice.ListView.GetItemAttributes(n);
+                    item.Checked = true;
+                    choice.ListView.SetItemAttributes(item);
+                }
+                Press(dialog, "OK");
+            };
+
+            Choose(articles, 1204);
+
+            Assert.Equal("2932 29.001 2 | 2932 29.002 1 | 2933 29.002 3", fixture.Executer.ExecuteScalar("SELECT string_agg(ao.offered_article_id || ' ' || r.room_func_no || ' ' || ao.quantity, ' | ' " +
+                "ORDER BY ao.offered_article_id, r.room_func_no) FROM agreement_occurrence ao JOIN room r ON r.id = ao.room_id WHERE ao.agreement_id = 2931 AND ao.offered_article_id <> 2931", new ParamDictionary()));
+        }
+        finally
+        {
+            VO.DialogWindow.Answer = null;
+            ProjectBase.CurrentInstance = null;
+            fixture.Executer.ExecuteNonQuery("DELETE FROM purchase_occurrence WHERE article_id IN (2932, 2933); DELETE FROM offered_article WHERE offered_article_id IN (2932, 2933); " +
+                "DELETE FROM occurrence WHERE article_id IN (2932, 2933); DELETE FROM room WHERE id = 2932; DELETE FROM article WHERE article_id IN (2932, 2933)", new ParamDictionary());
+        }
+    }
+
+    /// <summary>A pane of a choice dialog (its list window field).</summary>
+    private static DBRecordListWindow Pane(VO.DialogWindow dialog, string field) =>
+        (DBRecordListWindow)dialog.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!.GetValue(dialog)!;
+
+    /// <summary>The user presses the dialog's button of the name (OKCancelButtonDrawer's OK).</summary>
+    private static void Press(VO.DialogWindow dialog, string button) =>
+        dialog.GetAllChildren().Select(c => XSharp.__Usual.ToObject(c)).OfType<VO.PushButton>().Single(b => b.NameSym.ToString() == button).Click();
 
     /// <summary>
     /// J068: a tender group's articles page (TENDERGROUPAOWIN: TenderGroupOccurrenceSplitWindow, as the group's tab window

@@ -159,4 +159,48 @@ public class PurchaseViewWindowTests
             VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
         }
     }
+
+    /// <summary>
+    /// J068: the tree's context menu, as its MenuInit fills it for the chosen item, makes a tender group under the purchase
+    /// root (1141) and a sub group under that group (1189), each from the number and name given in the dialog it shows.
+    /// </summary>
+    [Fact]
+    public void The_trees_context_menu_makes_a_tender_group_and_a_sub_group_under_it()
+    {
+        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+        try
+        {
+            var user = LegacyProject.Tester();
+            user.TenderRights = PermissionLevel.Write;
+            var project = LegacyProject.Open(executer, "1", user);
+            ((AppData)project.AppData).InitActions(); // as the client's start fills the menu action table
+            project.WindowCacheProvider = ProgramsLayouts(executer, user);
+            var tree = new OpenPurchaseViewWindow(project).Tree;
+            var menu = (VO.Menu)XSharp.__Usual.ToObject(((VO.Control)tree.TreeView).ContextMenu);
+            void Make(int item, string no, string name) => Assert.Single(LegacyDialog.Open(() =>
+            {
+                tree.MenuInit(new VO.MenuCommandEvent(menu, 0, tree));
+                tree.MenuCommand(new VO.MenuCommandEvent(menu, item, tree));
+            }, dialog =>
+            {
+                var controls = ((VO.Window)dialog).GetAllChildren().Select(c => XSharp.__Usual.ToObject(c)).ToList();
+                var edits = controls.OfType<VO.SingleLineEdit>().ToList();
+                (edits[0].TextValue, edits[1].TextValue) = (no, name);
+                controls.OfType<VO.PushButton>().Single(b => b.NameSym.ToString() == "OKBUTTON").Click();
+            }));
+
+            Assert.True(tree.TreeView.SelectItem(Symbol("PurchaseItem")));
+            Make(1141, "94", "Lighting 2941");
+            Make(1189, "1", "Lamps 2941"); // under the new group, which the tree chose
+
+            Assert.Equal("94 Lighting 2941 T under none | 1 Lamps 2941 S under Lighting 2941", executer.ExecuteScalar("SELECT string_agg(s.no || ' ' || s.name || ' ' || s.type || ' under ' || " +
+                "COALESCE(p.name, 'none'), ' | ' ORDER BY s.level_id) FROM article_tender_structure s LEFT JOIN article_tender_structure p ON p.level_id = s.parent WHERE s.name LIKE '% 2941'", new ParamDictionary()));
+        }
+        finally
+        {
+            executer.ExecuteNonQuery("DELETE FROM article_tender_structure WHERE name = 'Lamps 2941'; DELETE FROM article_tender_structure WHERE name = 'Lighting 2941'", new ParamDictionary());
+            Container.NinjectInstance?.Unbind<ISqlExecuter>();
+            VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
+        }
+    }
 }
