@@ -331,7 +331,8 @@ public class PurchaseExcelExportImportManager
             oOfferedArticle.Fabricate = Library_XSharp.Functions.FromDBToString(aData[9]);
             oOfferedArticle.Comment = Library_XSharp.Functions.FromDBToString(aData[10]);
 
-            oOfferedArticle.Price = XSharp.RT.Functions.StrToFloat(aData[11]);
+            // Excel gives a typed price as a number, which Val keeps; a text price is parsed.
+            oOfferedArticle.Price = XSharp.RT.Functions.Val(aData[11]);
 
             // A missing currency falls back to the project default, and the substitution is logged
             // for the user.

@@ -2,6 +2,7 @@
 // here: a plain workbook model of the automation objects 001's ExcelWrapperBase drives late-bound
 // (application, workbooks, worksheets, cells and ranges with their values and formats). It keeps
 // what the code writes and shows nothing; the tests read the workbooks back through Started.
+// Workbooks.Open reads the given .xlsx file's sheets and cell values (WorkbookFile.cs).
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -87,7 +88,7 @@ namespace Excel
             return workbook;
         }
 
-        /// <summary>Opens a file by name; the stand-in reads no file format, so its sheets start empty.</summary>
+        /// <summary>Opens an .xlsx file by name: its sheets with their cell values.</summary>
         public Workbook Open(string fileName, object updateLinks = null, object readOnly = null)
         {
             var workbook = new Workbook(fileName) { ReadOnly = readOnly is bool b && b };
@@ -106,7 +107,14 @@ namespace Excel
         {
             FullName = fullName;
             Worksheets = new Worksheets();
-            Worksheets.Add();
+            if (fullName == null)
+            {
+                Worksheets.Add();
+            }
+            else
+            {
+                WorkbookFile.Read(fullName, Worksheets);
+            }
         }
 
         public string FullName { get; }

@@ -10,6 +10,7 @@ using Xunit;
 using PermissionLevel = Domain.PermissionLevel;
 using PurchaseViewWindow = Torvoza.Galtenix.PurchaseViewWindow;
 using User = Domain.User;
+using X = DocumentFormat.OpenXml.Spreadsheet;
 
 namespace Galtenix.Tests.GalteNix;
 
@@ -72,7 +73,7 @@ public class PurchaseTabArticleTests
                 Sql("INSERT INTO agreement_occurrence (occurrence_id, agreement_id, tender_id, quantity, quantity_option, room_id, offered_article_id) SELECT occurrence_id, 2931, 2931, 2, 0, 2931, 2931 FROM purchase_occurrence WHERE quantity_id = 2931");
                 Sql("INSERT INTO order_occurrence (occurrence_id, order_id, agreement_id, tender_id, quantity, room_id) SELECT occurrence_id, 2931, 2931, 2931, 1, 2931 FROM purchase_occurrence WHERE quantity_id = 2931");
                 var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { TenderRights = PermissionLevel.Write };
-                Project = new Project("", "1", "Project", new AppData(Executer, "localhost", "galtenix_test", user), () => Executer);
+                Project = new Project("", "1", "Project", new RegistrylessAppData(Executer, user), () => Executer);
                 ((AppData)Project.AppData).InitActions(); // as the client's start fills the menu action table
                 Project.WindowCacheProvider = new NoWindowCaches();
                 Window = new OpenPurchaseViewWindow(Project);
@@ -508,6 +509,63 @@ public class PurchaseTabArticleTests
         Assert.True(page.Load(fixture.Item<Offer>("Offer2931Supplier2931"), true));
 
         Assert.Equal(new[] { "S-1", "S-2" }, Enumerable.Range(1, page.ListView.ItemCount).Select(n => FirstRow(page.ListView, n).Single(t => t.StartsWith("S-"))).OrderBy(t => t));
+    }
+
+    /// <summary>
+    /// J070: in the purchase view, the offer's article page's Import from Excel (1266) reads the .xlsx file chosen in
+    /// the file dialog, laid out as the offer export writes it (from row 6: the article number in B, the supplier's
+    /// columns G to M), and saves its rows as the offer's articles with their prices, a row without a number as an
+    /// alternative to the article above it.
+    /// </summary>
+    [Fact]
+    public void An_offer_imported_from_an_excel_file_saves_its_offered_prices()
+    {
+        using var fixture = new Fixture();
+        var file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "offer-2931-" + System.Guid.NewGuid() + ".xlsx");
+        WriteWorkbook(file, "Offer", 6,
+            new object?[] { null, "29.32", "Office desk", null, 2.0, null, "D-1", "Desk Pro", "DP", "Maker", "Oak", 1200.5, "EUR" },
+            new object?[] { null, null, null, null, null, null, "D-2", "Desk Lite", "DL", "Maker", "Birch", 990.0, "EUR" });
+        fixture.Executer.ExecuteNonQuery("INSERT INTO article (article_id, article_func_no, name, tender_id) VALUES (2933, '29.32', 'Desk', 2932); " +
+            "INSERT INTO tender_article (tender_id, article_id, name) VALUES (2931, 2933, 'Office desk')", new ParamDictionary());
+        ((AppData)fixture.Project.AppData).SetDatabasePreferenceValue("default-currency", "NOK"); // the installation's settings
+        ((AppData)fixture.Project.AppData).SetDatabasePreferenceValue("default-alternative-prefix", "A");
+        ProjectBase.CurrentInstance = fixture.Project;
+        try
+        {
+            StartPurchaseViewWindow.Start(System.IntPtr.Zero);
+            var view = StartPurchaseViewWindow.oWin;
+            Assert.True(((PurchaseTreeWindow)view.GetPaneClient(1)).TreeView.SelectItem(Symbol("Offer2931Supplier2931")));
+            var tab = (OfferTabWindow)view.GetPaneClient(2);
+            Assert.True(tab.TabControl.SelectTab(Symbol("OFFEREDARTICLELISTWINDOW")));
+            tab.TabSelect(new VO.ControlNotifyEvent(tab.TabControl)); // the tab control's event
+            VO.StandardFileDialog.Answer = _ => file;
+
+            Choose((DBRecordListWindow)XSharp.__Usual.ToObject(tab.TabControl.CurrentPage), 1266);
+
+            Assert.Equal("D-1 Desk Pro 1200.5 EUR; D-2 Desk Lite 990 EUR alternative", fixture.Executer.ExecuteScalar("SELECT string_agg(concat_ws(' ', article_no, article_name, price, currency, " +
+                "CASE WHEN alternative_to IS NOT NULL THEN 'alternative' END), '; ' ORDER BY offered_article_id) FROM offered_article WHERE article_id = 2933", new ParamDictionary()));
+        }
+        finally
+        {
+            VO.StandardFileDialog.Answer = null;
+            ProjectBase.CurrentInstance = null;
+            System.IO.File.Delete(file);
+            fixture.Executer.ExecuteNonQuery("DELETE FROM article WHERE article_id = 2933; DELETE FROM preferences WHERE name IN ('default-currency', 'default-alternative-prefix')", new ParamDictionary());
+        }
+    }
+
+    /// <summary>An .xlsx file as Excel saves it: one sheet whose rows from firstRow hold the values from column A, texts in the shared strings.</summary>
+    private static void WriteWorkbook(string path, string sheetName, uint firstRow, params object?[][] rows)
+    {
+        using var document = DocumentFormat.OpenXml.Packaging.SpreadsheetDocument.Create(path, DocumentFormat.OpenXml.SpreadsheetDocumentType.Workbook);
+        var workbook = document.AddWorkbookPart();
+        workbook.Workbook = new X.Workbook(new X.Sheets(new X.Sheet { Name = sheetName, SheetId = 1, Id = "rId1" }));
+        var strings = rows.SelectMany(r => r).OfType<string>().Distinct().ToList();
+        workbook.AddNewPart<DocumentFormat.OpenXml.Packaging.SharedStringTablePart>().SharedStringTable = new X.SharedStringTable(strings.Select(t => new X.SharedStringItem(new X.Text(t))));
+        workbook.AddNewPart<DocumentFormat.OpenXml.Packaging.WorksheetPart>("rId1").Worksheet = new X.Worksheet(new X.SheetData(rows.Select((values, r) =>
+            new X.Row(values.Select((value, c) => (value, cell: (char)('A' + c) + (firstRow + r).ToString())).Where(v => v.value != null).Select(v => v.value is string text
+                ? new X.Cell { CellReference = v.cell, DataType = X.CellValues.SharedString, CellValue = new X.CellValue(strings.IndexOf(text)) }
+                : new X.Cell { CellReference = v.cell, CellValue = new X.CellValue((double)v.value!) })) { RowIndex = firstRow + (uint)r })));
     }
 
     /// <summary>
