@@ -20,6 +20,8 @@ public class FileRecordListWindow : DBRecordListWindow
 	private const int OFN_SHOWHELP = 0x10;
 	private const int OFN_ENABLESIZING = 0x800000;
 	private const int RES_OK = 1;
+	private const int ILC_MASK = 0x1;
+	private const int ILC_COLOR32 = 0x20;
 
 	private static readonly __Symbol SymDoOpen = new __Symbol("_DOOPEN");
 
@@ -34,6 +36,16 @@ public class FileRecordListWindow : DBRecordListWindow
 		this.sDefaultAction = SymDoOpen;
 		this.aFileExtMap = new __Array();
 		this.oListView.ContextMenu = new __Usual(new FileRecordListWindowMenu(oProject, 888));
+		// Images 1 to 3 (a folder, an open folder, a document) come first in both lists;
+		// GetImageIndex adds each file type's icon after them.
+		this.oListView.SmallImageList = new ImageList(3, new Dimension(16, 16), __Usual._NIL, ILC_COLOR32 | ILC_MASK);
+		this.oListView.LargeImageList = new ImageList(3, new Dimension(32, 32), __Usual._NIL, ILC_COLOR32 | ILC_MASK);
+		foreach (ImageList oImageList in new[] { this.oListView.SmallImageList, this.oListView.LargeImageList })
+		{
+			oImageList.Add(new Icon(new Resource_IDT_FOLDER()));
+			oImageList.Add(new Icon(new Resource_IDT_FOLDER_OPEN()));
+			oImageList.Add(new Icon(new Resource_IDT_DOCUMENT()));
+		}
 	}
 	private static readonly __Symbol SymProperties = new __Symbol("_PROPERTIES");
 	private static readonly __Symbol SymSaveAs = new __Symbol("_SAVEAS");

@@ -25,6 +25,7 @@ public class SupplierContactsListWindow : DBRecordListWindow
 		this.ListViewColumFields = new __Array(new __Usual[] { "FirstName", "LastName", "Position", "PhoneWork", "PhoneCell", "Email" });
 		this.ListViewColumNames = new __Array(new __Usual[] { Language.GetLang("LANG_FIRST_NAME"), Language.GetLang("LANG_LAST_NAME"), Language.GetLang("LANG_POSITION"), Language.GetLang("LANG_PHONE_WORK"), Language.GetLang("LANG_PHONE_CELL"), Language.GetLang("LANG_EMAIL") });
 		this.ListViewColumWidth = new __Array(new __Usual[] { 15, 20, 15, 12, 12, 25 });
+		this.ListViewColumType = new __Array(new __Usual[] { "C", "C", "C", "C", "C", "C" });
 		BuildListView();
 		oListView.ContextMenu = new __Usual(new ContextMenu(new __Array(new __Usual[] { 1204, 1202 }), new __Usual(oProject), 4, 3));
 	}

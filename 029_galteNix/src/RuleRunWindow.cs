@@ -334,15 +334,15 @@ public partial class RuleRunWindow : ListWindow
 		{
 
 			var item = GetSelectedItem(); // better: item as method parameter since it isn't selected when the submenu appears
-			// The menu item's cargo is the equipment list type that was attached when the item was
-			// built, either by DoBuildSubMenu or by the single-list menu item.
-			var oAggregatedLevel = (EquipmentListType)__Usual.ToObject(IVarGet(IVarGet(oEvent, "HyperLabel"), "Cargo"));
 			var nRoomIDBecauseRoomCoreIsFirstColumnInThisWindow = (int)Val(item.GetText(f._room_id));
 
 
 			if (IVarGet(IVarGet(oEvent, "HyperLabel"), "NameSym") == f._multipleequipmentlistslisttype
 				|| IVarGet(IVarGet(oEvent, "HyperLabel"), "NameSym") == f._editequipmentinequipentroomlisttype)
 			{
+				// The menu item's cargo is the equipment list type that was attached when the item was
+				// built, either by DoBuildSubMenu or by the single-list menu item.
+				var oAggregatedLevel = (EquipmentListType)__Usual.ToObject(IVarGet(IVarGet(oEvent, "HyperLabel"), "Cargo"));
 				OpenRoomArticleQuantityWindow(nRoomIDBecauseRoomCoreIsFirstColumnInThisWindow, oAggregatedLevel);
 			}
 		}

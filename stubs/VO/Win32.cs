@@ -317,8 +317,23 @@ namespace VOWin32APILibrary
         [DllImport(User32, EntryPoint = "DrawTextA")] public static extern int DrawText(__Ptr hDC, __Psz lpString, int nCount, VO._winRECT* lpRect, uint uFormat);
         [DllImport(User32, EntryPoint = "MessageBoxA")] public static extern int MessageBox(__Ptr hWnd, __Psz lpText, __Psz lpCaption, uint uType);
         [DllImport("gdi32.dll")] public static extern bool DeleteObject(__Ptr hObject);
-        [DllImport("shell32.dll", EntryPoint = "ShellExecuteA")] public static extern __Ptr ShellExecute(__Ptr hWnd, __Psz lpOperation, __Psz lpFile, __Psz lpParameters, __Psz lpDirectory, int nShowCmd);
-        [DllImport("kernel32.dll", EntryPoint = "SetFileAttributesA")] public static extern bool SetFileAttributes(__Psz lpFileName, uint dwFileAttributes);
+        [DllImport("shell32.dll", EntryPoint = "ShellExecuteA")] private static extern __Ptr _ShellExecute(__Ptr hWnd, __Psz lpOperation, __Psz lpFile, __Psz lpParameters, __Psz lpDirectory, int nShowCmd);
+
+        /// <summary>Off Windows the stand-in shows nothing: the file counts as opened (an answer above 32).</summary>
+        public static __Ptr ShellExecute(__Ptr hWnd, __Psz lpOperation, __Psz lpFile, __Psz lpParameters, __Psz lpDirectory, int nShowCmd)
+            => OperatingSystem.IsWindows() ? _ShellExecute(hWnd, lpOperation, lpFile, lpParameters, lpDirectory, nShowCmd) : (__Ptr)new IntPtr(33);
+        [DllImport("kernel32.dll", EntryPoint = "SetFileAttributesA")] private static extern bool _SetFileAttributes(__Psz lpFileName, uint dwFileAttributes);
+
+        /// <summary>Off Windows the attributes go to the file through .NET (read-only as its permissions); false when it is not there.</summary>
+        public static bool SetFileAttributes(__Psz lpFileName, uint dwFileAttributes)
+        {
+            if (OperatingSystem.IsWindows())
+                return _SetFileAttributes(lpFileName, dwFileAttributes);
+            if (!System.IO.File.Exists(lpFileName.ToString()))
+                return false;
+            System.IO.File.SetAttributes(lpFileName.ToString(), (System.IO.FileAttributes)dwFileAttributes);
+            return true;
+        }
         [DllImport("kernel32.dll", EntryPoint = "DeleteFileA")] public static extern bool DeleteFile(__Psz lpFileName);
 
         // The menu functions: a handle of the stand-in's own menus (VO.Menu, which Windows does not know)

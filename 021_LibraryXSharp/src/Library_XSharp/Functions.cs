@@ -728,32 +728,34 @@ namespace Library_XSharp
         private const uint FILE_ATTRIBUTE_NORMAL = 0x80;
 
         /// <summary>
-        /// The icon Windows shows for files of the pattern ("*.pdf").
+        /// The icon Windows shows for files of the pattern ("*.pdf"); an empty one where no Windows desktop runs.
         /// </summary>
         public static Icon GetAssociatedIcon(string cPattern, bool lLarge)
         {
             var info = new SHFILEINFO();
-            SHGetFileInfo(cPattern, FILE_ATTRIBUTE_NORMAL, ref info, (uint)Marshal.SizeOf(info), SHGFI_ICON | SHGFI_USEFILEATTRIBUTES | (lLarge ? SHGFI_LARGEICON : SHGFI_SMALLICON));
+            if (OperatingSystem.IsWindows())
+                SHGetFileInfo(cPattern, FILE_ATTRIBUTE_NORMAL, ref info, (uint)Marshal.SizeOf(info), SHGFI_ICON | SHGFI_USEFILEATTRIBUTES | (lLarge ? SHGFI_LARGEICON : SHGFI_SMALLICON));
             return new Icon(info.hIcon);
         }
 
         /// <summary>
-        /// The name Windows gives the file's type ("PDF Document").
+        /// The name Windows gives the file's type ("PDF Document"); none where no Windows desktop runs.
         /// </summary>
         public static string GetFileType(string cFileName)
         {
             var info = new SHFILEINFO();
-            SHGetFileInfo(cFileName, FILE_ATTRIBUTE_NORMAL, ref info, (uint)Marshal.SizeOf(info), SHGFI_TYPENAME | SHGFI_USEFILEATTRIBUTES);
+            if (OperatingSystem.IsWindows())
+                SHGetFileInfo(cFileName, FILE_ATTRIBUTE_NORMAL, ref info, (uint)Marshal.SizeOf(info), SHGFI_TYPENAME | SHGFI_USEFILEATTRIBUTES);
             return info.szTypeName;
         }
 
         /// <summary>
-        /// Not 0 when Windows takes the file for a program it can run.
+        /// Not 0 when Windows takes the file for a program it can run; 0 where no Windows desktop runs.
         /// </summary>
         public static uint GetFileExecutableType(string cFileName)
         {
             var info = new SHFILEINFO();
-            return (uint)SHGetFileInfo(cFileName, 0, ref info, (uint)Marshal.SizeOf(info), SHGFI_EXETYPE);
+            return OperatingSystem.IsWindows() ? (uint)SHGetFileInfo(cFileName, 0, ref info, (uint)Marshal.SizeOf(info), SHGFI_EXETYPE) : 0;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]

@@ -97,7 +97,7 @@ public class SelectedLevelItemTreeWindow : LevelItemTreeWindow
 			// grandparent], the grandparent is added first.
 			for (i = (int) ALen(aLevels); i >= 1; i += -1)
 			{
-				base.AddLevelItem((LevelItem)(object)aLevels[i-1]);
+				base.AddLevelItem((LevelItem)__Usual.ToObject(aLevels[i-1]));
 			}
 		}
 
@@ -140,7 +140,7 @@ public class SelectedLevelItemTreeWindow : LevelItemTreeWindow
 			// In read-only mode this does nothing.
 			if (!Empty(oTreeView.GetSelectedItem()) && !lReadOnly)
 			{
-				RemoveLevelItem((LevelItem)(object)IVarGet(oTreeView.GetSelectedItem(),"Value"));
+				RemoveLevelItem((LevelItem)__Usual.ToObject(IVarGet(oTreeView.GetSelectedItem(),"Value")));
 			}
 		}
 
@@ -176,7 +176,7 @@ public class SelectedLevelItemTreeWindow : LevelItemTreeWindow
 			// item are ignored.
 			if (!Empty(IVarGet(oEvent,"TreeViewItem")) && !lReadOnly)
 			{
-				this.RemoveLevelItem((LevelItem)(object)IVarGet(IVarGet(oEvent,"TreeViewItem"),"Value"));
+				this.RemoveLevelItem((LevelItem)__Usual.ToObject(IVarGet(IVarGet(oEvent,"TreeViewItem"),"Value")));
 			}
 
 			return __Usual._NIL;

@@ -68,7 +68,7 @@ public class SupplierRegisterTests
 
     /// <summary>
     /// J066: the supplier chosen in the register's list opens in its tab window (SupplierDetailTabWindow, as the register
-    /// makes it), which shows its contacts and its agreements on their pages.
+    /// makes it), which shows its contacts and its agreements on their pages; a contact added on its contacts page is stored.
     /// </summary>
     [Fact]
     public void The_suppliers_contacts_and_agreements_pages_list_its_contacts_and_agreements()
@@ -97,10 +97,28 @@ public class SupplierRegisterTests
                 var list = ((ListWindowCommon)XSharp.__Usual.ToObject(window.Detail.TabControl.CurrentPage)).ListView;
                 Assert.Equal(text, list.GetItemAttributes(1).GetText(new __Symbol(field)));
             }
+
+            // Add on the contacts page's menu (1204) asks the contact's fields; OK stores the contact and lists it.
+            Assert.True(window.Detail.TabControl.SelectTab(new __Symbol("SUPPLIERCONTACTSLISTWINDOW")));
+            window.Detail.TabSelect(new ControlNotifyEvent(window.Detail.TabControl));
+            var contacts = (SupplierContactsListWindow)XSharp.__Usual.ToObject(window.Detail.TabControl.CurrentPage);
+            DialogWindow.Answer = shown =>
+            {
+                foreach (var (edit, value) in shown.GetAllChildren().Select(c => XSharp.__Usual.ToObject(c)).OfType<SingleLineEdit>().Zip(new[] { "Ola", "Hansen", "Buyer" }))
+                    edit.Value = new __Usual(value);
+                ((DynamicGUIDialog)shown).OKButton();
+            };
+            var menu = ((global::ContextMenu)contacts.ListView.ContextMenu).Menu;
+            contacts.MenuInit(new __Usual(new MenuInitEvent(menu, contacts)));
+            contacts.MenuCommand(new __Usual(new MenuCommandEvent(menu, 1204, contacts)));
+            Assert.Equal("Hansen", executer.ExecuteScalar("SELECT last_name FROM supplier_contact WHERE supplier_id = @s AND first_name = @f AND position = @p",
+                new ParamDictionary { { "s", 1366 }, { "f", "Ola" }, { "p", "Buyer" } }));
+            Assert.Equal(2, contacts.ListView.ItemCount);
         }
         finally
         {
-            executer.ExecuteNonQuery("DELETE FROM agreement WHERE agreement_id = 1366; DELETE FROM tender WHERE tender_id = 1366; DELETE FROM supplier_contact WHERE id = 1366; " +
+            DialogWindow.Answer = null;
+            executer.ExecuteNonQuery("DELETE FROM agreement WHERE agreement_id = 1366; DELETE FROM tender WHERE tender_id = 1366; DELETE FROM supplier_contact WHERE supplier_id = 1366; " +
                 "DELETE FROM supplier WHERE supplier_id = 1366", new ParamDictionary());
             Container.NinjectInstance?.Unbind<ISqlExecuter>();
             VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;

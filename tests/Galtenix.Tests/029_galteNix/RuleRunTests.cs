@@ -117,6 +117,28 @@ public class RuleRunTests
             var window = (RuleRunWindow)typeof(RuleRunWindowDialog).GetField("oRuleRunWin", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!.GetValue(run)!;
             string Named(string row) => names[row[..(row.IndexOf(':') + 1)]] + names[row[(row.IndexOf(':') + 1)..]];
             Assert.Equal(expected, string.Join(" ", Rows(window.ListView).Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(Named)));
+
+            if (kind == "number" && !reverse)
+            {
+                // J039: the row's RFP item on its context menu asks for the room's dialog (published for the client's listener).
+                var requested = new List<RequestRoomDialogById<Domain.Room>>();
+                Action<RequestRoomDialogById<Domain.Room>> onRequest = r => { lock (requested) requested.Add(r); };
+                Frontend.Infrastructure.Notification.Messenger.GlobalMessenger.SubscribeTo(onRequest);
+                try
+                {
+                    user.EquipmentRights = Domain.PermissionLevel.Write; // the menu's items are for those who may edit equipment
+                    Assert.True((bool)window.ListView.SelectItem(1));
+                    var menu = (RuleRunWindowMenu)window.ListView.ContextMenu;
+                    window.MenuInit(new __Usual(new VO.MenuInitEvent(menu, window)));
+                    window.MenuCommand(new __Usual(new VO.MenuCommandEvent(menu, menu.GetItemID("EDITRFP"), window)));
+                    Assert.True(SpinWait.SpinUntil(() => { lock (requested) return requested.Count == 1; }, 5000));
+                    Assert.Equal(lab, requested[0].RoomId);
+                }
+                finally
+                {
+                    Frontend.Infrastructure.Notification.Messenger.GlobalMessenger.UnsubscribeFrom<RequestRoomDialogById<Domain.Room>>(onRequest.Target!);
+                }
+            }
         }
         finally
         {

@@ -273,6 +273,97 @@ public class TdbViewWindowTests
         });
     }
 
+    private sealed class DocumentProject : Domain.IProject
+    {
+        private static readonly Npgsql.NpgsqlConnectionStringBuilder Database = new(TestDatabase.ConnectionString);
+        public string Id => "2966";
+        public string DatabaseName => Database.Database!;
+        public string ServerName => Database.Host!;
+    }
+
+    private sealed class DocumentUser : Domain.IUserIdentity
+    {
+        public string UserName => new Npgsql.NpgsqlConnectionStringBuilder(TestDatabase.ConnectionString).Username!;
+    }
+
+    private sealed class DocumentServiceAddress(string url) : global::Infrastructure.Preferences.IDbPreferenceService
+    {
+        public object GetDatabasePreference(string key, object defaultValue) => key == "file-service-url" ? url : defaultValue;
+        public void SetDatabasePreferenceValue(string key, string value) => throw new System.NotSupportedException();
+    }
+
+    /// <summary>
+    /// J063, J122: in the Midafen window, a document filed in a new folder from the folder's file list (1279: the file
+    /// chosen and OK in its properties dialog, TdbFilePropertiesDialog) goes to the document service (stubs/DocumentServer,
+    /// reached through the client's container) and is listed; opened (1273) it is fetched into the program's temporary
+    /// folder, read-only, with no save-as asked; deleted (1276) its row is gone.
+    /// </summary>
+    [Fact]
+    public void A_document_filed_in_a_folder_is_listed_opened_and_deleted_from_the_file_list_s_menu()
+    {
+        using var server = new DocumentServer.DocumentServer(new Npgsql.NpgsqlConnectionStringBuilder(TestDatabase.ConnectionString).Port);
+        var previous = Frontend.Infrastructure.DI.Container.NinjectInstance;
+        var upload = Path.Combine(Path.GetTempPath(), "fan-2966.pdf");
+        File.WriteAllBytes(upload, new byte[] { 37, 80, 68, 70, 29, 66 });
+        var asked = new List<VO.StandardFileDialog>();
+        InMidafen("2966", (executer, project) =>
+        {
+            executer.ExecuteNonQuery("INSERT INTO project (id, name) VALUES (@p, 'Midafen') ON CONFLICT DO NOTHING", new ParamDictionary { { "p", "2966" } });
+            var kernel = new StandardKernel(new FrontendInfrastructureModule());
+            kernel.Bind<global::Infrastructure.Preferences.IDbPreferenceService>().ToConstant(new DocumentServiceAddress(server.Url));
+            kernel.Bind<Domain.IProject>().To<DocumentProject>();
+            kernel.Bind<Domain.IUserIdentity>().To<DocumentUser>();
+            kernel.Bind<ISqlExecuter>().ToConstant(executer);
+            SetContainer(kernel);
+            try
+            {
+                var window = new MidafenWindow(project);
+                var tree = window.Tree<Torvoza.Galtenix.Gui.TdbFolderTreeWindow>("FOLDERTREE");
+                Assert.True(tree.TreeView.SelectItem(XSharp.RT.Functions.String2Symbol("TopItem")));
+                Command(tree, Open<DynamicMenu>(tree, (VO.Menu)tree.TreeView.ContextMenu), 1280);
+                var files = window.Files;
+
+                VO.StandardFileDialog.Answer = dialog => { asked.Add(dialog); return upload; };
+                VO.DialogWindow.Answer = shown =>
+                {
+                    var buttons = shown.GetAllChildren().Select(c => __Usual.ToObject(c)).OfType<VO.PushButton>().ToList();
+                    buttons.Single(b => b.NameSym.ToString().Equals("ChooseFile", System.StringComparison.OrdinalIgnoreCase)).Click();
+                    shown.GetAllChildren().Select(c => __Usual.ToObject(c)).OfType<VO.MultiLineEdit>().Single().TextValue = "Supply fan data sheet";
+                    buttons.Single(b => b.NameSym.ToString() == "OK").Click();
+                };
+                Command(files, Open<FileRecordListWindowMenu>(files, (VO.Menu)files.ListView.ContextMenu), 1279);
+                var id = (int)executer.ExecuteScalar("SELECT fileid FROM tdb_file WHERE project_id = @p AND document_name = 'fan-2966.pdf' AND description = 'Supply fan data sheet'", new ParamDictionary { { "p", "2966" } });
+                Assert.Equal(new byte[] { 37, 80, 68, 70, 29, 66 }, server.Get(id).Content);
+                Assert.True((bool)files.ListView.SelectItem(Enumerable.Range(1, files.ListView.ItemCount).Single(n => files.ListView.GetItemAttributes(n).GetText(XSharp.RT.Functions.String2Symbol("Name")) == "fan-2966.pdf")));
+
+                Command(files, Open<FileRecordListWindowMenu>(files, (VO.Menu)files.ListView.ContextMenu), 1273);
+                var copy = Assert.Single(Directory.GetFiles(global::Infrastructure.FileSystemHelper.GetprineDexempPath(), id + "_*_fan-2966.pdf"));
+                Assert.Equal(new byte[] { 37, 80, 68, 70, 29, 66 }, File.ReadAllBytes(copy));
+                Assert.True(File.GetAttributes(copy).HasFlag(FileAttributes.ReadOnly));
+                Assert.IsType<VO.OpenDialog>(Assert.Single(asked));
+
+                VO.TextBox.Answer = box => VOGUIClasses.Functions.BOXREPLYYES;
+                Command(files, Open<FileRecordListWindowMenu>(files, (VO.Menu)files.ListView.ContextMenu), 1276);
+                Assert.Equal(0L, executer.ExecuteScalar("SELECT count(*) FROM tdb_file WHERE fileid = @id", new ParamDictionary { { "id", id } }));
+                File.Delete(copy);
+            }
+            finally
+            {
+                VO.StandardFileDialog.Answer = null;
+                SetContainer(previous);
+                File.Delete(upload);
+                executer.ExecuteNonQuery("DELETE FROM project WHERE id = @p", new ParamDictionary { { "p", "2966" } });
+            }
+        });
+    }
+
+    /// <summary>The client's start sets its container (Configure.DiscoverAndConfigure); the test puts back the one before.</summary>
+    private static void SetContainer(IKernel? kernel)
+    {
+        typeof(Frontend.Infrastructure.DI.Container).GetProperty(nameof(Frontend.Infrastructure.DI.Container.NinjectInstance))!.SetValue(null, kernel);
+        typeof(Frontend.Infrastructure.DI.Container).GetProperty(nameof(Frontend.Infrastructure.DI.Container.Instance))!.SetValue(null, kernel == null ? null : new NinjectContainer(kernel));
+    }
+
     /// <summary>The Midafen window opened by its starter, as the client opens it, with its system tree and its list.</summary>
     private static (TdbViewWindow window, TdbSystemTreeWindow tree, TdbListWindow list) Start()
     {
