@@ -16,10 +16,10 @@ public abstract class MultipleDBItemDetailDialog : DBItemDetailWindow
     }
 
     /// <summary>
-    /// MultipleDBItemDetailDialog(oOwner, oProject): a bulk edit of the items LoadMultiple is given;
+    /// MultipleDBItemDetailDialog(oOwner, oProject, lModal): a bulk edit of the items LoadMultiple is given;
     /// the subclass draws its controls (_DrawControls).
     /// </summary>
-    protected MultipleDBItemDetailDialog(object oOwner, Torvoza.Galtenix.Classes.Project oProject) : base(oOwner, oProject)
+    protected MultipleDBItemDetailDialog(object oOwner, Torvoza.Galtenix.Classes.Project oProject, bool lModal = false) : base(oOwner, oProject, lModal)
     {
         aItems = new __Array();
         aGUIElementBindings = new __Array();

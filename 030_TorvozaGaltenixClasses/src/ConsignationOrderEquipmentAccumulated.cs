@@ -9,6 +9,8 @@ namespace Torvoza.Galtenix.Classes
         /// <summary>The accumulated occurrence of an item (oItem) in a purchase item (oOccursIn).</summary>
         public ConsignationOrderEquipmentAccumulated(DBItem oItem, DBItem oOccursIn, Project oProject) : base(oItem, oOccursIn, oProject)
         {
+            cItemRestrictionQueryPart = " ooc.order_id = ? AND offered_article_id = ? ";
+            aItemRestrictionQueryPart = new __Array(new __Usual[] { oOccursIn.ID, oItem.ID });
         }
 
         protected int nOrderedQuantity = 0;

@@ -25,9 +25,14 @@ namespace galteNix
         /// </summary>
         protected GUIElement oGE2;
 
-        /// <summary>ConsignationEquipmentDetailDialog(oOwner, oProject): a bulk or single edit.</summary>
-        public ConsignationEquipmentDetailDialog(object oOwner, Project oProject) : base(oOwner, oProject)
+        /// <summary>
+        /// ConsignationEquipmentDetailDialog(oOwner, oProject): a modal bulk or single edit, drawn by
+        /// Load or LoadMultiple, with OK and Cancel.
+        /// </summary>
+        public ConsignationEquipmentDetailDialog(object oOwner, Project oProject) : base(oOwner, oProject, true)
         {
+            lUseLoadForDraw = true;
+            lAddOkCancelButtons = true;
         }
 
         [XSharp.Internal.ClipperCallingConvention(new string[] { })]

@@ -325,4 +325,96 @@ public class ConsignationViewWindowTests
             db.ExecuteNonQuery("DELETE FROM tender_order_log WHERE tender_id = @o; DELETE FROM room_function_structure_name WHERE project_id = @p", order);
         }
     }
+
+    /// <summary>
+    /// The list's edit item (3002) run for its chosen rows: the user gives the status and the comment in the dialog the
+    /// list opens (ticking both first when it edits several rows at once) and presses OK.
+    /// </summary>
+    private static void Edit(DBRecordListWindow list, bool several, string status, string comment)
+    {
+        VO.DialogWindow.Answer = dialog =>
+        {
+            var controls = dialog.GetAllChildren().Select(c => XSharp.__Usual.ToObject(c)).ToList();
+            if (several)
+                foreach (var tick in controls.OfType<VO.CheckBox>().Take(2)) // the ticks of the status and the comment rows
+                {
+                    tick.Checked = true;
+                    tick.Click();
+                }
+            var combo = controls.OfType<VO.ComboBox>().Single();
+            combo.Value = status;
+            dialog.ListBoxSelect(new VO.ControlEvent(combo)); // the combo box's event
+            var edit = controls.OfType<VO.MultiLineEdit>().Single();
+            edit.TextValue = comment;
+            dialog.EditChange(new VO.ControlEvent(edit)); // the edit's event
+            controls.OfType<VO.PushButton>().Single(b => b.NameSym.ToString() == "OK").Click();
+        };
+        try
+        {
+            list.MenuCommand(new VO.MenuCommandEvent((VO.Menu)XSharp.__Usual.ToObject(list.ListView.ContextMenu), 3002, list));
+        }
+        finally
+        {
+            VO.DialogWindow.Answer = null;
+        }
+    }
+
+    /// <summary>The order's consignation statuses (Complete, Damaged) while the test runs.</summary>
+    private static void WithStatuses(Action<NpgsqlTestExecuter> test)
+    {
+        using var db = new NpgsqlTestExecuter(TestDatabase.Open());
+        db.ExecuteNonQuery("INSERT INTO consignation_equipment_status_option (status, position) VALUES ('Complete', 1), ('Damaged', 2)", new ParamDictionary());
+        try
+        {
+            test(db);
+        }
+        finally
+        {
+            db.ExecuteNonQuery("DELETE FROM consignation_equipment_status_option WHERE status IN ('Complete', 'Damaged')", new ParamDictionary());
+        }
+    }
+
+    private static string Receipts(NpgsqlTestExecuter db) => (string)db.ExecuteScalar(
+        "SELECT string_agg(individual_id || ' ' || status || ' ' || comment, ', ' ORDER BY individual_id) FROM consignation_equipment WHERE occurrence_id = @o",
+        new ParamDictionary { { "o", 2915 } });
+
+    /// <summary>
+    /// J076: the equipment list's edit (3002) saves the status and comment given for the chosen row, and for both rows
+    /// chosen at once (the one not yet received is received with them).
+    /// </summary>
+    [Fact]
+    public void The_equipment_lists_edit_saves_one_row_and_several_rows_at_once()
+    {
+        WithStatuses(db => WithOrdersLists((articles, equipment, split, window) =>
+        {
+            articles.ListView.SelectItem(1); // the lamp chosen in the article list
+            Assert.True((bool)equipment.ListView.SelectItem(2));
+
+            Edit(equipment, false, "Damaged", "Dented");
+
+            Assert.Equal("2916 Damaged Dented", Receipts(db));
+            Assert.True((bool)equipment.ListView.SelectItem(1)); // the user adds the other row to the choice
+
+            Edit(equipment, true, "Complete", "Checked");
+
+            Assert.Equal("2915 Complete Checked, 2916 Complete Checked", Receipts(db));
+        }));
+    }
+
+    /// <summary>
+    /// J076: the article list's edit (3002) gives the status and comment to all equipment of the chosen article, the
+    /// part not yet received being received with it.
+    /// </summary>
+    [Fact]
+    public void The_article_lists_edit_saves_all_equipment_of_the_article()
+    {
+        WithStatuses(db => WithOrdersLists((articles, equipment, split, window) =>
+        {
+            Assert.True((bool)articles.ListView.SelectItem(1)); // the lamp
+
+            Edit(articles, true, "Damaged", "Boxed");
+
+            Assert.Equal("2915 Damaged Boxed, 2916 Damaged Boxed", Receipts(db));
+        }));
+    }
 }
