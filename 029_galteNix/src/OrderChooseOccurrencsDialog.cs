@@ -18,18 +18,38 @@ public class OrderChooseOccurrencsDialog : VO.DialogWindow {
 	protected GUIElementComboBox oGEOwner;
 
 	/// <summary>
-	/// OrderChooseOccurrencsDialog(oOwner, oProject, oOrder): the order's occurrences to include as
-	/// a checkbox list over OK and Cancel; OK hands the rows on as Occurrences.
+	/// OrderChooseOccurrencsDialog(oOwner, oProject, oOrder): the owner restriction above the order's
+	/// occurrences to include as a checkbox list over the room occurrences of the selected one, over
+	/// OK and Cancel; OK hands the rows on as Occurrences.
 	/// </summary>
 	public OrderChooseOccurrencsDialog(__Usual oOwner, __Usual oProject, __Usual oOrder)
 		: base(__Usual.ToObject(oOwner), "IDD_DEFDLG", true)
 	{
+		DynamicGUIDrawer oDrawer;
+		__Array aOwners;
+
 		this.oProject = (Project)__Usual.ToObject(oProject);
 		this.oOrder = (Order)__Usual.ToObject(oOrder);
 		Size = new VO.Dimension(600, 500);
+		oDrawer = new DynamicGUIDrawer();
+		aOwners = new __Array(new __Usual[] {
+			(__Usual)new __Array(new __Usual[] { Language.GetLang("LANG_NO_RESTRICTION") }),
+			(__Usual)new __Array(new __Usual[] { Language.GetLang("LANG_NOT_SET") }) });
+		if (this.oProject.ArticleOwner != null)
+		{
+			aOwners = Library_XSharp.Functions.ArrayMerge(aOwners, this.oProject.ArticleOwner);
+		}
+		oGEOwner = new GUIElementComboBox(aOwners, 5);
+		oGEOwner.DefaultVal = Language.GetLang("LANG_NO_RESTRICTION");
+		oDrawer.Add(Language.GetLang("LANG_OWNER") + ":", oGEOwner);
+		oDrawer.Draw(this, new VO.Point(5, XSharp.RT.Functions.IVarGet(__Usual.ToObject(this.CanvasArea), "Top") - 10));
+		oGEOwner.SetDefaultVal();
+
 		oArticleWin = new OrderChooseAOWin(new __Usual(this), oProject, null);
+		oOccurrenceWin = new OrderChooseOIRWin(new __Usual(this), oProject, null);
 		oArticleWin.Load(this.oOrder, false);
 		oArticleWin.Show();
+		oOccurrenceWin.Show();
 		oBD = new OKCancelButtonDrawer(this);
 	}
 

@@ -12,8 +12,25 @@ using Torvoza.Galtenix.ProjectLibrary;
 
 public class OrderChooseOIRWin : PurchaseOccurrenceInRoomWindow
 {
+    /// <summary>
+    /// OrderChooseOIRWin(oOwner, oProject, oListType): the rooms of an agreement article to include in
+    /// the order, each ticked as it is included, with its quantity, option and owner.
+    /// </summary>
     public OrderChooseOIRWin(__Usual oOwner, __Usual oProject, Domain.EquipmentListType oListType) : base(oOwner, oProject, oListType)
     {
+        var symRoom = new __Symbol("ROOM");
+        aListViewColumFields = new __Array(new __Usual[] {
+            new __Array(new __Usual[] { 2, symRoom, "RoomFunctionNumber" }), new __Array(new __Usual[] { 2, symRoom, "Name" }),
+            "EquipmentListName", "Quantity", "QuantityOption", "Owner" });
+        aListViewColumNames = new __Array(new __Usual[] {
+            Languages.Language.GetLang("LANG_ROOM_FUNC_NO") + ":", Languages.Language.GetLang("LANG_NAME") + ":", Languages.Language.GetLang("LANG_EQUIPMENT_LIST") + ":",
+            Languages.Language.GetLang("LANG_QUANTITY") + ":", Languages.Language.GetLang("LANG_QUANTITY_OPTION") + ":", Languages.Language.GetLang("LANG_OWNER") + ":" });
+        aListViewColumWidth = new __Array(new __Usual[] { 10, 20, 12, 9, 9, 8 });
+        aListViewColumType = new __Array(new __Usual[] { "", "", "", "I", "I", "" });
+        cCheckBoxValueField = "Include";
+        oListView.SetExStyle(512, true);
+        EnableCheckBoxes();
+        BuildListView();
     }
 
     /// <summary>
@@ -93,6 +110,9 @@ public class OrderOIRWin : PurchaseOccurrenceInRoomWindow
         aListViewColumWidth = new __Array(new __Usual[] { 10, 20, 12, 9, 9, 9, 8 });
         aListViewColumType = new __Array(new __Usual[] { "", "", "", "I", "I", "I", "" });
         BuildListView();
+        ContextMenu oContextMenu = new ContextMenu(new __Array(new __Usual[] { 1246, 1151, 1076, -1, 1202, 1203, 1238, 1142 }), new __Usual(this.oProject), 4, 1);
+        oContextMenu.SetDefault(1246u);
+        oListView.ContextMenu = new __Usual(oContextMenu);
     }
 
     public virtual Order Order

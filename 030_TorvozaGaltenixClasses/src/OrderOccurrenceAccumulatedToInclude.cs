@@ -14,6 +14,8 @@ namespace Torvoza.Galtenix.Classes
 		/// <summary>The accumulated occurrence of an item (oItem) in a purchase item (oOccursIn).</summary>
 		public OrderOccurrenceAccumulatedToInclude(DBItem oItem, DBItem oOccursIn, Project oProject) : base(oItem, oOccursIn, oProject)
 		{
+			aOccurrences = new __Array();
+			lInclude = true;
 		}
 
 		protected __Array aOccurrences;

@@ -17,6 +17,7 @@ namespace Torvoza.Galtenix.Classes
 		public OrderOccurrenceToInclude(__Usual oItem, __Usual oOccursIn, __Usual oProject, __Usual oQuery)
 			: base(oItem, oOccursIn, oProject, oQuery, (__Usual.ToObject(oItem) as Occurrence)?.ListType)
 		{
+			lInclude = true;
 		}
 
 		protected bool lInclude;

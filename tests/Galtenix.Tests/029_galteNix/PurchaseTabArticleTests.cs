@@ -410,6 +410,83 @@ public class PurchaseTabArticleTests
     }
 
     /// <summary>
+    /// J074: the order's article page's Add (1205) offers the agreement's chair not yet ordered, in its two rooms; the room
+    /// the user leaves out in the dialog's rooms pane stays unordered, the other is ordered on OK.
+    /// </summary>
+    [Fact]
+    public void An_agreements_article_added_to_an_order_is_ordered_in_the_rooms_left_in_only()
+    {
+        using var fixture = new Fixture();
+        var rooms = new ParamDictionary { { "in", 2932 }, { "out", 2933 } };
+        fixture.Executer.ExecuteNonQuery("INSERT INTO room (id, level, room_func_no, name) VALUES (@in, 2931, '29.002', 'Office 2'), (@out, 2931, '29.003', 'Office 3'); " +
+            "WITH po AS (INSERT INTO purchase_occurrence (article_id, room_id, article_tender_id) VALUES (2931, @in, 2931), (2931, @out, 2931) RETURNING occurrence_id, room_id) " +
+            "INSERT INTO agreement_occurrence (occurrence_id, agreement_id, tender_id, quantity, quantity_option, room_id, offered_article_id) SELECT occurrence_id, 2931, 2931, 1, 0, room_id, 2931 FROM po", rooms);
+        ProjectBase.CurrentInstance = fixture.Project;
+        try
+        {
+            var articles = (DBRecordListWindow)ChooseArticle(typeof(OrderTabWindow), "ORDER2931").GetPaneClient(1);
+            VO.DialogWindow.Answer = dialog =>
+            {
+                if (dialog is not OrderChooseOccurrencsDialog)
+                    return; // the adding's progress
+                DBRecordListWindow Pane(string field) => (DBRecordListWindow)typeof(OrderChooseOccurrencsDialog)
+                    .GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!.GetValue(dialog)!;
+                Assert.True((bool)Pane("oArticleWin").ListView.SelectItem(1)); // the chair, then its rooms
+                var list = Pane("oOccurrenceWin").ListView;
+                var room = list.GetItemAttributes(Enumerable.Range(1, list.ItemCount).Single(n => FirstRow(list, n)[0].Trim() == "29.003"));
+                (room.Checked, room.Selected) = (false, true); // the user clicks the room's tick off
+                list.SetItemAttributes(room);
+                dialog.GetAllChildren().Select(c => XSharp.__Usual.ToObject(c)).OfType<VO.PushButton>().Single(b => b.NameSym.ToString() == "OK").Click();
+            };
+
+            Choose(articles, 1205);
+        }
+        finally
+        {
+            VO.DialogWindow.Answer = null;
+            ProjectBase.CurrentInstance = null;
+            fixture.Executer.ExecuteNonQuery("DELETE FROM room WHERE id IN (@in, @out)", rooms);
+        }
+
+        Assert.Equal("2931 2932", fixture.Executer.ExecuteScalar("SELECT string_agg(room_id::text, ' ' ORDER BY room_id) FROM order_occurrence WHERE order_id = 2931", new ParamDictionary()));
+    }
+
+    /// <summary>J074, J128: an order placement's log (1142), chosen from the placements pane's context menu, shows its entries.</summary>
+    [Fact]
+    public void An_orders_placements_log_opens_from_its_context_menu()
+    {
+        using var fixture = new Fixture();
+        var level = new ParamDictionary { { "level", "Building" } };
+        fixture.Executer.ExecuteNonQuery("INSERT INTO room_function_structure_name (project_id, no, name) VALUES ('1', 1, @level); " +
+            "INSERT INTO purchase_occurrence_log (occurrence_id, username, field, new_value) SELECT occurrence_id, 'ann', 'quantity', '1' FROM order_occurrence WHERE order_id = 2931", level);
+        GALTENIX.WpfAppController.InitLegacyManagers(fixture.Project); // the log asks the room manager for the level names
+        fixture.Project.User.TenderRights = PermissionLevel.FullAccess; // the placements' menu is for full access
+        ProjectBase.CurrentInstance = fixture.Project;
+        var rows = new List<string>();
+        try
+        {
+            var placements = (DBRecordListWindow)ChooseArticle(typeof(OrderTabWindow), "ORDER2931").GetPaneClient(2);
+            Assert.True((bool)placements.ListView.SelectItem(1));
+
+            var log = Assert.Single(LegacyDialog.Open(() => Choose(placements, 1142), dialog =>
+            {
+                var list = (LogViewWindowItemList)typeof(LogViewWindowItem).GetField("oLogWin", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!.GetValue(dialog)!;
+                rows = Enumerable.Range(1, list.ListView.ItemCount).Select(n => string.Join(" ", new[] { "User", "What", "NewValue" }
+                    .Select(c => list.ListView.GetItemAttributes(n).GetText(Symbol(c)).Trim()))).ToList();
+            }));
+
+            Assert.IsType<LogViewWindowItem>(log);
+            Assert.Equal(new[] { "ann quantity 1" }, rows);
+        }
+        finally
+        {
+            ProjectBase.CurrentInstance = null;
+            fixture.Executer.ExecuteNonQuery("DELETE FROM purchase_occurrence_log WHERE occurrence_id IN (SELECT occurrence_id FROM order_occurrence WHERE order_id = 2931); " +
+                "DELETE FROM room_function_structure_name WHERE project_id = '1'", level);
+        }
+    }
+
+    /// <summary>
     /// J074: the order's placement double-clicked opens its edit dialog, which offers the project's owners; the quantity
     /// and owner given there are saved and its row shows them.
     /// </summary>
