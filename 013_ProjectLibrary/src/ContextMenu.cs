@@ -131,8 +131,8 @@ public class ContextMenu : _Menu
 
 public class DynamicMenu : _Menu
 {
-    private static readonly __Symbol SymShowSearchBox = new __Symbol("__SHOWSEARCHBOX");
-    private static readonly __Symbol SymSearchNext = new __Symbol("_SEARCHNEXT");
+    private static readonly __Symbol SymShowSearchBox = new __Symbol("_SHOWSEARCHBOX");
+    private static readonly __Symbol SymSearchNext = new __Symbol("SEARCHNEXT");
 
     public DynamicMenu(params __Usual[] args) : base(args)
     {
@@ -193,9 +193,9 @@ public class DynamicMenu : _Menu
 
 public class SaveDropDownMenu : ContextMenu
 {
-    private static readonly __Symbol SymButtonSave = new __Symbol("_BUTTONSAVE");
-    private static readonly __Symbol SymButtonSaveChangeList = new __Symbol("_BUTTONSAVECHANGELIST");
-    private static readonly __Symbol SymButtonSaveNote = new __Symbol("_BUTTONSAVENOTE");
+    private static readonly __Symbol SymButtonSave = new __Symbol("BUTTONSAVE");
+    private static readonly __Symbol SymButtonSaveChangeList = new __Symbol("BUTTONSAVECHANGELIST");
+    private static readonly __Symbol SymButtonSaveNote = new __Symbol("BUTTONSAVENOTE");
 
     protected Torvoza.Galtenix.Classes.Action oSaveNormalAction;
     protected Torvoza.Galtenix.Classes.Action oSaveChangeListAction;
@@ -334,7 +334,7 @@ public class SaveDropDownMenu : ContextMenu
 
 public class SearchDropDownMenu : ContextMenu
 {
-    private static readonly __Symbol SymSavedSearch = new __Symbol("_SAVEDSEARCH");
+    private static readonly __Symbol SymSavedSearch = new __Symbol("SAVEDSEARCH");
 
     protected Torvoza.Galtenix.Classes.Manager oManager;
     protected __Array aAddedAIDS;
@@ -343,7 +343,7 @@ public class SearchDropDownMenu : ContextMenu
     /// <summary>
     /// SearchDropDownMenu(oProject, nGroupPermission, oManager, oMenuToRegisterWith): the saved
     /// searches of the manager, each registered with the window's menu so that picking one reaches
-    /// its _SAVEDSEARCH handler.
+    /// its SAVEDSEARCH handler.
     /// </summary>
     public SearchDropDownMenu(object oProject, object nGroupPermission, object oManager, object oMenuToRegisterWith)
         : base(new __Usual(new __Array(new __Usual[0])), oProject is __Usual uProject ? uProject : new __Usual(oProject), nGroupPermission is __Usual uGroup ? uGroup : new __Usual(nGroupPermission))
@@ -377,7 +377,7 @@ public class SearchDropDownMenu : ContextMenu
         {
             oResult = (Torvoza.Galtenix.Classes.SearchViewWindowResult)__Usual.ToObject(aSearch[(int)i - 1]);
 
-            // The search result is carried as cargo, so the shared _SAVEDSEARCH handler can tell
+            // The search result is carried as cargo, so the shared SAVEDSEARCH handler can tell
             // which search was picked.
             oAction = AddItemWithCargo(((Torvoza.Galtenix.Classes.DBRecord)oResult).Name, SymSavedSearch, 3, true, new __Usual(oResult));
 

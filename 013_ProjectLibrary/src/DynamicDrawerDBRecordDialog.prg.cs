@@ -46,7 +46,7 @@ public class DynamicDrawerDBRecordDialog : DialogWindow
 			oCloseButton.Show();
 			for (uint nI = 1; nI <= ALen(oDrawer.DataGUIElements); nI++)
 			{
-				((GUIElement)(object)oDrawer.DataGUIElements[(int)nI - 1]).SetReadOnly(true);
+				((GUIElement)__Usual.ToObject(oDrawer.DataGUIElements[(int)nI - 1])).SetReadOnly(true);
 			}
 		}
 		else
@@ -120,7 +120,7 @@ public class DynamicDrawerDBRecordDialog : DialogWindow
 		uint nI, nMax = ALen(oDrawer.DataGUIElements);
 		for (nI = 1; nI <= nMax; nI++)
 		{
-			GUIElement oDataElement = (GUIElement)(object)oDrawer.DataGUIElements[(int)nI - 1];
+			GUIElement oDataElement = (GUIElement)__Usual.ToObject(oDrawer.DataGUIElements[(int)nI - 1]);
 			if (!oDataElement.IsReadOnly)
 			{
 				Control oControl = oDataElement.Control;

@@ -33,7 +33,7 @@ public abstract class DialogWithProgressWindow : DialogWindow
         // wide, which leaves a 20 gap between them.
         oStartStopButton = new PushButton(new __Usual(this),
             1, new __Usual(new Point(XSharp.RT.Functions.IVarGet(__Usual.ToObject(CanvasArea), "width") - 240, 5)), new __Usual(new Dimension(100, 20)), "", 65536);
-        oStartStopButton.HyperLabel = new __Usual(new HyperLabel(new __Symbol("_STARTSTOPACTIONS"), Language.GetLang("LANG_START")));
+        oStartStopButton.HyperLabel = new __Usual(new HyperLabel(new __Symbol("STARTSTOPACTIONS"), Language.GetLang("LANG_START")));
         oStartStopButton.OwnerAlignment = 20608; //OA_BOTTOM_RIGHT
         oStartStopButton.Show();
         if (!lEnableStart)
@@ -43,7 +43,7 @@ public abstract class DialogWithProgressWindow : DialogWindow
 
         oCloseButton = new PushButton(new __Usual(this),
             2, new __Usual(new Point(XSharp.RT.Functions.IVarGet(__Usual.ToObject(CanvasArea), "width") - 120, 5)), new __Usual(new Dimension(100, 20)), "", 65536);
-        oCloseButton.HyperLabel = new __Usual(new HyperLabel(new __Symbol("_ENDDIALOG"), Language.GetLang("LANG_CLOSE")));
+        oCloseButton.HyperLabel = new __Usual(new HyperLabel(new __Symbol("ENDDIALOG"), Language.GetLang("LANG_CLOSE")));
         oCloseButton.OwnerAlignment = 20608; //OA_BOTTOM_RIGHT
         oCloseButton.Show();
     }

@@ -15,7 +15,7 @@ public class TreeWindow : FixedSplitWindow
 	private static readonly __Symbol symProject = RT.String2Symbol("PROJECT");
 	private static readonly __Symbol symRoot = RT.String2Symbol("ROOT");
 	private static readonly __Symbol symOnKey = RT.String2Symbol("ONKEY");
-	private static readonly __Symbol symOk = RT.String2Symbol("_OK");
+	private static readonly __Symbol symOk = RT.String2Symbol("OK");
 	private static readonly __Symbol symLevelSelectionChanged = RT.String2Symbol("LEVELSELECTIONCHANGED");
 	private static readonly __Symbol symDecideMenu = RT.String2Symbol("DECIDEMENU");
 
@@ -462,7 +462,7 @@ public class TreeWindow : FixedSplitWindow
 
 		base.TreeViewMouseButtonDoubleClick(oTVME);
 
-		// A double-click confirms through the owner's _OK only when the tree has no checkboxes.
+		// A double-click confirms through the owner's OK only when the tree has no checkboxes.
 		if (RT.IsMethod(__Usual.ToObject(this.Owner), (string)symOk) && !((Control)oTreeView).HasStyle(TVS_CHECKBOXES))
 		{
 			RT.Send(this.Owner, symOk);

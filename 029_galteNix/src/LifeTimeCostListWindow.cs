@@ -9,13 +9,13 @@ using static XSharp.RT.Functions;
 /// </summary>
 public class LifeTimeCostListWindow : DBRecordListWindow
 {
-    private static readonly __Symbol symGenerateLifetimeCosts = new __Symbol("_GENERATELIFETIMECOSTS");
-    private static readonly __Symbol symMenuCommandProperties = new __Symbol("_MENUCOMMANDPROPERTIES");
-    private static readonly __Symbol symDeleteAll = new __Symbol("_DELETEALL");
-    private static readonly __Symbol symValue = new __Symbol("_VALUE");
-    private static readonly __Symbol symYear = new __Symbol("_YEAR");
-    private static readonly __Symbol symGetCostForType = new __Symbol("_GETCOSTFORTYPE");
-    private static readonly __Symbol symUpdate = new __Symbol("_UPDATE");
+    private static readonly __Symbol symGenerateLifetimeCosts = new __Symbol("GENERATELIFETIMECOSTS");
+    private static readonly __Symbol symMenuCommandProperties = new __Symbol("MENUCOMMANDPROPERTIES");
+    private static readonly __Symbol symDeleteAll = new __Symbol("DELETEALL");
+    private static readonly __Symbol symValue = new __Symbol("VALUE");
+    private static readonly __Symbol symYear = new __Symbol("YEAR");
+    private static readonly __Symbol symGetCostForType = new __Symbol("GETCOSTFORTYPE");
+    private static readonly __Symbol symUpdate = new __Symbol("UPDATE");
     private static readonly __Symbol symNotify = new __Symbol("NOTIFY");
 
     protected OfferedArticle oOfferedArticle;

@@ -9,6 +9,20 @@ using static Library_XSharp.Functions;
 public class TdbComponentDataWindow : TdbDataWindow
 {
     /// <summary>
+    /// TdbComponentDataWindow(oOwner, oProject): the component's specification page (SPEC): the
+    /// Midafen flags placed on "spec", drawn through the component's type filter.
+    /// </summary>
+    public TdbComponentDataWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+    {
+        oFieldDataManager = new TdbComponentFieldDataManager(oProject);
+        oDynamicCacheFilter = new TdbComponentCacheFilter(oProject);
+        if (!Empty(oProject.MidafenWindowCache))
+        {
+            aFlagCaches = Library_XSharp.Functions.ToVoArray(oProject.MidafenWindowCache.GetFlagsWithPlacement("spec"));
+        }
+    }
+
+    /// <summary>
     /// A derived component saves normally. For a standard component that has edits, the user is
     /// asked whether to turn it into a derived one. Declining only notifies listeners with _saved,
     /// so nothing is written. Always returns true, so closing continues.

@@ -8,6 +8,14 @@ using static f;
 
 public class TdbDataWindow : FlatFlagWindow
 {
+    public TdbDataWindow()
+    {
+    }
+
+    public TdbDataWindow(object oOwner, Project oProject) : base(oOwner, oProject)
+    {
+    }
+
     public virtual DynamicCacheFilter DynamicCacheFilter => oDynamicCacheFilter;
     /// <summary>
     /// An empty item clears the form and caption, and counts as a successful load.

@@ -22,6 +22,8 @@ namespace Torvoza.Galtenix.Classes
     {
         public TdbManager(XSharp.__Usual oProject) : base((Project)XSharp.__Usual.ToObject(oProject))
         {
+            // The saved searches of the Midafen search (report_saved.type), as the room and article managers keep theirs.
+            cReportSavedType = "Tdb";
             // The document folders the folder trees show, by id (AddFolder, GetFolder).
             oFolderHashMap = new HashMap();
         }

@@ -47,12 +47,12 @@ namespace  Torvoza.Galtenix.Midafen
 			// Each layout gets its own saved-columns key, ClassName plus "_StdComp", "_type" or
 			// "_suggestion", so saved columns for one layout never apply to another.
 			oProperties.cUniqueSavedListColumnsKey = AsString(ClassName(this)) + "_StdComp";
-			AddSimpleColumnCON(Language.GetLang("LANG_PRODUCT_NAME"), new __Symbol("_PRODUCTNAME"), 13);
-			AddSimpleColumnCON(Language.GetLang("LANG_NAME"), new __Symbol("_NAME"), 15);
-			AddSimpleColumnCON(Language.GetLang("LANG_DESCRIPTION"), new __Symbol("_DESCRIPTION"), 15);
-			AddSimpleColumnCON(Language.GetLang("LANG_ALTERNATIVE_TRADE_NO"), new __Symbol("_ALTERNATIVENO"), 13);
-			AddSimpleColumnCON(Language.GetLang("LANG_MANUFACTURER"), new __Symbol("_MANUFACTURERNAME"), 15);
-			AddSimpleColumnCON(Language.GetLang("LANG_SUPPLIER"), new __Symbol("_SUPPLIERNAME"), 15);
+			AddSimpleColumnCON(Language.GetLang("LANG_PRODUCT_NAME"), new __Symbol("PRODUCTNAME"), 13);
+			AddSimpleColumnCON(Language.GetLang("LANG_NAME"), new __Symbol("NAME"), 15);
+			AddSimpleColumnCON(Language.GetLang("LANG_DESCRIPTION"), new __Symbol("DESCRIPTION"), 15);
+			AddSimpleColumnCON(Language.GetLang("LANG_ALTERNATIVE_TRADE_NO"), new __Symbol("ALTERNATIVENO"), 13);
+			AddSimpleColumnCON(Language.GetLang("LANG_MANUFACTURER"), new __Symbol("MANUFACTURERNAME"), 15);
+			AddSimpleColumnCON(Language.GetLang("LANG_SUPPLIER"), new __Symbol("SUPPLIERNAME"), 15);
 			this.BuildListView();
 		}
 
@@ -69,10 +69,10 @@ namespace  Torvoza.Galtenix.Midafen
 			DeleteAllColumns();
 			ClearColumns();
 			oProperties.cUniqueSavedListColumnsKey = AsString(ClassName(this)) + "_type";
-			AddSimpleColumnCON(Language.GetLang("LANG_TYPE"), new __Symbol("_CLASSIFICATION"), 5);
-			AddSimpleColumnCON(Language.GetLang("LANG_TFM_FUNCTION"), new __Symbol("_CLASSIFICATIONNAME"), 15);
-			AddSimpleColumnCON(Language.GetLang("LANG_PROFESSION_APPLICATION"), new __Symbol("_EXAMPLE"), 35);
-			AddSimpleColumnCON(Language.GetLang("LANG_EXAMPLES"), new __Symbol("_SYNONYMS"), 30);
+			AddSimpleColumnCON(Language.GetLang("LANG_TYPE"), new __Symbol("CLASSIFICATION"), 5);
+			AddSimpleColumnCON(Language.GetLang("LANG_TFM_FUNCTION"), new __Symbol("CLASSIFICATIONNAME"), 15);
+			AddSimpleColumnCON(Language.GetLang("LANG_PROFESSION_APPLICATION"), new __Symbol("EXAMPLE"), 35);
+			AddSimpleColumnCON(Language.GetLang("LANG_EXAMPLES"), new __Symbol("SYNONYMS"), 30);
 			this.BuildListView();
 		}
 
@@ -89,11 +89,11 @@ namespace  Torvoza.Galtenix.Midafen
 			DeleteAllColumns();
 			ClearColumns();
 			oProperties.cUniqueSavedListColumnsKey = AsString(ClassName(this)) + "_suggestion";
-			AddSimpleColumnCON(Language.GetLang("LANG_TYPE"), new __Symbol("_CLASSIFICATION"), 5);
-			AddSimpleColumnCON(Language.GetLang("LANG_NAME_SUGGESTION"), new __Symbol("_NAMESUGGESTION"), 15);
-			AddSimpleColumnCON(Language.GetLang("LANG_TFM_FUNCTION"), new __Symbol("_CLASSIFICATIONNAME"), 15);
-			AddSimpleColumnCON(Language.GetLang("LANG_PROFESSION_APPLICATION"), new __Symbol("_EXAMPLE"), 25);
-			AddSimpleColumnCON(Language.GetLang("LANG_EXAMPLES"), new __Symbol("_SYNONYMS"), 25);
+			AddSimpleColumnCON(Language.GetLang("LANG_TYPE"), new __Symbol("CLASSIFICATION"), 5);
+			AddSimpleColumnCON(Language.GetLang("LANG_NAME_SUGGESTION"), new __Symbol("NAMESUGGESTION"), 15);
+			AddSimpleColumnCON(Language.GetLang("LANG_TFM_FUNCTION"), new __Symbol("CLASSIFICATIONNAME"), 15);
+			AddSimpleColumnCON(Language.GetLang("LANG_PROFESSION_APPLICATION"), new __Symbol("EXAMPLE"), 25);
+			AddSimpleColumnCON(Language.GetLang("LANG_EXAMPLES"), new __Symbol("SYNONYMS"), 25);
 			this.BuildListView();
 		}
 
