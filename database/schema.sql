@@ -1125,6 +1125,11 @@ CREATE TABLE tender_order_log (id serial PRIMARY KEY, tender_id integer NOT NULL
 -- elements each type shows (TdbUserViewCacheFilter).
 CREATE TABLE tdb_user_view_type (type text PRIMARY KEY);
 CREATE TABLE tdb_user_view (flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL, type text NOT NULL REFERENCES tdb_user_view_type ON DELETE CASCADE);
+-- The group elements of the component specification (SPEC) page each component classification view type shows
+-- (TdbTypeFilter, the component page's filter, reads them with the user's view types).
+CREATE TABLE tdb_component_classification_view_type (type text PRIMARY KEY);
+CREATE TABLE tdb_component_classification_view (flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL,
+  type text NOT NULL REFERENCES tdb_component_classification_view_type ON UPDATE CASCADE ON DELETE CASCADE);
 -- The purchase tree of the purchase view (PurchaseTreeWindow.BuildPurchaseTree): the tender groups
 -- shared by all projects (article_tender_structure, 004 section; type T group, M main group, S sub group),
 -- each project's tenders under them, and the offers, agreements and addition orders of the tenders.
@@ -1193,6 +1198,11 @@ CREATE TABLE IF NOT EXISTS article_lifetime_cost (offered_article_id integer NOT
   type text NOT NULL, year integer NOT NULL, price numeric, PRIMARY KEY (offered_article_id, type, year));
 CREATE FUNCTION present_value(integer) RETURNS numeric LANGUAGE sql STABLE AS $$
   SELECT coalesce(sum(price), 0) FROM article_lifetime_cost WHERE offered_article_id = $1 $$;
+-- An offered article's lifetime costs generated for its years (LifeTimeCostListWindow.GenerateLifetimeCosts):
+-- a row of each category for each year from 1 to the years given, priced 0 until the user gives a price.
+CREATE FUNCTION generate_lifetimecost(integer, integer) RETURNS void LANGUAGE sql AS $$
+  INSERT INTO article_lifetime_cost (offered_article_id, type, year, price)
+  SELECT $1, c.name, y, 0 FROM lifetimecost_category c CROSS JOIN generate_series(1, $2) y $$;
 -- The evaluation matrix: the criteria of a tender article with their weights (summing to 1), the score
 -- of each offered article per criterion (EvaluationMatrixRecord), and an offered article's weighted sum.
 CREATE TABLE IF NOT EXISTS tender_article_evaluation_matrix_criteria (tender_id integer NOT NULL, article_id integer NOT NULL,

@@ -546,4 +546,54 @@ public class PurchaseTabArticleTests
         Assert.Equal(1, articles.ListView.ItemCount);
         Assert.Contains("29.31", FirstRow(articles.ListView));
     }
+    /// <summary>
+    /// J071: in the purchase view as the client opens it, the offer chosen in the purchase tree, its article page chosen and
+    /// its offered article double-clicked open the offered article's window: a price correction added from its price
+    /// corrections' menu (Add) and lifetime costs generated for two years from its lifetime costs' menu are saved.
+    /// </summary>
+    [Fact]
+    public void An_offered_articles_price_correction_is_added_and_its_lifetime_costs_generated_from_their_menus()
+    {
+        using var fixture = new Fixture();
+        fixture.Executer.ExecuteNonQuery("INSERT INTO lifetimecost_category (name, no) VALUES ('Service2931', 1)", new ParamDictionary());
+        fixture.Project.User.TenderRights = PermissionLevel.FullAccess; // the two lists' menus are for full access
+        ProjectBase.CurrentInstance = fixture.Project;
+        try
+        {
+            StartPurchaseViewWindow.Start(System.IntPtr.Zero);
+            var view = StartPurchaseViewWindow.oWin;
+            Assert.True(((PurchaseTreeWindow)view.GetPaneClient(1)).TreeView.SelectItem(Symbol("Offer2931Supplier2931")));
+            var tab = (OfferTabWindow)view.GetPaneClient(2);
+            Assert.True(tab.TabControl.SelectTab(Symbol("OFFEREDARTICLELISTWINDOW")));
+            tab.TabSelect(new VO.ControlNotifyEvent(tab.TabControl));
+            var articles = (OfferedArticleListWindow)XSharp.__Usual.ToObject(tab.TabControl.CurrentPage);
+            Assert.True((bool)articles.ListView.SelectItem(1));
+
+            VO.DialogWindow.Answer = dialog => // the amount (the correction) or the years (the generation), then OK
+            {
+                var controls = dialog.GetAllChildren().Select(c => XSharp.__Usual.ToObject(c)).ToList();
+                controls.OfType<VO.SingleLineEdit>().First().Value = dialog is DynamicDrawerDBRecordDialog ? 25 : 2;
+                controls.OfType<VO.PushButton>().Single(b => b.NameSym.ToString() == "OKBUTTON").Click();
+            };
+            LegacyDialog.Open(() => articles.ListViewMouseButtonDoubleClick(new VO.ListViewMouseEvent { Control = articles.ListView }), shown =>
+            {
+                var window = (OfferedArticleDetailViewWindow)shown;
+                foreach (var (pane, item) in new[] { (2, "ADDMENUCOMMAND"), (3, "GENERATELIFETIMECOSTS") })
+                {
+                    var list = (DBRecordListWindow)window.GetPaneClient(pane);
+                    VO.Menu menu = ((global::ContextMenu)XSharp.__Usual.ToObject(list.ListView.ContextMenu)).Menu;
+                    list.MenuCommand(new VO.MenuCommandEvent(menu, menu.GetItemID(item), list));
+                }
+            });
+        }
+        finally
+        {
+            VO.DialogWindow.Answer = null;
+            ProjectBase.CurrentInstance = null;
+            fixture.Executer.ExecuteNonQuery("DELETE FROM lifetimecost_category WHERE name = 'Service2931'", new ParamDictionary());
+        }
+
+        Assert.Equal(25m, fixture.Executer.ExecuteScalar("SELECT value FROM price_correction WHERE offered_article_id = 2931", new ParamDictionary()));
+        Assert.Equal(2L, fixture.Executer.ExecuteScalar("SELECT count(*) FROM article_lifetime_cost WHERE offered_article_id = 2931 AND type = 'Service2931'", new ParamDictionary()));
+    }
 }

@@ -30,6 +30,12 @@ public class TdbViewWindowTests
         public override bool EnableDV => false;
     }
 
+    /// <summary>The project's NS 3420 page preference, which it reads from the Windows registry first (absent here): not set.</summary>
+    private sealed class NoRegistryProject(string number, AppData appData, NpgsqlTestExecuter executer) : Project("", number, "Project", appData, () => executer)
+    {
+        public override bool IsShowNS3420ForMIDAFEN => false;
+    }
+
     private sealed class MidafenWindow(Project project) : TdbViewWindow(System.IntPtr.Zero, project)
     {
         public TdbListWindow List => oCompSysListWindow;
@@ -315,6 +321,94 @@ public class TdbViewWindowTests
             Assert.Equal((system.ID, "Fire damper"), components[0]);
             Assert.NotEqual(system.ID, components[1].Item1);
             Assert.Equal("Fire damper", components[1].Item2);
+        });
+    }
+    /// <summary>
+    /// J020: a search saved in the Midafen search (1292) is kept under the TDB manager's saved-search type; the view
+    /// opened again offers it on its search button's drop-down, and the search chosen there lists the system it finds.
+    /// </summary>
+    [Fact]
+    public void A_search_saved_in_the_Midafen_search_is_offered_on_its_drop_down_and_lists_what_it_finds()
+    {
+        InMidafen("2966", (executer, _) =>
+        {
+            // The legacy login's user is the database user, whose saved searches are listed.
+            var user = new Domain.User((string)executer.ExecuteScalar("SELECT current_user::text", new ParamDictionary()), new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { TdbRights = PermissionLevel.Write, EquipmentRights = PermissionLevel.Write }; // the drop-down's group (3)
+            var appData = new AppData(executer, "localhost", "galtenix_test", user);
+            appData.InitActions();
+            var project = new NoRegistryProject("2966", appData, executer);
+            GALTENIX.WpfAppController.InitLegacyManagers(project);
+            project.WindowCacheProvider = new NoWindowCaches { MidafenWindowCache = new Domain.DynGui.WindowCache("Midafen", true) };
+            project.TdbManager = new NoRegistryTdbManager(project);
+            ProjectBase.CurrentInstance = project;
+            var system = NewSystem(project, "2966");
+            try
+            {
+                var (window, _, _) = Start();
+                VO.DialogWindow.Answer = dialog =>
+                {
+                    var edits = Controls<VO.SingleLineEdit>(dialog).ToList();
+                    if (dialog is DynamicGUIDialog) // the name asked for
+                    {
+                        edits.Single().TextValue = "Systems-J020";
+                        Controls<VO.PushButton>(dialog).Single(b => b.NameSym.ToString() == "OKBUTTON").Click();
+                        return;
+                    }
+                    var field = Controls<VO.ComboBox>(dialog).ElementAt(1); // the row's field, below the saved filters
+                    field.CurrentItemNo = field.FindItem(global::Languages.Language.GetLang("LANG_NAME"), true);
+                    dialog.ListBoxSelect(new VO.ControlEvent(field));
+                    Controls<VO.SingleLineEdit>(dialog).Last().TextValue = system.Name;
+                    ((VO.PushButton)dialog.GetControl("SaveFilter")).Click();
+                    ((VO.PushButton)dialog.GetControl("Cancel")).Click();
+                };
+                Command(window, (VO.Menu)window.Menu, 1292);
+                Assert.Equal("Tdb", executer.ExecuteScalar("SELECT type FROM report_saved WHERE name = 'Systems-J020'", new ParamDictionary()));
+
+                var (again, _, list) = Start();
+                var dropDown = (SearchDropDownMenu)__Usual.ToObject(((_DropDownToolBar)again.ToolBar).__GetButtonDropDownMenu(again.ToolBar.Handle(), 1292));
+                Command(again, (VO.Menu)again.Menu, dropDown.Menu.GetItemID("SAVEDSEARCH"));
+                Assert.Equal(1, Row(list.ListView, system.Number));
+            }
+            finally
+            {
+                executer.ExecuteNonQuery("DELETE FROM report_saved WHERE name = 'Systems-J020'", new ParamDictionary());
+            }
+        });
+    }
+
+    /// <summary>
+    /// J020: a view type chosen in the Midafen window's view filter (the box on its toolbar) while a component is shown
+    /// reaches the component's specification page (SPEC), which takes the chosen type.
+    /// </summary>
+    [Fact]
+    public void A_view_type_chosen_in_the_view_filter_reaches_the_components_specification_page()
+    {
+        InMidafen("2967", (executer, project) =>
+        {
+            executer.ExecuteNonQuery("INSERT INTO tdb_user_view_type (type) VALUES ('Drift2967'); " +
+                "INSERT INTO tdb_component_classification (classification, name) VALUES ('QA67', 'Pump') ON CONFLICT DO NOTHING", new ParamDictionary());
+            try
+            {
+                var system = NewSystem(project, "2967");
+                var type = (TdbComponentClassificationRecord)((TdbManager)project.TdbManager).GetComponentClassificationRecordsHashTable()["QA67"];
+                var component = new TdbSystemLevelItemFactory().CreateChildComponent(system, project, type, "Circulation pump");
+                var (window, tree, list) = Start();
+                Assert.True(tree.TreeView.SelectItem(XSharp.RT.Functions.String2Symbol(system.ParentStrId)));
+                foreach (var n in Enumerable.Range(1, list.ListView.ItemCount)) list.ListView.SelectItem(n, false);
+                Assert.True((bool)list.ListView.SelectItem(Row(list.ListView, component.Number)));
+                var tab = Assert.IsType<TdbComponentTabWindow>(__Usual.ToObject(window.GetPaneClient(3)));
+
+                var box = Controls<VO.ComboBox>(window).Single(c => c.FindItem("Drift2967", true) > 0);
+                box.CurrentItemNo = box.FindItem("Drift2967", true);
+                window.ListBoxSelect(new VO.ControlEvent(box));
+
+                var spec = (TdbComponentDataWindow)__Usual.ToObject(tab.TabControl.GetTabPage(XSharp.RT.Functions.String2Symbol("SPEC")));
+                Assert.Equal("Drift2967", spec.DynamicCacheFilter.ViewType);
+            }
+            finally
+            {
+                executer.ExecuteNonQuery("DELETE FROM tdb_user_view_type WHERE type = 'Drift2967'", new ParamDictionary());
+            }
         });
     }
 }
