@@ -18,14 +18,14 @@ namespace galteNix
 		protected bool lFirstShow;
 		protected TdbComponentDetailWindow oDetailWin;
 
-		/// <summary>The component's detail page (DETAIL), its specification (SPEC), its relations to components and systems and the dynamic tabs placed on components.</summary>
+		/// <summary>The component's detail page (DETAIL), its relations to components and systems, its specification (SPEC) and the dynamic tabs placed on components.</summary>
 		public TdbComponentTabWindow(TdbViewWindow oOwner, Project oProject) : base(oOwner, oProject)
 		{
 			this.oFieldDataManager = new TdbComponentFieldDataManager(oProject);
 			oDetailWin = new TdbComponentDetailWindow(this, oProject);
 			this.oTabControl.AppendTab(f._detail, Language.GetLang("LANG_DETAILS"), oDetailWin, 0);
-			this.oTabControl.AppendTab(f._spec, Language.GetLang("LANG_SPESIFICATION"), new TdbComponentDataWindow(this, oProject), 0);
 			this.oTabControl.AppendTab(f._tdbcomponentrelationlistwindow, Language.GetLang("LANG_RELATIONS"), new TdbComponentRelationListWindow(this, oProject, oOwner), 0);
+			this.oTabControl.AppendTab(f._spec, Language.GetLang("LANG_SPESIFICATION"), new TdbComponentDataWindow(this, oProject), 0);
 			this.AppendDynamicTabs("component", 2);
 		}
 		public override void LoadHeading(DBItem oItem)
