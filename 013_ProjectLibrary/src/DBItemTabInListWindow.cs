@@ -8,6 +8,11 @@ public class DBItemTabInListWindow : DbItemTabWindow
     protected ListAndTabWindow oListWindow;
     protected bool lUserCanEdit;
 
+    /// <summary>DBItemTabInListWindow(oListWindow, oProject): the tab window of the item chosen in oListWindow, which it tells of saved items (Notify).</summary>
+    public DBItemTabInListWindow(ListAndTabWindow oListWindow, Torvoza.Galtenix.Classes.Project oProject) : base(oListWindow, oProject)
+    {
+        this.oListWindow = oListWindow;
+    }
 
     public override bool Load(params __Usual[] a) 
 	{

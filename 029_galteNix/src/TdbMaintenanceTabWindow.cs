@@ -8,6 +8,14 @@ using static XSharp.RT.Functions;
 public class TdbMaintenanceTabWindow : DBItemTabInListWindow {
     protected TdbMaintenanceDetailDialog oDetailWin;
 
+    /// <summary>TdbMaintenanceTabWindow(oListWindow, oProject): the chosen routine's detail tab; editable for users with TdbRights of 2 or lower.</summary>
+    public TdbMaintenanceTabWindow(ListAndTabWindow oListWindow, Project oProject) : base(oListWindow, oProject)
+    {
+        this.lUserCanEdit = (int)oProject.User.TdbRights <= 2;
+        oDetailWin = new TdbMaintenanceDetailDialog(this, oProject);
+        this.oTabControl.AppendTab(f._detail, Languages.Language.GetLang("LANG_DETAILS"), oDetailWin, 0);
+    }
+
     /// <summary>
     /// args[0] is the event symbol and args[1] the item. Only TdbMaintenance items are passed on;
     /// f._add adds a row and any other event updates it.

@@ -15,7 +15,8 @@ public class TdbMaintenanceView : ListAndTabWindow, IVulcanDialog
     /// <summary>
     /// TdbMaintenanceView(oOwner, oProject, lModal): the maintenance routines (routine, interval,
     /// what they are used for) with the maintenance toolbar (add, delete, show all, show the
-    /// project's); the caller fills it (ShowAllInProject, LoadMaintenance).
+    /// project's) and the search band beside the list, and the chosen routine's tab window in pane 2;
+    /// the caller fills it (ShowAllInProject, LoadMaintenance).
     /// </summary>
     public TdbMaintenanceView(object oOwner, Project oProject, bool lModal) : base(oOwner, oProject)
     {
@@ -23,9 +24,15 @@ public class TdbMaintenanceView : ListAndTabWindow, IVulcanDialog
         this.AddSimpleColumnCON(Languages.Language.GetLang("LANG_MAINTENANCE_ROUTINE"), new XSharp.__Symbol("NAME"), 30);
         this.AddSimpleColumnCON(Languages.Language.GetLang("LANG_MAINTENANCE_INTERVAL"), new XSharp.__Symbol("MAINTENANCEINTERVALTEXT"), 15);
         this.AddSimpleColumnCON(Languages.Language.GetLang("LANG_USED_FOR"), new XSharp.__Symbol("USEDFOR"), 30);
+        this.BuildListView();
         var oMenu = new _Menu(new Variant(oProject), 6);
         this.Menu = oMenu;
         this.ToolBar = new TdbMaintenanceToolbar(new Variant(oProject), 6, oMenu);
+        this._AddSearchBanner();
+        this.Layout = new Dimension(2, 1);
+        this.lUserCanEdit = this.lUserCanDeleteFromList = (int)oProject.User.TdbRights <= 2;
+        this.oTabWindow = new TdbMaintenanceTabWindow(this, oProject);
+        this.SetEditSingleView(true);
     }
 
     public virtual System.EventHandler<int> DialogClosingEvent

@@ -47,6 +47,11 @@ namespace Torvoza.Galtenix.Classes
 			// A system's 1247 names no method the code tells: its item does nothing (an id without an
 			// entry throws when the menu is built).
 			_AddWindowAction(1247, "", "", 2, 6);
+			// The maintenance routines' toolbar (TdbMaintenanceToolbar): add, delete, show all, show the project's.
+			_AddWindowAction(1296, "ADDMENUCOMMAND", "LANG_NEW", 2, 6);
+			_AddWindowAction(1297, "DELETE", "LANG_DELETE", 2, 6);
+			_AddWindowAction(1298, "SHOWALL", "LANG_SHOW_ALL", 3, 6);
+			_AddWindowAction(1304, "SHOWALLINPROJECT", "LANG_PROJECT", 3, 6);
 
 			// RoomItemListWindow toolbar and room menu (permission group 2, rooms).
 			_AddWindowAction(ID_IDM_MENU_NEW, "ADDROOM", "LANG_NEW", 2, 2);

@@ -273,6 +273,48 @@ public class TdbViewWindowTests
         });
     }
 
+    /// <summary>
+    /// J062: the maintenance routines opened by their starter (the Midafen window's 1301, shown only with two
+    /// preferences read from the Windows registry first) close at once. A routine added from their toolbar (1296)
+    /// opens on its detail tab, where its name is typed; on closing the tab asks whether to save it and saves it.
+    /// Shown again among all routines (1298), it is deleted from the list (1297).
+    /// </summary>
+    [Fact]
+    public void A_maintenance_routine_added_from_the_toolbar_is_saved_on_its_tab_and_deleted_from_the_list()
+    {
+        InMidafen("2966", (executer, project) =>
+        {
+            var name = new ParamDictionary { { "n", "Filter change 2966" } };
+            void Open(System.Action<TdbMaintenanceView> user) =>
+                Assert.Single(LegacyDialog.Open(() => new TdbMaintenanceViewStarter().Start(project), dialog => user((TdbMaintenanceView)dialog)));
+            try
+            {
+                Open(_ => { });
+                VO.TextBox.Answer = box => VOGUIClasses.Functions.BOXREPLYYES; // save the changed routine? delete it? yes
+                Open(view =>
+                {
+                    Command(view, (VO.Menu)view.Menu, 1296);
+                    var tab = (DbItemTabWindow)view.GetPaneClient(2);
+                    Controls<VO.SingleLineEdit>((VO.Window)__Usual.ToObject(tab.TabControl.CurrentPage)).First().TextValue = "Filter change 2966"; // the name's edit
+                });
+                Assert.Equal(1L, executer.ExecuteScalar("SELECT count(*) FROM tdb_maintenance WHERE maintenance_routine = @n AND interval_type = 'c'", name));
+
+                Open(view =>
+                {
+                    Command(view, (VO.Menu)view.Menu, 1298);
+                    Assert.True((bool)view.ListView.SelectItem(Enumerable.Range(1, view.ListView.ItemCount)
+                        .Single(n => view.ListView.GetItemAttributes(n).GetText(XSharp.RT.Functions.String2Symbol("NAME")) == "Filter change 2966")));
+                    Command(view, (VO.Menu)view.Menu, 1297);
+                });
+                Assert.Equal(0L, executer.ExecuteScalar("SELECT count(*) FROM tdb_maintenance WHERE maintenance_routine = @n", name));
+            }
+            finally
+            {
+                executer.ExecuteNonQuery("DELETE FROM tdb_maintenance WHERE maintenance_routine = @n", name);
+            }
+        });
+    }
+
     /// <summary>The Midafen window opened by its starter, as the client opens it, with its system tree and its list.</summary>
     private static (TdbViewWindow window, TdbSystemTreeWindow tree, TdbListWindow list) Start()
     {

@@ -16,6 +16,12 @@ namespace Torvoza.Galtenix.Desktop.Dialogs
         protected GUIElement oGECurrentIntervalType;
         protected GUIElementFixedText oGECurrentIntervalTypeDesc;
 
+        /// <summary>TdbMaintenanceDetailDialog(oOwner, oProject): one routine's fields, drawn at once, saved to the item Load gives.</summary>
+        public TdbMaintenanceDetailDialog(object oOwner, Torvoza.Galtenix.Classes.Project oProject) : base(oOwner, oProject)
+        {
+            this._DrawControls();
+        }
+
         private static __Usual AsUsual(object value)
         {
             return new __Usual(value);
