@@ -23,17 +23,18 @@ namespace Galtenix.Tests.GalteNix;
 public class TdbViewWindowTests
 {
     /// <summary>The preferences the TDB manager reads from the Windows registry first, which this machine lacks: none set.</summary>
-    private sealed class NoRegistryTdbManager(Project project) : TdbManager(project)
+    private sealed class NoRegistryTdbManager(Project project, bool enableDV = false) : TdbManager(project)
     {
         public override bool DisableResponsibility => false;
         public override bool DisableTypeUnique => false;
-        public override bool EnableDV => false;
+        public override bool EnableDV => enableDV;
     }
 
-    /// <summary>The project's NS 3420 page preference, which it reads from the Windows registry first (absent here): not set.</summary>
-    private sealed class NoRegistryProject(string number, AppData appData, NpgsqlTestExecuter executer) : Project("", number, "Project", appData, () => executer)
+    /// <summary>The project's NS 3420 page and maintenance routine preferences, which it reads from the Windows registry first (absent here).</summary>
+    private sealed class NoRegistryProject(string number, AppData appData, NpgsqlTestExecuter executer, bool maintenanceRoutines = false) : Project("", number, "Project", appData, () => executer)
     {
         public override bool IsShowNS3420ForMIDAFEN => false;
+        public override bool IsShowMaintenanceRoutinesForMidafen => maintenanceRoutines;
     }
 
     private sealed class MidafenWindow(Project project) : TdbViewWindow(System.IntPtr.Zero, project)
@@ -364,19 +365,25 @@ public class TdbViewWindowTests
     }
 
     /// <summary>
-    /// J062: the maintenance routines opened by their starter (the Midafen window's 1301, shown only with two
-    /// preferences read from the Windows registry first) close at once. A routine added from their toolbar (1296)
+    /// J062: the maintenance routines opened by the Midafen window's 1301 (shown with the TI and DV and the maintenance
+    /// routine preferences) close at once. A routine added from their toolbar (1296)
     /// opens on its detail tab, where its name is typed; on closing the tab asks whether to save it and saves it.
     /// Shown again among all routines (1298), it is deleted from the list (1297).
     /// </summary>
     [Fact]
     public void A_maintenance_routine_added_from_the_toolbar_is_saved_on_its_tab_and_deleted_from_the_list()
     {
-        InMidafen("2966", (executer, project) =>
+        InMidafen("2968", (executer, legacy) =>
         {
+            var project = new NoRegistryProject("2968", (AppData)legacy.VOAppData, executer, maintenanceRoutines: true);
+            GALTENIX.WpfAppController.InitLegacyManagers(project);
+            project.WindowCacheProvider = new NoWindowCaches();
+            project.TdbManager = new NoRegistryTdbManager(project, enableDV: true);
+            ProjectBase.CurrentInstance = project;
+            var window = new MidafenWindow(project);
             var name = new ParamDictionary { { "n", "Filter change 2966" } };
             void Open(System.Action<TdbMaintenanceView> user) =>
-                Assert.Single(LegacyDialog.Open(() => new TdbMaintenanceViewStarter().Start(project), dialog => user((TdbMaintenanceView)dialog)));
+                Assert.Single(LegacyDialog.Open(() => Command(window, (VO.Menu)window.Menu, 1301), dialog => user((TdbMaintenanceView)dialog)));
             try
             {
                 Open(_ => { });
