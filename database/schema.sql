@@ -1010,6 +1010,10 @@ CREATE TABLE IF NOT EXISTS tdb_standard_component (id serial PRIMARY KEY, name t
   product_name text, alternative_no text);
 CREATE TABLE IF NOT EXISTS tdb_standard_component_classification (standard_component integer NOT NULL REFERENCES tdb_standard_component ON DELETE CASCADE,
   classification text NOT NULL, PRIMARY KEY (standard_component, classification));
+-- The component types suggested for a system classification, each with a name for the new component
+-- (TdbAbstractChooseTypeAndStandardCompDialog._GetSuggestionsFromSystem, TdbManager.GetSystemClassificationSuggestions).
+CREATE TABLE IF NOT EXISTS tdb_system_component_classification_suggestion (system_classification integer NOT NULL,
+  component_classification text NOT NULL, component_name text);
 CREATE TABLE IF NOT EXISTS tdb_component (id serial PRIMARY KEY, no text, classification text, system integer REFERENCES tdb_system ON DELETE CASCADE,
   name text, description text, location_description text, quantity numeric, quantity_unit text, is_unique boolean NOT NULL DEFAULT true,
   room_id integer, responsibility text, status text, contract_no text, manufacturer integer, supplier integer, product_name text,

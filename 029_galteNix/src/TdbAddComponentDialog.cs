@@ -13,10 +13,23 @@ using static Library_XSharp.Functions;
    /// </summary>
    public class TdbAddComponentDialog : TdbAbstractChooseTypeAndStandardCompDialog
    {
+      /// <summary>
+      /// TdbAddComponentDialog(oOwner, oProject, oSystem): the chooser with its next/previous button
+      /// beside OK; the list tells the dialog of its selection, and the dialog opens on its type view.
+      /// </summary>
       public TdbAddComponentDialog(object oOwner, object oProject, object oSystem) : base(oOwner, oProject, oSystem)
       {
+         oNextPrevPB = new PushButton(this, 103, new Point(310, 8), new Dimension(112, 24), "");
+         oNextPrevPB.HyperLabel = new HyperLabel(new __Symbol("NextPrev"), Language.GetLang("LANG_CHOOSE_STANDARD_COMPONENT"));
+         foreach (__Usual uControl in this.GetAllChildren())
+         {
+            if (__Usual.ToObject(uControl) is PushButton oPB && oPB.ControlID == 1)
+               oOkButton = oPB;
+         }
+         ((TdbChooseTypeAndStandardCompListWindow)oListWin).SubscribeToSelectionNotifications(this);
+         NextPrev();
       }
-      private static readonly __Symbol symNoItemsSelected = new __Symbol("_NO_ITEMS_SELECTED");
+      private static readonly __Symbol symNoItemsSelected = new __Symbol("NO_ITEMS_SELECTED");
 
       protected bool lChooseTypeView = false;
 

@@ -34,6 +34,8 @@ public class TdbSystemDetailWindow : TdbItemDetailWindow{
         oDrawer.Add(Languages.Language.GetLang("LANG_MANUFACTURER"), new __Usual(oContainer.bind(oGEManufacturer, new __Symbol("TextValue"), new __Symbol("ManufacturerName"))));
         oGESupplier = new GUIElementButton("ChooseSupplier", 1, "...", "", new __Usual(new Dimension(300, 20)));
         oDrawer.Add(Languages.Language.GetLang("LANG_SUPPLIER"), new __Usual(oContainer.bind(oGESupplier, new __Symbol("TextValue"), new __Symbol("SupplierName"))));
+        oGEContract = new GUIElementComboBox(((TdbManager)oProject.TdbManager).Contracts, 4);
+        oDrawer.Add(Languages.Language.GetLang("LANG_CONTRACT"), new __Usual(oContainer.bind(oGEContract, new __Symbol("Value"), new __Symbol("ContractNo"))));
         this.Draw(new __Usual(oDrawer), new __Usual(new Point(15, ((BoundingBox)this.CanvasArea).Top - 15)), 1, new __Usual(new __Array()));
     }
     public virtual void ChooseManufacturer(params __Usual[] args) {

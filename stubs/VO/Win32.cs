@@ -282,8 +282,12 @@ namespace VOWin32APILibrary
         [DllImport(User32)] public static extern int ShowCursor(bool bShow);
         [DllImport(User32)] public static extern __Ptr SetCapture(__Ptr hWnd);
         [DllImport(User32)] public static extern bool ReleaseCapture();
-        [DllImport(User32, EntryPoint = "SendMessageA")] public static extern int SendMessage(__Ptr hWnd, uint msg, uint wParam, int lParam);
-        [DllImport(User32, EntryPoint = "SendMessageA")] public static extern int SendMessage(__Ptr hWnd, uint msg, uint wParam, IntPtr lParam);
+        [DllImport(User32, EntryPoint = "SendMessageA")] private static extern int _SendMessage(__Ptr hWnd, uint msg, uint wParam, int lParam);
+        [DllImport(User32, EntryPoint = "SendMessageA")] private static extern int _SendMessage(__Ptr hWnd, uint msg, uint wParam, IntPtr lParam);
+
+        /// <summary>Off Windows the stand-in draws no window, so no window answers a message (0).</summary>
+        public static int SendMessage(__Ptr hWnd, uint msg, uint wParam, int lParam) => OperatingSystem.IsWindows() ? _SendMessage(hWnd, msg, wParam, lParam) : 0;
+        public static int SendMessage(__Ptr hWnd, uint msg, uint wParam, IntPtr lParam) => OperatingSystem.IsWindows() ? _SendMessage(hWnd, msg, wParam, lParam) : 0;
         [DllImport(User32, EntryPoint = "PostMessageA")] private static extern bool _PostMessage(__Ptr hWnd, uint msg, uint wParam, int lParam);
 
         /// <summary>A message to a stand-in window waits in its thread's queue (VOGUIClasses.Functions.Post); others go to Windows.</summary>

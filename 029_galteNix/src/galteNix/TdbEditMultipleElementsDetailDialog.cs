@@ -193,6 +193,9 @@ namespace galteNix
             //Description
             this._AddControl(oDrawer, Language.GetLang("LANG_DESCRIPTION"), new GUIElementMultiLine(new __Array(150, 2), 2), f._textvalue, f._description);
 
+            //Standard component
+            oDrawer.Add(Language.GetLang("LANG_STANDARD_COMPONENT"), new __Array(new GUIElementFixedText("", new VO.Dimension(13, 20)), oContainer.bind(new GUIElementButton("ChooseStandardComponent", 1), f._textvalue, f._standardcomponentname)));
+
             //Product name
             this.oGEProductNameLogic = this._AddControl2(oDrawer, Language.GetLang("LANG_PRODUCT_NAME"), new GUIElementText(), f._textvalue, f._productname);
 

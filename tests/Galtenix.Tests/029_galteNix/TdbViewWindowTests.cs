@@ -250,6 +250,129 @@ public class TdbViewWindowTests
         });
     }
 
+    /// <summary>The list of a TDB chooser dialog (013 TdbAbstractChooseItemsDialog), where the user picks the rows.</summary>
+    private static DBRecordListWindow ChooserList(VO.Window dialog) => (DBRecordListWindow)typeof(Torvoza.Galtenix.Midafen.TdbAbstractChooseItemsDialog)
+        .GetField("oListWin", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!.GetValue(dialog)!;
+
+    private static void Click(VO.Window window, string name) => Controls<VO.PushButton>(window).Single(b => b.NameSym.ToString().Equals(name, System.StringComparison.OrdinalIgnoreCase)).Click();
+
+    /// <summary>
+    /// J061, J057: a system chosen in the Midafen list, its add component (1230) opens the add-component dialog on its
+    /// component types; the user searches, picks two of the types found and presses OK: the system gets a component of each.
+    /// </summary>
+    [Fact]
+    public void Two_component_types_found_in_the_add_component_dialog_are_added_to_the_chosen_system()
+    {
+        InMidafen("2991", (executer, project) =>
+        {
+            executer.ExecuteNonQuery("INSERT INTO tdb_component_classification (classification, name) VALUES ('QX2991A', 'Pump'), ('QX2991B', 'Valve') ON CONFLICT DO NOTHING", new ParamDictionary());
+            var system = NewSystem(project, "2991");
+            var (window, tree, list) = Start();
+            Assert.True(tree.TreeView.SelectItem(XSharp.RT.Functions.String2Symbol(system.ParentStrId)));
+            Assert.True((bool)list.ListView.SelectItem(Row(list.ListView, system.Number)));
+
+            VO.DialogWindow.Answer = dialog =>
+            {
+                Assert.IsType<TdbAddComponentDialog>(dialog);
+                Controls<VO.SingleLineEdit>(dialog).Single().TextValue = "QX2991";
+                Click(dialog, "Search");
+                var types = ChooserList(dialog).ListView;
+                Assert.Equal(2, types.ItemCount);
+                types.SelectItem(1);
+                types.SelectItem(2);
+                var ok = Controls<VO.PushButton>(dialog).Single(b => b.ControlID == 1);
+                Assert.True(ok.IsEnabled());
+                ok.Click();
+            };
+            Command(window, (VO.Menu)window.Menu, 1230);
+
+            Assert.Equal(new[] { "Pump", "Valve" }, executer.ExecuteQuery("SELECT name FROM tdb_component WHERE system = @s ORDER BY name",
+                new ParamDictionary { { "s", system.ID } }).Select(r => (string)r["name"]));
+        });
+    }
+
+    /// <summary>J057: a system's contract chosen on its detail tab is saved by the window's Save (1239).</summary>
+    [Fact]
+    public void A_system_s_contract_chosen_on_its_tab_is_saved()
+    {
+        InMidafen("2992", (executer, project) =>
+        {
+            project.User.TdbRights = PermissionLevel.FullAccess;
+            executer.ExecuteNonQuery("INSERT INTO tdb_contract (no, name, project_id) VALUES ('K1', 'Ventilation', '2992'), ('K2', 'Heating', '2992')", new ParamDictionary());
+            try
+            {
+                var system = NewSystem(project, "2992");
+                var (window, tree, list) = Start();
+                Assert.True(tree.TreeView.SelectItem(XSharp.RT.Functions.String2Symbol(system.ParentStrId)));
+                Assert.True((bool)list.ListView.SelectItem(Row(list.ListView, system.Number)));
+                var tab = (TdbSystemTabWindow)window.GetPaneClient(3);
+                ChooseTab(tab, "_DETAIL");
+                var page = (VO.Window)__Usual.ToObject(tab.TabControl.CurrentPage);
+                var contract = Controls<VO.ComboBox>(page).Single();
+                contract.SelectItem(contract.FindItem("K2 - Heating")); // the user's choice: the item, then the window's ListBoxSelect (CBN_SELCHANGE)
+                page.ListBoxSelect(new VO.ControlEvent(contract));
+                Command(window, (VO.Menu)window.Menu, 1239);
+
+                Assert.Equal("K2", executer.ExecuteScalar("SELECT contract_no FROM tdb_system WHERE id = @id", new ParamDictionary { { "id", system.ID } }));
+            }
+            finally
+            {
+                executer.ExecuteNonQuery("DELETE FROM tdb_contract WHERE project_id = '2992'", new ParamDictionary());
+            }
+        });
+    }
+
+    /// <summary>
+    /// J061: a component chosen in the Midafen list, the standard component button on its detail page opens the standard
+    /// component chooser; the user shows the standard components of the component's type, picks one and presses OK:
+    /// the component is made from it; with a second component chosen, the several-elements page's button does so for both.
+    /// </summary>
+    [Fact]
+    public void A_standard_component_chosen_on_a_component_s_page_is_saved()
+    {
+        InMidafen("2993", (executer, project) =>
+        {
+            executer.ExecuteNonQuery("INSERT INTO tdb_component_classification (classification, name) VALUES ('QX2993', 'Fan') ON CONFLICT DO NOTHING", new ParamDictionary());
+            var standard = (int)executer.ExecuteScalar("INSERT INTO tdb_standard_component (name, product_name) VALUES ('Fan 2993', 'F-2993') RETURNING id", new ParamDictionary())!;
+            try
+            {
+                executer.ExecuteNonQuery("INSERT INTO tdb_standard_component_classification (standard_component, classification) VALUES (@s, 'QX2993')", new ParamDictionary { { "s", standard } });
+                var system = NewSystem(project, "2993");
+                var type = (TdbComponentClassificationRecord)((TdbManager)project.TdbManager).GetComponentClassificationRecordsHashTable()["QX2993"];
+                var component = new TdbSystemLevelItemFactory().CreateChildComponent(system, project, type, "Supply fan");
+                var second = new TdbSystemLevelItemFactory().CreateChildComponent(system, project, type, "Exhaust fan");
+                var (window, tree, list) = Start();
+                Assert.True(tree.TreeView.SelectItem(XSharp.RT.Functions.String2Symbol(system.ParentStrId)));
+                foreach (var n in Enumerable.Range(1, list.ListView.ItemCount)) list.ListView.SelectItem(n, false);
+                Assert.True((bool)list.ListView.SelectItem(Row(list.ListView, component.Number)));
+                var tab = Assert.IsType<TdbComponentTabWindow>(__Usual.ToObject(window.GetPaneClient(3)));
+                ChooseTab(tab, "_DETAIL");
+
+                VO.DialogWindow.Answer = dialog =>
+                {
+                    Assert.IsType<TdbChooseStandardComponentDialog>(dialog);
+                    Click(dialog, "ShowSuggestions");
+                    Assert.True((bool)ChooserList(dialog).ListView.SelectItem(1));
+                    Click(dialog, "Ok");
+                };
+                Click((VO.Window)__Usual.ToObject(tab.TabControl.CurrentPage), "ChooseStandardComponent");
+
+                Assert.Equal(standard, executer.ExecuteScalar("SELECT standard_component_id FROM tdb_component WHERE id = @id", new ParamDictionary { { "id", component.ID } }));
+
+                // A second component chosen as well: the several-elements page's button makes both from it.
+                Assert.True((bool)list.ListView.SelectItem(Row(list.ListView, second.Number)));
+                var several = Assert.IsType<TdbMultipleElementsTabWindow>(__Usual.ToObject(window.GetPaneClient(3)));
+                Click((VO.Window)__Usual.ToObject(several.TabControl.CurrentPage), "ChooseStandardComponent");
+                Assert.Equal(2L, executer.ExecuteScalar("SELECT count(*) FROM tdb_component WHERE id IN (@a, @b) AND standard_component_id = @s",
+                    new ParamDictionary { { "a", component.ID }, { "b", second.ID }, { "s", standard } }));
+            }
+            finally
+            {
+                executer.ExecuteNonQuery("DELETE FROM tdb_standard_component WHERE id = @s", new ParamDictionary { { "s", standard } });
+            }
+        });
+    }
+
     [Fact]
     public void The_document_folders_menu_makes_a_folder_and_the_file_list_has_its_menu()
     {

@@ -39,6 +39,8 @@ namespace galteNix
 			var oDrawer = new DynamicGUIDrawer();
 			oDrawer.Add(Language.GetLang("LANG_NUMBER"), new __Usual(oContainer.bind(new GUIElementText(new __Usual(new Dimension(200, 20))), new __Symbol("TextValue"), new __Symbol("Number"))));
 			oDrawer.Add(Language.GetLang("LANG_NAME"), new __Usual(oContainer.bind(new GUIElementText(new __Usual(new Dimension(300, 20))), new __Symbol("TextValue"), new __Symbol("Name"))));
+			oDrawer.Add(Language.GetLang("LANG_TFM_TYPE"), new __Usual(oContainer.bind(new GUIElementButton("ChooseType", 2, "...", "", new __Usual(new Dimension(200, 20))), new __Symbol("TextValue"), new __Symbol("ClassificationId"))));
+			oDrawer.Add(Language.GetLang("LANG_STANDARD_COMPONENT"), new __Usual(oContainer.bind(new GUIElementButton("ChooseStandardComponent", 1, "...", "", new __Usual(new Dimension(300, 20))), new __Symbol("TextValue"), new __Symbol("StandardComponentName"))));
 			oGEProductName = new GUIElementText(new __Usual(new Dimension(300, 20)));
 			oDrawer.Add(Language.GetLang("LANG_PRODUCT_NAME"), new __Usual(oContainer.bind(oGEProductName, new __Symbol("TextValue"), new __Symbol("ProductName"))));
 			oGEAlternativeNumber = new GUIElementText(new __Usual(new Dimension(200, 20)));
@@ -49,6 +51,8 @@ namespace galteNix
 			oDrawer.Add(Language.GetLang("LANG_MANUFACTURER"), new __Usual(oContainer.bind(oGEManufacturer, new __Symbol("TextValue"), new __Symbol("ManufacturerName"))));
 			oGESupplier = new GUIElementButton("ChooseSupplier", 1, "...", "", new __Usual(new Dimension(300, 20)));
 			oDrawer.Add(Language.GetLang("LANG_SUPPLIER"), new __Usual(oContainer.bind(oGESupplier, new __Symbol("TextValue"), new __Symbol("SupplierName"))));
+			oGEContract = new GUIElementComboBox(((TdbManager)(object)oProject.TdbManager).Contracts, 4);
+			oDrawer.Add(Language.GetLang("LANG_CONTRACT"), new __Usual(oContainer.bind(oGEContract, new __Symbol("Value"), new __Symbol("ContractNo"))));
 			oGETypeUnique = new GUIElementLogical();
 			oDrawer.Add(Language.GetLang("LANG_UNIQUE"), new __Usual(oContainer.bind(oGETypeUnique, new __Symbol("Value"), new __Symbol("IsUnique"))));
 			this.Draw(new __Usual(oDrawer), new __Usual(new Point(15, ((BoundingBox)this.CanvasArea).Top - 15)), 1, new __Usual(new __Array()));
