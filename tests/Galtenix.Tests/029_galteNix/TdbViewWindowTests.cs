@@ -353,7 +353,7 @@ public class TdbViewWindowTests
                 foreach (var n in Enumerable.Range(1, list.ListView.ItemCount)) list.ListView.SelectItem(n, false);
                 Assert.True((bool)list.ListView.SelectItem(Row(list.ListView, component.Number)));
                 var tab = Assert.IsType<TdbComponentTabWindow>(__Usual.ToObject(window.GetPaneClient(3)));
-                ChooseTab(tab, "_DETAIL");
+                ChooseTab(tab, "DETAIL");
 
                 VO.DialogWindow.Answer = dialog =>
                 {
