@@ -389,7 +389,7 @@ namespace Torvoza.Galtenix.Classes
                             // an included entry of its own.
                             if (((OfferedArticle)(object)XSharp.RT.Functions.IVarGet((object)occurrences[(int)i - 1], "Item")).ID == oOfferedArticle.AlternativeToId)
                             {
-                                ((AgreementOccurrenceAccumulatedToInclude)(object)occurrences[(int)i - 1]).AppendAlternative(oAOcc);
+                                ((AgreementOccurrenceAccumulatedToInclude)__Usual.ToObject(occurrences[(int)i - 1])).AppendAlternative(oAOcc);
                                 oAOcc.Include = false;
                                 break;
                             }

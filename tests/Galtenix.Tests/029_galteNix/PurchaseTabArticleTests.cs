@@ -298,8 +298,7 @@ public class PurchaseTabArticleTests
     }
 
     /// <summary>
-    /// J073: the agreement's cost page (AGREEMENTCOSTSUMWINDOW, made as AgreementTabWindow makes it; that window's article
-    /// page needs Windows): its sum follows the buy and option sums as typed, and saving stores them on the agreement.
+    /// J073: the agreement's cost page (AGREEMENTCOSTSUMWINDOW, made as AgreementTabWindow makes it): its sum follows the buy and option sums as typed, and saving stores them on the agreement.
     /// </summary>
     [Fact]
     public void The_agreements_cost_page_sums_as_typed_and_saves_the_sums()
@@ -619,15 +618,8 @@ public class PurchaseTabArticleTests
         ProjectBase.CurrentInstance = fixture.Project;
         try
         {
-            StartPurchaseViewWindow.Start(System.IntPtr.Zero);
-            var view = StartPurchaseViewWindow.oWin;
-            Assert.True(((PurchaseTreeWindow)view.GetPaneClient(1)).TreeView.SelectItem(Symbol("Offer2931Supplier2931")));
-            var tab = (OfferTabWindow)view.GetPaneClient(2);
-            Assert.True(tab.TabControl.SelectTab(Symbol("OFFEREDARTICLELISTWINDOW")));
-            tab.TabSelect(new VO.ControlNotifyEvent(tab.TabControl)); // the tab control's event
             VO.StandardFileDialog.Answer = _ => file;
-
-            Choose((DBRecordListWindow)XSharp.__Usual.ToObject(tab.TabControl.CurrentPage), 1266);
+            Choose((DBRecordListWindow)OffersArticlePage(), 1266);
 
             Assert.Equal("D-1 Desk Pro 1200.5 EUR; D-2 Desk Lite 990 EUR alternative", fixture.Executer.ExecuteScalar("SELECT string_agg(concat_ws(' ', article_no, article_name, price, currency, " +
                 "CASE WHEN alternative_to IS NOT NULL THEN 'alternative' END), '; ' ORDER BY offered_article_id) FROM offered_article WHERE article_id = 2933", new ParamDictionary()));
@@ -639,6 +631,18 @@ public class PurchaseTabArticleTests
             System.IO.File.Delete(file);
             fixture.Executer.ExecuteNonQuery("DELETE FROM article WHERE article_id = 2933; DELETE FROM preferences WHERE name IN ('default-currency', 'default-alternative-prefix')", new ParamDictionary());
         }
+    }
+
+    /// <summary>The offer's article page as the user opens it: the purchase view started, the offer chosen in its tree, its articles tab clicked.</summary>
+    private static object OffersArticlePage()
+    {
+        StartPurchaseViewWindow.Start(System.IntPtr.Zero);
+        var view = StartPurchaseViewWindow.oWin;
+        Assert.True(((PurchaseTreeWindow)view.GetPaneClient(1)).TreeView.SelectItem(Symbol("Offer2931Supplier2931")));
+        var tab = (OfferTabWindow)view.GetPaneClient(2);
+        Assert.True(tab.TabControl.SelectTab(Symbol("OFFEREDARTICLELISTWINDOW")));
+        tab.TabSelect(new VO.ControlNotifyEvent(tab.TabControl)); // the tab control's event
+        return XSharp.__Usual.ToObject(tab.TabControl.CurrentPage);
     }
 
     /// <summary>An .xlsx file as Excel saves it: one sheet whose rows from firstRow hold the values from column A, texts in the shared strings.</summary>
@@ -762,13 +766,7 @@ public class PurchaseTabArticleTests
         ProjectBase.CurrentInstance = fixture.Project;
         try
         {
-            StartPurchaseViewWindow.Start(System.IntPtr.Zero);
-            var view = StartPurchaseViewWindow.oWin;
-            Assert.True(((PurchaseTreeWindow)view.GetPaneClient(1)).TreeView.SelectItem(Symbol("Offer2931Supplier2931")));
-            var tab = (OfferTabWindow)view.GetPaneClient(2);
-            Assert.True(tab.TabControl.SelectTab(Symbol("OFFEREDARTICLELISTWINDOW")));
-            tab.TabSelect(new VO.ControlNotifyEvent(tab.TabControl));
-            var articles = (OfferedArticleListWindow)XSharp.__Usual.ToObject(tab.TabControl.CurrentPage);
+            var articles = (OfferedArticleListWindow)OffersArticlePage();
             Assert.True((bool)articles.ListView.SelectItem(1));
 
             VO.DialogWindow.Answer = dialog => // the amount (the correction) or the years (the generation), then OK
