@@ -139,6 +139,10 @@ namespace XSharp
                     return Invoke(o, noMethod, args);
                 throw new MissingMethodException(o.GetType().Name, name);
             }
+            // The object's own class's method, as X# finds it: an inherited method of the name (the stand-in
+            // window's empty Notify) does not take the call from one the class declares.
+            Type own = methods.Select(m => m.DeclaringType).Aggregate((a, b) => a.IsAssignableFrom(b) ? b : a);
+            methods = methods.Where(m => m.DeclaringType == own).ToArray();
             MethodInfo best = methods.FirstOrDefault(IsClipper)
                 ?? methods.FirstOrDefault(m => m.GetParameters().Length == args.Length)
                 ?? methods.OrderBy(m => Math.Abs(m.GetParameters().Length - args.Length)).First();
@@ -158,6 +162,15 @@ namespace XSharp
             if (IsClipper(m))
             {
                 values = new object[] { args };
+            }
+            else if (ps.Length == 1 && ps[0].IsDefined(typeof(ParamArrayAttribute), false))
+            {
+                // A params T[] method (Notify(params object[])) takes the arguments unwrapped, each as a T.
+                Type e = ps[0].ParameterType.GetElementType();
+                Array array = Array.CreateInstance(e, args.Length);
+                for (int i = 0; i < args.Length; i++)
+                    array.SetValue(ConvertTo(args[i], e), i);
+                values = new object[] { array };
             }
             else
             {

@@ -768,6 +768,7 @@ public class PurchaseTabArticleTests
         {
             var articles = (OfferedArticleListWindow)OffersArticlePage();
             Assert.True((bool)articles.ListView.SelectItem(1));
+            var corrected = new List<string>();
 
             VO.DialogWindow.Answer = dialog => // the amount (the correction) or the years (the generation), then OK
             {
@@ -778,13 +779,15 @@ public class PurchaseTabArticleTests
             LegacyDialog.Open(() => articles.ListViewMouseButtonDoubleClick(new VO.ListViewMouseEvent { Control = articles.ListView }), shown =>
             {
                 var window = (OfferedArticleDetailViewWindow)shown;
-                foreach (var (pane, item) in new[] { (2, "ADDMENUCOMMAND"), (3, "GENERATELIFETIMECOSTS") })
+                foreach (var (pane, item) in new[] { (2, "ADDMENUCOMMAND"), (2, "ADDMENUCOMMAND"), (3, "GENERATELIFETIMECOSTS") })
                 {
                     var list = (DBRecordListWindow)window.GetPaneClient(pane);
                     VO.Menu menu = ((global::ContextMenu)XSharp.__Usual.ToObject(list.ListView.ContextMenu)).Menu;
                     list.MenuCommand(new VO.MenuCommandEvent(menu, menu.GetItemID(item), list));
+                    corrected.Add(FirstRow(articles.ListView)[10].Trim()); // the page's corrected price, as the owner's NOTIFY leaves it
                 }
             });
+            Assert.Equal(new[] { "65.00", "90.00", "90.00" }, corrected); // 40 corrected by 25, then by 25 again
         }
         finally
         {
@@ -793,7 +796,7 @@ public class PurchaseTabArticleTests
             fixture.Executer.ExecuteNonQuery("DELETE FROM lifetimecost_category WHERE name = 'Service2931'", new ParamDictionary());
         }
 
-        Assert.Equal(25m, fixture.Executer.ExecuteScalar("SELECT value FROM price_correction WHERE offered_article_id = 2931", new ParamDictionary()));
+        Assert.Equal(50m, fixture.Executer.ExecuteScalar("SELECT sum(value) FROM price_correction WHERE offered_article_id = 2931", new ParamDictionary()));
         Assert.Equal(2L, fixture.Executer.ExecuteScalar("SELECT count(*) FROM article_lifetime_cost WHERE offered_article_id = 2931 AND type = 'Service2931'", new ParamDictionary()));
     }
 }
