@@ -524,6 +524,9 @@ namespace VO
 
         public virtual int AddItem(object text, object position = null, object value = null)
         {
+            // Called in the clipper form, AddItem(new __Usual[] { cItem, nItemNumber, uRetValue }), the array holds the arguments.
+            if (text is __Usual[] args)
+                return AddItem(args.Length > 0 ? args[0] : __Usual._NIL, args.Length > 1 ? args[1] : position, args.Length > 2 ? args[2] : value);
             string t = ToText(text) ?? "";
             __Usual v = IsGiven(value) ? new __Usual(Arg(value)) : (__Usual)t;
             int pos = ToInt(position);

@@ -608,6 +608,7 @@ public class TdbViewWindowTests
             try
             {
                 var (window, _, _) = Start();
+                string? savedEntry = null;
                 VO.DialogWindow.Answer = dialog =>
                 {
                     var edits = Controls<VO.SingleLineEdit>(dialog).ToList();
@@ -622,9 +623,12 @@ public class TdbViewWindowTests
                     dialog.ListBoxSelect(new VO.ControlEvent(field));
                     Controls<VO.SingleLineEdit>(dialog).Last().TextValue = system.Name;
                     ((VO.PushButton)dialog.GetControl("SaveFilter")).Click();
+                    var saved = Controls<VO.ComboBox>(dialog).First(); // the saved filters, its new entry chosen
+                    savedEntry = saved.GetItem(saved.CurrentItemNo);
                     ((VO.PushButton)dialog.GetControl("Cancel")).Click();
                 };
                 Command(window, (VO.Menu)window.Menu, 1292);
+                Assert.Equal("Systems-J020", savedEntry);
                 Assert.Equal("Tdb", executer.ExecuteScalar("SELECT type FROM report_saved WHERE name = 'Systems-J020'", new ParamDictionary()));
 
                 var (again, _, list) = Start();
