@@ -64,6 +64,7 @@ public class ConsignationOccurrenceSplitWindow : PurchaseOccurrenceSplitWindow
 		this.oArticleWin = new ConsignationArticleWindow(new __Usual(this), new __Usual(oProject), null);
 		this.oOccurrenceWin = new ConsignationEquipmentWindow(new __Usual(this), new __Usual(oProject), null);
 		this.oOccurrenceWin.ArticleWin = this.oArticleWin;
+		this.oArticleWin.OccurrenceInItemWin = this.oOccurrenceWin;
 		this.SetPaneClient(oArticleWin, 1);
 		this.SetPaneClient(oOccurrenceWin, 2);
 	}

@@ -177,9 +177,9 @@ public class OrderOIRWin : PurchaseOccurrenceInRoomWindow
     }
     public override void Delete(params __Usual[] a)
     {
-        // Deletion proceeds only when tender rights equal Write exactly. Any other level returns
+        // Deletion proceeds only for full access, the users _Delete serves. Any other level returns
         // without a message.
-        if (oProject.User.TenderRights == Domain.PermissionLevel.Write)
+        if (oProject.User.TenderRights == Domain.PermissionLevel.FullAccess)
         {
             if (oOrder.Locked)
             {

@@ -387,7 +387,7 @@ namespace Torvoza.Galtenix.Classes
                             // Only entries added earlier are searched, so an alternative is
                             // attached only when its target sorted before it; otherwise it stays
                             // an included entry of its own.
-                            if (((OfferedArticle)(object)XSharp.RT.Functions.IVarGet((object)occurrences[(int)i - 1], "Item")).ID == oOfferedArticle.AlternativeToId)
+                            if (((OfferedArticle)__Usual.ToObject(XSharp.RT.Functions.IVarGet((object)occurrences[(int)i - 1], "Item"))).ID == oOfferedArticle.AlternativeToId)
                             {
                                 ((AgreementOccurrenceAccumulatedToInclude)__Usual.ToObject(occurrences[(int)i - 1])).AppendAlternative(oAOcc);
                                 oAOcc.Include = false;

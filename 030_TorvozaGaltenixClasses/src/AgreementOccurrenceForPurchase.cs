@@ -13,11 +13,12 @@ namespace Torvoza.Galtenix.Classes
     {
         /// <summary>
         /// The occurrence of an accumulated occurrence (oItem) in a room (oOccursIn), from a query row or
-        /// new (no query); it has the accumulated occurrence's equipment list type.
+        /// new (no query); it has the accumulated occurrence's equipment list type and starts included.
         /// </summary>
         public AgreementOccurrenceForPurchase(__Usual oItem, __Usual oOccursIn, __Usual oProject, __Usual oQuery)
         	: base(oItem, oOccursIn, oProject, oQuery, (__Usual.ToObject(oItem) as Occurrence)?.ListType)
         {
+            lInclude = true;
         }
 
 

@@ -403,7 +403,7 @@ public class ConsignationViewWindowTests
 
     /// <summary>
     /// J076: the article list's edit (3002) gives the status and comment to all equipment of the chosen article, the
-    /// part not yet received being received with it.
+    /// part not yet received being received with it; the equipment pane shows the edit.
     /// </summary>
     [Fact]
     public void The_article_lists_edit_saves_all_equipment_of_the_article()
@@ -415,6 +415,7 @@ public class ConsignationViewWindowTests
             Edit(articles, true, "Damaged", "Boxed");
 
             Assert.Equal("2915 Damaged Boxed, 2916 Damaged Boxed", Receipts(db));
+            Assert.Equal(new[] { "Boxed", "Boxed" }, Column(equipment.ListView, "Comment").Select(c => c.Trim()));
         }));
     }
 }

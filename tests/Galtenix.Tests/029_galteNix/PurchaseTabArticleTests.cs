@@ -410,17 +410,20 @@ public class PurchaseTabArticleTests
     }
 
     /// <summary>
-    /// J074: the order's article page's Add (1205) offers the agreement's chair not yet ordered, in its two rooms; the room
-    /// the user leaves out in the dialog's rooms pane stays unordered, the other is ordered on OK.
+    /// J074: the order's article page's Add (1205) offers the agreement's chair not yet ordered, in its three rooms; the
+    /// owner filter leaves the tenant's two, the room the user leaves out in the dialog's rooms pane stays unordered, the
+    /// other is ordered on OK.
     /// </summary>
     [Fact]
     public void An_agreements_article_added_to_an_order_is_ordered_in_the_rooms_left_in_only()
     {
         using var fixture = new Fixture();
-        var rooms = new ParamDictionary { { "in", 2932 }, { "out", 2933 } };
-        fixture.Executer.ExecuteNonQuery("INSERT INTO room (id, level, room_func_no, name) VALUES (@in, 2931, '29.002', 'Office 2'), (@out, 2931, '29.003', 'Office 3'); " +
-            "WITH po AS (INSERT INTO purchase_occurrence (article_id, room_id, article_tender_id) VALUES (2931, @in, 2931), (2931, @out, 2931) RETURNING occurrence_id, room_id) " +
-            "INSERT INTO agreement_occurrence (occurrence_id, agreement_id, tender_id, quantity, quantity_option, room_id, offered_article_id) SELECT occurrence_id, 2931, 2931, 1, 0, room_id, 2931 FROM po", rooms);
+        var rooms = new ParamDictionary { { "in", 2932 }, { "out", 2933 }, { "other", 2934 }, { "owner", "Tenant 2931" } };
+        fixture.Executer.ExecuteNonQuery("INSERT INTO article_room_owner (name) VALUES (@owner); " +
+            "INSERT INTO room (id, level, room_func_no, name) VALUES (@in, 2931, '29.002', 'Office 2'), (@out, 2931, '29.003', 'Office 3'), (@other, 2931, '29.004', 'Office 4'); " +
+            "WITH po AS (INSERT INTO purchase_occurrence (article_id, room_id, article_tender_id) VALUES (2931, @in, 2931), (2931, @out, 2931), (2931, @other, 2931) RETURNING occurrence_id, room_id) " +
+            "INSERT INTO agreement_occurrence (occurrence_id, agreement_id, tender_id, quantity, quantity_option, room_id, offered_article_id, owner) " +
+            "SELECT occurrence_id, 2931, 2931, 1, 0, room_id, 2931, CASE WHEN room_id = @other THEN NULL ELSE @owner END FROM po", rooms);
         ProjectBase.CurrentInstance = fixture.Project;
         try
         {
@@ -431,8 +434,12 @@ public class PurchaseTabArticleTests
                     return; // the adding's progress
                 DBRecordListWindow Pane(string field) => (DBRecordListWindow)typeof(OrderChooseOccurrencsDialog)
                     .GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!.GetValue(dialog)!;
+                var owner = dialog.GetAllChildren().Select(c => XSharp.__Usual.ToObject(c)).OfType<VO.ComboBox>().Single();
+                owner.Value = "Tenant 2931"; // the user chooses the owner: the choice, then the dialog's ListBoxSelect
+                dialog.ListBoxSelect(new VO.ControlEvent(owner));
                 Assert.True((bool)Pane("oArticleWin").ListView.SelectItem(1)); // the chair, then its rooms
                 var list = Pane("oOccurrenceWin").ListView;
+                Assert.Equal(new[] { "29.002", "29.003" }, Enumerable.Range(1, list.ItemCount).Select(n => FirstRow(list, n)[0].Trim()).OrderBy(t => t));
                 var room = list.GetItemAttributes(Enumerable.Range(1, list.ItemCount).Single(n => FirstRow(list, n)[0].Trim() == "29.003"));
                 (room.Checked, room.Selected) = (false, true); // the user clicks the room's tick off
                 list.SetItemAttributes(room);
@@ -445,15 +452,18 @@ public class PurchaseTabArticleTests
         {
             VO.DialogWindow.Answer = null;
             ProjectBase.CurrentInstance = null;
-            fixture.Executer.ExecuteNonQuery("DELETE FROM room WHERE id IN (@in, @out)", rooms);
+            fixture.Executer.ExecuteNonQuery("DELETE FROM room WHERE id IN (@in, @out, @other); DELETE FROM article_room_owner WHERE name = @owner", rooms);
         }
 
         Assert.Equal("2931 2932", fixture.Executer.ExecuteScalar("SELECT string_agg(room_id::text, ' ' ORDER BY room_id) FROM order_occurrence WHERE order_id = 2931", new ParamDictionary()));
     }
 
-    /// <summary>J074, J128: an order placement's log (1142), chosen from the placements pane's context menu, shows its entries.</summary>
+    /// <summary>
+    /// J074, J128: an order placement's log (1142), chosen from the placements pane's context menu, shows its entries;
+    /// its Delete (1151) takes the placement out of the order.
+    /// </summary>
     [Fact]
-    public void An_orders_placements_log_opens_from_its_context_menu()
+    public void An_orders_placements_log_and_delete_work_from_its_context_menu()
     {
         using var fixture = new Fixture();
         var level = new ParamDictionary { { "level", "Building" } };
@@ -477,11 +487,14 @@ public class PurchaseTabArticleTests
 
             Assert.IsType<LogViewWindowItem>(log);
             Assert.Equal(new[] { "ann quantity 1" }, rows);
+
+            Choose(placements, 1151); // the stand-in's question takes its default, Yes
+            Assert.Equal(0L, fixture.Executer.ExecuteScalar("SELECT count(*) FROM order_occurrence WHERE order_id = 2931", new ParamDictionary()));
         }
         finally
         {
             ProjectBase.CurrentInstance = null;
-            fixture.Executer.ExecuteNonQuery("DELETE FROM purchase_occurrence_log WHERE occurrence_id IN (SELECT occurrence_id FROM order_occurrence WHERE order_id = 2931); " +
+            fixture.Executer.ExecuteNonQuery("DELETE FROM purchase_occurrence_log WHERE occurrence_id IN (SELECT occurrence_id FROM purchase_occurrence WHERE quantity_id = 2931); " +
                 "DELETE FROM room_function_structure_name WHERE project_id = '1'", level);
         }
     }
@@ -680,17 +693,19 @@ public class PurchaseTabArticleTests
 
     /// <summary>
     /// J073: the agreement's article page's Add (1204) opens the choice of the tender's offered articles not yet agreed;
-    /// the articles the user ticks there, after clearing the ticks, are agreed in each of their rooms on OK.
+    /// OK on the choice as shown agrees each article in all its rooms, the desk's alternative offer (sorting after it)
+    /// not.
     /// </summary>
     [Fact]
-    public void The_articles_ticked_in_the_agreements_choice_are_agreed_in_all_their_rooms()
+    public void The_articles_shown_in_the_agreements_choice_are_agreed_in_all_their_rooms()
     {
         using var fixture = new Fixture();
         fixture.Executer.ExecuteNonQuery("INSERT INTO article (article_id, article_func_no, name, tender_id, price) VALUES (2932, '29.32', 'Desk', 2932, 80), (2933, '29.33', 'Lamp', 2932, 20); " +
             "INSERT INTO room (id, level, room_func_no, name) VALUES (2932, 2931, '29.002', 'Meeting'); " +
             "INSERT INTO occurrence (occurrence_id, article_id, room_id, quantity) VALUES (2934, 2932, 2931, 2), (2935, 2932, 2932, 1), (2936, 2933, 2932, 3); " +
             "SELECT move_to_tender(2934, 2931, 2932, 2, 0, 2931, NULL); SELECT move_to_tender(2935, 2932, 2932, 1, 0, 2931, NULL); SELECT move_to_tender(2936, 2932, 2933, 3, 0, 2931, NULL); " +
-            "INSERT INTO offered_article (offered_article_id, tender_id, article_id, supplier_id, price, article_no, article_name) VALUES (2932, 2931, 2932, 2931, 70, 'S-2', 'Desk'), (2933, 2931, 2933, 2931, 15, 'S-3', 'Lamp')", new ParamDictionary());
+            "INSERT INTO offered_article (offered_article_id, tender_id, article_id, supplier_id, price, article_no, article_name) VALUES (2932, 2931, 2932, 2931, 70, 'S-2', 'Desk'), (2933, 2931, 2933, 2931, 15, 'S-3', 'Lamp'); " +
+            "INSERT INTO offered_article (offered_article_id, tender_id, article_id, supplier_id, price, article_no, article_name, alternative_to) VALUES (2934, 2931, 2932, 2931, 60, 'S-4', 'Desk B', 2932)", new ParamDictionary());
         fixture.Project.User.TenderRights = PermissionLevel.FullAccess;
         ProjectBase.CurrentInstance = fixture.Project;
         try
@@ -698,19 +713,8 @@ public class PurchaseTabArticleTests
             var articles = (DBRecordListWindow)ChooseArticle(typeof(AgreementTabWindow), "Agreement2931").GetPaneClient(1);
             VO.DialogWindow.Answer = dialog =>
             {
-                if (dialog is not AgreementChooseOccurrencesDialog)
-                    return; // the progress of the saves
-                var choice = Pane(dialog, "oArticleWin");
-                var menu = (VO.Menu)XSharp.__Usual.ToObject(choice.ListView.ContextMenu);
-                choice.MenuCommand(new VO.MenuCommandEvent(menu, menu.GetItemID("DESELECTALL"), choice));
-                Assert.Equal(2, choice.ListView.ItemCount);
-                for (var n = 1; n <= 2; n++) // the user ticks each article
-                {
-                    var item = choice.ListView.GetItemAttributes(n);
-                    item.Checked = true;
-                    choice.ListView.SetItemAttributes(item);
-                }
-                Press(dialog, "OK");
+                if (dialog is AgreementChooseOccurrencesDialog)
+                    Press(dialog, "OK"); // else the progress of the saves
             };
 
             Choose(articles, 1204);
@@ -722,7 +726,7 @@ public class PurchaseTabArticleTests
         {
             VO.DialogWindow.Answer = null;
             ProjectBase.CurrentInstance = null;
-            fixture.Executer.ExecuteNonQuery("DELETE FROM purchase_occurrence WHERE article_id IN (2932, 2933); DELETE FROM offered_article WHERE offered_article_id IN (2932, 2933); " +
+            fixture.Executer.ExecuteNonQuery("DELETE FROM purchase_occurrence WHERE article_id IN (2932, 2933); DELETE FROM offered_article WHERE offered_article_id IN (2932, 2933, 2934); " +
                 "DELETE FROM occurrence WHERE article_id IN (2932, 2933); DELETE FROM room WHERE id = 2932; DELETE FROM article WHERE article_id IN (2932, 2933)", new ParamDictionary());
         }
     }
