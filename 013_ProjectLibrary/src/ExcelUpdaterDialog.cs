@@ -98,6 +98,7 @@ public abstract class ExcelUpdaterDialog : DialogWithProgressWindow, Desktop.Com
 		AddExtraSettings(oDrawer);
 
 		__Array aAttribs = BuildImportAttributes();
+		__Array aAttribRows = new __Array();
 		int nLen = (int)RT.ALen(aAttribs);
 		for (int i = 1; i <= nLen; i++)
 		{
@@ -107,8 +108,10 @@ public abstract class ExcelUpdaterDialog : DialogWithProgressWindow, Desktop.Com
 			oCheck.AddChild(oText);
 			oCheck.DefaultVal = oAttrib.IsMandatory;
 			oCheck.DefaultEnableVal = oAttrib.IsMandatory;
-			oDrawer.Add(oAttrib.Label, new __Array(new __Usual[] { oCheck, oText }));
-			oAttrib.ColGuiElement = oText;
+			__Array aRow = new __Array(new __Usual[] { oCheck, oText });
+			oDrawer.Add(oAttrib.Label, aRow);
+			RT.AAdd(aAttribRows, aRow);
+			oAttrib.ColGuiElement = new __Usual(oText);
 
 			GUIElementDBItemContainer oContainer = new GUIElementDBItemContainer();
 			oContainer.bind(oCheck, new __Symbol("VALUE"), new __Symbol("INCLUDEINIMPORT"));
@@ -120,8 +123,10 @@ public abstract class ExcelUpdaterDialog : DialogWithProgressWindow, Desktop.Com
 		InitializeAttributes();
 
 		oDrawer.Draw(this, new Point(5, RT.IVarGet(__Usual.ToObject(this.CanvasArea), "Top") - 10));
-		oGUIElementCollection = new GUIElementCollection(oDrawer.GUIElements);
-		oGUIElementCollection.SetDefaultValues();
+		new GUIElementCollection(oDrawer.GUIElements).SetDefaultValues();
+		// The collection holds only the import attribute rows (label, check box, column field),
+		// as ReadSheet, ClearGUIElements and FindCommonAttributeMatches read it.
+		oGUIElementCollection = new GUIElementCollection(aAttribRows);
 		for (int i = 1; i <= nLen; i++)
 		{
 			ImportAttribute oAttrib = (ImportAttribute)__Usual.ToObject(aAttribs[i - 1]);
