@@ -78,6 +78,7 @@ public abstract class ExcelUpdaterDialog : DialogWithProgressWindow, Desktop.Com
 		oAttributeControls = new Dictionary<string, ExcelImportAttribute>();
 		aContainers = new __Array();
 		aCustomAttributes = new __Array();
+		oDynDataAttributeMap = new Dictionary<string, DynamicImportAttribute>();
 	}
 
 	/// <summary>

@@ -137,7 +137,7 @@ namespace Torvoza.Galtenix.Classes
 			{
 				cType = "L";
 			}
-			else if (oField.Type == Infrastructure.FieldDataType.Decimal)
+			else if (oField.Type == Infrastructure.FieldDataType.Float)
 			{
 				cType = "N";
 			}
@@ -157,7 +157,7 @@ namespace Torvoza.Galtenix.Classes
 			{
 				return true;
 			}
-			if (oField.Type == Infrastructure.FieldDataType.Decimal && XSharp.RT.Functions.IsString(uValue))
+			if (oField.Type == Infrastructure.FieldDataType.Float && XSharp.RT.Functions.IsString(uValue))
 			{
 				double nTmp = 0;
 				// TryParse uses the current culture, so the decimal separator depends on the
