@@ -72,7 +72,7 @@ namespace Galtenix.Tests.DesktopRooms
             int ward = 0, office = 0;
             var sql = (string text) => executer.ExecuteScalar(text, new ParamDictionary());
             var read = () => sql("SELECT string_agg(concat_ws(' ', s.name, (SELECT string_agg(coalesce(d.text_data, d.numeric_data::text), ' ' ORDER BY d.field_no) " +
-                "FROM rfp_data_std_room d WHERE d.room = s.id AND d.flag_no = 'U59')), '; ' ORDER BY s.room_func_no) FROM standard_room s WHERE s.room_func_no LIKE 'U59-%'");
+                $"FROM rfp_data_std_room d WHERE d.room = s.id AND d.flag_no = 'U59')), '; ' ORDER BY s.room_func_no) FROM standard_room s WHERE s.id IN ({ward}, {office})");
             try
             {
                 sql("INSERT INTO rfp_flag (flag_no, name) VALUES ('U59', 'Tech') ON CONFLICT DO NOTHING; " +
