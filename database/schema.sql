@@ -1134,6 +1134,8 @@ CREATE TABLE tdb_user_view (flag_no text NOT NULL, group_no text NOT NULL, group
 CREATE TABLE tdb_component_classification_view_type (type text PRIMARY KEY);
 CREATE TABLE tdb_component_classification_view (flag_no text NOT NULL, group_no text NOT NULL, group_element_no text NOT NULL,
   type text NOT NULL REFERENCES tdb_component_classification_view_type ON UPDATE CASCADE ON DELETE CASCADE);
+-- A component classification's view type (TdbComponentCacheFilter maps each classification to it).
+ALTER TABLE tdb_component_classification ADD COLUMN view_type text REFERENCES tdb_component_classification_view_type;
 -- The purchase tree of the purchase view (PurchaseTreeWindow.BuildPurchaseTree): the tender groups
 -- shared by all projects (article_tender_structure, 004 section; type T group, M main group, S sub group),
 -- each project's tenders under them, and the offers, agreements and addition orders of the tenders.

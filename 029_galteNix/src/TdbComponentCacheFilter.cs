@@ -13,8 +13,14 @@ using static Library_XSharp.Functions;
 /// </summary>
 public class TdbComponentCacheFilter : TdbTypeFilter
 {
+    /// <summary>
+    /// Maps each classification to its view type (tdb_component_classification.view_type), which
+    /// SetItem picks for a component, and reads the keys Include looks up.
+    /// </summary>
     public TdbComponentCacheFilter(Project oProject) : base(oProject)
     {
+        __BuildClassificationTypeMap("SELECT classification, view_type FROM tdb_component_classification", "classification");
+        RebuildFilter();
     }
 
     public override bool Include(DynDataCache oWC)

@@ -20,6 +20,10 @@ public class TdbComponentDataWindow : TdbDataWindow
         {
             aFlagCaches = Library_XSharp.Functions.ToVoArray(oProject.MidafenWindowCache.GetFlagsWithPlacement("spec"));
         }
+        // Load redraws only when the filter's SetItem answers true (a new view type), so the page
+        // draws every element its filter includes once here and each item's load fills them.
+        oProperties.lDrawOnlyData = false;
+        DrawControls(nLabelWidth);
     }
 
     /// <summary>

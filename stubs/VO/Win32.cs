@@ -306,7 +306,10 @@ namespace VOWin32APILibrary
         [DllImport(User32)] public static extern bool MoveWindow(__Ptr hWnd, int x, int y, int width, int height, bool repaint);
         [DllImport(User32, EntryPoint = "GetWindowLongA")] public static extern int GetWindowLong(__Ptr hWnd, int nIndex);
         [DllImport(User32, EntryPoint = "SetWindowLongA")] public static extern int SetWindowLong(__Ptr hWnd, int nIndex, int dwNewLong);
-        [DllImport(User32)] public static extern int GetScrollPos(__Ptr hWnd, int nBar);
+        [DllImport(User32, EntryPoint = "GetScrollPos")] private static extern int _GetScrollPos(__Ptr hWnd, int nBar);
+
+        /// <summary>Off Windows the stand-in draws no window, so no scroll bar has moved (0), as SendMessage answers.</summary>
+        public static int GetScrollPos(__Ptr hWnd, int nBar) => OperatingSystem.IsWindows() ? _GetScrollPos(hWnd, nBar) : 0;
         [DllImport(User32)] public static extern int SetScrollPos(__Ptr hWnd, int nBar, int nPos, bool bRedraw);
         [DllImport(User32, EntryPoint = "GetMenuItemCount")] private static extern int _GetMenuItemCount(__Ptr hMenu);
         [DllImport(User32, EntryPoint = "SetMenuDefaultItem")] private static extern bool _SetMenuDefaultItem(__Ptr hMenu, uint uItem, uint fByPos);

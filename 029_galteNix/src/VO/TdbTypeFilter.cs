@@ -58,11 +58,15 @@ public class TdbTypeFilter : DynamicCacheFilter
 			oTypeGroupElementHash = new HashTable();
 		}
 
-		/// <summary>Chooses the view type and reads its elements; true when the type changed.</summary>
+		/// <summary>
+		/// Chooses the user's view type (tdb_user_view), which BuildCacheFilter reads, and reads its
+		/// elements; true when the type changed. cViewType stays the classification type of the keys.
+		/// </summary>
 		public new virtual bool SetViewType(string cViewType)
 		{
-			bool lChanged = this.cViewType != (cViewType ?? "");
-			base.SetViewType(cViewType);
+			bool lChanged = cUserViewType != (cViewType ?? "");
+			cUserViewType = cViewType ?? "";
+			RebuildFilter();
 			return lChanged;
 		}
 

@@ -298,17 +298,23 @@ public class TdbViewWindowTests
         });
     }
 
-    /// <summary>J057: a system's contract chosen on its detail tab is saved by the window's Save (1239).</summary>
+    /// <summary>
+    /// J057: a system's contract chosen on its detail tab is saved by the window's Save (1239); so are a component's
+    /// contract chosen on its detail tab and the type chosen by its type button (ChooseType) in the type chooser.
+    /// </summary>
     [Fact]
     public void A_system_s_contract_chosen_on_its_tab_is_saved()
     {
         InMidafen("2992", (executer, project) =>
         {
             project.User.TdbRights = PermissionLevel.FullAccess;
-            executer.ExecuteNonQuery("INSERT INTO tdb_contract (no, name, project_id) VALUES ('K1', 'Ventilation', '2992'), ('K2', 'Heating', '2992')", new ParamDictionary());
+            executer.ExecuteNonQuery("INSERT INTO tdb_contract (no, name, project_id) VALUES ('K1', 'Ventilation', '2992'), ('K2', 'Heating', '2992'); " +
+                "INSERT INTO tdb_component_classification (classification, name) VALUES ('QX2992', 'Fan'), ('QY2992', 'Damper') ON CONFLICT DO NOTHING", new ParamDictionary());
             try
             {
                 var system = NewSystem(project, "2992");
+                var component = new TdbSystemLevelItemFactory().CreateChildComponent(system, project,
+                    (TdbComponentClassificationRecord)((TdbManager)project.TdbManager).GetComponentClassificationRecordsHashTable()["QX2992"], "Supply fan");
                 var (window, tree, list) = Start();
                 Assert.True(tree.TreeView.SelectItem(XSharp.RT.Functions.String2Symbol(system.ParentStrId)));
                 Assert.True((bool)list.ListView.SelectItem(Row(list.ListView, system.Number)));
@@ -321,6 +327,27 @@ public class TdbViewWindowTests
                 Command(window, (VO.Menu)window.Menu, 1239);
 
                 Assert.Equal("K2", executer.ExecuteScalar("SELECT contract_no FROM tdb_system WHERE id = @id", new ParamDictionary { { "id", system.ID } }));
+
+                list.ListView.SelectItem(Row(list.ListView, system.Number), false);
+                Assert.True((bool)list.ListView.SelectItem(Row(list.ListView, component.Number)));
+                var componentTab = Assert.IsType<TdbComponentTabWindow>(__Usual.ToObject(window.GetPaneClient(3)));
+                ChooseTab(componentTab, "DETAIL");
+                page = (VO.Window)__Usual.ToObject(componentTab.TabControl.CurrentPage);
+                contract = Controls<VO.ComboBox>(page).Single();
+                contract.SelectItem(contract.FindItem("K1 - Ventilation"));
+                page.ListBoxSelect(new VO.ControlEvent(contract));
+                VO.DialogWindow.Answer = dialog =>
+                {
+                    Controls<VO.SingleLineEdit>(dialog).Single().TextValue = "QY2992";
+                    Click(dialog, "Search");
+                    Assert.True((bool)ChooserList(dialog).ListView.SelectItem(1));
+                    Click(dialog, "Ok");
+                };
+                Click(page, "ChooseType");
+                Command(window, (VO.Menu)window.Menu, 1239);
+
+                var row = executer.ExecuteQuery("SELECT contract_no, classification FROM tdb_component WHERE id = @id", new ParamDictionary { { "id", component.ID } }).Single();
+                Assert.Equal(("K1", "QY2992"), ((string)row["contract_no"], (string)row["classification"]));
             }
             finally
             {
@@ -639,38 +666,74 @@ public class TdbViewWindowTests
         });
     }
 
+    /// <summary>The values shown on a flat flag page (its flags' panels).</summary>
+    private static string[] FlatValues(FlatFlagWindow page) => ((__Array)typeof(FlatFlagWindow).GetField("aSubWindows", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!.GetValue(page)!)
+        .SelectMany(u => Controls<VO.SingleLineEdit>((VO.Window)__Usual.ToObject(u))).Select(e => e.TextValue.ToString()).ToArray();
+
     /// <summary>
-    /// J020: a view type chosen in the Midafen window's view filter (the box on its toolbar) while a component is shown
-    /// reaches the component's specification page (SPEC), which takes the chosen type.
+    /// J020: a component whose classification has no view shows its values on its specification page (SPEC); a view type
+    /// chosen in the Midafen window's view filter (the box on its toolbar) while a component is shown leaves on that page
+    /// the elements of its classification's view that tdb_user_view keeps for the chosen type.
     /// </summary>
     [Fact]
     public void A_view_type_chosen_in_the_view_filter_reaches_the_components_specification_page()
     {
         InMidafen("2967", (executer, project) =>
         {
-            executer.ExecuteNonQuery("INSERT INTO tdb_user_view_type (type) VALUES ('Drift2967'); " +
-                "INSERT INTO tdb_component_classification (classification, name) VALUES ('QA67', 'Pump') ON CONFLICT DO NOTHING", new ParamDictionary());
+            var cache = new Domain.DynGui.WindowCache("Midafen", true);
+            var flag = cache.CreateFlag();
+            (flag.FlagNo, flag.Label, flag.Placement) = ("2967", "Pump", "spec");
+            var group = flag.CreateGroup();
+            group.GroupNo = "1";
+            foreach (var (no, label) in new[] { ("1", "Head"), ("2", "Flow") })
+            {
+                var element = group.CreateGroupElement();
+                element.GroupElementNo = no;
+                var field = element.CreateField();
+                (field.FieldNo, field.Label, field.Type) = ("1", label, Infrastructure.FieldDataType.Text);
+            }
+            executer.ExecuteNonQuery("INSERT INTO tdb_flag (flag_no, placement) VALUES ('2967', 'spec'); INSERT INTO tdb_group (flag_no, group_no) VALUES ('2967', '1'); " +
+                "INSERT INTO tdb_group_element (flag_no, group_no, group_element_no) VALUES ('2967', '1', '1'), ('2967', '1', '2'); " +
+                "INSERT INTO tdb_field (flag_no, group_no, group_element_no, field_no) VALUES ('2967', '1', '1', '1'), ('2967', '1', '2', '1'); " +
+                "INSERT INTO tdb_user_view_type (type) VALUES ('Drift2967'), ('Bygg2967'); " +
+                "INSERT INTO tdb_user_view (flag_no, group_no, group_element_no, type) VALUES ('2967', '1', '1', 'Drift2967'), ('2967', '1', '2', 'Bygg2967'); " +
+                "INSERT INTO tdb_component_classification_view_type (type) VALUES ('Pump2967'); " +
+                "INSERT INTO tdb_component_classification_view (flag_no, group_no, group_element_no, type) VALUES ('2967', '1', '1', 'Pump2967'), ('2967', '1', '2', 'Pump2967'); " +
+                "INSERT INTO tdb_component_classification (classification, name) VALUES ('QA67', 'Pump'), ('QB67', 'Tank') ON CONFLICT DO NOTHING; " +
+                "UPDATE tdb_component_classification SET view_type = 'Pump2967' WHERE classification = 'QA67'", new ParamDictionary());
             try
             {
                 var system = NewSystem(project, "2967");
-                var type = (TdbComponentClassificationRecord)((TdbManager)project.TdbManager).GetComponentClassificationRecordsHashTable()["QA67"];
-                var component = new TdbSystemLevelItemFactory().CreateChildComponent(system, project, type, "Circulation pump");
+                var types = ((TdbManager)project.TdbManager).GetComponentClassificationRecordsHashTable();
+                var tank = new TdbSystemLevelItemFactory().CreateChildComponent(system, project, (TdbComponentClassificationRecord)types["QB67"], "Expansion tank");
+                var pump = new TdbSystemLevelItemFactory().CreateChildComponent(system, project, (TdbComponentClassificationRecord)types["QA67"], "Circulation pump");
+                executer.ExecuteNonQuery("INSERT INTO tdb_data_component (component_id, flag_no, group_no, group_element_no, field_no, text_data) " +
+                    "VALUES (@t, '2967', '1', '1', '1', '80 l'), (@p, '2967', '1', '1', '1', '12 m'), (@p, '2967', '1', '2', '1', '3 m3/h')", new ParamDictionary { { "t", tank.ID }, { "p", pump.ID } });
+                project.WindowCacheProvider = new NoWindowCaches { MidafenWindowCache = cache };
                 var (window, tree, list) = Start();
                 Assert.True(tree.TreeView.SelectItem(XSharp.RT.Functions.String2Symbol(system.ParentStrId)));
                 foreach (var n in Enumerable.Range(1, list.ListView.ItemCount)) list.ListView.SelectItem(n, false);
-                Assert.True((bool)list.ListView.SelectItem(Row(list.ListView, component.Number)));
+                Assert.True((bool)list.ListView.SelectItem(Row(list.ListView, tank.Number)));
                 var tab = Assert.IsType<TdbComponentTabWindow>(__Usual.ToObject(window.GetPaneClient(3)));
+                ChooseTab(tab, "SPEC");
+                var spec = (TdbComponentDataWindow)__Usual.ToObject(tab.TabControl.GetTabPage(XSharp.RT.Functions.String2Symbol("SPEC")));
+                Assert.Contains("80 l", FlatValues(spec));
 
+                list.ListView.SelectItem(Row(list.ListView, tank.Number), false);
+                Assert.True((bool)list.ListView.SelectItem(Row(list.ListView, pump.Number)));
+                Assert.Equal(new[] { "12 m", "3 m3/h" }, FlatValues(spec));
                 var box = Controls<VO.ComboBox>(window).Single(c => c.FindItem("Drift2967", true) > 0);
                 box.CurrentItemNo = box.FindItem("Drift2967", true);
                 window.ListBoxSelect(new VO.ControlEvent(box));
 
-                var spec = (TdbComponentDataWindow)__Usual.ToObject(tab.TabControl.GetTabPage(XSharp.RT.Functions.String2Symbol("SPEC")));
-                Assert.Equal("Drift2967", spec.DynamicCacheFilter.ViewType);
+                spec = (TdbComponentDataWindow)__Usual.ToObject(((TdbComponentTabWindow)__Usual.ToObject(window.GetPaneClient(3))).TabControl.GetTabPage(XSharp.RT.Functions.String2Symbol("SPEC")));
+                Assert.Equal(new[] { "12 m" }, FlatValues(spec));
             }
             finally
             {
-                executer.ExecuteNonQuery("DELETE FROM tdb_user_view_type WHERE type = 'Drift2967'", new ParamDictionary());
+                executer.ExecuteNonQuery("DELETE FROM tdb_user_view_type WHERE type IN ('Drift2967', 'Bygg2967'); DELETE FROM tdb_flag WHERE flag_no = '2967'; " +
+                    "DELETE FROM tdb_data_component WHERE flag_no = '2967'; UPDATE tdb_component_classification SET view_type = NULL WHERE classification = 'QA67'; " +
+                    "DELETE FROM tdb_component_classification_view_type WHERE type = 'Pump2967'", new ParamDictionary());
             }
         });
     }
