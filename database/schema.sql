@@ -176,8 +176,8 @@ CREATE TABLE article_existing_equipment (
   id serial PRIMARY KEY, project_id text, status text REFERENCES article_existing_equipment_status, article_model text,
   current_room text, current_building text, article_name text, article_code text, manufacture text, supplier text,
   price numeric, value numeric, barcode bigint, transfer_cost numeric, purcase_date date, registration_no text,
-  upgrade_cost numeric, comment text, room_id integer, article_id integer, quantity_id integer NOT NULL DEFAULT 0,
-  current_level_1 text, current_level_2 text, current_level_3 text, different_spec boolean NOT NULL DEFAULT false,
+  upgrade_cost numeric, comment text, room_id integer, article_id integer, quantity_id integer DEFAULT 0,
+  current_level_1 text, current_level_2 text, current_level_3 text, different_spec boolean DEFAULT false,
   different_spec_comment text);
 
 -- Stored DynGui values of existing equipment (ExistingEquipmentDataMapper reads the view, writes the table).
@@ -209,6 +209,10 @@ CREATE TABLE room_name_description (id serial PRIMARY KEY, name text NOT NULL, d
 
 -- Kinds of equipment lists (EquipmentListTypeMapper).
 CREATE TABLE equipment_list_type (id serial PRIMARY KEY, name text NOT NULL);
+-- The categories of a kind of equipment list, in their order (029 StandardRoomEquipmentExcelImportDialog).
+CREATE TABLE equipment_list_category (
+  id serial PRIMARY KEY, name text NOT NULL, equipment_list_type_id integer NOT NULL REFERENCES equipment_list_type ON DELETE CASCADE,
+  position integer NOT NULL DEFAULT 0);
 -- The responsibilities whose articles a kind of equipment list holds (EquipmentListType.Responsibilities); none: any.
 CREATE TABLE equipment_list_type_responsibility_map (
   equipment_list_type_id integer NOT NULL REFERENCES equipment_list_type ON DELETE CASCADE, responsibility text NOT NULL REFERENCES responsibility,

@@ -123,7 +123,7 @@ namespace Torvoza.Galtenix.Desktop.Dialog
             OPTION_ARTICLE_NUMBER = Language.GetLang("LANG_ARTICLE_NO");
             OCCURRENCE_ID = Language.GetLang("LANG_OCCURRENCE_ID");
             // The fields are not yet set when the constructor runs, so this gives "" before the
-            // change handlers below compare them.
+            // change handlers compare them.
             cSelectedArticleIDOption = cSelectedArticleIDOption ?? "";
             cSelectedEquipmentListOption = cSelectedEquipmentListOption ?? "";
             cSelectedImportOption = cSelectedImportOption ?? "";
@@ -131,6 +131,12 @@ namespace Torvoza.Galtenix.Desktop.Dialog
             // Should never hide any attributes on form
             lEnableMatchedFields = true;
             Caption = Language.GetLang("LANG_IMPORT_OR_UPDATE_STANDARD_ROOM_EQUIPMENT_FROM_EXCEL");
+        }
+
+        public override void DrawControls()
+        {
+            // The attribute controls exist only once drawn (VulcanDialogService draws after construction).
+            base.DrawControls();
             ExcelImportAttribute oOccurenceAttr = GetExcelImportAttribute(OCCURRENCE_ID);
             oOccurenceAttr.CheckBox.ToolTipText = Language.GetLang("LANG_MUST_PROVIDE_QUANTITY_ID_TO_UPDATE");
             oOccurenceAttr.TextField.ToolTipText = Language.GetLang("LANG_MUST_PROVIDE_QUANTITY_ID_TO_UPDATE");
