@@ -646,7 +646,7 @@ public class PurchaseTabArticleTests
     }
 
     /// <summary>An .xlsx file as Excel saves it: one sheet whose rows from firstRow hold the values from column A, texts in the shared strings.</summary>
-    private static void WriteWorkbook(string path, string sheetName, uint firstRow, params object?[][] rows)
+    internal static void WriteWorkbook(string path, string sheetName, uint firstRow, params object?[][] rows)
     {
         using var document = DocumentFormat.OpenXml.Packaging.SpreadsheetDocument.Create(path, DocumentFormat.OpenXml.SpreadsheetDocumentType.Workbook);
         var workbook = document.AddWorkbookPart();

@@ -1,0 +1,47 @@
+using System.Reflection;
+using Xunit;
+
+namespace Galtenix.Tests.Support;
+
+/// <summary>
+/// 013 ExcelUpdaterDialog as the user runs it. Its file button's ChooseFile hands the file the file dialog answers
+/// to SetFile, which opens it and, in ReadSheet, asks through WPF's MessageBox whether to match the fields again;
+/// WPF does not load here, so the test runs SetFile's steps and those a Yes leads to with the dialog's own members
+/// (the dialogs here have no dynamic form), then presses Start.
+/// </summary>
+internal static class ExcelUpdater
+{
+    private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+    public static void ChooseFileAnsweringYes(ExcelUpdaterDialog dialog, string file)
+    {
+        var reader = new ExcelReader(file);
+        Assert.True(reader.Start());
+        Set(dialog, "oExcelReader", reader);
+        Get<GUIElementButton>(dialog, "oFileGE").SetMethodResult(file, "");
+        Set(dialog, "cChosenFileName", file);
+        var sheets = (VO.ComboBox)Get<GUIElementComboBox>(dialog, "oGESheets").Control;
+        sheets.FillUsing(reader.Sheets);
+        sheets.CurrentItem = reader.GetActiveSheetName();
+        var elements = Get<GUIElementCollection>(dialog, "oGUIElementCollection");
+        elements.ClearAll();
+        elements.SetDefaultValues();
+        dialog.FindMatchingHeaders();
+        typeof(ExcelUpdaterDialog).GetMethod("HandleSheetWasRead", Members)!.Invoke(dialog, null);
+        Get<VO.PushButton>(dialog, "oStartStopButton").Enable();
+    }
+
+    public static void PressStart(ExcelUpdaterDialog dialog) => Get<VO.PushButton>(dialog, "oStartStopButton").Click();
+
+    private static T Get<T>(object dialog, string field) => (T)Field(dialog, field).GetValue(dialog)!;
+
+    private static void Set(object dialog, string field, object value) => Field(dialog, field).SetValue(dialog, value);
+
+    private static FieldInfo Field(object dialog, string field)
+    {
+        for (var type = dialog.GetType(); type != null; type = type.BaseType)
+            if (type.GetField(field, Members | BindingFlags.DeclaredOnly) is { } info)
+                return info;
+        throw new MissingFieldException(dialog.GetType().Name, field);
+    }
+}
