@@ -4,10 +4,10 @@ using Xunit;
 namespace Galtenix.Tests.Support;
 
 /// <summary>
-/// 013 ExcelUpdaterDialog as the user runs it. Its file button's ChooseFile hands the file the file dialog answers
-/// to SetFile, which opens it and, in ReadSheet, asks through WPF's MessageBox whether to match the fields again;
-/// WPF does not load here, so the test runs SetFile's steps and those a Yes leads to with the dialog's own members
-/// (the dialogs here have no dynamic form), then presses Start.
+/// 013 ExcelUpdaterDialog as the user runs it. Its file button's ChooseFile hands the file the stand-in's file dialog
+/// answers to SetFile, which opens it and, in ReadSheet, asks through WPF's MessageBox whether to match the fields
+/// again; SetFile does not load here (WPF), so the test runs its steps and those a Yes leads to with the dialog's own
+/// members (the dialogs here have no dynamic form), then presses Start.
 /// </summary>
 internal static class ExcelUpdater
 {
@@ -15,6 +15,16 @@ internal static class ExcelUpdater
 
     public static void ChooseFileAnsweringYes(ExcelUpdaterDialog dialog, string file)
     {
+        VO.StandardFileDialog.Answer = _ => file;
+        try
+        {
+            var noWpf = Assert.ThrowsAny<Exception>(() => ((VO.Button)dialog.GetControl("ChooseFile")).Click()).InnerException;
+            Assert.StartsWith("PresentationFramework", Assert.IsType<FileNotFoundException>(noWpf).FileName);
+        }
+        finally
+        {
+            VO.StandardFileDialog.Answer = null;
+        }
         var reader = new ExcelReader(file);
         Assert.True(reader.Start());
         Set(dialog, "oExcelReader", reader);
@@ -28,20 +38,14 @@ internal static class ExcelUpdater
         elements.SetDefaultValues();
         dialog.FindMatchingHeaders();
         typeof(ExcelUpdaterDialog).GetMethod("HandleSheetWasRead", Members)!.Invoke(dialog, null);
-        Get<VO.PushButton>(dialog, "oStartStopButton").Enable();
+        dialog.GetControl("StartStopActions").Enable();
     }
 
-    public static void PressStart(ExcelUpdaterDialog dialog) => Get<VO.PushButton>(dialog, "oStartStopButton").Click();
+    public static void PressStart(ExcelUpdaterDialog dialog) => ((VO.Button)dialog.GetControl("StartStopActions")).Click();
 
     private static T Get<T>(object dialog, string field) => (T)Field(dialog, field).GetValue(dialog)!;
 
     private static void Set(object dialog, string field, object value) => Field(dialog, field).SetValue(dialog, value);
 
-    private static FieldInfo Field(object dialog, string field)
-    {
-        for (var type = dialog.GetType(); type != null; type = type.BaseType)
-            if (type.GetField(field, Members | BindingFlags.DeclaredOnly) is { } info)
-                return info;
-        throw new MissingFieldException(dialog.GetType().Name, field);
-    }
+    private static FieldInfo Field(object dialog, string field) => typeof(ExcelUpdaterDialog).GetField(field, Members)!;
 }
