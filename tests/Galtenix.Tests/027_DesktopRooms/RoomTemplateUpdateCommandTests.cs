@@ -104,12 +104,10 @@ namespace Galtenix.Tests.DesktopRooms
                     LegacyDialog.Open(() => new RoomTemplateUpdateCommand(new Mediator("rooms"), user).Execute(null), dialog =>
                     {
                         var window = (RoomTemplateExcelUpdaterDialog)dialog;
-                        var noWpf = Assert.ThrowsAny<Exception>(() => ((VO.Button)window.GetControl("ChooseFile")).Click()).InnerException;
-                        Assert.StartsWith("PresentationFramework", Assert.IsType<FileNotFoundException>(noWpf).FileName);
-                        ChooseAsYes(window, file);
+                        ExcelUpdater.ChooseFileAnsweringYes(window, file);
                         var closed = false;
                         window.DialogClosingEvent += (_, _) => closed = true;
-                        ((VO.Button)window.GetControl("StartStopActions")).Click();
+                        ExcelUpdater.PressStart(window);
                         if (!closed)
                             ((VO.Button)window.GetControl("EndDialog")).Click(); // a run with errors leaves it open
                         log = ((MsgLoggerShowsMessagesBase)Member("oLogger").GetValue(window)!).GetWarningMessage(""); // the text log it opens
@@ -136,29 +134,6 @@ namespace Galtenix.Tests.DesktopRooms
                 Frontend.Infrastructure.DI.Container.NinjectInstance?.Unbind<ISqlExecuter>();
                 VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
             }
-        }
-
-        /// <summary>
-        /// What ExcelUpdaterDialog.SetFile does with the chosen file when its question is answered Yes (SetFile, which
-        /// holds WPF's MessageBox, does not load here): open it, list its sheets, clear the columns, match the headers
-        /// (which makes the form's columns), start enabled.
-        /// </summary>
-        private static void ChooseAsYes(ExcelUpdaterDialog dialog, string file)
-        {
-            var reader = new ExcelReader(file);
-            Assert.True(reader.Start());
-            Member("oExcelReader").SetValue(dialog, reader);
-            ((GUIElementButton)Member("oFileGE").GetValue(dialog)!).SetMethodResult(file, "");
-            Member("cChosenFileName").SetValue(dialog, file);
-            var sheets = (VO.ComboBox)((GUIElementComboBox)Member("oGESheets").GetValue(dialog)!).Control;
-            sheets.FillUsing(reader.Sheets);
-            sheets.CurrentItem = reader.GetActiveSheetName();
-            var columns = (GUIElementCollection)Member("oGUIElementCollection").GetValue(dialog)!;
-            columns.ClearAll();
-            columns.SetDefaultValues();
-            dialog.FindMatchingHeaders();
-            typeof(ExcelUpdaterDialog).GetMethod("HandleSheetWasRead", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)!.Invoke(dialog, null);
-            ((VO.Control)Member("oStartStopButton").GetValue(dialog)!).Enable();
         }
 
         private static System.Reflection.FieldInfo Member(string name) =>

@@ -7,7 +7,7 @@ namespace Galtenix.Tests.Support;
 /// 013 ExcelUpdaterDialog as the user runs it. Its file button's ChooseFile hands the file the stand-in's file dialog
 /// answers to SetFile, which opens it and, in ReadSheet, asks through WPF's MessageBox whether to match the fields
 /// again; SetFile does not load here (WPF), so the test runs its steps and those a Yes leads to with the dialog's own
-/// members (the dialogs here have no dynamic form), then presses Start.
+/// members (matching the headers makes a form's columns), then presses Start.
 /// </summary>
 internal static class ExcelUpdater
 {
