@@ -80,7 +80,7 @@ public class SystemAndComponentImporterDialog : ExcelUpdaterDialog, IVulcanDialo
         this.oManager = new TdbManager(new __Usual(oProject));
 
         // Type-uniqueness updates are on unless the project preference disables them.
-        lEnableComponentTypeUnique = !oProject.AppData.GetPreferenceValueAsLogic("midafen-disable-typeunique");
+        lEnableComponentTypeUnique = !((TdbManager)oProject.TdbManager).DisableTypeUnique;
     }
 
     [ClipperCallingConvention(new string[] { })]
