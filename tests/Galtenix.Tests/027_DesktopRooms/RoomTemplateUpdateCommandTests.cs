@@ -143,7 +143,7 @@ namespace Galtenix.Tests.DesktopRooms
         /// holds WPF's MessageBox, does not load here): open it, list its sheets, clear the columns, match the headers
         /// (which makes the form's columns), start enabled.
         /// </summary>
-        private static void ChooseAsYes(ExcelUpdaterDialog dialog, string file)
+        internal static void ChooseAsYes(ExcelUpdaterDialog dialog, string file)
         {
             var reader = new ExcelReader(file);
             Assert.True(reader.Start());

@@ -644,6 +644,49 @@ public class TdbViewWindowTests
     }
 
     /// <summary>
+    /// J064: the Midafen window's 1390 opens the systems and components update; its file button takes the file the stand-in's
+    /// file dialog gives, then asks through WPF's MessageBox (not here): the test goes on as a Yes does
+    /// (RoomTemplateUpdateCommandTests.ChooseAsYes). Start renames the system and the component found by their numbers.
+    /// </summary>
+    [Fact]
+    public void The_update_from_an_excel_file_renames_the_system_and_the_component_found_by_their_numbers()
+    {
+        InMidafen("2969", (executer, project) =>
+        {
+            executer.ExecuteNonQuery("INSERT INTO tdb_component_classification (classification, name) VALUES ('QA69', 'Pump') ON CONFLICT DO NOTHING", new ParamDictionary());
+            project.User.TdbRights = PermissionLevel.FullAccess; // a project admin: systems are editable for them
+            var system = NewSystem(project, "2969");
+            var type = (TdbComponentClassificationRecord)((TdbManager)project.TdbManager).GetComponentClassificationRecordsHashTable()["QA69"];
+            var component = new TdbSystemLevelItemFactory().CreateChildComponent(system, project, type, "Circulation pump");
+            var file = Path.Combine(Path.GetTempPath(), "systems-64-" + System.Guid.NewGuid() + ".xlsx");
+            PurchaseTabArticleTests.WriteWorkbook(file, "Systems", 1, new object?[] { global::Languages.Language.GetLang("LANG_MIDAFEN_CLASSIFICATION_NUMBER"), global::Languages.Language.GetLang("LANG_NAME") },
+                new object?[] { system.Number, "Supply air" }, new object?[] { component.Number, "Main pump" });
+            try
+            {
+                VO.StandardFileDialog.Answer = _ => file;
+                VO.TextBox.Answer = box => VOGUIClasses.Functions.BOXREPLYOKAY;
+                var (window, _, _) = Start();
+                LegacyDialog.Open(() => Command(window, (VO.Menu)window.Menu, 1390), dialog =>
+                {
+                    var update = (SystemAndComponentImporterDialog)dialog;
+                    var noWpf = Assert.ThrowsAny<System.Exception>(() => ((VO.Button)update.GetControl("ChooseFile")).Click()).InnerException;
+                    Assert.StartsWith("PresentationFramework", Assert.IsType<FileNotFoundException>(noWpf).FileName);
+                    DesktopRooms.RoomTemplateUpdateCommandTests.ChooseAsYes(update, file);
+                    ((VO.Button)update.GetControl("StartStopActions")).Click();
+                });
+
+                Assert.Equal("Supply air, Main pump", executer.ExecuteScalar("SELECT (SELECT name FROM tdb_system WHERE id = @s) || ', ' || (SELECT name FROM tdb_component WHERE id = @c)",
+                    new ParamDictionary { { "s", system.ID }, { "c", component.ID } }));
+            }
+            finally
+            {
+                VO.StandardFileDialog.Answer = null;
+                File.Delete(file);
+            }
+        });
+    }
+
+    /// <summary>
     /// J020: a view type chosen in the Midafen window's view filter (the box on its toolbar) while a component is shown
     /// reaches the component's specification page (SPEC), which takes the chosen type.
     /// </summary>
