@@ -26,21 +26,12 @@ public class OrderChooseOccurrencsDialog : VO.DialogWindow {
 		: base(__Usual.ToObject(oOwner), "IDD_DEFDLG", true)
 	{
 		DynamicGUIDrawer oDrawer;
-		__Array aOwners;
 
 		this.oProject = (Project)__Usual.ToObject(oProject);
 		this.oOrder = (Order)__Usual.ToObject(oOrder);
 		Size = new VO.Dimension(600, 500);
 		oDrawer = new DynamicGUIDrawer();
-		aOwners = new __Array(new __Usual[] {
-			(__Usual)new __Array(new __Usual[] { Language.GetLang("LANG_NO_RESTRICTION") }),
-			(__Usual)new __Array(new __Usual[] { Language.GetLang("LANG_NOT_SET") }) });
-		if (this.oProject.ArticleOwner != null)
-		{
-			aOwners = Library_XSharp.Functions.ArrayMerge(aOwners, this.oProject.ArticleOwner);
-		}
-		oGEOwner = new GUIElementComboBox(aOwners, 5);
-		oGEOwner.DefaultVal = Language.GetLang("LANG_NO_RESTRICTION");
+		oGEOwner = TenderChooseOccurrencsDialog.NewOwnerComboBox(this.oProject);
 		oDrawer.Add(Language.GetLang("LANG_OWNER") + ":", oGEOwner);
 		oDrawer.Draw(this, new VO.Point(5, XSharp.RT.Functions.IVarGet(__Usual.ToObject(this.CanvasArea), "Top") - 10));
 		oGEOwner.SetDefaultVal();

@@ -126,6 +126,24 @@ public class TenderChooseOccurrencsDialog : ResizableDialog
 	protected GUIElementCollection oGEC;
 
 	/// <summary>
+	/// The owner restriction box of the choose dialogs: no restriction (the default), not set, then the
+	/// project's article owners.
+	/// </summary>
+	internal static GUIElementComboBox NewOwnerComboBox(Project oProject)
+	{
+		__Array aOwners = new __Array(new __Usual[] {
+			(__Usual)new __Array(new __Usual[] { Language.GetLang("LANG_NO_RESTRICTION") }),
+			(__Usual)new __Array(new __Usual[] { Language.GetLang("LANG_NOT_SET") }) });
+		if (oProject.ArticleOwner != null)
+		{
+			aOwners = Library_XSharp.Functions.ArrayMerge(aOwners, oProject.ArticleOwner);
+		}
+		GUIElementComboBox oGEOwner = new GUIElementComboBox(aOwners, 5);
+		oGEOwner.DefaultVal = Language.GetLang("LANG_NO_RESTRICTION");
+		return oGEOwner;
+	}
+
+	/// <summary>
 	/// TenderChooseOccurrencsDialog(oOwner, oProject, oTender): the owner restriction, one radio
 	/// group per article priority (set from the tender's priorities) and the room search above the
 	/// tender's articles to purchase as a checkbox list over the room occurrences of the selected
@@ -136,7 +154,7 @@ public class TenderChooseOccurrencsDialog : ResizableDialog
 	{
 		DynamicGUIDrawer oDrawer;
 		GUIElementRadio oGERadio;
-		__Array aOwners, aPO, aTP;
+		__Array aPO, aTP;
 		uint nI;
 		string cType;
 
@@ -145,15 +163,7 @@ public class TenderChooseOccurrencsDialog : ResizableDialog
 		Size = new VO.Dimension(800, 700);
 		oDrawer = new DynamicGUIDrawer();
 
-		aOwners = new __Array(new __Usual[] {
-			(__Usual)new __Array(new __Usual[] { Language.GetLang("LANG_NO_RESTRICTION") }),
-			(__Usual)new __Array(new __Usual[] { Language.GetLang("LANG_NOT_SET") }) });
-		if (this.oProject.ArticleOwner != null)
-		{
-			aOwners = Library_XSharp.Functions.ArrayMerge(aOwners, this.oProject.ArticleOwner);
-		}
-		oGEOwner = new GUIElementComboBox(aOwners, 5);
-		oGEOwner.DefaultVal = Language.GetLang("LANG_NO_RESTRICTION");
+		oGEOwner = NewOwnerComboBox(this.oProject);
 		oDrawer.Add(Language.GetLang("LANG_OWNER") + ":", oGEOwner);
 
 		// One group per project priority, in the order of oProject.ArticlePriorities, which

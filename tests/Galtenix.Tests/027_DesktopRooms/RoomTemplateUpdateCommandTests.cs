@@ -99,7 +99,6 @@ namespace Galtenix.Tests.DesktopRooms
                     PurchaseTabArticleTests.WriteWorkbook(file, "Templates", 1, rows.Prepend(header).ToArray());
                     var boxes = new List<VO.TextBox>();
                     var log = "";
-                    VO.StandardFileDialog.Answer = _ => file;
                     VO.TextBox.Answer = box => { boxes.Add(box); return VOGUIClasses.Functions.BOXREPLYOKAY; };
                     LegacyDialog.Open(() => new RoomTemplateUpdateCommand(new Mediator("rooms"), user).Execute(null), dialog =>
                     {
@@ -126,7 +125,6 @@ namespace Galtenix.Tests.DesktopRooms
             finally
             {
                 listener.Unsubscribe();
-                VO.StandardFileDialog.Answer = null;
                 VO.TextBox.Answer = null;
                 ProjectBase.CurrentInstance = previousProject;
                 File.Delete(file);

@@ -708,7 +708,6 @@ public class TdbViewWindowTests
             }
             finally
             {
-                VO.TextBox.Answer = null;
                 File.Delete(file);
             }
         });
