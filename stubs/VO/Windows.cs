@@ -272,7 +272,7 @@ namespace VO
         }
 
         /// <summary>
-        /// Runs the window's public method of the name that takes no arguments (or a params array); with
+        /// Runs the window's public method of the name that takes no arguments (or a params array of any element type, empty); with
         /// lNilArguments a method with parameters is also run, each NIL (null, its default, or zero) as
         /// VO's Send passes them. NIL when the window has no such method.
         /// </summary>
@@ -288,8 +288,8 @@ namespace VO
                 var p = m.GetParameters();
                 if (p.Length == 0)
                     return new __Usual(m.Invoke(this, null));
-                if (p.Length == 1 && p[0].ParameterType == typeof(__Usual[]))
-                    return new __Usual(m.Invoke(this, new object[] { new __Usual[0] }));
+                if (p.Length == 1 && p[0].ParameterType.IsArray && (p[0].ParameterType == typeof(__Usual[]) || p[0].IsDefined(typeof(ParamArrayAttribute), false)))
+                    return new __Usual(m.Invoke(this, new object[] { System.Array.CreateInstance(p[0].ParameterType.GetElementType(), 0) }));
                 oWithArguments ??= m;
             }
             if (!lNilArguments || oWithArguments == null)

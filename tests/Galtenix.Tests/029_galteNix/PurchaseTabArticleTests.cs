@@ -759,13 +759,14 @@ public class PurchaseTabArticleTests
     /// <summary>
     /// J071: in the purchase view as the client opens it, the offer chosen in the purchase tree, its article page chosen and
     /// its offered article double-clicked open the offered article's window: a price correction added from its price
-    /// corrections' menu (Add) and lifetime costs generated for two years from its lifetime costs' menu are saved.
+    /// corrections' menu (Add) and lifetime costs generated for two years from its lifetime costs' menu are saved; the
+    /// manufacturer chosen with the detail pane's button, then cleared with its clear button, is saved on each close.
     /// </summary>
     [Fact]
     public void An_offered_articles_price_correction_is_added_and_its_lifetime_costs_generated_from_their_menus()
     {
         using var fixture = new Fixture();
-        fixture.Executer.ExecuteNonQuery("INSERT INTO lifetimecost_category (name, no) VALUES ('Service2931', 1)", new ParamDictionary());
+        fixture.Executer.ExecuteNonQuery("INSERT INTO lifetimecost_category (name, no) VALUES ('Service2931', 1); INSERT INTO supplier (supplier_id, name) VALUES (2932, 'Armchair Co')", new ParamDictionary());
         fixture.Project.User.TenderRights = PermissionLevel.FullAccess; // the two lists' menus are for full access
         ProjectBase.CurrentInstance = fixture.Project;
         try
@@ -773,11 +774,16 @@ public class PurchaseTabArticleTests
             var articles = (OfferedArticleListWindow)OffersArticlePage();
             Assert.True((bool)articles.ListView.SelectItem(1));
             var corrected = new List<string>();
+            const string Manufacturer = "SELECT manufacturer_id FROM offered_article WHERE offered_article_id = 2931";
+            VO.TextBox.Answer = box => VOGUIClasses.Functions.BOXREPLYYES; // save the changes as the window closes
 
-            VO.DialogWindow.Answer = dialog => // the amount (the correction) or the years (the generation), then OK
+            VO.DialogWindow.Answer = dialog => // the manufacturer, the amount (the correction) or the years (the generation), then OK
             {
+                if (dialog is SelectSupplierDialog suppliers)
+                    suppliers.ListView.SelectItem(Enumerable.Range(1, suppliers.ListView.ItemCount).Single(n => FirstRow(suppliers.ListView, n)[0] == "Armchair Co"));
                 var controls = dialog.GetAllChildren().Select(c => XSharp.__Usual.ToObject(c)).ToList();
-                controls.OfType<VO.SingleLineEdit>().First().Value = dialog is DynamicDrawerDBRecordDialog ? 25 : 2;
+                if (dialog is not SelectSupplierDialog)
+                    controls.OfType<VO.SingleLineEdit>().First().Value = dialog is DynamicDrawerDBRecordDialog ? 25 : 2;
                 controls.OfType<VO.PushButton>().Single(b => b.NameSym.ToString() == "OKBUTTON").Click();
             };
             LegacyDialog.Open(() => articles.ListViewMouseButtonDoubleClick(new VO.ListViewMouseEvent { Control = articles.ListView }), shown =>
@@ -790,14 +796,22 @@ public class PurchaseTabArticleTests
                     list.MenuCommand(new VO.MenuCommandEvent(menu, menu.GetItemID(item), list));
                     corrected.Add(FirstRow(articles.ListView)[10].Trim()); // the page's corrected price, as the owner's NOTIFY leaves it
                 }
+                ((VO.PushButton)((VO.Window)window.GetPaneClient(1)).GetControl("ChooseManufacturer")).Click();
             });
             Assert.Equal(new[] { "65.00", "90.00", "90.00" }, corrected); // 40 corrected by 25, then by 25 again
+            Assert.Equal(2932, fixture.Executer.ExecuteScalar(Manufacturer, new ParamDictionary())); // saved as the window closed
+
+            LegacyDialog.Open(() => articles.ListViewMouseButtonDoubleClick(new VO.ListViewMouseEvent { Control = articles.ListView }),
+                shown => ((VO.PushButton)((VO.Window)((OfferedArticleDetailViewWindow)shown).GetPaneClient(1)).GetControl("ClearChooseManufacturer")).Click());
+            Assert.Null(fixture.Executer.ExecuteScalar(Manufacturer, new ParamDictionary()));
         }
         finally
         {
             VO.DialogWindow.Answer = null;
+            VO.TextBox.Answer = null;
             ProjectBase.CurrentInstance = null;
-            fixture.Executer.ExecuteNonQuery("DELETE FROM lifetimecost_category WHERE name = 'Service2931'", new ParamDictionary());
+            fixture.Executer.ExecuteNonQuery("DELETE FROM lifetimecost_category WHERE name = 'Service2931'; UPDATE offered_article SET manufacturer_id = NULL WHERE offered_article_id = 2931; " +
+                "DELETE FROM supplier WHERE supplier_id = 2932", new ParamDictionary());
         }
 
         Assert.Equal(50m, fixture.Executer.ExecuteScalar("SELECT sum(value) FROM price_correction WHERE offered_article_id = 2931", new ParamDictionary()));
