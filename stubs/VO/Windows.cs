@@ -272,9 +272,9 @@ namespace VO
         }
 
         /// <summary>
-        /// Runs the window's public method of the name that takes no arguments (or a params array of any element type, empty); with
-        /// lNilArguments a method with parameters is also run, each NIL (null, its default, or zero) as
-        /// VO's Send passes them. NIL when the window has no such method.
+        /// Runs the window's public method of the name that takes no arguments (or a params array of any
+        /// element type, handed empty); with lNilArguments a method with parameters is also run, each NIL
+        /// (null, its default, or zero) as VO's Send passes them. NIL when the window has no such method.
         /// </summary>
         private __Usual SendByName(string cName, bool lNilArguments = false)
         {
@@ -288,7 +288,7 @@ namespace VO
                 var p = m.GetParameters();
                 if (p.Length == 0)
                     return new __Usual(m.Invoke(this, null));
-                if (p.Length == 1 && p[0].ParameterType.IsArray && (p[0].ParameterType == typeof(__Usual[]) || p[0].IsDefined(typeof(ParamArrayAttribute), false)))
+                if (p.Length == 1 && (p[0].ParameterType == typeof(__Usual[]) || p[0].IsDefined(typeof(ParamArrayAttribute), false)))
                     return new __Usual(m.Invoke(this, new object[] { System.Array.CreateInstance(p[0].ParameterType.GetElementType(), 0) }));
                 oWithArguments ??= m;
             }
