@@ -84,11 +84,11 @@ namespace Integration.IFCImport.Systems.ClassificationSuggestions
                 return ifcType != null ? (IfcObjectDefinition)ifcType : ifcInstance;
             }
 
-            // When the list is empty, All returns true and the type is returned even if it is
-            // null. This can only happen when the property list itself is empty.
+            // When the list is empty, All returns true and the type is preferred, falling back to
+            // the instance when the type is null. This can only happen when the property list itself is empty.
             if (attrConfigs.All(a => a.Type == TdbImportComponentAttributeConfiguration.ConfigurationAttributeType.Type))
             {
-                return ifcType;
+                return ifcType != null ? (IfcObjectDefinition)ifcType : ifcInstance;
             }
 
             return ifcInstance;
