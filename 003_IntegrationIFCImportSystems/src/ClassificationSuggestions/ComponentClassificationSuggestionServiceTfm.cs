@@ -299,7 +299,7 @@ namespace Integration.IFCImport.Systems.ClassificationSuggestions
           return new ClassificationSuggestion("DU", "DB");
         // The name check is the last test and only runs when no fire rating is set and IsExternal
         // is not true.
-        if(typeOrInstance.Name.ToString().ToUpper().Contains("YTTER"))
+        if(typeOrInstance.Name != null && typeOrInstance.Name.ToString().ToUpper().Contains("YTTER"))
           return new ClassificationSuggestion("DU", "DB");
         // No hint was found, so all door codes are offered.
         return new ClassificationSuggestion("DI", "DB", "DF", "DU");

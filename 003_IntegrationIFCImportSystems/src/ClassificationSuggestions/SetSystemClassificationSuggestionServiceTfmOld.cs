@@ -92,7 +92,7 @@ namespace Integration.IFCImport.Systems.ClassificationSuggestions
 
                 // The name is upper-cased before the search, so "ytter" in any casing marks the
                 // door as external even without the property.
-                if (type.GetExPropertyBoolValue(chosenProperties[1]) || type.Name.ToString().ToUpper().Contains("YTTER"))
+                if (type.GetExPropertyBoolValue(chosenProperties[1]) || (type.Name != null && type.Name.ToString().ToUpper().Contains("YTTER")))
                 {
                     res.SystemClassificationSuggestion = "235"; // Utvendig dør
                     return;

@@ -65,7 +65,7 @@ namespace Integration.IFCImport.Systems.ClassificationSuggestions
 
                 // The name is upper-cased before the search, so "ytter" in any casing counts as
                 // external even when IsExternal is false or absent.
-                if (type.GetExPropertyBoolValue("Pset_DoorCommon.IsExternal") || type.Name.ToString().ToUpper().Contains("YTTER"))
+                if (type.GetExPropertyBoolValue("Pset_DoorCommon.IsExternal") || (type.Name != null && type.Name.ToString().ToUpper().Contains("YTTER")))
                 {
                     res.SystemClassificationSuggestion = "234";
                     return;
