@@ -217,6 +217,8 @@ namespace Integration.IFCImport.Systems.ImportConfiguration
 			// Marked loaded before adding, so the clone does not read its new, empty record and
 			// the copies are not doubled.
 			cloned.attributeConfigurationsLoaded = true;
+			cloned.instanceAttributes.CollectionChanged += cloned.Attributes_CollectionChanged;
+			cloned.typeAttributes.CollectionChanged += cloned.Attributes_CollectionChanged;
 
 			// Reading the properties here forces this instance to load its own rules before
 			// copying.
