@@ -106,6 +106,7 @@ namespace Integration.IFCImport.Systems.ImportConfiguration
 			{
 				componentConfigurationsLoaded = true
 			};
+			cloned.componentConfigurations.CollectionChanged += cloned.ComponentConfigurations_CollectionChanged;
 
 			foreach (TdbImportComponentConfiguration config in ComponentConfigurations)
 			{
