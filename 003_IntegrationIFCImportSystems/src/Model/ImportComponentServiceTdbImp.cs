@@ -47,13 +47,13 @@ namespace Integration.IFCImport.Systems.Model {
             }
 
             // NAME is skipped because the component already got its name when it was created. The
-            // bool result is not passed on, so only the save result below decides success.
-            SetValues(logger, tdbComponent, importConfiguration, new List<string> {"NAME"}, instances1, importType);
+            // bool result is kept, so a failed field save also makes the method report failure.
+            var valuesSaved = SetValues(logger, tdbComponent, importConfiguration, new List<string> {"NAME"}, instances1, importType);
             tdbComponent.ClassificationRec = ((ImportComponentClassificationTdbImp)classification).Source;
             // One GUID per instance, in input order, so the saved component can be traced back to
             // every IFC object it stands for.
             var ifcGuids = instances1.Select(instance => instance.GlobalId.ToString()).ToArray();
-            return tdbComponent.SaveAndUpdateGuids(ifcGuids);
+            return tdbComponent.SaveAndUpdateGuids(ifcGuids) && valuesSaved;
         }
 
         private bool SetValues(MidafenImportLogger logger,
