@@ -427,6 +427,7 @@ namespace Integration.IFCImport.Systems.ViewModel
                         otherComponent.RefreshExisting();
 
                 Notify("Classification");
+                Notify("ClassificationSuggestions");
                 Notify("Name");
                 Notify("IsExisting");
                 Notify("IsNew");
