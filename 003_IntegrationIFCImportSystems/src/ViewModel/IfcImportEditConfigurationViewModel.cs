@@ -178,8 +178,9 @@ namespace Integration.IFCImport.Systems.ViewModel
                         this.selectedComponentConfigurationViewModel.IfcClassesList.FirstOrDefault();
 
                     // An attribute is preselected only when exactly one of the two lists has
-                    // entries. When both or neither do, the previous attribute selections stay as
-                    // they were, even if they belong to another component.
+                    // entries. When both or neither do, both attribute selections are cleared.
+                    this.SelectedInstanceAttributeViewModel = null;
+                    this.SelectedTypeAttributeViewModel = null;
                     if (this.SelectedComponentConfigurationViewModel.InstanceAttributeViewModels.Count > 0
                         && this.SelectedComponentConfigurationViewModel.TypeAttributeViewModels.Count == 0)
                     {
@@ -552,7 +553,7 @@ namespace Integration.IFCImport.Systems.ViewModel
 
         private bool CanRemoveIfcClass(object param)
         {
-            return this.selectedIfcClassNameViewModel != null;
+            return this.selectedComponentConfigurationViewModel != null && this.selectedIfcClassNameViewModel != null;
         }
 
         private bool CanRemoveImportConfiguration(object param)
@@ -625,11 +626,14 @@ namespace Integration.IFCImport.Systems.ViewModel
             this.selectedImportConfigurationViewModel.Delete();
             this.importConfigurationViewModels.Remove(this.selectedImportConfigurationViewModel);
 
-            // When the last configuration is removed the selection is not cleared, so it still
-            // points to the deleted item.
+            // When the last configuration is removed the selection is cleared.
             if (this.importConfigurationViewModels.Count > 0)
             {
                 this.SelectedImportConfigurationViewModel = this.importConfigurationViewModels[0];
+            }
+            else
+            {
+                this.SelectedImportConfigurationViewModel = null;
             }
 
             this.Notify("ComponentConfigurationViewModels");
