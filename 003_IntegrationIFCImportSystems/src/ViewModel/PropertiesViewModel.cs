@@ -67,10 +67,11 @@ namespace Integration.IFCImport.Systems.ViewModel
         public void SetCurrentConfiguration(TdbImportConfiguration configuration)
         {
             this.importConfiguration = configuration;
-            // The returned list is dropped here, so Properties keeps its old rows until
-            // UpdateProperties runs again.
-            this.BuildProperties();
-            this.Notify("Properties");
+            // Rows on display are rebuilt so they reflect the new configuration.
+            if (this.properties != null)
+            {
+                this.UpdateProperties();
+            }
         }
 
         public void ClearProperties()
