@@ -129,8 +129,7 @@ namespace Integration.IFCImport.Systems.ViewModel
                 if (this.values != null)
                 {
                     // Each value is followed by ", ", so the text ends with a trailing separator.
-                    // The first value passed to the constructor is not in this list and is not
-                    // shown once values exist.
+                    // The first value passed to the constructor is the first entry in this list.
                     StringBuilder x = new StringBuilder();
                     foreach (object val in this.values)
                     {
@@ -161,7 +160,7 @@ namespace Integration.IFCImport.Systems.ViewModel
 
             if (this.values == null)
             {
-                this.values = new List<object>();
+                this.values = new List<object> { this.value };
             }
 
             // Duplicates are kept out so each distinct value is listed once.
