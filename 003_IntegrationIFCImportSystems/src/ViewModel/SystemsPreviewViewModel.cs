@@ -173,100 +173,116 @@ namespace Integration.IFCImport.Systems.ViewModel
                 throw new System.ArgumentException("The parameter should not be null. The issue will be reported.", "newSystem");
             }
 
-            this.importSystems.Add(newSystem);
-            this.previewElements.Add(newSystem);
-            // Only included systems start expanded; this must be set before their components are
-            // inserted below them.
-            newSystem.IsExpanded = newSystem.IsIncluded;
-            this.AddOrRemoveComponentsToPreviewList(newSystem);
-            // Subscribed after the first insert, so changes to the system's components from then
-            // on keep the flat list in step.
-            newSystem.ImportComponents.CollectionChanged += this.ImportComponentsChanged;
+            lock (this.lockObject)
+            {
+                this.importSystems.Add(newSystem);
+                this.previewElements.Add(newSystem);
+                // Only included systems start expanded; this must be set before their components are
+                // inserted below them.
+                newSystem.IsExpanded = newSystem.IsIncluded;
+                this.AddOrRemoveComponentsToPreviewList(newSystem);
+                // Subscribed after the first insert, so changes to the system's components from then
+                // on keep the flat list in step.
+                newSystem.ImportComponents.CollectionChanged += this.ImportComponentsChanged;
+            }
         }
 
         public void ClearImportSystems()
         {
-            foreach (SystemViewModel system in this.importSystems)
+            lock (this.lockObject)
             {
-                // Handlers are unhooked so the removed systems no longer update this list.
-                system.ImportComponents.CollectionChanged -= this.ImportComponentsChanged;
+                foreach (SystemViewModel system in this.importSystems)
+                {
+                    // Handlers are unhooked so the removed systems no longer update this list.
+                    system.ImportComponents.CollectionChanged -= this.ImportComponentsChanged;
+                }
+
+                this.importSystems.Clear();
+                this.previewElements.Clear();
             }
 
-            this.importSystems.Clear();
-            this.previewElements.Clear();
             this.Notify("PreviewElements");
         }
 
         public void RemoveSystem(SystemViewModel system)
         {
-            this.importSystems.Remove(system);
-            this.previewElements.Remove(system);
-            foreach (ComponentViewModel component in system.ImportComponents)
+            lock (this.lockObject)
             {
-                this.previewElements.Remove(component);
-            }
+                this.importSystems.Remove(system);
+                this.previewElements.Remove(system);
+                foreach (ComponentViewModel component in system.ImportComponents)
+                {
+                    this.previewElements.Remove(component);
+                }
 
-            system.ImportComponents.CollectionChanged -= this.ImportComponentsChanged;
+                system.ImportComponents.CollectionChanged -= this.ImportComponentsChanged;
+            }
         }
 
         private void AddOrRemoveComponentsToPreviewList(SystemViewModel forSystem)
         {
-            if (forSystem.IsExpanded)
+            lock (this.lockObject)
             {
-                // Components go directly after their system, in order; this relies on the system
-                // already being in the list.
-                int insertIndex = this.previewElements.IndexOf(forSystem);
-                foreach (ComponentViewModel component in forSystem.ImportComponents)
+                if (forSystem.IsExpanded)
                 {
-                    insertIndex++;
-                    this.previewElements.Insert(insertIndex, component);
+                    // Components go directly after their system, in order; this relies on the system
+                    // already being in the list.
+                    int insertIndex = this.previewElements.IndexOf(forSystem);
+                    foreach (ComponentViewModel component in forSystem.ImportComponents)
+                    {
+                        insertIndex++;
+                        this.previewElements.Insert(insertIndex, component);
+                    }
                 }
-            }
-            else
-            {
-                foreach (ComponentViewModel component in forSystem.ImportComponents)
+                else
                 {
-                    this.previewElements.Remove(component);
+                    foreach (ComponentViewModel component in forSystem.ImportComponents)
+                    {
+                        this.previewElements.Remove(component);
+                    }
                 }
             }
         }
 
         private void ImportComponentsChanged(object sender, NotifyCollectionChangedEventArgs args)
         {
-            if (args.NewItems != null && args.NewItems.Count > 0)
+            lock (this.lockObject)
             {
-                foreach (ComponentViewModel component in args.NewItems)
+                if (args.NewItems != null && args.NewItems.Count > 0)
                 {
-                    SystemViewModel system = component.ImportSystem;
-                    if (system.IsExpanded)
+                    foreach (ComponentViewModel component in args.NewItems)
                     {
-                        // find preview element after which this component should be inserted
-                        int insertIndex = 1;
-                        if (
-                            // no instances in list after system
-                            !system.ImportComponents.Any()
-                            ||
-                            (system.ImportComponents.Count == 1
-                            && system.ImportComponents.Last() == component))
+                        SystemViewModel system = component.ImportSystem;
+                        if (system.IsExpanded)
                         {
-                            insertIndex += this.previewElements.IndexOf(system);
-                        }
-                        else
-                        {
-                            insertIndex += this.previewElements.IndexOf(
-                                 system.ImportComponents.TakeWhile(x => x != component).Last());
-                        }
+                            // find preview element after which this component should be inserted
+                            int insertIndex = 1;
+                            if (
+                                // no instances in list after system
+                                !system.ImportComponents.Any()
+                                ||
+                                (system.ImportComponents.Count == 1
+                                && system.ImportComponents.Last() == component))
+                            {
+                                insertIndex += this.previewElements.IndexOf(system);
+                            }
+                            else
+                            {
+                                insertIndex += this.previewElements.IndexOf(
+                                     system.ImportComponents.TakeWhile(x => x != component).Last());
+                            }
 
-                        this.previewElements.Insert(insertIndex, component);
+                            this.previewElements.Insert(insertIndex, component);
+                        }
                     }
                 }
-            }
 
-            if (args.OldItems != null && args.OldItems.Count > 0)
-            {
-                foreach (ComponentViewModel component in args.OldItems)
+                if (args.OldItems != null && args.OldItems.Count > 0)
                 {
-                    this.previewElements.Remove(component);
+                    foreach (ComponentViewModel component in args.OldItems)
+                    {
+                        this.previewElements.Remove(component);
+                    }
                 }
             }
         }
