@@ -44,6 +44,7 @@ namespace Domain.DynGui
         private int labelShow;
         private object[] oldDataEnum;
         private int oldGuiNumber;
+        private bool hasOldGuiNumber;
         private FieldDataType oldType;
         private int ownerAlignment;
         private bool readOnly;
@@ -126,9 +127,9 @@ namespace Domain.DynGui
         public object[] DataEnum
         {
             // Returns a fresh array on each read, so editing the result never changes the cache.
-            // This throws while dataEnum is null, which is the state a field built with the
+            // This returns null while dataEnum is null, which is the state a field built with the
             // single-argument constructor starts in.
-            get { return dataEnum.ToArray(); }
+            get { return dataEnum?.ToArray(); }
             // Compares old and new content item by item and marks the field changed only when they
             // differ. Reassigning the same values therefore raises no notification.
             set
@@ -212,7 +213,7 @@ namespace Domain.DynGui
                     case 4:
                         {
                             var newEnum = new List<object>() { string.Empty };
-                            newEnum.AddRange(DataEnum);
+                            newEnum.AddRange(DataEnum ?? Array.Empty<object>());
                             return newEnum;
                         }
                     default:
@@ -591,10 +592,11 @@ namespace Domain.DynGui
                 // Remembers the value loaded from the database, but only on the first change of an
                 // existing field. Later changes keep that first value until ResetOldProperties
                 // runs, and new fields never record it.
-                if (!IsNew && oldGuiNumber == 0)
+                if (!IsNew && !hasOldGuiNumber)
                 {
                     // only set oldGuiNumber the very first time it is changed
                     oldGuiNumber = guiNumber;
+                    hasOldGuiNumber = true;
                 }
 
                 guiNumber = value;
@@ -1095,8 +1097,7 @@ namespace Domain.DynGui
             DefaultLogic = field.DefaultLogic;
             DefaultNumber = field.DefaultNumber;
             DefaultText = field.DefaultText;
-            // Throws if the source field has a null dataEnum, because the DataEnum getter calls
-            // ToArray on it.
+            // A null dataEnum on the source field is copied as null.
             DataEnum = field.DataEnum;
             // Shares the source's array instance instead of cloning it.
             EnabledDisabledBy = field.EnabledDisabledBy;
@@ -1148,6 +1149,7 @@ namespace Domain.DynGui
         {
             oldDataEnum = null;
             oldGuiNumber = 0;
+            hasOldGuiNumber = false;
             oldType = FieldDataType.Unknown;
         }
 
