@@ -260,6 +260,7 @@ namespace Domain.DynGui
             FlagNo = flag.FlagNo;
             Name = flag.Name;
             Enabled = flag.Enabled;
+            Placement = flag.Placement;
             Template = flag.Template;
 
             // Each source group is copied into a new group created on this flag. The source's
