@@ -32,13 +32,13 @@ public class ODataCombinationFilterTests
     }
 
     [Fact]
-    public void An_invalid_later_filter_or_an_or_group_makes_the_combination_invalid()
+    public void An_invalid_later_filter_makes_the_combination_invalid_and_an_or_group_joins_with_or()
     {
         var withInvalid = new ODataCombinationFilter(new[] { new Filter("a eq 1"), new Filter("b", valid: false) }, ODataCombinationFilter.LogicalOperator.And);
         var orGroup = new ODataCombinationFilter(new[] { new Filter("a eq 1"), new Filter("b eq 2") }, ODataCombinationFilter.LogicalOperator.Or);
 
         Assert.False(withInvalid.IsValid);
-        Assert.False(orGroup.IsValid);
-        Assert.Equal(string.Empty, orGroup.ToString());
+        Assert.True(orGroup.IsValid);
+        Assert.Equal("a eq 1 or b eq 2", orGroup.ToString());
     }
 }

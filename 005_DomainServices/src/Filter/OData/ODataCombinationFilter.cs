@@ -38,14 +38,12 @@ namespace Domain.Services.Filter.OData
         /// </summary>
         private sealed class FilterSummary
         {
-            public FilterSummary(string initialQuery)
+            public FilterSummary(IODataFilter first)
             {
-                Query = initialQuery;
-                IsValid = true;
-                // Both start as null so that the first non-null value found among the later
-                // filters wins.
-                SupportedOperators = null;
-                FilterOperator = null;
+                Query = first.ToString();
+                IsValid = first.IsValid;
+                SupportedOperators = first.SupportedOperators;
+                FilterOperator = first.FilterOperator;
             }
 
             private FilterSummary(FilterSummary current, string operatorString, IODataFilter filter)
@@ -53,8 +51,7 @@ namespace Domain.Services.Filter.OData
                 // A single invalid filter makes the whole combination invalid.
                 IsValid = current.IsValid && filter.IsValid;
                 Query = current.Query + " " + operatorString + " " + filter.ToString();
-                // Only filters after the first are consulted, because the seed summary starts with
-                // null here instead of taking the first filter's values.
+                // The first non-null value wins, starting from the values the seed summary holds.
                 SupportedOperators = current.SupportedOperators ?? filter.SupportedOperators;
                 FilterOperator = current.FilterOperator ?? filter.FilterOperator;
             }
@@ -106,7 +103,10 @@ namespace Domain.Services.Filter.OData
                 case LogicalOperator.And:
                     operatorString = "and";
                     break;
-                // Any operator other than And marks the filter invalid and returns an empty
+                case LogicalOperator.Or:
+                    operatorString = "or";
+                    break;
+                // Any other operator marks the filter invalid and returns an empty
                 // string.
                 default:
                     IsValid   = false;
@@ -116,9 +116,9 @@ namespace Domain.Services.Filter.OData
             var first = filtersArray.First();
             var rest  = filtersArray.Skip(1);
 
-            // The first filter's IsValid is never checked; the summary starts as valid. Three
+            // The summary starts from the first filter's values. Three
             // filters A, B and C give "A and B and C".
-            var summary = rest.Aggregate(new FilterSummary(first.ToString()), (sum, filter) => sum.Add(operatorString, filter));
+            var summary = rest.Aggregate(new FilterSummary(first), (sum, filter) => sum.Add(operatorString, filter));
 
             IsValid = summary.IsValid;
             SupportedOperators = summary.SupportedOperators;
