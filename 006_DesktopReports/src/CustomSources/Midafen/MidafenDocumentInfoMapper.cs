@@ -92,7 +92,7 @@ namespace Desktop.Reports.CustomSources.Midafen
 				Value("file_path")
 					.WithLabelConstant("LANG_FILE_PATH")
 					.AsReadOnly()
-					.WithAttributeType(new AttributeType(AttributeStorageType.STRING, AttributeDataType.NUMBER));
+					.WithAttributeType(AttributeDataType.TEXT);
 				
 				Value("project_id")
 					.WithLabelConstant("LANG_PROJECT_ID")
