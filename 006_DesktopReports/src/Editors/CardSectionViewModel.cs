@@ -112,8 +112,8 @@ namespace Desktop.Reports.Editors
                 if (cardSection.Properties.First().Label != null) { return cardSection.Properties.First().Label.Value.TranslateOrGetValue(); }
 
                 // Set specific, non-translatable labels for special properties
-                if (cardSection.Properties.First().Value.PropertyId == "note") { return Languages.Language.GetLang("LANG_NOTE"); }; // Content of 'note' is always the same, NOT translatable
-                if (cardSection.Properties.First().Value.DataType == "qr") { return Languages.Language.GetLang("LANG_QR_CODE"); };
+                if (cardSection.Properties.First().Value != null && cardSection.Properties.First().Value.PropertyId == "note") { return Languages.Language.GetLang("LANG_NOTE"); }; // Content of 'note' is always the same, NOT translatable
+                if (cardSection.Properties.First().Value != null && cardSection.Properties.First().Value.DataType == "qr") { return Languages.Language.GetLang("LANG_QR_CODE"); };
 
                 // Fall through - No specific label could be found
             }
@@ -123,8 +123,8 @@ namespace Desktop.Reports.Editors
             {
                 // With several properties, the labels are joined and cut to 35 characters, e.g.
                 // "Name, Date, Location, Responsible person" becomes a truncated text ending in
-                // "...". Every property must have a Label here.
-                return cardSection.Properties.Select(x => x.Label.Value.Value.TranslateOrGetValue()).JoinNoEmpty(", ").Truncate(35, "...");
+                // "...". Properties without a Label are skipped.
+                return cardSection.Properties.Where(x => x.Label != null).Select(x => x.Label.Value.Value.TranslateOrGetValue()).JoinNoEmpty(", ").Truncate(35, "...");
             }
 
             return string.Empty;
