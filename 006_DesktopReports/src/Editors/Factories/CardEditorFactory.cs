@@ -88,14 +88,14 @@ public class CardEditorFactory : EditorFactoryBase
                 return ReportUtils.TranslateOrGetValue(((LabelDto)CardSection.Properties.First().Label).Value);
             }
 
-            // Unlike DetermineEditable, this reads Value without a null check, so a single
-            // property with neither label nor value throws here.
-            if (CardSection.Properties.First().Value.PropertyId == "note")
+            // As in DetermineEditable, a single property with neither label nor value gets no
+            // fixed label here.
+            if (CardSection.Properties.First().Value?.PropertyId == "note")
             {
                 return Language.GetLang("LANG_NOTE");
             }
 
-            if (CardSection.Properties.First().Value.DataType == "qr")
+            if (CardSection.Properties.First().Value?.DataType == "qr")
             {
                 return Language.GetLang("LANG_QR_CODE");
             }
