@@ -82,9 +82,8 @@ public class FileTableEditorFactory : TableEditorFactory
             var filter = filterVm.CreateODataFilter(resourceType);
             if (filter != null && filter.IsValid)
             {
-                // The filter goes to the content section's data while the sort order goes to the
-                // inlined section's data.
-                contentSection.Data.Filter = new ODataFilterStringDto(filter.ToString());
+                // The filter and the sort order both go to the inlined section's data.
+                inlinedSection.Data.Filter = new ODataFilterStringDto(filter.ToString());
             }
 
             inlinedSection.Data.OrderBy = filterVm.GenerateOrderBy();
