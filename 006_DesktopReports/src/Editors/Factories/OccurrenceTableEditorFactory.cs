@@ -65,7 +65,7 @@ public class OccurrenceTableEditorFactory : TableEditorFactory
             var formatInfo =  System.Globalization.CultureInfo.InvariantCulture.DateTimeFormat;
             // Stored in the invariant universal sortable pattern, for example 2020-01-31
             // 00:00:00Z, so the value does not depend on the user's culture.
-            var selectedDate = viewModel.SelectedDate.ToString(formatInfo.UniversalSortableDateTimePattern);
+            var selectedDate = viewModel.SelectedDate.ToUniversalTime().ToString(formatInfo.UniversalSortableDateTimePattern);
             SetChangesFromDate(selectedDate);
         }
     }
