@@ -28,7 +28,7 @@ namespace Torvoza.Galtenix.Settings.Model.Persisters
             for (var i = 0; i < this.mapping.Columns.Count(); i++)
             {
                 var col = this.mapping.Columns.ElementAt(i);
-                if (col.IsA<KeySettingsColumn>())
+                if (!col.IsA<MultiSelectSettingsColumn>() && col.IsA<KeySettingsColumn>())
                 {
                     // Original values are used so a key edited before deleting still finds the
                     // stored row.

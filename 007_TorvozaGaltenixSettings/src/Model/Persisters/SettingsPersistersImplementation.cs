@@ -496,7 +496,7 @@ namespace Torvoza.Galtenix.Settings.Model.Persisters
             for (var i = 0; i < mapping.Columns.Count(); i++)
             {
                 var column = mapping.Columns.ElementAt(i);
-                if (column.IsA<KeySettingsColumn>())
+                if (!column.IsA<MultiSelectSettingsColumn>() && column.IsA<KeySettingsColumn>())
                 {
                     var val = row.OriginalValues.ElementAt(i);
                     parameters.Add(column.GetParameterFor(val));
