@@ -92,7 +92,7 @@ namespace Torvoza.Galtenix.Settings.Model
                             var key = cursor.FieldGetObjectByName(column.ColumnName).ToString();
                             // Pick-list cells hold the label, not the stored data; a key missing
                             // from the list gives an empty string.
-                            var value = ((ComboSettingsColumn)column).Values.FirstOrDefault(v => v.Data == key);
+                            var value = ((SettingsColumnDecorator)column).As<ComboSettingsColumn>().Values.FirstOrDefault(v => v.Data == key);
                             cells.Add(value != null ? value.Label : string.Empty);
                         }
                         else
@@ -100,7 +100,7 @@ namespace Torvoza.Galtenix.Settings.Model
                             var value = cursor.FieldGetObjectByName(column.ColumnName);
                             // Array values are joined with commas, e.g. {1, 2} becomes "1,2"; a
                             // DBNull cell gives its ToString text.
-                            cells.Add(value.GetType().IsArray ? string.Join(",", (object[])value) : value.ToString());
+                            cells.Add(value.GetType().IsArray ? string.Join(",", ((Array)value).Cast<object>()) : value.ToString());
                         }
                     }
 

@@ -39,7 +39,7 @@ namespace Torvoza.Galtenix.Settings.Model.Persisters
                         var label = row.Values.ElementAt(i);
                         // A combo cell holds the label shown to the user, and the stored data is
                         // looked up by that label. First throws when no label matches.
-                        var val = ((ComboSettingsColumn)column).Values.First(v => v.Label == label);
+                        var val = ((SettingsColumnDecorator)column).As<ComboSettingsColumn>().Values.First(v => v.Label == label);
                         parameters.Add(column.GetParameterFor(val.Data));
                     }
                     else
@@ -111,7 +111,7 @@ namespace Torvoza.Galtenix.Settings.Model.Persisters
                     if (column.IsA<ComboSettingsColumn>())
                     {
                         var label = row.Values.ElementAt(i);
-                        var val = ((ComboSettingsColumn)column).Values.First(v => v.Label == label);
+                        var val = ((SettingsColumnDecorator)column).As<ComboSettingsColumn>().Values.First(v => v.Label == label);
                         parameters.Add(column.GetParameterFor(val.Data));
                     }
                     else
