@@ -114,8 +114,11 @@ namespace Torvoza.Galtenix.Settings.ViewModel
         private void ViewDownload(string filename)
         {
             // Throws if ImageData is null, because HasImage is false after a delete.
-            var image = System.Drawing.Image.FromStream(new MemoryStream(this.ImageData));
-            image.Save(filename);
+            using (var stream = new MemoryStream(this.ImageData))
+            using (var image = System.Drawing.Image.FromStream(stream))
+            {
+                image.Save(filename);
+            }
         }
 
         private void ViewEdit(string filename)
