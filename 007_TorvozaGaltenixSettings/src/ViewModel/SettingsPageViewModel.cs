@@ -8,6 +8,7 @@ using Torvoza.Galtenix.Settings.View;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.ExceptionServices;
 
 namespace Torvoza.Galtenix.Settings.ViewModel
 {
@@ -45,8 +46,15 @@ namespace Torvoza.Galtenix.Settings.ViewModel
 
             View.Save += () =>
             {
-                SaveChanges();
-                Table.Reload();
+                try
+                {
+                    SaveChanges();
+                    Table.Reload();
+                }
+                catch (Exception ex)
+                {
+                    Error(ex.Message);
+                }
             };
             View.Close += OnClose;
             View.Undo += View_Undo;
@@ -107,6 +115,7 @@ namespace Torvoza.Galtenix.Settings.ViewModel
         {
             var transaction = this.mapping.Executer.BeginTransaction();
             bool result = true;
+            ExceptionDispatchInfo failure = null;
             foreach (var row in this.Table.Rows.Select(x => x.Row))
             {
                 try
@@ -119,8 +128,9 @@ namespace Torvoza.Galtenix.Settings.ViewModel
                         break;
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    failure = ExceptionDispatchInfo.Capture(ex);
                     result = false;
                     break;
                 }
@@ -147,6 +157,7 @@ namespace Torvoza.Galtenix.Settings.ViewModel
 
             // AfterSave runs whether the transaction committed or rolled back.
             this.AfterSave();
+            failure?.Throw();
         }
 
         public SettingsPageViewModel OnSave(Action action)
@@ -293,8 +304,16 @@ namespace Torvoza.Galtenix.Settings.ViewModel
             // Declining the prompt closes without saving, and the pending edits are lost.
             if (IsDirty && AskForBool(Language.GetLang("LANG_ASK_TO_SAVE_CHANGES")))
             {
-                this.SaveChanges();
-                Table.Reload();
+                try
+                {
+                    this.SaveChanges();
+                    Table.Reload();
+                }
+                catch (Exception ex)
+                {
+                    Error(ex.Message);
+                    return;
+                }
             }
             Close?.Invoke();
         }
