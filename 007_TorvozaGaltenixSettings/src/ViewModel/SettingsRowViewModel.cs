@@ -53,6 +53,7 @@ namespace Torvoza.Galtenix.Settings.ViewModel
         public void Refresh()
         {
             OnPropertyChanged("Values");
+            OnPropertyChanged("ValuesToBool");
             OnPropertyChanged("StateBackground");
         }
 
