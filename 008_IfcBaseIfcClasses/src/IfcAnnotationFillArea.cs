@@ -43,7 +43,7 @@ namespace Ifc.Base.IfcClasses
 				// The cache keeps the id the store returns, not the passed curve. The store write
 				// happens first, so a throw leaves the old reference.
 				long instId = ObjectStore.SetInstanceAttribute(this, "OuterBoundary", value);
-				refOuterBoundary = new Unknown(instId);
+				refOuterBoundary = value == null ? null : new Unknown(instId);
 			}
 		}
 
