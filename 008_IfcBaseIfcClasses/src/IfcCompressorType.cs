@@ -49,7 +49,7 @@ namespace Ifc.Base.IfcClasses
                     return (IfcCompressorTypeEnum)Enum.Parse(typeof(IfcCompressorTypeEnum),(string)e);
                 else if(e is IfcCompressorTypeEnum)
                     return (IfcCompressorTypeEnum)e;
-                else return IfcCompressorTypeEnum.BOOSTER;
+                else return IfcCompressorTypeEnum.NOTDEFINED;
             }
             set { SetAttribute("PredefinedType", value); }
         }
