@@ -49,11 +49,12 @@ namespace Ifc.Base.IfcClasses
 
         #region Methods
         /// <summary>
-        /// This override does not call base.LoadValues, so only the two inverse links below are
-        /// populated from the row.
+        /// This override calls base.LoadValues, then populates the two inverse links below
+        /// from the row.
         /// </summary>
         protected override void LoadValues(DataRow row)
         {
+            base.LoadValues(row);
             DataColumnCollection columns = row.Table.Columns;
             long? value;
             value = null;
