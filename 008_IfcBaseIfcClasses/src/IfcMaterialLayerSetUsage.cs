@@ -39,7 +39,7 @@ namespace Ifc.Base.IfcClasses
         }
         
         /// <summary>
-        /// A missing or unrecognised stored value reads as NEGATIVE.
+        /// A missing or unrecognised stored value reads as POSITIVE.
         /// </summary>
         public IfcDirectionSenseEnum DirectionSense
         {
@@ -59,7 +59,7 @@ namespace Ifc.Base.IfcClasses
 				}
 				else
 				{
-					return IfcDirectionSenseEnum.NEGATIVE;
+					return IfcDirectionSenseEnum.POSITIVE;
 				}
              }
              set 
