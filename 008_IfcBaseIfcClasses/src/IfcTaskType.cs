@@ -17,8 +17,8 @@ namespace Ifc.Base.IfcClasses
                     return (IfcTaskTypeEnum)Enum.Parse(typeof(IfcTaskTypeEnum), text);
                 if (attr is IfcTaskTypeEnum)
                     return (IfcTaskTypeEnum)attr;
-                // Null, empty or unrecognised values read as ADJUSTMENT.
-                return IfcTaskTypeEnum.ADJUSTMENT;
+                // Null, empty or unrecognised values read as NOTDEFINED.
+                return IfcTaskTypeEnum.NOTDEFINED;
             }
             set { this.SetAttribute<IfcTaskTypeEnum>("PredefinedType", value); }
         }
