@@ -62,9 +62,9 @@ namespace Ifc.Base.IfcClasses
             {
 
                 // Caches the id the store recorded, so the next read resolves the instance from
-                // the store.
+                // the store. A null value clears the cached reference.
                 long id = ObjectStore.SetInstanceAttribute(this, "CoordinateReferenceSystem", value);
-                this.refCoordinateReferenceSystem = new Unknown(id);
+                this.refCoordinateReferenceSystem = value == null ? null : new Unknown(id);
 
             }
             
