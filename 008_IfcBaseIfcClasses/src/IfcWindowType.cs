@@ -32,7 +32,7 @@ namespace Ifc.Base.IfcClasses
                 else if (value is IfcWindowTypeEnum)
                     return (IfcWindowTypeEnum)value;
                 else 
-                    return IfcWindowTypeEnum.LIGHTDOME;
+                    return IfcWindowTypeEnum.NOTDEFINED;
                 
             }
             
