@@ -103,8 +103,8 @@ namespace AddIns.OccurrenceSync.Model
 
 
     /// <summary>
-    /// The occurrence is saved before a list is found, so an error returned after that point leaves
-    /// a saved occurrence with no room relation.
+    /// The occurrence is saved before a list is found, so it is deleted again when an error is
+    /// returned after that point.
     /// </summary>
     public Result<Occurrence> CreateOccurrence(Article article, AbstractRoom abstractRoom, int quantity)
     {
@@ -119,6 +119,7 @@ namespace AddIns.OccurrenceSync.Model
       var equipmentListType = serviceEquipmentListType.GetBestListToAddTo(room, article.ResponsibilityCode);
       if (equipmentListType == null)
       {
+        persister.Delete(occurrence);
         return Result<Occurrence>.Error(Languages.Language.GetLang("LANG_NO_EQUIPMENT_LIST"));
       }
 
@@ -131,6 +132,7 @@ namespace AddIns.OccurrenceSync.Model
       var result = serviceAddToRoom.SetRoomRelationForOccurrence(occurrence, room, equipmentListType.Id);
       if (!result.HasValue)
       {
+        persister.Delete(occurrence);
         return Result<Occurrence>.Error(result.Exception);
       }
 
