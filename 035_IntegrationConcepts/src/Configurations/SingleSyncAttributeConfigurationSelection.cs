@@ -51,7 +51,7 @@ namespace Integration.Concepts.Configurations
         {
             get
             {
-                return SelectedAttributeConfigurations.Any(config => config == null || config.HasApplicableToLimitation);
+                return SelectedAttributeConfigurations.Any(config => config != null && config.HasApplicableToLimitation);
             }
         }
 

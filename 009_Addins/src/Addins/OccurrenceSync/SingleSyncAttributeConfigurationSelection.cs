@@ -27,9 +27,9 @@ namespace AddIns.OccurrenceSync
 
     public bool HasBaseConfigOverride => SelectedAttributeConfigurations.Any(config => config != null && !config.HasApplicableToLimitation);
     /// <summary>
-    /// A null entry counts as a category override here, while the other members skip null entries.
+    /// Null entries are skipped here, as in the other members.
     /// </summary>
-    public bool HasCategoryConfigOverride => SelectedAttributeConfigurations.Any(config => config == null || config.HasApplicableToLimitation);
+    public bool HasCategoryConfigOverride => SelectedAttributeConfigurations.Any(config => config != null && config.HasApplicableToLimitation);
 
 
     /// <summary>
