@@ -244,14 +244,13 @@ namespace Integration.IfcViewer
                 case "Perspective":
                     previousPerspectiveOrientation = avatar.Orientation;
                     previousPerspectivePosition = avatar.Position;
-                    prevViewpointName = name;
                     break;
                 case "Plan":
                     previousPlanOrientation = avatar.Orientation;
                     previousPlanPosition = avatar.Position;
-                    prevViewpointName = name;
                     break;
             }
+            prevViewpointName = name;
             // Any clip plane from LookAtObjectClipTop is removed when switching viewpoint.
             RemoveCurrentClipPlane();
             Viewpoint viewpoint = null;
