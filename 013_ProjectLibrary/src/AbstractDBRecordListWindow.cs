@@ -330,6 +330,12 @@ public abstract class AbstractDBRecordListWindow : DBRecordListWindow2
             }
             this.RefreshListView();
         }
+        else if (lExtraColsHidden)
+        {
+            // dialog cancelled - revert back to display only visible cols
+            lExtraColsHidden = false;
+            this.ShowExtraCols(false);
+        }
     }
 
     public virtual void IfcSync(params Usual[] aParams)
@@ -438,6 +444,7 @@ public abstract class AbstractDBRecordListWindow : DBRecordListWindow2
                 if (!oQuery.Success)
                 {
                     oQuery.Close();
+                    base.UpdateSelectedItems();
                     return;
                 }
 
