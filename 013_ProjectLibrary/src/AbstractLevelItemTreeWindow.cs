@@ -182,6 +182,13 @@ public class NameAndNumberDialog : DynamicDrawerDBRecordDialog
         // and does not treat the edit as done.
         if (lSaveToDB)
         {
+            oContainer.SaveToItem(oItem);
+            if (Empty(IVarGet(oItem, "Number")))
+            {
+                // the caller asks for the number and shows the dialog again
+                EndDialog(1);
+                return Usual._NIL;
+            }
             if (!oContainer.Save())
             {
                 // user canceled 
