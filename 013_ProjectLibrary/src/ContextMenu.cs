@@ -235,17 +235,17 @@ public class SaveDropDownMenu : ContextMenu
     {
         if (oProject == null)
         {
-            return __Usual._NIL;
+            return base.Destroy();
         }
 
         if (oProject.ChangeListManager == null)
         {
-            return __Usual._NIL;
+            return base.Destroy();
         }
 
         ((ChangeListManager)oProject.ChangeListManager).UnsubscribeToSessionChangelistUpdates(this);
 
-        // Base teardown runs only after the change-list subscription is dropped.
+        // When a change-list subscription exists, base teardown runs only after it is dropped.
         return base.Destroy();
     }
 
