@@ -168,10 +168,10 @@ public abstract class DBItemChooseDialog : ResizableDialog
 		ListViewItem oItem=new ListViewItem();
 		oItem.SetValue(new __Usual(oLevelItem),h._value);
 		oItem.SetText(oLevelItem.Label,h._value);
-		// Width -2 makes the list view size the column to fit the header and content before the
+		// Width -2 makes the list view size the column to fit the header and content after the
 		// new label is added.
-		VOWin32APILibrary.Functions.ListView_SetColumnWidth(oChosenList.Handle(),0,-2);
 		oChosenList.AddItem(new __Usual(oItem));
+		VOWin32APILibrary.Functions.ListView_SetColumnWidth(oChosenList.Handle(),0,-2);
 		// The list is non-empty now, so confirming becomes possible.
 		oOKButton.Enable();
 	}
@@ -276,7 +276,7 @@ public abstract class DBItemChooseDialog : ResizableDialog
 
 		// Ausgewählte Items übertragen
 		
-		for (int nCount=(int)XSharp.RT.Functions.ALen(aItems); nCount>=1; nCount--)
+		for (int nCount=1; nCount<=(int)XSharp.RT.Functions.ALen(aItems); nCount++)
 		{
 			// Zu übertragendes Item
 			LevelItem oLevelItem=(LevelItem)__Usual.ToObject(aItems[nCount-1]);
