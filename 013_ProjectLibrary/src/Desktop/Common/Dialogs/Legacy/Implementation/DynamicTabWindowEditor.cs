@@ -979,8 +979,10 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 					if (!oSQLQuery.Success)
 					{
 						oSQLQuery.Close();
+						Lib.ShowNormalCursor();
 						return false;
 					}
+					oSQLQuery.Close();
 
 					TabEditorSaveCache();
 					oWindowCache = oCacheManager.Build(Torvoza.Galtenix.Library.QueryLegacy.GetExecuterUI());
@@ -993,10 +995,9 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 				nElement = RT.AScan(aObjects, oDynamicCacheMovedChild);
 				((VO.TreeView)oTreeView).SelectItem(RT.String2Symbol(RT.AsString(nElement)));
 				((VO.TreeView)oTreeView).EnsureVisible(RT.String2Symbol(RT.AsString(nElement)));
-
-				Lib.ShowWaitCursor();
 			}
 
+			Lib.ShowNormalCursor();
 			return uResult;
 		}
 
@@ -1169,7 +1170,10 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 			}
 			else if (RT.IVarGet(XSharp.__Usual.ToObject(oEvent), "ItemId") == 1091)
 			{
-				oCurrentWindow.SetFocus();
+				if (oCurrentWindow != null)
+				{
+					oCurrentWindow.SetFocus();
+				}
 			}
 			return XSharp.__Usual._NIL;
 		}
