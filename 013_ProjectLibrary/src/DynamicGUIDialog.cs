@@ -255,6 +255,10 @@ public class DynamicGUIDialog : ResizableDialog
 					{
 						oDim1 = new Dimension(((__Array)aWidths[nIndex - 1])[0], ((__Array)aWidths[nIndex - 1])[1]);
 					}
+					else
+					{
+						oDim1 = null;
+					}
 				}
 				else
 				{
