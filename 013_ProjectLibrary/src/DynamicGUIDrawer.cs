@@ -107,7 +107,7 @@ public class DynamicGUIDrawer
 	/// </summary>
 	private void _CalculateSizes(Window oWin, uint nLabelColumn)
 	{
-		if (nPreviouslyCalculatedLabelColumn == nLabelColumn)
+		if (nLabelColumn != 0 && nPreviouslyCalculatedLabelColumn == nLabelColumn)
 		{
 			return;
 		}
@@ -709,8 +709,12 @@ public class DynamicGUIDrawer
 			{
 				Library_XSharp.Functions.DebugOutput("DynamicGUIDrawer:AddGroupCache() Unknown type!");
 				Library_XSharp.Functions.DebugOutput("   Type: '" + cSQLValType + "' FlagNo: " + oFieldCache.GroupElement.Group.Flag.FlagNo + " Group: " + oFieldCache.GroupElement.Group.GroupNo + " Element: " + oFieldCache.GroupElement.GroupElementNo + " Field: " + oFieldCache.FieldNo);
-				// Unknown types add nothing to the row, and such a field never becomes
-				// oFirstField's partner for the element label, so that label can be left out.
+				// Unknown types add nothing to the row and do not count as the first field, so the
+				// element label goes with the next valid field.
+				if (oFirstField == oFieldCache)
+				{
+					oFirstField = null;
+				}
 				continue;
 			}
 
@@ -1025,7 +1029,7 @@ public class DynamicGUIDrawer
 			int nCalcCalcColHeight = oGroupBorderPoint.X;
 			int nBottom = 999999;
 			Point oPointStart = new Point(nCalcCalcColHeight, oGroupBorderPoint.Y);
-			for (n = 1; n <= nNoColsToAlign; n++)
+			for (n = 1; n <= Math.Min(nNoColsToAlign, (int)ALen(aRanges)); n++)
 			{
 				__Array aRange = (__Array)aRanges[n - 1];
 				oBB = _DrawColumn(oWindow, oPointStart, (uint)aAlignment[n - 1], (uint)aRange[0], (uint)aRange[1], lDebug, aDebug);
