@@ -743,6 +743,6 @@ public class SelectedAttributeTreeWindow : TreeWindow
         // NULL, which the Remove handlers recognise as "everything".
         oTVI.StateImageIndex = 3;
         this.oTreeView.AddItem(symRoot, new __Usual(oTVI));
-        this.oTreeView.Expand(String2Symbol(cRootName));
+        this.oTreeView.Expand(symNull);
     }
 }
