@@ -241,6 +241,11 @@ public class DynamicTabWindow : NextPrevSplitWindow
 	{
 		string cFlagNo = "";
 
+		if (!this._QuerySave())
+		{
+			return;
+		}
+
 		ShowWaitCursor();
 		// Window painting is locked while the dialog is torn down and rebuilt, and unlocked at the
 		// end.
@@ -257,8 +262,8 @@ public class DynamicTabWindow : NextPrevSplitWindow
 		oTabDialog.EndDialog(1);
 		oTabDialog = new DynamicTabDialog(this, oProject);
 		this.DrawDynamicTabDialog();
-		// Load passes true for saving first, so pending edits are asked about before the reload.
-		this.Load(oFieldDataManager.Item, true, true);
+		// Pending edits were already asked about before the old dialog was ended.
+		this.Load(oFieldDataManager.Item, false, true);
 
 		if (!Empty(cFlagNo))
 		{
