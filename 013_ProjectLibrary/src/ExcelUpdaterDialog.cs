@@ -446,6 +446,8 @@ public abstract class ExcelUpdaterDialog : DialogWithProgressWindow, Desktop.Com
 		__Array aPossibleAttribs = new __Array();
 		bool lReturnVal = true;
 
+		nStartCol = 0;
+		nEndCol = 0;
 		oStartRowGE._MarkElement(MarkType.MARK_OK);
 		// Verify that the row to start reading from is > 0
 		if (oStartRowGE.Value <= 0)
@@ -1112,8 +1114,7 @@ public abstract class ExcelUpdaterDialog : DialogWithProgressWindow, Desktop.Com
 			cHeader1 = (string)((__Array)__Usual.ToObject(aHeaderValues[3]))[(int)nHeaderPos - 1];
 
 			// The row at index 0 is the outer level, then index 1 and index 2, with index 3
-			// nearest the data. When index 2 is non-empty, " - " and index 3 are always appended,
-			// even if index 3 is empty.
+			// nearest the data. Empty parts are left out, in the same way as LoadDynDataAttributeMap.
 			cHeaderKey = cHeader;
 			if (!RT.Empty(cHeader3))
 			{
@@ -1129,9 +1130,19 @@ public abstract class ExcelUpdaterDialog : DialogWithProgressWindow, Desktop.Com
 				{
 					cHeaderKey += " - ";
 				}
-				// Unlike LoadDynDataAttributeMap, this join does not check whether the bottom
-				// label is empty before adding " - ".
-				cHeaderKey = cHeaderKey + cHeader2 + " - " + cHeader1;
+				cHeaderKey += cHeader2;
+				if (!RT.Empty(cHeader1))
+				{
+					cHeaderKey = cHeaderKey + " - " + cHeader1;
+				}
+			}
+			else if (!RT.Empty(cHeader1))
+			{
+				if (!RT.Empty(cHeaderKey))
+				{
+					cHeaderKey += " - ";
+				}
+				cHeaderKey += cHeader1;
 			}
 			if (oDynDataAttributeMap.ContainsKey(cHeaderKey))
 			{
