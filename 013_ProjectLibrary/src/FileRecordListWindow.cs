@@ -109,6 +109,10 @@ public class FileRecordListWindow : DBRecordListWindow
 			{
 				for (i = 1; i <= l; i++)
 				{
+					if (!Functions.IsInstanceOfUsual(aFiles[(int)i - 1], "FileRecord"))
+					{
+						continue;
+					}
 					oFile = (FileRecord)__Usual.ToObject(aFiles[(int)i - 1]);
 					oFile.SaveToFolder(cPath);
 				}
