@@ -732,7 +732,7 @@ public class RadioFieldPropertyWindow:FieldEditorPropWindow
 		
 		// The old and new lists are compared entry by entry. A pair and a plain string never count
 		// as equal.
-		if (oFC.DataEnum.Length == aEnum.Length)
+		if (oFC != null && oFC.DataEnum.Length == aEnum.Length)
 		{
 			lEqual = true;
 			for (i = 1; i <= aEnum.Length; i++)
@@ -762,7 +762,7 @@ public class RadioFieldPropertyWindow:FieldEditorPropWindow
 			}
 		}
 
-		if (! lEqual)
+		if (oFC != null && ! lEqual)
 		{
 			// OldDataEnum keeps the first non-empty list replaced since it was last empty. Later
 			// edits do not overwrite it.
