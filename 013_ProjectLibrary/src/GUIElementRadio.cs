@@ -310,8 +310,9 @@ public class GUIElementRadio : GUIElement
 			int nLen;
 			nLen = _TextWidth(oOwner, cButtonLabel) + 2 * this.nButtonTextPadding;
 			nWidth = Math.Max(nWidth, nLen);
-			// Centred on nX + nWidth/2. In row layout nX has already moved past the last radio.
-			oRemoveSelectedButton = new PushButton(oOwner, -1, new Point(nX + nWidth / 2 - nLen / 2, nY - 20), new Dimension(nLen, 20), cButtonLabel, WS_TABSTOP);
+			// Centred on the start X + nWidth/2. In row layout nX has already moved past the last radio,
+			// so oPoint.X is used.
+			oRemoveSelectedButton = new PushButton(oOwner, -1, new Point((this.nType == 3 ? oPoint.X : nX) + nWidth / 2 - nLen / 2, nY - 20), new Dimension(nLen, 20), cButtonLabel, WS_TABSTOP);
 			oRemoveSelectedButton.Show();
 		}
 		this.oSize = new Dimension(nRadioPosX + nWidth, nHeight);
