@@ -46,6 +46,7 @@ public class LevelItemListWindow : DBRecordListWindow
 			(Usual)oFactory.Create(sqlQuery, oProject));
 			sqlQuery.Skip(1);
 		}
+		sqlQuery.Close();
 
 		base.RefreshListView();
 	}
