@@ -31,9 +31,10 @@ public class LevelItemTreeWinWithDragAndDrop : LevelItemTreeWindow
         if (! Empty((object)oTreeItem))
         {
             // Drops onto anything other than a level item, or with nothing dragged, end here
-            // without clearing the drop highlight.
+            // after clearing the drop highlight.
             if (!IsInstanceOfUsual(oTreeItem.Value, "LEVELITEM") ||  ALen(aObjects) == 0)
             {
+                this.TreeView.SelectItem(new __Usual[]{__Usual._NIL, new __Symbol("DROPHIGHLIGHT"), false});
                 return;
             }
             // Only a move that finished without failure selects the target item.
