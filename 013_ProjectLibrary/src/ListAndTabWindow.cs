@@ -135,9 +135,9 @@ public class ListAndTabWindow : DBRecordListWindow2
 	public override __Usual QueryClose(params __Usual[] a) 
 	{
 		var oEvent = a != null && a.Length > 0 ? a[0] : default;
-		// If neither pane is active, lQueryOk stays false and the window refuses to close. The
+		// If neither pane is active, lQueryOk stays true and only the base decides. The
 		// base QueryClose always runs, because the non-short-circuit & does not skip it.
-		bool lQueryOk = false;
+		bool lQueryOk = true;
 		if (lSingleEditMode) 
         {
 			lQueryOk = (bool)oTabWindow.QueryClose(oEvent);
