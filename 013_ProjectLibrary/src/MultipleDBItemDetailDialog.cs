@@ -542,7 +542,7 @@ public abstract class MultipleDBItemDetailDialog : DBItemDetailWindow
             {
                 // Untick every checkbox in the drawn rows so the new set of items starts with no
                 // field selected.
-                if (RT.ALen(aGE) >= 2 && RT.IsInstanceOfUsual(((IIndexer)aGE[(int)i - 1])[1], (string)h._guielementlogical))
+                if (RT.ALen((__Array)__Usual.ToObject(aGE[(int)i - 1])) >= 2 && RT.IsInstanceOfUsual(((IIndexer)aGE[(int)i - 1])[1], (string)h._guielementlogical))
                 {
                     GUIElementLogical oCheckBox = (GUIElementLogical)__Usual.ToObject(((IIndexer)aGE[(int)i - 1])[1]);
                     oCheckBox.Control.Value = false;
@@ -565,7 +565,10 @@ public abstract class MultipleDBItemDetailDialog : DBItemDetailWindow
     [ClipperCallingConvention(new string[] { })]
     public virtual void OK(params __Usual[] aParams)
     {
-        Save();
+        if (lHasChanged && !Save())
+        {
+            return;
+        }
         // The flag is cleared so closing after OK does not ask about unsaved changes.
         lHasChanged = false;
         this.EndDialog(new __Usual[] { 1 });
@@ -658,12 +661,10 @@ public abstract class MultipleDBItemDetailDialog : DBItemDetailWindow
                 for (i = 1; i <= cntDbItems; i++)
                 {
                     oThisDBItem = (DBItem)__Usual.ToObject(aItems[(int)i - 1]);
-                    // Save runs for every item even after one fails; the && keeps bRetVal false
-                    // once any earlier save returned false, but the save call itself still
-                    // executes because it sits on the right of bRetVal only after it is true, so
-                    // after the first failure later items are skipped for saving yet still
-                    // notified.
-                    bRetVal = bRetVal && ((DBRecord)oThisDBItem).Save();
+                    // Save runs for every item even after one fails; the save call sits on the
+                    // left of the && so it always executes, and bRetVal stays false once any
+                    // save returned false.
+                    bRetVal = ((DBRecord)oThisDBItem).Save() && bRetVal;
                     if (lNotify)
                     {
                         RT.Send(this.Owner, h._notify, h._save, oThisDBItem);

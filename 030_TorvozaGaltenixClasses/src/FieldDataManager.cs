@@ -301,7 +301,7 @@ namespace Torvoza.Galtenix.Classes {
             oFieldData = (DynamicFieldData)aFlagFields[(Int32)nJ - 1];
             // Each field is saved even after an earlier failure. Only the combined result records
             // that failure.
-            lSuccess = (bool)(lSuccess && (bool)oFieldData.Save());
+            lSuccess = (bool)((bool)oFieldData.Save() && lSuccess);
           }
         }
       }
