@@ -636,7 +636,7 @@ public class PictureWindow : TabDialogPage
             oFullSizePB.Enable();
             // A read-only page can still view, copy, save and enlarge pictures. It cannot comment,
             // delete or rotate.
-            if (!lIsReadOnly)
+            if (!lIsReadOnly && (Empty(oSelectedImage) || oSelectedImage.Editable))
             {
                 oSLE.Enable();
                 oDelPB.Enable();
@@ -653,6 +653,10 @@ public class PictureWindow : TabDialogPage
         {
             // With no pictures, the image reference is cleared and the image control is hidden
             // behind the "no images" text.
+            if (!Empty(oImgControl.Image))
+            {
+                oImgControl.Image.Destroy();
+            }
             oImgControl.Image = null;
             oImgControl.Hide();
             oImageDescFT.Hide();
@@ -723,6 +727,7 @@ public class PictureWindow : TabDialogPage
 
         if (Empty(oSelectedImage))
         {
+            Library_XSharp.Functions.ShowNormalCursor();
             return;
         }
 
