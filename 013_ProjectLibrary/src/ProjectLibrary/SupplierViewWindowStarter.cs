@@ -9,7 +9,7 @@ using Torvoza.Galtenix.Classes; // Recommended to use to get access to Project a
 
 /// <summary>
 /// Opens the supplier view as a dialog through VulcanDialogService. The SupplierViewWindow property
-/// returns oWindow, which nothing here assigns.
+/// returns oWindow, which BuildWindow assigns.
 /// </summary>
 public class SupplierViewWindowStarter
 {
@@ -27,7 +27,7 @@ public class SupplierViewWindowStarter
 
     public virtual IVulcanDialog BuildWindow(IntPtr oParentPointer, IEnumerable<object> oDialogParams)
     {
-        return new SupplierViewWindow(oParentPointer, oProject);
+        return oWindow = new SupplierViewWindow(oParentPointer, oProject);
     }
 
     /// <summary>
