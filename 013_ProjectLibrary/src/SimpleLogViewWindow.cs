@@ -86,6 +86,7 @@ public class SimpleLogViewWindow : DBItemDetailWindow
 				oLogRecordManager.BuildLogRecord(oQuery , cTableName , aLog);
 				oQuery.Skip();
 			}
+			oQuery.Close();
 
 			oLogWin.Items = aLog;
         }
