@@ -78,6 +78,13 @@ public class SplitWinWithDragAndDrop : FixedSplitWindow
     {
         __Usual oE = aArgs != null && aArgs.Length >= 1 ? aArgs[0] : __Usual._NIL;
 
+        // The objects of a drag that has ended are not dropped again. Those of this drag stay set
+        // after the drag ends below, for the subclasses that drop them after this call.
+        if (Empty((object)oDragWindow))
+        {
+            aDragObjects = null;
+        }
+
         var res = base.MouseButtonUp(oE);
 
         // Ends the drag image before the drop is forwarded, so any dialog the drop opens does not
@@ -98,6 +105,8 @@ public class SplitWinWithDragAndDrop : FixedSplitWindow
             }
         }
         ReleaseCapture();
+        oDragImageList = null;
+        oDragWindow = null;
 
         return res;
     }
