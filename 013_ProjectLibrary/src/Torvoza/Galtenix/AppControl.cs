@@ -145,7 +145,7 @@ namespace Torvoza.Galtenix {
 
             // A project language missing from aLangs only shows a warning, and the system language
             // is then applied.
-            if (Empty((object)this.GetLang(cAppLang)))
+            if (! Empty(cAppLang) && Empty((object)this.GetLang(cAppLang)))
             {
                 cMessage = StringMerge(Language.GetLang("LANG_UNSUPPORTED_LANGUAGE"), cAppLang);
                 new VO.InfoBox(__Usual._NIL, Language.GetLang("LANG_LANGUAGE"), cMessage).Show();
