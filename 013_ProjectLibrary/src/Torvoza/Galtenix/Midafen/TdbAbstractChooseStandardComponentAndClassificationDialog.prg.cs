@@ -93,11 +93,13 @@ namespace  Torvoza.Galtenix.Midafen
 				if (!lOk)
 				{
 					new ErrorBox(__Usual._NIL, "ERROR: Unable to load component. ").Show();
+					oComponentQ.Close();
 					return aResult;
 				}
 				AAdd(aResult, new __Usual(oComponent));
 				oComponentQ.Skip(1);
 			}
+			oComponentQ.Close();
 			return aResult;
 		}
 
