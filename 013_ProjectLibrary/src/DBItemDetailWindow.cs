@@ -214,13 +214,16 @@ public class DBItemDetailWindow : ResizableDialog, IExport2Excel, IExport2Word
     public override Usual QueryClose(params Usual[] a)
     {
         Usual oE = (Usual)(a != null && a.Length >= 1 ? a[0] : Usual._NIL);
-        // Closing is never refused. Answering yes saves, answering no reloads the record so the
-        // discarded edits do not stay on screen.
+        // Closing is refused only when the save asked for fails. Answering yes saves, answering no
+        // reloads the record so the discarded edits do not stay on screen.
         if (this.lHasChanged)
         {
             if (Library_XSharp.Functions.YesNoBox(Languages.Language.GetLang((string)"LANG_DATA_CHANGED_CAPTION"), Languages.Language.GetLang((string)"LANG_DATA_CHANGED_DESC"), this))
             {
-                this.Save();
+                if (!this.Save())
+                {
+                    return false;
+                }
             }
             else
             {

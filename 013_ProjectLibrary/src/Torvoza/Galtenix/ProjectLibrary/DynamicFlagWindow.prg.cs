@@ -277,6 +277,7 @@ namespace Torvoza.Galtenix.ProjectLibrary
 				{
 					nMinRightDrawY = 0;
 					nMinRightDrawX = 0;
+					nGroupCounter = 0;
 				}
 				nRows = this.oFlagCache.Columns[nColumn].Count;
 				int nWidth;
@@ -362,9 +363,9 @@ namespace Torvoza.Galtenix.ProjectLibrary
 					nMinRight = nMinRight + nMinRightDrawX;
 					nDrawY = nTopDrawY;
 				}
-				if (nMinRightDrawY > nMinBottom)
+				if (nMinRightDrawY + (nGroupCounter > 1 ? (nGroupCounter - 1) * this.oDrawerProperties.RowSpacing : 0) > nMinBottom)
 				{
-					nMinBottom = nMinRightDrawY;
+					nMinBottom = nMinRightDrawY + (nGroupCounter > 1 ? (nGroupCounter - 1) * this.oDrawerProperties.RowSpacing : 0);
 				}
 			}
 			// One gap lies between each pair of columns. Three columns with spacing 10 add 20.
@@ -386,10 +387,10 @@ namespace Torvoza.Galtenix.ProjectLibrary
 			}
 			else
 			{
-				// Height is the content plus top and bottom spacing plus one RowSpacing per gap
-				// between drawn groups. Content 300, TopSpacing 10, RowSpacing 5 and 4 groups give
-				// 300 + 20 + 15 = 335.
-				this.oDrawSize = new VO.Dimension(nMinRight + 2 * this.oDrawerProperties.LeftRightSpacing , nMinBottom + 2 * this.oDrawerProperties.TopSpacing + (nGroupCounter > 1 ? (nGroupCounter - 1) * this.oDrawerProperties.RowSpacing : 0));
+				// Height is the tallest column, with one RowSpacing per gap between its drawn groups,
+				// plus top and bottom spacing. Content 300, TopSpacing 10, RowSpacing 5 and 4 groups
+				// in one column give 300 + 15 + 20 = 335.
+				this.oDrawSize = new VO.Dimension(nMinRight + 2 * this.oDrawerProperties.LeftRightSpacing , nMinBottom + 2 * this.oDrawerProperties.TopSpacing);
 			}
 			// Enable and disable states follow the controls' values unless the page only reports
 			// the selected control.
@@ -618,7 +619,10 @@ namespace Torvoza.Galtenix.ProjectLibrary
 				// stored values and discards the edits.
 				if ((XSharp.RT.Functions.Empty((object) this.oFDM.Item) || !((Classes.DBRecord) this.oFDM.Item).IsDeleted) && Library_XSharp.Functions.YesNoBox(Languages.Language.GetLang("LANG_DATA_CHANGED_CAPTION") , Languages.Language.GetLang("LANG_DATA_CHANGED_DESC") , this))
 				{
-					Save();
+					if (!Save())
+					{
+						return false;
+					}
 				}
 				else
 				{
@@ -646,7 +650,7 @@ namespace Torvoza.Galtenix.ProjectLibrary
 			// saved.
 			this.oGUIElementCollection.SaveToManager(this.oFDM);
 			lSave = this.oFDM.Save(this.cFlagNo);
-			this.lHasChanged = false;
+			this.lHasChanged = this.lHasChanged && !lSave;
 			return lSave;
 		}
 
