@@ -56,12 +56,13 @@ namespace Torvoza.Galtenix.Windows
 		{
 			
 			// Entries that are not editable are dropped, so an empty result disables both fields
-			// and clears them. Save starts disabled because freshly loaded values are not a
-			// change.
+			// and clears them. Save starts disabled and the change flag cleared because freshly
+			// loaded values are not a change.
 			set
 			{
 				var uValue = value;
 				this.oSavePB.Disable();
+				this.lHasChanged = false;
 				Torvoza.Galtenix.Classes.LogRecordNew oLogRecord;
 				var oRet = new __Array();
 				// X# arrays are 1-based here, so index nI maps to element nI-1 of the underlying
@@ -94,8 +95,10 @@ namespace Torvoza.Galtenix.Windows
 						this.oChangeListCB.Enable();
 						this.oCommentMLE.Enable();
 						this.oSavePB.Caption = Language.GetLang("LANG_SAVE_ALL");
-						// Returning here skips the disable-and-clear step below, which is meant
-						// only for an empty list.
+						this.oCommentMLE.CurrentText = "";
+						this.oChangeListCB.TextValue = "";
+						// Returning here skips the disable step below, which is meant only for
+						// an empty list.
 						return;
 					}
 					this.oChangeListCB.Disable();
