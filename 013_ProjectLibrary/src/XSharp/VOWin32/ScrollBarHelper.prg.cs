@@ -191,18 +191,18 @@ using static VOWin32APILibrary.Functions;
             //  The default ScrollBar v-thickness is 15, that is, if WITH the verticad scroll bar v-th is 15, then the horizontal width is reduced by 15 to accommodate the vertical
             // and vise versa
 
-            if (llNeedsVScrollbar && !llNeedsHScrollbar)
+            if ((llNeedsVScrollbar || this.nStyle == ScrollBarHelperStyle.AlwaysShowVerticalScrollBar) && !llNeedsHScrollbar)
             {
                 llNeedsHScrollbar = (oContentArea.Width + 15) > IVarGet(__Usual.ToObject(this.oWindow.CanvasArea), "Width");
             }
-            else if (llNeedsHScrollbar && !llNeedsVScrollbar)
+            if (llNeedsHScrollbar && !llNeedsVScrollbar)
             {
                 llNeedsVScrollbar = (oContentArea.Height + 15) > IVarGet(__Usual.ToObject(this.oWindow.CanvasArea), "Height");
             }
             // When the other bar is shown, 15 pixels are added to the range. With content 600,
             // canvas 400 and a horizontal bar, Max is 215.
             uComputedVerticalBottoRange = oContentArea.Height - IVarGet(__Usual.ToObject(this.oWindow.CanvasArea), "Height") + (!llNeedsHScrollbar ? 0 : 15);
-            uComputedHorizontalRightRange = oContentArea.Width - IVarGet(__Usual.ToObject(this.oWindow.CanvasArea), "Width") + (!llNeedsVScrollbar ? 0 : 15);
+            uComputedHorizontalRightRange = oContentArea.Width - IVarGet(__Usual.ToObject(this.oWindow.CanvasArea), "Width") + (!llNeedsVScrollbar && this.nStyle != ScrollBarHelperStyle.AlwaysShowVerticalScrollBar ? 0 : 15);
             if (!Empty(this.oVerticalScrollBar))
             {
                 // When If we want to show scrollbar when it is nessesary only then we should:
