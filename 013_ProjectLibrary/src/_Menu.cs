@@ -319,6 +319,10 @@ public class _Menu : Menu
 					// inserted greyed out.
 					lResult = InsertMenu(hMenu, (uint)(nBeforeId - 1), MF_BYPOSITION | MF_POPUP | MF_GRAYED, oObj.Handle(), new __Psz(XSharp.Internal.CompilerServices.String2Psz((string)xExtra, aHandles)));
 				}
+				else
+				{
+					((VObject)oObj).Destroy();
+				}
 			}
 			//Method created
 			else if (IsNumeric(xNewItem))
