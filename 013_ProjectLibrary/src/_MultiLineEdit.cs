@@ -92,7 +92,7 @@ public class _MultiLineEdit : MultiLineEdit
                         CurrentText = oTempMLE.CurrentText;
                         // The WM_COMMAND is built by hand because assigning CurrentText does not
                         // raise the owner's change handling.
-                        int nEditControlId = GetWindowLong((void*)Xs.RT.Functions.__InternalSend(Owner, "Handle", new __Usual[0]), GWL_ID);
+                        int nEditControlId = GetWindowLong(Handle(), GWL_ID);
                         SendMessage((void*)Xs.RT.Functions.__InternalSend(Owner, "Handle", new __Usual[0]), WM_COMMAND, MAKEWPARAM((ushort)nEditControlId, EN_CHANGE), Handle());
                     }
                     // On confirm the caret position from the larger editor replaces the saved
@@ -103,6 +103,8 @@ public class _MultiLineEdit : MultiLineEdit
                 // selection is not visible.
                 SetFocus();
                 Selection = oSelect;
+                // Posted as well so it runs after the message queued by the focus handling.
+                PostMessage(Handle(), EM_SETSEL, (uint)oSelect.Start, (int)oSelect.Finish);
             }
         }
         return base.KeyUp(oEvent);
