@@ -41,6 +41,7 @@ public class ChangeListManager
 				RTFunctions.AAdd(aChangelists, new __Array(new __Usual[] { oCL.Name, new __Usual(oCL) }));
 				oQ.Skip(1);
 			}
+			oQ.Close();
 			return aChangelists;
 		}
 	}
@@ -131,6 +132,7 @@ public class ChangeListManager
 			if (uBeginTransactionResult == null)
 			{
 				LibraryFunctions.DebugOutput("ERROR: Unable to begin transaction");
+				oProject.ShellWindow.Caption = cOrgShellCaption;
 				return false;
 			}
 			oTransaction = (Infrastructure.Data.ISqlTransaction)uBeginTransactionResult;
