@@ -170,6 +170,11 @@ public class _Menu : Menu
 				// Numeric item IDs are offset by 1024 from the project's action index, e.g. 1030
 				// maps to action 6.
 				oAction = oProject.Action((int)(xNewItem - 1024));
+				// An unknown action adds nothing, as in the toolbar.
+				if (oAction == null)
+				{
+					return lResult;
+				}
 				oLabel = oAction.HyperLabel;
 
 				if (IsString(xExtra))
@@ -338,7 +343,7 @@ public class _Menu : Menu
 				{
 					oAction = oProject.Action((int)(xNewItem - 1024));
 
-					if (oProject.User.HasPermission(oAction.PermissionGroup, oAction.Permission))
+					if (oAction != null && oProject.User.HasPermission(oAction.PermissionGroup, oAction.Permission))
 					{
 						lResult = (bool)base.InsertItem(oAction.AID, new __Usual(oAction.HyperLabel), nBeforeId);
 						DisableItem(oAction.AID);

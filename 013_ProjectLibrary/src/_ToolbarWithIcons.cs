@@ -29,12 +29,16 @@ public class _ToolbarWithIcons : _DropDownToolBar
     {
         // Action IDs are stored offset by 1024.
         Torvoza.Galtenix.Classes.Action oAction = oProject.Action(nAID - 1024);
+        if (oAction == null)
+            return 0;
         return AppendItemParams((__Symbol)oAction.HyperLabel.NameSym, RT.AsString(oAction.HyperLabel.HelpContext), oAction.TipText, oIconResourceId, oAction.Permission, oAction.PermissionGroup, nAID, oRegisterWithMenu);
     }
     public virtual int
         AppendItemAID(int nAID, string cCustomText, ResourceID oIconResourceId, _Menu oRegisterWithMenu)
     {
         Torvoza.Galtenix.Classes.Action oAction = oProject.Action(nAID - 1024);
+        if (oAction == null)
+            return 0;
         return AppendItemParams((__Symbol)oAction.HyperLabel.NameSym, cCustomText, oAction.TipText, oIconResourceId, oAction.Permission, oAction.PermissionGroup, nAID, oRegisterWithMenu);
     }
 
