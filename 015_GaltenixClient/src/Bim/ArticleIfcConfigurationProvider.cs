@@ -98,7 +98,7 @@ namespace Galtenix.Client.Bim
 
             if (!builder.TryGetAllValidConfigurations(attributeManager, out List<IAttributeConfigurationPersisted> valid, all))
             {
-                return null;
+                return valid ?? new List<IAttributeConfigurationPersisted>();
             }
 
             return valid;
