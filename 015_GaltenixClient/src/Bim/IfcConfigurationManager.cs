@@ -76,6 +76,11 @@ namespace Galtenix.Client.Bim
         {
             selectedConfiguration = config;
 
+            if (configurationBuilder == null)
+            {
+                configurationBuilder = getConfigurationBuilder();
+            }
+
             configurationBuilder.SetLastUsedConfiguration(config);
         }
 
