@@ -233,18 +233,24 @@ namespace Galtenix.Client.GlobalEvents
 				                     : itemMapperBuilderFactory.Get<TRoom>().GetItems(DbFilter.For<TRoom>(f =>
 					                     f.Where(r => r.RoomFunctionNumber).In(request.AvailableRoomIds.Select(id => id.ToString()))));
 			DialogStatus.PushDialogMediator(new Mediator("internal room dialog mediator from vulcan"));
-			using (new DialogNinjectRebinder(Frontend.Infrastructure.DI.Container.NinjectInstance))
+			try
 			{
-				// Publishing inside the pushed mediator makes DetermineIfDialogIsAlreadyOpen see a
-				// mediator, so an open room dialog is reused. The pop afterwards is not in a
-				// finally and is skipped if publishing throws.
-				GlobalMessenger.Publish(new RequestRoomDialog<TRoom>(room,
-				                                                     availableRooms,
-				                                                     request.DefaultTab,
-				                                                     request.TabTypeId,
-				                                                     null));
+				using (new DialogNinjectRebinder(Frontend.Infrastructure.DI.Container.NinjectInstance))
+				{
+					// Publishing inside the pushed mediator makes DetermineIfDialogIsAlreadyOpen see a
+					// mediator, so an open room dialog is reused. The pop afterwards is in a
+					// finally and also runs if publishing throws.
+					GlobalMessenger.Publish(new RequestRoomDialog<TRoom>(room,
+					                                                     availableRooms,
+					                                                     request.DefaultTab,
+					                                                     request.TabTypeId,
+					                                                     null));
+				}
 			}
-			DialogStatus.PopDialogMediator();
+			finally
+			{
+				DialogStatus.PopDialogMediator();
+			}
 		}
 
 		private void OpenArticleDialogById(RequestArticleDialogById request)
