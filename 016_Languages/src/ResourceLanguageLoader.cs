@@ -20,9 +20,14 @@ namespace Languages
             try
             {
                 // GetString can return null when the key is absent from otherwise found resources;
-                // only a missing resource set reaches the catch, so a true result may still carry
-                // a null translation.
+                // only a missing resource set reaches the catch, so an absent key falls back to
+                // the key here.
                 translation = Resources.GetString(name, CultureProvider.GetCulture());
+                if (translation == null)
+                {
+                    translation = name;
+                    return false;
+                }
                 return true;
             }
             catch (MissingManifestResourceException)
