@@ -54,12 +54,12 @@ namespace Infrastructure.Integration
             {
                 description = reportInformation.ExceptionMessage;
                 // Only the first non-empty line is used for the summary. An all-blank message
-                // leaves no entries and First throws.
-                var exceptionMessage = reportInformation.ExceptionMessage.Split(new []{"\r","\n"}, StringSplitOptions.RemoveEmptyEntries).First();
-                // If "Exception" is not found, LastIndexOf returns -1 and Substring(-1) throws.
+                // leaves no entries and gives an empty first line.
+                var exceptionMessage = reportInformation.ExceptionMessage.Split(new []{"\r","\n"}, StringSplitOptions.RemoveEmptyEntries).FirstOrDefault() ?? string.Empty;
+                // If "Exception" is not found, the whole line is used.
                 // For "Foo: NullReferenceException: x", the summary starts at "Exception: x".
                 var indexException = exceptionMessage.LastIndexOf("Exception", StringComparison.InvariantCultureIgnoreCase);
-                singleLineSummary = CreateSingleLineSummary((exceptionMessage.Substring(indexException)));
+                singleLineSummary = CreateSingleLineSummary(indexException == -1 ? exceptionMessage : exceptionMessage.Substring(indexException));
             }
             else
             {

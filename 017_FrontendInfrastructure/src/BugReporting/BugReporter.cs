@@ -96,9 +96,9 @@ namespace Frontend.Infrastructure.BugReporting
             else
             {
                 description = reportInformation.ExceptionMessage;
-                // First() throws if the message holds only line breaks, because empty entries are
-                // removed.
-                string firstLine = reportInformation.ExceptionMessage.Split(new[] {"\r", "\n"}, StringSplitOptions.RemoveEmptyEntries).First();
+                // An empty first line is used if the message holds only line breaks, because empty
+                // entries are removed.
+                string firstLine = reportInformation.ExceptionMessage.Split(new[] {"\r", "\n"}, StringSplitOptions.RemoveEmptyEntries).FirstOrDefault() ?? string.Empty;
                 // Starting the summary at the last "Exception" drops any prefix. For example,
                 // "Unhandled: System.IO.IOException: disk full" becomes "IOException: disk full".
                 int lastIndexOfException = firstLine.LastIndexOf("Exception", StringComparison.InvariantCultureIgnoreCase);
