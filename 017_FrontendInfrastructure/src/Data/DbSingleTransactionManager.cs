@@ -20,6 +20,7 @@ namespace Frontend.Infrastructure.Data
         /// start.
         /// </summary>
         private static WeakReference<ISqlTransaction> transactionReference;
+        private static readonly SemaphoreSlim transactionLock = new SemaphoreSlim(1, 1);
         private readonly IDbTransactionCommandFactory dbTransactionCommandFactory;
         private readonly IDbCommandExecuter dbCommandExecuter;
 
@@ -47,31 +48,47 @@ namespace Frontend.Infrastructure.Data
         }
 
         /// <summary>
-        /// Between the check and the assignment there is no lock, so two threads can both pass the
+        /// The check and the assignment run under a shared lock, so only one thread can pass the
         /// check.
         /// </summary>
         public ISqlTransaction BeginTransaction()
         {
-            ThrowIfTransactionAlreadyStarted();
+            transactionLock.Wait();
+            try
+            {
+                ThrowIfTransactionAlreadyStarted();
 
-            var transaction = DbTransaction.Start(this.dbTransactionCommandFactory, this.dbCommandExecuter, OnTransactionCompleted);
-            LogTransactionStarted();
-            transactionReference = new WeakReference<ISqlTransaction>(transaction);
+                var transaction = DbTransaction.Start(this.dbTransactionCommandFactory, this.dbCommandExecuter, OnTransactionCompleted);
+                LogTransactionStarted();
+                transactionReference = new WeakReference<ISqlTransaction>(transaction);
 
-            return transaction;
+                return transaction;
+            }
+            finally
+            {
+                transactionLock.Release();
+            }
         }
 
         public async Task<ISqlTransaction> BeginTransactionAsync(CancellationToken cancellationToken = default)
         {
-            ThrowIfTransactionAlreadyStarted();
+            await transactionLock.WaitAsync(cancellationToken).ConfigureAwait(false);
+            try
+            {
+                ThrowIfTransactionAlreadyStarted();
 
-            // The reference is stored only after StartAsync succeeds, so a failed start blocks
-            // nothing.
-            var transaction = await DbTransaction.StartAsync(this.dbTransactionCommandFactory, this.dbCommandExecuter, OnTransactionCompleted, cancellationToken).ConfigureAwait(false);
-            LogTransactionStarted();
-            transactionReference = new WeakReference<ISqlTransaction>(transaction);
+                // The reference is stored only after StartAsync succeeds, so a failed start blocks
+                // nothing.
+                var transaction = await DbTransaction.StartAsync(this.dbTransactionCommandFactory, this.dbCommandExecuter, OnTransactionCompleted, cancellationToken).ConfigureAwait(false);
+                LogTransactionStarted();
+                transactionReference = new WeakReference<ISqlTransaction>(transaction);
 
-            return transaction;
+                return transaction;
+            }
+            finally
+            {
+                transactionLock.Release();
+            }
         }
 
         /// <summary>
