@@ -53,7 +53,8 @@ namespace Frontend.Infrastructure.Data.SqlProxy
             if (jArray.First is JArray)
             {
                 // Two-dimensional array => convert to jagged array
-                return Array.CreateInstance(objectType.GetElementType(), 0, 0).GetType();
+                Type elementType = objectType.GetElementType();
+                return elementType.IsArray ? objectType : elementType.MakeArrayType().MakeArrayType();
             }
 
             return objectType;
