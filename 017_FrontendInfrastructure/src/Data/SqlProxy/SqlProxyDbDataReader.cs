@@ -219,11 +219,11 @@ internal class SqlProxyDbDataReader : DbDataReader
 
     public override bool IsDBNull(int ordinal)
     {
-        // The bounds check still runs, so an invalid position throws here even though the result
-        // is always false.
+        // The bounds check runs first, so an invalid position throws here.
         CheckRowAndColumn(currentRow, ordinal);
 
-        return false;
+        var item = this.rows[this.currentRow][ordinal];
+        return item == null || item is DBNull;
     }
 
     public override bool NextResult()
