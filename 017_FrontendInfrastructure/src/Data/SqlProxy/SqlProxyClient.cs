@@ -169,7 +169,7 @@ public class SqlProxyClient : ISqlProxyClient
 
         var client = await GetClientAsync(cancellationToken);
         var request = await CreateRequestAsync(database, method, "savepoint", content: AppDto(application), cancellationToken);
-        var response = await requestExecutor.ExecuteAsync(client, request, cancellationToken);
+        using var response = await requestExecutor.ExecuteAsync(client, request, cancellationToken);
         // A 404 means no matching savepoint on the server and returns false; any other failure
         // status throws.
         if (response.StatusCode == HttpStatusCode.NotFound)
@@ -196,7 +196,7 @@ public class SqlProxyClient : ISqlProxyClient
 
     private async Task<SqlExecuteResultDto> ExecuteJsonAsync(HttpClient client, HttpRequestMessage request, CancellationToken cancellationToken)
     {
-        var response = await client.SendAsync(request, cancellationToken);
+        using var response = await client.SendAsync(request, cancellationToken);
         response.EnsureSuccessStatusCodeOrThrow();
         var jsonResult = await response.Content.ReadAsStringAsync(cancellationToken);
         var result = Newtonsoft.Json.JsonConvert.DeserializeObject<SqlExecuteResultDto>(jsonResult);
@@ -209,7 +209,7 @@ public class SqlProxyClient : ISqlProxyClient
         request.Headers.Accept.Clear();
         request.Headers.Accept.Add(new MediaTypeWithQualityHeaderValue("application/x-protobuf"));
 
-        var response = await client.SendProperlyAsync(request, cancellationToken);
+        using var response = await client.SendProperlyAsync(request, cancellationToken);
         response.EnsureSuccessStatusCodeOrThrow();
         var requestStream = await response.Content.ReadAsStreamAsync();
         // The stream must carry a protobuf reply; a JSON or error body that passed the status

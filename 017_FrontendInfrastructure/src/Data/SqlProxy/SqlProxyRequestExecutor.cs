@@ -16,7 +16,7 @@ public class SqlProxyRequestExecutor : ISqlProxyRequestExecutor
     public async Task<T> ExecuteAsync<T>(HttpClient client, HttpRequestMessage request,
         CancellationToken cancellationToken = default)
     {
-        var httpResponseMessage = await client.SendAsync(request, cancellationToken).ConfigureAwait(false);
+        using var httpResponseMessage = await client.SendAsync(request, cancellationToken).ConfigureAwait(false);
 
         // Status is checked before deserializing, so error responses are never parsed as T.
         httpResponseMessage.EnsureSuccessStatusCodeOrThrow();
