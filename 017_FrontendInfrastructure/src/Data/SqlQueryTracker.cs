@@ -85,7 +85,7 @@ namespace Frontend.Infrastructure.Data
                 // Only durations strictly above the limit count as slow.
                 if (elapsed > slowQueryLimit)
                 {
-                    string.Format("############## LONG LASTING QUERY {0:ss\\.fff}s ({1}) ##############", elapsed, threadName);
+                    Debug.WriteLine(string.Format("############## LONG LASTING QUERY {0:ss\\.fff}s ({1}) ##############", elapsed, threadName));
                 }
 
                 lastQuery = commandText;
