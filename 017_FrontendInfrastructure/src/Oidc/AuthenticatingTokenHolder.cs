@@ -117,6 +117,9 @@ namespace Frontend.Infrastructure.Oidc
                     // OnException.
                     var (refreshingToken, expiresIn) = await GetRefreshTokenAsync(Tokens.RefreshToken).ConfigureAwait(false);
 
+                    if (disposed)
+                        return;
+
                     Tokens = refreshingToken;
 
                     GaltenixLogger.LogInformation<Rotator>($"Successfully rotated tokens");
