@@ -15,6 +15,7 @@ namespace Frontend.Infrastructure.Oidc.ModernLogin
     {
         private readonly Scheduler scheduler;
         private readonly IModernTokenExpireEvents events;
+        private readonly object reviveLock = new object();
 
         public ModernTokenHolder(IRefreshService refreshService, IModernTokenExpireEvents events) : this(refreshService, events, Intervals.Default)
         {
@@ -109,12 +110,15 @@ namespace Frontend.Infrastructure.Oidc.ModernLogin
                 return;
             }
             // Need to start reviving?
-            if (this.ShouldStartReviving())
+            lock (this.reviveLock)
             {
-                // This state makes all clients hang until revived
-                this.StartReviving();
-                // Schedule immediate revive
-                this.scheduler.TryScheduleImmediate();
+                if (this.ShouldStartReviving())
+                {
+                    // This state makes all clients hang until revived
+                    this.StartReviving();
+                    // Schedule immediate revive
+                    this.scheduler.TryScheduleImmediate();
+                }
             }
         }
 
@@ -245,14 +249,23 @@ namespace Frontend.Infrastructure.Oidc.ModernLogin
                 
                 // A token inside the buffer but not yet expired does not start reviving; only an
                 // actual expiry does.
-                if (this.holder.ShouldStartReviving())
+                lock (this.holder.reviveLock)
                 {
-                    this.holder.StartReviving();
+                    if (this.holder.ShouldStartReviving())
+                    {
+                        this.holder.StartReviving();
+                    }
                 }
 
                 GaltenixLogger.LogInformation<Scheduler>("Start refreshing");
-                var result = await this.refresher.RefreshAsync(this.holder.Token.RefreshToken).ConfigureAwait(false);
+                var token = this.holder.Token;
+                var result = await this.refresher.RefreshAsync(token.RefreshToken).ConfigureAwait(false);
                 
+                if (!ReferenceEquals(this.holder.Token, token))
+                {
+                    return;
+                }
+
                 HandleResult(result);
             }
 
