@@ -292,6 +292,7 @@ namespace Torvoza.Galtenix.Graph.ViewModel
             {
                 _currentObject = null;
                 _currentRoom = null;
+                RequirementListItems = new ObservableCollection<RequirementListItemViewModel>();
             }
         }
         
