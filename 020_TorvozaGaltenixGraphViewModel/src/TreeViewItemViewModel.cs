@@ -211,7 +211,7 @@ namespace Torvoza.Galtenix.Graph.ViewModel
         /// </summary>
         public bool ContainsChildren()
         {
-            return _children.Count > 0;
+            return _children != null && _children.Count > 0;
         }
 
         /// <summary>
@@ -320,7 +320,7 @@ namespace Torvoza.Galtenix.Graph.ViewModel
         protected void SetCanBeUsedInCurrentDiagramForSubTree(bool canBeUsed)
         {
             IsCanBeUsedInCurrentDiagram = canBeUsed;
-            if (_children.Count == 0)
+            if (_children == null || _children.Count == 0)
                 return;
             foreach(TreeViewItemViewModel child in _children)
             {
