@@ -238,9 +238,9 @@ public class ExcelListWriter : OfficeWriter
 					// check if this field is of type number
 					if (XSharp.RT.Functions.ALen(aColTypes) >= nIndex && (aColTypes[(int)nIndex - 1] == "N" || aColTypes[(int)nIndex - 1] == "Price"))
 					{
-						// Only the first column takes the displayed or unformatted text. Later N
-						// or Price columns take the raw value.
-						if (nIndex == 1)
+						// Values stored as objects take the displayed or unformatted text. Other N
+						// or Price values take the raw value.
+						if (XSharp.RT.Functions.IsObject(oLVI.GetValue(XSharp.RT.Functions.IVarGet(XSharp.__Usual.ToObject(oListView.GetColumn(nIndex)), "NameSym"))))
 						{
 							if (aColTypes[(int)nIndex - 1] == "N")
 							{
