@@ -60,9 +60,12 @@ public class FabRegistry
     {
         // A section that is already absent counts as deleted, so the result is true in both
         // branches.
-        if (oKey.OpenSubKey(cSection) == null)
+        using (RegistryKey oProbe = oKey.OpenSubKey(cSection))
         {
-            return true;
+            if (oProbe == null)
+            {
+                return true;
+            }
         }
 
         oKey.DeleteSubKeyTree(cSection);
@@ -120,7 +123,10 @@ public class FabRegistry
 
     public virtual bool KeyExist(string cSection)
     {
-        return oKey.OpenSubKey(cSection) != null;
+        using (RegistryKey oProbe = oKey.OpenSubKey(cSection))
+        {
+            return oProbe != null;
+        }
     }
 
     public virtual void WriteInt([DefaultParameterValue("", 0)] string cSection, string cEntry, int nInt)
