@@ -281,9 +281,9 @@ namespace Library
 
             Win32.SendMessage(hheader, HDM_GETITEM, nCol - 1u, (int)(&stHDLITEM));
 
-            // Masking with 0xF0FF clears the sort-up (0x0400) and sort-down (0x0200) bits and
+            // Masking clears the sort-up (0x0400) and sort-down (0x0200) bits and
             // keeps all other format bits.
-            stHDLITEM.fmt = stHDLITEM.fmt & (int)HDF_KEEP_MASK;
+            stHDLITEM.fmt = stHDLITEM.fmt & ~(int)(HDF_SORTUP | HDF_SORTDOWN);
             if (dwFlag != HDF_KEEP_MASK)
             {
                 stHDLITEM.fmt = stHDLITEM.fmt | (int)dwFlag;
