@@ -157,6 +157,7 @@ namespace Library
             // already in the range when the exception is thrown.
             if (nNumFields >= 60)
             {
+                oWW.CleanUp();
                 throw new ArgumentException(string.Format(Language.GetLang("LANG_TOO_MANY_FIELDS_SELECTED_FOR_WORD_EXPORT"), nNumFields));
             }
 
