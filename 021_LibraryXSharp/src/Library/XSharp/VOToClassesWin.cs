@@ -98,7 +98,7 @@ using Library_XSharp;
                         return __Usual._NIL;
                     }
                     TreeItemDesc oItemDesc = (TreeItemDesc)__Usual.ToObject(oCurrentItem.Value);
-                    // Clicking the icon of an item moves it from state 1 to 2 and from 2 to 3 and
+                    // Clicking the icon of an item moves it from state 1 to 2 and from 2 to 1 and
                     // returns without calling the base handler; any other state is left alone.
                     if (oItemDesc.Type == 2) // -> Item
                     {
@@ -111,7 +111,7 @@ using Library_XSharp;
                         }
                         else if (oCurrentItem.StateImageIndex == 2)
                         {
-                            oCurrentItem.StateImageIndex = 3;
+                            oCurrentItem.StateImageIndex = 1;
                             oTreeView.SetItemAttributes(oCurrentItem);
                             return __Usual._NIL;
                         }
