@@ -100,15 +100,18 @@ namespace Library_XSharp
             // do nothing if tree is empty
             if (RT.Empty((object)oTv))
             {
+                VOWin32APILibrary.Functions.LockWindowUpdate(null);
+                Functions.ShowNormalCursor();
+                this.EndDialog(1);
                 return;
             }
 
             // With checkboxes ...
             if ((bool)oTv.HasStyle(TVS_CHECKBOXES))
             {
-                // With i starting at 1 and the test being strictly less than, the last array entry
-                // is never visited.
-                while (i < RT.ALen(aTreeItems))
+                // With i starting at 1 and the test being less than or equal, every array entry
+                // is visited.
+                while (i <= RT.ALen(aTreeItems))
                 {
                     item = (VO.TreeViewItem)__Usual.ToObject(aTreeItems[(int)i - 1]);
 
