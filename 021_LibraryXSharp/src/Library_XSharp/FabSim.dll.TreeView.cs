@@ -70,6 +70,16 @@ namespace Library_XSharp
             return ((IIndexer)__Usual.ToObject(uRow))[0];
         }
 
+        private __Usual ParentSym(__Usual xItem)
+        {
+            __Usual oParent = this.GetParentItem(xItem);
+            if (__Usual.__InexactEquals(oParent, new __Usual((object)null)))
+            {
+                return RT.String2Symbol("0");
+            }
+            return IVar(oParent, "NameSym");
+        }
+
         /// <summary>
         /// Returns the 1-based position of the first row that matches, or 0 when no row matches,
         /// following the XSharp array convention.
@@ -110,7 +120,7 @@ namespace Library_XSharp
             // 0, so the walk starts at row 1.
             nSel = FindRow(this.aTreeItems, x => __Usual.__InexactEquals(FirstColumn(x), xItem)) + 1;
             // The bound check comes first so that aTreeItems is never indexed past its end.
-            while (nSel <= (int)RT.ALen(this.aTreeItems) && __Usual.__InexactNotEquals(sParent, IVar(this.GetParentItem(FirstColumn(this.aTreeItems[nSel - 1])), "NameSym")))
+            while (nSel <= (int)RT.ALen(this.aTreeItems) && __Usual.__InexactNotEquals(sParent, ParentSym(FirstColumn(this.aTreeItems[nSel - 1]))))
             {
                 this.Collapse(FirstColumn(this.aTreeItems[nSel - 1]));
                 nSel++;
@@ -136,7 +146,7 @@ namespace Library_XSharp
             }
             this.Expand(xItem);
             nSel = FindRow(this.aTreeItems, x => __Usual.__InexactEquals(FirstColumn(x), xItem)) + 1;
-            while (nSel <= (int)RT.ALen(this.aTreeItems) && __Usual.__InexactNotEquals(sParent, IVar(this.GetParentItem(FirstColumn(this.aTreeItems[nSel - 1])), "NameSym")))
+            while (nSel <= (int)RT.ALen(this.aTreeItems) && __Usual.__InexactNotEquals(sParent, ParentSym(FirstColumn(this.aTreeItems[nSel - 1]))))
             {
                 this.Expand(FirstColumn(this.aTreeItems[nSel - 1]));
                 nSel++;
