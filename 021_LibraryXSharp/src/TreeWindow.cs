@@ -103,6 +103,10 @@ public class TreeWindow : FixedSplitWindow
 
 		oTV = this.TreeView;
 		oLast = (TreeViewItem)__Usual.ToObject(oTV.GetSelectedItem());
+		if (oLast == null)
+		{
+			return;
+		}
 		if (__Usual.__InexactEquals(oBrowser.Result, (__Usual)1))
 		{
 			__Array aResult;
@@ -209,6 +213,10 @@ public class TreeWindow : FixedSplitWindow
 
 		oTV = this.TreeView;
 		oSelect = (TreeViewItem)__Usual.ToObject(oTV.GetSelectedItem());
+		if (oSelect == null)
+		{
+			return;
+		}
 		// The parent is read before the item is deleted, so it can still be scrolled into view
 		// afterwards.
 		oParent = (TreeViewItem)__Usual.ToObject(oTV.GetParentItem(oSelect.NameSym));
