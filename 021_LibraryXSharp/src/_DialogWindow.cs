@@ -188,6 +188,7 @@ public class _DialogWindow : VO.DialogWindow, IVulcanDialog
                 {
                     QOut("_DialogWindow:New() :: Error! ElementType : '" + AsString(aTypes[line - 1]) + "' not implemented.");
                     this.EndDialog(0);
+                    return this;
                 }
 
                 // check for element widths
@@ -246,6 +247,7 @@ public class _DialogWindow : VO.DialogWindow, IVulcanDialog
                 {
                     QOut("_DialogWindow:New() :: Error! ElementType : '" + AsString(aTypes[line - 1]) + "' not implemented.");
                     this.EndDialog(0);
+                    return this;
                 }
 
                 // check for element sizes
