@@ -104,7 +104,7 @@ namespace Desktop.Ifc.AttributeConfigurations
       protected override IList<object> GetMenuItems()
       {
          // Unsubscribe all configurations
-         foreach (var attributeConfigurationVm in this.menuItems?.Where(vm => vm is AttributeConfigurationMenuItemViewModel).Cast<AttributeConfigurationMenuItemViewModel>().Where(vm => !vm.IsSeparator).EmptyIfNull())
+         foreach (var attributeConfigurationVm in (this.menuItems?.Where(vm => vm is AttributeConfigurationMenuItemViewModel).Cast<AttributeConfigurationMenuItemViewModel>().Where(vm => !vm.IsSeparator)).EmptyIfNull())
          {
             // Handlers from the previous build are detached first. Otherwise, once the items are
             // rebuilt, the old items would still call back into this provider. With no earlier
