@@ -55,6 +55,7 @@ namespace Desktop.Bimplus.Dialogs
                         }
                         catch (AggregateException)
                         {
+                            this.projects = new List<ProjectViewModel>();
                         }
                     }
                     else
