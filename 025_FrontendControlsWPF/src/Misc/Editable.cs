@@ -37,6 +37,7 @@ public sealed class Editable<T> : ObservableObject
 			{
 				current = value;
 				Notify("Current");
+				Notify("Data");
 				Notify("IsDirty");
 				this.Changed?.Invoke();
 			}
