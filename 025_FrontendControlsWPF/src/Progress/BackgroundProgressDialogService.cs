@@ -89,9 +89,9 @@ namespace Frontend.Controls.WPF.Progress
 			cancellationToken.ThrowIfCancellationRequested();
 
 			using var dialog = CreateProgressDialog();
-			// Unlike the other ShowWindowAsync overloads, this one calls ShowDialogAndExecuteAsync
+			// Like the other ShowWindowAsync overloads, this one calls ShowWindowAndExecuteAsync
 			// on the dialog.
-			return await dialog.ShowDialogAndExecuteAsync(
+			return await dialog.ShowWindowAndExecuteAsync(
 				(n, c) => Task.Run(() => func(n, c), c),
 				defaultResult,
 				cancellationToken);
@@ -144,9 +144,9 @@ namespace Frontend.Controls.WPF.Progress
 			cancellationToken.ThrowIfCancellationRequested();
 
 			using var dialog = CreateProgressDialog();
-			// Here Task.Run gets the caller's token, not the dialog's token c, so a cancel from
-			// the dialog does not stop a run that has not yet started.
-			await dialog.ShowDialogAndExecuteAsync((n, c) => Task.Run(() => action(n, c), cancellationToken), cancellationToken);
+			// Here Task.Run gets the dialog's token c, so a cancel from the dialog also stops a
+			// run that has not yet started.
+			await dialog.ShowDialogAndExecuteAsync((n, c) => Task.Run(() => action(n, c), c), cancellationToken);
 		}
 
 		public async Task<TResult> ShowDialogAsync<TResult>(
@@ -159,7 +159,7 @@ namespace Frontend.Controls.WPF.Progress
 
 			using var dialog = CreateProgressDialog();
 			return await dialog.ShowDialogAndExecuteAsync(
-				(n, c) => Task.Run(() => func(n, c), cancellationToken),
+				(n, c) => Task.Run(() => func(n, c), c),
 				defaultResult,
 				cancellationToken);
 		}
