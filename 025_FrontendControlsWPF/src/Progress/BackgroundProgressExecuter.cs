@@ -22,6 +22,7 @@ namespace Frontend.Controls.WPF.Progress
 		/// first one failed or was cancelled.
 		/// </summary>
 		private bool hasExecuted;
+		private bool isDisposed;
 
 		public BackgroundProgressExecuter(IProgressNotifier? progressNotifier = default)
 		{
@@ -117,6 +118,7 @@ namespace Frontend.Controls.WPF.Progress
 
 			// We know that the task is done when it can lock the semaphore again.
 			await taskExecutingSemaphore.WaitAsync(cancellationToken);
+			Release();
 		}
 
 		/// <summary>
@@ -127,8 +129,15 @@ namespace Frontend.Controls.WPF.Progress
 		{
 			// Blocks the calling thread until a running operation releases the semaphore; calling
 			// it on the thread that operation needs can deadlock.
+			if (isDisposed)
+			{
+				return;
+			}
+
+			isDisposed = true;
 			Cancel();
 			taskExecutingSemaphore.Dispose();
+			cancellationTokenSource.Dispose();
 		}
 
 		private void ThrowIfAlreadyExecuted()
@@ -153,12 +162,10 @@ namespace Frontend.Controls.WPF.Progress
 
 		private void Cancel()
 		{
-			if (cancellationTokenSource.IsCancellationRequested)
+			if (!cancellationTokenSource.IsCancellationRequested)
 			{
-				return;
+				cancellationTokenSource.Cancel();
 			}
-
-			cancellationTokenSource.Cancel();
 
 			// We know that the task is done when it can lock the semaphore again.
 			taskExecutingSemaphore.Wait();
