@@ -125,8 +125,8 @@ namespace Frontend.Controls.WPF.RichTextControl
             {
                 ColorAllEffectedRectangles(RowsCount - 1, ColumnsCount - 1, Colors.Black);
                 Point mousePosition = e.GetPosition((Grid)sender);
-                int x = (int)mousePosition.Y / 20;
-                int y = (int)mousePosition.X / 20;
+                int x = System.Math.Min((int)mousePosition.Y / 20, RowsCount - 1);
+                int y = System.Math.Min((int)mousePosition.X / 20, ColumnsCount - 1);
                 // Passes the row count, then the column count, both 1-based.
                 Command.Execute(new InsertTableCommandParameter(x + 1, y + 1));
             }
