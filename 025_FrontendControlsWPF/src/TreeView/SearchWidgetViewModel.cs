@@ -103,6 +103,7 @@ public sealed class SearchWidgetViewModel : ViewModelBase<SearchWidgetView>
 
         // Reset last so MatchingCount shows nothing until the next search runs.
         hasSearchedOnce = false;
+        Notify(() => MatchingCount);
     }
 
     private async Task SearchAsync(string newSearchTerm, CancellationToken cancellationToken)
