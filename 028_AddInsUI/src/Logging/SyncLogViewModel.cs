@@ -63,6 +63,7 @@ namespace AddIns.UI.Logging
         {
             // LogEntries is cleared before CurrentEntry, so the null selection is still published
             // to the viewer.
+            if (LogEntries != null) LogEntries.Filter -= Filter;
             LogEntries = null;
             CurrentEntry = null;
         }
