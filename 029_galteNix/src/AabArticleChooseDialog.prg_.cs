@@ -156,6 +156,7 @@ public class ArticleManager : NewManager
         if (oForm.Result != 1)
         {
             // Selection not changed, quit
+            oForm.Destroy();
             return;
         }
 
@@ -166,6 +167,7 @@ public class ArticleManager : NewManager
         }
         else
         {
+            oForm.Destroy();
             return;
         }
 
@@ -435,7 +437,7 @@ public class ArticleManager : NewManager
     public virtual bool UpdateLevelInDB(string cParentItem, string cName, string cNumber)
     {
         SQLQuery sqWork;
-        sqWork = new SQLQuery("UPDATE article_func_structure SET no = ?, name = ?, view_type=? WHERE level_id = ?", new __Array(new __Usual[] { cNumber, cName, cParentItem }));
+        sqWork = new SQLQuery("UPDATE article_func_structure SET no = ?, name = ? WHERE level_id = ?", new __Array(new __Usual[] { cNumber, cName, cParentItem }));
         bool lReturn;
         lReturn = sqWork.Success;
         sqWork.Close();
@@ -507,6 +509,7 @@ public class ArticleManager : NewManager
             {
                 // On a failed query a new empty array is returned, and the cached one stays empty
                 // as well.
+                sqStatuses.Close();
                 return new __Array(new __Usual[0]);
             }
             while (!sqStatuses.EOF)
