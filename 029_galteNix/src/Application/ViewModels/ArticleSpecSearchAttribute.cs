@@ -23,10 +23,10 @@ using static XSharp.RT.Functions;
             AAdd(aParams, oFieldCache.GroupElementNo);
             AAdd(aParams, oFieldCache.FieldNo);
 
-            // The alias is the prefix followed by the four numbers written one after another, so
+            // The alias is the prefix followed by the four numbers separated by underscores, so
             // each selected field gets its own alias in the join.
             cFieldNo = cDynAliasPrefix
-                + oFieldCache.FlagNo + oFieldCache.GroupNo + oFieldCache.GroupElementNo + oFieldCache.FieldNo;
+                + oFieldCache.FlagNo + "_" + oFieldCache.GroupNo + "_" + oFieldCache.GroupElementNo + "_" + oFieldCache.FieldNo;
 
             return "get_all_article_data(?,?,?,?) AS " + cFieldNo + " USING (article_id) ";
         }
