@@ -39,6 +39,8 @@ public class ArticleDocumentExporter {
 							"ORDER BY article_func_no", (__Array)null);
 		if (!oSQL.Success) {
 			oSQL.Close();
+			Library_XSharp.Functions.ShowNormalCursor();
+			oProgDlg.EndDialog();
 			return;
 		}
 
@@ -72,6 +74,7 @@ public class ArticleDocumentExporter {
 			oSQL.Skip(1);
 		}
 
+		oSQL.Close();
 		Library_XSharp.Functions.ShowNormalCursor();
 		oProgDlg.EndDialog();
 
