@@ -55,6 +55,8 @@ public class ArticleViewFilterManager : IViewFilterManager
             }
         }
 
+        oRes.Close();
+
         return aViewTypes;
     }
 
@@ -185,7 +187,10 @@ public class ArticleViewFilterManager : IViewFilterManager
         // FindViewTypeForLevel.
         QueryLegacyResult oRes = new SQLQuery("SELECT level_id, coalesce(parent, -1) AS parent, view_type FROM article_func_structure", new __Array(), false);
         if (!oRes.Success)
+        {
+            oRes.Close();
             return false;
+        }
 
         // Clearing only after a successful query keeps the old data if the load fails.
         oLevelDataDict.Clear();
