@@ -393,23 +393,23 @@ public class ConsignationArticleWindow : PurchaseArticleOccurrenceWindow
 		uint dwItem;
 		uint nCount;
 
-		// Refreshing happens only when an occurrence item window is open; otherwise the list rows
-		// are not reloaded either.
+		// The occurrence item window is refreshed only when it is open; the selected list rows
+		// are reloaded in either case.
 		if (!XSharp.RT.Functions.Empty(this.oOccurrenceInItemWin))
 		{
 			this.oOccurrenceInItemWin.Refresh();
-
-			aSelArray = this.GetSelectedDBRecords();
-
-			nCount = XSharp.RT.Functions.ALen(aSelArray);
-			for (dwItem = 1; dwItem <= nCount; dwItem++)
-			{
-				sItem = (DBItem)XSharp.__Usual.ToObject(aSelArray[(int)dwItem - 1]);
-				((DBRecord)sItem).Load((SQLQuery)null);
-				this._UpdateItem((DBRecord)sItem, new XSharp.__Symbol("Update"));
-			}
-			this.SetFocus();
 		}
+
+		aSelArray = this.GetSelectedDBRecords();
+
+		nCount = XSharp.RT.Functions.ALen(aSelArray);
+		for (dwItem = 1; dwItem <= nCount; dwItem++)
+		{
+			sItem = (DBItem)XSharp.__Usual.ToObject(aSelArray[(int)dwItem - 1]);
+			((DBRecord)sItem).Load((SQLQuery)null);
+			this._UpdateItem((DBRecord)sItem, new XSharp.__Symbol("Update"));
+		}
+		this.SetFocus();
 	}
 
 	public virtual void RemoveFromConsignation(params XSharp.__Usual[] args)
