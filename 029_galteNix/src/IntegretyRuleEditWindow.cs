@@ -127,6 +127,10 @@ public class IntegretyRuleEditWindow : DataWindow
             {
                 oArticleField = (FieldCache)__Usual.ToObject(uValue);
             }
+            else
+            {
+                return;
+            }
         }
         else
         {
@@ -199,7 +203,7 @@ public class IntegretyRuleEditWindow : DataWindow
         else if
         (oArticleField.Type == FieldDataType.Radioselector && oRFPField.Type == FieldDataType.Radioselector) {oDCF_operator.Enable();
 
-            oDCCB_severity.Enable();
+            // Severity is enabled only once an operator is picked (ListBoxSelect).
         }
     }
 
@@ -342,6 +346,10 @@ public class IntegretyRuleEditWindow : DataWindow
             if (IsInstanceOf(__Usual.ToObject(uValue), "FIELDCACHE"))
             {
                 oRFPField = (FieldCache)__Usual.ToObject(uValue);
+            }
+            else
+            {
+                return;
             }
         }
         else
