@@ -178,6 +178,7 @@ public partial class IntegrityRuleListWindow : ListWindow, IVulcanDialog
 		if (!oQR.Success)
 		{
 			oQR.Close();
+			ShowNormalCursor();
 			return ;
 		}
 		ShowNormalCursor();
