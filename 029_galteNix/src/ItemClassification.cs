@@ -195,6 +195,7 @@ public class ItemClassificationEntryDataImporter
             // The error names only the first entry's item number, even though the batch may cover
             // several items.
             oLogger.LogErr(string.Format(Language.GetLang("LANG_FAILED_TO_SAVE_ITEM_CLASSIFICATION_ENTRIES"), oEntryDataList[0].ItemNumber));
+            oRes.Close();
             return;
         }
 
