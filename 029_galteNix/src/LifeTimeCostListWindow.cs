@@ -208,7 +208,7 @@ public class LifeTimeCostListWindow : DBRecordListWindow
                     if (!oQuery.Success)
                     {
                         oQuery.Close();
-                        return;
+                        break;
                     }
 
                     oQuery.Close();
