@@ -98,7 +98,7 @@ public class OfferDetailWindow : DBItemDetailWindow
         SupplierContact oContact;
         Offer oOffer = (Offer)oItem;
 
-        if (!Empty(oOffer) && lHasChanged)
+        if (!Empty(oOffer) && lHasChanged && IsInstanceOfUsual(new __Usual(oContactList.Control), (string)symComboBox))
         {
             oCombo = (VO.ComboBox)oContactList.Control;
 
@@ -119,9 +119,12 @@ public class OfferDetailWindow : DBItemDetailWindow
                     }
                 }
 
-                oContact = (SupplierContact)__Usual.ToObject(aContacts[i - 1]);
+                if (i > 0)
+                {
+                    oContact = (SupplierContact)__Usual.ToObject(aContacts[i - 1]);
 
-                oOffer.TenderContact = oContact;
+                    oOffer.TenderContact = oContact;
+                }
             }
             else
             {
