@@ -51,7 +51,11 @@ public class OfferedArticleDetailBaseWindow : DBItemDetailWindow
 
     public override bool Load(DBRecord oItem, bool lForceReload)
     {
-        base.Load(oItem, lForceReload);
+        bool lLoaded = base.Load(oItem, lForceReload);
+        if (!lLoaded || Empty(oItem))
+        {
+            return lLoaded;
+        }
         // The alternative-to field is editable only when the item already has an alternative;
         // otherwise it stays read-only.
         if (!Empty(((OfferedArticle)oItem).AlternativeToId))
