@@ -131,11 +131,13 @@ public class PurchaseExcelExportImportManager
         {
             new VO.ErrorBox(XSharp.__Usual._NIL, oEx.Message).Show();
             oSQL.Close();
+            oExcel.Show();
             return false;
         }
         catch (System.Runtime.InteropServices.COMException)
         {
             Library_XSharp.Functions.ErrorMsgBox("", Language.GetLang("LANG_ERROR_DURING_OFFICE_EXPORT"), null);
+            oSQL.Close();
             return false;
         }
 
@@ -212,6 +214,7 @@ public class PurchaseExcelExportImportManager
 
             if (XSharp.RT.Functions.Empty(aData))
             {
+                oExcel.Quit();
                 return false;
             }
 
@@ -248,6 +251,7 @@ public class PurchaseExcelExportImportManager
                     oSql.Close();
                     lFound = false;
                     lOk = false;
+                    continue;
                 }
                 if (oSql.RowCount == 0)
                 {
@@ -256,6 +260,7 @@ public class PurchaseExcelExportImportManager
                     // into the else branch below, so they are not added as alternatives of an
                     // earlier article.
                     oOfferedFirstArticle = null;
+                    oArticle = null;
                     cFailureBuffer += Library_XSharp.Functions.StringMergeArray(Language.GetLang("LANG_IMPORT_ERR_UNABLE_TO_GET_ARTICLE") + "\r\n", new XSharp.__Array(new XSharp.__Usual[] { nRow, cBuffer }));
                     // The unknown article is logged and the loop moves to the next row; it does
                     // not stop.
@@ -291,6 +296,7 @@ public class PurchaseExcelExportImportManager
                     oSql.Close();
                     lFound = false;
                     lOk = false;
+                    continue;
                 }
                 // With no earlier offer, this row becomes the main offered article and later
                 // blank-number rows attach to it.
@@ -305,6 +311,7 @@ public class PurchaseExcelExportImportManager
 
                     oOfferedArticle = new OfferedArticle((int)oSql.FieldGetByName("offered_article_id"), oProject, oOffer, oArticle);
                     oOfferedArticle.Load(oSql);
+                    oOfferedFirstArticle = oOfferedArticle;
                     // An offer already exists for this article and supplier, so the row is stored
                     // as a new alternative and the existing one stays as it was.
                     oOfferedArticle = oOfferedArticle.AddAlternative();
@@ -315,8 +322,8 @@ public class PurchaseExcelExportImportManager
             {
                 if (oOfferedFirstArticle != null)
                 {
-                    // A row without an article number is an alternative to the most recent new
-                    // main article.
+                    // A row without an article number is an alternative to the main offer of the
+                    // most recent article.
                     oOfferedArticle = oOfferedFirstArticle.AddAlternative();
                 }
                 else
