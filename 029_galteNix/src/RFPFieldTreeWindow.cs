@@ -15,12 +15,12 @@ public class RFPFieldTreeWindow : FieldTreeWindow
 
 	public virtual void SetRfpViewFilter(string cViewFilterName)
 	{
-		// An empty name clears the filter and rebuilds the tree, then still goes on to the name
-		// lookup below.
+		// An empty name clears the filter and rebuilds the tree, skipping the name lookup below.
 		if (Empty(cViewFilterName))
 		{
 			oDynamicCacheFilter = null;
 			BuildTreeView();
+			return;
 		}
 		// Names missing from the project's filter list leave the current filter unchanged.
 		if (AScan((__Array)oProject.RfpViewFilterNames, cViewFilterName) <= 0)
