@@ -10,7 +10,8 @@ namespace Torvoza.Galtenix.Classes
 	/// A search attribute on one dynamic (DynGUI) field. Setting FieldCache chooses the data column
 	/// the field's type is stored in (numeric_data, logical_data or text_data, as DynamicFieldData
 	/// stores it) and the operators that fit it. Subclasses join the data table under the alias
-	/// cDynAliasPrefix + flag, group, element and field number, or filter with a sub-select.
+	/// cDynAliasPrefix + flag, group, element and field number joined by underscores, or filter
+	/// with a sub-select.
 	/// </summary>
 	public class DynamicFieldSearchAttribute : AbstractSearchAttribute
 	{
@@ -68,7 +69,7 @@ namespace Torvoza.Galtenix.Classes
 						oOperatorClass = new OperatorClassText();
 						break;
 				}
-				cDataAttribute = cDynAliasPrefix + oFieldCache.FlagNo + oFieldCache.GroupNo + oFieldCache.GroupElementNo + oFieldCache.FieldNo + "." + cDataAttributeNoTable;
+				cDataAttribute = cDynAliasPrefix + oFieldCache.FlagNo + "_" + oFieldCache.GroupNo + "_" + oFieldCache.GroupElementNo + "_" + oFieldCache.FieldNo + "." + cDataAttributeNoTable;
 			}
 		}
 
