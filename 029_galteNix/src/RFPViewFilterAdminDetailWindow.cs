@@ -34,6 +34,7 @@ public class RFPViewFilterAdminDetailWindow : DynamicViewFilterAdminDetailWindow
             );
         // The edit dialog is shown only when the type name matches exactly one row.
         if (!oSQL.Success || oSQL.RowCount != 1) {
+            oSQL.Close();
             return;
         }
         // The order is name, default flag, user-view flag; BuildEditViewTypeDialog reads these by
@@ -42,6 +43,7 @@ public class RFPViewFilterAdminDetailWindow : DynamicViewFilterAdminDetailWindow
         parameter.Add(cUserView);
         parameter.Add(Library_XSharp.Functions.FromDBToLogic(oSQL.FieldGet(1)));
         parameter.Add(Library_XSharp.Functions.FromDBToLogic(oSQL.FieldGet(2)));
+        oSQL.Close();
         DynamicGUIDialogNew oDlg = (DynamicGUIDialogNew) VulcanDialogService.ShowDialog(BuildEditViewTypeDialog, parameter);
 
         if (oDlg.Result == 1)
