@@ -98,6 +98,7 @@ public class RoomImportAttribute : SimpleImportAttribute
                 else
                 {
                     oLogger.LogErrCol(this, Library_XSharp.Functions.StringMergeArray(Languages.Language.GetLang("LANG_UNABLE_TO_FIND_OCCURRENCE"), new XSharp.__Array(new XSharp.__Usual[] { oArticle.ArticleNumber, cData })));
+                    oSQLResult.Close();
                     return true;
                 }
             }
