@@ -565,6 +565,10 @@ public class RoomManager : NewManager
             }
         }
 
+        if (roomsForUnmark.Count == 0)
+        {
+            return;
+        }
         string question = "";
         // A single room is named by function number and name in the question; several are given as
         // a count.
