@@ -53,16 +53,21 @@ public class RoomNameRecordDesc : RoomNameRecordCommon
                 oTmpSQL.Close();
                 if (lTmpSuccess) // UPDATE ALL ROOMS WITH DESCRIPTION
                 {
+                    oTmpSQL = new SQLQuery("UPDATE room_drawing_name SET description = ? WHERE name = ? AND description = ?", new __Array(new __Usual[] { cVal, cName, cOrgVal }));
+                    oTmpSQL.Close();
                     // Rooms are matched on the old value, and only once the description row itself
                     // was renamed.
                     oTmpSQL = new SQLQuery("UPDATE room SET description = ? WHERE name = ? AND description = ?", new __Array(new __Usual[] { cVal, cName, cOrgVal }), false);
                     lTmpSuccess = oTmpSQL.Success;
                     oTmpSQL.Close();
                 }
-                // The old value is reset even if an update failed, so the next save compares
+                // The old value is reset once the updates succeeded, so the next save compares
                 // against the new text.
-                cOrgVal = cVal;
-                lHasChanged = false;
+                if (lTmpSuccess)
+                {
+                    cOrgVal = cVal;
+                    lHasChanged = false;
+                }
             }
         }
 

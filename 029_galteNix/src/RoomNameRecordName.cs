@@ -61,11 +61,16 @@ public class RoomNameRecordName : RoomNameRecordCommon
 		{
 			qQuery = new SQLQuery("UPDATE room_name SET name=? WHERE name=?", new __Array(new __Usual[] { cVal, cOrgVal }), false);
 			lRetVal = qQuery.Success;
-			// The rename matches on the old name, so cOrgVal is moved forward only after the
-			// update is issued.
-			cOrgVal = cVal;
 			qQuery.Close();
-			lHasChanged = false;
+			// The rename matches on the old name, so cOrgVal is moved forward, and the name's
+			// drawing-name rule follows it, only once the update succeeded.
+			if (lRetVal)
+			{
+				qQuery = new SQLQuery("UPDATE room_drawing_name SET name=? WHERE name=? AND description IS NULL", new __Array(new __Usual[] { cVal, cOrgVal }));
+				qQuery.Close();
+				cOrgVal = cVal;
+				lHasChanged = false;
+			}
 		}
 
 		// Save the rule
