@@ -171,7 +171,7 @@ public class RuleObject
             this.nSeverity = (int)(rs.FieldGetByName("severity"));
             this.lCountDown = Library_XSharp.Functions.FromDBToLogic(rs.FieldGetByName("count_down"));
             // Only a rule loaded from the database is marked as not new. On the other constructor
-            // path lsIsNew keeps its default of false.
+            // path lsIsNew is set to true.
             this.lsIsNew = false;
             this.oProject = (Project)(oProject.ToObject());
             rs.Close();
@@ -183,6 +183,7 @@ public class RuleObject
             this.cOperator = (string)cOperator;
             this.nSeverity = (int)nSeverity;
             this.lCountDown = (bool)lCountDown;
+            this.lsIsNew = true;
             this.oProject = (Project)(oProject.ToObject());
 	    }
 	}
