@@ -75,13 +75,14 @@ public partial class RuleRunWindow : ListWindow
 			var oQueryAux = new SQLQuery("SELECT * FROM check_rule_in_level(?,?,?)",
 				new __Array(new __Usual[] { oQuery.FieldGet(1), nRuleId, lReverse }));
 
-			// A failed query closes both cursors and the dialog before returning, but it does not
-			// restore the normal cursor.
+			// A failed query closes both cursors and the dialog and restores the normal cursor
+			// before returning.
 			if (!oQueryAux.Success)
 			{
 				oQueryAux.Close();
 				oQuery.Close();
 				oDialog.EndDialog();
+				ShowNormalCursor();
 
 				return;
 			}
@@ -126,10 +127,11 @@ public partial class RuleRunWindow : ListWindow
 		// list.
 		var oQuery = new SQLQuery("SELECT * FROM check_rules_in_room2(?) ORDER BY article_id", new __Array(new __Usual[] { nRoomId }));
 
-		// On failure the window stays hidden and the wait cursor stays on.
+		// On failure the window stays hidden and the normal cursor is restored.
 		if (!oQuery.Success)
 		{
 			oQuery.Close();
+			ShowNormalCursor();
 
 			return;
 		}
