@@ -498,12 +498,13 @@ public class SystemAndComponentImporterDialog : ExcelUpdaterDialog, IVulcanDialo
                         {
                             nQuantity = -1;
                         }
-                        // A negative value or text that cannot be parsed (-1) only logs an error;
-                        // the loop goes on. The double is truncated toward zero, e.g. "2.7" gives
+                        // A negative value or text that cannot be parsed (-1) logs an error and
+                        // fails the row. The double is truncated toward zero, e.g. "2.7" gives
                         // 2. Parsing uses the current culture.
                         if (nQuantity < 0)
                         {
                             oLogger.LogErr(string.Format(Languages.Language.GetLang("LANG_QUANTITY_IS_INVALID"), cValue));
+                            return false;
                         }
                         // If the number of components is changed to be larger than one we set the MIDAFEN property "IsTypeUnique" to true
                         if (lEnableComponentTypeUnique && nQuantity > 1 && !oComp.IsTypeUnique)
