@@ -41,9 +41,12 @@ using static Library_XSharp.Functions;
             // whether it was found.
             nPos = AScan(aItems, oDBRecord);
 
-            ADel(aItems, nPos);
-            ASize(aItems, ALen(aItems) - 1);
-            _UpdateItem(oDBRecord, symRemove);
+            if (nPos != 0)
+            {
+               ADel(aItems, nPos);
+               ASize(aItems, ALen(aItems) - 1);
+               _UpdateItem(oDBRecord, symRemove);
+            }
          }
          else
          {
