@@ -50,7 +50,7 @@ public class TdbComponentDataWindow : TdbDataWindow
         {
             if (YesNoBox(Languages.Language.GetLang("LANG_CONFIRM_MAKE_DERIVED"), Languages.Language.GetLang("LANG_CONFIRM_MAKE_DERIVED_DESC") + "\r\n\r\n" + Languages.Language.GetLang("LANG_CONFIRM_MAKE_DERIVED"), this))
             {
-                Save();
+                base.Save();
             }
             else
             {
