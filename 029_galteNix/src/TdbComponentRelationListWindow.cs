@@ -333,10 +333,12 @@ public class TdbRelationListWindow : DbItemTabListWindow
                         oQuery = new SQLQuery("INSERT INTO tdb_relation_role(role) VALUES (?)", new __Array(new __Usual[] { cOut }), false);
                         if (!oQuery.Success)
                         {
+                            oQuery.Close();
                             // If the new role cannot be stored, the whole add is aborted rather
                             // than using an unsaved role.
                             return "";
                         }
+                        oQuery.Close();
                         lContinue = false;
                     }
                 }
