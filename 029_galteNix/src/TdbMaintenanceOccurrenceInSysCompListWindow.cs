@@ -29,6 +29,7 @@ public class TdbMaintenanceOccurrenceInSysCompListWindow : DBRecordListWindow {
         mquery = new SQLQuery("SELECT id, maintenance_routine FROM tdb_maintenance ORDER BY 2", new Array());
         if (!mquery.Success)
         {
+            mquery.Close();
             return;
         }
 
@@ -143,6 +144,7 @@ public class TdbMaintenanceOccurrenceInSysCompListWindow : DBRecordListWindow {
         {
             DebugOutput("ERROR - wrong item: ", oItem);
             this.Items = new Array();
+            this.oPointer = new VO.Pointer(6);
             return false;
         }
 
@@ -150,6 +152,7 @@ public class TdbMaintenanceOccurrenceInSysCompListWindow : DBRecordListWindow {
         mquery = new SQLQuery(query, new Array(this.oItem.ID), false);
         if(!mquery.Success) {
             mquery.Close();
+            this.oPointer = new VO.Pointer(6);
             return false;
         }
 
