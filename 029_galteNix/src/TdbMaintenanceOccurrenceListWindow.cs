@@ -102,6 +102,7 @@ public class TdbMaintenanceOccurrenceListWindow : AbstractTdbListWindowWithBoldS
     {
         if (Empty(oItem))
         {
+            this.oMaitenance = null;
             this.Items = new Array();
             return true;
         }
