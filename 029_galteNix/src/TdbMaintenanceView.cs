@@ -88,7 +88,11 @@ public class TdbMaintenanceView : ListAndTabWindow, IVulcanDialog
             cSearchQuery, spesquery, this.oProject, this, null);
             // An empty result from the search manager means no search ran, so the list is left
             // unchanged.
-            if (Empty(mquery)) return;
+            if (Empty(mquery))
+            {
+                ShowNormalCursor();
+                return;
+            }
         }
         else
         {
@@ -97,6 +101,7 @@ public class TdbMaintenanceView : ListAndTabWindow, IVulcanDialog
             if (!mquery.Success)
             {
                 mquery.Close();
+                ShowNormalCursor();
                 return;
             }
         }
