@@ -483,6 +483,7 @@ public class TdbViewWindow : SplitWinWithDragAndDrop
 					oSQL.Close();
 					return false;
 				}
+				oSQL.Close();
 				tdbManager.DefaultContractNo = cChosenContractNo;
 			}
 		}
@@ -899,9 +900,11 @@ public class TdbViewWindow : SplitWinWithDragAndDrop
 		{
 			// The drag image is hidden while the navigation window handles the drag, so the tree
 			// can redraw without leaving image fragments, and then it is shown again.
-			this.oDragImageList.DragLeave();
+			if(this.oDragImageList != null)
+				this.oDragImageList.DragLeave();
 			this.oNavWindow.MouseDrag(oEvt, this.aDragObjects);
-			this.oDragImageList.DragEnter(Functions.IVarGet(__Usual.ToObject(oEvt), "Position"),this);
+			if(this.oDragImageList != null)
+				this.oDragImageList.DragEnter(Functions.IVarGet(__Usual.ToObject(oEvt), "Position"),this);
 		}
 		else if((oTabAt = new BoundingBox(this.oListWindow.Origin, this.oListWindow.Size)).PointInside(Functions.IVarGet(__Usual.ToObject(oEvt), "Position")))
 		{
