@@ -39,8 +39,8 @@ public class TenderAnnouncmentListWindow : DBRecordListWindow
 
     public override void DoOpen(DBRecord oItem)
     {
-        // Opening an item shows its properties only for users whose tender rights are Read.
-        if (oProject.User.TenderRights == Domain.PermissionLevel.Read)
+        // Opening an item shows its properties only for users whose tender rights are at least Read.
+        if (oProject.User.TenderRights <= Domain.PermissionLevel.Read)
         {
             Properties(oItem);
         }
