@@ -19,19 +19,19 @@ public class TenderAnnouncmentWindow : ExportSplitWindow
     }
 
     /// <summary>
-    /// Both child lists are loaded without forcing, so a tender that is already shown is not
-    /// reloaded. If the announcements fail, the sent-to list is not loaded.
+    /// Both child lists are given the force flag, so a tender that is already shown is only
+    /// reloaded when forced. If the announcements fail, the sent-to list is not loaded.
     /// </summary>
     public virtual bool Load(Tender oItem, bool lForceReload)
     {
         bool lOk = true;
         if (oAnnouncments != null)
         {
-            lOk = oAnnouncments.Load(oItem, false);
+            lOk = oAnnouncments.Load(oItem, lForceReload);
         }
         if (oSentTo != null)
         {
-            lOk = lOk && oSentTo.Load(oItem, false);
+            lOk = lOk && oSentTo.Load(oItem, lForceReload);
         }
         return lOk;
     }
