@@ -49,6 +49,7 @@ public class TenderGroupAdminTreeWindow : PurchaseTreeWindow
         oQ = new SQLQuery("SELECT count(*) FROM tendergroup_user_map WHERE username = ?", new __Array(new __Usual[] { this.oUser.UserName }), false);
         if (!oQ.Success)
         {
+            oQ.Close();
             return false;
         }
         //
@@ -58,6 +59,7 @@ public class TenderGroupAdminTreeWindow : PurchaseTreeWindow
             oQ = new SQLQuery("DELETE FROM tendergroup_user_map WHERE username = ?", new __Array(new __Usual[] { this.oUser.UserName }), false);
             if (!oQ.Success)
             {
+                oQ.Close();
                 return false;
             }
         }
@@ -82,8 +84,10 @@ public class TenderGroupAdminTreeWindow : PurchaseTreeWindow
             oQ = new SQLQuery(cSQL, aParam, false);
             if (!oQ.Success)
             {
+                oQ.Close();
                 return false;
             }
+            oQ.Close();
         }
         //
         return true;
