@@ -119,7 +119,7 @@ namespace Torvoza.Galtenix.Classes
                 cCode = (string) oLBIEv!.GetText(String2Symbol("reference"));
 
                 var oQ = new SQLQuery("SELECT * FROM nkkn_group WHERE code = ?", new __Array {cCode});
-                if (oQ.Success)
+                if (oQ.Success && oQ.RowCount > 0)
                 {
                     oLBI = new ListViewItem();
                     oLBI.SetText(FromDBToString(oQ.FieldGetByName("code")), String2Symbol("code"));
