@@ -65,7 +65,8 @@ namespace Torvoza.Galtenix
 
         public override bool Save(params __Usual[] args)
         {
-            base.Save();
+            if (!base.Save())
+                return false;
             // Reloads after saving, so the fields show the stored values again.
             Load(oItem, true);
             return true;
