@@ -386,9 +386,8 @@ namespace Torvoza.Galtenix.Desktop.Dialog
                 if (oDuplicateRooms.ContainsKey(cUniqueKey))
                 {
                     oLogger.LogErr(string.Format(Language.GetLang("LANG_MORE_THAN_ONE_STANDARD_ROOM_HAS"), Language.GetLang("LANG_CODE"), cUniqueKey));
-                    // Unlike the name branch, a duplicate room code returns false here instead of
-                    // true.
-                    return false;
+                    // As in the name branch, a duplicate room code skips this row only.
+                    return true;
                 }
                 // Try to find a standard room with code defined in Excel
                 if (oAllRooms.ContainsKey(cUniqueKey))
