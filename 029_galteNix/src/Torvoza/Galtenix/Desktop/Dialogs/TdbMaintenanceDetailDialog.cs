@@ -98,8 +98,11 @@ namespace Torvoza.Galtenix.Desktop.Dialogs
             oGEHour = new GUIElementNumeric(4, 0, __Usual._NIL, AsUsual(new VO.Dimension(30, 20)));
             oGEMinutes = new GUIElementNumeric(2, 0, AsUsual(oFS), AsUsual(new VO.Dimension(20, 20)));
 
-            oContainer.bind(AsUsual(oGEHour), (__Usual)f._value, (__Usual)f._durationhours);
-            oContainer.bind(AsUsual(oGEMinutes), (__Usual)f._value, (__Usual)f._durationminutes);
+            if (!lWithCheckBoxes)
+            {
+                oContainer.bind(AsUsual(oGEHour), (__Usual)f._value, (__Usual)f._durationhours);
+                oContainer.bind(AsUsual(oGEMinutes), (__Usual)f._value, (__Usual)f._durationminutes);
+            }
 
             if (lWithCheckBoxes)
             {
@@ -150,6 +153,7 @@ namespace Torvoza.Galtenix.Desktop.Dialogs
             if (lWithCheckBoxes)
             {
                 // The checkbox children are linked after drawing, when their controls exist.
+                oGEVis.AddChild((object)oGEHour);
                 oGEVis.AddChild((object)oGEMinutes);
                 oGEIntervalTypeLogic.AddChild((object)oGEIntervalTypeCalender);
                 oGEIntervalTypeLogic.AddChild((object)oGEIntervalTypeAction);
@@ -218,7 +222,9 @@ namespace Torvoza.Galtenix.Desktop.Dialogs
             __Usual oControlEvent = (a != null && a.Length >= 1) ? a[0] : __Usual._NIL;
             base.ButtonClick(oControlEvent);
 
-            VO.Control oControl = (VO.Control)(object)__Usual.ToObject(XSharp.RT.Functions.IVarGet(__Usual.ToObject(oControlEvent), "Control"));
+            VO.Control oControl = (VO.Control)(object)__Usual.ToObject(!XSharp.RT.Functions.Empty(oControlEvent)
+                ? XSharp.RT.Functions.IVarGet(__Usual.ToObject(oControlEvent), "Control")
+                : default(__Usual));
             GUIElement oGUIElement;
             if (XSharp.RT.Functions.Empty(AsUsual(oControl)))
             {
