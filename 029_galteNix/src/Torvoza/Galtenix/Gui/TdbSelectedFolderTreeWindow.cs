@@ -278,7 +278,7 @@ public class TdbFolderAndMetaFolderTreeWindow : TdbFolderTreeWindow
 			path = (string)aFolderEntry[0];
 			oPBD.AppendProgress(path);
 			// A directory that cannot be created stops the whole download, not just that folder.
-			if (CoreFunctions.DirMake(path) != 0)
+			if (!System.IO.Directory.Exists(path) && CoreFunctions.DirMake(path) != 0)
 			{
 				new ErrorBox(__Usual._NIL, "Unable to create directory: " + path + "\r\n\r\n" + CoreFunctions.DosErrString(CoreFunctions.FError())).Show(3);
 				break;
@@ -444,6 +444,7 @@ public class TdbFolderAndMetaFolderTreeWindow : TdbFolderTreeWindow
 			}
 
 			oFactory = (TdbGroupByFolderFactory)oItem.Factory;
+			oFactory.CreateItemsForLevelItem = oItem;
 			oFactory.BuildQueryAndParams();
 
 			if (!_BuildLevelItems(oFactory))
