@@ -182,11 +182,11 @@ namespace Torvoza.Galtenix
             oAnyTabWin = (PurchaseTabWindow)__Usual.ToObject(GetPaneClient(2));
 
             // 1123 selects the next tab and 1124 the previous one.
-            if (IVarGet(__Usual.ToObject(uEvent), "ItemID") == 1123)
+            if (IVarGet(__Usual.ToObject(uEvent), "ItemID") == 1123 && !Empty((object)oAnyTabWin))
             {
                 oAnyTabWin.SelectNextTab(true);
             }
-            else if (IVarGet(__Usual.ToObject(uEvent), "ItemID") == 1124)
+            else if (IVarGet(__Usual.ToObject(uEvent), "ItemID") == 1124 && !Empty((object)oAnyTabWin))
             {
                 oAnyTabWin.SelectNextTab(false);
             }
@@ -194,7 +194,7 @@ namespace Torvoza.Galtenix
             {
                 oPurchaseTreeWindow.TreeView.SetFocus();
             }
-            else if (IVarGet(__Usual.ToObject(uEvent), "ItemID") == 1091) // TabControl -> Shift F2
+            else if (IVarGet(__Usual.ToObject(uEvent), "ItemID") == 1091 && !Empty((object)oAnyTabWin)) // TabControl -> Shift F2
             {
                 oAnyTabWin.TabControl.SetFocus();
             }
@@ -273,6 +273,7 @@ namespace Torvoza.Galtenix
             // nothing lay under the mouse.
             oPurchaseTreeWindow.TreeView.SelectItem(__Usual._NIL, String2Symbol("DropHighlight"), false);
             VOWin32APILibrary.Functions.ReleaseCapture();
+            oDragWindow = null;
 
             return uRet;
         }
