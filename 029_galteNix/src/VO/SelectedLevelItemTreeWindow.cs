@@ -54,7 +54,11 @@ public class SelectedLevelItemTreeWindow : LevelItemTreeWindow
              {
                 
 				__Array aLevels = new __Array();
-				GetChildren((TreeViewItem)(object)oTreeView.GetItemAttributes(String2Symbol("TopItem")),aLevels);
+				TreeViewItem oTop = (TreeViewItem)(object)oTreeView.GetItemAttributes(String2Symbol("TopItem"));
+				if (!Empty(oTop))
+				{
+					GetChildren((TreeViewItem)(object)oTop.FirstChild,aLevels);
+				}
 				return aLevels;
 
              }
