@@ -241,10 +241,13 @@ namespace galteNix
                     {
                         // Answering No keeps the dialog open. The closing event is not raised in
                         // that case.
+                        oQ.Close();
                         return __Usual._NIL;
                     }
                 }
             }
+
+            oQ.Close();
 
             int dialogResult;
             dialogResult = this.nResult;
