@@ -431,6 +431,12 @@ namespace galteNix
             {
                 oDummyComp = new TdbComponent(0, oProject);
                 oContainer.Item = oDummyComp;
+                oTFMRec = null;
+                oRoom = null;
+                nManufacturerId = oDummyComp.ManufacturerId;
+                cManufacturerName = oDummyComp.ManufacturerName;
+                nSupplierId = oDummyComp.SupplierId;
+                cSupplierName = oDummyComp.SupplierName;
                 oGEAlternativeNumberLogic.Enable();
                 oGEManufacturerLogic.Enable();
                 oGEProductNameLogic.Enable();
