@@ -83,6 +83,7 @@ namespace galteNix
                 oQ.Skip(1);
             }
 
+            oQ.Close();
             Functions.ShowNormalCursor();
             pbDiag.EndDialog();
         }
