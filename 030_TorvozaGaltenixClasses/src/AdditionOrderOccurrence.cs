@@ -62,10 +62,13 @@ namespace Torvoza.Galtenix.Classes
 					"occurrence_id, order_id, agreement_id, tender_id, "+
 					"quantity, room_id, offered_article_id, owner) "+
 					"VALUES (?,?,?,?,?,?,?,?)", new __Array(new __Usual[]{nID, nOrderId, nAgreementId, oOA.TenderId, nQuantity, nRoomId, oOA.ID, cOwner}), new __Array(new __Usual[]{false, false, false, false, false, false, false, true}));
-				// The flags are cleared before the insert result is known, so a failed insert is
-				// not retried as new.
-				lNew = false;
-				lHasChanged = false;
+				// The flags are cleared only after a successful insert, so a failed insert is
+				// retried as new.
+				if (oQuery.Success)
+				{
+					lNew = false;
+					lHasChanged = false;
+				}
 			}
 			else if (lDeleted)
 			{
@@ -80,9 +83,12 @@ namespace Torvoza.Galtenix.Classes
 				"room_id=?, quantity=?, owner=? "+
 				"WHERE occurrence_id=?", new __Array(new __Usual[]{nRoomId, nQuantity, cOwner, nID}), new __Array(new __Usual[]{false, false, true, false}));
 
-				// Cleared before the result is known; a failed update is not repeated on the next
+				// Cleared only after a successful update; a failed update is repeated on the next
 				// Save.
-				lHasChanged = false;
+				if (oQuery.Success)
+				{
+					lHasChanged = false;
+				}
 			}
 			else
 			{

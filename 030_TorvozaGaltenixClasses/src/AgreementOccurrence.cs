@@ -161,10 +161,13 @@ namespace Torvoza.Galtenix.Classes
 					, (__Usual) false 
 					, (__Usual) false 
 					, (__Usual) true}));
-                // The flags are cleared before the INSERT result is checked, so a failed insert is
-                // not retried as new.
-                this.lNew = false;
-                this.lHasChanged = false;
+                // The flags are cleared only after a successful INSERT, so a failed insert is
+                // retried as new.
+                if (oQuery.Success)
+                {
+                    this.lNew = false;
+                    this.lHasChanged = false;
+                }
             }
             else if (this.lDeleted) // lDeleted
             {
@@ -182,8 +185,11 @@ namespace Torvoza.Galtenix.Classes
 					, (__Usual) true 
 					, (__Usual) false 
 					, (__Usual) false}));
-                // lHasChanged is cleared whether or not the UPDATE succeeds.
-                this.lHasChanged = false;
+                // lHasChanged is cleared only after a successful UPDATE.
+                if (oQuery.Success)
+                {
+                    this.lHasChanged = false;
+                }
             }
             else
             {

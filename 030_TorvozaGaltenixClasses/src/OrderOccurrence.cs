@@ -92,9 +92,12 @@ namespace Torvoza.Galtenix.Classes
 				Q = new SQLQuery("UPDATE order_occurrence SET room_id=?, quantity=?, owner=? WHERE occurrence_id=?",
 								 new __Array(new dynamic[] { nRoomId, nQuantity, cOwner, nID }), new __Array(new dynamic[] { false, false, true, false }));
 
-				// The flag is cleared before the query result is checked, so a failed update is
-				// not retried by the next Save.
-				lHasChanged = false;
+				// The flag is cleared only after a successful update, so a failed update is
+				// retried by the next Save.
+				if (Q.Success)
+				{
+					lHasChanged = false;
+				}
 			}
 			else
 			{
