@@ -265,6 +265,7 @@ namespace Torvoza.Galtenix.Classes
                     query.Skip(1);
                 };
 
+                query.Close();
                 return occurrences;
             }
         }
@@ -321,6 +322,7 @@ namespace Torvoza.Galtenix.Classes
                 if (!queryRooms.Success)
                 {
                     queryRooms.Close();
+                    query.Close();
                     return occurrences;
                 }
 
@@ -400,7 +402,8 @@ namespace Torvoza.Galtenix.Classes
                     query.Skip(1);
                 };
 
-
+                queryRooms.Close();
+                query.Close();
                 return occurrences;
             }
         }
