@@ -133,9 +133,9 @@ namespace Torvoza.Galtenix.Classes
                     return false;
                 }
 
-                // The new ID is kept even if the INSERT below fails; only lNew and lHasChanged are
-                // reset.
+                // The new ID is kept even if the INSERT below fails.
                 this.nID = oQuery.FieldGet(1);
+                oQuery.Close();
 
 				var oOA = (Classes.OfferedArticle) this.oItem;
 				// A new offered article is saved first so its ID exists for offered_article_id.
