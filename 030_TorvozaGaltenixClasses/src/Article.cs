@@ -773,11 +773,16 @@ namespace Torvoza.Galtenix.Classes
 		{
 			SQLQuery copyQuery = new SQLQuery("SELECT copy_article(?)", new Array(nID), false);
 			if(!copyQuery.Success)
+			{
+				copyQuery.Close();
 				return null;
+			}
 				
 			// The copy is made in the database by copy_article. The returned id is loaded into a
 			// new Article, and null means the copy failed.
-			return new Article(copyQuery.FieldGetInt(1), oProject, null, true);
+			int nCopyID = copyQuery.FieldGetInt(1);
+			copyQuery.Close();
+			return new Article(nCopyID, oProject, null, true);
 		}
 
 		public virtual void CopySpecFrom(int nID)
@@ -1209,6 +1214,7 @@ namespace Torvoza.Galtenix.Classes
 				}
 				oQuery.Skip(1);
 			}
+			oQuery.Close();
 			return aSubArticles;
 		}
 
@@ -1234,7 +1240,7 @@ namespace Torvoza.Galtenix.Classes
 			if (oListType != null)
 			{
 				cQuery = "purchase_occurrence('tender-group',?,?,?)";
-				aQueryReplaceTokens = new Array(nTenderGroupID, oProject.Number, this.nID, oListType.Id);
+				aQueryReplaceTokens = new Array(nTenderGroupID, oProject.Number, oListType.Id, this.nID);
 			}
 			else
 			{
@@ -1572,6 +1578,7 @@ namespace Torvoza.Galtenix.Classes
 			{
                 lResult = oQuery.FieldGetIntByName("count") > 0;
 			}
+			oQuery.Close();
 					
 			return lResult; 
 		}
