@@ -36,7 +36,7 @@ namespace Torvoza.Galtenix.Classes
                 }
                 if (!(oListType == null))
                 {
-                    cQuery += " AND ((SELECT count(*) from equipment_list_type_responsibility_map WHERE equipment_list_type_id = " + oListType.Id + ")) = 0 OR (a.responsibility IN (SELECT responsibility from equipment_list_type_responsibility_map " +
+                    cQuery += " AND ((SELECT count(*) from equipment_list_type_responsibility_map WHERE equipment_list_type_id = " + oListType.Id + ") = 0 OR (a.responsibility IN (SELECT responsibility from equipment_list_type_responsibility_map " +
                         "WHERE equipment_list_type_id = " + oListType.Id + "))) ";
                 }
                 // Top levels (NULL parent is read as 0) come first, then levels grouped by parent
