@@ -125,9 +125,9 @@ namespace Torvoza.Galtenix.Classes
 			}
 
 			aParams = oFilter.GetParams();
-			// The string is appended to, not reset, so calling Build twice on one filter repeats
-			// the conditions while aParams is replaced.
-			cWhere += oFilter.GetWhereCondition();
+			// The string is reset along with aParams, so calling Build twice on one filter gives
+			// the same conditions and parameters.
+			cWhere = oFilter.GetWhereCondition();
 
 			// add the status to where filter
 			for (i = 1; i <= (int)ALen(aIncludeStatus); i++)
