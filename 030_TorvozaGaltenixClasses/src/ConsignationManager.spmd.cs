@@ -259,12 +259,19 @@ namespace Torvoza.Galtenix.Classes
 
 		public virtual __Array GetConsignationOrderStatusOption(string cType)
 		{
-			// Options are stored as {type, statuses} pairs; AScanExact returns a 1-based position,
-			// or 0 when not found, which gives an empty array.
-			int nStart = (int)AScanExact(aConsignationOrderStatusOptions, cType);
+			// Options are stored as {type, statuses} pairs; the matching pair's 1-based position is
+			// 0 when not found, which gives an empty array.
+			int nStart = 0;
+			for (int i = 0; i < (int)ALen(aConsignationOrderStatusOptions) && nStart == 0; i++)
+			{
+				if (Library_XSharp.Functions.StrEquals(cType, AsString(((__Array)aConsignationOrderStatusOptions[i])[0])))
+				{
+					nStart = i + 1;
+				}
+			}
 			if (nStart != 0)
 			{
-				return (__Array)aConsignationOrderStatusOptions[nStart - 1];
+				return (__Array)((__Array)aConsignationOrderStatusOptions[nStart - 1])[1];
 			}
 			return new __Array(new __Usual[0]);
 		}
