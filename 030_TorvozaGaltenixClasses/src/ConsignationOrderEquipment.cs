@@ -262,22 +262,33 @@ namespace Torvoza.Galtenix.Classes
                 return this.lReceived;
             }
             // Changing to true queues an insert; changing to false queues a delete only when the
-            // row was stored. Setting the current value again does nothing.
+            // row was stored. Reverting before Save cancels the pending change instead.
+            // Setting the current value again does nothing.
             set
             {
                 if (value == this.lReceived)
                 {
                     return;
                 }
+                this.lReceived = value;
                 if (value)
                 {
-                    this.lDeleted = false;
-                    this.lNew = true;
+                    if (this.lDeleted)
+                    {
+                        this.lDeleted = false;
+                    }
+                    else
+                    {
+                        this.lNew = true;
+                    }
                     return;
                 }
-                if (this.lReceived)
+                if (this.lNew)
                 {
                     this.lNew = false;
+                }
+                else
+                {
                     this.lDeleted = true;
                 }
             }
@@ -472,6 +483,11 @@ namespace Torvoza.Galtenix.Classes
                     this.dFollowUpDeadline = __Date.NullDate();
                     this.cStatus = "";
                 }
+                else
+                {
+                    // The row is still stored, so it still counts as received.
+                    this.lReceived = true;
+                }
             }
             else if (this.lNew)
             {
@@ -504,10 +520,8 @@ namespace Torvoza.Galtenix.Classes
                             new __Array(new __Usual[] { this.nID, this.nOccurrenceID, !Empty(this.oArticleIndividual) ? this.oArticleIndividual.ID : 0, this.cComment, this.nQuantity, this.lFollowup, this.cFollowupBy, this.dFollowUpDeadline, this.cStatus }),
                             new __Array(new __Usual[] { false, false, true, true, false, false, true, true, false }));
 
-                if (query.Success)
-                {
-                    this.lReceived = true;
-                }
+                // A failed insert leaves the row not received, as it is stored.
+                this.lReceived = query.Success;
 
                 // lNew is cleared even when the insert fails, so a later Save does not insert a
                 // second time.
