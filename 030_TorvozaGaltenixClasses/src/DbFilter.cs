@@ -15,8 +15,7 @@ namespace Torvoza.Galtenix.Classes
 
         /// <summary>
         /// Builds one condition per attribute against the same value and ORs them together, then
-        /// adds the group as one AND term. An empty attribute array still adds "()" with no
-        /// parameters.
+        /// adds the group as one AND term. When no condition results, nothing is added.
         /// </summary>
         public virtual void Add(__Usual uVal1, __Usual uVal2, __Array aAttributes, bool lExact)
         {
@@ -60,8 +59,11 @@ namespace Torvoza.Galtenix.Classes
                     dbFilter.AddLogicFilter((string)aAttributes[i - 1], (bool)uVal1);
                 }
             }
-            aParams = Library_XSharp.Functions.ArrayMerge(aParams, dbFilter.GetParams());
-            aWhere  = Library_XSharp.Functions.ArrayMerge(aWhere, new __Array(new __Usual[] { dbFilter.GetWhereClauseOR() }));
+            if (!XSharp.RT.Functions.Empty(dbFilter.aWhere))
+            {
+                aParams = Library_XSharp.Functions.ArrayMerge(aParams, dbFilter.GetParams());
+                aWhere  = Library_XSharp.Functions.ArrayMerge(aWhere, new __Array(new __Usual[] { dbFilter.GetWhereClauseOR() }));
+            }
         }
 
         public virtual void AddDateFilter(string cFieldName, __Date cValue, string cOp)
