@@ -36,8 +36,10 @@ public class ODataCombinationFilterTests
     {
         var withInvalid = new ODataCombinationFilter(new[] { new Filter("a eq 1"), new Filter("b", valid: false) }, ODataCombinationFilter.LogicalOperator.And);
         var orGroup = new ODataCombinationFilter(new[] { new Filter("a eq 1"), new Filter("b eq 2") }, ODataCombinationFilter.LogicalOperator.Or);
+        var firstInvalid = new ODataCombinationFilter(new[] { new Filter("a", valid: false), new Filter("b eq 2") }, ODataCombinationFilter.LogicalOperator.And);
 
         Assert.False(withInvalid.IsValid);
+        Assert.False(firstInvalid.IsValid);
         Assert.True(orGroup.IsValid);
         Assert.Equal("a eq 1 or b eq 2", orGroup.ToString());
     }

@@ -84,6 +84,7 @@ public class ArticleManagerTests
     public void The_article_choosers_tree_holds_the_articles_under_their_level_with_their_classification_code()
     {
         using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+        var listType = 0;
         try
         {
             var project = OpenProject(executer, "42", PermissionLevel.Write);
@@ -99,9 +100,15 @@ public class ArticleManagerTests
             var bench = items.OfType<ArticleLevelItem>().Single(a => a.ParentID == level).Article;
             Assert.Equal(1, seating.NoMembers);
             Assert.Equal(("Bench", "B42.1", "Seating", "Chairs and benches"), (bench.Name, bench.ArticleNumber, bench.NKKNGroup, bench.NKKNDescription));
+
+            // Chosen for an equipment list type that names no responsibility, the tree takes every article.
+            listType = (int)Scalar(executer, "INSERT INTO equipment_list_type (name) VALUES ('Seating list') RETURNING id");
+            var forList = new ArticleLevelChooseTreeWindow(null, project, "", new Domain.EquipmentListType { Id = listType });
+            Assert.Equal(1, forList.GetLevelItems().Select(u => __Usual.ToObject(u)).OfType<ArticleLevel>().Single(l => l.ID == level).NoMembers);
         }
         finally
         {
+            Scalar(executer, "DELETE FROM equipment_list_type WHERE id = @p0", listType);
             Scalar(executer, "DELETE FROM nkkn_group WHERE code = 'N42'");
             Close(executer, "B4");
         }
