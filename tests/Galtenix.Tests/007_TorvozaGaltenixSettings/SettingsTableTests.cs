@@ -43,25 +43,30 @@ public class SettingsTableTests
             QueryLegacy.StaticExecuterForTestsDoNotEverUse = executer;
         try
         {
-            executer.ExecuteNonQuery("CREATE TEMP TABLE settings_vat (id serial PRIMARY KEY, name text, rate numeric)", new ParamDictionary());
+            executer.ExecuteNonQuery("CREATE TEMP TABLE settings_vat (id serial PRIMARY KEY, name text, rate numeric, code text, zones int[] DEFAULT '{1,2}')", new ParamDictionary());
             var table = new SettingsTable(executer, "settings_vat", new ISettingsColumn[]
             {
                 new KeySettingsColumn(new NoInsertSettingsColumn(new SettingsColumn("id"))),
                 new SettingsColumn("name"),
                 new SettingsColumn("rate", DbType.Decimal),
+                // A pick list with a default for new rows: its cells hold the label, the table the data.
+                new SettingsColumn("code").ForValues(() => new[] { new ComboValue("Standard rate", "S"), new ComboValue("Zero rate", "Z") }).Default(() => "Standard rate"),
             });
 
-            var row = new SettingsRow(new[] { "", "Standard", "25" });
+            var row = new SettingsRow(new[] { "", "Standard", "25", "Standard rate" });
             Assert.True(new DefaultInsertPersister(table).Persist(row));
             var id = row.Values[0];
             Assert.False(string.IsNullOrEmpty(id));
 
-            row.Edit(new[] { id, "Reduced", "" });
+            row.Edit(new[] { id, "Reduced", "", "Zero rate" });
             Assert.True(new DefaultUpdatePersister(table).Persist(row));
 
             var read = Assert.Single(table.Read());
             // An emptied number is stored as NULL and read back as an empty cell.
-            Assert.Equal(new[] { id, "Reduced", "" }, read.Values);
+            Assert.Equal(new[] { id, "Reduced", "", "Zero rate" }, read.Values);
+            // An integer array reads as its elements joined with commas.
+            var zones = new SettingsTable(executer, "settings_vat", new ISettingsColumn[] { new KeySettingsColumn(new SettingsColumn("id")), new SettingsColumn("zones") });
+            Assert.Equal(new[] { id, "1,2" }, Assert.Single(zones.Read()).Values);
         }
         finally
         {
