@@ -43,6 +43,14 @@ namespace Galtenix.Tests.DesktopReports
             Assert.Equal("Room number, Function, Responsib...", editor.Label);
             Assert.True(editor.Editable);
             Assert.Equal(new[] { "Room number", "Responsible person" }, card.Properties.Select(p => p.Label.Value.Value));
+
+            // A property without a label adds nothing to the joined label; a lone Data property has
+            // no value and gives no label.
+            var unlabeled = new CardSectionDto { Properties = new[] { Property("number", "Room number"), new CardPropertyInfoDto { Value = new PropertyDto { PropertyId = "number" } } } };
+            Assert.Equal("Room number", new CardSectionViewModel(unlabeled, new Attributes()).Label);
+            var data = new CardSectionViewModel(new CardSectionDto { Properties = new[] { new CardPropertyInfoDto { Data = new EntityDataDto() } } }, new Attributes());
+            Assert.Equal(string.Empty, data.Label);
+            Assert.False(data.Editable);
         }
     }
 }
