@@ -14,7 +14,7 @@ namespace Galtenix.Tests.GalteNix;
 /// <summary>
 /// J020: the room search's data-sheet condition (RFPSearchAttribute, offered by RoomSearchViewWindow): its join gives each
 /// room of the project the field's value as the room shows it (its own or its standard room's), and its condition keeps
-/// the rooms whose value meets it.
+/// the rooms whose value meets it; several conditions each join under an alias of their own.
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class RfpSearchAttributeTests
@@ -34,22 +34,37 @@ public class RfpSearchAttributeTests
             var (own, standards, low, elsewhere) = (Room(level, "1", 1), Room(level, "2", 2), Room(level, "3", 1), Room(other, "4", 1));
             db.ExecuteNonQuery($@"INSERT INTO rfp_data_std_room (room, flag_no, group_no, group_element_no, field_no, numeric_data) VALUES ({template}, 'S20', '1', '1', '1', 5);
                 INSERT INTO rfp_data_room (room, flag_no, group_no, group_element_no, field_no, numeric_data) VALUES
-                ({own}, 'S20', '1', '1', '1', 4), ({low}, 'S20', '1', '1', '1', 2), ({elsewhere}, 'S20', '1', '1', '1', 9)", new ParamDictionary());
+                ({own}, 'S20', '1', '1', '1', 4), ({low}, 'S20', '1', '1', '1', 2), ({elsewhere}, 'S20', '1', '1', '1', 9);
+                INSERT INTO rfp_data_std_room (room, flag_no, group_no, group_element_no, field_no, numeric_data) VALUES ({template}, 'S2', '01', '1', '1', 9);
+                INSERT INTO rfp_data_room (room, flag_no, group_no, group_element_no, field_no, numeric_data) VALUES ({own}, 'S2', '01', '1', '1', 1), ({low}, 'S2', '01', '1', '1', 1)", new ParamDictionary());
             var project = LegacyProject.Open(db, "S20", LegacyProject.Tester());
-            var flag = new FlagCache(null, "Flag", "S20", true, 1, "");
-            var element = new GroupElementCache(new GroupCache(flag, "1", false, "", "Group", 1, 1, ""), "1", "Element", "", 1, "", 0);
-            var field = new FieldCache(element, "1", "", FieldDataType.Float, 0, false, "", new object[0], new string[0], 0, false, "", false, false, "Sockets", 1, 1, "", 0, 0, 0, "", 0);
-            var condition = new RFPSearchAttribute(project, "") { FieldCache = field };
+            RFPSearchAttribute Condition(string flagNo, string groupNo)
+            {
+                var element = new GroupElementCache(new GroupCache(new FlagCache(null, "Flag", flagNo, true, 1, ""), groupNo, false, "", "Group", 1, 1, ""), "1", "Element", "", 1, "", 0);
+                var field = new FieldCache(element, "1", "", FieldDataType.Float, 0, false, "", new object[0], new string[0], 0, false, "", false, false, "Sockets", 1, 1, "", 0, 0, 0, "", 0);
+                return new RFPSearchAttribute(project, "") { FieldCache = field };
+            }
+            List<int> Found(string sql, __Array parameters)
+            {
+                var query = new SQLQuery(sql, parameters);
+                var found = new List<int>();
+                for (; !query.EOF; query.Skip(1))
+                    found.Add((int)query.FieldGet(1));
+                query.Close();
+                return found;
+            }
+            var condition = Condition("S20", "1");
 
             var parameters = new __Array();
             var sql = "SELECT r.id FROM room r JOIN " + condition.GetFromJoinClause(parameters) + " WHERE " + condition.GetWhereCondition(parameters, ">=", 3) + " ORDER BY r.id";
-            var query = new SQLQuery(sql, parameters);
-            var found = new List<int>();
-            for (; !query.EOF; query.Skip(1))
-                found.Add((int)query.FieldGet(1));
-            query.Close();
+            Assert.Equal(new[] { own, standards }, Found(sql, parameters));
 
-            Assert.Equal(new[] { own, standards }, found);
+            // A second condition on a field whose numbers put side by side read as the first's (S2, 01, 1, 1) gets a join of its own.
+            var second = Condition("S2", "01");
+            parameters = new __Array();
+            sql = "SELECT r.id FROM room r JOIN " + condition.GetFromJoinClause(parameters) + " JOIN " + second.GetFromJoinClause(parameters)
+                + " WHERE " + condition.GetWhereCondition(parameters, ">=", 3) + " AND " + second.GetWhereCondition(parameters, "<", 5) + " ORDER BY r.id";
+            Assert.Equal(new[] { own }, Found(sql, parameters));
         }
         finally
         {
