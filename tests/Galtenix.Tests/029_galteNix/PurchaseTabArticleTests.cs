@@ -614,7 +614,7 @@ public class PurchaseTabArticleTests
     /// J070: in the purchase view, the offer's article page's Import from Excel (1266) reads the .xlsx file chosen in
     /// the file dialog, laid out as the offer export writes it (from row 6: the article number in B, the supplier's
     /// columns G to M), and saves its rows as the offer's articles with their prices, a row without a number as an
-    /// alternative to the article above it.
+    /// alternative to the article above it; the rows of an article the supplier offered already are alternatives to that offer.
     /// </summary>
     [Fact]
     public void An_offer_imported_from_an_excel_file_saves_its_offered_prices()
@@ -623,7 +623,10 @@ public class PurchaseTabArticleTests
         var file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "offer-2931-" + System.Guid.NewGuid() + ".xlsx");
         WriteWorkbook(file, "Offer", 6,
             new object?[] { null, "29.32", "Office desk", null, 2.0, null, "D-1", "Desk Pro", "DP", "Maker", "Oak", 1200.5, "EUR" },
-            new object?[] { null, null, null, null, null, null, "D-2", "Desk Lite", "DL", "Maker", "Birch", 990.0, "EUR" });
+            new object?[] { null, null, null, null, null, null, "D-2", "Desk Lite", "DL", "Maker", "Birch", 990.0, "EUR" },
+            // The chair the supplier offered already: its row and the row below become alternatives to that offer.
+            new object?[] { null, "29.31", "Office chair", null, 3.0, null, "C-1", "Chair Pro", "CP", "Maker", "Oak", 80.0, "EUR" },
+            new object?[] { null, null, null, null, null, null, "C-2", "Chair Lite", "CL", "Maker", "Birch", 60.0, "EUR" });
         fixture.Executer.ExecuteNonQuery("INSERT INTO article (article_id, article_func_no, name, tender_id) VALUES (2933, '29.32', 'Desk', 2932); " +
             "INSERT INTO tender_article (tender_id, article_id, name) VALUES (2931, 2933, 'Office desk')", new ParamDictionary());
         ((AppData)fixture.Project.AppData).SetDatabasePreferenceValue("default-currency", "NOK"); // the installation's settings
@@ -636,6 +639,8 @@ public class PurchaseTabArticleTests
 
             Assert.Equal("D-1 Desk Pro 1200.5 EUR; D-2 Desk Lite 990 EUR alternative", fixture.Executer.ExecuteScalar("SELECT string_agg(concat_ws(' ', article_no, article_name, price, currency, " +
                 "CASE WHEN alternative_to IS NOT NULL THEN 'alternative' END), '; ' ORDER BY offered_article_id) FROM offered_article WHERE article_id = 2933", new ParamDictionary()));
+            Assert.Equal("C-1 alternative; C-2 alternative; S-1", fixture.Executer.ExecuteScalar("SELECT string_agg(concat_ws(' ', article_no, " +
+                "CASE WHEN alternative_to = 2931 THEN 'alternative' END), '; ' ORDER BY article_no) FROM offered_article WHERE article_id = 2931", new ParamDictionary()));
         }
         finally
         {
