@@ -93,10 +93,10 @@ namespace Galtenix.Tests.DesktopRooms
                 ProjectBase.CurrentInstance = project;
                 project.WindowCacheProvider = new Desktop.Common.DynGui.DesktopWindowCacheManager(new Desktop.Common.DynGui.Manager.WindowCacheFactory(null!, executer, null!, () => user), user);
                 listener.Subscribe();
-                var header = new object?[] { Language.GetLang("LANG_CODE"), Language.GetLang("LANG_STANDARDROOMNAME"), "Tech - Data - Remark", "Tech - Data - Inspected", "Tech - Data - Sockets" };
+                var header = new[] { new object?[] { Language.GetLang("LANG_CODE"), Language.GetLang("LANG_STANDARDROOMNAME"), "Tech - Data - Remark", "Tech - Data - Inspected", "Tech - Data - Sockets" } };
                 var update = (object?[][] rows) =>
                 {
-                    PurchaseTabArticleTests.WriteWorkbook(file, "Templates", 1, rows.Prepend(header).ToArray());
+                    PurchaseTabArticleTests.WriteWorkbook(file, "Templates", 1, header.Concat(rows).ToArray());
                     var boxes = new List<VO.TextBox>();
                     var log = "";
                     VO.TextBox.Answer = box => { boxes.Add(box); return VOGUIClasses.Functions.BOXREPLYOKAY; };
@@ -121,6 +121,12 @@ namespace Galtenix.Tests.DesktopRooms
                 Assert.Contains(Language.GetLang("LANG_ERROR_IMPORT_ROLLBACK"), log);
                 Assert.Contains($"[{Language.GetLang("LANG_ROW")} 3] " + string.Format(Language.GetLang("LANG_COULD_NOT_FIND_A_STANDARD_ROOM_WITH"), Language.GetLang("LANG_CODE"), "U59-9"), log);
                 Assert.Equal("Ward A quiet 20260301 4; Office B bright 20260302 6.5", read());
+
+                // The form's columns under a header of four rows: tab, group, element (this form's has no label), field.
+                header = new[] { new object?[] { null, null, "Tech", "Tech", "Tech" }, new object?[] { null, null, "Data", "Data", "Data" }, new object?[5],
+                    new object?[] { Language.GetLang("LANG_CODE"), Language.GetLang("LANG_STANDARDROOMNAME"), "Remark", "Inspected", "Sockets" } };
+                update(new[] { new object?[] { "U59-1", "Ward D", "calm", "2026-05-01", 2.0 } });
+                Assert.Equal("Ward D calm 20260501 2; Office B bright 20260302 6.5", read());
             }
             finally
             {
