@@ -242,9 +242,24 @@ public class PurchaseTabArticleTests
         var page = (TenderAnnouncmentWindow)XSharp.__Usual.ToObject(tab.TabControl.GetTabPage(2));
         Assert.True(page.Load(fixture.Item<Tender>("Tender2931"), true));
 
-        Assert.Contains("2026-31", FirstRow(((TenderAnnouncmentListWindow)page.GetPaneClient(1)).ListView));
+        var announcements = (TenderAnnouncmentListWindow)page.GetPaneClient(1);
+        Assert.Contains("2026-31", FirstRow(announcements.ListView));
         var sentTo = FirstRow(((SupplierTenderContactsListWindow)page.GetPaneClient(2)).ListView);
         Assert.Equal(("Seating Ltd", "Kari Nordmann"), (sentTo[0], sentTo[6]));
+
+        // The tender writer double-clicks the announcement: its properties open.
+        var opened = false;
+        VO.DialogWindow.Answer = _ => opened = true;
+        try
+        {
+            Assert.True((bool)announcements.ListView.SelectItem(1));
+            announcements.ListViewMouseButtonDoubleClick(new VO.ListViewMouseEvent { Control = announcements.ListView });
+        }
+        finally
+        {
+            VO.DialogWindow.Answer = null;
+        }
+        Assert.True(opened);
     }
 
     /// <summary>
