@@ -260,6 +260,11 @@ public class PurchaseTabArticleTests
             VO.DialogWindow.Answer = null;
         }
         Assert.True(opened);
+
+        // Loaded again by force, the page lists an announcement made since.
+        fixture.Executer.ExecuteNonQuery("INSERT INTO tender_announcement (announcement_id, tender_id, announcer, reference) VALUES (2932, 2931, 'TED', '2026-32')", new ParamDictionary());
+        Assert.True(page.Load(fixture.Item<Tender>("Tender2931"), true));
+        Assert.Equal(2, announcements.ListView.ItemCount);
     }
 
     /// <summary>
