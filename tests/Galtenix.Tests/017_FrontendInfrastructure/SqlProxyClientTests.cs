@@ -98,19 +98,20 @@ public sealed class SqlProxyClientTests : IDisposable
     {
         Assert.False(string.IsNullOrEmpty((await client.GetServerInfoAsync("galtenix_test")).Version));
 
-        var rows = new List<(int, string, DateTime)>();
+        var rows = new List<(int, string, DateTime, bool)>();
         var command = new SqlReaderCommand(
-            Query(SqlExecuteMode.Query, "SELECT n, 'row ' || n AS name, TIMESTAMP '2024-01-02' + n * INTERVAL '1 day' AS day FROM generate_series(1, :count) AS n ORDER BY n",
+            Query(SqlExecuteMode.Query, "SELECT n, 'row ' || n AS name, TIMESTAMP '2024-01-02' + n * INTERVAL '1 day' AS day, NULLIF(n, 2) AS not_two FROM generate_series(1, :count) AS n ORDER BY n",
                 new() { ["count"] = 3 }),
             (DbDataReader reader) =>
             {
                 while (reader.Read())
-                    rows.Add((reader.GetInt32(0), reader.GetString(reader.GetOrdinal("NAME")), reader.GetDateTime(2)));
+                    rows.Add((reader.GetInt32(0), reader.GetString(reader.GetOrdinal("NAME")), reader.GetDateTime(2), reader.IsDBNull(3)));
             },
             null, client, options);
 
         Assert.True(command.Execute());
-        Assert.Equal(new[] { (1, "row 1", new DateTime(2024, 1, 3)), (2, "row 2", new DateTime(2024, 1, 4)), (3, "row 3", new DateTime(2024, 1, 5)) }, rows);
+        // A NULL comes back as one: the reader tells it before a typed getter reads it.
+        Assert.Equal(new[] { (1, "row 1", new DateTime(2024, 1, 3), false), (2, "row 2", new DateTime(2024, 1, 4), true), (3, "row 3", new DateTime(2024, 1, 5), false) }, rows);
     }
 
     [Fact]
