@@ -103,6 +103,10 @@ namespace Galtenix.Tests.DesktopBimplus
 
                 await ((AsyncCommand)sync().OkCommand).ExecuteAsync(null, CancellationToken.None);
                 Assert.Equal("Lab", (string)server.GetRoomAttributes(remote)["general"]!["name"]!);
+
+                // The ribbon's IFC configuration menu (J090) opens too; its first build has no earlier entries to unhook.
+                client.Rebind<Frontend.Infrastructure.Preferences.IUserPreferenceService>().ToConstant(new Galtenix.Tests.FrontendControlsWPF.ColumnBuilderTests.TestPreferences());
+                Assert.NotNull(ribbon.Single(item => item.MenuItemProvider is Desktop.Ifc.AttributeConfigurations.RoomIfcConfigurationsMenuItemProvider).MenuItemProvider.MenuItems);
             }
             finally
             {
