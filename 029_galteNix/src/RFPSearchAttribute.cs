@@ -24,7 +24,7 @@ public partial class RFPSearchAttribute : DynamicFieldSearchAttribute
 		AAdd(aParams, oProject.Number);
 		// The alias is the prefix followed by the four numbers separated by underscores, so each
 		// field gets its own join alias.
-		cRet = cDynAliasPrefix + oFieldCache.FlagNo + "_" + oFieldCache.GroupNo + "_" + oFieldCache.GroupElementNo + "_" + oFieldCache.FieldNo;
+		cRet = JoinAlias;
 		return StringMergeArray("get_all_rfp_data_in_project(?,?,?,?,?) AS %1 ON (r.id = %2.room)", new __Array(new __Usual[] { cRet, cRet }));
 	}
 

@@ -26,7 +26,7 @@ public class TdbSearchDynDataAttribute : DynamicFieldSearchAttribute
         XSharp.RT.Functions.AAdd(aParams, oProject.Number);
         // The alias joins the prefix and the four numbers, so every field gets its own alias and
         // several fields can be joined in one query.
-        cFlag = cDynAliasPrefix + oFieldCache.FlagNo + "_" + oFieldCache.GroupNo + "_" + oFieldCache.GroupElementNo + "_" + oFieldCache.FieldNo;
+        cFlag = JoinAlias;
         return
             Library_XSharp.Functions.StringMergeArray("TdbSearchDynDataAttribute(?,?,?,?,?) AS %1 ON (COMMON.id = %2.component_id)", new XSharp.__Array(cFlag, cFlag));
     }

@@ -69,9 +69,15 @@ namespace Torvoza.Galtenix.Classes
 						oOperatorClass = new OperatorClassText();
 						break;
 				}
-				cDataAttribute = cDynAliasPrefix + oFieldCache.FlagNo + "_" + oFieldCache.GroupNo + "_" + oFieldCache.GroupElementNo + "_" + oFieldCache.FieldNo + "." + cDataAttributeNoTable;
+				cDataAttribute = JoinAlias + "." + cDataAttributeNoTable;
 			}
 		}
+
+		/// <summary>
+		/// The alias the subclasses join the field's data under: cDynAliasPrefix and the four numbers
+		/// separated by underscores, so each field gets its own.
+		/// </summary>
+		protected string JoinAlias => cDynAliasPrefix + oFieldCache.FlagNo + "_" + oFieldCache.GroupNo + "_" + oFieldCache.GroupElementNo + "_" + oFieldCache.FieldNo;
 
 		public override string GetFromJoinClause(__Array aParams)
 		{

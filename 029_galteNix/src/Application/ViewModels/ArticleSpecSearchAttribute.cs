@@ -25,8 +25,7 @@ using static XSharp.RT.Functions;
 
             // The alias is the prefix followed by the four numbers separated by underscores, so
             // each selected field gets its own alias in the join.
-            cFieldNo = cDynAliasPrefix
-                + oFieldCache.FlagNo + "_" + oFieldCache.GroupNo + "_" + oFieldCache.GroupElementNo + "_" + oFieldCache.FieldNo;
+            cFieldNo = JoinAlias;
 
             return "get_all_article_data(?,?,?,?) AS " + cFieldNo + " USING (article_id) ";
         }
