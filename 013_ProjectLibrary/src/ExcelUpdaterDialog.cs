@@ -1114,36 +1114,8 @@ public abstract class ExcelUpdaterDialog : DialogWithProgressWindow, Desktop.Com
 			cHeader1 = (string)((__Array)__Usual.ToObject(aHeaderValues[3]))[(int)nHeaderPos - 1];
 
 			// The row at index 0 is the outer level, then index 1 and index 2, with index 3
-			// nearest the data. Empty parts are left out, in the same way as LoadDynDataAttributeMap.
-			cHeaderKey = cHeader;
-			if (!RT.Empty(cHeader3))
-			{
-				if (!RT.Empty(cHeaderKey))
-				{
-					cHeaderKey += " - ";
-				}
-				cHeaderKey += cHeader3;
-			}
-			if (!RT.Empty(cHeader2))
-			{
-				if (!RT.Empty(cHeaderKey))
-				{
-					cHeaderKey += " - ";
-				}
-				cHeaderKey += cHeader2;
-				if (!RT.Empty(cHeader1))
-				{
-					cHeaderKey = cHeaderKey + " - " + cHeader1;
-				}
-			}
-			else if (!RT.Empty(cHeader1))
-			{
-				if (!RT.Empty(cHeaderKey))
-				{
-					cHeaderKey += " - ";
-				}
-				cHeaderKey += cHeader1;
-			}
+			// nearest the data. Empty parts are left out, as in the keys of LoadDynDataAttributeMap.
+			cHeaderKey = JoinLabels(cHeader, cHeader3, cHeader2, cHeader1);
 			if (oDynDataAttributeMap.ContainsKey(cHeaderKey))
 			{
 				oDynamicAttribute = oDynDataAttributeMap[cHeaderKey];
@@ -1294,6 +1266,27 @@ public abstract class ExcelUpdaterDialog : DialogWithProgressWindow, Desktop.Com
 	}
 
 	// Labels to be compared for import headers - not for display
+	/// <summary>
+	/// Joins the labels with " - " after the first, leaving out the empty ones: the key of the
+	/// dynamic attribute map and of the header rows that are looked up in it.
+	/// </summary>
+	private static string JoinLabels(string cFirst, params string[] aLabels)
+	{
+		string cKey = cFirst;
+		foreach (string cLabel in aLabels)
+		{
+			if (!RT.Empty(cLabel))
+			{
+				if (!RT.Empty(cKey))
+				{
+					cKey += " - ";
+				}
+				cKey += cLabel;
+			}
+		}
+		return cKey;
+	}
+
 	private void LoadDynDataAttributeMap()
 	{
 		int imax, i;
@@ -1325,37 +1318,9 @@ public abstract class ExcelUpdaterDialog : DialogWithProgressWindow, Desktop.Com
 			cFieldLabel = RT.StrTran(Core.AllTrim(oField.LabelWithPostfix), ":", "");
 
 			// This builds "FLAG - GROUP - ELEMENT - FIELD" and leaves out empty parts, for example
-			// "P - G - E - F" or "P - F". FindDynamicAttributeMatchesMultiRow must join the header
-			// rows the same way, or lookups will miss.
-			cCompoundLabel = cParentGrpLabel;
-			if (!RT.Empty(cGroupLabel))
-			{
-				if (!RT.Empty(cCompoundLabel))
-				{
-					cCompoundLabel += " - ";
-				}
-				cCompoundLabel += cGroupLabel;
-			}
-			if (!RT.Empty(cGroupElementLabel))
-			{
-				if (!RT.Empty(cCompoundLabel))
-				{
-					cCompoundLabel += " - ";
-				}
-				cCompoundLabel += cGroupElementLabel;
-				if (!RT.Empty(cFieldLabel))
-				{
-					cCompoundLabel = cCompoundLabel + " - " + cFieldLabel;
-				}
-			}
-			else if (!RT.Empty(cFieldLabel))
-			{
-				if (!RT.Empty(cCompoundLabel))
-				{
-					cCompoundLabel += " - ";
-				}
-				cCompoundLabel += cFieldLabel;
-			}
+			// "P - G - E - F" or "P - F". FindDynamicAttributeMatchesMultiRow joins the header rows
+			// with the same JoinLabels, or lookups would miss.
+			cCompoundLabel = JoinLabels(cParentGrpLabel, cGroupLabel, cGroupElementLabel, cFieldLabel);
 
 			// make it all uppercase so compare can be performed without reliance on char case
 			// excel file columns are reduced to uppercase
