@@ -363,10 +363,7 @@ namespace Torvoza.Galtenix.ProjectLibrary
 					nMinRight = nMinRight + nMinRightDrawX;
 					nDrawY = nTopDrawY;
 				}
-				if (nMinRightDrawY + (nGroupCounter > 1 ? (nGroupCounter - 1) * this.oDrawerProperties.RowSpacing : 0) > nMinBottom)
-				{
-					nMinBottom = nMinRightDrawY + (nGroupCounter > 1 ? (nGroupCounter - 1) * this.oDrawerProperties.RowSpacing : 0);
-				}
+				nMinBottom = System.Math.Max(nMinBottom, nMinRightDrawY + (nGroupCounter > 1 ? (nGroupCounter - 1) * this.oDrawerProperties.RowSpacing : 0));
 			}
 			// One gap lies between each pair of columns. Three columns with spacing 10 add 20.
 			if (nColumns > 1)
