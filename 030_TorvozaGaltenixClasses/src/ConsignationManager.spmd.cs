@@ -261,14 +261,7 @@ namespace Torvoza.Galtenix.Classes
 		{
 			// Options are stored as {type, statuses} pairs; the matching pair's 1-based position is
 			// 0 when not found, which gives an empty array.
-			int nStart = 0;
-			for (int i = 0; i < (int)ALen(aConsignationOrderStatusOptions) && nStart == 0; i++)
-			{
-				if (Library_XSharp.Functions.StrEquals(cType, AsString(((__Array)aConsignationOrderStatusOptions[i])[0])))
-				{
-					nStart = i + 1;
-				}
-			}
+			int nStart = (int)aConsignationOrderStatusOptions.AScanExact(x => Library_XSharp.Functions.StrEquals(cType, AsString(((__Array)x)[0])));
 			if (nStart != 0)
 			{
 				return (__Array)((__Array)aConsignationOrderStatusOptions[nStart - 1])[1];
