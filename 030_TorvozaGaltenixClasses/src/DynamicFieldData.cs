@@ -508,7 +508,7 @@ namespace Torvoza.Galtenix.Classes
 
         public virtual QueryInfo GetSaveQueryInfo()
         {
-            if (lNew)
+            if (lNew && !lDeleted)
             {
                 return GetSaveInsert();
             }
@@ -529,6 +529,7 @@ namespace Torvoza.Galtenix.Classes
                 // Once the row is deleted, marking the record as new makes the next save insert a
                 // fresh row rather than update a missing one.
                 lNew = true;
+                lDeleted = false;
             }
             else if(oQueryInfo.Type == QueryInfo.INSERT)
             {
