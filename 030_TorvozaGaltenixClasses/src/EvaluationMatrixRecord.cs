@@ -114,6 +114,7 @@ namespace Torvoza.Galtenix.Classes
 						return false;
 					}
 					lNew = false;
+					lDeleted = false;
 					oQuery.Close();
 				}
 			}
