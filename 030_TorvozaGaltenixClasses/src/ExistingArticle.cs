@@ -916,6 +916,8 @@ namespace Torvoza.Galtenix.Classes
 					// The insert query is closed here because the variable is about to be reused.
 					// The copy query is closed after the branches.
 					Query.Close();
+					// The item row exists now, so a later save must update it rather than insert it again.
+					this.lNew = false;
 					Query = new SQLQuery("INSERT INTO existing_article_data(existing_article_id, field_no, group_element_no, group_no, " +
 					"flag_no, text_data, numeric_data, logical_data) SELECT ?, field_no, group_element_no, group_no, flag_no, text_data, " +
 					"numeric_data, logical_data FROM existing_article_data WHERE existing_article_id = ?",
@@ -949,7 +951,7 @@ namespace Torvoza.Galtenix.Classes
 			Query.Close();
 
 			// The new and changed flags are cleared only on success, so a failed save leaves the
-			// item as new or changed.
+			// item changed, and new unless its row was already inserted.
 			if (lResult)
 			{
 				this.lNew = false;
