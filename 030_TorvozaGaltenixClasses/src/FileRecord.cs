@@ -518,6 +518,14 @@ namespace Torvoza.Galtenix.Classes
                 return;
             }
 
+            // A record listed without its map table (a TDB document under a grouping node) has no link row to drop here.
+            if (!XSharp.RT.Functions.Empty((__Usual)this.cFilesMapTable) && !this._DeleteFromFileMap(this.ID))
+            {
+                Library_XSharp.Functions.DebugOutput(new __Usual[1] { (XSharp.__Usual)("ERROR Failed deleting file from filemap: " + Convert.ToString(this.ID)) });
+                this.lDeletedFailed = true;
+                return;
+            }
+
             if (!this._DeleteFromTable(this.ID))
             {
                 Library_XSharp.Functions.DebugOutput(new __Usual[1] { (XSharp.__Usual)("ERROR Failed deleting file from filemap: " + Convert.ToString(this.ID)) });
@@ -675,7 +683,7 @@ namespace Torvoza.Galtenix.Classes
                 this.lHasChanged = false;
             }
 
-            else if (this.lDeletedFailed)
+            if (this.lDeletedFailed)
             {
                 return false;
             }
