@@ -54,6 +54,10 @@ namespace Torvoza.Galtenix.Classes
 					{
 						lDeleted = true;
 					}
+					else
+					{
+						lDeleted = false;
+					}
 				}
 			}
 		}
