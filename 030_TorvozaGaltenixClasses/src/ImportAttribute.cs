@@ -314,7 +314,7 @@ namespace Torvoza.Galtenix.Classes
                             }
                             else
                             {
-                                uVal = Library_XSharp.Functions.FromDBToInt(cCleanString);
+                                uVal = Library_XSharp.Functions.FromDBToFloat(cCleanString);
                             }
                         }
                         if (RT.Functions.IsNumeric(uVal))
