@@ -486,7 +486,7 @@ namespace Torvoza.Galtenix.Classes
 
                 // When the top level has a StrId, each level's StrId becomes the top StrId
                 // followed by its ID. For example, "P" with ID 12 gives "P12".
-                if (!Functions.Empty(oTopLevel.StrId))
+                if (!Functions.Empty(oTopLevel) && !Functions.Empty(oTopLevel.StrId))
                     oLevel.StrId = oTopLevel.StrId + Functions.AsString((__Usual)oLevel.ID);
 
                 if (oLevel.ParentID == 0)
