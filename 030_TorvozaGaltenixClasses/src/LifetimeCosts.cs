@@ -163,17 +163,20 @@ namespace Torvoza.Galtenix.Classes
 		{
 			uint c;
 			uint i;
+			bool lResult = true;
 
 			c = ALen(this.aCosts);
 			for (i = 1; i <= c; i++)
 			{
 				LifetimeCost o;
 				o = (LifetimeCost)__Usual.ToObject(aCosts[(int)i - 1]);
-				// Each cost's own Save result is ignored, so this method returns true even if an
-				// update failed.
-				o.Save();
+				// A failed update of any cost makes this method return false; the other costs are still saved.
+				if (!o.Save())
+				{
+					lResult = false;
+				}
 			}
-			return true;
+			return lResult;
 		}
 
 		public virtual void SetCostForType(string cType, __Float nVal)
