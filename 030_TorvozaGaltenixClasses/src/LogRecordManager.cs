@@ -225,6 +225,7 @@ public class LogRecordManagerArticleData : LogRecordManager
             {
                 o.OldData = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("old_text_data"));
             }
+            ((Torvoza.Galtenix.Library.QueryLegacyResult)oQuery).Close();
             return o;
         }
 
