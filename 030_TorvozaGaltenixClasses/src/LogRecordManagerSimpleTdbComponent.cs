@@ -96,14 +96,14 @@ namespace Torvoza.Galtenix.Classes
 			cSelect = "SELECT COALESCE(c.component_number, 'id:'||log.component_id) as item_no, "+this.cFields+", 'tdb_component_log' AS tablename , '"+this.cLogName+"' as log_name, log.id as log_id, log.time ";
 			// LEFT JOIN keeps log rows whose component was deleted; item_no then falls back to
 			// "id:" plus the logged ID.
-			cFrom = "FROM tdb_component_log log LEFT JOIN tdb_component c ON (log.component_id = c.id AND c.project_id = ?) ";
+			cFrom = "FROM tdb_component_log log LEFT JOIN tdb_component c ON (log.component_id = c.id) ";
 			__Array aFromWhereParams;
 			aFromWhereParams = new __Array();
-			// The project number must come first because its placeholder in FROM comes before the
-			// restriction's placeholders in WHERE.
+			// The project number must come first because its placeholder in WHERE comes before the
+			// restriction's placeholders.
 			AAdd(aFromWhereParams, this.oProject.Number);
 
-			cWhere = " WHERE (c.standard_component_id IS NULL OR c.id IS NULL) ";
+			cWhere = " WHERE (c.id IS NULL OR c.project_id = ?) AND (c.standard_component_id IS NULL OR c.id IS NULL) ";
 			if (!Empty(oRestriction.WherePart))
 			{
 				cWhere = cWhere + " AND " + oRestriction.WherePart;
