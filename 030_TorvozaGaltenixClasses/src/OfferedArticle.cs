@@ -1283,10 +1283,11 @@ namespace Torvoza.Galtenix.Classes
 					WHERE oa.offered_article_id=?";
 
 				oQuery = new SQLQuery(myQuery, (__Array)(new __Array { nID }), false);
-				// The lazy query is left unclosed on this failure path.
+				// The lazy query is closed on this failure path too.
 				if (!(oQuery.Success))
 				{
 					Functions.DebugOutput("Error - unable to load offered article using lazy load");
+					oQuery.Close();
 					return false;
 				}
 			}
@@ -1589,6 +1590,7 @@ namespace Torvoza.Galtenix.Classes
 				// The id is taken from the sequence before the insert, so nID is already set even
 				// if the insert below fails.
 				nID = Functions.FromDBToInt(oQuery.FieldGet(1));
+				oQuery.Close();
 
 				aParam = (__Array)(new __Array {
 									nID, nSupplierId, nTenderId, nArticleId, nPrice,Empty(cCurrency)?cAppDataDefaultCurrency:cCurrency,cModelNo, cName,
