@@ -302,7 +302,7 @@ namespace Torvoza.Galtenix.Classes
 				cQuery += "value_to_base_currency(oa.price, oa.currency) AS currency_calculated_price, ";
 				cQuery += "present_value(oa.offered_article_id) AS present_value  ,";
 				cQuery += "sum(addition_order_quantity) as addition_order_quantity, ";
-				cQuery += "sum(p.individual_count) AS individual_count, sum(p.order_count) AS order_count, sum(p.consignation_count) AS consignation_count, count(received_quantity) AS received_count, count(received_quantity) AS received_quantity ";
+				cQuery += "sum(p.individual_count) AS individual_count, sum(p.order_count) AS order_count, sum(p.consignation_count) AS consignation_count, count(received_quantity) AS received_count, sum(received_quantity) AS received_quantity ";
 				cQuery += "FROM purchase_occurrence('order',?,?) p JOIN offered_article oa USING (offered_article_id) ";
 				cQuery += "LEFT JOIN offered_article oa_part_of ON (oa.part_of = oa_part_of.offered_article_id) ";
 				cQuery += "LEFT JOIN supplier m ON (m.supplier_id=oa.manufacturer_id) ";
@@ -344,6 +344,7 @@ namespace Torvoza.Galtenix.Classes
 					qOccurrence.Skip();
 					
 				}
+				qOccurrence.Close();
 
 				return aOccurrences;
 			}
@@ -428,6 +429,7 @@ namespace Torvoza.Galtenix.Classes
 				if (!qOccurrences.Success)
 				{
 					qOccurrences.Close();
+					qArticle.Close();
 					return null;
 				}
 				
@@ -770,6 +772,7 @@ namespace Torvoza.Galtenix.Classes
 			// reopen the window, and the object keeps its old field values.
 			if (oQuery.RowCount < 1)
 			{
+				oQuery.Close();
 				ErrorMsgBox("Feil", "Kan ikke lenger finne bestillingen. Den er sannsyneligvis slettet. Lukk vindu og åpne det igjen");
 				return false;
 			}
@@ -927,6 +930,12 @@ namespace Torvoza.Galtenix.Classes
 					for (i = 1; i <= nLen; ++i)
 					{
 						qAdd = new SQLQuery( "SELECT update_order_status(?,?,?,?,?)", new __Array( ((IIndexer)aStatus[(int)i - 1])[0], ((IIndexer)aStatus[(int)i - 1])[1], nTenderID, AgreementId, nID ), new __Array( false, true, false, false, false ) );
+						if (!qAdd.Success)
+						{
+							qAdd.Close();
+							return false;
+						}
+						qAdd.Close();
 					}
 					lStatusChanged = false;
 				}
