@@ -209,7 +209,7 @@ namespace Torvoza.Galtenix.Classes
                                               "evaluation_sum(oa.offered_article_id) AS evaluation_sum, m.name as manufacturer_name, " +
                                               " offered_article_price_correction(oa.offered_article_id) AS sum_price_corrections, value_to_base_currency(oa.price, oa.currency) AS currency_calculated_price, present_value(oa.offered_article_id) AS present_value " +
                                               ", count(addition_order_quantity) as aoocc_count, count(ordered_quantity) as oocc_count, count(agreement_quantity) as aoc_count" +
-                                              ", sum(p.individual_count) AS individual_count, sum(p.order_count) AS order_count, sum(p.consignation_count) AS consignation_count, count(received_quantity) AS received_quantity " +
+                                              ", sum(p.individual_count) AS individual_count, sum(p.order_count) AS order_count, sum(p.consignation_count) AS consignation_count, sum(received_quantity) AS received_quantity " +
                                               "FROM purchase_occurrence('agreement',?,?) p " +
                                               " LEFT JOIN article a ON a.article_id=p.article_id" +
                                               " LEFT JOIN tender_article ta ON p.article_id = ta.article_id AND p.tender_id = ta.tender_id " +

@@ -56,7 +56,7 @@ namespace Torvoza.Galtenix.Classes
 									  ",sum(addition_order_quantity) as addition_order_quantity, " +
 									  "sum(p.individual_count) AS individual_count, " +
 									  "sum(p.order_count) AS order_count, " +
-									  "sum(p.consignation_count) AS consignation_count, count(received_quantity) AS received_count, count(received_quantity) AS received_quantity " +
+									  "sum(p.consignation_count) AS consignation_count, count(received_quantity) AS received_count, sum(received_quantity) AS received_quantity " +
 									  "FROM purchase_occurrence('order',?,?) p " +
 									  "JOIN offered_article oa USING (offered_article_id) " +
 									  "LEFT JOIN offered_article oa_part_of ON (oa.part_of = oa_part_of.offered_article_id) " +
