@@ -513,8 +513,8 @@ namespace Torvoza.Galtenix.Classes
 
 					oQuery.Skip(1);
 				}
-				oQuery.Close();
 			}
+			oQuery.Close();
 		}
 
 		// Loads a setting from the torvoza.galtenix registry. A general prefix is later added to key.
@@ -623,6 +623,10 @@ namespace Torvoza.Galtenix.Classes
 			if (oSuppliers == null)
 			{
 				oSuppliers = BuildSuppliers("");
+				if (oSuppliers == null)
+				{
+					return null;
+				}
 			}
 
 			nCount = oSuppliers.Count;
