@@ -331,10 +331,17 @@ namespace Torvoza.Galtenix.Classes
             nAddOrderRoom = Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("addition_order_room"));
             if (nAddOrderRoom != 0)
             {
-                // No room comparison is made here: any non-zero addition room is treated as this
-                // room.
-                oAddOrderedInRoom = oRoom;
-                cAdditionOrderedQuantity = __Quantity2String(oQuery.FieldGetByName("addition_order_quantity"));
+                // The addition quantity is read only when the addition order was placed in this room.
+                if (nAddOrderRoom != oRoom.ID)
+                {
+                    oAddOrderedInRoom = new Room(nAddOrderRoom, oProject, null, false);
+                    oAddOrderedInRoom.RoomFunctionNumber = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("aor_room_func_no"));
+                }
+                else
+                {
+                    oAddOrderedInRoom = oRoom;
+                    cAdditionOrderedQuantity = __Quantity2String(oQuery.FieldGetByName("addition_order_quantity"));
+                }
             }
 
             // The messages overwrite each other, so an ordering move beats an agreement move, and
