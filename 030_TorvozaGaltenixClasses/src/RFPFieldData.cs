@@ -57,6 +57,7 @@ namespace Torvoza.Galtenix.Classes {
       var lSucceeded = oQuery.Success;
 
       oQuery.Close();
+      if (!lSucceeded) throw new InvalidOperationException("The field value could not be reverted.");
     }
 
   }

@@ -98,7 +98,8 @@ namespace Torvoza.Galtenix.Classes {
 			AAdd(aRevertValue, FieldNo);
 
 
-			SQLQuery.ExecuteNoneQuery("select delete_overwritten_article_data(?,?,?,?,?)", Library_XSharp.Functions.ToDotNetArray(aRevertValue), false);
+			if (!SQLQuery.ExecuteNoneQuery("select delete_overwritten_article_data(?,?,?,?,?)", Library_XSharp.Functions.ToDotNetArray(aRevertValue), false))
+				throw new System.InvalidOperationException("The field value could not be reverted.");
 		}
 	} // class ArticleFieldData
 
