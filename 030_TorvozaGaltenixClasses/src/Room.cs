@@ -1821,6 +1821,7 @@ SELECT
 				}
 			}
 			
+			q.Close();
 			return aRes;
 		}
 
