@@ -60,8 +60,9 @@ namespace Torvoza.Galtenix.Classes
             }
             else
             {
-                // The non-numeric error is logged, but the method still returns true.
+                // The non-numeric error is logged and the import of this value fails.
                 oLogger.LogErrCol(this, Language.GetLang("LANG_ISNOTNUMERIC") + ": " + RT.Functions.AsString(uOrgVal));
+                return false;
             }
             return true;
         }
