@@ -138,6 +138,7 @@ namespace Torvoza.Galtenix.Classes
                             XSharp.RT.Functions.AAdd(aExistingEquipment, new __Usual((object)new ExistingArticle(new __Usual((object)oProject), __Usual._NIL, new __Usual((object)oQuery))));
                             ((QueryLegacyResult)oQuery).Skip(1);
                         }
+                        ((QueryLegacyResult)oQuery).Close();
                     }
                     return aExistingEquipment;
                 }
@@ -572,6 +573,13 @@ namespace Torvoza.Galtenix.Classes
                     if (!this.Editable && this.SubArticle && this.CanSwapArticleOnSub && this.lHasChanged)
                     {
                         oQuery = new SQLQuery("UPDATE occurrence SET article_id=? WHERE occurrence_id = ? ", new __Array(new __Usual[] { this.Article.ID, nOccurrenceID }), false);
+                        if (!((QueryLegacyResult)oQuery).Success)
+                        {
+                            ((QueryLegacyResult)oQuery).Close();
+                            return false;
+                        }
+
+                        ((QueryLegacyResult)oQuery).Close();
                     }
 
                     if (XSharp.RT.Functions.Empty(OccurrenceFieldDataManager))
@@ -672,7 +680,11 @@ namespace Torvoza.Galtenix.Classes
             // through an external manager (lSaveOccurrenceData false).
             if (lSaveOccurrenceData && !lDeleted && !XSharp.RT.Functions.Empty(OccurrenceFieldDataManager))
             {
-                OccurrenceFieldDataManager.SaveOptimized();
+                SaveResult ret = OccurrenceFieldDataManager.SaveOptimized();
+                if (!(ret == 0 || ret == SaveResult.SAVE_SUCCESS))
+                {
+                    return false;
+                }
             }
 
             // FALSE out unsaved flags only when really save in DB or when no save of OccurrenceFieldDataManager required
