@@ -34,7 +34,7 @@ namespace Torvoza.Galtenix.Classes
              //überprüfen, ob sie sich in einen Float-Wert umwandeln lässt
                 if (IsStringNumeric((string)uOrgVal))
                 {//Ja
-                    uOrgVal = float.Parse((string)uOrgVal);
+                    uOrgVal = double.Parse((string)uOrgVal);
                 }
             }
 

@@ -27,7 +27,7 @@ namespace Torvoza.Galtenix.Classes
 			}
 			if (IsString(uValue) && IsStringNumeric((string)uValue))
 			{
-				uValue = float.Parse((string)uValue);
+				uValue = double.Parse((string)uValue);
 			}
 			if (IsNumeric(uValue))
 			{

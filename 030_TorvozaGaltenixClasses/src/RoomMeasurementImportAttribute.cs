@@ -31,7 +31,7 @@ namespace Torvoza.Galtenix.Classes
 			}
 			if (IsString(uValue) && IsStringNumeric((string)uValue))
 			{
-				uValue = float.Parse((string)uValue);
+				uValue = double.Parse((string)uValue);
 			}
 			// A non-numeric value is logged but returns true, so the row is not failed.
 			if (!IsNumeric(uValue))
