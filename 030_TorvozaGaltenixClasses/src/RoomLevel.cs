@@ -414,6 +414,7 @@ namespace Torvoza.Galtenix.Classes
         public sealed override __Array GetAllFunctionProgramElementNotes() {
             var oQuery = new global::SQLQuery("SELECT * FROM function_program_function_structure_element_note WHERE level_id = ? ORDER BY flag_no, group_no, group_element_no", new __Array(new __Usual[] {ID}), false);
             if (!oQuery.Success) {
+                oQuery.Close();
                 return new __Array(new __Usual[0]);
             }
             var aResult = new __Array(new __Usual[0]);
@@ -548,8 +549,8 @@ namespace Torvoza.Galtenix.Classes
                     // tree helper table. Only users with write admin rights reach this check.
                     oQuery = new global::SQLQuery("SELECT count(*) FROM room where level in (SELECT child_id FROM room_function_structure_tree_helper WHERE parent_id=?) OR level=?", new __Array(new __Usual[] {nID, nID}), false);
                     // When there are sublevels or rooms and the user confirms, delete_room_level
-                    // does the whole removal and returns at once. If the user declines, control
-                    // falls through to the plain DELETE of this row alone.
+                    // does the whole removal and returns at once. If the user declines, nothing
+                    // is deleted and Save returns false.
                     if (HasChildren || (oQuery.Success && oQuery.FieldGet(1) > 0)) {
                         if (Library.YesNoBox(Language.GetLang("LANG_DELETE"), Language.GetLang("LANG_DELETE_LEVEL_WITH_ROOM_OR_SUBLEVELS"), null)) {
                             oQuery.Close();
@@ -561,6 +562,9 @@ namespace Torvoza.Galtenix.Classes
                                 oQuery.Close();
                                 return false;
                             }
+                        } else {
+                            oQuery.Close();
+                            return false;
                         }
                     }
                     oQuery.Close();
