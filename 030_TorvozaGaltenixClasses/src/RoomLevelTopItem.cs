@@ -142,6 +142,7 @@ namespace Torvoza.Galtenix.Classes
 
 			if (!oQuery.Success)
 			{
+				oQuery.Close();
 				// A failed query gives an empty list rather than null.
 				return new __Array(new __Usual[0]);
 			}
@@ -265,6 +266,7 @@ namespace Torvoza.Galtenix.Classes
 					oQuery.Close();
 					return true;
 				}
+				oQuery.Close();
 			}
 
 			return false;
