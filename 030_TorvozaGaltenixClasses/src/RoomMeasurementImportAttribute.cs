@@ -65,7 +65,10 @@ namespace Torvoza.Galtenix.Classes
 				if (oRoommeasurement.HasChanged)
 				{
 					lResult = oRoommeasurement.Save();
-					oLogger.CurrentRowAffected = true;
+					if (lResult)
+					{
+						oLogger.CurrentRowAffected = true;
+					}
 				}
 			}
 
