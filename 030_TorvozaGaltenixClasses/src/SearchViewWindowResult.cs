@@ -68,6 +68,7 @@ namespace Torvoza.Galtenix.Classes
 		{
 			string cValue = "";
 			string cRetVal = "";
+			int nSearchFrom = 0;
 			cRetVal = cQueryPart;
 			
 			{
@@ -129,10 +130,15 @@ namespace Torvoza.Galtenix.Classes
 							cValue = "'" + cValue + "'";
 						}
 					}
-					// Replaces only the first remaining "?" on each pass, so parameters must be in
+					// Replaces only the first "?" after the previously inlined value on each pass, so parameters must be in
 					// the same order as the placeholders. With "a = ? AND b = ?" and params {1,
 					// 'x'}, the result is "a = 1 AND b = 'x'".
-					cRetVal = XSharp.RT.Functions.StrTran(cRetVal, "?", cValue, 1, 1);
+					int nPos = cRetVal.IndexOf("?", nSearchFrom, StringComparison.Ordinal);
+					if (nPos >= 0)
+					{
+						cRetVal = cRetVal.Substring(0, nPos) + cValue + cRetVal.Substring(nPos + 1);
+						nSearchFrom = nPos + cValue.Length;
+					}
 				}
 			}
 			return cRetVal;
