@@ -531,6 +531,7 @@ namespace Torvoza.Galtenix.Classes
 					return false;
 				}
 				nID = (int)oQuery.FieldGet(1);
+				oQuery.Close();
 
 				// Plain rooms store the description and programmed area. Templates store the
 				// template type instead, and equipment templates also store their list type.
