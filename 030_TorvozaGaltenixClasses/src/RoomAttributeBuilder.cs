@@ -334,13 +334,13 @@ namespace Torvoza.Galtenix.Classes
                     symAttribID = String2Symbol("EQUIPMENT_LIST_TYPE_CREATED" + AsString(oItem.Id));
                     cQueryTemp = ("(SELECT created FROM room_equipment_type where room_id=r.id and equipment_list_type_id=" + AsString(oItem.Id) + " LIMIT 1)");
                     cColumn = ("YYequipment_type_created_" + AsString(oItem.Id));
-                    AAdd(aReturn, new AllAttribInfo(cText, 3, 4, symAttribID, 3, default(__Symbol), default(__Usual), 12, "DT", cQueryTemp, cColumn, "", true, null, aTemp, 3) { CanImportAttribute = false });
+                    AAdd(aReturn, new AllAttribInfo(cText, 3, 4, symAttribID, 3, default(__Symbol), default(__Usual), 12, "DT", cQueryTemp, cColumn, "", true, null, null, 3) { CanImportAttribute = false });
                     // Angelegt von
                     cText = (oItem.Name + ": " + Language.GetLang("LANG_CREATED_BY"));
                     symAttribID = String2Symbol("EQUIPMENT_LIST_TYPE_CREATED_BY" + AsString(oItem.Id));
                     cQueryTemp = ("(SELECT created_by FROM room_equipment_type where room_id=r.id and equipment_list_type_id=" + AsString(oItem.Id) + " LIMIT 1)");
                     cColumn = ("YYequipment_type_created_by_" + AsString(oItem.Id));
-                    AAdd(aReturn, new AllAttribInfo(cText, 3, 4, symAttribID, 3, default(__Symbol), default(__Usual), 12, "C", cQueryTemp, cColumn, "", true, null, aTemp, 3) { CanImportAttribute = false });
+                    AAdd(aReturn, new AllAttribInfo(cText, 3, 4, symAttribID, 3, default(__Symbol), default(__Usual), 12, "C", cQueryTemp, cColumn, "", true, null, null, 3) { CanImportAttribute = false });
                     // Geändert
                     cText = (oItem.Name + ": " + Language.GetLang("LANG_CHANGED"));
                     symAttribID = String2Symbol("EQUIPMENT_LIST_TYPE_MODIFIED" + AsString(oItem.Id));
@@ -349,7 +349,7 @@ namespace Torvoza.Galtenix.Classes
                     // NULL when the room has no entry for the type.
                     cQueryTemp = "(SELECT COALESCE(modified, created) FROM (SELECT created, (select version_start FROM article_room_quantity_version where room_id=r.id AND equipment_list_type_id=" + AsString(oItem.Id) + " ORDER BY version_start DESC LIMIT 1) as modified FROM room_equipment_type where room_id=r.id and equipment_list_type_id=" + AsString(oItem.Id) + " LIMIT 1) as foo1)";
                     cColumn = ("YYequipment_type_modified_" + AsString(oItem.Id));
-                    AAdd(aReturn, new AllAttribInfo(cText, 3, 4, symAttribID, 3, default(__Symbol), default(__Usual), 12, "DT", cQueryTemp, cColumn, "", true, null, aTemp, 3) { CanImportAttribute = false });
+                    AAdd(aReturn, new AllAttribInfo(cText, 3, 4, symAttribID, 3, default(__Symbol), default(__Usual), 12, "DT", cQueryTemp, cColumn, "", true, null, null, 3) { CanImportAttribute = false });
                     // Geändert von
                     cText = (oItem.Name + ": " + Language.GetLang("LANG_CHANGED_BY"));
                     symAttribID = String2Symbol("EQUIPMENT_LIST_TYPE_MODIFIED_BY" + AsString(oItem.Id));
@@ -357,7 +357,7 @@ namespace Torvoza.Galtenix.Classes
                     // otherwise the creator.
                     cQueryTemp = "(SELECT COALESCE(modified_by, created_by) FROM (SELECT created_by, (select username FROM article_room_quantity_version where room_id=r.id AND equipment_list_type_id=" + AsString(oItem.Id) + " ORDER BY version_start DESC LIMIT 1) as modified_by FROM room_equipment_type where room_id=r.id and equipment_list_type_id=" + AsString(oItem.Id) + " LIMIT 1) as foo2)";
                     cColumn = ("YYequipment_type_modified_by_" + AsString(oItem.Id));
-                    AAdd(aReturn, new AllAttribInfo(cText, 3, 4, symAttribID, 3, default(__Symbol), default(__Usual), 12, "C", cQueryTemp, cColumn, "", true, null, aTemp, 3) { CanImportAttribute = false });
+                    AAdd(aReturn, new AllAttribInfo(cText, 3, 4, symAttribID, 3, default(__Symbol), default(__Usual), 12, "C", cQueryTemp, cColumn, "", true, null, null, 3) { CanImportAttribute = false });
                 }
             }
             // Raumbeschichtungsstatus (RST = RoomSurceTreatment)

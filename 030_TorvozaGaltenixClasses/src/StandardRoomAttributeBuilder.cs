@@ -172,7 +172,7 @@ namespace Torvoza.Galtenix.Classes
 
 					AAdd(aAttributes, _oAttrib = new AllAttribInfo(
 						cName, 3, 4, symAssign, 3,
-						default(__Symbol), __Usual._NIL, 12, "DT", cQuery, cRows, "", true, null, aValues, 3
+						default(__Symbol), __Usual._NIL, 12, "DT", cQuery, cRows, "", true, null, null, 3
 					));
 					_oAttrib.CanImportAttribute = false;
 
@@ -183,7 +183,7 @@ namespace Torvoza.Galtenix.Classes
 
 					AAdd(aAttributes, _oAttrib = new AllAttribInfo(
 						cName, 3, 4, symAssign, 3,
-						default(__Symbol), __Usual._NIL, 12, "C", cQuery, cRows, "", true, null, aValues, 3
+						default(__Symbol), __Usual._NIL, 12, "C", cQuery, cRows, "", true, null, null, 3
 					));
 					_oAttrib.CanImportAttribute = false;
 
@@ -194,7 +194,7 @@ namespace Torvoza.Galtenix.Classes
 
 					AAdd(aAttributes, _oAttrib = new AllAttribInfo(
 						cName, 2, 4, symAssign, 3,
-						default(__Symbol), __Usual._NIL, 12, "C", cQuery, cRows, "", true, null, aValues, 2
+						default(__Symbol), __Usual._NIL, 12, "C", cQuery, cRows, "", true, null, null, 2
 					));
 					_oAttrib.CanImportAttribute = false;
 				}
