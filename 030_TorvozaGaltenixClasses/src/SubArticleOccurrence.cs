@@ -98,7 +98,7 @@ namespace Torvoza.Galtenix.Classes
             }
             else if (this.@lDeleted)
             {
-                oQuery = new SQLQuery("DELETE FROM article_sub_article WHERE parent_id=? AND sub_id=?", new __Array(new __Usual[] { this.ParentArticle.ID, this.@Article.ID, this.@lQuantityCalculate }), false);
+                oQuery = new SQLQuery("DELETE FROM article_sub_article WHERE parent_id=? AND sub_id=?", new __Array(new __Usual[] { this.ParentArticle.ID, this.@Article.ID }), false);
                 if (!oQuery.Success)
                 {
                     oQuery.Close();
@@ -726,7 +726,7 @@ namespace Torvoza.Galtenix.Classes
 				cSelect = XSharp.RT.Functions.StrTran(cSelect, "YY", "");
 				cSelectAs = XSharp.RT.Functions.StrTran(cSelectAs, "YY", "");
 				cJoin = XSharp.RT.Functions.StrTran(cJoin, "YY", "");
-				return new DBRecordListColumnExtra(this.@cName, this.@symVarAccess, this.@nWidth, cType, this.@nIncludeOption, this.@nPermissionGroup, cSelect, this.@cSelectAs, cJoin, this.@lLeftJoin, this.@aJoinParams);
+				return new DBRecordListColumnExtra(this.@cName, this.@symVarAccess, this.@nWidth, cType, this.@nIncludeOption, this.@nPermissionGroup, cSelect, cSelectAs, cJoin, this.@lLeftJoin, this.@aJoinParams);
 			}
 			return new DBRecordListColumn(new __Usual[] {
                 this.@cName, 
