@@ -94,6 +94,7 @@ namespace Torvoza.Galtenix.Classes
             // sets the id or the supplier.
             oContact = new SupplierContact((int)oQry.FieldGetByName("id"), oProject);
             oContact.Load(oQry);
+            oContact.Supplier = this;
             XSharp.RT.Functions.AAdd(aContacts, (__Usual)oContact);
             oQry.Skip(+1);
           }
