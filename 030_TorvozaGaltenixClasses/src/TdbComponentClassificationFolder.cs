@@ -138,8 +138,9 @@ namespace Torvoza.Galtenix.Classes
 				if (!component.Load(oQry))
 				{
 					new ErrorBox(__Usual._NIL, "ERROR: Unable to load component. ").Show();
-					// A failed load returns the components read so far, and oQry is left open on
+					// A failed load returns the components read so far, and oQry is closed on
 					// this path.
+					oQry.Close();
 					return theResult;
 				}
 				AAdd(theResult, component);
