@@ -171,9 +171,15 @@ namespace Torvoza.Galtenix.Classes
 			{
 				// New file folder
 				oResult = new SQLQuery("SELECT nextval(?)", new __Array(new __Usual[] { "tdb_file_folder_folder_id_seq" }), false);
+				if (!((QueryLegacyResult)oResult).Success)
+				{
+					((QueryLegacyResult)oResult).Close();
+					return false;
+				}
 				// The id is taken from the sequence before the insert, so nID is set before the
 				// row is written.
 				this.nID = (int)oResult.FieldGet(1);
+				((QueryLegacyResult)oResult).Close();
 				oResult = new SQLQuery("INSERT INTO tdb_file_folder (folder_id, name, parent_folder, project_id,component_folder) VALUES (?,?,?,?,?)",
 											new __Array(new __Usual[] { this.nID, this.cName, this.nParentID, this.oProject.Number, this.lIsComponentFolder }),
 											new __Array(new __Usual[] { false, false, true, false, false })
