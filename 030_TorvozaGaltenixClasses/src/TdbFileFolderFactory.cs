@@ -88,7 +88,7 @@ namespace Torvoza.Galtenix.Classes
 			// The query reports whether the base name exists and the largest digit suffix after
 			// it. With "X" and "X2" present the suffix is "2" and the new name is "X3".
 			cQuery = "SELECT max(case when name = ? then 1 else 0 end) as name_exists, " +
-				"max(substring(name FROM ?)) as name_no " +
+				"coalesce(cast(max(cast(nullif(substring(name FROM ?), '') as integer)) as text), '') as name_no " +
 				"FROM tdb_file_folder sub " +
 				"WHERE sub.parent_folder";
 			// Top-level folders have no parent. SQL needs IS for that comparison because "= NULL"
