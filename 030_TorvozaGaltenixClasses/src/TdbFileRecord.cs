@@ -84,6 +84,8 @@ namespace Torvoza.Galtenix.Classes
                 // Reading this property also flags the items as changed, so any Save after a read
                 // compares aTdbItemsIn with aTdbItems and writes the differences.
                 lItemsHasChanged = true;
+                if (aTdbItemsIn == null)
+                    aTdbItemsIn = aTdbItems;
                 return aTdbItems;
             }
             set
@@ -335,6 +337,7 @@ namespace Torvoza.Galtenix.Classes
                 AAdd(aDbItems,  oTdbManager.GetFolder( FromDBToDword( oQuery.FieldGetByName( "folder_id" ))));
                 oQuery.Skip(1);
             }
+            oQuery.Close();
             aFolders = aDbItems;
         }
 
@@ -355,6 +358,7 @@ namespace Torvoza.Galtenix.Classes
                 Library_XSharp.Functions.ErrorMsgBox(Languages.Language.GetLang("LANG_ERROR"), Languages.Language.GetLang("LANG_DATA_DELETED"), null);
                 return false;
             }
+            oQuery.Close();
             return true;
         }
 
@@ -366,12 +370,12 @@ namespace Torvoza.Galtenix.Classes
             TdbFolder       oFolder;
 
             // An empty folder set removes the file itself rather than leaving it in no folder, so
-            // this check comes before the read-only and no-change checks below. The result is the
-            // delete-failure flag, not the usual success value.
+            // this check comes before the read-only and no-change checks below. The result is true
+            // when the delete succeeded.
             if (lFolderHasChanged && ALen(aFoldersIn) == 0)
             {
                 base.Delete();
-                return lDeletedFailed;
+                return !lDeletedFailed;
             }
 
             if (lDeletedFailed)
@@ -530,6 +534,11 @@ namespace Torvoza.Galtenix.Classes
                 lFolderHasChanged = false;
                 aFolders = aFoldersIn;
                 aFoldersIn = null;
+            }
+            if (lItemsHasChanged)
+            {
+                aTdbItems = aTdbItemsIn;
+                aTdbItemsIn = null;
             }
             lItemsHasChanged = false;
             oTransaction.Commit();
