@@ -21,9 +21,11 @@ namespace Torvoza.Galtenix.Classes
 			string cCombinedQuery2 = "";
 			string cLimitToContract = "";
 			int nLimitToSystemClassification = 0;
+			__Usual uLimitToFileFolder = default(__Usual);
 
 			if (this.oCreateItemsForLI != null)
 			{
+				uLimitToFileFolder = this.oCreateItemsForLI.LimitToFileFolder;
 				cLimitToContract = this.oCreateItemsForLI.LimitToContract;
 				nLimitToSystemClassification = this.oCreateItemsForLI.LimitToSystemClassification;
 			}
@@ -69,7 +71,7 @@ namespace Torvoza.Galtenix.Classes
 			// before all WHERE parameters.
 			cQuery1 += " LEFT JOIN tdb_component_file_count(?, ?) file_count ON (file_count.item_id = comp.id) ";
 			AAdd(this.aExtraParams, this.oProject.Number);
-			AAdd(this.aExtraParams, this.oCreateItemsForLI.LimitToFileFolder);
+			AAdd(this.aExtraParams, uLimitToFileFolder);
 
 			if (!Empty(cLimitToContract))
 			{
@@ -109,7 +111,7 @@ namespace Torvoza.Galtenix.Classes
 			// Query2 parameters are added in text order: the file-count arguments, then project,
 			// classification parent and contract.
 			AAdd(this.aExtraParams, this.oProject.Number);
-			AAdd(this.aExtraParams, this.oCreateItemsForLI.LimitToFileFolder);
+			AAdd(this.aExtraParams, uLimitToFileFolder);
 
 			AAdd(this.aExtraParams, this.oProject.Number);
 

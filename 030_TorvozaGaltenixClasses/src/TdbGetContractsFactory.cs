@@ -19,9 +19,11 @@ namespace Torvoza.Galtenix.Classes
 			string cQuery1 = "";
 			string cQuery2 = "";
 			int LimitToSystemClassification = 0;
+			int LimitToFileFolder = 0;
 
 			if (this.oCreateItemsForLI != null)
 			{
+				LimitToFileFolder = this.oCreateItemsForLI.LimitToFileFolder;
 				LimitToSystemClassification = this.oCreateItemsForLI.LimitToSystemClassification;
 			}
 
@@ -46,7 +48,7 @@ namespace Torvoza.Galtenix.Classes
 				cQuery1 += " ON (file_count.item_id = comp.id) ";
 
 				AAdd(this.aExtraParams, this.oProject.Number);
-				AAdd(this.aExtraParams, this.oCreateItemsForLI.LimitToFileFolder);
+				AAdd(this.aExtraParams, LimitToFileFolder);
 			}
 
 			AAdd(this.aExtraParams, this.oProject.Number);
@@ -79,7 +81,7 @@ namespace Torvoza.Galtenix.Classes
 				cQuery1 += " ON (file_count.item_id = sys.id) ";
 
 				AAdd(this.aExtraParams, this.oProject.Number);
-				AAdd(this.aExtraParams, this.oCreateItemsForLI.LimitToFileFolder);
+				AAdd(this.aExtraParams, LimitToFileFolder);
 
 			}
 
