@@ -691,11 +691,13 @@ namespace Torvoza.Galtenix.Classes
                 if (!oComponent.Load(oQuery))
                 {
                     new ErrorBox(__Usual._NIL, "ERROR: Unable to load component. ").Show();
+                    oQuery.Close();
                     return components;
                 }
                 AAdd(components, oComponent);
                 oQuery.Skip();
             }
+            oQuery.Close();
             return components;
         }
         /// <summary>
@@ -804,11 +806,13 @@ namespace Torvoza.Galtenix.Classes
                 if (!oComponent.Load(oQuery))
                 {
                     new ErrorBox(__Usual._NIL, "ERROR: Unable to load component. ").Show();
+                    oQuery.Close();
                     return components;
                 }
                 AAdd(components, oComponent);
                 oQuery.Skip();
             }
+            oQuery.Close();
             return components;
         }
         /// <summary>
@@ -867,12 +871,14 @@ namespace Torvoza.Galtenix.Classes
                 if (!oComponent.Load(oQuery))
                 {
                     new ErrorBox(__Usual._NIL, "ERROR: Unable to load component. ").Show();
+                    oQuery.Close();
                     return components;
                 }
                 AAdd(components, oComponent);
                 oQuery.Skip();
             }
 
+            oQuery.Close();
             return components;
         }
         /// <summary>
@@ -919,11 +925,13 @@ namespace Torvoza.Galtenix.Classes
                 if (!oComponent.Load(oQueryComp))
                 {
                     new ErrorBox(__Usual._NIL, "ERROR: Unable to load component. ").Show();
+                    oQueryComp.Close();
                     return aReturn;
                 }
                 AAdd(aReturn, oComponent);
                 oQueryComp.Skip();
             }
+            oQueryComp.Close();
 
             SQLQuery oQuerySys = new SQLQuery(@"SELECT t.*, cl.system_number as classification_number, r.room_func_no, r.name AS room_name, r.description AS room_description, r.arcitect_no, r.user_room_no, can_user_edit_in_tdb_contract(t.contract_no, t.project_id) AS editable, contr.no || ' - ' || contr.name as contract_text, m.name::text AS manufacturer_name, m.organization_no::text AS manufacturer_org_no, sup.name::text AS supplier_name, sup.organization_no::text AS supplier_org_no, file_count.file_count AS document_count  FROM tdb_system t JOIN tdb_system_classification cl ON (t.classification_id=cl.id) 
  LEFT JOIN room r ON (r.id=t.room_id) LEFT JOIN tdb_contract contr ON (contr.no = t.contract_no AND contr.project_id = t.project_id) LEFT JOIN supplier sup ON sup.supplier_id=t.supplier LEFT JOIN supplier m ON m.supplier_id=t.manufacturer LEFT JOIN (SELECT system_id as item_id, count(fileid) as file_count FROM tdb_system_file_map sys_file GROUP BY 1) AS file_count ON (file_count.item_id = t.id) 
@@ -943,11 +951,13 @@ namespace Torvoza.Galtenix.Classes
                 if (!oSystem.Load(oQuerySys))
                 {
                     new ErrorBox(__Usual._NIL, "ERROR: Unable to load system. ").Show();
+                    oQuerySys.Close();
                     return aReturn;
                 }
                 AAdd(aReturn, oSystem);
                 oQuerySys.Skip();
             }
+            oQuerySys.Close();
             // NumberOrderCodeblock sorts ascending by the Number property of both item kinds.
             ASort(aReturn, __Usual._NIL, __Usual._NIL, new NumberOrderCodeblock());
             return aReturn;
@@ -1156,8 +1166,8 @@ namespace Torvoza.Galtenix.Classes
                         if (!lFound)
                         {
                             cDefaultContractNo = "";
-                            oQuery = new SQLQuery("DELETE FROM user_preference WHERE key=? AND project_id=? AND username=CURRENT_USER", new __Array(new __Usual[] { "midafen-default-contract-no", oProject.Number }), false);
-                            oQuery.Close();
+                            SQLQuery oDeleteQuery = new SQLQuery("DELETE FROM user_preference WHERE key=? AND project_id=? AND username=CURRENT_USER", new __Array(new __Usual[] { "midafen-default-contract-no", oProject.Number }), false);
+                            oDeleteQuery.Close();
                         }
                     }
                 }
@@ -1362,12 +1372,14 @@ namespace Torvoza.Galtenix.Classes
                 if (!oObj.Load(oQuery))
                 {
                     new ErrorBox(__Usual._NIL, "ERROR: Unable to load component. ").Show();
+                    oQuery.Close();
                     return aReturn;
                 }
 
                 AAdd(aReturn, oObj);
                 oQuery.Skip();
             }
+            oQuery.Close();
             return aReturn;
         }
         /// <summary>
@@ -1414,8 +1426,8 @@ namespace Torvoza.Galtenix.Classes
  AND c.project_id=? AND " + cWherePart +
 " ORDER BY c.component_number";
 
-            // These parameters are appended in place onto the array held by oRes.FromParams.
-            aParam = oRes.FromParams;
+            // These parameters are appended onto a copy of oRes.FromParams.
+            aParam = AClone(oRes.FromParams);
             Library_XSharp.Functions.AAppend(aParam, oRes.LeftFromParams);
             AAdd(aParam, oProject.Number);
             Library_XSharp.Functions.AAppend(aParam, oRes.WhereParams);
@@ -1433,6 +1445,7 @@ namespace Torvoza.Galtenix.Classes
                 if (!oObj.Load(oQuery))
                 {
                     new ErrorBox(__Usual._NIL, "ERROR: Unable to load component. ").Show();
+                    oQuery.Close();
                     return aReturn;
                 }
 
@@ -1440,6 +1453,7 @@ namespace Torvoza.Galtenix.Classes
                 oQuery.Skip();
             }
 
+            oQuery.Close();
             return aReturn;
         }
         /// <summary>
@@ -1526,11 +1540,13 @@ namespace Torvoza.Galtenix.Classes
                 if (!oObj.Load(oQuery))
                 {
                     new ErrorBox(__Usual._NIL, "ERROR: Unable to load component. ").Show();
+                    oQuery.Close();
                     return aReturn;
                 }
                 AAdd(aReturn, oObj);
                 oQuery.Skip();
             }
+            oQuery.Close();
             return aReturn;
         }
         /// <summary>
@@ -1698,6 +1714,7 @@ namespace Torvoza.Galtenix.Classes
                         oQuery1.Skip(1);
                     }
                 }
+                oQuery1.Close();
             }
            
             return oComponentClassificationHashTable;
@@ -1816,9 +1833,9 @@ namespace Torvoza.Galtenix.Classes
 
             cQuery += " ORDER BY system_number ";
 
-            // Appended in place onto the array held by oRes.FromParams. The combined search calls
+            // Appended onto a copy of oRes.FromParams. The combined search calls
             // this before the component search with the same oRes.
-            aParams = oRes.FromParams;
+            aParams = AClone(oRes.FromParams);
             Library_XSharp.Functions.AAppend(aParams, oRes.LeftFromParams);
             AAdd(aParams, oProject.Number);
             Library_XSharp.Functions.AAppend(aParams, oRes.WhereParams);
@@ -1881,11 +1898,14 @@ namespace Torvoza.Galtenix.Classes
 
             }
             //remover trailing ,
+            if (ids.Length == 0) return;
             ids = ids.Substring(0, ids.Length - 1);
             SQLQuery oQuery1 = new SQLQuery("SELECT * FROM tdb_component_import_instances WHERE component IN (" + ids + ") ORDER BY component", new __Array(), false);
             if (!oQuery1.Success)
             {
                 oQuery1.Close();
+                componentToGuidsDictionary = null;
+                return;
             }
             RefreshIfcCacheWithQuery(oQuery1);
             oQuery1.Close();
