@@ -126,7 +126,10 @@ namespace Torvoza.Galtenix.Classes
 			copy.HasChanged = true;
 			copy.Editable = true;
 
-			copy.Save();
+			if (!copy.Save())
+			{
+				return null;
+			}
 			copy.CopySpesificationFrom(this.nID);
 			// Classifications are copied in one INSERT ... SELECT; if the source has none, nothing
 			// is inserted and the copy is still returned.
