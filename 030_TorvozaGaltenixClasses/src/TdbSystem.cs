@@ -144,14 +144,14 @@ namespace Torvoza.Galtenix.Classes
                         if (!tdbComponent.Load(sQLQuery))
                         {
                             // One component that fails to load stops the loop. The components
-                            // added before it stay cached, and the query is not closed on this
-                            // path.
+                            // added before it stay cached.
                             new ErrorBox(new __Usual[2] { __Usual._NIL, "ERROR: Unable to load component. TdbSystem:Components" }).Show();
                             break;
                         }
                         AddComponent(tdbComponent);
                         ((QueryLegacyResult)sQLQuery).Skip(1);
                     }
+                    ((QueryLegacyResult)sQLQuery).Close();
                 }
 
                 return aComponents;
@@ -847,7 +847,7 @@ namespace Torvoza.Galtenix.Classes
                 cLocation = Functions.FromDBToString(oQuery.FieldGetByName("location"));
                 cLocationDescription = Functions.FromDBToString(oQuery.FieldGetByName("location_description"));
                 nRoomId = Functions.FromDBToInt(oQuery.FieldGetByName("room_id"));
-                // Room id 0 means no room, so oRoom keeps its previous value. The room is built
+                // Room id 0 means no room, so oRoom is cleared. The room is built
                 // from the joined columns and not loaded separately.
                 if (!XSharp.RT.Functions.Empty(nRoomId))
                 {
@@ -857,6 +857,10 @@ namespace Torvoza.Galtenix.Classes
                     oRoom.Name = Functions.FromDBToString(oQuery.FieldGetByName("room_name"));
                     oRoom.Description = Functions.FromDBToString(oQuery.FieldGetByName("room_description"));
                     oRoom.UserRoomNumber = Functions.FromDBToString(oQuery.FieldGetByName("user_room_no"));
+                }
+                else
+                {
+                    oRoom = null;
                 }
 
                 cStatus = ((QueryLegacyResult)oQuery).FieldGetStringByName("status");
