@@ -518,6 +518,7 @@ namespace Torvoza.Galtenix.Classes
                     oQueryRoom = new SQLQuery(cSQL, qPa, false);
                     if (!oQueryRoom.Success)
                     {
+                        oQuery.Close();
                         oQueryRoom.Close();
                         return null;
                     }
