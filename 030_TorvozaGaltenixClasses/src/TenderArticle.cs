@@ -367,6 +367,8 @@ namespace Torvoza.Galtenix.Classes
 				
 				}
 				
+				oQuery.Close();
+				
 				_LoadEvaluationMatrixValues(aReturn);
 							
 				return aReturn;
