@@ -130,7 +130,7 @@ namespace Torvoza.Galtenix.Classes
         public override bool Save()
         {
             bool lReturn = true;
-            if (lDeleted)
+            if (lDeleted && this.Article != null)
             {
                 SQLQuery oQuery = new SQLQuery("UPDATE article SET tender_id=? WHERE article_id=?",
                                                new __Array(new __Usual[] { 0, this.Article.ID }), true);
