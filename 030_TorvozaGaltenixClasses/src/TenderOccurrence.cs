@@ -91,6 +91,7 @@ namespace Torvoza.Galtenix.Classes
 			{
 				
 				oQuery = new SQLQuery("UPDATE tender_occurrence SET quantity=?, quantity_option=?, owner=? WHERE occurrence_id=?",new __Array(new __Usual[]{ nQuantity, nQuantityOption, cOwner, nID}), new __Array(new __Usual[]{false, false, true, false}) );
+				oQuery.Close();
 				
 				lHasChanged = false;
 			}
