@@ -161,8 +161,11 @@ namespace Torvoza.Galtenix.Classes
                 return false;
             }
 
-            // lNew is checked before lDeleted, so an unsaved zone that is marked deleted is
-            // inserted.
+            // An unsaved zone that is marked deleted has no row, so there is nothing to write.
+            if (lNew && lDeleted)
+            {
+                return true;
+            }
             if (lNew)
             {
                 // The second array holds one flag per parameter, in the same order.
