@@ -85,6 +85,7 @@ namespace Torvoza.Galtenix.Classes
                     if (oZoneType == null)
                     {
                         // A zone whose type name matches no loaded type aborts the whole load.
+                        oQuery.Close();
                         throw new ApplicationException(String.Format("Unable to get get parent for zone {0}, type {1}", oZone.Name, oZone.ZoneTypeName));
                     }
                     oZoneType.AppendChild(oZone);
