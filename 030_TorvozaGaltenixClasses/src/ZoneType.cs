@@ -193,8 +193,10 @@ namespace Torvoza.Galtenix.Classes
             // Same precedence as in Zone: new, then deleted, then changed.
             if (lNew)
             {
-                // Only the name is inserted.
-                oQuery = new SQLQuery("INSERT INTO zone_type (name) VALUES (?)", new __Array(new __Usual[] { cName }), false);
+                // The name is inserted together with description and classification.
+                oQuery = new SQLQuery("INSERT INTO zone_type (name, description, classification_type, classification_url) VALUES (?, ?, ?, ?)",
+                                      new __Array(new __Usual[] { cName, cDescription, cClassificationType, cClassificationUrl }),
+                                      new __Array(new __Usual[] { false, true, true, true }));
                 if (!oQuery.Success)
                 {
                     oQuery.Close();
