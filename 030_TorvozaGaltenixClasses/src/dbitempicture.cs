@@ -268,6 +268,9 @@ namespace Torvoza.Galtenix.Classes
 					if (!oOrgImage.CreateFromHBitmap((void*)hBitmap))
 					{
 						new ErrorBox(__Usual._NIL, "DBItemPicture:GetImage Invalid picture").Show();
+						VOWin32APILibrary.Functions.DeleteObject((void*)hBitmap);
+						oMyBitmap.Dispose();
+						oOrgImage.Destroy();
 						return null;
 					}
 					VOWin32APILibrary.Functions.DeleteObject((void*)hBitmap);
@@ -306,9 +309,10 @@ namespace Torvoza.Galtenix.Classes
 			{
 				lDeleteTempFile = !Frontend.Infrastructure.Images.ImageDownsizer.DownSizeAndSave((string)cFileName, (int)oProject.AppData.GetPreference(Frontend.Infrastructure.Registry.Registry.Key.ExportImageSize.RegistryKey, this.nMaxHeight), out cTempFile).HasError;
 
+				FileStream oFile = null;
 				try
 				{
-					FileStream oFile = System.IO.File.OpenRead(cTempFile);
+					oFile = System.IO.File.OpenRead(cTempFile);
 
 					Int32 size = (int) oFile.Length;
 					Byte[] buffer = new Byte[size];
@@ -317,6 +321,9 @@ namespace Torvoza.Galtenix.Classes
 
 					if (!this._SaveImage(buffer, uItemID))
 					{
+						oFile.Close();
+						if (lDeleteTempFile)
+							FErase(cTempFile);
 						return false;
 					}
 
@@ -340,6 +347,10 @@ namespace Torvoza.Galtenix.Classes
 				catch(Exception e)
 				{
 					Library_XSharp.Functions.DebugOutput(e.Message, cTempFile);
+					if (oFile != null)
+						oFile.Close();
+					if (lDeleteTempFile)
+						FErase(cTempFile);
 					new ErrorBox(__Usual._NIL, e.Message).Show();
 					return false;
 				}
