@@ -114,11 +114,16 @@ namespace Infrastructure.Data
         {
             // Dispose without a prior commit rolls back, and that rollback also triggers
             // onCleanup.
-            if( !transactionEnded )
-                Rollback();
-
-            // The inner transaction is always disposed, whether it was committed or rolled back.
-            transaction.Dispose();
+            try
+            {
+                if( !transactionEnded )
+                    Rollback();
+            }
+            finally
+            {
+                // The inner transaction is always disposed, whether it was committed or rolled back.
+                transaction.Dispose();
+            }
         }
     }
 }

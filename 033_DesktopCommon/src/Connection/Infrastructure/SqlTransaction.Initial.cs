@@ -86,12 +86,11 @@ namespace Desktop.Common.Connection.Infrastructure {
                 if (!transactionEnded) {
                     Rollback();
                 }
-
-                dbTransaction.Dispose();
             } catch (ObjectDisposedException) {
                 // Ignore if already disposed.
             } finally {
                 transactionEnded = true;
+                dbTransaction.Dispose();
             }
         }
     }
