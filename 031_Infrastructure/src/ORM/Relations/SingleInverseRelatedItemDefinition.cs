@@ -370,8 +370,8 @@ namespace Infrastructure.ORM.Relations {
             if (this.parentRelated != null) {
                 // Nested relations qualify the alias with the parent's alias so that table aliases
                 // stay unique in a single SQL statement.
-                relationAlias = this.parentRelated.RelationAlias + "_" + relationAlias;
                 this.publicRelationAliasSet = this.parentRelated.PublicRelationAlias + "_" + relationAlias;
+                relationAlias = this.parentRelated.RelationAlias + "_" + relationAlias;
             }
 
             this.RelationAlias = relationAlias;
@@ -387,7 +387,10 @@ namespace Infrastructure.ORM.Relations {
             // AND clause, and the parenthesis is closed after the loop.
             joinCondition.AppendFormat(
                 "{0} {1} ON ({2} = {3}", fromPart, relationAlias,
-                this.foreignKey.GetSelectAttrib(relationAlias), this.itemKey.SelectAttrib);
+                this.foreignKey.GetSelectAttrib(relationAlias),
+                this.parentRelated != null
+                    ? this.itemKey.GetSelectAttrib(this.parentRelated.RelationAlias)
+                    : this.itemKey.SelectAttrib);
 
             var joinParameters = new ParamDictionary();
             // Each static value becomes a bound parameter named after the attribute's select alias
