@@ -887,6 +887,7 @@ namespace Desktop.Common.AttributeConfiguration
             var remainingConfigs = this.AttributeConfigurations.Where(a => a != null && a != conf);
             this.SelectedAttributeConfiguration = remainingConfigs.FirstOrDefault();
             this.AttributeConfigurations.Remove(conf);
+            this.DeleteAttributeConfigurationCommand.RaiseCanExecuteChanged();
         }
 
         private void DoLinkAttribute(AttributeConfigurationElementDirection direction)
@@ -995,12 +996,12 @@ namespace Desktop.Common.AttributeConfiguration
 
         private void OnTreeStructureSelectionChanged(ILabeledItem newSelection)
         {
-            // Selecting a group or nothing clears the external selection, not the picker
+            // Selecting a group or nothing clears the picker selection, not the external
             // selection. Any other item is taken to be an IDescriptorAttribute; the cast throws if
             // it is not.
             if (newSelection == null || newSelection is IAttributeGroup)
             {
-                this.SelectedExternalAttributeNotLinked = null;
+                this.SelectedGaltenixAttributesNotLinked = null;
             }
             else
             {
