@@ -84,12 +84,6 @@ namespace Torvoza.Galtenix.Services
 
         private static void ClearConnectionInstance()
         {
-            if (SqlConnection.Current != null)
-            {
-                SqlConnection.Current.Dispose();
-                SqlConnection.Current = null;
-            }
-
             SqlConnection.DisconnectAll();
         }
 

@@ -106,6 +106,7 @@ namespace Desktop.Common.Connection.Infrastructure
 			{
 				Current.Disconnect();
 				Current.Dispose();
+				LegacySqlContextAccessor.Instance.ContextChanged -= Current.SqlContextChanged;
 				Current = null;
 			}
 			// Clears every pool, even when no current connection exists.
@@ -118,6 +119,7 @@ namespace Desktop.Common.Connection.Infrastructure
 			{
 				await Current.DisconnectAsync(cancellationToken);
 				Current.Dispose();
+				LegacySqlContextAccessor.Instance.ContextChanged -= Current.SqlContextChanged;
 				Current = null;
 			}
 			NpgsqlConnection.ClearAllPools();
@@ -449,6 +451,7 @@ namespace Desktop.Common.Connection.Infrastructure
 				["Options"] = options
 			};
 			CloseConnection();
+			transaction = null;
 			NpgsqlConnection.ClearPool(npgsqlConnection);
 			npgsqlConnection.ConnectionString = connectionStringBuilder.ConnectionString;
 			OpenConnection();
