@@ -124,8 +124,9 @@ namespace Desktop.Common.Connection.Infrastructure {
         /// </summary>
         [return: NotNull]
         protected virtual NpgsqlCommand CreateCommand([AllowNull] string commandText, [AllowNull] IReadOnlyDictionary<string, object> parameters) {
+            NpgsqlCommand command = null;
             try {
-                var command = (NpgsqlCommand)connection.CreateCommand();
+                command = (NpgsqlCommand)connection.CreateCommand();
                 command.CommandText = commandText;
 
                 foreach (var parameter in parameters.EmptyIfNull()) {
@@ -137,6 +138,7 @@ namespace Desktop.Common.Connection.Infrastructure {
 
                 return command;
             } catch (Exception exception) {
+                command?.Dispose();
                 // A connection failure while creating the command is turned into the connection
                 // exception type; any other failure is rethrown unchanged.
                 SqlConnectionExceptionHelper.ThrowIfConnectionException(exception);
