@@ -71,6 +71,10 @@ namespace Desktop.Common
                 // In this case the `Environment.SpecialFolder.LocalApplicationData` will be used as a root
                 profilingRoot = localApplicationData;
             }
+            catch (UnauthorizedAccessException)
+            {
+                profilingRoot = localApplicationData;
+            }
 
             // SetProfileRoot must come before StartProfile, which writes the profile file under
             // this root.

@@ -19,6 +19,8 @@ namespace Desktop.Common {
 				Directory.CreateDirectory(tempDir);
 			} catch (IOException) {
 				tempDir = localAppData;
+			} catch (UnauthorizedAccessException) {
+				tempDir = localAppData;
 			}
 			ProfileOptimization.SetProfileRoot(tempDir);
 			ProfileOptimization.StartProfile(GaltenixInfo.ApplicationBuildName() + ".Profile");
