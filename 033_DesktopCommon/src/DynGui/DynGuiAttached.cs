@@ -57,12 +57,11 @@ namespace Desktop.Common.DynGui
         public string CurrentHelpText { get => (string)GetValue(CurrentHelpTextProperty); set => SetValue(CurrentHelpTextProperty, value); }
 
         /// <summary>
-        /// The cast throws InvalidCastException when the view model is the flat one. The ?. only
-        /// covers the case where nothing has been drawn yet.
+        /// Does nothing when the view model is the flat one or when nothing has been drawn yet.
         /// </summary>
         public void SetSelectedTab(FlagCache flag)
         {
-            ((TabbedFlagsDynUIViewModel)dynUiViewModel)?.SelectTab(flag, ViewFilter);
+            (dynUiViewModel as TabbedFlagsDynUIViewModel)?.SelectTab(flag, ViewFilter);
         }
         #endregion Properties
 
@@ -78,6 +77,8 @@ namespace Desktop.Common.DynGui
             behavior.Draw();
             if (behavior.Items == null || !behavior.Items.Any())
                 behavior.dynUiViewModel?.Disable();
+            else
+                ItemsPropertyChanged(dependencyObject, new DependencyPropertyChangedEventArgs(ItemsProperty, behavior.Items, behavior.Items));
         }
         private static void ItemsPropertyChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs dependencyPropertyChangedEventArgs)
         {
@@ -88,8 +89,8 @@ namespace Desktop.Common.DynGui
                 behavior.dynUiViewModel?.Disable();
                 return;
             }
-            // Items set before any draw, for example before WindowCache is bound, are ignored. No
-            // data is loaded until Items changes again after a draw.
+            // Items set before any draw, for example before WindowCache is bound, are loaded when
+            // the draw happens.
             if (behavior.dynUiViewModel == null)
                 return;
             // Redraw only when single/multi edit mode no longer matches the item count. For
@@ -127,15 +128,14 @@ namespace Desktop.Common.DynGui
         {
             var behavior = (DynGuiAttached)dependencyObject;
             var filter = (IViewFilter)args.NewValue;
-            // This assumes Draw has already run. If the filter is set first, dynUiViewModel is
-            // null and the call throws.
+            // If the filter is set before Draw has run, Draw applies it later.
             if (filter != null)
             {
-                behavior.dynUiViewModel.ApplyViewFilter(filter);
+                behavior.dynUiViewModel?.ApplyViewFilter(filter);
             }
             else
             {
-                behavior.dynUiViewModel.ClearViewFilter();
+                behavior.dynUiViewModel?.ClearViewFilter();
             }
         }
 
