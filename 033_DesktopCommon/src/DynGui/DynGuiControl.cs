@@ -57,7 +57,7 @@ namespace Desktop.Common.DynGui
 
         public void SetSelectedTab(IFlagDefinition flag)
         {
-            ((TabbedFlagsDynUIViewModel)dynUiViewModel)?.SelectTab(flag, ViewFilter);
+            (dynUiViewModel as TabbedFlagsDynUIViewModel)?.SelectTab(flag, ViewFilter);
         }
         #endregion Properties
 
@@ -69,24 +69,27 @@ namespace Desktop.Common.DynGui
             control.Draw();
             if (control.Items == null || !control.Items.Any())
                 control.dynUiViewModel?.Disable();
+            else
+                ItemsPropertyChanged(control, new DependencyPropertyChangedEventArgs(ItemsProperty, control.Items, control.Items));
         }
         private static void ItemsPropertyChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs dependencyPropertyChangedEventArgs)
         {
             var control = (DynGuiControl)dependencyObject;
             var items = (IList<int>)dependencyPropertyChangedEventArgs.NewValue;
-            // Unlike the behavior, there is no null check on the view model here. Empty items
-            // before the first draw throw NullReferenceException.
+            // As in the behavior, the view model may still be null here before the first draw.
             if (items == null || !items.Any())
             {
-                control.dynUiViewModel.Disable();
+                control.dynUiViewModel?.Disable();
                 return;
             }
-            // Redraw when edit mode no longer matches the item count. The null test comes after
-            // the view model's members have already been read, so it never prevents a throw.
-            if ((control.dynUiViewModel.MultiEditMode && items.Count <= 1) || 
-                (!control.dynUiViewModel.MultiEditMode && items.Count > 1) ||
-                control.dynUiViewModel == null)
+            // Redraw when edit mode no longer matches the item count. The null test comes before
+            // the view model's members are read.
+            if (control.dynUiViewModel == null ||
+                (control.dynUiViewModel.MultiEditMode && items.Count <= 1) || 
+                (!control.dynUiViewModel.MultiEditMode && items.Count > 1))
                 control.Draw();
+            if (control.dynUiViewModel == null)
+                return;
             if (control.dynUiViewModel.IsDisabled)
                 control.dynUiViewModel.Enable();
             if (control.FieldDataBinder != null)
@@ -116,11 +119,11 @@ namespace Desktop.Common.DynGui
             var filter = (IViewFilter) args.NewValue;
             if (filter != null)
             {
-                control.dynUiViewModel.ApplyViewFilter(filter);
+                control.dynUiViewModel?.ApplyViewFilter(filter);
             }
             else
             {
-                control.dynUiViewModel.ClearViewFilter();
+                control.dynUiViewModel?.ClearViewFilter();
             }
         }
 
