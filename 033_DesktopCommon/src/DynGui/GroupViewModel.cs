@@ -96,18 +96,18 @@ namespace Desktop.Common.DynGui
 
             var dockPanel = new DockPanel();
             Panel fieldsPanel = dockPanel;
-            // In multi-edit mode the checkbox panel becomes the container, so a date label placed
-            // in groupForElement is never added to the grid.
+            // In multi-edit mode the checkbox panel wraps the fields; a date label grid in
+            // groupForElement then holds that panel below the label.
             if (isMultiEdit)
             {
                 var multiPanel = new MultiEditPanel(dockPanel);
                 fieldsPanel = multiPanel;
                 multiPanel.EnablePanelChanged += enable => { vm.EnableEditing(enable); };
             }
-            else if (groupForElement != null)
+            if (groupForElement != null)
             {
-                Grid.SetRow(dockPanel, 1);
-                groupForElement.Children.Add(dockPanel);
+                Grid.SetRow(fieldsPanel, 1);
+                groupForElement.Children.Add(fieldsPanel);
                 fieldsPanel = groupForElement;
             }
 
