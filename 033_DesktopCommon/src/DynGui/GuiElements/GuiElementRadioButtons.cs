@@ -9,6 +9,7 @@ using Languages;
 namespace Desktop.Common.DynGui.GuiElements {
     public class GuiElementRadioButtons : GuiElementSelection {
         private readonly List<RadioButton> buttons = new List<RadioButton>();
+        private Button clearSelection;
 
         public GuiElementRadioButtons(DynGUI.IFieldDefinition fieldDefinition): base(fieldDefinition) {
 
@@ -48,7 +49,7 @@ namespace Desktop.Common.DynGui.GuiElements {
             // localized default label.
             if (fieldDefinition.GuiLogic) {
                 // clear selection button
-                Button clearSelection = new Button() {
+                clearSelection = new Button() {
                     Content = string.IsNullOrEmpty(fieldDefinition.GuiText) ? Languages.Language.GetLang("LANG_REMOVE_SELECTED") : fieldDefinition.GuiText
                 };
 
@@ -61,6 +62,9 @@ namespace Desktop.Common.DynGui.GuiElements {
         
         protected override void SetReadOnly(bool value) {
             buttons.ForEach(b => { b.IsEnabled = !value; });
+            if (clearSelection != null) {
+                clearSelection.IsEnabled = !value;
+            }
         }
 
         private void ClearSelection(object sender, RoutedEventArgs args) {
