@@ -40,6 +40,12 @@ namespace Desktop.Common.DynGui.GuiElements {
             return string.Equals(thisValue, compareValue, System.StringComparison.InvariantCultureIgnoreCase);
         }
 
+        /// <inheritdoc />
+        public override int GetHashCode() {
+            string value = Value != null ? Value.ToString() : string.Empty;
+            return System.StringComparer.InvariantCultureIgnoreCase.GetHashCode(value);
+        }
+
         #endregion
     }
 }
