@@ -455,18 +455,19 @@ namespace Desktop.Common.DynGui.Manager
                         true
                     };
 
-                ISqlEnumerableResult result = executer.ExecuteQueryParams(insertStatement, parameters, nullability);
-
-                if (!result.Success)
+                using (ISqlEnumerableResult result = executer.ExecuteQueryParams(insertStatement, parameters, nullability))
                 {
-                    return false;
-                }
+                    if (!result.Success)
+                    {
+                        return false;
+                    }
 
-                // The numbers and guid assigned by the database are copied back so later updates,
-                // deletes and child inserts address the stored row.
-                field.FieldNo = result.FieldGetStringByName("field_no");
-                field.Guid = result.FieldGetStringByName("guid");
-                field.ResetIsDeleted();
+                    // The numbers and guid assigned by the database are copied back so later updates,
+                    // deletes and child inserts address the stored row.
+                    field.FieldNo = result.FieldGetStringByName("field_no");
+                    field.Guid = result.FieldGetStringByName("guid");
+                    field.ResetIsDeleted();
+                }
             }
             else
             {
@@ -670,15 +671,16 @@ namespace Desktop.Common.DynGui.Manager
                     insertNullability.Add(null);
                 }
 
-                ISqlEnumerableResult result = executer.ExecuteQueryParams(insertSql, insertParameters.ToArray(), insertNullability.ToArray());
-
-                if (!result.Success)
+                using (ISqlEnumerableResult result = executer.ExecuteQueryParams(insertSql, insertParameters.ToArray(), insertNullability.ToArray()))
                 {
-                    return false;
-                }
+                    if (!result.Success)
+                    {
+                        return false;
+                    }
 
-                flag.FlagNo = result.FieldGetStringByName("flag_no");
-                flag.ResetIsDeleted();
+                    flag.FlagNo = result.FieldGetStringByName("flag_no");
+                    flag.ResetIsDeleted();
+                }
             }
             else
             {
@@ -796,15 +798,16 @@ namespace Desktop.Common.DynGui.Manager
                     false,
                     true
                 };
-                ISqlEnumerableResult result = executer.ExecuteQueryParams(insertSql, parameters, nullability);
-
-                if (!result.Success)
+                using (ISqlEnumerableResult result = executer.ExecuteQueryParams(insertSql, parameters, nullability))
                 {
-                    return false;
-                }
+                    if (!result.Success)
+                    {
+                        return false;
+                    }
 
-                group.GroupNo = result.FieldGetStringByName("group_no");
-                group.ResetIsDeleted();
+                    group.GroupNo = result.FieldGetStringByName("group_no");
+                    group.ResetIsDeleted();
+                }
             }
             else
             {
@@ -973,15 +976,16 @@ namespace Desktop.Common.DynGui.Manager
                     nullability.Add(false);
                 }
 
-                ISqlEnumerableResult result = executer.ExecuteQueryParams(insertSql, parameters.ToArray(), nullability.ToArray());
-
-                if (!result.Success)
+                using (ISqlEnumerableResult result = executer.ExecuteQueryParams(insertSql, parameters.ToArray(), nullability.ToArray()))
                 {
-                    return false;
-                }
+                    if (!result.Success)
+                    {
+                        return false;
+                    }
 
-                groupElement.GroupElementNo = result.FieldGetStringByName("group_element_no");
-                groupElement.ResetIsDeleted();
+                    groupElement.GroupElementNo = result.FieldGetStringByName("group_element_no");
+                    groupElement.ResetIsDeleted();
+                }
             }
             else
             {
@@ -1103,13 +1107,18 @@ namespace Desktop.Common.DynGui.Manager
             }
 
             // Execute sql statement
-            ISqlEnumerableResult result = executer.ExecuteQueryParams(statement, parameters.ToArray());
-            if (!result.Success)
+            int count;
+            using (ISqlEnumerableResult result = executer.ExecuteQueryParams(statement, parameters.ToArray()))
             {
-                return false;
+                if (!result.Success)
+                {
+                    return false;
+                }
+
+                count = result.FieldGetInt(1);
             }
 
-            if (result.FieldGetInt(1) > 0)
+            if (count > 0)
             {
                 string message = Language.GetLang("LANG_CONFIRM_DELETE_DYNAMIC_FIELD_2");
 
@@ -1124,21 +1133,28 @@ namespace Desktop.Common.DynGui.Manager
                 {
                     // Check if any data exists
                     statement = string.Format("SELECT count(*) FROM {0} WHERE {1}", table, fieldWhere);
-                    result = executer.ExecuteQueryParams(statement, fieldParameters);
-                    if (!result.Success)
+                    int tableCount;
+                    using (ISqlEnumerableResult result = executer.ExecuteQueryParams(statement, fieldParameters))
                     {
-                        return false;
-                    }
-
-                    // A table with no rows is skipped, so DELETE runs only where references exist.
-                    if (result.FieldGetInt(1) != 0)
-                    {
-                        // Delete references
-                        statement = string.Format("DELETE FROM {0} WHERE {1}", table, fieldWhere);
-                        result = executer.ExecuteQueryParams(statement, fieldParameters);
                         if (!result.Success)
                         {
                             return false;
+                        }
+
+                        tableCount = result.FieldGetInt(1);
+                    }
+
+                    // A table with no rows is skipped, so DELETE runs only where references exist.
+                    if (tableCount != 0)
+                    {
+                        // Delete references
+                        statement = string.Format("DELETE FROM {0} WHERE {1}", table, fieldWhere);
+                        using (ISqlEnumerableResult result = executer.ExecuteQueryParams(statement, fieldParameters))
+                        {
+                            if (!result.Success)
+                            {
+                                return false;
+                            }
                         }
                     }
                 }
@@ -1161,12 +1177,14 @@ namespace Desktop.Common.DynGui.Manager
             {
                 string statement = "DELETE FROM " + table + " WHERE text_data=? AND flag_no=? AND group_no=? AND group_element_no=? AND field_no=?";
 
-                ISqlEnumerableResult result = executer.ExecuteQueryParams(statement, fieldParameters);
-                if (!result.Success)
+                using (ISqlEnumerableResult result = executer.ExecuteQueryParams(statement, fieldParameters))
                 {
-                    // A failed delete in one table does not stop the others, and no error is
-                    // reported to the caller.
-                    continue;
+                    if (!result.Success)
+                    {
+                        // A failed delete in one table does not stop the others, and no error is
+                        // reported to the caller.
+                        continue;
+                    }
                 }
             }
         }
