@@ -90,13 +90,15 @@ namespace Desktop.Common.Files
                 // Handlers of the old pane are detached before it is replaced, so the dropped pane
                 // gets no further events.
                 Scope.RemoveAllHandlersFor(PropertyPane);
-                PropertyPane = fileViewModelFactory.Create(files.First(), DialogContext.Pane);
                 module.Views.RemoveHandlersFor(PropertyPane);
+                PropertyPane = fileViewModelFactory.Create(files.First(), DialogContext.Pane);
             }
             else
             {
-                // Multiple or empty selection shows no pane; the handlers of the old pane are not
+                // Multiple or empty selection shows no pane; the handlers of the old pane are
                 // removed here.
+                Scope.RemoveAllHandlersFor(PropertyPane);
+                module.Views.RemoveHandlersFor(PropertyPane);
                 PropertyPane = null;
             }
 
