@@ -117,8 +117,8 @@ namespace Desktop.Common.Files
 
         private void OnFinished(Task<bool> t)
         {
-            // The window closes itself only after a successful true result; a false or faulted
-            // task leaves it open.
+            // The window closes itself only after a successful true result; a false result
+            // leaves it open, and a faulted task reports its error and closes.
             if (t.IsCompleted && !t.IsFaulted)
             {
                 if (t.Result)
@@ -126,6 +126,10 @@ namespace Desktop.Common.Files
                     onSuccess.Invoke();
                     Close();
                 }
+            }
+            else if (t.IsFaulted)
+            {
+                ReportError(t.Exception?.GetBaseException().Message ?? string.Empty, t.Exception?.ToString() ?? string.Empty);
             }
         }
     }
