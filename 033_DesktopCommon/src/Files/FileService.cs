@@ -119,9 +119,9 @@ namespace Desktop.Common.Files
             var sourceData = new FileData(_genericFileService.ReadAsSourceType(selectedFile));
 
             var extension = Path.GetExtension(fileOnDisk.PathAndFileName);
-            // The comparison is case-sensitive, so ".PDF" against ".pdf" is rejected as a changed
+            // The comparison ignores letter case, so ".PDF" against ".pdf" counts as the same
             // extension.
-            if (sourceData.Extension != extension)
+            if (!string.Equals(sourceData.Extension, extension, StringComparison.OrdinalIgnoreCase))
             {
                 _errorPresenter.PresentError(Language.GetLang("LANG_ERROR"),
                                              Language.GetLang(
@@ -536,11 +536,13 @@ namespace Desktop.Common.Files
                 if (persisterService.SaveFileToStorage(fileProgress))
                 {
                     lastFileAdded = persisterService.SaveToDb();
-                }
+                    var savedFile = lastFileAdded;
 
-                // The add event is raised with the original file, not with the typed or saved
-                // object.
-                marshal.MarshallMethod(() => scope.For<FileMeta>().Add.FireAfter(file), DispatcherPriority.Send);
+                    // The add event is raised with the saved object; a file the database did not
+                    // take raises none.
+                    if (savedFile != null)
+                        marshal.MarshallMethod(() => scope.For<FileMeta>().Add.FireAfter(savedFile), DispatcherPriority.Send);
+                }
             }
             // Always true, so the completion callback runs even when some files failed.
             return true;
