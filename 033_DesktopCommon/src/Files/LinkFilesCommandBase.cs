@@ -62,9 +62,8 @@ namespace Desktop.Common.Files
 				.WithAttributes(attributes)
 				.SortBy(sort.ToOrderByCollection())
 				.Get();
-			// Sorting again by name after the builder's SortBy means the final list is always in
-			// name order, whatever sort the dialog asked for.
-			return results.OrderBy(file => file.Name).ToList();
+			// The builder's SortBy already applies whatever sort the dialog asked for.
+			return results.ToList();
 		}
 
 		protected DbSelectAttributeDefinition GetFileCountAttribute<TEntity>() where TEntity : ISupportFile
