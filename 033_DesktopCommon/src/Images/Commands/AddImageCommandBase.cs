@@ -72,13 +72,17 @@ namespace Desktop.Common.Images.Commands
 
                 fileNames.ForEach(fileName =>
                 {
+                    var uploadedCount = 0;
                     entities.ForEach(entity =>
                     {
                         imageService.UploadNewImage(fileName, entity, image =>
                         {
                             Scope.For<Image>().Add.FireAfter(image);
                             Scope.For<Image>().Selection.Set(image);
-                            remainingFiles.Remove(fileName);
+                            if (++uploadedCount == entities.Count())
+                            {
+                                remainingFiles.Remove(fileName);
+                            }
                         }, sqlExecuter);
                     });
                 });
