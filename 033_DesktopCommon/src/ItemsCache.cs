@@ -22,16 +22,24 @@ namespace Desktop.Common
 		/// </summary>
 		private readonly NamedCache<Type, SafeLazy<IEnumerable>> cache = Infrastructure.Caching.NamedCache.GetOrCreate<Type, SafeLazy<IEnumerable>>(ItemsCacheName);
 
+		/// <summary> Most recently constructed instance; the mediator handlers forward to it. </summary>
+		private static ItemsCache current;
+
+		static ItemsCache()
+		{
+			// Hook up mediators once so cached types are subscribed to or unsubscribed from their changes.
+			MediatorList.Instance.MediatorCreated += m_ => current?.MediatorChanged(m_, nameof(MediatorList.SubscribeToChanges));
+			MediatorList.Instance.MediatorRemoved += m_ => current?.MediatorChanged(m_, nameof(MediatorList.UnsubscribeFromChanges));
+		}
+
 		/// <summary> Creates an <see cref="ItemsCache"/> instance and clears cache of any previous content. </summary>
 		/// <param name="mapperFactory"></param>
 		/// <param name="mapperBuilderFactory"></param>
 		public ItemsCache(IDbItemMapperFactory mapperFactory, IDbItemBuilderFactory mapperBuilderFactory) : base(mapperFactory, mapperBuilderFactory)
 		{
-			// Hook up mediators so cached types are subscribed to or unsubscribed from their changes.
-			MediatorList.Instance.MediatorCreated += m_ => MediatorChanged(m_, nameof(MediatorList.SubscribeToChanges));
-			// Handlers are attached before the clear below, so mediators removed by ClearMediators
-			// still reach MediatorChanged.
-			MediatorList.Instance.MediatorRemoved += m_ => MediatorChanged(m_, nameof(MediatorList.UnsubscribeFromChanges));
+			// This instance becomes the handlers' target before the clear below, so mediators removed
+			// by ClearMediators still reach MediatorChanged.
+			current = this;
 			// Starts empty so a new instance never serves items loaded under an earlier instance.
 			cache.Clear();
 			MediatorList.Instance.ClearMediatorsAsync().GetAwaiter().GetResult();
