@@ -196,7 +196,7 @@ namespace Desktop.Common.Logs.LogEntries
                 return;
             }
             
-            if (newPane != null)
+            if (newPane != null && newPane != nullPane)
             {
                 CurrentPane = newPane;
                 NoEntitiesSelected = false;
