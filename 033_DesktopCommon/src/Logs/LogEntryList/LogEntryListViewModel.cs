@@ -37,6 +37,7 @@ namespace Desktop.Common.Logs.LogEntryList
         private readonly IItemPropertyMapperFactory itemPropertyMapperFactory;
         private readonly IColumnBuilder columnBuilder;
         private IColumnManager columnDefinitions1;
+        private int loadVersion;
         /// <summary>
         /// Key under which the column layout is stored; changing it drops users' saved layouts.
         /// </summary>
@@ -188,6 +189,7 @@ namespace Desktop.Common.Logs.LogEntryList
             // Cleared before loading, so if the load throws or is cancelled the list stays empty
             // instead of showing the previous product.
             ClearLogList();
+            int version = ++loadVersion;
 
             using (loadingMessageService.Show(View))
             {
@@ -196,6 +198,9 @@ namespace Desktop.Common.Logs.LogEntryList
                 var logEntries = await Task.Run(
                     () => getLogAction().Select(e => new LogEntryListEntryViewModel(e)).AsList(),
                     cancellationToken);
+
+                if (version != loadVersion)
+                    return;
 
                 LogEntries.AddRangeUnique(logEntries);
             }
