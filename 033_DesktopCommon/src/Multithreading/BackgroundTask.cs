@@ -52,11 +52,11 @@ namespace Desktop.Common.Multithreading
 
         public void Start(TimeSpan timeout, CancellationToken cancellationToken = default)
         {
+            // Wait for the worker to perform any potential administrative
+            WaitOperationalHandle(timeout, cancellationToken);
+
             try
             {
-                // Wait for the worker to perform any potential administrative
-                WaitOperationalHandle(timeout, cancellationToken);
-
                 // Wait for the worker task to terminate
                 GetOrThrowTaskHandle(cancellationToken);
 
@@ -73,11 +73,11 @@ namespace Desktop.Common.Multithreading
         /// <exception cref="InvalidOperationException">There already is a background task running.</exception>
         public async Task StartAsync(CancellationToken cancellationToken = default)
         {
+            // Wait for the worker to perform any potential administrative
+            await WaitOperationalHandleAsync(cancellationToken);
+
             try
             {
-                // Wait for the worker to perform any potential administrative
-                await WaitOperationalHandleAsync(cancellationToken);
-
                 // Wait for the worker task to terminate
                 await GetOrThrowTaskHandleAsync(cancellationToken);
 
@@ -93,16 +93,16 @@ namespace Desktop.Common.Multithreading
 
         public void Restart(TimeSpan timeout, CancellationToken cancellationToken = default)
         {
+            // The timeout covers both waits together. Time spent waiting for operationalHandle
+            // is subtracted before waiting for the task handle, so with a 5s timeout and 2s
+            // already spent, only 3s remain.
+            DateTime timeStarted = DateTime.Now;
+
+            // Wait for the worker to perform any potential administrative
+            WaitOperationalHandle(timeout, cancellationToken);
+
             try
             {
-                // The timeout covers both waits together. Time spent waiting for operationalHandle
-                // is subtracted before waiting for the task handle, so with a 5s timeout and 2s
-                // already spent, only 3s remain.
-                DateTime timeStarted = DateTime.Now;
-
-                // Wait for the worker to perform any potential administrative
-                WaitOperationalHandle(timeout, cancellationToken);
-
                 // Cancel the currently running task
                 CancelCurrentBackgroundTask();
 
@@ -125,11 +125,11 @@ namespace Desktop.Common.Multithreading
 
         public async Task RestartAsync(CancellationToken cancellationToken = default)
         {
+            // Wait for the worker to perform any potential administrative
+            await WaitOperationalHandleAsync(cancellationToken);
+
             try
             {
-                // Wait for the worker to perform any potential administrative
-                await WaitOperationalHandleAsync(cancellationToken);
-
                 // Cancel the currently running task
                 CancelCurrentBackgroundTask();
 
@@ -148,13 +148,13 @@ namespace Desktop.Common.Multithreading
 
         public void Wait(TimeSpan timeout, CancellationToken cancellationToken = default)
         {
+            DateTime timeStarted = DateTime.Now;
+
+            // Wait for the worker to perform any potential administrative
+            WaitOperationalHandle(timeout, cancellationToken);
+
             try
             {
-                DateTime timeStarted = DateTime.Now;
-
-                // Wait for the worker to perform any potential administrative
-                WaitOperationalHandle(timeout, cancellationToken);
-
                 // Wait for the worker task to terminate
                 TimeSpan timeLeft = GetTimeLeft(timeout, DateTime.Now - timeStarted);
                 WaitTaskHandle(timeLeft, cancellationToken);
@@ -173,11 +173,11 @@ namespace Desktop.Common.Multithreading
 
         public async Task WaitAsync(CancellationToken cancellationToken = default)
         {
+            // Wait for the worker to perform any potential administrative
+            await WaitOperationalHandleAsync(cancellationToken);
+
             try
             {
-                // Wait for the worker to perform any potential administrative
-                await WaitOperationalHandleAsync(cancellationToken);
-
                 // Wait for the worker task to terminate
                 await WaitTaskHandleAsync(cancellationToken);
 
@@ -192,13 +192,13 @@ namespace Desktop.Common.Multithreading
 
         public void Cancel(TimeSpan timeout, CancellationToken cancellationToken = default)
         {
+            DateTime timeStarted = DateTime.Now;
+
+            // Wait for the worker to perform any potential administrative
+            WaitOperationalHandle(timeout, cancellationToken);
+
             try
             {
-                DateTime timeStarted = DateTime.Now;
-
-                // Wait for the worker to perform any potential administrative
-                WaitOperationalHandle(timeout, cancellationToken);
-
                 // Cancel the currently running task
                 CancelCurrentBackgroundTask();
 
@@ -217,11 +217,11 @@ namespace Desktop.Common.Multithreading
 
         public async Task CancelAsync(CancellationToken cancellationToken = default)
         {
+            // Wait for the worker to perform any potential administrative
+            await WaitOperationalHandleAsync(cancellationToken);
+
             try
             {
-                // Wait for the worker to perform any potential administrative
-                await WaitOperationalHandleAsync(cancellationToken);
-
                 // Cancel the currently running task
                 CancelCurrentBackgroundTask();
 
@@ -252,6 +252,9 @@ namespace Desktop.Common.Multithreading
         {
             // Clamped at zero because the first wait may already have used up the whole timeout. A
             // zero timeout then becomes a single non-blocking attempt.
+            if (time == Timeout.InfiniteTimeSpan)
+                return time;
+
             TimeSpan timeLeft = time - timeSpent;
 
             return timeLeft >= TimeSpan.Zero ? timeLeft : TimeSpan.Zero;
@@ -283,6 +286,7 @@ namespace Desktop.Common.Multithreading
                 // Any exception from creating the runner, including an already-cancelled token,
                 // reaches the catch below. That catch frees the handle the caller acquired, so a
                 // failed start never leaves the task marked as running.
+                currentTaskRunner?.Dispose();
                 currentTaskRunner = BackgroundTaskRunner.StartNew(constantStatusTaskFactory, Name, errorHandler, cancellationToken);
             }
             catch (Exception)
@@ -299,6 +303,7 @@ namespace Desktop.Common.Multithreading
                 return;
 
             currentTaskRunner.Cancel();
+            currentTaskRunner.Dispose();
             // The reference is dropped right after cancelling, so a second Cancel or Restart does
             // nothing to the old runner, and Dispose no longer reaches it.
             currentTaskRunner = null;
@@ -356,8 +361,8 @@ namespace Desktop.Common.Multithreading
         private void ReleaseOperationalWaitHandle()
         {
             // The guard keeps the count at or below its maximum of 1, since SemaphoreSlim throws
-            // SemaphoreFullException beyond that. It is needed because the finally block also runs
-            // when the wait above threw before acquiring.
+            // SemaphoreFullException beyond that. The finally blocks only run after the handle
+            // was acquired by the same call.
             if (operationalHandle.CurrentCount == 0)
             {
                 operationalHandle.Release();
