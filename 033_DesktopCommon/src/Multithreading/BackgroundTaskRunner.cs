@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -121,9 +122,12 @@ namespace Desktop.Common.Multithreading
             }
             else
             {
-                // When no handler is set, the exception is swallowed here. Only the log entry and
-                // this break point in an attached debugger are left.
-                Debugger.Break();
+                // When no handler is set, the exception is passed on so the task ends faulted.
+                // An attached debugger also breaks here.
+                if (Debugger.IsAttached)
+                    Debugger.Break();
+
+                ExceptionDispatchInfo.Capture(exception).Throw();
             }
         }
 
