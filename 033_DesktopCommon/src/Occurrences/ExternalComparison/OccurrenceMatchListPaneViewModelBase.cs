@@ -46,9 +46,9 @@ namespace Desktop.Common.Occurrences.ExternalComparison
             ExternalDataSourceRegistry = externalDataSourceRegistry;
             AsyncHelper = asyncHelper;
             ItemPropertyMapperFactory = itemPropertyMapperFactory;
-            // Only the registry's plain connection flag is read here; the feature check in
-            // ConnectedChanged applies from the first connection change onward.
-            IsConnected = externalDataSourceRegistry.IsConnected;
+            // The same feature check as in ConnectedChanged applies from the start, so a source
+            // without the PpId feature counts as disconnected.
+            IsConnected = externalDataSourceRegistry.IsConnected && externalDataSourceRegistry.GetCurrentDataSource()?.SupportsFeature(ExternalDataSourceFeatures.PpId) == true;
             SortingProvider = new OccurrenceComparisionListCustomSorterProvider();
             Items = new ObservableCollection<BaseRowViewModel>();
             // Subscribed once and never removed here, so the registry keeps this view model
@@ -152,13 +152,15 @@ namespace Desktop.Common.Occurrences.ExternalComparison
 
         /// <summary>
         /// SelectedItems stays null until the first SelectionChanged, so a double click before any
-        /// selection would dereference null.
+        /// selection does nothing.
         /// </summary>
         protected void OnDoubleClick()
         {
             if (Items == null)
                 return;
             if (!Items.Any())
+                return;
+            if (SelectedItems == null)
                 return;
 
             var highlightMe = SelectedItems.Select(vm => vm.MatchResult).ToList();
