@@ -159,8 +159,8 @@ public sealed class DbParametricItemTypePropertyViewModel<T> : PropertyTypeViewM
     private async Task LoadAsync(IReadOnlyCollection<T> currentSelection, CancellationToken cancellationToken)
     {
         // Without an explicit parent the overlay attaches to the shown property panel's view; if
-        // that panel is not shown, GetIfShown's result is dereferenced without a null check.
-        var parentView = this.parent ?? this.CurrentModule.Views.GetIfShown(typeof(PropertyPanelViewModel)).ViewModel.View;
+        // that panel is not shown, no parent view is passed.
+        var parentView = this.parent ?? this.CurrentModule.Views.GetIfShown(typeof(PropertyPanelViewModel))?.ViewModel.View;
         using var loadingMessage = this.loadingMessageService.Show(parentView);
 
         /* Depending on the multi edit count, we can adjust the visibility and color of the loading message. */
@@ -221,6 +221,13 @@ public sealed class DbParametricItemTypePropertyViewModel<T> : PropertyTypeViewM
                 notAvailableItems.AddRange(itemsAfterLoad.Except(itemsThatNeedsReload));
                 propertyProviders.ReplaceAll(await this.ConvertItemsToPropertyProvidersAsync(itemsAfterLoad.Where(item => !notAvailableItems.Contains(item)).ToList(), cancellationToken));
             }
+        }
+
+        /* New items are not loaded, but still need providers so they can be edited. */
+        var newItems = selectedItems.Where(x => x.IsNew).ToList();
+        if (newItems.Any())
+        {
+            propertyProviders.AddRange(await this.ConvertItemsToPropertyProvidersAsync(newItems, cancellationToken));
         }
 
         /* Filter property definitions and group collections. */
