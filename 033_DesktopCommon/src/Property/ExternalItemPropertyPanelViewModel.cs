@@ -217,6 +217,7 @@ namespace Desktop.Common.Property {
 			if (externalDataSourceRegistry.IsConnected) {
 				var externalDataSource = externalDataSourceRegistry.GetCurrentDataSource();
 				if ((externalDataSource != null) && externalDataSource.SupportsFeature(ExternalDataSourceFeatures.GET_ELEMENT_PROPERTIES)) {
+					UnsubscribeFromEvents();
 					SubscribeToEvents();
 					StatusMessage = null;
 					return;
