@@ -201,7 +201,7 @@ namespace Desktop.Common
             var devOrDebug = (buildConfig == BuildConfigNames.Development ||
                               buildConfig == BuildConfigNames.Debug);
             
-            return allowedToContinue || !devOrDebug || GaltenixClient.Current.IsPlugin;
+            return allowedToContinue || !devOrDebug || GaltenixClient.Current?.IsPlugin == true;
         }
 
         private static void HandleDebugContinuation(Exception exception)
