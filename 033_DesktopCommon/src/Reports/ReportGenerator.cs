@@ -15,6 +15,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using Domain;
@@ -185,12 +186,12 @@ namespace Desktop.Common.Reports
                 servlet = BatchServlet;
                 // Replace changes every occurrence of the batch marker in options, not only the
                 // output-format value.
-                options = options.Replace(PdfBatch, ApplicationPdf);
+                options = Regex.Replace(options, Regex.Escape(PdfBatch), ApplicationPdf, RegexOptions.IgnoreCase);
             }
             else if (options.Contains($"{OutputFormat}={FlatXml}", StringComparison.OrdinalIgnoreCase))
             {
                 servlet = XmlServlet;
-                options = options.Replace(FlatXml, ApplicationPdf);
+                options = Regex.Replace(options, Regex.Escape(FlatXml), ApplicationPdf, RegexOptions.IgnoreCase);
                 options += $"&{DownloadAsFile}={GaltenixXml}&{FlatXmlLower}=true";
             }
             else
@@ -243,10 +244,11 @@ namespace Desktop.Common.Reports
             request.ContentLength = buff.Length;
             request.Timeout = 300000;
                 
-            var reqStream = await request.GetRequestStreamAsync();
-
-            await reqStream.WriteAsync(buff, 0, buff.Length);
-            reqStream.Close();
+            using (var reqStream = await request.GetRequestStreamAsync())
+            {
+                await reqStream.WriteAsync(buff, 0, buff.Length);
+                reqStream.Close();
+            }
 
             var parser = new ReportResultParser();
 
