@@ -54,13 +54,17 @@ namespace Desktop.Common.Specification.ViewModels
                 }
 
                 var originalViewFilter = viewFilters[viewFilter.Name];
-                // The cache takes the new filter before the service call, so it holds the new
-                // filter even when UpdateViewFilter returns false.
+                // The cache takes the new filter before the service call and gets the original
+                // filter back when UpdateViewFilter returns false.
                 viewFilters[viewFilter.Name] = viewFilter;
 
                 if (viewFilterService.UpdateViewFilter(originalViewFilter, viewFilter))
                 {
                     viewFilters[viewFilter.Name] = viewFilter;
+                }
+                else
+                {
+                    viewFilters[viewFilter.Name] = originalViewFilter;
                 }
             }
         }
