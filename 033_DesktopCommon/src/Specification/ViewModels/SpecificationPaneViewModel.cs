@@ -171,8 +171,9 @@ namespace Desktop.Common.Specification.ViewModels
         {
             base.OnUnsubscribeFromEvents();
 
-            // Handlers are removed per entity type, but the article edit handler added in
-            // OnSubscribeToEvents has no matching removal here.
+            // Handlers are removed per entity type, along with the article edit handler added in
+            // OnSubscribeToEvents.
+            Scope.For<Article>().Edit.After -= OnArticleSelectionChanged;
             selectionEventHandler.RemoveAllHandlersFor<Article>();
             selectionEventHandler.RemoveAllHandlersFor<Product>();
             selectionEventHandler.RemoveAllHandlersFor<ExistingEquipment>();
@@ -266,9 +267,10 @@ namespace Desktop.Common.Specification.ViewModels
 
             // Created on the UI thread; only Load runs in the background, and the view refresh and
             // tab restore run after it finishes.
-            specification = getSpec();
+            var newSpecification = getSpec();
+            specification = newSpecification;
 
-            asyncHelper.Async(View, () => specification.Load(), () =>
+            asyncHelper.Async(View, () => newSpecification.Load(), () =>
             {
                 RefreshView();
 
@@ -307,6 +309,7 @@ namespace Desktop.Common.Specification.ViewModels
         /// </summary>
         private void RefreshView()
         {
+            Notify(() => FieldDataBinder);
             Notify(() => FieldDataManagers);
             Notify(() => ViewFilter);
             Notify(() => VOItems);
