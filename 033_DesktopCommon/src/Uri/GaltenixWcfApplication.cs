@@ -26,7 +26,11 @@ namespace Desktop.Common.Uri {
 				}
 			} catch (System.ServiceModel.EndpointNotFoundException) {
 				// galteNix not running
-				return LaunchGaltenixByUri(UriLaunchConstants.BaseUri + uri);
+				bool launched = LaunchGaltenixByUri(UriLaunchConstants.BaseUri + uri);
+				if (!launched) {
+					errorAction.Invoke(null);
+				}
+				return launched;
 			} catch (System.TimeoutException) {
 				// Null signals a communication problem rather than a message from the application;
 				// returning false keeps this process alive.
