@@ -35,9 +35,9 @@ namespace Desktop.Common
 
     public IEnumerable<ClassificationEntry> AvailableClassificationEntries(int forClassificationTypeId, PermissionLevel forPermissionLevel)
     {
-      // The Lazy with ExecutionAndPublication makes concurrent callers for the same level share
-      // one fetch; an extra Lazy that loses GetOrAdd is never evaluated, so no extra query runs.
-      var newValue = new Lazy<Dictionary<int, List<ClassificationEntry>>>(() => FetchAvailableClassificationEntries(forPermissionLevel), LazyThreadSafetyMode.ExecutionAndPublication);
+      // The Lazy with PublicationOnly publishes the first successful fetch and does not keep a failed
+      // one; an extra Lazy that loses GetOrAdd is never evaluated, so no extra query runs.
+      var newValue = new Lazy<Dictionary<int, List<ClassificationEntry>>>(() => FetchAvailableClassificationEntries(forPermissionLevel), LazyThreadSafetyMode.PublicationOnly);
       if (cache.GetOrAdd(forPermissionLevel, newValue).Value.TryGetValue(forClassificationTypeId, out List<ClassificationEntry> entries))
         return entries.AsReadOnly();
 
