@@ -43,13 +43,12 @@ namespace Desktop.Common.Wcf {
 			var channelFactory = new ChannelFactory<IDbToModelWcfProxy>(new NetNamedPipeBinding(), new EndpointAddress(baseAddress + "/" + EndPointSelectionManager));
 			var endPoint = channelFactory.CreateChannel();
 
-			// The channel is created before this check, so an early return leaves the factory
-			// unclosed.
-			if (!CheckSingleCadInstanceIsRunning()) return;
+			// The channel is created before this check, so an early return aborts the factory.
+			if (!CheckSingleCadInstanceIsRunning()) { channelFactory.Abort(); return; }
 			try {
 				bool success = endPoint.SelectRoomById(roomId, out var errMsg);
 				// Closed with a one second timeout only after the remote call returns; on
-				// exceptions the factory is not closed here.
+				// exceptions the factory is aborted in the finally block.
 				channelFactory.Close(new TimeSpan(0, 0, 0, 1));
 				if (success) {
 					SwitchToProcess();
@@ -71,6 +70,8 @@ namespace Desktop.Common.Wcf {
 				MessageBox.Show(
 					busyErrorMsg,
 					Language.GetLang("LANG_ERROR"), MessageBoxButton.OK, MessageBoxImage.Exclamation);
+			} finally {
+				channelFactory.Abort();
 			}
 		}
 
@@ -84,7 +85,7 @@ namespace Desktop.Common.Wcf {
 		public void SelectOccurrenceByRoomAndArticle(int roomId, int articleId) {
 			var channelFactory = new ChannelFactory<IDbToModelWcfProxy>(new NetNamedPipeBinding(), new EndpointAddress(baseAddress + "/" + EndPointSelectionManager));
 			var endPoint = channelFactory.CreateChannel();
-			if (!CheckSingleCadInstanceIsRunning()) return;
+			if (!CheckSingleCadInstanceIsRunning()) { channelFactory.Abort(); return; }
 			try {
 				bool success = endPoint.SelectOccurrenceByRoomAndArticle(roomId, articleId, out var errMsg);
 				channelFactory.Close(new TimeSpan(0, 0, 0, 1));
@@ -107,6 +108,8 @@ namespace Desktop.Common.Wcf {
 				MessageBox.Show(
 					busyErrorMsg,
 					Language.GetLang("LANG_ERROR"), MessageBoxButton.OK, MessageBoxImage.Exclamation);
+			} finally {
+				channelFactory.Abort();
 			}
 		}
 
@@ -133,7 +136,7 @@ namespace Desktop.Common.Wcf {
 		private void CallRemoteMethod<TEndPoint>(string address, Func<TEndPoint, Tuple<bool, string>> remoteMethod, Func<string, string> decorateErrorMessage) {
 			var channelFactory = new ChannelFactory<TEndPoint>(new NetNamedPipeBinding(), new EndpointAddress(address));
 			var endPoint = channelFactory.CreateChannel();
-			if (!CheckSingleCadInstanceIsRunning()) return;
+			if (!CheckSingleCadInstanceIsRunning()) { channelFactory.Abort(); return; }
 			try {
 				var (success, errorInformation) = remoteMethod.Invoke(endPoint);
 				channelFactory.Close(new TimeSpan(0, 0, 0, 1));
@@ -156,6 +159,8 @@ namespace Desktop.Common.Wcf {
 				MessageBox.Show(
 					busyErrorMsg,
 					Language.GetLang("LANG_ERROR"), MessageBoxButton.OK, MessageBoxImage.Exclamation);
+			} finally {
+				channelFactory.Abort();
 			}
 		}
 
