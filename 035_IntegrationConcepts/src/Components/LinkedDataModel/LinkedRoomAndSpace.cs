@@ -5,7 +5,7 @@ namespace Integration.Concepts.Components.LinkedDataModel
 {
     /// <summary>
     /// ModelledSpace has no default and stays null until assigned; IsUnknown and IsModelled
-    /// dereference it.
+    /// treat a null space as empty.
     /// </summary>
     public class LinkedRoomAndSpace
     {
@@ -30,7 +30,7 @@ namespace Integration.Concepts.Components.LinkedDataModel
 
         public bool IsUnknown()
         {
-            return ModelledRoom.IsUnknown()||ModelledSpace.IsUnknown() || Planned.IsUnknown();
+            return ModelledRoom.IsUnknown()||ModelledSpace?.IsUnknown() == true || Planned.IsUnknown();
         }
 
         public bool IsPlanned()
@@ -42,7 +42,7 @@ namespace Integration.Concepts.Components.LinkedDataModel
         public bool IsModelled()
         {
             // Either the modelled room or the modelled space is enough to count as modelled.
-            return !ModelledRoom.IsEmpty()||!ModelledSpace.IsEmpty();
+            return !ModelledRoom.IsEmpty()||ModelledSpace?.IsEmpty() == false;
         }
 
         public bool IsLinked()
