@@ -39,7 +39,7 @@ namespace Integration.Concepts.Components.Loading.Modelled
                 .Select(stored => stored.Key).FirstOrDefault();
             if (id == null)
             {
-                id = new ModelledRoomId { Value = container.ExtID };
+                id = new ModelledRoomId { Value = container.ExtID.Value };
                 storage.Add(id, container);
             }
             return id;
