@@ -40,6 +40,15 @@ namespace Integration.Concepts.Components.Loading.Planned
             // The internal id is the external id converted to text, so storing a container twice
             // yields an equal id.
             var id = new PlannedArticleId { Value = Convert.ToString(container.ExtID) };
+            // Drop the entry from the key bucket of the container stored before under this
+            // external id, so a changed or cleared key leaves nothing behind under the old key.
+            if (this.storageByExtId.TryGetValue(container.ExtID, out var previous)
+                && this.storageByKey.TryGetValue(previous.Key, out var oldBucket)
+                && oldBucket.Remove(container.ExtID) && oldBucket.Count == 0)
+            {
+                this.storageByKey.Remove(previous.Key);
+            }
+
             this.storage[id] = container;
             this.storageByExtId[container.ExtID] = container;
 
