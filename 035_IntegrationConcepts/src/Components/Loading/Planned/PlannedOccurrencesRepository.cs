@@ -205,7 +205,8 @@ namespace Integration.Concepts.Components.Loading.Planned
             {
               Id = cache.Store(instance),
               Description = instance.Description,
-              Status = RequestStatus.Existing
+              Status = RequestStatus.Existing,
+              Quantity = instance.Quantity
             }),
             Status = RequestStatus.Existing
           },

@@ -383,7 +383,8 @@ namespace Integration.Concepts.Components.Loading.Planned
                                                                                        {
                                                                                          Id = this.cache.Store(instance),
                                                                                          Description = instance.Description,
-                                                                                         Status = Integration.Concepts.Components.Concepts.RequestStatus.Existing
+                                                                                         Status = Integration.Concepts.Components.Concepts.RequestStatus.Existing,
+                                                                                         Quantity = instance.Quantity
                                                                                        }),
                                                 Status = Integration.Concepts.Components.Concepts.RequestStatus.Existing
                                             },
