@@ -5,7 +5,7 @@ using Integration.Concepts.Components.LinkedDataModel;
 
 namespace Integration.Concepts.Components.Matching
 {
-    public class LinkedInstanceOccurrenceProvider : ILinkedInstanceOccurrenceProvider
+    public class LinkedInstanceOccurrenceProvider : ILinkedInstanceOccurrenceProvider<LinkedInstanceOccurrence>
     {
         private readonly InstanceLinksProvider instancesInfoLoader;
         private readonly InstanceWithArticleLinksProvider articleInfoLoader;
