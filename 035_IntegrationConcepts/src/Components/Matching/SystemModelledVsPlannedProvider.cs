@@ -7,7 +7,7 @@ using Integration.Concepts.Components.Loading.Planned;
 
 namespace Integration.Concepts.Components.Matching
 {
-    public class SystemModelledVsPlannedProvider : ISystemModelledVsPlannedProvider
+    public class SystemModelledVsPlannedProvider : ISystemModelledVsPlannedProvider<SystemModelledVsPlanned>
     {
         private readonly IModelledSystemsRepository repositoryModelled;
         private readonly IPlannedSystemsRepository repositoryPlanned;

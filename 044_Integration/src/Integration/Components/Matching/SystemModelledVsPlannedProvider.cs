@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace Integration.Concepts.Components.Matching
 {
-    public class SystemModelledVsPlannedProvider : ISystemModelledVsPlannedProvider, ISystemModelledVsPlannedProvider<SystemModelledVsPlanned>
+    public class SystemModelledVsPlannedProvider : ISystemModelledVsPlannedProvider<SystemModelledVsPlanned>
     {
         private readonly IModelledSystemsRepository repositoryModelled;
         private readonly IPlannedSystemsRepository repositoryPlanned;
