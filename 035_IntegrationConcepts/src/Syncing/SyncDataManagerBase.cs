@@ -260,8 +260,7 @@ namespace Integration.Concepts.Syncing
         /// <summary>
         /// Clears the external side first. If the database is not being updated, only a database
         /// key that mirrors a read-only external key is cleared, because that link cannot be
-        /// removed from the external side. This reads ExternalAttributeDefinition.IsReadOnly
-        /// without a null check on the external definition.
+        /// removed from the external side. A key without an external definition is left as it is.
         /// </summary>
         public void Unlink(TItem galtenixItem, IExternalItem externalItem, bool updateGaltenix)
         {
@@ -277,7 +276,7 @@ namespace Integration.Concepts.Syncing
             ThrowIfConfigurationIsNull();
             var keyAttribute = Configuration.KeyAttributeDefinition;
 
-            if (keyAttribute == null || !keyAttribute.ExternalAttributeDefinition.IsReadOnly)
+            if (keyAttribute == null || keyAttribute.ExternalAttributeDefinition == null || !keyAttribute.ExternalAttributeDefinition.IsReadOnly)
             {
                 return;
             }

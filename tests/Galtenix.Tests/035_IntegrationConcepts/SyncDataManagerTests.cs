@@ -76,7 +76,8 @@ public class SyncDataManagerTests
         var definition = DbItemMapperManager.GetInstance<OrmSupplier>().GetAttributeDefinition(column);
         var element = new AttributeConfigurationElement { Direction = direction };
         element.SetGaltenixAttributeDefinition(definition, column, _ => Maybe<IImportAttribute>.Nothing, column);
-        element.ExternalAttributeDefinition = new ExternalAttributeDefinitionCommon(external, $"{external}", $"Pset");
+        if (external != null)
+            element.ExternalAttributeDefinition = new ExternalAttributeDefinitionCommon(external, $"{external}", $"Pset");
         return element;
     }
 
@@ -98,5 +99,18 @@ public class SyncDataManagerTests
         Assert.True(manager.SyncItemData(supplier, element, updateGaltenix: true, newGaltenixItem: false, newExternalItem: false));
         Assert.Equal("Acme AS", supplier.Name);
         Assert.Equal("987654321", element.Values["Reference"]);
+    }
+
+    [Fact]
+    public void Unlinking_without_a_database_update_keeps_a_key_that_has_no_model_attribute()
+    {
+        var manager = new Manager();
+        manager.SetConfiguration(new Configuration(Element("organization_no", null, AttributeConfigurationElementDirection.Key)));
+        var supplier = new OrmSupplier { OrganizationNo = "987654321" };
+
+        manager.Unlink(supplier, new ModelElement(), updateGaltenix: false);
+
+        Assert.Equal("987654321", supplier.OrganizationNo);
+        Assert.Empty(manager.Saved);
     }
 }
