@@ -298,16 +298,19 @@ namespace Torvoza.Galtenix.AddOns.ArchiCAD
             if (graphisoftKey == null)
                 return new List<string>();
 
+            using (graphisoftKey)
             return graphisoftKey.GetSubKeyNames()
                 .Intersect(SupportedProducts, StringComparer.InvariantCultureIgnoreCase)
                 .SelectMany(p =>
                 {
                     var res = new List<string>();
-                    var graphisoftSubKey = graphisoftKey.OpenSubKey(p);
-                    var addOnFolderPathGetter = GetAddOnFolderPathImplFactory.Build(graphisoftSubKey);
-                    foreach (var keyName in graphisoftSubKey.GetSubKeyNames())
-                        if (addOnFolderPathGetter.GetHomeFolderPath(keyName).HasValue)
-                            res.Add(keyName);
+                    using (var graphisoftSubKey = graphisoftKey.OpenSubKey(p))
+                    {
+                        var addOnFolderPathGetter = GetAddOnFolderPathImplFactory.Build(graphisoftSubKey);
+                        foreach (var keyName in graphisoftSubKey.GetSubKeyNames())
+                            if (addOnFolderPathGetter.GetHomeFolderPath(keyName).HasValue)
+                                res.Add(keyName);
+                    }
                     return res;
                 })
                 .ToList();
@@ -464,8 +467,8 @@ namespace Torvoza.Galtenix.AddOns.ArchiCAD
 
                     if (newExceptions.Any())
                     {
-                        // The value is replaced with the names reported in this run.
-                        Registry.SetValue(GaltenixRegistryPath, ExceptionReportedRegKey, newExceptions.Select(x => x.FullName).ToArray());
+                        // The names reported in this run are added to the stored value.
+                        Registry.SetValue(GaltenixRegistryPath, ExceptionReportedRegKey, reportedVersions.Concat(newExceptions.Select(x => x.FullName)).ToArray());
                         // Caught below only to show the message; success is left as it was, so the
                         // return value still reflects the copy.
                         throw new GaltenixException(newExceptions
@@ -490,7 +493,7 @@ namespace Torvoza.Galtenix.AddOns.ArchiCAD
                     MessageBox.Show(Language.GetLang("LANG_ACHICAD_ADDON_INSTALLED_MESSAGE").ConcatWith("\n").ConcatWith(success_add_on_names),
                         "galteNix ArchiCAD Add-On", MessageBoxButton.OK, MessageBoxImage.Information);
                 }
-                else if (!string.IsNullOrEmpty(addonErrors))
+                if (!string.IsNullOrEmpty(addonErrors))
                 {
                     MessageBox.Show(
                         Language.GetLang("LANG_ARCHICAD_ADDON_INSTALLATION_FAILED")
