@@ -20,8 +20,8 @@ namespace Torvoza.Galtenix.AddOns.ArchiCAD.installer_parts.registry
         /// </summary>
         public Maybe<string> GetAddOnFolderPath(string acInstanceName)
         {
-            var acInstanceKey = productKey.OpenSubKey(acInstanceName);
-            var addOnKey = acInstanceKey.OpenSubKey("Add-On Manager");
+            using (var acInstanceKey = productKey.OpenSubKey(acInstanceName))
+            using (var addOnKey = acInstanceKey?.OpenSubKey("Add-On Manager"))
             if (addOnKey != null)
             {
                 string actualPath = (string)addOnKey.GetValue("Actual Path");
