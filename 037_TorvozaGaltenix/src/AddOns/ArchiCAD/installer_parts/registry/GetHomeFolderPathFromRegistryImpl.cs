@@ -20,7 +20,11 @@ namespace Torvoza.Galtenix.AddOns.ArchiCAD.installer_parts.registry
         /// </summary>
         public Maybe<string> GetHomeFolderPath(string acInstanceName)
         {
-            string exePath = (string)productKey.OpenSubKey(acInstanceName).GetValue(string.Empty);
+            string exePath;
+            using (RegistryKey instanceKey = productKey.OpenSubKey(acInstanceName))
+            {
+                exePath = instanceKey == null ? null : (string)instanceKey.GetValue(string.Empty);
+            }
             if (string.IsNullOrWhiteSpace(exePath))
             {
                 GaltenixLogger.LogWarning<GetHomeFolderPathFromRegistryImpl>("Unable to get path from AC executable");
