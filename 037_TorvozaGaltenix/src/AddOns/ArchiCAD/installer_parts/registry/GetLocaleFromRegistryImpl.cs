@@ -27,6 +27,7 @@ namespace Torvoza.Galtenix.AddOns.ArchiCAD.installer_parts.registry
             }
 
             string localeKeyValue = acInstanceKey.GetValue(REG_VALUE_LANGUAGE) as string;
+            acInstanceKey.Dispose();
             if (string.IsNullOrWhiteSpace(localeKeyValue))
             {
                 return Maybe<Locale>.Nothing;
