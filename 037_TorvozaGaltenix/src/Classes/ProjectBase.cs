@@ -162,12 +162,12 @@ namespace Torvoza.Galtenix.Classes
         }
 
         /// <summary>
-        /// Only the room and standard room builders are reset; the room level builder keeps its
-        /// cached instance.
+        /// The room, room level and standard room builders are reset.
         /// </summary>
         public void ClearBuilders()
         {
             roomBuilder = null;
+            roomlevelBuilder = null;
             standardroomBuilder = null;
         }
 
