@@ -207,7 +207,7 @@ namespace Torvoza.Galtenix.LegacyControls
 			{
 				typeof(TreeViewItem),
 				typeof(RichTextBoxContextMenu),
-				typeof(System.Windows.Forms.VisualStyles.VisualStyleElement.TextBox.Caret),
+				typeof(Caret),
 				typeof(System.Windows.Documents.AdornerDecorator),
 				typeof(DocumentWebLayoutPresenter),
 				typeof(Button)
