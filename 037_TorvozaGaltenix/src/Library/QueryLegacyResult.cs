@@ -115,7 +115,7 @@ namespace Torvoza.Galtenix.Library
 
         public void Dispose()
         {
-            result.Dispose();
+            result?.Dispose();
         }
 
         public byte[] FieldGetBinaryByName(string name)
