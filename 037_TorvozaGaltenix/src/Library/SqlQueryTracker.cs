@@ -39,7 +39,7 @@ namespace Torvoza.Galtenix.Library
 
             if (time.TotalMilliseconds > 250)
             {
-                "############## LONG LASTING QUERY {0} ms!: {1} ##############".FormatWith(time.TotalMilliseconds, threadType);
+                Debug.WriteLine("############## LONG LASTING QUERY {0} ms!: {1}: {2} ##############".FormatWith(time.TotalMilliseconds, threadType, query));
             }
 
             lastQuery = query;
