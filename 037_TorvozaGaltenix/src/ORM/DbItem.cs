@@ -354,7 +354,7 @@ namespace Torvoza.Galtenix.ORM
                 success = Executer.ExecuteNonQuery(cmd, parameters);
             }
 
-            if (attributesSaved != null)
+            if (success && attributesSaved != null)
                 attributesSaved.ForEach(a => a.SetValueIsSaved());
 
             return success;
