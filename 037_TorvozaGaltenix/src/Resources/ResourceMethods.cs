@@ -12,7 +12,10 @@ namespace Torvoza.Galtenix.Resources
         public static System.Windows.Media.ImageSource GetGaltenixLogo()
         {
             ResourceManager rm = new ResourceManager("Torvoza.Galtenix.Resources.Images", Assembly.GetExecutingAssembly());
-            return ((System.Drawing.Bitmap)rm.GetObject("galtenix_pos")).ToImageSource();
+            using (System.Drawing.Bitmap bitmap = (System.Drawing.Bitmap)rm.GetObject("galtenix_pos"))
+            {
+                return bitmap.ToImageSource();
+            }
         }
     }
 }
