@@ -30,6 +30,7 @@ namespace Torvoza.Galtenix.SQL
 
         private string serverEncoding;
         private NpgsqlConnection npgsqlConnection;
+        private string pendingConnectionString;
 
         private Version postgreSqlVersion;
 
@@ -194,6 +195,7 @@ namespace Torvoza.Galtenix.SQL
             try
             {
                 npgsqlConnection = new NpgsqlConnection { ConnectionString = npgsqlSql.ConnectionString };
+                pendingConnectionString = null;
 
                 // The password is only turned into a plain string inside the callback, when Npgsql
                 // asks for it.
@@ -226,6 +228,11 @@ namespace Torvoza.Galtenix.SQL
             if (!CanConnect) return false;
             try
             {
+                if (pendingConnectionString != null)
+                {
+                    npgsqlConnection.ConnectionString = pendingConnectionString;
+                    pendingConnectionString = null;
+                }
                 npgsqlConnection.Open();
                 return npgsqlConnection.State == ConnectionState.Open;
             }
@@ -278,7 +285,13 @@ namespace Torvoza.Galtenix.SQL
 
             NpgsqlConnection.ClearPool(npgsqlConnection);
 
+            if (npgsqlConnection.State != ConnectionState.Closed)
+            {
+                pendingConnectionString = connectionBuilder.ConnectionString;
+                return;
+            }
             npgsqlConnection.ConnectionString = connectionBuilder.ConnectionString;
+            pendingConnectionString = null;
         }
 
         private string NpgsqlOptionsFromSqlContext(ISqlContext context)
