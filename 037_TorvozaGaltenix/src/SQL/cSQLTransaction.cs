@@ -51,12 +51,28 @@ namespace Torvoza.Galtenix.SQL
         /// </summary>
         public void Dispose()
         {
-            if(!transactionEnded)
+            try
             {
-               Rollback();
+                if(!transactionEnded)
+                {
+                   Rollback();
+                }
             }
-
-            dbTransaction.Dispose();
+            finally
+            {
+                try
+                {
+                    if (!transactionEnded)
+                    {
+                        transactionEnded = true;
+                        onCleanup?.Invoke();
+                    }
+                }
+                finally
+                {
+                    dbTransaction.Dispose();
+                }
+            }
         }
     }
 }

@@ -7,7 +7,7 @@ namespace Desktop.Common.Connection.Infrastructure {
 
     /// <summary>
     /// Once it ends, by commit, rollback or disposal, later Commit and Rollback calls do nothing.
-    /// The cleanup callback runs once, after the first successful end.
+    /// The cleanup callback runs once, after the first successful end or else at disposal.
     /// </summary>
     public sealed class SqlTransaction : ISqlTransaction {
         private readonly NpgsqlTransaction dbTransaction;
@@ -89,8 +89,11 @@ namespace Desktop.Common.Connection.Infrastructure {
             } catch (ObjectDisposedException) {
                 // Ignore if already disposed.
             } finally {
-                transactionEnded = true;
                 dbTransaction.Dispose();
+                if (!transactionEnded) {
+                    transactionEnded = true;
+                    onCleanup?.Invoke();
+                }
             }
         }
     }
