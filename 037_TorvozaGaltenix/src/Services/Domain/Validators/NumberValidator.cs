@@ -17,7 +17,7 @@ namespace Torvoza.Galtenix.Services.Domain.Validators
                 Convert.ToDecimal(value);
                 return ValidationResult.ValidResult;
             }
-            catch (FormatException)
+            catch (Exception e) when (e is FormatException || e is OverflowException)
             {
                 return new ValidationResult(false, $"'{property.Label}' {Language.GetLang("LANG_VALUE")} '{value}' {Language.GetLang("LANG_VALUE_IS_INVALID")}");
             }
