@@ -75,12 +75,12 @@ public class LoginViewModel : ViewModelBase
         // Set before LoadCredentials. With no stored credentials it stays true; with stored
         // credentials it is set to true again.
         RememberPassword = true;
-        // Adds the last used server or database to the list even when it is null or missing from
+        // Adds the last used server or database to the list when it is set and missing from
         // the saved list.
-        if (Servers.IndexOf(SelectedServer) < 0)
+        if (SelectedServer != null && Servers.IndexOf(SelectedServer) < 0)
             Servers.Add(SelectedServer);
 
-        if (Databases.IndexOf(SelectedDatabase) < 0)
+        if (SelectedDatabase != null && Databases.IndexOf(SelectedDatabase) < 0)
             Databases.Add(SelectedDatabase);
 
         // Called explicitly in case the setters above did not find a match. It may also set
@@ -326,6 +326,7 @@ public class LoginViewModel : ViewModelBase
 
     private void ShowProjects() {
         LoginDetailsVisibility = Visibility.Collapsed;
+        ProgressTextVisibility = Visibility.Collapsed;
         ProjectsVisibility = Visibility.Visible;
     }
 
@@ -381,8 +382,8 @@ public class LoginViewModel : ViewModelBase
     }
 
     private void HideControls() {
-        ProgressTextVisibility = Visibility.Collapsed;
-        ProjectsVisibility = Visibility.Hidden;
+        ProgressTextVisibility = Visibility.Visible;
+        LoginDetailsVisibility = Visibility.Hidden;
     }
 
     private void ShowForgotPasswordWebpage() {
