@@ -388,7 +388,7 @@ public class LoginViewModel : ViewModelBase
 
     private void ShowForgotPasswordWebpage() {
         try {
-            Process.Start(Language.GetLang("LANG_FORGOT_PASSWORD_URL"));
+            Process.Start(new ProcessStartInfo(Language.GetLang("LANG_FORGOT_PASSWORD_URL")) { UseShellExecute = true });
         } catch (Win32Exception) {
             MessageBox.Show(Language.GetLang("LANG_ERROR_SHOWING_FORGOT_PASSWORD_URL") ?? "");
         }

@@ -14,7 +14,7 @@ namespace Torvoza.Galtenix.ViewModel
                 // Instead of changing the password in place, this opens the localized
                 // forgot-password link. A failed start is ignored, and the change is always
                 // reported as not done.
-                Process.Start(Languages.Language.GetLang("LANG_FORGOT_PASSWORD_URL"));
+                Process.Start(new ProcessStartInfo(Languages.Language.GetLang("LANG_FORGOT_PASSWORD_URL")) { UseShellExecute = true });
             }
             catch (Win32Exception) { }
             return false;
