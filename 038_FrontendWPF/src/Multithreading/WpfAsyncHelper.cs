@@ -71,7 +71,11 @@ namespace Frontend.WPF.Multithreading {
             try {
                 dispatcher.Invoke(() => {
                     Ready = true;
-                    uiTask();
+                    if (task.IsFaulted) {
+                        dispatcher.BeginInvoke(new Action(() => throw task.Exception));
+                    } else {
+                        uiTask();
+                    }
                     // Passing null when nothing is pending makes Run return at once, so the chain
                     // stops.
                     Run(next);
