@@ -193,9 +193,9 @@ namespace Desktop.DynGui.ExistingEquipments
                 .OverrideIsReadOnly(Item.Article == null || userPermission.HasNot(Permission.ItemWrite) || isInMultiSelectMode)
                 .OverrideDisplayMemberPath("FunctionNumberAndName");
 
-            // Shows the room as its function number plus name, matching the overridden display
+            // Returns the room itself, which the combo box shows through the overridden display
             // member path. A missing equipment or room yields null.
-            roomDefinition.GetValueFunc = equipment => equipment?.Room?.FunctionNumberAndName;
+            roomDefinition.GetValueFunc = equipment => equipment?.Room;
 
             // The initial read-only state is copied from the room definition. After that,
             // IsPropertyReadOnly asks this action rather than the definition, so the action

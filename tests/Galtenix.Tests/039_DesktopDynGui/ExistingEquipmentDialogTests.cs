@@ -53,7 +53,7 @@ namespace Galtenix.Tests.DesktopDynGui
                 var article = DisplayablePropertyBuilder.GetCommandAttribute(x => x.Article, mapper, "article", "", null!, x => x.NumberAndName);
                 var room = new CustomGetSetAttributeDefinition<ExistingEquipment>(Language.Get("LANG_ROOM"), Language.Get("LANG_ROOM"), "custom_room_attribute")
                 {
-                    GetValueFunc = e => e?.Room?.FunctionNumberAndName,
+                    GetValueFunc = e => e?.Room,
                     SetValueAction = (e, value) => { e.Room = value as Room; if (e.Room == null) e.QuantityId = 0; },
                     IsReadOnly = Item.Article == null
                 };
@@ -103,7 +103,7 @@ namespace Galtenix.Tests.DesktopDynGui
             await dialog.LoadAsync(item);
             Assert.Equal(Language.GetLang("LANG_EXISTING_EQUIPMENT") + ": Old", dialog.Title);
             var room = Row(dialog.Properties, "custom_room_attribute");
-            Assert.Equal("ee Office", room.Value);
+            Assert.Equal("ee Office", ((Room)room.Value).FunctionNumberAndName);
             Assert.False(room.IsReadOnly);
             Row(dialog.Properties, "article_name").Value = "New";
             dialog.Properties.PropertyVM.Properties.Single(row => row.Definition is DisplayableCommandAttributeDefinition<Article>).Value = Builder<Article>().GetItem(stool);
