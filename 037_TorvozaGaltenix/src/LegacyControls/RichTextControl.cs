@@ -136,8 +136,7 @@ namespace Torvoza.Galtenix.LegacyControls
 				// editor gives an empty body.
 				var text = Provider.Export(RichTextBox.Document);
 
-				// Bbwrapper user xml encoding to make sure the string interops correctly.
-				return $"<html><body>{XmlUtil.XmlEncode(text)}</body></html>";
+				return $"<html><body>{text}</body></html>";
 			}
 			set
 			{

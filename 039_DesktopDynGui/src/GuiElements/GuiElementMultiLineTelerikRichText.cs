@@ -169,9 +169,9 @@ namespace Desktop.DynGui.GuiElements
 				if(string.IsNullOrEmpty(str))
 					return str;
 
-				// Non-empty HTML is XML-encoded and wrapped in an html/body envelope, so the
-				// stored value is escaped markup, not raw HTML.
-				var html = "<html><body>{0}</body></html>".FormatWith(XmlUtil.XmlEncode(str));
+				// Non-empty HTML is wrapped in an html/body envelope, so the stored value is a
+				// complete HTML document that the editor can load again.
+				var html = "<html><body>{0}</body></html>".FormatWith(str);
 				return html;
 			}
 		}
