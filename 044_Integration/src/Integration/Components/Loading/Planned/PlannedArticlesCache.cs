@@ -36,12 +36,21 @@ namespace Integration.Concepts.Components.Loading.Planned
             PlannedArticleId id = new PlannedArticleId { Value = Convert.ToString((int)container.ExtID) };
             if (storage.ContainsKey(id))
             {
-                // Storing an id again replaces the entry in the first two maps but appends to the
-                // key list without removing the old one. This indexes the new container under its
-                // own key, so a list for that key must already exist.
+                // Storing an id again replaces the entry in the first two maps and moves the entry
+                // in the key lists from the old container to the new one, under the new key.
+                TNativeObject previous = storage[id];
+                if (storageByKey.ContainsKey(previous.Key))
+                {
+                    storageByKey[previous.Key].Remove(previous);
+                    if (storageByKey[previous.Key].Count == 0)
+                    { storageByKey.Remove(previous.Key); }
+                }
                 storage[id] = container;
                 storageByExtId[container.ExtID] = container;
-                storageByKey[container.Key].Add(container);
+                if (storageByKey.ContainsKey(container.Key))
+                { storageByKey[container.Key].Add(container); }
+                else
+                { storageByKey.Add(container.Key, new List<TNativeObject> { container }); }
             }
             else
             {
