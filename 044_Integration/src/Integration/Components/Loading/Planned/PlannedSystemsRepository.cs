@@ -58,6 +58,7 @@ namespace Integration.Concepts.Components.Loading.Planned
             return modelledSystems.Select(m => 
                 new {
                     ID = m.ID,
+                    Key = m.Key,
                     IsLinked = !m.Key.IsEmpty && plannedSystems.Any(p => p.GetKey(m.Key.Discipline).Equals(m.Key)),
                     Planned = m.Key.IsEmpty ? null : plannedSystems.FirstOrDefault(p => p.GetKey(m.Key.Discipline).Equals(m.Key)),
                 }).ToList().Select(m =>
@@ -67,8 +68,8 @@ namespace Integration.Concepts.Components.Loading.Planned
                             new PlannedSystemInfo
                             {
                                 Id = m.IsLinked ? cache.Store(m.Planned) : PlannedSystemId.Empty,
-                                Status = m.IsLinked ? RequestStatus.Linked : RequestStatus.NotSpecified,
-                                Description = m.IsLinked ? m.Planned.Description : MISSING_SYSTEM
+                                Status = m.IsLinked ? RequestStatus.Linked : (!m.Key.IsEmpty ? RequestStatus.NotFound : RequestStatus.NotSpecified),
+                                Description = m.IsLinked ? m.Planned.Description : (!m.Key.IsEmpty ? UNKNOWN_SYSTEM : MISSING_SYSTEM)
                             },
                             m.IsLinked ? m.Planned.SystemComponent : Maybe<PlannedOccurrenceExtId>.Nothing)
                     }).ToList();
