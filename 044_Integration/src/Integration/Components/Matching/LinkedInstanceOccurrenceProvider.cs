@@ -8,7 +8,7 @@ namespace Integration.Concepts.Components.Matching
     /// Builds the modelled-versus-planned view of every instance that matches the selected systems.
     /// Each occurrence carries its article, room, space and system links on both sides.
     /// </summary>
-    public class LinkedInstanceOccurrenceProvider : ILinkedInstanceOccurrenceProvider
+    public class LinkedInstanceOccurrenceProvider : ILinkedInstanceOccurrenceProvider<LinkedInstanceOccurrence>
     {
         private readonly InstanceLinksProvider instancesInfoLoader;
         private readonly InstanceWithArticleLinksProvider articleInfoLoader;
