@@ -144,6 +144,26 @@ public class PurchaseTabArticleTests
         Assert.Equal(2931, ((OfferedArticle)XSharp.RT.Functions.IVarGet(occurrence, "OfferedArticle")).ID);
     }
 
+    /// <summary>J073, J074: a consignation that receives 0 of the agreement's or the order's article leaves the article's status as it was.</summary>
+    [Theory]
+    [InlineData("Agreement2931")]
+    [InlineData("ORDER2931")]
+    public void A_receipt_of_0_leaves_an_agreements_and_an_orders_article_status_as_it_was(string node)
+    {
+        using var fixture = new Fixture();
+        int Status() => ((PurchaseOccurrenceAccumulated)XSharp.__Usual.ToObject(Assert.Single(fixture.Item<LevelItem>(node).Occurrences))).StatusIndex;
+        var before = Status();
+        fixture.Executer.ExecuteNonQuery("INSERT INTO consignation_equipment (occurrence_id, quantity) SELECT occurrence_id, 0 FROM purchase_occurrence WHERE quantity_id = 2931", new ParamDictionary());
+        try
+        {
+            Assert.Equal(before, Status());
+        }
+        finally
+        {
+            fixture.Executer.ExecuteNonQuery("DELETE FROM consignation_equipment WHERE occurrence_id IN (SELECT occurrence_id FROM purchase_occurrence WHERE quantity_id = 2931)", new ParamDictionary());
+        }
+    }
+
     /// <summary>
     /// J068: a tender group's statistics page (TenderGroupStatisticsWindow, as the group's tab window makes it) counts the
     /// group's chair once each as an article, tendered, offered and agreed.
