@@ -126,4 +126,30 @@ public class TdbListAndSpecificationTests
             VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
         }
     }
+
+    /// <summary>J057's component log of the whole project (the Midafen log view with no item chosen, its component log ticked) lists the project's components' entries and not another project's.</summary>
+    [Fact]
+    public void The_projects_component_log_leaves_out_another_projects_components()
+    {
+        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+        try
+        {
+            var project = LegacyProject.Open(executer, "P3058", LegacyProject.Tester());
+            executer.ExecuteNonQuery(@"INSERT INTO tdb_component (id, name, project_id) VALUES (30581, 'Pump', 'P3058'), (30582, 'Fan', 'P3059');
+                INSERT INTO tdb_component_log (component_id, username, field, old_value, new_value) VALUES (30581, 'own3058', 'name', 'Pmp', 'Pump'), (30582, 'other3058', 'name', 'Fn', 'Fan');", new ParamDictionary());
+
+            var componentLog = LogViewWindowItem.BuildLogs(project, "ENUM_LOG_VIEW_TYPE_MIDAFEN")[0];
+            var users = Functions.ToDotNetArray(LogViewWindowItem.ReadLogRecords(new __Array(new[] { componentLog }),
+                new SearchViewWindowResult(0, project), null)).Cast<LogRecordSimple>().Select(r => r.User).ToList();
+
+            Assert.Contains("own3058", users);
+            Assert.DoesNotContain("other3058", users);
+        }
+        finally
+        {
+            executer.ExecuteNonQuery("DELETE FROM tdb_component_log WHERE component_id IN (30581, 30582); DELETE FROM tdb_component WHERE id IN (30581, 30582)", new ParamDictionary());
+            Container.NinjectInstance?.Unbind<ISqlExecuter>();
+            VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
+        }
+    }
 }
