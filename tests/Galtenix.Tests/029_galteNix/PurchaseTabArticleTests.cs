@@ -246,6 +246,19 @@ public class PurchaseTabArticleTests
         Assert.Equal(99, planned.StatusIndex);
     }
 
+    /// <summary>J075: the room's purchase summary gives the ordered chair no addition-order quantity when its addition order placed it in another room.</summary>
+    [Fact]
+    public void The_rooms_purchase_summary_leaves_out_an_addition_order_placed_in_another_room()
+    {
+        using var fixture = new Fixture();
+        fixture.Executer.ExecuteNonQuery("INSERT INTO addition_order_occurrence (occurrence_id, order_id, agreement_id, tender_id, quantity, room_id) "
+            + "SELECT occurrence_id, 2931, 2931, 2931, 5, 2933 FROM purchase_occurrence WHERE quantity_id = 2931", new ParamDictionary());
+
+        var rows = ((XSharp.__Array)new Room(2931, fixture.Project).PurhcaseSummaryOccurrence()).Select(o => (PurchaseSummaryOccurrence)XSharp.__Usual.ToObject(o));
+
+        Assert.Equal("", Assert.Single(rows, r => r.OrderedQuantity != "").AdditionOrderedQuantity);
+    }
+
     /// <summary>
     /// J069: the tender's announcement page (TENDERANNOUNCMENTWINDOW) lists its announcement above the suppliers
     /// with an offer, each with the offer's contact person.
