@@ -51,4 +51,26 @@ public class SavedSearchTests
             VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
         }
     }
+
+    [Fact]
+    public void A_saved_search_value_with_a_question_mark_is_stored_as_typed()
+    {
+        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+        try
+        {
+            var project = LegacyProject.Open(executer, "20", LegacyProject.Tester());
+            var search = new SearchViewWindowResult(0, project) { SavedReportType = "Room" };
+            search.AddWhereCondition("AND", "r.name = ? AND r.room_func_no = ?", new XSharp.__Array(new XSharp.__Usual[] { "Store?", "1.2" }));
+            ((DBRecord)search).Name = "Store-J020";
+            Assert.True(search.Save());
+
+            Assert.Equal("((r.name = 'Store?' AND r.room_func_no = '1.2'))", (string)executer.ExecuteScalar("SELECT where_part FROM report_saved WHERE name = 'Store-J020'", new ParamDictionary()));
+        }
+        finally
+        {
+            executer.ExecuteNonQuery("DELETE FROM report_saved WHERE name = 'Store-J020'", new ParamDictionary());
+            Frontend.Infrastructure.DI.Container.NinjectInstance?.Unbind<ISqlExecuter>();
+            VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
+        }
+    }
 }
