@@ -170,6 +170,26 @@ public class TdbSystemAndComponentTests
     }
 
     [Fact]
+    public void The_twelfth_new_document_folder_gets_a_name_of_its_own()
+    {
+        InTdb("65", (executer, project) =>
+        {
+            var factory = new TdbFileFolderFactory(project);
+            var top = new TdbFolderTopItem(0, "Documents", project);
+            try
+            {
+                var names = Enumerable.Range(0, 12).Select(_ => ((TdbFileFolder)factory.CreateChild(top, project)).Name).ToArray();
+
+                Assert.Equal(names[0] + "11", names[11]);
+            }
+            finally
+            {
+                executer.ExecuteNonQuery("DELETE FROM tdb_file_folder WHERE project_id = '65'", new ParamDictionary());
+            }
+        });
+    }
+
+    [Fact]
     public void A_component_made_standard_shows_the_standard_which_gets_the_component_s_type_once_asked()
     {
         var questions = 0;
