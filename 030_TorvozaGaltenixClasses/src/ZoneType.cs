@@ -190,7 +190,12 @@ namespace Torvoza.Galtenix.Classes
         public override bool Save()
         {
             SQLQuery oQuery;
-            // Same precedence as in Zone: new, then deleted, then changed.
+            // Same precedence as in Zone: new, then deleted, then changed; an unsaved type that is
+            // marked deleted has no row, so there is nothing to write.
+            if (lNew && lDeleted)
+            {
+                return true;
+            }
             if (lNew)
             {
                 // The name is inserted together with description and classification.
