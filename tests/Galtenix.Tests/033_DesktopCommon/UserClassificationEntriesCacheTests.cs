@@ -39,4 +39,16 @@ public sealed class UserClassificationEntriesCacheTests : IDisposable
         Assert.All(systemCodes.Skip(1), e => Assert.Equal("Systems", e.ClassificationType.Name));
         Assert.Empty(cache.AvailableClassificationEntries(status, PermissionLevel.Write));
     }
+
+    [Fact]
+    public void A_failed_first_read_is_not_kept_and_the_next_call_reads_again()
+    {
+        var status = Type("Status", (int)PermissionLevel.FullAccess, mayBeUnset: false);
+        executer.ExecuteNonQuery($"INSERT INTO classification_entry (type_id, code, name) VALUES ({status}, 'A', 'Approved')", null!);
+        var calls = 0;
+        using var cache = new UserClassificationEntriesCache(() => ++calls == 1 ? throw new TimeoutException() : executer, () => "test-" + Guid.NewGuid());
+
+        Assert.Throws<TimeoutException>(() => cache.AvailableClassificationEntries(status, PermissionLevel.Write));
+        Assert.Equal("A Approved", Assert.Single(cache.AvailableClassificationEntries(status, PermissionLevel.Write)).CodeAndName);
+    }
 }
