@@ -1,5 +1,6 @@
 using Integration.Concepts.Components.Concepts;
 using Integration.Concepts.Components.Loading.Modelled;
+using Integration.Concepts.Components.Loading.Planned;
 using Xunit;
 
 namespace Galtenix.Tests.IntegrationConcepts;
@@ -50,5 +51,25 @@ public class ModelledCacheTests
         Assert.Equal(ModelledRoomKey.Empty, cache.ResolveToKey("unknown"));
         Assert.Throws<NotSupportedException>(() => cache.ResolveToId("unknown"));
         Assert.Throws<KeyNotFoundException>(() => cache.Retrieve("unknown"));
+    }
+
+    private sealed class Article(int extId, string key) : IPlannedArticleContainer
+    {
+        public PlannedArticleExtId ExtID { get; } = extId;
+        public PlannedArticleKey Key { get; } = new(key);
+        public string Description => key;
+        public Domain.Article Native => null!;
+    }
+
+    [Fact]
+    public void A_planned_article_stored_again_under_a_new_key_is_found_by_that_key_only()
+    {
+        var cache = new PlannedArticlesCache<Article>();
+        cache.Store(new Article(7, "AHU-1"));
+        var renamed = new Article(7, "AHU-2");
+        cache.Store(renamed);
+
+        Assert.Empty(cache.Retrieve(new ModelledArticleKey("AHU-1")));
+        Assert.Same(renamed, Assert.Single(cache.Retrieve(new ModelledArticleKey("AHU-2"))));
     }
 }
