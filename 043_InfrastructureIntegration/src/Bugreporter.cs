@@ -85,7 +85,13 @@ namespace Infrastructure.Integration
             {
                 // The comment is needed only after the save. The wait is capped at one second, so
                 // the key is still returned if the comment is slow or never posted.
-                issue.AddCommentAsync(reportInformation.Comment).Wait(1000);
+                try
+                {
+                    issue.AddCommentAsync(reportInformation.Comment).Wait(1000);
+                }
+                catch (AggregateException)
+                {
+                }
             }
 
             return issue.Key;
