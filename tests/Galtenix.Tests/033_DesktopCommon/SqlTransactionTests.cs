@@ -48,4 +48,20 @@ public class SqlTransactionTests
         Assert.Equal(1, Count(connection, table));
         Assert.Equal(2, cleanups);
     }
+
+    /// <summary>A commit that fails on a lost connection still ends the transaction for its owner.</summary>
+    [Fact]
+    public void A_commit_lost_with_the_connection_still_runs_the_cleanup_when_disposed()
+    {
+        using var connection = TestDatabase.Open();
+        var cleanups = 0;
+        var transaction = new SqlTransaction(connection.BeginTransaction(), () => cleanups++);
+        using (var admin = TestDatabase.Open())
+        using (var end = new NpgsqlCommand($"SELECT pg_terminate_backend({connection.ProcessID})", admin))
+            end.ExecuteNonQuery();
+
+        Assert.ThrowsAny<Exception>(transaction.Commit);
+        Record.Exception(transaction.Dispose);
+        Assert.Equal(1, cleanups);
+    }
 }
