@@ -20,19 +20,21 @@ public class BugreporterTests
         public string Environment { get; set; }
         public string Key { get; private set; }
         public string NextKey { get; init; }
+        public Exception CommentError { get; init; }
         public Dictionary<string, string> Fields { get; } = new();
         public ComparableString this[string customFieldName] { set => Fields[customFieldName] = value?.Value; }
         public void SaveChanges() => Key = NextKey;
-        public Task AddCommentAsync(string comment) => Task.CompletedTask;
+        public Task AddCommentAsync(string comment) => CommentError == null ? Task.CompletedTask : Task.FromException(CommentError);
     }
 
     private sealed class Client : IJiraClient
     {
         public List<Issue> Issues { get; } = new();
+        public Exception CommentError;
 
         public IJiraIssue CreateIssue(string project, string galtenixVersion, string parentIssueKey)
         {
-            var issue = new Issue { Project = project, ParentKey = parentIssueKey, NextKey = $"GALTENIX-{Issues.Count + 1}" };
+            var issue = new Issue { Project = project, ParentKey = parentIssueKey, NextKey = $"GALTENIX-{Issues.Count + 1}", CommentError = CommentError };
             Issues.Add(issue);
             return issue;
         }
@@ -70,5 +72,10 @@ public class BugreporterTests
         Assert.StartsWith("While saving rooms\n", client.Issues[1].Description);
         Assert.Contains("Code: 42P01", client.Issues[1].Description);
         Assert.Contains("no_such_table_for_the_bug_report", client.Issues[1].Description);
+
+        // A comment that Jira refuses still gives the saved issue's key.
+        client.CommentError = new InvalidOperationException("Jira refused the comment");
+        Assert.Equal("GALTENIX-3", Bugreporter.ReportException(
+            new ExceptionReportInformation { OriginalException = new InvalidOperationException("Room is locked"), Comment = "While saving" }, null));
     }
 }
