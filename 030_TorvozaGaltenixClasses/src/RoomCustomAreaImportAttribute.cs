@@ -35,7 +35,7 @@ namespace Torvoza.Galtenix.Classes
 				__Float nUValue = (__Float)uValue;
 
 				// A negative value is logged against the column and fails the row. A non-numeric
-				// value is only logged and still returns true.
+				// value is logged and fails the row too.
 				if (nUValue < 0)
 				{
 					oLogger.LogErrCol(this, Languages.Language.GetLang("LANG_FIELD_MUST_BE_POSITIVE") + ": " + AsString(nUValue));
@@ -55,6 +55,7 @@ namespace Torvoza.Galtenix.Classes
 			else
 			{
 				oLogger.LogErrCol(this, Languages.Language.GetLang("LANG_ISNOTNUMERIC") + ": " + AsString(uValue));
+				return false;
 			}
 			return true;
 		}

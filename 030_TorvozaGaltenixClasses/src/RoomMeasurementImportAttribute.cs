@@ -33,11 +33,11 @@ namespace Torvoza.Galtenix.Classes
 			{
 				uValue = double.Parse((string)uValue);
 			}
-			// A non-numeric value is logged but returns true, so the row is not failed.
+			// A non-numeric value is logged and the import of this value fails.
 			if (!IsNumeric(uValue))
 			{
 				oLogger.LogErrCol(this, Languages.Language.GetLang("LANG_ISNOTNUMERIC") + ": " + AsString(uValue));
-				return true;
+				return false;
 			}
 
 			// An import room only buffers the value. A real room updates its measurement record
