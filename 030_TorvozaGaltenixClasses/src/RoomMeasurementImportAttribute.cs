@@ -31,13 +31,13 @@ namespace Torvoza.Galtenix.Classes
 			}
 			if (IsString(uValue) && IsStringNumeric((string)uValue))
 			{
-				uValue = float.Parse((string)uValue);
+				uValue = double.Parse((string)uValue);
 			}
-			// A non-numeric value is logged but returns true, so the row is not failed.
+			// A non-numeric value is logged and the import of this value fails.
 			if (!IsNumeric(uValue))
 			{
 				oLogger.LogErrCol(this, Languages.Language.GetLang("LANG_ISNOTNUMERIC") + ": " + AsString(uValue));
-				return true;
+				return false;
 			}
 
 			// An import room only buffers the value. A real room updates its measurement record
@@ -65,7 +65,10 @@ namespace Torvoza.Galtenix.Classes
 				if (oRoommeasurement.HasChanged)
 				{
 					lResult = oRoommeasurement.Save();
-					oLogger.CurrentRowAffected = true;
+					if (lResult)
+					{
+						oLogger.CurrentRowAffected = true;
+					}
 				}
 			}
 

@@ -136,8 +136,7 @@ namespace Torvoza.Galtenix.LegacyControls
 				// editor gives an empty body.
 				var text = Provider.Export(RichTextBox.Document);
 
-				// Bbwrapper user xml encoding to make sure the string interops correctly.
-				return $"<html><body>{XmlUtil.XmlEncode(text)}</body></html>";
+				return $"<html><body>{text}</body></html>";
 			}
 			set
 			{
@@ -207,7 +206,7 @@ namespace Torvoza.Galtenix.LegacyControls
 			{
 				typeof(TreeViewItem),
 				typeof(RichTextBoxContextMenu),
-				typeof(System.Windows.Forms.VisualStyles.VisualStyleElement.TextBox.Caret),
+				typeof(Caret),
 				typeof(System.Windows.Documents.AdornerDecorator),
 				typeof(DocumentWebLayoutPresenter),
 				typeof(Button)

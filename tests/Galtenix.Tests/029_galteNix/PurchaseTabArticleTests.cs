@@ -144,6 +144,26 @@ public class PurchaseTabArticleTests
         Assert.Equal(2931, ((OfferedArticle)XSharp.RT.Functions.IVarGet(occurrence, "OfferedArticle")).ID);
     }
 
+    /// <summary>J073, J074: a consignation that receives 0 of the agreement's or the order's article leaves the article's status as it was.</summary>
+    [Theory]
+    [InlineData("Agreement2931")]
+    [InlineData("ORDER2931")]
+    public void A_receipt_of_0_leaves_an_agreements_and_an_orders_article_status_as_it_was(string node)
+    {
+        using var fixture = new Fixture();
+        int Status() => ((PurchaseOccurrenceAccumulated)XSharp.__Usual.ToObject(Assert.Single(fixture.Item<LevelItem>(node).Occurrences))).StatusIndex;
+        var before = Status();
+        fixture.Executer.ExecuteNonQuery("INSERT INTO consignation_equipment (occurrence_id, quantity) SELECT occurrence_id, 0 FROM purchase_occurrence WHERE quantity_id = 2931", new ParamDictionary());
+        try
+        {
+            Assert.Equal(before, Status());
+        }
+        finally
+        {
+            fixture.Executer.ExecuteNonQuery("DELETE FROM consignation_equipment WHERE occurrence_id IN (SELECT occurrence_id FROM purchase_occurrence WHERE quantity_id = 2931)", new ParamDictionary());
+        }
+    }
+
     /// <summary>
     /// J068: a tender group's statistics page (TenderGroupStatisticsWindow, as the group's tab window makes it) counts the
     /// group's chair once each as an article, tendered, offered and agreed.
@@ -224,6 +244,19 @@ public class PurchaseTabArticleTests
         var planned = Assert.Single(rows, r => r != bought);
         Assert.Equal("2", planned.PlannedQuantityNet);
         Assert.Equal(99, planned.StatusIndex);
+    }
+
+    /// <summary>J075: the room's purchase summary gives the ordered chair no addition-order quantity when its addition order placed it in another room.</summary>
+    [Fact]
+    public void The_rooms_purchase_summary_leaves_out_an_addition_order_placed_in_another_room()
+    {
+        using var fixture = new Fixture();
+        fixture.Executer.ExecuteNonQuery("INSERT INTO addition_order_occurrence (occurrence_id, order_id, agreement_id, tender_id, quantity, room_id) "
+            + "SELECT occurrence_id, 2931, 2931, 2931, 5, 2933 FROM purchase_occurrence WHERE quantity_id = 2931", new ParamDictionary());
+
+        var rows = ((XSharp.__Array)new Room(2931, fixture.Project).PurhcaseSummaryOccurrence()).Select(o => (PurchaseSummaryOccurrence)XSharp.__Usual.ToObject(o));
+
+        Assert.Equal("", Assert.Single(rows, r => r.OrderedQuantity != "").AdditionOrderedQuantity);
     }
 
     /// <summary>
