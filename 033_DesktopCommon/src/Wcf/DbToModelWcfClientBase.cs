@@ -43,9 +43,10 @@ namespace Desktop.Common.Wcf {
 			var channelFactory = new ChannelFactory<IDbToModelWcfProxy>(new NetNamedPipeBinding(), new EndpointAddress(baseAddress + "/" + EndPointSelectionManager));
 			var endPoint = channelFactory.CreateChannel();
 
-			// The channel is created before this check, so an early return aborts the factory.
-			if (!CheckSingleCadInstanceIsRunning()) { channelFactory.Abort(); return; }
 			try {
+				// The channel is created before this check; on an early return the finally block
+				// aborts the factory too.
+				if (!CheckSingleCadInstanceIsRunning()) return;
 				bool success = endPoint.SelectRoomById(roomId, out var errMsg);
 				// Closed with a one second timeout only after the remote call returns; on
 				// exceptions the factory is aborted in the finally block.
@@ -85,8 +86,8 @@ namespace Desktop.Common.Wcf {
 		public void SelectOccurrenceByRoomAndArticle(int roomId, int articleId) {
 			var channelFactory = new ChannelFactory<IDbToModelWcfProxy>(new NetNamedPipeBinding(), new EndpointAddress(baseAddress + "/" + EndPointSelectionManager));
 			var endPoint = channelFactory.CreateChannel();
-			if (!CheckSingleCadInstanceIsRunning()) { channelFactory.Abort(); return; }
 			try {
+				if (!CheckSingleCadInstanceIsRunning()) return;
 				bool success = endPoint.SelectOccurrenceByRoomAndArticle(roomId, articleId, out var errMsg);
 				channelFactory.Close(new TimeSpan(0, 0, 0, 1));
 
@@ -136,8 +137,8 @@ namespace Desktop.Common.Wcf {
 		private void CallRemoteMethod<TEndPoint>(string address, Func<TEndPoint, Tuple<bool, string>> remoteMethod, Func<string, string> decorateErrorMessage) {
 			var channelFactory = new ChannelFactory<TEndPoint>(new NetNamedPipeBinding(), new EndpointAddress(address));
 			var endPoint = channelFactory.CreateChannel();
-			if (!CheckSingleCadInstanceIsRunning()) { channelFactory.Abort(); return; }
 			try {
+				if (!CheckSingleCadInstanceIsRunning()) return;
 				var (success, errorInformation) = remoteMethod.Invoke(endPoint);
 				channelFactory.Close(new TimeSpan(0, 0, 0, 1));
 
