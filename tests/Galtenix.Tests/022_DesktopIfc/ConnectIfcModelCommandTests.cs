@@ -25,7 +25,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopIfc;
 
 /// <summary>
-/// Issue 35: a small IFC file loaded by the stand-in loader (stubs/IfcLoader) is connected by the
+/// A small IFC file loaded by the stand-in loader (stubs/IfcLoader) is connected by the
 /// connect action as the client's container makes it, and the IFC data source reads it back.
 /// </summary>
 [Collection(nameof(IfcEngineDataSourceTests))]

@@ -80,7 +80,7 @@ public sealed class ExternalOccurrenceMatcherTests : IDisposable
 
     private int Insert(string sql) => Convert.ToInt32(executer.ExecuteScalar(sql, new ParamDictionary()));
 
-    [Fact] // issue 11: the occurrence comparison (033 OccurrenceMatchListPaneViewModelBase's rows)
+    [Fact] // the occurrence comparison (033 OccurrenceMatchListPaneViewModelBase's rows)
     public void Planned_occurrences_and_the_models_instances_of_a_type_compare_room_by_room()
     {
         var level = Insert("INSERT INTO room_function_structure (project_id, no, name) VALUES ('P-occ35', 'OCC35', 'Floor') RETURNING id");
