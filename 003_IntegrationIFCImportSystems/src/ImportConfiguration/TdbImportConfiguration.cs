@@ -215,9 +215,9 @@ namespace Integration.IFCImport.Systems.ImportConfiguration
 				// the initial empty list.
 				if (componentConfigurations != null)
 				{
-					foreach (TdbImportComponentConfiguration molangObject in componentConfigurations)
+					foreach (TdbImportComponentConfiguration componentConfiguration in componentConfigurations)
 					{
-						saved = molangObject.Save() && saved;
+						saved = componentConfiguration.Save() && saved;
 					}
 				}
 
