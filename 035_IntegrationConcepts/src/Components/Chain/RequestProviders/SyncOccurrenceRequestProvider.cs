@@ -45,13 +45,13 @@ namespace Integration.Concepts.Components.Chain.RequestProviders
             var nonEmpty = component.InstanceInModelIds.Any();
             // Reads OccurrenceInDbId.Value even when no occurrence exists, so the component must
             // always carry that id.
-            var swappyArticle = context.OccurrenceWillSwapArticle(component.OccurrenceInDbId.Value);
+            var willSwapArticle = context.OccurrenceWillSwapArticle(component.OccurrenceInDbId.Value);
             var willBeCreated = context.OccurrenceWillBeCreatedInDb(component.InstanceInModelIds);
             // An occurrence that will be created again is treated as not existing, so the creation
             // path handles it.
             var alreadyExists = (component.OccurrenceInDbExists && !willBeCreated);
 
-            return (nonEmpty || swappyArticle) && (alreadyExists || OccurrenceRoomOrSystemMembershipWillBeSet());
+            return (nonEmpty || willSwapArticle) && (alreadyExists || OccurrenceRoomOrSystemMembershipWillBeSet());
         }
 
         private Either<ICommandRequest, ICommandRequestFailure> SyncOccurrenceCommand(ComponentToImport component, ICommandGenerationContext context)
