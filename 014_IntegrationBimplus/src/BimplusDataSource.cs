@@ -214,7 +214,7 @@ namespace Integration.Bimplus
 
         private bool AttributeGroupForElementType(IEnumerable<ElementTypeDto> attributeGroupElementTypes, Guid elementTypeId)
         {
-            return attributeGroupElementTypes.Where(foo => foo.Id == elementTypeId).Any();
+            return attributeGroupElementTypes.Where(elementType => elementType.Id == elementTypeId).Any();
         }
 
         /// <summary>
