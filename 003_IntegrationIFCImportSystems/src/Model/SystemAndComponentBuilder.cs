@@ -148,8 +148,7 @@ namespace Integration.IFCImport.Systems.Model
                 }
             }
 
-            var components = BuildExistingComponentsFromComponentViewModels(noSystemViewModels);
-            return components;
+            return BuildExistingComponentsFromComponentViewModels(noSystemViewModels);
         }
 
         internal void LogBuildWarning(string message)

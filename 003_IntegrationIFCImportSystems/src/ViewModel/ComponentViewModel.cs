@@ -521,8 +521,7 @@ namespace Integration.IFCImport.Systems.ViewModel
             // properties; a new list is built so the cached list is never changed.
             if (alwaysReturnInstanceGlobalIDProperty && !cachedPropertiesHasInstanceInfo)
             {
-                List<PropertyViewModel> returnValue = new List<PropertyViewModel>(cachedProperties) { instanceGlobalIDProperty };
-                return returnValue;
+                return new List<PropertyViewModel>(cachedProperties) { instanceGlobalIDProperty };
             }
 
             return cachedProperties;

@@ -106,8 +106,7 @@ namespace Integration.Concepts.Configurations
 				{
 					return CreateIdentifiers(DbApplicableTo);
 				}
-				IIdentifierCollection result = new IdentifierCollection(new List<IIdentifier>());
-				return result;
+				return new IdentifierCollection(new List<IIdentifier>());
 			}
 			set
 			{

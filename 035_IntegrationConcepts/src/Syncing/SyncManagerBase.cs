@@ -28,8 +28,7 @@ namespace Integration.Concepts.Syncing
         public virtual ISyncMatchResult<TExternalElement, TDbItem> Match(IEnumerable<TDbItem> galtenixItems, IEnumerable<TExternalElement> externalElements, bool oneToMany)
         {
             var matcher = new Matcher<TExternalElement, TDbItem>(this.Configuration);
-            var result = matcher.Match(galtenixItems, externalElements, oneToMany);
-            return result;
+            return matcher.Match(galtenixItems, externalElements, oneToMany);
         }
 
         /// <summary>

@@ -101,8 +101,7 @@ namespace Integration.Concepts.Components.Grouping
             {
                 // A null article or Id hashes to 0. This stays consistent with the Id-based
                 // Equals.
-                var result = this.value is null || this.value.Id == null ? 0 : this.value.Id.GetHashCode();
-                return result;
+                return this.value is null || this.value.Id == null ? 0 : this.value.Id.GetHashCode();
             }
         }
 
@@ -140,8 +139,7 @@ namespace Integration.Concepts.Components.Grouping
 
             public override int GetHashCode()
             {
-                var result = this.value is null || this.value.Id == null ? 0 : this.value.Id.GetHashCode();
-                return result;
+                return this.value is null || this.value.Id == null ? 0 : this.value.Id.GetHashCode();
             }
         }
 
