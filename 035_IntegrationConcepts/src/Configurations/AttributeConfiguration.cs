@@ -222,7 +222,7 @@ namespace Integration.Concepts.Configurations
 			AttributeConfigurationElement attributeConfigurationElement = ((forGaltenixAttribute == null || !forGaltenixAttribute.StringId.StartsWith("dyn_rfp_", StringComparison.Ordinal)) ? ((forGaltenixAttribute == null || !forGaltenixAttribute.StringId.StartsWith("dyn_article_", StringComparison.Ordinal)) ? new AttributeConfigurationElement() : new AttributeConfigurationArticleElement()) : new AttributeConfigurationRdsElement());
 			if (forGaltenixAttribute != null)
 			{
-				SetGaltenixAttributeToNewElement(forGaltenixAttribute, (IAttributeConfigurationElement)attributeConfigurationElement);
+				SetGaltenixAttributeToNewElement(forGaltenixAttribute, attributeConfigurationElement);
 			}
 			// Elements created before this configuration is saved carry Id 0 as their
 			// configuration reference.

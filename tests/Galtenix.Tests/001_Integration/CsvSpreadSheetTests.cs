@@ -19,7 +19,7 @@ public class CsvSpreadSheetTests
             var dataRow = sheet.Writer.FillHeader(new[,] { { "No", "Name", "Area" } }, true, true, true, 20);
             sheet.Writer.FormatColumns(new[] { "I", "L", "N" }, dataRow, 1, 2);
             sheet.Writer.FillData(new object[,] { { 1.0, "Hall, west", 12.5 }, { 2.0, "Say \"hi\"", null } }, dataRow);
-            path = ((CsvSpreadSheet)sheet).FilePath;
+            path = sheet.FilePath;
         }
 
         try

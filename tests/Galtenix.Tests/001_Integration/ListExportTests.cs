@@ -38,7 +38,7 @@ public class ListExportTests
                 $"({tenderId}, 2, 3, '2026-01-02 10:00', 'bob', 'name', 'Chair', 'Chairs')", new ParamDictionary());
             var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>());
             var project = new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
-            var order = new Order(3, "O-118", "Chairs", 2, tenderId, new __Usual((object)project));
+            var order = new Order(3, "O-118", "Chairs", 2, tenderId, new __Usual(project));
             var records = LogViewWindowItem.ReadLogRecords(LogViewWindowItem.BuildLogs(project, "ENUM_LOG_VIEW_TYPE_PURCHASE"), new SearchViewWindowResult(0, project), order);
             test(new LogViewWindowItemList(null, project) { Items = records, Caption = "Order log" });
         }

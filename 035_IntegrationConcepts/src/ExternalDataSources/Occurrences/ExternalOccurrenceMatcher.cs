@@ -117,9 +117,7 @@ namespace Integration.Concepts.ExternalDataSources.Occurrences
 
                 var occurrencesInModel = externalOccurrenceProvider.GetOccurrences(linkedRoom.ExternalElement).AsList();
                 var articlesInModel = occurrencesInModel.Select(x => x.Article).AsList();
-                // Assumes every returned occurrence is an AbstractOccurrence; any other type makes
-                // the cast throw.
-                var galtenixOccurrencesArticles = occurrencesInGaltenix.Select(x => ((AbstractOccurrence)x).Article);
+                var galtenixOccurrencesArticles = occurrencesInGaltenix.Select(x => x.Article);
                 var allGaltenixArticles = GetMatchingGaltenixArticles(articlesInModel, attributeDefinitions)
                                        .Union(galtenixOccurrencesArticles);
 

@@ -58,7 +58,7 @@ namespace Integration.Concepts.Components.Loading.Planned
 			{
 				// The internal id is the external id's integer as text, so external id 42 yields
 				// key "42".
-				key = new PlannedRoomId { Value = Convert.ToString((int)(ConceptAs<int>)roomContainer.ExtID) };
+				key = new PlannedRoomId { Value = Convert.ToString((int)roomContainer.ExtID) };
 				storage.Add(key, roomContainer);
 			}
 
