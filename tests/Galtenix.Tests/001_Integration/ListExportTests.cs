@@ -13,7 +13,7 @@ using User = Domain.User;
 namespace Galtenix.Tests.Office;
 
 /// <summary>
-/// J118: a legacy list window's "Export to Excel" and "Export to Word" (ListWindowCommon.Export2Excel,
+/// A legacy list window's "Export to Excel" and "Export to Word" (ListWindowCommon.Export2Excel,
 /// Export2Word) write the list through ExcelListWriter/ExcelWrapperVO or WordListWriter/WordWrapper
 /// into Excel or Word, started by their ProgIDs (the stand-ins under stubs/Excel and stubs/Word),
 /// and hand the program to the user.

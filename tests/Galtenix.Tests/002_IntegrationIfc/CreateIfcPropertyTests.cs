@@ -6,7 +6,7 @@ using Xunit;
 namespace Galtenix.Tests.IntegrationIfc;
 
 /// <summary>
-/// J092: a new IFC property for a mapping (the dialog CreateIfcProperty shows) is named by its
+/// A new IFC property for a mapping (the dialog CreateIfcProperty shows) is named by its
 /// property set and property; the mapping stores its key, and while the model lacks the property
 /// the attribute manager reads the key back as that set and property.
 /// </summary>

@@ -11,7 +11,7 @@ using Xunit;
 namespace Galtenix.Tests.IntegrationIfc;
 
 /// <summary>
-/// Article candidates read from the IFC model (J082): a key of the type ("Type:Tag") reads them
+/// Article candidates read from the IFC model: a key of the type ("Type:Tag") reads them
 /// from the types, any other from the elements; the objects sharing a key value make one article,
 /// and the article levels are the IFC classes.
 /// </summary>

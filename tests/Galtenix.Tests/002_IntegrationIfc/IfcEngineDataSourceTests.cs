@@ -14,7 +14,7 @@ public class IfcEngineDataSourceCollection
 }
 
 /// <summary>
-/// Connecting the IFC model (J083) as 002's module binds it: the jobs' Func&lt;IIfcObjectStore&gt;
+/// Connecting the IFC model as 002's module binds it: the jobs' Func&lt;IIfcObjectStore&gt;
 /// reads the model kept in the database/schema.sql tables once the data source is connected.
 /// </summary>
 [Collection(nameof(IfcEngineDataSourceTests))]

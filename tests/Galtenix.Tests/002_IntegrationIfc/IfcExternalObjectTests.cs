@@ -11,7 +11,7 @@ using Xunit;
 namespace Galtenix.Tests.IntegrationIfc;
 
 /// <summary>
-/// A pick in the IFC viewer (J088) turns the picked object into an external item: a space into an
+/// A pick in the IFC viewer turns the picked object into an external item: a space into an
 /// IfcRoom, any other object into an IfcInstance. Attribute mappings then read its values by the
 /// key they name: an attribute, "set.property", or "Type:" for a value of the object's type.
 /// </summary>

@@ -21,7 +21,7 @@ using Xunit;
 namespace Galtenix.Tests.IntegrationIfc;
 
 /// <summary>
-/// The syncs with the IFC model: occurrences (J081) and rooms (J080) matched to model elements by
+/// The syncs with the IFC model: occurrences and rooms matched to model elements by
 /// the configuration's key take the model's values and are saved to the database, each linked pair
 /// one step of the progress.
 /// </summary>

@@ -11,7 +11,7 @@ using Xunit;
 namespace Galtenix.Tests.IntegrationIFCImportSystems;
 
 /// <summary>
-/// The classification suggestions of the systems import (J078): a component's TFM codes from
+/// The classification suggestions of the systems import: a component's TFM codes from
 /// its IFC type, resolved against the project's component classification, and the system codes
 /// its components' codes suggest.
 /// </summary>

@@ -15,7 +15,7 @@ using Dto = Integration.IFCImport.Systems.ImportConfiguration.Domain;
 namespace Galtenix.Tests.IntegrationIFCImportSystems;
 
 /// <summary>
-/// The import configurations of the IFC systems import (J079): made and saved through 003's
+/// The import configurations of the IFC systems import: made and saved through 003's
 /// builder, read back, and used to pick the rule of an element and its group value from the
 /// element's and its type's properties in the IFC model.
 /// </summary>

@@ -9,7 +9,7 @@ using Xunit;
 namespace Galtenix.Tests.IntegrationIFCImportSystems;
 
 /// <summary>
-/// What the systems import (J078) shows of the project's articles and systems: an article by its
+/// What the systems import shows of the project's articles and systems: an article by its
 /// number-giving classification code, name and number; a system by number and name, editable only
 /// with write rights on systems.
 /// </summary>

@@ -17,7 +17,7 @@ using ConfigurationDto = Integration.IFCImport.Systems.ImportConfiguration.Domai
 namespace Galtenix.Tests.IntegrationIFCImportSystems;
 
 /// <summary>
-/// The systems import (J078) over a small IFC model (a fire alarm system grouping two smoke
+/// The systems import over a small IFC model (a fire alarm system grouping two smoke
 /// detectors) and PostgreSQL: the system is written with its system classification and the
 /// model's GlobalId, the detectors become one occurrence of a new article classified with the
 /// component code, with their GUIDs, system membership and primary system; a second import finds

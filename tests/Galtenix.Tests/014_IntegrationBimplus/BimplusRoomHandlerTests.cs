@@ -18,7 +18,7 @@ using Xunit;
 namespace Galtenix.Tests.IntegrationBimplus
 {
     /// <summary>
-    /// The room sync's remote side (J095): BimplusRoomHandler reads the rooms of the chosen project
+    /// The room sync's remote side: BimplusRoomHandler reads the rooms of the chosen project
     /// from the Bimplus stand-in server as BimplusRooms; values are read in the type the sync asks
     /// for, changed values are kept as the room's pending updates and sent with UpdateRoomAsync.
     /// </summary>

@@ -11,7 +11,7 @@ using Xunit;
 namespace Galtenix.Tests.IntegrationConcepts;
 
 /// <summary>
-/// J090: choosing an attribute mapping: the builder offers the configuration built in code first, then
+/// Choosing an attribute mapping: the builder offers the configuration built in code first, then
 /// the stored ones of its type, keeps the valid ones the user may use and remembers the last
 /// used one in a database preference.
 /// </summary>

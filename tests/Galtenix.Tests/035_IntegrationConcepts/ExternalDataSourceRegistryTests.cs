@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Galtenix.Tests.IntegrationConcepts;
 
-/// <summary>J083: the registry of external data sources: one source at a time is the current one.</summary>
+/// <summary>The registry of external data sources: one source at a time is the current one.</summary>
 public class ExternalDataSourceRegistryTests
 {
     private sealed class DataSource : IExternalDataSource

@@ -118,7 +118,7 @@ public sealed class StoredConfigurationTests : IDisposable
         return directions.ToArray();
     }
 
-    // J093: the named sync setups, as the integration module binds them.
+    // The named sync setups, as the integration module binds them.
     [Fact]
     public void A_sync_setup_is_saved_with_its_options_and_read_anew_after_each_write()
     {
