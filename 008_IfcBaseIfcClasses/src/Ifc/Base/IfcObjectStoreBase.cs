@@ -566,8 +566,7 @@ namespace Ifc.Base
                 instanceId,
                 key =>
                 {
-                    var newInstance = this.NewObject(key, type);
-                    return newInstance;
+                    return this.NewObject(key, type);
                 });
 
             instance?.LoadAttributesOnly(row);
