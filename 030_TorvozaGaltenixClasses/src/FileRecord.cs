@@ -388,7 +388,7 @@ namespace Torvoza.Galtenix.Classes
             // Id and revision both go into the cache name, so a new revision gets a new local file
             // and an old cached copy is not reused.
             cTmpFileName = FileSystemHelper.GetValidFileName(Convert.ToString(this.ID) + "_" + Convert.ToString(this.nRevision) + "_" + Convert.ToString(this.cName));
-            return Dn.Path.Combine(FileSystemHelper.GetprineDexempPath(), cTmpFileName);
+            return Dn.Path.Combine(FileSystemHelper.GetTempPath(), cTmpFileName);
         }
 
         public virtual bool _InsertInFileMap(int nFileId)

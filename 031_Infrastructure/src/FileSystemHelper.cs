@@ -34,7 +34,7 @@ namespace Infrastructure
         }
 
         /// <summary> The program's temporary folder (made when missing). </summary>
-        public static string GetprineDexempPath()
+        public static string GetTempPath()
         {
             var path = GaltenixInfo.GetTempDataPath();
             Directory.CreateDirectory(path);
@@ -50,7 +50,7 @@ namespace Infrastructure
                 name += "." + extension;
             }
 
-            return Path.Combine(GetprineDexempPath(), name);
+            return Path.Combine(GetTempPath(), name);
         }
 
         /// <summary>

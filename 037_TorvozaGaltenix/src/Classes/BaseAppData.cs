@@ -171,7 +171,7 @@ namespace Torvoza.Galtenix.Classes
 				SqlConnection.Current.Dispose();
 				SqlConnection.Current = null; ;
 			}
-			FileSystemHelper.ForceDeleteDirectory(FileSystemHelper.GetprineDexempPath());
+			FileSystemHelper.ForceDeleteDirectory(FileSystemHelper.GetTempPath());
 		}
 
 

@@ -494,7 +494,7 @@ public class TdbViewWindowTests
                 Assert.True((bool)files.ListView.SelectItem(Enumerable.Range(1, files.ListView.ItemCount).Single(n => files.ListView.GetItemAttributes(n).GetText(XSharp.RT.Functions.String2Symbol("Name")) == "fan-2966.pdf")));
 
                 Command(files, Open<FileRecordListWindowMenu>(files, (VO.Menu)files.ListView.ContextMenu), 1273);
-                var copy = Assert.Single(Directory.GetFiles(global::Infrastructure.FileSystemHelper.GetprineDexempPath(), id + "_*_fan-2966.pdf"));
+                var copy = Assert.Single(Directory.GetFiles(global::Infrastructure.FileSystemHelper.GetTempPath(), id + "_*_fan-2966.pdf"));
                 Assert.Equal(new byte[] { 37, 80, 68, 70, 29, 66 }, File.ReadAllBytes(copy));
                 Assert.True(File.GetAttributes(copy).HasFlag(FileAttributes.ReadOnly));
                 Assert.IsType<VO.OpenDialog>(Assert.Single(asked));
