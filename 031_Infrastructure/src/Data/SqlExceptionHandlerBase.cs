@@ -147,7 +147,7 @@ namespace Infrastructure.Data
             {
                 // 23505 	unique_violation
                 {
-                    "23505",
+                    DuplicateKeyViolation.ErrorCode,
                     new Lazy<ISqlErrorType>( () => new DuplicateKeyViolation( errorInfo ) )
                 },
                 // 23514 	check_violation
@@ -157,42 +157,42 @@ namespace Infrastructure.Data
                 },
                 // 23503 	foreign_key_violation
                 {
-                    "23503",
+                    ReferentialConstraintViolation.ErrorCode,
                     new Lazy<ISqlErrorType>( () => new ReferentialConstraintViolation( errorInfo ) )
                 },
                 // P0001 	raise_exception
                 {
-                    "P0001",
+                    CustomExceptionHandler.ErrorCode,
                     new Lazy<ISqlErrorType>( () => new CustomExceptionHandler( errorInfo, readExecuter ) )
                 },
                 // 2201B 	invalid_regular_expression
                 {
-                    "2201B",
+                    InvalidRegularExpression.ErrorCode,
                     new Lazy<ISqlErrorType>( () => new InvalidRegularExpression() )
                 },
                 // 22P05 	untranslatable_character
                 {
-                    "22P05",
+                    InvalidChars.ErrorCode,
                     new Lazy<ISqlErrorType>( () => new InvalidChars() )
                 },
                 // 25P02 	in_failed_sql_transaction
                 {
-                    "25P02",
+                    TransactionAborted.ErrorCode,
                     new Lazy<ISqlErrorType>( () => new TransactionAborted( errorInfo, readExecuter, activeTransaction ) )
                 },
                 // 42501 	insufficient_privilege
                 {
-                    "42501",
+                    PermissionDenied.ErrorCode,
                     new Lazy<ISqlErrorType>( () => new PermissionDenied( errorInfo ) )
                 },
                 // 23502 	not_null_violation
                 {
-                    "23502",
+                    InsertingNullsProhibited.ErrorCode,
                     new Lazy<ISqlErrorType>( () => new InsertingNullsProhibited() ) 
                 },
                 // 54011 	too_many_columns
                 {
-                    "54011",
+                    TooManyColumnsInTable.ErrorCode,
                     new Lazy<ISqlErrorType>( () => new TooManyColumnsInTable() )
                 }
             };
