@@ -22,7 +22,7 @@ namespace Domain.Services.Systems
     {
       // A new builder is made on each call.
       DbItemBuilder<Occurrence> builder = new OccurrenceMapperBuilder(
-        (IDbItemMapper<Occurrence>) new OccurrenceMapper(), executer, project);
+        new OccurrenceMapper(), executer, project);
       var occurrences = builder.GetItems(componentListDbFilters.CreateMembersBySystemsFilter(systems));
       
       return occurrences;
@@ -33,7 +33,7 @@ namespace Domain.Services.Systems
     /// </summary>
     public IEnumerable<Occurrence> GetOccurrencesFor(IEnumerable<Occurrence> occurrences)
     {
-      DbItemBuilder<Occurrence> builder = new OccurrenceMapperBuilder((IDbItemMapper<Occurrence>)new OccurrenceMapper(), executer, project);
+      DbItemBuilder<Occurrence> builder = new OccurrenceMapperBuilder(new OccurrenceMapper(), executer, project);
       return builder
         .GetItems(componentListDbFilters.CreateOccurrencesInSystemComponentSystemsFilter(occurrences));
     }
