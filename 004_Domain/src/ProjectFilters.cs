@@ -11,9 +11,7 @@ namespace Domain
             // The project id is bound as a parameter, never spliced into the SQL text.
             var sql = "fileid IN (SELECT fileid from project_file_map WHERE project_id = :id)";
             var parameters = new ParamDictionary { { "id", projectId } };
-            var dbFilter = new DbFilter(sql, parameters);
-
-            return dbFilter;
+            return new DbFilter(sql, parameters);
         }
 
         /// <summary>

@@ -78,8 +78,7 @@ namespace Reports.Contracts
 
             IEnumerable<VerticalContentContainerDto> bodyContainers = section.PageRepeatSection.ContentContainers ?? Enumerable.Empty<VerticalContentContainerDto>();
 
-            IEnumerable<VerticalContentContainerDto> allContainers = repeatInfoContainers.Concat(bodyContainers);
-            return allContainers;
+            return repeatInfoContainers.Concat(bodyContainers);
         }
 
         /// <summary>

@@ -19,14 +19,12 @@ namespace Domain.Services.DynGUI
         /// </summary>
         public object[] GetAsArrayVulcan( string flagNo )
         {
-            object[] result = GetAsArray( flagNo );
-            return result;
+            return GetAsArray( flagNo );
         }
 
         public object[] GetAllDerivedDataVulcan()
         {
-            object[] result = GetAllDerivedData();
-            return result;
+            return GetAllDerivedData();
         }
 
         public abstract bool ReadOnly { get; }

@@ -68,8 +68,7 @@ namespace Domain.Services.DynGUI
         /// </summary>
         public object[] GetAsArrayVulcan(string flagNo)
         {
-            var o = this.GetAsArray(flagNo);
-            return o;
+            return this.GetAsArray(flagNo);
         }
 
         public IDerivedFieldData[] GetAllDerivedData()

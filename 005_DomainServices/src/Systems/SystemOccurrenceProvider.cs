@@ -23,9 +23,7 @@ namespace Domain.Services.Systems
       // A new builder is made on each call.
       DbItemBuilder<Occurrence> builder = new OccurrenceMapperBuilder(
         new OccurrenceMapper(), executer, project);
-      var occurrences = builder.GetItems(componentListDbFilters.CreateMembersBySystemsFilter(systems));
-      
-      return occurrences;
+      return builder.GetItems(componentListDbFilters.CreateMembersBySystemsFilter(systems));
     }
 
     /// <summary>

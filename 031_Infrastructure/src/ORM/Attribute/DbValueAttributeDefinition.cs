@@ -86,8 +86,7 @@ namespace Infrastructure.ORM.Attribute
         /// </summary>
         public virtual DbValueAttributeDefinition Clone()
         {
-            var clone = (DbValueAttributeDefinition)MemberwiseClone();
-            return clone;
+            return (DbValueAttributeDefinition)MemberwiseClone();
         }
     }
 }
