@@ -61,8 +61,8 @@ namespace Domain.Services
 
     public void RemoveFromDb(int occurrenceId)
     {
-      const string pattern2 = "DELETE FROM occurrence_guid WHERE occurrence_id = {0}";
-      executer.ExecuteNonQuery(string.Format(pattern2, occurrenceId), ParamDictionary.Empty);
+      const string removePattern = "DELETE FROM occurrence_guid WHERE occurrence_id = {0}";
+      executer.ExecuteNonQuery(string.Format(removePattern, occurrenceId), ParamDictionary.Empty);
     }
 
     public void RemoveFromDb(IEnumerable<string> guids)
