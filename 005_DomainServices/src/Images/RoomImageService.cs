@@ -40,10 +40,8 @@ namespace Domain.Services.Images
                 // these images are coming from RDS template associated with the room. 
                 if (room.RdsType == RDSStatus.RDSRoom || room.RdsType == RDSStatus.NonEditableRDSRoom)
                 {
-                    // The cast assumes every room with an RDS type is a GenericRoom; any other
-                    // Room type throws InvalidCastException.
                     var roomTemplateImages =
-                       new RoomTemplateImageService(ItemMapperBuilderFactory).GetImagesMetadataById(((GenericRoom) room).RdsTemplateId, sqlExecuter, canEdit);
+                       new RoomTemplateImageService(ItemMapperBuilderFactory).GetImagesMetadataById(room.RdsTemplateId, sqlExecuter, canEdit);
 
                     // Template images are shifted past the room's own images. For example, if the
                     // highest own position is 5, the offset is 105, so a template image at 2 moves

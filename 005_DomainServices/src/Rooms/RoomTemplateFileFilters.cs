@@ -8,7 +8,7 @@ namespace Domain.Services.Rooms
     /// <summary>
     /// Gets a filter for filtering RoomTemplateFile to only return files belonging to the template of the given room.
     /// </summary>
-    public static DbFilter FilterByRoomTemplateId(this Room room) => FilterByRoomTemplateId(((GenericRoom)room).RdsTemplateId ?? -1);
+    public static DbFilter FilterByRoomTemplateId(this Room room) => FilterByRoomTemplateId(room.RdsTemplateId ?? -1);
 
     /// <summary>
     /// Gets a filter for filtering RoomTemplateFile to only return files belonging to the given room template.

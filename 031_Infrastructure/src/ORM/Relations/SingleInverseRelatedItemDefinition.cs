@@ -93,7 +93,7 @@ namespace Infrastructure.ORM.Relations {
                 // result is an empty list, never null.
                 if (parentRelated != null) {
                     return new List<DbAttributeDefinition> {
-                        (DbAttributeDefinition)this.parentRelated.WrapAttributeDefinition(this.itemKey)
+                        this.parentRelated.WrapAttributeDefinition(this.itemKey)
                     };
                 }
                 return new List<DbAttributeDefinition>();
