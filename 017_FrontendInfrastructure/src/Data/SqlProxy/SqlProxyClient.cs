@@ -211,10 +211,10 @@ public class SqlProxyClient : ISqlProxyClient
 
         using var response = await client.SendProperlyAsync(request, cancellationToken);
         response.EnsureSuccessStatusCodeOrThrow();
-        var requestStream = await response.Content.ReadAsStreamAsync();
+        var responseStream = await response.Content.ReadAsStreamAsync();
         // The stream must carry a protobuf reply; a JSON or error body that passed the status
         // check would fail here.
-        var result = Serializer.Deserialize<ProtoExecuteResultDto>(requestStream);
+        var result = Serializer.Deserialize<ProtoExecuteResultDto>(responseStream);
         return result;
     }
 
