@@ -91,16 +91,16 @@ namespace Frontend.Controls.WPF.RichTextControl
         private void GridMouseMove(object sender, MouseEventArgs e)
         {
             Point mousePosition = e.GetPosition((Grid)sender);
-            // 20 is the cell size set in the XAML. x is the row and y is the column: a point at
-            // (45, 65) gives row 3 and column 2, shown as "3 x 4" (columns x rows).
-            int x = (int)mousePosition.Y / 20;
-            int y = (int)mousePosition.X / 20;
+            // 20 is the cell size set in the XAML. A point at (45, 65) gives row 3 and column 2,
+            // shown as "3 x 4" (columns x rows).
+            int row = (int)mousePosition.Y / 20;
+            int column = (int)mousePosition.X / 20;
 
             foreach (Rectangle rectangle in grid.Children)
             {
                 // A point on the far edge maps past the last cell, matches nothing, and leaves the
                 // highlight as it was.
-                if (Grid.GetRow(rectangle) == x && Grid.GetColumn(rectangle) == y)
+                if (Grid.GetRow(rectangle) == row && Grid.GetColumn(rectangle) == column)
                 {
                     var lastRow = Grid.GetRow(rectangle);
                     var lastCol = Grid.GetColumn(rectangle);
@@ -125,10 +125,10 @@ namespace Frontend.Controls.WPF.RichTextControl
             {
                 ColorAllEffectedRectangles(RowsCount - 1, ColumnsCount - 1, Colors.Black);
                 Point mousePosition = e.GetPosition((Grid)sender);
-                int x = System.Math.Min((int)mousePosition.Y / 20, RowsCount - 1);
-                int y = System.Math.Min((int)mousePosition.X / 20, ColumnsCount - 1);
+                int row = System.Math.Min((int)mousePosition.Y / 20, RowsCount - 1);
+                int column = System.Math.Min((int)mousePosition.X / 20, ColumnsCount - 1);
                 // Passes the row count, then the column count, both 1-based.
-                Command.Execute(new InsertTableCommandParameter(x + 1, y + 1));
+                Command.Execute(new InsertTableCommandParameter(row + 1, column + 1));
             }
         }
     }
