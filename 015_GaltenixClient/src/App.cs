@@ -46,7 +46,7 @@ namespace Galtenix.Client
 		/// </summary>
 		private const string InstallShortcutName = "Install galteNix Archicad AddIn";
 		private const string ArchicadAddInInstallAumid = "galteNix.AC.AddIn.Install";
-		private const string UninstallShortcutName1 = "Uninstall galteNix Archicad AddIn";
+		private const string UninstallShortcutName = "Uninstall galteNix Archicad AddIn";
 		private const string ArchicadAddInUninstallAumid = "galteNix.AC.AddIn.Uninstall";
 
 		private ClientApplication application;
@@ -118,7 +118,7 @@ namespace Galtenix.Client
 			logger?.LogInformation("Creating Archicad installer shortcuts");
 
 			ShortcutCreator.CreateShortcut(InstallShortcutName, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ArchicadPluginInstaller.exe"), new[] { "-i" }, new[] { ShortcutLocation.StartMenu }, Path.Combine(AppDomain.CurrentDomain.BaseDirectory), true, ArchicadAddInInstallAumid);
-			ShortcutCreator.CreateShortcut(UninstallShortcutName1, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ArchicadPluginInstaller.exe"), new[] { "-u" }, new[] { ShortcutLocation.StartMenu }, Path.Combine(AppDomain.CurrentDomain.BaseDirectory), true, ArchicadAddInUninstallAumid);
+			ShortcutCreator.CreateShortcut(UninstallShortcutName, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ArchicadPluginInstaller.exe"), new[] { "-u" }, new[] { ShortcutLocation.StartMenu }, Path.Combine(AppDomain.CurrentDomain.BaseDirectory), true, ArchicadAddInUninstallAumid);
 
 			logger?.LogInformation("Archicad installer shortcuts created");
 		}
@@ -127,7 +127,7 @@ namespace Galtenix.Client
 		{
 			// Clean up shortcuts before uninstall
 			ShortcutCreator.DeleteShortcut(InstallShortcutName, new[] { ShortcutLocation.StartMenu });
-			ShortcutCreator.DeleteShortcut(UninstallShortcutName1, new[] { ShortcutLocation.StartMenu });
+			ShortcutCreator.DeleteShortcut(UninstallShortcutName, new[] { ShortcutLocation.StartMenu });
 		}
 
 		/// <summary>
