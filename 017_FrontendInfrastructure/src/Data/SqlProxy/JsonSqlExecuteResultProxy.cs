@@ -33,8 +33,7 @@ namespace Frontend.Infrastructure.Data.SqlProxy
                 Type returnType = ResolveArrayType(jArray, objectType);
                 // A nested array becomes a jagged-array type, for example an int[,] request
                 // becomes int[][], before conversion.
-                original = jArray.ToObject(returnType);
-                return original;
+                return jArray.ToObject(returnType);
             }
 
             // Only applies when a byte array is asked for and the value arrived as a string.

@@ -42,8 +42,7 @@ public abstract class SqlExecuteResultProxy
     {
         // Type.GetType resolves only assembly-qualified names, or types in mscorlib or the calling
         // assembly; anything else throws here rather than yielding a null DataType.
-        var type = Type.GetType(objectType) ?? throw new InvalidCastException($"Cannot determine actual type for '{objectType}'");
-        return type;
+        return Type.GetType(objectType) ?? throw new InvalidCastException($"Cannot determine actual type for '{objectType}'");
     }
     public TType GetAs<TType>(object original) => original.ToType<TType>();
     /// <summary>
@@ -62,8 +61,6 @@ public abstract class SqlExecuteResultProxy
             return original;
         }
 
-        var output = original.ChangeType(objectType);
-
-        return output;
+        return original.ChangeType(objectType);
     }
 }

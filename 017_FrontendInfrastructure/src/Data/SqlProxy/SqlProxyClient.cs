@@ -58,9 +58,7 @@ public class SqlProxyClient : ISqlProxyClient
         var client = await GetClientAsync(cancellationToken);
         var request = await CreateRequestAsync(database, HttpMethod.Get, "serverinfo",
             content: null, cancellationToken);
-        var response = await requestExecutor.ExecuteAsync<SqlExecuteServerInfoDto>(client, request, cancellationToken);
-
-        return response;
+        return await requestExecutor.ExecuteAsync<SqlExecuteServerInfoDto>(client, request, cancellationToken);
     }
 
     public SqlExecuteResultProxy Execute(string database, SqlProxyQueryDto query) =>
@@ -199,8 +197,7 @@ public class SqlProxyClient : ISqlProxyClient
         using var response = await client.SendAsync(request, cancellationToken);
         response.EnsureSuccessStatusCodeOrThrow();
         var jsonResult = await response.Content.ReadAsStringAsync(cancellationToken);
-        var result = Newtonsoft.Json.JsonConvert.DeserializeObject<SqlExecuteResultDto>(jsonResult);
-        return result;
+        return Newtonsoft.Json.JsonConvert.DeserializeObject<SqlExecuteResultDto>(jsonResult);
     }
 
     private async Task<ProtoExecuteResultDto> ExecuteProtobufAsync(HttpClient client, HttpRequestMessage request, CancellationToken cancellationToken)
@@ -214,8 +211,7 @@ public class SqlProxyClient : ISqlProxyClient
         var responseStream = await response.Content.ReadAsStreamAsync();
         // The stream must carry a protobuf reply; a JSON or error body that passed the status
         // check would fail here.
-        var result = Serializer.Deserialize<ProtoExecuteResultDto>(responseStream);
-        return result;
+        return Serializer.Deserialize<ProtoExecuteResultDto>(responseStream);
     }
 
     private SqlProxyApplicationDto AppDto(string application) => new() { ApplicationName = application };

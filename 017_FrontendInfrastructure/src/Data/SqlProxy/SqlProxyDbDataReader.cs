@@ -237,8 +237,7 @@ internal class SqlProxyDbDataReader : DbDataReader
         // The position always advances, even past the end. Once Read has returned false, value
         // access throws "Cannot read past end".
         this.currentRow += 1;
-        var result = this.currentRow < this.rows.Count;
-        return result;
+        return this.currentRow < this.rows.Count;
     }
 
     private void CheckRowAndColumn(int row, int ordinal)
