@@ -25,11 +25,11 @@ namespace Galtenix.Client
             Content = buttons;
         }
 
-        private static Button CreateButton(string text, string command, string isEnabled)
+        private static Button CreateButton(string text, string commandPath, string isEnabledPath)
         {
             var button = new Button { Content = text, MinWidth = 240, Margin = new Thickness(0, 4, 0, 4), Padding = new Thickness(8, 4, 8, 4) };
-            button.SetBinding(Button.CommandProperty, new Binding(command));
-            button.SetBinding(VisibilityProperty, new Binding(isEnabled) { Converter = new BooleanToVisibilityConverter() });
+            button.SetBinding(Button.CommandProperty, new Binding(commandPath));
+            button.SetBinding(VisibilityProperty, new Binding(isEnabledPath) { Converter = new BooleanToVisibilityConverter() });
             return button;
         }
     }
