@@ -526,7 +526,7 @@ namespace Galtenix.Client
 			}
 
 			// The current project must be set before bug reporting and analytics are initialized.
-			ProjectBase.CurrentInstance = (ProjectBase)loginProvider.LoginResult.Project;
+			ProjectBase.CurrentInstance = loginProvider.LoginResult.Project;
 
 			this.bugReportInitializer.Value.Initialize();
 			this.analyticsTracking.Initialize();

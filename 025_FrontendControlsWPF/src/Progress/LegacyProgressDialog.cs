@@ -17,7 +17,7 @@ namespace Frontend.Controls.WPF.Progress
         {
             Settings = settings ?? new LegacyProgressDialogSettings();
             dialog = new ProgressBarDialog(__Usual._NIL);
-            ((VO.Window)dialog).Caption = title;
+            dialog.Caption = title;
         }
 
         /// <summary>The dialog of the operation that runs now.</summary>
@@ -36,12 +36,12 @@ namespace Frontend.Controls.WPF.Progress
             Current = progress;
             try
             {
-                ((VO.Window)progress.dialog).Show(3);
+                progress.dialog.Show(3);
                 action();
             }
             finally
             {
-                ((VO.DialogWindow)progress.dialog).EndDialog(1);
+                progress.dialog.EndDialog(1);
                 Current = previous;
             }
         }
@@ -57,11 +57,11 @@ namespace Frontend.Controls.WPF.Progress
             var previous = Current;
             var progress = new LegacyProgressDialog(title, settings);
             Current = progress;
-            ((VO.Window)progress.dialog).Show(3);
+            progress.dialog.Show(3);
             var scheduler = SynchronizationContext.Current != null ? TaskScheduler.FromCurrentSynchronizationContext() : TaskScheduler.Default;
             Task.Run(func).ContinueWith(task =>
             {
-                ((VO.DialogWindow)progress.dialog).EndDialog(1);
+                progress.dialog.EndDialog(1);
                 Current = previous;
                 if (task.IsFaulted)
                 {

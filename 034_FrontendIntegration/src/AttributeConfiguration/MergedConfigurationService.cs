@@ -65,7 +65,7 @@ namespace Frontend.Integration.AttributeConfiguration
 
             // If neither a user default nor a default configuration exists, only the base
             // configuration is merged.
-            userDefaultConfig.DoMaybe(config => configsToBeMerged.Add((IAttributeConfigurationExtended)config));
+            userDefaultConfig.DoMaybe(config => configsToBeMerged.Add(config));
 
             return this.configurationBuilder.MergeConfigs(configsToBeMerged);
 

@@ -48,7 +48,7 @@ namespace Telerik.Windows.Documents
         {
             get
             {
-                for (var element = Pointer.Parent as DependencyObject; element != null; element = (element as TextElement)?.Parent)
+                for (var element = Pointer.Parent; element != null; element = (element as TextElement)?.Parent)
                 {
                     if (element is TableCell) return true;
                 }
