@@ -61,7 +61,7 @@ public class ClientContainerTests
     }
 
     /// <summary>
-    /// J139: after the login the client sets the texts' language from the project's 'language'
+    /// After the login the client sets the texts' language from the project's 'language'
     /// preference: LanguageInitializer reads it through IDatabaseLanguage, which the container
     /// builds over the current project's preferences.
     /// </summary>
@@ -101,7 +101,7 @@ public class ClientContainerTests
     }
 
     /// <summary>
-    /// J002: after the login the start path starts the legacy layer (ClientApplication runs
+    /// After the login the start path starts the legacy layer (ClientApplication runs
     /// LegacyManagerInitializer): the X# runtime settings, and the logged-in project's managers,
     /// which the VO windows reach it through.
     /// </summary>
@@ -182,7 +182,7 @@ public class ClientContainerTests
     }
 
     /// <summary>
-    /// The IFC desktop's attribute configuration settings (J090), a command that no ribbon shows (no
+    /// The IFC desktop's attribute configuration settings, a command that no ribbon shows (no
     /// ribbon tab stands in the first commit), is made by the client's container after the login
     /// with its dialog's view model and all they take.
     /// </summary>

@@ -32,7 +32,7 @@ public class ClientExitTests
         public Task HandleExceptionAsync(Exception exception, CancellationToken cancellationToken = default) => Task.CompletedTask;
     }
 
-    // J005: the exit cancels the project pipe the start opened (OpenExternalCommunication), then
+    // The exit cancels the project pipe the start opened (OpenExternalCommunication), then
     // logs out. The WPF application the client runs in is not made on Linux: the client is made
     // without it, over its container, and marked started.
     [Fact]

@@ -10,7 +10,7 @@ using Xunit;
 namespace Galtenix.Tests.GaltenixClient;
 
 /// <summary>
-/// A room request (J026) that DialogEventListener hands to the room dialog already open: the
+/// A room request that DialogEventListener hands to the room dialog already open: the
 /// listener's LoadRoom, the part of it that needs no window.
 /// </summary>
 public class DialogEventListenerTests

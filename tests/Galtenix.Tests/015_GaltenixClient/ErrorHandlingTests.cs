@@ -17,7 +17,7 @@ public class ErrorHandlingTests
         public Task HandleExceptionAsync(Exception exception, CancellationToken cancellationToken = default) => Task.CompletedTask;
     }
 
-    // J152: the client takes its unhandled-error handler from the container at the start and
+    // The client takes its unhandled-error handler from the container at the start and
     // hooks it to the app domain, the task scheduler and the binding-error listener; each hands
     // its error to the container's error handler (a thrown non-exception object is dropped, an
     // unobserved task error is marked observed).
@@ -41,7 +41,7 @@ public class ErrorHandlingTests
         Assert.True(unobserved.Observed);
     }
 
-    // J152: the binding-error listener passes on a trace (its fragments up to the line end) only
+    // The binding-error listener passes on a trace (its fragments up to the line end) only
     // when it tells of an exception.
     [Fact]
     public void Only_binding_traces_that_tell_of_an_exception_are_passed_on_whole()

@@ -67,7 +67,7 @@ public class MainViewScopeTests
     }
 
     /// <summary>
-    /// J016 with J123: a command made for the main view shown follows that view's selection and
+    /// A command made for the main view shown follows that view's selection and
     /// focus (here: link files to the focused rooms), not the selection of another main view.
     /// </summary>
     [Fact]

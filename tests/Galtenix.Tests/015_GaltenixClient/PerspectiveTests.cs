@@ -21,8 +21,7 @@ namespace Galtenix.Tests.GaltenixClient;
 /// <summary>
 /// The Rooms and Articles perspectives as the view registration makes them after the login: each
 /// names its panes by the GUIDs the modules register, and when it is chosen its ribbon is made by
-/// the container in its scope (J017, J018, J022, J023, J026, J032, J035, J036, J038, J039, J044–J046,
-/// J052, J053, J078, J081, J084–J088, J090–J096, J113, J114, J123–J125, J128, J133, J134).
+/// the container in its scope.
 /// </summary>
 [Collection(nameof(Galtenix.Tests.TorvozaGaltenix.ProjectBaseTests))]
 public class PerspectiveTests

@@ -69,7 +69,7 @@ public class UriActivationTests
         public Task HandleExceptionAsync(Exception exception, CancellationToken cancellationToken = default) => Task.CompletedTask;
     }
 
-    // J148, J149: the project pipe the client opens at its start (ClientApplication.StartIpcServiceAsync) takes a link from a second start.
+    // The project pipe the client opens at its start (ClientApplication.StartIpcServiceAsync) takes a link from a second start.
     [Fact]
     public async Task The_running_client_takes_the_action_over_its_project_pipe_and_answers()
     {

@@ -49,7 +49,7 @@ public class DocumentServiceTests
     }
 
     /// <summary>
-    /// J122/J063: a new document saved as the file dialog does (the container's FilePersisterService:
+    /// A new document saved as the file dialog does (the container's FilePersisterService:
     /// Save) goes to the service in chunks with the project's database, which gives it its row in
     /// the kind's table; replaced, it comes back byte-equal; once deleted, its row is gone and its
     /// download fails and is reported.

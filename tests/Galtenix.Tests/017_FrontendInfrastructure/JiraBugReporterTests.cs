@@ -44,7 +44,7 @@ public class JiraBugReporterTests
         public string ServerName => "127.0.0.1";
     }
 
-    // J153: the client's error reporter takes the bug factory and the reporter from the container.
+    // The client's error reporter takes the bug factory and the reporter from the container.
     [Fact]
     public async Task A_bug_is_reported_as_a_jira_issue_and_its_repeat_as_a_comment_on_it()
     {

@@ -10,7 +10,7 @@ using Xunit;
 namespace Galtenix.Tests.FrontendInfrastructure;
 
 /// <summary>
-/// J011: a failed direct login (the client's login service from its container) is explained by
+/// A failed direct login (the client's login service from its container) is explained by
 /// the container's login error handler, as the login window shows it. The login changes the legacy
 /// statics (current connection, kill switch), so it runs in their collection.
 /// </summary>

@@ -40,7 +40,6 @@ public class LoginLoggerTests
         public ISqlServerInfo GetServerInfo() => throw new NotSupportedException();
     }
 
-    // J011
     [Fact]
     public async Task Each_project_login_writes_a_user_log_row_with_the_client_and_its_version()
     {

@@ -60,7 +60,7 @@ public sealed class SqlProxyClientTests : IDisposable
         Parameters = parameters?.ToDictionary(p => p.Key, p => new SqlExecuteParameterDto { Type = p.Value.GetType().FullName, Value = p.Value })
     };
 
-    // J013: after the web sign-in (ProjectLoginWithOidcService sets the proxy's database and the
+    // After the web sign-in (ProjectLoginWithOidcService sets the proxy's database and the
     // token) the client's container makes the proxy executer over SqlProxyClient, the cookie HTTP
     // client factory and the token handler, and SQL runs through the proxy.
     [Fact]

@@ -59,7 +59,6 @@ public class SqlSchemaVersionValidatorTests
         public ISqlServerInfo GetServerInfo() => throw new NotSupportedException();
     }
 
-    // J011
     [Fact]
     public async Task The_database_the_schema_file_makes_has_the_version_the_client_requires()
     {

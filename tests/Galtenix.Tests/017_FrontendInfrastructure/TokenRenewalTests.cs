@@ -36,7 +36,7 @@ public class TokenRenewalTests
         return kernel;
     }
 
-    // J010: the web sign-in (ProjectLoginWithOidcService) fills the container's login options and
+    // The web sign-in (ProjectLoginWithOidcService) fills the container's login options and
     // starts its token holder; the token handler, which the SQL proxy client asks, hands out the
     // token, an expired one is reported, renewed at the sign-in's token endpoint and reported
     // revived, and the logout ends it.
@@ -72,7 +72,7 @@ public class TokenRenewalTests
         Assert.False(holder.InUse);
     }
 
-    // J010: a refresh token the server refuses ends the session: the holder asks for a new login.
+    // A refresh token the server refuses ends the session: the holder asks for a new login.
     [Fact]
     public async Task A_refused_refresh_asks_for_a_new_login_and_drops_the_token()
     {

@@ -20,7 +20,6 @@ public class UpdaterAndPreferenceRulesTests
     [InlineData("0", true, true)]
     [InlineData("1", true, false)]
     [InlineData("True", true, false)]
-    // J151
     [InlineData(null, false, false)]
     public void The_client_updates_itself_only_when_installed_and_not_disabled_in_the_registry(string disableAutoUpdate, bool installed, bool expected)
     {

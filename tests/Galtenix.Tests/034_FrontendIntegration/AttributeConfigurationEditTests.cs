@@ -17,7 +17,7 @@ using AttributeConfiguration = Integration.Concepts.Configurations.AttributeConf
 namespace Galtenix.Tests.FrontendIntegration;
 
 /// <summary>
-/// J091: what the attribute configuration editor and the settings dialog store, through the persisters
+/// What the attribute configuration editor and the settings dialog store, through the persisters
 /// the program binds, in the configuration tables: a new configuration with a key link, a copy
 /// of it, and the settings dialog's new configuration for a set of categories; the kind's builder
 /// reads them back.

@@ -13,7 +13,7 @@ using Xunit;
 namespace Galtenix.Tests.FrontendIntegration;
 
 /// <summary>
-/// J090: the settings dialog's data for one kind of item: the configuration in use is chosen among
+/// The settings dialog's data for one kind of item: the configuration in use is chosen among
 /// the unlimited ones, one per set of categories, and the choices are stored and read back, also
 /// by the sync as the user's default for an item of those categories.
 /// </summary>

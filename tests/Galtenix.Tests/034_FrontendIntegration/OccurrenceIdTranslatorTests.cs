@@ -5,7 +5,7 @@ using Xunit;
 namespace Galtenix.Tests.FrontendIntegration;
 
 /// <summary>
-/// J091: an occurrence mapping stored with the old attribute ids reads them as the current ids:
+/// An occurrence mapping stored with the old attribute ids reads them as the current ids:
 /// a form field's old id joins its four numbers with no separator, so an occurrence field and an
 /// article field can share one old id; the occurrence field keeps it and the mapping still loads.
 /// </summary>
