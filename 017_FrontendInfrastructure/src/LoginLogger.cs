@@ -34,9 +34,9 @@ namespace Frontend.Infrastructure
 
             // The client column combines the application name and version, e.g. "App 1.2.3";
             // parameters are bound by name rather than spliced into the SQL text.
-            var paramaters = new ParamDictionary { { "project_id", project.Id }, { "client", $"{envInfo.ApplicationName} {GaltenixInfo.GetVersion()}" } };
+            var parameters = new ParamDictionary { { "project_id", project.Id }, { "client", $"{envInfo.ApplicationName} {GaltenixInfo.GetVersion()}" } };
 
-            sqlExecuter.ExecuteNonQuery(query, paramaters);
+            sqlExecuter.ExecuteNonQuery(query, parameters);
         }
 
         public Task LogProjectLoginAsync(IProject project, CancellationToken cancellationToken = default)

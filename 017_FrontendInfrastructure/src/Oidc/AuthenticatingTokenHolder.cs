@@ -60,9 +60,9 @@ namespace Frontend.Infrastructure.Oidc
 
         private class RefreshingToken
         {
-            public RefreshingToken(string accesToken, string refreshToken)
+            public RefreshingToken(string accessToken, string refreshToken)
             {
-                AccessToken = accesToken;
+                AccessToken = accessToken;
                 RefreshToken = refreshToken;
             }
 

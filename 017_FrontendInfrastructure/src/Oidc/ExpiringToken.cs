@@ -7,9 +7,9 @@ namespace Frontend.Infrastructure.Oidc
     /// </summary>
     internal class ExpiringToken
     {
-        public ExpiringToken(string accesToken, DateTimeOffset expiresAt)
+        public ExpiringToken(string accessToken, DateTimeOffset expiresAt)
         {
-            AccessToken = accesToken;
+            AccessToken = accessToken;
             ExpiresAt = expiresAt;
         }
 

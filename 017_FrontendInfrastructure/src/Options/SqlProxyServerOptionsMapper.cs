@@ -34,7 +34,7 @@ namespace Frontend.Infrastructure.Options
             {
                 SqlProxyUrl = uri.ToString(),
                 Timeout = GetRegistrySqlProxyTimeout(),
-                EnableProtobuf = GetRegistrySqlProxyyEnableProtobuf()
+                EnableProtobuf = GetRegistrySqlProxyEnableProtobuf()
             };
         }
 
@@ -57,7 +57,7 @@ namespace Frontend.Infrastructure.Options
             return null;
         }
 
-        private static bool GetRegistrySqlProxyyEnableProtobuf()
+        private static bool GetRegistrySqlProxyEnableProtobuf()
         {
             return Registry.Registry.ReadBooleanDefaultTrue(new Registry.Registry.Key("SqlProxyEnableProtobuf", false, "HKEY_CURRENT_USER\\Software\\galtenix"));
         }

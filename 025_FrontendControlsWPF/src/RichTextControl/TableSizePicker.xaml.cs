@@ -65,7 +65,7 @@ namespace Frontend.Controls.WPF.RichTextControl
         /// Every grid child is cast to Rectangle, so the grid must hold nothing else. Black resets
         /// cells to idle; any other colour highlights them.
         /// </summary>
-        private void ColorAllEffectedRectangles(int lastRow, int lastCol, Color color)
+        private void ColorAllAffectedRectangles(int lastRow, int lastCol, Color color)
         {
             for (int i = 0; i < grid.Children.Count; i++)
             {
@@ -106,8 +106,8 @@ namespace Frontend.Controls.WPF.RichTextControl
                     var lastCol = Grid.GetColumn(rectangle);
                     // Resets all cells first, then highlights the block from the top-left cell to
                     // the hovered one.
-                    ColorAllEffectedRectangles(RowsCount - 1, ColumnsCount - 1, Colors.Black);
-                    ColorAllEffectedRectangles(lastRow, lastCol, Colors.Blue);
+                    ColorAllAffectedRectangles(RowsCount - 1, ColumnsCount - 1, Colors.Black);
+                    ColorAllAffectedRectangles(lastRow, lastCol, Colors.Blue);
                     textBlock.Text = $"{lastCol + 1} x {lastRow + 1}";
                 }
             }
@@ -115,7 +115,7 @@ namespace Frontend.Controls.WPF.RichTextControl
 
         private void GridMouseLeave(object sender, MouseEventArgs e)
         {
-            ColorAllEffectedRectangles(RowsCount - 1, ColumnsCount - 1, Colors.Black);
+            ColorAllAffectedRectangles(RowsCount - 1, ColumnsCount - 1, Colors.Black);
             textBlock.Text = string.Empty;
         }
 
@@ -123,7 +123,7 @@ namespace Frontend.Controls.WPF.RichTextControl
         {
             if (Command != null)
             {
-                ColorAllEffectedRectangles(RowsCount - 1, ColumnsCount - 1, Colors.Black);
+                ColorAllAffectedRectangles(RowsCount - 1, ColumnsCount - 1, Colors.Black);
                 Point mousePosition = e.GetPosition((Grid)sender);
                 int row = System.Math.Min((int)mousePosition.Y / 20, RowsCount - 1);
                 int column = System.Math.Min((int)mousePosition.X / 20, ColumnsCount - 1);

@@ -42,11 +42,11 @@ namespace Frontend.Integration.AttributeConfiguration
                 result.Add($"room_zone_{roomZoneType.Id}", $"zone_std_room_map_{roomZoneType.Id}_zone_id_name");
             }
 
-            foreach (var roomMesurement in itemCache.Items<RoomMeasurementField>())
+            foreach (var roomMeasurement in itemCache.Items<RoomMeasurementField>())
             {
                 // The key has no underscore before the Id, unlike the value; measurement 5 maps to
                 // room_measurement_5.
-                result.Add($"measurement{roomMesurement.Id}", $"room_measurement_{roomMesurement.Id}");
+                result.Add($"measurement{roomMeasurement.Id}", $"room_measurement_{roomMeasurement.Id}");
             }
 
             return result;

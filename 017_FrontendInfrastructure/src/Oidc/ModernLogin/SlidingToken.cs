@@ -7,9 +7,9 @@ namespace Frontend.Infrastructure.Oidc.ModernLogin
     /// </summary>
     internal sealed class SlidingToken
     {
-        public SlidingToken(string accesToken, TimeSpan expiresIn, string refreshToken)
+        public SlidingToken(string accessToken, TimeSpan expiresIn, string refreshToken)
         {
-            this.AccessToken = accesToken;
+            this.AccessToken = accessToken;
             this.ExpiresAt = DateTime.Now + expiresIn;
             this.RefreshToken = refreshToken;
         }
