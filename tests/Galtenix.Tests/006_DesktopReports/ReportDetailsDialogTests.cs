@@ -21,7 +21,7 @@ using static Frontend.Infrastructure.Notification.Messenger;
 namespace Galtenix.Tests.DesktopReports;
 
 /// <summary>
-/// J113: a report whose flag has filters, picked in the report menu (033 ArticleReportMenuItemProvider),
+/// A report whose flag has filters, picked in the report menu (033 ArticleReportMenuItemProvider),
 /// asks for the report details dialog; 015 DialogEventListener makes its view model through the container
 /// and gives it the report and the request's options; its run command builds the report through the
 /// generator the report module binds.

@@ -55,8 +55,8 @@ public sealed class ReportsInClientContainerTests : IDisposable
     }
 
     /// <summary>
-    /// J113 picking a report (the option window, the report lists), J114 the report generator (with
-    /// the running-report manager and the token) and J116's command are made by the client's
+    /// Picking a report (the option window, the report lists), the report generator (with
+    /// the running-report manager and the token) and the add-report command are made by the client's
     /// container in a main view's scope (the systems' report menu: 042's tests; the generator's run:
     /// 033's ReportGeneratorTests).
     /// </summary>

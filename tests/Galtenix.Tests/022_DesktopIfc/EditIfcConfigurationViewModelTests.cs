@@ -6,7 +6,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopIfc;
 
 /// <summary>
-/// The "edit configurations" item of an IFC configuration menu (J091) opens the dialog for its kind
+/// The "edit configurations" item of an IFC configuration menu opens the dialog for its kind
 /// of configuration and tells the menus, after the dialog has closed, which kind was edited.
 /// </summary>
 public class EditIfcConfigurationViewModelTests

@@ -22,7 +22,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopIfc;
 
 /// <summary>
-/// The IFC jobs read the current attribute configurations (J078, J081, J090) through 002's
+/// The IFC jobs read the current attribute configurations through 002's
 /// provider over 022's managers, as the modules bind them: with no stored configuration the
 /// built-in one stands, built against the attributes the connected model offers.
 /// </summary>

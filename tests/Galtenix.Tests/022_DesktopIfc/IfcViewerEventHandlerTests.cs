@@ -24,7 +24,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopIfc;
 
 /// <summary>
-/// J087: the IFC viewer pane's event handler, as the IFC desktop module binds it, colours the
+/// The IFC viewer pane's event handler, as the IFC desktop module binds it, colours the
 /// model objects of the occurrences selected in its scope (their stored IFC GUIDs), or their rooms
 /// when the user's preference says so; the connected model's systems give the members and spaces
 /// a system selection shows.

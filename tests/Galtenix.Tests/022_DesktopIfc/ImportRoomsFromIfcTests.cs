@@ -26,7 +26,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopIfc;
 
 /// <summary>
-/// The room import from IFC (J080, ImportRoomsFromIfcViewModel): the model's spaces without a
+/// The room import from IFC (ImportRoomsFromIfcViewModel): the model's spaces without a
 /// database room are listed by storey, and the chosen storeys are written as levels with their rooms.
 /// </summary>
 public sealed class ImportRoomsFromIfcTests : IDisposable

@@ -15,7 +15,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopIfc;
 
 /// <summary>
-/// The IFC systems import (J078) starts at 022's command: made by the container over the bound
+/// The IFC systems import starts at 022's command: made by the container over the bound
 /// data source registry, it is enabled once an IFC model is connected and the user may write
 /// systems, and it opens the import dialog.
 /// </summary>

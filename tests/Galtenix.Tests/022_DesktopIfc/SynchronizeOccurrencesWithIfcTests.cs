@@ -6,7 +6,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopIfc
 {
     /// <summary>
-    /// The occurrences the IFC occurrence sync (J081, SynchronizeOccurrencesWithIfcViewModel) reads
+    /// The occurrences the IFC occurrence sync (SynchronizeOccurrencesWithIfcViewModel) reads
     /// for each of its selections, from the test database.
     /// </summary>
     public sealed class SynchronizeOccurrencesWithIfcTests : IDisposable

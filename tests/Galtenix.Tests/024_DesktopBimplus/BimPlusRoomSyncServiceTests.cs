@@ -36,7 +36,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopBimplus
 {
     /// <summary>
-    /// The room sync (J095) as BimPlusRoomSyncService runs it: the rooms of the current project
+    /// The room sync as BimPlusRoomSyncService runs it: the rooms of the current project
     /// (read from PostgreSQL) and the rooms of the connected Bimplus project (read from the Bimplus
     /// stand-in through BimplusRoomHandler) are matched by the configuration's key and handed to
     /// the sync executer's steps; rooms of other projects take no part. BimplusRoomSyncExecuter deletes

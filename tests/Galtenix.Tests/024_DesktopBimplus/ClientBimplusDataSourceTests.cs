@@ -30,7 +30,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopBimplus
 {
     /// <summary>
-    /// Connecting to Bimplus (J094) as the Bimplus module wires it: the client's Bimplus data
+    /// Connecting to Bimplus as the Bimplus module wires it: the client's Bimplus data
     /// source signs in at the server named by the database preference (the Bimplus stand-in), and
     /// the data source registry follows its connection.
     /// </summary>
@@ -109,7 +109,7 @@ namespace Galtenix.Tests.DesktopBimplus
         private void OnRefreshRooms(RefreshRoomsEvent _) => refreshes++;
 
         /// <summary>
-        /// J094 and J095 from the Rooms ribbon, through the client's container: connect asks again after a
+        /// Connect and sync from the Rooms ribbon, through the client's container: connect asks again after a
         /// refused sign-in, then for the team and project; the sync dialog's OK, with the default
         /// configuration (none saved), matches the project's rooms with the Bimplus project's by the room
         /// number, writes the number, name and area into the linked Bimplus room, deletes the room found

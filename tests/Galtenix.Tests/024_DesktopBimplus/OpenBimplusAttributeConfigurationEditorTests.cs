@@ -26,7 +26,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopBimplus
 {
     /// <summary>
-    /// J096 from the Rooms ribbon, through the client's container: the item that edits the Bimplus room
+    /// From the Rooms ribbon, through the client's container: the item that edits the Bimplus room
     /// configurations opens the editor for the rooms, and once it has closed the room configuration manager
     /// (joined to the item where 015 RoomsConfiguration makes it) reads the configurations again, so the next
     /// sync uses the current configuration as edited.
@@ -104,7 +104,7 @@ namespace Galtenix.Tests.DesktopBimplus
                 await ((AsyncCommand)sync().OkCommand).ExecuteAsync(null, CancellationToken.None);
                 Assert.Equal("Lab", (string)server.GetRoomAttributes(remote)["general"]!["name"]!);
 
-                // The ribbon's IFC configuration menu (J090) opens too; its first build has no earlier entries to unhook.
+                // The ribbon's IFC configuration menu opens too; its first build has no earlier entries to unhook.
                 client.Rebind<Frontend.Infrastructure.Preferences.IUserPreferenceService>().ToConstant(new Galtenix.Tests.FrontendControlsWPF.ColumnBuilderTests.TestPreferences());
                 Assert.NotNull(ribbon.Single(item => item.MenuItemProvider is Desktop.Ifc.AttributeConfigurations.RoomIfcConfigurationsMenuItemProvider).MenuItemProvider.MenuItems);
             }

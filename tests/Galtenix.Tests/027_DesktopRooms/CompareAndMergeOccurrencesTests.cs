@@ -12,7 +12,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopRooms
 {
     /// <summary>
-    /// J050: comparing the equipment of two rooms and merging it into the target room, through the
+    /// Comparing the equipment of two rooms and merging it into the target room, through the
     /// services as DesktopRoomsModule binds them, on the test database.
     /// </summary>
     public class CompareAndMergeOccurrencesTests : IDisposable

@@ -13,7 +13,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopRooms;
 
 /// <summary>
-/// J027: the Function Programme pane (FunctionProgramViewModel) loads the project selected in its
+/// The Function Programme pane (FunctionProgramViewModel) loads the project selected in its
 /// scope into the chosen group's form, the form its DynGuiControl draws; a value saved through the
 /// form's field data manager (function_program_data_project) is read again, and another project
 /// shows its own values.

@@ -18,7 +18,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopRooms
 {
     /// <summary>
-    /// The room-name editor (J032) starts at 027's ribbon command, made by the client's container: it asks for the
+    /// The room-name editor starts at 027's ribbon command, made by the client's container: it asks for the
     /// editor dialog on the global messenger, which the client's legacy-dialog listener (AppControllerEventListener,
     /// subscribed as the client's start does) answers by opening the editor (RoomNameEditorViewWindow) on the current
     /// project; then it drops the cached room names, descriptions and drawing names and, while rooms have the focus,

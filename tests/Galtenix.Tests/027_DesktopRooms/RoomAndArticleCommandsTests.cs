@@ -25,12 +25,12 @@ public class RoomAndArticleCommandsTests
     }
 
     [Theory]
-    [InlineData(typeof(Desktop.Rooms.Commands.OpenRoomNameEditorDialogCommand))]          // J032
-    [InlineData(typeof(Desktop.Rooms.RoomTemplates.Commands.RoomTemplateUpdateCommand))]  // J035
-    [InlineData(typeof(Desktop.Rooms.RoomTemplates.Commands.RoomTemplateImportEquipmentCommand))] // J036
-    [InlineData(typeof(Desktop.Articles.Commands.OpenArticleCommand))]                    // J044
-    [InlineData(typeof(Desktop.Articles.Commands.OpenArticleForOccurrenceCommand))]       // J044
-    [InlineData(typeof(Desktop.Articles.Commands.ArticleImportEquipmentCommand))]         // J052
+    [InlineData(typeof(Desktop.Rooms.Commands.OpenRoomNameEditorDialogCommand))]
+    [InlineData(typeof(Desktop.Rooms.RoomTemplates.Commands.RoomTemplateUpdateCommand))]
+    [InlineData(typeof(Desktop.Rooms.RoomTemplates.Commands.RoomTemplateImportEquipmentCommand))]
+    [InlineData(typeof(Desktop.Articles.Commands.OpenArticleCommand))]
+    [InlineData(typeof(Desktop.Articles.Commands.OpenArticleForOccurrenceCommand))]
+    [InlineData(typeof(Desktop.Articles.Commands.ArticleImportEquipmentCommand))]
     public void The_client_container_makes_the_command_for_the_main_view_shown(Type commandType)
     {
         MainViewScopeTests.WithClientContainer((kernel, modules) =>

@@ -12,7 +12,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopRooms;
 
 /// <summary>
-/// J026/J048: the room dialog's view model shows a room's equipment list of each kind on that list's
+/// The room dialog's view model shows a room's equipment list of each kind on that list's
 /// tab, and gives its general tab's DynGuiControl the room's id and the room's data-sheet manager
 /// (030 RFPFieldDataManager, as the container binds IRoomRdsFieldDataManager), which loads the room's
 /// data-sheet values.

@@ -9,7 +9,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopRooms
 {
     /// <summary>
-    /// The room-level navigation pane's tree (J022) as its view builds it: the lazy tree view model
+    /// The room-level navigation pane's tree as its view builds it: the lazy tree view model
     /// over the room-level configuration, on the test database (the pane and its view are WPF types).
     /// </summary>
     public sealed class RoomLevelLazyNavigationTests : IDisposable

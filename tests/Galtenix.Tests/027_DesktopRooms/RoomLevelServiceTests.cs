@@ -7,7 +7,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopRooms
 {
     /// <summary>
-    /// Copying and moving a room level (J023) through 005's room-level service as 027's commands
+    /// Copying and moving a room level through 005's room-level service as 027's commands
     /// call it, on the test database (the commands' own step holds the number window, a WPF type).
     /// </summary>
     public sealed class RoomLevelServiceTests : IDisposable

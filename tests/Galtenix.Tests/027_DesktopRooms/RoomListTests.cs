@@ -92,7 +92,7 @@ namespace Galtenix.Tests.DesktopRooms
         }
 
         /// <summary>
-        /// J095: the Bimplus sync changes rooms in bulk, then publishes RefreshRoomsEvent (SynchronizeRoomWithBimPlusViewModel);
+        /// The Bimplus sync changes rooms in bulk, then publishes RefreshRoomsEvent (SynchronizeRoomWithBimPlusViewModel);
         /// a room found only in Bimplus is made with its project and no level.
         /// </summary>
         [Fact]
@@ -108,7 +108,7 @@ namespace Galtenix.Tests.DesktopRooms
             Assert.Equal(new[] { "Synced" }, list.Items.Select(row => row.Item.Name));
         }
 
-        /// <summary>J035: the room-template Excel update from the ribbon publishes RefreshRoomTemplatesEvent after it ran.</summary>
+        /// <summary>The room-template Excel update from the ribbon publishes RefreshRoomTemplatesEvent after it ran.</summary>
         [Fact]
         public void The_shown_room_template_list_reads_its_templates_again_after_the_excel_update()
         {

@@ -17,7 +17,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopRooms
 {
     /// <summary>
-    /// Importing standard-room equipment from Excel (J036) starts at 027's command: it needs limited
+    /// Importing standard-room equipment from Excel starts at 027's command: it needs limited
     /// equipment rights (not room rights), asks for the import dialog, which the client's legacy-dialog
     /// listener opens (029 StandardRoomEquipmentExcelImportDialog), and then tells the room template lists
     /// to reload. The dialog places each row's article, on the equipment list and in the category the row names,

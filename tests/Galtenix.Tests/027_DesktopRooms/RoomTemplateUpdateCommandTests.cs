@@ -18,7 +18,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopRooms
 {
     /// <summary>
-    /// J035: updating room templates from Excel starts at 027's command: for a user who may write rooms
+    /// Updating room templates from Excel starts at 027's command: for a user who may write rooms
     /// it asks for the update dialog on the global messenger and then tells the room template
     /// lists to reload.
     /// </summary>
@@ -55,7 +55,7 @@ namespace Galtenix.Tests.DesktopRooms
         }
 
         /// <summary>
-        /// J035 as the program runs it: the command's request, answered by the client's listener
+        /// The room-template update as the program runs it: the command's request, answered by the client's listener
         /// (AppControllerEventListener), opens RoomTemplateExcelUpdaterDialog; its file button takes the file the
         /// stand-in's file dialog gives. The dialog then asks through WPF's MessageBox, which does not load here: the
         /// test goes on with that file as a Yes does, with the dialog's own members. Start updates the templates found by code (name,

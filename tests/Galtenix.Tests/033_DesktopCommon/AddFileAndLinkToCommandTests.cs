@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Galtenix.Tests.DesktopCommon;
 
-/// <summary>J123: adding a file to the selected file classifications.</summary>
+/// <summary>Adding a file to the selected file classifications.</summary>
 public class AddFileAndLinkToCommandTests
 {
     [Fact]

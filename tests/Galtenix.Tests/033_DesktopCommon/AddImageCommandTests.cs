@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Galtenix.Tests.DesktopCommon;
 
-/// <summary>J124: uploading pictures to the selected items of the focused kind.</summary>
+/// <summary>Uploading pictures to the selected items of the focused kind.</summary>
 public sealed class AddImageCommandTests : IDisposable
 {
     private readonly NpgsqlTestExecuter executer = new(TestDatabase.Open());

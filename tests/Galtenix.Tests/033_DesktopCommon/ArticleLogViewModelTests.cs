@@ -10,7 +10,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopCommon
 {
     /// <summary>
-    /// An article's change history (J128): the article log list reads the log rows of the single
+    /// An article's change history: the article log list reads the log rows of the single
     /// selected article (not those of others), with the user who made each change.
     /// </summary>
     public sealed class ArticleLogViewModelTests : IDisposable

@@ -10,7 +10,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopCommon;
 
 /// <summary>
-/// J046: the assignments of a new product that the create-product-for-article dialog offers
+/// The assignments of a new product that the create-product-for-article dialog offers
 /// (033 AssignProductImplementation), on the program's positional executer.
 /// </summary>
 public sealed class AssignProductTests : IDisposable

@@ -19,7 +19,7 @@ using Xunit;
 
 namespace Galtenix.Tests.DesktopCommon;
 
-/// <summary>J046: 033's create-product-for-article command, made by the command factory from the program's bindings,
+/// <summary>033's create-product-for-article command, made by the command factory from the program's bindings,
 /// saves the product filled in the new-product dialog and assigns it to the article's occurrences by the option chosen.</summary>
 public sealed class CreateProductForArticleCommandTests : IDisposable, ICreateProductService
 {

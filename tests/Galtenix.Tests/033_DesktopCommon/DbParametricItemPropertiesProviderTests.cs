@@ -11,8 +11,8 @@ using Xunit;
 namespace Galtenix.Tests.DesktopCommon;
 
 /// <summary>
-/// The database item's properties provider the property dialogs (the Existing Equipment dialog,
-/// J051, among them) rest on, over the test database: loading reads the rows' attributes the item
+/// The database item's properties provider the property dialogs (the Existing Equipment dialog
+/// among them) rest on, over the test database: loading reads the rows' attributes the item
 /// lacks, and the grid writes an edited row back. Shown with the file classification's provider,
 /// whose rows need no WPF type (the existing equipment's room picker names a Window).
 /// </summary>

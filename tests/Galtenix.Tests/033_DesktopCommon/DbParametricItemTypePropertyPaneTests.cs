@@ -19,7 +19,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopCommon;
 
 /// <summary>
-/// J017: 033's asynchronous property pane of a database item type, as the panel gets it for the focused type,
+/// 033's asynchronous property pane of a database item type, as the panel gets it for the focused type,
 /// and its save through DisplayablePropertySaver. The pane's load shows the WPF loading message (adorner,
 /// brushes; not on Linux): its rows here are the grid's over the provider its factory gives for the item.
 /// </summary>
@@ -63,7 +63,6 @@ public sealed class DbParametricItemTypePropertyPaneTests : IDisposable
         return grid;
     }
 
-    // J017
     [Fact]
     public async Task The_focused_types_pane_is_the_async_one_and_an_edit_saved_through_its_saver_reaches_the_database()
     {

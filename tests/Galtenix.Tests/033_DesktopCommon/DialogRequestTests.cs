@@ -5,7 +5,6 @@ using Xunit;
 
 namespace Galtenix.Tests.DesktopCommon;
 
-// J122
 public class DialogRequestTests
 {
     private sealed class FileDialogListener

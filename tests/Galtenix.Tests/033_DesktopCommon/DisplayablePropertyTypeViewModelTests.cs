@@ -54,7 +54,6 @@ public class DisplayablePropertyTypeViewModelTests
         return new DisplayablePropertyTypeViewModel<Note>(scope, new Perspective(), selection, new AttributeDecimalDigitsProvider());
     }
 
-    // J017
     [Fact]
     public void The_pane_follows_the_selection_and_saves_an_edited_row_through_the_scopes_edit()
     {

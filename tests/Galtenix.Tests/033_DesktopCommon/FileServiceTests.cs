@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Galtenix.Tests.DesktopCommon;
 
-/// <summary>J122: a new document is saved as the kind of file its first kind of items asks for.</summary>
+/// <summary>A new document is saved as the kind of file its first kind of items asks for.</summary>
 public class FileServiceTests
 {
     [Fact]

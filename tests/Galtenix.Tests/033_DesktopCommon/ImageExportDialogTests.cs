@@ -16,7 +16,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopCommon;
 
 /// <summary>
-/// J126 (033's form): the image export dialog, made by the container from the common module's
+/// The image export dialog, made by the container from the common module's
 /// bindings, writes the chosen articles' pictures to a folder as "number-position" with the
 /// picture's own format.
 /// </summary>

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Galtenix.Tests.DesktopCommon;
 
-/// <summary>J016: switching the main views: a view's configuration may refuse the switch (as the facility database does for a project it cannot show).</summary>
+/// <summary>Switching the main views: a view's configuration may refuse the switch (as the facility database does for a project it cannot show).</summary>
 public class ModuleManagerTests
 {
     private sealed class View : PerspectiveFake

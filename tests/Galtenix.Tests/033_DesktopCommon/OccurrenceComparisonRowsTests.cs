@@ -18,8 +18,8 @@ using Xunit;
 namespace Galtenix.Tests.DesktopCommon;
 
 /// <summary>
-/// The occurrence comparison list with the IFC model (J081; its selections drive the viewer's
-/// highlight, J087): a row each for a match, for model instances of a type only and for a planned
+/// The occurrence comparison list with the IFC model (its selections drive the viewer's
+/// highlight): a row each for a match, for model instances of a type only and for a planned
 /// occurrence only, read by the keys of the current configurations, sorted by status code.
 /// The rows' factory reads its status icons from the WPF resources, so it can't run here.
 /// </summary>

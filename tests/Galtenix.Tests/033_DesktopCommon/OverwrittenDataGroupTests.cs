@@ -28,7 +28,7 @@ public class OverwrittenDataGroupTests
         public void Revert() { }
     }
 
-    // J135: review overwritten values against the inherited ones, grouped under the flag's name.
+    // Review overwritten values against the inherited ones, grouped under the flag's name.
     [Fact]
     public void A_group_of_overwritten_fields_names_its_flag_and_shows_parent_and_own_value_as_display_text()
     {

@@ -5,7 +5,6 @@ using Xunit;
 
 namespace Galtenix.Tests.DesktopCommon;
 
-// J014
 public class ServerDisconnectedTests
 {
     private sealed class Dialog : IServerDisconnectedDialogService
@@ -33,7 +32,7 @@ public class ServerDisconnectedTests
         public void ExitApplication(string message, Exception? exception) => ExitApplication(message);
     }
 
-    // J014: SqlQuery.TryReconnect takes the handler from the client's container, which binds 033's
+    // SqlQuery.TryReconnect takes the handler from the client's container, which binds 033's
     // dialog service (its WPF dialog does not show on Linux: the test answers in its place).
     [Fact]
     public void A_lost_connection_exits_the_application_unless_the_dialog_reconnects_and_reports_during_the_exit_are_ignored()

@@ -12,7 +12,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopCommon;
 
 /// <summary>
-/// J018: the specification pane's forms (033) for the item selected in the perspective's scope,
+/// The specification pane's forms (033) for the item selected in the perspective's scope,
 /// with the view filter the article takes from its article level (042's manager).
 /// </summary>
 public sealed class SpecificationPaneTests : IDisposable

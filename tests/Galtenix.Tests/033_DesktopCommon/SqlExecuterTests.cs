@@ -9,7 +9,6 @@ using Xunit;
 
 namespace Galtenix.Tests.DesktopCommon;
 
-// J012
 public class SqlExecuterTests
 {
     private sealed class Handler : ISqlQueryErrorHandler
@@ -32,7 +31,6 @@ public class SqlExecuterTests
         return connection;
     }
 
-    // J012
     [Fact]
     public void The_executer_runs_parameterised_commands_on_the_connection_when_no_proxy_is_set()
     {
@@ -67,7 +65,7 @@ public class SqlExecuterTests
 }
 
 /// <summary>
-/// J012/J014: a query cut off by a lost connection (here: a timeout) runs once more on the same
+/// A query cut off by a lost connection (here: a timeout) runs once more on the same
 /// command, its timeout doubled but never above ten minutes; a second failure is not retried.
 /// </summary>
 public class SqlQueryRetryTests

@@ -21,7 +21,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopDynGui
 {
     /// <summary>
-    /// J051: the Existing Equipment dialog registers a new item through its "new" rows and edits a
+    /// The Existing Equipment dialog registers a new item through its "new" rows and edits a
     /// stored one through its view model, where choosing another article empties the room.
     /// </summary>
     public sealed class ExistingEquipmentDialogTests : IDisposable

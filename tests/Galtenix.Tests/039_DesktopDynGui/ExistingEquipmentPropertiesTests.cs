@@ -13,7 +13,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopDynGui
 {
     /// <summary>
-    /// The rows of the Existing Equipment dialog (J051) and the rules between its article, room
+    /// The rows of the Existing Equipment dialog and the rules between its article, room
     /// and quantity.
     /// </summary>
     public class ExistingEquipmentPropertiesTests

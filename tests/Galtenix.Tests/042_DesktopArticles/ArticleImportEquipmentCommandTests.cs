@@ -16,7 +16,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopArticles
 {
     /// <summary>
-    /// Importing existing equipment from Excel (J052) starts at 042's command: for a user who may
+    /// Importing existing equipment from Excel starts at 042's command: for a user who may
     /// write equipment it asks for the import dialog, which the client's legacy-dialog listener opens
     /// (029 ExistingArticleExcelImporterDialog), and then tells the article lists to reload. The dialog
     /// saves each row as existing equipment of the project.

@@ -9,7 +9,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopArticles
 {
     /// <summary>
-    /// The article dialog that ArticleManagerOpenArticle opens (J044) reads the article it steps to
+    /// The article dialog that ArticleManagerOpenArticle opens reads the article it steps to
     /// from the test database, and saves the changed specification fields of the one it leaves.
     /// </summary>
     public sealed class ArticleOpenDialogTests : IDisposable

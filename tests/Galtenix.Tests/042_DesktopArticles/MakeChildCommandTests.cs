@@ -18,7 +18,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopArticles
 {
     /// <summary>
-    /// J045: 042's make-child command, made by the container's command factory, puts the selected
+    /// 042's make-child command, made by the container's command factory, puts the selected
     /// article under the chosen parent on the parent's level and offers to copy the parent's subs.
     /// </summary>
     public sealed class MakeChildCommandTests : IDisposable

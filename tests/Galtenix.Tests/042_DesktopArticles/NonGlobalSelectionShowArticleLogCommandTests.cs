@@ -7,7 +7,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopArticles
 {
     /// <summary>
-    /// An article's change log (J128) from 042's command: it asks for the log of the article handed
+    /// An article's change log from 042's command: it asks for the log of the article handed
     /// in as its parameter, not of the scope's selected article, and takes nothing but an article.
     /// </summary>
     public class NonGlobalSelectionShowArticleLogCommandTests

@@ -24,7 +24,7 @@ namespace Galtenix.Tests.DesktopArticles
     /// <summary>
     /// Opening the article of a selected occurrence (042's command): the occurrence list pane
     /// (033's list-pane base) reads the room's occurrences when it is shown, and the article dialog
-    /// is asked for with the list's articles from the selected one on. J019 (the WPF list pane).
+    /// is asked for with the list's articles from the selected one on.
     /// </summary>
     public sealed class OpenArticleForOccurrenceCommandTests : IDisposable
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace Galtenix.Tests.DesktopArticles
 {
     /// <summary>
-    /// The responsibility row of the article dialogs (J053): it offers the responsibilities the
+    /// The responsibility row of the article dialogs: it offers the responsibilities the
     /// user may write, plus the one the edited articles share, and sets the article's one.
     /// </summary>
     public class ResponsibilityPropertyTests
