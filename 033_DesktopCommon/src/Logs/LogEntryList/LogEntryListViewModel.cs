@@ -36,7 +36,7 @@ namespace Desktop.Common.Logs.LogEntryList
         private readonly IDynGuiModelProvider modelProvider;
         private readonly IItemPropertyMapperFactory itemPropertyMapperFactory;
         private readonly IColumnBuilder columnBuilder;
-        private IColumnManager columnDefinitions1;
+        private IColumnManager columnDefinitions;
         private int loadVersion;
         /// <summary>
         /// Key under which the column layout is stored; changing it drops users' saved layouts.
@@ -69,12 +69,12 @@ namespace Desktop.Common.Logs.LogEntryList
 
         public IColumnManager ColumnDefinitions
         {
-            get => columnDefinitions1;
+            get => columnDefinitions;
             // Raises a change for LogEntries as well, so bindings re-read the rows against the new
             // columns.
             private set
             {
-                columnDefinitions1 = value;
+                columnDefinitions = value;
                 Notify(nameof(ColumnDefinitions));
                 Notify(nameof(LogEntries));
             }
