@@ -399,10 +399,10 @@ namespace Desktop.Common.DynGui
 
             var guiElementsByName = guiElements.GroupBy(e => e.FieldDefinition).ToDictionary(g => g.Key.Id, g => g.FirstOrDefault());
 
-            var elementsData1 = manager.GetAsArray(dynFlag.No).ObjectArrayToList<IDynamicFieldData>();
+            var allElementsData = manager.GetAsArray(dynFlag.No).ObjectArrayToList<IDynamicFieldData>();
             // Duplicate field keys would make ToDictionary throw, so only one entry per key is
             // kept.
-            var elementsData = elementsData1.DistinctByOrEmpty(d => d.FieldNo + d.GroupElementNo + d.GroupNo + d.FlagNo).ToList();
+            var elementsData = allElementsData.DistinctByOrEmpty(d => d.FieldNo + d.GroupElementNo + d.GroupNo + d.FlagNo).ToList();
             var elementsDataByName = elementsData.ToDictionary(d => d.FieldNo + d.GroupElementNo + d.GroupNo + d.FlagNo);
 
             foreach (var elementData in elementsData)
