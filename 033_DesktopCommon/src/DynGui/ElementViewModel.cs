@@ -106,8 +106,8 @@ namespace Desktop.Common.DynGui {
 
       // The custom element is added after all fields, so it can become the fill element if
       // resizable.
-      if (Definition is CustomPropertyElement element1) {
-        renderedElements.Add(new CustomGuiElement(element1));
+      if (Definition is CustomPropertyElement customElement) {
+        renderedElements.Add(new CustomGuiElement(customElement));
       }
 
       // The last resizable element is added to the panel last, so with LastChildFill it takes the
