@@ -71,7 +71,7 @@ namespace Desktop.Common.Property.Model
             {
                 this.definition = definition;
                 attribute = (definition as IDisplayableAttributeDefinition)?.Definition;
-                LabelShow = showOwnLabel ? Desktop.Common.DynGui.LabelPosition.Left : 0;
+                LabelShow = showOwnLabel ? Desktop.Common.DynGui.LabelPosition.Left : Desktop.Common.DynGui.LabelPosition.None;
                 Type = Options() != null ? FieldDataType.Quantity : TypeOf(attribute?.AttributeType?.DataType);
                 // A picture "{digits,decimals}" for numbers, as the numeric field reads it.
                 GuiText = Type == FieldDataType.Numeric && attribute != null && attribute.NumberOfDigits > 0
