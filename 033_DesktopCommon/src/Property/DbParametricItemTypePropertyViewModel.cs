@@ -107,8 +107,7 @@ public sealed class DbParametricItemTypePropertyViewModel<T> : PropertyTypeViewM
         if (propertyProvidersInSelection.Empty())
         {
             /* Load all property definitions from all providers. */
-            var definitions = await DisplayablePropertyDefinitions.GetPropertyDefinitionsAsync(propertyProvidersInSelection, _ => true, selectedItems.Count is > 1, cancellationToken);
-            return definitions;
+            return await DisplayablePropertyDefinitions.GetPropertyDefinitionsAsync(propertyProvidersInSelection, _ => true, selectedItems.Count is > 1, cancellationToken);
         }
 
         /* Get all common groups from group collections and all common definitions. */

@@ -171,8 +171,7 @@ namespace Desktop.DynGui.GuiElements
 
 				// Non-empty HTML is wrapped in an html/body envelope, so the stored value is a
 				// complete HTML document that the editor can load again.
-				var html = "<html><body>{0}</body></html>".FormatWith(str);
-				return html;
+				return "<html><body>{0}</body></html>".FormatWith(str);
 			}
 		}
 	}
