@@ -26,11 +26,11 @@ namespace Desktop.Common.DynGui
       var elementsWithHandler = elements.Where(e => !String.IsNullOrEmpty(e.FieldDefinition.EnabledDisabledById));
       foreach (var element in elementsWithHandler)
       {
-        var twig = element.FieldDefinition.EnabledDisabledById;
-        if (elementMap.ContainsKey(twig))
+        var enablingFieldId = element.FieldDefinition.EnabledDisabledById;
+        if (elementMap.ContainsKey(enablingFieldId))
         {
           // Only a flag (checkbox) element of the referenced field can switch dependents.
-          var disableByControl = elementMap[twig].FirstOrDefault(e => e is GuiElementLogic);
+          var disableByControl = elementMap[enablingFieldId].FirstOrDefault(e => e is GuiElementLogic);
           if (disableByControl != null)
           {
             // Dependents start disabled until the checkbox raises Checked, whatever its current
