@@ -74,12 +74,12 @@ namespace Desktop.Common
 
       // Rows with a null id mark types the user may leave unset at this level or below; each adds
       // a null entry as a blank choice.
-      ISqlEnumerableResult un = getExecuter().Query("SELECT * FROM classification_entry_user_can_set_view WHERE permission <= :permission AND id IS NULL")
+      ISqlEnumerableResult unsettableTypes = getExecuter().Query("SELECT * FROM classification_entry_user_can_set_view WHERE permission <= :permission AND id IS NULL")
                                  .Arg("permission", (int)forPermissionLevel)
                                  .ExecuteQuery();
-      while (!un.EOF)
+      while (!unsettableTypes.EOF)
       {
-        int type = un.Get<int>("type_id");
+        int type = unsettableTypes.Get<int>("type_id");
         if (entries.ContainsKey(type))
         {
           // Inserting at index 0 keeps the blank choice ahead of the code-sorted entries.
@@ -91,7 +91,7 @@ namespace Desktop.Common
           // rather than nothing.
           entries.Add(type, new List<ClassificationEntry>(1) { null });
         }
-        un.Skip(1);
+        unsettableTypes.Skip(1);
       }
 
       return entries;
