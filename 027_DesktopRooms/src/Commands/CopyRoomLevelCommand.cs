@@ -25,7 +25,7 @@ namespace Desktop.Rooms.Commands
         private readonly IProject project;
         private readonly IRoomLevelService roomLevelService;
 
-        private readonly ICopyOrMoveRoomLevelDialogService copyOrMoveOrMoveRoomLevelDialogService;
+        private readonly ICopyOrMoveRoomLevelDialogService copyOrMoveRoomLevelDialogService;
         private readonly IWpfUtilWrapper wpfUtilWrapper;
         private readonly IMessageBoxService messageBoxService;
         
@@ -34,14 +34,14 @@ namespace Desktop.Rooms.Commands
             IUserPermission userPermission,
             IProject project,
             IRoomLevelService roomLevelService,
-            ICopyOrMoveRoomLevelDialogService copyOrMoveOrMoveRoomLevelDialogService,
+            ICopyOrMoveRoomLevelDialogService copyOrMoveRoomLevelDialogService,
             IWpfUtilWrapper wpfUtilWrapper,
             IMessageBoxService messageBoxService) : base(scope)
         {
             this.userPermission = userPermission;
             this.project = project;
             this.roomLevelService = roomLevelService;
-            this.copyOrMoveOrMoveRoomLevelDialogService = copyOrMoveOrMoveRoomLevelDialogService;
+            this.copyOrMoveRoomLevelDialogService = copyOrMoveRoomLevelDialogService;
             this.wpfUtilWrapper = wpfUtilWrapper;
             this.messageBoxService = messageBoxService;
 
@@ -68,7 +68,7 @@ namespace Desktop.Rooms.Commands
             var roomLevelSource = Scope.For<RoomLevel>().Selection.Get().FirstOrDefault();
             // A null result means the dialog was cancelled, and the copy is then skipped without
             // any message.
-            var entityTarget = copyOrMoveOrMoveRoomLevelDialogService.ShowCopyOrMoveRoomLevelDialog();
+            var entityTarget = copyOrMoveRoomLevelDialogService.ShowCopyOrMoveRoomLevelDialog();
 
             return CopyRoomLevelAsync(roomLevelSource, entityTarget, cancellationToken);
         }
