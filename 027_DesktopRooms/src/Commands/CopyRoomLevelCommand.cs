@@ -126,10 +126,10 @@ namespace Desktop.Rooms.Commands
                 }
             }
 
-            return CopyRoomRevelInternalAsync(roomLevelSource, roomLevelNumber, entityTargetRoomLevel, entityTargetProjectEntity, cancellationToken);
+            return CopyRoomLevelInternalAsync(roomLevelSource, roomLevelNumber, entityTargetRoomLevel, entityTargetProjectEntity, cancellationToken);
         }
 
-        private async Task CopyRoomRevelInternalAsync(RoomLevel roomLevelSource, string roomLevelNumber, RoomLevel entityTargetRoomLevel, ProjectEntity entityTargetProjectEntity, CancellationToken cancellationToken)
+        private async Task CopyRoomLevelInternalAsync(RoomLevel roomLevelSource, string roomLevelNumber, RoomLevel entityTargetRoomLevel, ProjectEntity entityTargetProjectEntity, CancellationToken cancellationToken)
         {
             // This placeholder only starts the Add operation; it is replaced by the stored level
             // when the target is in the open project.
