@@ -102,7 +102,7 @@ namespace Desktop.Common.Logs.LogEntryList
 
         public WindowCache? SystemDynGuiCache => systemDynGuiCache.Value;
         public WindowCache? ArticleDynGuiCache => articleDynGuiCache.Value;
-        public WindowCache? OccurrenecDynGuiCache => occurrenceDynGuiCache.Value;
+        public WindowCache? OccurrenceDynGuiCache => occurrenceDynGuiCache.Value;
         public WindowCache? RdsDynGuiCache => rdsDynGuiCache.Value;
 
         #endregion

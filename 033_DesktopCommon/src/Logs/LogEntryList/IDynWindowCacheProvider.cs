@@ -12,7 +12,7 @@ namespace Desktop.Common.Logs.LogEntryList
 
         WindowCache ArticleDynGuiCache { get; }
 
-        WindowCache OccurrenecDynGuiCache { get; }
+        WindowCache OccurrenceDynGuiCache { get; }
 
         WindowCache RdsDynGuiCache { get; }
     }
