@@ -102,7 +102,7 @@ namespace Desktop.Bimplus.Dialogs.AttributeConfigurationEditor
             {
                 if (type == BimplusAttributeConfigurationType.Room)
                 {
-                    ((BimplusRoomAttributeConfigurationManager) this.roomAttributeConfigurationManager.Value).SetConfiguration(selectedConfiguration);
+                    this.roomAttributeConfigurationManager.Value.SetConfiguration(selectedConfiguration);
                 }
             }
         }
