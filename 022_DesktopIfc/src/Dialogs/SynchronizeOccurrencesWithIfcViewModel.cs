@@ -148,8 +148,8 @@ namespace Desktop.Ifc.Dialogs
                 case FilterType.SelectedSystemComponents:
                     // Only selected occurrences that are system components feed this filter;
                     // others are ignored.
-                    IEnumerable<Occurrence> selectedTmp = scope.For<Occurrence>().Selection.Get().Where(c => c.IsSystemComponent);
-                    return reader.GetItems(SystemOccurrencesFilters.OccurrencesForSystemComponent(selectedTmp), attributes);
+                    IEnumerable<Occurrence> selectedSystemComponents = scope.For<Occurrence>().Selection.Get().Where(c => c.IsSystemComponent);
+                    return reader.GetItems(SystemOccurrencesFilters.OccurrencesForSystemComponent(selectedSystemComponents), attributes);
                 case FilterType.SelectedArticles:
                     IReadOnlyList<Article> selectedArticles = scope.For<Article>().Selection.Get();
                     return reader.GetItems(OccurrenceFilters.GetForArticles(selectedArticles), attributes);
