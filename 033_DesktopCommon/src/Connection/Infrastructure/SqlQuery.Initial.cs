@@ -158,9 +158,9 @@ namespace Desktop.Common.Connection.Infrastructure {
         /// s gives 60, and 400 s gives 600.
         /// </summary>
         private static void IncreaseCommandTimeout(IDbCommand command) {
-            var timeToAdd = command.CommandTimeout * 2;
+            var doubledTimeout = command.CommandTimeout * 2;
             var timeoutMax = (int)TimeSpan.FromMinutes(10).TotalSeconds;
-            command.CommandTimeout = Math.Min(timeToAdd, timeoutMax);
+            command.CommandTimeout = Math.Min(doubledTimeout, timeoutMax);
         }
 
         /// <summary>
