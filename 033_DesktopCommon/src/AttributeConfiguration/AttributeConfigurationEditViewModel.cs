@@ -942,8 +942,8 @@ namespace Desktop.Common.AttributeConfiguration
             // configuration.
             foreach (var attributeConfigurationElementViewModel in this.LinkedAttributes.Where(att => att.IsSelected).ToList())
             {
-                var revitAttrib = attributeConfigurationElementViewModel.Element.GaltenixAttributeDefinition;
-                var galtenixAttrib = attributeConfigurationElementViewModel.Element.ExternalAttributeDefinition;
+                var galtenixAttribute = attributeConfigurationElementViewModel.Element.GaltenixAttributeDefinition;
+                var externalAttribute = attributeConfigurationElementViewModel.Element.ExternalAttributeDefinition;
                 var isDeleted = this.elementPersister.Delete(attributeConfigurationElementViewModel.Element);
                 if (isDeleted)
                 {
@@ -951,17 +951,17 @@ namespace Desktop.Common.AttributeConfiguration
                     if (isRemoved)
                     {
                         this.LinkedAttributes.Remove(attributeConfigurationElementViewModel);
-                        if (revitAttrib != null)
+                        if (galtenixAttribute != null)
                         {
-                            this.GaltenixAttributesViewModel.TreeViewModel.ShowTreeViewItemFor(revitAttrib.StringId, true);
+                            this.GaltenixAttributesViewModel.TreeViewModel.ShowTreeViewItemFor(galtenixAttribute.StringId, true);
                         }
 
                         // An element without an external definition is treated as created from the
                         // picker side, so there is no external attribute to return to the unlinked
                         // list.
-                        if (!this.IsNewlyCreatedFromGaltenix(galtenixAttrib))
+                        if (!this.IsNewlyCreatedFromGaltenix(externalAttribute))
                         {
-                            this.ExternalAttributesNotLinked.Add(galtenixAttrib);
+                            this.ExternalAttributesNotLinked.Add(externalAttribute);
                         }
                     }
                 }
