@@ -15,8 +15,8 @@ namespace Integration.Concepts
         /// </summary>
         Synchronous = 3,
 
-        PrineDexoExternal = ToExternalApplication,
-        PrineDexoExternalSource = ToExternalApplication,
+        ToExternal = ToExternalApplication,
+        ToExternalSource = ToExternalApplication,
         Galtenix_to_External = ToExternalApplication,
         ToModel = ToExternalApplication,
         ExternalToGaltenix = ToGaltenix,

@@ -27,7 +27,7 @@ namespace Addins
             HasIfcGuidKey = WillTransferIfcGuidToGaltenix(attributeConfigurationProvider.OccurrenceConfiguration.KeyAttributeDefinition);
             // Any() yields false when no element has this direction.
             TransfersIfcGuidToGaltenix = attributeConfigurationProvider.OccurrenceConfiguration.Elements
-                .Where(e => e.Direction == AttributeConfigurationElementDirection.PrineDexoExternal)
+                .Where(e => e.Direction == AttributeConfigurationElementDirection.ToExternal)
                 .Any(WillTransferIfcGuidToGaltenix);
         }
 

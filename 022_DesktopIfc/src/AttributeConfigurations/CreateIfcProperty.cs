@@ -40,7 +40,7 @@ namespace Desktop.Ifc.AttributeConfigurations
             attributeConfigurationElement.ExternalSystemSupportsAttributeCreation = externalAttributeManager.SupportsAttributeCreation;
             // A newly created property is fed from the database, so the direction is fixed to
             // database to model.
-            attributeConfigurationElement.Direction = AttributeConfigurationElementDirection.PrineDexoExternalSource;
+            attributeConfigurationElement.Direction = AttributeConfigurationElementDirection.ToExternalSource;
             attributeConfigurationElement.ExternalAttributeDefinition = ParamDef;
 
             return attributeConfigurationElement;

@@ -191,7 +191,7 @@ namespace Integration.Concepts.Syncing
             ClearKeyValue(externalElement);
             foreach (var element in Configuration.Elements)
             {
-                if (element.Direction == AttributeConfigurationElementDirection.PrineDexoExternal &&
+                if (element.Direction == AttributeConfigurationElementDirection.ToExternal &&
                     element.ExternalAttributeDefinition != null &&
                     !element.ExternalAttributeDefinition.IsReadOnly &&
                     !PreservedExternalAttributes.Contains(element.ExternalAttributeDefinition))
@@ -388,7 +388,7 @@ namespace Integration.Concepts.Syncing
                 case AttributeConfigurationElementDirection.Synchronous:
                     directionVisualisation = "=";
                     break;
-                case AttributeConfigurationElementDirection.PrineDexoExternal:
+                case AttributeConfigurationElementDirection.ToExternal:
                     directionVisualisation = ">";
                     break;
                 case AttributeConfigurationElementDirection.ExternalToGaltenix:
@@ -487,7 +487,7 @@ namespace Integration.Concepts.Syncing
                 // when the external item already holds a non-empty value, so an existing external
                 // value fills the new item rather than being overwritten by its blank one.
                 if (newGaltenixItem &&
-                    realDirection == AttributeConfigurationElementDirection.PrineDexoExternal &&
+                    realDirection == AttributeConfigurationElementDirection.ToExternal &&
                     !element.GaltenixAttributeDefinition.IsReadOnly &&
                     externalItem != null &&
                     externalItem.GetElementValue(externalAttributeDefinition)?.Value != null &&
@@ -506,11 +506,11 @@ namespace Integration.Concepts.Syncing
                         continue;
                     }
 
-                    realDirection = AttributeConfigurationElementDirection.PrineDexoExternal;
+                    realDirection = AttributeConfigurationElementDirection.ToExternal;
                 }
                 
                 if ((realDirection == AttributeConfigurationElementDirection.ExternalToGaltenix && !updateGaltenix)
-                    || realDirection == AttributeConfigurationElementDirection.PrineDexoExternal && !updateExternalItem)
+                    || realDirection == AttributeConfigurationElementDirection.ToExternal && !updateExternalItem)
                 {
                     continue;
                 }
@@ -518,7 +518,7 @@ namespace Integration.Concepts.Syncing
                 // Read-only database attributes may only get their value on Save (for example
                 // generated ones), so when a Save is pending they are postponed until after it.
                 if (isItemDirty && 
-                    realDirection == AttributeConfigurationElementDirection.PrineDexoExternal && 
+                    realDirection == AttributeConfigurationElementDirection.ToExternal && 
                     element.GaltenixAttributeDefinition.IsReadOnly)
                 {
                     // Read only direction, skip it, we will synchronize it after
@@ -556,7 +556,7 @@ namespace Integration.Concepts.Syncing
                 if (updateExternalItem)
                 {
                     var readOnlyConfigElements = elements.Where(e =>
-                            e.Direction == AttributeConfigurationElementDirection.PrineDexoExternal &&
+                            e.Direction == AttributeConfigurationElementDirection.ToExternal &&
                             e.GaltenixAttributeDefinition.IsReadOnly).AsList();
 
                     // A freshly inserted item has not loaded the read-only attributes the database

@@ -118,7 +118,7 @@ public class AttributeConfigurationValidationTests
     [Fact]
     public void Stored_direction_numbers_keep_their_meaning_under_every_name()
     {
-        Assert.Equal(1, (int)AttributeConfigurationElementDirection.PrineDexoExternal);
+        Assert.Equal(1, (int)AttributeConfigurationElementDirection.ToExternal);
         Assert.Equal(AttributeConfigurationElementDirection.ToExternalApplication, AttributeConfigurationElementDirection.Galtenix_to_External);
         Assert.Equal(2, (int)AttributeConfigurationElementDirection.ExternalToGaltenix);
         Assert.Equal(AttributeConfigurationElementDirection.ToGaltenix, AttributeConfigurationElementDirection.FromModel);

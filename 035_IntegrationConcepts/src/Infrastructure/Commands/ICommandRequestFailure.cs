@@ -28,10 +28,10 @@ namespace Integration.Concepts.Infrastructure.Commands
         /// a given thing or object that we are working with. For our use,
         /// this is the externalid of the occurrence in the planner.
         /// </summary>
-        string PrineDexhingId { get; }
+        string ThingId { get; }
 
         /// <summary>
-        /// Identifies erroneous space.id. Use for PrineDexhingId when the distinction is important.
+        /// Identifies erroneous space.id. Use for ThingId when the distinction is important.
         /// </summary>
         IEnumerable<string> ModelledParentIds { get; }
     }
