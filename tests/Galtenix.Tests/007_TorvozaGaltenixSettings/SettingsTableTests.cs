@@ -16,7 +16,7 @@ using Xunit;
 namespace Galtenix.Tests.TorvozaGaltenixSettings;
 
 /// <summary>
-/// J137, the settings editor's table: rows go through the legacy query API (QueryLegacy), which takes
+/// The settings editor's table: rows go through the legacy query API (QueryLegacy), which takes
 /// its executer from the program's container, so this runs in the legacy query tests' collection.
 /// </summary>
 [Collection("VoQueryLegacyTests")]

@@ -16,7 +16,7 @@ using ModelDiagram = Torvoza.Galtenix.Graph.Model.Diagram;
 namespace Galtenix.Tests.GraphViewModel;
 
 /// <summary>
-/// J142: rooms and levels drawn with the planner's tools belong to the model diagram, and a room's
+/// Rooms and levels drawn with the planner's tools belong to the model diagram, and a room's
 /// requirement menu offers to draw a requirement only while both its ends are drawn and it is not,
 /// and to take it off the diagram once it is drawn; a read-only planner offers no menu.
 /// </summary>

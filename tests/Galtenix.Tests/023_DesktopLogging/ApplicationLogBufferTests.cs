@@ -6,7 +6,6 @@ namespace Galtenix.Tests.DesktopLogging;
 
 public class ApplicationLogBufferTests
 {
-    // J132
     [Fact]
     public void Keeps_the_newest_entries_up_to_its_capacity_with_the_action_apart_from_the_properties()
     {

@@ -10,7 +10,7 @@ using Xunit;
 namespace Galtenix.Tests.TorvozaGaltenixClasses;
 
 /// <summary>
-/// J045: a child article (article.parent_id) shows in its picture window (013 PictureWindow reads Article.Images) the
+/// A child article (article.parent_id) shows in its picture window (013 PictureWindow reads Article.Images) the
 /// pictures of every article above it, read-only and first, then its own; it is a descendant of each of them.
 /// </summary>
 [Collection("VoQueryLegacyTests")]

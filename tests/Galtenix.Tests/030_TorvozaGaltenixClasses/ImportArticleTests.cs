@@ -11,7 +11,7 @@ using Xunit;
 namespace Galtenix.Tests.TorvozaGaltenixClasses;
 
 /// <summary>
-/// J049: an article read from an import (ImportArticle; no importer window of the first commit makes
+/// An article read from an import (ImportArticle; no importer window of the first commit makes
 /// one) is inserted on its level under its running number, with empty texts stored as null, once.
 /// </summary>
 [Collection("VoQueryLegacyTests")]

@@ -7,7 +7,7 @@ using Xunit;
 namespace Galtenix.Tests.TorvozaGaltenixClasses;
 
 /// <summary>
-/// J131: the Excel importers (013 ExcelUpdaterDialog.DoActions and its 029 subclasses, e.g. the
+/// The Excel importers (013 ExcelUpdaterDialog.DoActions and its 029 subclasses, e.g. the
 /// room-template update the client's legacy-dialog listener opens) log each sheet row through the
 /// logger their CreateMsgLogger gives, then show it with ShowMessages: a summary box when the run
 /// was clean, else the warning box and the full text log (GetWarningMessage) in a temp file opened

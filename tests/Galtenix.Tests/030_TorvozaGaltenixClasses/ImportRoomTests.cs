@@ -15,7 +15,7 @@ namespace Galtenix.Tests.TorvozaGaltenixClasses;
 [Collection("VoQueryLegacyTests")]
 public class ImportRoomTests
 {
-    // J037: a room read from the import is written with its queued measurement in one save.
+    // A room read from the import is written with its queued measurement in one save.
     [Fact]
     public void An_imported_room_is_inserted_on_its_level_together_with_its_queued_measurement()
     {

@@ -9,7 +9,7 @@ using Xunit;
 namespace Galtenix.Tests.TorvozaGaltenixClasses;
 
 /// <summary>
-/// J037: the values the room import writes through the room: its named programmed areas (sqm_name, room_sqm; Room.SetSqm) and
+/// The values the room import writes through the room: its named programmed areas (sqm_name, room_sqm; Room.SetSqm) and
 /// its descriptions (room_description; RoomDescriptionImportAttribute through AbstractRoom.Get/SetRoomDescription).
 /// </summary>
 [Collection("VoQueryLegacyTests")]

@@ -33,7 +33,7 @@ public class RoomLevelTreeTests
         Assert.Same(building, floor.Parent);
     }
 
-    // J040: the gross/net area tree (GrossNetAreaManager; nothing in the first commit creates it).
+    // The gross/net area tree (GrossNetAreaManager; nothing in the first commit creates it).
     [Fact]
     public void A_planned_net_area_set_on_levels_is_summed_into_their_parent()
     {

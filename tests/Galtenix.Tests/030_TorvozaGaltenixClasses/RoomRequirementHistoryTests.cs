@@ -10,7 +10,7 @@ using Xunit;
 namespace Galtenix.Tests.TorvozaGaltenixClasses;
 
 /// <summary>
-/// J030: a room's requirement values as of a past day (RFPFieldHistoryDataManager over get_rfp2(room, day)): the database logs
+/// A room's requirement values as of a past day (RFPFieldHistoryDataManager over get_rfp2(room, day)): the database logs
 /// each change of a room's value (log_rfp_data_room), and the day's values are the current ones taken back over the later
 /// changes; a value first given later is not there. (Nothing in the first commit creates the manager.) The room's last
 /// change of its requirements is the log's newest entry.

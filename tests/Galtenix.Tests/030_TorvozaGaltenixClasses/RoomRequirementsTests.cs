@@ -12,7 +12,7 @@ using PermissionLevel = Domain.PermissionLevel;
 namespace Galtenix.Tests.TorvozaGaltenixClasses;
 
 /// <summary>
-/// A room's requirements (J028) and surface finishes (J029) on a room of the legacy project: copied
+/// A room's requirements and surface finishes on a room of the legacy project: copied
 /// from a template, a template's, derived from one or its own, and taken away again by an admin
 /// only. (The room list's menus that call these stand in no file.)
 /// </summary>

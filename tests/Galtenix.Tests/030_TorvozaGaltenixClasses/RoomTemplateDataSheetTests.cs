@@ -10,7 +10,7 @@ using Xunit;
 namespace Galtenix.Tests.TorvozaGaltenixClasses;
 
 /// <summary>
-/// J035: the room-template Excel update (029 RoomTemplateExcelUpdaterDialog) reads a template's data sheet
+/// The room-template Excel update (029 RoomTemplateExcelUpdaterDialog) reads a template's data sheet
 /// through StdRFPFieldDataManager (get_rfp2): the template's own values, and its zone's values read-only.
 /// </summary>
 [Collection("VoQueryLegacyTests")]

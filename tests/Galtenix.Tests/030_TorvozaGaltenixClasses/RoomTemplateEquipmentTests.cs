@@ -10,7 +10,7 @@ using Xunit;
 namespace Galtenix.Tests.TorvozaGaltenixClasses;
 
 /// <summary>
-/// J036: the template equipment Excel update (029 StandardRoomEquipmentExcelImportDialog.FindOccurrence) matches
+/// The template equipment Excel update (029 StandardRoomEquipmentExcelImportDialog.FindOccurrence) matches
 /// rows against a template's occurrences as StandardRoom reads them through article_occurence: each of the
 /// template's articles on its list, its sub-articles read-only under it, and none for another list.
 /// </summary>

@@ -13,7 +13,7 @@ using User = Domain.User;
 namespace Galtenix.Tests.TorvozaGaltenixClasses;
 
 /// <summary>
-/// J020: a room search saved from the room search window (AbstractSearchViewWindow.SaveFilter) is listed
+/// A room search saved from the room search window (AbstractSearchViewWindow.SaveFilter) is listed
 /// by the project's room manager with its condition, and gone after DeleteFilter's delete of the listed one.
 /// </summary>
 [Collection("VoQueryLegacyTests")]

@@ -12,7 +12,7 @@ using PermissionLevel = Domain.PermissionLevel;
 namespace Galtenix.Tests.TorvozaGaltenixClasses;
 
 /// <summary>
-/// J045: an article's sub-articles on the legacy project (Article.CreateOccurrence, SubArticles and
+/// An article's sub-articles on the legacy project (Article.CreateOccurrence, SubArticles and
 /// SubArticleOccurrence.Save; 042's make-child command is out): a sub-article is linked with its
 /// quantity, listed with it, its quantity changed, and unlinked.
 /// </summary>

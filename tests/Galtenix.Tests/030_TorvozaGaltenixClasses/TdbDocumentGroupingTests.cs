@@ -10,7 +10,7 @@ using Xunit;
 namespace Galtenix.Tests.TorvozaGaltenixClasses;
 
 /// <summary>
-/// J063: the TDB document tree's groupings (TdbFolderAndMetaFolderTreeWindow: by contract, system and TFM type; nothing
+/// The TDB document tree's groupings (TdbFolderAndMetaFolderTreeWindow: by contract, system and TFM type; nothing
 /// in the first commit creates that window): a grouping level built the way the tree builds it counts the documented
 /// items of each type, and a grouping node lists the documents of the systems and components within its limits
 /// (a component's documents being its own and its standard component's).

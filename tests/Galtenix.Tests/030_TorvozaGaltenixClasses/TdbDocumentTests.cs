@@ -11,7 +11,7 @@ using Xunit;
 namespace Galtenix.Tests.TorvozaGaltenixClasses;
 
 /// <summary>
-/// J063: a system's documents as the TDB view's file list reads them (TdbSystem.GetFiles) on the project the
+/// A system's documents as the TDB view's file list reads them (TdbSystem.GetFiles) on the project the
 /// program opens: each with its contract and who uploaded it.
 /// </summary>
 [Collection("VoQueryLegacyTests")]

@@ -12,10 +12,10 @@ using Xunit;
 namespace Galtenix.Tests.TorvozaGaltenixClasses;
 
 /// <summary>
-/// J056, J057's log and J059 through the project's TdbManager and TDB records as the program sets them up. J056: the TDB view's list of a system classification chosen in its tree (TdbViewWindow.FillListFromClassification)
+/// The TDB view's list of a system classification chosen in its tree (TdbViewWindow.FillListFromClassification)
 /// through the project's TdbManager as the program sets it up: the classification's systems, with the
 /// recursive choice those of the classifications below it, kept by the tree's system-number filter, and the
-/// components of those systems. J059: copying a specification (a component's as it shows it: its own values
+/// components of those systems. Copying a specification (a component's as it shows it: its own values
 /// over its standard component's) to another component or into a standard component.
 /// </summary>
 [Collection("VoQueryLegacyTests")]
@@ -90,7 +90,7 @@ public class TdbListAndSpecificationTests
     }
 
     /// <summary>
-    /// J057's log (the TDB tab window's log button: the Midafen log view of a component): the component's own
+    /// A component's log (the TDB tab window's log button: the Midafen log view of a component): the component's own
     /// log entries and its standard component's entries of values the component does not set itself.
     /// </summary>
     [Fact]
@@ -127,7 +127,7 @@ public class TdbListAndSpecificationTests
         }
     }
 
-    /// <summary>J057's component log of the whole project (the Midafen log view with no item chosen, its component log ticked) lists the project's components' entries and not another project's.</summary>
+    /// <summary>The component log of the whole project (the Midafen log view with no item chosen, its component log ticked) lists the project's components' entries and not another project's.</summary>
     [Fact]
     public void The_projects_component_log_leaves_out_another_projects_components()
     {

@@ -11,7 +11,7 @@ using Xunit;
 namespace Galtenix.Tests.TorvozaGaltenixClasses;
 
 /// <summary>
-/// J069: the tender's choose-occurrences dialog (TenderAOWin.AddMenuCommand) lists Tender.OccurrencesToPurchase, the room
+/// The tender's choose-occurrences dialog (TenderAOWin.AddMenuCommand) lists Tender.OccurrencesToPurchase, the room
 /// occurrences of its group's articles whose priority the tender takes, and moves the rows chosen into the tender
 /// (SaveForPurchase); what is left of an occurrence stays to be chosen.
 /// </summary>

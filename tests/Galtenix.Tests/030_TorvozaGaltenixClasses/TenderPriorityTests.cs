@@ -11,7 +11,7 @@ using Xunit;
 namespace Galtenix.Tests.TorvozaGaltenixClasses;
 
 /// <summary>
-/// J069: the tender choose-occurrences dialog (TenderAOWin) shows per article priority how the tender takes it
+/// The tender choose-occurrences dialog (TenderAOWin) shows per article priority how the tender takes it
 /// and stores the changed types through Tender.Priorities: a type set is kept, one cleared is taken away.
 /// </summary>
 [Collection("VoQueryLegacyTests")]

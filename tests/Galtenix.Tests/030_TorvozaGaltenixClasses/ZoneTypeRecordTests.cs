@@ -11,7 +11,7 @@ using User = Domain.User;
 
 namespace Galtenix.Tests.TorvozaGaltenixClasses;
 
-/// <summary>J033: zone types. The legacy records query through the program's container, which other tests configure too.</summary>
+/// <summary>Zone types. The legacy records query through the program's container, which other tests configure too.</summary>
 [Collection("VoQueryLegacyTests")]
 public class ZoneTypeRecordTests
 {

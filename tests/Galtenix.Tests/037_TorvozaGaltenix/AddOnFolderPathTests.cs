@@ -6,7 +6,7 @@ using Xunit;
 namespace Galtenix.Tests.TorvozaGaltenix;
 
 /// <summary>
-/// J144: where the installer puts the add-in for an ArchiCAD installation (the registry's add-on
+/// Where the installer puts the add-in for an ArchiCAD installation (the registry's add-on
 /// folder, else the home folder's add-on folder under the installation's localised name).
 /// </summary>
 public class AddOnFolderPathTests

@@ -46,7 +46,7 @@ public sealed class ProjectBaseTests : IDisposable
     }
 
     /// <summary>
-    /// J140: a database preference is written once (inserted, then updated) and read by every project opened
+    /// A database preference is written once (inserted, then updated) and read by every project opened
     /// after it; a preference without a value gives its default value.
     /// </summary>
     [Fact]

@@ -12,7 +12,7 @@ using Xunit;
 namespace Galtenix.Tests.TorvozaGaltenix;
 
 /// <summary>
-/// J006, the direct database login: it connects as the user, loads the user's rights, the
+/// The direct database login: it connects as the user, loads the user's rights, the
 /// application data and the projects the user may see, and only then makes the connection the
 /// current one. The server is named with the test database's port (host:port), as a setting would.
 /// It changes the legacy statics (current connection, kill switch), so it runs in their collection.

@@ -9,7 +9,7 @@ using Xunit;
 namespace Galtenix.Tests.TorvozaGaltenixArchiCAD;
 
 /// <summary>
-/// J098: the add-in shuts down (its exit procedure, registered when ArchiCAD hands over the
+/// The add-in shuts down (its exit procedure, registered when ArchiCAD hands over the
 /// bridge) by logging out and raising an add-on error that the error handler lets pass without a
 /// message.
 /// </summary>

@@ -7,7 +7,7 @@ using Xunit;
 namespace Galtenix.Tests.TorvozaGaltenixArchiCAD;
 
 /// <summary>
-/// J098: the add-in, loaded by ArchiCAD (the stand-in) with its container's bindings, logs in from
+/// The add-in, loaded by ArchiCAD (the stand-in) with its container's bindings, logs in from
 /// its login panel (028 LoginViewModel) through the host application's login; ArchiCAD asks the
 /// add-in whether it is logged in and logs it out, which closes the project for the sync log.
 /// </summary>

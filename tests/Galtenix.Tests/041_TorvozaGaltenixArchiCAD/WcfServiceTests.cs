@@ -29,7 +29,7 @@ using Room = Domain.Room;
 namespace Galtenix.Tests.TorvozaGaltenixArchiCAD;
 
 /// <summary>
-/// J112, J150: the client selects a room in running ArchiCAD. The add-in's handler, started as the
+/// The client selects a room in running ArchiCAD. The add-in's handler, started as the
 /// bridge starts it, serves the client's calls on the named pipe the client uses (033's address);
 /// its WcfService reads the room through the legacy query API and queues the zone selection for
 /// ArchiCAD's thread (the ArchiCAD stand-in).
@@ -154,7 +154,7 @@ public sealed class WcfServiceTests
 
     private static int Insert(NpgsqlTestExecuter executer, string sql, ParamDictionary parameters = null) => Convert.ToInt32(executer.ExecuteScalar(sql, parameters ?? new ParamDictionary()));
 
-    /// <summary>J097, J150: once ArchiCAD has unloaded the add-in, the client finds no selection service.</summary>
+    /// <summary>Once ArchiCAD has unloaded the add-in, the client finds no selection service.</summary>
     [Fact]
     public void After_ArchiCAD_unloads_the_add_in_the_client_finds_no_selection_service()
     {
@@ -164,7 +164,7 @@ public sealed class WcfServiceTests
     }
 
     /// <summary>
-    /// J101: ArchiCAD's user opens the room data sheet of the selected zone; the add-in asks for the
+    /// ArchiCAD's user opens the room data sheet of the selected zone; the add-in asks for the
     /// room dialog of the zone's room, and the client's dialog listener the add-in started loads that
     /// room and hands it on to the room dialog (a WPF window: here the test takes it in its place).
     /// </summary>
@@ -195,7 +195,7 @@ public sealed class WcfServiceTests
     }
 
     /// <summary>
-    /// J108: ArchiCAD's user opens the zone configuration editor, and on a selected object the
+    /// ArchiCAD's user opens the zone configuration editor, and on a selected object the
     /// object configuration editor: the add-in asks for the editor's window (034
     /// AttributeConfigurationEditWindow), which is WPF, so on Linux ArchiCAD gets its message.
     /// </summary>
@@ -281,7 +281,7 @@ public sealed class WcfServiceTests
     }
 
     /// <summary>
-    /// J112, J108: zones are found by the configuration last chosen (the user's preference), else
+    /// Zones are found by the configuration last chosen (the user's preference), else
     /// by the stored default; with none stored by the built-in one, which maps nothing, so the
     /// client's selection is refused with a message and nothing is queued for ArchiCAD.
     /// </summary>
