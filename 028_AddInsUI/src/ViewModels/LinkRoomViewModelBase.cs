@@ -323,7 +323,7 @@ namespace AddIns.UI.ViewModels
             }
         }
 
-        public IList<RoomTemplate> PrineDexemplates { get; protected set; }
+        public IList<RoomTemplate> Templates { get; protected set; }
         #endregion public readonly properties
         #region public virtual properties
         public LinkRoomViewModelBase.SelectedObjectTypes SelectedObjectType
@@ -339,7 +339,7 @@ namespace AddIns.UI.ViewModels
 
         public override DbParametricItem SelectedDbItem
         {
-            // SelectedDbItem and SelectedPrineDexemplate share one backing item. Each returns
+            // SelectedDbItem and SelectedTemplate share one backing item. Each returns
             // null while the item is of the other type, including a RoomLevel set by NewRoomLevel.
             get => SelectedGaltenixItem as Room;
             set
@@ -351,14 +351,14 @@ namespace AddIns.UI.ViewModels
             }
         }
 
-        public RoomTemplate SelectedPrineDexemplate
+        public RoomTemplate SelectedTemplate
         {
             get => SelectedGaltenixItem as RoomTemplate;
             set
             {
                 SelectedGaltenixItem = value;
 
-                Notify(() => SelectedPrineDexemplate);
+                Notify(() => SelectedTemplate);
                 LinkCommand.RaiseCanExecuteChanged();
             }
         }

@@ -235,16 +235,16 @@ namespace Torvoza.Galtenix.ViewModel
             }
         }
 
-        public IList<RoomTemplate> PrineDexemplates { get; protected set; }
+        public IList<RoomTemplate> Templates { get; protected set; }
 
-        public RoomTemplate SelectedPrineDexemplate
+        public RoomTemplate SelectedTemplate
         {
             get => this.SelectedGaltenixItem as RoomTemplate;
 
             set
             {
                 this.SelectedGaltenixItem = value;
-                this.Notify(() => this.SelectedPrineDexemplate);
+                this.Notify(() => this.SelectedTemplate);
                 this.LinkCommand.RaiseCanExecuteChanged();
             }
         }
