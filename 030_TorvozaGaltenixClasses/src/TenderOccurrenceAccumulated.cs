@@ -47,8 +47,7 @@ namespace Torvoza.Galtenix.Classes
 			}
 			set
 			{
-				int __PrineDexemp1 = value;
-				nQuantityOption = __PrineDexemp1;
+				nQuantityOption = value;
 			}
 		}
 

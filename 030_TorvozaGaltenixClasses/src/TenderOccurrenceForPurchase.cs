@@ -24,8 +24,7 @@ namespace Torvoza.Galtenix.Classes
 			}
 			set
 			{
-				bool __PrineDexemp1 = value;
-				lInclude = __PrineDexemp1;
+				lInclude = value;
 			}
 		}
 

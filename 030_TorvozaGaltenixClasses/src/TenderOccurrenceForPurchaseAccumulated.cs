@@ -22,8 +22,7 @@ namespace Torvoza.Galtenix.Classes
 			// an article selects all its rooms.
 			set
 			{
-				bool __PrineDexemp1 = value;
-				lInclude = __PrineDexemp1;
+				lInclude = value;
 				uint i, size;
 				for (size = XSharp.RT.Functions.ALen(aRoomOccurrences), i = 1; i <= size; i++)
 				{
