@@ -150,7 +150,7 @@ namespace Torvoza.Galtenix.Classes
             {
                 // Uses the fields directly without MakeValid and needs oSupplier to be set; a null
                 // supplier throws here, unlike SupplierName.
-                return (System.String)(this.cNo + " - " + this.cName + " / " + this.oSupplier.Name);
+                return this.cNo + " - " + this.cName + " / " + this.oSupplier.Name;
             }
         }
 
@@ -412,7 +412,7 @@ namespace Torvoza.Galtenix.Classes
         {
             get
             {
-                return (Offer)this.oOffer;
+                return this.oOffer;
             }
             set
             {
@@ -435,7 +435,7 @@ namespace Torvoza.Galtenix.Classes
         {
             get
             {
-                return (System.String)("Tender" + XSharp.RT.Functions.AsString((__Usual)this.nParentID));
+                return "Tender" + XSharp.RT.Functions.AsString((__Usual)this.nParentID);
             }
         }
 
@@ -443,7 +443,7 @@ namespace Torvoza.Galtenix.Classes
         {
             get
             {
-                return (System.String)("Agreement" + XSharp.RT.Functions.AsString((__Usual)this.nID));
+                return "Agreement" + XSharp.RT.Functions.AsString((__Usual)this.nID);
             }
         }
 
@@ -528,7 +528,7 @@ namespace Torvoza.Galtenix.Classes
                 // Returns an empty string when no supplier is set.
                 if (!XSharp.RT.Functions.Empty((object)oSupplier))
                 {
-                    return (System.String)this.oSupplier.Name;
+                    return this.oSupplier.Name;
                 }
                 else
                 {
@@ -609,7 +609,7 @@ namespace Torvoza.Galtenix.Classes
             var files = new __Array(new __Usual[] { });
             AgreementFile oAgreementFile;
 
-            FileServiceManager fm = ((Project)this.oProject).FileServiceManager;
+            FileServiceManager fm = this.oProject.FileServiceManager;
 
             SQLQuery query = new SQLQuery("SELECT * FROM agreement_file JOIN agreement_file_map USING (fileid) LEFT JOIN users u ON (uploaded_by=u.username) WHERE agreement_id = ? ORDER BY document_name", new __Array(new __Usual[] { this.nID }), false);
 
@@ -759,11 +759,11 @@ namespace Torvoza.Galtenix.Classes
         [XSharp.Internal.ClipperCallingConvention(new string[] { })]
         public override FileRecord NewFile(params __Usual[] args)
         {
-            FileServiceManager fm = ((Project)this.oProject).FileServiceManager;
+            FileServiceManager fm = this.oProject.FileServiceManager;
             // Id 0 marks a file not yet stored.
             AgreementFile oFile = new AgreementFile(0, this, oProject);
             oFile.FileServiceManager = fm;
-            return (FileRecord)oFile;
+            return oFile;
         }
 
         /// <summary>

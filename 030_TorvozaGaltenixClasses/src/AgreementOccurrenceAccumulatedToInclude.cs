@@ -191,7 +191,7 @@ namespace Torvoza.Galtenix.Classes
                 if (!Functions.Empty(this.AlternativeTo))
                 { // Check all other alternatives: set Include to FALSE of AgreementOccurrenceForPurchase items with equal IDs (~replace_include)
                     oAOA = this.AlternativeTo; // The master alternative item
-                    aAlt = (XSharp.__Array) XSharp.RT.Functions.ACloneShallow(oAOA.AlternativeChildren); // All alternatives
+                    aAlt = XSharp.RT.Functions.ACloneShallow(oAOA.AlternativeChildren); // All alternatives
                     XSharp.RT.Functions.AAdd(aAlt, oAOA);
                 } // List of alternatives is set, also check other processes of this alternative
                 else if (!Functions.Empty(this.AlternativeChildren))

@@ -67,7 +67,7 @@ namespace Torvoza.Galtenix.Classes
             }
             // The tree item and the Article are both built from the same row; the Article is given
             // the query so it can read its own columns.
-            oItem = new ArticleLevelItem(oQuery.FieldGetByName("article_id"), Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("name")), __Usual.op_Implicit((object)oProject), Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("level_id")));
+            oItem = new ArticleLevelItem(oQuery.FieldGetByName("article_id"), Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("name")), __Usual.op_Implicit(oProject), Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("level_id")));
             oArticle = new Article((int)oQuery.FieldGetByName("article_id"), oProject, oQuery, true);
             oItem.Article = oArticle;
             return oItem;

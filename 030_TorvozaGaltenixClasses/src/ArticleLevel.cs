@@ -230,14 +230,14 @@ namespace Torvoza.Galtenix.Classes
                 // The id is taken from the sequence before the insert, so nID is known for the
                 // INSERT and for children.
                 oQuery = new SQLQuery("SELECT nextval(?)", new __Array(new __Usual[] { "article_func_structure_id_seq" }));
-                if (!((QueryLegacyResult)oQuery).Success) 
+                if (!oQuery.Success) 
                 {
-                    ((QueryLegacyResult)oQuery).Close();
+                    oQuery.Close();
                     return false;
 
                 }
                 nID = Library_XSharp.Functions.FromDBToInt(oQuery.FieldGet(1));
-                ((QueryLegacyResult)oQuery).Close();
+                oQuery.Close();
                 // view_type is not part of the insert; it is only written by a later UPDATE.
                 oQuery = new SQLQuery("INSERT INTO article_func_structure (level_id, no, name, parent) VALUES (?,?,?,?)", 
                     new __Array(new __Usual[] { nID, cNumber, cName, nParentID }), new __Array(new __Usual[] { false, true, true, true }));
@@ -262,16 +262,16 @@ namespace Torvoza.Galtenix.Classes
 
 
             // Flags are cleared only on success, so a failed save is tried again on the next call.
-            if (((QueryLegacyResult)oQuery).Success)
+            if (oQuery.Success)
             {
                 lNew = false;
                 lDeleted = false;
                 lHasChanged = false;
-                ((QueryLegacyResult)oQuery).Close();
+                oQuery.Close();
                 return true;
             }
 
-            ((QueryLegacyResult)oQuery).Close();
+            oQuery.Close();
             return false;
 
         } // Save

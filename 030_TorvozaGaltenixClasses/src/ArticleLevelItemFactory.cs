@@ -65,7 +65,7 @@ namespace Torvoza.Galtenix.Classes
                 return null;
             }
             ArticleLevel oLevel = new ArticleLevel(oQuery.FieldGetByName("level_id"), Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("name")),
-                __Usual.op_Implicit((object)this.oProject), XSharp.Core.Functions.AllTrim(Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("no"))), Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("parent")),
+                __Usual.op_Implicit(this.oProject), XSharp.Core.Functions.AllTrim(Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("no"))), Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("parent")),
                 oQuery.FieldGetByName("no_articles"));
             // Load reads number, parent, count and view type again from the same row, and it is
             // the only place view_type is set.

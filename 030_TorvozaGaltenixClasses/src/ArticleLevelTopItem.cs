@@ -57,7 +57,7 @@ namespace Torvoza.Galtenix.Classes
                 {
                     // With no level names the box is shown each time the menu is built, and the
                     // menu comes back empty.
-                    Library_XSharp.Functions.InformationBox("No levels defined", "System administrator needs to define article levels", (Window)null);
+                    Library_XSharp.Functions.InformationBox("No levels defined", "System administrator needs to define article levels", null);
                 }
 
                 return aRetArr;

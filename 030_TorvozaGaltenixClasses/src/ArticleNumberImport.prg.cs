@@ -25,7 +25,7 @@ namespace Torvoza.Galtenix.Classes
             int      nPos;
             #pragma warning restore 219
             oArticle = (ImportArticle) oItem;
-            cLevelSep = Frontend.Infrastructure.Preferences.UserPreferenceServiceExtensions.GetPreferenceValue((Frontend.Infrastructure.Preferences.IUserPreferenceService)oProject.AppData, "func_no_article_levels_article_seperator", ".");
+            cLevelSep = Frontend.Infrastructure.Preferences.UserPreferenceServiceExtensions.GetPreferenceValue(oProject.AppData, "func_no_article_levels_article_seperator", ".");
             
             // The run number is everything after the last separator. Example: "12.34.005" with "."
             // gives "005", length 3.
@@ -41,7 +41,7 @@ namespace Torvoza.Galtenix.Classes
             
             // The configured length is a preference string turned into a number before the
             // compare.
-            if (XSharp.__Usual.__InexactNotEquals(cRunno.Length, Functions.Val(Frontend.Infrastructure.Preferences.UserPreferenceServiceExtensions.GetPreferenceValue((Frontend.Infrastructure.Preferences.IUserPreferenceService)oProject.AppData, "func_no_article_run_no_length"))))
+            if (XSharp.__Usual.__InexactNotEquals(cRunno.Length, Functions.Val(Frontend.Infrastructure.Preferences.UserPreferenceServiceExtensions.GetPreferenceValue(oProject.AppData, "func_no_article_run_no_length"))))
             {
                 oLogger.LogErrCol(this,"Wrong serial number length: "+ Functions.AsString(cValue));
                 return false;

@@ -284,7 +284,7 @@ namespace Torvoza.Galtenix.Classes
 
 			// Rows are sorted by type position first, so all statuses of one type come together
 			// and can be grouped in a single pass.
-			oQuery = new SQLQuery("SELECT * FROM consignation_order_status_option o JOIN consignation_order_status_type t USING (type) ORDER BY t.position, o.position", (__Array)null, false);
+			oQuery = new SQLQuery("SELECT * FROM consignation_order_status_option o JOIN consignation_order_status_type t USING (type) ORDER BY t.position, o.position", null, false);
 			if (oQuery.Success)
 			{
 				while (!oQuery.EOF)

@@ -46,7 +46,7 @@ namespace Torvoza.Galtenix.Classes
 				var groupElementCache = value;
 				// An empty cache element clears all three parts, so the record is saved with empty
 				// element numbers.
-				if (Empty((object)groupElementCache))
+				if (Empty(groupElementCache))
 				{
 					cFlagNo = (cGroupNo = (cGroupElementNo = ""));
 					return;

@@ -29,14 +29,14 @@ namespace Torvoza.Galtenix.Classes
 		{
 			get
 			{
-				return ((DynDataCache)(DynDataCache)oField.GroupElement.Group.Flag).Name;
+				return oField.GroupElement.Group.Flag.Name;
 			}
 		}
 		public virtual string FlagNo
 		{
 			get
 			{
-				return ((DynDataCache)(DynDataCache)oField.GroupElement.Group.Flag).No;
+				return oField.GroupElement.Group.Flag.No;
 			}
 		}
 		/// <summary>
@@ -54,9 +54,9 @@ namespace Torvoza.Galtenix.Classes
 				string cGroupElementLabel = "";
 				string cFieldLabel = "";
 				// IF FLAG-LABELS HAS A : char REMOVE THE CHAR - E.G Infrastructure:Location
-				cFlagLabel = XSharp.RT.Functions.StrTran(XSharp.Core.Functions.AllTrim(((DynDataCache)(DynDataCache)oField.GroupElement.Group.Flag).Label), ":", "");
-				cGroupLabel = XSharp.RT.Functions.StrTran(XSharp.Core.Functions.AllTrim(((DynDataCache)oField.GroupElement.Group).Label), ":", "");
-				cGroupElementLabel = XSharp.RT.Functions.StrTran(XSharp.Core.Functions.AllTrim(((DynDataCache)oField.GroupElement).Label), ":", "");
+				cFlagLabel = XSharp.RT.Functions.StrTran(XSharp.Core.Functions.AllTrim(oField.GroupElement.Group.Flag.Label), ":", "");
+				cGroupLabel = XSharp.RT.Functions.StrTran(XSharp.Core.Functions.AllTrim(oField.GroupElement.Group.Label), ":", "");
+				cGroupElementLabel = XSharp.RT.Functions.StrTran(XSharp.Core.Functions.AllTrim(oField.GroupElement.Label), ":", "");
 				cFieldLabel = XSharp.RT.Functions.StrTran(XSharp.Core.Functions.AllTrim(oField.LabelWithPostfix), ":", "");
 				// LABEL of the data that the current Dynamic data's field creates
 				cLabel = cFlagLabel;

@@ -806,7 +806,7 @@ namespace Torvoza.Galtenix.Classes
 			{
 				// The room is built without its own query and is filled only from the joined
 				// columns.
-				this.oRoom = new Room((int)oQuery.FieldGetByName("room_id"), this.oProject, (SQLQuery)null, false);
+				this.oRoom = new Room((int)oQuery.FieldGetByName("room_id"), this.oProject, null, false);
 				this.oRoom.RoomFunctionNumber = FromDBToString(oQuery.FieldGetByName("room_func_no"));
 				this.oRoom.Name = FromDBToString(oQuery.FieldGetByName("room_name"));
 				this.oRoom.ArcitectNumber = FromDBToString(oQuery.FieldGetByName("arcitect_no"));
@@ -816,7 +816,7 @@ namespace Torvoza.Galtenix.Classes
 			{
 				// The article is likewise filled only from the joined columns: number, name and
 				// price.
-				this.oArticle = new Article((int)oQuery.FieldGetByName("article_id"), this.oProject, (SQLQuery)null, false);
+				this.oArticle = new Article((int)oQuery.FieldGetByName("article_id"), this.oProject, null, false);
 				this.oArticle.ArticleNumber = FromDBToString(oQuery.FieldGetByName("article_func_no"));
 				this.oArticle.Name = FromDBToString(oQuery.FieldGetByName("to_article_name"));
 				this.oArticle.Price = (double)FromDBToFloat(oQuery.FieldGetByName("to_article_price"));

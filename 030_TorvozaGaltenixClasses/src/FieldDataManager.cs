@@ -50,7 +50,7 @@ namespace Torvoza.Galtenix.Classes {
       // the database.
       aDynamicFieldData = new Array();
       lDataLoaded = false;
-      oItem = (DBItem)value;
+      oItem = value;
     } }
 
     public virtual Boolean HasItem() {
@@ -301,7 +301,7 @@ namespace Torvoza.Galtenix.Classes {
             oFieldData = (DynamicFieldData)aFlagFields[(Int32)nJ - 1];
             // Each field is saved even after an earlier failure. Only the combined result records
             // that failure.
-            lSuccess = (bool)((bool)oFieldData.Save() && lSuccess);
+            lSuccess = oFieldData.Save() && lSuccess;
           }
         }
       }

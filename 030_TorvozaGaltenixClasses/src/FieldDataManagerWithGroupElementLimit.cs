@@ -17,7 +17,7 @@ namespace Torvoza.Galtenix.Classes {
     /// </summary>
     public virtual Domain.DynGui.GroupElementCache LimitToGroupElementCache { set {
       lDataLoaded = false;
-      oLimitToElement = (Domain.DynGui.GroupElementCache)value;
+      oLimitToElement = value;
     } }
   }
 }

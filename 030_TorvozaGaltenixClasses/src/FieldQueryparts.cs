@@ -74,8 +74,8 @@ namespace Torvoza.Galtenix.Classes
         {
             global::XSharp.RT.Functions.AAdd(this.aFieldCaches, oFieldCache);
             global::XSharp.RT.Functions.AAdd(this.aSelectAs, cSelectAs);
-            this.cSelect = (string)(this.cSelect + cSelect);
-            this.cJoin = (string)(this.cJoin + cJoin);
+            this.cSelect = this.cSelect + cSelect;
+            this.cJoin = this.cJoin + cJoin;
         }
     }
 }

@@ -363,7 +363,7 @@ namespace Torvoza.Galtenix.Classes
             cTmpFileName = this._GetTmpFileName(new __Usual[0]);
             // Unless forced, a file already in the temp cache is reused without asking the service
             // again.
-            if (!lForce && (bool)new FileSpec(cTmpFileName).Find())
+            if (!lForce && new FileSpec(cTmpFileName).Find())
                 return cTmpFileName;
 
             oProgressDialog = new FileRecordProgressDialog(new __Usual[] { __Usual._NIL, (__Usual)350, (__Usual)100 });
@@ -600,7 +600,7 @@ namespace Torvoza.Galtenix.Classes
                 // the viewer do not change the cache.
                 Win.Functions.SetFileAttributes(new __Psz(pszFileName),1u);
                 // ShellExecute reports success with values above 32; 32 or below is an error code.
-                if ((nuint)(nint)Win.Functions.ShellExecute((void*)System.IntPtr.Zero,new __Psz(pszOperation),new __Psz(pszFileName),(System.IntPtr)0,(System.IntPtr)0,5) <= 32)
+                if ((nuint)(nint)Win.Functions.ShellExecute((void*)System.IntPtr.Zero,new __Psz(pszOperation),new __Psz(pszFileName), 0, 0, 5) <= 32)
                 {
                     return false;
                 }
@@ -632,7 +632,7 @@ namespace Torvoza.Galtenix.Classes
                 // If a cached version exists, erase it before replacing the version on the
                 // server to ensure it is reloaded
 
-                if ((bool)new FileSpec(cTmpFileName).Find())
+                if (new FileSpec(cTmpFileName).Find())
                 {
                     Library_XSharp.Functions.DebugOutput(new __Usual[1] { (__Usual)"Erasing previous cached version" });
                     IntPtr pszFileName = Sst.Marshal.StringToHGlobalAnsi(cTmpFileName);
@@ -657,7 +657,7 @@ namespace Torvoza.Galtenix.Classes
                     return false;
                 }
 
-                return this.Load((SQLQuery)null);
+                return this.Load(null);
             }
             finally
             {
@@ -714,7 +714,7 @@ namespace Torvoza.Galtenix.Classes
                     return false;
                 }
 
-                if ((bool)oFile.Find())
+                if (oFile.Find())
                 {
                     // Type 4 asks a yes/no question; a result of 3 stops without writing.
                     if (__Usual.__InexactEquals(new InfoBox(new __Usual[] { __Usual._NIL, (__Usual)Languages.Language.GetLang("LANG_FILE_EXISTS"), (__Usual)Library_XSharp.Functions.StringMerge(Languages.Language.GetLang("LANG_OVERWRITE_FILE"), (__Usual)cNewFileName) }) { Type = 4 }.Show(new __Usual[0]), (__Usual)3))
@@ -792,7 +792,7 @@ namespace Torvoza.Galtenix.Classes
                 return false;
             }
 
-            return this.Load((SQLQuery)null);
+            return this.Load(null);
         }
 
         public virtual void SetFileRecordID(int nFileRecordId)

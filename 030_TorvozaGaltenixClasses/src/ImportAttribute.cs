@@ -245,7 +245,7 @@ namespace Torvoza.Galtenix.Classes
                         nLen = (uint)cCleanString.Length;
                         for (nItem = 1; nItem <= nLen; nItem++)
                         {
-                            nASCIIVal = (uint)Core.Functions.Asc(RT.Functions.SubStr(cCleanString, (int)nItem, 1));
+                            nASCIIVal = Core.Functions.Asc(RT.Functions.SubStr(cCleanString, (int)nItem, 1));
                             if ((nASCIIVal == 44) || (nASCIIVal == 46))
                             {
                                 if (lDecPointDone)

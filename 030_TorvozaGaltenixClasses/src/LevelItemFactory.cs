@@ -104,9 +104,9 @@ namespace Torvoza.Galtenix.Classes
             int argCount = (args == null) ? 0 : args.Length;
             // Arguments are optional in the Clipper calling convention, and any argument that is
             // not passed becomes NIL.
-            __Usual oParent = (__Usual) ((argCount < 1) ? __Usual._NIL : args[0]);
-            __Usual oProject = (__Usual) ((argCount < 2) ? __Usual._NIL : args[1]);
-            __Usual nType = (__Usual) ((argCount < 3) ? __Usual._NIL : args[2]);
+            __Usual oParent = (argCount < 1) ? __Usual._NIL : args[0];
+            __Usual oProject = (argCount < 2) ? __Usual._NIL : args[1];
+            __Usual nType = (argCount < 3) ? __Usual._NIL : args[2];
             return null;
         }
 

@@ -120,7 +120,7 @@ namespace Torvoza.Galtenix.Classes
 			// aCostTypes and aCosts grow in step, so the type at an index belongs to the cost at
 			// the same index.
 			AAdd(aCostTypes, oCost.Type);
-			AAdd(aCosts, new __Usual((object)oCost));
+			AAdd(aCosts, new __Usual(oCost));
 			return;
 		}
 

@@ -99,7 +99,7 @@ namespace Torvoza.Galtenix.Classes
 public class LogRecordManagerArticleData : LogRecordManager
     {
         public LogRecordManagerArticleData(Project oProject, string cLogName)
-            : base(new __Usual((object)oProject))
+            : base(new __Usual(oProject))
         {
             this.cLogName = cLogName;
             this.cLogTable = "log_article";
@@ -118,7 +118,7 @@ public class LogRecordManagerArticleData : LogRecordManager
             }
             LogRecordArticle oLogRecord = new LogRecordArticle((int) oQuery.FieldGetByName("log_id"),oProject, this.cLogTable, Languages.Language.GetLang("LANG_ARTICLE_LOG"));                    
             
-            oLogRecord.IsFieldData = ((Torvoza.Galtenix.Library.QueryLegacyResult)oQuery).FieldGetBoolByName("is_field_data");
+            oLogRecord.IsFieldData = oQuery.FieldGetBoolByName("is_field_data");
             if (oLogRecord.Load(oQuery))
             {
                 oLogRecord.Editable = this.oProject.User.HasPermission(3, 1);
@@ -194,18 +194,18 @@ public class LogRecordManagerArticleData : LogRecordManager
             // and the method returns null.
             SQLQuery oQuery = new SQLQuery("SELECT log.*, f.type FROM log_article log JOIN article_field f USING (flag_no, group_no, group_element_no, field_no) WHERE log.id = ?",
                 new __Array(new __Usual[] { oForLogRecord.ID }), false);
-            if (!((Torvoza.Galtenix.Library.QueryLegacyResult)oQuery).Success || ((Torvoza.Galtenix.Library.QueryLegacyResult)oQuery).EOF)
+            if (!oQuery.Success || oQuery.EOF)
             {
-                ((Torvoza.Galtenix.Library.QueryLegacyResult)oQuery).Close();
+                oQuery.Close();
                 return null;
             }
             var o = new FieldDataRevertLogRecord();
-            o.LogEntryId = ((Torvoza.Galtenix.Library.QueryLegacyResult)oQuery).FieldGetIntByName("id");
-            o.FlagNo = ((Torvoza.Galtenix.Library.QueryLegacyResult)oQuery).FieldGetStringByName("flag_no");
-            o.GroupNo = ((Torvoza.Galtenix.Library.QueryLegacyResult)oQuery).FieldGetStringByName("group_no");
-            o.GroupElementNo = ((Torvoza.Galtenix.Library.QueryLegacyResult)oQuery).FieldGetStringByName("group_element_no");
-            o.FieldNo = ((Torvoza.Galtenix.Library.QueryLegacyResult)oQuery).FieldGetStringByName("field_no");
-            o.LogOldValue = (String)((Torvoza.Galtenix.Library.QueryLegacyResult)oQuery).FieldGetStringByName("old_value");
+            o.LogEntryId = oQuery.FieldGetIntByName("id");
+            o.FlagNo = oQuery.FieldGetStringByName("flag_no");
+            o.GroupNo = oQuery.FieldGetStringByName("group_no");
+            o.GroupElementNo = oQuery.FieldGetStringByName("group_element_no");
+            o.FieldNo = oQuery.FieldGetStringByName("field_no");
+            o.LogOldValue = oQuery.FieldGetStringByName("old_value");
             string type = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("type"));
             // The type code chooses which old_*_data column holds the value. Any unlisted code
             // falls back to text.
@@ -225,7 +225,7 @@ public class LogRecordManagerArticleData : LogRecordManager
             {
                 o.OldData = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("old_text_data"));
             }
-            ((Torvoza.Galtenix.Library.QueryLegacyResult)oQuery).Close();
+            oQuery.Close();
             return o;
         }
 

@@ -11,7 +11,7 @@ namespace Torvoza.Galtenix.Classes
 	public class LogRecordManagerEquipmentInRoom : LogRecordManagerRoomLogs
 	{
 		public LogRecordManagerEquipmentInRoom(Project oProject, string cLogName, Domain.EquipmentListType oListType)
-			: base(new __Usual((object)oProject))
+			: base(new __Usual(oProject))
 		{
 			this.cLogName = cLogName;
 			this.cLogTable = "log_article_room_quantity";

@@ -19,7 +19,7 @@ namespace Torvoza.Galtenix.Classes
 		}
 
 		public LogRecordManagerMultipleLogs(Project oProject, string cLogName, string cLogViewSubType, LogRecordManager[] aLogs, bool lExcludeLogWhenNotSelected)
-			: base(new __Usual((object)oProject))
+			: base(new __Usual(oProject))
 		{
 			this.cLogName = cLogName;
 			this.cLogViewSubType = cLogViewSubType;

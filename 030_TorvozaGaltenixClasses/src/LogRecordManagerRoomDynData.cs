@@ -16,7 +16,7 @@ namespace Torvoza.Galtenix.Classes
 		/// cDynTablePrefix names the flag/group/group_element/field tables of the data (e.g. "rfp").
 		/// </summary>
 		public LogRecordManagerRoomDynData(Project oProject, string cLogName, string cLogTable, string cDynTablePrefix, string cLogViewSubType)
-			: base(new __Usual((object)oProject))
+			: base(new __Usual(oProject))
 		{
 			this.cLogName = cLogName;
 			this.cLogTable = cLogTable;

@@ -11,7 +11,7 @@ namespace Torvoza.Galtenix.Classes
 	public class LogRecordManagerRoomHistory : LogRecordManagerRoomLogs
 	{
 		public LogRecordManagerRoomHistory(Project oProject, string cLogName)
-			: base(new __Usual((object)oProject))
+			: base(new __Usual(oProject))
 		{
 			this.cLogName = cLogName;
 			this.cLogTable = "log_room";

@@ -23,7 +23,7 @@ namespace Torvoza.Galtenix.Classes
 		/// hand back to BuildLogRecord.
 		/// </summary>
 		public LogRecordManagerSimpleLogs(Project oProject, string cLogName, string cLogTable, string cFields, string cFromClause, string cItemNoAttr, int nEditLogRecordPermissionGroup, bool lUseChangeList, string cLimitLogToProjectAttrib, string cLogViewSubType)
-			: base(new __Usual((object)oProject))
+			: base(new __Usual(oProject))
 		{
 			this.cLogName = cLogName;
 			this.cLogTable = cLogTable;

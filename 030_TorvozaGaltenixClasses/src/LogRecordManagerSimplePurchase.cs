@@ -27,7 +27,7 @@ namespace Torvoza.Galtenix.Classes
 			{
 				if (XSharp.RT.Functions.Empty(cFlagPlacement))
 					return null;
-				return Library_XSharp.Functions.ToVoArray((System.Collections.IEnumerable)oProject.TenderWindowCache.GetFlagsWithPlacement(cFlagPlacement));
+				return Library_XSharp.Functions.ToVoArray(oProject.TenderWindowCache.GetFlagsWithPlacement(cFlagPlacement));
 			}
 		}
 

@@ -41,7 +41,7 @@ namespace Torvoza.Galtenix.Classes
             }
             else
             {
-                ((TextBox)(new InfoBox(oOwner, cCaption, cGeneralMessage))).Show();
+                new InfoBox(oOwner, cCaption, cGeneralMessage).Show();
             }
         }
     }

@@ -23,10 +23,10 @@ namespace Torvoza.Galtenix.Classes
             List<System.IntPtr> aPszList = new List<System.IntPtr>();
             try
             {
-                ((TextBox)(new WarningBox(oOwner, cCaption, cGeneralMessage + "\r\n" + RT.Functions.AsString(((__Usual)
+                new WarningBox(oOwner, cCaption, cGeneralMessage + "\r\n" + RT.Functions.AsString(((__Usual)
                     (this.NoErrors))) + " " + Language.GetLang("LANG_ERRORS_FOUND") + "\r\n" +
                     Library_XSharp.Functions.StringMerge(Language.GetLang("LANG_NUMBER_OF_WARNINGS_FOUND"), ((__Usual)(RT.Functions.AsString(((__Usual)(this.NoWarnings))))))
-                    + "\r\n\r\n" + Language.GetLang("LANG_CHECK_ERROR_LOG")))).Show();
+                    + "\r\n\r\n" + Language.GetLang("LANG_CHECK_ERROR_LOG")).Show();
                 string cShortenedPath = "";
                 string cFullText = "";
                 cFullText = GetWarningMessage(cGeneralMessage);
@@ -37,7 +37,7 @@ namespace Torvoza.Galtenix.Classes
                 VOWin32APILibrary.Functions.ShellExecute((void*)System.IntPtr.Zero,
                     new __Psz(XSharp.Internal.CompilerServices.String2Psz("open", aPszList)),
                     new __Psz(XSharp.Internal.CompilerServices.String2Psz(cShortenedPath, aPszList)),
-                    ((System.IntPtr)0), ((System.IntPtr)0), 1);
+                    0, 0, 1);
             }
             finally
             {

@@ -443,7 +443,7 @@ namespace Torvoza.Galtenix.Classes
 			}
 			set
 			{
-				if ((object)value != (object)oTenderContact)
+				if (value != oTenderContact)
 				{
 					lHasChanged = true;
 					if (XSharp.RT.Functions.Empty(value))

@@ -73,7 +73,7 @@ namespace Torvoza.Galtenix.Classes
 			{
 				string cSQL = "";
 				__Array aParams;
-				__Array aResult = (__Array)(new __Array());
+				__Array aResult = new __Array();
 
 				cSQL = @"SELECT a.article_func_no, a.bim_id, a.responsibility, a.budget_group, 
 							ta.price AS ta_price, ta.name AS ta_name, ta.lifetime, ta.lifetime_comment, 
@@ -103,12 +103,12 @@ namespace Torvoza.Galtenix.Classes
 					// The parameters bind in placeholder order: the original's id twice, then this
 					// article's id to exclude itself.
 					cSQL = cSQL + @" WHERE (oa.alternative_to=? OR oa.offered_article_id=?) AND oa.offered_article_id !=?";
-					aParams = (__Array)(new __Array { nAlternativeToId, nAlternativeToId, nID });
+					aParams = new __Array { nAlternativeToId, nAlternativeToId, nID };
 				}
 				else
 				{
 					cSQL = cSQL + @" WHERE oa.alternative_to=?";
-					aParams = (__Array)(new __Array { nID });
+					aParams = new __Array { nID };
 				}
 
 				TenderArticle oTenderArticle;
@@ -232,7 +232,7 @@ namespace Torvoza.Galtenix.Classes
 			{
 				if (Empty(cCurrency))
 				{
-					cCurrency = ((Project)oProject).AppData.DefaultCurrency;
+					cCurrency = oProject.AppData.DefaultCurrency;
 				}
 
 				return this.cCurrency;
@@ -565,7 +565,7 @@ namespace Torvoza.Galtenix.Classes
 			// 2) count the number of alternatives
 			// 3) generate the alternative number
 
-			string cAlternativePrefix = ((IUserPreferenceService)this.oProject.AppData).GetPreferenceValue("default-alternative-prefix");
+			string cAlternativePrefix = this.oProject.AppData.GetPreferenceValue("default-alternative-prefix");
 			if (Empty(cAlternativePrefix))
 			{
 				new ErrorBox(__Usual._NIL, "No default alternative prefix. Set preference with key 'default-alternative-prefix' in preference table. Using 'A' as default").Show();
@@ -576,7 +576,7 @@ namespace Torvoza.Galtenix.Classes
 			// is already included in it.
 			SQLQuery oCountAlternatives = new SQLQuery(
 				@" SELECT count(*) FROM offered_article WHERE alternative_to=? ",
-				(__Array)(new __Array { nID }),
+                new __Array { nID },
 				false);
 			// If counting fails, the new alternative is returned already saved but without an
 			// alternative number.
@@ -608,7 +608,7 @@ namespace Torvoza.Galtenix.Classes
 			OrderOccurrence oOrderOccurrence;
 			Room oRoom;
 			string cSql;
-			__Array aResult = (__Array)(new __Array());
+			__Array aResult = new __Array();
 
 			cSql = @"SELECT r.id, r.name, r.room_func_no, r.arcitect_no, r.user_room_no, 
 						ooa.occurrence_id as occurrence_id, ooa.quantity, 0 as quantity_id, 
@@ -626,7 +626,7 @@ namespace Torvoza.Galtenix.Classes
 						ooa.occurrence_id, ooa.quantity, ooa.agreement_id, ooa.order_id, ooa.owner
 						ORDER BY r.room_func_no ";
 
-			oQuery = new SQLQuery(cSql, (__Array)(new __Array { nOrderId, nAgreementID, nTenderId, nID }));
+			oQuery = new SQLQuery(cSql, new __Array { nOrderId, nAgreementID, nTenderId, nID });
 			if (! (oQuery.Success))
 			{
 				oQuery.Close();
@@ -695,7 +695,7 @@ namespace Torvoza.Galtenix.Classes
 			AgreementOccurrence oOccurrence;
 			Room oRoom;
 			string cSql;
-			__Array aResult = (__Array)(new __Array());
+			__Array aResult = new __Array();
 
 			cSql = @"SELECT r.id, r.name, r.room_func_no, r.arcitect_no, r.description, r.user_room_no, 
                     occurrence_id, po.agreement_quantity as quantity, po.agreement_quantity_option as quantity_option, po.agreement_id, po.quantity_id, 
@@ -705,7 +705,7 @@ namespace Torvoza.Galtenix.Classes
                  	WHERE po.offered_article_id=? AND po.room_id = r.id ORDER BY r.room_func_no";
 
 
-			oQuery = new SQLQuery(cSql, (__Array)(new __Array { nAgreementId, oProject.Number, ID }));
+			oQuery = new SQLQuery(cSql, new __Array { nAgreementId, oProject.Number, ID });
 			if (! (oQuery.Success))
 			{
 				oQuery.Close();
@@ -761,7 +761,7 @@ namespace Torvoza.Galtenix.Classes
 
 		public virtual AdditionOrderOccurrence CreateAdditionOrderOccurrence(int nOrderId, int nAgreementId, int nRoomId)
 		{
-			AdditionOrderOccurrence oOccurrence = new AdditionOrderOccurrence(this, new Room(nRoomId, oProject, (SQLQuery)null, true), this.oProject, XSharp.__Usual._NIL);
+			AdditionOrderOccurrence oOccurrence = new AdditionOrderOccurrence(this, new Room(nRoomId, oProject, null, true), this.oProject, XSharp.__Usual._NIL);
 			oOccurrence.AgreementId = nAgreementId;
 			oOccurrence.OrderId = nOrderId;
 			oOccurrence.StatusIndex = 6;
@@ -771,7 +771,7 @@ namespace Torvoza.Galtenix.Classes
 
 		public virtual AgreementOccurrence CreateAgreementOccurrence(int nAgreementId, int nRoomId)
 		{
-			AgreementOccurrence oOccurrence = new AgreementOccurrence(this, new Room(nRoomId, oProject, (SQLQuery)null, true), this.oProject, XSharp.__Usual._NIL, null);
+			AgreementOccurrence oOccurrence = new AgreementOccurrence(this, new Room(nRoomId, oProject, null, true), this.oProject, XSharp.__Usual._NIL, null);
 			oOccurrence.AgreementId = nAgreementId;
 			oOccurrence.StatusIndex = 4;
 			return oOccurrence;
@@ -851,7 +851,7 @@ namespace Torvoza.Galtenix.Classes
 			string cSql = "";
 			SQLQuery oQuery;
 			ConsignationOrderEquipment oEquipment;
-			ConsignationManager oCManager = (ConsignationManager)((Project)this.oProject).ConsignationManager;
+			ConsignationManager oCManager = (ConsignationManager)this.oProject.ConsignationManager;
 			__Array aResult = new __Array();
 			if (IsInstanceOfUsual(oOrder, "AdditionOrder"))
 			{
@@ -865,7 +865,7 @@ namespace Torvoza.Galtenix.Classes
 			cSql = cSql + @"WHERE order_id=? AND agreement_id=? AND offered_article_id=?
                     ORDER BY room_func_no, article_func_no, ai.no ";
 
-			oQuery = new SQLQuery(cSql, (__Array)(new __Array { oOrder.ID, oOrder.Agreement.ID, nID }));
+			oQuery = new SQLQuery(cSql, new __Array { oOrder.ID, oOrder.Agreement.ID, nID });
 			if (! oQuery.Success)
 			{
 				oQuery.Close();
@@ -937,13 +937,13 @@ namespace Torvoza.Galtenix.Classes
 			FileRecord oFR;
 			var oFSM = oProject.FileServiceManager;
 
-			aFiles = (__Array)(new __Array());
+			aFiles = new __Array();
 
 			string sSQL = @"(SELECT *, false as inherit FROM offered_article_file JOIN offered_article_file_map
 			USING (fileid) LEFT JOIN users u ON (uploaded_by=u.username) WHERE offered_article_id = ?
 			ORDER BY document_name)
 			";
-			__Array aSQLParams = (__Array)(new __Array { nID });
+			__Array aSQLParams = new __Array { nID };
 
 			if (!Empty(nArticleId))
 			{
@@ -984,7 +984,7 @@ namespace Torvoza.Galtenix.Classes
 				}
 				else
 				{
-					oFR = new ArticleFile(oQuery.FieldGetByName("fileid"), new Article(nArticleId, oProject, (SQLQuery)null, false), oProject,
+					oFR = new ArticleFile(oQuery.FieldGetByName("fileid"), new Article(nArticleId, oProject, null, false), oProject,
 						oQuery.FieldGetByName("inherit"));
 					oFR.ReadOnly = true;
 					oFR.OverlayIconIndex = 2;
@@ -1006,7 +1006,7 @@ namespace Torvoza.Galtenix.Classes
 		public virtual __Array GetLifetimeCosts(params __Usual[] aParams)
 		{
 			int nOldYear = 0;
-			__Array aResult = (__Array)(new __Array());
+			__Array aResult = new __Array();
 
 			SQLQuery oQuery;
 
@@ -1065,7 +1065,7 @@ namespace Torvoza.Galtenix.Classes
 		{
 			SQLQuery oQuery;
 			PriceCorrection oPriceCorrection;
-			__Array aResult = (__Array)(new __Array());
+			__Array aResult = new __Array();
 
 			oQuery = new SQLQuery(
 				@"SELECT * FROM price_correction WHERE offered_article_id=?",
@@ -1099,7 +1099,7 @@ namespace Torvoza.Galtenix.Classes
 		{
 			SQLQuery oQuery;
 			PartOfOfferedArticle oOfferedArticle;
-			__Array aResult = (__Array)(new __Array());
+			__Array aResult = new __Array();
 
 			oQuery = new SQLQuery(
 				@"SELECT oa.offered_article_id, oa.supplier_id, oa.manufacturer_id, oa.tender_id, oa.article_id, 
@@ -1150,7 +1150,7 @@ namespace Torvoza.Galtenix.Classes
 		{
 			SQLQuery oQuery;
 			ArticleIndividual oArticleIndividual;
-			__Array aArticleIndividuals = (__Array)(new __Array());
+			__Array aArticleIndividuals = new __Array();
 
 			if (oLI is Agreement)
 			{
@@ -1165,7 +1165,7 @@ namespace Torvoza.Galtenix.Classes
 						AND ao.room_id = r.id
 					ORDER BY article_individual_no";
 
-				oQuery = new SQLQuery(cSql, (__Array)(new __Array { nID, oLI.ID, nTenderId }));
+				oQuery = new SQLQuery(cSql, new __Array { nID, oLI.ID, nTenderId });
 			}
 			else if (oLI is AdditionOrder)
 			{
@@ -1179,7 +1179,7 @@ namespace Torvoza.Galtenix.Classes
 						AND aoc.room_id = r.id
 						ORDER BY article_individual_no ";
 
-				oQuery = new SQLQuery(cSql, (__Array)(new __Array { nID, nTenderId, oLI.ID }));
+				oQuery = new SQLQuery(cSql, new __Array { nID, nTenderId, oLI.ID });
 			}
 			else if (oLI is Order)
 			{
@@ -1196,7 +1196,7 @@ namespace Torvoza.Galtenix.Classes
 						WHERE ao.offered_article_id=? AND ao.agreement_id=? AND ao.tender_id=? AND ooc.order_id=? 
 						ORDER BY article_individual_no";
 
-				oQuery = new SQLQuery(cSql, (__Array)(new __Array { nID, oOrder.AgreementId, nTenderId, oLI.ID }));
+				oQuery = new SQLQuery(cSql, new __Array { nID, oOrder.AgreementId, nTenderId, oLI.ID });
 			}
 			else
 			{
@@ -1282,7 +1282,7 @@ namespace Torvoza.Galtenix.Classes
 					LEFT JOIN article a_part_of ON (oa_part_of.article_id=a_part_of.article_id)
 					WHERE oa.offered_article_id=?";
 
-				oQuery = new SQLQuery(myQuery, (__Array)(new __Array { nID }), false);
+				oQuery = new SQLQuery(myQuery, new __Array { nID }, false);
 				// The lazy query is closed on this failure path too.
 				if (!(oQuery.Success))
 				{
@@ -1335,7 +1335,7 @@ namespace Torvoza.Galtenix.Classes
 				return;
 			}
 
-			aEvaluationMatrix = (__Array)(new __Array());
+			aEvaluationMatrix = new __Array();
 			EvaluationMatrixRecord oMatrixRecord;
 
 			while (! oQuery.EOF && oQuery.FieldGetByName("offered_article_id") == nID)
@@ -1364,7 +1364,7 @@ namespace Torvoza.Galtenix.Classes
 		/// </summary>
 		public virtual __Array OccurrencesInRoom(int nTenderGroupID)
 		{
-			__Array aResult = (__Array)(new __Array());
+			__Array aResult = new __Array();
 
 			var cSql = @"
 			SELECT r.id as room_id, r.name, r.room_func_no, r.arcitect_no, ps.gross_quantity, ps.net_quantity, 
@@ -1386,7 +1386,7 @@ namespace Torvoza.Galtenix.Classes
 			";
 
 
-			SQLQuery oQuery = new SQLQuery(cSql, (__Array)(new __Array { nTenderGroupID, oProject.Number, nID }));
+			SQLQuery oQuery = new SQLQuery(cSql, new __Array { nTenderGroupID, oProject.Number, nID });
 			if (!oQuery.Success)
 			{
 				oQuery.Close();
@@ -1434,7 +1434,7 @@ namespace Torvoza.Galtenix.Classes
 			OrderOccurrence oOrderOccurrence;
 			Room oRoom;
 			string cSql;
-			__Array aResult = (__Array)(new __Array());
+			__Array aResult = new __Array();
 
 			cSql = @"SELECT r.id, r.name, r.description, r.room_func_no, r.arcitect_no, r.user_room_no, 
 						ooa.occurrence_id AS occurrence_id, ooa.quantity, 
@@ -1459,7 +1459,7 @@ namespace Torvoza.Galtenix.Classes
 						ao.agreement_id, ooa.order_id, ooa.owner, arq.equipment_list_type_id, asrq.equipment_list_type_id
 						ORDER BY r.room_func_no";
 
-			oQuery = new SQLQuery(cSql, (__Array)(new __Array { nOrderId, nAgreementID, nTenderId, nID }));
+			oQuery = new SQLQuery(cSql, new __Array { nOrderId, nAgreementID, nTenderId, nID });
 			if (! (oQuery.Success))
 			{
 				oQuery.Close();
@@ -1523,13 +1523,13 @@ namespace Torvoza.Galtenix.Classes
 			{
 				Agreement oAgreement = (Agreement)oLI;
 				cSql = cSql + @" agreement_occurrence " + cSqlWhere;
-				aParams = (__Array)(new __Array { nID, oAgreement.ID, oAgreement.TenderId });
+				aParams = new __Array { nID, oAgreement.ID, oAgreement.TenderId };
 			}
 			else if (oLI is AdditionOrder)
 			{
 				AdditionOrder oOrder = (AdditionOrder)oLI;
 				cSql = cSql + @" addition_order_occurrence " + cSqlWhere + " AND order_id =? ";
-				aParams = (__Array)(new __Array { nID, oOrder.AgreementId, oOrder.TenderId, oOrder.ID });
+				aParams = new __Array { nID, oOrder.AgreementId, oOrder.TenderId, oOrder.ID };
 			}
 			else if (oLI is Order)
 			{
@@ -1539,7 +1539,7 @@ namespace Torvoza.Galtenix.Classes
 				// order.
 				cSql = cSql + @" order_occurrence oo JOIN agreement_occurrence ao USING (occurrence_id) WHERE ao.offered_article_id=? AND oo.agreement_id = ? AND oo.tender_id = ? "
 									+ " AND order_id =? ";
-				aParams = (__Array)(new __Array { nID, oOrder.AgreementId, oOrder.TenderId, oOrder.ID });
+				aParams = new __Array { nID, oOrder.AgreementId, oOrder.TenderId, oOrder.ID };
 			}
 			else
 			{
@@ -1567,7 +1567,7 @@ namespace Torvoza.Galtenix.Classes
 			__Array aParam;
 			string cAppDataDefaultCurrency = "";
 
-			cAppDataDefaultCurrency = ((IUserPreferenceService)this.oProject.AppData).GetPreferenceValue("default-currency");
+			cAppDataDefaultCurrency = this.oProject.AppData.GetPreferenceValue("default-currency");
 
 			// The default-currency preference is required only for inserts. Without it a new
 			// article is never written, while updates still go through.
@@ -1592,10 +1592,10 @@ namespace Torvoza.Galtenix.Classes
 				nID = Functions.FromDBToInt(oQuery.FieldGet(1));
 				oQuery.Close();
 
-				aParam = (__Array)(new __Array {
-									nID, nSupplierId, nTenderId, nArticleId, nPrice,Empty(cCurrency)?cAppDataDefaultCurrency:cCurrency,cModelNo, cName,
-									cModelName, cFabricate, cComment, cEvaluation, nPartOf, nAlternativeToId, cAlternativeToNo, cStatus, nManufacturerId
-								});
+				aParam = new __Array {
+                                    nID, nSupplierId, nTenderId, nArticleId, nPrice,Empty(cCurrency)?cAppDataDefaultCurrency:cCurrency,cModelNo, cName,
+                                    cModelName, cFabricate, cComment, cEvaluation, nPartOf, nAlternativeToId, cAlternativeToNo, cStatus, nManufacturerId
+                                };
 
 				oQuery = new SQLQuery(
 					@"INSERT INTO offered_article(offered_article_id, supplier_id, tender_id, article_id, price, currency,
@@ -1615,7 +1615,7 @@ namespace Torvoza.Galtenix.Classes
 			}
 			else if (IsDeleted)
 			{
-				oQuery = new SQLQuery("DELETE FROM offered_article WHERE offered_article_id =?", (__Array)(new __Array { nID }), false);
+				oQuery = new SQLQuery("DELETE FROM offered_article WHERE offered_article_id =?", new __Array { nID }, false);
 				if (! oQuery.Success)
 				{
 					oQuery.Close();
@@ -1628,9 +1628,9 @@ namespace Torvoza.Galtenix.Classes
 				// The update never writes supplier_id, tender_id, article_id or part_of. Those are
 				// fixed once the row is inserted. An empty currency is stored as the default
 				// currency, but cCurrency itself stays empty.
-				aParam = (__Array)(new __Array {nPrice, Empty(cCurrency)?cAppDataDefaultCurrency:cCurrency,
-												cModelNo, cName, cModelName, cFabricate, cComment, cEvaluation,nAlternativeToId, cAlternativeToNo,
-												cStatus, nManufacturerId, nID});
+				aParam = new __Array {nPrice, Empty(cCurrency)?cAppDataDefaultCurrency:cCurrency,
+                                                cModelNo, cName, cModelName, cFabricate, cComment, cEvaluation,nAlternativeToId, cAlternativeToNo,
+                                                cStatus, nManufacturerId, nID};
 
 				oQuery = new SQLQuery(
 					@"UPDATE offered_article SET price = ?, currency = ?, article_no=?, article_name = ?, article_model = ?, fabricate = ?, comment =  ? , evaluation = ?,

@@ -410,7 +410,7 @@ namespace Torvoza.Galtenix.Classes
 			get 
 			{ 
 				// Falls back to "m2" when the user has no area-unit preference.
-				return ((IUserPreferenceService)oAppData).GetPreferenceValue("area-unit", "m2");
+				return oAppData.GetPreferenceValue("area-unit", "m2");
 			}
 		}
 
@@ -476,7 +476,7 @@ namespace Torvoza.Galtenix.Classes
 			get 
 			{ 
 				// Empty string when no classification preference is stored.
-				return ((IUserPreferenceService)base.AppData).GetPreferenceValue("tdb-classification-code", "");
+				return base.AppData.GetPreferenceValue("tdb-classification-code", "");
 			}
 		}
 

@@ -22,7 +22,7 @@ namespace Torvoza.Galtenix.Classes {
       cDataTable = "error_table";
       aIdParams = new Array("room");
       aIdValues = new Array(oRoom.ID);
-      lIsDerived = ((AbstractRoom)oRoom).RFPType == 3;
+      lIsDerived = oRoom.RFPType == 3;
     }
 
     public override void Revert() { }

@@ -110,7 +110,7 @@ namespace Torvoza.Galtenix.Classes
         
         public virtual Double ActualSqmAsDouble {
             get {
-                return ((Float)ActualSqm).Value;
+                return ActualSqm.Value;
             }
             set {
                 var newVal = value;
@@ -1111,7 +1111,7 @@ SELECT
                     Languages.Language.GetLang("LANG_DELETE_ROOM")+": "+RoomFunctionNumber+
                     "\r\n\r\n"+
                     Languages.Language.GetLang("LANG_CANT_MARK_ROOM_EQUIPMENT_LIST"),
-                    (VO.Window)oProject.ShellWindow
+                    oProject.ShellWindow
                 );
                 return;
             }
@@ -1234,12 +1234,12 @@ SELECT
                     lHasAnyEquipmentList = roomEquipmentTypeReader.RowCount > 0;
 
                     while (!roomEquipmentTypeReader.EOF) {
-                        EquipmentListType oListType = oProject.RoomPreferencesManager.EquipmentListTypeByID((Int32)roomEquipmentTypeReader.FieldGetIntByName("equipment_list_type_id"));
+                        EquipmentListType oListType = oProject.RoomPreferencesManager.EquipmentListTypeByID(roomEquipmentTypeReader.FieldGetIntByName("equipment_list_type_id"));
                         // Rows whose list type is not configured in the project are skipped.
                         if (!oListType.IsEmpty()) {
-                            _cacheStandardRoom[oListType] = (Int32)roomEquipmentTypeReader.FieldGetIntByName("standard_room_id");
-                            _cacheType[oListType] = (Int32)roomEquipmentTypeReader.FieldGetIntByName("type");
-                            _cacheTypeText[oListType] = (String)roomEquipmentTypeReader.FieldGetStringByName("type_text");
+                            _cacheStandardRoom[oListType] = roomEquipmentTypeReader.FieldGetIntByName("standard_room_id");
+                            _cacheType[oListType] = roomEquipmentTypeReader.FieldGetIntByName("type");
+                            _cacheTypeText[oListType] = roomEquipmentTypeReader.FieldGetStringByName("type_text");
                         }
 
                         roomEquipmentTypeReader.Skip();
@@ -1774,7 +1774,7 @@ SELECT
 		}
 
 		public virtual IList<RoomArticleOccurrence> GetOccurrencesWithSubArticles2(EquipmentListType oListType) {
-			return Library_XSharp.Functions.ToDotNetArray((Array) this.GetArticleOccurrences(true, null, oListType)).Cast<RoomArticleOccurrence>().ToList();
+			return Library_XSharp.Functions.ToDotNetArray(this.GetArticleOccurrences(true, null, oListType)).Cast<RoomArticleOccurrence>().ToList();
 		}
 
         public Array GetOccurrences(FieldQueryParts oQueryParts, EquipmentListType oListType)
@@ -1814,7 +1814,7 @@ SELECT
 
 			if (q.Success) {
 				while (!q.EOF) {
-					PurchaseSummaryOccurrence oRoomOccurrence = new PurchaseSummaryOccurrence(null, this, oProject.RoomPreferencesManager.EquipmentListTypeByID((Int32)q.FieldGetIntByName("equipment_list_type_id")), oProject);
+					PurchaseSummaryOccurrence oRoomOccurrence = new PurchaseSummaryOccurrence(null, this, oProject.RoomPreferencesManager.EquipmentListTypeByID(q.FieldGetIntByName("equipment_list_type_id")), oProject);
 					oRoomOccurrence.Load(q);
 					aRes.AAdd(oRoomOccurrence);
 					q.Skip();
@@ -1936,7 +1936,7 @@ SELECT
                 // When RFP data already depends on this zone type, the user must confirm, and that
                 // data is removed before the zone is inserted. Declining stops without any change.
                 if(q.FieldGet(1)>0) {
-                    if (!Functions.YesNoBox(Languages.Language.GetLang("LANG_WARNING"), Languages.Language.GetLang("LANG_SOLVE_ERROR_212").StringMerge(cRoomFunctionNumber), (VO.Window)this.oProject.ShellWindow)) {
+                    if (!Functions.YesNoBox(Languages.Language.GetLang("LANG_WARNING"), Languages.Language.GetLang("LANG_SOLVE_ERROR_212").StringMerge(cRoomFunctionNumber), this.oProject.ShellWindow)) {
                         q.Close();
                         return false;
                     }

@@ -127,18 +127,18 @@ namespace Torvoza.Galtenix.Classes
                         SQLQuery oQuery = new SQLQuery("SELECT e.*, (SELECT count(*) FROM existing_article_image WHERE existing_article_id=e.id) as image_count, r.name AS room_name, r.room_func_no, r.arcitect_no, r.user_room_no, a.article_func_no, a.name AS to_article_name, a.price as to_article_price  FROM article_existing_equipment e LEFT OUTER JOIN room r ON e.room_id=r.id LEFT OUTER JOIN article a USING (article_id) WHERE quantity_id=? AND room_id=? AND article_id=?", new __Array(new __Usual[] { nID, this.Room.ID, this.Article.ID }), false);
                         // A failed query returns null, the same as when no existing equipment
                         // applies.
-                        if (!((QueryLegacyResult)oQuery).Success)
+                        if (!oQuery.Success)
                         {
-                            ((QueryLegacyResult)oQuery).Close();
+                            oQuery.Close();
                             return null;
                         }
 
-                        while (!((QueryLegacyResult)oQuery).EOF)
+                        while (!oQuery.EOF)
                         {
-                            XSharp.RT.Functions.AAdd(aExistingEquipment, new __Usual((object)new ExistingArticle(new __Usual((object)oProject), __Usual._NIL, new __Usual((object)oQuery))));
-                            ((QueryLegacyResult)oQuery).Skip(1);
+                            XSharp.RT.Functions.AAdd(aExistingEquipment, new __Usual(new ExistingArticle(new __Usual(oProject), __Usual._NIL, new __Usual(oQuery))));
+                            oQuery.Skip(1);
                         }
-                        ((QueryLegacyResult)oQuery).Close();
+                        oQuery.Close();
                     }
                     return aExistingEquipment;
                 }
@@ -304,7 +304,7 @@ namespace Torvoza.Galtenix.Classes
             {
                 this.Editable = false;
             }
-            else if (!this.oProject.User.HasResponsibilityPermission(((QueryLegacyResult)oQuery).FieldGetStringByName("responsibility"), (int)PermissionLevel.Edit))
+            else if (!this.oProject.User.HasResponsibilityPermission(oQuery.FieldGetStringByName("responsibility"), (int)PermissionLevel.Edit))
             {
                 this.Editable = false;
                 cFlags = Library_XSharp.Functions.AppendTextWithComma(cFlags, Languages.Language.GetLang("LANG_OTHER_RESPONSIBILITY"));
@@ -342,7 +342,7 @@ namespace Torvoza.Galtenix.Classes
                 if (this.SubCategoryId != 0)
                 {
                     string cName = "";
-                    foreach (SubArticleCategory oSubArtCat in ((ItemCacheBase)this.oProject.Cache).Items<SubArticleCategory>())
+                    foreach (SubArticleCategory oSubArtCat in this.oProject.Cache.Items<SubArticleCategory>())
                     {
                         if (oSubArtCat.Id == this.SubCategoryId)
                         {
@@ -412,7 +412,7 @@ namespace Torvoza.Galtenix.Classes
             this.NetQuantity = Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("net_quantity"));
             this.Owner = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("owner"));
 
-            this.SubArticle = ((QueryLegacyResult)oQuery).FieldGetIntByName("sub_article_parent_id") > 0;
+            this.SubArticle = oQuery.FieldGetIntByName("sub_article_parent_id") > 0;
             this.OfferedArticleID = Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("offered_article_id"));
             this.nEquipmentListCategoryId = Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("equipment_list_category_id"));
 
@@ -471,7 +471,7 @@ namespace Torvoza.Galtenix.Classes
             // Clears the change flags set by the property setters while loading, so a freshly
             // loaded row is unchanged.
             this.HasChanged = false; // Trigger
-            this.Status = Library_XSharp.Functions.AppendTextWithComma(((Occurrence)this).Status, cFlags);
+            this.Status = Library_XSharp.Functions.AppendTextWithComma(this.Status, cFlags);
 
             return true;
         }
@@ -573,13 +573,13 @@ namespace Torvoza.Galtenix.Classes
                     if (!this.Editable && this.SubArticle && this.CanSwapArticleOnSub && this.lHasChanged)
                     {
                         oQuery = new SQLQuery("UPDATE occurrence SET article_id=? WHERE occurrence_id = ? ", new __Array(new __Usual[] { this.Article.ID, nOccurrenceID }), false);
-                        if (!((QueryLegacyResult)oQuery).Success)
+                        if (!oQuery.Success)
                         {
-                            ((QueryLegacyResult)oQuery).Close();
+                            oQuery.Close();
                             return false;
                         }
 
-                        ((QueryLegacyResult)oQuery).Close();
+                        oQuery.Close();
                     }
 
                     if (XSharp.RT.Functions.Empty(OccurrenceFieldDataManager))
@@ -607,9 +607,9 @@ namespace Torvoza.Galtenix.Classes
                 // The last array marks which parameters may be stored as NULL when empty: comment,
                 // owner and category_id.
                 oQuery = new SQLQuery("INSERT INTO occurrence (room_id, article_id, quantity, existing_quantity, comment, owner, priority, equipment_list_type_id, category_id, project_id) VALUES (?,?,?,?,?,?,?,?,?, ?) RETURNING quantity_id, occurrence_id", new __Array(new __Usual[] { oOccursIn.ID, this.Article.ID, this.nQuantity, this.nExistingQuantity, this.cComment, this.cOwner, this.cPriority, oListType.Id, this.nEquipmentListCategoryId, this.oProject.Id }), new __Array(new __Usual[] { false, false, false, false, true, true, false, false, true, false }));
-                if (!((QueryLegacyResult)oQuery).Success)
+                if (!oQuery.Success)
                 {
-                    ((QueryLegacyResult)oQuery).Close();
+                    oQuery.Close();
                     return false;
                 }
 
@@ -618,7 +618,7 @@ namespace Torvoza.Galtenix.Classes
                 this.nID = Library_XSharp.Functions.FromDBToInt(oQuery.FieldGet(1));
                 this.nOccurrenceID = Library_XSharp.Functions.FromDBToInt(oQuery.FieldGet(2));
 
-                ((QueryLegacyResult)oQuery).Close();
+                oQuery.Close();
 
                 // reinitates OccurrenceFieldDataManager when got new occurrence data id
                 // (occurrenceFieldData row insertation is applied only after save when needed, see OccurrenceFieldDataManager:FieldData access)
@@ -646,13 +646,13 @@ namespace Torvoza.Galtenix.Classes
                     oQuery = new SQLQuery("DELETE FROM article_room_quantity WHERE quantity_id=?", new __Array(new __Usual[] { this.nID }));
                 }
 
-                if (!((QueryLegacyResult)oQuery).Success)
+                if (!oQuery.Success)
                 {
-                    ((QueryLegacyResult)oQuery).Close();
+                    oQuery.Close();
                     return false;
                 }
 
-                ((QueryLegacyResult)oQuery).Close();
+                oQuery.Close();
             }
             else if (lHasChanged && this.Editable)
             {
@@ -667,13 +667,13 @@ namespace Torvoza.Galtenix.Classes
                     oQuery = new SQLQuery("UPDATE article_room_quantity SET article_id=?, quantity=?, existing_quantity=?, comment=?, owner=?, priority=?, category_id=? WHERE quantity_id=?", new __Array(new __Usual[] { this.Article.ID, this.nQuantity, this.nExistingQuantity, this.cComment, this.cOwner, this.cPriority, this.nEquipmentListCategoryId, this.nID }), new __Array(new __Usual[] { false, false, false, true, true, true, true, false }));
                 }
 
-                if (!((QueryLegacyResult)oQuery).Success)
+                if (!oQuery.Success)
                 {
-                    ((QueryLegacyResult)oQuery).Close();
+                    oQuery.Close();
                     return false;
                 }
 
-                ((QueryLegacyResult)oQuery).Close();
+                oQuery.Close();
             }
 
             // Field data is not saved for a deleted occurrence, and not when the caller saves it
@@ -733,47 +733,47 @@ namespace Torvoza.Galtenix.Classes
             if (lNew)
             {
                 oQuery = new SQLQuery("SELECT nextval(?)", new __Array(new __Usual[] { "article_room_quantity_seq" }));
-                if (!((QueryLegacyResult)oQuery).Success)
+                if (!oQuery.Success)
                 {
-                    ((QueryLegacyResult)oQuery).Close();
+                    oQuery.Close();
                     return false;
                 }
                 this.nID = Library_XSharp.Functions.FromDBToInt(oQuery.FieldGet(1));
 
-                ((QueryLegacyResult)oQuery).Close();
+                oQuery.Close();
 
                 // The last array lets comment, owner and category_id be stored as NULL when empty.
                 oQuery = new SQLQuery("INSERT INTO article_std_room_quantity (quantity_id, room_id, article_id, quantity, comment, owner, priority, equipment_list_type_id, category_id) VALUES (?,?,?,?,?,?,?,?,?)", new __Array(new __Usual[] { nID, oOccursIn.ID, this.Article.ID, this.nQuantity, this.cComment, this.cOwner, this.cPriority, oListType.Id, this.nEquipmentListCategoryId }), new __Array(new __Usual[] { false, false, false, false, true, true, false, false, true }));
-                if (!((QueryLegacyResult)oQuery).Success)
+                if (!oQuery.Success)
                 {
-                    ((QueryLegacyResult)oQuery).Close();
+                    oQuery.Close();
                     return false;
                 }
 
-                ((QueryLegacyResult)oQuery).Close();
+                oQuery.Close();
             }
             else if (lDeleted)
             {
                 oQuery = new SQLQuery("DELETE FROM article_std_room_quantity WHERE quantity_id=?", new __Array(new __Usual[] { this.nID }));
 
-                if (!((QueryLegacyResult)oQuery).Success)
+                if (!oQuery.Success)
                 {
-                    ((QueryLegacyResult)oQuery).Close();
+                    oQuery.Close();
                     return false;
                 }
 
-                ((QueryLegacyResult)oQuery).Close();
+                oQuery.Close();
             }
             else if (lHasChanged)
             {
                 oQuery = new SQLQuery("UPDATE article_std_room_quantity SET article_id=?, quantity=?, comment=?, owner=?, priority=?, category_id=? WHERE quantity_id=?", new __Array(new __Usual[] { this.Article.ID, this.nQuantity, this.cComment, this.cOwner, this.cPriority, this.nEquipmentListCategoryId, this.nID }), new __Array(new __Usual[] { false, false, true, true, true, true, false }));
-                if (!((QueryLegacyResult)oQuery).Success)
+                if (!oQuery.Success)
                 {
-                    ((QueryLegacyResult)oQuery).Close();
+                    oQuery.Close();
                     return false;
                 }
 
-                ((QueryLegacyResult)oQuery).Close();
+                oQuery.Close();
             }
 
             this.lNew = false;

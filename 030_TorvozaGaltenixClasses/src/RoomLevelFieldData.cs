@@ -89,7 +89,7 @@ namespace Torvoza.Galtenix.Classes {
 		}
 		public override bool Load(SQLQuery oQuery){
 			// When the base load fails, the zone marking is never applied and false is passed on.
-			if (!(bool)base.Load(oQuery)) {
+			if (!base.Load(oQuery)) {
 				return false;
 			}
 			// Rows from get_rfp2 carry the table they came from. A row from rfp_data_zone belongs
@@ -100,12 +100,12 @@ namespace Torvoza.Galtenix.Classes {
 				lReadOnly = true;
 				cToolTipText = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("zone_type")) + ": " + Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("zone"));
 			}
-			return (bool)true;
+			return true;
 		}
 	}
 	public class StdRFPFieldDataManager : FieldDataManager,IRoomTemplateRdsFieldDataManager {
 		public StdRFPFieldDataManager(Project oProject)
-		: base((Project)oProject){
+		: base(oProject){
 		}
         #region IRoomTemplateRdsFieldDataManager
 
@@ -273,7 +273,7 @@ namespace Torvoza.Galtenix.Classes {
 	}
 	public class TdbComponentFieldDataManager : FieldDataManager {
 		public TdbComponentFieldDataManager(Project oProject)
-		: base((Project)oProject){
+		: base(oProject){
 		}
 		public override DynamicFieldData Create(SQLQuery oQuery){
 			return _Append(new TdbComponentFieldData(oQuery, oProject, oItem));
@@ -299,7 +299,7 @@ namespace Torvoza.Galtenix.Classes {
 	}
 	public class TdbStandardComponentFieldDataManager : FieldDataManager {
 		public TdbStandardComponentFieldDataManager(Project oProject)
-		: base((Project)oProject){
+		: base(oProject){
 		}
 		public override DynamicFieldData Create(SQLQuery oQuery){
 			return _Append(new TdbStandardComponentFieldData(oQuery, oProject, oItem));
@@ -324,7 +324,7 @@ namespace Torvoza.Galtenix.Classes {
 	public class
 	TdbSystemFieldDataManager : FieldDataManager {
 		public TdbSystemFieldDataManager(Project oProject)
-		: base((Project)oProject){
+		: base(oProject){
 		}
 		public override DynamicFieldData Create(SQLQuery oQuery){
 			return _Append(new TdbSystemFieldData(oQuery, oProject, oItem));
@@ -369,7 +369,7 @@ namespace Torvoza.Galtenix.Classes {
 	}//endClass
 	public class RfpZoneFieldDataManager : FieldDataManager,IRoomGroupRdsFieldDataManager {
 		public RfpZoneFieldDataManager(Project oProject)
-		: base((Project)oProject){
+		: base(oProject){
 		}
         #region IRoomGroupRdsFieldDataManager
 

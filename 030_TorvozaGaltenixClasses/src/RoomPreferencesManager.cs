@@ -52,7 +52,7 @@ namespace Torvoza.Galtenix.Classes
         {
             // Backs the CollectionChanged event by hand. Listeners only hear the Reset raised by
             // InvalidateRoomNamesAndDescriptions, not single inserts.
-            oRoomNamesChangedEventHandler = (NotifyCollectionChangedEventHandler)Delegate.Combine((Delegate)oRoomNamesChangedEventHandler, (Delegate)o);
+            oRoomNamesChangedEventHandler = (NotifyCollectionChangedEventHandler)Delegate.Combine(oRoomNamesChangedEventHandler, o);
         }
 
         /// <summary>
@@ -240,7 +240,7 @@ namespace Torvoza.Galtenix.Classes
 
         public virtual void remove_CollectionChanged(NotifyCollectionChangedEventHandler o)
         {
-            oRoomNamesChangedEventHandler = (NotifyCollectionChangedEventHandler)Delegate.Remove((Delegate)oRoomNamesChangedEventHandler, (Delegate)o);
+            oRoomNamesChangedEventHandler = (NotifyCollectionChangedEventHandler)Delegate.Remove(oRoomNamesChangedEventHandler, o);
         }
 
         /// <summary>
@@ -519,7 +519,7 @@ namespace Torvoza.Galtenix.Classes
         public virtual IList<EquipmentListType> EquipmentListTypes
         {
             get {
-                return       ((ItemCacheBase)oProject.Cache).Items<EquipmentListType>().ToList();
+                return oProject.Cache.Items<EquipmentListType>().ToList();
             }
         }
     }

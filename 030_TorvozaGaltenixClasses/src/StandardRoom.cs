@@ -651,7 +651,7 @@ namespace Torvoza.Galtenix.Classes
 				}
 				if (oQuery.FieldGet(1) > 0)
 				{
-					if (!YesNoBox(Languages.Language.GetLang("LANG_WARNING"), Library_XSharp.Functions.StringMerge(Languages.Language.GetLang("LANG_SOLVE_ERROR_212"), cRoomFunctionNumber), (VO.Window)oProject.ShellWindow))
+					if (!YesNoBox(Languages.Language.GetLang("LANG_WARNING"), Library_XSharp.Functions.StringMerge(Languages.Language.GetLang("LANG_SOLVE_ERROR_212"), cRoomFunctionNumber), oProject.ShellWindow))
 					{
 						oQuery.Close();
 						return false;

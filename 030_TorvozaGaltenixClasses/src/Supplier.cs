@@ -274,7 +274,7 @@ namespace Torvoza.Galtenix.Classes
           {
             while (!oQry.EOF)
             {
-              oTender = new TenderGroup((__Usual)(oQry.FieldGetByName("level_id")), (__Usual)XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.AsString((__Usual)(oQry.FieldGetByName("name")))), (__Usual)this.oProject);
+              oTender = new TenderGroup(oQry.FieldGetByName("level_id"), (__Usual)XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.AsString(oQry.FieldGetByName("name"))), (__Usual)this.oProject);
               oTender.Load(oQry);
               // The LEFT JOIN gives NIL for supplier_contact when the group has no contact. The
               // relation then carries a null contact.
@@ -371,20 +371,20 @@ namespace Torvoza.Galtenix.Classes
         {
           return this.LoadFromDB();
         }
-        this.nID = (int)XSharp.RT.Functions.AsLong((__Usual)Library_XSharp.Functions.FromDBToInt((__Usual)(oQuery.FieldGetByName("supplier_id"))));
-        this.cName = (string)XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString((__Usual)(oQuery.FieldGetByName("name"))));
-        this.cAdress = (string)XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString((__Usual)(oQuery.FieldGetByName("address"))));
-        this.cAdress2 = (string)XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString((__Usual)(oQuery.FieldGetByName("address2"))));
-        this.cPhone1 = (string)XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString((__Usual)(oQuery.FieldGetByName("phone_1"))));
-        this.cPhone2 = (string)XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString((__Usual)(oQuery.FieldGetByName("phone_2"))));
-        this.cFax1 = (string)XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString((__Usual)(oQuery.FieldGetByName("fax_1"))));
-        this.cFax2 = (string)XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString((__Usual)(oQuery.FieldGetByName("fax_2"))));
-        this.cEmail = (string)XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString((__Usual)(oQuery.FieldGetByName("email"))));
-        this.cHomePage = (string)XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString((__Usual)(oQuery.FieldGetByName("homepage"))));
-        this.cOrgNo = (string)XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString((__Usual)(oQuery.FieldGetByName("organization_no"))));
-        this.cBusiness = (string)XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString((__Usual)(oQuery.FieldGetByName("business_type"))));
-        this.cNote = (string)XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString((__Usual)(oQuery.FieldGetByName("note"))));
-        this.cCountry = (string)XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString((__Usual)(oQuery.FieldGetByName("country"))));
+        this.nID = XSharp.RT.Functions.AsLong((__Usual)Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("supplier_id")));
+        this.cName = XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("name")));
+        this.cAdress = XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("address")));
+        this.cAdress2 = XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("address2")));
+        this.cPhone1 = XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("phone_1")));
+        this.cPhone2 = XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("phone_2")));
+        this.cFax1 = XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("fax_1")));
+        this.cFax2 = XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("fax_2")));
+        this.cEmail = XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("email")));
+        this.cHomePage = XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("homepage")));
+        this.cOrgNo = XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("organization_no")));
+        this.cBusiness = XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("business_type")));
+        this.cNote = XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("note")));
+        this.cCountry = XSharp.RT.Functions.AsString((__Usual)Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("country")));
         this.lIsEmpty = false;
         this.lHasChanged = false;
         return true;
@@ -428,7 +428,7 @@ namespace Torvoza.Galtenix.Classes
           oQuery.Close();
           return RETURN;
         }
-        this.nID = (int)XSharp.RT.Functions.AsLong((__Usual)Library_XSharp.Functions.FromDBToInt((__Usual)(oQuery.FieldGet(1 ))));
+        this.nID = XSharp.RT.Functions.AsLong((__Usual)Library_XSharp.Functions.FromDBToInt(oQuery.FieldGet(1)));
         oQuery.Close();
         oQuery = new SQLQuery("INSERT INTO supplier (supplier_id,name,address,address2, phone_1,phone_2,fax_1,fax_2,email,homepage,organization_no,business_type,note,country) VALUES (?,?,?,?,?,?,?,?,?,?,?,?,?,?)",
                                 new XSharp.__Array(new XSharp.__Usual[]{

@@ -197,14 +197,14 @@ namespace Torvoza.Galtenix.Classes
     public override bool Load(SQLQuery oQuery)
     {
       bool RETURN = false;
-      cFirstName = (string)Library_XSharp.Functions.FromDBToString((__Usual)(oQuery.FieldGetByName("first_name")));
-      cLastName = (string)Library_XSharp.Functions.FromDBToString((__Usual)(oQuery.FieldGetByName("last_name")));
-      this.cPhoneCell = (string)Library_XSharp.Functions.FromDBToString((__Usual)(oQuery.FieldGetByName("phone_cell")));
-      this.cPhoneWork = (string)Library_XSharp.Functions.FromDBToString((__Usual)(oQuery.FieldGetByName("phone_work")));
-      this.cFax = (string)Library_XSharp.Functions.FromDBToString((__Usual)(oQuery.FieldGetByName("fax")));
-      this.cEmail = (string)Library_XSharp.Functions.FromDBToString((__Usual)(oQuery.FieldGetByName("email")));
-      this.cNote = (string)Library_XSharp.Functions.FromDBToString((__Usual)(oQuery.FieldGetByName("note")));
-      this.cPosition = (string)Library_XSharp.Functions.FromDBToString((__Usual)(oQuery.FieldGetByName("position")));
+      cFirstName = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("first_name"));
+      cLastName = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("last_name"));
+      this.cPhoneCell = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("phone_cell"));
+      this.cPhoneWork = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("phone_work"));
+      this.cFax = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("fax"));
+      this.cEmail = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("email"));
+      this.cNote = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("note"));
+      this.cPosition = Library_XSharp.Functions.FromDBToString(oQuery.FieldGetByName("position"));
       RETURN = true;
       return RETURN;
     }
@@ -222,7 +222,7 @@ namespace Torvoza.Galtenix.Classes
           oQuery.Close();
           return RETURN;
         }
-        this.nID = (int)XSharp.RT.Functions.AsLong((__Usual)Library_XSharp.Functions.FromDBToInt((__Usual)(oQuery.FieldGet(1 ))));
+        this.nID = XSharp.RT.Functions.AsLong((__Usual)Library_XSharp.Functions.FromDBToInt(oQuery.FieldGet(1)));
         oQuery.Close();
         oQuery = new SQLQuery("INSERT INTO supplier_contact (id, supplier_id, first_name, last_name, phone_work, phone_cell, fax, email, note,position) VALUES (?,?,?,?,?,?,?,?,?,?)",
                                 new XSharp.__Array(new XSharp.__Usual[]{

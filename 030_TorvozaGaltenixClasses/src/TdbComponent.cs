@@ -799,7 +799,7 @@ LEFT JOIN (SELECT component_id as item_id, COALESCE(unique_files.files, 0) + COA
                 // This compares references, so assigning a different object for the same system
                 // still marks the component as changed. A null value throws when it reaches
                 // val.ID.
-                if ((object)oSystem != (object)val)
+                if (oSystem != val)
                 {
                     lHasChanged = true;
                     oSystem = val;
@@ -865,7 +865,7 @@ LEFT JOIN (SELECT component_id as item_id, COALESCE(unique_files.files, 0) + COA
             // A copy starts with id 0 and is saved as a new row. Editable is forced on whatever
             // this component's rights are.
             TdbComponent oComp = new TdbComponent(0, oProject);
-            oComp._CopyFrom(this as TdbComponent);
+            oComp._CopyFrom(this);
             oComp.Editable = true;
 
             // When the system object has not been loaded, only the id is passed. Otherwise the
@@ -897,7 +897,7 @@ LEFT JOIN (SELECT component_id as item_id, COALESCE(unique_files.files, 0) + COA
             }
             oQry.Close();
 
-            __Array aFileRecs = GetFiles() as __Array;
+            __Array aFileRecs = GetFiles();
             uint dwFiles = ALen(aFileRecs);
 
             // Only files that are not read-only are mapped to the copy. The file list uses
@@ -953,7 +953,7 @@ LEFT JOIN (SELECT component_id as item_id, COALESCE(unique_files.files, 0) + COA
         {
             if (!Empty(oSystem))
             {
-                oSystem.DeleteComponent(this as TdbComponent);
+                oSystem.DeleteComponent(this);
             }
 
             base.Delete();
@@ -961,7 +961,7 @@ LEFT JOIN (SELECT component_id as item_id, COALESCE(unique_files.files, 0) + COA
 
         public override __Array GetFiles(params __Usual[] _1__usuals_1_)
         {
-            return new GetTdbFilesForComponentManager(this as TdbComponent, oProject) { TdbItem = this }.GetFiles();
+            return new GetTdbFilesForComponentManager(this, oProject) { TdbItem = this }.GetFiles();
         }
 
         /// <summary>
@@ -1104,7 +1104,7 @@ LEFT JOIN (SELECT component_id as item_id, COALESCE(unique_files.files, 0) + COA
             {
                 // The room is built from the joined columns instead of being loaded separately, so
                 // it carries only the numbers, name and description.
-                oRoom = new Room(nRoomID, oProject, (SQLQuery)null, false) {
+                oRoom = new Room(nRoomID, oProject, null, false) {
                     RoomFunctionNumber = oQuery.FieldGetByName("room_func_no").FromDBToString(),
                     ArcitectNumber = oQuery.FieldGetByName("arcitect_no").FromDBToString(),
                     Name = oQuery.FieldGetByName("room_name").FromDBToString(),
@@ -1221,7 +1221,7 @@ LEFT JOIN (SELECT component_id as item_id, COALESCE(unique_files.files, 0) + COA
             FileServiceManager oFileServiceMgr = oProject.FileServiceManager;
             TdbFileComponent fileRec;
 
-            fileRec = new TdbFileComponent(0, this as TdbComponent, oProject);
+            fileRec = new TdbFileComponent(0, this, oProject);
             fileRec.FileServiceManager = oFileServiceMgr;
 
             // Files of a standard component get overlay icon 1.

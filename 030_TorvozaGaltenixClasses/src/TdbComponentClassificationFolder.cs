@@ -98,7 +98,7 @@ namespace Torvoza.Galtenix.Classes
 
 			__Array theResult = new __Array();
 			TdbComponent component;
-			thisContract = (string)LimitToContract;
+			thisContract = LimitToContract;
 
 			sysClass = LimitToSystemClassification;
 			// A value of 0 or below means no limit on system classification; otherwise only

@@ -171,15 +171,15 @@ namespace Torvoza.Galtenix.Classes
 			{
 				// New file folder
 				oResult = new SQLQuery("SELECT nextval(?)", new __Array(new __Usual[] { "tdb_file_folder_folder_id_seq" }), false);
-				if (!((QueryLegacyResult)oResult).Success)
+				if (!oResult.Success)
 				{
-					((QueryLegacyResult)oResult).Close();
+                    oResult.Close();
 					return false;
 				}
 				// The id is taken from the sequence before the insert, so nID is set before the
 				// row is written.
 				this.nID = (int)oResult.FieldGet(1);
-				((QueryLegacyResult)oResult).Close();
+                oResult.Close();
 				oResult = new SQLQuery("INSERT INTO tdb_file_folder (folder_id, name, parent_folder, project_id,component_folder) VALUES (?,?,?,?,?)",
 											new __Array(new __Usual[] { this.nID, this.cName, this.nParentID, this.oProject.Number, this.lIsComponentFolder }),
 											new __Array(new __Usual[] { false, false, true, false, false })
@@ -206,17 +206,17 @@ namespace Torvoza.Galtenix.Classes
 
 			// Flags are reset only on success, so a failed save is attempted again on the next
 			// call.
-			if (((QueryLegacyResult)oResult).Success)
+			if (oResult.Success)
 			{
 				this.lNew = false;
 				this.lDeleted = false;
 				this.lHasChanged = false;
-				((QueryLegacyResult)oResult).Close();
+                oResult.Close();
 				return true;
 			}
 			else
 			{
-				((QueryLegacyResult)oResult).Close();
+                oResult.Close();
 				return false;
 			}
 		}

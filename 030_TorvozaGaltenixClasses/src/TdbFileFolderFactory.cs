@@ -104,9 +104,9 @@ namespace Torvoza.Galtenix.Classes
 
 			oQuery = new SQLQuery(cQuery, new __Array(new __Usual[] { cNameOfNewFolder, cNameOfNewFolder + "([0-9]*)", oTopFolder.ID }), true);
 
-			if (!((QueryLegacyResult)oQuery).Success)
+			if (!oQuery.Success)
 			{
-				((QueryLegacyResult)oQuery).Close();
+                oQuery.Close();
 				return null;
 			}
 
@@ -129,7 +129,7 @@ namespace Torvoza.Galtenix.Classes
 				}
 			}
 
-			((QueryLegacyResult)oQuery).Close();
+            oQuery.Close();
 
 			// A new folder is never a component folder. It has id 0 until Save draws one from the
 			// sequence.

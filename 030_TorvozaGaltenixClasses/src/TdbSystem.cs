@@ -107,7 +107,7 @@ namespace Torvoza.Galtenix.Classes
         /// Looked up by ClassificationNumber in the manager's hash table, so it follows the
         /// parent's number when there is a parent.
         /// </summary>
-        public virtual TdbSystemClassification Classification => (TdbSystemClassification)((TdbManager)oProject.TdbManager).GetSystemClassificationsHashTable()[(object)ClassificationNumber];
+        public virtual TdbSystemClassification Classification => (TdbSystemClassification)((TdbManager)oProject.TdbManager).GetSystemClassificationsHashTable()[ClassificationNumber];
 
         public override XSharp.__Array Components
         {
@@ -133,14 +133,14 @@ namespace Torvoza.Galtenix.Classes
                         "  AND c.system =? ORDER BY c.component_number", new __Array(new __Usual[1] { (__Usual)ID }), false);
                     // On query failure a fresh empty array is returned and the cache stays empty,
                     // so the next call retries.
-                    if (!(bool)sQLQuery.Success)
+                    if (!sQLQuery.Success)
                     {
-                        ((QueryLegacyResult)sQLQuery).Close();
+                        sQLQuery.Close();
                         return new XSharp.__Array(new __Usual[0]);
                     }
-                    while (!(bool)((QueryLegacyResult)sQLQuery).EOF)
+                    while (!sQLQuery.EOF)
                     {
-                        TdbComponent tdbComponent = new TdbComponent((int)(__Usual)sQLQuery.FieldGetByName("id"), oProject);
+                        TdbComponent tdbComponent = new TdbComponent((int)sQLQuery.FieldGetByName("id"), oProject);
                         if (!tdbComponent.Load(sQLQuery))
                         {
                             // One component that fails to load stops the loop. The components
@@ -149,9 +149,9 @@ namespace Torvoza.Galtenix.Classes
                             break;
                         }
                         AddComponent(tdbComponent);
-                        ((QueryLegacyResult)sQLQuery).Skip(1);
+                        sQLQuery.Skip(1);
                     }
-                    ((QueryLegacyResult)sQLQuery).Close();
+                    sQLQuery.Close();
                 }
 
                 return aComponents;
@@ -426,9 +426,9 @@ namespace Torvoza.Galtenix.Classes
                 (__Usual)nID,
                 (__Usual)nID
                         }), false);
-                if ((bool)sQLQuery.Success)
+                if (sQLQuery.Success)
                 {
-                    while (!(bool)((QueryLegacyResult)sQLQuery).EOF)
+                    while (!sQLQuery.EOF)
                     {
                         TdbSystem tdbSystem = tdbManager.CreateSystem(sQLQuery);
                         // An empty result from CreateSystem ends the list early and returns the
@@ -442,7 +442,7 @@ namespace Torvoza.Galtenix.Classes
                         // the relating one, the other system goes first in the connection
                         // parameters. Otherwise this system goes first, so the role keeps its
                         // meaning.
-                        if ((__Usual)sQLQuery.FieldGetByName("relating_system") == (__Usual)nID)
+                        if (sQLQuery.FieldGetByName("relating_system") == (__Usual)nID)
                         {
                             XSharp.__Usual[] aParameters = new XSharp.__Usual[4]
                             {
@@ -468,10 +468,10 @@ namespace Torvoza.Galtenix.Classes
                         // does not insert duplicates.
                         tdbConnection.IsNew = false;
                         XSharp.RT.Functions.AAdd(result, (__Usual)tdbConnection);
-                        ((QueryLegacyResult)sQLQuery).Skip(1);
+                        sQLQuery.Skip(1);
                     }
                 }
-                ((QueryLegacyResult)sQLQuery).Close();
+                sQLQuery.Close();
                 return result;
             }
         }
@@ -754,7 +754,7 @@ namespace Torvoza.Galtenix.Classes
                 (__Usual)tdbSystem.ID,
                 (__Usual)nID
             }), false);
-            ((QueryLegacyResult)sQLQuery).Close();
+            sQLQuery.Close();
             XSharp.__Array files = GetFiles();
             count = XSharp.RT.Functions.ALen(files);
             for (uint i = 1u; i <= count; i++)
@@ -803,8 +803,8 @@ namespace Torvoza.Galtenix.Classes
                 (__Usual)nFromId,
                 (__Usual)nID
             }), false);
-            bool result = (bool)sQLQuery.Success;
-            ((QueryLegacyResult)sQLQuery).Close();
+            bool result = sQLQuery.Success;
+            sQLQuery.Close();
             return result;
         }
 
@@ -835,9 +835,9 @@ namespace Torvoza.Galtenix.Classes
                         (__Usual)oProject.Number,
                         (__Usual)nID
                     }), false);
-                if (!(bool)oQuery.Success)
+                if (!oQuery.Success)
                 {
-                    ((QueryLegacyResult)oQuery).Close();
+                    oQuery.Close();
                     return false;
                 }
             }
@@ -851,7 +851,7 @@ namespace Torvoza.Galtenix.Classes
                 // from the joined columns and not loaded separately.
                 if (!XSharp.RT.Functions.Empty(nRoomId))
                 {
-                    oRoom = new Room(nRoomId, oProject, (SQLQuery)null, false);
+                    oRoom = new Room(nRoomId, oProject, null, false);
                     oRoom.RoomFunctionNumber = Functions.FromDBToString(oQuery.FieldGetByName("room_func_no"));
                     oRoom.ArcitectNumber = Functions.FromDBToString(oQuery.FieldGetByName("arcitect_no"));
                     oRoom.Name = Functions.FromDBToString(oQuery.FieldGetByName("room_name"));
@@ -863,12 +863,12 @@ namespace Torvoza.Galtenix.Classes
                     oRoom = null;
                 }
 
-                cStatus = ((QueryLegacyResult)oQuery).FieldGetStringByName("status");
-                cResponsibility = ((QueryLegacyResult)oQuery).FieldGetStringByName("responsibility");
-                cContractNo = ((QueryLegacyResult)oQuery).FieldGetStringByName("contract_no");
-                cContractText = ((QueryLegacyResult)oQuery).FieldGetStringByName("contract_text");
-                cClassificationNumber = ((QueryLegacyResult)oQuery).FieldGetStringByName("classification_number");
-                nDocumentCount = ((QueryLegacyResult)oQuery).FieldGetIntByName("document_count");
+                cStatus = oQuery.FieldGetStringByName("status");
+                cResponsibility = oQuery.FieldGetStringByName("responsibility");
+                cContractNo = oQuery.FieldGetStringByName("contract_no");
+                cContractText = oQuery.FieldGetStringByName("contract_text");
+                cClassificationNumber = oQuery.FieldGetStringByName("classification_number");
+                nDocumentCount = oQuery.FieldGetIntByName("document_count");
                 cNS3420Code = Functions.FromDBToString(oQuery.FieldGetByName("ns3420_code"));
                 cNS3420Text = Functions.FromDBToString(oQuery.FieldGetByName("ns3420_text"));
                 cNS3420Version = Functions.FromDBToString(oQuery.FieldGetByName("ns3420_revision"));
@@ -893,7 +893,7 @@ namespace Torvoza.Galtenix.Classes
 
                 if (flag)
                 {
-                    ((QueryLegacyResult)oQuery).Close();
+                    oQuery.Close();
                 }
 
                 // Cleared last, because loading fields counts as unchanged state.
@@ -903,7 +903,7 @@ namespace Torvoza.Galtenix.Classes
 
             if (flag)
             {
-                ((QueryLegacyResult)oQuery).Close();
+                oQuery.Close();
             }
 
             return false;
@@ -923,7 +923,7 @@ namespace Torvoza.Galtenix.Classes
 
                 tdbComponent.System = this;
                 tdbComponent.HasChanged = true;
-                if ((bool)tdbComponent.Save())
+                if (tdbComponent.Save())
                 {
                     return true;
                 }
@@ -1021,28 +1021,28 @@ namespace Torvoza.Galtenix.Classes
                 // The id is taken from the sequence before the insert so that it is known without
                 // reading it back. If this fails, nothing is inserted.
                 SQLQuery sQLQuery = new SQLQuery("SELECT nextval(?)", new __Array(new __Usual[1] { (__Usual)"public.tdb_system_id_seq" }));
-                if (!(bool)sQLQuery.Success)
+                if (!sQLQuery.Success)
                 {
-                    ((QueryLegacyResult)sQLQuery).Close();
+                    sQLQuery.Close();
                     return false;
                 }
 
                 nID = Functions.FromDBToInt(sQLQuery.FieldGet(1));
-                ((QueryLegacyResult)sQLQuery).Close();
+                sQLQuery.Close();
                 // The id is prepended to both the values and the binding flags, giving 20 values
                 // for the 20 columns. The parent id fills classification_id, so aSendData's order
                 // must match this column list.
                 sQLQuery = new SQLQuery("INSERT INTO tdb_system (id, classification_id, project_id, name, description, no, location, location_description, responsibility, status, contract_no, room_id, ns3420_code, ns3420_text, ns3420_revision, ns3420_sub_text, ns3420_runno, supplier, manufacturer, guid) VALUES (?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?,?)", Functions.ArrayMerge(new XSharp.__Array(new __Usual[1] { (__Usual)nID }), aSendData), Functions.ArrayMerge(new XSharp.__Array(new __Usual[1] { (__Usual)false }), aSendQueryDataBinding));
-                if (!(bool)sQLQuery.Success)
+                if (!sQLQuery.Success)
                 {
-                    ((QueryLegacyResult)sQLQuery).Close();
+                    sQLQuery.Close();
                     return false;
                 }
 
                 // lNew is cleared only after the insert succeeds, so a failed insert can be
                 // retried as an insert.
                 lNew = false;
-                ((QueryLegacyResult)sQLQuery).Close();
+                sQLQuery.Close();
                 // Reads back the values the database fills in or changes on insert (system number,
                 // run number, contract text, NS3420 post number). The local fields would otherwise
                 // show what was sent rather than what was stored.
@@ -1051,7 +1051,7 @@ namespace Torvoza.Galtenix.Classes
                 cRunNo = Functions.FromDBToString(sQLQuery.FieldGetByName("no"));
                 cContractText = Functions.FromDBToString(sQLQuery.FieldGetByName("contract_text"));
                 nNS3420PostNo = Functions.FromDBToInt(sQLQuery.FieldGetByName("ns3420_runno"));
-                ((QueryLegacyResult)sQLQuery).Close();
+                sQLQuery.Close();
                 // Components are saved only after the insert, because until then nID was not set
                 // from the sequence.
                 uint count = XSharp.RT.Functions.ALen(aComponents);
@@ -1063,13 +1063,13 @@ namespace Torvoza.Galtenix.Classes
             else if (lDeleted)
             {
                 SQLQuery sQLQuery = new SQLQuery("DELETE FROM tdb_system WHERE id = ?", new __Array(new __Usual[1] { (__Usual)nID }), false);
-                if (!(bool)sQLQuery.Success)
+                if (!sQLQuery.Success)
                 {
-                    ((QueryLegacyResult)sQLQuery).Close();
+                    sQLQuery.Close();
                     return false;
                 }
 
-                ((QueryLegacyResult)sQLQuery).Close();
+                sQLQuery.Close();
                 return true;
             }
             else if (lHasChanged)
@@ -1077,19 +1077,19 @@ namespace Torvoza.Galtenix.Classes
                 // The id is appended last to match "WHERE id=?", so aSendData's order must also
                 // match this SET list.
                 SQLQuery sQLQuery = new SQLQuery("UPDATE tdb_system SET classification_id=?, project_id=?, name=?, description=?, no=?, location=?, location_description=?, responsibility=?, status=?, contract_no=?, room_id=?, ns3420_code=?, ns3420_text=?, ns3420_revision=?, ns3420_sub_text=?, ns3420_runno=?, supplier=?, manufacturer=?, guid=? WHERE id=?", Functions.ArrayMerge(aSendData, new XSharp.__Array(new __Usual[1] { (__Usual)nID })), Functions.ArrayMerge(aSendQueryDataBinding, new XSharp.__Array(new __Usual[1] { (__Usual)false })));
-                if (!(bool)sQLQuery.Success)
+                if (!sQLQuery.Success)
                 {
-                    ((QueryLegacyResult)sQLQuery).Close();
+                    sQLQuery.Close();
                     return false;
                 }
 
-                ((QueryLegacyResult)sQLQuery).Close();
+                sQLQuery.Close();
                 sQLQuery = new SQLQuery("SELECT system_number, no FROM tdb_system WHERE id=?", new __Array(new __Usual[1] { (__Usual)nID }));
                 // A missing row after a successful update means the record was deleted elsewhere,
                 // so the user is told and false is returned.
-                if (!(bool)sQLQuery.Success || (bool)((QueryLegacyResult)sQLQuery).EOF)
+                if (!sQLQuery.Success || sQLQuery.EOF)
                 {
-                    ((QueryLegacyResult)sQLQuery).Close();
+                    sQLQuery.Close();
                     new InfoBox(new __Usual[3]
                     {
                     __Usual._NIL,
@@ -1115,7 +1115,7 @@ namespace Torvoza.Galtenix.Classes
                 // The changed flag is cleared only after the update and the read-back both
                 // succeed.
                 lHasChanged = false;
-                ((QueryLegacyResult)sQLQuery).Close();
+                sQLQuery.Close();
             }
 
             return true;

@@ -1082,7 +1082,7 @@ namespace Torvoza.Galtenix.Classes
                 }
                 else
                 {
-                    ((VO.TextBox) new VO.ErrorBox(__Usual._NIL, "Tender:AppendChild() Unable to locate offer for agreement.")).Show();
+                    new VO.ErrorBox(__Usual._NIL, "Tender:AppendChild() Unable to locate offer for agreement.").Show();
                 }
             }
             return oItem;

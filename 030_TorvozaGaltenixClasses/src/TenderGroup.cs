@@ -504,7 +504,7 @@ namespace Torvoza.Galtenix.Classes
                 // silently.
                 if (Type == 3 || lHasGroupChild)
                 {
-                    ErrorMsgBox(Languages.Language.GetLang("LANG_ERROR"), Languages.Language.GetLang("LANG_CANT_MOVE_ARTICLE_TO_THIS_TENDERGROUP"), (VO.Window)oProject.ShellWindow);
+                    ErrorMsgBox(Languages.Language.GetLang("LANG_ERROR"), Languages.Language.GetLang("LANG_CANT_MOVE_ARTICLE_TO_THIS_TENDERGROUP"), oProject.ShellWindow);
                     return false;
                 }
                 // Moving an article into the group it already belongs to is refused.

@@ -32,7 +32,7 @@ namespace Torvoza.Galtenix.Classes
       }
       set
       {
-          if ((object)this.oContact != (object)value)
+          if (this.oContact != value)
           {
             this.oContact = value;
             this.lHasChanged = true;

@@ -30,7 +30,7 @@ namespace Torvoza.Galtenix.Classes
 				return new Tender( oQuery.FieldGetByName( "id" ),
 					Functions.FromDBToString(oQuery.FieldGetByName( "name" )),
 					oQuery.FieldGetByName( "parent" ),
-					(Project) oProject,
+                     oProject,
 					Functions.FromDBToString(oQuery.FieldGetByName( "tender_no" ))
 					);
 				

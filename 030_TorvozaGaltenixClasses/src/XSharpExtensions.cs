@@ -57,7 +57,7 @@ namespace Torvoza.Galtenix.Classes
 		/// <summary>Sorts by a condition on the elements' objects that is true when the first goes first.</summary>
 		public static __Array ASort(this __Array aArray, object start, object count, Func<dynamic, dynamic, bool> order)
 		{
-			return RT.ASort(aArray, __Usual._NIL, __Usual._NIL, (Func<__Usual, __Usual, __Usual>)((x, y) => order(__Usual.ToObject(x), __Usual.ToObject(y))));
+			return RT.ASort(aArray, __Usual._NIL, __Usual._NIL, (x, y) => order(__Usual.ToObject(x), __Usual.ToObject(y)));
 		}
 
 		public static string FormatDateTimeString(this DateTime dValue) => Lib.FormatDateTimeString(dValue);

@@ -372,7 +372,7 @@ namespace Torvoza.Galtenix.Classes
 				cTime = Library_XSharp.Functions.FormatDateTimeString(query.FieldGetDateTimeByName("time"));
 				cUser = query.FieldGetStringByName("full_name");
 				cNote = query.FieldGetStringByName("note");
-				nPosition = (int)query.FieldGetIntByName("position");
+				nPosition = query.FieldGetIntByName("position");
 				query.Close();
 
 				return true;
