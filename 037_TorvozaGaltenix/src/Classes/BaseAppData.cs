@@ -129,7 +129,7 @@ namespace Torvoza.Galtenix.Classes
 			return !dbPreferences.ContainsKey(key) ? defaultValue : dbPreferences[key];
 		}
 
-		public bool GetPreferenceValueAsLogic(string key) => DBUtil.ToBool(GetPreference(key, (object)false));
+		public bool GetPreferenceValueAsLogic(string key) => DBUtil.ToBool(GetPreference(key, false));
 
 		public void SetUserPreferenceValue(string key, object value) => SetUserPreferenceValue(string.Empty, key, value);
 

@@ -34,7 +34,7 @@ namespace Torvoza.Galtenix.Library
             // If BeginTrack was never called, timer is null and the time reads as -1 ms. That
             // stays below the 250 ms threshold.
             var time = this.timer?.Elapsed ?? TimeSpan.FromMilliseconds(-1);
-            var query = DBUtil.GetCommandText(cmd as DbCommand);
+            var query = DBUtil.GetCommandText(cmd);
             var threadType = ThreadUtil.IsCurrentThreadMainUiThread ? "GUI Thread" : "Background thread";
 
             if (time.TotalMilliseconds > 250)

@@ -29,7 +29,7 @@ namespace Torvoza.Galtenix.ArchiCAD.Configuration
         {
             // Queued at idle priority so preloading does not block the dispatcher; this method
             // returns before the cache is filled, so the mapper registration runs first.
-            GaltenixClient.Current.Dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, (System.Action)PopulateCache);
+            GaltenixClient.Current.Dispatcher.BeginInvoke(DispatcherPriority.ApplicationIdle, PopulateCache);
             void PopulateCache()
             {
                 ProjectBase.CurrentInstance.Cache.Preload<AttributeConfiguration>();

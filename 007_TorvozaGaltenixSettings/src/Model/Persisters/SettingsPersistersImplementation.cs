@@ -339,10 +339,10 @@ namespace Torvoza.Galtenix.Settings.Model.Persisters
         /// </summary>
         private static readonly IDictionary<DbType, Func<string, object>> TransformMap = new Dictionary<DbType, Func<string, object>>
         {
-            {DbType.Decimal, x => string.IsNullOrEmpty(x) ? null : (object) decimal.Parse(x)},
-            {DbType.Double, x => string.IsNullOrEmpty(x) ? null : (object) double.Parse(x)},
-            {DbType.Int32, x => string.IsNullOrEmpty(x) ? null : (object) int.Parse(x)},
-            {DbType.Boolean, x => string.IsNullOrEmpty(x) ? null : (object) bool.Parse(x)}
+            {DbType.Decimal, x => string.IsNullOrEmpty(x) ? null : decimal.Parse(x)},
+            {DbType.Double, x => string.IsNullOrEmpty(x) ? null : double.Parse(x)},
+            {DbType.Int32, x => string.IsNullOrEmpty(x) ? null : int.Parse(x)},
+            {DbType.Boolean, x => string.IsNullOrEmpty(x) ? null : bool.Parse(x)}
         };
         
         private static object GetParameterFor(DbType type, string value)

@@ -106,7 +106,7 @@ namespace AddIns.UI.Logging.FrameWork
         {
             // Gives a whole percentage truncated toward zero, for example 1 of 3 gives 33. A total
             // of 0 is not guarded.
-            Progress((int) ((double) current / (double) total * 100));
+            Progress((int) (current / (double) total * 100));
         }
 
         public void Progress(int value)
