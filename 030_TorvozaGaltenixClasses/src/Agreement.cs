@@ -594,8 +594,7 @@ namespace Torvoza.Galtenix.Classes
         {
             set
             {
-                bool lTemp = value;
-                this.lValuesLoaded = lTemp;
+                this.lValuesLoaded = value;
             }
         }
 

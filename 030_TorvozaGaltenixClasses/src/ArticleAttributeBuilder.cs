@@ -112,8 +112,7 @@ namespace Torvoza.Galtenix.Classes
 			}
 			set
 			{
-                bool value_ = value;
-            this.lFilterPurchaseData = value_;
+            this.lFilterPurchaseData = value;
 			}
 		}
 

@@ -262,8 +262,7 @@ namespace Torvoza.Galtenix.Classes
                 return   cSelectPart;
             }
             set {
-                string   value2 = value;
-                cSelectPart     = value2;
+                cSelectPart     = value;
             }
         }
 

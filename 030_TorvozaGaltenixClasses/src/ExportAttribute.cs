@@ -106,8 +106,7 @@ namespace Torvoza.Galtenix.Classes
 			}
 			set
 			{
-				int nValue = value;
-				nDefaultPosition = nValue;
+				nDefaultPosition = value;
 			}
 		}
 
@@ -134,8 +133,7 @@ namespace Torvoza.Galtenix.Classes
 			}
 			set
 			{
-				string cValue = value;
-				cHelpText = cValue;
+				cHelpText = value;
 			}
 		}
 
@@ -148,8 +146,7 @@ namespace Torvoza.Galtenix.Classes
 			}
 			set
 			{
-				ListViewColumnIncludeOption oValue = value;
-				oIncludeOption = oValue;
+				oIncludeOption = value;
 			}
 		}
 
@@ -162,8 +159,7 @@ namespace Torvoza.Galtenix.Classes
 			}
 			set
 			{
-				bool lValue = value;
-				lIsIncluded = lValue;
+				lIsIncluded = value;
 			}
 		}
 		public string Label
@@ -174,8 +170,7 @@ namespace Torvoza.Galtenix.Classes
 			}
 			set
 			{
-				string cValue = value;
-				cLabel = cValue;
+				cLabel = value;
 			}
 		}
 

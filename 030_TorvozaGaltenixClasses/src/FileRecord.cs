@@ -131,8 +131,7 @@ namespace Torvoza.Galtenix.Classes
         {
             set
             {
-                FileServiceManager oManager = value;
-                this.oFileServiceManager = oManager;
+                this.oFileServiceManager = value;
             }
         }
 
@@ -204,8 +203,7 @@ namespace Torvoza.Galtenix.Classes
             }
             set
             {
-                int nIndex = value;
-                this.nOverlayIconIndex = nIndex;
+                this.nOverlayIconIndex = value;
             }
         }
 
@@ -217,8 +215,7 @@ namespace Torvoza.Galtenix.Classes
             }
             set
             {
-                bool lValue = value;
-                this.lReadOnly = lValue;
+                this.lReadOnly = value;
             }
         }
 

@@ -22,8 +22,7 @@ namespace Torvoza.Galtenix.Classes
         {
             set
             {
-                ProgressBarDialog oProgressDialog2 = value;
-                this.oProgressDialog = oProgressDialog2;
+                this.oProgressDialog = value;
             }
         }
 

@@ -54,8 +54,7 @@ namespace Torvoza.Galtenix.Classes
 				// A failed query or a missing row yields null rather than an error.
 				if (queryLegacyResult.Success && !queryLegacyResult.EOF)
 				{
-					var file = (byte[])__Usual.ToObject(queryLegacyResult.FieldGet(1));
-					sFile = file;
+					sFile = (byte[])__Usual.ToObject(queryLegacyResult.FieldGet(1));
 				}
 				queryLegacyResult.Close();
 			}

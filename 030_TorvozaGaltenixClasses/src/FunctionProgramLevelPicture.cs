@@ -17,8 +17,7 @@ namespace Torvoza.Galtenix.Classes
 		{
 			set
 			{
-				var oItemToGetIdFor_SET = value;
-				oItemToGetIdFor = oItemToGetIdFor_SET;
+				oItemToGetIdFor = value;
 			}
 		}
 

@@ -363,8 +363,7 @@ namespace Torvoza.Galtenix.Classes
                                     // must match the system date format.
                                     if (DateTime.TryParse(cVal2, out parsedDateTime))
                                     {
-                                        __Date datetest = new __Date(parsedDateTime);
-                                        uVal = datetest;
+                                        uVal = new __Date(parsedDateTime);
                                     }
                                     else
                                     {

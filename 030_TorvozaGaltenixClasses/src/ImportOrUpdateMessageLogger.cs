@@ -16,8 +16,7 @@ namespace Torvoza.Galtenix.Classes
 		{
 			set
 			{
-				bool lValue = value;
-				lIsImporting = lValue;
+				lIsImporting = value;
 			}
 		}
 

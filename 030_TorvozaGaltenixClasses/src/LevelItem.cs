@@ -127,8 +127,7 @@ namespace Torvoza.Galtenix.Classes
 
             set
             {
-                int nValue = value;
-                this.nNoMembers = nValue;
+                this.nNoMembers = value;
             }
         }
 
@@ -218,8 +217,7 @@ namespace Torvoza.Galtenix.Classes
 
             set
             {
-                String cValue = value;
-                this.cStrId = cValue;
+                this.cStrId = value;
             }
         }
 

@@ -31,8 +31,7 @@ namespace Torvoza.Galtenix.Classes
 
             set
             {
-                bool lValue = value;
-                this.lLimitItemParamsBeforeExtraParams = lValue;
+                this.lLimitItemParamsBeforeExtraParams = value;
             }
         }
 
@@ -59,8 +58,7 @@ namespace Torvoza.Galtenix.Classes
 
             set
             {
-                XSharp.__Array aValue = value;
-                this.aExtraParams = aValue;
+                this.aExtraParams = value;
             }
         }
 
@@ -73,8 +71,7 @@ namespace Torvoza.Galtenix.Classes
 
             set
             {
-                String cValue = value;
-                this.cExtraWhere = cValue;
+                this.cExtraWhere = value;
             }
         }
 
@@ -87,8 +84,7 @@ namespace Torvoza.Galtenix.Classes
 
             set
             {
-                Project oValue = value;
-                this.oProject = oValue;
+                this.oProject = value;
             }
         }
         public virtual String Query { get { return ""; } }

@@ -71,8 +71,7 @@ namespace Torvoza.Galtenix.Classes
             }
             set
             {
-                String ctyp = value;
-                cReportSavedType = ctyp;
+                cReportSavedType = value;
             }
         }
         public virtual void NotifyChange(__Symbol sNotification)

@@ -33,8 +33,7 @@ namespace Torvoza.Galtenix.Classes
 			}
 			set
 			{
-				int _nQuantityInAgreement = value;
-				nQuantityInAgreement = _nQuantityInAgreement;
+				nQuantityInAgreement = value;
 			}
 		}
 
@@ -46,8 +45,7 @@ namespace Torvoza.Galtenix.Classes
 			}
 			set
 			{
-				int _nQuantityInConsignation = value;
-				nQuantityInConsignation = _nQuantityInConsignation;
+				nQuantityInConsignation = value;
 			}
 		}
 

@@ -22,8 +22,7 @@ namespace Torvoza.Galtenix.Classes
 			}
 			set
 			{
-				int _nIndividualCount = value;
-				nIndividualCount = _nIndividualCount;
+				nIndividualCount = value;
 			}
 		}
 

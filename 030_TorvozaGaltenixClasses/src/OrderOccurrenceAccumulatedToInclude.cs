@@ -63,8 +63,7 @@ namespace Torvoza.Galtenix.Classes
 			}
 			set
 			{
-				int _nQuantityOption = value;
-				nQuantityOption = _nQuantityOption;
+				nQuantityOption = value;
 			}
 		}
 

@@ -32,8 +32,7 @@ namespace Torvoza.Galtenix.Classes
 			}
 			set
 			{
-				bool _lInclude = value;
-				lInclude = _lInclude;
+				lInclude = value;
 			}
 		}
 
@@ -45,8 +44,7 @@ namespace Torvoza.Galtenix.Classes
 			}
 			set
 			{
-				int _nQuantityOption = value;
-				nQuantityOption = _nQuantityOption;
+				nQuantityOption = value;
 			}
 		}
 		#endregion

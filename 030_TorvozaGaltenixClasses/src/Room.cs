@@ -73,8 +73,7 @@ namespace Torvoza.Galtenix.Classes
                 return this.oRoomLevel;
             }
             set {
-                var newRoomLevel = value;
-                this.oRoomLevel = newRoomLevel;
+                this.oRoomLevel = value;
             }
         }
 
@@ -468,8 +467,7 @@ namespace Torvoza.Galtenix.Classes
             }
             set
             {
-                String cProjectName = value;
-                this.cProjectName = cProjectName;
+                this.cProjectName = value;
             }
         }
 
@@ -482,8 +480,7 @@ namespace Torvoza.Galtenix.Classes
             }
             set
             {
-                String cProjectNo = value;
-                this.cProjectNo = cProjectNo;
+                this.cProjectNo = value;
             }
         }
 

@@ -33,8 +33,7 @@ namespace Torvoza.Galtenix.Classes
 		public virtual string SavedReportType { 
 			
 			set {
-              string value2 = value;
-				cSavedReportType = value2;
+				cSavedReportType = value;
 			}
 		}
 		public virtual string WhereConditionDescription { 

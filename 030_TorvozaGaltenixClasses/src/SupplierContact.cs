@@ -170,8 +170,7 @@ namespace Torvoza.Galtenix.Classes
       }
       set
       {
-        Supplier oValue = value;
-        this.oSupplier = oValue;
+        this.oSupplier = value;
       }
     }
 

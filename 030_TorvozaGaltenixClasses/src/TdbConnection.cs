@@ -54,8 +54,7 @@ namespace Torvoza.Galtenix.Classes
 			}
 			set
 			{
-				var value1 = value;
-				this.cStatus = value1;
+				this.cStatus = value;
 			}
 		}
 

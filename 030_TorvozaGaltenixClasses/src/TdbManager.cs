@@ -97,8 +97,7 @@ namespace Torvoza.Galtenix.Classes
             }
             set
             {
-                var cValue = value;
-                cDefaultContractNo = cValue;
+                cDefaultContractNo = value;
             }
         }
 
@@ -234,8 +233,7 @@ namespace Torvoza.Galtenix.Classes
             }
             set
             {
-                var lValue = value;
-                lRunningAsMidafenExe = lValue;
+                lRunningAsMidafenExe = value;
             }
         }
 
@@ -247,8 +245,7 @@ namespace Torvoza.Galtenix.Classes
             }
             set
             {
-                var oValue = value;
-                oMidafenAppWindow = oValue;
+                oMidafenAppWindow = value;
             }
         }
 
@@ -279,8 +276,7 @@ namespace Torvoza.Galtenix.Classes
             }
             set
             {
-                var lValue = value;
-                lLoadIfcDataToItems = lValue;
+                lLoadIfcDataToItems = value;
                 if (!lLoadIfcDataToItems)
                 {
                     ClearIfcCache(); // stop using cache

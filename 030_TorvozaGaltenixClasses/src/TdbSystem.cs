@@ -675,8 +675,7 @@ namespace Torvoza.Galtenix.Classes
             }
             set
             {
-                string uValue = value;
-                cSupplierOrgNo = uValue;
+                cSupplierOrgNo = value;
             }
         }
 

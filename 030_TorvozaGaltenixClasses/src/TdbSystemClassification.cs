@@ -99,8 +99,7 @@ namespace Torvoza.Galtenix.Classes
 		{
 			set
 			{
-				int nNoSysChildren = value;
-				nNoSystemChildren = nNoSysChildren;
+				nNoSystemChildren = value;
 			}
 		}
 

@@ -44,8 +44,7 @@ namespace Torvoza.Galtenix.Classes
 		{
 			set
 			{
-				bool lF = value;
-				lFilter = lF;
+				lFilter = value;
 			}
 		}
 

@@ -1077,8 +1077,7 @@ namespace Torvoza.Galtenix.Classes
                 }
                 if (nPosition > 0)
                 {
-                    Offer oOffer = (Offer) __Usual.ToObject(this.aChildren[nPosition - 1]);
-                    oA.Offer = oOffer;
+                    oA.Offer = (Offer) __Usual.ToObject(this.aChildren[nPosition - 1]);
                 }
                 else
                 {

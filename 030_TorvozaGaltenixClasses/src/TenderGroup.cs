@@ -94,8 +94,7 @@ namespace Torvoza.Galtenix.Classes
             // number, and Load reads it from tendergroup_no(level_id).
             set
             {
-                string cFullNo = value;
-                this.cFullNo = cFullNo;
+                this.cFullNo = value;
             }
         }
 

@@ -80,8 +80,7 @@ namespace Torvoza.Galtenix.Classes
             }
             set
             {
-                OfferedArticle cValue = value;
-                oOfferedArticle = cValue;
+                oOfferedArticle = value;
             }
         }
 

@@ -60,8 +60,7 @@ namespace Torvoza.Galtenix.Classes
     /// </summary>
     public override bool Load(SQLQuery oQuery)
     {
-      bool RETURN = false;
-      return RETURN;
+      return false;
     }
 
     public override bool Save()

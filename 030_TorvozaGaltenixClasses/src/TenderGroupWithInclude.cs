@@ -28,8 +28,7 @@ namespace Torvoza.Galtenix.Classes
             }
             set
             {
-                bool lNewInclude = value;
-                lInclude = lNewInclude;
+                lInclude = value;
             }
         }
     }

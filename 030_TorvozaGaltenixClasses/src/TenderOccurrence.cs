@@ -46,8 +46,7 @@ namespace Torvoza.Galtenix.Classes
 				}
 				set 
 				{
-					int value2 = value;
-					nQuantityOption = value2;
+					nQuantityOption = value;
 				}
 		   }
 		   

@@ -32,8 +32,7 @@ namespace Torvoza.Galtenix.Classes
 			get { return lEditable; }
 			set
 			{
-				var lEnabled = value;
-					this.lEditable = lEnabled;
+					this.lEditable = value;
 			}
 		}
 
@@ -83,8 +82,7 @@ namespace Torvoza.Galtenix.Classes
 			}
 			set
 			{
-				var lNewValue = value;
-				lNew = lNewValue;
+				lNew = value;
 			}
 		}
 
@@ -111,8 +109,7 @@ namespace Torvoza.Galtenix.Classes
 			}
 			set
 			{
-				var oProj = value;
-				oProject=oProj;
+				oProject=value;
 			}
 		}
 

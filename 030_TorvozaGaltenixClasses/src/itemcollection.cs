@@ -26,8 +26,7 @@ namespace Torvoza.Galtenix.Classes
             // A new item list drops all queued values.
             set
             {
-                var aItemArray = value;
-                this.aItems = aItemArray;
+                this.aItems = value;
                 this.aAssignableValues = new __Array(new __Usual[0]);
             }
         }
