@@ -22,8 +22,7 @@ public partial class LoginWindow : Window
     public LoginWindow() {
         InitializeComponent();
 
-        ImageSource icon = new IconHelper().GetIcon("LoginLogo");
-        image.Source = icon;
+        image.Source = new IconHelper().GetIcon("LoginLogo");
 
         // The build label is hidden only for the PUBLISH configuration. Other builds show their
         // name in capitals, e.g. a configuration named Debug shows "DEBUG".

@@ -457,8 +457,7 @@ namespace Torvoza.Galtenix.Settings.Model.Persisters
 
         private string GetKeyColumns()
         {
-            var q = string.Join(",", positionColumn.KeyColumns);
-            return q;
+            return string.Join(",", positionColumn.KeyColumns);
         }
 
         private bool DoNormalize()
