@@ -47,14 +47,14 @@ namespace Torvoza.Galtenix.AddOns.ArchiCAD
         public static readonly string[] SupportedProducts = new[] { "ArchiCAD-64", "ArchiCAD" };
 
         private readonly List<ArchiCadInstanceInfo> acInstances;
-        private readonly MD5 encryptionTool;
+        private readonly MD5 hashAlgorithm;
 
 
         private Installer(RegistryKey graphisoftKey)
         {
             try
             {
-                encryptionTool = MD5Helper.Create();
+                hashAlgorithm = MD5Helper.Create();
             }
             catch (InvalidOperationException exc)
             {
@@ -99,14 +99,14 @@ namespace Torvoza.Galtenix.AddOns.ArchiCAD
 
                                 if (addOnFolder.HasValue)
                                 {
-                                    acInfo = new ArchiCadInstanceInfo(keyName, acFolderPath, addOnFolder.Value, version, encryptionTool);
+                                    acInfo = new ArchiCadInstanceInfo(keyName, acFolderPath, addOnFolder.Value, version, hashAlgorithm);
                                 }
                                 else
                                 {
                                     // The empty add-on path together with the Exception makes
                                     // IsValid false. Register then skips this instance and reports
                                     // it once through ExceptionReportedRegKey.
-                                    acInfo = new ArchiCadInstanceInfo(keyName, acFolderPath, string.Empty, version, encryptionTool)
+                                    acInfo = new ArchiCadInstanceInfo(keyName, acFolderPath, string.Empty, version, hashAlgorithm)
                                     {
                                         Exception = new AddOnFolderNotFound(acFolderPath, addOnFolder.Exception.Message)
                                     };
@@ -132,7 +132,7 @@ namespace Torvoza.Galtenix.AddOns.ArchiCAD
         public class ArchiCadInstanceInfo
         {
             public ArchiCadInstanceInfo(string fullName, string acFolderPath,
-                string addOnFolderPath, string version, HashAlgorithm encryptionTool)
+                string addOnFolderPath, string version, HashAlgorithm hashAlgorithm)
             {
                 ACFolderPath = acFolderPath;
                 AddOnFolderPath = addOnFolderPath;
@@ -140,8 +140,8 @@ namespace Torvoza.Galtenix.AddOns.ArchiCAD
                 Version = version;
 
                 var apExtensionFile = string.Format(OriginalApx64FileName, version);
-                AddOnFiles = SourceFileInfo.GetAddonFiles(encryptionTool, apExtensionFile);
-                NecessaryManagedLibraries = SourceFileInfo.GetAddonFiles(encryptionTool, string.Format(OriginalInteroperability64FileName, version));
+                AddOnFiles = SourceFileInfo.GetAddonFiles(hashAlgorithm, apExtensionFile);
+                NecessaryManagedLibraries = SourceFileInfo.GetAddonFiles(hashAlgorithm, string.Format(OriginalInteroperability64FileName, version));
             }
 
             public List<SourceFileInfo> AddOnFiles { get; private set; }
@@ -199,7 +199,7 @@ namespace Torvoza.Galtenix.AddOns.ArchiCAD
             /// Collects every "&lt;fileName&gt;.mui" found at any depth under SourceFolder. Each
             /// one keeps its parent folder name so it is copied into a matching subfolder.
             /// </summary>
-            public static List<SourceFileInfo> CollectMuiFiles(HashAlgorithm encryptionTool, string fileName)
+            public static List<SourceFileInfo> CollectMuiFiles(HashAlgorithm hashAlgorithm, string fileName)
             {
                 var muiFiles = new List<SourceFileInfo>();
                 foreach (var files in Directory.EnumerateFiles(SourceFolder, "*.*", SearchOption.AllDirectories)
@@ -214,12 +214,12 @@ namespace Torvoza.Galtenix.AddOns.ArchiCAD
                     // skipped.
                     if (allFolders.Length > 2)
                     {
-                        var privativeFileName = Path.Combine(fileAndFolders);
+                        var relativeFileName = Path.Combine(fileAndFolders);
                         var fileInfo = new SourceFileInfo()
                         {
-                            FileName = privativeFileName,
+                            FileName = relativeFileName,
                             FilePath = files,
-                            HashCode = encryptionTool.ComputeHash(File.ReadAllBytes(files))
+                            HashCode = hashAlgorithm.ComputeHash(File.ReadAllBytes(files))
                         };
                         muiFiles.Add(fileInfo);
                     }
@@ -231,7 +231,7 @@ namespace Torvoza.Galtenix.AddOns.ArchiCAD
             /// Returns an empty list when the main file is missing. Its .mui files are then not
             /// collected either.
             /// </summary>
-            public static List<SourceFileInfo> GetAddonFiles(HashAlgorithm encryptionTool, string fileName)
+            public static List<SourceFileInfo> GetAddonFiles(HashAlgorithm hashAlgorithm, string fileName)
             {
                 var allFiles = new List<SourceFileInfo>();
                 var sourcePath = Path.Combine(SourceFolder, fileName);
@@ -241,10 +241,10 @@ namespace Torvoza.Galtenix.AddOns.ArchiCAD
                     {
                         FileName = fileName,
                         FilePath = sourcePath,
-                        HashCode = encryptionTool.ComputeHash(File.ReadAllBytes(sourcePath))
+                        HashCode = hashAlgorithm.ComputeHash(File.ReadAllBytes(sourcePath))
                     });
                     // The main file comes first, followed by its localized resources.
-                    allFiles = allFiles.Concat(CollectMuiFiles(encryptionTool, fileName)).ToList();
+                    allFiles = allFiles.Concat(CollectMuiFiles(hashAlgorithm, fileName)).ToList();
                 }
                 return allFiles;
             }
@@ -619,7 +619,7 @@ namespace Torvoza.Galtenix.AddOns.ArchiCAD
             {
                 foreach (var file in instanceInfo.AddOnFiles)
                 {
-                    var installedFileHash = encryptionTool.ComputeHash(File.ReadAllBytes(Path.Combine(instanceInfo.AddOnFolderPath, file.FileName)));
+                    var installedFileHash = hashAlgorithm.ComputeHash(File.ReadAllBytes(Path.Combine(instanceInfo.AddOnFolderPath, file.FileName)));
                     // Both hashes come from the same MD5 instance, so each array has 16 bytes.
                     for (var i = 0; i < file.HashCode.Length; i++)
                         if (installedFileHash[i] != file.HashCode[i])
