@@ -56,7 +56,7 @@ namespace Torvoza.Galtenix.MIDAFEN2.ViewModels.TenderGroup
 
                 // Children are looked up by ParentId against the same loaded list and ordered by
                 // Code at every level.
-                var foo = root.RecursiveChildren(
+                var rootWithChildren = root.RecursiveChildren(
                         tlevel => tenderGroups
                         .Where(item => item.ParentId == tlevel.Id)
                         .OrderBy(x => x.Code)
@@ -64,7 +64,7 @@ namespace Torvoza.Galtenix.MIDAFEN2.ViewModels.TenderGroup
                         .WithLabel(descriptionFunc)
                         .SearchBy(searchFunc));
 
-                items.AddRange(foo);
+                items.AddRange(rootWithChildren);
             }
             // Replaces the whole source, so calling this again rebuilds the tree rather than
             // appending to it.
