@@ -60,7 +60,7 @@ namespace Torvoza.Galtenix.Settings.Model.Persisters
 
             // Returned fields are read from index 1 upward in column order, the same order the
             // RETURNING list was built in.
-            var ret = 1;
+            var returnedFieldIndex = 1;
             var result = QueryLegacy.ExecuteQueryParams(query, parameters.ToArray());
             if (!result.Success)
                 return false;
@@ -72,11 +72,11 @@ namespace Torvoza.Galtenix.Settings.Model.Persisters
                     var column = mapping.Columns.ElementAt(i);
                     if (column.IsA<NoInsertSettingsColumn>() && column.IsA<KeySettingsColumn>())
                     {
-                        row.Values[i] = result.FieldGetObject(ret).ToString();
+                        row.Values[i] = result.FieldGetObject(returnedFieldIndex).ToString();
                         // OriginalValues gets the key too, so a later update or delete can find
                         // the row by it.
-                        row.OriginalValues[i] = result.FieldGetObject(ret).ToString();
-                        ret++;
+                        row.OriginalValues[i] = result.FieldGetObject(returnedFieldIndex).ToString();
+                        returnedFieldIndex++;
                     }
                 }
             }
