@@ -27,7 +27,7 @@ namespace Torvoza.Galtenix.Classes {
       aIdValues = new Array(oRoom.ID);
       // Only RFP type 3 makes the values derived. For such a field, a value that differs from the
       // standard value already counts as overwritten.
-      lIsDerived = oRoom.RFPType == 3;
+      lIsDerived = oRoom.RFPType == IRFPType.DERIVED;
       lOverwritten = IsDerived && Usual.__InexactNotEquals(StdValue, Value);
     }
 

@@ -46,7 +46,7 @@ namespace Torvoza.Galtenix.Classes {
       Room oRoom = (Room)oItem; 
       // The room is read-only when its RFP type is 2, when the user's room rights are above 2, or
       // when the room is marked.
-      if(oRoom.RFPType == 2 ||
+      if(oRoom.RFPType == IRFPType.FROM_STANDARD ||
         (int)oProject.User.RoomRights > 2 ||
         oRoom.IsMarked) {
         return true;
@@ -55,7 +55,7 @@ namespace Torvoza.Galtenix.Classes {
     } }
 
     public override Boolean MarkElements { get {
-      return ((Room)oItem).RFPType == 3;
+      return ((Room)oItem).RFPType == IRFPType.DERIVED;
     } }
 
     /// <summary>

@@ -22,7 +22,7 @@ namespace Torvoza.Galtenix.Classes {
       cDataTable = "error_table";
       aIdParams = new Array("room");
       aIdValues = new Array(oRoom.ID);
-      lIsDerived = oRoom.RFPType == 3;
+      lIsDerived = oRoom.RFPType == IRFPType.DERIVED;
     }
 
     public override void Revert() { }
