@@ -29,16 +29,16 @@ public class GetRoomFilterTextAttributes
             mapper.GetExtraPropertyDefinitions<RoomCoreValue>();
 
         // Adds the Name of each related RoomGroup mapper, one definition per mapper.
-        IEnumerable<AttributeDefinition> relatedMappers3 = mapper
+        IEnumerable<AttributeDefinition> roomGroupNames = mapper
             .GetExtraRelatedMappers<RoomGroup>().Select(x => x.GetProperty<string>(p => p.Name));
 
-        IEnumerable<AttributeDefinition> relatedMappers4 = mapper.GetExtraRelatedMappers<ClassificationEntry>()
+        IEnumerable<AttributeDefinition> classificationEntryNames = mapper.GetExtraRelatedMappers<ClassificationEntry>()
             .Select(x => x.GetProperty<string>(p => p.Name));
 
         // Union removes duplicate definitions, keeping the first occurrence, so the own attributes
         // come first.
         IEnumerable<AttributeDefinition> allAttributes =
-            ownAttributes.Union(extraAttributes).Union(relatedMappers3).Union(relatedMappers4);
+            ownAttributes.Union(extraAttributes).Union(roomGroupNames).Union(classificationEntryNames);
 
         // Lazy: descriptors are built again on every enumeration of the result.
         return allAttributes.Select(a => descriptorBuilder.GetAttributeDescriptorForAttributeDefinition(a));

@@ -27,16 +27,16 @@ public class GetRoomTemplateFilterTextAttributes
         IEnumerable<AttributeDefinition> extraAttributes =
             mapper.GetExtraPropertyDefinitions<RoomTemplateCoreValue>();
 
-        IEnumerable<AttributeDefinition> relatedMappers3 =
+        IEnumerable<AttributeDefinition> roomGroupNames =
             mapper.GetExtraRelatedMappers<RoomGroup>().Select(x => x.GetProperty<string>(p => p.Name));
 
-        IEnumerable<AttributeDefinition> relatedMappers4 =
+        IEnumerable<AttributeDefinition> classificationEntryNames =
             mapper.GetExtraRelatedMappers<ClassificationEntry>().Select(x => x.GetProperty<string>(p => p.Name));
 
         // Union drops duplicate definitions and keeps the first occurrence, so the own attributes
         // lead.
         IEnumerable<AttributeDefinition> allAttributes =
-            ownAttributes.Union(extraAttributes).Union(relatedMappers3).Union(relatedMappers4);
+            ownAttributes.Union(extraAttributes).Union(roomGroupNames).Union(classificationEntryNames);
 
         // Lazy: every enumeration builds the descriptors again.
         return allAttributes.Select(a => descriptorBuilder.GetAttributeDescriptorForAttributeDefinition(a));
