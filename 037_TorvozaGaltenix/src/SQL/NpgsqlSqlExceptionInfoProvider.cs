@@ -12,21 +12,21 @@ namespace Torvoza.Galtenix.SQL
     /// </summary>
     internal class NpgsqlSqlExceptionInfoProvider : ISqlExceptionInfoProvider
     {
-        private readonly NpgsqlException ngpEx;
+        private readonly NpgsqlException npgsqlException;
 
-        public NpgsqlSqlExceptionInfoProvider(NpgsqlException ngpEx)
+        public NpgsqlSqlExceptionInfoProvider(NpgsqlException npgsqlException)
         {
-            this.ngpEx = ngpEx;
+            this.npgsqlException = npgsqlException;
         }
 
         #region Implementation of ISqlExceptionInfoProvider
 
-        public string Message { get { return ngpEx.Message; } }
-        public string BaseMessage { get { return ngpEx.BaseMessage; } }
-        public string Detail { get { return ngpEx.Detail; } }
-        public string Code { get { return ngpEx.Code; } }
+        public string Message { get { return npgsqlException.Message; } }
+        public string BaseMessage { get { return npgsqlException.BaseMessage; } }
+        public string Detail { get { return npgsqlException.Detail; } }
+        public string Code { get { return npgsqlException.Code; } }
 
-        public override string ToString() { return ngpEx.ToString(); }
+        public override string ToString() { return npgsqlException.ToString(); }
 
         #endregion
     }
