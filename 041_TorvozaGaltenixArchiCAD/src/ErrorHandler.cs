@@ -40,15 +40,15 @@ namespace Torvoza.Galtenix.ArchiCAD
                     return;
                 }
 
-                if (e is GaltenixException miscException)
+                if (e is GaltenixException galtenixException)
                 {
-                    ShowErrorBox(miscException.Message);
+                    ShowErrorBox(galtenixException.Message);
                     return;
                 }
 
-                if (e is IUserFriendlyException miscException2)
+                if (e is IUserFriendlyException userFriendlyException)
                 {
-                    ShowErrorBox(miscException2.UserMessage);
+                    ShowErrorBox(userFriendlyException.UserMessage);
                     return;
                 }
 
