@@ -14,7 +14,7 @@ namespace Torvoza.Galtenix.ViewModel.LogDialog
     public class LogDialogContextDiffViewModel : LogDialogDiffViewModel
     {
         private const int MaxPreviewLength = 20;
-        private const string Ellipse = "...";
+        private const string Ellipsis = "...";
 
         public LogDialogContextDiffViewModel(string oldValue, string newValue) : base(oldValue, newValue)
         {
@@ -89,7 +89,7 @@ namespace Torvoza.Galtenix.ViewModel.LogDialog
             if (text.Length < MaxPreviewLength)
                 return text;
 
-            return Ellipse + text.Substring(text.Length - MaxPreviewLength, MaxPreviewLength);
+            return Ellipsis + text.Substring(text.Length - MaxPreviewLength, MaxPreviewLength);
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace Torvoza.Galtenix.ViewModel.LogDialog
             if (text.Length < MaxPreviewLength)
                 return text;
 
-            return text.Substring(0, MaxPreviewLength) + Ellipse;
+            return text.Substring(0, MaxPreviewLength) + Ellipsis;
         }
     }
 }
