@@ -16,14 +16,14 @@ namespace AddIns.OccurrenceSync
   /// </summary>
   public class OccurrenceRoomService : IOccurrenceRoomService
   {
-    private readonly EquipmentListService commonLogic;
+    private readonly EquipmentListService equipmentListService;
     private readonly IDbItemPersister<Occurrence> persister;
     private readonly IItemCache cache;
 
 
-    public OccurrenceRoomService(EquipmentListService commonLogic, IDbItemPersister<Occurrence> persister, IItemCache cache)
+    public OccurrenceRoomService(EquipmentListService equipmentListService, IDbItemPersister<Occurrence> persister, IItemCache cache)
     {
-      this.commonLogic = commonLogic;
+      this.equipmentListService = equipmentListService;
       this.persister = persister;
       this.cache = cache;
     }
@@ -37,7 +37,7 @@ namespace AddIns.OccurrenceSync
       // room list that is not there.
       if (room.GetRoomEquipmentStatus(type) == EquipmentStatus.NoEquipmentList)
       {
-        if (!commonLogic.CreateUnique(new[] {room}, type))
+        if (!equipmentListService.CreateUnique(new[] {room}, type))
         {
           return Result<Occurrence>.Error(string.Format(Languages.Language.GetLang("LANG_CREATE_EQUIPMENT_LIST_FAILED_FORMAT"), type.Name, room.FunctionNumberAndName));
         }
