@@ -300,10 +300,10 @@ namespace Torvoza.Galtenix.Settings.Model.Persisters
 
             // Both persisters run even if the delete fails, since each result is computed before
             // they are combined.
-            var delRow1 = new ManyToManyDeletePersister(Mapping, KeyColumn, ValueColumn).Persist(editRowForDelete);
-            var inRow1 = new ManyToManyInsertPersister(Mapping, KeyColumn, ValueColumn).Persist(editRowForDelete);
+            var deleted = new ManyToManyDeletePersister(Mapping, KeyColumn, ValueColumn).Persist(editRowForDelete);
+            var inserted = new ManyToManyInsertPersister(Mapping, KeyColumn, ValueColumn).Persist(editRowForDelete);
 
-            return delRow1 && inRow1;
+            return deleted && inserted;
         }
     }
 
