@@ -401,8 +401,8 @@ namespace Torvoza.Galtenix.Settings.Model.Persisters
 
         private bool IsNonNormalized()
         {
-            var q = (HasKeyColumns() ? GetKeyColumns() + ", " : string.Empty);
-            var result = QueryLegacy.ExecuteQuery("SELECT " + q + positionColumn.ColumnName + ", row_number() OVER(" + GetPartition() + ") as number FROM " + mapping.TableName + " " + WhereConditions + " ORDER BY " + positionColumn.ColumnName);
+            var keyColumnsPrefix = (HasKeyColumns() ? GetKeyColumns() + ", " : string.Empty);
+            var result = QueryLegacy.ExecuteQuery("SELECT " + keyColumnsPrefix + positionColumn.ColumnName + ", row_number() OVER(" + GetPartition() + ") as number FROM " + mapping.TableName + " " + WhereConditions + " ORDER BY " + positionColumn.ColumnName);
             // The expected position counts from 1 and restarts whenever the group key differs from
             // the previous row's.
             var index = 1;
