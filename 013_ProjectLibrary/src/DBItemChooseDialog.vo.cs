@@ -152,7 +152,7 @@ public abstract class DBItemChooseDialog : ResizableDialog
 			int nCount;
 			// List view item indexes here are 1-based, so the loop runs from 1 to ItemCount
 			// inclusive.
-			for (nCount=1; nCount<=(int)oChosenList.ItemCount; nCount++)
+			for (nCount=1; nCount<=oChosenList.ItemCount; nCount++)
 			{
 				oLevelItemWrapper=(LevelItemDBItemWrapper)__Usual.ToObject(((ListViewItem)__Usual.ToObject(oChosenList.GetItemAttributes(nCount))).GetValue(h._value));
 				// Duplicates are detected by record ID, not by object identity, so two wrappers of
@@ -225,7 +225,7 @@ public abstract class DBItemChooseDialog : ResizableDialog
 			else if (!lAllowAddingItemMoreThanOnce)
 			{
 				// Prüfen ob Item bereits in Liste enthalten
-				for (i=1; i<=(int)oChosenList.ItemCount; i++)
+				for (i=1; i<=oChosenList.ItemCount; i++)
 				{
 					if (((DBRecord)(LevelItem)__Usual.ToObject(((ListViewItem)__Usual.ToObject(oChosenList.GetItemAttributes(i))).GetValue(h._value)))
 					.ID==((DBRecord)oLevelItem).ID)
@@ -295,7 +295,7 @@ public abstract class DBItemChooseDialog : ResizableDialog
 			{
 				// Prüfen ob Item bereits in Liste enthalten
 				int i;
-				for (i=1; i<=(int)oChosenList.ItemCount; i++)
+				for (i=1; i<=oChosenList.ItemCount; i++)
 				{
 					if (((DBRecord)(LevelItem)__Usual.ToObject(((ListViewItem)__Usual.ToObject(oChosenList.GetItemAttributes(i))).GetValue(h._value)))
 					.ID==((DBRecord)oLevelItem).ID)
@@ -432,7 +432,7 @@ public abstract class DBItemChooseDialog : ResizableDialog
 			int nCount;
 			// With a chosen list every entry is returned in list order; Add and the add methods
 			// only ever insert wrappers, so the cast holds.
-			for (nCount=1; nCount<=(int)oChosenList.ItemCount; nCount++)
+			for (nCount=1; nCount<=oChosenList.ItemCount; nCount++)
 			{
 				ListViewItem oItem=(ListViewItem)__Usual.ToObject(oChosenList.GetItemAttributes(nCount));
 				

@@ -132,7 +132,7 @@ public class DBItemDetailWindow : ResizableDialog, IExport2Excel, IExport2Word
         }
         try
         {
-            ((ExcelWriter)oWriter).WriteGUIElements(aGUIElements, (string)this.Caption, oProject);
+            ((ExcelWriter)oWriter).WriteGUIElements(aGUIElements, this.Caption, oProject);
         }
         catch (Integration.Office.ExcelWrapperException oExcel)
         {
@@ -167,7 +167,7 @@ public class DBItemDetailWindow : ResizableDialog, IExport2Excel, IExport2Word
             lShow = false;
         }
         WordWriter oWriter2 = (WordWriter)oWriter;
-        oWriter2.WriteGUIElements(aGUIElements, (string)this.Caption, oProject);
+        oWriter2.WriteGUIElements(aGUIElements, this.Caption, oProject);
         if (lShow)
         {
             oWriter2.Show();
@@ -218,7 +218,7 @@ public class DBItemDetailWindow : ResizableDialog, IExport2Excel, IExport2Word
         // reloads the record so the discarded edits do not stay on screen.
         if (this.lHasChanged)
         {
-            if (Library_XSharp.Functions.YesNoBox(Languages.Language.GetLang((string)"LANG_DATA_CHANGED_CAPTION"), Languages.Language.GetLang((string)"LANG_DATA_CHANGED_DESC"), this))
+            if (Library_XSharp.Functions.YesNoBox(Languages.Language.GetLang("LANG_DATA_CHANGED_CAPTION"), Languages.Language.GetLang("LANG_DATA_CHANGED_DESC"), this))
             {
                 if (!this.Save())
                 {
@@ -256,7 +256,7 @@ public class DBItemDetailWindow : ResizableDialog, IExport2Excel, IExport2Word
                 this.lHasChanged = false;
                 // The owner is notified only if it has a Notify method. The flag is cleared even
                 // when no owner listens.
-                if (Functions.IsMethod(Usual.ToObject(this.Owner), (string)"Notify"))
+                if (Functions.IsMethod(Usual.ToObject(this.Owner), "Notify"))
                 {
                     if (lAdd)
                     {
@@ -295,7 +295,7 @@ public class DBItemDetailWindow : ResizableDialog, IExport2Excel, IExport2Word
                 uint aPos;
                 bool lFound = false;
                 uint nGroups = Functions.ALen(this.aGUIElements);
-                for (uint aGroupI = (uint)1; aGroupI <= nGroups; ++aGroupI)
+                for (uint aGroupI = 1; aGroupI <= nGroups; ++aGroupI)
                 {
                     aGroup = (Array)Usual.ToObject(this.aGUIElements[(int)aGroupI - 1]);
                     aPos = 0;

@@ -78,7 +78,7 @@ public class DBRecordListColumnEditor : DialogWindow
 		{
 			ListViewItem oLVI = oColumnList.GetItemAttributes(i);
 			DBRecordListColumn oCol = (DBRecordListColumn)__Usual.ToObject(oLVI.GetValue(String2Symbol("COLUMN")));
-			oCol.ShowCol = oCol.IncludeOption == 2 || (bool)oLVI.Checked;
+			oCol.ShowCol = oCol.IncludeOption == 2 || oLVI.Checked;
 		}
 		EndDialog(1);
 	}

@@ -315,7 +315,7 @@ public partial class DBRecordListWindow : DBRecordListWindowCommon
         oHLVC1.NameSym = (Symbol)h._item;
         oHLVC1.Width = 0;
         oListView.AddColumn(oHLVC1);
-        nObjectCol = (int)oListView.ColumnCount;
+        nObjectCol = oListView.ColumnCount;
         return;
     }
     public virtual void Copy(params __Usual[] _args)

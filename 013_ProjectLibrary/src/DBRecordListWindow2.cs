@@ -287,7 +287,7 @@ public class DBRecordListWindow2 : DBRecordListWindow
 		oItemCol.NameSym = symItem;
 		oItemCol.Width = 0;
 		oListView.AddColumn(oItemCol);
-		nObjectCol = (int)oListView.ColumnCount;
+		nObjectCol = oListView.ColumnCount;
 		if (aSavedColOrder != null && ALen(aSavedColOrder) == (uint)oListView.ColumnCount)
 		{
 			oListView.ColumnOrderArray = aSavedColOrder;
@@ -432,7 +432,7 @@ public class DBRecordListWindow2 : DBRecordListWindow
 		}
 		try
 		{
-			oWriter.AppendHeader(Empty(cListHeader) ? (string)this.Caption : cListHeader, nHeaderStyle);
+			oWriter.AppendHeader(Empty(cListHeader) ? this.Caption : cListHeader, nHeaderStyle);
 			oWriter.FillGeneratedInfo();
 			oWriter.WriteListWindow(this, aNames, aTypes);
 		}

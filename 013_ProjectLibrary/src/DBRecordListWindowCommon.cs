@@ -79,7 +79,7 @@ public abstract class DBRecordListWindowCommon : ListWindowCommon
 			ListView oView = oListView;
 			// Without checkboxes or columns there is nothing to read, so an empty array is
 			// returned rather than null.
-			if (!(bool)oView.CheckBoxes || oView.ColumnCount == 0)
+			if (!oView.CheckBoxes || oView.ColumnCount == 0)
 			{
 				return aCheckedItems;
 			}
@@ -92,7 +92,7 @@ public abstract class DBRecordListWindowCommon : ListWindowCommon
 				ListViewItem oLVI = (ListViewItem)__Usual.ToObject(oView.GetItemAttributes(nItemNo));
 				if (oLVI != null)
 				{
-					if ((bool)oLVI.Checked)
+					if (oLVI.Checked)
 					{
 						oItem = (DBRecord)__Usual.ToObject(oLVI.GetValue(cCheckBoxValueColumnSymbol));
 						if (oItem != null)
@@ -121,7 +121,7 @@ public abstract class DBRecordListWindowCommon : ListWindowCommon
 		{
 			return;
 		}
-		if (!(bool)oView.CheckBoxes)
+		if (!oView.CheckBoxes)
 		{
 			for (uint i = 1; i <= nMaxItemNo; i++)
 			{

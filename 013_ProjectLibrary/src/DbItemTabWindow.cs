@@ -74,7 +74,7 @@ public class DbItemTabWindow : OfficeExportDynDataDialog
 
     public virtual void DropObjects(Array aObjects)
     {
-        if (Functions.IsMethod(Usual.ToObject(this.oTabControl.CurrentPage), (string)"DropObjects"))
+        if (Functions.IsMethod(Usual.ToObject(this.oTabControl.CurrentPage), "DropObjects"))
         {
             Functions.Send(this.oTabControl.CurrentPage, (Usual)"DropObjects", (Usual)aObjects);
         }
@@ -99,13 +99,13 @@ public class DbItemTabWindow : OfficeExportDynDataDialog
         this.oItem = (Torvoza.Galtenix.Classes.DBItem)Usual.ToObject(oItem);
         if (!(Functions.Empty((Usual)oTabControl)))
         {
-            if (Functions.IsInstanceOfUsual(this.oTabControl.CurrentPage, (string)"DynamicFlagWindow"))
+            if (Functions.IsInstanceOfUsual(this.oTabControl.CurrentPage, "DynamicFlagWindow"))
             {
                 if (Functions.Empty((object)oFieldDataManager))
                 {
                     // An empty FieldDataManager is reported but does not stop the load, so the
                     // method still returns true.
-                    Library_XSharp.Functions.ErrorMsgBox((string)"", Functions.AsString((Usual)this) + " Load() FieldDataManager not set. Must be set at Init()", this);
+                    Library_XSharp.Functions.ErrorMsgBox("", Functions.AsString((Usual)this) + " Load() FieldDataManager not set. Must be set at Init()", this);
                 }
                 else
                 {
@@ -121,28 +121,28 @@ public class DbItemTabWindow : OfficeExportDynDataDialog
                     }
                 }
             }
-            else if (Functions.IsInstanceOfUsual(this.oTabControl.CurrentPage, (string)"PictureWindow"))
+            else if (Functions.IsInstanceOfUsual(this.oTabControl.CurrentPage, "PictureWindow"))
             {
                 if (!(bool)Functions.Send(this.oTabControl.CurrentPage, (Usual)"LoadFromItem", oItem, lForceReload))
                 {
                     return false;
                 }
             }
-            else if (Functions.IsInstanceOfUsual(this.oTabControl.CurrentPage, (string)"FLATFLAGWINDOW"))
+            else if (Functions.IsInstanceOfUsual(this.oTabControl.CurrentPage, "FLATFLAGWINDOW"))
             {
                 if (!((FlatFlagWindow)Usual.ToObject(this.oTabControl.CurrentPage)).LoadWithForced((Torvoza.Galtenix.Classes.DBItem)Usual.ToObject(oItem), (bool)lForceReload))
                 {
                     return false;
                 }
             }
-            else if (!(Functions.Empty(this.oTabControl.CurrentPage)) && Functions.IsMethod(Usual.ToObject(this.oTabControl.CurrentPage), (string)"LoadFromItem"))
+            else if (!(Functions.Empty(this.oTabControl.CurrentPage)) && Functions.IsMethod(Usual.ToObject(this.oTabControl.CurrentPage), "LoadFromItem"))
             {
                 if (!(bool)Functions.Send(this.oTabControl.CurrentPage, (Usual)"LoadFromItem", oItem, lForceReload))
                 {
                     return false;
                 }
             }
-            else if (!(Functions.Empty(this.oTabControl.CurrentPage)) && Functions.IsMethod(Usual.ToObject(this.oTabControl.CurrentPage), (string)"LOAD"))
+            else if (!(Functions.Empty(this.oTabControl.CurrentPage)) && Functions.IsMethod(Usual.ToObject(this.oTabControl.CurrentPage), "LOAD"))
             {
                 if (!(bool)Functions.Send(this.oTabControl.CurrentPage, (Usual)"Load", oItem, lForceReload))
                 {
@@ -160,10 +160,10 @@ public class DbItemTabWindow : OfficeExportDynDataDialog
         // the question is about. Closing stops at the first page that refuses.
         if (!(Functions.Empty((Usual)oTabControl)))
         {
-            for (int x = 1, upper = (int)this.oTabControl.TabCount; x <= upper; ++x)
+            for (int x = 1, upper = this.oTabControl.TabCount; x <= upper; ++x)
             {
                 Window oWindow = (Window)Usual.ToObject(this.oTabControl.GetTabPage(x));
-                if (!(Functions.Empty((Usual)oWindow)) && Functions.IsAccess(oWindow, (string)"HasChanged") && (bool)Functions.IVarGet(oWindow, (string)"HasChanged"))
+                if (!(Functions.Empty((Usual)oWindow)) && Functions.IsAccess(oWindow, "HasChanged") && (bool)Functions.IVarGet(oWindow, "HasChanged"))
                 {
                     this.lQueryCloseDialog = true;
                     // Tab indices here run from 1, while symbols are looked up by index from 0.
@@ -183,7 +183,7 @@ public class DbItemTabWindow : OfficeExportDynDataDialog
     /// </summary>
     public virtual bool Save(params Usual[] a)
     {
-        if (!(Functions.Empty((Usual)oTabControl)) && !(Functions.Empty(this.oTabControl.CurrentPage)) && Functions.IsMethod(Usual.ToObject(this.oTabControl.CurrentPage), (string)"Save") && !(bool)Functions.Send(this.oTabControl.CurrentPage, (Usual)"Save"))
+        if (!(Functions.Empty((Usual)oTabControl)) && !(Functions.Empty(this.oTabControl.CurrentPage)) && Functions.IsMethod(Usual.ToObject(this.oTabControl.CurrentPage), "Save") && !(bool)Functions.Send(this.oTabControl.CurrentPage, (Usual)"Save"))
         {
             return false;
         }
@@ -200,7 +200,7 @@ public class DbItemTabWindow : OfficeExportDynDataDialog
             // Every page is saved even after one fails. The result is false if any page failed.
             for (I = 1, COUNT = (uint)this.oTabControl.TabCount; I <= COUNT; I++)
             {
-                if (!(Functions.Empty(this.oTabControl.GetTabPage(I))) && Functions.IsMethod(Usual.ToObject(this.oTabControl.GetTabPage(I)), (string)"Save"))
+                if (!(Functions.Empty(this.oTabControl.GetTabPage(I))) && Functions.IsMethod(Usual.ToObject(this.oTabControl.GetTabPage(I)), "Save"))
                 {
                     bool lDummyRes = (bool)Functions.Send(this.oTabControl.GetTabPage(I), (Usual)"Save");
                     lRes = lRes && lDummyRes;
@@ -224,7 +224,7 @@ public class DbItemTabWindow : OfficeExportDynDataDialog
         {
             ILPos = ILPos - 1;
         }
-        if (ILPos >= (int)this.oTabControl.TabCount)
+        if (ILPos >= this.oTabControl.TabCount)
         {
             ILPos = 0;
         }
@@ -232,7 +232,7 @@ public class DbItemTabWindow : OfficeExportDynDataDialog
         {
             if (ILPos < 0)
             {
-                ILPos = (int)this.oTabControl.TabCount - 1;
+                ILPos = this.oTabControl.TabCount - 1;
             }
         }
         this.oTabControl.SelectTab((Usual)this.oTabControl.__GetSymbolFromIndex(ILPos));
@@ -249,7 +249,7 @@ public class DbItemTabWindow : OfficeExportDynDataDialog
             uint nTabCount = (uint)this.oTabControl.TabCount;
             for (uint I = 1; I <= nTabCount; ++I)
             {
-                if (Functions.IsMethod(Usual.ToObject(this.oTabControl.GetTabPage(I)), (string)"SetReadOnly"))
+                if (Functions.IsMethod(Usual.ToObject(this.oTabControl.GetTabPage(I)), "SetReadOnly"))
                 {
                     Functions.Send(this.oTabControl.GetTabPage(I), (Usual)"SetReadOnly", (Usual)lValue);
                 }

@@ -28,8 +28,8 @@ public class DynamicDrawerDBRecordDialog : DialogWindow
 			return;
 		}
 		this.Size = new Dimension(100, 100);
-		int nDiffWidth = (int)(((Dimension)this.Size).Width - ((BoundingBox)this.CanvasArea).Width);
-		int nDiffHeight = (int)(((Dimension)this.Size).Height - ((BoundingBox)this.CanvasArea).Height);
+		int nDiffWidth = ((Dimension)this.Size).Width - ((BoundingBox)this.CanvasArea).Width;
+		int nDiffHeight = ((Dimension)this.Size).Height - ((BoundingBox)this.CanvasArea).Height;
 		int nWidth = (int)Max(oDrawer.GetCalculatedWidth(this), 180) + 2 * nBorderMargin + nDiffWidth;
 		this.Size = new Dimension(nWidth, ((Dimension)this.Size).Height);
 		BoundingBox oBB = oDrawer.Draw(this, new Point(nBorderMargin, ((BoundingBox)this.CanvasArea).Top - nBorderMargin), 1, aElementAlignment ?? new __Array());
@@ -37,7 +37,7 @@ public class DynamicDrawerDBRecordDialog : DialogWindow
 		{
 			oContainer.Item = oItem;
 		}
-		int nButtonX = (int)(((BoundingBox)this.CanvasArea).Width - 80 - nBorderMargin);
+		int nButtonX = ((BoundingBox)this.CanvasArea).Width - 80 - nBorderMargin;
 		int nButtonY = oBB.Bottom - 20 - nBorderMargin;
 		if (lOnlyRead)
 		{

@@ -381,8 +381,8 @@ public class DynamicGUIDialog : ResizableDialog
 		// = 16.
 		this.Size = new Dimension(100, 100); // Some better than just leaving it to the default...
 
-		int nDiffWidth = (int)(((Dimension)this.Size).Width - ((BoundingBox)this.CanvasArea).Width);
-		int nDiffHeight = (int)(((Dimension)this.Size).Height - ((BoundingBox)this.CanvasArea).Height);
+		int nDiffWidth = ((Dimension)this.Size).Width - ((BoundingBox)this.CanvasArea).Width;
+		int nDiffHeight = ((Dimension)this.Size).Height - ((BoundingBox)this.CanvasArea).Height;
 
 		// Check if the dialog is large enough to show everything
 		int nNewWidth = (int)Max(oDrawer.GetCalculatedWidth(this), 180);
@@ -397,7 +397,7 @@ public class DynamicGUIDialog : ResizableDialog
 
 		// The right-most button is Cancel when it is shown, and OK moves 100 to its left (80 for
 		// the button plus a 20 gap).
-		int nButtonPosition = (int)(((BoundingBox)this.CanvasArea).Width - 80 - nBorderMargin);
+		int nButtonPosition = ((BoundingBox)this.CanvasArea).Width - 80 - nBorderMargin;
 
 		if (lShowCancelButton)
 		{

@@ -1034,9 +1034,9 @@ public class DynamicGUIDrawer
 				__Array aRange = (__Array)aRanges[n - 1];
 				oBB = _DrawColumn(oWindow, oPointStart, (uint)aAlignment[n - 1], (uint)aRange[0], (uint)aRange[1], lDebug, aDebug);
 				// Bottoms are y values growing upward, so the lowest column bottom is the minimum.
-				nBottom = Math.Min((int)oBB.Bottom, nBottom);
-				nColI = nColI + (int)oBB.Width + oProperties.HorizontalSpacingBetweenColumns;
-				nColH = Math.Max((int)oBB.Height, nColH);
+				nBottom = Math.Min(oBB.Bottom, nBottom);
+				nColI = nColI + oBB.Width + oProperties.HorizontalSpacingBetweenColumns;
+				nColH = Math.Max(oBB.Height, nColH);
 
 				if (lDebug)
 				{

@@ -234,7 +234,7 @@ public class DynamicGUIElemsTreeSelectionWindow : DialogWindow
                 DebugOutput("ERROR AddRemove() unable to get paretnitem!");
                 return false;
             }
-            if (!(bool)oTooTreeWin.TreeView.AddItem(ToItem(oTVIParent.Parent).NameSym, new __Usual(oTVIParent)))
+            if (!oTooTreeWin.TreeView.AddItem(ToItem(oTVIParent.Parent).NameSym, new __Usual(oTVIParent)))
             {
                 DebugOutput("ERROR - unable to add parent. Abort.", new __Usual(oTVIParent), oTVIParent.TextValue, " To parent: ", oTVIParent.Parent, ToItem(oTVIParent.Parent).TextValue);
             }
@@ -623,7 +623,7 @@ public class DynamicGUIElemsTreeSelectionWindow : DialogWindow
                 }
                 else
                 {
-                    DebugOutput("AttributeSelectionWindow:GetRFPHeaderAndAttributes() failed - unable to get fieldobject for " + (string)oTVIRowItem.TextValue);
+                    DebugOutput("AttributeSelectionWindow:GetRFPHeaderAndAttributes() failed - unable to get fieldobject for " + oTVIRowItem.TextValue);
                 }
 
                 oTVIRowItem = ToItem(oTVIRowItem.NextSibling);

@@ -300,7 +300,7 @@ public class DynamicTabDialog : OfficeExportDynDataDialog
 		{
 			cTabIndex = String2Symbol(oFlagNumberToTabIndexMap[cFlagNo]);
 			cTabCaption = "";
-			cTabCaption = (string)oTabControl.GetCaption(cTabIndex);
+			cTabCaption = oTabControl.GetCaption(cTabIndex);
 			if (lMark)
 			{
 				if (!cTabCaption.EndsWith(cMarker))

@@ -56,7 +56,7 @@ public class DynamicViewFilterAdminWindow : FixedSplitWindow, IVulcanDialog
 
 	public virtual string GetCaption()
 	{
-		return (string)Caption;
+		return Caption;
 	}
 
 	public virtual __Usual EndDialog(params __Usual[] args)

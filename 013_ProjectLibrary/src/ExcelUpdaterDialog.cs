@@ -323,7 +323,7 @@ public abstract class ExcelUpdaterDialog : DialogWithProgressWindow, Desktop.Com
 		// EndImport(false) finds null and skips the rollback.
 		oTransaction = null;
 
-		oLogger.ShowMessages(this, (string)this.Caption, cOutput);
+		oLogger.ShowMessages(this, this.Caption, cOutput);
 
 		return lCommit;
 	}
@@ -660,7 +660,7 @@ public abstract class ExcelUpdaterDialog : DialogWithProgressWindow, Desktop.Com
 		oLogger = CreateMsgLogger();
 
 		// Get Sheet to read
-		if (!oExcelReader.SetActiveSheet((string)oSheets.CurrentItem))
+		if (!oExcelReader.SetActiveSheet(oSheets.CurrentItem))
 		{
 			oLogger.LogErr("Error setting sheet to :" + RT.AsString(oSheets.CurrentItem));
 			EndImport(false);
@@ -812,7 +812,7 @@ public abstract class ExcelUpdaterDialog : DialogWithProgressWindow, Desktop.Com
 			if (__Usual.ToObject(RT.IVarGet(__Usual.ToObject(oControlEvent), "Control")) == (object)oSheets && oExcelReader != null)
 			{
 				// Change of sheet in Excel
-				oExcelReader.SetActiveSheet((string)oSheets.CurrentItem);
+				oExcelReader.SetActiveSheet(oSheets.CurrentItem);
 
 				ReadSheet();
 			}

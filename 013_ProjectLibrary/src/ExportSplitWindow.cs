@@ -47,7 +47,7 @@ public class ExportSplitWindow : FixedSplitWindow, IExport2Excel, IExport2Word
         uint i, l;
         bool lRetVal;
 
-        oWriter.AppendHeader((string)this.Caption, nHeaderStyle);
+        oWriter.AppendHeader(this.Caption, nHeaderStyle);
 
         oLayout = (Dimension)__Usual.ToObject(this.Layout);
         // Number of panes is the layout height times width, for example 2 by 3 gives 6; panes are
@@ -100,7 +100,7 @@ public class ExportSplitWindow : FixedSplitWindow, IExport2Excel, IExport2Word
         uint i, l;
         bool lRetVal;
 
-        oWriter.AppendHeader((string)this.Caption, nHeaderStyle);
+        oWriter.AppendHeader(this.Caption, nHeaderStyle);
 
         oLayout = (Dimension)__Usual.ToObject(this.Layout);
         l = (uint)(oLayout.Height * oLayout.Width);

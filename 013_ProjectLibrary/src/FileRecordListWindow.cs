@@ -104,7 +104,7 @@ public class FileRecordListWindow : DBRecordListWindow
 			// name. An empty folder name cancels all of them.
 			StandardFolderDialog oDialog = new StandardFolderDialog(new __Usual(this), Language.GetLang("LANG_CHOOSE_FOLDER"));
 			oDialog.Show();
-			cPath = (string)oDialog.FolderName;
+			cPath = oDialog.FolderName;
 			if (!Functions.Empty(cPath))
 			{
 				for (i = 1; i <= l; i++)

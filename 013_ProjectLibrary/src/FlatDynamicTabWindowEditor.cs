@@ -696,12 +696,12 @@ public class RadioFieldPropertyWindow:FieldEditorPropWindow
 			oFC = ((CacheAsDBRecord)oItem).FieldCache;
 		}
 		
-		nMax = (int)(oCode.LineCount);
+		nMax = oCode.LineCount;
 		// Trailing blank lines are dropped, so they do not become empty entries. At most 500
 		// characters per line are read.
 		while (nMax >= 1)
 		{
-			if (! Empty(XSharp.Core.Functions.AllTrim((string)oCode.GetLine(nMax, 500))))
+			if (! Empty(XSharp.Core.Functions.AllTrim(oCode.GetLine(nMax, 500))))
 			{
 				break;
 			}
@@ -710,7 +710,7 @@ public class RadioFieldPropertyWindow:FieldEditorPropWindow
 		aEnum = new object[nMax];
 		for (i = 1; i <= nMax; i++)
 		{
-			sTmp = XSharp.Core.Functions.AllTrim((string)oCode.GetLine(i, 500));
+			sTmp = XSharp.Core.Functions.AllTrim(oCode.GetLine(i, 500));
 			int nPos;
 			nPos = sTmp.IndexOf("==>");
 			// The split happens only at the first "==>" and only when text precedes it: "A ==>

@@ -513,7 +513,7 @@ public class FlatFlagWindow : VO.ChildAppWindow
 		uint nI = 0;
 		TabDialogPage oSubFlag;
 
-		oWriter.AppendHeader((string)this.Caption, 14);
+		oWriter.AppendHeader(this.Caption, 14);
 
 		uint nMax = RT.ALen(aSubWindows);
 		for (nI = 1; nI <= nMax; nI++)
@@ -556,7 +556,7 @@ public class FlatFlagWindow : VO.ChildAppWindow
 
 		// The second argument gives the header level for the writer; Excel gets 14 and Word gets
 		// -2.
-		oWriter.AppendHeader((string)this.Caption, -2);
+		oWriter.AppendHeader(this.Caption, -2);
 
 		uint nMax = RT.ALen(aSubWindows);
 		for (nI = 1; nI <= nMax; nI++)
@@ -691,14 +691,14 @@ public class FlatFlagWindow : VO.ChildAppWindow
 		// nothing.
 		if ((__Symbol)sEvent == symEdited && !lEdited)
 		{
-			cOldCaption = (string)this.Caption;
+			cOldCaption = this.Caption;
 			cOldCaption += Language.GetLang("LANG_DATA_EDITED");
 			this.Caption = cOldCaption;
 			lEdited = true;
 		}
 		else if ((__Symbol)sEvent == symSaved && lEdited)
 		{
-			cNewCaption = (string)this.Caption;
+			cNewCaption = this.Caption;
 			if (XSharp.Core.Functions.SLen(cNewCaption) > 0)
 			{
 				// The suffix is removed by length from the end of the caption, which assumes the

@@ -107,7 +107,7 @@ public class GUIElementLogical : GUIElement
 		}
 		if (this.lHasChildren)
 		{
-			if ((bool)((_CheckBox)this.oCon).Checked)
+			if (((_CheckBox)this.oCon).Checked)
 			{
 				uint nCount = XSharp.RT.Functions.ALen(this.aChildren);
 				uint nIndex = 1U;
@@ -258,7 +258,7 @@ public class GUIElementLogical : GUIElement
 	}
 	public override void Enable(params XSharp.__Usual[] args)
 	{
-		if ((bool)((_CheckBox)this.oCon).Checked && this.lHasChildren)
+		if (((_CheckBox)this.oCon).Checked && this.lHasChildren)
 		{
 			XSharp.RT.Functions.AEval(this.aChildren, new XSharp.Codeblock<XSharp.__Usual, XSharp.__Usual>((XSharp.__Usual elem) => XSharp.RT.Functions.__InternalSend(elem, "Enable"), " {|elem| elem:Enable()}"));
 		}
@@ -268,7 +268,7 @@ public class GUIElementLogical : GUIElement
 	{
 		_CheckBox checkBox = (_CheckBox)this.oCon;
 		bool lEnableChildren = false;
-		if (this.lEnabled && (bool)checkBox.Checked)
+		if (this.lEnabled && checkBox.Checked)
 		{
 			lEnableChildren = true;
 		}
@@ -293,7 +293,7 @@ public class GUIElementLogical : GUIElement
 		this.lOrgValue = (bool)OFD.Value;
 		if (this.lHasChildren)
 		{
-			if ((bool)checkBox.Checked)
+			if (checkBox.Checked)
 			{
 				XSharp.RT.Functions.AEval(this.aChildren, new XSharp.Codeblock<XSharp.__Usual, XSharp.__Usual>((XSharp.__Usual elem) => XSharp.RT.Functions.__InternalSend(elem, "Enable"), " {|elem| elem:Enable()}"));
 			}

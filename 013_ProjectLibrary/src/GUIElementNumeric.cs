@@ -74,7 +74,7 @@ public class GUIElementNumeric : GUIElement
 			XSharp.__Usual uSpec = XSharp.Core.Functions.Replicate("#", (uint)XSharp.RT.Functions.Min(this.oFieldSpec.Length, 4096));
 			if (this.oFieldSpec.Decimals > 0)
 			{
-				int nIntegerDigits = (int)(this.oFieldSpec.Length - this.oFieldSpec.Decimals);
+				int nIntegerDigits = this.oFieldSpec.Length - this.oFieldSpec.Decimals;
 				// One integer position gives way to the decimal point: length 8 with 2 decimals
 				// gives "#####.##".
 				uSpec = XSharp.Core.Functions.Left((string)uSpec, (uint)(nIntegerDigits - 1)) + "." + XSharp.Core.Functions.Replicate("#", (uint)this.oFieldSpec.Decimals);

@@ -139,13 +139,13 @@ public class GroupElementCacheSelectorDialog : ResizableDialog
 
 		aSelectedGroupElements = new __Array();
 
-		nSelectedCount = (int)oListBox.SelectedCount;
-		nIndex = (int)oListBox.FirstSelected();
+		nSelectedCount = oListBox.SelectedCount;
+		nIndex = oListBox.FirstSelected();
 		// Runs SelectedCount times, so no selection leaves an empty array rather than nil.
 		for (nI = 1; nI <= nSelectedCount; nI++)
 		{
 			AAdd(aSelectedGroupElements, oListBox.GetItemValue(nIndex));
-			nIndex = (int)oListBox.NextSelected();
+			nIndex = oListBox.NextSelected();
 		}
 
 		oSelectedSubWin = (FlatFlagSubWindow)(object)oCB.Value;

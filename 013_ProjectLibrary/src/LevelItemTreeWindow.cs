@@ -79,7 +79,7 @@ public class LevelItemTreeWindow : TreeWindow
 		// the parent's StrId, and subclasses can change it.
 		__Symbol cPreHandle = PreAdd(oTVI, oLevelItem);
 
-		if (!(bool)oTreeView.AddItem(cPreHandle, new __Usual((object)oTVI)))
+		if (!oTreeView.AddItem(cPreHandle, new __Usual((object)oTVI)))
 		{
 			Library_XSharp.Functions.DebugOutput("ERROR",
 				"Unable TO add item TO treeview" +
@@ -567,7 +567,7 @@ public class LevelItemTreeWindow : TreeWindow
 	public virtual __Array GetLevelItemsChecked(params __Usual[] args)
 	{
 		// IF NOT CHECKBOXES, THEN OPT OUT
-		if (!(bool)((VO.Control)oTreeView).HasStyle(TVS_CHECKBOXES))
+		if (!((VO.Control)oTreeView).HasStyle(TVS_CHECKBOXES))
 		{
 			return null;
 		}
@@ -698,7 +698,7 @@ public class LevelItemTreeWindow : TreeWindow
 		}
 		// The recursion stops at the first parent that already has the wanted state, so parents
 		// above it are not checked.
-		if ((bool)oTVI.Bold != lSetBold)
+		if (oTVI.Bold != lSetBold)
 		{
 			oTVI.Bold = lSetBold;
 			oTreeView.SetItemAttributes(new __Usual((object)oTVI));

@@ -143,7 +143,7 @@ public class PartialLevelItemTreeWindow : LevelItemTreeWindow
         oLI = tmpObject1;
         // The item has members but none are loaded, so it gets a dummy child that makes it
         // expandable. It and its ancestors are shown bold to mark that content exists.
-        if ((int)(oLI.NoMembers) > 0 && ! oLI.HasChildren)
+        if (oLI.NoMembers > 0 && ! oLI.HasChildren)
 		{
 			oTVI.Bold = true;
 			CreateDummyItem(oLI);
@@ -177,7 +177,7 @@ public class PartialLevelItemTreeWindow : LevelItemTreeWindow
         TreeViewItem tmpObject1 = (TreeViewItem)IVarGet((object)oTVIE, "TreeViewItem");
         TreeViewItem oItem = tmpObject1;
         // Children are built only when opening a collapsed node, not when collapsing it.
-        if ((bool)!oItem.Expanded)
+        if (!oItem.Expanded)
 		{
 			Library_XSharp.Functions.ShowWaitCursor();
 			_BuildLazyLoadItems(oItem);

@@ -765,7 +765,7 @@ public class PictureWindow : TabDialogPage
         // The current picture is always written as JPEG, whatever format it came from.
         SaveAsDialog oSaveAsDialog = new SaveAsDialog(new __Usual(this), "*.jpg");
 
-        if ((bool)oSaveAsDialog.Show() && !Empty(oSaveAsDialog.FileName))
+        if (oSaveAsDialog.Show() && !Empty(oSaveAsDialog.FileName))
         {
             oImgControl.Image.SaveAsJPEG((string)oSaveAsDialog.FileName);
         }

@@ -71,7 +71,7 @@ public class SearchableListSelectorDialog : ListSelectorDialog
 		if(!Functions.Empty((object) oLVI))
 		{
 			// The ID column text is parsed as a number; returns 0 when nothing is selected.
-			return (int) Functions.Val((string) oLVI.GetText(symIdCol));
+			return (int) Functions.Val(oLVI.GetText(symIdCol));
 		}
 		
 		return 0;
@@ -87,7 +87,7 @@ public class SearchableListSelectorDialog : ListSelectorDialog
 		
 		if(!Functions.Empty((object) oLVI))
 		{
-			return (string) oLVI.GetText(new __Symbol("NAME"));
+			return oLVI.GetText(new __Symbol("NAME"));
 		}
 		
 		return "";

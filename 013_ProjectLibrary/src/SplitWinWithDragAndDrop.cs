@@ -50,7 +50,7 @@ public class SplitWinWithDragAndDrop : FixedSplitWindow
             {
                 Window oWin = (Window)__Usual.ToObject(this.GetPaneClient(i));
                 oBounding = new BoundingBox(oWin.Origin, oWin.Size);
-                if ((bool)oBounding.PointInside(oPoint))
+                if (oBounding.PointInside(oPoint))
                 {
                     return oWin;
                 }
@@ -155,16 +155,16 @@ public class SplitWinWithDragAndDrop : FixedSplitWindow
                 }
                 if (lSuccess)
                 {
-                    SetCursor(LoadCursor(null, new __Psz((IntPtr)IDC_ARROW)));
+                    SetCursor(LoadCursor(null, new __Psz(IDC_ARROW)));
                 }
                 else
                 {
-                    SetCursor(LoadCursor(null, new __Psz((IntPtr)IDC_NO)));
+                    SetCursor(LoadCursor(null, new __Psz(IDC_NO)));
                 }
             }
             else
             {
-                SetCursor(LoadCursor(null, new __Psz((IntPtr)IDC_NO)));
+                SetCursor(LoadCursor(null, new __Psz(IDC_NO)));
             }
         }
 

@@ -104,7 +104,7 @@ public class _MultiLineEdit : MultiLineEdit
                 SetFocus();
                 Selection = oSelect;
                 // Posted as well so it runs after the message queued by the focus handling.
-                PostMessage(Handle(), EM_SETSEL, (uint)oSelect.Start, (int)oSelect.Finish);
+                PostMessage(Handle(), EM_SETSEL, (uint)oSelect.Start, oSelect.Finish);
             }
         }
         return base.KeyUp(oEvent);

@@ -43,7 +43,7 @@ public class _MultiLineEditResize : _MultiLineEdit
 
     public virtual void _CheckLineCountChange(params __Usual[] a)
     {
-        int nNewLineCount = (int)this.LineCount;
+        int nNewLineCount = this.LineCount;
         // Zero counts as empty, so a count of 0 is reported again on every check rather than only
         // once.
         if (Xs.RT.Functions.Empty(nPrevLineCount) || nPrevLineCount != nNewLineCount)

@@ -184,7 +184,7 @@ public class _MultiLineRichEdit : CustomControl
     {
         if (lNotifyOnHeightChange)
         {
-            int nCurTotalSize = (int)oRtfControl.TotalScrollableHeight;
+            int nCurTotalSize = oRtfControl.TotalScrollableHeight;
             // Zero counts as empty, so a height of 0 is reported on every check.
             if (Xs.RT.Functions.Empty(nPrevTotalSize) || nPrevTotalSize != nCurTotalSize)
             {

@@ -115,7 +115,7 @@ public class ChangeListManager
 
 		// The original caption is saved so commit or rollback can restore it; it is overwritten on
 		// every begin, so nested begins would restore the decorated caption.
-		cOrgShellCaption = (string)oProject.ShellWindow.Caption;
+		cOrgShellCaption = oProject.ShellWindow.Caption;
 		oProject.ShellWindow.Caption = cOrgShellCaption + " - " + cBoxText;
 
 		if (lSessionWide)

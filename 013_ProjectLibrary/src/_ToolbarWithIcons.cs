@@ -55,7 +55,7 @@ public class _ToolbarWithIcons : _DropDownToolBar
             nMenuItemID = _NextMenuId;
 
         // The icon is added to the image list even if the append below then fails.
-        int nIconIndex = (int)oImageList.Add(
+        int nIconIndex = oImageList.Add(
             new __Usual(new VO.Icon(new __Usual(oIconResource), __Usual._NIL, 16, 16))
         );
         if (!(bool)AppendItem(nIconIndex, nMenuItemID, __Usual._NIL, __Usual._NIL, cToolbarText, __Usual._NIL, __Usual._NIL, 16))

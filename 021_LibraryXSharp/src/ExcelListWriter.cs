@@ -76,7 +76,7 @@ public class ExcelListWriter : OfficeWriter
 				{
 					// Price text is unformatted with a thousands picture, so "1,234" becomes the
 					// number 1234.
-					u = XSharp.RT.Functions.Unformat((string)oLVI.GetText(symAttrib), "999,999,999", "N");
+					u = XSharp.RT.Functions.Unformat(oLVI.GetText(symAttrib), "999,999,999", "N");
 				}
 			}
 		}
@@ -249,7 +249,7 @@ public class ExcelListWriter : OfficeWriter
 							}
 							else
 							{
-								XSharp.RT.Functions.AAdd(aHeader, XSharp.RT.Functions.Unformat((string)oLVI.GetText(XSharp.RT.Functions.IVarGet(XSharp.__Usual.ToObject(oListView.GetColumn(nIndex)), "NameSym")), "999,999,999", "N"));
+								XSharp.RT.Functions.AAdd(aHeader, XSharp.RT.Functions.Unformat(oLVI.GetText(XSharp.RT.Functions.IVarGet(XSharp.__Usual.ToObject(oListView.GetColumn(nIndex)), "NameSym")), "999,999,999", "N"));
 							}
 							continue;
 						}

@@ -129,7 +129,7 @@ public class ListSelectorDialog : ResizableDialog
 
 		oListView = this.oListView;
 		// Does nothing without check boxes or columns.
-		if (!(bool)oListView.CheckBoxes || oListView.ColumnCount == 0)
+		if (!oListView.CheckBoxes || oListView.ColumnCount == 0)
 		{
 			return;
 		}
@@ -191,7 +191,7 @@ public class ListSelectorDialog : ResizableDialog
 			oLVI = (VO.ListViewItem)XSharp.__Usual.ToObject(oListView.GetSelectedItem());
 			if (oLVI != null)
 			{
-				nIndex = (int)oLVI.ItemIndex;
+				nIndex = oLVI.ItemIndex;
 			}
 			else
 			{
@@ -342,7 +342,7 @@ public class ListSelectorDialog : ResizableDialog
 			oLVI = (VO.ListViewItem)XSharp.__Usual.ToObject(oListView.GetSelectedItem());
 			if (!XSharp.RT.Functions.Empty(oLVI))
 			{
-				if ((bool)oLVI.Checked)
+				if (oLVI.Checked)
 				{
 					oLVI.Checked = false;
 				}
@@ -379,7 +379,7 @@ public class ListSelectorDialog : ResizableDialog
 			for (uint i = 1; i <= oListView.ItemCount; i++)
 			{
 				oLVI = (VO.ListViewItem)XSharp.__Usual.ToObject(oListView.GetItemAttributes(i));
-				if (!XSharp.RT.Functions.Empty(oLVI) && (bool)oLVI.Checked)
+				if (!XSharp.RT.Functions.Empty(oLVI) && oLVI.Checked)
 				{
 					// The stored value always comes from the first field column, whatever other
 					// columns exist.

@@ -117,7 +117,7 @@ public abstract class ListWindowCommon : FixedSplitWindow, IExport2Excel, IExpor
         // How many items do we have selected ?
         get
         {
-            return (int)oListView.SelectedCount;
+            return oListView.SelectedCount;
         }
     }
 
@@ -226,7 +226,7 @@ public abstract class ListWindowCommon : FixedSplitWindow, IExport2Excel, IExpor
         {
             return;
         }
-        if (!(bool)oList.CheckBoxes)
+        if (!oList.CheckBoxes)
         {
             // select ListViewItem
             for (i = 1; i <= nItems; i++)
@@ -272,7 +272,7 @@ public abstract class ListWindowCommon : FixedSplitWindow, IExport2Excel, IExpor
 
         if (!RtFunctions.Empty(item))
         {
-            nIndex = (int)item.ItemIndex;
+            nIndex = item.ItemIndex;
             oListView.DeleteItem(nIndex);
             // Selection moves to the previous row. When the first row was deleted, index 1 now
             // holds the former second row, so that row is selected. If the list became empty,
@@ -400,7 +400,7 @@ public abstract class ListWindowCommon : FixedSplitWindow, IExport2Excel, IExpor
         }
 
         // check prerequirements
-        nItems = (int)oList.ItemCount;
+        nItems = oList.ItemCount;
         // An out-of-range start index, including 0 or an empty list, gives an empty array.
         if (nIndex > nItems || nIndex < 1)
         {
@@ -594,9 +594,9 @@ public abstract class ListWindowCommon : FixedSplitWindow, IExport2Excel, IExpor
         // set ListView content updated and re-setting selected item
         int id = 0;
         VO.ListViewItem oItem = GetSelectedItem();
-        if (!RtFunctions.Empty(oItem) && (bool)oItem.Selected)
+        if (!RtFunctions.Empty(oItem) && oItem.Selected)
         {
-            id = (int)oItem.ItemIndex;
+            id = oItem.ItemIndex;
         }
 
         // The owner's RefreshListView takes precedence. This window's own method is used only when

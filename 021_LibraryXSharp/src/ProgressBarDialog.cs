@@ -44,7 +44,7 @@ public partial class ProgressBarDialog : ProgressDialog, IProgress
 
     public virtual int Position
     {
-        get { return (int)oProgressBar.Position; }
+        get { return oProgressBar.Position; }
         set
         {
             oProgressBar.Position = value;

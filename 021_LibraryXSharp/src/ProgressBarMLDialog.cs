@@ -96,7 +96,7 @@ public class ProgressBarMLDialog : DialogWindow
         {
             // The bar is shown when a range is set, so it appears once the dialog is used for
             // progress.
-            if (!(bool)oProgressBar.IsVisible())
+            if (!oProgressBar.IsVisible())
             {
                 oProgressBar.Show();
             }

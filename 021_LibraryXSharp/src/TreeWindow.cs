@@ -286,7 +286,7 @@ public class TreeWindow : FixedSplitWindow
 		{
 			// Returns the text after the first " - ". For "12 - Sales", At gives 3, so the
 			// substring starts at 3 - 1 + 4 = 6 and yields "Sales".
-			return RT.SubStr(oSelectedItem.TextValue, Core.At(" - ", (string)oSelectedItem.TextValue) - 1u + 4u);
+			return RT.SubStr(oSelectedItem.TextValue, Core.At(" - ", oSelectedItem.TextValue) - 1u + 4u);
 		}
 
 		return "";
@@ -370,7 +370,7 @@ public class TreeWindow : FixedSplitWindow
 		string cComp = "";
 
 		oSelect = (TreeViewItem)__Usual.ToObject(TreeView.GetSelectedItem());
-		cComp = (string)oSelect.TextValue;
+		cComp = oSelect.TextValue;
 		// At is 1-based, so nSearch is the length of the number part. For "12 - Sales" it is 2,
 		// cName becomes "12" and cText starts at 2 + 4 = 6, giving "Sales".
 		uint nSearch = Core.At(" - ", cComp) - 1u;

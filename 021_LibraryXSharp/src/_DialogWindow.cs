@@ -92,7 +92,7 @@ public class _DialogWindow : VO.DialogWindow, IVulcanDialog
 
     public virtual string GetCaption()
     {
-        return (string)this.Caption;
+        return this.Caption;
     }
 
     [ClipperCallingConvention(new string[] { "nResult" })]

@@ -102,16 +102,16 @@ public class AbstractTdbListWindow : DynDbRecordListWindow
         {
             if (((Torvoza.Galtenix.Classes.TdbComponent)((object)oItem)).IsStandard)
             {
-                return (int)2;
+                return 2;
             }
             else
             {
-                return (int)1;
+                return 1;
             }
         }
         else
         {
-            return (int)3;
+            return 3;
         }
     }
 

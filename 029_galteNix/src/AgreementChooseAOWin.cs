@@ -107,7 +107,7 @@ public class AgreementChooseAOWin : PurchaseArticleOccurrenceWindow
             // Include.
             if ((__Usual)oAccumulated.Include != oLVItem.Checked)
             {
-                oAccumulated.Include = (bool)oLVItem.Checked;
+                oAccumulated.Include = oLVItem.Checked;
 
                 oSelected = GetSelectedItem();
                 // Select the toggled row so that the highlight matches the article the owner is

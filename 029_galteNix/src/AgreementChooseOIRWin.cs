@@ -72,7 +72,7 @@ public class AgreementChooseOIRWin : AgreementOIRWin
             x = (AgreementOccurrenceForPurchase)oLVItem.GetValue(oLVColumn.NameSym);
             if ((__Usual)x.Include != oLVItem.Checked)
             {
-                x.Include = (bool)oLVItem.Checked;
+                x.Include = oLVItem.Checked;
                 // Redraw the article list so its checkboxes reflect the changed occurrence.
                 oAccumulatedWin.UpdateAllItems();
             }

@@ -45,7 +45,7 @@ public class ArticleDocumentImporterDialog : ArticleImporterDialog, IVulcanDialo
 	}
 
 	public virtual string GetCaption() {
-		return (string)this.Caption;
+		return this.Caption;
 	}
 
 
@@ -188,7 +188,7 @@ public class ArticleDocumentImporterDialog : ArticleImporterDialog, IVulcanDialo
 
 		Library_XSharp.Functions.ShowNormalCursor();
 		HideProgress();
-		oLogger.ShowMessages(this, (string)this.Caption, Library_XSharp.Functions.StringMerge(Languages.Language.GetLang("LANG_IMPORT_DOCUMENTS_COUNT"), (__Usual)oLogger.AffectedRows));
+		oLogger.ShowMessages(this, this.Caption, Library_XSharp.Functions.StringMerge(Languages.Language.GetLang("LANG_IMPORT_DOCUMENTS_COUNT"), (__Usual)oLogger.AffectedRows));
 
 		// Always closes with result 1, even when errors were logged.
 		this.EndDialog((__Usual)1);

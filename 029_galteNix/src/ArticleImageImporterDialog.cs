@@ -42,7 +42,7 @@ public class ArticleImageImporterDialog : ArticleImporterDialog, IVulcanDialog {
 	}
 
 	public virtual string GetCaption() {
-		return (string)this.Caption;
+		return this.Caption;
 	}
 
 
@@ -149,7 +149,7 @@ public class ArticleImageImporterDialog : ArticleImporterDialog, IVulcanDialog {
 
 		Library_XSharp.Functions.ShowNormalCursor();
 		HideProgress();
-		oLogger.ShowMessages(this, (string)this.Caption, Library_XSharp.Functions.StringMerge(Languages.Language.GetLang("LANG_IMPORT_IMAGES_COUNT"), (__Usual)oLogger.AffectedRows));
+		oLogger.ShowMessages(this, this.Caption, Library_XSharp.Functions.StringMerge(Languages.Language.GetLang("LANG_IMPORT_IMAGES_COUNT"), (__Usual)oLogger.AffectedRows));
 		// The dialog stays open after any error or when nothing was imported, letting the user
 		// adjust and retry.
 		if (oLogger.NoErrors == 0 && oLogger.AffectedRows > 0) {

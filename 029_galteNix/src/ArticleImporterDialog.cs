@@ -106,7 +106,7 @@ public abstract class ArticleImporterDialog: FileImportDialog
         this.oAllArticles = new();
 
         // Read when the map is built, so the combo choice must be set before this is called.
-        string selectedArticleValue = (string)((VO.ComboBox)this.oArticleOptions.Control).CurrentItem;
+        string selectedArticleValue = ((VO.ComboBox)this.oArticleOptions.Control).CurrentItem;
 
         oSQLResult = new SQLQuery("SELECT a.*, n.name as nkkn_name, n.description as nkkn_description, tendergroup_name(a.tender_id) as tender_level_name, (select count(*) > 0 from article_file_map file where file.article_id = a.article_id) as has_docs, (SELECT count(*) FROM article_image img WHERE img.article_id=a.article_id) as image_count  FROM article a LEFT JOIN nkkn_group n ON a.nkkn_group=n.code  ORDER BY article_func_no");
         if (!oSQLResult.Success)

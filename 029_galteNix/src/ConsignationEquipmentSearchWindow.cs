@@ -65,7 +65,7 @@ public class ConsignationEquipmentSearchWindow : ConsignationEquipmentWindow, IV
 
     public virtual string GetCaption()
     {
-        return (string)this.Caption;
+        return this.Caption;
     }
 
     public override __Usual Destroy(params __Usual[] a)

@@ -134,7 +134,7 @@ public class ExistingArticleExcelImporterDialog : ExcelUpdaterDialog, IVulcanDia
 
     public virtual string GetCaption()
     {
-        return (string)this.Caption;
+        return this.Caption;
     }
 
     /// <summary>

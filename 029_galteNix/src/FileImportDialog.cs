@@ -67,7 +67,7 @@ public abstract partial class FileImportDialog : DialogWithProgressWindow
     {
         StandardFolderDialog oGetFolder = new StandardFolderDialog(new __Usual(this), "");
 
-        if (!(bool)oGetFolder.Show())
+        if (!oGetFolder.Show())
         {
             return;
         }
@@ -82,7 +82,7 @@ public abstract partial class FileImportDialog : DialogWithProgressWindow
             return;
         }
 
-        oGEFolderButton.SetMethodResult((string)oGetFolder.FolderName, __Usual.ToObject(oGetFolder.FolderName));
+        oGEFolderButton.SetMethodResult(oGetFolder.FolderName, __Usual.ToObject(oGetFolder.FolderName));
         oStartStopButton.Enable();
     }
 }

@@ -102,7 +102,7 @@ public partial class IntegrityRuleListWindow : ListWindow, IVulcanDialog
 
 	public virtual string GetCaption()
 	{
-		return (string)Caption;
+		return Caption;
 	}
 
 	/// <summary>
@@ -153,7 +153,7 @@ public partial class IntegrityRuleListWindow : ListWindow, IVulcanDialog
 			return ;
 		}
 		// The rule id is read from the ID column text.
-		int lId = (int)Val((string)oItem.GetText(symId));
+		int lId = (int)Val(oItem.GetText(symId));
 		RuleObject oRule = new RuleObject(lId, oProject);
 		RuleRunDialog oRunDialog = new RuleRunDialog(this, oRule);
 		// The project check starts only when the run dialog returns 1. The dialog's lReverse flag
@@ -197,7 +197,7 @@ public partial class IntegrityRuleListWindow : ListWindow, IVulcanDialog
 			ShowNormalCursor();
 			return ;
 		}
-		int lId = (int)Val((string)oItem.GetText(symId));
+		int lId = (int)Val(oItem.GetText(symId));
 		// Deletes by the id in the ID column; the list is then reloaded from the database.
 		new SQLQuery("DELETE FROM rfp_article_constraint WHERE id=?", new __Array(new __Usual[] { lId }), false).Close();
 		RefreshListView();

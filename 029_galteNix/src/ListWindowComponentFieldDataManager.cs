@@ -43,7 +43,7 @@ public class ListWindowComponentFieldDataManager : Torvoza.Galtenix.Classes.List
         {
             return this.oStdManager.GetUsingId(cFieldId, oComp.StandardComponentId);
         }
-        if ((bool)this.oUniqueManager.HasValue(cFieldId, oForItem))
+        if (this.oUniqueManager.HasValue(cFieldId, oForItem))
         {
             return this.oUniqueManager.Get(cFieldId, oForItem);
         }

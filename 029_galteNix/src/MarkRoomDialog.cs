@@ -20,7 +20,7 @@ public class MarkRoomDialog : DynamicGUIDialog
         {
             // The note field is enabled exactly while the checkbox is ticked, so it follows every
             // toggle.
-            if ((bool)((CheckBox)(object)oGE.Control).Checked)
+            if (((CheckBox)(object)oGE.Control).Checked)
             {
                 oGE2.Enable();
             }

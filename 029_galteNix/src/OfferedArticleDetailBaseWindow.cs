@@ -245,7 +245,7 @@ public class OfferedArticleDetailViewWindow : NextPrevSplitWindow, IVulcanDialog
 
     public virtual string GetCaption()
     {
-        return (string)this.Caption;
+        return this.Caption;
     }
 
     public override __Usual Destroy(params __Usual[] a)
@@ -350,7 +350,7 @@ public class OfferedArticleDetailViewWindow : NextPrevSplitWindow, IVulcanDialog
         OfferedArticle r = (OfferedArticle)oDetailWindow.Item;
         if (oDetailWindow.HasChanged)
         {
-            l = (int)Library_XSharp.Functions.YesNoCancelBox(Language.GetLang("LANG_DATA_CHANGED_CAPTION"), Language.GetLang("LANG_DATA_CHANGED_DESC"), this);
+            l = Library_XSharp.Functions.YesNoCancelBox(Language.GetLang("LANG_DATA_CHANGED_CAPTION"), Language.GetLang("LANG_DATA_CHANGED_DESC"), this);
             if (l == 1)
             {
                 // The save runs before the missing-data check, so answering No to the warning

@@ -57,7 +57,7 @@ public class OfferedArticleSpesificationWindow : DynamicTabWindow, IVulcanDialog
 
 	public virtual string GetCaption()
 	{
-		return (string)this.Caption;
+		return this.Caption;
 	}
 
 	/// <summary>

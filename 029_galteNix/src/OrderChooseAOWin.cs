@@ -24,7 +24,7 @@ public class OrderChooseAOWin : PurchaseArticleOccurrenceWindow {
 
 		oL = this.oListView;
 
-		if ((bool)!oL.CheckBoxes || oL.ColumnCount == (__Usual)0) {
+		if (!oL.CheckBoxes || oL.ColumnCount == (__Usual)0) {
 			return;
 		}
 
@@ -40,9 +40,9 @@ public class OrderChooseAOWin : PurchaseArticleOccurrenceWindow {
 				oLVI.Checked = l;
 				OrderOccurrenceAccumulatedToInclude oO;
 				oO = (OrderOccurrenceAccumulatedToInclude)__Usual.ToObject(oLVI.GetValue(oC.NameSym));
-				oO.Include = (bool)oLVI.Checked;
+				oO.Include = oLVI.Checked;
 				// Only the selected row makes the owner reload its occurrence pane.
-				if ((bool)oLVI.Selected) {
+				if (oLVI.Selected) {
 					XSharp.RT.Functions.Send(this.Owner, "AggregatedOccurrenceChanged", new __Usual((object)oO));
 				}
 				// Writes the changed attributes back so the tick shows in the list.
@@ -115,8 +115,8 @@ public class OrderChooseAOWin : PurchaseArticleOccurrenceWindow {
 			// Include is updated, and the owner told, only when the tick actually differs, which
 			// avoids redundant reloads.
 			if ((__Usual)oO.Include != oLVI.Checked) {
-				oO.Include = (bool)oLVI.Checked;
-				if ((bool)oLVI.Selected) {
+				oO.Include = oLVI.Checked;
+				if (oLVI.Selected) {
 					XSharp.RT.Functions.Send(this.Owner, "AggregatedOccurrenceChanged", new __Usual((object)oO));
 				}
 			}

@@ -57,7 +57,7 @@ public class OrderChooseOIRWin : PurchaseOccurrenceInRoomWindow
         oLVI = (ListViewItem)__Usual.ToObject(Functions.IVarGet(__Usual.ToObject(oEvent), "ListViewItem"));
         if (!Functions.Empty(oLVI))
         {
-            ((OrderOccurrenceToInclude)__Usual.ToObject(oLVI.GetValue(oColumn.NameSym))).Include = (bool) oLVI.Checked;
+            ((OrderOccurrenceToInclude)__Usual.ToObject(oLVI.GetValue(oColumn.NameSym))).Include = oLVI.Checked;
         }
 
         return uRetVal;

@@ -71,7 +71,7 @@ public class RfpReportSearchViewWindow : DynSearchViewWindow, IVulcanDialog
 
 	public virtual string GetCaption()
 	{
-		return (string)this.Caption;
+		return this.Caption;
 	}
 
 	public virtual void Focus()

@@ -35,7 +35,7 @@ public class RoomDocumentImporterDialog : RoomImporterDialog, IVulcanDialog
 
     public virtual string GetCaption()
     {
-        return (string)Caption;
+        return Caption;
     }
 
     /// <summary>
@@ -203,7 +203,7 @@ public class RoomDocumentImporterDialog : RoomImporterDialog, IVulcanDialog
         }
         G.ShowNormalCursor();
         HideProgress();
-        oMsgLogger.ShowMessages(this, (string)Caption, G.StringMerge(GetLang("LANG_IMPORT_DOCUMENTS_COUNT"), oMsgLogger.AffectedRows));
+        oMsgLogger.ShowMessages(this, Caption, G.StringMerge(GetLang("LANG_IMPORT_DOCUMENTS_COUNT"), oMsgLogger.AffectedRows));
         EndDialog(1);
     }
 }

@@ -937,7 +937,7 @@ public partial class RoomItemListWindow : RoomListAndTabWindow
         __Usual oMouseEvent = (paramList != null && paramList.Length >= 1) ? paramList[0] : __Usual._NIL;
         base.MouseDrag(oMouseEvent);
         void* hCursor;
-        hCursor = VOWin32APILibrary.Functions.SetCursor(VOWin32APILibrary.Functions.LoadCursor((void*)IntPtr.Zero, new __Psz((IntPtr)VOWin32APILibrary.Functions.IDC_NO)));
+        hCursor = VOWin32APILibrary.Functions.SetCursor(VOWin32APILibrary.Functions.LoadCursor((void*)IntPtr.Zero, new __Psz(VOWin32APILibrary.Functions.IDC_NO)));
         return __Usual._NIL;
     }
 

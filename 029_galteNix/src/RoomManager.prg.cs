@@ -378,7 +378,7 @@ public class RoomManager : NewManager
         {
             return 0;
         }
-        return (int)Val((string)oDlg.GetSelectedItem.GetText(new __Symbol("ID")));
+        return (int)Val(oDlg.GetSelectedItem.GetText(new __Symbol("ID")));
     }
 
     public virtual int SelectStandardRoomEquipmentTemplate(Domain.EquipmentListType oListType)
@@ -391,7 +391,7 @@ public class RoomManager : NewManager
         {
             return 0;
         }
-        return (int)Val((string)oDlg.GetSelectedItem.GetText(new __Symbol("ID")));
+        return (int)Val(oDlg.GetSelectedItem.GetText(new __Symbol("ID")));
     }
 
     [ClipperCallingConvention(new string[] { })]
@@ -404,7 +404,7 @@ public class RoomManager : NewManager
         {
             return 0;
         }
-        return (int)Val((string)oDlg.GetSelectedItem.GetText(new __Symbol("ID")));
+        return (int)Val(oDlg.GetSelectedItem.GetText(new __Symbol("ID")));
     }
 
     [ClipperCallingConvention(new string[] { })]
@@ -418,7 +418,7 @@ public class RoomManager : NewManager
         {
             return 0;
         }
-        return (int)Val((string)oDlg.GetSelectedItem.GetText(new __Symbol("ID")));
+        return (int)Val(oDlg.GetSelectedItem.GetText(new __Symbol("ID")));
     }
 
     public virtual void ShowItemDetails(int nItemId)

@@ -89,7 +89,7 @@ public class RoomTemplateExcelUpdaterDialog : ExcelUpdaterDialog, IVulcanDialog 
     /// </summary>
     /// <returns>The value of the operation.</returns>
     public virtual string GetCaption() {
-        return (string)this.Caption;
+        return this.Caption;
     }
 
     /// <summary>
@@ -169,7 +169,7 @@ public class RoomTemplateExcelUpdaterDialog : ExcelUpdaterDialog, IVulcanDialog 
     protected override void HandleSheetWasRead() {
         // The mandatory status is re-applied after a sheet is read, using the option currently
         // shown in the combobox.
-        SelectedRoomOptionChanged((string)((ComboBox)oRoomOptions.Control).CurrentItem);
+        SelectedRoomOptionChanged(((ComboBox)oRoomOptions.Control).CurrentItem);
     }
     
     /// <summary>
@@ -343,7 +343,7 @@ public class RoomTemplateExcelUpdaterDialog : ExcelUpdaterDialog, IVulcanDialog 
         base.ListBoxSelect(oControlEvent);
 
         if (((ControlEvent)oControlEvent).Control== oRoomOptions.Control) {
-            cSelectedOption = (string)((ComboBox)oRoomOptions.Control).CurrentItem;
+            cSelectedOption = ((ComboBox)oRoomOptions.Control).CurrentItem;
             SelectedRoomOptionChanged(cSelectedOption);
         }
         return __Usual._NIL;
@@ -513,7 +513,7 @@ public class RoomTemplateExcelUpdaterDialog : ExcelUpdaterDialog, IVulcanDialog 
         // base validation fails.
         lDoContinue = base._ValidateImportAttributes(aAttribs);
 
-        cSelectedOption = (string)((ComboBox)oRoomOptions.Control).CurrentItem;
+        cSelectedOption = ((ComboBox)oRoomOptions.Control).CurrentItem;
         // The chosen option is stored here, before LoadRoomMaps, because the maps are keyed by it;
         // an unknown option stops the import.
         if (cSelectedOption == OPTION_ROOM_CODE || cSelectedOption == OPTION_ROOM_NAME) {

@@ -52,7 +52,7 @@ public class SystemAndComponentImporterDialog : ExcelUpdaterDialog, IVulcanDialo
 
     public virtual string GetCaption()
     {
-        return (string)this.Caption;
+        return this.Caption;
     }
 
     #endregion

@@ -1084,7 +1084,7 @@ public class TdbListWindow : AbstractTdbListWindow
         var oMouseEvent = a != null && a.Length >= 1 ? a[0] : __Usual._NIL;
         base.MouseDrag(oMouseEvent);
         // Shows the "no" cursor over this list while dragging.
-        Win32.SetCursor(Win32.LoadCursor(null, new __Psz((IntPtr)Win32.IDC_NO)));
+        Win32.SetCursor(Win32.LoadCursor(null, new __Psz(Win32.IDC_NO)));
         return __Usual._NIL;
     }
 

@@ -407,7 +407,7 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 
 		if (oTC.CurrentPage != (object)oSystemTreeWindow)
 		{
-			Win32.SetCursor(Win32.LoadCursor(null, new __Psz((IntPtr)Win32.IDC_NO)));
+			Win32.SetCursor(Win32.LoadCursor(null, new __Psz(Win32.IDC_NO)));
 			return __Usual._NIL;
 		}
 
@@ -429,7 +429,7 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 		}
 		else
 		{
-			Win32.SetCursor(Win32.LoadCursor(null, new __Psz((IntPtr)Win32.IDC_NO)));
+			Win32.SetCursor(Win32.LoadCursor(null, new __Psz(Win32.IDC_NO)));
 			return __Usual._NIL;
 		}
 
@@ -443,14 +443,14 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 			{
 				if ((__Symbol)RT.ClassName(__Usual.ToObject(aObjectList[(int)i - 1])) != symType)
 				{
-					Win32.SetCursor(Win32.LoadCursor(null, new __Psz((IntPtr)Win32.IDC_NO)));
+					Win32.SetCursor(Win32.LoadCursor(null, new __Psz(Win32.IDC_NO)));
 					return __Usual._NIL;
 				}
 			}
 		}
 		else
 		{
-			Win32.SetCursor(Win32.LoadCursor(null, new __Psz((IntPtr)Win32.IDC_NO)));
+			Win32.SetCursor(Win32.LoadCursor(null, new __Psz(Win32.IDC_NO)));
 			return __Usual._NIL;
 		}
 
@@ -464,7 +464,7 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 				oLI = (TdbSystemClassification)__Usual.ToObject(oOwner.Value);
 				if (!(oLI.HasChildren && !oLI.HasSystemChildren))
 				{
-					Win32.SetCursor(Win32.LoadCursor(null, new __Psz((IntPtr)Win32.IDC_ARROW)));
+					Win32.SetCursor(Win32.LoadCursor(null, new __Psz(Win32.IDC_ARROW)));
 					return __Usual._NIL;
 				}
 			}
@@ -475,7 +475,7 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 				// system.
 				if (!RT.IsInstanceOf(oLI.FirstChild, "TDBSYSTEM"))
 				{
-					Win32.SetCursor(Win32.LoadCursor(null, new __Psz((IntPtr)Win32.IDC_ARROW)));
+					Win32.SetCursor(Win32.LoadCursor(null, new __Psz(Win32.IDC_ARROW)));
 					return __Usual._NIL;
 				}
 			}
@@ -484,7 +484,7 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 		{
 			if (symType == symTdbComponent)
 			{
-				Win32.SetCursor(Win32.LoadCursor(null, new __Psz((IntPtr)Win32.IDC_ARROW)));
+				Win32.SetCursor(Win32.LoadCursor(null, new __Psz(Win32.IDC_ARROW)));
 				return __Usual._NIL;
 			}
 		}
@@ -492,12 +492,12 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 		{
 			if (symType == symTdbSystemClassification)
 			{
-				Win32.SetCursor(Win32.LoadCursor(null, new __Psz((IntPtr)Win32.IDC_ARROW)));
+				Win32.SetCursor(Win32.LoadCursor(null, new __Psz(Win32.IDC_ARROW)));
 				return __Usual._NIL;
 			}
 		}
 
-		Win32.SetCursor(Win32.LoadCursor(null, new __Psz((IntPtr)Win32.IDC_NO)));
+		Win32.SetCursor(Win32.LoadCursor(null, new __Psz(Win32.IDC_NO)));
 		return __Usual._NIL;
 	}
 

@@ -115,21 +115,21 @@ public class TdbTabWindow : DbItemTabWindow{
         // object is a system. Anything else shows the no-drop cursor.
         if (oPage is TdbSystemRelationListWindow || oPage is TdbComponentRelationListWindow) {
             if (((TdbRelationListWindow)oPage).IsReadOnly) {
-                VOWin32APILibrary.Functions.SetCursor(VOWin32APILibrary.Functions.LoadCursor(null, new __Psz((IntPtr)VOWin32APILibrary.Functions.IDC_NO)));
+                VOWin32APILibrary.Functions.SetCursor(VOWin32APILibrary.Functions.LoadCursor(null, new __Psz(VOWin32APILibrary.Functions.IDC_NO)));
                 return __Usual._NIL;
             }
             __Array aList = (__Array)__Usual.ToObject(aObjects);
             for (uint i = 1, l = Functions.ALen(aList); i <= l; i++) {
                 if (!(__Usual.ToObject(aList[(int)i - 1]) is TdbSystem)) {
-                    VOWin32APILibrary.Functions.SetCursor(VOWin32APILibrary.Functions.LoadCursor(null, new __Psz((IntPtr)VOWin32APILibrary.Functions.IDC_NO)));
+                    VOWin32APILibrary.Functions.SetCursor(VOWin32APILibrary.Functions.LoadCursor(null, new __Psz(VOWin32APILibrary.Functions.IDC_NO)));
                     return __Usual._NIL;
                 }
             }
-            VOWin32APILibrary.Functions.SetCursor(VOWin32APILibrary.Functions.LoadCursor(null, new __Psz((IntPtr)VOWin32APILibrary.Functions.IDC_ARROW)));
+            VOWin32APILibrary.Functions.SetCursor(VOWin32APILibrary.Functions.LoadCursor(null, new __Psz(VOWin32APILibrary.Functions.IDC_ARROW)));
             return __Usual._NIL;
         }
         // error
-        VOWin32APILibrary.Functions.SetCursor(VOWin32APILibrary.Functions.LoadCursor(null, new __Psz((IntPtr)VOWin32APILibrary.Functions.IDC_NO)));
+        VOWin32APILibrary.Functions.SetCursor(VOWin32APILibrary.Functions.LoadCursor(null, new __Psz(VOWin32APILibrary.Functions.IDC_NO)));
         return __Usual._NIL;
     }
     public virtual __Usual Notify(params __Usual[] args) {

@@ -815,7 +815,7 @@ public class TdbViewWindow : SplitWinWithDragAndDrop
 				return __Usual._NIL;            
 			// 1092 steps one way and 1091 the other. GetNextListItems takes a direction flag, a
 			// count of 1 and the current index.
-			var aSiblings = oListwindow.GetNextListItems(Functions.IVarGet(__Usual.ToObject(oEvent), "ItemId") != 1092, 1, (int)oSelectedListViewItem.ItemIndex);
+			var aSiblings = oListwindow.GetNextListItems(Functions.IVarGet(__Usual.ToObject(oEvent), "ItemId") != 1092, 1, oSelectedListViewItem.ItemIndex);
 			if (Functions.ALen(aSiblings) == 0)
 				return __Usual._NIL;
 			var oSibling = (ListItemDesc)__Usual.ToObject(aSiblings[0]);

@@ -74,12 +74,12 @@ public class TenderChooseAOWin : PurchaseArticleOccurrenceWindow
 			// really differs, so a repeated change event does nothing.
 			y = (TenderOccurrenceForPurchaseAccumulated)__Usual.ToObject(l.GetValue(oColumn.NameSym));
 			// Doppelten Aufruf vermeiden
-			if (y.Include != (bool)l.Checked)
+			if (y.Include != l.Checked)
 			{
-				y.Include = (bool)l.Checked;
+				y.Include = l.Checked;
 				// Only the selected row drives the room occurrence pane; checking a row that is
 				// not selected leaves that pane unchanged.
-				if ((bool)l.Selected)
+				if (l.Selected)
 				{
 					XSharp.RT.Functions.Send(this.Owner, new __Symbol("AggregatedOccurrenceChanged"), new __Usual((object)y));
 				}
@@ -406,7 +406,7 @@ public class TenderChooseOIRWin : TenderOIRWin
 
 		if (l != null)
 		{
-			((TenderOccurrenceForPurchase)__Usual.ToObject(l.GetValue(oColumn.NameSym))).Include = (bool)l.Checked;
+			((TenderOccurrenceForPurchase)__Usual.ToObject(l.GetValue(oColumn.NameSym))).Include = l.Checked;
 		}
 
 		return uRetVal;

@@ -78,7 +78,7 @@ using Languages;
 
         public virtual unsafe IntPtr GetHandle() { return (IntPtr)Handle(); }
 
-        public virtual string GetCaption() { return (string)Caption; }
+        public virtual string GetCaption() { return Caption; }
 
         [XSharp.Internal.ClipperCallingConvention(new string[] { "nResult" })]
         public override __Usual EndDialog(params __Usual[] a)

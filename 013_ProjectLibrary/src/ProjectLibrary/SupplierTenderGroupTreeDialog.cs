@@ -21,7 +21,7 @@ public class SupplierTenderGroupTreeDialog : TenderGroupTreeDialog
     {
         // In checkbox mode the selection comes from the checked items, so single-item OK
         // validation is skipped.
-        if ((bool)oTreeWindow.TreeView.HasStyle(TVS_CHECKBOXES))
+        if (oTreeWindow.TreeView.HasStyle(TVS_CHECKBOXES))
             return;
 
         if (XSharp.RT.Functions.IsInstanceOf(oLVI, (string)h._tendergroup))

@@ -70,7 +70,7 @@ public class SupplierViewWindow : FixedSplitWindow, IVulcanDialog
 
     public virtual string GetCaption()
     {
-        return (string)Caption;
+        return Caption;
     }
 
     /// <summary>

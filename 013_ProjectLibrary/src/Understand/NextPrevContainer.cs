@@ -41,7 +41,7 @@ using Functions = XSharp.RT.Functions;
                 }
                 // Starts navigation from the row the user already has selected, so the first
                 // next/previous moves relative to it.
-                this.nListIndex = (int)(oListItem.ItemIndex);
+                this.nListIndex = oListItem.ItemIndex;
                 this.DisableEnableToolBarItems();
             }
         }

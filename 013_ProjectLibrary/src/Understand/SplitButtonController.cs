@@ -184,12 +184,12 @@ using Functions = XSharp.RT.Functions;
             }
             // Already enabled means the main button still has its narrow width; shrinking again
             // would lose 19 more pixels.
-            if ((bool)this.oDropDownButton.IsEnabled())
+            if (this.oDropDownButton.IsEnabled())
             {
                 return;
             }
             // While the controller is hidden the dropdown stays disabled, so Show keeps it hidden.
-            if ((bool)this.oMainButton.IsVisible() == false)
+            if (this.oMainButton.IsVisible() == false)
             {
                 return;
             }

@@ -86,7 +86,7 @@ namespace Library
 
             // The header and column-width messages use 0-based indexes, while the symbol lookup
             // returns a 1-based position.
-            nCol = (int)__GetColumnIndexFromSymbol((__Symbol)oCol.NameSym) - 1;
+            nCol = __GetColumnIndexFromSymbol((__Symbol)oCol.NameSym) - 1;
 
             Win32.ListView_SetColumnWidth(Handle(), nCol, LVSCW_AUTOSIZE_USEHEADER);
         }
@@ -172,7 +172,7 @@ namespace Library
                     for (i = 1; i <= nCount; i++)
                     {
                         oItem = (ListViewItem)__Usual.ToObject(aItems[(int)i - 1]);
-                        if ((bool)oItem.Focused)
+                        if (oItem.Focused)
                         {
                             lFound = true;
                             break;

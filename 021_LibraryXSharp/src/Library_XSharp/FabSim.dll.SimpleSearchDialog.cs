@@ -91,7 +91,7 @@ namespace Library_XSharp
 
         public virtual string GetCaption()
         {
-            return (string)this.Caption;
+            return this.Caption;
         }
 
         /// <summary>

@@ -107,7 +107,7 @@ namespace Library_XSharp
             }
 
             // With checkboxes ...
-            if ((bool)oTv.HasStyle(TVS_CHECKBOXES))
+            if (oTv.HasStyle(TVS_CHECKBOXES))
             {
                 // With i starting at 1 and the test being less than or equal, every array entry
                 // is visited.

@@ -226,7 +226,7 @@ namespace Library_XSharp
                 {
                     // A bold source can only be dropped on a bold target; a source that is not
                     // bold can be dropped anywhere.
-                    if ((bool)this._tvDragItem.Bold && (bool)this._tvDropItem.Bold || !(bool)this._tvDragItem.Bold)
+                    if (this._tvDragItem.Bold && this._tvDropItem.Bold || !this._tvDragItem.Bold)
                     {
                         this._lDragging = true;
                         // The source is collapsed so that its children do not scroll the tree

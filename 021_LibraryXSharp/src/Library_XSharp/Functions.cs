@@ -500,13 +500,13 @@ namespace Library_XSharp
         public static void ShowWaitCursor()
         {
             if (OperatingSystem.IsWindows())
-                SetCursor(LoadCursor(IntPtr.Zero, (IntPtr)VOWin32APILibrary.Functions.IDC_WAIT));
+                SetCursor(LoadCursor(IntPtr.Zero, VOWin32APILibrary.Functions.IDC_WAIT));
         }
 
         public static void ShowNormalCursor()
         {
             if (OperatingSystem.IsWindows())
-                SetCursor(LoadCursor(IntPtr.Zero, (IntPtr)VOWin32APILibrary.Functions.IDC_ARROW));
+                SetCursor(LoadCursor(IntPtr.Zero, VOWin32APILibrary.Functions.IDC_ARROW));
         }
 
         // ---------- windows and controls ----------
@@ -600,7 +600,7 @@ namespace Library_XSharp
                 return false;
             }
 
-            var pInfo = (NMLISTVIEW*)(IntPtr)oEvent.lParam;
+            var pInfo = (NMLISTVIEW*)oEvent.lParam;
             return (pInfo->uChanged & LVIF_STATE) != 0 && ((pInfo->uNewState ^ pInfo->uOldState) & LVIS_SELECTED) != 0;
         }
 

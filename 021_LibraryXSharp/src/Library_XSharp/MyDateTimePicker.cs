@@ -24,7 +24,7 @@ namespace Library_XSharp
 			set
 			{
 				var u = value;
-				var format = (string)this.Format;
+				var format = this.Format;
 				// A string value clears the date instead of being parsed.
 				if (XSharp.RT.Functions.IsString(u))
 				{
@@ -86,9 +86,9 @@ namespace Library_XSharp
 				string cValue = value;
 				// Expects a fixed layout: the date in characters 1 to 10 and the time in
 				// characters 12 to 19.
-				var date = XSharp.RT.Functions.CToDAnsi((string) XSharp.RT.Functions.SubStr(cValue, 1, 10));
-				var text = (string) XSharp.RT.Functions.SubStr(cValue, 12, 8);
-				var format = (string)this.Format;
+				var date = XSharp.RT.Functions.CToDAnsi(XSharp.RT.Functions.SubStr(cValue, 1, 10));
+				var text = XSharp.RT.Functions.SubStr(cValue, 12, 8);
+				var format = this.Format;
 				this.SetDateTime(date, text);
 				this.SelectedTime = (__Usual) text;
 				this.Format = (__Usual) format;

@@ -38,7 +38,7 @@ namespace galteNix
 
         public virtual string GetCaption()
         {
-            return (string)this.Caption;
+            return this.Caption;
         }
         #endregion
 

@@ -111,20 +111,20 @@ using static VOWin32APILibrary.Functions;
             // Visibility and thumbs are read before the range is recomputed, because a smaller
             // range can pull the thumb back.
             llVScrollbarCurrentlyVisible = IVarGet(__Usual.ToObject(this.oVerticalScrollBar.Range), "Max") > 0;
-            liCurrentVThumb = (int)this.oVerticalScrollBar.ThumbPosition;
+            liCurrentVThumb = this.oVerticalScrollBar.ThumbPosition;
             llHScrollbarCurrentlyVisible = IVarGet(__Usual.ToObject(this.oHorizontalScrollBar.Range), "Max") > 0;
-            liCurrentHThumb = (int)this.oHorizontalScrollBar.ThumbPosition;
+            liCurrentHThumb = this.oHorizontalScrollBar.ThumbPosition;
             this.UpdateScrollbarsRange();
             // The content is shifted by the amount the thumb was pulled back, so the view matches
             // the thumb again. With the thumb at 80 and a new Max of 50, the content scrolls down
             // by 30.
-            if (llVScrollbarCurrentlyVisible && ((liCurrentVThumb - (int)this.oVerticalScrollBar.ThumbPosition) != 0))
+            if (llVScrollbarCurrentlyVisible && ((liCurrentVThumb - this.oVerticalScrollBar.ThumbPosition) != 0))
             {
-                this.DoScroll(0, liCurrentVThumb - (int)this.oVerticalScrollBar.ThumbPosition);
+                this.DoScroll(0, liCurrentVThumb - this.oVerticalScrollBar.ThumbPosition);
             }
-            if (llHScrollbarCurrentlyVisible && ((liCurrentHThumb - (int)this.oHorizontalScrollBar.ThumbPosition) != 0))
+            if (llHScrollbarCurrentlyVisible && ((liCurrentHThumb - this.oHorizontalScrollBar.ThumbPosition) != 0))
             {
-                this.DoScroll(liCurrentHThumb - (int)this.oHorizontalScrollBar.ThumbPosition, 0);
+                this.DoScroll(liCurrentHThumb - this.oHorizontalScrollBar.ThumbPosition, 0);
             }
             this.UpdateScrollBarSizeAndOrigion();
         }
@@ -136,7 +136,7 @@ using static VOWin32APILibrary.Functions;
             bool llVScrollbarCurrentlyVisible;
             int liCurrentVThumb;
             llVScrollbarCurrentlyVisible = IVarGet(__Usual.ToObject(this.oVerticalScrollBar.Range), "Max") > 0;
-            liCurrentVThumb = (int)this.oVerticalScrollBar.ThumbPosition;
+            liCurrentVThumb = this.oVerticalScrollBar.ThumbPosition;
             // Scrolling by the thumb value moves the content back to its top edge. The thumb is
             // then reset to 0 to match.
             if (llVScrollbarCurrentlyVisible && liCurrentVThumb > 0)

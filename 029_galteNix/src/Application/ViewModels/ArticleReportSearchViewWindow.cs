@@ -39,7 +39,7 @@ using static XSharp.RT.Functions;
 
         public virtual string GetCaption()
         {
-            return (string) Caption;
+            return Caption;
         }
 
         public virtual void Focus()

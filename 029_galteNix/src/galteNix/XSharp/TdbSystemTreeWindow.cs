@@ -282,14 +282,14 @@ namespace galteNix
 				// no-entry cursor.
 				if (oProject.User.TdbRights >= global::Domain.PermissionLevel.Read && !(oDBItem is TdbSystem))
 				{
-					SetCursor(LoadCursor((void*)IntPtr.Zero, new __Psz((IntPtr)IDC_NO)));
+					SetCursor(LoadCursor((void*)IntPtr.Zero, new __Psz(IDC_NO)));
 					ShowCursor(true);
 					return ret;
 				}
 				oWin = (Window)__Usual.ToObject(this.oTdbViewWindow.StartDrag(this, new __Array(new __Usual[] { oDBItem })));
 				if (!Empty(oWin))
 				{
-					SetCursor(LoadCursor((void*)IntPtr.Zero, new __Psz((IntPtr)IDC_NO)));
+					SetCursor(LoadCursor((void*)IntPtr.Zero, new __Psz(IDC_NO)));
 					ShowCursor(true);
 					// Mouse capture goes to the window that accepted the drag, so it receives the
 					// following mouse events.

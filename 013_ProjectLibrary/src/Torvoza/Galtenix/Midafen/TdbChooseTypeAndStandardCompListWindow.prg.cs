@@ -109,7 +109,7 @@ namespace  Torvoza.Galtenix.Midafen
 
 			// The subscriber receives Notify(#NO_ITEMS_SELECTED, count) on every change, including
 			// when the count is 0. A subscriber without Notify only triggers a debug message.
-			int nSelected = (int)oListView.SelectedCount;
+			int nSelected = oListView.SelectedCount;
 
 			if (!IsMethod(oSubscriberWin, "NOTIFY"))
 			{

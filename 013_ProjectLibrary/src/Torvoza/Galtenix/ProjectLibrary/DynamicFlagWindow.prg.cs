@@ -470,7 +470,7 @@ namespace Torvoza.Galtenix.ProjectLibrary
 				// controls count every edit change.
 				if (XSharp.RT.Functions.IsInstanceOf(oControl, "RightSLE"))
 				{
-					if ((bool) oControl.ValueChanged && !XSharp.RT.Functions.Empty((object) oUsedGUIElement))
+					if (oControl.ValueChanged && !XSharp.RT.Functions.Empty((object) oUsedGUIElement))
 					{
 						ControlValueHasChanged(oUsedGUIElement);
 					}
@@ -504,7 +504,7 @@ namespace Torvoza.Galtenix.ProjectLibrary
 		{
 			try 
 			{
-				((ExcelWriter) oWriter).WriteGUIElements(this.oGUIElementCollection.GUIElements, (string) this.Caption, this.oProject);
+				((ExcelWriter) oWriter).WriteGUIElements(this.oGUIElementCollection.GUIElements, this.Caption, this.oProject);
 			}
 			catch (Integration.Office.ExcelWrapperException e)
 			{
@@ -532,7 +532,7 @@ namespace Torvoza.Galtenix.ProjectLibrary
 
 		public override bool DoExport2Word(WordListWriter oWriter, int nHeaderStyle)
 		{
-			((WordWriter) oWriter).WriteGUIElements(this.oGUIElementCollection.GUIElements, (string) this.Caption, this.oProject);
+			((WordWriter) oWriter).WriteGUIElements(this.oGUIElementCollection.GUIElements, this.Caption, this.oProject);
 			return true;
 		}
 

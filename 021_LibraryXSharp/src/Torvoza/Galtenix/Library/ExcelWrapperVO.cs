@@ -318,7 +318,7 @@ namespace Torvoza.Galtenix.Library
         {
             object[,] a2DNew = null;
 
-            var nCount = (int)aOriginal.Length;
+            var nCount = aOriginal.Length;
 
             // An empty input returns null, not an empty array; the base call then gets null.
             if (nCount == 0)
@@ -352,7 +352,7 @@ namespace Torvoza.Galtenix.Library
         {
             string[,] a2DNew = null;
 
-            var nCount = (int)aOriginal.Length;
+            var nCount = aOriginal.Length;
 
             if (nCount == 0)
                 return a2DNew;
@@ -386,7 +386,7 @@ namespace Torvoza.Galtenix.Library
         {
             string[] aNew = null;
 
-            var nCount = (int)aOriginal.Count;
+            var nCount = aOriginal.Count;
 
             // An empty format list yields null, not an empty string array.
             if (nCount == 0)

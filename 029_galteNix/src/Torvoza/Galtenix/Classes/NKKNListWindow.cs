@@ -50,7 +50,7 @@ namespace Torvoza.Galtenix.Classes
             var cReference = "";
             var oLBIEv = (ListViewItemEvent) __Usual.ToObject(aParams != null && aParams.Length >= 1 ? aParams[0] : __Usual._NIL);
             oDesc.TextValue = oLBIEv.ListViewItem.GetText(String2Symbol("description"));
-            cReference = XSharp.Core.Functions.AllTrim((string) oLBIEv.ListViewItem.GetText(String2Symbol("reference")));
+            cReference = XSharp.Core.Functions.AllTrim(oLBIEv.ListViewItem.GetText(String2Symbol("reference")));
             // A blank reference or "0" means there is no reference, so the reference button stays
             // disabled.
             if (!Empty(cReference) && cReference != "0")
@@ -116,7 +116,7 @@ namespace Torvoza.Galtenix.Classes
             oLBIEv = (ListViewItem?) __Usual.ToObject(oListView.GetSelectedItem());
             if (!Empty(oLBIEv))
             {
-                cCode = (string) oLBIEv!.GetText(String2Symbol("reference"));
+                cCode = oLBIEv!.GetText(String2Symbol("reference"));
 
                 var oQ = new SQLQuery("SELECT * FROM nkkn_group WHERE code = ?", new __Array {cCode});
                 if (oQ.Success && oQ.RowCount > 0)
@@ -131,7 +131,7 @@ namespace Torvoza.Galtenix.Classes
 
                     // The referenced row goes in at the selected row's index, and the view then
                     // scrolls to the next index.
-                    var nCurrentIndex = (int) oLBIEv.ItemIndex;
+                    var nCurrentIndex = oLBIEv.ItemIndex;
                     oListView.InsertItem(oLBI, nCurrentIndex);
                     oListView.EnsureVisible((__Usual) (nCurrentIndex + 1), false);
                     oListView.SetFocus();

@@ -153,7 +153,7 @@ public class PurchaseOccurrenceWindow : DBRecordListWindow
         {
             VO.ListViewItem oOldItem = GetSelectedItem();
             if (!oOldItem.Empty())
-                nOldItem = (int)oOldItem.ItemIndex;
+                nOldItem = oOldItem.ItemIndex;
 
             Load(oItem, true);
             base.RefreshListView();

@@ -69,7 +69,7 @@ public class PurchaseRoomSummaryOccurrenceWindow : PurchaseOccurrenceInRoomWindo
 
     public virtual string GetCaption()
     {
-        return (string)this.Caption;
+        return this.Caption;
     }
 
     public override __Usual Destroy(params __Usual[] a)

@@ -233,7 +233,7 @@ public class TdbFolderAndMetaFolderTreeWindow : TdbFolderTreeWindow
 
 		oFolderDialog = new StandardFolderDialog(this, Language.GetLang("LANG_CHOOSE_FOLDER"));
 		oFolderDialog.Show();
-		path = (string)oFolderDialog.FolderName;
+		path = oFolderDialog.FolderName;
 
 		if (RT.Empty(path))
 		{

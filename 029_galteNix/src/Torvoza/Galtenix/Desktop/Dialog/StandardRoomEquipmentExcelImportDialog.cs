@@ -94,7 +94,7 @@ namespace Torvoza.Galtenix.Desktop.Dialog
 
         public virtual string GetCaption()
         {
-            return (string)Caption;
+            return Caption;
         }
 
         public override XSharp.__Usual EndDialog(params XSharp.__Usual[] a)
@@ -652,28 +652,28 @@ namespace Torvoza.Galtenix.Desktop.Dialog
             // its stored option.
             if (oEvent.Control == oImportOptions.Control)
             {
-                cSelectedImportOption = (string)((VO.ComboBox)oImportOptions.Control).CurrentItem;
+                cSelectedImportOption = ((VO.ComboBox)oImportOptions.Control).CurrentItem;
                 SelectedImportOptionChanged(cSelectedImportOption); // use local var for correct input to method
             }
             else
             {
                 if (oEvent.Control == oArticleOptions.Control)
                 {
-                    cSelectedArticleIDOption = (string)((VO.ComboBox)oArticleOptions.Control).CurrentItem;
+                    cSelectedArticleIDOption = ((VO.ComboBox)oArticleOptions.Control).CurrentItem;
                     SelectedArticleOptionChanged(cSelectedArticleIDOption);
                 }
                 else
                 {
                     if (oEvent.Control == oEquipmentListOptions.Control)
                     {
-                        cSelectedEquipmentListOption = (string)((VO.ComboBox)oEquipmentListOptions.Control).CurrentItem;
+                        cSelectedEquipmentListOption = ((VO.ComboBox)oEquipmentListOptions.Control).CurrentItem;
                         SelectedEquipmentListOptionChanged(cSelectedEquipmentListOption);
                     }
                     else
                     {
                         if (oEvent.Control == oRoomOptions.Control)
                         {
-                            cSelectedRoomIDOption = (string)((VO.ComboBox)oRoomOptions.Control).CurrentItem;
+                            cSelectedRoomIDOption = ((VO.ComboBox)oRoomOptions.Control).CurrentItem;
                             SelectedRoomOptionChanged(cSelectedRoomIDOption);
                         }
                     }
@@ -693,7 +693,7 @@ namespace Torvoza.Galtenix.Desktop.Dialog
             SelectedRoomOptionChanged(cSelectedRoomIDOption);
             SelectedArticleOptionChanged(cSelectedArticleIDOption);
             SelectedEquipmentListOptionChanged(cSelectedEquipmentListOption);
-            SelectedImportOptionChanged((string)((VO.ComboBox)oImportOptions.Control).CurrentItem);
+            SelectedImportOptionChanged(((VO.ComboBox)oImportOptions.Control).CurrentItem);
         }
 
         protected override void InitializeAttributes(params XSharp.__Usual[] a)
@@ -705,7 +705,7 @@ namespace Torvoza.Galtenix.Desktop.Dialog
             bool lSuccess;
             string cSelectedOption = "";
             lSuccess = base._ValidateImportAttributes(aAttribs);
-            cSelectedOption = (string)((VO.ComboBox)oImportOptions.Control).CurrentItem;
+            cSelectedOption = ((VO.ComboBox)oImportOptions.Control).CurrentItem;
             if (cSelectedOption == OPTION_IMPORT)
             {
                 lImport = true;
@@ -727,7 +727,7 @@ namespace Torvoza.Galtenix.Desktop.Dialog
                     }
                 }
             }
-            cSelectedOption = (string)((VO.ComboBox)oRoomOptions.Control).CurrentItem;
+            cSelectedOption = ((VO.ComboBox)oRoomOptions.Control).CurrentItem;
             if (cSelectedOption == OPTION_ROOM_NAME)
             {
                 lUseRoomNameAsKey = true;
@@ -744,7 +744,7 @@ namespace Torvoza.Galtenix.Desktop.Dialog
                     return false;
                 }
             }
-            cSelectedOption = (string)((VO.ComboBox)oArticleOptions.Control).CurrentItem;
+            cSelectedOption = ((VO.ComboBox)oArticleOptions.Control).CurrentItem;
             // The article option is copied here because LoadArticleMaps reads
             // cSelectedArticleIDOption, not the combobox.
             if (cSelectedOption == OPTION_ARTICLE_NUMBER || cSelectedOption == OPTION_ARTICLE_NAME || cSelectedOption == OPTION_ARTICLE_BIM_ID)

@@ -159,7 +159,7 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 
 		public virtual string GetCaption()
 		{
-			return (string)this.Caption;
+			return this.Caption;
 		}
 
 		/// <summary>
