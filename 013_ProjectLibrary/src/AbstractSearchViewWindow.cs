@@ -503,7 +503,7 @@ public class AbstractSearchViewWindow : DialogWindow
     [XSharp.Internal.ClipperCallingConvention(new string[] { "oControlEvent" })]
     public override __Usual ButtonClick(params __Usual[] a)
     {
-        __Usual oControlEvent = (((object)a) != null && a.Length >= 1 ? a[0] : XSharp.__Usual._NIL);
+        __Usual oControlEvent = (a != null && a.Length >= 1 ? a[0] : XSharp.__Usual._NIL);
         base.ButtonClick(new __Usual[] { oControlEvent});
         uint nRow;
         nRow = this._GetRowIndexFromControl(((VO.Control)__Usual.ToObject(IVarGet(__Usual.ToObject(oControlEvent), "Control"))), this.REMOVE_INDEX);
@@ -561,7 +561,7 @@ public class AbstractSearchViewWindow : DialogWindow
     [XSharp.Internal.ClipperCallingConvention(new string[] { "oCE" })]
     public override __Usual ListBoxSelect(params __Usual[] a)
     {
-        __Usual oCE = (((object)a) != null && a.Length >= 1 ? a[0] : XSharp.__Usual._NIL);
+        __Usual oCE = (a != null && a.Length >= 1 ? a[0] : XSharp.__Usual._NIL);
         base.ListBoxSelect(new __Usual[] { oCE});
         uint nRow;
         // Selection events arrive from the saved-filter combo box and from every row's field and
@@ -868,7 +868,7 @@ public class AbstractSearchViewWindow : DialogWindow
     [XSharp.Internal.ClipperCallingConvention(new string[] { "kShowState" })]
     public override __Usual Show(params __Usual[] a)
     {
-        __Usual kShowState = (((object)a) != null && a.Length >= 1 ? a[0] : XSharp.__Usual._NIL);
+        __Usual kShowState = (a != null && a.Length >= 1 ? a[0] : XSharp.__Usual._NIL);
         this.LoadSavedFilters();
         return base.Show(new __Usual[] { kShowState});
 

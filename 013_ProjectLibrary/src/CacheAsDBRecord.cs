@@ -63,7 +63,7 @@ public class CacheAsDBRecord : DBRecord
     {
         // Exact type match only: a subclass of FieldCache falls through to plain reflection and
         // gets the raw TYPE value.
-        if (((object)oCache).GetType() == typeof(FieldCache))
+        if (oCache.GetType() == typeof(FieldCache))
         {
             if (sSym == "TYPE")
             {
@@ -78,7 +78,7 @@ public class CacheAsDBRecord : DBRecord
 
     public virtual __Usual NoIVarPut(string sSym, __Usual uValue)
     {
-        if (((object)oCache).GetType() == typeof(FieldCache))
+        if (oCache.GetType() == typeof(FieldCache))
         {
             if (sSym == "TYPE")
             {

@@ -118,7 +118,7 @@ public class DBItemDetailWindow : ResizableDialog, IExport2Excel, IExport2Word
         bool lShow = true;
         // With no writer given, a new one is started and shown at the end. When a caller passes
         // its own writer, it owns showing it, so the export is only appended.
-        if (Functions.Empty((object)oWriter))
+        if (Functions.Empty(oWriter))
         {
             oWriter = (ExcelListWriter)new ExcelWriter();
             if (!oWriter.Start())
@@ -154,7 +154,7 @@ public class DBItemDetailWindow : ResizableDialog, IExport2Excel, IExport2Word
     public virtual bool DoExport2Word(WordListWriter oWriter, int nHeaderStyle)
     {
         bool lShow = true;
-        if (Functions.Empty((object)oWriter))
+        if (Functions.Empty(oWriter))
         {
             oWriter = (WordListWriter)new WordWriter();
             if (!oWriter.Start())

@@ -101,7 +101,7 @@ public class DbItemTabWindow : OfficeExportDynDataDialog
         {
             if (Functions.IsInstanceOfUsual(this.oTabControl.CurrentPage, "DynamicFlagWindow"))
             {
-                if (Functions.Empty((object)oFieldDataManager))
+                if (Functions.Empty(oFieldDataManager))
                 {
                     // An empty FieldDataManager is reported but does not stop the load, so the
                     // method still returns true.

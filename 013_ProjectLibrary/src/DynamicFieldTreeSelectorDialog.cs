@@ -39,7 +39,7 @@ public class DynamicFieldTreeSelectorDialog : ResizableDialog
 		public virtual void ChooseField1(params __Usual[] _) {
 		// Only a field node can confirm the dialog; choosing a folder or other non-field node does
 		// nothing.
-		if(!Functions.Empty((object)oSelectedFieldCache))
+		if(!Functions.Empty(oSelectedFieldCache))
 		{
 			this.OK( );
 		}

@@ -335,7 +335,7 @@ public class DynamicTabDialog : OfficeExportDynDataDialog
 			if ((__Symbol)sEvent == h._selectedcontrolchanged || (__Symbol)sEvent == h._mousemovecontrolenter)
 			{
 				oGUIElement = (GUIElement)__Usual.ToObject(uValue);
-				if (!Empty((object)oGUIElement.GroupElementCache))
+				if (!Empty(oGUIElement.GroupElementCache))
 				{
 					cHelpText = oGUIElement.GroupElementCache.HelpText;
 				}
@@ -409,7 +409,7 @@ public class DynamicTabDialog : OfficeExportDynDataDialog
 		oCurrent = CurrentFlag;
 		for (dwI = 1; dwI <= this._nNoFlags; dwI++)
 		{
-			if ((object)__Usual.ToObject(aFlags[(int)dwI - 1]) == (object)oCurrent)
+			if (__Usual.ToObject(aFlags[(int)dwI - 1]) == oCurrent)
 			{
 				if (lNext)
 				{

@@ -138,7 +138,7 @@ public class DynamicViewFilterAdminDetailWindow : VO.DialogWindow
 			return;
 		}
 
-		oDlg = new DynamicGUIDialog(new __Usual[] { new __Usual((object)this), 1, Language.GetLang("LANG_NEW_USER_VIEW_TYPE"), new __Array(new __Usual[] { Language.GetLang("LANG_NAME") }), new __Array(new __Usual[] { "C" }) });
+		oDlg = new DynamicGUIDialog(new __Usual[] { new __Usual(this), 1, Language.GetLang("LANG_NEW_USER_VIEW_TYPE"), new __Array(new __Usual[] { Language.GetLang("LANG_NAME") }), new __Array(new __Usual[] { "C" }) });
 		oDlg.Show(3);
 
 		// Cancel
@@ -202,7 +202,7 @@ public class DynamicViewFilterAdminDetailWindow : VO.DialogWindow
 
 		// Only a selection in the type combo box switches the tree pane; other list controls just
 		// get the base handling.
-		if ((object)oControl == oViewsCB)
+		if (oControl == oViewsCB)
 		{
 			oViewWin.UserViewTypeChanged(AsString(oViewsCB.Value));
 		}
@@ -274,7 +274,7 @@ public class DynamicViewFilterAdminDetailWindow : VO.DialogWindow
 		{
 			// The detail pane is kept at a fixed height of 30 and at the full canvas width of the
 			// split window.
-			oViewWin.SetPaneSize(new __Usual((object)new Dimension(IVarGet(__Usual.ToObject(oViewWin.CanvasArea), "Width"), 30)), 1);
+			oViewWin.SetPaneSize(new __Usual(new Dimension(IVarGet(__Usual.ToObject(oViewWin.CanvasArea), "Width"), 30)), 1);
 		}
 
 		return __Usual._NIL;

@@ -116,7 +116,7 @@ public class DynamicViewFilterAdminWindow : FixedSplitWindow, IVulcanDialog
 		// Inform our client windows that they should reload whatever user dynamic view they have loaded
 		if (this.oWindowToNotifyOnChangeInFilter != null && IsMethod(this.oWindowToNotifyOnChangeInFilter, "DynamicViewFilterSaved"))
 		{
-			Send(new __Usual((object)this.oWindowToNotifyOnChangeInFilter), new __Symbol("DynamicViewFilterSaved"));
+			Send(new __Usual(this.oWindowToNotifyOnChangeInFilter), new __Symbol("DynamicViewFilterSaved"));
 		}
 	}
 

@@ -809,7 +809,7 @@ public abstract class ExcelUpdaterDialog : DialogWithProgressWindow, Desktop.Com
 		{
 			ComboBox oSheets = (ComboBox)(object)oGESheets.Control;
 
-			if (__Usual.ToObject(RT.IVarGet(__Usual.ToObject(oControlEvent), "Control")) == (object)oSheets && oExcelReader != null)
+			if (__Usual.ToObject(RT.IVarGet(__Usual.ToObject(oControlEvent), "Control")) == oSheets && oExcelReader != null)
 			{
 				// Change of sheet in Excel
 				oExcelReader.SetActiveSheet(oSheets.CurrentItem);

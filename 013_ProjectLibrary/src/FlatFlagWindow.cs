@@ -71,7 +71,7 @@ public class FlatFlagWindow : VO.ChildAppWindow
 
 	private static bool IsObjectSet(__Usual uValue)
 	{
-		return __Usual.__InexactNotEquals(uValue, new __Usual((object)null));
+		return __Usual.__InexactNotEquals(uValue, new __Usual(null));
 	}
 
 	private static __Usual GrayBrush()
@@ -92,7 +92,7 @@ public class FlatFlagWindow : VO.ChildAppWindow
 				if (IsObjectSet(ContextMenu))
 				{
 					RT.Send(ContextMenu, "Destroy");
-					base.ContextMenu = new __Usual((object)null);
+					base.ContextMenu = new __Usual(null);
 				}
 			}
 			base.ContextMenu = value;
@@ -416,7 +416,7 @@ public class FlatFlagWindow : VO.ChildAppWindow
 			if (IsObjectSet(((VO.Window)oSubFlag).ContextMenu))
 			{
 				RT.Send(((VO.Window)oSubFlag).ContextMenu, "Destroy");
-				((VO.Window)oSubFlag).ContextMenu = new __Usual((object)null);
+				((VO.Window)oSubFlag).ContextMenu = new __Usual(null);
 			}
 
 			((VO.Window)oSubFlag).ContextMenu = new __Usual(new ContextMenu(aSubWinContextMenuAIDS, new __Usual(oProject), 2, 3));
@@ -582,7 +582,7 @@ public class FlatFlagWindow : VO.ChildAppWindow
 		if (IsObjectSet(this.ContextMenu))
 		{
 			RT.Send(this.ContextMenu, "Destroy");
-			base.ContextMenu = new __Usual((object)null);
+			base.ContextMenu = new __Usual(null);
 		}
 
 		return base.Destroy();

@@ -218,7 +218,7 @@ public class GUIElementRadio : GUIElement
 		// Group buttons are 1-based, matching the aRadio count.
 		for (int i = 1; i <= n; i++)
 		{
-			if (new __Usual((object)oCon) == oGroup.Button(i))
+			if (new __Usual(oCon) == oGroup.Button(i))
 			{
 				return true;
 			}

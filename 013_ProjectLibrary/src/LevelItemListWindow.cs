@@ -24,7 +24,7 @@ public class LevelItemListWindow : DBRecordListWindow
 	)
 	{
 		// Without a factory the list is left unchanged.
-		if (Functions.Empty((object)oFactory))
+		if (Functions.Empty(oFactory))
 		{
 			return;
 		}

@@ -69,7 +69,7 @@ public class LevelItemTreeWindow : TreeWindow
 		oTVI = new VO.TreeViewItem();
 		// for symbolic reference, we let treeview create tree item id and store our string id as symbol
 		oTVI.NameSym = RT.String2Symbol(oLevelItem.StrId);
-		oTVI.Value = new __Usual((object)oLevelItem);
+		oTVI.Value = new __Usual(oLevelItem);
 		oTVI.TextValue = oLevelItem.Label;
 		oTVI.ImageIndex = oLevelItem.TreeImageIndex;
 		oTVI.SelectedImageIndex = oLevelItem.TreeSelectedImageIndex;
@@ -79,7 +79,7 @@ public class LevelItemTreeWindow : TreeWindow
 		// the parent's StrId, and subclasses can change it.
 		__Symbol cPreHandle = PreAdd(oTVI, oLevelItem);
 
-		if (!oTreeView.AddItem(cPreHandle, new __Usual((object)oTVI)))
+		if (!oTreeView.AddItem(cPreHandle, new __Usual(oTVI)))
 		{
 			Library_XSharp.Functions.DebugOutput("ERROR",
 				"Unable TO add item TO treeview" +
@@ -89,14 +89,14 @@ public class LevelItemTreeWindow : TreeWindow
 				", TO: " +
 				oLevelItem.ParentStrId +
 				" OBJECT: " +
-				RT.AsString(new __Usual((object)oLevelItem)) + ")"
+				RT.AsString(new __Usual(oLevelItem)) + ")"
 				);
 			return false;
 		}
 
 		// Only items the tree accepted are recorded, so _FindAddedLevelItem only finds items that
 		// have a visible tree item.
-		RT.AAdd(aAddedLevelItems, new __Usual((object)oLevelItem));
+		RT.AAdd(aAddedLevelItems, new __Usual(oLevelItem));
 		PostAdd(oTVI);
 		return true;
 	}
@@ -105,7 +105,7 @@ public class LevelItemTreeWindow : TreeWindow
 	{
 		VO.TreeViewItem oTVI = new VO.TreeViewItem();
 		oTVI.NameSym = RT.String2Symbol(oTopLevelItem.StrId);
-		oTVI.Value = new __Usual((object)oTopLevelItem);
+		oTVI.Value = new __Usual(oTopLevelItem);
 		oTVI.TextValue = oTopLevelItem.Label;
 		oTVI.ImageIndex = oTopLevelItem.TreeImageIndex;
 		oTVI.SelectedImageIndex = oTopLevelItem.TreeSelectedImageIndex;
@@ -114,9 +114,9 @@ public class LevelItemTreeWindow : TreeWindow
 
 		// The top item is added under the ROOT symbol. It is shown in bold and appears in
 		// aAddedLevelItems like any other item.
-		oTreeView.AddItem(new __Symbol("ROOT"), new __Usual((object)oTopLevelItem == null ? null : (object)oTVI));
+		oTreeView.AddItem(new __Symbol("ROOT"), new __Usual(oTopLevelItem == null ? null : (object)oTVI));
 
-		RT.AAdd(aAddedLevelItems, new __Usual((object)oTopLevelItem));
+		RT.AAdd(aAddedLevelItems, new __Usual(oTopLevelItem));
 	}
 
 	public virtual bool _BuildLevelItems(Torvoza.Galtenix.Classes.LevelItemFactory oFactory)
@@ -212,7 +212,7 @@ public class LevelItemTreeWindow : TreeWindow
 			{
 				oParentLevelItem.AppendChild(oLevelItem);
 			}
-			RT.AAdd(aRestLevelItems, new __Usual((object)oLevelItem));
+			RT.AAdd(aRestLevelItems, new __Usual(oLevelItem));
 		}
 
 		// restItems might contain childs to topitems or disabled items on top level. we need this to support them (but max 10 levels)
@@ -236,7 +236,7 @@ public class LevelItemTreeWindow : TreeWindow
 					this._AddLevelItem(oLevelItem);
 					// Clearing the slot instead of removing it keeps the 1-based indexes of this
 					// pass stable; emptied slots are dropped when aTemp is built below.
-					aRestLevelItems[(int)nI - 1] = new __Usual((object)null);
+					aRestLevelItems[(int)nI - 1] = new __Usual(null);
 				}
 			}
 			__Array aTemp = new __Array(new __Usual[0]);
@@ -276,12 +276,12 @@ public class LevelItemTreeWindow : TreeWindow
 	{
 		int n;
 		Torvoza.Galtenix.Classes.LevelItem oLevelItem = (Torvoza.Galtenix.Classes.LevelItem)__Usual.ToObject(oTVI.Value);
-		n = (int)RT.AScan(aAddedLevelItems, new __Usual((object)oLevelItem));
+		n = (int)RT.AScan(aAddedLevelItems, new __Usual(oLevelItem));
 		if (n > 0)
 		{
 			Library_XSharp.Functions.ARemove(aAddedLevelItems, (uint)n);
 		}
-		oTreeView.DeleteItem(new __Usual((object)oTVI));
+		oTreeView.DeleteItem(new __Usual(oTVI));
 	}
 
 	public virtual void _GetLevelItems(VO.TreeViewItem oTVIParent, __Array aRes, bool lOnlyCheced)
@@ -291,7 +291,7 @@ public class LevelItemTreeWindow : TreeWindow
 			return;
 		}
 
-		VO.TreeViewItem oTVI = (VO.TreeViewItem)__Usual.ToObject(oTreeView.GetFirstChildItem(new __Usual((object)oTVIParent)));
+		VO.TreeViewItem oTVI = (VO.TreeViewItem)__Usual.ToObject(oTreeView.GetFirstChildItem(new __Usual(oTVIParent)));
 		while (!RT.Empty((object)oTVI))
 		{
 			// Items are collected depth first, each parent before its children. When only checked
@@ -308,7 +308,7 @@ public class LevelItemTreeWindow : TreeWindow
 				RT.AAdd(aRes, oTVI.Value);
 			}
 			_GetLevelItems(oTVI, aRes, lOnlyCheced);
-			oTVI = (VO.TreeViewItem)__Usual.ToObject(oTreeView.GetNextSiblingItem(new __Usual((object)oTVI)));
+			oTVI = (VO.TreeViewItem)__Usual.ToObject(oTreeView.GetNextSiblingItem(new __Usual(oTVI)));
 		}
 	}
 
@@ -321,7 +321,7 @@ public class LevelItemTreeWindow : TreeWindow
 			return;
 		}
 
-		Torvoza.Galtenix.Classes.LevelItem oNewLevelItem = oLevelItem.Factory.CreateChild(new __Usual((object)oLevelItem), new __Usual((object)oProject), nType);
+		Torvoza.Galtenix.Classes.LevelItem oNewLevelItem = oLevelItem.Factory.CreateChild(new __Usual(oLevelItem), new __Usual(oProject), nType);
 
 		if (!this._AddLevelItem(oNewLevelItem))
 		{
@@ -348,12 +348,12 @@ public class LevelItemTreeWindow : TreeWindow
 		}
 
 		Torvoza.Galtenix.Classes.LevelItemFactory oF = oLevelItem.Factory;
-		if (RT.Empty((object)oF))
+		if (RT.Empty(oF))
 		{
 			return;
 		}
 
-		Torvoza.Galtenix.Classes.LevelItem oNewLevelItem = oF.CreateChild(new __Usual((object)oLevelItem), new __Usual((object)oProject), 0);
+		Torvoza.Galtenix.Classes.LevelItem oNewLevelItem = oF.CreateChild(new __Usual(oLevelItem), new __Usual(oProject), 0);
 		if (RT.Empty((object)oNewLevelItem))
 		{
 			return;
@@ -452,7 +452,7 @@ public class LevelItemTreeWindow : TreeWindow
 			if (!this._BuildLevelItems(oF))
 			{
 				Library_XSharp.Functions.ErrorMsgBox("", "Unable to build treeview", this);
-				Library_XSharp.Functions.DebugOutput("Unable to build treeview, _BuildLevelItems() failed for factory: " + RT.AsString(new __Usual((object)oF)));
+				Library_XSharp.Functions.DebugOutput("Unable to build treeview, _BuildLevelItems() failed for factory: " + RT.AsString(new __Usual(oF)));
 				return;
 			}
 		}
@@ -511,7 +511,7 @@ public class LevelItemTreeWindow : TreeWindow
 		if (oLevelItem.Remove())
 		{
 			this._DeleteLevelItem(oTVI);
-			oTreeView.EnsureVisible(new __Usual((object)oTVIParent));
+			oTreeView.EnsureVisible(new __Usual(oTVIParent));
 		}
 	}
 
@@ -520,7 +520,7 @@ public class LevelItemTreeWindow : TreeWindow
 		VO.TreeViewItem oTVI = (VO.TreeViewItem)__Usual.ToObject(oTreeView.GetSelectedItem());
 		// The top item cannot be deleted. The tree item is removed only after the item's Remove
 		// succeeds, and the parent is selected after that.
-		if (RT.Empty((object)oTVI) || oTVI.Value == new __Usual((object)oTopLevelItem))
+		if (RT.Empty((object)oTVI) || oTVI.Value == new __Usual(oTopLevelItem))
 		{
 			return;
 		}
@@ -544,10 +544,10 @@ public class LevelItemTreeWindow : TreeWindow
 	public virtual void EditInline(params __Usual[] args)
 	{
 		VO.TreeViewItem oTVI = (VO.TreeViewItem)__Usual.ToObject(oTreeView.GetSelectedItem());
-		if (!RT.Empty((object)oTVI) && __Usual.__InexactNotEquals(oTVI.Value, new __Usual((object)oTopLevelItem)))
+		if (!RT.Empty((object)oTVI) && __Usual.__InexactNotEquals(oTVI.Value, new __Usual(oTopLevelItem)))
 		{
 			lEdit = true;
-			oTreeView.EditItemLabel(new __Usual((object)oTVI));
+			oTreeView.EditItemLabel(new __Usual(oTVI));
 			lEdit = false;
 		}
 	}
@@ -701,7 +701,7 @@ public class LevelItemTreeWindow : TreeWindow
 		if (oTVI.Bold != lSetBold)
 		{
 			oTVI.Bold = lSetBold;
-			oTreeView.SetItemAttributes(new __Usual((object)oTVI));
+			oTreeView.SetItemAttributes(new __Usual(oTVI));
 
 			// set parents of set/unset items to bold also
 			if (lRecursiveParents)
@@ -731,14 +731,14 @@ public class LevelItemTreeWindow : TreeWindow
 				this.EventReturnValue = -1;
 				return __Usual._NIL;
 			}
-			return base.TreeViewItemEdit(new __Usual((object)oEvt));
+			return base.TreeViewItemEdit(new __Usual(oEvt));
 		}
 
 		oTVI = oEvt.TreeViewItem;
 
 		// The top item is never renamed, and an edit that ends after edit mode has been turned off
 		// is ignored.
-		if (oTVI.Value == new __Usual((object)this.oTopLevelItem) || !this.lUseEditMode)
+		if (oTVI.Value == new __Usual(this.oTopLevelItem) || !this.lUseEditMode)
 		{
 			return __Usual._NIL;
 		}
@@ -758,8 +758,8 @@ public class LevelItemTreeWindow : TreeWindow
 		{
 			// Gets the content of the database
 			oTVI.TextValue = oLevelItem.Label;
-			oTreeView.SetItemAttributes(new __Usual((object)oTVI));
-			this.LevelItemUpdated(new __Usual((object)oLevelItem));
+			oTreeView.SetItemAttributes(new __Usual(oTVI));
+			this.LevelItemUpdated(new __Usual(oLevelItem));
 		}
 		else
 		{
@@ -800,7 +800,7 @@ public class LevelItemTreeWindow : TreeWindow
 			object[] aArgs;
 			MethodInfo oMethod;
 			VO.Window oOwner = (VO.Window)__Usual.ToObject(this.Owner);
-			Type oType = ((object)oOwner).GetType();
+			Type oType = oOwner.GetType();
 			aTypes = new Type[] { typeof(Torvoza.Galtenix.Classes.LevelItem) };
 			// The owner's LevelItemChanged is found through reflection. The one-argument form is
 			// tried first; the three-argument form, which also gets the old and new tree items, is
@@ -838,24 +838,24 @@ public class LevelItemTreeWindow : TreeWindow
 		VO.TreeViewItem oTVI = (VO.TreeViewItem)__Usual.ToObject(oTreeView.GetItemAttributes(RT.String2Symbol(oLevelItem.StrId)));
 		if (RT.Empty((object)oTVI))
 		{
-			Library_XSharp.Functions.DebugOutput("ERROR: unable to get tree view item for object ", new __Usual((object)oLevelItem), " sym ", oLevelItem.StrId);
+			Library_XSharp.Functions.DebugOutput("ERROR: unable to get tree view item for object ", new __Usual(oLevelItem), " sym ", oLevelItem.StrId);
 			return;
 		}
 
 		// Update TreeItem if item hasn't moved on TreeView
-		if (oLevelItem.ParentStrId == "" && oTVI.Parent == new __Usual((object)null) || RT.String2Symbol(oLevelItem.ParentStrId) == (__Symbol)RT.IVarGet(__Usual.ToObject(oTVI.Parent), "NameSym"))
+		if (oLevelItem.ParentStrId == "" && oTVI.Parent == new __Usual(null) || RT.String2Symbol(oLevelItem.ParentStrId) == (__Symbol)RT.IVarGet(__Usual.ToObject(oTVI.Parent), "NameSym"))
 		{
 			oTVI.TextValue = oLevelItem.Label;
 			oTVI.ImageIndex = oLevelItem.TreeImageIndex;
 			oTVI.SelectedImageIndex = oLevelItem.TreeSelectedImageIndex;
 			oTVI.OverlayImageIndex = oLevelItem.StateImageIndex;
 			// update the attributes
-			oTreeView.SetItemAttributes(new __Usual((object)oTVI));
+			oTreeView.SetItemAttributes(new __Usual(oTVI));
 			return;
 		}
 
 		// item has moved, we need to delete and add it again
-		oTreeView.DeleteItem(new __Usual((object)oTVI));
+		oTreeView.DeleteItem(new __Usual(oTVI));
 		this.AddLevelItem(oLevelItem);
 	}
 
@@ -875,7 +875,7 @@ public class LevelItemTreeWindow : TreeWindow
 				// image.
 				oTVI.ImageIndex = oTVI.SelectedImageIndex = oLevelItem.TreeImageIndex;
 				oTVI.OverlayImageIndex = oLevelItem.StateImageIndex;
-				oTreeView.SetItemAttributes(new __Usual((object)oTVI));
+				oTreeView.SetItemAttributes(new __Usual(oTVI));
 			}
 		}
 	}

@@ -86,14 +86,14 @@ public class LogFilterGroupForLogs : LogFilterGroup
     {
         // Without a cache no combos are created and false is returned, so both combos may still be
         // null afterwards.
-        if (!RT.Empty((object)oCache))
+        if (!RT.Empty(oCache))
         {
             __Array aChoices = new __Array(new __Usual[] {
                 (__Usual)new __Array(new __Usual[] { (__Usual)Language.GetLang("LANG_ANY"), __Usual._NIL }) });
 
             foreach (FlagCache oFlag in oCache.Flags)
             {
-                RT.AAdd(aChoices, (__Usual)new __Array(new __Usual[] { (__Usual)oFlag.Name, new __Usual((object)oFlag) }));
+                RT.AAdd(aChoices, (__Usual)new __Array(new __Usual[] { (__Usual)oFlag.Name, new __Usual(oFlag) }));
             }
 
             oLogFieldRestrictionCB = new GUIElementComboBox((__Usual)aChoices, (__Usual)4, __Usual._NIL, __Usual._NIL, (__Usual)false);
@@ -107,8 +107,8 @@ public class LogFilterGroupForLogs : LogFilterGroup
             oDynGroupElemsCB.DefaultVal = (__Usual)Language.GetLang("LANG_ANY");
 
 
-            oDrawer.Add(new __Usual((object)oLogFieldRestrictionCB));
-            oDrawer.Add(new __Usual((object)oDynGroupElemsCB));
+            oDrawer.Add(new __Usual(oLogFieldRestrictionCB));
+            oDrawer.Add(new __Usual(oDynGroupElemsCB));
 
             return true;
         }
@@ -171,7 +171,7 @@ public class LogFilterGroupForLogs : LogFilterGroup
 
                     if (!RT.Empty(cShownValue))
                     {
-                        RT.AAdd(aChoices, (__Usual)new __Array(new __Usual[] { (__Usual)cShownValue, new __Usual((object)oGrpElem) }));
+                        RT.AAdd(aChoices, (__Usual)new __Array(new __Usual[] { (__Usual)cShownValue, new __Usual(oGrpElem) }));
                     }
                 }
             }
@@ -221,7 +221,7 @@ public class LogFilterGroupForLogs : LogFilterGroup
         }
 
         oDrawerProperties.BorderLabel = Language.GetLang("LANG_LOGS") + " / " + Language.GetLang("LANG_ACTIONS");
-        oDraw = new DynamicGUIDrawer(new __Usual((object)oDrawerProperties));
+        oDraw = new DynamicGUIDrawer(new __Usual(oDrawerProperties));
 
         Lib.ShowWaitCursor();
 
@@ -237,11 +237,11 @@ public class LogFilterGroupForLogs : LogFilterGroup
         for (i = 1u; i <= cnt; i++)
         {
             oLog = (LogRecordManager)__Usual.ToObject(aLogs[(int)i - 1]);
-            RT.AAdd(aLogFields, (__Usual)new __Array(new __Usual[] { (__Usual)oLog.LogName, new __Usual((object)oLog) })); // IN THE FIELD THE JUW OBJECT BUT THE NAME IS SHOWN
+            RT.AAdd(aLogFields, (__Usual)new __Array(new __Usual[] { (__Usual)oLog.LogName, new __Usual(oLog) })); // IN THE FIELD THE JUW OBJECT BUT THE NAME IS SHOWN
         }
 
         oLogTypeCB = new GUIElementComboBox((__Usual)aLogFields, (__Usual)4, __Usual._NIL, __Usual._NIL, (__Usual)false);
-        oDraw.Add(new __Usual((object)oLogTypeCB));
+        oDraw.Add(new __Usual(oLogTypeCB));
 
         // Order of choice: the log picked in the type combo, then the only log, then the first log
         // matching cLogViewSubType.
@@ -272,18 +272,18 @@ public class LogFilterGroupForLogs : LogFilterGroup
             }
         }
 
-        if (RT.Empty((object)oLogManager))
+        if (RT.Empty(oLogManager))
         {
             oLogTypeCB.DefaultVal = (__Usual)Language.GetLang("LANG_ANY");
         }
         else
         {
-            oLogTypeCB.DefaultVal = new __Usual((object)oLogManager);
+            oLogTypeCB.DefaultVal = new __Usual(oLogManager);
         }
 
         Lib.ShowWaitCursor();
 
-        if (!RT.Empty((object)oLogManager))
+        if (!RT.Empty(oLogManager))
         {
             // Each entry is {shown text, value}. With action "UPDATE" and field "price" the entry
             // is shown as "UPDATE - price" with value {"UPDATE", "price"}. An empty field shows
@@ -343,12 +343,12 @@ public class LogFilterGroupForLogs : LogFilterGroup
             {
                 oFlag = (FlagCache)__Usual.ToObject(aFlags[(int)i - 1]);
                 RT.AAdd(aLogFieldRestrictions, (__Usual)new __Array(new __Usual[] {
-                    (__Usual)(Language.GetLang("LANG_CHANGE_IN") + " - " + oFlag.Name), new __Usual((object)oFlag) }));
+                    (__Usual)(Language.GetLang("LANG_CHANGE_IN") + " - " + oFlag.Name), new __Usual(oFlag) }));
             }
 
             oLogFieldRestrictionCB = new GUIElementComboBox((__Usual)aLogFieldRestrictions, (__Usual)4, __Usual._NIL, __Usual._NIL, (__Usual)false);
             oLogFieldRestrictionCB.DefaultVal = (__Usual)Language.GetLang("LANG_ANY");
-            oDraw.Add(new __Usual((object)oLogFieldRestrictionCB));
+            oDraw.Add(new __Usual(oLogFieldRestrictionCB));
             if (dynFlagCnt > 0u)
             {
                 oDynGroupElemsCB = new GUIElementComboBox(
@@ -356,13 +356,13 @@ public class LogFilterGroupForLogs : LogFilterGroup
                         (__Usual)new __Array(new __Usual[] { (__Usual)Language.GetLang("LANG_ANY"), __Usual._NIL }) }),
                     (__Usual)4, __Usual._NIL, __Usual._NIL, (__Usual)false);
                 oDynGroupElemsCB.DefaultVal = (__Usual)Language.GetLang("LANG_ANY");
-                oDraw.Add(new __Usual((object)oDynGroupElemsCB));
+                oDraw.Add(new __Usual(oDynGroupElemsCB));
             }
         }
 
         Lib.ShowNormalCursor();
 
-        oDraw.Draw(new __Usual((object)oWin), new __Usual((object)new VO.Point((__Usual)nX, (__Usual)nY)));
+        oDraw.Draw(new __Usual(oWin), new __Usual(new VO.Point((__Usual)nX, (__Usual)nY)));
 
         // It stays disabled until a flag is chosen, when _HandleFlagSelectionChanged enables it.
         if (!RT.Empty((object)oDynGroupElemsCB))
@@ -372,11 +372,11 @@ public class LogFilterGroupForLogs : LogFilterGroup
 
         // Both combos send their changes back into Draw. The restriction combo is told apart by
         // its control in the first check.
-        aCBControlsToGetEventsFrom = (__Usual)new __Array(new __Usual[] { new __Usual((object)oLogTypeCB.Control) });
+        aCBControlsToGetEventsFrom = (__Usual)new __Array(new __Usual[] { new __Usual(oLogTypeCB.Control) });
 
         if (!RT.Empty((object)oLogFieldRestrictionCB))
         {
-            RT.AAdd((__Array)__Usual.ToObject(aCBControlsToGetEventsFrom), new __Usual((object)oLogFieldRestrictionCB.Control));
+            RT.AAdd((__Array)__Usual.ToObject(aCBControlsToGetEventsFrom), new __Usual(oLogFieldRestrictionCB.Control));
         }
 
         oBorder = oDraw.GroupBorder;

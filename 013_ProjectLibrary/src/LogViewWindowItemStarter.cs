@@ -47,7 +47,7 @@ public class LogViewWindowItemStarter
 
 		// The log window is not opened when the project has no level names. An information box is
 		// shown instead.
-		if (Empty(IVarGet((object)oProject.RoomManager , "LevelNames")))
+		if (Empty(IVarGet(oProject.RoomManager , "LevelNames")))
 		{
 			Library_XSharp.Functions.InformationBox(Languages.Language.GetLang("LANG_NO_LEVELS_DEFINED") , Languages.Language.GetLang("LANG_NO_LEVELS_DEFINED_TEXT"));
 			return;
@@ -60,7 +60,7 @@ public class LogViewWindowItemStarter
 		this.oProject = oProject;
 		this.oLogType = oLogType;
 		this.oEntity = oEntity;
-		if (Empty(IVarGet((object)oProject.RoomManager , "LevelNames")))
+		if (Empty(IVarGet(oProject.RoomManager , "LevelNames")))
 		{
 			Library_XSharp.Functions.InformationBox(Languages.Language.GetLang("LANG_NO_LEVELS_DEFINED") , Languages.Language.GetLang("LANG_NO_LEVELS_DEFINED_TEXT"));
 			return;

@@ -225,10 +225,10 @@ public class OfficeExportDynDataDialog : DialogWindow
     {
         // The context menu is destroyed and cleared before the base Destroy so it is not left
         // behind.
-        if (ContextMenu != new __Usual((object)null))
+        if (ContextMenu != new __Usual(null))
         {
             RT.Send(ContextMenu, "Destroy");
-            ContextMenu = new __Usual((object)null);
+            ContextMenu = new __Usual(null);
         }
         return base.Destroy();
     }

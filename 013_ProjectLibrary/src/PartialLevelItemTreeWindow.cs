@@ -147,7 +147,7 @@ public class PartialLevelItemTreeWindow : LevelItemTreeWindow
 		{
 			oTVI.Bold = true;
 			CreateDummyItem(oLI);
-            TreeViewItem tmpObject2 = oTreeView.GetParentItem((object)oTVI);
+            TreeViewItem tmpObject2 = oTreeView.GetParentItem(oTVI);
             oParent = tmpObject2;
             // The walk up stops at the first ancestor that is already bold, because everything
             // above it was already marked by an earlier pass.
@@ -155,7 +155,7 @@ public class PartialLevelItemTreeWindow : LevelItemTreeWindow
 			{
 				oParent.Bold = true;
 				oTreeView.SetItemAttributes(oParent);
-                TreeViewItem tmpObject3 = oTreeView.GetParentItem((object)oParent);
+                TreeViewItem tmpObject3 = oTreeView.GetParentItem(oParent);
                 oParent = tmpObject3;
             }
 			oTreeView.SetItemAttributes(oTVI);

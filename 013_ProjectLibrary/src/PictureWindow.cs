@@ -812,7 +812,7 @@ public class PictureWindow : TabDialogPage
             return;
         }
 
-        if ((object)oImage == null)
+        if (oImage == null)
         {
             return;
         }

@@ -51,12 +51,12 @@ public class PurchaseTreeWindow : LevelItemTreeWindow
 	public virtual void BuildPurchaseTree()
 	{
 		aBuildFactories = new XSharp.__Array(new XSharp.__Usual[] {
-			new XSharp.__Usual((object)new TenderGroupLevelItemFactory()),
-			new XSharp.__Usual((object)new TenderLevelItemFactory()),
-			new XSharp.__Usual((object)new OfferLevelItemFactory()),
-			new XSharp.__Usual((object)new AgreementLevelItemFactory()),
-			new XSharp.__Usual((object)new OrderLevelItemFactory()),
-			new XSharp.__Usual((object)new AdditionOrderLevelItemFactory()) });
+			new XSharp.__Usual(new TenderGroupLevelItemFactory()),
+			new XSharp.__Usual(new TenderLevelItemFactory()),
+			new XSharp.__Usual(new OfferLevelItemFactory()),
+			new XSharp.__Usual(new AgreementLevelItemFactory()),
+			new XSharp.__Usual(new OrderLevelItemFactory()),
+			new XSharp.__Usual(new AdditionOrderLevelItemFactory()) });
 		oTopLevelItem = new PurchaseItem(0, oProject.Name, oProject);
 		BuildTreeView();
 	}

@@ -50,7 +50,7 @@ public class SearchManager
 	{
 		// Parameters are appended in place, so a caller's array must hold only the parameters
 		// already present in cQuery.
-		if((object) aParams == null)
+		if(aParams == null)
 		{
 			aParams = new __Array(new __Usual[0]);
 		}

@@ -43,7 +43,7 @@ public class SearchableListSelectorDialog : ListSelectorDialog
 		public override __Usual EditChange(params __Usual[] _p) {
 		var oControlEvent = (_p != null ? _p.Length : 0) > 0 ? _p[0] : __Usual._NIL;
 		// Only text changes in the search box trigger a search; other edits are ignored.
-		if(Functions.IVarGet(__Usual.ToObject(oControlEvent), "Control") == new __Usual((object)oSearchSLE))
+		if(Functions.IVarGet(__Usual.ToObject(oControlEvent), "Control") == new __Usual(oSearchSLE))
 		{
 			Search();
 		}

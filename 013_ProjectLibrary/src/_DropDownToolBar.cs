@@ -43,7 +43,7 @@ public class _DropDownToolBar : _ToolBar
                 }
             }
         }
-        return new __Usual((object)null);
+        return new __Usual(null);
     }
 
     /// <summary>
@@ -65,7 +65,7 @@ public class _DropDownToolBar : _ToolBar
             if (!RT.Empty(((IIndexer)_aDropDownMenus[i - 1])[1]))
             {
                 RT.Send(((IIndexer)_aDropDownMenus[i - 1])[1], "Destroy");
-                ((IIndexer)_aDropDownMenus[i - 1])[1] = new __Usual((object)null);
+                ((IIndexer)_aDropDownMenus[i - 1])[1] = new __Usual(null);
             }
         }
         return base.Destroy();

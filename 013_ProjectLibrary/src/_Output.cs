@@ -476,7 +476,7 @@ public partial class ChooseChangeListDialog : VO.DialogWindow
 	public virtual void _LoadChangeLists(Torvoza.Galtenix.Classes.Changelist oChangeListToSelect)
 	{
 		var oComboBox = (VO.ComboBox)(object)oChangeListGE.Control;
-		__Array aChangeLists = ((ChangeListManager)(object)oProject.ChangeListManager).ChangeLists;
+		__Array aChangeLists = ((ChangeListManager)oProject.ChangeListManager).ChangeLists;
 		oComboBox.FillUsing(aChangeLists);
 		// With nothing to select, the first list entry is chosen, so after a delete the selection
 		// moves to the top item.
@@ -714,19 +714,19 @@ public class SaveChangeListSplitButtonController : SplitButtonController
 			return;
 		}
 
-		if ((object)oProject.ChangeListManager == null)
+		if (oProject.ChangeListManager == null)
 		{
 			return;
 		}
 
-		((ChangeListManager)(object)oProject.ChangeListManager).UnsubscribeToSessionChangelistUpdates(this);
+		((ChangeListManager)oProject.ChangeListManager).UnsubscribeToSessionChangelistUpdates(this);
 	}
 
 	public override void Draw(VO.Window oOwner, VO.Point oPoint, VO.Dimension oDimension)
 	{
 		base.Draw(oOwner, oPoint, oDimension);
 
-		((ChangeListManager)(object)oProject.ChangeListManager).SubscribeToSessionChangelistUpdates(this);
+		((ChangeListManager)oProject.ChangeListManager).SubscribeToSessionChangelistUpdates(this);
 		symLastSaveType = (__Symbol)RTFunctions.IVarGet(__Usual.ToObject(oMainButton.HyperLabel), "NameSym");
 	}
 

@@ -323,7 +323,7 @@ public abstract class ListWindowCommon : FixedSplitWindow, IExport2Excel, IExpor
             if (__Usual.ToObject(((VO.Control)oListView).ContextMenu) != null)
             {
                 RtFunctions.Send(((VO.Control)oListView).ContextMenu, "Destroy");
-                ((VO.Control)oListView).ContextMenu = new __Usual((object)null);
+                ((VO.Control)oListView).ContextMenu = new __Usual(null);
             }
         }
         catch
@@ -532,7 +532,7 @@ public abstract class ListWindowCommon : FixedSplitWindow, IExport2Excel, IExpor
         if (__Usual.ToObject(oCommandEvent) != null)
         {
             base.ListViewColumnClick(oCommandEvent);
-            if ((object)ListView != null)
+            if (ListView != null)
             {
                 ListView.SortByColumn(RtFunctions.IVarGet(__Usual.ToObject(oCommandEvent), "ListViewColumn"), false);
             }

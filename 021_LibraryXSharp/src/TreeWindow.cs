@@ -303,7 +303,7 @@ public class TreeWindow : FixedSplitWindow
 		{
 			return oSelectedItem.Value;
 		}
-		return new __Usual((object)null);
+		return new __Usual(null);
 	}
 
 	protected virtual void SetCustomLayout()
@@ -314,10 +314,10 @@ public class TreeWindow : FixedSplitWindow
 	public override __Usual Destroy(params __Usual[] a)
 	{
 		// The menu reference is cleared after destroying it, so a second Destroy call skips it.
-		if (__Usual.__InexactNotEquals(oTreeView.ContextMenu, new __Usual((object)null)))
+		if (__Usual.__InexactNotEquals(oTreeView.ContextMenu, new __Usual(null)))
 		{
 			RT.Send(oTreeView.ContextMenu, "Destroy");
-			oTreeView.ContextMenu = new __Usual((object)null);
+			oTreeView.ContextMenu = new __Usual(null);
 		}
 		return base.Destroy();
 	}

@@ -15,7 +15,7 @@ public class AgreementArticleAggregatedOccurrenceWindow : PurchaseArticleOccurre
         AgreementOccurrenceAccumulated oAAO = null;
         bool lFound = false;
 
-        if (IsInstanceOfUsual(new __Usual((object)oItem), (string)OfferedArticleSymbol))
+        if (IsInstanceOfUsual(new __Usual(oItem), (string)OfferedArticleSymbol))
         {
             // ALen gives a 1-based count, and j - 1 turns it into the zero-based index.
             i = ALen(aItems);
@@ -52,7 +52,7 @@ public class AgreementArticleAggregatedOccurrenceWindow : PurchaseArticleOccurre
     {
         AgreementChooseOccurrencesDialog oDlg;
 
-        oDlg = new AgreementChooseOccurrencesDialog(new __Usual((object)this), new __Usual((object)oProject), new __Usual((object)oItem));
+        oDlg = new AgreementChooseOccurrencesDialog(new __Usual(this), new __Usual(oProject), new __Usual(oItem));
         ((VO.Window)oDlg).Show(3);
         // The wait cursor starts only after the dialog closes, so it covers just the saves below.
         Library_XSharp.Functions.ShowWaitCursor();
@@ -65,7 +65,7 @@ public class AgreementArticleAggregatedOccurrenceWindow : PurchaseArticleOccurre
             l = ALen(aChecked);
 
             ProgressBarDialog oProgressWindow;
-            oProgressWindow = new ProgressBarDialog(new __Usual((object)this));
+            oProgressWindow = new ProgressBarDialog(new __Usual(this));
             oProgressWindow.Range = new VO.Range(0, l);
             ((VO.Window)oProgressWindow).Caption = (__Usual)Language.GetLang("LANG_ADDING");
 
@@ -113,7 +113,7 @@ public class AgreementArticleAggregatedOccurrenceWindow : PurchaseArticleOccurre
             oOfferedArticle = oBudget.OfferedArticle;
         }
 
-        oDlg = new NewAgreementOccurrenceDialog(new __Usual((object)this), new __Usual((object)oProject), new __Usual((object)oAgreement), new __Usual((object)oOfferedArticle));
+        oDlg = new NewAgreementOccurrenceDialog(new __Usual(this), new __Usual(oProject), new __Usual(oAgreement), new __Usual(oOfferedArticle));
         ((VO.Window)oDlg).Show(3);
 
         if (oDlg.Result == (__Usual)1)
@@ -243,7 +243,7 @@ public class AgreementArticleAggregatedOccurrenceWindow : PurchaseArticleOccurre
 
         ContextMenu oMenu;
 
-        oMenu = new ContextMenu(__Usual._NIL, new __Usual((object)this.oProject), 4, 3);
+        oMenu = new ContextMenu(__Usual._NIL, new __Usual(this.oProject), 4, 3);
         int nItem;
         nItem = oMenu.AddItem(Language.GetLang("LANG_OPEN_OFFERED_ARTICLE"), DoOpenMenuCommandSymbol, 3, true);
         ((_Menu)oMenu).SetDefault((uint)nItem);
@@ -253,7 +253,7 @@ public class AgreementArticleAggregatedOccurrenceWindow : PurchaseArticleOccurre
         oMenu.AddAID(1204);
         oMenu.AddAID(1151);
         oMenu.AddAID(1206);
-        ((VO.Control)oListView).ContextMenu = new __Usual((object)oMenu);
+        ((VO.Control)oListView).ContextMenu = new __Usual(oMenu);
     }
 
     public override __Usual MenuInit(params __Usual[] AData)

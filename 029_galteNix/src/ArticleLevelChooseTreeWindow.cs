@@ -14,7 +14,7 @@ public class ArticleLevelChooseTreeWindow : DBItemChooseTreeWindow
     {
         var oLevelFactory = new ArticleLevelItemFactory(oProject, oListType);
         oLevelFactory.ExtraWhere = cWhereCondition;
-        aBuildFactories = new __Array(new __Usual[] { new __Usual((object)oLevelFactory) });
+        aBuildFactories = new __Array(new __Usual[] { new __Usual(oLevelFactory) });
         oTopLevelItem = new ArticleLevelTopItem(0, oProject.Name, oProject);
         BuildTreeView();
 

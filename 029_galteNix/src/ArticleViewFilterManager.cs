@@ -103,7 +103,7 @@ public class ArticleViewFilterManager : IViewFilterManager
             {
                 var oA = oArticles[i];
                 var oFilter = GetViewFilter(oA);
-                if (!Functions.Empty((object)oFilter) && !aViewTypes.Contains(oFilter.ViewType))
+                if (!Functions.Empty(oFilter) && !aViewTypes.Contains(oFilter.ViewType))
                 {
                     oCombo.AddFilter(oFilter);
                     aViewTypes.Add(oFilter.ViewType);

@@ -414,7 +414,7 @@ public class SimpleDynCacheFilter : DynamicCacheFilter
             !(oWC is GroupCache) &&
             !(oWC is FlagCache))
         {
-            DebugOutput("ERROR: Windowcache object is not fieldcache - not including object", new __Usual((object)oWC));
+            DebugOutput("ERROR: Windowcache object is not fieldcache - not including object", new __Usual(oWC));
             return false;
         }
 

@@ -205,7 +205,7 @@ public class LogViewWindowItem : ResizableDialog, IVulcanDialog
         var aResult = new __Array();
         foreach (var oRec in aSorted)
         {
-            AAdd(aResult, new __Usual((object)oRec));
+            AAdd(aResult, new __Usual(oRec));
         }
         return aResult;
     }

@@ -16,7 +16,7 @@ public class MarkRoomDialog : DynamicGUIDialog
         __Usual oBE = (args != null ? args.Length : 0) >= 1 ? args[0] : __Usual._NIL;
         // Reacts only to clicks on the checkbox control; clicks on other buttons fall through and
         // change nothing.
-        if (XSharp.RT.Functions.IVarGet(__Usual.ToObject(oBE), "Control") == new __Usual((object)oGE.Control))
+        if (XSharp.RT.Functions.IVarGet(__Usual.ToObject(oBE), "Control") == new __Usual(oGE.Control))
         {
             // The note field is enabled exactly while the checkbox is ticked, so it follows every
             // toggle.

@@ -38,7 +38,7 @@ public class OfferDetailWindow : DBItemDetailWindow
             uint i = ALen(aContacts);
 
             // The first entry is blank with a null value, so the contact can be cleared.
-            AAdd(aCons, new __Array(new __Usual[] { "", new __Usual((object)null) }));
+            AAdd(aCons, new __Array(new __Usual[] { "", new __Usual(null) }));
 
             SupplierContact oTendCont = oOffer.TenderContact;
             for (uint k = 1; k <= i; k++)
@@ -78,7 +78,7 @@ public class OfferDetailWindow : DBItemDetailWindow
                 }
                 else
                 {
-                    oEdit.Value = new __Usual((object)null);
+                    oEdit.Value = new __Usual(null);
                 }
             }
 

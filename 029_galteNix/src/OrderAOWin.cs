@@ -31,7 +31,7 @@ public class OrderAOWin : PurchaseArticleOccurrenceWindow {
 			return;
 		}
 
-		OrderChooseOccurrencsDialog oWin = new OrderChooseOccurrencsDialog(new __Usual((object)this), new __Usual((object)oProject), new __Usual((object)oItem));
+		OrderChooseOccurrencsDialog oWin = new OrderChooseOccurrencsDialog(new __Usual(this), new __Usual(oProject), new __Usual(oItem));
 		oWin.Show(3);
 		// Only the dialog's OK result (1) saves; Cancel ends the dialog with 0 and leaves the
 		// order unchanged.
@@ -39,7 +39,7 @@ public class OrderAOWin : PurchaseArticleOccurrenceWindow {
 			__Array oOccurrences = oWin.Occurrences;
 			uint i, dwCount = XSharp.RT.Functions.ALen(oOccurrences);
 
-			ProgressBarDialog oPD = new ProgressBarDialog(new __Usual((object)this));
+			ProgressBarDialog oPD = new ProgressBarDialog(new __Usual(this));
 			// The bar runs from 0 to the occurrence count and Position is set to i after each
 			// save. With 4 occurrences it steps 1, 2, 3, 4 and ends full.
 			oPD.Range = new VO.Range(0, dwCount);
@@ -118,7 +118,7 @@ public class OrderAOWin : PurchaseArticleOccurrenceWindow {
 		this.aListViewColumType = new __Array(new __Usual[] { "", "", "", "", "", "", "Price", "", "", "I", "" });
 		this.BuildListView();
 
-		oListView.ContextMenu = new __Usual((object)new ContextMenu(__Usual._NIL, oProject, 4, 3));
+		oListView.ContextMenu = new __Usual(new ContextMenu(__Usual._NIL, oProject, 4, 3));
 
 		XSharp.RT.Functions.Send(oListView.ContextMenu, "AddAID", IDF_OPENORDER);
 		XSharp.RT.Functions.Send(oListView.ContextMenu, "AddItem", Language.GetLang("LANG_OPEN_OFFERED_ARTICLE"), new __Symbol("OPENOFFEREDARTICLE"), 3, true);

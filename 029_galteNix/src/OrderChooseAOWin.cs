@@ -43,10 +43,10 @@ public class OrderChooseAOWin : PurchaseArticleOccurrenceWindow {
 				oO.Include = oLVI.Checked;
 				// Only the selected row makes the owner reload its occurrence pane.
 				if (oLVI.Selected) {
-					XSharp.RT.Functions.Send(this.Owner, "AggregatedOccurrenceChanged", new __Usual((object)oO));
+					XSharp.RT.Functions.Send(this.Owner, "AggregatedOccurrenceChanged", new __Usual(oO));
 				}
 				// Writes the changed attributes back so the tick shows in the list.
-				oL.SetItemAttributes(new __Usual((object)oLVI));
+				oL.SetItemAttributes(new __Usual(oLVI));
 			}
 		}
 	}
@@ -117,7 +117,7 @@ public class OrderChooseAOWin : PurchaseArticleOccurrenceWindow {
 			if ((__Usual)oO.Include != oLVI.Checked) {
 				oO.Include = oLVI.Checked;
 				if (oLVI.Selected) {
-					XSharp.RT.Functions.Send(this.Owner, "AggregatedOccurrenceChanged", new __Usual((object)oO));
+					XSharp.RT.Functions.Send(this.Owner, "AggregatedOccurrenceChanged", new __Usual(oO));
 				}
 			}
 

@@ -72,7 +72,7 @@ public class OrderChooseOccurrencsDialog : VO.DialogWindow {
 		oControlEvent = (a == null || a.Length < 1) ? __Usual._NIL : a[0];
 		base.ListBoxSelect(oControlEvent);
 
-		if (oGEOwner != null && !XSharp.RT.Functions.Empty(oControlEvent) && new __Usual((object)oGEOwner.Control) == XSharp.RT.Functions.IVarGet(__Usual.ToObject(oControlEvent), "Control")) {
+		if (oGEOwner != null && !XSharp.RT.Functions.Empty(oControlEvent) && new __Usual(oGEOwner.Control) == XSharp.RT.Functions.IVarGet(__Usual.ToObject(oControlEvent), "Control")) {
 
 			// The "no restriction" entry maps to an empty restriction string.
 			oOrder.RestrictToOwner = (string)(oGEOwner.Value == (__Usual)Language.GetLang("LANG_NO_RESTRICTION") ? (__Usual)"" : oGEOwner.Value);

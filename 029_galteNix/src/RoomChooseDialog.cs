@@ -43,9 +43,9 @@ public class RoomChooseDialog : DBItemChooseDialog
         Library_XSharp.Functions.ShowWaitCursor();
 
         oTreeWindow = new RoomLevelChooseTreeWindow(this, this.oProject, cWhereCondition, lAllProjects, aWhereParams);
-        oTabControl.AppendTab(symChoose, Languages.Language.GetLang("LANG_CHOOSE"), new __Usual((object)oTreeWindow), 0);
+        oTabControl.AppendTab(symChoose, Languages.Language.GetLang("LANG_CHOOSE"), new __Usual(oTreeWindow), 0);
         oSearchWindow = new RoomSearchWindow(this, this.oProject, cWhereCondition, lAllProjects, aWhereParams, lMultiple);
-        oTabControl.AppendTab(symSearch, Languages.Language.GetLang("LANG_SEARCH") + " (F3)", new __Usual((object)oSearchWindow), 0);
+        oTabControl.AppendTab(symSearch, Languages.Language.GetLang("LANG_SEARCH") + " (F3)", new __Usual(oSearchWindow), 0);
         // Opens whichever tab was left open last, as stored by Close.
         if (oProject.AppData.GetPreferenceValueAsLogic("SearchAndNavigateViewSelectSearchFirst"))
         {

@@ -19,7 +19,7 @@ public class RoomLevelChooseTreeWindow : DBItemChooseTreeWindow
         {
             oLevelFactory.ExtraParams = aWhereParams;
         }
-        aBuildFactories = new __Array(new __Usual[] { new __Usual((object)oLevelFactory) });
+        aBuildFactories = new __Array(new __Usual[] { new __Usual(oLevelFactory) });
         oTopLevelItem = new RoomLevelTopItem(0, oProject.Name, oProject);
         BuildTreeView();
 

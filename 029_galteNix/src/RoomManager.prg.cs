@@ -152,7 +152,7 @@ public class RoomManager : NewManager
     [ClipperCallingConvention(new string[] { })]
     public override SearchViewWindowResult GetAdvancedSearch(params __Usual[] args)
     {
-        var oDlg = new RoomSearchViewWindow(new __Usual((object)oProject.ShellWindow), new __Usual((object)oProject));
+        var oDlg = new RoomSearchViewWindow(new __Usual(oProject.ShellWindow), new __Usual(oProject));
         // ShowModal and ResultOk are the values this dialog's Show and Result use for modal
         // display and confirmation.
         oDlg.Show(ShowModal);
@@ -224,7 +224,7 @@ public class RoomManager : NewManager
         ZoneFactory oFactory;
         Zone oZone;
         __Array aZones;
-        oFactory = new ZoneFactory(new __Usual((object)oProject));
+        oFactory = new ZoneFactory(new __Usual(oProject));
         aZones = new __Array();
         // Zones are read in name order; the query is closed after all rows are turned into Zone
         // objects.
@@ -232,7 +232,7 @@ public class RoomManager : NewManager
         while (!oQuery.EOF)
         {
             oZone = (Zone)oFactory.Create(oQuery, oProject);
-            AAdd(aZones, new __Usual((object)oZone));
+            AAdd(aZones, new __Usual(oZone));
             oQuery.Skip(1);
         }
         oQuery.Close();
@@ -246,13 +246,13 @@ public class RoomManager : NewManager
         ZoneTypeFactory oFactory;
         ZoneType oZoneType;
         __Array aZoneTypes;
-        oFactory = new ZoneTypeFactory(new __Usual((object)oProject));
+        oFactory = new ZoneTypeFactory(new __Usual(oProject));
         aZoneTypes = new __Array();
         oQuery = new SQLQuery(oFactory.Query, null, false);
         while (!oQuery.EOF)
         {
             oZoneType = (ZoneType)oFactory.Create(oQuery, oProject);
-            AAdd(aZoneTypes, new __Usual((object)oZoneType));
+            AAdd(aZoneTypes, new __Usual(oZoneType));
             oQuery.Skip(1);
         }
         oQuery.Close();
@@ -322,7 +322,7 @@ public class RoomManager : NewManager
             {
                 if (YesNoBox(Language.GetLang("LANG_EQUIPMENT"), Language.GetLang("LANG_EQUIPMENT_NOT_CREATED_FOR_ROOM_CREATE"), oProject.ShellWindow))
                 {
-                    this.CreateUniqueEquipment(new __Usual((object)oRoom), oProject.ShellWindow, oListType);
+                    this.CreateUniqueEquipment(new __Usual(oRoom), oProject.ShellWindow, oListType);
                     // Other views are told the room changed because its equipment type was just
                     // altered.
                     Messenger.GlobalMessenger.Publish(new CurrentRoomCoreChanged());
@@ -462,9 +462,9 @@ public class RoomManager : NewManager
         // The sub type carries the list type id appended without a separator, so id 4 gives
         // "ENUM_LOG_VIEW_SUB_TYPE_EQUIPMENT4".
         var oDlg = new LogViewWindowItem(GetWpfMainWindowHandler(),
-                                            new __Usual((object)oProject),
+                                            new __Usual(oProject),
                                             cRoomType,
-                                            new __Usual((object)oRoom),
+                                            new __Usual(oRoom),
                                             "ENUM_LOG_VIEW_SUB_TYPE_EQUIPMENT" + oListType.Id.ToString());
         oDlg.Show();
     }
@@ -485,9 +485,9 @@ public class RoomManager : NewManager
             cRoomType = "ENUM_LOG_VIEW_TYPE_STANDARD_ROOM";
         }
         var oDlg = new LogViewWindowItem(GetWpfMainWindowHandler(),
-                                            new __Usual((object)oProject),
+                                            new __Usual(oProject),
                                             cRoomType,
-                                            new __Usual((object)oRoom),
+                                            new __Usual(oRoom),
                                             "ENUM_LOG_VIEW_SUB_TYPE_RFP");
         oDlg.Show();
     }
@@ -510,9 +510,9 @@ public class RoomManager : NewManager
         // Without a sub type argument the log shows the room's entries in general rather than one
         // area.
         var oDlg = new LogViewWindowItem(GetWpfMainWindowHandler(),
-                                            new __Usual((object)oProject),
+                                            new __Usual(oProject),
                                             cRoomType,
-                                            new __Usual((object)oRoom));
+                                            new __Usual(oRoom));
         oDlg.Show();
         return;
     }
@@ -533,9 +533,9 @@ public class RoomManager : NewManager
             cRoomType = "ENUM_LOG_VIEW_TYPE_STANDARD_ROOM";
         }
         var oDlg = new LogViewWindowItem(GetWpfMainWindowHandler(),
-                                            new __Usual((object)oProject),
+                                            new __Usual(oProject),
                                             cRoomType,
-                                            new __Usual((object)oRoom),
+                                            new __Usual(oRoom),
                                             "ENUM_LOG_VIEW_SUB_TYPE_RST");
         oDlg.Show();
         return;

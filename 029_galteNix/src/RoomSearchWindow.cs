@@ -12,7 +12,7 @@ public class RoomSearchWindow : DBItemChooseDialogSearchWindow
     private static readonly __Symbol SymbolDbItem = new __Symbol("DBITEM");
 
     public RoomSearchWindow(object oOwner, Project oProject, string cWhereCondition, bool lAllProjects, __Array aWhereParams, bool lMultiSelection)
-        : base(new __Usual(oOwner), new __Usual((object)oProject))
+        : base(new __Usual(oOwner), new __Usual(oProject))
     {
         ((DBRecordListWindow2)oListWin).AddAccessColumn(Language.GetLang("LANG_ROOM_FUNC_NO"), SymbolDbItem, "RoomFunctionNumber", 120, "C", 0);
         ((DBRecordListWindow2)oListWin).AddAccessColumn(Language.GetLang("LANG_NAME"), SymbolDbItem, "Name", 250, "C", 0);

@@ -96,7 +96,7 @@ public class TdbSystemDetailWindow : TdbItemDetailWindow{
     public override bool Load(DBRecord oItem,bool lForceReload) {
         // The contract combo is refilled only for a different item or on a forced reload.
         if (!Functions.Empty(oGEContract) && !Functions.Empty(oGEContract.Control) && oItem is TdbSystem &&
-                ((object)this.oItem != oItem || lForceReload)) {
+                (this.oItem != oItem || lForceReload)) {
             TdbSystem oSys;
             oSys = (TdbSystem)oItem;
             if (oGEContract.Control is ComboBox) {

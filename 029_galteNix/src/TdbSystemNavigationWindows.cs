@@ -92,7 +92,7 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 	{
 		VO.TreeViewItem oItem;
 		// Acts only while the system tree tab is selected.
-		if (oTC.SelectedTabPage != (object)oSystemTreeWindow || RT.Empty(oSystemTreeWindow))
+		if (oTC.SelectedTabPage != oSystemTreeWindow || RT.Empty(oSystemTreeWindow))
 		{
 			return;
 		}
@@ -130,7 +130,7 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 
 	public virtual void RebuildSystemTree()
 	{
-		if (oTC.SelectedTabPage != (object)oSystemTreeWindow || RT.Empty(oSystemTreeWindow))
+		if (oTC.SelectedTabPage != oSystemTreeWindow || RT.Empty(oSystemTreeWindow))
 		{
 			return;
 		}
@@ -139,7 +139,7 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 
 	public virtual void RefreshSystemTree()
 	{
-		if (oTC.SelectedTabPage != (object)oSystemTreeWindow || RT.Empty(oSystemTreeWindow))
+		if (oTC.SelectedTabPage != oSystemTreeWindow || RT.Empty(oSystemTreeWindow))
 		{
 			return;
 		}
@@ -153,7 +153,7 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 		LevelItem oItem;
 		TdbSystem oNew;
 
-		if (!(oTC.CurrentPage == (object)oSystemTreeWindow))
+		if (!(oTC.CurrentPage == oSystemTreeWindow))
 		{
 			Lib.DebugOutput("ERROR: only allowd for system tree");
 			return;
@@ -237,7 +237,7 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 
 		base.MouseButtonUp(oMouseEvent);
 
-		if (oTC.CurrentPage != (object)oSystemTreeWindow)
+		if (oTC.CurrentPage != oSystemTreeWindow)
 		{
 			return __Usual._NIL;
 		}
@@ -405,7 +405,7 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 
 		base.MouseDrag(oMouseEvent);
 
-		if (oTC.CurrentPage != (object)oSystemTreeWindow)
+		if (oTC.CurrentPage != oSystemTreeWindow)
 		{
 			Win32.SetCursor(Win32.LoadCursor(null, new __Psz(Win32.IDC_NO)));
 			return __Usual._NIL;
@@ -523,9 +523,9 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 		// The folder tree is used only when it is the current tab and the item is a folder.
 		// Otherwise the system tree is used, and the user is asked first if another tab is
 		// showing. Declining returns false.
-		if (!(oTC.CurrentPage == (object)oFolderTreeWindow && RT.IsInstanceOf(oLevelItem, "TDBFOLDER")))
+		if (!(oTC.CurrentPage == oFolderTreeWindow && RT.IsInstanceOf(oLevelItem, "TDBFOLDER")))
 		{
-			if (oTC.CurrentPage != (object)oSystemTreeWindow)
+			if (oTC.CurrentPage != oSystemTreeWindow)
 			{
 				if (!Lib.YesNoBox(Languages.Language.GetLang("LANG_CHOOSE_SYSTEM_TREE"), Languages.Language.GetLang("LANG_CHOOSE_SYSTEM_TREE_DESC"), this))
 				{
@@ -575,17 +575,17 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 
 		base.TabSelect(oCNE);
 
-		if (oTC.SelectedTabPage == (object)oSystemTreeWindow)
+		if (oTC.SelectedTabPage == oSystemTreeWindow)
 		{
 			oTdbViewWindow.Notify(symNavigationTabChanged, symSystemTree);
 		}
-		else if (oTC.SelectedTabPage == (object)oStandardComponentWindow)
+		else if (oTC.SelectedTabPage == oStandardComponentWindow)
 		{
 			oTdbViewWindow.Notify(symNavigationTabChanged, symStandardComponents);
 			// Classifications in use are reloaded each time this tab is selected.
 			oStandardComponentWindow.LoadClassificationsInUse();
 		}
-		else if (oTC.SelectedTabPage == (object)oFolderTreeWindow)
+		else if (oTC.SelectedTabPage == oFolderTreeWindow)
 		{
 			oTdbViewWindow.Notify(symNavigationTabChanged, symFolderTree);
 		}

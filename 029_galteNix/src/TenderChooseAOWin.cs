@@ -81,7 +81,7 @@ public class TenderChooseAOWin : PurchaseArticleOccurrenceWindow
 				// not selected leaves that pane unchanged.
 				if (l.Selected)
 				{
-					XSharp.RT.Functions.Send(this.Owner, new __Symbol("AggregatedOccurrenceChanged"), new __Usual((object)y));
+					XSharp.RT.Functions.Send(this.Owner, new __Symbol("AggregatedOccurrenceChanged"), new __Usual(y));
 				}
 			}
 		}
@@ -288,7 +288,7 @@ public class TenderChooseOccurrencsDialog : ResizableDialog
 		base.ListBoxSelect(oControlEvent);
 
 		// firma eingeschränkt
-		if (oGEOwner != null && !XSharp.RT.Functions.Empty(oControlEvent) && (object)oGEOwner.Control == __Usual.ToObject(XSharp.RT.Functions.IVarGet(__Usual.ToObject(oControlEvent), "Control")))
+		if (oGEOwner != null && !XSharp.RT.Functions.Empty(oControlEvent) && oGEOwner.Control == __Usual.ToObject(XSharp.RT.Functions.IVarGet(__Usual.ToObject(oControlEvent), "Control")))
 		{
 			// Choosing the "no restriction" entry stores an empty string in RestrictToOwner; any
 			// other choice stores the shown owner value.
@@ -321,7 +321,7 @@ public class TenderChooseOccurrencsDialog : ResizableDialog
 	{
 		RoomSearchViewWindow oRSVW;
 
-		oRSVW = new RoomSearchViewWindow(new __Usual((object)this), new __Usual((object)oProject));
+		oRSVW = new RoomSearchViewWindow(new __Usual(this), new __Usual(oProject));
 
 		oRSVW.Show(3);
 
@@ -387,7 +387,7 @@ public class TenderChooseOIRWin : TenderOIRWin
 		oCM = new ContextMenu((__Usual)new __Array(new __Usual[] { 1241, 1242 }), oProject, 4, 1);
 		oCM.AddItem(Language.GetLang("LANG_SWAP_BUY_OPTION_VALUES"), new __Symbol("SwapBuyOptionValues"), 1, true);
 
-		oListView.ContextMenu = new __Usual((object)oCM);
+		oListView.ContextMenu = new __Usual(oCM);
 	}
 
 	[XSharp.Internal.ClipperCallingConvention(new string[] { "oEvent" })]

@@ -119,7 +119,7 @@ public class TenderGroupAOWin : PurchaseArticleOccurrenceWindow
         //
         this.ListView.EnableDragDrop(true);
         //
-        this.oListView.ContextMenu = new __Usual((object)new ContextMenu(new __Array(new __Usual[] { 1069 }), oProject, 4));
+        this.oListView.ContextMenu = new __Usual(new ContextMenu(new __Array(new __Usual[] { 1069 }), oProject, 4));
     }
 
     public override __Usual ListViewItemDrag(params __Usual[] a)
@@ -132,7 +132,7 @@ public class TenderGroupAOWin : PurchaseArticleOccurrenceWindow
 
         if (RT.IsMethod(__Usual.ToObject(this.Owner), "StartDrag"))
         {
-            oWin = (VO.Window)__Usual.ToObject(RT.Send(this.Owner, new __Symbol("StartDrag"), new __Usual((object)this)));
+            oWin = (VO.Window)__Usual.ToObject(RT.Send(this.Owner, new __Symbol("StartDrag"), new __Usual(this)));
         }
         if (!RT.Empty(oWin))
         {

@@ -69,8 +69,8 @@ public class TenderGroupOccurrenceSplitWindow : PurchaseOccurrenceSplitWindow
         __Usual oWin = (a == null || a.Length < 1) ? __Usual._NIL : a[0];
         if (!RT.Empty(this.oRealOwner) && RT.IsMethod(this.oRealOwner, "StartDrag"))
         {
-            return RT.Send(new __Usual((object)this.oRealOwner), new __Symbol("StartDrag"), oWin);
+            return RT.Send(new __Usual(this.oRealOwner), new __Symbol("StartDrag"), oWin);
         }
-        return new __Usual((object)null);
+        return new __Usual(null);
     }
 }

@@ -48,7 +48,7 @@ public class TenderGroupStatisticsWindow : ListWindow
         // Parameter order matches the placeholders: tender group ID, then project number.
         aParam = new __Array(new __Usual[] { oItem.ID, this.oProject.Number });
         oQ = new SQLQuery(cSQL, aParam);
-        this.FillListView(new __Usual((object)oQ));
+        this.FillListView(new __Usual(oQ));
         oQ.Close();
         //
         return true;

@@ -87,7 +87,7 @@ public class TenderOfferedArticleListWindow : PurchaseArticleOccurrenceWindow
         base.ButtonClick(oE);
         if (!RT.Empty(oE))
         {
-            if (RT.IVarGet(__Usual.ToObject(oE), "Control") == new __Usual((object)this.oShowEvaluationMatrixDetailsCB))
+            if (RT.IVarGet(__Usual.ToObject(oE), "Control") == new __Usual(this.oShowEvaluationMatrixDetailsCB))
             {
                 this.lShowEvaluationMatrixDetails = ((VO.Control)this.oShowEvaluationMatrixDetailsCB).Value;
                 // Refresh reloads the list so it follows the new lShowEvaluationMatrixDetails
@@ -127,10 +127,10 @@ public class TenderOfferedArticleListWindow : PurchaseArticleOccurrenceWindow
         //
         oPoint = new VO.Point();
         oDim = new VO.Dimension(160, 20);
-        oCheck = new VO.CheckBox(new __Usual((object)this), -1, new __Usual((object)oPoint), new __Usual((object)oDim), Language.GetLang("LANG_SHOW_EVALUATION_MATRIX_CRITERIA_IN_LIST"));
+        oCheck = new VO.CheckBox(new __Usual(this), -1, new __Usual(oPoint), new __Usual(oDim), Language.GetLang("LANG_SHOW_EVALUATION_MATRIX_CRITERIA_IN_LIST"));
         this.oShowEvaluationMatrixDetailsCB = oCheck;
         //
-        this.SetPaneClient(new __Usual((object)this.oShowEvaluationMatrixDetailsCB), 1);
+        this.SetPaneClient(new __Usual(this.oShowEvaluationMatrixDetailsCB), 1);
     }
 
     public override bool Load(DBItem oItem, bool lForceReload)

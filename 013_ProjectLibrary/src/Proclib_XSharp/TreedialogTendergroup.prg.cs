@@ -89,7 +89,7 @@ using static VOWin32APILibrary.Functions;
         /// <summary>The tender groups of article_tender_structure under the purchase root item.</summary>
         public virtual void BuildTree()
         {
-            aBuildFactories = new __Array(new __Usual[] { new __Usual((object)new TenderGroupLevelItemFactory()) });
+            aBuildFactories = new __Array(new __Usual[] { new __Usual(new TenderGroupLevelItemFactory()) });
             oTopLevelItem = new PurchaseItem(0, oProject.Name, oProject);
             BuildTreeView();
         }

@@ -220,7 +220,7 @@ using Languages;
                     {
                         oDim = new Dimension(45, 20);
                     }
-                    oGUIElement = new GUIElementNumeric(9, 0, new __Usual((object)null), new __Usual(oDim), "");
+                    oGUIElement = new GUIElementNumeric(9, 0, new __Usual(null), new __Usual(oDim), "");
                 }
                 else if ("P" == cElementType)
                 {

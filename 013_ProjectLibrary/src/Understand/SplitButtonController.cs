@@ -55,7 +55,7 @@ using Functions = XSharp.RT.Functions;
             if (this.oDropDownButton != null && __Usual.ToObject(this.oDropDownButton.ContextMenu) != null)
             {
                 Functions.Send(this.oDropDownButton.ContextMenu, "Destroy");
-                this.oDropDownButton.ContextMenu = new __Usual((object)null);
+                this.oDropDownButton.ContextMenu = new __Usual(null);
             }
             return;
         }

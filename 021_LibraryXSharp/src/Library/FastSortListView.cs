@@ -52,10 +52,10 @@ namespace Library
             {
                 __Usual xValue = value;
 
-                if (__Usual.__InexactNotEquals(xValue, new __Usual((object)null)) && __Usual.__InexactNotEquals(this.ContextMenu, new __Usual((object)null)))
+                if (__Usual.__InexactNotEquals(xValue, new __Usual(null)) && __Usual.__InexactNotEquals(this.ContextMenu, new __Usual(null)))
                 {
                     RT.__InternalSend(this.ContextMenu, "Destroy", new __Usual[0]);
-                    this.ContextMenu = new __Usual((object)null);
+                    this.ContextMenu = new __Usual(null);
                 }
 
                 base.ContextMenu = xValue;
@@ -133,7 +133,7 @@ namespace Library
                 else if (RT.IVarGet(oEventObject, "wParam") == (__Usual)VK_F1 && Win32.GetKeyState(VK_SHIFT) < 0 ||
                     RT.IVarGet(oEventObject, "wParam") == (__Usual)VK_APPS)
                 {
-                    if (__Usual.__InexactNotEquals(this.ContextMenu, new __Usual((object)null)))
+                    if (__Usual.__InexactNotEquals(this.ContextMenu, new __Usual(null)))
                     {
                         RT.__InternalSend(this.ContextMenu, "ShowAsPopup", new __Usual[] { new __Usual(this) });
                     }
@@ -254,10 +254,10 @@ namespace Library
         {
             try
             {
-                if (__Usual.__InexactNotEquals(this.ContextMenu, new __Usual((object)null)))
+                if (__Usual.__InexactNotEquals(this.ContextMenu, new __Usual(null)))
                 {
                     RT.__InternalSend(this.ContextMenu, "Destroy", new __Usual[0]);
-                    this.ContextMenu = new __Usual((object)null);
+                    this.ContextMenu = new __Usual(null);
                 }
             }
             catch

@@ -43,11 +43,11 @@ namespace Library_XSharp
 				XSharp.__Usual.op_Implicit((object)new VO.Point(XSharp.RT.Functions.IVarGet(
 					XSharp.__Usual.ToObject(XSharp.RT.Functions.IVarGet(XSharp.__Usual.ToObject(owner), "CanvasArea")),
 					"Width") - 120, 9)),
-				XSharp.__Usual.op_Implicit((object)new VO.Dimension(100, 20)));
+				XSharp.__Usual.op_Implicit(new VO.Dimension(100, 20)));
 			VO.HyperLabel hyperLabel;
 			// The ENDWINDOW and SAVE symbols name the owner methods that the buttons trigger.
 			hyperLabel = new VO.HyperLabel(new XSharp.__Symbol("ENDWINDOW"), Languages.Language.GetLang("LANG_CLOSE"));
-			this.oCloseButton.HyperLabel = XSharp.__Usual.op_Implicit((object)hyperLabel);
+			this.oCloseButton.HyperLabel = XSharp.__Usual.op_Implicit(hyperLabel);
 			// The alignment value is shared with OKCancelButtonDrawer's default so both kinds of
 			// button move the same way when the owner is resized.
 			this.oCloseButton.OwnerAlignment = (XSharp.__Usual)20608;
@@ -57,10 +57,10 @@ namespace Library_XSharp
 				XSharp.__Usual.op_Implicit((object)new VO.Point(XSharp.RT.Functions.IVarGet(
 					XSharp.__Usual.ToObject(XSharp.RT.Functions.IVarGet(XSharp.__Usual.ToObject(owner), "CanvasArea")),
 					"Width") - 240, 9)),
-				XSharp.__Usual.op_Implicit((object)new VO.Dimension(100, 20)));
+				XSharp.__Usual.op_Implicit(new VO.Dimension(100, 20)));
 			VO.HyperLabel hyperLabel2;
 			hyperLabel2 = new VO.HyperLabel(new XSharp.__Symbol("SAVE"), Languages.Language.GetLang("LANG_SAVE"));
-			this.oSaveButton.HyperLabel = XSharp.__Usual.op_Implicit((object)hyperLabel2);
+			this.oSaveButton.HyperLabel = XSharp.__Usual.op_Implicit(hyperLabel2);
 			this.oSaveButton.OwnerAlignment = (XSharp.__Usual)20608;
 			this.oSaveButton.Show();
 		}

@@ -73,7 +73,7 @@ namespace Library_XSharp
         private __Usual ParentSym(__Usual xItem)
         {
             __Usual oParent = this.GetParentItem(xItem);
-            if (__Usual.__InexactEquals(oParent, new __Usual((object)null)))
+            if (__Usual.__InexactEquals(oParent, new __Usual(null)))
             {
                 return RT.String2Symbol("0");
             }
@@ -105,7 +105,7 @@ namespace Library_XSharp
         {
             int nSel;
             __Symbol sParent;
-            if (!__Usual.__InexactEquals(this.GetParentItem(xItem), new __Usual((object)null)))
+            if (!__Usual.__InexactEquals(this.GetParentItem(xItem), new __Usual(null)))
             {
                 sParent = (__Symbol)IVar(this.GetParentItem(xItem), "NameSym");
             }
@@ -136,7 +136,7 @@ namespace Library_XSharp
         {
             int nSel;
             __Symbol sParent;
-            if (!__Usual.__InexactEquals(this.GetParentItem(xItem), new __Usual((object)null)))
+            if (!__Usual.__InexactEquals(this.GetParentItem(xItem), new __Usual(null)))
             {
                 sParent = (__Symbol)IVar(this.GetParentItem(xItem), "NameSym");
             }

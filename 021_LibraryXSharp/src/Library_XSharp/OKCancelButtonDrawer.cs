@@ -64,7 +64,7 @@ namespace Library_XSharp
 			int nCancelId;
 			// On a DialogWindow, OK and Cancel get IDs 1 and 2, and OK gets the extra style bit.
 			// Other windows get auto-assigned IDs and no extra style.
-			if (XSharp.RT.Functions.IsInstanceOfUsual(XSharp.__Usual.op_Implicit((object)oOwner), "DIALOGWINDOW"))
+			if (XSharp.RT.Functions.IsInstanceOfUsual(XSharp.__Usual.op_Implicit(oOwner), "DIALOGWINDOW"))
 			{
 				nOKStyle = 65537;
 				nOKId = 1;
@@ -76,20 +76,20 @@ namespace Library_XSharp
 				nOKId = -1;
 				nCancelId = -1;
 			}
-			this.oOKButton = new VO.PushButton(XSharp.__Usual.op_Implicit((object)oOwner), nOKId,
-				XSharp.__Usual.op_Implicit((object)new VO.Point(nWindowWidth - 190, nY)),
-				XSharp.__Usual.op_Implicit((object)new VO.Dimension(80, 20)), "", nOKStyle);
+			this.oOKButton = new VO.PushButton(XSharp.__Usual.op_Implicit(oOwner), nOKId,
+				XSharp.__Usual.op_Implicit(new VO.Point(nWindowWidth - 190, nY)),
+				XSharp.__Usual.op_Implicit(new VO.Dimension(80, 20)), "", nOKStyle);
 			VO.HyperLabel hyperLabel;
 			hyperLabel = new VO.HyperLabel(new XSharp.__Symbol("OK"), Languages.Language.GetLang("LANG_OK"));
-			this.oOKButton.HyperLabel = XSharp.__Usual.op_Implicit((object)hyperLabel);
+			this.oOKButton.HyperLabel = XSharp.__Usual.op_Implicit(hyperLabel);
 			this.oOKButton.OwnerAlignment = (XSharp.__Usual)nOwnerAlignment;
 			this.oOKButton.Show();
-			this.oCancelButton = new VO.PushButton(XSharp.__Usual.op_Implicit((object)oOwner), nCancelId,
-				XSharp.__Usual.op_Implicit((object)new VO.Point(nWindowWidth - 100, nY)),
-				XSharp.__Usual.op_Implicit((object)new VO.Dimension(80, 20)), "", 65536);
+			this.oCancelButton = new VO.PushButton(XSharp.__Usual.op_Implicit(oOwner), nCancelId,
+				XSharp.__Usual.op_Implicit(new VO.Point(nWindowWidth - 100, nY)),
+				XSharp.__Usual.op_Implicit(new VO.Dimension(80, 20)), "", 65536);
 			VO.HyperLabel hyperLabel2;
 			hyperLabel2 = new VO.HyperLabel(new XSharp.__Symbol("CANCEL"), Languages.Language.GetLang("LANG_CANCEL"));
-			this.oCancelButton.HyperLabel = XSharp.__Usual.op_Implicit((object)hyperLabel2);
+			this.oCancelButton.HyperLabel = XSharp.__Usual.op_Implicit(hyperLabel2);
 			this.oCancelButton.OwnerAlignment = (XSharp.__Usual)nOwnerAlignment;
 			this.oCancelButton.Show();
 			return;

@@ -24,7 +24,7 @@ namespace Library_XSharp
 				XSharp.__Usual owner = this.Owner;
 				XSharp.__Usual search = (XSharp.__Usual)new XSharp.__Symbol("SEARCH");
 				XSharp.__Usual[] parameters = new XSharp.__Usual[1];
-				parameters[0] = XSharp.__Usual.op_Implicit((object)this);
+				parameters[0] = XSharp.__Usual.op_Implicit(this);
 				XSharp.RT.Functions.Send(owner, search, parameters);
 				// Returning 1 marks the event as handled, so the base Dispatch does not see it.
 				return (XSharp.__Usual)1;
@@ -41,7 +41,7 @@ namespace Library_XSharp
 			// Selects all text when the box gains focus.
 			if ((bool)XSharp.RT.Functions.IVarGet(XSharp.__Usual.ToObject(focusChangeEvent), "GotFocus"))
 			{
-				this.Selection = XSharp.__Usual.op_Implicit((object)new VO.Selection(0, -1));
+				this.Selection = XSharp.__Usual.op_Implicit(new VO.Selection(0, -1));
 			}
 			return XSharp.__Usual._NIL;
 		}

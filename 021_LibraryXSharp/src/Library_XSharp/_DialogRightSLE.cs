@@ -18,7 +18,7 @@ namespace Library_XSharp
 		{
 			var e1 = (_Args == null || _Args.Length < 1) ? XSharp.__Usual._NIL : _Args[0];
 
-			DialogFunctions._keyup(e1, XSharp.__Usual.op_Implicit((object)this));
+			DialogFunctions._keyup(e1, XSharp.__Usual.op_Implicit(this));
 			return base.KeyUp(e1);
 		}
 

@@ -66,7 +66,7 @@ namespace galteNix
 
             // A result of 1 with a selected field is the only case that yields an attribute;
             // cancelling or selecting nothing returns null.
-            if (oTree.Result == 1 && !Functions.Empty((object)oTree.SelectedFieldCache))
+            if (oTree.Result == 1 && !Functions.Empty(oTree.SelectedFieldCache))
             {
                 OccurrenceSpecSearchAttribute oOccSearch;
                 // The new attribute carries over this instance's target and version columns so the

@@ -58,7 +58,7 @@ namespace galteNix
 
             // Only a confirmed dialog with a selected field produces a new attribute; otherwise
             // null is returned.
-            if (oTree.Result == 1 && !Functions.Empty((object)oTree.SelectedFieldCache))
+            if (oTree.Result == 1 && !Functions.Empty(oTree.SelectedFieldCache))
             {
                 RoomArticleSpecSearchAttribute oRASearch;
                 oRASearch = new RoomArticleSpecSearchAttribute(oProject, "");

@@ -48,8 +48,8 @@ namespace Torvoza.Galtenix
             {
                 // The sum is recomputed only when buy or option is edited. For example, 100 buy
                 // plus 25 option gives 125.
-                if ((object)oValueBuy.Control == __Usual.ToObject(IVarGet(__Usual.ToObject(oControlEvent), "Control")) ||
-                    (object)oValueOption.Control == __Usual.ToObject(IVarGet(__Usual.ToObject(oControlEvent), "Control")))
+                if (oValueBuy.Control == __Usual.ToObject(IVarGet(__Usual.ToObject(oControlEvent), "Control")) ||
+                    oValueOption.Control == __Usual.ToObject(IVarGet(__Usual.ToObject(oControlEvent), "Control")))
                 {
                     oValueSum.Control.Value = oValueBuy.Control.Value + oValueOption.Control.Value;
                 }

@@ -70,7 +70,7 @@ namespace Torvoza.Galtenix
 
             // Order of the tests matters: AdditionOrder is tested before Order, and anything not
             // matched falls to the top purchase tab.
-            if (IsInstanceOf((object)oLI, "TenderGroup"))
+            if (IsInstanceOf(oLI, "TenderGroup"))
             {
                 oTenderGroup = (TenderGroup)oLI;
                 // Type 2 gets the group tab and type 4 the sub group tab. Any other type gets the
@@ -100,7 +100,7 @@ namespace Torvoza.Galtenix
                     l = oTenderGroupTopLevelTabWindow;
                 }
             }
-            else if (IsInstanceOf((object)oLI, "Tender"))
+            else if (IsInstanceOf(oLI, "Tender"))
             {
                 if (Empty((object)oTenderTabWindow))
                 {
@@ -108,7 +108,7 @@ namespace Torvoza.Galtenix
                 }
                 l = oTenderTabWindow;
             }
-            else if (IsInstanceOf((object)oLI, "Offer"))
+            else if (IsInstanceOf(oLI, "Offer"))
             {
                 if (Empty((object)oOfferTabWindow))
                 {
@@ -116,7 +116,7 @@ namespace Torvoza.Galtenix
                 }
                 l = oOfferTabWindow;
             }
-            else if (IsInstanceOf((object)oLI, "Agreement"))
+            else if (IsInstanceOf(oLI, "Agreement"))
             {
                 if (Empty((object)oAgreementTabWindow))
                 {
@@ -124,7 +124,7 @@ namespace Torvoza.Galtenix
                 }
                 l = oAgreementTabWindow;
             }
-            else if (IsInstanceOf((object)oLI, "AdditionOrder"))
+            else if (IsInstanceOf(oLI, "AdditionOrder"))
             {
                 if (Empty((object)oAdditionOrderTabWindow))
                 {
@@ -132,7 +132,7 @@ namespace Torvoza.Galtenix
                 }
                 l = oAdditionOrderTabWindow;
             }
-            else if (IsInstanceOf((object)oLI, "Order"))
+            else if (IsInstanceOf(oLI, "Order"))
             {
                 if (Empty((object)oOrderTabWindow))
                 {

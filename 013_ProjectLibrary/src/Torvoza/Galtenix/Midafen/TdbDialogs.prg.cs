@@ -28,7 +28,7 @@ namespace  Torvoza.Galtenix.Midafen
 		/// </summary>
 		public static FieldCache ShowSelectFieldCacheDialog(Project oProject)
 		{
-			TdbFieldTreeSelectorDialog oDlg = new TdbFieldTreeSelectorDialog(new __Usual(oProject.ShellWindow), new __Usual(oProject), new __Usual((object)null), "component", "");
+			TdbFieldTreeSelectorDialog oDlg = new TdbFieldTreeSelectorDialog(new __Usual(oProject.ShellWindow), new __Usual(oProject), new __Usual(null), "component", "");
 			oDlg.Show(SHOW_MODAL);
 			// OK is the same value Ok() passes to EndDialog when at least one item was selected.
 			if (oDlg.Result == OK && !Empty(oDlg.SelectedFieldCache))

@@ -111,14 +111,14 @@ namespace Torvoza.Galtenix.ProjectLibrary
 			// Buttons line up from the right edge, 140 pixels per slot for a 120-pixel button,
 			// leaving a 20-pixel gap. With a width of 600 the first button sits at x 460 and the
 			// second at x 320.
-			oButton = new VO.PushButton(XSharp.__Usual.op_Implicit((object) this), -1, XSharp.__Usual.op_Implicit((object) new VO.Point(XSharp.RT.Functions.IVarGet(XSharp.__Usual.ToObject(this.Size), "Width") - (XSharp.__Usual) (140U * (nButtonCount + 1)), 10)), XSharp.__Usual.op_Implicit((object) new VO.Dimension(120, 20)));
-			oButton.HyperLabel = XSharp.__Usual.op_Implicit((object) oHyperLabel);
+			oButton = new VO.PushButton(XSharp.__Usual.op_Implicit(this), -1, XSharp.__Usual.op_Implicit(new VO.Point(XSharp.RT.Functions.IVarGet(XSharp.__Usual.ToObject(this.Size), "Width") - (XSharp.__Usual) (140U * (nButtonCount + 1)), 10)), XSharp.__Usual.op_Implicit(new VO.Dimension(120, 20)));
+			oButton.HyperLabel = XSharp.__Usual.op_Implicit(oHyperLabel);
 			oButton.OwnerAlignment = 20608;
 			if (lShow)
 			{
 				oButton.Show();
 			}
-			XSharp.RT.Functions.AAdd(this.aButtons, XSharp.__Usual.op_Implicit((object) oButton));
+			XSharp.RT.Functions.AAdd(this.aButtons, XSharp.__Usual.op_Implicit(oButton));
 			return;
 		}
 
@@ -161,7 +161,7 @@ namespace Torvoza.Galtenix.ProjectLibrary
 				// The owner is told of the selected element only if it provides _Notify.
 				if (!XSharp.RT.Functions.Empty((object) oElement) && !XSharp.RT.Functions.Empty(this.Owner) && XSharp.RT.Functions.IsMethod(XSharp.__Usual.ToObject(this.Owner), "_Notify"))
 				{
-					XSharp.RT.Functions.Send(this.Owner, "_Notify", new XSharp.__Symbol("SELECTEDCONTROLCHANGED"), XSharp.__Usual.op_Implicit((object) oElement));
+					XSharp.RT.Functions.Send(this.Owner, "_Notify", new XSharp.__Symbol("SELECTEDCONTROLCHANGED"), XSharp.__Usual.op_Implicit(oElement));
 				}
 			}
 			return XSharp.__Usual._NIL;
@@ -183,11 +183,11 @@ namespace Torvoza.Galtenix.ProjectLibrary
 			{
 				XSharp.RT.Functions.Send(this.Owner, "_Notify", new XSharp.__Symbol("EDITED"));
 			}
-			if (!XSharp.RT.Functions.Empty((object) this.oFDM) && this.oFDM.MarkElements && !XSharp.RT.Functions.Empty((object) oGE))
+			if (!XSharp.RT.Functions.Empty(this.oFDM) && this.oFDM.MarkElements && !XSharp.RT.Functions.Empty((object) oGE))
 			{
 				// Derived field data is compared with its standard value. Two empty values count
 				// as equal, so clearing a field that defaults to empty removes the mark.
-				if (XSharp.RT.Functions.IsInstanceOfUsual(XSharp.__Usual.op_Implicit((object) oGE.DynamicFieldData), "DynamicDerivedFieldDataCommon"))
+				if (XSharp.RT.Functions.IsInstanceOfUsual(XSharp.__Usual.op_Implicit(oGE.DynamicFieldData), "DynamicDerivedFieldDataCommon"))
 				{
 					oDDFDC = (Classes.DynamicDerivedFieldDataCommon) oGE.DynamicFieldData;
 					if (oDDFDC.StdValue == oGE.Value || XSharp.RT.Functions.Empty(oDDFDC.StdValue) && XSharp.RT.Functions.Empty(oGE.Value))
@@ -292,7 +292,7 @@ namespace Torvoza.Galtenix.ProjectLibrary
 					Domain.DynGui.GroupCache oGC;
 					oGC = this.oFlagCache.Columns[nColumn][nRow];
 					oGroupDrawerProperties = this.oDrawerProperties.GroupDrawerProperties.Copy();
-					oDGD = new DynamicGUIDrawer(XSharp.__Usual.op_Implicit((object) oGroupDrawerProperties));
+					oDGD = new DynamicGUIDrawer(XSharp.__Usual.op_Implicit(oGroupDrawerProperties));
 					if (this.lDrawOnlyData)
 					{
 						oDGD.AddGroupCacheOnlyData(oGC, this.oFDM, this.oDynamicCacheFilter, this);
@@ -305,7 +305,7 @@ namespace Torvoza.Galtenix.ProjectLibrary
 					nMaxLabelWidth = (uint) XSharp.RT.Functions.Max(nMaxLabelWidth, (XSharp.__Usual) oDGD.GetMaxLabelWidth(this));
 					nMaxElementWidthNoLabel = (uint) XSharp.RT.Functions.Max(nMaxElementWidthNoLabel, (XSharp.__Usual) oDGD.GetMaxElemsWidthNoLabel(this));
 					nMaxElementsWidthWithLabel = (uint) XSharp.RT.Functions.Max(nMaxElementsWidthWithLabel, (XSharp.__Usual) oDGD.GetMaxElemsWidthHasLabel(this));
-					XSharp.RT.Functions.AAdd(aDynamicGUIDrawerM, XSharp.__Usual.op_Implicit((object) oDGD));
+					XSharp.RT.Functions.AAdd(aDynamicGUIDrawerM, XSharp.__Usual.op_Implicit(oDGD));
 				}
 				// The shared group width is the widest label plus the widest labelled element, or
 				// the widest unlabelled element if that is larger. Labels 80, labelled elements
@@ -338,7 +338,7 @@ namespace Torvoza.Galtenix.ProjectLibrary
 							lHasBorders = true;
 						}
 						oDGD.DrawerProperties = oGroupDrawerProperties;
-						oUsedBB = oDGD.Draw(XSharp.__Usual.op_Implicit((object) this), XSharp.__Usual.op_Implicit((object) new VO.Point(nWidth, nDrawY)), 1, (XSharp.__Usual) new XSharp.__Array(new XSharp.__Usual[] { 2 }));
+						oUsedBB = oDGD.Draw(XSharp.__Usual.op_Implicit(this), XSharp.__Usual.op_Implicit(new VO.Point(nWidth, nDrawY)), 1, (XSharp.__Usual) new XSharp.__Array(new XSharp.__Usual[] { 2 }));
 						Library_XSharp.Functions.AAppend(aAllElements, oDGD.GUIElements);
 						nMinRightDrawX = (int) XSharp.RT.Functions.Max(nMinRightDrawX, oUsedBB.Width);
 						nMinRightDrawY = (int) ((XSharp.__Usual) nMinRightDrawY + (oUsedBB.Height > 0 ? oUsedBB.Height : (XSharp.__Usual) 0));
@@ -419,10 +419,10 @@ namespace Torvoza.Galtenix.ProjectLibrary
 		{
 			VO.ResizeEvent oResizeEvent;
 			oResizeEvent = (VO.ResizeEvent) XSharp.__Usual.ToObject((a != null && a.Length >= 1 ) ? a[ 0] :XSharp.__Usual._NIL );
-			base.Resize(XSharp.__Usual.op_Implicit((object) oResizeEvent));
+			base.Resize(XSharp.__Usual.op_Implicit(oResizeEvent));
 			// The scroll bar helper exists only when scrollbars were enabled during drawing, so
 			// resize and scroll events are passed on only in that case.
-			if (!XSharp.RT.Functions.Empty((object) this.oScrollBarHelper))
+			if (!XSharp.RT.Functions.Empty(this.oScrollBarHelper))
 			{
 				this.oScrollBarHelper.HandleReSizeEvent(oResizeEvent);
 			}
@@ -434,7 +434,7 @@ namespace Torvoza.Galtenix.ProjectLibrary
 			VO.ScrollEvent oScrollEvent;
 			XSharp.__Usual oScroll = (a != null && a.Length >= 1 ) ? a[ 0] :XSharp.__Usual._NIL ;
 			oScrollEvent = (VO.ScrollEvent) XSharp.__Usual.ToObject(oScroll);
-			if (!XSharp.RT.Functions.Empty((object) this.oScrollBarHelper))
+			if (!XSharp.RT.Functions.Empty(this.oScrollBarHelper))
 			{
 				this.oScrollBarHelper.HandleVerticalScrollEvent(oScrollEvent);
 			}
@@ -447,7 +447,7 @@ namespace Torvoza.Galtenix.ProjectLibrary
 			VO.ScrollEvent oScrollEvent;
 			XSharp.__Usual oScroll = (a != null && a.Length >= 1 ) ? a[ 0] :XSharp.__Usual._NIL ;
 			oScrollEvent = (VO.ScrollEvent) XSharp.__Usual.ToObject(oScroll);
-			if (!XSharp.RT.Functions.Empty((object) this.oScrollBarHelper))
+			if (!XSharp.RT.Functions.Empty(this.oScrollBarHelper))
 			{
 				this.oScrollBarHelper.HandleHorizontalScrollEvent(oScrollEvent);
 			}
@@ -463,7 +463,7 @@ namespace Torvoza.Galtenix.ProjectLibrary
 			base.EditChange(oCE);
 			VO.Control oControl;
 			oControl = (VO.Control) XSharp.__Usual.ToObject(XSharp.RT.Functions.IVarGet(XSharp.__Usual.ToObject(oCE), "Control"));
-			if (XSharp.__Usual.__InexactNotEquals(XSharp.__Usual.op_Implicit((object) this), XSharp.__Usual._NIL) && !this.lFillingData && (object) oControl != null)
+			if (XSharp.__Usual.__InexactNotEquals(XSharp.__Usual.op_Implicit(this), XSharp.__Usual._NIL) && !this.lFillingData && oControl != null)
 			{
 				oUsedGUIElement = this.oGUIElementCollection.GetGUIElementFromControl(oControl);
 				// RightSLE controls report a change only when their value really changed. Other
@@ -568,7 +568,7 @@ namespace Torvoza.Galtenix.ProjectLibrary
 			{
 				return true;
 			}
-			if (XSharp.RT.Functions.Empty((object) oFieldDataManager))
+			if (XSharp.RT.Functions.Empty(oFieldDataManager))
 			{
 				return false;
 			}
@@ -638,7 +638,7 @@ namespace Torvoza.Galtenix.ProjectLibrary
 			{
 				return true;
 			}
-			if (XSharp.RT.Functions.Empty((object) this.oFDM))
+			if (XSharp.RT.Functions.Empty(this.oFDM))
 			{
 				Library_XSharp.Functions.ErrorMsgBox("" , "DynamicFlagWindow:Save() - unable to save using empty field data manager." , this);
 				return false;

@@ -80,7 +80,7 @@ public class PurchaseOccurrenceInRoomWindow : PurchaseOccurrenceWindow
             oPurchaseOccurrence.Room.Load(null);
             // The project holds its room manager as a plain Manager, so the call is late-bound.
             XSharp.RT.Functions.Send(oProject.RoomManager, "OpenRoomArticleQuantityWindow", oPurchaseOccurrence.Room,
-                this, new __Usual((object)oPurchaseOccurrence.ListType), false);
+                this, new __Usual(oPurchaseOccurrence.ListType), false);
         }
     }
 

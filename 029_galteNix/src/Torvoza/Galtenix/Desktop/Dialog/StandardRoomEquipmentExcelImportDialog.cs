@@ -1090,15 +1090,15 @@ namespace Torvoza.Galtenix.Desktop.Dialog
         /// </summary>
         private bool SkipImportAttribute(ImportAttribute oAttribute)
         {
-            if ((object)oAttribute == oArticleNumberAttribute || (object)oAttribute == oArticleNameAttribute || (object)oAttribute == oArticleBIMIDAttribute)
+            if (oAttribute == oArticleNumberAttribute || oAttribute == oArticleNameAttribute || oAttribute == oArticleBIMIDAttribute)
             {
                 return true;
             }
-            if ((object)oAttribute == oRoomCodeAttribute || (object)oAttribute == oRoomNameAttribute)
+            if (oAttribute == oRoomCodeAttribute || oAttribute == oRoomNameAttribute)
             {
                 return true;
             }
-            if ((object)oAttribute == oEquipmentListAttribute || (object)oAttribute == oQuantityIdAttribute || (object)oAttribute == oEquipmentListCategoryAttribute)
+            if (oAttribute == oEquipmentListAttribute || oAttribute == oQuantityIdAttribute || oAttribute == oEquipmentListCategoryAttribute)
             {
                 return true;
             }

@@ -153,11 +153,11 @@ namespace Torvoza.Galtenix.Desktop.Dialogs
             if (lWithCheckBoxes)
             {
                 // The checkbox children are linked after drawing, when their controls exist.
-                oGEVis.AddChild((object)oGEHour);
-                oGEVis.AddChild((object)oGEMinutes);
-                oGEIntervalTypeLogic.AddChild((object)oGEIntervalTypeCalender);
-                oGEIntervalTypeLogic.AddChild((object)oGEIntervalTypeAction);
-                oGEIntervalTypeLogic.AddChild((object)oGEIntervalTypeHours);
+                oGEVis.AddChild(oGEHour);
+                oGEVis.AddChild(oGEMinutes);
+                oGEIntervalTypeLogic.AddChild(oGEIntervalTypeCalender);
+                oGEIntervalTypeLogic.AddChild(oGEIntervalTypeAction);
+                oGEIntervalTypeLogic.AddChild(oGEIntervalTypeHours);
             }
         }
 
