@@ -38,8 +38,7 @@ public class CacheAsDBRecord : DBRecord
 
         set
         {
-            var __value = value;
-            oCache.Name = __value;
+            oCache.Name = value;
         }
     }
 

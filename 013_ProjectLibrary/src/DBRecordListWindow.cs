@@ -31,8 +31,7 @@ public partial class DBRecordListWindow : DBRecordListWindowCommon
     {
         set
         {
-            var aCols = value;
-            aListViewColumFields = aCols;
+            aListViewColumFields = value;
         }
     }
     public virtual __Array ListViewColumNames
@@ -43,8 +42,7 @@ public partial class DBRecordListWindow : DBRecordListWindowCommon
         }
         set
         {
-            var aCols = value;
-            aListViewColumNames = aCols;
+            aListViewColumNames = value;
         }
     }
     public virtual __Array ListViewColumType
@@ -55,16 +53,14 @@ public partial class DBRecordListWindow : DBRecordListWindowCommon
         }
         set
         {
-            var aCols = value;
-            aListViewColumType = aCols;
+            aListViewColumType = value;
         }
     }
     public virtual __Array ListViewColumWidth
     {
         set
         {
-            var aCols = value;
-            aListViewColumWidth = aCols;
+            aListViewColumWidth = value;
         }
     }
     public virtual bool ReadOnly
@@ -75,8 +71,7 @@ public partial class DBRecordListWindow : DBRecordListWindowCommon
         }
         set
         {
-            var lFlag = value;
-            lReadOnly = lFlag;
+            lReadOnly = value;
         }
     }
     /// <summary>

@@ -47,8 +47,7 @@ public virtual  bool SkipGuiFields
      { 
          set 
          {
-             var lNewValue = value;
-             lSkipGuiFields = lNewValue;
+             lSkipGuiFields = value;
          } 
      }
 public override  __Usual TreeViewMouseButtonDoubleClick(params __Usual[] args)
@@ -76,8 +75,7 @@ public virtual  bool NotifySelectionChanged
      { 
          set 
          {
-             var lB = value;
-             lNotifySelectionChanged = lB;
+             lNotifySelectionChanged = value;
          } 
      }
 public virtual  void _BuildFlag(FlagCache oFC,__Symbol symParentItem)

@@ -70,8 +70,7 @@ public class PartialLevelItemTreeWindow : LevelItemTreeWindow
 			Library_XSharp.Functions.DebugOutput("ERROR: wrong class in value: " , oTVI.Value);
             return;
         }
-        LevelItem tmpObject1 = (LevelItem)oTVI.Value;
-        oParent = tmpObject1;
+        oParent = (LevelItem)oTVI.Value;
         oChild = (TreeViewItem)oTreeView.GetFirstChildItem(oTVI.NameSym);
         // Loading happens only while the dummy is the first child. Once it is gone, later
         // expansions build nothing, so each node loads only once.
@@ -139,24 +138,21 @@ public class PartialLevelItemTreeWindow : LevelItemTreeWindow
 	{
 		LevelItem oLI;
 		TreeViewItem oParent;
-        LevelItem tmpObject1 = (LevelItem)oTVI.Value;
-        oLI = tmpObject1;
+        oLI = (LevelItem)oTVI.Value;
         // The item has members but none are loaded, so it gets a dummy child that makes it
         // expandable. It and its ancestors are shown bold to mark that content exists.
         if (oLI.NoMembers > 0 && ! oLI.HasChildren)
 		{
 			oTVI.Bold = true;
 			CreateDummyItem(oLI);
-            TreeViewItem tmpObject2 = oTreeView.GetParentItem(oTVI);
-            oParent = tmpObject2;
+            oParent = oTreeView.GetParentItem(oTVI);
             // The walk up stops at the first ancestor that is already bold, because everything
             // above it was already marked by an earlier pass.
             while (!(Empty(oParent)) && oParent.Bold == false)
 			{
 				oParent.Bold = true;
 				oTreeView.SetItemAttributes(oParent);
-                TreeViewItem tmpObject3 = oTreeView.GetParentItem(oParent);
-                oParent = tmpObject3;
+                oParent = oTreeView.GetParentItem(oParent);
             }
 			oTreeView.SetItemAttributes(oTVI);
         }
@@ -174,8 +170,7 @@ public class PartialLevelItemTreeWindow : LevelItemTreeWindow
 		{
 			return __Usual._NIL;
 		}
-        TreeViewItem tmpObject1 = (TreeViewItem)IVarGet((object)oTVIE, "TreeViewItem");
-        TreeViewItem oItem = tmpObject1;
+        TreeViewItem oItem = (TreeViewItem)IVarGet((object)oTVIE, "TreeViewItem");
         // Children are built only when opening a collapsed node, not when collapsing it.
         if (!oItem.Expanded)
 		{

@@ -67,8 +67,7 @@ public class _MultiLineEditResize : _MultiLineEdit
     public override __Usual Resize(params __Usual[] a)
     {
         var oResizeEvent = a != null && a.Length >= 1 ? a[0] : __Usual._NIL;
-        var u = base.Resize(oResizeEvent);
-        return u;
+        return base.Resize(oResizeEvent);
     }
     #endregion
 #pragma warning restore 162

@@ -122,8 +122,7 @@ public class ListItemDesc
 		}
 		set 
 		{
-			var r = value;
-			 nIndex = r;
+			nIndex = value;
 		}
 	}
 	public virtual string Name 
@@ -141,8 +140,7 @@ public class ListItemDesc
 		}
 		set 
 		{
-			var r = value;
-			 nOccurrenceIndex = r;
+			nOccurrenceIndex = value;
 		}
 	}
 	public virtual bool IncludeItem(int nType) 
@@ -181,8 +179,7 @@ public class ListWindow : ListWindowCommon
 	{
 		set 
 		{
-			var r = value;
-			 aListViewColumFields = r;
+			aListViewColumFields = value;
 		}
 	}
 	public virtual __Array ListViewColumNames 
@@ -193,8 +190,7 @@ public class ListWindow : ListWindowCommon
 		}
 		set 
 		{
-			var r = value;
-			 aListViewColumNames = r;
+			aListViewColumNames = value;
 		}
 	}
 	public virtual __Array ListViewColumType 
@@ -205,16 +201,14 @@ public class ListWindow : ListWindowCommon
 		}
 		set 
 		{
-			var r = value;
-			 aListViewColumType = r;
+			aListViewColumType = value;
 		}
 	}
 	public virtual __Array ListViewColumWidth 
 	{
 		set 
 		{
-			var r = value;
-			 aListViewColumWidth = r;
+			aListViewColumWidth = value;
 		}
 	}
 	public override bool DoExport2Excel(ExcelListWriter oWriter, int nHeaderStyle) 

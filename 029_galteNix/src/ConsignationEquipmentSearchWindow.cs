@@ -27,8 +27,7 @@ public class ConsignationEquipmentSearchWindow : ConsignationEquipmentWindow, IV
         
         set
         {
-            EventHandler<int> eventHandler = value;
-            this.eDialogClosingEvent = eventHandler;
+            this.eDialogClosingEvent = value;
         }
     }
 

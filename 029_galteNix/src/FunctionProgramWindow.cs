@@ -579,8 +579,7 @@ public partial class FPAddItemDynMenu : DynamicMenu
 	{
 		set
 		{
-			GUICacheContainerLevel oLIArgument = value;
-			oParentLI = oLIArgument;
+			oParentLI = value;
 		}
 	}
 

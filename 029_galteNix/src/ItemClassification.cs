@@ -93,8 +93,7 @@ public class ItemClassificationEntryData
         get { return lNewEntry; }
         set
         {
-            var lNewEntry = value;
-            this.lNewEntry = lNewEntry;
+            this.lNewEntry = value;
         }
     }
 
@@ -103,8 +102,7 @@ public class ItemClassificationEntryData
         get { return lDeleted; }
         set
         {
-            var lDeleted = value;
-            this.lDeleted = lDeleted;
+            this.lDeleted = value;
         }
     }
 

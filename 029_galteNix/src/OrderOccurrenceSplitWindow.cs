@@ -119,8 +119,7 @@ public class OrderOIRWin : PurchaseOccurrenceInRoomWindow
     {
         set
         {
-            Order oOrder = value;
-            this.oOrder = oOrder;
+            this.oOrder = value;
         }
     }
 

@@ -48,8 +48,7 @@ public class TdbListWindow : AbstractTdbListWindow
     {
         set
         {
-            var va = value;
-            this.oClassification = va;
+            this.oClassification = value;
         }
     }
 
@@ -84,8 +83,7 @@ public class TdbListWindow : AbstractTdbListWindow
     {
         set
         {
-            var lvalue = value;
-            this.lListFilledFromSearch = lvalue;
+            this.lListFilledFromSearch = value;
         }
     }
 

@@ -39,8 +39,7 @@ public class TdbMaintenanceView : ListAndTabWindow, IVulcanDialog
     {
         set
         {
-            System.EventHandler<int> aSub = value;
-            eDialogClosingEvent = aSub;
+            eDialogClosingEvent = value;
         }
         get
         {

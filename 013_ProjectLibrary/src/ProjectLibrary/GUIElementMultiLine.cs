@@ -57,8 +57,7 @@ using Library_XSharp;
 		{ 
 			set
 			{
-				var lValue = value;
-				lAllowHorisontalScroll = lValue;
+				lAllowHorisontalScroll = value;
 			}
 		}
 		public override Boolean HasChanged

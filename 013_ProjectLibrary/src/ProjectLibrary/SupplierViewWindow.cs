@@ -52,8 +52,7 @@ public class SupplierViewWindow : FixedSplitWindow, IVulcanDialog
         set
         {
             // Replaces the handler outright rather than combining it with earlier subscribers.
-            var tmp = value;
-            eDialogClosingEvent = tmp;
+            eDialogClosingEvent = value;
         }
     }
 

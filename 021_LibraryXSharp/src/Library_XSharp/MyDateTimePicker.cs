@@ -55,8 +55,7 @@ namespace Library_XSharp
 			}
 			set
 			{
-				var u1 = value;
-				base.Value = u1;
+				base.Value = value;
 			}
 		}
 

@@ -21,8 +21,7 @@ using Library_XSharp;
 		{
 			set
 			{
-				bool DisableLevelSelectionChanged = value;
-				this.lDisableSelectionChanged = DisableLevelSelectionChanged;
+				this.lDisableSelectionChanged = value;
 			}
 		}
 

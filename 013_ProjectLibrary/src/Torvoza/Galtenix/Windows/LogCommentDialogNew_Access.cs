@@ -40,8 +40,7 @@ namespace Torvoza.Galtenix.Windows
 			}
 			set
 			{
-				var uValue = value;
-				oCommentMLE.CurrentText = uValue;
+				oCommentMLE.CurrentText = value;
 			}
 		}
 		/// <summary>
