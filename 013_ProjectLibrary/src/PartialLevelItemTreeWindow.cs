@@ -86,10 +86,10 @@ public class PartialLevelItemTreeWindow : LevelItemTreeWindow
 			// The dummy is removed from both the LevelItem and the tree before building, so the
 			// new children do not sit next to a stale placeholder.
 			oTreeView.DeleteItem(oChild);
-			LevelItemFactory tmpObject2 = GetFactoryForExpandingItem((LevelItem)oTVI.Value);
-			if (! Empty(tmpObject2))
+			LevelItemFactory oFactory = GetFactoryForExpandingItem((LevelItem)oTVI.Value);
+			if (! Empty(oFactory))
 			{
-				if (! _BuildLevelItems(tmpObject2))
+				if (! _BuildLevelItems(oFactory))
 				{
 					Library_XSharp.Functions.DebugOutput("ERROR: An error occurred when building items");
                     return;
