@@ -38,7 +38,7 @@ public class AgreementOIRWin : PurchaseOccurrenceInRoomWindow
 		aListViewColumWidth = new __Array(new __Usual[] { 10, 20, 12, 9, 9, 8 });
 		aListViewColumType = new __Array(new __Usual[] { "", "", "", "I", "I", "" });
 		BuildListView();
-		oListView.ContextMenu = new ContextMenu(new __Array(new __Usual[] { 1206, 1151, 1076, -1, 1202, 1203 }), oProject, 4, 1);
+		oListView.ContextMenu = new ContextMenu(new __Array(new __Usual[] { MenuIdGoToArticle, MenuIdNewPlacement, MenuIdCreateAdditionOrder, -1, MenuIdCustomerProperties, MenuIdProjectProperties }), oProject, 4, 1);
 	}
 
 	public virtual Agreement Agreement

@@ -42,7 +42,7 @@ using static VOWin32APILibrary.Functions;
         {
             // With this style set on the tree view, a selection change leaves the OK button and
             // the stored group as they are.
-            if (oTreeWindow.TreeView.HasStyle(256))
+            if (oTreeWindow.TreeView.HasStyle(TVS_CHECKBOXES))
             {
                 return;
             }
@@ -70,7 +70,7 @@ using static VOWin32APILibrary.Functions;
             {
                 // Under that tree view style, the base Ok runs before the dialog is closed with
                 // result 1.
-                if (oTreeWindow.TreeView.HasStyle(256))
+                if (oTreeWindow.TreeView.HasStyle(TVS_CHECKBOXES))
                 {
                     base.Ok();
                 }
