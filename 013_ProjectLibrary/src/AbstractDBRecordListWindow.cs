@@ -262,7 +262,7 @@ public abstract class AbstractDBRecordListWindow : DBRecordListWindow2
             {
                 // save column order (in case it has been changed in editor dialog)
                 // #584 - Column order is not reset correctly when editing columns
-                aSavedColOrder = (Array)oListView.ColumnOrderArray;
+                aSavedColOrder = oListView.ColumnOrderArray;
             }
 
             nCount = ALen(aColumns);

@@ -34,7 +34,7 @@ public class AbstractLevelItemTreeWindow : LevelItemTreeWinWithDragAndDrop
     {
         LevelItemFactory oFactory = (LevelItemFactory)Usual.ToObject(aBuildFactories[0]);   // must call factory since we need to call init method
         LevelItem oLevelItem;
-        LevelItem oSelLevelItem = (LevelItem)this.GetSelectedLevelItem();
+        LevelItem oSelLevelItem = this.GetSelectedLevelItem();
 
         // The Empty(oSelLevelItem) check below is already guaranteed by this return.
         if (Empty(oSelLevelItem) || Empty(oSelLevelItem.ChildType))
@@ -95,7 +95,7 @@ public class AbstractLevelItemTreeWindow : LevelItemTreeWinWithDragAndDrop
                 return false;
             }
 
-            oLI = (LevelItem)GetSelectedLevelItem();
+            oLI = GetSelectedLevelItem();
 
             if (Empty(oLI))
             {

@@ -605,7 +605,7 @@ public class AbstractSearchViewWindow : DialogWindow
         for (nRow = 1; nRow <= ALen(aResults); nRow++)
         {
             oResult = ((SearchViewWindowResult)__Usual.ToObject(aResults[(int)nRow - 1]));
-            AAdd(aSavedFilterCBValues, new __Array(new __Usual[] {((Torvoza.Galtenix.Classes.DBRecord)oResult).Name, oResult}));
+            AAdd(aSavedFilterCBValues, new __Array(new __Usual[] {oResult.Name, oResult}));
         }
         this.oSavedFiltersCB.FillUsing(new __Usual[] { aSavedFilterCBValues});
         this.oSavedFiltersCB.CurrentItemNo = 1;
@@ -824,8 +824,8 @@ public class AbstractSearchViewWindow : DialogWindow
 
         SearchViewWindowResult oSearchViewWindowResult;
         oSearchViewWindowResult = this._BuildQueryParts();
-        ((Torvoza.Galtenix.Classes.DBRecord)oSearchViewWindowResult).Name = cDescription;
-        if (((Torvoza.Galtenix.Classes.DBRecord)oSearchViewWindowResult).Save())
+        oSearchViewWindowResult.Name = cDescription;
+        if (oSearchViewWindowResult.Save())
         {
             this.oSavedFiltersCB.CurrentItemNo = this.oSavedFiltersCB.AddItem(new __Usual[] {cDescription, 0, oSearchViewWindowResult});
             this.oManager.ResetSavedSearches();

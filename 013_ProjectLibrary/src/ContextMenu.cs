@@ -262,7 +262,7 @@ public class SaveDropDownMenu : ContextMenu
             return default(__Symbol);
         }
 
-        return (__Symbol)oDefaultAction.HyperLabel.NameSym;
+        return oDefaultAction.HyperLabel.NameSym;
     }
 
     /// <summary>
@@ -379,7 +379,7 @@ public class SearchDropDownMenu : ContextMenu
 
             // The search result is carried as cargo, so the shared SAVEDSEARCH handler can tell
             // which search was picked.
-            oAction = AddItemWithCargo(((Torvoza.Galtenix.Classes.DBRecord)oResult).Name, SymSavedSearch, 3, true, new __Usual(oResult));
+            oAction = AddItemWithCargo(oResult.Name, SymSavedSearch, 3, true, new __Usual(oResult));
 
             oMenuToRegisterWith.RegisterItem(oAction.AID, new __Usual(oAction.HyperLabel));
 

@@ -157,7 +157,7 @@ public abstract class DBItemChooseDialog : ResizableDialog
 				oLevelItemWrapper=(LevelItemDBItemWrapper)__Usual.ToObject(((ListViewItem)__Usual.ToObject(oChosenList.GetItemAttributes(nCount))).GetValue(h._value));
 				// Duplicates are detected by record ID, not by object identity, so two wrappers of
 				// the same record count as one.
-				if (((DBRecord)oLevelItemWrapper).ID==((DBRecord)oLevelItem).ID)
+				if (oLevelItemWrapper.ID==oLevelItem.ID)
 				{
 					return;
 				}
@@ -227,8 +227,8 @@ public abstract class DBItemChooseDialog : ResizableDialog
 				// Prüfen ob Item bereits in Liste enthalten
 				for (i=1; i<=oChosenList.ItemCount; i++)
 				{
-					if (((DBRecord)(LevelItem)__Usual.ToObject(((ListViewItem)__Usual.ToObject(oChosenList.GetItemAttributes(i))).GetValue(h._value)))
-					.ID==((DBRecord)oLevelItem).ID)
+					if (((LevelItem)__Usual.ToObject(((ListViewItem)__Usual.ToObject(oChosenList.GetItemAttributes(i))).GetValue(h._value)))
+					.ID==oLevelItem.ID)
 					{
 						lIsInList=true;
 						break;
@@ -297,8 +297,8 @@ public abstract class DBItemChooseDialog : ResizableDialog
 				int i;
 				for (i=1; i<=oChosenList.ItemCount; i++)
 				{
-					if (((DBRecord)(LevelItem)__Usual.ToObject(((ListViewItem)__Usual.ToObject(oChosenList.GetItemAttributes(i))).GetValue(h._value)))
-					.ID==((DBRecord)oLevelItem).ID)
+					if (((LevelItem)__Usual.ToObject(((ListViewItem)__Usual.ToObject(oChosenList.GetItemAttributes(i))).GetValue(h._value)))
+					.ID==oLevelItem.ID)
 					{
 						lIsInList=true;
 						break;

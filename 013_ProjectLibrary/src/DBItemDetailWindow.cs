@@ -63,7 +63,7 @@ public class DBItemDetailWindow : ResizableDialog, IExport2Excel, IExport2Word
     }
     public override Usual ButtonClick(params Usual[] a)
     {
-        Usual oControlEvent = (Usual)(a != null && a.Length >= 1 ? a[0] : Usual._NIL);
+        Usual oControlEvent = a != null && a.Length >= 1 ? a[0] : Usual._NIL;
         base.ButtonClick(new Usual[] { oControlEvent });
         // Only check boxes count as edits among button clicks. Push buttons such as Save must not
         // mark the record dirty, and nothing is marked while the window is read-only.
@@ -75,7 +75,7 @@ public class DBItemDetailWindow : ResizableDialog, IExport2Excel, IExport2Word
     }
     public override Usual DateTimeSelectionChanged(params Usual[] a)
     {
-        Usual oDE = (Usual)(a != null && a.Length >= 1 ? a[0] : Usual._NIL);
+        Usual oDE = a != null && a.Length >= 1 ? a[0] : Usual._NIL;
         this.lHasChanged = true;
         base.DateTimeSelectionChanged(new Usual[] { oDE });
         return Usual._NIL;
@@ -83,11 +83,11 @@ public class DBItemDetailWindow : ResizableDialog, IExport2Excel, IExport2Word
     public override Usual Draw(params Usual[] a)
     {
         int nArgs = a != null ? a.Length : 0;
-        Usual oDrawer = (Usual)(nArgs >= 1 ? a[0] : Usual._NIL);
-        Usual oPoint = (Usual)(nArgs >= 2 ? a[1] : Usual._NIL);
-        Usual nNoCols = (Usual)(nArgs >= 3 ? a[2] : Usual._NIL);
-        Usual aElementAlignment = (Usual)(nArgs >= 4 ? a[3] : Usual._NIL);
-        Usual aBB = (Usual)(nArgs >= 5 ? a[4] : Usual._NIL);
+        Usual oDrawer = nArgs >= 1 ? a[0] : Usual._NIL;
+        Usual oPoint = nArgs >= 2 ? a[1] : Usual._NIL;
+        Usual nNoCols = nArgs >= 3 ? a[2] : Usual._NIL;
+        Usual aElementAlignment = nArgs >= 4 ? a[3] : Usual._NIL;
+        Usual aBB = nArgs >= 5 ? a[4] : Usual._NIL;
         // The drawer creates the controls on this window and returns their bounding box, which is
         // passed back to the caller.
         BoundingBox oBB = (BoundingBox)Usual.ToObject(Functions.Send(oDrawer, "Draw", (Usual)this, oPoint, nNoCols, aElementAlignment, aBB));
@@ -101,7 +101,7 @@ public class DBItemDetailWindow : ResizableDialog, IExport2Excel, IExport2Word
     }
     public override Usual EditChange(params Usual[] a)
     {
-        Usual oControlEvent = (Usual)(a != null && a.Length >= 1 ? a[0] : Usual._NIL);
+        Usual oControlEvent = a != null && a.Length >= 1 ? a[0] : Usual._NIL;
         base.EditChange(new Usual[] { oControlEvent });
         if (this != null)
         {
@@ -111,7 +111,7 @@ public class DBItemDetailWindow : ResizableDialog, IExport2Excel, IExport2Word
     }
     public virtual bool Export2Excel()
     {
-        return this.DoExport2Excel((ExcelListWriter)null, 0);
+        return this.DoExport2Excel(null, 0);
     }
     public virtual bool DoExport2Excel(ExcelListWriter oWriter, int nHeaderStyle)
     {
@@ -120,7 +120,7 @@ public class DBItemDetailWindow : ResizableDialog, IExport2Excel, IExport2Word
         // its own writer, it owns showing it, so the export is only appended.
         if (Functions.Empty(oWriter))
         {
-            oWriter = (ExcelListWriter)new ExcelWriter();
+            oWriter = new ExcelWriter();
             if (!oWriter.Start())
             {
                 return false;
@@ -149,14 +149,14 @@ public class DBItemDetailWindow : ResizableDialog, IExport2Excel, IExport2Word
     }
     public virtual bool Export2Word()
     {
-        return this.DoExport2Word((WordListWriter)null, 0);
+        return this.DoExport2Word(null, 0);
     }
     public virtual bool DoExport2Word(WordListWriter oWriter, int nHeaderStyle)
     {
         bool lShow = true;
         if (Functions.Empty(oWriter))
         {
-            oWriter = (WordListWriter)new WordWriter();
+            oWriter = new WordWriter();
             if (!oWriter.Start())
             {
                 return false;
@@ -185,7 +185,7 @@ public class DBItemDetailWindow : ResizableDialog, IExport2Excel, IExport2Word
     }
     public override Usual ListBoxSelect(params Usual[] a)
     {
-        Usual oControlEvent = (Usual)(a != null && a.Length >= 1 ? a[0] : Usual._NIL);
+        Usual oControlEvent = a != null && a.Length >= 1 ? a[0] : Usual._NIL;
         base.ListBoxSelect(new Usual[] { oControlEvent });
         if (this != null && Usual.__InexactNotEquals(oControlEvent, Usual._NIL) && Usual.__InexactNotEquals(Functions.IVarGet(Usual.ToObject(oControlEvent), "Control"), Usual._NIL))
         {
@@ -213,7 +213,7 @@ public class DBItemDetailWindow : ResizableDialog, IExport2Excel, IExport2Word
     }
     public override Usual QueryClose(params Usual[] a)
     {
-        Usual oE = (Usual)(a != null && a.Length >= 1 ? a[0] : Usual._NIL);
+        Usual oE = a != null && a.Length >= 1 ? a[0] : Usual._NIL;
         // Closing is refused only when the save asked for fails. Answering yes saves, answering no
         // reloads the record so the discarded edits do not stay on screen.
         if (this.lHasChanged)

@@ -263,11 +263,11 @@ public partial class DBRecordListWindow : DBRecordListWindowCommon
         oLVI.OverlayImageIndex = GetOverlayImageIndex(oItem);
         // This runs after the loop, so the first column's stored value is the record itself, not
         // the field value set above.
-        var oCol = (ListViewColumn)oListView.GetColumn(1);
+        var oCol = oListView.GetColumn(1);
         oLVI.SetValue(oItem, oCol.NameSym);
         if (IsMethod(this, h._getlistitemdesc))
         {
-            oLVI.SetValue(GetListItemDesc(oItem, oItem.Name), (Symbol)h._item);
+            oLVI.SetValue(GetListItemDesc(oItem, oItem.Name), h._item);
         }
     }
     public override void BuildListView(__Usual[] _args)
@@ -307,7 +307,7 @@ public partial class DBRecordListWindow : DBRecordListWindowCommon
         var oHLVC1 = new ListViewColumn();
         // A zero-width column added last carries the item description, and its position is kept in
         // nObjectCol. Data columns must be added before it.
-        oHLVC1.NameSym = (Symbol)h._item;
+        oHLVC1.NameSym = h._item;
         oHLVC1.Width = 0;
         oListView.AddColumn(oHLVC1);
         nObjectCol = oListView.ColumnCount;
@@ -475,7 +475,7 @@ public partial class DBRecordListWindow : DBRecordListWindowCommon
     }
     public override __Usual ListViewMouseButtonDoubleClick(__Usual[] _args)
     {
-        Torvoza.Galtenix.Classes.DBRecord oItem = (Torvoza.Galtenix.Classes.DBRecord) GetSelectedDBRecord();
+        Torvoza.Galtenix.Classes.DBRecord oItem = GetSelectedDBRecord();
         if (!Empty(oItem))
         {
             DoOpen(oItem);
@@ -500,7 +500,7 @@ public partial class DBRecordListWindow : DBRecordListWindowCommon
     {
         if (Empty(oItem))
         {
-            oItem = (Torvoza.Galtenix.Classes.DBRecord) GetSelectedDBRecord();
+            oItem = GetSelectedDBRecord();
         }
         if (!Empty(oItem))
         {

@@ -99,7 +99,7 @@ public class DBRecordListWindow2 : DBRecordListWindow
 		for (uint i = 1; i <= nCount; i++)
 		{
 			DBRecordListColumn oCol = (DBRecordListColumn)__Usual.ToObject(aColumns[(int)i - 1]);
-			if (string.Equals(Symbol2String((__Symbol)oCol.NameSym), Symbol2String(sName), StringComparison.OrdinalIgnoreCase))
+			if (string.Equals(Symbol2String(oCol.NameSym), Symbol2String(sName), StringComparison.OrdinalIgnoreCase))
 			{
 				return oCol;
 			}
@@ -212,12 +212,12 @@ public class DBRecordListWindow2 : DBRecordListWindow
 			{
 				nWidth = oLVC.Width;
 			}
-			oColumns.Append(Symbol2String((__Symbol)oCol.NameSym)).Append('=').Append(nWidth).Append(',').Append(oCol.ShowCol ? "1" : "0").Append(';');
+			oColumns.Append(Symbol2String(oCol.NameSym)).Append('=').Append(nWidth).Append(',').Append(oCol.ShowCol ? "1" : "0").Append(';');
 		}
 		oReg.WriteString(cKey, "Columns", oColumns.ToString());
 		if (oListView != null)
 		{
-			__Array aOrder = (__Array)oListView.ColumnOrderArray;
+			__Array aOrder = oListView.ColumnOrderArray;
 			StringBuilder oOrder = new StringBuilder();
 			for (uint i = 1; i <= ALen(aOrder); i++)
 			{
@@ -240,7 +240,7 @@ public class DBRecordListWindow2 : DBRecordListWindow
 			}
 			else
 			{
-				aSavedColOrder = (__Array)oListView.ColumnOrderArray;
+				aSavedColOrder = oListView.ColumnOrderArray;
 			}
 			lReadColumnSettingsInBuild = false;
 			DeleteAllColumns();

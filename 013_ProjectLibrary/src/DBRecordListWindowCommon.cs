@@ -85,7 +85,7 @@ public abstract class DBRecordListWindowCommon : ListWindowCommon
 			}
 			// The record itself is stored as the value of the first column; the same lookup is
 			// used by GetDBRecord.
-			cCheckBoxValueColumnSymbol = (__Symbol)((ListViewColumn)__Usual.ToObject(oView.GetColumn(1))).NameSym;
+			cCheckBoxValueColumnSymbol = ((ListViewColumn)__Usual.ToObject(oView.GetColumn(1))).NameSym;
 			nMaxItemNo = (uint)oView.ItemCount;
 			for (nItemNo = 1; nItemNo <= nMaxItemNo; nItemNo++)
 			{
@@ -125,7 +125,7 @@ public abstract class DBRecordListWindowCommon : ListWindowCommon
 		{
 			for (uint i = 1; i <= nMaxItemNo; i++)
 			{
-				((ListView)oListView).SelectItem(i, l);
+				oListView.SelectItem(i, l);
 			}
 		}
 		else
@@ -392,7 +392,7 @@ public abstract class DBRecordListWindowCommon : ListWindowCommon
 
 	public virtual DBRecord GetSelectedDBRecord(params __Usual[] args)
 	{
-		ListViewItem oLVI = (ListViewItem)__Usual.ToObject(((ListView)oListView).GetSelectedItem());
+		ListViewItem oLVI = (ListViewItem)__Usual.ToObject(oListView.GetSelectedItem());
 		return GetDBRecord(oLVI);
 	}
 

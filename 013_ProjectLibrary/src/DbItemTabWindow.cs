@@ -94,8 +94,8 @@ public class DbItemTabWindow : OfficeExportDynDataDialog
     public virtual bool Load(params Usual[] a)
     {
         int nArgs = a != null ? a.Length : 0;
-        Usual oItem = (Usual)(nArgs >= 1 ? a[0] : Usual._NIL);
-        Usual lForceReload = (Usual)(nArgs >= 2 ? a[1] : Usual._NIL);
+        Usual oItem = nArgs >= 1 ? a[0] : Usual._NIL;
+        Usual lForceReload = nArgs >= 2 ? a[1] : Usual._NIL;
         this.oItem = (Torvoza.Galtenix.Classes.DBItem)Usual.ToObject(oItem);
         if (!(Functions.Empty((Usual)oTabControl)))
         {
@@ -155,7 +155,7 @@ public class DbItemTabWindow : OfficeExportDynDataDialog
 
     public override Usual QueryClose(params Usual[] a)
     {
-        Usual oE = (Usual)(a != null && a.Length >= 1 ? a[0] : Usual._NIL);
+        Usual oE = a != null && a.Length >= 1 ? a[0] : Usual._NIL;
         // Each changed page is brought to front before its own prompt, so the user sees which data
         // the question is about. Closing stops at the first page that refuses.
         if (!(Functions.Empty((Usual)oTabControl)))
@@ -259,7 +259,7 @@ public class DbItemTabWindow : OfficeExportDynDataDialog
 
     public virtual Usual StartDrag(params Usual[] a)
     {
-        Usual oWin = (Usual)(a != null && a.Length >= 1 ? a[0] : Usual._NIL);
+        Usual oWin = a != null && a.Length >= 1 ? a[0] : Usual._NIL;
         if (!(Functions.Empty(this.Owner)))
         {
             return Functions.Send(this.Owner, (Usual)"startdrag", oWin);
@@ -269,12 +269,12 @@ public class DbItemTabWindow : OfficeExportDynDataDialog
 
     public override Usual TabSelect(params Usual[] a)
     {
-        Usual oCNE = (Usual)(a != null && a.Length >= 1 ? a[0] : Usual._NIL);
+        Usual oCNE = a != null && a.Length >= 1 ? a[0] : Usual._NIL;
         Library_XSharp.Functions.ShowWaitCursor();
         base.TabSelect(new Usual[] { oCNE });
         // The page that just became current gets the item before it is shown.
         this.Load((Usual)this.oItem, false);
-        Symbol nCNE = (Symbol)this.oTabControl.SelectedTab;
+        Symbol nCNE = this.oTabControl.SelectedTab;
         this.oTabControl.SelectTab((Usual)nCNE);
         Library_XSharp.Functions.ShowNormalCursor();
         return Usual._NIL;

@@ -51,7 +51,7 @@ public class DynSearchSplitWindow : FixedSplitWindow
 		
 		this.SetPaneClient(oFieldTreeWindow, 1);
 		this.oSearchWindow = new DynSearchWindow(this, oProject, false, cSavedReportType);
-		((VO.Window) oSearchWindow).OwnerAlignment = 10;
+		oSearchWindow.OwnerAlignment = 10;
 		this.SetPaneClient(oSearchWindow, 2);
 		// Left pane is fixed at 400 pixels wide. The right pane gets the rest of the owner's
 		// canvas width, e.g. a 1000-wide canvas leaves 600.

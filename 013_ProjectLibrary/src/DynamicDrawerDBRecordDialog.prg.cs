@@ -28,16 +28,16 @@ public class DynamicDrawerDBRecordDialog : DialogWindow
 			return;
 		}
 		this.Size = new Dimension(100, 100);
-		int nDiffWidth = ((Dimension)this.Size).Width - ((BoundingBox)this.CanvasArea).Width;
-		int nDiffHeight = ((Dimension)this.Size).Height - ((BoundingBox)this.CanvasArea).Height;
+		int nDiffWidth = this.Size.Width - this.CanvasArea.Width;
+		int nDiffHeight = this.Size.Height - this.CanvasArea.Height;
 		int nWidth = (int)Max(oDrawer.GetCalculatedWidth(this), 180) + 2 * nBorderMargin + nDiffWidth;
-		this.Size = new Dimension(nWidth, ((Dimension)this.Size).Height);
-		BoundingBox oBB = oDrawer.Draw(this, new Point(nBorderMargin, ((BoundingBox)this.CanvasArea).Top - nBorderMargin), 1, aElementAlignment ?? new __Array());
+		this.Size = new Dimension(nWidth, this.Size.Height);
+		BoundingBox oBB = oDrawer.Draw(this, new Point(nBorderMargin, this.CanvasArea.Top - nBorderMargin), 1, aElementAlignment ?? new __Array());
 		if (oContainer != null)
 		{
 			oContainer.Item = oItem;
 		}
-		int nButtonX = ((BoundingBox)this.CanvasArea).Width - 80 - nBorderMargin;
+		int nButtonX = this.CanvasArea.Width - 80 - nBorderMargin;
 		int nButtonY = oBB.Bottom - 20 - nBorderMargin;
 		if (lOnlyRead)
 		{

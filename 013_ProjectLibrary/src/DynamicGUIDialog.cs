@@ -381,23 +381,23 @@ public class DynamicGUIDialog : ResizableDialog
 		// = 16.
 		this.Size = new Dimension(100, 100); // Some better than just leaving it to the default...
 
-		int nDiffWidth = ((Dimension)this.Size).Width - ((BoundingBox)this.CanvasArea).Width;
-		int nDiffHeight = ((Dimension)this.Size).Height - ((BoundingBox)this.CanvasArea).Height;
+		int nDiffWidth = this.Size.Width - this.CanvasArea.Width;
+		int nDiffHeight = this.Size.Height - this.CanvasArea.Height;
 
 		// Check if the dialog is large enough to show everything
 		int nNewWidth = (int)Max(oDrawer.GetCalculatedWidth(this), 180);
 		nNewWidth += 2 * nBorderMargin + nDiffWidth;
 
-		this.Size = new Dimension(nNewWidth, ((Dimension)this.Size).Height);
+		this.Size = new Dimension(nNewWidth, this.Size.Height);
 
 		// Y counts upward here, so the first row starts one margin below the canvas top and the
 		// buttons go below the box's bottom.
-		oBB = oDrawer.Draw(this, new Point(nBorderMargin, ((BoundingBox)this.CanvasArea).Top - nBorderMargin), DrawElementTypeGUIElement, aElementAlignment);
+		oBB = oDrawer.Draw(this, new Point(nBorderMargin, this.CanvasArea.Top - nBorderMargin), DrawElementTypeGUIElement, aElementAlignment);
 		aGUIElements = oDrawer.DataGUIElements;
 
 		// The right-most button is Cancel when it is shown, and OK moves 100 to its left (80 for
 		// the button plus a 20 gap).
-		int nButtonPosition = ((BoundingBox)this.CanvasArea).Width - 80 - nBorderMargin;
+		int nButtonPosition = this.CanvasArea.Width - 80 - nBorderMargin;
 
 		if (lShowCancelButton)
 		{

@@ -436,7 +436,7 @@ public class DynamicGUIDrawer
 	{
 		if (oFilter == null || oFilter.Include(oFlagCache))
 		{
-			this.Add(new __Usual(new GUIElementHeader(((DynDataCache)oFlagCache).Label, GUIElementHeaderStyle.Header1)));
+			this.Add(new __Usual(new GUIElementHeader(oFlagCache.Label, GUIElementHeaderStyle.Header1)));
 		}
 		foreach (IList<GroupCache> oColumn in oFlagCache.Columns)
 		{
@@ -460,15 +460,15 @@ public class DynamicGUIDrawer
 		{
 			if (lAddGroupHeaderAsGuiElement)
 			{
-				if (!Empty(((DynDataCache)oGroupCache).Label) && (oFilter == null || oFilter.Include(oGroupCache)))
+				if (!Empty(oGroupCache.Label) && (oFilter == null || oFilter.Include(oGroupCache)))
 				{
-					this.Add(new __Usual(new GUIElementHeader(((DynDataCache)oGroupCache).Label, GUIElementHeaderStyle.Header2)));
+					this.Add(new __Usual(new GUIElementHeader(oGroupCache.Label, GUIElementHeaderStyle.Header2)));
 				}
 			}
 			else
 			{
 				oProperties.DrawBorder = true;
-				oProperties.BorderLabel = ((DynDataCache)oGroupCache).Label;
+				oProperties.BorderLabel = oGroupCache.Label;
 			}
 		}
 
@@ -515,7 +515,7 @@ public class DynamicGUIDrawer
 		if (oGroupCache.IsFramed)
 		{
 			this.oProperties.DrawBorder = true;
-			this.oProperties.BorderLabel = ((DynDataCache)oGroupCache).Label;
+			this.oProperties.BorderLabel = oGroupCache.Label;
 		}
 	}
 
@@ -550,7 +550,7 @@ public class DynamicGUIDrawer
 
 		bool lAnyElementEnabled = false;
 
-		GUIElementFixedText oFixedTextGEC = new GUIElementFixedText(((DynDataCache)oGEC).Label);
+		GUIElementFixedText oFixedTextGEC = new GUIElementFixedText(oGEC.Label);
 		oFixedTextGEC.GroupElementCache = oGEC;
 		oFixedTextGEC.OwnerAlignment = oGEC.OwnerAlignment; // also label of groupelement must be aligned
 
@@ -572,7 +572,7 @@ public class DynamicGUIDrawer
 			oGUIElem = null;
 			if (oFieldCache.LabelShow == 1)
 			{
-				oLabel = new GUIElementFixedText(((DynDataCache)oFieldCache).Label);
+				oLabel = new GUIElementFixedText(oFieldCache.Label);
 				oLabel.OwnerAlignment = oFieldCache.OwnerAlignment;
 			}
 
@@ -634,7 +634,7 @@ public class DynamicGUIDrawer
 					}
 					catch (FormatException)
 					{
-						Library_XSharp.Functions.ErrorMsgBox("", string.Format("{0}: {1}\n{2}", Languages.Language.GetLang("LANG_FIELD"), ((DynDataCache)oFieldCache).No, Languages.Language.GetLang("LANG_INVALID_NUMMERICPICTURE")), oWindow);
+						Library_XSharp.Functions.ErrorMsgBox("", string.Format("{0}: {1}\n{2}", Languages.Language.GetLang("LANG_FIELD"), oFieldCache.No, Languages.Language.GetLang("LANG_INVALID_NUMMERICPICTURE")), oWindow);
 						nDigits = 7;
 						nDecimals = 2;
 					}
@@ -651,26 +651,26 @@ public class DynamicGUIDrawer
 			{
 				if (oFieldCache.GuiNumber == 2 || oFieldCache.GuiNumber == 3) // radio
 				{
-					oGUIElem = new GUIElementRadio(Library_XSharp.Functions.ToVoArray((object[])oFieldCache.DataEnum), "", oFieldCache.GuiLogic, oFieldCache.GuiText, oFieldCache.GuiNumber, cCaption);
+					oGUIElem = new GUIElementRadio(Library_XSharp.Functions.ToVoArray(oFieldCache.DataEnum), "", oFieldCache.GuiLogic, oFieldCache.GuiText, oFieldCache.GuiNumber, cCaption);
 				}
 				else if (oFieldCache.GuiNumber == 4) // combobox
 				{
 					if (oFieldCache.GuiLogic)
 					{
-						oGUIElem = new GUIElementComboBox(Library_XSharp.Functions.ToVoArray((object[])oFieldCache.DataEnum), 5, new __Usual(oDimension), cCaption);
+						oGUIElem = new GUIElementComboBox(Library_XSharp.Functions.ToVoArray(oFieldCache.DataEnum), 5, new __Usual(oDimension), cCaption);
 					}
 					else
 					{
-						oGUIElem = new GUIElementComboBox(Library_XSharp.Functions.ToVoArray((object[])oFieldCache.DataEnum), 4, new __Usual(oDimension), cCaption);
+						oGUIElem = new GUIElementComboBox(Library_XSharp.Functions.ToVoArray(oFieldCache.DataEnum), 4, new __Usual(oDimension), cCaption);
 					}
 				}
 				else if (oFieldCache.GuiNumber == 6 || oFieldCache.GuiNumber == 7) // ListBox (Single)
 				{
-					oGUIElem = new GUIElementComboBox(Library_XSharp.Functions.ToVoArray((object[])oFieldCache.DataEnum), oFieldCache.GuiNumber, new __Usual(oDimension), cCaption);
+					oGUIElem = new GUIElementComboBox(Library_XSharp.Functions.ToVoArray(oFieldCache.DataEnum), oFieldCache.GuiNumber, new __Usual(oDimension), cCaption);
 				}
 				else
 				{
-					oGUIElem = new GUIElementRadio(Library_XSharp.Functions.ToVoArray((object[])oFieldCache.DataEnum), ((DynDataCache)oGEC).Label, oFieldCache.GuiLogic, oFieldCache.GuiText, 1, cCaption);
+					oGUIElem = new GUIElementRadio(Library_XSharp.Functions.ToVoArray(oFieldCache.DataEnum), oGEC.Label, oFieldCache.GuiLogic, oFieldCache.GuiText, 1, cCaption);
 
 					lInsertGEC = false;
 				}
@@ -679,7 +679,7 @@ public class DynamicGUIDrawer
 			{
 				if (oFieldCache.GuiLogic)
 				{
-					cFT = ((DynDataCache)oGEC).Label;
+					cFT = oGEC.Label;
 					lInsertGEC = false;
 				}
 				else
@@ -687,7 +687,7 @@ public class DynamicGUIDrawer
 					cFT = "";
 				}
 
-				if (Empty(((DynDataCache)oGEC).Label))
+				if (Empty(oGEC.Label))
 				{
 					lInsertGEC = false;
 				}
@@ -720,7 +720,7 @@ public class DynamicGUIDrawer
 
 			if (oFieldCache.LabelShow == 2)
 			{
-				oLabel2 = new GUIElementFixedText(((DynDataCache)oFieldCache).Label);
+				oLabel2 = new GUIElementFixedText(oFieldCache.Label);
 			}
 
 			oGUIElem.OwnerAlignment = oFieldCache.OwnerAlignment;

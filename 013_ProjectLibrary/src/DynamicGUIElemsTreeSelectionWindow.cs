@@ -117,7 +117,7 @@ public class DynamicGUIElemsTreeSelectionWindow : DialogWindow
             }
 
             // first save the text, else this wont be in the attribute list
-            __Symbol symParentName = (__Symbol)oTVI.NameSym;
+            __Symbol symParentName = oTVI.NameSym;
             // now deselect to avoid odd behaviour
             oTVI.Selected = false;
             // add the field to the right tree
@@ -211,7 +211,7 @@ public class DynamicGUIElemsTreeSelectionWindow : DialogWindow
         // root entry is present in both trees, so the climb ends there.
         while (!lHandleParent)
         {
-            symParentName = (__Symbol)ToItem(oTVIParent.Parent).NameSym;
+            symParentName = ToItem(oTVIParent.Parent).NameSym;
             oTVIaddedParent = ToItem(oTooTreeWin.TreeView.GetItemAttributes(symParentName));
             if (oTVIaddedParent == null)
             {
@@ -242,7 +242,7 @@ public class DynamicGUIElemsTreeSelectionWindow : DialogWindow
 
         // expand the added parent
         oTooTreeWin.TreeView.Expand(ToItem(oTVI.Parent).NameSym);
-        symParentName = (__Symbol)ToItem(oTVI.Parent).NameSym;
+        symParentName = ToItem(oTVI.Parent).NameSym;
         // add stuff
         _DoAddRemove(oTVI, oFromTreeWin, oTooTreeWin);
         oTooTreeWin.TreeView.EnsureVisible(oTVI.NameSym);

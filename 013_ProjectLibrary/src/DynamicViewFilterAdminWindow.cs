@@ -134,7 +134,7 @@ public class DynamicViewFilterAdminWindow : FixedSplitWindow, IVulcanDialog
 		if (cToType != "")
 		{
 			// Cancelling the prompt keeps the current type loaded in the trees.
-			if (!(bool)QueryClose((__Usual[])null))
+			if (!(bool)QueryClose(null))
 			{
 				return;
 			}

@@ -74,7 +74,7 @@ public class ExcelWriter : ExcelListWriter
         aSymNames = new __Array();
         aCaptions = new __Array();
         aFormats = new __Array();
-        aColumnOrder = (__Array)oListWindow.ListView.ColumnOrderArray;
+        aColumnOrder = oListWindow.ListView.ColumnOrderArray;
 
         nColumnCount = ALen(aColumnOrder);
 

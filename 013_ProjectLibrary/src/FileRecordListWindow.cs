@@ -283,7 +283,7 @@ public class FileRecordListWindow : DBRecordListWindow
 		}
 		if (lHasReadOnly)
 		{
-			Library_XSharp.Functions.InformationBox(Language.GetLang("LANG_DELETE"), Language.GetLang("LANG_MIDAFEN_ERROR_DELETE_FILE_NO_RIGHTS"), (Window)oProject.ShellWindow);
+			Library_XSharp.Functions.InformationBox(Language.GetLang("LANG_DELETE"), Language.GetLang("LANG_MIDAFEN_ERROR_DELETE_FILE_NO_RIGHTS"), oProject.ShellWindow);
 			return;
 		}
 		base.Delete();
@@ -597,7 +597,7 @@ public class FileRecordListWindow : DBRecordListWindow
 	{
 		// If the "file-service-url2" preference is empty, neither the read-only state nor drag and
 		// drop is changed.
-		if (Functions.Empty(UserPreferenceServiceExtensions.GetPreferenceValue((IUserPreferenceService)this.oProject.AppData, "file-service-url2")))
+		if (Functions.Empty(UserPreferenceServiceExtensions.GetPreferenceValue(this.oProject.AppData, "file-service-url2")))
 		{
 			return;
 		}

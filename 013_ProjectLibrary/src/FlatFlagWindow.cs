@@ -127,12 +127,12 @@ public class FlatFlagWindow : VO.ChildAppWindow
 		// range collapses to 0..0.
 		if (nHeight < CanvasOf(this).Height)
 		{
-			((VO.ScrollBar)oSB).Range = new __Usual(new VO.Range(0, 0));
+			oSB.Range = new __Usual(new VO.Range(0, 0));
 			lActiveScrollbar = false;
 		}
 		else
 		{
-			((VO.ScrollBar)oSB).Range = new __Usual(new VO.Range(0, nHeight - CanvasOf(this).Height));
+			oSB.Range = new __Usual(new VO.Range(0, nHeight - CanvasOf(this).Height));
 			lActiveScrollbar = true;
 		}
 
@@ -193,13 +193,13 @@ public class FlatFlagWindow : VO.ChildAppWindow
 			lnY = SizeOf(this).Height - 100;
 		}
 
-		((VO.Window)oPicWin).Size = new __Usual(new VO.Dimension(lnWidth, 500));
+		oPicWin.Size = new __Usual(new VO.Dimension(lnWidth, 500));
 		oPicWin.DrawButtonsVertically = false;
 		oPicWin.HeadingText = Language.GetLang("LANG_PICTURES");
-		((VO.Window)oPicWin).Background = GrayBrush();
+		oPicWin.Background = GrayBrush();
 
 		oPicWin.DrawControls();
-		((VO.Window)oPicWin).Origin = new __Usual(new VO.Point(lnX, lnY - 10 - SizeOf(oPicWin).Height));
+		oPicWin.Origin = new __Usual(new VO.Point(lnX, lnY - 10 - SizeOf(oPicWin).Height));
 		nHeight += (10 + SizeOf(oPicWin).Height);
 		RT.AAdd(aSubWindows, new __Usual(oPicWin));
 		// Position is 1-based and equals the panel's index in aSubWindows after the append.
@@ -235,9 +235,9 @@ public class FlatFlagWindow : VO.ChildAppWindow
 		__Usual nSelectSubWinIndex = (args != null && args.Length >= 1) ? args[0] : __Usual._NIL;
 		GroupElementCacheSelectorDialog oExpandGroupSelectWin;
 		oExpandGroupSelectWin = new GroupElementCacheSelectorDialog(new __Usual(this), this.aSubWindows, nSelectSubWinIndex);
-		((VO.Window)oExpandGroupSelectWin).Show(3);
+		oExpandGroupSelectWin.Show(3);
 		// Result 1 is taken as confirmation; any other result leaves the panels unchanged.
-		if (((VO.DialogWindow)oExpandGroupSelectWin).Result == 1)
+		if (oExpandGroupSelectWin.Result == 1)
 		{
 			__Array oGEC;
 			oGEC = oExpandGroupSelectWin.GroupElementCaches;
@@ -348,15 +348,15 @@ public class FlatFlagWindow : VO.ChildAppWindow
 		{
 			oHeader = new HeadingSubWindow(new __Usual(this), "IDD_DEFDLG", false);
 			oHeader.DrawControls();
-			((VO.Window)oHeader).Background = GrayBrush();
-			((VO.Window)oHeader).Size = new __Usual(new VO.Dimension(CanvasOf(this).Width - 20, oHeader.DrawSize.Height));
-			((VO.Window)oHeader).Show();
+			oHeader.Background = GrayBrush();
+			oHeader.Size = new __Usual(new VO.Dimension(CanvasOf(this).Width - 20, oHeader.DrawSize.Height));
+			oHeader.Show();
 			nY -= (SizeOf(oHeader).Height + 10);
 			nHeight += (SizeOf(oHeader).Height + 10);
-			((VO.Window)oHeader).Origin = new __Usual(new VO.Point(10, nY));
-			((VO.Window)oHeader).ContextMenu = new __Usual(new ContextMenu(aSubWinContextMenuAIDS, new __Usual(oProject), 2, 3));
-			RT.Send(((VO.Window)oHeader).ContextMenu, "AddItem", Language.GetLang("LANG_EXPORT_TO_WORD"), symExportAll2Word, 3, true);
-			RT.Send(((VO.Window)oHeader).ContextMenu, "AddItem", Language.GetLang("LANG_EXPORT_TO_EXCEL"), symExportAll2Excel, 3, true);
+			oHeader.Origin = new __Usual(new VO.Point(10, nY));
+			oHeader.ContextMenu = new __Usual(new ContextMenu(aSubWinContextMenuAIDS, new __Usual(oProject), 2, 3));
+			RT.Send(oHeader.ContextMenu, "AddItem", Language.GetLang("LANG_EXPORT_TO_WORD"), symExportAll2Word, 3, true);
+			RT.Send(oHeader.ContextMenu, "AddItem", Language.GetLang("LANG_EXPORT_TO_EXCEL"), symExportAll2Excel, 3, true);
 			RT.AAdd(aSubWindows, new __Usual(oHeader));
 		}
 		// One FlatFlagSubWindow is created per flag cache, in cache order; Position is its 1-based
@@ -385,11 +385,11 @@ public class FlatFlagWindow : VO.ChildAppWindow
 			}
 			oSubFlag.ExpandTextGUIElementeHeight = oProperties.lExpandTextGUIElementeHeight;
 
-			((VO.Window)oSubFlag).Background = GrayBrush();
+			oSubFlag.Background = GrayBrush();
 
 			oSubFlag.DrawControls();
-			((VO.Window)oSubFlag).Size = new __Usual(new VO.Dimension(CanvasOf(this).Width - 20, oSubFlag.DrawSize.Height));
-			((VO.Window)oSubFlag).Show();
+			oSubFlag.Size = new __Usual(new VO.Dimension(CanvasOf(this).Width - 20, oSubFlag.DrawSize.Height));
+			oSubFlag.Show();
 
 			// Panels that draw no rows take up no vertical space, so the next panel moves into
 			// their place.
@@ -399,7 +399,7 @@ public class FlatFlagWindow : VO.ChildAppWindow
 				nHeight += (SizeOf(oSubFlag).Height + 10);
 			}
 
-			((VO.Window)oSubFlag).Origin = new __Usual(new VO.Point(10, nY));
+			oSubFlag.Origin = new __Usual(new VO.Point(10, nY));
 			// If the window refuses the requested origin, the coordinate limit has been reached;
 			// that panel's height is taken back out of nHeight, the panel is hidden, and no
 			// further caches are drawn.
@@ -407,33 +407,33 @@ public class FlatFlagWindow : VO.ChildAppWindow
 			{
 				Library_XSharp.Functions.ErrorMsgBox("Error drawing controls", "The maximum height of window is reached. Not all controls shown.", this);
 				nHeight -= (SizeOf(oSubFlag).Height + 10);
-				((VO.Window)oSubFlag).Hide();
+				oSubFlag.Hide();
 				break;
 			}
 
 			// Any context menu already on the panel is destroyed before being replaced, so its
 			// menu handle is not left behind.
-			if (IsObjectSet(((VO.Window)oSubFlag).ContextMenu))
+			if (IsObjectSet(oSubFlag.ContextMenu))
 			{
-				RT.Send(((VO.Window)oSubFlag).ContextMenu, "Destroy");
-				((VO.Window)oSubFlag).ContextMenu = new __Usual(null);
+				RT.Send(oSubFlag.ContextMenu, "Destroy");
+				oSubFlag.ContextMenu = new __Usual(null);
 			}
 
-			((VO.Window)oSubFlag).ContextMenu = new __Usual(new ContextMenu(aSubWinContextMenuAIDS, new __Usual(oProject), 2, 3));
+			oSubFlag.ContextMenu = new __Usual(new ContextMenu(aSubWinContextMenuAIDS, new __Usual(oProject), 2, 3));
 
 			// A separator is appended only when the base menu already has more than one item.
 			if (RT.ALen(aSubWinContextMenuAIDS) > 1)
 			{
-				RT.Send(RT.IVarGet(__Usual.ToObject(((VO.Window)oSubFlag).ContextMenu), "Menu"), "AppendItem", -1);
+				RT.Send(RT.IVarGet(__Usual.ToObject(oSubFlag.ContextMenu), "Menu"), "AppendItem", -1);
 			}
 
-			RT.Send(((VO.Window)oSubFlag).ContextMenu, "AddItem", Language.GetLang("LANG_EXPORT_TO_WORD"), symExportAll2Word, 3, true);
-			RT.Send(((VO.Window)oSubFlag).ContextMenu, "AddItem", Language.GetLang("LANG_EXPORT_TO_EXCEL"), symExportAll2Excel, 3, true);
+			RT.Send(oSubFlag.ContextMenu, "AddItem", Language.GetLang("LANG_EXPORT_TO_WORD"), symExportAll2Word, 3, true);
+			RT.Send(oSubFlag.ContextMenu, "AddItem", Language.GetLang("LANG_EXPORT_TO_EXCEL"), symExportAll2Excel, 3, true);
 
 			RT.AAdd(aSubWindows, new __Usual(oSubFlag));
 		}
 
-		((VO.ScrollBar)oSB).ThumbPosition = 0;
+		oSB.ThumbPosition = 0;
 		this.__UpdateScrollbar();
 
 		if (lIsReadOnly)
@@ -485,7 +485,7 @@ public class FlatFlagWindow : VO.ChildAppWindow
 		if (nAdjust != 0)
 		{
 			Win32.ScrollWindow(this.Handle(), 0, nAdjust, null, null);
-			((VO.ScrollBar)oSB).ThumbPosition += -nAdjust;
+			oSB.ThumbPosition += -nAdjust;
 		}
 	}
 
@@ -494,7 +494,7 @@ public class FlatFlagWindow : VO.ChildAppWindow
 		ExcelWriter oWriter;
 
 		oWriter = new ExcelWriter();
-		if (!((OfficeWriter)oWriter).Start())
+		if (!oWriter.Start())
 		{
 			return false;
 		}
@@ -504,7 +504,7 @@ public class FlatFlagWindow : VO.ChildAppWindow
 			return false;
 		}
 
-		((OfficeWriter)oWriter).Show();
+		oWriter.Show();
 		return true;
 	}
 
@@ -535,7 +535,7 @@ public class FlatFlagWindow : VO.ChildAppWindow
 		WordWriter oWriter;
 
 		oWriter = new WordWriter();
-		if (!((OfficeWriter)oWriter).Start())
+		if (!oWriter.Start())
 		{
 			return false;
 		}
@@ -545,7 +545,7 @@ public class FlatFlagWindow : VO.ChildAppWindow
 			return false;
 		}
 
-		((OfficeWriter)oWriter).Show();
+		oWriter.Show();
 		return true;
 	}
 
@@ -753,7 +753,7 @@ public class FlatFlagWindow : VO.ChildAppWindow
 			for (i = 1; i <= nMax; i++)
 			{
 				TabDialogPage oSubWin = (TabDialogPage)__Usual.ToObject(aSubWindows[(int)i - 1]);
-				((VO.Window)oSubWin).Size = new __Usual(new VO.Dimension(RT.IVarGet(__Usual.ToObject(oRE), "Width") - 20, SizeOf(oSubWin).Height));
+				oSubWin.Size = new __Usual(new VO.Dimension(RT.IVarGet(__Usual.ToObject(oRE), "Width") - 20, SizeOf(oSubWin).Height));
 			}
 		}
 
@@ -784,7 +784,7 @@ public class FlatFlagWindow : VO.ChildAppWindow
 			// A positive nNewHeight means the panel shrank; every panel from this index down is
 			// moved up by that amount, and nHeight is reduced by the same amount.
 			nNewHeight = SizeOf(oSubWin).Height - oDrawSize.Height;
-			((VO.Window)oSubWin).Size = new __Usual(new VO.Dimension(SizeOf(oSubWin).Width, oDrawSize.Height));
+			oSubWin.Size = new __Usual(new VO.Dimension(SizeOf(oSubWin).Width, oDrawSize.Height));
 		}
 		else
 		{
@@ -796,7 +796,7 @@ public class FlatFlagWindow : VO.ChildAppWindow
 		{
 			oSubWin = (TabDialogPage)__Usual.ToObject(aSubWindows[(int)nI - 1]);
 
-			((VO.Window)oSubWin).Origin = new __Usual(new VO.Point(OriginOf(oSubWin).X, OriginOf(oSubWin).Y + nNewHeight));
+			oSubWin.Origin = new __Usual(new VO.Point(OriginOf(oSubWin).X, OriginOf(oSubWin).Y + nNewHeight));
 		}
 
 		// repaint: first repaint all subwindows of index nResizeChildIndex and repaint only invalid rectangle below the visible ones for all other subwindows 
@@ -808,11 +808,11 @@ public class FlatFlagWindow : VO.ChildAppWindow
 			// these gets a partial repaint, and the rest are skipped.
 			if (OriginOf(oSubWin).Y > 0)
 			{
-				((VO.Window)oSubWin).RePaint();
+				oSubWin.RePaint();
 			}
 			else
 			{
-				((VO.Window)oSubWin).RepaintBoundingBox(new __Usual(new VO.BoundingBox(new __Usual(new VO.Point()), new __Usual(new VO.Point(CanvasOf(oSubWin).Right, CanvasOf(oSubWin).Top)))));
+				oSubWin.RepaintBoundingBox(new __Usual(new VO.BoundingBox(new __Usual(new VO.Point()), new __Usual(new VO.Point(CanvasOf(oSubWin).Right, CanvasOf(oSubWin).Top)))));
 				break;
 			}
 		}

@@ -42,7 +42,7 @@ public class GUIElementDateTimePicker : GUIElement
 			// The message result is zero when the picker holds a valid date; a nonzero result
 			// means no date is set, and then the text of SelectedDate is not trusted on its own.
 			bool lValid = (VOWin32APILibrary.Functions.SendMessage(this.oCon.Handle(), 4097U, 0U, (int)ptr) == 0);
-			cCurrentValue = XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.DToS((XSharp.__Date)((DateTimePicker)myDateTimePicker).SelectedDate));
+			cCurrentValue = XSharp.Core.Functions.AllTrim(XSharp.RT.Functions.DToS((XSharp.__Date)myDateTimePicker.SelectedDate));
 			// Without a valid date, the field counts as changed only if it had a stored value
 			// before, so an empty field that stays empty is never reported.
 			bool result = (this.cOrgValue != cCurrentValue && lValid) || (!lValid && !XSharp.RT.Functions.Empty(this.cOrgValue)) || this.lDeleted || this.lForceChanged;
@@ -56,7 +56,7 @@ public class GUIElementDateTimePicker : GUIElement
 	{
 		get
 		{
-			return ((DateTimePicker)((MyDateTimePicker)this.oCon)).SelectedDate;
+			return ((MyDateTimePicker)this.oCon).SelectedDate;
 		}
 		set
 		{
@@ -91,35 +91,35 @@ public class GUIElementDateTimePicker : GUIElement
 	public override void Clear(params XSharp.__Usual[] args)
 	{
 		MyDateTimePicker myDateTimePicker = (MyDateTimePicker)this.oCon;
-		((DateTimePicker)myDateTimePicker).SelectedDate = XSharp.RT.Functions.Today();
-		((DateTimePicker)myDateTimePicker).SelectedDate = XSharp.__Date.NullDate();
+		myDateTimePicker.SelectedDate = XSharp.RT.Functions.Today();
+		myDateTimePicker.SelectedDate = XSharp.__Date.NullDate();
 		this.ResetDefaultValues();
 	}
 	public override void Disable(params XSharp.__Usual[] args)
 	{
-		((DateTimePicker)((MyDateTimePicker)this.oCon)).SelectedDate = XSharp.__Date.NullDate();
+		((MyDateTimePicker)this.oCon).SelectedDate = XSharp.__Date.NullDate();
 		this.oCon.Disable();
 		this.lEnabled = false;
 	}
 	public override void Draw(Window oOwner, Point oPoint)
 	{
 		MyDateTimePicker myDateTimePicker = new MyDateTimePicker(oOwner, -1, new Point(oPoint.X, oPoint.Y - 20), this.oSize, 1073807366);
-		((DateTimePicker)myDateTimePicker).Format = this.cFormat;
+		myDateTimePicker.Format = this.cFormat;
 		// The rollback only shifts a date that is already set; a picker with no date is left
 		// empty.
-		if (this.nRollbackDays != 0 && !XSharp.RT.Functions.Empty(((DateTimePicker)myDateTimePicker).SelectedDate))
+		if (this.nRollbackDays != 0 && !XSharp.RT.Functions.Empty(myDateTimePicker.SelectedDate))
 		{
-			((DateTimePicker)myDateTimePicker).SelectedDate = ((DateTimePicker)myDateTimePicker).SelectedDate - (XSharp.__Usual)this.nRollbackDays;
+			myDateTimePicker.SelectedDate = myDateTimePicker.SelectedDate - (XSharp.__Usual)this.nRollbackDays;
 		}
 		this.oCon = myDateTimePicker;
 		this.oCon.ToolTipText = this.cToolTipText;
 		this.oCon.Show();
-		((DateTimePicker)myDateTimePicker).SelectedDate = XSharp.__Date.NullDate();
+		myDateTimePicker.SelectedDate = XSharp.__Date.NullDate();
 		this.PostDraw();
 	}
 	public override void Load(DynamicFieldData oFD)
 	{
-		((DateTimePicker)((MyDateTimePicker)this.oCon)).SelectedDate = oFD.Value;
+		((MyDateTimePicker)this.oCon).SelectedDate = oFD.Value;
 		this.PostLoad(oFD);
 	}
 }

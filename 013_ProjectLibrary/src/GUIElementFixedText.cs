@@ -140,9 +140,9 @@ public class GUIElementFixedText : GUIElementAbstractText
 		// The control is placed above the given point, so oPoint marks the bottom edge of the
 		// text.
 		_DisableEnableFixedText disableEnableFixedText = new _DisableEnableFixedText(oOwner, -1, new Point(oPoint.X, oPoint.Y - this.oSize.Height), this.oSize, Library_XSharp.Functions.EscapeAmpersand(this.cText));
-		((TextControl)disableEnableFixedText).Font(oOwner.Font);
-		((Control)disableEnableFixedText).ToolTipText = this.cToolTipText;
-		((Control)disableEnableFixedText).SetStyle(256, true);
+		disableEnableFixedText.Font(oOwner.Font);
+		disableEnableFixedText.ToolTipText = this.cToolTipText;
+		disableEnableFixedText.SetStyle(256, true);
 		if (this.CropToFixedWidth)
 		{
 			disableEnableFixedText.SetDrawStyle(98336, true);
@@ -166,7 +166,7 @@ public class GUIElementFixedText : GUIElementAbstractText
 			{
 				font.Underline = (XSharp.__Usual)true;
 			}
-			((TextControl)disableEnableFixedText).Font((XSharp.__Usual)font);
+			disableEnableFixedText.Font((XSharp.__Usual)font);
 		}
 		this.oCon = disableEnableFixedText;
 		this.oCon.Background = oOwner.Background;

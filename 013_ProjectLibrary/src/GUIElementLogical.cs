@@ -243,9 +243,9 @@ public class GUIElementLogical : GUIElement
 		{
 			oSpesialFont = new Font(15);
 			oSpesialFont.Underline = (XSharp.__Usual)true;
-			((TextControl)checkBox).Font(oSpesialFont);
+			checkBox.Font(oSpesialFont);
 		}
-		((Control)checkBox).ToolTipText = this.cToolTipText;
+		checkBox.ToolTipText = this.cToolTipText;
 		this.oCon = checkBox;
 		this.oCon.Show();
 		this.PostDraw();

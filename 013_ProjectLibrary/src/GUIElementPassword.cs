@@ -12,7 +12,7 @@ public class GUIElementPassword : GUIElementText
 	public override void Draw(Window oOwner, Point oPoint)
 	{
 		this.oCon = new VO.SingleLineEdit(oOwner, -1, new Point(oPoint.X, oPoint.Y - this.oSize.Height), this.oSize, 65696);
-		((Control)this.oCon).SetStyle(8388608, false);
+		this.oCon.SetStyle(8388608, false);
 		this.oCon.ToolTipText = this.cToolTipText;
 		this.oCon.Show();
 		this.PostDraw();

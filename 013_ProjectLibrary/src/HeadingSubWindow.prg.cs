@@ -64,7 +64,7 @@ public class HeadingSubWindow : TabDialogPage
 		}
 		else if (IsInstanceOfUsual(oItem, "roomleveltopitem"))
 		{
-			cText = ((DBRecord)oItem).Name;
+			cText = oItem.Name;
 		}
 
 		oHeading.TextValue = Language.GetLang("LANG_FUNCTION_PROGRAM") + "\r\n" + cText;

@@ -95,14 +95,14 @@ public class LevelItemTreeWinWithDragAndDrop : LevelItemTreeWindow
          // The range runs from 0 to the record count, so position j shows j of n; with 4 records
          // the bar moves 1, 2, 3, 4.
          oDlg.Range = new VO.Range(0, i);
-         ((Window)oDlg).Caption = Languages.Language.GetLang("LANG_MOVING");
-         ((Window)oDlg).Show(3);
+         oDlg.Caption = Languages.Language.GetLang("LANG_MOVING");
+         oDlg.Show(3);
 
          for (j = 1; j <= i; j++)
          {
              oDBChild = (DBRecord)__Usual.ToObject(aObjects[j - 1]);
              oDlg.Position = j;
-             ((ProgressDialog)oDlg).AppendProgress(oDBChild.Name);
+             oDlg.AppendProgress(oDBChild.Name);
              // The first failed move stops the loop, so records before it stay moved and later
              // ones are not tried.
              if (! oToLevelItem.MoveTo(oDBChild))
@@ -112,7 +112,7 @@ public class LevelItemTreeWinWithDragAndDrop : LevelItemTreeWindow
              }
          }
 
-         ((DialogWindow)oDlg).EndDialog(1);
+         oDlg.EndDialog(1);
       }
 
       return nOk;

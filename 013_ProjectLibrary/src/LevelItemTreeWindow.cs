@@ -136,11 +136,11 @@ public class LevelItemTreeWindow : TreeWindow
 			// Let the calling code decide which project number to use - for example to get subitems from projects
 			if (!RT.Empty((object)oFactory.Project))
 			{
-				ex[0] = ((Torvoza.Galtenix.Classes.ProjectBase)oFactory.Project).Number;
+				ex[0] = oFactory.Project.Number;
 			}
 			else
 			{
-				ex[0] = ((Torvoza.Galtenix.Classes.ProjectBase)oProject).Number;
+				ex[0] = oProject.Number;
 			}
 		}
 
@@ -167,25 +167,25 @@ public class LevelItemTreeWindow : TreeWindow
 
 		// A failed query stops the build for this factory; BuildTreeView then shows an error and
 		// skips the remaining factories.
-		if (!((QueryLegacyResult)oQuery).Success)
+		if (!oQuery.Success)
 		{
-			((QueryLegacyResult)oQuery).Close();
+			oQuery.Close();
 			return false;
 		}
 
 		// Rows with a StrId already seen are skipped, so the first row for each id wins and
 		// duplicate ids never reach the tree.
 		Dictionary<string, LevelItem> dic = new Dictionary<string, LevelItem>();
-		while (!((QueryLegacyResult)oQuery).EOF)
+		while (!oQuery.EOF)
 		{
 			oLevelItem = oFactory.Create(oQuery, oProject);
 			if (!dic.ContainsKey(oLevelItem.StrId))
 			{
 				dic.Add(oLevelItem.StrId, oLevelItem);
 			}
-			((QueryLegacyResult)oQuery).Skip(1);
+			oQuery.Skip(1);
 		}
-		((QueryLegacyResult)oQuery).Close();
+		oQuery.Close();
 
 		IEnumerator e = dic.Values.GetEnumerator();
 		uint nPos;
@@ -298,7 +298,7 @@ public class LevelItemTreeWindow : TreeWindow
 			// items are wanted, the children of an unchecked item are still visited.
 			if (lOnlyCheced)
 			{
-				if (Library_XSharp.Functions.TreeView_ItemChecked(oTreeView, (__Symbol)oTVI.NameSym))
+				if (Library_XSharp.Functions.TreeView_ItemChecked(oTreeView, oTVI.NameSym))
 				{
 					RT.AAdd(aRes, oTVI.Value);
 				}
@@ -459,7 +459,7 @@ public class LevelItemTreeWindow : TreeWindow
 
 		oTreeView.Expand(RT.String2Symbol(oTopLevelItem.StrId));
 
-		((VO.Control)oTreeView).Show();
+		oTreeView.Show();
 	}
 
 	[XSharp.Internal.ClipperCallingConvention(new string[] { })]
@@ -534,7 +534,7 @@ public class LevelItemTreeWindow : TreeWindow
 			if (oLevelItem.Remove())
 			{
 				this._DeleteLevelItem(oTVI);
-				((VO.Control)oTreeView).SetFocus();
+				oTreeView.SetFocus();
 				oTreeView.SelectItem(oTVIParent.NameSym);
 			}
 		}
@@ -567,7 +567,7 @@ public class LevelItemTreeWindow : TreeWindow
 	public virtual __Array GetLevelItemsChecked(params __Usual[] args)
 	{
 		// IF NOT CHECKBOXES, THEN OPT OUT
-		if (!((VO.Control)oTreeView).HasStyle(TVS_CHECKBOXES))
+		if (!(oTreeView).HasStyle(TVS_CHECKBOXES))
 		{
 			return null;
 		}
@@ -584,7 +584,7 @@ public class LevelItemTreeWindow : TreeWindow
 		Torvoza.Galtenix.Classes.LevelItem oLevelItem = GetSelectedLevelItem();
 		if (!RT.Empty((object)oLevelItem))
 		{
-			return ((Torvoza.Galtenix.Classes.DBRecord)oLevelItem).ID;
+			return (oLevelItem).ID;
 		}
 		return 0;
 	}
@@ -602,7 +602,7 @@ public class LevelItemTreeWindow : TreeWindow
 	[XSharp.Internal.ClipperCallingConvention(new string[] { })]
 	public virtual void StartTreeEditMode(params __Usual[] args)
 	{
-		((VO.Control)this.oTreeView).SetStyle(TVS_EDITLABELS);
+		this.oTreeView.SetStyle(TVS_EDITLABELS);
 		lUseEditMode = true;
 	}
 
@@ -745,16 +745,16 @@ public class LevelItemTreeWindow : TreeWindow
 
 		// Back up the old name
 		oLevelItem = (Torvoza.Galtenix.Classes.LevelItem)__Usual.ToObject(oTVI.Value);
-		cName = ((Torvoza.Galtenix.Classes.DBRecord)oLevelItem).Name;
+		cName = oLevelItem.Name;
 		// Save the new Name
 		if (!RT.Empty(oEvt.EditText))
 		{
-			((Torvoza.Galtenix.Classes.DBRecord)oLevelItem).Name = oEvt.EditText.Trim();
+			oLevelItem.Name = oEvt.EditText.Trim();
 		}
 
 		// If the save fails, the old name is put back and the editor is opened again, so the user
 		// stays on the label until it is saved or changed.
-		if (((Torvoza.Galtenix.Classes.DBRecord)oLevelItem).Save())
+		if (oLevelItem.Save())
 		{
 			// Gets the content of the database
 			oTVI.TextValue = oLevelItem.Label;
@@ -763,7 +763,7 @@ public class LevelItemTreeWindow : TreeWindow
 		}
 		else
 		{
-			((Torvoza.Galtenix.Classes.DBRecord)oLevelItem).Name = cName;
+			oLevelItem.Name = cName;
 			this.EditInline();
 		}
 

@@ -48,7 +48,7 @@ public class LogFilterGroupWithSearch : LogFilterGroup
     /// </summary>
     public virtual void ClearAdvancedSearch(params __Usual[] aArgs)
     {
-        ((Control)oGESearch.ClearButton).Disable();
+        oGESearch.ClearButton.Disable();
         oGESearch.SetMethodResult("", "");
         oSearchRestriction = null;
     }
@@ -63,12 +63,12 @@ public class LogFilterGroupWithSearch : LogFilterGroup
         // search disables both buttons.
         if (lOnlyAddClearButton)
         {
-            ((Control)oGESearch.SelectButton).Disable();
+            oGESearch.SelectButton.Disable();
         }
         if (lFixedSearch)
         {
-            ((Control)oGESearch.SelectButton).Disable();
-            ((Control)oGESearch.ClearButton).Disable();
+            oGESearch.SelectButton.Disable();
+            oGESearch.ClearButton.Disable();
         }
 
         aElements = oDrawer.GUIElements;
@@ -96,7 +96,7 @@ public class LogFilterGroupWithSearch : LogFilterGroup
             // A fixed search must never become clearable.
             if (!lFixedSearch)
             {
-                ((Control)oGESearch.ClearButton).Enable();
+                oGESearch.ClearButton.Enable();
             }
         }
     }

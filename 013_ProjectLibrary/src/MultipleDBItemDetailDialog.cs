@@ -664,7 +664,7 @@ public abstract class MultipleDBItemDetailDialog : DBItemDetailWindow
                     // Save runs for every item even after one fails; the save call sits on the
                     // left of the && so it always executes, and bRetVal stays false once any
                     // save returned false.
-                    bRetVal = ((DBRecord)oThisDBItem).Save() && bRetVal;
+                    bRetVal = oThisDBItem.Save() && bRetVal;
                     if (lNotify)
                     {
                         RT.Send(this.Owner, h._notify, h._save, oThisDBItem);

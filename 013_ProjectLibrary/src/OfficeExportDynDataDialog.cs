@@ -77,7 +77,7 @@ public class OfficeExportDynDataDialog : DialogWindow
         DynamicGUIDrawer oOptionsDrawer = _CreateExportOptionDrawer(symExportMethod);
 
         // add caption to drawer
-        uint dwTabCount = (uint)((VO.TabControl)oTabControl).TabCount;
+        uint dwTabCount = (uint)oTabControl.TabCount;
         oOptionsDrawer.Add(new __Usual[] {
             new __Usual(new GUIElementFixedText(Language.GetLang("LANG_CHOOSE_TABS_TO_EXPORT"), __Usual._NIL, __Usual._NIL, true))
         });
@@ -88,7 +88,7 @@ public class OfficeExportDynDataDialog : DialogWindow
         for (uint dwTabIndex = 1; dwTabIndex <= dwTabCount; dwTabIndex++)
         {
             // exclude tabs that don't support export... always exclude picture-text and flowchart tabs
-            oTabPage = (Window)__Usual.ToObject(((VO.TabControl)oTabControl).GetTabPage(dwTabIndex));
+            oTabPage = (Window)__Usual.ToObject(oTabControl.GetTabPage(dwTabIndex));
             // Tabs are offered only if they implement the method named by the export symbol and
             // are not of the two excluded window classes.
             if (RT.IsInstanceOfUsual(new __Usual(oTabPage), (string)SymPictureAndDocumentsTabPage) ||
@@ -119,9 +119,9 @@ public class OfficeExportDynDataDialog : DialogWindow
             1, Language.GetLang("LANG_EXPORT_OPTIONS"),
             new __Usual(oOptionsDrawer)
         );
-        ((Window)oOptionsDialog).Show(3);
+        oOptionsDialog.Show(3);
         // Any result other than 1 means the user cancelled, so nothing is written.
-        if (((DialogWindow)oOptionsDialog).Result != 1)
+        if (oOptionsDialog.Result != 1)
             return;
 
         __Array aOptionsDialogValues = oOptionsDialog.Values;
@@ -134,7 +134,7 @@ public class OfficeExportDynDataDialog : DialogWindow
         {
             // The header and footer text is the user's full name followed by "constructor -
             // project name"; a COM failure here aborts the whole export before any tab is written.
-            oOfficeWriter.FillGeneratedInfo(oProject.User.FirstName + " " + oProject.User.LastName, ((ProjectBase)oProject).Constructor + " - " + ((ProjectBase)oProject).Name);
+            oOfficeWriter.FillGeneratedInfo(oProject.User.FirstName + " " + oProject.User.LastName, oProject.Constructor + " - " + oProject.Name);
         }
         catch (System.Runtime.InteropServices.COMException)
         {
@@ -157,7 +157,7 @@ public class OfficeExportDynDataDialog : DialogWindow
             // offset is 2, so tab 1 reads value index 2 (zero-based).
             if ((bool)aOptionsDialogValues[(int)(i + dwOptionsOffset) - 1])
             {
-                oTabPage = (Window)__Usual.ToObject(((VO.TabControl)oTabControl).GetTabPage(aExport[(int)i - 1]));
+                oTabPage = (Window)__Usual.ToObject(oTabControl.GetTabPage(aExport[(int)i - 1]));
 
                 // note that all export interfaces should be run after list items have been loaded into the data window... but only for those tab pages which have not been loaded yet!
                 // load up the item if possible
@@ -192,7 +192,7 @@ public class OfficeExportDynDataDialog : DialogWindow
                         oIE2X = (IExport2Excel)oTabPage;
                         // Once an export returns false, short-circuiting stops every later tab
                         // from exporting, but the document is still shown.
-                        lSuccess = lSuccess && oIE2X.DoExport2Excel((ExcelListWriter)(ExcelWriter)oOfficeWriter, 12);
+                        lSuccess = lSuccess && oIE2X.DoExport2Excel((ExcelWriter)oOfficeWriter, 12);
                     }
                 }
                 else if (symExportMethod == SymExport2Word)
@@ -200,7 +200,7 @@ public class OfficeExportDynDataDialog : DialogWindow
                     if (typeof(IExport2Word).IsAssignableFrom(oTabPage.GetType()))
                     {
                         oIE2W = (IExport2Word)oTabPage;
-                        lSuccess = lSuccess && oIE2W.DoExport2Word((WordListWriter)(WordWriter)oOfficeWriter, -4);
+                        lSuccess = lSuccess && oIE2W.DoExport2Word((WordWriter)oOfficeWriter, -4);
                     }
                 }
             }

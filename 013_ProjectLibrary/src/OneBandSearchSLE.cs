@@ -37,7 +37,7 @@ public class OneBandSearchSLE : SearchSingleLineEdit
 		// Does nothing if the stored owner has no Search method.
 		if(Functions.IsMethod(oOwnerWindow, "Search"))
 		{
-			Functions.Send(oOwnerWindow, "Search", ((VO.Control) this).TextValue);
+			Functions.Send(oOwnerWindow, "Search", this.TextValue);
 		}
 		// Returns 1 whether or not Search was called.
 		return 1;

@@ -41,7 +41,7 @@ public class PartialLevelItemTreeWindow : LevelItemTreeWindow
 
         // If the parent's first child is still the dummy, the real children are not loaded yet, so
         // this item is skipped here and added later by _BuildLazyLoadItems.
-        oChild = (TreeViewItem)oTreeView.GetFirstChildItem(String2Symbol(oLevelItem.ParentStrId));
+        oChild = oTreeView.GetFirstChildItem(String2Symbol(oLevelItem.ParentStrId));
         if (!Empty(oChild) && IsInstanceOfUsual(oChild.Value, h._dummylevelitem))
         {
             // line is replacing dummy-line. no need to re-add item.
@@ -71,7 +71,7 @@ public class PartialLevelItemTreeWindow : LevelItemTreeWindow
             return;
         }
         oParent = (LevelItem)oTVI.Value;
-        oChild = (TreeViewItem)oTreeView.GetFirstChildItem(oTVI.NameSym);
+        oChild = oTreeView.GetFirstChildItem(oTVI.NameSym);
         // Loading happens only while the dummy is the first child. Once it is gone, later
         // expansions build nothing, so each node loads only once.
         if (!Empty(oChild) && IsInstanceOfUsual(oChild.Value, h._dummylevelitem))

@@ -17,7 +17,7 @@ public class PurchaseTreeWindow : LevelItemTreeWindow
 	public PurchaseTreeWindow(object oOwner, Project oProject)
 		: base(oOwner, oProject)
 	{
-		((VO.Control)oTreeView).ContextMenu = new DynamicMenu(oProject, 4);
+		oTreeView.ContextMenu = new DynamicMenu(oProject, 4);
 	}
 
 	/// <summary>

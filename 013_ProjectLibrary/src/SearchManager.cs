@@ -63,9 +63,9 @@ public class SearchManager
 		}
 		
 		SQLQuery oRs = new SQLQuery(cQuery, aParams, false);
-		if(!((QueryLegacyResult) oRs).Success)
+		if(!oRs.Success)
 		{
-			((QueryLegacyResult) oRs).Close();
+			oRs.Close();
 			return null;
 		}
 		

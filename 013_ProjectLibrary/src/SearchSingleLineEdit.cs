@@ -47,7 +47,7 @@ public class SearchSingleLineEdit : rightSLE
 		// Owners without a Search method are skipped silently.
 		if(Functions.IsMethod(__Usual.ToObject(this.Owner), "Search"))
 		{
-			Functions.Send(this.Owner, "Search", ((VO.Control) this).TextValue);
+			Functions.Send(this.Owner, "Search", this.TextValue);
 		}
 		return 1;
 	}

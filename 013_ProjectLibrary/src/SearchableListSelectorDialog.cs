@@ -124,12 +124,12 @@ public class SearchableListSelectorDialog : ListSelectorDialog
 		
 		// Moves to the first match of the search text in the list; with no match the selection
 		// stays as it was.
-		VO.ListViewItem oLVI = (VO.ListViewItem) __Usual.ToObject(((VO.ListView) oListView).Seek(((VO.Control) oSearchSLE).TextValue, 0, __Usual._NIL, true, true));
+		VO.ListViewItem oLVI = (VO.ListViewItem) __Usual.ToObject(oListView.Seek(oSearchSLE.TextValue, 0, __Usual._NIL, true, true));
 		if(!Functions.Empty((object) oLVI))
 		{
 			oLVI.Selected = true;
 			oLVI.Focused = true;
-			((VO.ListView) oListView).SetItemAttributes(oLVI);
+			oListView.SetItemAttributes(oLVI);
 		}
 		
 		return __Usual._NIL;

@@ -22,7 +22,7 @@ public class SelectSupplierDialog : SearchableListSelectorDialog
 	/// </summary>
 	public SelectSupplierDialog(object oOwner, Project oProject) : base(oOwner, oProject)
 	{
-		((VO.Window) this).Caption = Language.GetLang("LANG_SUPPLIER");
+		this.Caption = Language.GetLang("LANG_SUPPLIER");
 		symIdCol = new __Symbol("SUPPLIER_ID");
 		aListViewColumFields = new __Array(new __Usual[] { "NAME", "SUPPLIER_ID" });
 		aListViewColumNames = new __Array(new __Usual[] { Language.GetLang("LANG_NAME"), "Id" });
@@ -33,11 +33,11 @@ public class SelectSupplierDialog : SearchableListSelectorDialog
 		
 		Supplier oSupplier = new Supplier(oProject);
 		SimpleSupplierDialog oSSD = new SimpleSupplierDialog(this.Owner, oProject, oSupplier, true);
-		((VO.Window) oSSD).Caption = Language.GetLang("LANG_NEW");
+		oSSD.Caption = Language.GetLang("LANG_NEW");
 		oSSD.Load(oSupplier, true);
-		((VO.Window) oSSD).Show(3);
+		oSSD.Show(3);
 		
-		if(((VO.DialogWindow) oSSD).Result == 1)
+		if(oSSD.Result == 1)
 		{
 			// The new supplier becomes the selection and the picker closes at once.
 			oNewItem = oSupplier;

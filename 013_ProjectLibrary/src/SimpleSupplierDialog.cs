@@ -42,12 +42,12 @@ public class SimpleSupplierDialog : DBItemDetailWindow
 		oDrawer.Add(Languages.Language.GetLang("LANG_HOMEPAGE"), new __Usual(oContainer.bind(new GUIElementText(new __Usual(new Dimension(250, 20))), new __Symbol("TextValue"), new __Symbol("HomePage"))));
 		oDrawer.Add(Languages.Language.GetLang("LANG_NOTE"), new __Usual(oContainer.bind(new GUIElementText(new __Usual(new Dimension(250, 60))), new __Symbol("TextValue"), new __Symbol("Note"))));
 		this.Size = new Dimension(420, 360);
-		BoundingBox oBB = (BoundingBox)__Usual.ToObject(this.Draw(new __Usual(oDrawer), new __Usual(new Point(nMargin, ((BoundingBox)this.CanvasArea).Top - nMargin)), 1, new __Usual(new __Array())));
+		BoundingBox oBB = (BoundingBox)__Usual.ToObject(this.Draw(new __Usual(oDrawer), new __Usual(new Point(nMargin, this.CanvasArea.Top - nMargin)), 1, new __Usual(new __Array())));
 		oFirstControl = oGEName.Control;
 		int nButtonY = oBB.Bottom - 30 - nMargin;
-		var oOKButton = new PushButton(this, 1, new Point(((BoundingBox)this.CanvasArea).Width - 190, nButtonY), new Dimension(80, 24), Languages.Language.GetLang("LANG_OK"));
+		var oOKButton = new PushButton(this, 1, new Point(this.CanvasArea.Width - 190, nButtonY), new Dimension(80, 24), Languages.Language.GetLang("LANG_OK"));
 		oOKButton.HyperLabel = new HyperLabel(new __Symbol("OK"), Languages.Language.GetLang("LANG_OK"));
-		var oCancelButton = new PushButton(this, 2, new Point(((BoundingBox)this.CanvasArea).Width - 100, nButtonY), new Dimension(80, 24), Languages.Language.GetLang("LANG_CANCEL"));
+		var oCancelButton = new PushButton(this, 2, new Point(this.CanvasArea.Width - 100, nButtonY), new Dimension(80, 24), Languages.Language.GetLang("LANG_CANCEL"));
 		oCancelButton.HyperLabel = new HyperLabel(new __Symbol("Cancel"), Languages.Language.GetLang("LANG_CANCEL"));
 	}
 

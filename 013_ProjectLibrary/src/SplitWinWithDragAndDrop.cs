@@ -135,7 +135,7 @@ public class SplitWinWithDragAndDrop : FixedSplitWindow
             oDragImageList.DragMove(IVarGet(__Usual.ToObject(oE), "Position"), this);
         }
 
-        var oWin = (Window)_GetWindowAtPosition((Point)__Usual.ToObject(IVarGet(__Usual.ToObject(oE), "Position")));
+        var oWin = _GetWindowAtPosition((Point)__Usual.ToObject(IVarGet(__Usual.ToObject(oE), "Position")));
         if (!Empty((object)oWin))
         {
             if (IsMethod(oWin, "DOMOUSEDRAG"))

@@ -34,9 +34,9 @@ public class SupplierAgreementsListWindow : ListWindow
 			return (false);
 		}
 
-		SQLQuery oRS = new SQLQuery("SELECT tender_no, t.name as tender_name, a.agreement_date as agreement_date, a.no as agreement_no, a.name as agreement_name FROM agreement a JOIN tender t USING (tender_id) WHERE a.supplier_id=?", new __Array(new __Usual[] {((DBRecord) oSupplier).ID}), false);
+		SQLQuery oRS = new SQLQuery("SELECT tender_no, t.name as tender_name, a.agreement_date as agreement_date, a.no as agreement_no, a.name as agreement_name FROM agreement a JOIN tender t USING (tender_id) WHERE a.supplier_id=?", new __Array(new __Usual[] {oSupplier.ID}), false);
 		this.FillListView(oRS);
-		((QueryLegacyResult) oRS).Close();
+		oRS.Close();
 		
 		return (true);
 	}

@@ -36,9 +36,9 @@ public class SupplierContactsListWindow : DBRecordListWindow
 		// even when the add is refused.
 		SupplierContact oSupplierContact = oSupplier.AddContact();
 		// Contacts need a supplier ID, so an unsaved supplier is refused.
-		if (((DBRecord) this.oSupplier).IsNew)
+		if (this.oSupplier.IsNew)
 		{
-			Library_XSharp.Functions.InformationBox(Language.GetLang("LANG_CONTACT"), Language.GetLang("LANG_SAVE_SUPPLIER_FIRST"), (VO.Window) this);
+			Library_XSharp.Functions.InformationBox(Language.GetLang("LANG_CONTACT"), Language.GetLang("LANG_SAVE_SUPPLIER_FIRST"), this);
 			return;
 		}
 		else

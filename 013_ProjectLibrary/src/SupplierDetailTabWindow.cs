@@ -27,14 +27,14 @@ public class SupplierDetailTabWindow : DbItemTabWindow
 	public SupplierDetailTabWindow(object oOwner, Project oProject) : base(oOwner, oProject)
 	{
 		oDetailWin = new SupplierDetailWindow(this, oProject);
-		((VO.TabControl) oTabControl).AppendTab(h._detail, Languages.Language.GetLang("LANG_DETAILS"), oDetailWin, 0);
-		((VO.TabControl) oTabControl).AppendTab(new __Symbol("SUPPLIERAGREEMENTSLISTWINDOW"), Languages.Language.GetLang("LANG_AGREEMENT"), new SupplierAgreementsListWindow(this, oProject), 0);
-		((VO.TabControl) oTabControl).AppendTab(new __Symbol("SUPPLIERTENDERGROUPLISTWINDOW"), Languages.Language.GetLang("LANG_TENDER_GROUP"), new SupplierTenderGroupListWindow(this, oProject), 0);
-		((VO.TabControl) oTabControl).AppendTab(new __Symbol("SUPPLIERTDBSYSTEMOCCURRENCESLISTWINDOW"), Languages.Language.GetLang("LANG_SYSTEMS"), new SupplierTdbSystemOccurrencesListWindow(this, oProject), 0);
-		((VO.TabControl) oTabControl).AppendTab(new __Symbol("SUPPLIERTDBCOMPONENTOCCURRENCESLISTWINDOW"), Languages.Language.GetLang("LANG_COMPONENTS"), new SupplierTdbComponentOccurrencesListWindow(this, oProject), 0);
-		((VO.TabControl) oTabControl).AppendTab(new __Symbol("SUPPLIERTDBSTANDARDCOMPONENTOCCURRENCESLISTWINDOW"), Languages.Language.GetLang("LANG_STANDARD_COMPONENTS"), new SupplierTdbStandardComponentOccurrencesListWindow(this, oProject), 0);
-		((VO.TabControl) oTabControl).AppendTab(new __Symbol("SUPPLIERCONTACTSLISTWINDOW"), Languages.Language.GetLang("LANG_CONTACT_PERSON"), new SupplierContactsListWindow(this, oProject), 0);
-		((VO.Control) oTabControl).Disable();
+		oTabControl.AppendTab(h._detail, Languages.Language.GetLang("LANG_DETAILS"), oDetailWin, 0);
+		oTabControl.AppendTab(new __Symbol("SUPPLIERAGREEMENTSLISTWINDOW"), Languages.Language.GetLang("LANG_AGREEMENT"), new SupplierAgreementsListWindow(this, oProject), 0);
+		oTabControl.AppendTab(new __Symbol("SUPPLIERTENDERGROUPLISTWINDOW"), Languages.Language.GetLang("LANG_TENDER_GROUP"), new SupplierTenderGroupListWindow(this, oProject), 0);
+		oTabControl.AppendTab(new __Symbol("SUPPLIERTDBSYSTEMOCCURRENCESLISTWINDOW"), Languages.Language.GetLang("LANG_SYSTEMS"), new SupplierTdbSystemOccurrencesListWindow(this, oProject), 0);
+		oTabControl.AppendTab(new __Symbol("SUPPLIERTDBCOMPONENTOCCURRENCESLISTWINDOW"), Languages.Language.GetLang("LANG_COMPONENTS"), new SupplierTdbComponentOccurrencesListWindow(this, oProject), 0);
+		oTabControl.AppendTab(new __Symbol("SUPPLIERTDBSTANDARDCOMPONENTOCCURRENCESLISTWINDOW"), Languages.Language.GetLang("LANG_STANDARD_COMPONENTS"), new SupplierTdbStandardComponentOccurrencesListWindow(this, oProject), 0);
+		oTabControl.AppendTab(new __Symbol("SUPPLIERCONTACTSLISTWINDOW"), Languages.Language.GetLang("LANG_CONTACT_PERSON"), new SupplierContactsListWindow(this, oProject), 0);
+		oTabControl.Disable();
 	}
 	
 	[ClipperCallingConvention(new string[] { "oItem", "lForceReload" })]
@@ -43,17 +43,17 @@ public class SupplierDetailTabWindow : DbItemTabWindow
 		Supplier oSupplier = (Supplier) __Usual.ToObject(oItem);
 		if (Functions.Empty((object) oSupplier))
 		{
-			((VO.Control) oTabControl).Disable();
+			oTabControl.Disable();
 			this.SetReadOnly(true);
-			((VO.Control) oHeading).TextValue = "";
+			oHeading.TextValue = "";
 			return false;
 		}
-		((VO.Control) oHeading).TextValue = ((DBRecord) oSupplier).Name;
+		oHeading.TextValue = oSupplier.Name;
 		// Edit rights are checked only when moving from the disabled state, so loading one
 		// supplier after another leaves the read-only state as it was.
-		if (Library_XSharp.Functions.Control_IsDisabled((VO.Control) oTabControl))
+		if (Library_XSharp.Functions.Control_IsDisabled(oTabControl))
 		{
-			((VO.Control) oTabControl).Enable();
+			oTabControl.Enable();
 			// Editing is allowed with TenderRights of 1 or less, or TdbRights of 2 or less.
 			if (((int) oProject.User.TenderRights <= 1) || ((int) oProject.User.TdbRights <= 2))
 			{
@@ -96,12 +96,12 @@ public class SupplierDetailTabWindow : DbItemTabWindow
 		var oCNE = (_p != null ? _p.Length : 0) > 0 ? _p[0] : __Usual._NIL;
 		// Unsaved supplier edits prompt for a save before the tab changes; if the answer is no,
 		// the edits stay unsaved.
-		if (Functions.IsInstanceOfUsual(((VO.TabControl) oTabControl).SelectedTabPage, "SupplierDetailWindow"))
+		if (Functions.IsInstanceOfUsual(oTabControl.SelectedTabPage, "SupplierDetailWindow"))
 		{
-			SupplierDetailWindow oSupplier = (SupplierDetailWindow) __Usual.ToObject(((VO.TabControl) oTabControl).SelectedTabPage);
+			SupplierDetailWindow oSupplier = (SupplierDetailWindow) __Usual.ToObject(oTabControl.SelectedTabPage);
 			if (oSupplier.HasChanged)
 			{
-				if (Library_XSharp.Functions.YesNoBox(Language.GetLang("LANG_SAVE"), Language.GetLang("LANG_CONFIRM_SAVE"), (VO.Window) this))
+				if (Library_XSharp.Functions.YesNoBox(Language.GetLang("LANG_SAVE"), Language.GetLang("LANG_CONFIRM_SAVE"), this))
 				{
 					oSupplier.Save();
 				}

@@ -132,7 +132,7 @@ public class TableEditorDialog : ResizableDialog
 	public virtual void RefreshListView(params __Usual[] a)
 	{
 		oListView.DeleteAll();
-		SQLQuery oQ = new SQLQuery("SELECT ctid::text AS row_ctid, " + this._FieldList(", ") + " FROM " + cTableName + cOrderField, (__Array)null, false);
+		SQLQuery oQ = new SQLQuery("SELECT ctid::text AS row_ctid, " + this._FieldList(", ") + " FROM " + cTableName + cOrderField, null, false);
 		while (oQ.Success && !oQ.EOF)
 		{
 			ListViewItem oLVI = new ListViewItem();

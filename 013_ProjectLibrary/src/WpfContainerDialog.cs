@@ -37,8 +37,8 @@ public abstract class WpfContainerDialog : DialogWindow
     {
         set
         {
-            ((VO.Control)value).OwnerAlignment = 10;
-            ((VO.Control)value).Show();
+            value.OwnerAlignment = 10;
+            value.Show();
         }
     }
 }

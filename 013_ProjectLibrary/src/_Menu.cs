@@ -146,7 +146,7 @@ public class _Menu : Menu
 			}
 			else
 			{
-				((VObject)oObj).Destroy();
+				oObj.Destroy();
 			}
 		}
 		//Default submenu?
@@ -208,7 +208,7 @@ public class _Menu : Menu
 
 	public virtual int AppendItemFor(__Symbol sMethod, string cName, EquipmentListType oListType, bool lEnable, int nPermission)
 	{
-		return AppendItemFor(sMethod, cName, oListType, lEnable, (Menu)null, nPermission);
+		return AppendItemFor(sMethod, cName, oListType, lEnable, null, nPermission);
 	}
 
 	public virtual int AppendItemFor(__Symbol sMethod, string cName, EquipmentListType oListType, bool lEnable, Menu oMenu, int nPermission)
@@ -326,7 +326,7 @@ public class _Menu : Menu
 				}
 				else
 				{
-					((VObject)oObj).Destroy();
+					oObj.Destroy();
 				}
 			}
 			//Method created

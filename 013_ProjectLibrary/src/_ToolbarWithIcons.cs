@@ -31,7 +31,7 @@ public class _ToolbarWithIcons : _DropDownToolBar
         Torvoza.Galtenix.Classes.Action oAction = oProject.Action(nAID - 1024);
         if (oAction == null)
             return 0;
-        return AppendItemParams((__Symbol)oAction.HyperLabel.NameSym, RT.AsString(oAction.HyperLabel.HelpContext), oAction.TipText, oIconResourceId, oAction.Permission, oAction.PermissionGroup, nAID, oRegisterWithMenu);
+        return AppendItemParams(oAction.HyperLabel.NameSym, RT.AsString(oAction.HyperLabel.HelpContext), oAction.TipText, oIconResourceId, oAction.Permission, oAction.PermissionGroup, nAID, oRegisterWithMenu);
     }
     public virtual int
         AppendItemAID(int nAID, string cCustomText, ResourceID oIconResourceId, _Menu oRegisterWithMenu)
@@ -39,7 +39,7 @@ public class _ToolbarWithIcons : _DropDownToolBar
         Torvoza.Galtenix.Classes.Action oAction = oProject.Action(nAID - 1024);
         if (oAction == null)
             return 0;
-        return AppendItemParams((__Symbol)oAction.HyperLabel.NameSym, cCustomText, oAction.TipText, oIconResourceId, oAction.Permission, oAction.PermissionGroup, nAID, oRegisterWithMenu);
+        return AppendItemParams(oAction.HyperLabel.NameSym, cCustomText, oAction.TipText, oIconResourceId, oAction.Permission, oAction.PermissionGroup, nAID, oRegisterWithMenu);
     }
 
 

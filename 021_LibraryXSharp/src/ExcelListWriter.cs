@@ -129,7 +129,7 @@ public class ExcelListWriter : OfficeWriter
 		string cExport = "";
 		// Formatted in the wrapper's user culture, with " - name" appended only when a name is
 		// given.
-		cExport = DateTime.Now.ToString("f", (IFormatProvider)oEW.UserCulture) + (XSharp.RT.Functions.Empty(cName) ? "" : " - " + cName);
+		cExport = DateTime.Now.ToString("f", oEW.UserCulture) + (XSharp.RT.Functions.Empty(cName) ? "" : " - " + cName);
 
 		// Leaves one blank row after the data, then writes two stamp lines; the cursor then moves
 		// by 3 to sit on the last of them.

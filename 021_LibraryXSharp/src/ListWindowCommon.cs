@@ -107,7 +107,7 @@ public abstract class ListWindowCommon : FixedSplitWindow, IExport2Excel, IExpor
         set
         {
             bool lMultiple = value;
-            ((VO.Control)oListView).SetStyle(4, !lMultiple);    // LVS_SINGLESEL
+            oListView.SetStyle(4, !lMultiple);    // LVS_SINGLESEL
         }
     }
 
@@ -288,7 +288,7 @@ public abstract class ListWindowCommon : FixedSplitWindow, IExport2Excel, IExpor
                     oListView.SelectItem(nIndex, true);
                 }
             }
-            ((VO.Control)oListView).SetFocus();
+            oListView.SetFocus();
         }
     }
 
@@ -320,10 +320,10 @@ public abstract class ListWindowCommon : FixedSplitWindow, IExport2Excel, IExpor
                 RtFunctions.Send(oWin, "DeleteNextPrevWindowReference", this);    // make sure our window is not forgotten in history
             }
 
-            if (__Usual.ToObject(((VO.Control)oListView).ContextMenu) != null)
+            if (__Usual.ToObject(oListView.ContextMenu) != null)
             {
-                RtFunctions.Send(((VO.Control)oListView).ContextMenu, "Destroy");
-                ((VO.Control)oListView).ContextMenu = new __Usual(null);
+                RtFunctions.Send(oListView.ContextMenu, "Destroy");
+                oListView.ContextMenu = new __Usual(null);
             }
         }
         catch
@@ -347,7 +347,7 @@ public abstract class ListWindowCommon : FixedSplitWindow, IExport2Excel, IExpor
         oSubMenu.AppendItem(1241, new HyperLabel(new __Symbol("SELECTALL"), Language.GetLang("LANG_SELECT_ALL"), __Usual._NIL, Language.GetLang("LANG_SELECT_ALL")));
         oSubMenu.AppendItem(1242, new HyperLabel(new __Symbol("DESELECTALL"), Language.GetLang("LANG_DESELECT_ALL"), __Usual._NIL, Language.GetLang("LANG_DESELECT_ALL")));
         oContextMenu.AppendItem(oSubMenu, "");
-        ((VO.Control)oListView).ContextMenu = oContextMenu;
+        oListView.ContextMenu = oContextMenu;
     }
 
 
@@ -362,7 +362,7 @@ public abstract class ListWindowCommon : FixedSplitWindow, IExport2Excel, IExpor
         __Usual oEvent = (_args == null || _args.Length < 1) ? __Usual._NIL : _args[0];
         if ((bool)RtFunctions.IVarGet(__Usual.ToObject(oEvent), "GotFocus") && !RtFunctions.Empty(oListView) && oListView.ItemCount > 0)
         {
-            ((VO.Control)oListView).SetFocus();
+            oListView.SetFocus();
         }
 
         return base.FocusChange(oEvent);
@@ -413,7 +413,7 @@ public abstract class ListWindowCommon : FixedSplitWindow, IExport2Excel, IExpor
             return new __Array();
         }
         // The column's name symbol is the key under which each item stores its object.
-        objectSym = (__Symbol)colIndex.NameSym;
+        objectSym = colIndex.NameSym;
 
         if (lNext)
         {
@@ -504,13 +504,13 @@ public abstract class ListWindowCommon : FixedSplitWindow, IExport2Excel, IExpor
     public virtual void IconView(params __Usual[] _args)
     {
         oListView.ViewAs(new __Symbol("ICONVIEW"));
-        if (!RtFunctions.Empty(((VO.Control)oListView).ContextMenu))
+        if (!RtFunctions.Empty(oListView.ContextMenu))
         {
-            RtFunctions.Send(((VO.Control)oListView).ContextMenu, "CheckItem", 1106);
-            RtFunctions.Send(((VO.Control)oListView).ContextMenu, "UncheckItem", 1107);
-            RtFunctions.Send(((VO.Control)oListView).ContextMenu, "UncheckItem", 1252);
-            RtFunctions.Send(((VO.Control)oListView).ContextMenu, "UncheckItem", 1108);
-            RtFunctions.Send(((VO.Control)oListView).ContextMenu, "UncheckItem", 1109);
+            RtFunctions.Send(oListView.ContextMenu, "CheckItem", 1106);
+            RtFunctions.Send(oListView.ContextMenu, "UncheckItem", 1107);
+            RtFunctions.Send(oListView.ContextMenu, "UncheckItem", 1252);
+            RtFunctions.Send(oListView.ContextMenu, "UncheckItem", 1108);
+            RtFunctions.Send(oListView.ContextMenu, "UncheckItem", 1109);
         }
         if (!RtFunctions.Empty(ToolBar))
         {
@@ -728,13 +728,13 @@ public abstract class ListWindowCommon : FixedSplitWindow, IExport2Excel, IExpor
         // NOTE: since data in items are objects
 
         ListView.ViewAs(new __Symbol("REPORTVIEW"));
-        if (!RtFunctions.Empty(((VO.Control)oListView).ContextMenu))
+        if (!RtFunctions.Empty(oListView.ContextMenu))
         {
-            RtFunctions.Send(((VO.Control)oListView).ContextMenu, "UncheckItem", 1106);
-            RtFunctions.Send(((VO.Control)oListView).ContextMenu, "CheckItem", 1107);
-            RtFunctions.Send(((VO.Control)oListView).ContextMenu, "UncheckItem", 1252);
-            RtFunctions.Send(((VO.Control)oListView).ContextMenu, "UncheckItem", 1108);
-            RtFunctions.Send(((VO.Control)oListView).ContextMenu, "UncheckItem", 1109);
+            RtFunctions.Send(oListView.ContextMenu, "UncheckItem", 1106);
+            RtFunctions.Send(oListView.ContextMenu, "CheckItem", 1107);
+            RtFunctions.Send(oListView.ContextMenu, "UncheckItem", 1252);
+            RtFunctions.Send(oListView.ContextMenu, "UncheckItem", 1108);
+            RtFunctions.Send(oListView.ContextMenu, "UncheckItem", 1109);
         }
         if (!RtFunctions.Empty(ToolBar))
         {
@@ -825,7 +825,7 @@ public abstract class ListWindowCommon : FixedSplitWindow, IExport2Excel, IExpor
         // The key is per class name, so all windows of one subclass share a single stored view,
         // and different subclasses keep separate ones.
         cSubSubKey = "Windows\\" + RtFunctions.Symbol2String(RtFunctions.ClassName(this));
-        oReg.WriteString(cSubSubKey, "ViewAs", RtFunctions.Symbol2String((__Symbol)oListView.CurrentView));
+        oReg.WriteString(cSubSubKey, "ViewAs", RtFunctions.Symbol2String(oListView.CurrentView));
     }
 
 
@@ -841,7 +841,7 @@ public abstract class ListWindowCommon : FixedSplitWindow, IExport2Excel, IExpor
     {
         if (!RtFunctions.Empty(oListView))
         {
-            ((VO.Control)oListView).SetFocus();
+            oListView.SetFocus();
         }
         return __Usual._NIL;
     }
@@ -852,13 +852,13 @@ public abstract class ListWindowCommon : FixedSplitWindow, IExport2Excel, IExpor
         // use this method with caution !!!
         // NOTE: since data in items are objects
         oListView.ViewAs(new __Symbol("LISTVIEW"));
-        if (!RtFunctions.Empty(((VO.Control)oListView).ContextMenu))
+        if (!RtFunctions.Empty(oListView.ContextMenu))
         {
-            RtFunctions.Send(((VO.Control)oListView).ContextMenu, "UncheckItem", 1106);
-            RtFunctions.Send(((VO.Control)oListView).ContextMenu, "UncheckItem", 1107);
-            RtFunctions.Send(((VO.Control)oListView).ContextMenu, "UncheckItem", 1252);
-            RtFunctions.Send(((VO.Control)oListView).ContextMenu, "UncheckItem", 1108);
-            RtFunctions.Send(((VO.Control)oListView).ContextMenu, "CheckItem", 1109);
+            RtFunctions.Send(oListView.ContextMenu, "UncheckItem", 1106);
+            RtFunctions.Send(oListView.ContextMenu, "UncheckItem", 1107);
+            RtFunctions.Send(oListView.ContextMenu, "UncheckItem", 1252);
+            RtFunctions.Send(oListView.ContextMenu, "UncheckItem", 1108);
+            RtFunctions.Send(oListView.ContextMenu, "CheckItem", 1109);
         }
         if (!RtFunctions.Empty(ToolBar))
         {
@@ -875,13 +875,13 @@ public abstract class ListWindowCommon : FixedSplitWindow, IExport2Excel, IExpor
     public virtual void SmallIconView(params __Usual[] _args)
     {
         oListView.ViewAs(new __Symbol("SMALLICONVIEW"));
-        if (!RtFunctions.Empty(((VO.Control)oListView).ContextMenu))
+        if (!RtFunctions.Empty(oListView.ContextMenu))
         {
-            RtFunctions.Send(((VO.Control)oListView).ContextMenu, "UncheckItem", 1106);
-            RtFunctions.Send(((VO.Control)oListView).ContextMenu, "UncheckItem", 1107);
-            RtFunctions.Send(((VO.Control)oListView).ContextMenu, "UncheckItem", 1252);
-            RtFunctions.Send(((VO.Control)oListView).ContextMenu, "CheckItem", 1108);
-            RtFunctions.Send(((VO.Control)oListView).ContextMenu, "UncheckItem", 1109);
+            RtFunctions.Send(oListView.ContextMenu, "UncheckItem", 1106);
+            RtFunctions.Send(oListView.ContextMenu, "UncheckItem", 1107);
+            RtFunctions.Send(oListView.ContextMenu, "UncheckItem", 1252);
+            RtFunctions.Send(oListView.ContextMenu, "CheckItem", 1108);
+            RtFunctions.Send(oListView.ContextMenu, "UncheckItem", 1109);
         }
         if (!RtFunctions.Empty(ToolBar))
         {
@@ -900,13 +900,13 @@ public abstract class ListWindowCommon : FixedSplitWindow, IExport2Excel, IExpor
     public virtual void TileView(params __Usual[] _args)
     {
         ListView.ViewAs(new __Symbol("TILEVIEW"));
-        if (!RtFunctions.Empty(((VO.Control)oListView).ContextMenu))
+        if (!RtFunctions.Empty(oListView.ContextMenu))
         {
-            RtFunctions.Send(((VO.Control)oListView).ContextMenu, "UncheckItem", 1106);
-            RtFunctions.Send(((VO.Control)oListView).ContextMenu, "UncheckItem", 1107);
-            RtFunctions.Send(((VO.Control)oListView).ContextMenu, "CheckItem", 1252);
-            RtFunctions.Send(((VO.Control)oListView).ContextMenu, "UncheckItem", 1108);
-            RtFunctions.Send(((VO.Control)oListView).ContextMenu, "UncheckItem", 1109);
+            RtFunctions.Send(oListView.ContextMenu, "UncheckItem", 1106);
+            RtFunctions.Send(oListView.ContextMenu, "UncheckItem", 1107);
+            RtFunctions.Send(oListView.ContextMenu, "CheckItem", 1252);
+            RtFunctions.Send(oListView.ContextMenu, "UncheckItem", 1108);
+            RtFunctions.Send(oListView.ContextMenu, "UncheckItem", 1109);
         }
         if (!RtFunctions.Empty(ToolBar))
         {

@@ -99,7 +99,7 @@ public class TreeWindow : FixedSplitWindow
 			__Usual._NIL,
 			new __Array(new __Usual[] { 25, 120 }),
 			new __Array(new __Usual[] { 2, 100 }));
-		((VO.Window)oBrowser).Show();
+		oBrowser.Show();
 
 		oTV = this.TreeView;
 		oLast = (TreeViewItem)__Usual.ToObject(oTV.GetSelectedItem());
@@ -116,7 +116,7 @@ public class TreeWindow : FixedSplitWindow
 
 			if (RT.Empty(cName))
 			{
-				((TextBox)new ErrorBox(__Usual._NIL, Language.GetLang("LANG_YOU_MUST_ENTER_NUMBER"))).Show();
+				new ErrorBox(__Usual._NIL, Language.GetLang("LANG_YOU_MUST_ENTER_NUMBER")).Show();
 				return;
 			}
 
@@ -131,7 +131,7 @@ public class TreeWindow : FixedSplitWindow
 			}
 			else
 			{
-				nID = (int)RT.Send(oManager, "AddLevelToDB", RT.Symbol2String((__Symbol)oLast.NameSym), cText, cName);
+				nID = (int)RT.Send(oManager, "AddLevelToDB", RT.Symbol2String(oLast.NameSym), cText, cName);
 			}
 
 			// An id of 0 means the manager added nothing, so the tree is left unchanged.
@@ -223,7 +223,7 @@ public class TreeWindow : FixedSplitWindow
 		if (Library_XSharp.Functions.YesNoWarningBox(Language.GetLang("LANG_DELETE_LEVEL"), (string)((__Usual)(Language.GetLang("LANG_CONFIRM_DELETE") + " ") + oSelect.TextValue), this))
 		{
 			// The tree item is removed only after the manager reports that the delete succeeded.
-			if ((bool)RT.Send(oManager, "DeleteLevelFromDB", RT.Symbol2String((__Symbol)oSelect.NameSym)))
+			if ((bool)RT.Send(oManager, "DeleteLevelFromDB", RT.Symbol2String(oSelect.NameSym)))
 			{
 				oTV.DeleteItem(oSelect.NameSym);
 				oTreeView.EnsureVisible(new __Usual(oParent));
@@ -248,7 +248,7 @@ public class TreeWindow : FixedSplitWindow
 		{
 			// Only the part of the symbol name from the sixth character on is converted; the
 			// leading characters are skipped.
-			return (int)RT.Val(RT.SubStr(RT.Symbol2String((__Symbol)oSelectedItem.NameSym), 6));
+			return (int)RT.Val(RT.SubStr(RT.Symbol2String(oSelectedItem.NameSym), 6));
 		}
 		else
 		{
@@ -267,7 +267,7 @@ public class TreeWindow : FixedSplitWindow
 		{
 			// Level items are named after their numeric level id, so Val turns the name back into
 			// the id. The root item "PROJECT" yields 0.
-			return (int)RT.Val(RT.Symbol2String((__Symbol)oSelectedItem.NameSym));
+			return (int)RT.Val(RT.Symbol2String(oSelectedItem.NameSym));
 		}
 		else
 		{
@@ -393,7 +393,7 @@ public class TreeWindow : FixedSplitWindow
 			__Usual._NIL,
 			new __Array(new __Usual[] { 25, 120 }),
 			new __Array(new __Usual[] { 2, 100 }));
-		((VO.Window)oBrowser).Show();
+		oBrowser.Show();
 
 		if (__Usual.__InexactEquals(oBrowser.Result, (__Usual)1))
 		{
@@ -404,7 +404,7 @@ public class TreeWindow : FixedSplitWindow
 
 			if (RT.Empty(cName))
 			{
-				((TextBox)new ErrorBox(__Usual._NIL, Language.GetLang("LANG_YOU_MUST_ENTER_NUMBER"))).Show();
+				new ErrorBox(__Usual._NIL, Language.GetLang("LANG_YOU_MUST_ENTER_NUMBER")).Show();
 				return;
 			}
 
@@ -412,7 +412,7 @@ public class TreeWindow : FixedSplitWindow
 
 			// The tree text changes only when the update succeeds. SetItemAttributes applies the
 			// new text to the control.
-			if ((bool)RT.Send(oManager, "UpdateLevelInDB", RT.Symbol2String((__Symbol)oSelect.NameSym), cText, cName))
+			if ((bool)RT.Send(oManager, "UpdateLevelInDB", RT.Symbol2String(oSelect.NameSym), cText, cName))
 			{
 				oSelect.TextValue = cName + " - " + cText;
 				TreeView.SetItemAttributes(new __Usual(oSelect));
@@ -460,7 +460,7 @@ public class TreeWindow : FixedSplitWindow
 	[ClipperCallingConvention(new string[] { })]
 	public override __Usual SetFocus(params __Usual[] a)
 	{
-		return ((Control)oTreeView).SetFocus();
+		return (oTreeView).SetFocus();
 	}
 
 	[ClipperCallingConvention(new string[] { "oTVME" })]
@@ -471,7 +471,7 @@ public class TreeWindow : FixedSplitWindow
 		base.TreeViewMouseButtonDoubleClick(oTVME);
 
 		// A double-click confirms through the owner's OK only when the tree has no checkboxes.
-		if (RT.IsMethod(__Usual.ToObject(this.Owner), (string)symOk) && !((Control)oTreeView).HasStyle(TVS_CHECKBOXES))
+		if (RT.IsMethod(__Usual.ToObject(this.Owner), (string)symOk) && !oTreeView.HasStyle(TVS_CHECKBOXES))
 		{
 			RT.Send(this.Owner, symOk);
 		}

@@ -24,7 +24,7 @@ public class ArticleChooseDialog : DBItemChooseDialog
     {
         bool lSelectSearch;
         // Same preference that Close stores, so the last-used tab is restored.
-        lSelectSearch = ((ProjectBase)oProject).AppData.GetPreferenceValueAsLogic("SearchAndNavigateViewSelectSearchFirst");
+        lSelectSearch = oProject.AppData.GetPreferenceValueAsLogic("SearchAndNavigateViewSelectSearchFirst");
         Initialize(lMultiple, cWhereCondition, null, lSelectSearch);
     }
 
@@ -32,7 +32,7 @@ public class ArticleChooseDialog : DBItemChooseDialog
         : base(oOwner, oProject, lMultiple)
     {
         bool lSelectSearch;
-        lSelectSearch = ((ProjectBase)oProject).AppData.GetPreferenceValueAsLogic("SearchAndNavigateViewSelectSearchFirst");
+        lSelectSearch = oProject.AppData.GetPreferenceValueAsLogic("SearchAndNavigateViewSelectSearchFirst");
         Initialize(lMultiple, cWhereCondition, oListType, lSelectSearch);
     }
 
@@ -60,7 +60,7 @@ public class ArticleChooseDialog : DBItemChooseDialog
         {
             lSelectSearch = true;
         }
-        ((ProjectBase)oProject).AppData.SetUserProjectPreferenceValue("SearchAndNavigateViewSelectSearchFirst", lSelectSearch);
+        oProject.AppData.SetUserProjectPreferenceValue("SearchAndNavigateViewSelectSearchFirst", lSelectSearch);
         return base.Close(oEvent);
     }
 
@@ -182,7 +182,7 @@ public class ArticleManager : NewManager
     {
         LevelItem oTopItem;
         oTopItem = new ArticleLevelTopItem(0, "", oProject);
-        if (!this._BuildLevelTree(new ArticleLevelItemFactory(oProject, (EquipmentListType)null), new __Array(new __Usual[0]), oTopItem))
+        if (!this._BuildLevelTree(new ArticleLevelItemFactory(oProject, null), new __Array(new __Usual[0]), oTopItem))
         {
             return null;
         }
@@ -245,7 +245,7 @@ public class ArticleManager : NewManager
 
         // The project number is always bound as the only parameter, whether cString is the
         // caller's query or the default one.
-        oCurrentQuery = new SQLQuery(cString, new __Array(new __Usual[] { ((ProjectBase)oProject).Number }));
+        oCurrentQuery = new SQLQuery(cString, new __Array(new __Usual[] { oProject.Number }));
 
         if (!oCurrentQuery.Success)
         {
@@ -278,7 +278,7 @@ public class ArticleManager : NewManager
     {
         // Ordering by depth first yields parents before their children, so each level's parent
         // already exists when the tree adds it; siblings then follow parent and number.
-        oCurrentQuery = new SQLQuery("SELECT level_id as id, parent, no, name, article_level_depth(level_id) as depth FROM article_func_structure ORDER BY article_level_depth(level_id), parent, no", new __Array(new __Usual[] { ((ProjectBase)oProject).Number }));
+        oCurrentQuery = new SQLQuery("SELECT level_id as id, parent, no, name, article_level_depth(level_id) as depth FROM article_func_structure ORDER BY article_level_depth(level_id), parent, no", new __Array(new __Usual[] { oProject.Number }));
 
         if (!oCurrentQuery.Success)
         {
@@ -325,7 +325,7 @@ public class ArticleManager : NewManager
         }
         LibFuncs.ShowWaitCursor();
         Article oArticle;
-        oArticle = new Article(0, oProject, (SQLQuery)null, false);
+        oArticle = new Article(0, oProject, null, false);
         oArticle.ArticleFuncLevel = nLevelID;
 
         Tuple<string, string>[] aResponsibilities = oProject.User.WritableResponsibilitiesWithNamesForArticles;
@@ -553,7 +553,7 @@ public class ArticleSearchWindow : DBItemChooseDialogSearchWindow
             oCol = (DBRecordListColumn)__Usual.ToObject(aColumnList[nColumn - 1]);
             ((DBRecordListWindow2)oListWin).AddAccessColumn(oCol.Name, SymbolDbItem, oCol.Var, oCol.Width, oCol.Type, oCol.IncludeOption);
         }
-        ((ListWindowCommon)oListWin).BuildListView();
+        oListWin.BuildListView();
         // The query ends in "WHERE" so the caller's condition, the list-type filter and the base
         // class's search terms can be appended.
         cSearchString = "SELECT a.*, n.name as nkkn_name, n.description as nkkn_description, tendergroup_name(a.tender_id) as tender_level_name, (select count(*) > 0 from article_file_map file where file.article_id = a.article_id) as has_docs, (SELECT count(*) FROM article_image img WHERE img.article_id=a.article_id) as image_count  FROM article a LEFT JOIN nkkn_group n ON a.nkkn_group=n.code  WHERE ";
@@ -578,7 +578,7 @@ public class ArticleSearchWindow : DBItemChooseDialogSearchWindow
 
         if (lMultiSelection)
         {
-            ((ListWindowCommon)ListWindow).MultipleSelect = true;
+            ListWindow.MultipleSelect = true;
         }
     }
 }

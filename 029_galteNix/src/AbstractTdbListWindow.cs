@@ -52,7 +52,7 @@ public class AbstractTdbListWindow : DynDbRecordListWindow
         {
             return;
         }
-        if (!(Library_XSharp.Functions.YesNoBox(Languages.Language.GetLang("LANG_CONFIRM_CONTINUE"), Languages.Language.GetLang("LANG_CONFIRM_COPY_ELEMENTS"), (VO.Window)this)))
+        if (!(Library_XSharp.Functions.YesNoBox(Languages.Language.GetLang("LANG_CONFIRM_CONTINUE"), Languages.Language.GetLang("LANG_CONFIRM_COPY_ELEMENTS"), this)))
         {
             return;
         }
@@ -63,7 +63,7 @@ public class AbstractTdbListWindow : DynDbRecordListWindow
         {
             if (XSharp.RT.Functions.ClassName(__Usual.ToObject(aRecords[i - 2])) != XSharp.RT.Functions.ClassName(__Usual.ToObject(aRecords[i - 1])))
             {
-                Library_XSharp.Functions.InformationBox(Languages.Language.GetLang("LANG_ERROR"), Languages.Language.GetLang("LANG_CAN_ONLY_COPY_SAME_TYPE_OF_OBJECTS"), (VO.Window)this);
+                Library_XSharp.Functions.InformationBox(Languages.Language.GetLang("LANG_ERROR"), Languages.Language.GetLang("LANG_CAN_ONLY_COPY_SAME_TYPE_OF_OBJECTS"), this);
                 return;
             }
         }
@@ -129,7 +129,7 @@ public class AbstractTdbListWindow : DynDbRecordListWindow
         {
             this.lUserViewFilterOn = false;
         }
-        this.SetDynamicFieldCacheFilter((DynamicCacheFilter)oFilter);
+        this.SetDynamicFieldCacheFilter(oFilter);
     }
 
     public override __Usual ListViewSelectionChanged(params __Usual[] args)

@@ -53,7 +53,7 @@ public class AgreementArticleAggregatedOccurrenceWindow : PurchaseArticleOccurre
         AgreementChooseOccurrencesDialog oDlg;
 
         oDlg = new AgreementChooseOccurrencesDialog(new __Usual(this), new __Usual(oProject), new __Usual(oItem));
-        ((VO.Window)oDlg).Show(3);
+        oDlg.Show(3);
         // The wait cursor starts only after the dialog closes, so it covers just the saves below.
         Library_XSharp.Functions.ShowWaitCursor();
         if (oDlg.Result == (__Usual)1)
@@ -67,9 +67,9 @@ public class AgreementArticleAggregatedOccurrenceWindow : PurchaseArticleOccurre
             ProgressBarDialog oProgressWindow;
             oProgressWindow = new ProgressBarDialog(new __Usual(this));
             oProgressWindow.Range = new VO.Range(0, l);
-            ((VO.Window)oProgressWindow).Caption = (__Usual)Language.GetLang("LANG_ADDING");
+            oProgressWindow.Caption = (__Usual)Language.GetLang("LANG_ADDING");
 
-            ((VO.Window)oProgressWindow).Show(3);
+            oProgressWindow.Show(3);
             VOGUIClasses.Functions.ApplicationExec(1);
 
             AgreementOccurrenceAccumulatedToInclude oAOS;
@@ -78,9 +78,9 @@ public class AgreementArticleAggregatedOccurrenceWindow : PurchaseArticleOccurre
             {
                 oAOS = (AgreementOccurrenceAccumulatedToInclude)__Usual.ToObject(aChecked[(int)i - 1]);
 
-                ((ProgressDialog)oProgressWindow).AppendProgress(((DBRecord)((Occurrence)oAOS).Item).Name);
+                oProgressWindow.AppendProgress((oAOS).Item.Name);
 
-                ((DBRecord)oAOS).Save();
+                oAOS.Save();
 
                 // The range starts at 0, so after the last of l saves the bar reads l of l, e.g. 3
                 // of 3.
@@ -91,7 +91,7 @@ public class AgreementArticleAggregatedOccurrenceWindow : PurchaseArticleOccurre
             // nothing was checked.
             Load(oItem, true);
 
-            ((VO.DialogWindow)oProgressWindow).EndDialog(1);
+            oProgressWindow.EndDialog(1);
         }
         // Restores the cursor whether or not the dialog was confirmed.
         Library_XSharp.Functions.ShowNormalCursor();
@@ -114,7 +114,7 @@ public class AgreementArticleAggregatedOccurrenceWindow : PurchaseArticleOccurre
         }
 
         oDlg = new NewAgreementOccurrenceDialog(new __Usual(this), new __Usual(oProject), new __Usual(oAgreement), new __Usual(oOfferedArticle));
-        ((VO.Window)oDlg).Show(3);
+        oDlg.Show(3);
 
         if (oDlg.Result == (__Usual)1)
         {
@@ -127,7 +127,7 @@ public class AgreementArticleAggregatedOccurrenceWindow : PurchaseArticleOccurre
         // A locked agreement keeps its entries, and the base delete is never reached.
         if (((Agreement)(object)oItem).Locked)
         {
-            Library_XSharp.Functions.InformationBox(Language.GetLang("LANG_AGREEMENT_IS_LOCKED"), Language.GetLang("LANG_AGREEMENT_IS_LOCKED_DESC"), (VO.Window)this);
+            Library_XSharp.Functions.InformationBox(Language.GetLang("LANG_AGREEMENT_IS_LOCKED"), Language.GetLang("LANG_AGREEMENT_IS_LOCKED_DESC"), this);
             return;
         }
 
@@ -161,7 +161,7 @@ public class AgreementArticleAggregatedOccurrenceWindow : PurchaseArticleOccurre
     /// </summary>
     public virtual void DoOpenMenuCommand(params __Usual[] AData)
     {
-        ((DBRecordListWindowCommon)this).DoOpen((DBRecord)null);
+        this.DoOpen(null);
     }
 
     public AgreementArticleAggregatedOccurrenceWindow(__Usual oOwner, __Usual oProject, Domain.EquipmentListType oListType)
@@ -200,7 +200,7 @@ public class AgreementArticleAggregatedOccurrenceWindow : PurchaseArticleOccurre
               Language.GetLang("LANG_QUANTITY") + ":",
               Language.GetLang("LANG_QUANTITY_OPTION") + ":",
               Language.GetLang("LANG_ORDER") + ":",
-              Language.GetLang("LANG_UNIT_PRICE") + "(" + ((ProjectBase)this.oProject).AppData.DefaultCurrency + "):",
+              Language.GetLang("LANG_UNIT_PRICE") + "(" + this.oProject.AppData.DefaultCurrency + "):",
               Language.GetLang("LANG_BUDGET_PRICE") + ":",
               Language.GetLang("LANG_BUDGETGROUP") + ":",
               Language.GetLang("LANG_RESPONSIBILITY") + ":" });
@@ -239,21 +239,21 @@ public class AgreementArticleAggregatedOccurrenceWindow : PurchaseArticleOccurre
                             "",
                             "" });
 
-        ((ListWindowCommon)this).BuildListView();
+        this.BuildListView();
 
         ContextMenu oMenu;
 
         oMenu = new ContextMenu(__Usual._NIL, new __Usual(this.oProject), 4, 3);
         int nItem;
         nItem = oMenu.AddItem(Language.GetLang("LANG_OPEN_OFFERED_ARTICLE"), DoOpenMenuCommandSymbol, 3, true);
-        ((_Menu)oMenu).SetDefault((uint)nItem);
+        oMenu.SetDefault((uint)nItem);
         // Items 1151, 1204 and 1206 are switched on and off in MenuInit, so changing an ID here
         // needs the same change there.
         oMenu.AddAID(1283);
         oMenu.AddAID(1204);
         oMenu.AddAID(1151);
         oMenu.AddAID(1206);
-        ((VO.Control)oListView).ContextMenu = new __Usual(oMenu);
+        oListView.ContextMenu = new __Usual(oMenu);
     }
 
     public override __Usual MenuInit(params __Usual[] AData)
@@ -271,11 +271,11 @@ public class AgreementArticleAggregatedOccurrenceWindow : PurchaseArticleOccurre
                 // Item 1151 is enabled only while at least one row is selected.
                 if (SelectedCount > 0)
                 {
-                    ((VO.Menu)oMenu).EnableItem(1151);
+                    oMenu.EnableItem(1151);
                 }
                 else
                 {
-                    ((VO.Menu)oMenu).DisableItem(1151);
+                    oMenu.DisableItem(1151);
                 }
 
                 // Disable some menu items if the agreement is locked
@@ -285,13 +285,13 @@ public class AgreementArticleAggregatedOccurrenceWindow : PurchaseArticleOccurre
                 // disables them.
                 if (!Empty((object)oAgreement) && oAgreement.Locked)
                 {
-                    ((VO.Menu)oMenu).DisableItem(1204);
-                    ((VO.Menu)oMenu).DisableItem(1206);
+                    oMenu.DisableItem(1204);
+                    oMenu.DisableItem(1206);
                 }
                 else
                 {
-                    ((VO.Menu)oMenu).EnableItem(1204);
-                    ((VO.Menu)oMenu).EnableItem(1206);
+                    oMenu.EnableItem(1204);
+                    oMenu.EnableItem(1206);
                 }
             }
         }

@@ -47,7 +47,7 @@ public class AgreementChooseAOWin : PurchaseArticleOccurrenceWindow
             Languages.Language.GetLang("LANG_BUDGET_PRICE") + ":",
             Languages.Language.GetLang("LANG_UNIT_PRICE") + ":",
             Languages.Language.GetLang("LANG_CURRENCY") + ":",
-            Languages.Language.GetLang("LANG_UNIT_PRICE") + "(" + ((ProjectBase)this.oProject).AppData.DefaultCurrency + "):",
+            Languages.Language.GetLang("LANG_UNIT_PRICE") + "(" + this.oProject.AppData.DefaultCurrency + "):",
             Languages.Language.GetLang("LANG_CORRECTED_UNIT_PRICE") + ":",
             Languages.Language.GetLang("LANG_LIFETIME_COST") + ":" });
 
@@ -57,8 +57,8 @@ public class AgreementChooseAOWin : PurchaseArticleOccurrenceWindow
         // Each row's checkbox is bound to its object's Include field.
         EnableCheckBoxes();
         cCheckBoxValueField = "Include";
-        ((VO.Control)oListView).SetExStyle(512, true);
-        ((ListWindowCommon)this).BuildListView();
+        oListView.SetExStyle(512, true);
+        this.BuildListView();
     }
 
     private static __Array ColumnField(string cField)
@@ -96,7 +96,7 @@ public class AgreementChooseAOWin : PurchaseArticleOccurrenceWindow
 
         oLVItem = (ListViewItem)IVarGet(oEvent, "ListViewItem");
         // Column 1 yields the row's AgreementOccurrenceAccumulatedToInclude object.
-        oLVColumn = (ListViewColumn)oListView.GetColumn(1);
+        oLVColumn = oListView.GetColumn(1);
 
         // Only user toggles are handled; refreshes and selection changes are filtered out by the
         // flag.

@@ -41,10 +41,10 @@ public class AgreementChooseOIRWin : AgreementOIRWin
     {
         // Each row's checkbox is bound to its occurrence's Include field.
         cCheckBoxValueField = "Include";
-        ((VO.Control)oListView).SetExStyle(512, true);
+        oListView.SetExStyle(512, true);
         EnableCheckBoxes();
 
-        ((VO.Control)oListView).ContextMenu = new ContextMenu(new __Array(new __Usual[] { 1241, 1242 }), oProject, 4, 1);
+        oListView.ContextMenu = new ContextMenu(new __Array(new __Usual[] { 1241, 1242 }), oProject, 4, 1);
     }
 
     public override __Usual ListViewItemChanged(params __Usual[] args)
@@ -61,7 +61,7 @@ public class AgreementChooseOIRWin : AgreementOIRWin
             return __Usual._NIL;
         }
 
-        oLVColumn = (ListViewColumn)oListView.GetColumn(1);
+        oLVColumn = oListView.GetColumn(1);
 
         uResult = base.ListViewItemChanged(oEvent);
 

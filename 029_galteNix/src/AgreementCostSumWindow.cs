@@ -24,7 +24,7 @@ public class AgreementCostSumWindow : DBItemDetailWindow
         oDrawer.Add(Languages.Language.GetLang("LANG_SUM_PURCHASE"), new __Usual(oContainer.bind(oValueBuy, new __Symbol("Value"), new __Symbol("SumPurchase"))));
         oDrawer.Add(Languages.Language.GetLang("LANG_SUM_OPTION"), new __Usual(oContainer.bind(oValueOption, new __Symbol("Value"), new __Symbol("SumOption"))));
         oDrawer.Add(Languages.Language.GetLang("LANG_SUM"), new __Usual(oValueSum));
-        this.Draw(new __Usual(oDrawer), new __Usual(new Point(15, ((BoundingBox)this.CanvasArea).Top - 15)), 1, new __Usual(new __Array()));
+        this.Draw(new __Usual(oDrawer), new __Usual(new Point(15, this.CanvasArea.Top - 15)), 1, new __Usual(new __Array()));
     }
 
     [XSharp.Internal.ClipperCallingConvention(new string[] { "oControlEvent" })]

@@ -36,7 +36,7 @@ public class ArticleDocumentExporter {
 		oProgDlg.Show((__Usual)ShowMaximized);
 
 		oSQL = new SQLQuery("SELECT a.*, n.name as nkkn_name, n.description as nkkn_description, tendergroup_name(a.tender_id) as tender_level_name, (select count(*) > 0 from article_file_map file where file.article_id = a.article_id) as has_docs, (SELECT count(*) FROM article_image img WHERE img.article_id=a.article_id) as image_count  FROM article a LEFT JOIN nkkn_group n ON a.nkkn_group=n.code  WHERE article_id IN (SELECT article_id FROM article_file_map) " +
-							"ORDER BY article_func_no", (__Array)null);
+							"ORDER BY article_func_no", null);
 		if (!oSQL.Success) {
 			oSQL.Close();
 			Library_XSharp.Functions.ShowNormalCursor();

@@ -30,7 +30,7 @@ public class ArticleImportAttribute : Torvoza.Galtenix.Classes.SimpleImportAttri
 			return true;
 		}
 
-		Article oArticle = new Article(0, oProject, (SQLQuery)null, false);
+		Article oArticle = new Article(0, oProject, null, false);
 		if (!oArticle.LoadFromFuncNo(cArticleNumber)) {
 			oLogger.LogErrCol(this, Languages.Language.GetLang("LANG_ARTICLE_NOT_FOUND") + ": " + cArticleNumber);
 			// A missing article is logged against this column but still returns true, so the row

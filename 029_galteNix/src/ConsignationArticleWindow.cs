@@ -201,7 +201,7 @@ public class ConsignationArticleWindow : PurchaseArticleOccurrenceWindow
 		aItems = oOrder.ConsignationOccurrences;
 
 		//update window title
-		this.Caption = (XSharp.__Usual)(Language.GetLang("LANG_CONSIGNATION") + " - " + ((DBRecord)oItem).Name);
+		this.Caption = (XSharp.__Usual)(Language.GetLang("LANG_CONSIGNATION") + " - " + oItem.Name);
 
 		//refresh window
 		this.RefreshListView();
@@ -291,7 +291,7 @@ public class ConsignationArticleWindow : PurchaseArticleOccurrenceWindow
 		}
 
 		//Create a new PartOf offeredarticle
-		oPartOfOfferedArticle = new PartOfOfferedArticle(0, this.oProject, oOfferedArticle.Offer, (Article)null, oOfferedArticle.ID);
+		oPartOfOfferedArticle = new PartOfOfferedArticle(0, this.oProject, oOfferedArticle.Offer, null, oOfferedArticle.ID);
 
 		//Create window and set attributes
 		oNoa = new NewOfferedArticleDialog(new XSharp.__Usual(this), new XSharp.__Usual(this.oProject), new XSharp.__Usual(oPartOfOfferedArticle));
@@ -406,8 +406,8 @@ public class ConsignationArticleWindow : PurchaseArticleOccurrenceWindow
 		for (dwItem = 1; dwItem <= nCount; dwItem++)
 		{
 			sItem = (DBItem)XSharp.__Usual.ToObject(aSelArray[(int)dwItem - 1]);
-			((DBRecord)sItem).Load((SQLQuery)null);
-			this._UpdateItem((DBRecord)sItem, new XSharp.__Symbol("Update"));
+			sItem.Load(null);
+			this._UpdateItem(sItem, new XSharp.__Symbol("Update"));
 		}
 		this.SetFocus();
 	}

@@ -78,7 +78,7 @@ public class ConsignationExcelUpdaterDialog : ExcelUpdaterDialog, IVulcanDialog
 
     public override bool ImportRow(__Array aRowData, __Array aAttributes)
     {
-        ((MsgLoggerBase)oLogger).CurrentRowAffected = false;
+        oLogger.CurrentRowAffected = false;
         string cBarCode = FromExcelToString(aRowData[oBarCodeAttribute.DataColInRow - 1]);
         if (Empty(cBarCode))
         {
@@ -86,7 +86,7 @@ public class ConsignationExcelUpdaterDialog : ExcelUpdaterDialog, IVulcanDialog
         }
         if (!oEquipmentByBarCode.TryGetValue(cBarCode, out var oEquipment))
         {
-            ((MsgLoggerBase)oLogger).LogErr(Language.GetLang("LANG_BARCODE") + ": " + cBarCode);
+            oLogger.LogErr(Language.GetLang("LANG_BARCODE") + ": " + cBarCode);
             return true;
         }
         for (int i = 1; i <= (int)ALen(aAttributes); i++)
@@ -94,7 +94,7 @@ public class ConsignationExcelUpdaterDialog : ExcelUpdaterDialog, IVulcanDialog
             var oImportAttrib = (ImportAttribute)aAttributes[i - 1];
             if (oImportAttrib != oBarCodeAttribute && !oImportAttrib.ImportData(oEquipment, aRowData))
             {
-                ((MsgLoggerBase)oLogger).LogErr(oImportAttrib.Name + ": " + cBarCode);
+                oLogger.LogErr(oImportAttrib.Name + ": " + cBarCode);
                 return false;
             }
         }
@@ -102,7 +102,7 @@ public class ConsignationExcelUpdaterDialog : ExcelUpdaterDialog, IVulcanDialog
         {
             if (!oEquipment.Save())
             {
-                ((MsgLoggerBase)oLogger).LogErr(Language.GetLang("LANG_ERROR_SAVING") + ": " + cBarCode);
+                oLogger.LogErr(Language.GetLang("LANG_ERROR_SAVING") + ": " + cBarCode);
                 return false;
             }
             ((ImportAndUpdateMsgLogger)oLogger).IncreaseUpdatedRows(1);

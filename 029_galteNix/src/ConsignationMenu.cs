@@ -41,7 +41,7 @@ public partial class ConsignationMenu : ContextMenu
 		oHM = new HashMap(o * 2u);
 		if (o > 0u)
 		{
-			((VO.Menu)oMenu).AppendItem(-1);
+			oMenu.AppendItem(-1);
 			for (l = 1u; l <= o; l++)
 			{
 				// Add submenu item and Ctrl-key shortcut to hashmap as status menu and status key
@@ -78,7 +78,7 @@ public class ConsignationOccurrenceSplitWindow : PurchaseOccurrenceSplitWindow
 		// When the pane gains focus, focus moves on to the article window.
 		if (!Empty(oFocusChangeEvent) && (bool)IVarGet(__Usual.ToObject(oFocusChangeEvent), "GotFocus") && !Empty(oArticleWin))
 		{
-			((VO.Window)oArticleWin).SetFocus();
+			oArticleWin.SetFocus();
 		}
 		return __Usual._NIL;
 	}
@@ -111,8 +111,8 @@ public class ConsignationOccurrenceTopWindow : VO.DialogWindow
 		// All equipment of the order is wrapped in one accumulated item, so the dialog edits them
 		// as a single set.
 		oDlg.LoadMultiple(new __Array(new __Usual[] { new ConsignationOrderLevelEquipmentAccumulated(__Usual._NIL, oArticleWin.Order, oProject) }));
-		((VO.Window)oDlg).Show(3);
-		if (((VO.DialogWindow)oDlg).Result == 1)
+		oDlg.Show(3);
+		if (oDlg.Result == 1)
 		{
 			oArticleWin.Refresh();
 		}
@@ -200,7 +200,7 @@ public class ConsignationStatusListManager
 		{
 			return false;
 		}
-		__Array aSelected = ((DBRecordListWindowCommon)oListWin).GetSelectedDBRecords();
+		__Array aSelected = oListWin.GetSelectedDBRecords();
 		uint l;
 		uint o = ALen(aSelected);
 		if (o == 0u)
@@ -212,19 +212,19 @@ public class ConsignationStatusListManager
 		// otherwise the dialog edits all selected records together.
 		if (o == 1u && !lForceMultipleEdit)
 		{
-			((DBItemDetailWindow)oDlg).Load((DBRecord)__Usual.ToObject(aSelected[0]), true);
+			oDlg.Load((DBRecord)__Usual.ToObject(aSelected[0]), true);
 		}
 		else
 		{
 			oDlg.LoadMultiple(aSelected);
 		}
-		((VO.Window)oDlg).Show(3);
+		oDlg.Show(3);
 		// Result 1 means the dialog was confirmed; only then are the list rows refreshed.
-		if (((VO.DialogWindow)oDlg).Result == 1)
+		if (oDlg.Result == 1)
 		{
 			for (l = 1u; l <= o; l++)
 			{
-				((DBRecordListWindowCommon)oListWin)._UpdateItem((DBRecord)__Usual.ToObject(aSelected[(int)l - 1]), new __Symbol("Update"));
+				oListWin._UpdateItem((DBRecord)__Usual.ToObject(aSelected[(int)l - 1]), new __Symbol("Update"));
 			}
 			return true;
 		}
@@ -241,11 +241,11 @@ public class ConsignationStatusListManager
 		{
 			return false;
 		}
-		__Array aSelected = ((DBRecordListWindowCommon)oListWin).GetSelectedDBRecords();
+		__Array aSelected = oListWin.GetSelectedDBRecords();
 		o = ALen(aSelected);
 		// The confirmation box is shown only when something is selected.
 		if (o > 0u
-			&& YesNoBox(Language.GetLang("LANG_CONFIRM_CONTINUE"), Language.GetLang("LANG_REMOVE_FROM_CONSIGNATION_WARNING"), (VO.Window)oListWin))
+			&& YesNoBox(Language.GetLang("LANG_CONFIRM_CONTINUE"), Language.GetLang("LANG_REMOVE_FROM_CONSIGNATION_WARNING"), oListWin))
 		{
 			ShowWaitCursor();
 			for (l = 1u; l <= o; l++)
@@ -255,7 +255,7 @@ public class ConsignationStatusListManager
 				// by one.
 				IVarPut(oItem, "Received", false);
 				Send(oItem, new __Symbol("Save"));
-				((DBRecordListWindowCommon)oListWin)._UpdateItem((DBRecord)oItem, new __Symbol("Update"));
+				oListWin._UpdateItem(oItem, new __Symbol("Update"));
 			}
 			ShowNormalCursor();
 			return true;
@@ -272,7 +272,7 @@ public class ConsignationStatusListManager
 		ShowWaitCursor();
 		DBItem oItem;
 		uint l;
-		__Array aSelected = ((DBRecordListWindowCommon)oListWin).GetSelectedDBRecords();
+		__Array aSelected = oListWin.GetSelectedDBRecords();
 		uint o = ALen(aSelected);
 		for (l = 1u; l <= o; l++)
 		{
@@ -280,9 +280,9 @@ public class ConsignationStatusListManager
 			IVarPut(oItem, "Status", cStatus);
 			// A row is refreshed only when its save succeeds; the method still returns true if any
 			// item was selected, even when saves fail.
-			if (((DBRecord)oItem).Save())
+			if (oItem.Save())
 			{
-				((DBRecordListWindowCommon)oListWin)._UpdateItem((DBRecord)oItem, new __Symbol("Update"));
+				oListWin._UpdateItem(oItem, new __Symbol("Update"));
 			}
 		}
 		ShowNormalCursor();

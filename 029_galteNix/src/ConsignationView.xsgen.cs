@@ -67,7 +67,7 @@ public class ConsignationViewWindow : ConsignationOrderListWindow
     public override __Usual Show(params __Usual[] args)
     {
         FabRegistry oGaltenixReg = new FabRegistry("Software\\\\galteNix\\\\", VOWin32APILibrary.Functions.HKEY_CURRENT_USER);
-        string cClass = "Windows\\" + XSharp.RT.Functions.Symbol2String((__Symbol)XSharp.RT.Functions.ClassName(this));
+        string cClass = "Windows\\" + XSharp.RT.Functions.Symbol2String(XSharp.RT.Functions.ClassName(this));
         if (oGaltenixReg.GetInt(cClass, "ShowLeft", 1) == 0)
         {
             this.ShowAbove();
@@ -87,7 +87,7 @@ public class ConsignationViewWindow : ConsignationOrderListWindow
         FabRegistry oGaltenixReg;
         oGaltenixReg = new FabRegistry("Software\\\\galteNix\\\\", VOWin32APILibrary.Functions.HKEY_CURRENT_USER);
 
-        cClass = "Windows\\" + XSharp.RT.Functions.Symbol2String((__Symbol)XSharp.RT.Functions.ClassName(this));
+        cClass = "Windows\\" + XSharp.RT.Functions.Symbol2String(XSharp.RT.Functions.ClassName(this));
         // Layout width 2 means the side-by-side arrangement from ShowLeft, so 1 is stored under
         // ShowLeft. The stacked layout stores 0.
         oGaltenixReg.WriteInt(cClass, "ShowLeft", XSharp.RT.Functions.IVarGet(__Usual.ToObject(this.Layout), "Width") == 2 ? 1 : 0);

@@ -102,7 +102,7 @@ public class DynDbRecordListWindow : DBRecordListWindow2
             oField = (Domain.DynGui.FieldCache)__Usual.ToObject(this.aDynFieldColums[i - 1]);
             // The key joins the numbers with no separator. For example, flag 1, group 2, element 3
             // and field 4 give "1234".
-            this.AddMethodColumn(((Domain.DynGui.DynDataCache)oField.GroupElement).Label, (__Symbol)"GETDYNDATA", (__Usual)string.Concat(oField.FlagNo, oField.GroupNo, oField.GroupElementNo, oField.FieldNo), 10, Infrastructure.FieldDataTypeHelper.GetFieldDatabaseValue(oField.Type), 3);
+            this.AddMethodColumn(oField.GroupElement.Label, (__Symbol)"GETDYNDATA", (__Usual)string.Concat(oField.FlagNo, oField.GroupNo, oField.GroupElementNo, oField.FieldNo), 10, Infrastructure.FieldDataTypeHelper.GetFieldDatabaseValue(oField.Type), 3);
         }
         base.BuildListView();
     }
@@ -114,7 +114,7 @@ public class DynDbRecordListWindow : DBRecordListWindow2
         {
             this.BuildListWindowFieldDataManager(oItem);
         }
-        this._UpdateItem((Torvoza.Galtenix.Classes.DBRecord)oItem, (__Symbol)"UPDATE");
+        this._UpdateItem(oItem, (__Symbol)"UPDATE");
     }
 
     public virtual void BuildListWindowFieldDataManager(Torvoza.Galtenix.Classes.DBRecord oItem)

@@ -208,7 +208,7 @@ public class FPFieldTreeSelectorWin : LevelItemTreeWindow
                 {
                     oAddMenu = new FPAddItemDynMenu(oProject, 2);           //  Parent or parent of item
                     oAddMenu.BuildAddMenuForItem = iLIParent;
-                    ((Menu)oTreeContextMenu).AppendItem(oAddMenu, 2, Language.GetLang("LANG_ADD_DYNAMIC_FIELD"));
+                    oTreeContextMenu.AppendItem(oAddMenu, 2, Language.GetLang("LANG_ADD_DYNAMIC_FIELD"));
                     oTreeContextMenu.EnableSubMenu(Language.GetLang("LANG_ADD_DYNAMIC_FIELD"), true);
                     lSubMenu = true;
                 }
@@ -216,8 +216,8 @@ public class FPFieldTreeSelectorWin : LevelItemTreeWindow
 
             if (oLI is GroupElementCacheContainerLevel)
             {
-                ((Menu)oTreeContextMenu).AppendItem(1225);
-                ((Menu)oTreeContextMenu).EnableItem(1225);
+                oTreeContextMenu.AppendItem(1225);
+                oTreeContextMenu.EnableItem(1225);
                 oTreeContextMenu.Add(Language.GetLang("LANG_SHOW_OR_HIDE") + " " + XSharp.Core.Functions.Lower(Language.GetLang("LANG_NOTE")), new __Symbol("SWITCHSHOWNOTE"), 3, true, 2);
                 oTreeContextMenu.Add(Language.GetLang("LANG_SHOW_OR_HIDE") + " " + XSharp.Core.Functions.Lower(Language.GetLang("LANG_PICTURES")), new __Symbol("SWITCHSHOWPICTURE"), 3, true, 2);
                 lSubMenu = true;
@@ -227,15 +227,15 @@ public class FPFieldTreeSelectorWin : LevelItemTreeWindow
             // the menu never shows two separators in a row.
             if (lSubMenu)
             {
-                ((Menu)oTreeContextMenu).AppendItem(-1);
+                oTreeContextMenu.AppendItem(-1);
             }
 
             oTreeContextMenu.Add(Language.GetLang("LANG_DELETE"), new __Symbol("REMOVESELECTEDELEMENT"), 2, true, 2);
 
-            ((Menu)oTreeContextMenu).AppendItem(1224);
-            ((Menu)oTreeContextMenu).EnableItem(1224);
+            oTreeContextMenu.AppendItem(1224);
+            oTreeContextMenu.EnableItem(1224);
 
-            ((Menu)oTreeContextMenu).AppendItem(-1);
+            oTreeContextMenu.AppendItem(-1);
             // Filtering on the current level is the default action of the menu.
             oTreeContextMenu.SetDefault((uint)oTreeContextMenu.Add(Language.GetLang("LANG_SHOW_ALL_DATA_BELOW_THIS_LEVEL"), new __Symbol("SETFILTERONCURRENTLEVELITEM"), 3, true, 2));
             oTreeContextMenu.Add(Language.GetLang("LANG_SHOW_ALL_DATA"), new __Symbol("CLEARFILTER"), 3, true, 2);
@@ -245,7 +245,7 @@ public class FPFieldTreeSelectorWin : LevelItemTreeWindow
             oReaderMenu.Add(Language.GetLang("LANG_SHOW_TREE_PANE_ABOVE"), new __Symbol("SHOWABOVE"), 3, true, 2);
             oReaderMenu.Add(Language.GetLang("LANG_SHOW_EXPANDED_TREE"), new __Symbol("SWITCHEXPANDTREE"), 3, true, 2);
 
-            ((Menu)oTreeContextMenu).AppendItem(oReaderMenu, 3, Language.GetLang("LANG_VIEW_OPTIONS"));
+            oTreeContextMenu.AppendItem(oReaderMenu, 3, Language.GetLang("LANG_VIEW_OPTIONS"));
             oTreeContextMenu.EnableSubMenu(Language.GetLang("LANG_VIEW_OPTIONS"), true);
         }
 
@@ -340,7 +340,7 @@ public class FPFieldTreeSelectorWin : LevelItemTreeWindow
 
         FabRegistry oReg;
         oReg = new FabRegistry("Software\\\\galteNix\\\\", VOWin32APILibrary.Functions.HKEY_CURRENT_USER);
-        cPath = "Windows\\" + Symbol2String((__Symbol)ClassName(this));
+        cPath = "Windows\\" + Symbol2String(ClassName(this));
         oReg.WriteInt(cPath, "ShowTreeExpanded", lTreeExpanded ? 1 : 0);
 
         return DoExpandTree();

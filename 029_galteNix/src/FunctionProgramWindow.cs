@@ -557,7 +557,7 @@ public class RoomDocumentImporterDialogStarter
         // opened.
         if (Empty(IVarGet(oProject.RoomManager, "LevelNames")))
         {
-            InformationBox(Language.GetLang("LANG_NO_LEVELS_DEFINED"), Language.GetLang("LANG_NO_LEVELS_DEFINED_TEXT"), (Window)null);
+            InformationBox(Language.GetLang("LANG_NO_LEVELS_DEFINED"), Language.GetLang("LANG_NO_LEVELS_DEFINED_TEXT"), null);
             return;
         }
 

@@ -63,7 +63,7 @@ public partial class IntegrityRuleListWindow : ListWindow, IVulcanDialog
 		ContextMenu oMenu = new ContextMenu(__Usual._NIL, new __Usual(oProject), 888, 888);
 		oMenu.AddItem(Languages.Language.GetLang("LANG_ADD"), new __Symbol("ADD"), 888, true);
 		oMenu.AddItem(Languages.Language.GetLang("LANG_REMOVE"), new __Symbol("REMOVE"), 888, true);
-		((VO.Control)oListView).ContextMenu = new __Usual(oMenu);
+		oListView.ContextMenu = new __Usual(oMenu);
 		RefreshListView();
 	}
 	public virtual EventHandler<int> DialogClosingEvent

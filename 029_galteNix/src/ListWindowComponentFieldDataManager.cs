@@ -20,7 +20,7 @@ public class ListWindowComponentFieldDataManager : Torvoza.Galtenix.Classes.List
     public override Torvoza.Galtenix.Classes.DynamicFieldData Create(SQLQuery oIn)
     {
         // Each query row becomes field data for the component named by its component_id column.
-        return (Torvoza.Galtenix.Classes.DynamicFieldData)(new Torvoza.Galtenix.Classes.TdbComponentFieldData((SQLQuery)oIn, (Torvoza.Galtenix.Classes.Project)this.oProject, (Torvoza.Galtenix.Classes.DBItem)(new Torvoza.Galtenix.Classes.TdbComponent((int)oIn.FieldGetByName("component_id"), this.oProject))));
+        return new Torvoza.Galtenix.Classes.TdbComponentFieldData(oIn, this.oProject, new Torvoza.Galtenix.Classes.TdbComponent((int)oIn.FieldGetByName("component_id"), this.oProject));
     }
 
     /// <summary>

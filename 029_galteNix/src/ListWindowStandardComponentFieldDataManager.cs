@@ -13,6 +13,6 @@ public class ListWindowStandardComponentFieldDataManager : Torvoza.Galtenix.Clas
     {
         // Each query row becomes field data for the standard component named by
         // standard_component_id.
-        return (Torvoza.Galtenix.Classes.DynamicFieldData)(new Torvoza.Galtenix.Classes.TdbStandardComponentFieldData((SQLQuery)oIn, (Torvoza.Galtenix.Classes.Project)this.oProject, (Torvoza.Galtenix.Classes.DBItem)(new Torvoza.Galtenix.Classes.TdbStandardComponent((int)oIn.FieldGetByName("standard_component_id"), this.oProject))));
+        return new Torvoza.Galtenix.Classes.TdbStandardComponentFieldData(oIn, this.oProject, new Torvoza.Galtenix.Classes.TdbStandardComponent((int)oIn.FieldGetByName("standard_component_id"), this.oProject));
     }
 }

@@ -13,6 +13,6 @@ public class ListWindowSystemFieldDataManager : Torvoza.Galtenix.Classes.ListWin
     {
         // Each query row becomes field data for a system built from system_id, with an empty
         // second argument.
-        return (Torvoza.Galtenix.Classes.DynamicFieldData)(new Torvoza.Galtenix.Classes.TdbSystemFieldData((SQLQuery)oIn, (Torvoza.Galtenix.Classes.Project)this.oProject, (Torvoza.Galtenix.Classes.DBItem)(new Torvoza.Galtenix.Classes.TdbSystem(oIn.FieldGetByName("system_id"), "", (__Usual)this.oProject))));
+        return new Torvoza.Galtenix.Classes.TdbSystemFieldData(oIn, this.oProject, new Torvoza.Galtenix.Classes.TdbSystem(oIn.FieldGetByName("system_id"), "", (__Usual)this.oProject));
     }
 }

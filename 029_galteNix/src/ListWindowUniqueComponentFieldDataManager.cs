@@ -12,6 +12,6 @@ public class ListWindowUniqueComponentFieldDataManager : Torvoza.Galtenix.Classe
     public override Torvoza.Galtenix.Classes.DynamicFieldData Create(SQLQuery oIn)
     {
         // Maps a row the same way as the component manager does, through its component_id column.
-        return (Torvoza.Galtenix.Classes.DynamicFieldData)(new Torvoza.Galtenix.Classes.TdbComponentFieldData((SQLQuery)oIn, (Torvoza.Galtenix.Classes.Project)this.oProject, (Torvoza.Galtenix.Classes.DBItem)(new Torvoza.Galtenix.Classes.TdbComponent((int)oIn.FieldGetByName("component_id"), this.oProject))));
+        return new Torvoza.Galtenix.Classes.TdbComponentFieldData(oIn, this.oProject, new Torvoza.Galtenix.Classes.TdbComponent((int)oIn.FieldGetByName("component_id"), this.oProject));
     }
 }

@@ -38,12 +38,12 @@ public class NewOfferedArticleDialog : DialogWindow
 		oDrawer.Add(Language.GetLang("LANG_UNIT_PRICE"), new __Usual(oContainer.bind(new GUIElementNumeric(__Usual._NIL, __Usual._NIL, new __Usual(new priceFieldSpec())), new __Symbol("Value"), new __Symbol("Price"))));
 		oDrawer.Add(Language.GetLang("LANG_COMMENT"), new __Usual(oContainer.bind(new GUIElementMultiLine(new __Array(new __Usual[] { 140, 4 }), 2), new __Symbol("TextValue"), new __Symbol("Comment"))));
 		this.Size = new Dimension(420, 330);
-		BoundingBox oBB = oDrawer.Draw(new __Usual(this), new __Usual(new Point(nMargin, ((BoundingBox)this.CanvasArea).Top - nMargin)));
+		BoundingBox oBB = oDrawer.Draw(new __Usual(this), new __Usual(new Point(nMargin, this.CanvasArea.Top - nMargin)));
 		oContainer.Item = oOA;
 		int nButtonY = oBB.Bottom - 30 - nMargin;
-		var oOKButton = new PushButton(this, 1, new Point(((BoundingBox)this.CanvasArea).Width - 190, nButtonY), new Dimension(80, 24), Language.GetLang("LANG_OK"));
+		var oOKButton = new PushButton(this, 1, new Point(this.CanvasArea.Width - 190, nButtonY), new Dimension(80, 24), Language.GetLang("LANG_OK"));
 		oOKButton.HyperLabel = new HyperLabel(new __Symbol("OK"), Language.GetLang("LANG_OK"));
-		var oCancelButton = new PushButton(this, 2, new Point(((BoundingBox)this.CanvasArea).Width - 100, nButtonY), new Dimension(80, 24), Language.GetLang("LANG_CANCEL"));
+		var oCancelButton = new PushButton(this, 2, new Point(this.CanvasArea.Width - 100, nButtonY), new Dimension(80, 24), Language.GetLang("LANG_CANCEL"));
 		oCancelButton.HyperLabel = new HyperLabel(new __Symbol("Cancel"), Language.GetLang("LANG_CANCEL"));
 	}
 

@@ -38,7 +38,7 @@ public class OfferChooseAOWin : PurchaseArticleOccurrenceWindow
         //Items
         aItems = oOffer.OccurrencesToOffer;
 
-        this.Caption = Language.GetLang("LANG_OCCURRENCES") + " - " + ((DBRecord)oItem).Name;
+        this.Caption = Language.GetLang("LANG_OCCURRENCES") + " - " + oItem.Name;
         this.RefreshListView();
 
         Library_XSharp.Functions.ShowNormalCursor();

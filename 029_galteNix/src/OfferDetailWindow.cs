@@ -18,7 +18,7 @@ public class OfferDetailWindow : DBItemDetailWindow
         oContactList = new GUIElementComboBox(new __Array(new __Usual[0]), 4, new VO.Dimension(300, 20), __Usual._NIL, false);
         var oDrawer = new DynamicGUIDrawer();
         oDrawer.Add(Languages.Language.GetLang("LANG_SUPPLIER_CONTACT_TO_OFFER"), new __Usual(oContactList));
-        this.Draw(new __Usual(oDrawer), new __Usual(new VO.Point(15, ((VO.BoundingBox)this.CanvasArea).Top - 15)), 1, new __Usual(new __Array()));
+        this.Draw(new __Usual(oDrawer), new __Usual(new VO.Point(15, this.CanvasArea.Top - 15)), 1, new __Usual(new __Array()));
     }
 
     //Load method

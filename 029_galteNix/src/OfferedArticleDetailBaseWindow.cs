@@ -46,7 +46,7 @@ public class OfferedArticleDetailBaseWindow : DBItemDetailWindow
         oAlternativeTo = oContainer.bind(new GUIElementText(new __Usual(new Dimension(200, 20))), f._textvalue, new Symbol("AlternativeToNo"));
         oDrawer.Add(Language.GetLang("LANG_ALTERNATIVE_TO"), new __Usual(oAlternativeTo));
         oDrawer.Add(Language.GetLang("LANG_COMMENT"), new __Usual(oContainer.bind(new GUIElementMultiLine(new __Array(new __Usual[] { 140, 4 }), 2), f._textvalue, f._comment)));
-        this.Draw(new __Usual(oDrawer), new __Usual(new Point(nMargin, ((BoundingBox)this.CanvasArea).Top - nMargin)), 1, new __Usual(new __Array()));
+        this.Draw(new __Usual(oDrawer), new __Usual(new Point(nMargin, this.CanvasArea.Top - nMargin)), 1, new __Usual(new __Array()));
     }
 
     public override bool Load(DBRecord oItem, bool lForceReload)
@@ -411,7 +411,7 @@ public class OfferedArticleDetailWindow : OfferedArticleDetailBaseWindow
     /// </summary>
     public virtual void Paste(OfferedArticle oOA)
     {
-        GUIElementDBItemContainer i = (GUIElementDBItemContainer)oContainer;
+        GUIElementDBItemContainer i = oContainer;
         i.ReLoadPropertyFromItem(oOA, f._modelno);
         i.ReLoadPropertyFromItem(oOA, f._name);
         i.ReLoadPropertyFromItem(oOA, f._modelname);

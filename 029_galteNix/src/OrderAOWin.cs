@@ -82,7 +82,7 @@ public class OrderAOWin : PurchaseArticleOccurrenceWindow {
 
 	[XSharp.Internal.ClipperCallingConvention(new string[] { })]
 	public virtual void DoOpenMenuCommand(params __Usual[] a) {
-		DoOpen((DBRecord)null);
+		DoOpen(null);
 	}
 
 	public OrderAOWin(__Usual oOwner, __Usual oProject, EquipmentListType oListType)

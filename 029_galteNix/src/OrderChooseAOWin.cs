@@ -139,7 +139,7 @@ public class OrderChooseAOWin : PurchaseArticleOccurrenceWindow {
 
 		// The rows are the order's OccurrencesToInclude for its current owner restriction.
 		this.aItems = oO.OccurrencesToInclude;
-		this.Caption = Language.GetLang("LANG_OCCURRENCES") + " - " + ((DBRecord)oItem).Name;
+		this.Caption = Language.GetLang("LANG_OCCURRENCES") + " - " + oItem.Name;
 		this.RefreshListView();
 		Library_XSharp.Functions.ShowNormalCursor();
 

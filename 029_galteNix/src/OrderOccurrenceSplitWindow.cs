@@ -50,7 +50,7 @@ public class OrderChooseOIRWin : PurchaseOccurrenceInRoomWindow
         var oEvent = (a != null ? a.Length : 0) >= 1 ? a[0] : __Usual._NIL;
         ListViewItem oLVI;
         __Usual uRetVal;
-        var oColumn = (ListViewColumn)__Usual.ToObject(((ListView)oListView).GetColumn(1));
+        var oColumn = (ListViewColumn)__Usual.ToObject(oListView.GetColumn(1));
         // The base handler runs first, and its result is passed on unchanged.
         uRetVal = base.ListViewItemChanged(oEvent);
 
@@ -166,8 +166,8 @@ public class OrderOIRWin : PurchaseOccurrenceInRoomWindow
                 {
                     // The new room is saved at once, and the whole list is refreshed rather than
                     // the single row.
-                    oOccurrence.RoomId = ((DBRecord)oRoom).ID;
-                    ((DBRecord)oOccurrence).Save();
+                    oOccurrence.RoomId = oRoom.ID;
+                    oOccurrence.Save();
                     Refresh();
                 }
             }
@@ -225,10 +225,10 @@ public class OrderOIRWin : PurchaseOccurrenceInRoomWindow
                 // Addition orders read their occurrences through a separate call.
                 if (Functions.IsInstanceOf(oOrder, f._additionorder))
                 {
-                    return oArticle.AdditionOrderOccurrences(((DBRecord)oOrder).ID, oOrder.AgreementId);
+                    return oArticle.AdditionOrderOccurrences(oOrder.ID, oOrder.AgreementId);
                 }
 
-                return oArticle.OrderOccurrences(((DBRecord)oOrder).ID, oOrder.AgreementId);
+                return oArticle.OrderOccurrences(oOrder.ID, oOrder.AgreementId);
             }
 
             // With no order set, the list stays empty.
@@ -249,7 +249,7 @@ public class OrderOIRWin : PurchaseOccurrenceInRoomWindow
                 // not a purchase occurrence, its state is left as it was.
                 if (Functions.IsInstanceOfUsual(this.GetSelectedDBRecord(), f._purchaseoccurrence))
                 {
-                    if (Functions.Empty(((Occurrence)((PurchaseOccurrence)this.GetSelectedDBRecord())).ListType))
+                    if (Functions.Empty(((PurchaseOccurrence)this.GetSelectedDBRecord()).ListType))
                     {
                         oMenu.DisableItem(1076);
                     }
@@ -688,8 +688,8 @@ public partial class PurchaseTabWindow : DbItemTabWindow
             oFlag = aDynGUITabs[nCounter];
             if (oFlag != null)
             {
-                oWin = new DynamicFlagWindow(this, this.oProject, (Domain.DynGui.FlagCache)oFlag);
-                oWin.Size = (Dimension)new Dimension(600, 570);
+                oWin = new DynamicFlagWindow(this, this.oProject, oFlag);
+                oWin.Size = new Dimension(600, 570);
                 oWin.SetReadOnly(lReadOnly);
 
                 // The tab symbol is built from the flag number.
@@ -728,7 +728,7 @@ public partial class PurchaseTabWindow : DbItemTabWindow
 
         // The record is reloaded from the database before the base load, so the heading reads
         // current data.
-        if (!(((DBRecord)this.oItem).Load((SQLQuery)null)))
+        if (!(this.oItem.Load(null)))
         {
             return false;
         }

@@ -23,7 +23,7 @@ public class RFPFieldTreeWindow : FieldTreeWindow
 			return;
 		}
 		// Names missing from the project's filter list leave the current filter unchanged.
-		if (AScan((__Array)oProject.RfpViewFilterNames, cViewFilterName) <= 0)
+		if (AScan(oProject.RfpViewFilterNames, cViewFilterName) <= 0)
 		{
 			return;
 		}

@@ -69,7 +69,7 @@ public partial class RoomItemListWindow : RoomListAndTabWindow
         // children, or for a zone.
         oToolbar.DisableItem(ID_IDM_MENU_NEW);
         int nID = oToolbar.AppendItemParams(String2Symbol("OPEN"), Language.GetLang("LANG_OPEN") + "...", "", new Resource_IDT_FOLDER_OPEN(), 3, 2, 0, oMenu);
-        oToolbar.AppendItemAID(1090, new Resource_IDT_PRINTER(), (_Menu)null);
+        oToolbar.AppendItemAID(1090, new Resource_IDT_PRINTER(), null);
         this.ToolBar = new __Usual(oToolbar);
         // Control ID 988 is the one ButtonClick compares against to switch the deleted-rooms
         // filter.
@@ -112,9 +112,9 @@ public partial class RoomItemListWindow : RoomListAndTabWindow
         oMenu.RegisterItemByAID(ID_IDM_OPENFIRSTLIST);
         oMenu.RegisterItemByAID(ID_IDM_OPENSECONDLIST);
         oMenu.RegisterItemByAID(ID_IDM_OPENTHIRDLIST);
-        oToolbar.EnableButtonDropDown(nID, (_Menu)oContextMenu, true);
+        oToolbar.EnableButtonDropDown(nID, oContextMenu, true);
         oToolbar.AppendItemAID(ID_IDM_MENU_FIND, new Resource_IDT_FIND(), oMenu);
-        oToolbar.EnableButtonDropDown(ID_IDM_MENU_FIND, (_Menu)new SearchDropDownMenu(new __Usual(oProject), 2, new __Usual(oManager), new __Usual(oMenu)), false);
+        oToolbar.EnableButtonDropDown(ID_IDM_MENU_FIND, new SearchDropDownMenu(new __Usual(oProject), 2, new __Usual(oManager), new __Usual(oMenu)), false);
     }
 
     /// <summary>

@@ -16,7 +16,7 @@ public class RoomSearchWindow : DBItemChooseDialogSearchWindow
     {
         ((DBRecordListWindow2)oListWin).AddAccessColumn(Language.GetLang("LANG_ROOM_FUNC_NO"), SymbolDbItem, "RoomFunctionNumber", 120, "C", 0);
         ((DBRecordListWindow2)oListWin).AddAccessColumn(Language.GetLang("LANG_NAME"), SymbolDbItem, "Name", 250, "C", 0);
-        ((ListWindowCommon)oListWin).BuildListView();
+        oListWin.BuildListView();
 
         // The same columns as RoomItemFactory's query, since the factory builds each room from the
         // row. The query ends open so the base class can append its search terms.
@@ -45,7 +45,7 @@ public class RoomSearchWindow : DBItemChooseDialogSearchWindow
 
         if (lMultiSelection)
         {
-            ((ListWindowCommon)ListWindow).MultipleSelect = true;
+            ListWindow.MultipleSelect = true;
         }
     }
 }

@@ -62,8 +62,8 @@ public class RoomTemplateExcelUpdaterDialog : ExcelUpdaterDialog, IVulcanDialog 
         lEnableMatchedFields = true;
         Caption =Language.GetLang("LANG_UPDATE_ROOM_TEMPLATES_FROM_EXCEL");
 
-        cDefaultPrefix = ((ProjectBase)oProject).AppData.GetPreferenceValue("func_no_std_room_prefix");
-        cSeperator = ((ProjectBase)oProject).AppData.GetPreferenceValue("func_no_std_room_seperator");
+        cDefaultPrefix = oProject.AppData.GetPreferenceValue("func_no_std_room_prefix");
+        cSeperator = oProject.AppData.GetPreferenceValue("func_no_std_room_seperator");
 
         // Code is the initial identifier, matching the combobox default set in AddExtraSettings.
         SelectedRoomOptionChanged(OPTION_ROOM_CODE);
@@ -134,15 +134,15 @@ public class RoomTemplateExcelUpdaterDialog : ExcelUpdaterDialog, IVulcanDialog 
     public override bool AfterImport(params __Usual[] args) {
         var lSuccess = true;
 
-        if (((MsgLoggerBase)oLogger).AffectedRows>0 && IncludeDynamicAttributeInImport()) {
+        if (oLogger.AffectedRows>0 && IncludeDynamicAttributeInImport()) {
             // The query copies a true logical value into each checkbox field named by another
             // field's disabled_by entries (elements 3, 2, 1 hold group, element, field), for every
             // room that already has data in that other field and has no row for the checkbox yet.
             // It runs only when at least one row was affected and dynamic data fields were chosen.
             var cSQL = "INSERT INTO rfp_data_std_room(flag_no, group_no, group_element_no, field_no, logical_data, room) SELECT DISTINCT f1.flag_no, f1.group_no, f1.group_element_no, f1.field_no, true, d2.room FROM rfp_field f1, rfp_field f2, rfp_data_std_room d2 WHERE f1.type='l' AND f1.flag_no=f2.flag_no AND trim(f2.disabled_by[3])=f1.group_no and trim(f2.disabled_by[2]) = f1.group_element_no and trim(f2.disabled_by[1]) = f1.field_no AND d2.flag_no=f2.flag_no and d2.group_no=f2.group_no AND d2.group_element_no=f2.group_element_no AND d2.field_no=f2.field_no AND NOT EXISTS (select * from rfp_data_std_room d1 WHERE d1.flag_no=f1.flag_no and d1.group_no=f1.group_no AND d1.group_element_no=f1.group_element_no AND d1.field_no=f1.field_no AND d1.room=d2.room)";
 
-            var oConn = ((ProjectBase)oProject).Connection;
-            var oQ  = new SQLQuery(oConn,cSQL,(__Array)null);
+            var oConn = oProject.Connection;
+            var oQ  = new SQLQuery(oConn,cSQL,null);
 
             lSuccess = oQ.Success;
             oQ.Close();
@@ -232,7 +232,7 @@ public class RoomTemplateExcelUpdaterDialog : ExcelUpdaterDialog, IVulcanDialog 
         var cCode = "";
         var cName = "";
         StandardRoom oTempRoom;
-        ((MsgLoggerBase)oLogger).CurrentRowAffected = false;
+        oLogger.CurrentRowAffected = false;
         // cName holds the lookup key from the chosen identification column, code or name, not
         // always the room name. DataColInRow is one-based, hence the minus one.
         if (cSelectedRoomIDOption == OPTION_ROOM_CODE) {
@@ -247,13 +247,13 @@ public class RoomTemplateExcelUpdaterDialog : ExcelUpdaterDialog, IVulcanDialog 
         // A key that more than one room shares is refused and logged instead of updating an
         // arbitrary room; the row still returns true so the import goes on.
         if (oDuplicateRooms.ContainsKey(cName)) {
-            ((MsgLoggerBase)oLogger).LogErr(String.Format(Language.GetLang("LANG_MORE_THAN_ONE_STANDARD_ROOM_HAS"),cSelectedRoomIDOption,cName));
+            oLogger.LogErr(String.Format(Language.GetLang("LANG_MORE_THAN_ONE_STANDARD_ROOM_HAS"),cSelectedRoomIDOption,cName));
             return true;
         }
         if (oAllRoomsByKey.ContainsKey(cName)) {
             oTempRoom = oAllRoomsByKey[cName];
         } else {
-            ((MsgLoggerBase)oLogger).LogErr(String.Format(Language.GetLang("LANG_COULD_NOT_FIND_A_STANDARD_ROOM_WITH"),cSelectedRoomIDOption,cName));
+            oLogger.LogErr(String.Format(Language.GetLang("LANG_COULD_NOT_FIND_A_STANDARD_ROOM_WITH"),cSelectedRoomIDOption,cName));
             return true;
         }
         // The code column is written even when rooms are matched by code, so the stored code gets
@@ -282,12 +282,12 @@ public class RoomTemplateExcelUpdaterDialog : ExcelUpdaterDialog, IVulcanDialog 
                         lDoSaveField = false;
                      
                         if (!oTempRoom.Save()) {
-                            ((MsgLoggerBase)oLogger).LogErr(Language.GetLang("LANG_ERROR_SAVING_ROOM"));
+                            oLogger.LogErr(Language.GetLang("LANG_ERROR_SAVING_ROOM"));
                             return false;
                         }
                     }
                     if (!oImportAttrib.ImportData(oTempRoom,aRowData)) {
-                        ((MsgLoggerBase)oLogger).LogErr(String.Format(Language.GetLang("LANG_COULD_NOT_IMPORT_ATTRIBUTE_FOR_STANDARD_ROOM"),oImportAttrib.Name,oTempRoom.Name));
+                        oLogger.LogErr(String.Format(Language.GetLang("LANG_COULD_NOT_IMPORT_ATTRIBUTE_FOR_STANDARD_ROOM"),oImportAttrib.Name,oTempRoom.Name));
                         return false;
                     }
                 }
@@ -298,7 +298,7 @@ public class RoomTemplateExcelUpdaterDialog : ExcelUpdaterDialog, IVulcanDialog 
         changedRoom = oTempRoom.HasChanged;
         var lSavedRoom = oTempRoom.Save();
         if (!lSavedRoom) {
-            ((MsgLoggerBase)oLogger).LogErr(Language.GetLang("LANG_ERROR_SAVING_ROOM"));
+            oLogger.LogErr(Language.GetLang("LANG_ERROR_SAVING_ROOM"));
             return false;
         }
 
@@ -308,9 +308,9 @@ public class RoomTemplateExcelUpdaterDialog : ExcelUpdaterDialog, IVulcanDialog 
             // A SaveResult that is neither Changed nor Error leaves the row unaffected without
             // failing it.
             if (lSavedField==SaveResult.Changed) {
-                ((MsgLoggerBase)oLogger).CurrentRowAffected = true;
+                oLogger.CurrentRowAffected = true;
             } else if (lSavedField==SaveResult.Error) {
-                ((MsgLoggerBase)oLogger).LogErr(Language.GetLang("LANG_ERROR_SAVING_FIELD"));
+                oLogger.LogErr(Language.GetLang("LANG_ERROR_SAVING_FIELD"));
                 return false;
             }
         }
@@ -323,7 +323,7 @@ public class RoomTemplateExcelUpdaterDialog : ExcelUpdaterDialog, IVulcanDialog 
             oMgr.AddRoomName(cLocalRoomName);
         }
         // A row counts as updated at most once, whether the room, its field data, or both changed.
-        if (changedRoom || ((MsgLoggerBase)oLogger).CurrentRowAffected) {
+        if (changedRoom || oLogger.CurrentRowAffected) {
             ((ImportAndUpdateMsgLogger)oLogger).IncreaseUpdatedRows(1);
         }
    
@@ -430,7 +430,7 @@ public class RoomTemplateExcelUpdaterDialog : ExcelUpdaterDialog, IVulcanDialog 
 
         var cSQL = "";
         cSQL = "SELECT * FROM standard_room s ORDER BY room_func_no";
-        var oSQL = new SQLQuery(((ProjectBase)oProject).Connection,cSQL,(__Array)null,false);
+        var oSQL = new SQLQuery(oProject.Connection,cSQL,null,false);
         // On query failure the maps stay empty, so every row will be logged as not found.
         if (!oSQL.Success) {
             oSQL.Close();
@@ -474,7 +474,7 @@ public class RoomTemplateExcelUpdaterDialog : ExcelUpdaterDialog, IVulcanDialog 
     /// <param name="cSequenceName">The cSequenceName.</param>
     /// <returns>The value of the operation.</returns>
 	private bool ReadCurrentId(string cSequenceName) {
-		var oSQL = new SQLQuery(((ProjectBase)oProject).Connection,"SELECT nextval(?)",new __Array(new __Usual[] {cSequenceName}));
+		var oSQL = new SQLQuery(oProject.Connection,"SELECT nextval(?)",new __Array(new __Usual[] {cSequenceName}));
 		if(!oSQL.Success) {
 			oSQL.Close();
 			return false;
@@ -491,7 +491,7 @@ public class RoomTemplateExcelUpdaterDialog : ExcelUpdaterDialog, IVulcanDialog 
     /// <param name="cSequenceName">The cSequenceName.</param>
     /// <returns>The value of the operation.</returns>
 	private bool SetCurrentId(string cSequenceName) {
-		var oSQL = new SQLQuery(((ProjectBase)oProject).Connection,"SELECT setval(?,?)",new __Array(new __Usual[] {cSequenceName,nCurrentId}));
+		var oSQL = new SQLQuery(oProject.Connection,"SELECT setval(?,?)",new __Array(new __Usual[] {cSequenceName,nCurrentId}));
 		if(!oSQL.Success) {
 			oSQL.Close();
 			return false;
@@ -519,7 +519,7 @@ public class RoomTemplateExcelUpdaterDialog : ExcelUpdaterDialog, IVulcanDialog 
         if (cSelectedOption == OPTION_ROOM_CODE || cSelectedOption == OPTION_ROOM_NAME) {
             cSelectedRoomIDOption = cSelectedOption;
         } else {
-            ((MsgLoggerBase)oLogger).LogErr("Invalid room identification option selected: '" +cSelectedOption +"'");
+            oLogger.LogErr("Invalid room identification option selected: '" +cSelectedOption +"'");
             return false;
         }
 

@@ -151,7 +151,7 @@ public partial class RuleRunWindow : ListWindow
 
 		if (!XSharp.RT.Functions.Empty(itemNIL))
 		{
-			var item = (ListViewItem)itemNIL;
+			var item = itemNIL;
 			// A row with no article gives an id of zero, and zero opens nothing.
 			var nArticleId = (int)Val(item.GetText(f._article_id));
 
@@ -170,7 +170,7 @@ public partial class RuleRunWindow : ListWindow
 
 		if (!XSharp.RT.Functions.Empty(itemNIL))
 		{
-			var item = (ListViewItem)itemNIL;
+			var item = itemNIL;
 
 			var nRoomId = (int)Val(item.GetText(f._room_id));
 			var nArticleId = (int)Val(item.GetText(f._article_id));
@@ -213,7 +213,7 @@ public partial class RuleRunWindow : ListWindow
 
 		if (!XSharp.RT.Functions.Empty(itemNIL))
 		{
-			var item = (ListViewItem)itemNIL;
+			var item = itemNIL;
 			var nRoomId = (int)Val(item.GetText(f._room_id));
 
 			if (!XSharp.RT.Functions.Empty(nRoomId))
@@ -267,7 +267,7 @@ public partial class RuleRunWindow : ListWindow
 
 		var nMenuEditArticle = oMenu.Add(Language.GetLang("LANG_ARTICLE"), f._editarticle, 3, true, 3);
 
-		var item = (ListViewItem)itemNIL;
+		var item = itemNIL;
 		nArticleID = (int)Val(item.GetText(f._article_id));
 		var aEquipmentListTypes = new Room((int)Val(item.GetText(f._room_id)), oProject).GetEquipmentLists();
 		// A row without an article disables the article item. The equipment item then depends on

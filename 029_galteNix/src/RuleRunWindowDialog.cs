@@ -22,7 +22,7 @@ public class RuleRunWindowDialog: DialogWindow
         this.Size = new Dimension(700, 500);
         this.oRuleRunWin = new RuleRunWindow(new __Usual(this), oProject);
         this.oRuleRunWin.Origin = new Point(0, 0);
-        this.oRuleRunWin.Size = (Dimension)this.CanvasArea.Size;
+        this.oRuleRunWin.Size = this.CanvasArea.Size;
         this.oRuleRunWin.Show();
     }
     

@@ -136,7 +136,7 @@ public class TdbComponentChooseManager
             {
                 // The chosen room is loaded before assignment so the tooltip below can read its
                 // function and architect numbers.
-                oRoom.Load((SQLQuery)null);
+                oRoom.Load(null);
                 oItemCasted.Room = oRoom;
             }
         }

@@ -98,7 +98,7 @@ public class TdbComponentDataWindow : TdbDataWindow
         oLastComponent = (TdbComponent)oFieldDataManager.Item;
         if ((lEdited && oLastComponent.IsStandard) && (!YesNoBox(Languages.Language.GetLang("LANG_CONFIRM_MAKE_DERIVED"), Languages.Language.GetLang("LANG_CONFIRM_MAKE_DERIVED_DESC") + "\r\n\r\n" + Languages.Language.GetLang("LANG_CONFIRM_MAKE_DERIVED"), this)))
         {
-            Load((DBItem)oLastComponent, false);
+            Load(oLastComponent, false);
             return true;
         }
         return base.Save();

@@ -54,7 +54,7 @@ public class TdbDataWindow : FlatFlagWindow
     /// </summary>
     public override bool Save(params UsualTypeAlias[] args)
     {
-        if (!Empty(oFieldDataManager.Item) && ((DBRecord)oFieldDataManager.Item).IsDeleted)
+        if (!Empty(oFieldDataManager.Item) && oFieldDataManager.Item.IsDeleted)
         {
             return false;
         }

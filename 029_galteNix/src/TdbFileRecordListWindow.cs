@@ -237,7 +237,7 @@ class TdbFileRecordListWindow : FileRecordListWindow
 
         if (Empty(oItem))
         {
-            oItem = (Torvoza.Galtenix.Classes.DBRecord)this.GetSelectedDBRecord();
+            oItem = this.GetSelectedDBRecord();
         }
 
         if (Empty(oItem))

@@ -509,7 +509,7 @@ using VO;
                 " ORDER BY component_number";
                 // Both queries are limited to the current project as well as to this routine, so
                 // links to items in other projects are left out.
-                oSQLQuery = new SQLQuery(cSQLQueryComponents, new __Array(new __Usual[] { ((ProjectBase)oProject).Number, nID }), false);
+                oSQLQuery = new SQLQuery(cSQLQueryComponents, new __Array(new __Usual[] { oProject.Number, nID }), false);
                 if (oSQLQuery.Success) 
                 {
                     while (! oSQLQuery.EOF) 
@@ -552,7 +552,7 @@ using VO;
                     " AND mai.system_id = t.id AND mai.maintenance_id = ? " +
                     " ORDER BY system_number ";
 
-                oSQLQuery = new SQLQuery(cSQLQuerySystems, new __Array(new __Usual[] { ((ProjectBase)oProject).Number, nID }), false);
+                oSQLQuery = new SQLQuery(cSQLQuerySystems, new __Array(new __Usual[] { oProject.Number, nID }), false);
                 if (oSQLQuery.Success) 
                 {
                 while (! oSQLQuery.EOF) 

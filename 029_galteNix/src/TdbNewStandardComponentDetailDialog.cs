@@ -14,9 +14,9 @@ public class TdbNewStandardComponentDetailDialog : TdbStandardComponentDetailWin
         : base(__Usual.ToObject(oOwner), (Torvoza.Galtenix.Classes.Project)__Usual.ToObject(oProject), true) {
         this.Caption = Languages.Language.GetLang("LANG_STANDARD_COMPONENT");
         int nButtonY = 10;
-        var oOKButton = new PushButton(this, 1, new Point(((BoundingBox)this.CanvasArea).Width - 190, nButtonY), new Dimension(80, 24), Languages.Language.GetLang("LANG_OK"));
+        var oOKButton = new PushButton(this, 1, new Point(this.CanvasArea.Width - 190, nButtonY), new Dimension(80, 24), Languages.Language.GetLang("LANG_OK"));
         oOKButton.HyperLabel = new HyperLabel(new __Symbol("OK"), Languages.Language.GetLang("LANG_OK"));
-        var oCancelButton = new PushButton(this, 2, new Point(((BoundingBox)this.CanvasArea).Width - 100, nButtonY), new Dimension(80, 24), Languages.Language.GetLang("LANG_CANCEL"));
+        var oCancelButton = new PushButton(this, 2, new Point(this.CanvasArea.Width - 100, nButtonY), new Dimension(80, 24), Languages.Language.GetLang("LANG_CANCEL"));
         oCancelButton.HyperLabel = new HyperLabel(new __Symbol("Cancel"), Languages.Language.GetLang("LANG_CANCEL"));
         this.Load((Torvoza.Galtenix.Classes.DBRecord)__Usual.ToObject(oStdComp), true);
     }

@@ -32,7 +32,7 @@ public class TdbStandardComponentDetailWindow : TdbItemDetailWindow{
         oGESupplier = new GUIElementButton("ChooseSupplier", 1, "...", "", new __Usual(new Dimension(300, 20)));
         oDrawer.Add(Languages.Language.GetLang("LANG_SUPPLIER"), new __Usual(oContainer.bind(oGESupplier, new __Symbol("TextValue"), new __Symbol("SupplierName"))));
         this.Size = new Dimension(500, 300);
-        this.Draw(new __Usual(oDrawer), new __Usual(new Point(nMargin, ((BoundingBox)this.CanvasArea).Top - nMargin)), 1, new __Usual(new __Array()));
+        this.Draw(new __Usual(oDrawer), new __Usual(new Point(nMargin, this.CanvasArea.Top - nMargin)), 1, new __Usual(new __Array()));
     }
     public virtual void ChooseManufacturer(params __Usual[] args) {
         oChooseManager.ChooseManufacturer(oItem);

@@ -36,7 +36,7 @@ public class TdbSystemDetailWindow : TdbItemDetailWindow{
         oDrawer.Add(Languages.Language.GetLang("LANG_SUPPLIER"), new __Usual(oContainer.bind(oGESupplier, new __Symbol("TextValue"), new __Symbol("SupplierName"))));
         oGEContract = new GUIElementComboBox(((TdbManager)oProject.TdbManager).Contracts, 4);
         oDrawer.Add(Languages.Language.GetLang("LANG_CONTRACT"), new __Usual(oContainer.bind(oGEContract, new __Symbol("Value"), new __Symbol("ContractNo"))));
-        this.Draw(new __Usual(oDrawer), new __Usual(new Point(15, ((BoundingBox)this.CanvasArea).Top - 15)), 1, new __Usual(new __Array()));
+        this.Draw(new __Usual(oDrawer), new __Usual(new Point(15, this.CanvasArea.Top - 15)), 1, new __Usual(new __Array()));
     }
     public virtual void ChooseManufacturer(params __Usual[] args) {
         oChooseManager.ChooseManufacturer(oItem);
@@ -59,7 +59,7 @@ public class TdbSystemDetailWindow : TdbItemDetailWindow{
             if (!Functions.Empty(oRoom)) {
                 // Loads the room before assigning it, so the room name and number can be shown
                 // from it.
-                oRoom.Load((SQLQuery)null);
+                oRoom.Load(null);
                 oSys.Room = oRoom;
             }
         }

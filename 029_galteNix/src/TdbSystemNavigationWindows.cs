@@ -85,7 +85,7 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 			return;
 		}
 
-		oCtrl.AddLevelItem((LevelItem)oLevelItem);
+		oCtrl.AddLevelItem(oLevelItem);
 	}
 
 	public virtual void AddSearchLevelToSysTree(string cSearch)
@@ -347,13 +347,13 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 			oProgressBar = new ProgressBarDialog(new __Usual(this));
 			// Position is set to i before each move, so the bar reaches nCount on the last object.
 			oProgressBar.Range = new VO.Range(0, nCount);
-			((VO.Window)oProgressBar).Caption = Languages.Language.GetLang("LANG_MOVING");
-			((VO.Window)oProgressBar).Show(3);
+			oProgressBar.Caption = Languages.Language.GetLang("LANG_MOVING");
+			oProgressBar.Show(3);
 			for (i = 1; i <= nCount; i++)
 			{
 				oObject = (DBRecord)__Usual.ToObject(aObjectList[(int)i - 1]);
 				oProgressBar.Position = (int)i;
-				((ProgressDialog)oProgressBar).AppendProgress(oObject.Name);
+				oProgressBar.AppendProgress(oObject.Name);
 				// The first failed move stops the loop. Objects already moved stay moved, and the
 				// dialog is still closed below.
 				if (!oOwnerItem.MoveTo(oObject))
@@ -375,7 +375,7 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 						}
 						else
 						{
-							Lib.TreeView_MoveItem(oSystemTreeWindow.TreeView, (__Symbol)oOwner.NameSym, oSelected);
+							Lib.TreeView_MoveItem(oSystemTreeWindow.TreeView, oOwner.NameSym, oSelected);
 						}
 					}
 					// Only has an effect for TDBSYSTEM items; see UpdateItem.
@@ -383,7 +383,7 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 				}
 			}
 
-			((VO.DialogWindow)oProgressBar).EndDialog(1);
+			oProgressBar.EndDialog(1);
 
 			oSystemTreeWindow.TreeView.SelectItem(new __Usual(oOwner));
 		}
@@ -438,7 +438,7 @@ public class TdbSystemNavigationWindows : VO.DialogWindow
 		if (nCount > 0)
 		{
 			// The class name converted to a symbol can be compared with the symTdb* symbols below.
-			symType = (__Symbol)RT.ClassName(__Usual.ToObject(aObjectList[0]));
+			symType = RT.ClassName(__Usual.ToObject(aObjectList[0]));
 			for (i = 2; i <= nCount; i++)
 			{
 				if ((__Symbol)RT.ClassName(__Usual.ToObject(aObjectList[(int)i - 1])) != symType)

@@ -19,7 +19,7 @@ public class TdbUserViewCacheFilter : DynamicCacheFilter
     {
         if (oWC is FieldCache oField)
         {
-            return base.Include((DynDataCache)oField.GroupElement);
+            return base.Include(oField.GroupElement);
         }
         return base.Include(oWC);
     }

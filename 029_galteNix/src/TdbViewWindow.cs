@@ -215,7 +215,7 @@ public class TdbViewWindow : SplitWinWithDragAndDrop
 	{
 		new StartSystemAndComponentImporterDialog().Start(this.oProject);
 		((Torvoza.Galtenix.Classes.TdbManager)this.oProject.TdbManager).ClearSystemCache();
-		((TdbSystemNavigationWindows)this.oNavWindow).RebuildSystemTree();
+		this.oNavWindow.RebuildSystemTree();
 	}
 	
 	public virtual void AddComponent(params __Usual[] arguments)
@@ -231,7 +231,7 @@ public class TdbViewWindow : SplitWinWithDragAndDrop
 		if (Functions.Empty(oSystem))
 		{
 			this.oListWindow.SetFocus();
-			var oRecord = ((DBRecordListWindowCommon)this.oListWindow).GetSelectedDBRecord();
+			var oRecord = this.oListWindow.GetSelectedDBRecord();
 			if (Functions.Empty(oRecord))
 				return;            
 			if (Functions.IsInstanceOfUsual(oRecord, f._tdbsystem))
@@ -433,7 +433,7 @@ public class TdbViewWindow : SplitWinWithDragAndDrop
 		else{
 			oOwner = this.oProject.ShellWindow;
 		}
-		TdbViewWindow.ChooseDefaultContractNo((Torvoza.Galtenix.Classes.Project)this.oProject, oOwner);
+		TdbViewWindow.ChooseDefaultContractNo(this.oProject, oOwner);
 	}
 	
 	/// <summary>
@@ -508,7 +508,7 @@ public class TdbViewWindow : SplitWinWithDragAndDrop
         if (!Functions.IsInstanceOfUsual(oClassification, f._tdbsystemclassification))
         {
             Library_XSharp.Functions.DebugOutput("ERROR: Object must be of type tdbSystemClassification");
-            ((DBRecordListWindowCommon)this.oListWindow).Items = aComplete;
+            this.oListWindow.Items = aComplete;
             Library_XSharp.Functions.ShowNormalCursor();
             return;
         }
@@ -520,7 +520,7 @@ public class TdbViewWindow : SplitWinWithDragAndDrop
         // recursive.
         if (!oClassification.HasSystemChildren && !lRecursive)
         {
-            ((DBRecordListWindowCommon)this.oListWindow).Items = aComplete;
+            this.oListWindow.Items = aComplete;
             Library_XSharp.Functions.ShowNormalCursor();
             return;
         }
@@ -627,7 +627,7 @@ public class TdbViewWindow : SplitWinWithDragAndDrop
                     this.SetPaneClient(this.oCurrentFileFolderList, 2);
                 }
                 
-                this.oFileList.Load((Torvoza.Galtenix.Classes.DBItem)oLI, false);
+                this.oFileList.Load(oLI, false);
 
             }
         }

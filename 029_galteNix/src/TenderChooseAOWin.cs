@@ -105,7 +105,7 @@ public class TenderChooseAOWin : PurchaseArticleOccurrenceWindow
 		// The list shows the tender's OccurrencesToPurchase, so the current priorities, owner and
 		// room filter take effect through this call.
 		aItems = ((Tender)(object)oItem).OccurrencesToPurchase;
-		this.Caption = Language.GetLang("LANG_OCCURRENCES") + " - " + ((DBRecord)oItem).Name;
+		this.Caption = Language.GetLang("LANG_OCCURRENCES") + " - " + oItem.Name;
 		this.RefreshListView();
 
 		Library_XSharp.Functions.ShowNormalCursor();

@@ -23,7 +23,7 @@ public class TenderGroupAdminTreeWindow : PurchaseTreeWindow
                 TenderGroupWithInclude oTenderGroup;
                 __Symbol sName;
                 oTenderGroup = (TenderGroupWithInclude)__Usual.ToObject(oTVI.Value);
-                sName = (__Symbol)oTVI.NameSym;
+                sName = oTVI.NameSym;
                 if (oTenderGroup.Include)
                 {
                     Library_XSharp.Functions.TreeView_SetItemChecked(this.oTreeView, sName);

@@ -15,6 +15,6 @@ public class TenderGroupDetailWindow : DBItemDetailWindow
         oDrawer.Add(Languages.Language.GetLang("LANG_NUMBER"), new __Usual(oContainer.bind(new GUIElementText(new __Usual(new Dimension(200, 20))), new __Symbol("TextValue"), new __Symbol("No"))));
         oDrawer.Add(Languages.Language.GetLang("LANG_NAME"), new __Usual(oContainer.bind(new GUIElementText(new __Usual(new Dimension(300, 20))), new __Symbol("TextValue"), new __Symbol("Name"))));
         oDrawer.Add(Languages.Language.GetLang("LANG_TENDER_DEMANDS"), new __Usual(oContainer.bind(new GUIElementMultiLine(new __Array(new __Usual[] { 300, 8 }), 2), new __Symbol("TextValue"), new __Symbol("TenderDemands"))));
-        this.Draw(new __Usual(oDrawer), new __Usual(new Point(15, ((BoundingBox)this.CanvasArea).Top - 15)), 1, new __Usual(new __Array()));
+        this.Draw(new __Usual(oDrawer), new __Usual(new Point(15, this.CanvasArea.Top - 15)), 1, new __Usual(new __Array()));
     }
 }

@@ -89,7 +89,7 @@ public class TenderOfferedArticleListWindow : PurchaseArticleOccurrenceWindow
         {
             if (RT.IVarGet(__Usual.ToObject(oE), "Control") == new __Usual(this.oShowEvaluationMatrixDetailsCB))
             {
-                this.lShowEvaluationMatrixDetails = ((VO.Control)this.oShowEvaluationMatrixDetailsCB).Value;
+                this.lShowEvaluationMatrixDetails = this.oShowEvaluationMatrixDetailsCB.Value;
                 // Refresh reloads the list so it follows the new lShowEvaluationMatrixDetails
                 // value, which BuildListView reads.
                 this.Refresh();

@@ -189,12 +189,12 @@ using Languages;
                     {
                         if (UsualType(aCharacterWidths[i - 1]) == (uint)__UsualType.Array)
                         {
-                            if (ALen((XSharp.__Array)(__Usual)aCharacterWidths[i - 1]) != 2)
+                            if (ALen((XSharp.__Array)aCharacterWidths[i - 1]) != 2)
                             {
                                 QOut("DynamicGUIDialog:_GetDrawerFromArraySpec() :: Error! Array in aCharacterWidths[" + AsString(i) + "] has to have 2 elements");
                                 return null;
                             }
-                            oFieldSpec = new FieldSpec(new __Usual(new HyperLabel(String2Symbol("N-" + AsString(i)), "", "", "")), "N", ((__Usual)aCharacterWidths[i - 1])[0], ((__Usual)aCharacterWidths[i - 1])[1]);
+                            oFieldSpec = new FieldSpec(new __Usual(new HyperLabel(String2Symbol("N-" + AsString(i)), "", "", "")), "N", aCharacterWidths[i - 1][0], aCharacterWidths[i - 1][1]);
                         }
                         else if (UsualType(aCharacterWidths[i - 1]) == (uint)__UsualType.Long)
                         {
@@ -237,7 +237,7 @@ using Languages;
                         }
                         if (!Empty(aWidths[i - 1]))
                         {
-                            oDim = new Dimension(((__Usual)aWidths[i - 1])[0], ((__Usual)aWidths[i - 1])[1]);
+                            oDim = new Dimension(aWidths[i - 1][0], aWidths[i - 1][1]);
                         }
                         else
                         {

@@ -86,7 +86,7 @@ namespace Library
 
             // The header and column-width messages use 0-based indexes, while the symbol lookup
             // returns a 1-based position.
-            nCol = __GetColumnIndexFromSymbol((__Symbol)oCol.NameSym) - 1;
+            nCol = __GetColumnIndexFromSymbol(oCol.NameSym) - 1;
 
             Win32.ListView_SetColumnWidth(Handle(), nCol, LVSCW_AUTOSIZE_USEHEADER);
         }
@@ -327,7 +327,7 @@ namespace Library
                 lDescend = true;
             }
 
-            nCol = (uint)__GetColumnIndexFromSymbol((__Symbol)oCol.NameSym);
+            nCol = (uint)__GetColumnIndexFromSymbol(oCol.NameSym);
 
             if (nCol > 0)
             {
@@ -363,7 +363,7 @@ namespace Library
 
             if (oSortColumn != null)
             {
-                nCol = (uint)__GetColumnIndexFromSymbol((__Symbol)oSortColumn.NameSym);
+                nCol = (uint)__GetColumnIndexFromSymbol(oSortColumn.NameSym);
                 if (nCol > 0)
                 {
                     SetSortColumn(nCol, HDF_KEEP_MASK);

@@ -30,7 +30,7 @@ namespace Library
         public override void Start()
         {
             oProgress = new ProgressBarMLDialog(__Usual._NIL, 340, 200, false, true);
-            ((VO.Window)oProgress).Show(3);
+            oProgress.Show(3);
             oProgress.AppendProgress(Language.GetLang("LANG_STARTING_WORD"));
 
             try
@@ -39,7 +39,7 @@ namespace Library
             }
             catch (Integration.Word.WordWrapperException e)
             {
-                ((VO.TextBox)new ErrorBox(__Usual._NIL, Language.GetLang(e.Message))).Show();
+                new ErrorBox(__Usual._NIL, Language.GetLang(e.Message)).Show();
                 oProgress.EndDialog(0);
             }
         }

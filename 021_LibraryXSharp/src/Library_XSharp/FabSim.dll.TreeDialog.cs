@@ -116,7 +116,7 @@ namespace Library_XSharp
                     item = (VO.TreeViewItem)__Usual.ToObject(aTreeItems[(int)i - 1]);
 
                     // multi-selection / checkboxes
-                    if (Functions.TreeView_ItemChecked(this.oTreeWindow.TreeView, (__Symbol)item.NameSym) && RT.IsObject(item.Value))
+                    if (Functions.TreeView_ItemChecked(this.oTreeWindow.TreeView, item.NameSym) && RT.IsObject(item.Value))
                     {
                         // check for items in tree
                         if (RT.IsInstanceOf(__Usual.ToObject(item.Value), "TreeItemDesc"))
@@ -126,7 +126,7 @@ namespace Library_XSharp
                             {
                                 // The first five characters of the item name are cut off; SubStr
                                 // starts at the 6th character.
-                                RT.AAdd(aSelectedItems, RT.SubStr(RT.Symbol2String((__Symbol)item.NameSym), 6));
+                                RT.AAdd(aSelectedItems, RT.SubStr(RT.Symbol2String(item.NameSym), 6));
                                 if (RT.IsInstanceOf(oItemDesc, "TreeItemFuncNoDesc"))
                                 {
                                     oFNItemDesc = (TreeItemFuncNoDesc)oItemDesc;
@@ -139,7 +139,7 @@ namespace Library_XSharp
                             {
                                 // A group is stored by its full name, while a DbItem is stored as
                                 // the value object itself.
-                                RT.AAdd(aSelectedLevels, RT.Symbol2String((__Symbol)item.NameSym));
+                                RT.AAdd(aSelectedLevels, RT.Symbol2String(item.NameSym));
                             }
                         }
                         // check for items in data dictionary
@@ -168,7 +168,7 @@ namespace Library_XSharp
                         oItemDesc = (TreeItemDesc)__Usual.ToObject(item.Value);
                         if (oItemDesc.Type == 2) // leaf item
                         {
-                            RT.AAdd(aSelectedItems, RT.SubStr(RT.Symbol2String((__Symbol)item.NameSym), 6));
+                            RT.AAdd(aSelectedItems, RT.SubStr(RT.Symbol2String(item.NameSym), 6));
                             if (RT.IsInstanceOf(oItemDesc, "TreeItemFuncNoDesc"))
                             {
                                 oFNItemDesc = (TreeItemFuncNoDesc)oItemDesc;
@@ -177,7 +177,7 @@ namespace Library_XSharp
                         }
                         else if (oItemDesc.Type == 1) // group item
                         {
-                            RT.AAdd(aSelectedLevels, RT.Symbol2String((__Symbol)item.NameSym));
+                            RT.AAdd(aSelectedLevels, RT.Symbol2String(item.NameSym));
                         }
                     }
                     else

@@ -47,13 +47,13 @@ namespace Library
             oGEOwner = new GUIElementComboBox(this.oProject.ArticleOwner, 5);
             oDrawer.Add(Language.GetLang("LANG_OWNER") + ":", new __Usual(oGEOwner));
             this.Size = new Dimension(420, 300);
-            BoundingBox oBB = oDrawer.Draw(new __Usual(this), new __Usual(new Point(nMargin, ((BoundingBox)this.CanvasArea).Top - nMargin)));
+            BoundingBox oBB = oDrawer.Draw(new __Usual(this), new __Usual(new Point(nMargin, this.CanvasArea.Top - nMargin)));
             oRoomFuncNoSLE = (SingleLineEdit)oRoomButton.Control;
             oOAContainer.Item = (OfferedArticle)__Usual.ToObject(oOfferedArticle);
             int nButtonY = oBB.Bottom - 30 - nMargin;
-            var oOKButton = new PushButton(this, 1, new Point(((BoundingBox)this.CanvasArea).Width - 190, nButtonY), new Dimension(80, 24), Language.GetLang("LANG_OK"));
+            var oOKButton = new PushButton(this, 1, new Point(this.CanvasArea.Width - 190, nButtonY), new Dimension(80, 24), Language.GetLang("LANG_OK"));
             oOKButton.HyperLabel = new HyperLabel(new __Symbol("Ok"), Language.GetLang("LANG_OK"));
-            var oCancelButton = new PushButton(this, 2, new Point(((BoundingBox)this.CanvasArea).Width - 100, nButtonY), new Dimension(80, 24), Language.GetLang("LANG_CANCEL"));
+            var oCancelButton = new PushButton(this, 2, new Point(this.CanvasArea.Width - 100, nButtonY), new Dimension(80, 24), Language.GetLang("LANG_CANCEL"));
             oCancelButton.HyperLabel = new HyperLabel(new __Symbol("Cancel"), Language.GetLang("LANG_CANCEL"));
         }
 
@@ -127,7 +127,7 @@ namespace Library
             NewOfferedArticleDialog oDialog;
             // The offered article is created before the dialog opens and is only placed in the
             // container when the dialog returns 1; on cancel it is dropped.
-            OfferedArticle oNewOA = new OfferedArticle(0,this.oProject, this.Offer,(Article)null
+            OfferedArticle oNewOA = new OfferedArticle(0,this.oProject, this.Offer,null
                         );
             
             oDialog = new NewOfferedArticleDialog(this, this.oProject, oNewOA);

@@ -86,7 +86,7 @@ public class SelectTdbFolderTreeWindow : TdbFolderTreeWindow
 				return;
 			}
 			// The receiving window adds any missing ancestors and skips duplicates.
-			oSelectedWindow .AddLevelItem((LevelItem)oLI);
+			oSelectedWindow .AddLevelItem(oLI);
 		}
 
 		/// <summary>

@@ -113,7 +113,7 @@ namespace galteNix
                               "WHERE ta.tender_id=t.tender_id AND " +
                                   "ta.article_id=a.article_id AND " +
                                   "EXISTS (SELECT * FROM tender_article_evaluation_matrix_criteria e WHERE ta.tender_id=e.tender_id AND ta.article_id=e.article_id)" +
-                              " ORDER BY t.name, a.article_func_no;", (__Array)null, false);
+                              " ORDER BY t.name, a.article_func_no;", null, false);
 
             if (oQ.Success)
             {

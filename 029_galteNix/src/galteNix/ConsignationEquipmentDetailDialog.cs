@@ -53,7 +53,7 @@ namespace galteNix
             {
                 oContainer = new GUIElementDBItemContainer();
                 // room and article
-                cAlternativid = UserPreferenceServiceExtensions.GetPreferenceValue((IUserPreferenceService)oProject.AppData, "alt-id-custom");
+                cAlternativid = UserPreferenceServiceExtensions.GetPreferenceValue(oProject.AppData, "alt-id-custom");
                 oDrawer.Add(new __Usual[] { Language.GetLang("LANG_ROOM"), oContainer.bindOnlyRead(new GUIElementText(oSize), f._textvalue, f._roomtext) });
                 oDrawer.Add(new __Usual[] { Language.GetLang("LANG_ARTICLE"), oContainer.bindOnlyRead(new GUIElementText(oSize), f._textvalue, f._articletext) });
                 oGE1 = (GUIElement)__Usual.ToObject(oContainer.bind(new GUIElementText(oSize), f._textvalue, f._alternativid));

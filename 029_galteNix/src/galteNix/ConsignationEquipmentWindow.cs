@@ -287,7 +287,7 @@ namespace galteNix
                 "FollowupBy",
                 "FollowupDeadline"
             });
-            sAlternativeIdLabel = UserPreferenceServiceExtensions.GetPreferenceValue((IUserPreferenceService)oProject.AppData, "alt-id-custom");
+            sAlternativeIdLabel = UserPreferenceServiceExtensions.GetPreferenceValue(oProject.AppData, "alt-id-custom");
             aListViewColumNames = new __Array(new __Usual[] {
                 Language.GetLang("LANG_ROOM_FUNC_NO") + ":",
                 Language.GetLang("LANG_ACTUAL_ROOMNUMBER") + ":",

@@ -53,7 +53,7 @@ using Usual = XSharp.__Usual;
 				{
 					return true;
 				}
-				if ( this.lEditableResult && !Empty( (Usual)this.oSLE.TextValue ) )
+				if ( this.lEditableResult && !Empty( this.oSLE.TextValue ) )
 				{
 					return true;
 				}

@@ -294,7 +294,7 @@ namespace Torvoza.Galtenix {
             int nCount = (int)ALen(aLangs);
             for (int i = 1; i <= nCount && nPos == 0; i++)
             {
-                IIndexer x = (IIndexer)aLangs[i - 1];
+                IIndexer x = aLangs[i - 1];
                 if (x[1] == cLangID || IVarGet(__Usual.ToObject(x[0]), "TwoLetterISOLanguageName") == cLangID)
                 {
                     nPos = i;

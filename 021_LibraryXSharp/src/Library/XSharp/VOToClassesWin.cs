@@ -358,7 +358,7 @@ using Library_XSharp;
                 var oReg = new FabRegistry(@"Software\\galteNix\\", HKEY_CURRENT_USER);
                 // The registry subkey is derived from the runtime class name, so every subclass
                 // keeps its own remembered geometry and all instances of one class share it.
-                cSubKey = @"Windows\" + Symbol2String((__Symbol)ClassName(this));
+                cSubKey = @"Windows\" + Symbol2String(ClassName(this));
                 oReg.WriteInt(cSubKey, "OriginX", (int)IVarGet(__Usual.ToObject(this.Origin), "X"));
                 oReg.WriteInt(cSubKey, "OriginY", (int)IVarGet(__Usual.ToObject(this.Origin), "Y"));
                 oReg.WriteInt(cSubKey, "Width", (int)IVarGet(__Usual.ToObject(this.Size), "Width"));
@@ -482,7 +482,7 @@ using Library_XSharp;
                 {
                     var oReg = new FabRegistry(@"Software\\galteNix\\", HKEY_CURRENT_USER);
                     
-                    string cSubKey = @"Windows\" + Symbol2String((__Symbol)ClassName(this));
+                    string cSubKey = @"Windows\" + Symbol2String(ClassName(this));
                     // With no saved entry the current geometry is used, and it still goes through
                     // the clamping below.
                     if (oReg.KeyExist(cSubKey))

@@ -34,7 +34,7 @@ namespace Torvoza.Galtenix
                 oElement.SetAlwaysReadOnly(true);
                 oDrawer.Add(Languages.Language.GetLang("LANG_" + cValue.ToUpperInvariant()), new __Usual(oContainer.bindOnlyRead(oElement, new __Symbol("Value"), String2Symbol(cValue))));
             }
-            this.Draw(new __Usual(oDrawer), new __Usual(new Point(15, ((BoundingBox)this.CanvasArea).Top - 15)), 1, new __Usual(new __Array()));
+            this.Draw(new __Usual(oDrawer), new __Usual(new Point(15, this.CanvasArea.Top - 15)), 1, new __Usual(new __Array()));
         }
 
         public override __Usual EditChange(params __Usual[] args)

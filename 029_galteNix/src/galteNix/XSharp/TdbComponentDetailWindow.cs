@@ -55,7 +55,7 @@ namespace galteNix
 			oDrawer.Add(Language.GetLang("LANG_CONTRACT"), new __Usual(oContainer.bind(oGEContract, new __Symbol("Value"), new __Symbol("ContractNo"))));
 			oGETypeUnique = new GUIElementLogical();
 			oDrawer.Add(Language.GetLang("LANG_UNIQUE"), new __Usual(oContainer.bind(oGETypeUnique, new __Symbol("Value"), new __Symbol("IsUnique"))));
-			this.Draw(new __Usual(oDrawer), new __Usual(new Point(15, ((BoundingBox)this.CanvasArea).Top - 15)), 1, new __Usual(new __Array()));
+			this.Draw(new __Usual(oDrawer), new __Usual(new Point(15, this.CanvasArea.Top - 15)), 1, new __Usual(new __Array()));
 			// SetReadOnly works through this collection.
 			oElemCollection = new GUIElementCollection(oDrawer.GUIElements);
 		}

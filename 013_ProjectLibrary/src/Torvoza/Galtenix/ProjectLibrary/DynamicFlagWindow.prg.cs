@@ -614,7 +614,7 @@ namespace Torvoza.Galtenix.ProjectLibrary
 			{
 				// Deleted records are not offered for saving. Declining the prompt reloads the
 				// stored values and discards the edits.
-				if ((XSharp.RT.Functions.Empty((object) this.oFDM.Item) || !((Classes.DBRecord) this.oFDM.Item).IsDeleted) && Library_XSharp.Functions.YesNoBox(Languages.Language.GetLang("LANG_DATA_CHANGED_CAPTION") , Languages.Language.GetLang("LANG_DATA_CHANGED_DESC") , this))
+				if ((XSharp.RT.Functions.Empty((object) this.oFDM.Item) || !this.oFDM.Item.IsDeleted) && Library_XSharp.Functions.YesNoBox(Languages.Language.GetLang("LANG_DATA_CHANGED_CAPTION") , Languages.Language.GetLang("LANG_DATA_CHANGED_DESC") , this))
 				{
 					if (!Save())
 					{

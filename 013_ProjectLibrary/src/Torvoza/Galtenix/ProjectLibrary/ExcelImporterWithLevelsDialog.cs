@@ -187,7 +187,7 @@ namespace Torvoza.Galtenix.ProjectLibrary
 
 							// A new level is created only when the parent has no items, and it is
 							// saved before being attached to the parent.
-							oAddNew = (LevelItem)oLevelFactory.CreateChild(oLevel, oProject, 0);
+							oAddNew = oLevelFactory.CreateChild(oLevel, oProject, 0);
 
 							if (Empty(oAddNew))
 							{

@@ -41,7 +41,7 @@ public class PurchaseRoomSummaryOccurrenceWindow : PurchaseOccurrenceInRoomWindo
 
     /// <summary>The purchase state of the room's equipment: planned to received quantity, one row an article.</summary>
     public PurchaseRoomSummaryOccurrenceWindow(nint oParentPointer, Project oProject)
-        : base(oParentPointer, new __Usual(oProject), (Domain.EquipmentListType)null!)
+        : base(oParentPointer, new __Usual(oProject), null!)
     {
         var symPlanned = new __Symbol("PLANNEDARTICLE");
         aListViewColumFields = new __Array(new __Usual[] {

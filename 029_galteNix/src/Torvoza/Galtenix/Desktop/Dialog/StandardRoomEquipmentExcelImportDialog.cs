@@ -898,7 +898,7 @@ namespace Torvoza.Galtenix.Desktop.Dialog
             }
             // Sorted by function number so the first article per duplicate key is stable between
             // runs.
-            oSQL = new SQLQuery("SELECT a.*, n.name as nkkn_name, n.description as nkkn_description, tendergroup_name(a.tender_id) as tender_level_name, (select count(*) > 0 from article_file_map file where file.article_id = a.article_id) as has_docs, (SELECT count(*) FROM article_image img WHERE img.article_id=a.article_id) as image_count " + " FROM article a LEFT JOIN nkkn_group n ON a.nkkn_group=n.code " + " ORDER BY article_func_no", (XSharp.__Array)null);
+            oSQL = new SQLQuery("SELECT a.*, n.name as nkkn_name, n.description as nkkn_description, tendergroup_name(a.tender_id) as tender_level_name, (select count(*) > 0 from article_file_map file where file.article_id = a.article_id) as has_docs, (SELECT count(*) FROM article_image img WHERE img.article_id=a.article_id) as image_count " + " FROM article a LEFT JOIN nkkn_group n ON a.nkkn_group=n.code " + " ORDER BY article_func_no", null);
             if (!oSQL.Success)
             {
                 // Fails silently, as it is not important that this is in the log
@@ -957,7 +957,7 @@ namespace Torvoza.Galtenix.Desktop.Dialog
             oAllRooms = new Dictionary<string, StandardRoom>();
             oDuplicateRooms = new Dictionary<string, StandardRoom>();
             //	Not including standard room occurrences, those are loaded only when required
-            oSQL = new SQLQuery("SELECT * FROM standard_room s ORDER BY room_func_no", (XSharp.__Array)null);
+            oSQL = new SQLQuery("SELECT * FROM standard_room s ORDER BY room_func_no", null);
             if (!oSQL.Success)
             {
                 oSQL.Close();

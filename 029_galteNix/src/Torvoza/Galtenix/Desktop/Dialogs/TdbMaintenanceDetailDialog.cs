@@ -62,7 +62,7 @@ namespace Torvoza.Galtenix.Desktop.Dialogs
             // _AddControl2 returns the row's checkbox (when there are checkboxes), which the
             // interval controls are bound to and toggled by.
             oGEIntervalTypeLogic = this._AddControl2(oDrawer, Languages.Language.GetLang("LANG_TDB_MAINTENANCE_INTERVAL_TYPE"), oGEIntervalType, f._value, f._intervaltype);
-            ((GUIElement)oGEIntervalType).DefaultVal = "a";
+            oGEIntervalType.DefaultVal = "a";
 
             oGEIntervalTypeCalender = new GUIElementComboBox(aIntervalOptions, 6, __Usual._NIL, __Usual._NIL, false);
             // Starts empty. _SetIntervalType fills it with the action types when "a" is chosen.
@@ -122,7 +122,7 @@ namespace Torvoza.Galtenix.Desktop.Dialogs
             this._AddControl(oDrawer, Languages.Language.GetLang("LANG_TDB_MAINTENANCE_PERSONELL"),
                 new GUIElementComboBox(aStaffs, 6), f._textvalue, f._responsiblestaff);
             oGEInternalControlType = new GUIElementComboBox(aInternalControlOptions, 4);
-            ((GUIElement)oGEInternalControlType).DefaultVal = (__Usual)oPE.DefaultMaintenanceInternalControlOption;
+            oGEInternalControlType.DefaultVal = (__Usual)oPE.DefaultMaintenanceInternalControlOption;
             this._AddControl(oDrawer, Languages.Language.GetLang("LANG_TDB_MAINTENANCE_TYPE"),
                 oGEInternalControlType, f._textvalue, f._internalcontroltype);
             this._AddControl(oDrawer, Languages.Language.GetLang("LANG_TDB_MAINTENANCE_OPERATIONS"),
@@ -134,16 +134,16 @@ namespace Torvoza.Galtenix.Desktop.Dialogs
             // meaningful once controls are placed.
             this._PostDrawControls(aGUIElements);
 
-            ((GUIElement)oGECurrentIntervalTypeDesc).Control.Size = AsUsual(new VO.Dimension(
-                ((GUIElement)oGEIntervalTypeCalender).Origin.X - ((GUIElement)oGECurrentIntervalTypeDesc).Origin.X - 3,
-                XSharp.RT.Functions.IVarGet(__Usual.ToObject(((GUIElement)oGECurrentIntervalTypeDesc).Control.Size), "Height")));
+            oGECurrentIntervalTypeDesc.Control.Size = AsUsual(new VO.Dimension(
+                oGEIntervalTypeCalender.Origin.X - oGECurrentIntervalTypeDesc.Origin.X - 3,
+                XSharp.RT.Functions.IVarGet(__Usual.ToObject(oGECurrentIntervalTypeDesc.Control.Size), "Height")));
 
-            ((GUIElement)oGEIntervalTypeAction).Hide();
-            ((GUIElement)oGEIntervalTypeHours).Hide();
-            ((GUIElement)oGEIntervalTypeCalender).Hide();
+            oGEIntervalTypeAction.Hide();
+            oGEIntervalTypeHours.Hide();
+            oGEIntervalTypeCalender.Hide();
 
-            ((GUIElement)oGEIntervalTypeAction).Control.Origin = AsUsual(((GUIElement)oGEIntervalTypeCalender).Origin);
-            ((GUIElement)oGEIntervalTypeHours).Control.Origin = AsUsual(((GUIElement)oGEIntervalTypeCalender).Origin);
+            oGEIntervalTypeAction.Control.Origin = AsUsual(oGEIntervalTypeCalender.Origin);
+            oGEIntervalTypeHours.Control.Origin = AsUsual(oGEIntervalTypeCalender.Origin);
 
             // Starts on the calendar control so that the first _SetIntervalType call has a drawn
             // control to hide and clear. It must stay after Draw, because _SetIntervalType returns
@@ -190,25 +190,25 @@ namespace Torvoza.Galtenix.Desktop.Dialogs
             if (cType == "a")
             {
                 oGECurrentIntervalType = oGEIntervalTypeAction;
-                ((GUIElement)oGECurrentIntervalTypeDesc).Control.TextValue = "Hendelse";
+                oGECurrentIntervalTypeDesc.Control.TextValue = "Hendelse";
                 // The action list is filled every time "a" is chosen, so the list is built only
                 // when it is shown. FillUsing is a ListBox method, so it is called only when the
                 // control really is a combobox.
-                if (XSharp.RT.Functions.IsInstanceOfUsual(AsUsual(((GUIElement)oGEIntervalTypeAction).Control), (string)f._combobox))
+                if (XSharp.RT.Functions.IsInstanceOfUsual(AsUsual(oGEIntervalTypeAction.Control), (string)f._combobox))
                 {
-                    VO.ComboBox oComboBox = (VO.ComboBox)(object)((GUIElement)oGEIntervalTypeAction).Control;
-                    ((VO.ListBox)oComboBox).FillUsing((__Usual)oPE.MaintenanceInternalActionTypes);
+                    VO.ComboBox oComboBox = (VO.ComboBox)(object)oGEIntervalTypeAction.Control;
+                    oComboBox.FillUsing((__Usual)oPE.MaintenanceInternalActionTypes);
                 }
             }
             else if (cType == "h")
             {
                 oGECurrentIntervalType = oGEIntervalTypeHours;
-                ((GUIElement)oGECurrentIntervalTypeDesc).Control.TextValue = "Antall timer";
+                oGECurrentIntervalTypeDesc.Control.TextValue = "Antall timer";
             }
             else if (cType == "c")
             {
                 oGECurrentIntervalType = oGEIntervalTypeCalender;
-                ((GUIElement)oGECurrentIntervalTypeDesc).Control.TextValue = "Antall dager";
+                oGECurrentIntervalTypeDesc.Control.TextValue = "Antall dager";
             }
             // An unknown cType keeps the previous control as current, so that control is shown
             // again with its value cleared.
@@ -234,13 +234,13 @@ namespace Torvoza.Galtenix.Desktop.Dialogs
             oGUIElement = oGUIElementCollection.GetGUIElementFromControl(oControl);
             // In multi-item editing, ticking the interval-type checkbox shows the matching
             // interval control. If no type is chosen yet, it falls back to "c" (calendar days).
-            if (!XSharp.RT.Functions.Empty(AsUsual(oGUIElement)) && ((object)oGUIElement == (object)oGEIntervalTypeLogic && (bool)((GUIElement)oGEIntervalTypeLogic).Value))
+            if (!XSharp.RT.Functions.Empty(AsUsual(oGUIElement)) && ((object)oGUIElement == (object)oGEIntervalTypeLogic && (bool)oGEIntervalTypeLogic.Value))
             {
-                if (XSharp.RT.Functions.Empty(((GUIElement)oGEIntervalType).Value))
+                if (XSharp.RT.Functions.Empty(oGEIntervalType.Value))
                 {
-                    ((GUIElement)oGEIntervalType).Value = "c";
+                    oGEIntervalType.Value = "c";
                 }
-                this._SetIntervalType((string)((GUIElement)oGEIntervalType).Value);
+                this._SetIntervalType((string)oGEIntervalType.Value);
             }
             return __Usual._NIL;
         }
@@ -256,7 +256,7 @@ namespace Torvoza.Galtenix.Desktop.Dialogs
 
             // Only a selection in the interval-type combobox switches the interval control. Other
             // lists just go through the base handling.
-            if (!XSharp.RT.Functions.Empty(AsUsual(oControl)) && ((GUIElement)oGEIntervalType).ContainsControl(oControl))
+            if (!XSharp.RT.Functions.Empty(AsUsual(oControl)) && oGEIntervalType.ContainsControl(oControl))
             {
                 this._SetIntervalType((string)oControl.Value);
             }

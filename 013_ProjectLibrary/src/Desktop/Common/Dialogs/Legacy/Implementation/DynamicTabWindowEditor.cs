@@ -86,12 +86,12 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 		{
 			get
 			{
-				VO.TreeViewItem oItem = (VO.TreeViewItem)XSharp.__Usual.ToObject(((VO.TreeView)oTreeView).GetSelectedItem());
+				VO.TreeViewItem oItem = (VO.TreeViewItem)XSharp.__Usual.ToObject(oTreeView.GetSelectedItem());
 				if (oItem == null)
 				{
 					return null;
 				}
-				object oCache = XSharp.__Usual.ToObject(aObjects[(int)RT.Val(RT.Symbol2String((XSharp.__Symbol)oItem.NameSym)) - 1]);
+				object oCache = XSharp.__Usual.ToObject(aObjects[(int)RT.Val(RT.Symbol2String(oItem.NameSym)) - 1]);
 				// A field resolves to its element; flags, groups and the root give null.
 				if (oCache is FieldCache)
 				{
@@ -109,12 +109,12 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 		{
 			get
 			{
-				VO.TreeViewItem oItem = (VO.TreeViewItem)XSharp.__Usual.ToObject(((VO.TreeView)oTreeView).GetSelectedItem());
+				VO.TreeViewItem oItem = (VO.TreeViewItem)XSharp.__Usual.ToObject(oTreeView.GetSelectedItem());
 				if (oItem == null)
 				{
 					return null;
 				}
-				object oCache = XSharp.__Usual.ToObject(aObjects[(int)RT.Val(RT.Symbol2String((XSharp.__Symbol)oItem.NameSym)) - 1]);
+				object oCache = XSharp.__Usual.ToObject(aObjects[(int)RT.Val(RT.Symbol2String(oItem.NameSym)) - 1]);
 				// Any node below a flag resolves up to that flag; the root gives null.
 				if (oCache is FlagCache)
 				{
@@ -195,7 +195,7 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 			Lib.ShowWaitCursor();
 			VOGUIClasses.Functions.ApplicationExec(1);
 
-			oFlagWindow = new FlagEditorPropWindow(this, oProject, oCacheManager.UsePlacement, Lib.ToVoArray((IEnumerable)oCacheManager.PlacementOptions));
+			oFlagWindow = new FlagEditorPropWindow(this, oProject, oCacheManager.UsePlacement, Lib.ToVoArray(oCacheManager.PlacementOptions));
 			oGroupWindow = new GroupEditorPropWindow(this, oProject);
 			oGroupElementWindow = new GroupElementEditorPropWindow(this, oProject);
 			oWelcomeWindow = new TabEditorWindowNew(this, oProject);
@@ -249,16 +249,16 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 			VOGUIClasses.Functions.ApplicationExec(1);
 
 			oTreeView = new Explorer_TreeView(this, 234, new VO.Point(), new VO.Dimension());
-			((VO.Control)oTreeView).SetStyle(32);
-			((VO.Control)oTreeView).SetStyle(8, false);
-			((VO.TreeView)oTreeView).EnableDragDrop(true);
+			oTreeView.SetStyle(32);
+			oTreeView.SetStyle(8, false);
+			oTreeView.EnableDragDrop(true);
 
 			VO.ImageList oImageList = new VO.ImageList(2, new VO.Dimension(16, 16), XSharp.__Usual._NIL, 33);
 			// MouseDrag switches between these two: image 1 over an accepted target, image 2
 			// otherwise.
 			oImageList.Add(new VO.Icon(new Resource_IDT_Y()));
 			oImageList.Add(new VO.Icon(new Resource_IDT_X()));
-			((VO.TreeView)oTreeView).DragImageList = oImageList;
+			oTreeView.DragImageList = oImageList;
 
 			oImageList = new VO.ImageList(4, new VO.Dimension(16, 16), XSharp.__Usual._NIL, 33);
 			// The order matters: RefreshTreeViewItem uses indexes 1 to 4 for flag, group, element
@@ -267,14 +267,14 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 			oImageList.Add(new VO.Icon(new Resource_IDT_GROUP()));
 			oImageList.Add(new VO.Icon(new Resource_IDT_GROUP_ELEMENT()));
 			oImageList.Add(new VO.Icon(new Resource_IDT_FIELD()));
-			((VO.TreeView)oTreeView).ImageList = oImageList;
+			oTreeView.ImageList = oImageList;
 
-			((VO.Control)oTreeView).ContextMenu = new DynamicTabEditorTreeViewContextMenu(oProject, 1);
+			oTreeView.ContextMenu = new DynamicTabEditorTreeViewContextMenu(oProject, 1);
 
 			this.SetPaneClient(oTreeView, 1);
-			((VO.Control)oTreeView).Show();
+			oTreeView.Show();
 			this.SetPaneClient(oWelcomeWindow, 2);
-			((VO.Window)oWelcomeWindow).Show();
+			oWelcomeWindow.Show();
 
 			RefreshTreeView();
 
@@ -303,8 +303,8 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 			// AScan returns a 1-based position, matching the NameSym numbering. Str pads with
 			// leading blanks, hence AllTrim before the symbol is made.
 			uint nElement = RT.AScan(aObjects, oChild);
-			((VO.TreeView)oTreeView).EnsureVisible(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
-			((VO.TreeView)oTreeView).SelectItem(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
+			oTreeView.EnsureVisible(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
+			oTreeView.SelectItem(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
 		}
 
 		public virtual void DynamicTabEditorDeleteCacheObject(params XSharp.__Usual[] args)
@@ -316,15 +316,15 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 			}
 
 			oCache.Delete();
-			VO.TreeViewItem oItem = (VO.TreeViewItem)XSharp.__Usual.ToObject(((VO.TreeView)oTreeView).GetSelectedItem());
+			VO.TreeViewItem oItem = (VO.TreeViewItem)XSharp.__Usual.ToObject(oTreeView.GetSelectedItem());
 			// The parent node is taken before the refresh and reselected through its NameSym. This
 			// relies on the parent keeping its index in the rebuilt aObjects; parents are always
 			// added before their children.
 			oItem = (VO.TreeViewItem)XSharp.__Usual.ToObject(oItem.Parent);
 			RefreshTreeView();
-			((VO.TreeView)oTreeView).EnsureVisible(oItem);
-			((VO.TreeView)oTreeView).SelectItem(oItem);
-			((VO.TreeView)oTreeView).Expand(oItem);
+			oTreeView.EnsureVisible(oItem);
+			oTreeView.SelectItem(oItem);
+			oTreeView.Expand(oItem);
 		}
 
 		protected virtual void ConfigureNewChild(DynDataCache oChild)
@@ -349,7 +349,7 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 			DynDataCache oMoveToObject;
 			uint nElement;
 
-			oSelectedTreeViewItem = (VO.TreeViewItem)XSharp.__Usual.ToObject(((VO.TreeView)oTreeView).GetSelectedItem());
+			oSelectedTreeViewItem = (VO.TreeViewItem)XSharp.__Usual.ToObject(oTreeView.GetSelectedItem());
 			if (oSelectedTreeViewItem == null)
 			{
 				return;
@@ -377,10 +377,10 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 				oMoveToTreeViewItem = (VO.TreeViewItem)XSharp.__Usual.ToObject(oMoveToTreeViewItem.NextSibling);
 			}
 
-			oSelectedObject = (DynDataCache)XSharp.__Usual.ToObject(aObjects[(int)RT.Val(RT.Symbol2String((XSharp.__Symbol)oSelectedTreeViewItem.NameSym)) - 1]);
+			oSelectedObject = (DynDataCache)XSharp.__Usual.ToObject(aObjects[(int)RT.Val(RT.Symbol2String(oSelectedTreeViewItem.NameSym)) - 1]);
 			if (oMoveToTreeViewItem != null)
 			{
-				oMoveToObject = (DynDataCache)XSharp.__Usual.ToObject(aObjects[(int)RT.Val(RT.Symbol2String((XSharp.__Symbol)oMoveToTreeViewItem.NameSym)) - 1]);
+				oMoveToObject = (DynDataCache)XSharp.__Usual.ToObject(aObjects[(int)RT.Val(RT.Symbol2String(oMoveToTreeViewItem.NameSym)) - 1]);
 			}
 			else
 			{
@@ -395,8 +395,8 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 			oSelectedObject.Parent.MoveChildBefore(oSelectedObject, oMoveToObject);
 			RefreshTreeView();
 			nElement = RT.AScan(aObjects, oSelectedObject);
-			((VO.TreeView)oTreeView).SelectItem(RT.String2Symbol(RT.AsString(nElement)));
-			((VO.TreeView)oTreeView).EnsureVisible(RT.String2Symbol(RT.AsString(nElement)));
+			oTreeView.SelectItem(RT.String2Symbol(RT.AsString(nElement)));
+			oTreeView.EnsureVisible(RT.String2Symbol(RT.AsString(nElement)));
 		}
 
 		public virtual void AddSurfaceTreatmentGE()
@@ -426,19 +426,19 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 			oGroupElementCache = oGroupCache.CreateGroupElement();
 
 			ConfigureNewChild(oGroupElementCache);
-			((DynDataCache)oGroupElementCache).Template = "element";
-			((DynDataCache)oGroupElementCache).Label = "undefined";
+			oGroupElementCache.Template = "element";
+			oGroupElementCache.Label = "undefined";
 
 			// field
 			oFieldCache = oGroupElementCache.CreateField();
 			ConfigureNewChild(oFieldCache);
-			((DynDataCache)oFieldCache).Position = 1;
+			oFieldCache.Position = 1;
 			oFieldCache.Type = FieldDataType.BooleanField;
 			// field number
 			oPercentFieldCache = oGroupElementCache.CreateField();
 			ConfigureNewChild(oPercentFieldCache);
-			((DynDataCache)oPercentFieldCache).Position = 2;
-			((DynDataCache)oPercentFieldCache).Label = "%";
+			oPercentFieldCache.Position = 2;
+			oPercentFieldCache.Label = "%";
 			oPercentFieldCache.Type = FieldDataType.Number;
 			oPercentFieldCache.GuiText = "{3,0}";
 			oPercentFieldCache.LabelShow = 2;
@@ -446,8 +446,8 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 			// field m2
 			oAreaFieldCache = oGroupElementCache.CreateField();
 			ConfigureNewChild(oAreaFieldCache);
-			((DynDataCache)oAreaFieldCache).Position = 3;
-			((DynDataCache)oAreaFieldCache).Label = "m2";
+			oAreaFieldCache.Position = 3;
+			oAreaFieldCache.Label = "m2";
 			oAreaFieldCache.Type = FieldDataType.Number;
 			oAreaFieldCache.GuiText = "{6,2}";
 			oAreaFieldCache.LabelShow = 2;
@@ -461,11 +461,11 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 
 			RefreshTreeView();
 			nElement = RT.AScan(aObjects, oGroupElementCache);
-			((VO.TreeView)oTreeView).EnsureVisible(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
-			((VO.TreeView)oTreeView).Expand(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
+			oTreeView.EnsureVisible(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
+			oTreeView.Expand(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
 			// The new element is expanded, but the group stays selected.
 			nElement = RT.AScan(aObjects, oGroupCache);
-			((VO.TreeView)oTreeView).SelectItem(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
+			oTreeView.SelectItem(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
 		}
 
 		public virtual void AddYesNoCommentGE(params XSharp.__Usual[] args)
@@ -491,18 +491,18 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 			oGroupElementCache = oGroupCache.CreateGroupElement();
 
 			ConfigureNewChild(oGroupElementCache);
-			((DynDataCache)oGroupElementCache).Template = "element";
-			((DynDataCache)oGroupElementCache).Label = "undefined";
+			oGroupElementCache.Template = "element";
+			oGroupElementCache.Label = "undefined";
 
 			// field
 			oFieldCache = oGroupElementCache.CreateField();
 			ConfigureNewChild(oFieldCache);
-			((DynDataCache)oFieldCache).Position = 1;
+			oFieldCache.Position = 1;
 			oFieldCache.Type = FieldDataType.BooleanField;
 			// field comment
 			oCommentFieldCache = oGroupElementCache.CreateField();
 			ConfigureNewChild(oCommentFieldCache);
-			((DynDataCache)oCommentFieldCache).Position = 2;
+			oCommentFieldCache.Position = 2;
 			oCommentFieldCache.Type = FieldDataType.CommentField;
 
 			TabEditorSaveCache();
@@ -511,10 +511,10 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 
 			RefreshTreeView();
 			nElement = RT.AScan(aObjects, oGroupElementCache);
-			((VO.TreeView)oTreeView).EnsureVisible(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
-			((VO.TreeView)oTreeView).Expand(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
+			oTreeView.EnsureVisible(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
+			oTreeView.Expand(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
 			nElement = RT.AScan(aObjects, oGroupCache);
-			((VO.TreeView)oTreeView).SelectItem(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
+			oTreeView.SelectItem(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
 		}
 
 		public virtual void AddYesNoCountCommentGE(params XSharp.__Usual[] args)
@@ -541,24 +541,24 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 			oGroupElementCache = oGroupCache.CreateGroupElement();
 
 			ConfigureNewChild(oGroupElementCache);
-			((DynDataCache)oGroupElementCache).Template = "element";
-			((DynDataCache)oGroupElementCache).Label = "undefined";
+			oGroupElementCache.Template = "element";
+			oGroupElementCache.Label = "undefined";
 
 			// field
 			oFieldCache = oGroupElementCache.CreateField();
 			ConfigureNewChild(oFieldCache);
-			((DynDataCache)oFieldCache).Position = 1;
+			oFieldCache.Position = 1;
 			oFieldCache.Type = FieldDataType.BooleanField;
 			// field count
 			oCountFieldCache = oGroupElementCache.CreateField();
 			ConfigureNewChild(oCountFieldCache);
-			((DynDataCache)oCountFieldCache).Position = 2;
+			oCountFieldCache.Position = 2;
 			oCountFieldCache.Type = FieldDataType.Number;
 			oCountFieldCache.GuiText = "{3,0}";
 			// field comment
 			oCommentFieldCache = oGroupElementCache.CreateField();
 			ConfigureNewChild(oCommentFieldCache);
-			((DynDataCache)oCommentFieldCache).Position = 3;
+			oCommentFieldCache.Position = 3;
 			oCommentFieldCache.Type = FieldDataType.CommentField;
 
 			TabEditorSaveCache();
@@ -568,10 +568,10 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 
 			RefreshTreeView();
 			nElement = RT.AScan(aObjects, oGroupElementCache);
-			((VO.TreeView)oTreeView).EnsureVisible(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
-			((VO.TreeView)oTreeView).Expand(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
+			oTreeView.EnsureVisible(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
+			oTreeView.Expand(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
 			nElement = RT.AScan(aObjects, oGroupCache);
-			((VO.TreeView)oTreeView).SelectItem(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
+			oTreeView.SelectItem(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
 		}
 
 		public virtual void Copy(params XSharp.__Usual[] args)
@@ -596,9 +596,9 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 					new XSharp.__Array(new XSharp.__Usual[] { Languages.Language.GetLang("LANG_COUNT") }),
 					new XSharp.__Array(new XSharp.__Usual[] { "I" }),
 					new XSharp.__Array(new XSharp.__Usual[] { "1" }));
-				((VO.Window)oDialog).Show(3);
+				oDialog.Show(3);
 
-				if (((VO.DialogWindow)oDialog).Result == 1)
+				if (oDialog.Result == 1)
 				{
 					nCount = (int)oDialog.Values[0];
 					for (int i = 1; i <= nCount; i++)
@@ -615,8 +615,8 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 						TabEditorSaveCache();
 						RefreshTreeView();
 						nElement = (int)RT.AScan(aObjects, oCopy);
-						((VO.TreeView)oTreeView).EnsureVisible(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
-						((VO.TreeView)oTreeView).SelectItem(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
+						oTreeView.EnsureVisible(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
+						oTreeView.SelectItem(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
 					}
 				}
 			}
@@ -641,8 +641,8 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 						RefreshTreeView();
 
 						uint nElement = RT.AScan(aObjects, oCache);
-						((VO.TreeView)oTreeView).EnsureVisible(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
-						((VO.TreeView)oTreeView).SelectItem(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
+						oTreeView.EnsureVisible(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
+						oTreeView.SelectItem(RT.String2Symbol(Core.AllTrim(RT.Str(nElement))));
 					}
 					else
 					{
@@ -677,17 +677,17 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 
 		public virtual DynDataCache GetSelectedObject(params XSharp.__Usual[] args)
 		{
-			VO.TreeViewItem oItem = (VO.TreeViewItem)XSharp.__Usual.ToObject(((VO.TreeView)oTreeView).GetSelectedItem());
+			VO.TreeViewItem oItem = (VO.TreeViewItem)XSharp.__Usual.ToObject(oTreeView.GetSelectedItem());
 			if (oItem != null)
 			{
-				return (DynDataCache)XSharp.__Usual.ToObject(aObjects[(int)RT.Val(RT.Symbol2String((XSharp.__Symbol)oItem.NameSym)) - 1]);
+				return (DynDataCache)XSharp.__Usual.ToObject(aObjects[(int)RT.Val(RT.Symbol2String(oItem.NameSym)) - 1]);
 			}
 			return null;
 		}
 
 		public virtual void RefreshCurrentItem(params XSharp.__Usual[] args)
 		{
-			RefreshTreeViewItem((VO.TreeViewItem)XSharp.__Usual.ToObject(((VO.TreeView)oTreeView).GetSelectedItem()));
+			RefreshTreeViewItem((VO.TreeViewItem)XSharp.__Usual.ToObject(oTreeView.GetSelectedItem()));
 		}
 
 		public virtual void RefreshTab(params XSharp.__Usual[] args)
@@ -727,68 +727,68 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 
 			// Repaints are suppressed during the rebuild; passing a null handle at the end
 			// releases the lock.
-			VOWin32APILibrary.Functions.LockWindowUpdate(((VO.Control)oTreeView).Handle());
-			((VO.TreeView)oTreeView).DeleteAll();
+			VOWin32APILibrary.Functions.LockWindowUpdate(oTreeView.Handle());
+			oTreeView.DeleteAll();
 
 			RT.AAdd(aObjects, oWindowCache);
 
 			XSharp.__Symbol symWindow = RT.String2Symbol(Core.AllTrim(RT.Str(RT.ALen(aObjects))));
 			// Root node with key "0", added at the top level under #ROOT. Every other node's Value
 			// is its ancestors' numbers concatenated with its own.
-			oTreeViewItem = new VO.TreeViewItem(symWindow, ((DynDataCache)oWindowCache).Label, "0", 0, 0);
+			oTreeViewItem = new VO.TreeViewItem(symWindow, oWindowCache.Label, "0", 0, 0);
 			oTreeViewItem.ImageIndex = 99;
 			oTreeViewItem.Bold = true;
 
-			((VO.TreeView)oTreeView).AddItem(new XSharp.__Symbol("ROOT"), oTreeViewItem);
+			oTreeView.AddItem(new XSharp.__Symbol("ROOT"), oTreeViewItem);
 
 			foreach (FlagCache oFlag in oWindowCache.Flags)
 			{
 				// Deleted items are left out with their whole subtree and get no aObjects slot.
-				if (!((DynDataCache)oFlag).IsDeleted)
+				if (!oFlag.IsDeleted)
 				{
 					RT.AAdd(aObjects, oFlag);
 
 					XSharp.__Symbol symFlag = RT.String2Symbol(Core.AllTrim(RT.Str(RT.ALen(aObjects))));
-					oTreeViewItem = new VO.TreeViewItem(symFlag, ((DynDataCache)oFlag).Name, oFlag.FlagNo);
+					oTreeViewItem = new VO.TreeViewItem(symFlag, oFlag.Name, oFlag.FlagNo);
 					oTreeViewItem.Bold = true;
 					RefreshTreeViewItem(oTreeViewItem);
 
-					((VO.TreeView)oTreeView).AddItem(symWindow, oTreeViewItem);
+					oTreeView.AddItem(symWindow, oTreeViewItem);
 					// Groups are listed column by column, so their tree order follows the columns.
 					foreach (IList<GroupCache> aColumn in oFlag.Columns)
 					{
 						foreach (GroupCache oGroup in aColumn)
 						{
-							if (!((DynDataCache)oGroup).IsDeleted)
+							if (!oGroup.IsDeleted)
 							{
 								RT.AAdd(aObjects, oGroup);
 
 								XSharp.__Symbol symGroup = RT.String2Symbol(Core.AllTrim(RT.Str(RT.ALen(aObjects))));
-								oTreeViewItem = new VO.TreeViewItem(symGroup, ((DynDataCache)oGroup).Label,
+								oTreeViewItem = new VO.TreeViewItem(symGroup, oGroup.Label,
 									oFlag.FlagNo + oGroup.GroupNo);
-								((VO.TreeView)oTreeView).AddItem(symFlag, oTreeViewItem);
+								oTreeView.AddItem(symFlag, oTreeViewItem);
 								RefreshTreeViewItem(oTreeViewItem);
 								foreach (GroupElementCache oElement in oGroup.GroupElements)
 								{
-									if (!((DynDataCache)oElement).IsDeleted)
+									if (!oElement.IsDeleted)
 									{
 										RT.AAdd(aObjects, oElement);
 
 										XSharp.__Symbol symElement = RT.String2Symbol(Core.AllTrim(RT.Str(RT.ALen(aObjects))));
-										oTreeViewItem = new VO.TreeViewItem(symElement, ((DynDataCache)oElement).Label,
+										oTreeViewItem = new VO.TreeViewItem(symElement, oElement.Label,
 											oFlag.FlagNo + oGroup.GroupNo + oElement.GroupElementNo);
-										((VO.TreeView)oTreeView).AddItem(symGroup, oTreeViewItem);
+										oTreeView.AddItem(symGroup, oTreeViewItem);
 										RefreshTreeViewItem(oTreeViewItem);
 										foreach (FieldCache oField in oElement.Fields)
 										{
-											if (!((DynDataCache)oField).IsDeleted)
+											if (!oField.IsDeleted)
 											{
 												RT.AAdd(aObjects, oField);
 
 												XSharp.__Symbol symField = RT.String2Symbol(Core.AllTrim(RT.Str(RT.ALen(aObjects))));
-												oTreeViewItem = new VO.TreeViewItem(symField, ((DynDataCache)oField).Label,
+												oTreeViewItem = new VO.TreeViewItem(symField, oField.Label,
 													oFlag.FlagNo + oGroup.GroupNo + oElement.GroupElementNo + oField.FieldNo);
-												((VO.TreeView)oTreeView).AddItem(symElement, oTreeViewItem);
+												oTreeView.AddItem(symElement, oTreeViewItem);
 												RefreshTreeViewItem(oTreeViewItem);
 											}
 										}
@@ -801,7 +801,7 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 			}
 
 			VOWin32APILibrary.Functions.LockWindowUpdate((void*)0);
-			((VO.TreeView)oTreeView).Expand(symWindow);
+			oTreeView.Expand(symWindow);
 		}
 
 		public virtual void RefreshTreeViewItem(VO.TreeViewItem oTreeViewItem)
@@ -818,7 +818,7 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 			FieldCache oField;
 			bool lRefresh = true;
 
-			oCache = (DynDataCache)XSharp.__Usual.ToObject(aObjects[(int)RT.Val(RT.Symbol2String((XSharp.__Symbol)oTreeViewItem.NameSym)) - 1]);
+			oCache = (DynDataCache)XSharp.__Usual.ToObject(aObjects[(int)RT.Val(RT.Symbol2String(oTreeViewItem.NameSym)) - 1]);
 
 			if (oCache is FlagCache)
 			{
@@ -826,11 +826,11 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 				if (lRefresh)
 				{
 					oTreeViewItem.Value = oFlag.FlagNo;
-					oTreeViewItem.TextValue = ((DynDataCache)oFlag).Name;
+					oTreeViewItem.TextValue = oFlag.Name;
 					oTreeViewItem.ImageIndex = 1;
 					oTreeViewItem.SelectedImageIndex = 1;
 				}
-				((DynDataCache)oFlag.Window).SortChildren();
+				oFlag.Window.SortChildren();
 			}
 			else if (oCache is GroupCache)
 			{
@@ -838,11 +838,11 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 				if (lRefresh)
 				{
 					oTreeViewItem.Value = oGroup.Flag.FlagNo + oGroup.GroupNo;
-					oTreeViewItem.TextValue = ((DynDataCache)oGroup).Label;
+					oTreeViewItem.TextValue = oGroup.Label;
 					oTreeViewItem.ImageIndex = 2;
 					oTreeViewItem.SelectedImageIndex = 2;
 				}
-				((DynDataCache)oGroup.Flag).SortChildren();
+				oGroup.Flag.SortChildren();
 			}
 			else if (oCache is GroupElementCache)
 			{
@@ -850,11 +850,11 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 				if (lRefresh)
 				{
 					oTreeViewItem.Value = oGroupElement.Group.Flag.FlagNo + oGroupElement.Group.GroupNo + oGroupElement.GroupElementNo;
-					oTreeViewItem.TextValue = ((DynDataCache)oGroupElement).Label;
+					oTreeViewItem.TextValue = oGroupElement.Label;
 					oTreeViewItem.ImageIndex = 3;
 					oTreeViewItem.SelectedImageIndex = 3;
 				}
-				((DynDataCache)oGroupElement.Group).SortChildren();
+				oGroupElement.Group.SortChildren();
 			}
 			else if (oCache is FieldCache)
 			{
@@ -867,7 +867,7 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 					oTreeViewItem.ImageIndex = 4;
 					oTreeViewItem.SelectedImageIndex = 4;
 				}
-				((DynDataCache)oField.GroupElement).SortChildren();
+				oField.GroupElement.SortChildren();
 			}
 			else
 			{
@@ -875,7 +875,7 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 				return;
 			}
 
-			((VO.TreeView)oTreeView).SetItemAttributes(oTreeViewItem);
+			oTreeView.SetItemAttributes(oTreeViewItem);
 		}
 
 		public override XSharp.__Usual TreeViewItemDrag(params XSharp.__Usual[] args)
@@ -892,7 +892,7 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 			VO.TreeViewDragEvent oE = (VO.TreeViewDragEvent)XSharp.__Usual.ToObject(uEvent);
 			if (oE.IsLeftButton && oE.TreeViewItem != null)
 			{
-				DynDataCache oCache = (DynDataCache)XSharp.__Usual.ToObject(aObjects[(int)RT.Val(RT.Symbol2String((XSharp.__Symbol)oE.TreeViewItem.NameSym)) - 1]);
+				DynDataCache oCache = (DynDataCache)XSharp.__Usual.ToObject(aObjects[(int)RT.Val(RT.Symbol2String(oE.TreeViewItem.NameSym)) - 1]);
 
 				if (oCache is FlagCache || oCache is GroupCache || oCache is GroupElementCache || oCache is FieldCache)
 				{
@@ -921,21 +921,21 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 			XSharp.__Usual uResult = base.MouseButtonUp(oEvt);
 
 			VO.Point oPoint = (VO.Point)XSharp.__Usual.ToObject(RT.IVarGet(XSharp.__Usual.ToObject(oEvt), "Position"));
-			oPoint.X = (int)((XSharp.__Usual)oPoint.X - RT.IVarGet(XSharp.__Usual.ToObject(((VO.Control)oTreeView).Origin), "X"));
-			oPoint.Y = (int)((XSharp.__Usual)oPoint.Y - RT.IVarGet(XSharp.__Usual.ToObject(((VO.Control)oTreeView).Origin), "Y"));
+			oPoint.X = (int)((XSharp.__Usual)oPoint.X - RT.IVarGet(XSharp.__Usual.ToObject(oTreeView.Origin), "X"));
+			oPoint.Y = (int)((XSharp.__Usual)oPoint.Y - RT.IVarGet(XSharp.__Usual.ToObject(oTreeView.Origin), "Y"));
 
 			Lib.ShowWaitCursor();
 
-			oTVItemDropNew = (VO.TreeViewItem)XSharp.__Usual.ToObject(((VO.TreeView)oTreeView).GetDropHighlight());
+			oTVItemDropNew = (VO.TreeViewItem)XSharp.__Usual.ToObject(oTreeView.GetDropHighlight());
 
 			// MouseDrag sets oTVItemDrop only over an accepted target, so a drop on a refused
 			// target does nothing.
 			if (oTVItemDropNew != null && oTVItemDrop != null && oTVItemDrag != null)
 			{
-				((VO.TreeView)oTreeView).SelectItem(oTVItemDropNew, new XSharp.__Symbol("DROPHIGHLIGHT"), false);
+				oTreeView.SelectItem(oTVItemDropNew, new XSharp.__Symbol("DROPHIGHLIGHT"), false);
 
-				oDynamicCacheMovedChild = (DynDataCache)XSharp.__Usual.ToObject(aObjects[(int)RT.Val(RT.Symbol2String((XSharp.__Symbol)oTVItemDrag.NameSym)) - 1]);
-				oDynamicCacheNewParent = (DynDataCache)XSharp.__Usual.ToObject(aObjects[(int)RT.Val(RT.Symbol2String((XSharp.__Symbol)oTVItemDrop.NameSym)) - 1]);
+				oDynamicCacheMovedChild = (DynDataCache)XSharp.__Usual.ToObject(aObjects[(int)RT.Val(RT.Symbol2String(oTVItemDrag.NameSym)) - 1]);
+				oDynamicCacheNewParent = (DynDataCache)XSharp.__Usual.ToObject(aObjects[(int)RT.Val(RT.Symbol2String(oTVItemDrop.NameSym)) - 1]);
 
 				// Same parent: the dragged item lands just before the drop target.
 				if ((object)oDynamicCacheMovedChild.Parent == (object)oDynamicCacheNewParent.Parent)
@@ -945,7 +945,7 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 				else if ((object)oDynamicCacheMovedChild.Parent == (object)oDynamicCacheNewParent)
 				{
 					// Dropped onto its own parent: it moves to the end of that parent's children.
-					oDynamicCacheMovedChild.Parent.MoveChildBefore(oDynamicCacheMovedChild, (DynDataCache)null);
+					oDynamicCacheMovedChild.Parent.MoveChildBefore(oDynamicCacheMovedChild, null);
 				}
 				else
 				{
@@ -975,7 +975,7 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 					oTargetParent.MoveChildBefore(oDynamicCacheMovedChild, oDynamicCacheNewParent);
 
 					MovedDynDataCache oMoved = oEnableDisableManager.MovedDynDataCache;
-					SQLQuery oSQLQuery = new SQLQuery(oMoved.UpdateSqlQuery, Lib.ToVoArray((IEnumerable)oMoved.UpdateSqlQueryParams), XSharp.__Usual._NIL, false);
+					SQLQuery oSQLQuery = new SQLQuery(oMoved.UpdateSqlQuery, Lib.ToVoArray(oMoved.UpdateSqlQueryParams), XSharp.__Usual._NIL, false);
 					if (!oSQLQuery.Success)
 					{
 						oSQLQuery.Close();
@@ -993,8 +993,8 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 				// The moved item is found by searching the rebuilt array, because its old NameSym
 				// no longer refers to it.
 				nElement = RT.AScan(aObjects, oDynamicCacheMovedChild);
-				((VO.TreeView)oTreeView).SelectItem(RT.String2Symbol(RT.AsString(nElement)));
-				((VO.TreeView)oTreeView).EnsureVisible(RT.String2Symbol(RT.AsString(nElement)));
+				oTreeView.SelectItem(RT.String2Symbol(RT.AsString(nElement)));
+				oTreeView.EnsureVisible(RT.String2Symbol(RT.AsString(nElement)));
 			}
 
 			Lib.ShowNormalCursor();
@@ -1013,10 +1013,10 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 			oPoint = (VO.Point)XSharp.__Usual.ToObject(RT.IVarGet(XSharp.__Usual.ToObject(oEvt), "Position"));
 			// Event positions are relative to the window; subtracting the tree view's origin gives
 			// tree-view coordinates for GetItemAtPosition.
-			oPoint.X = (int)((XSharp.__Usual)oPoint.X - RT.IVarGet(XSharp.__Usual.ToObject(((VO.Control)oTreeView).Origin), "X"));
-			oPoint.Y = (int)((XSharp.__Usual)oPoint.Y - RT.IVarGet(XSharp.__Usual.ToObject(((VO.Control)oTreeView).Origin), "Y"));
+			oPoint.X = (int)((XSharp.__Usual)oPoint.X - RT.IVarGet(XSharp.__Usual.ToObject(oTreeView.Origin), "X"));
+			oPoint.Y = (int)((XSharp.__Usual)oPoint.Y - RT.IVarGet(XSharp.__Usual.ToObject(oTreeView.Origin), "Y"));
 
-			oDestItem = (VO.TreeViewItem)XSharp.__Usual.ToObject(((VO.TreeView)oTreeView).GetItemAtPosition(oPoint));
+			oDestItem = (VO.TreeViewItem)XSharp.__Usual.ToObject(oTreeView.GetItemAtPosition(oPoint));
 
 			if (oDestItem != null && !RT.IsNil(this.DragImageList))
 			{
@@ -1024,7 +1024,7 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 				// DragEnter at the end.
 				RT.Send(this.DragImageList, "DragLeave");
 
-				((VO.TreeView)oTreeView).SelectItem(oDestItem, new XSharp.__Symbol("DROPHIGHLIGHT"));
+				oTreeView.SelectItem(oDestItem, new XSharp.__Symbol("DROPHIGHLIGHT"));
 
 				if (oTVItemDrag != null)
 				{
@@ -1052,13 +1052,13 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 								// highlight only if the destination item
 								// accepts sub items
 								oDestItem.Expand();
-								((VO.TreeView)oTreeView).EnsureVisible(oDestItem.NameSym);
+								oTreeView.EnsureVisible(oDestItem.NameSym);
 							}
 						}
 					}
 
-					cClassSource = XSharp.__Usual.ToObject(aObjects[(int)RT.Val(RT.Symbol2String((XSharp.__Symbol)oTVItemDrag.NameSym)) - 1]).GetType().Name;
-					cClassDest = XSharp.__Usual.ToObject(aObjects[(int)RT.Val(RT.Symbol2String((XSharp.__Symbol)oDestItem.NameSym)) - 1]).GetType().Name;
+					cClassSource = XSharp.__Usual.ToObject(aObjects[(int)RT.Val(RT.Symbol2String(oTVItemDrag.NameSym)) - 1]).GetType().Name;
+					cClassDest = XSharp.__Usual.ToObject(aObjects[(int)RT.Val(RT.Symbol2String(oDestItem.NameSym)) - 1]).GetType().Name;
 
 					// A drop is accepted onto the same type (reorder, or join that item's parent)
 					// or onto the type one level up (become its child). Runtime class names are
@@ -1166,7 +1166,7 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 			base.MenuCommand(oEvent);
 			if (RT.IVarGet(XSharp.__Usual.ToObject(oEvent), "ItemId") == 1092)
 			{
-				((VO.Control)oTreeView).SetFocus();
+				oTreeView.SetFocus();
 			}
 			else if (RT.IVarGet(XSharp.__Usual.ToObject(oEvent), "ItemId") == 1091)
 			{
@@ -1242,7 +1242,7 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 			DynamicGUIDialog oDialog;
 
 			// Nothing to do when no field has changed choice values.
-			aFields = Lib.ToVoArray((IEnumerable)oCacheManager.GetAllFieldsWithDataEnumChanges(oWindowCache));
+			aFields = Lib.ToVoArray(oCacheManager.GetAllFieldsWithDataEnumChanges(oWindowCache));
 
 			if (RT.Empty(aFields))
 			{
@@ -1267,7 +1267,7 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 						// removed values get a combo box.
 						if (!string.IsNullOrEmpty(cOldValue.Trim()))
 						{
-							aCacheValues = Lib.ToVoArray((IEnumerable)(object[])oF.DataEnum);
+							aCacheValues = Lib.ToVoArray(oF.DataEnum);
 							// check if old value is in cache
 							if (!ArrayContains(aCacheValues, cOldValue))
 							{
@@ -1276,7 +1276,7 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 									// Built once per field from the new DataEnum and cloned, so
 									// adding the empty choice leaves DataEnum unchanged. The empty
 									// choice lets a removed value map to nothing.
-									aReplacementValues = Lib.ToVoArray((IEnumerable)(object[])Infrastructure.Utils.CloneObjectArray((IList<object>)(object[])oF.DataEnum));
+									aReplacementValues = Lib.ToVoArray(Infrastructure.Utils.CloneObjectArray(oF.DataEnum));
 									if (!ArrayContains(aReplacementValues, ""))
 									{
 										aReplacementValues.Add("");
@@ -1300,12 +1300,12 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 					}
 
 					// Colons are stripped from the caption text.
-					cLabel = RT.StrTran(((DynDataCache)oF.GroupElement.Group.Flag).Label + " - " + oF.FieldGroupName, ":", "");
+					cLabel = RT.StrTran(oF.GroupElement.Group.Flag.Label + " - " + oF.FieldGroupName, ":", "");
 					oDialog = new DynamicGUIDialog(this, 1, Languages.Language.GetLang("LANG_FIELD") + ":  " + cLabel, oDrawer,
 						XSharp.__Usual._NIL, XSharp.__Usual._NIL, XSharp.__Usual._NIL, XSharp.__Usual._NIL, XSharp.__Usual._NIL, true);
 					oDialog.ElementAlignment = new XSharp.__Array(new XSharp.__Usual[] { 1 });
-					((VO.Window)oDialog).Show(3);
-					if (((VO.DialogWindow)oDialog).Result == 1)
+					oDialog.Show(3);
+					if (oDialog.Result == 1)
 					{
 						for (int n = 1; n <= RT.ALen(aDates); n++)
 						{
@@ -1359,7 +1359,7 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 			{
 				// With no new item, oCache stays null and SetCurrentWindow takes its unknown
 				// branch.
-				oCache = (DynDataCache)XSharp.__Usual.ToObject(aObjects[(int)RT.Val(RT.Symbol2String((XSharp.__Symbol)oItem.NameSym)) - 1]);
+				oCache = (DynDataCache)XSharp.__Usual.ToObject(aObjects[(int)RT.Val(RT.Symbol2String(oItem.NameSym)) - 1]);
 			}
 
 			if (oCurrentWindow != null)
@@ -1373,7 +1373,7 @@ namespace Desktop.Common.Dialogs.Legacy.Implementation
 
 			SetCurrentWindow(oCache);
 
-			((VO.Control)oTreeView).SetFocus();
+			oTreeView.SetFocus();
 
 			return XSharp.__Usual._NIL;
 		}
