@@ -8,7 +8,6 @@ using Xunit;
 
 namespace Galtenix.Tests.DomainModel;
 
-// J136
 public sealed class CompositeAttributeTests : IDisposable
 {
     private readonly NpgsqlTestExecuter executer = new(TestDatabase.Open());

@@ -155,7 +155,7 @@ public class DynGuiCacheTests
     }
 
     /// <summary>
-    /// J133: the layout editor's group pane writes every bound value back (label, help text,
+    /// The layout editor's group pane writes every bound value back (label, help text,
     /// column, row, frame, template); the cache manager saves a group only when it has changed.
     /// </summary>
     [Fact]

@@ -7,7 +7,7 @@ namespace Galtenix.Tests.DomainModel;
 
 public class UserDataPersisterTests
 {
-    /// <summary>J009: the user the login loads changes his password through the database's change_pw.</summary>
+    /// <summary>The user the login loads changes his password through the database's change_pw.</summary>
     [Fact]
     public void The_signed_in_user_changes_his_password_through_change_pw()
     {

@@ -10,7 +10,7 @@ using Xunit;
 namespace Galtenix.Tests.DomainServices;
 
 /// <summary>
-/// J124/J138: an item's pictures through the picture service the image commands' resolver picks
+/// An item's pictures through the picture service the image commands' resolver picks
 /// for the item's kind, over the builders of the domain services module.
 /// </summary>
 public sealed class ImageServiceTests : IDisposable

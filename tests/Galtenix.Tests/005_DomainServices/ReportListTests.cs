@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Galtenix.Tests.DomainServices;
 
-/// <summary>J113: the reports a user may pick for articles or rooms.</summary>
+/// <summary>The reports a user may pick for articles or rooms.</summary>
 public class ReportListTests
 {
     private sealed class Reports(params Report[] reports) : IItemCache

@@ -9,7 +9,7 @@ using Xunit;
 namespace Galtenix.Tests.DomainServices;
 
 /// <summary>
-/// Zones (J033) through the room group service the domain services module binds: a new zone gets
+/// Zones through the room group service the domain services module binds: a new zone gets
 /// a colour on save, and the project's rooms and area sums are read per zone of a zone type.
 /// </summary>
 public sealed class RoomGroupServiceTests : IDisposable

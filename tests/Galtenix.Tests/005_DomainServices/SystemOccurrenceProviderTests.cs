@@ -10,7 +10,7 @@ using Xunit;
 namespace Galtenix.Tests.DomainServices;
 
 /// <summary>
-/// A system's equipment (J060) through the system occurrence provider the domain services module
+/// A system's equipment through the system occurrence provider the domain services module
 /// binds: the member occurrences of the given systems, from system_occurrence_map.
 /// </summary>
 public sealed class SystemOccurrenceProviderTests : IDisposable

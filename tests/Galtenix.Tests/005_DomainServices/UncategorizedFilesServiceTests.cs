@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Galtenix.Tests.DomainServices;
 
-/// <summary>J127: files filed under no classification, found for the kinds of item the user may read, through the service the domain services module binds.</summary>
+/// <summary>Files filed under no classification, found for the kinds of item the user may read, through the service the domain services module binds.</summary>
 public sealed class UncategorizedFilesServiceTests : IDisposable
 {
     private readonly NpgsqlTestExecuter executer = new(TestDatabase.Open());

@@ -15,12 +15,11 @@ namespace Galtenix.Tests.ProjectLibrary;
 
 /// <summary>
 /// Logging saves to a change list (ChangeListManager): the chooser lists the project's change
-/// lists by name and OK hands back the chosen one carrying the note typed under it (J021).
+/// lists by name and OK hands back the chosen one carrying the note typed under it.
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class ChangeListTests
 {
-    // J130
     [Fact]
     public void The_chooser_lists_the_change_lists_by_name_and_OK_gives_the_chosen_one_with_the_note()
     {

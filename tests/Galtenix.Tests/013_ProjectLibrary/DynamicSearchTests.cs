@@ -13,7 +13,7 @@ namespace Galtenix.Tests.ProjectLibrary;
 
 /// <summary>
 /// The dynamic-field search (DynSearchViewWindow): a field picked in the tree of the split window
-/// becomes a search row, and Search closes the dialog with the query built from the rows. J020.
+/// becomes a search row, and Search closes the dialog with the query built from the rows.
 /// </summary>
 public class DynamicSearchTests
 {

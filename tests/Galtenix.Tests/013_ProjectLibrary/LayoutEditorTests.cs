@@ -13,7 +13,7 @@ using Xunit;
 namespace Galtenix.Tests.ProjectLibrary;
 
 /// <summary>
-/// J133: a layout editor as the client's legacy-dialog listener (AppControllerEventListener) opens it: its starter builds
+/// A layout editor as the client's legacy-dialog listener (AppControllerEventListener) opens it: its starter builds
 /// the editor over the client's container, with the editor's tool bar and the data types a numeric field may be given, and
 /// shows it; closing it ends the dialog service's wait.
 /// </summary>

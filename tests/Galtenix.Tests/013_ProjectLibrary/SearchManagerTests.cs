@@ -13,7 +13,7 @@ namespace Galtenix.Tests.ProjectLibrary;
 /// <summary>
 /// The quick search of the legacy lists (SearchManager) runs its ILIKE query through the legacy
 /// query path, whose executer the program's container holds; so it shares the legacy query tests'
-/// collection. J020.
+/// collection.
 /// </summary>
 [Collection(nameof(VoQueryLegacyTests))]
 public class SearchManagerTests

@@ -15,7 +15,7 @@ using User = Domain.User;
 namespace Galtenix.Tests.ProjectLibrary;
 
 /// <summary>
-/// J066: the supplier register (opened from the TDB view's menu through SupplierViewWindowStarter)
+/// The supplier register (opened from the TDB view's menu through SupplierViewWindowStarter)
 /// lists the suppliers the search band finds, and a supplier added with New is stored and listed.
 /// </summary>
 [Collection("VoQueryLegacyTests")]
@@ -67,7 +67,7 @@ public class SupplierRegisterTests
     }
 
     /// <summary>
-    /// J066: the supplier chosen in the register's list opens in its tab window (SupplierDetailTabWindow, as the register
+    /// The supplier chosen in the register's list opens in its tab window (SupplierDetailTabWindow, as the register
     /// makes it), which shows its contacts and its agreements on their pages; a contact added on its contacts page is stored.
     /// </summary>
     [Fact]

@@ -14,8 +14,8 @@ using User = Domain.User;
 namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
-/// The article tree through the legacy article manager as the client sets it up (J041), and the
-/// article chooser's tree with the articles' classification codes (J042, J055).
+/// The article tree through the legacy article manager as the client sets it up, and the
+/// article chooser's tree with the articles' classification codes.
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class ArticleManagerTests

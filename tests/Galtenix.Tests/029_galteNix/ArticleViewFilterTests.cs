@@ -12,7 +12,7 @@ using Xunit;
 namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
-/// J047: the article view filters of the project's article manager (as the client sets it up): an
+/// The article view filters of the project's article manager (as the client sets it up): an
 /// article takes the view type of the nearest level above it that has one, a level set afterwards is
 /// read again once the manager is told, and an article with no such level gets no filter.
 /// </summary>

@@ -16,7 +16,7 @@ namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
 /// The consignation view opens on the orders to receive: locked orders only, with their agreement, and shows the
-/// selected order's dynamic tabs (J076).
+/// selected order's dynamic tabs.
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class ConsignationViewWindowTests
@@ -73,7 +73,7 @@ public class ConsignationViewWindowTests
     }
 
     /// <summary>
-    /// J076: the view's tab window shows the order's tabs placed on "order" and on "consignation_order", each with the
+    /// The view's tab window shows the order's tabs placed on "order" and on "consignation_order", each with the
     /// value stored for the order.
     /// </summary>
     [Fact]
@@ -190,7 +190,7 @@ public class ConsignationViewWindowTests
         Assert.True((bool)list.SelectItem(Column(list, field).FindIndex(t => t.Trim() == text) + 1));
 
     /// <summary>
-    /// J076: the order's article list sums the lamp's equipment (two ordered, one received), and the equipment list
+    /// The order's article list sums the lamp's equipment (two ordered, one received), and the equipment list
     /// below it, for the article chosen there, shows each individual with its receipt.
     /// </summary>
     [Fact]
@@ -209,7 +209,7 @@ public class ConsignationViewWindowTests
     }
 
     /// <summary>
-    /// J076: the article list's specification command (1334) opens the offered article's window, built as its
+    /// The article list's specification command (1334) opens the offered article's window, built as its
     /// starter builds it (VulcanDialogService then shows it, a WPF frame): its tabs are drawn and it loads the article.
     /// </summary>
     [Fact]
@@ -228,7 +228,7 @@ public class ConsignationViewWindowTests
     }
 
     /// <summary>
-    /// J077: the equipment list's label command (3003) prints one label per chosen individual with its bar code.
+    /// The equipment list's label command (3003) prints one label per chosen individual with its bar code.
     /// </summary>
     [Fact]
     public void The_equipment_lists_label_command_prints_a_label_per_chosen_individual()
@@ -265,7 +265,7 @@ public class ConsignationViewWindowTests
         () => window.MenuCommand(new VO.MenuCommandEvent((VO.Menu)window.Menu, item, window)), user));
 
     /// <summary>
-    /// J076: the view's equipment search item (1257) opens the search for the chosen order through its starter: its
+    /// The view's equipment search item (1257) opens the search for the chosen order through its starter: its
     /// option pane's search button finds the order's equipment.
     /// </summary>
     [Fact]
@@ -288,7 +288,7 @@ public class ConsignationViewWindowTests
     }
 
     /// <summary>
-    /// J076, J128: a change of the chosen order is logged by the database (no window of the build edits an order's own row,
+    /// A change of the chosen order is logged by the database (no window of the build edits an order's own row,
     /// so the order the view's list gives is changed through 030 Order); the view's log item (3004) opens its purchase log
     /// through its starter (for a project with level names): it holds only that order's entries, newest first.
     /// </summary>
@@ -379,7 +379,7 @@ public class ConsignationViewWindowTests
         new ParamDictionary { { "o", 2915 } });
 
     /// <summary>
-    /// J076: the equipment list's edit (3002) saves the status and comment given for the chosen row, and for both rows
+    /// The equipment list's edit (3002) saves the status and comment given for the chosen row, and for both rows
     /// chosen at once (the one not yet received is received with them).
     /// </summary>
     [Fact]
@@ -402,7 +402,7 @@ public class ConsignationViewWindowTests
     }
 
     /// <summary>
-    /// J076: the article list's edit (3002) gives the status and comment to all equipment of the chosen article, the
+    /// The article list's edit (3002) gives the status and comment to all equipment of the chosen article, the
     /// part not yet received being received with it; the equipment pane shows the edit.
     /// </summary>
     [Fact]

@@ -11,7 +11,7 @@ using Xunit;
 namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
-/// J072: the evaluation criteria of a tender article edited in ChangeEvaluationMatrixDialog (over
+/// The evaluation criteria of a tender article edited in ChangeEvaluationMatrixDialog (over
 /// TableEditorDialog): rows added and edited are saved with their weight in 0..1, the copies from the
 /// standard criteria and to another article of the tender, and closing under a total weight of 1.
 /// </summary>

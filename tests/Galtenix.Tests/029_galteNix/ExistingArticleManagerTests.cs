@@ -12,7 +12,7 @@ using User = Domain.User;
 
 namespace Galtenix.Tests.GalteNix;
 
-/// <summary>J051: the project's existing (reused) equipment as the legacy manager lists and counts it.</summary>
+/// <summary>The project's existing (reused) equipment as the legacy manager lists and counts it.</summary>
 [Collection("VoQueryLegacyTests")]
 public class ExistingArticleManagerTests
 {

@@ -4,7 +4,7 @@ using Xunit;
 namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
-/// J027: choosing an element in the function programme's field tree filters the flag window to that
+/// Choosing an element in the function programme's field tree filters the flag window to that
 /// element's fields (GUICacheContainerLevel.CacheFilter).
 /// </summary>
 public class FunctionProgramFilterTests

@@ -11,7 +11,7 @@ using User = Domain.User;
 
 namespace Galtenix.Tests.GalteNix;
 
-/// <summary>J054: setting classifications on many items at once. The legacy records query through the program's container, which other tests configure too.</summary>
+/// <summary>Setting classifications on many items at once. The legacy records query through the program's container, which other tests configure too.</summary>
 [Collection("VoQueryLegacyTests")]
 public class ItemClassificationEntryDataImporterTests
 {

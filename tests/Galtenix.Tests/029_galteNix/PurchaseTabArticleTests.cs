@@ -15,11 +15,11 @@ using X = DocumentFormat.OpenXml.Spreadsheet;
 namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
-/// A room's chair moved to a tender, agreed with the supplier and ordered: the tender (J069), the
-/// agreement (J073) and the order (J074) of the purchase tree each hold the article with the quantity
-/// that stage holds, and the room's purchase summary shows every stage (J075); the tender's
-/// announcement page (J069), its cost page (J072), the agreement's cost page (J073), the offer's detail page (J071) and
-/// the tender group's statistics (J068).
+/// A room's chair moved to a tender, agreed with the supplier and ordered: the tender, the
+/// agreement and the order of the purchase tree each hold the article with the quantity
+/// that stage holds, and the room's purchase summary shows every stage; the tender's
+/// announcement page, its cost page, the agreement's cost page, the offer's detail page and
+/// the tender group's statistics.
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class PurchaseTabArticleTests
@@ -107,7 +107,7 @@ public class PurchaseTabArticleTests
         }
     }
 
-    /// <summary>J069: the tender's tab window, made as the view makes it, lists the tendered article on its article page.</summary>
+    /// <summary>The tender's tab window, made as the view makes it, lists the tendered article on its article page.</summary>
     [Fact]
     public void The_tenders_tab_lists_its_article_with_the_tendered_quantity()
     {
@@ -127,7 +127,7 @@ public class PurchaseTabArticleTests
     }
 
     /// <summary>
-    /// J073, J074: the agreement's and the order's articles (what their tab windows' article pages list; those
+    /// The agreement's and the order's articles (what their tab windows' article pages list; those
     /// windows' context menus need Windows) hold the offered article with the quantity agreed or ordered.
     /// </summary>
     [Theory]
@@ -144,7 +144,7 @@ public class PurchaseTabArticleTests
         Assert.Equal(2931, ((OfferedArticle)XSharp.RT.Functions.IVarGet(occurrence, "OfferedArticle")).ID);
     }
 
-    /// <summary>J073, J074: a consignation that receives 0 of the agreement's or the order's article leaves the article's status as it was.</summary>
+    /// <summary>A consignation that receives 0 of the agreement's or the order's article leaves the article's status as it was.</summary>
     [Theory]
     [InlineData("Agreement2931")]
     [InlineData("ORDER2931")]
@@ -165,7 +165,7 @@ public class PurchaseTabArticleTests
     }
 
     /// <summary>
-    /// J068: a tender group's statistics page (TenderGroupStatisticsWindow, as the group's tab window makes it) counts the
+    /// A tender group's statistics page (TenderGroupStatisticsWindow, as the group's tab window makes it) counts the
     /// group's chair once each as an article, tendered, offered and agreed.
     /// </summary>
     [Fact]
@@ -183,7 +183,7 @@ public class PurchaseTabArticleTests
     }
 
     /// <summary>
-    /// J068, J069, J071: a value typed on a dynamic tab of the tender group's, the tender's and the offer's tab windows is
+    /// A value typed on a dynamic tab of the tender group's, the tender's and the offer's tab windows is
     /// saved for the item in its value table.
     /// </summary>
     [Theory]
@@ -225,7 +225,7 @@ public class PurchaseTabArticleTests
     }
 
     /// <summary>
-    /// J075: the room's purchase summary (the window the purchase lists' rooms open) shows the chair moved to the tender
+    /// The room's purchase summary (the window the purchase lists' rooms open) shows the chair moved to the tender
     /// with what each stage holds of it, ordered and not yet received, and the room's planned table not yet tendered.
     /// </summary>
     [Fact]
@@ -246,7 +246,7 @@ public class PurchaseTabArticleTests
         Assert.Equal(99, planned.StatusIndex);
     }
 
-    /// <summary>J075: the room's purchase summary gives the ordered chair no addition-order quantity when its addition order placed it in another room.</summary>
+    /// <summary>The room's purchase summary gives the ordered chair no addition-order quantity when its addition order placed it in another room.</summary>
     [Fact]
     public void The_rooms_purchase_summary_leaves_out_an_addition_order_placed_in_another_room()
     {
@@ -260,7 +260,7 @@ public class PurchaseTabArticleTests
     }
 
     /// <summary>
-    /// J069: the tender's announcement page (TENDERANNOUNCMENTWINDOW) lists its announcement above the suppliers
+    /// The tender's announcement page (TENDERANNOUNCMENTWINDOW) lists its announcement above the suppliers
     /// with an offer, each with the offer's contact person.
     /// </summary>
     [Fact]
@@ -301,7 +301,7 @@ public class PurchaseTabArticleTests
     }
 
     /// <summary>
-    /// J071: the offer's detail page (OFFERDETAILWINDOW) offers a blank and its supplier's contacts; the contact
+    /// The offer's detail page (OFFERDETAILWINDOW) offers a blank and its supplier's contacts; the contact
     /// chosen is saved as the offer's, the blank clears it.
     /// </summary>
     [Fact]
@@ -329,7 +329,7 @@ public class PurchaseTabArticleTests
     }
 
     /// <summary>
-    /// J072: the tender's cost page (COSTSUMWINDOW): the budget's sum follows the buy and option values as
+    /// The tender's cost page (COSTSUMWINDOW): the budget's sum follows the buy and option values as
     /// they are typed, and saving stores the budget on the tender.
     /// </summary>
     [Fact]
@@ -351,7 +351,7 @@ public class PurchaseTabArticleTests
     }
 
     /// <summary>
-    /// J073: the agreement's cost page (AGREEMENTCOSTSUMWINDOW, made as AgreementTabWindow makes it): its sum follows the buy and option sums as typed, and saving stores them on the agreement.
+    /// The agreement's cost page (AGREEMENTCOSTSUMWINDOW, made as AgreementTabWindow makes it): its sum follows the buy and option sums as typed, and saving stores them on the agreement.
     /// </summary>
     [Fact]
     public void The_agreements_cost_page_sums_as_typed_and_saves_the_sums()
@@ -370,7 +370,7 @@ public class PurchaseTabArticleTests
             (decimal)fixture.Executer.ExecuteScalar("SELECT sum_option FROM agreement WHERE agreement_id = 2931", new ParamDictionary())));
     }
 
-    /// <summary>J075: the log of a room's agreed chair (PurchaseOccurrenceInRoomWindow.ShowLog) holds that purchase occurrence's entries only.</summary>
+    /// <summary>The log of a room's agreed chair (PurchaseOccurrenceInRoomWindow.ShowLog) holds that purchase occurrence's entries only.</summary>
     [Fact]
     public void A_purchase_occurrences_log_holds_only_its_entries()
     {
@@ -395,7 +395,7 @@ public class PurchaseTabArticleTests
     }
 
     /// <summary>
-    /// J074: the order's room pane (OrderOccurrenceSplitWindow: OfferedArticle.OrderOccurrences) gives the ordered chair's room
+    /// The order's room pane (OrderOccurrenceSplitWindow: OfferedArticle.OrderOccurrences) gives the ordered chair's room
     /// with the quantity ordered and agreed, ordered until a consignation receives it all.
     /// </summary>
     [Fact]
@@ -421,7 +421,7 @@ public class PurchaseTabArticleTests
     }
 
     /// <summary>
-    /// J067, J069, J074, J075: in the purchase view as the client opens it (StartPurchaseViewWindow), the tender or
+    /// In the purchase view as the client opens it (StartPurchaseViewWindow), the tender or
     /// order chosen in the purchase tree shows its tab window, and the article chosen on its article page fills the
     /// placements pane with its room.
     /// </summary>
@@ -463,7 +463,7 @@ public class PurchaseTabArticleTests
     }
 
     /// <summary>
-    /// J074: the order's article page's Add (1205) offers the agreement's chair not yet ordered, in its three rooms; the
+    /// The order's article page's Add (1205) offers the agreement's chair not yet ordered, in its three rooms; the
     /// owner filter leaves the tenant's two, the room the user leaves out in the dialog's rooms pane stays unordered, the
     /// other is ordered on OK.
     /// </summary>
@@ -512,7 +512,7 @@ public class PurchaseTabArticleTests
     }
 
     /// <summary>
-    /// J074, J128: an order placement's log (1142), chosen from the placements pane's context menu, shows its entries;
+    /// An order placement's log (1142), chosen from the placements pane's context menu, shows its entries;
     /// its Delete (1151) takes the placement out of the order.
     /// </summary>
     [Fact]
@@ -553,7 +553,7 @@ public class PurchaseTabArticleTests
     }
 
     /// <summary>
-    /// J074: the order's placement double-clicked opens its edit dialog, which offers the project's owners; the quantity
+    /// The order's placement double-clicked opens its edit dialog, which offers the project's owners; the quantity
     /// and owner given there are saved and its row shows them.
     /// </summary>
     [Fact]
@@ -591,7 +591,7 @@ public class PurchaseTabArticleTests
     }
 
     /// <summary>
-    /// J069: the tender's article page's Add (1204) opens the choice of the room occurrences its priorities take; a room's
+    /// The tender's article page's Add (1204) opens the choice of the room occurrences its priorities take; a room's
     /// quantity and option swapped there by its context menu show swapped in its row, the other room's stay; the article
     /// ticked and OK moves both rooms to the tender as the rows show them.
     /// </summary>
@@ -649,7 +649,7 @@ public class PurchaseTabArticleTests
     }
 
     /// <summary>
-    /// J071: the offer's article page (OFFEREDARTICLELISTWINDOW, as OfferTabWindow makes it) lists the offer's articles.
+    /// The offer's article page (OFFEREDARTICLELISTWINDOW, as OfferTabWindow makes it) lists the offer's articles.
     /// </summary>
     [Fact]
     public void The_offers_article_page_lists_its_offered_articles()
@@ -664,7 +664,7 @@ public class PurchaseTabArticleTests
     }
 
     /// <summary>
-    /// J070: in the purchase view, the offer's article page's Import from Excel (1266) reads the .xlsx file chosen in
+    /// In the purchase view, the offer's article page's Import from Excel (1266) reads the .xlsx file chosen in
     /// the file dialog, laid out as the offer export writes it (from row 6: the article number in B, the supplier's
     /// columns G to M), and saves its rows as the offer's articles with their prices, a row without a number as an
     /// alternative to the article above it; the rows of an article the supplier offered already are alternatives to that offer.
@@ -731,7 +731,7 @@ public class PurchaseTabArticleTests
     }
 
     /// <summary>
-    /// J073: on the agreement's article page (AgreementArticleSplitWindow) the article list's context-menu Delete
+    /// On the agreement's article page (AgreementArticleSplitWindow) the article list's context-menu Delete
     /// (action 1151) takes the chosen offered article out of the agreement.
     /// </summary>
     [Fact]
@@ -750,7 +750,7 @@ public class PurchaseTabArticleTests
     }
 
     /// <summary>
-    /// J073: the agreement's article page's Add (1204) opens the choice of the tender's offered articles not yet agreed;
+    /// The agreement's article page's Add (1204) opens the choice of the tender's offered articles not yet agreed;
     /// OK on the choice as shown agrees each article in all its rooms, the desk's alternative offer (sorting after it)
     /// not.
     /// </summary>
@@ -798,7 +798,7 @@ public class PurchaseTabArticleTests
         dialog.GetAllChildren().Select(c => XSharp.__Usual.ToObject(c)).OfType<VO.PushButton>().Single(b => b.NameSym.ToString() == button).Click();
 
     /// <summary>
-    /// J068: a tender group's articles page (TENDERGROUPAOWIN: TenderGroupOccurrenceSplitWindow, as the group's tab window
+    /// A tender group's articles page (TENDERGROUPAOWIN: TenderGroupOccurrenceSplitWindow, as the group's tab window
     /// makes it) lists the group's chair with its net quantity.
     /// </summary>
     [Fact]
@@ -815,7 +815,7 @@ public class PurchaseTabArticleTests
         Assert.Contains("29.31", FirstRow(articles.ListView));
     }
     /// <summary>
-    /// J071: in the purchase view as the client opens it, the offer chosen in the purchase tree, its article page chosen and
+    /// In the purchase view as the client opens it, the offer chosen in the purchase tree, its article page chosen and
     /// its offered article double-clicked open the offered article's window: a price correction added from its price
     /// corrections' menu (Add) and lifetime costs generated for two years from its lifetime costs' menu are saved; the
     /// manufacturer chosen with the detail pane's button, then cleared with its clear button, is saved on each close.

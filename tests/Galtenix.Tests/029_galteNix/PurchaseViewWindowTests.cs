@@ -16,7 +16,7 @@ namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
 /// The purchase view opens on the purchase tree: the tender groups (shared by all projects), under
-/// them the open project's tenders only, and under a tender its agreements with their orders (J067).
+/// them the open project's tenders only, and under a tender its agreements with their orders.
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class PurchaseViewWindowTests
@@ -80,7 +80,7 @@ public class PurchaseViewWindowTests
             VoQueryLegacy.StaticExecuterDoNotEverUse = null;
         }
     }
-    /// <summary>J068: a tender group renamed on its tab window's detail page is renamed in the purchase tree.</summary>
+    /// <summary>A tender group renamed on its tab window's detail page is renamed in the purchase tree.</summary>
     [Theory]
     [InlineData(typeof(TenderSubGroupTabWindow))]
     [InlineData(typeof(TenderGroupTopLevelTabWindow))]
@@ -123,7 +123,7 @@ public class PurchaseViewWindowTests
     }
 
     /// <summary>
-    /// J073, J074: the purchase tree's context menu, as its MenuInit fills it for the chosen agreement, offers "add
+    /// The purchase tree's context menu, as its MenuInit fills it for the chosen agreement, offers "add
     /// order" (1141); choosing it stores a new order of the agreement and shows it under the agreement.
     /// </summary>
     [Fact]
@@ -161,7 +161,7 @@ public class PurchaseViewWindowTests
     }
 
     /// <summary>
-    /// J068: the tree's context menu, as its MenuInit fills it for the chosen item, makes a tender group under the purchase
+    /// The tree's context menu, as its MenuInit fills it for the chosen item, makes a tender group under the purchase
     /// root (1141) and a sub group under that group (1189), each from the number and name given in the dialog it shows.
     /// </summary>
     [Fact]

@@ -12,8 +12,8 @@ using User = Domain.User;
 namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
-/// A tender and its offers: its announcements (J069), the offered article's window with its price
-/// corrections and lifetime costs (J071) and the evaluation of a tender article's offers (J072).
+/// A tender and its offers: its announcements, the offered article's window with its price
+/// corrections and lifetime costs and the evaluation of a tender article's offers.
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class PurchasingOfferTests : System.IDisposable
@@ -88,7 +88,7 @@ public class PurchasingOfferTests : System.IDisposable
         Assert.Equal(9m, (decimal)offers[1].GetEvaluationMatrixValue("Quality"));
     }
 
-    /// <summary>J069: an announced tender is locked and lists the announcement.</summary>
+    /// <summary>An announced tender is locked and lists the announcement.</summary>
     [Fact]
     public void An_announced_tender_is_locked_and_lists_its_announcement()
     {

@@ -12,7 +12,7 @@ using Xunit;
 namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
-/// J020: the room search's data-sheet condition (RFPSearchAttribute, offered by RoomSearchViewWindow): its join gives each
+/// The room search's data-sheet condition (RFPSearchAttribute, offered by RoomSearchViewWindow): its join gives each
 /// room of the project the field's value as the room shows it (its own or its standard room's), and its condition keeps
 /// the rooms whose value meets it; several conditions each join under an alias of their own.
 /// </summary>

@@ -12,7 +12,7 @@ using Xunit;
 namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
-/// J031: the room data sheet's default view filter as the project's room manager loads it (at its
+/// The room data sheet's default view filter as the project's room manager loads it (at its
 /// start for room users, and again after the view-filter admin window saved): the one default view
 /// type's filter shows the group elements stored for it, with their groups and flags, and no others.
 /// </summary>

@@ -16,8 +16,8 @@ namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
 /// What the legacy room and template choosers rest on (their dialogs read their settings from the
-/// Windows registry, which the test machine lacks): the room chooser's level tree (J024) and room
-/// templates as RoomManager.SelectStandardRoom* hand them out (J034); J021.
+/// Windows registry, which the test machine lacks): the room chooser's level tree and room
+/// templates as RoomManager.SelectStandardRoom* hand them out.
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class RoomChooseDialogTests

@@ -11,7 +11,7 @@ using Xunit;
 namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
-/// J125: the room document import (RoomDocumentImporterDialog, opened by the client's legacy-dialog
+/// The room document import (RoomDocumentImporterDialog, opened by the client's legacy-dialog
 /// listener on RequestImportRoomDocumentDialog) puts a file on every room whose identifier is the
 /// file's name; its run (DoActions) joins the folder and each file's name with a backslash
 /// (FileImportDialog._GetFiles), which Linux takes as part of the name, so there no file matches a

@@ -21,7 +21,7 @@ using User = Domain.User;
 namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
-/// Opening a room's equipment list through the project's room manager (J048, as the rule runs and
+/// Opening a room's equipment list through the project's room manager (as the rule runs and
 /// tender windows open it): a list from a template opens as it is, a room without a list of the
 /// kind is asked and gets a unique list; either way the client's room dialog opens on the room's
 /// equipment-type list, which shows how the room now holds that list.

@@ -14,8 +14,8 @@ using PermissionLevel = Domain.PermissionLevel;
 namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
-/// The room list window over a level of the project and its quick search (J022), the commands of its
-/// requirements, surface finishes and equipment sub-menus (J028, J029, J048), dispatched as VO sends
+/// The room list window over a level of the project and its quick search, the commands of its
+/// requirements, surface finishes and equipment sub-menus, dispatched as VO sends
 /// a menu command to the window method its action (menu action table, AppData.InitActions) names.
 /// </summary>
 [Collection("VoQueryLegacyTests")]

@@ -15,7 +15,7 @@ namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
 /// The rooms and room levels of a project through the legacy managers as the client sets them up
-/// (WpfAppController.InitLegacyManagers): the room list (J022) and the room-level tree (J023).
+/// (WpfAppController.InitLegacyManagers): the room list and the room-level tree.
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class RoomManagerTests

@@ -11,7 +11,7 @@ using Xunit;
 namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
-/// J032: the room name editor, opened by its starter (for a project with level names), lists the room names and, for
+/// The room name editor, opened by its starter (for a project with level names), lists the room names and, for
 /// the name chosen in its list, that name's descriptions and rooms; a room chosen there and renamed from its list's menu
 /// is saved and the editor goes on with the new name chosen; closing it ends the dialog service's wait.
 /// </summary>
@@ -44,7 +44,7 @@ public class RoomNameEditorTests
                 Assert.True((bool)names.ListView.SelectItem(row));
                 description = (RoomNameRecordDesc)__Usual.ToObject(Assert.Single(descriptions.Items));
 
-                // J032: the name's room chosen and renamed through its list's menu (SelectRoomNameDialog) is saved, and
+                // The name's room chosen and renamed through its list's menu (SelectRoomNameDialog) is saved, and
                 // the editor chooses the new name in its list (SelectDbRecord), which shows the room under it.
                 var rooms = (RoomNameOccurrenceListWindow)editor.GetPaneClient(3);
                 Assert.True((bool)rooms.ListView.SelectItem(Assert.Single(Enumerable.Range(1, rooms.ListView.ItemCount))));

@@ -12,7 +12,7 @@ using User = Domain.User;
 
 namespace Galtenix.Tests.GalteNix;
 
-/// <summary>J032: the room name editor's records write the room names, descriptions and drawing-name rules.</summary>
+/// <summary>The room name editor's records write the room names, descriptions and drawing-name rules.</summary>
 [Collection("VoQueryLegacyTests")]
 public class RoomNameRecordTests
 {

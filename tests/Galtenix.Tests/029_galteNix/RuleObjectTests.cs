@@ -14,7 +14,7 @@ using User = Domain.User;
 
 namespace Galtenix.Tests.GalteNix;
 
-/// <summary>J038: an integrity rule between a room requirement field and an article field (the rule editor's RuleObject).</summary>
+/// <summary>An integrity rule between a room requirement field and an article field (the rule editor's RuleObject).</summary>
 [Collection("VoQueryLegacyTests")]
 public class RuleObjectTests
 {

@@ -15,7 +15,7 @@ using Xunit;
 namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
-/// J038, J039: an integrity rule run. The rule list (IntegrityRuleListWindow), opened for a project with level names by
+/// An integrity rule run. The rule list (IntegrityRuleListWindow), opened for a project with level names by
 /// the rooms ribbon's integrity-rules command (made by the client's container), whose request the client's legacy-dialog
 /// listener (AppControllerEventListener, subscribed as the client's start does) answers, shows the rules; the rule
 /// chosen there and double-clicked shows the rule (RuleRunDialog); its under- or over-programmed button runs it: the
@@ -120,7 +120,7 @@ public class RuleRunTests
 
             if (kind == "number" && !reverse)
             {
-                // J039: the row's RFP item on its context menu asks for the room's dialog (published for the client's listener).
+                // The row's RFP item on its context menu asks for the room's dialog (published for the client's listener).
                 var requested = new List<RequestRoomDialogById<Domain.Room>>();
                 Action<RequestRoomDialogById<Domain.Room>> onRequest = r => { lock (requested) requested.Add(r); };
                 Frontend.Infrastructure.Notification.Messenger.GlobalMessenger.SubscribeTo(onRequest);

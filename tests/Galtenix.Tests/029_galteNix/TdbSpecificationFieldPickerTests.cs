@@ -13,7 +13,7 @@ namespace Galtenix.Tests.GalteNix;
 /// <summary>
 /// The TDB specification copy (TdbListWindow's copy of a component's specification) picks its
 /// fields in TdbDynFieldSelectorDialog over Midafen2ExcelAttributeSelectionWindow: only component
-/// fields are offered, and "add all" then OK ends the dialog with them as the selected fields (J059, J065).
+/// fields are offered, and "add all" then OK ends the dialog with them as the selected fields.
 /// </summary>
 public class TdbSpecificationFieldPickerTests
 {

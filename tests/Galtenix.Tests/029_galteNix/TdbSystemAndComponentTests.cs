@@ -19,8 +19,7 @@ namespace Galtenix.Tests.GalteNix;
 /// (WpfAppController.InitLegacyManagers): a system made under a system classification, a component
 /// in it, a component made standard, moving a component to another system, a maintenance routine
 /// used for a system, a component's relations, the quick search of the choose dialogs and the
-/// toolbar, document folders, and the contracts offered (the bulk edit dialog's choice): J057, J059 (move),
-/// J062, J060, J061 (and the toolbar's search, J056), J063, J058.
+/// toolbar, document folders, and the contracts offered (the bulk edit dialog's choice).
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class TdbSystemAndComponentTests
@@ -123,7 +122,7 @@ public class TdbSystemAndComponentTests
 
             Assert.Equal(new[] { (valve.ID, "feeds"), (served.ID, "serves") }, relations);
 
-            // J060: the component tab window's relation page lists them, relating item, role, related item.
+            // The component tab window's relation page lists them, relating item, role, related item.
             project.WindowCacheProvider = new NoWindowCaches();
             var page = (TdbComponentRelationListWindow)__Usual.ToObject(new galteNix.TdbComponentTabWindow(null!, project).TabControl.GetTabPage(2));
             Assert.True(page.Load(pump, true));

@@ -15,7 +15,7 @@ namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
 /// The Midafen view filter (the toolbar's view filter box) gives the list the fields of the group
-/// elements the chosen view type shows (J056).
+/// elements the chosen view type shows.
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class TdbUserViewFilterTests

@@ -15,9 +15,9 @@ namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
 /// The Midafen window as the client opens it (StartMidafenTopWindow) over the menu action table the
-/// client's start fills (AppData.InitActions): its toolbar and window menu (J056, J059), the context
-/// menus of its navigation trees and of its system list (J057, J059, J060) and of its document
-/// folders and files (J063, J122), each command sent as VO sends it to the method its item names.
+/// client's start fills (AppData.InitActions): its toolbar and window menu, the context
+/// menus of its navigation trees and of its system list and of its document
+/// folders and files, each command sent as VO sends it to the method its item names.
 /// </summary>
 [Collection("VoQueryLegacyTests")]
 public class TdbViewWindowTests
@@ -172,12 +172,12 @@ public class TdbViewWindowTests
     }
 
     /// <summary>
-    /// J056, J057: in the Midafen window as the client opens it, the system's classification chosen in the
+    /// In the Midafen window as the client opens it, the system's classification chosen in the
     /// system tree lists the system and its component, and the system's row chosen there loads the system's
     /// tab window: its value tab (a Midafen flag placed on systems) shows the value stored for the system;
-    /// a name changed on its detail tab is saved by the window's Save (1239). J058: a second system's row
+    /// a name changed on its detail tab is saved by the window's Save (1239). A second system's row
     /// chosen as well shows the several-elements tab, whose ticked name Save writes to both; the first
-    /// row let go leaves the second system's tab. J060: a double-click on its relation to a system of
+    /// row let go leaves the second system's tab. A double-click on its relation to a system of
     /// another classification (whose node is not opened yet) chooses that system in the tree and its tab.
     /// </summary>
     [Fact]
@@ -264,7 +264,7 @@ public class TdbViewWindowTests
     private static void Click(VO.Window window, string name) => Controls<VO.PushButton>(window).Single(b => b.NameSym.ToString().Equals(name, System.StringComparison.OrdinalIgnoreCase)).Click();
 
     /// <summary>
-    /// J061, J057: a system chosen in the Midafen list, its add component (1230) opens the add-component dialog on its
+    /// A system chosen in the Midafen list, its add component (1230) opens the add-component dialog on its
     /// component types; the user searches, picks two of the types found and presses OK: the system gets a component of each.
     /// </summary>
     [Fact]
@@ -299,7 +299,7 @@ public class TdbViewWindowTests
     }
 
     /// <summary>
-    /// J057: a system's contract chosen on its detail tab is saved by the window's Save (1239); so are a component's
+    /// A system's contract chosen on its detail tab is saved by the window's Save (1239); so are a component's
     /// contract chosen on its detail tab and the type chosen by its type button (ChooseType) in the type chooser.
     /// </summary>
     [Fact]
@@ -357,7 +357,7 @@ public class TdbViewWindowTests
     }
 
     /// <summary>
-    /// J061: a component chosen in the Midafen list, the standard component button on its detail page opens the standard
+    /// A component chosen in the Midafen list, the standard component button on its detail page opens the standard
     /// component chooser; the user shows the standard components of the component's type, picks one and presses OK:
     /// the component is made from it; with a second component chosen, the several-elements page's button does so for both.
     /// </summary>
@@ -450,7 +450,7 @@ public class TdbViewWindowTests
     }
 
     /// <summary>
-    /// J063, J122: in the Midafen window, a document filed in a new folder from the folder's file list (1279: the file
+    /// In the Midafen window, a document filed in a new folder from the folder's file list (1279: the file
     /// chosen and OK in its properties dialog, TdbFilePropertiesDialog) goes to the document service (stubs/DocumentServer,
     /// reached through the client's container) and is listed; opened (1273) it is fetched into the program's temporary
     /// folder, read-only, with no save-as asked; deleted (1276) its row is gone.
@@ -515,7 +515,7 @@ public class TdbViewWindowTests
     }
 
     /// <summary>
-    /// J062: the maintenance routines opened by the Midafen window's 1301 (shown with the TI and DV and the maintenance
+    /// The maintenance routines opened by the Midafen window's 1301 (shown with the TI and DV and the maintenance
     /// routine preferences) close at once. A routine added from their toolbar (1296)
     /// opens on its detail tab, where its name is typed; on closing the tab asks whether to save it and saves it.
     /// Shown again among all routines (1298), it is deleted from the list (1297).
@@ -584,7 +584,7 @@ public class TdbViewWindowTests
         Enumerable.Range(1, view.ItemCount).Single(n => view.GetItemAttributes(n).GetText(XSharp.RT.Functions.String2Symbol("Number")) == number);
 
     /// <summary>
-    /// J059: in the Midafen window as the client opens it, a system with a component chosen in the list and copied from
+    /// In the Midafen window as the client opens it, a system with a component chosen in the list and copied from
     /// the list's menu (1229) gives a new system with a copy of the component; the source system keeps its own.
     /// </summary>
     [Fact]
@@ -614,7 +614,7 @@ public class TdbViewWindowTests
         });
     }
     /// <summary>
-    /// J020: a search saved in the Midafen search (1292) is kept under the TDB manager's saved-search type; the view
+    /// A search saved in the Midafen search (1292) is kept under the TDB manager's saved-search type; the view
     /// opened again offers it on its search button's drop-down, and the search chosen there lists the system it finds.
     /// </summary>
     [Fact]
@@ -675,7 +675,7 @@ public class TdbViewWindowTests
         .SelectMany(u => Controls<VO.SingleLineEdit>((VO.Window)__Usual.ToObject(u))).Select(e => e.TextValue.ToString()).ToArray();
 
     /// <summary>
-    /// J064: the Midafen window's 1390 opens the systems and components update; its file button takes the file the stand-in's
+    /// The Midafen window's 1390 opens the systems and components update; its file button takes the file the stand-in's
     /// file dialog gives, then asks through WPF's MessageBox (not here): the test goes on as a Yes does
     /// (Support/ExcelUpdater). Start renames the system and the component found by their numbers.
     /// </summary>
@@ -714,7 +714,7 @@ public class TdbViewWindowTests
     }
 
     /// <summary>
-    /// J020: a component whose classification has no view shows its values on its specification page (SPEC); a view type
+    /// A component whose classification has no view shows its values on its specification page (SPEC); a view type
     /// chosen in the Midafen window's view filter (the box on its toolbar) while a component is shown leaves on that page
     /// the elements of its classification's view that tdb_user_view keeps for the chosen type.
     /// </summary>

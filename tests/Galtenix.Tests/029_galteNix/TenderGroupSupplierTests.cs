@@ -12,7 +12,7 @@ using User = Domain.User;
 namespace Galtenix.Tests.GalteNix;
 
 /// <summary>
-/// J068: a supplier put on a tender group with a contact person (the supplier's tender-group list, which
+/// A supplier put on a tender group with a contact person (the supplier's tender-group list, which
 /// nothing in the first commit opens, saves this relation) reads it back with the group's full number and
 /// the contact.
 /// </summary>

@@ -14,7 +14,6 @@ public class PasswordCheckTests
         public void SetDatabasePreferenceValue(string key, string value) { }
     }
 
-    // J008
     [Fact]
     public void A_strong_password_has_the_minimum_length_with_letters_and_digits()
     {

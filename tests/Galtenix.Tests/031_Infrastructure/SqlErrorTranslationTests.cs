@@ -10,7 +10,7 @@ namespace Galtenix.Tests.InfrastructureTests;
 
 /// <summary>
 /// PostgreSQL errors (SQLSTATE and the application's own error numbers) translated into the
-/// messages the user sees (J015), by the database error handler the client's container binds, over the 031 handler base.
+/// messages the user sees, by the database error handler the client's container binds, over the 031 handler base.
 /// </summary>
 public sealed class SqlErrorTranslationTests : IDisposable
 {

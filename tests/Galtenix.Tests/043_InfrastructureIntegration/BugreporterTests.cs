@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Galtenix.Tests.InfrastructureIntegration;
 
-/// <summary>J153: 043's Jira bug reporter, as 033's ReportException calls it.</summary>
+/// <summary>043's Jira bug reporter, as 033's ReportException calls it.</summary>
 public class BugreporterTests
 {
     private sealed class Issue : IJiraIssue
