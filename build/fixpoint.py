@@ -13,7 +13,7 @@ while True:
         m = pat.match(line.strip())
         if m:
             f = os.path.relpath(m.group(1), root)
-            if f.startswith("0") and f not in bad:
+            if f.startswith("src/") and f not in bad:
                 bad[f] = f"does not compile yet: {m.group(3)} {m.group(4)}"[:160]
     if p.returncode == 0:
         print("build passes"); break
