@@ -317,7 +317,7 @@ public partial class RoomItemListWindow : RoomListAndTabWindow
                     {
                         Room oRoom;
                         oRoom = (Room)__Usual.ToObject(aCache[0]);
-                        if (oRoom.RFPType == 0 || oRoom.RoomSurfaceTreatmentType == 0)
+                        if (oRoom.RFPType == IRFPType.NOT_CREATED || oRoom.RoomSurfaceTreatmentType == 0)
                         {
                             lCanDoRoomRightsMenuItem = true;
                         }
@@ -634,23 +634,23 @@ public partial class RoomItemListWindow : RoomListAndTabWindow
     /// </summary>
     public virtual void EnableRFPMenuSection(_Menu oMenu, int nRFPType)
     {
-        if (nRFPType == 1)
+        if (nRFPType == IRFPType.UNIQUE)
         {
             oMenu.EnableItem(ID_IDM_DELETE_RFP);
         }
-        else if (nRFPType == 2)
+        else if (nRFPType == IRFPType.FROM_STANDARD)
         {
             oMenu.EnableItem(ID_IDM_DELETE_RFP);
             oMenu.EnableItem(ID_IDM_FIX_AREA_POS_HEIGHT);
             oMenu.EnableItem(ID_IDM_RFP_WARNING);
         }
-        else if (nRFPType == 3)
+        else if (nRFPType == IRFPType.DERIVED)
         {
             oMenu.EnableItem(ID_IDM_DELETE_RFP);
             oMenu.EnableItem(ID_IDM_FIX_AREA_POS_HEIGHT);
             oMenu.EnableItem(ID_IDM_RFP_NEGATIVE_VALUES);
         }
-        else if (nRFPType == 4)
+        else if (nRFPType == IRFPType.FROM_CABINET)
         {
             oMenu.EnableItem(ID_IDM_DELETE_RFP);
             oMenu.EnableItem(ID_IDM_FIX_AREA_POS_HEIGHT);

@@ -93,7 +93,7 @@ namespace Frontend.Infrastructure.Data
             
             // For a wrong password no exception details are returned, only the localized header
             // and message.
-            if (pge.SqlState == "28P01")
+            if (pge.SqlState == PostgresErrorCodes.InvalidPassword)
             {
                 header = Language.GetLang("LANG_INVALID_PASSWORD");
                 errorMessage = Language.GetLang("LANG_BAD_PASSWORD");
@@ -110,7 +110,7 @@ namespace Frontend.Infrastructure.Data
                 errorMessage = Language.GetLang("LANG_LOGIN_INVALID_PG_CONFIG");
                 exDetails = pge.Message;
             }
-            else if (pge.SqlState == "42501")
+            else if (pge.SqlState == PostgresErrorCodes.InsufficientPrivilege)
             {
                 header = Language.GetLang("LANG_CONNECTION_ERROR_HEADER");
                 errorMessage = Language.GetLang("LANG_NOT_ALLOWED_IN_THIS_DB");
