@@ -6,7 +6,7 @@ using Frontend.WPF.Dialogs;
 namespace Desktop.Articles.ProductDialog
 {
     /// <summary>
-    /// The product dialog (its XAML is absent from the first commit): the product's number and name,
+    /// The product dialog: the product's number and name,
     /// and buttons that step to the previous and next product of the list.
     /// </summary>
     public class ProductDialogView : DialogWindow

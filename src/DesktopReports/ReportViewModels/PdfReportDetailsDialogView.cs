@@ -7,7 +7,7 @@ using Frontend.WPF.Dialogs;
 namespace Desktop.Reports
 {
     /// <summary>
-    /// The report details dialog (its XAML is absent from the first commit): the report's name and
+    /// The report details dialog: the report's name and
     /// the options it was requested with, and a button that builds the report and closes the dialog.
     /// Its view model is the DataContext.
     /// </summary>

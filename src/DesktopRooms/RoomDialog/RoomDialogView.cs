@@ -8,7 +8,7 @@ using Frontend.WPF.Dialogs;
 namespace Desktop.Rooms.RoomDialog
 {
     /// <summary>
-    /// The room dialog (its XAML is absent from the first commit), shared by rooms and room
+    /// The room dialog, shared by rooms and room
     /// templates: the view model of the given type, made by the container, is its DataContext. It
     /// shows the room's tabs (the general information tab with the room's number, name, description
     /// and data sheet, the equipment lists and the equipment-type list), and buttons that step to the

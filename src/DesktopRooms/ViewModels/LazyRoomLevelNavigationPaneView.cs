@@ -8,7 +8,7 @@ using Infrastructure.ORM;
 namespace Desktop.Rooms.ViewModels
 {
     /// <summary>
-    /// The view of the room-level navigation pane (its XAML is not in the first commit): the lazy
+    /// The view of the room-level navigation pane: the lazy
     /// tree of the current project's room levels and their rooms.
     /// </summary>
     public class LazyRoomLevelNavigationPaneView : UserControl, ILazyNavigationPaneView

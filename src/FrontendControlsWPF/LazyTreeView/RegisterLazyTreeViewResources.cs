@@ -7,8 +7,8 @@ using Frontend.Resources.WPF.ResourceDictionaryVault;
 namespace Frontend.Controls.WPF.LazyTreeView
 {
     /// <summary>
-    /// The styles the search bar (<see cref="SearchNavigateView"/>) names, which no resource
-    /// dictionary of the first commit holds: plain icon buttons and their glyphs.
+    /// The styles the search bar (<see cref="SearchNavigateView"/>) names, which no other resource
+    /// dictionary holds: plain icon buttons and their glyphs.
     /// </summary>
     public class RegisterLazyTreeViewResources : IHaveResourceDictionariesToRegister
     {

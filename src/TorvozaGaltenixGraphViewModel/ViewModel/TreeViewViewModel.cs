@@ -4,7 +4,7 @@ namespace Torvoza.Galtenix.Graph.ViewModel
 {
     /// <summary>
     /// The planner's tree of room levels and rooms; its items keep it (TreeViewItemViewModel), and
-    /// the first commit's files call none of its members.
+    /// nothing calls its members.
     /// </summary>
     public class TreeViewViewModel
     {

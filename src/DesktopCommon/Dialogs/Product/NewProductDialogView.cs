@@ -6,7 +6,7 @@ using Frontend.WPF.Dialogs;
 namespace Desktop.Common.Dialogs.Product
 {
     /// <summary>
-    /// The new-product dialog (its XAML is absent from the first commit): the product's number, name,
+    /// The new-product dialog: the product's number, name,
     /// model and make, filled in on the product it is shown for, with OK and Cancel.
     /// </summary>
     public class NewProductDialogView : DialogWindow

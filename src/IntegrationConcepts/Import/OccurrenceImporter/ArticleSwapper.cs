@@ -3,8 +3,8 @@ using Infrastructure.ORM;
 namespace Integration.Concepts.Import.OccurrenceImporter
 {
     /// <summary>
-    /// Handed to the occurrence import attributes with the readers of the items; the files of the
-    /// first commit make it and call none of its members.
+    /// Handed to the occurrence import attributes with the readers of the items; nothing calls its
+    /// members.
     /// </summary>
     public class ArticleSwapper
     {
