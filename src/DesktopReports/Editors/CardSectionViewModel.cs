@@ -112,8 +112,8 @@ namespace Desktop.Reports.Editors
                 if (cardSection.Properties.First().Label != null) { return cardSection.Properties.First().Label.Value.TranslateOrGetValue(); }
 
                 // Set specific, non-translatable labels for special properties
-                if (cardSection.Properties.First().Value != null && cardSection.Properties.First().Value.PropertyId == "note") { return Languages.Language.GetLang("LANG_NOTE"); }; // Content of 'note' is always the same, NOT translatable
-                if (cardSection.Properties.First().Value != null && cardSection.Properties.First().Value.DataType == "qr") { return Languages.Language.GetLang("LANG_QR_CODE"); };
+                if (cardSection.Properties.First().Value?.PropertyId == "note") { return Languages.Language.GetLang("LANG_NOTE"); }; // Content of 'note' is always the same, NOT translatable
+                if (cardSection.Properties.First().Value?.DataType == "qr") { return Languages.Language.GetLang("LANG_QR_CODE"); };
 
                 // Fall through - No specific label could be found
             }
