@@ -90,7 +90,11 @@ namespace Desktop.Common.Dialogs.Password
                 return;
             }
 
-            user.ChangePassword(password);
+            if (!user.ChangePassword(password))
+            {
+                return;
+            }
+
             user.PasswordHash = Utils.UsernameAndPasswordMd5(user.UserName, password);
             messageBoxService.Inform(
                 Languages.Language.GetLang("LANG_PASSWORD_CHANGED_SUCCESSFULLY"),
