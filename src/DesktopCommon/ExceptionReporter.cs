@@ -256,8 +256,8 @@ namespace Desktop.Common
                     MessageBoxImage.Asterisk);
 
                 // Cancel means exit; with continuation disallowed the only button is OK and the
-                // client keeps running.
-                if (allowContinuation && result == MessageBoxResult.Cancel)
+                // client exits after it.
+                if (!allowContinuation || result == MessageBoxResult.Cancel)
                 {
                     ExitApplication(issueKey);
                 }
