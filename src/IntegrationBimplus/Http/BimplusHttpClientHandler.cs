@@ -69,6 +69,9 @@ namespace Integration.Bimplus.Http {
         public bool IsAuthorizated() {
             // always initialize client if not already done
             HttpClient httpClient = this.clientFactory.CreateClient();
+            // A new client has no header yet, so the cached token is set on it first; without
+            // autoReconnect this completes at once and calls no server.
+            this.TrySetAccessTokenAsync(httpClient, autoReconnect: false).GetAwaiter().GetResult();
             return this.authorizer.IsAuthorizated(httpClient);
         }
 

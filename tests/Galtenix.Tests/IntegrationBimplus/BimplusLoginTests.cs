@@ -85,16 +85,17 @@ namespace Galtenix.Tests.IntegrationBimplus
             public HttpClient CreateClient(string name) => new HttpClient(handler, disposeHandler: false);
         }
 
-        private static BimplusApi CreateApi(Server server, Clock clock)
+        private static BimplusHttpClientHandler CreateHandler(Server server, Clock clock)
         {
             var options = Options.Create(new BimplusConfiguration { Server = "http://127.0.0.1/", ApplicationId = BimplusConfiguration.GaltenixBimplusApplicationId });
-            var handler = new BimplusHttpClientHandler(
+            return new BimplusHttpClientHandler(
                 new BimplusHttpClientFactory(new ClientFactory(server), options),
                 new BimplusHttpAuthorizer(options, clock),
                 new TokenProvider(new TokenCacheManager(), clock, NullLogger<TokenProvider>.Instance),
                 NullLogger<BimplusHttpClientHandler>.Instance);
-            return new BimplusApi(handler);
         }
+
+        private static BimplusApi CreateApi(Server server, Clock clock) => new BimplusApi(CreateHandler(server, clock));
 
         [Fact]
         public async Task Login_sends_the_token_and_renews_it_by_remember_me()
@@ -119,6 +120,20 @@ namespace Galtenix.Tests.IntegrationBimplus
             Assert.Equal("remember-1", (string)server.AuthorizeBodies.Last()["remember_me_token"]);
             Assert.Null(server.AuthorizeBodies.Last()["password"]);
             Assert.Equal("bearer token-2", server.TeamsAuthorization.Last());
+        }
+
+        [Fact]
+        public async Task The_sign_in_check_follows_login_and_logout()
+        {
+            var handler = CreateHandler(new Server(), new Clock());
+            var api = new BimplusApi(handler);
+            Assert.False(handler.IsAuthorizated());
+
+            await api.ConnectAsync("anna@example.org", "secret");
+            Assert.True(handler.IsAuthorizated());
+
+            await api.DisconnectAsync();
+            Assert.False(handler.IsAuthorizated());
         }
 
         [Fact]
