@@ -19,9 +19,9 @@ namespace Ifc.Base.IfcClasses
 
         public override string ToString() => Convert.ToString(value);
         /// <summary>
-        /// Convert.ToInt32 turns a null double into 0, not null, and rounds halves to even, so 2.5
-        /// becomes 2 and 3.5 becomes 4. Values outside the int range throw OverflowException.
+        /// A null double stays null. Convert.ToInt32 rounds halves to even, so 2.5 becomes 2 and 3.5
+        /// becomes 4. Values outside the int range throw OverflowException.
         /// </summary>
-        public IfcCountMeasure(Nullable<double> value) : this((Nullable<int>)Convert.ToInt32(value)) { }
+        public IfcCountMeasure(Nullable<double> value) : this(value.HasValue ? Convert.ToInt32(value.Value) : (Nullable<int>)null) { }
     }
 }

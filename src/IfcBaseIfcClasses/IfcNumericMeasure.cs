@@ -12,10 +12,10 @@ namespace Ifc.Base.IfcClasses
         public IfcNumericMeasure(int? value) => this.value = value;
 
         /// <summary>
-        /// Rounds half to even when converting a double, so 2.5 becomes 2 and 3.5 becomes 4. Values
-        /// outside the int range throw OverflowException.
+        /// Null stays null. Rounds half to even when converting a double, so 2.5 becomes 2 and 3.5
+        /// becomes 4. Values outside the int range throw OverflowException.
         /// </summary>
-        public IfcNumericMeasure(double? value) => this.value = Convert.ToInt32(value);
+        public IfcNumericMeasure(double? value) => this.value = value.HasValue ? Convert.ToInt32(value.Value) : (int?)null;
 
         public static implicit operator int? (IfcNumericMeasure ifcValue) => ifcValue.value;
 

@@ -129,6 +129,14 @@ public class IfcObjectStoreTests
     }
 
     [Fact]
+    public void WholeNumberMeasuresFromAnUnsetDoubleStayUnset()
+    {
+        Assert.Null((int?)new IfcNumericMeasure((double?)null));
+        Assert.Null((int?)new IfcCountMeasure((double?)null));
+        Assert.Equal(4, (int?)new IfcNumericMeasure(3.5));
+    }
+
+    [Fact]
     public void AnIdTheModelDoesNotHoldGivesNull()
     {
         Assert.Null(NewStore().Get(999));
