@@ -56,9 +56,6 @@ public class RoomMulipleDBItemDetailDialog : MultipleDBItemDetailDialog
                     }
                 }
                 lResult = oItem.Save();
-                // The result of the collection save is overwritten, so this branch always reports
-                // success.
-                lResult = true;
                 if (Xs.RT.Functions.IsMethod(__Usual.ToObject(Owner), "Notify"))
                 {
                     Xs.RT.Functions.Send(Owner, "Notify", new __Symbol("UpdateSelected"));
