@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Domain;
+using Infrastructure.ORM;
 
 namespace Desktop.Common.Files
 {
@@ -80,11 +81,11 @@ namespace Desktop.Common.Files
             return items.FirstOrDefault(entry => entry.Key.IsAssignableFrom(itemType)).Value;
         }
 
-        /// <summary>Attaches the file to the item, once.</summary>
+        /// <summary>Attaches the file to the item, once (an item is known by its key).</summary>
         public void LinkTo(object item)
         {
             var list = ItemsOf(item.GetType()) ?? throw new ArgumentException($"No file is attached to a {item.GetType().Name}.", nameof(item));
-            if (!list.Contains(item))
+            if (!list.Cast<DbParametricItem>().Any(linked => Equals(linked.GetObjectId(), ((DbParametricItem)item).GetObjectId())))
                 list.Add(item);
         }
     }

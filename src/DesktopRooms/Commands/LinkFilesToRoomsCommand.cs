@@ -75,8 +75,8 @@ namespace Desktop.Rooms.Commands
                 var data = new FileData(GenericFileService.Value.ReadAs<RoomFile>(file));
                 foreach (var room in rooms)
                 {
-                    // The Contains check prevents linking the same room twice to one file.
-                    if(!data.Rooms.Contains(room))
+                    // Matched by id, so the same room is never linked twice to one file.
+                    if(!data.Rooms.Any(r => r.Id == room.Id))
                         data.Rooms.Add(room);
                 }
                 // Saves even when nothing was added, so every non-null file is written back.

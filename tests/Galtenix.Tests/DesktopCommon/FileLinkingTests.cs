@@ -56,6 +56,33 @@ public sealed class FileLinkingTests : IDisposable
         Assert.Equal(new[] { chair, desk }.OrderBy(i => i), FileService().ReadAs<ArticleFile>(picked).Articles.Select(a => a.Id).OrderBy(i => i));
     }
 
+    /// <summary>The room command, handed the files the user picked in its file dialog (a WPF dialog, so not shown here).</summary>
+    private sealed class RoomLinks(Lazy<IGenericFileService> files, IFilePersisterServiceFactory persisters)
+        : Desktop.Rooms.Commands.LinkFilesToRoomsCommand(new Frontend.Infrastructure.Notification.Mediator("rooms"), null!, files, persisters, null!, null!, null!, null!, null!)
+    {
+        public void Picked(IEnumerable<Room> rooms, params FileMeta[] picked) => OnLinkFilesToEntities(rooms, picked);
+    }
+
+    [Fact]
+    public void A_file_linked_to_one_of_the_selected_rooms_is_linked_to_the_other_rooms_as_well_and_to_each_room_once()
+    {
+        var lab = Insert("INSERT INTO room (name) VALUES ('Lab') RETURNING id", "room", "id");
+        var store = Insert("INSERT INTO room (name) VALUES ('Store') RETURNING id", "room", "id");
+        var fileId = Insert("INSERT INTO room_file (document_name) VALUES ('plan.pdf') RETURNING fileid", "file", "fileid");
+        executer.ExecuteNonQuery($"INSERT INTO room_file_map (fileid, room_id) VALUES ({fileId}, {lab})", null!);
+        var picked = new NpgsqlTestItemBuilderFactory(executer).Get<FileMeta>().GetItem(fileId);
+        var command = new RoomLinks(new Lazy<IGenericFileService>(FileService),
+            new FilePersisterServiceFactory(executer, DbItemMapperFactory.Instance, new Lazy<IUploadService>(() => throw new InvalidOperationException("no content to send"))));
+
+        command.Picked(new[] { new Room { Id = lab }, new Room { Id = store } }, picked);
+
+        var again = new FileData(FileService().ReadAsSourceType(picked));
+        again.LinkTo(new Room { Id = store });
+
+        Assert.Equal(new[] { lab, store }, FileService().ReadAs<RoomFile>(picked).Rooms.Select(r => r.Id).OrderBy(i => i));
+        Assert.Equal(new[] { lab, store }, again.Rooms.Select(r => r.Id).OrderBy(i => i));
+    }
+
     [Fact]
     public void Files_are_told_apart_by_the_kind_they_are_kept_as_and_counted_per_folder()
     {
