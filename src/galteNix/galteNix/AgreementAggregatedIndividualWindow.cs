@@ -23,9 +23,9 @@ namespace galteNix
 				OfferedArticleColumn("Fabricate"),
 				OfferedArticleColumn("ManufacturerName"),
 				OfferedArticleColumn("ModelName"),
+				OfferedArticleColumn("Name"),
 				OfferedArticleColumn("BudgetGroup"),
 				OfferedArticleColumn("Responsibility"),
-				OfferedArticleColumn("Name"),
 				"Quantity",
 				"QuantityOption",
 				"IndividualCount"

@@ -144,6 +144,33 @@ public class PurchaseTabArticleTests
         Assert.Equal(2931, ((OfferedArticle)XSharp.RT.Functions.IVarGet(occurrence, "OfferedArticle")).ID);
     }
 
+    /// <summary>
+    /// The agreement's aggregated individuals list shows the offered article's name, budget group and responsibility
+    /// each under its header.
+    /// </summary>
+    [Fact]
+    public void The_agreements_aggregated_individuals_show_the_name_budget_group_and_responsibility_under_their_headers()
+    {
+        using var fixture = new Fixture();
+        fixture.Executer.ExecuteNonQuery("INSERT INTO budget_group (no) VALUES ('B2931'); INSERT INTO responsibility (code) VALUES ('R2931'); " +
+            "UPDATE article SET budget_group = 'B2931', responsibility = 'R2931' WHERE article_id = 2931", new ParamDictionary());
+        try
+        {
+            var list = new galteNix.AgreementAggregatedIndividualWindow(new XSharp.__Usual(fixture.Window), new XSharp.__Usual(fixture.Project), null!);
+
+            Assert.True(list.Load(fixture.Item<Agreement>("Agreement2931"), true));
+
+            var headers = Enumerable.Range(1, list.ListView.ColumnCount).Select(n => ((VO.ListViewColumn)XSharp.__Usual.ToObject(list.ListView.GetColumn(n))).Caption).ToList();
+            string Under(string header) => FirstRow(list.ListView)[headers.IndexOf(global::Languages.Language.GetLang(header) + ":")].Trim();
+            Assert.Equal(("Seat", "B2931", "R2931"), (Under("LANG_SUPPLIERS_MODEL_NAME"), Under("LANG_BUDGETGROUP"), Under("LANG_RESPONSIBILITY")));
+        }
+        finally
+        {
+            fixture.Executer.ExecuteNonQuery("UPDATE article SET budget_group = NULL, responsibility = NULL WHERE article_id = 2931; " +
+                "DELETE FROM budget_group WHERE no = 'B2931'; DELETE FROM responsibility WHERE code = 'R2931'", new ParamDictionary());
+        }
+    }
+
     /// <summary>A consignation that receives 0 of the agreement's or the order's article leaves the article's status as it was.</summary>
     [Theory]
     [InlineData("Agreement2931")]
