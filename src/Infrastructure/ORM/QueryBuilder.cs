@@ -95,7 +95,7 @@ namespace Infrastructure.ORM
                 // applied to distinct rows rather than to rows multiplied by outer joins.
                 var withClause =
                     $"WITH limit_page " +
-                    $"AS (SELECT {string.Join(", ", idAttributes.Select(idAttribute => idAttribute.SelectAttrib))} " +
+                    $"AS (SELECT {limitSubQueryBuilder.RenameAliases(string.Join(", ", idAttributes.Select(idAttribute => idAttribute.SelectAttrib)))} " +
                         $"{limitSubQueryBuilder.FromPart} " +
                         $"{limitSubQueryBuilder.WherePart} " +
                         $"{limitSubQueryBuilder.OrderPart} " +
@@ -234,6 +234,10 @@ namespace Infrastructure.ORM
 
         public const int MaximumNumberOfJoins = 300;
 
+        // The renames RenameTooLongRelationAliases made, in order, so the paging WITH's list of ids,
+        // built beside this query's clauses, takes the aliases they were given.
+        private readonly List<KeyValuePair<string, string>> aliasRenames = new List<KeyValuePair<string, string>>();
+
         public string WithPart { get; private set; }
         public string SelectPart { get; private set; }
         public string FromPart { get; private set; }
@@ -298,6 +302,11 @@ namespace Infrastructure.ORM
             dictionary.Add(key, value);
         }
 
+        private string RenameAliases(string text)
+        {
+            return aliasRenames.Aggregate(text, (renamed, rename) => Regex.Replace(renamed, rename.Key, rename.Value));
+        }
+
         private List<DbAttributeDefinition> OrderByDefinitions(IReadOnlyCollection<OrderByAttribute> orderByAttributes)
         {
             if (orderByAttributes != null && orderByAttributes.Any(o => o.Definition != null))
@@ -343,6 +352,7 @@ namespace Infrastructure.ORM
             foreach (var wrappedAttribute in renames)
             {
                 var exactMatchRegex = "\\b" + wrappedAttribute.Key + "\\b";
+                aliasRenames.Add(new KeyValuePair<string, string>(exactMatchRegex, wrappedAttribute.Value));
                 if (WithPart != null)
                 {
                     WithPart = Regex.Replace(WithPart, exactMatchRegex, wrappedAttribute.Value);
@@ -370,6 +380,7 @@ namespace Infrastructure.ORM
                         counter++;
                         var newAlias = string.Format("rel_{0}", counter);
                         approximateMatchRegex = "\\b" + attribute + "\\b";
+                        aliasRenames.Add(new KeyValuePair<string, string>(approximateMatchRegex, newAlias));
                         SelectPart = Regex.Replace(SelectPart, approximateMatchRegex, newAlias);
                         FromPart = Regex.Replace(FromPart, approximateMatchRegex, newAlias);
                         WherePart = Regex.Replace(WherePart, approximateMatchRegex, newAlias);

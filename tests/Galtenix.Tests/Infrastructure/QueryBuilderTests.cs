@@ -91,4 +91,23 @@ public class QueryBuilderTests
         Assert.StartsWith(" WHERE (rel_1.name = :", query.WherePart);
         Assert.Equal("Acme", Assert.Single(parameters).Value);
     }
+
+    /// <summary>
+    /// The paging WITH takes its FROM and order from a query of the ids and the order, renamed there; its list
+    /// of ids takes the same aliases, whatever the outer query's renames number them.
+    /// </summary>
+    [Fact]
+    public void The_paging_WITH_selects_its_ids_under_the_aliases_its_FROM_gives_them()
+    {
+        RelatedItemDefinition<OrmSupplier> Supplier(string productAlias) => new(new[] { Column("supplier_id", AttributeDataType.ForeignKeyId, productAlias) },
+            new[] { (DbValueAttributeDefinition)DbItemMapperManager.GetInstance<OrmSupplier>().GetKeys().Single() },
+            DbItemMapperManager.GetInstance<OrmSupplier>(), null, typeof(OrmProduct).GetProperty(nameof(OrmProduct.Supplier)), false);
+        var firstName = Supplier("orm_product_with_a_long_alias").WrapAttributeDefinition(DbItemMapperManager.GetInstance<OrmSupplier>().GetProperty(s => s.Name));
+        var secondId = Supplier("orm_product_with_b_long_alias").WrapAttributeDefinition(DbItemMapperManager.GetInstance<OrmSupplier>().GetKeys().Single());
+
+        var query = new QueryBuilder(new[] { firstName, secondId }, null, "FROM orm_product", null,
+            new[] { new OrderByAttribute(secondId, OrderByDirection.Ascending) }, new[] { secondId }, 2, 0, true, new Dictionary<string, object>());
+
+        Assert.StartsWith("WITH limit_page AS (SELECT rel_1.id FROM orm_product LEFT JOIN orm_supplier rel_1 ON", query.WithPart);
+    }
 }
