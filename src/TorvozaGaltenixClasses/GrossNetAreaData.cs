@@ -97,9 +97,9 @@ namespace Torvoza.Galtenix.Classes {
 				// field, so the difference is zero.
 				decimal nOldProgrammedNetArea = ProgrammedNetArea;
 				nFunctionPlannerNetArea = value;
-				// With gross area locked, gross follows net times factor. Otherwise the factor
-				// follows gross over net.
-				if (LockFunctionPlannerGrossArea) {
+				// With the factor locked, gross follows net times factor. With gross area locked,
+				// the factor follows gross over net.
+				if (LockFunctionPlannerGrossNetFactor) {
 					ComputeFunctionPlannerGrossArea();
 				} else {
 					ComputeFunctionPlannerGrossNetFactor();

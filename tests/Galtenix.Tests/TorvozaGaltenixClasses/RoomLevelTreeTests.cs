@@ -53,4 +53,25 @@ public class RoomLevelTreeTests
         Assert.Equal(105m, manager.GetAreaData(1).ProgrammedNetArea);
         Assert.Equal(40m, manager.GetAreaData(2).ProgrammedNetArea);
     }
+
+    [Fact]
+    public void A_new_planned_net_area_moves_the_gross_area_unless_the_gross_area_is_locked_then_the_factor()
+    {
+        var project = NewProject();
+        var top = new RoomLevelTopItem(0, "Rooms", project);
+        LevelItem.BuildParentChildRelations(new __Array(new __Usual[] { new RoomLevel(1, "Building", project, "1", 0), new RoomLevel(2, "Floor", project, "2", 0) }), top);
+        var manager = new GrossNetAreaManager();
+        manager.Load(top);
+        var factorLocked = manager.GetAreaData(1);
+        var grossLocked = manager.GetAreaData(2);
+        factorLocked.ChangeFunctionPlannerGrossNetFactor(1.25m);
+        grossLocked.ChangeFunctionPlannerGrossArea(100m);
+        grossLocked.LockFunctionPlannerGrossArea = true;
+
+        factorLocked.FunctionPlannerNetArea = 80m;
+        grossLocked.FunctionPlannerNetArea = 80m;
+
+        Assert.Equal((100m, 1.25m), (factorLocked.FunctionPlannerGrossArea, factorLocked.FunctionPlannerGrossNetFactor));
+        Assert.Equal((100m, 1.25m), (grossLocked.FunctionPlannerGrossArea, grossLocked.FunctionPlannerGrossNetFactor));
+    }
 }
