@@ -586,8 +586,8 @@ namespace Torvoza.Galtenix.Classes
 				return oNew;
 			}
 
-			// With prefix "A" and a count of 2 this gives "A3".
-			oNew.AlternativeToNo = cAlternativePrefix + AsString(oCountAlternatives.FieldGet(1) + 1);
+			// With prefix "A" and a count of 2 this gives "A2".
+			oNew.AlternativeToNo = cAlternativePrefix + AsString(oCountAlternatives.FieldGet(1));
 
 			oCountAlternatives.Close();
 

@@ -48,9 +48,6 @@ namespace Torvoza.Galtenix.Classes
 				nID		= FromDBToInt(oQuery.FieldGet(1));	
 				oQuery.Close();	
 				oQuery	= new SQLQuery("INSERT INTO price_correction (id, offered_article_id, comment, value, currency) VALUES (?,?,?,?,?)", new __Array(new __Usual[]{nID, oOfferedArticle.ID, cComment, nValue, cCurrency}), new __Array(new __Usual[]{false,false,true,false,false}));
-				// Cleared before the insert result is checked, so a failed insert is later treated
-				// as an update.
-				lNew	= false;	
 			}
 			else
 			if (lDeleted)
@@ -74,6 +71,8 @@ namespace Torvoza.Galtenix.Classes
 				oQuery.Close();	
 				return false;
 			}
+			// Cleared only after the query succeeded, so a failed insert is tried again.
+			lNew	= false;	
 			lHasChanged = false;
 			oQuery.Close();	
 			return true;

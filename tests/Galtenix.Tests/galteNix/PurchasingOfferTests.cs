@@ -1,9 +1,11 @@
+using Desktop.Common.Connection.Infrastructure;
 using Frontend.Infrastructure.DI;
 using Galtenix.Tests.InfrastructureTests;
 using Galtenix.Tests.Support;
 using Infrastructure.Data;
 using Library_XSharp;
 using Ninject;
+using Npgsql;
 using Torvoza.Galtenix.Classes;
 using Xunit;
 using PermissionLevel = Domain.PermissionLevel;
@@ -36,7 +38,7 @@ public class PurchasingOfferTests : System.IDisposable
         Sql("INSERT INTO offer (tender_id, supplier_id) VALUES (2921, 2921), (2921, 2922)");
         Sql("INSERT INTO offered_article (offered_article_id, tender_id, article_id, supplier_id, price, currency, article_name) VALUES (2921, 2921, 2921, 2921, 100, 'P29', 'Seat A'), (2922, 2921, 2921, 2922, 500, 'Q29', 'Seat B')");
         var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { TenderRights = PermissionLevel.Write };
-        project = new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
+        project = new Project("", "1", "Project", new RegistrylessAppData(executer, user), () => executer);
     }
 
     public void Dispose()
@@ -86,6 +88,59 @@ public class PurchasingOfferTests : System.IDisposable
         Assert.Equal(new[] { 2922, 2921 }, offers.Select(o => o.ID));
         Assert.Equal(new[] { 6.8m, 4.8m }, offers.Select(o => (decimal)o.EvaluationSum));
         Assert.Equal(9m, (decimal)offers[1].GetEvaluationMatrixValue("Quality"));
+    }
+
+    [Fact]
+    public void Alternatives_to_an_offered_article_are_numbered_from_one()
+    {
+        ((AppData)project.AppData).SetDatabasePreferenceValue("default-currency", "Q29");
+        ((AppData)project.AppData).SetDatabasePreferenceValue("default-alternative-prefix", "A");
+        try
+        {
+            var article = new TenderArticle(project, 2921, new Tender(2921, "Office chairs", 0, project, "29.1-1"), false);
+            var offered = (OfferedArticle)XSharp.__Usual.ToObject(article.OfferedArticles[0]);
+
+            Assert.Equal("A1", offered.AddAlternative().AlternativeToNo);
+            Assert.Equal("A2", offered.AddAlternative().AlternativeToNo);
+        }
+        finally
+        {
+            Sql("DELETE FROM preferences WHERE name IN ('default-currency', 'default-alternative-prefix')");
+        }
+    }
+
+    /// <summary>The executer as the client runs it: a failed statement is shown to the user and its query reports failure.</summary>
+    private sealed class ShownErrorsExecuter(NpgsqlTestExecuter inner) : ISqlExecuter
+    {
+        public ISqlServerInfo GetServerInfo() => inner.GetServerInfo();
+        public object ExecuteScalar(string command, IParamDictionary parameters) => inner.ExecuteScalar(command, parameters);
+        public bool ExecuteToReader(string command, System.Action<System.Data.Common.DbDataReader> readAction, IParamDictionary parameters) => inner.ExecuteToReader(command, readAction, parameters);
+        public bool ExecuteNonQuery(string command, IParamDictionary parameters) => inner.ExecuteNonQuery(command, parameters);
+        public ISqlTransaction BeginTransaction() => inner.BeginTransaction();
+        public ISqlEnumerableResult ExecuteQuery(string command, IParamDictionary parameters)
+        {
+            try { return inner.ExecuteQuery(command, parameters); }
+            catch (PostgresException exception) { return new SqlTableResult(exception); }
+        }
+    }
+
+    /// <summary>A price correction whose insert failed (its offered article was not stored yet) is inserted on the next save.</summary>
+    [Fact]
+    public void A_price_correction_whose_insert_failed_is_inserted_on_the_next_save()
+    {
+        var shown = new ShownErrorsExecuter(executer);
+        if (kernel != null)
+            kernel.Rebind<ISqlExecuter>().ToConstant(shown);
+        else
+            VoQueryLegacy.StaticExecuterDoNotEverUse = shown;
+        var offered = new OfferedArticle(2923, project, null, null);
+        var correction = offered.AddPriceCorrection();
+        correction.Comment = "Freight";
+        Assert.False(correction.Save());
+        Sql("INSERT INTO offered_article (offered_article_id, tender_id, article_id, supplier_id, price) VALUES (2923, 2921, 2921, 2921, 100)");
+
+        Assert.True(correction.Save());
+        Assert.Equal(1L, executer.ExecuteScalar("SELECT count(*) FROM price_correction WHERE offered_article_id = 2923", new ParamDictionary()));
     }
 
     /// <summary>An announced tender is locked and lists the announcement.</summary>
