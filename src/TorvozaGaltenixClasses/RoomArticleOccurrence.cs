@@ -484,9 +484,9 @@ namespace Torvoza.Galtenix.Classes
         {
             this.StatusIndex = 1;
 
-            // Equal order and consignment counts include zero against zero, so a row that was
-            // never ordered also gets 10.
-            if (Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("order_count")) == Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("consignation_count")))
+            // Delivered needs at least one order, so a row that was never ordered (zero against
+            // zero) goes on to the earlier stages.
+            if (Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("order_count")) > 0 && Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("order_count")) == Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("consignation_count")))
             {
                 this.StatusIndex = 10;
                 return;

@@ -58,4 +58,32 @@ public class RoomTemplateEquipmentTests
             VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
         }
     }
+
+    // A room's row read from its purchase occurrences takes the furthest stage reached; one never ordered
+    // (no orders, no consignments) is not delivered but stays at its tender or planned stage.
+    [Theory]
+    [InlineData("2", 2)]
+    [InlineData("NULL", 1)]
+    public void A_room_occurrence_never_ordered_keeps_its_tender_or_planned_status(string tenderQuantity, int status)
+    {
+        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+        try
+        {
+            var project = LegacyProject.Open(executer, "36", LegacyProject.Tester());
+            var occurrence = new RoomArticleOccurrence(null, null, null, project);
+
+            occurrence.Load(new SQLQuery("SELECT NULL AS responsibility, 'article_room_quantity' AS table_name, 0 AS equipment_type_code, 0 AS planned_no_subarticle, " +
+                "0 AS original_article_id, NULL AS offered_article_id, NULL AS article_id, 1 AS ps_id, 0 AS parent_occurrence_id, 1 AS quantity_id, '1' AS planned_priority, " +
+                "false AS in_procurement, '' AS planned_comment, 2 AS gross_quantity, 0 AS existing_quantity, 2 AS net_quantity, '' AS owner, 0 AS sub_article_parent_id, " +
+                "0 AS equipment_list_category_id, '' AS occ_classification_number, false AS tender_lock, 0 AS real_existing_quantity, 0 AS order_count, 0 AS consignation_count, " +
+                $"NULL AS received_quantity, NULL AS addition_order_quantity, NULL AS ordered_quantity, NULL AS agreement_quantity, {tenderQuantity} AS tender_quantity, 0 AS tender_quantity_option"));
+
+            Assert.Equal(status, occurrence.StatusIndex);
+        }
+        finally
+        {
+            Frontend.Infrastructure.DI.Container.NinjectInstance?.Unbind<ISqlExecuter>();
+            VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
+        }
+    }
 }
