@@ -1841,8 +1841,9 @@ SELECT
             Logic lRes = q.Success;
             q.Close();
 
-            // The changed flag is cleared even when the update fails.
-            lHasChanged = false;
+            // The changed flag is cleared only when the update succeeded, so a failed save keeps
+            // its edits flagged.
+            lHasChanged = !lRes;
             return lRes;
         }
 

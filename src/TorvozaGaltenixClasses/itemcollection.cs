@@ -136,12 +136,16 @@ namespace Torvoza.Galtenix.Classes
                     Success = UseThis.Success;
                 }
                 UseThis.Close();
-                // Every item is marked unchanged after a bulk update. Queued values stay until
-                // Items is set again.
-                for (int g = 1, upper = (int)ALen(this.aItems);  (g) <= (upper);  ++ g)
+                // The items are marked unchanged only when every save and the bulk update
+                // succeeded, so unsaved values stay flagged. Queued values stay until Items is set
+                // again.
+                if (Success)
                 {
-                    var SetChanged = (DBItem) __Usual.ToObject(this.aItems[g-1]);
-                    SetChanged.HasChanged = false;
+                    for (int g = 1, upper = (int)ALen(this.aItems);  (g) <= (upper);  ++ g)
+                    {
+                        var SetChanged = (DBItem) __Usual.ToObject(this.aItems[g-1]);
+                        SetChanged.HasChanged = false;
+                    }
                 }
             }
             return Success;
