@@ -78,7 +78,7 @@ namespace Desktop.Common.Files
 				var data = new FileData(file);
 				foreach (var article in articlesList)
 				{
-					if (!data.Articles.Contains(article))
+					if (!data.Articles.Any(a => a.Id == article.Id))
 					{
 						data.Articles.Add(article);
 					}

@@ -89,9 +89,9 @@ namespace Desktop.Common.Files
 
                 foreach (Product product in actualProducts)
                 {
-                    // Contains check keeps each product linked once, so re-linking an already
+                    // Matching by id keeps each product linked once, so re-linking an already
                     // linked product leaves the list unchanged.
-                    if (!fileData.Products.Contains(product))
+                    if (!fileData.Products.Any(p => p.Id == product.Id))
                     {
                         fileData.Products.Add(product);
                     }

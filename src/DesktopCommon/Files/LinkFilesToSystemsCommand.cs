@@ -9,6 +9,7 @@ using Infrastructure.ORM.Property.Mapper;
 using Languages;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Desktop.Common.Files
 {
@@ -77,8 +78,8 @@ namespace Desktop.Common.Files
 
                 foreach (Domain.System system in systems)
                 {
-                    // Contains check keeps each system linked only once per file.
-                    if (!data.Systems.Contains(system))
+                    // Matching by id keeps each system linked only once per file.
+                    if (!data.Systems.Any(s => s.Id == system.Id))
                     {
                         data.Systems.Add(system);
                     }

@@ -78,8 +78,8 @@ namespace Desktop.Rooms.Commands
                 var data = new FileData(GenericFileService.Value.ReadAs<RoomLevelFile>(file));
                 foreach (var roomLevel in roomLevels)
                 {
-                    // The Contains check prevents linking the same level twice to one file.
-                    if(!data.RoomLevels.Contains(roomLevel))
+                    // Matched by id, so the same level is never linked twice to one file.
+                    if(!data.RoomLevels.Any(l => l.Id == roomLevel.Id))
                         data.RoomLevels.Add(roomLevel);
                 }
                 // Saves even when nothing was added, so every non-null file is written back.
