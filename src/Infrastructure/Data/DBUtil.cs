@@ -15,7 +15,8 @@ namespace Infrastructure.Data
     /// </summary>
     public static class DBUtil
     {
-        private static readonly Regex ParameterNamePattern = new Regex("^[:@]?[A-Za-z_][A-Za-z0-9_]*$", RegexOptions.Compiled);
+        // A name may also be a number: the legacy queries number their parameters :1, :2, ...
+        private static readonly Regex ParameterNamePattern = new Regex("^[:@]?[A-Za-z0-9_]+$", RegexOptions.Compiled);
 
         // A placeholder :name or @name, but not the second colon of a ::type cast.
         private static readonly Regex PlaceholderPattern = new Regex(@"(?<![:\w])[:@]([A-Za-z_][A-Za-z0-9_]*)", RegexOptions.Compiled);

@@ -40,6 +40,8 @@ public class SqlExecuterTests
 
         var parameters = new ParamDictionary { { "a", 20 }, { "b", 22 } };
         Assert.Equal(42, executer.ExecuteScalar("SELECT @a + @b", parameters));
+        // The legacy queries' numbered parameters (VoQueryLegacy).
+        Assert.Equal(42, executer.ExecuteScalar("SELECT :1 ::int + :2 ::int", new ParamDictionary { { "1", 20 }, { "2", 22 } }));
 
         var rows = 0;
         Assert.True(executer.ExecuteToReader("SELECT generate_series(1, 3)", reader => { while (reader.Read()) rows++; }, new ParamDictionary()));
