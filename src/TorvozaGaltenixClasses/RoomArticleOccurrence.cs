@@ -486,7 +486,8 @@ namespace Torvoza.Galtenix.Classes
 
             // Delivered needs at least one order, so a row that was never ordered (zero against
             // zero) goes on to the earlier stages.
-            if (Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("order_count")) > 0 && Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("order_count")) == Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("consignation_count")))
+            var nOrderCount = Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("order_count"));
+            if (nOrderCount > 0 && nOrderCount == Library_XSharp.Functions.FromDBToInt(oQuery.FieldGetByName("consignation_count")))
             {
                 this.StatusIndex = 10;
                 return;

@@ -85,7 +85,8 @@ namespace Desktop.Common.Files
         public void LinkTo(object item)
         {
             var list = ItemsOf(item.GetType()) ?? throw new ArgumentException($"No file is attached to a {item.GetType().Name}.", nameof(item));
-            if (!list.Cast<DbParametricItem>().Any(linked => Equals(linked.GetObjectId(), ((DbParametricItem)item).GetObjectId())))
+            var id = ((DbParametricItem)item).GetObjectId();
+            if (!list.Cast<DbParametricItem>().Any(linked => Equals(linked.GetObjectId(), id)))
                 list.Add(item);
         }
     }

@@ -78,10 +78,7 @@ namespace Desktop.Common.Files
 				var data = new FileData(file);
 				foreach (var article in articlesList)
 				{
-					if (!data.Articles.Any(a => a.Id == article.Id))
-					{
-						data.Articles.Add(article);
-					}
+					data.LinkTo(article);
 				}
 				this.filePersisterFactory.GetFor(fileMeta, data).Save(this.fileProgress);
 			}

@@ -84,10 +84,7 @@ namespace Desktop.Common.Files
 				// below, since it is never materialised.
 				foreach (var occurrence in occurrences)
 				{
-					if (!data.Occurrences.Any(o => o.Id == occurrence.Id))
-					{
-						data.Occurrences.Add(occurrence);
-					}
+					data.LinkTo(occurrence);
 				}
 				this.filePersisterFactory.GetFor(fileMeta, data).Save(this.fileProgress);
 			}

@@ -89,12 +89,9 @@ namespace Desktop.Common.Files
 
                 foreach (Product product in actualProducts)
                 {
-                    // Matching by id keeps each product linked once, so re-linking an already
-                    // linked product leaves the list unchanged.
-                    if (!fileData.Products.Any(p => p.Id == product.Id))
-                    {
-                        fileData.Products.Add(product);
-                    }
+                    // LinkTo matches by key, so re-linking an already linked product leaves the
+                    // list unchanged.
+                    fileData.LinkTo(product);
                 }
 
                 // Each file is saved on its own; a failure here stops the loop, leaving earlier

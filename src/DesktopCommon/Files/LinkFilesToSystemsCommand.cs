@@ -9,7 +9,6 @@ using Infrastructure.ORM.Property.Mapper;
 using Languages;
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Desktop.Common.Files
 {
@@ -78,11 +77,8 @@ namespace Desktop.Common.Files
 
                 foreach (Domain.System system in systems)
                 {
-                    // Matching by id keeps each system linked only once per file.
-                    if (!data.Systems.Any(s => s.Id == system.Id))
-                    {
-                        data.Systems.Add(system);
-                    }
+                    // LinkTo matches by key, so each system is linked only once per file.
+                    data.LinkTo(system);
                 }
 
                 // Saved per file with the shared progress reporter; an exception ends the loop

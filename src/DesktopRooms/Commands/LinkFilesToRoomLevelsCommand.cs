@@ -78,9 +78,8 @@ namespace Desktop.Rooms.Commands
                 var data = new FileData(GenericFileService.Value.ReadAs<RoomLevelFile>(file));
                 foreach (var roomLevel in roomLevels)
                 {
-                    // Matched by id, so the same level is never linked twice to one file.
-                    if(!data.RoomLevels.Any(l => l.Id == roomLevel.Id))
-                        data.RoomLevels.Add(roomLevel);
+                    // LinkTo matches by key, so the same level is never linked twice to one file.
+                    data.LinkTo(roomLevel);
                 }
                 // Saves even when nothing was added, so every non-null file is written back.
                 filePersisterFactory.GetFor(file, data).Save(fileProgress);

@@ -75,9 +75,8 @@ namespace Desktop.Rooms.Commands
                 var data = new FileData(GenericFileService.Value.ReadAs<RoomFile>(file));
                 foreach (var room in rooms)
                 {
-                    // Matched by id, so the same room is never linked twice to one file.
-                    if(!data.Rooms.Any(r => r.Id == room.Id))
-                        data.Rooms.Add(room);
+                    // LinkTo matches by key, so the same room is never linked twice to one file.
+                    data.LinkTo(room);
                 }
                 // Saves even when nothing was added, so every non-null file is written back.
                 filePersisterFactory.GetFor(file, data).Save(fileProgress);

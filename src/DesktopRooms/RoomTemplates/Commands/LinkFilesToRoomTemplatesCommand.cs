@@ -77,10 +77,9 @@ namespace Desktop.Rooms.RoomTemplates.Commands
                 var data = new FileData(GenericFileService.Value.ReadAs<RoomTemplateFile>(file));
                 foreach (var roomTemplate in roomTemplates)
                 {
-                    // Matched by id, so a template is linked only once, even if the file already
-                    // had it.
-                    if(!data.RoomTemplates.Any(t => t.Id == roomTemplate.Id))
-                        data.RoomTemplates.Add(roomTemplate);
+                    // LinkTo matches by key, so a template is linked only once, even if the file
+                    // already had it.
+                    data.LinkTo(roomTemplate);
                 }
                 // Saves even when no template was added, so every non-null file is written back.
                 filePersisterFactory.GetFor(file, data).Save(fileProgress);
