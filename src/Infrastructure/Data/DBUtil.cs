@@ -15,11 +15,13 @@ namespace Infrastructure.Data
     /// </summary>
     public static class DBUtil
     {
-        // A name may also be a number: the legacy queries number their parameters :1, :2, ...
-        private static readonly Regex ParameterNamePattern = new Regex("^[:@]?[A-Za-z0-9_]+$", RegexOptions.Compiled);
+        // A parameter's name: an identifier, or a number, as the legacy queries number theirs :1, :2, ...
+        private const string ParameterName = @"[A-Za-z_][A-Za-z0-9_]*|[0-9]+(?![A-Za-z0-9_])";
+
+        private static readonly Regex ParameterNamePattern = new Regex("^[:@]?(?:" + ParameterName + ")$", RegexOptions.Compiled);
 
         // A placeholder :name or @name, but not the second colon of a ::type cast.
-        private static readonly Regex PlaceholderPattern = new Regex(@"(?<![:\w])[:@]([A-Za-z_][A-Za-z0-9_]*)", RegexOptions.Compiled);
+        private static readonly Regex PlaceholderPattern = new Regex(@"(?<![:\w])[:@](" + ParameterName + ")", RegexOptions.Compiled);
 
         private static bool IsNull(object value) => value == null || value == DBNull.Value;
 
@@ -106,8 +108,8 @@ namespace Infrastructure.Data
         }
 
         /// <summary>
-        /// Throws an ArgumentException for a parameter the command cannot take: a name that is no
-        /// identifier (an optional leading : or @ aside), or a value of a type the database cannot
+        /// Throws an ArgumentException for a parameter the command cannot take: a name that is neither an
+        /// identifier nor a number (an optional leading : or @ aside), or a value of a type the database cannot
         /// bind (an enum, or an object that is neither a plain value, a list of them nor an Npgsql type).
         /// </summary>
         public static void ThrowIfInvalidParam(string name, object value)
