@@ -920,7 +920,6 @@ namespace Torvoza.Galtenix.Classes
 				}
 
 				qAdd.Close();
-				lHasChanged = false;
 
 				// Statuses are written only inside a field update. SetStatus also sets
 				// lHasChanged, which is why a status edit alone still reaches this block.
@@ -939,6 +938,8 @@ namespace Torvoza.Galtenix.Classes
 					}
 					lStatusChanged = false;
 				}
+				// Cleared after the statuses, so a failed status write is tried again on the next save.
+				lHasChanged = false;
 			}
 			return true;
 		}
