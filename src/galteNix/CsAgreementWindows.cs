@@ -13,11 +13,11 @@ using Room = Torvoza.Galtenix.Classes.Room;
 public class AgreementOIRWin : PurchaseOccurrenceInRoomWindow
 {
 	private const int SHOW_MODAL = 3;
-	private const int MenuIdCreateAdditionOrder = 1076;
-	private const int MenuIdGoToArticle = 1206;
-	private const int MenuIdNewPlacement = 1151;
-	private const int MenuIdCustomerProperties = 1202;
-	private const int MenuIdProjectProperties = 1203;
+	private const int MenuIdEquipmentInRoom = 1076;
+	private const int MenuIdNewPlacement = 1206;
+	private const int MenuIdDelete = 1151;
+	private const int MenuIdProperties = 1202;
+	private const int MenuIdChangeRoomPlacement = 1203;
 
 	protected Agreement oAgreement;
 
@@ -38,7 +38,7 @@ public class AgreementOIRWin : PurchaseOccurrenceInRoomWindow
 		aListViewColumWidth = new __Array(new __Usual[] { 10, 20, 12, 9, 9, 8 });
 		aListViewColumType = new __Array(new __Usual[] { "", "", "", "I", "I", "" });
 		BuildListView();
-		oListView.ContextMenu = new ContextMenu(new __Array(new __Usual[] { MenuIdGoToArticle, MenuIdNewPlacement, MenuIdCreateAdditionOrder, -1, MenuIdCustomerProperties, MenuIdProjectProperties }), oProject, 4, 1);
+		oListView.ContextMenu = new ContextMenu(new __Array(new __Usual[] { MenuIdNewPlacement, MenuIdDelete, MenuIdEquipmentInRoom, -1, MenuIdProperties, MenuIdChangeRoomPlacement }), oProject, 4, 1);
 	}
 
 	public virtual Agreement Agreement
@@ -204,40 +204,40 @@ public class AgreementOIRWin : PurchaseOccurrenceInRoomWindow
 		if (!Empty(oMenuInitEvent))
 		{
 			oMenu = (_Menu)__Usual.ToObject(IVarGet(__Usual.ToObject(oMenuInitEvent), "Menu"));
-			// The addition-order item is enabled only for a purchase placement that has a list
+			// The equipment-in-room item is enabled only for a purchase placement that has a list
 			// type.
 			if (IsInstanceOfUsual(this.GetSelectedDBRecord(), "PURCHASEOCCURRENCE"))
 			{
 				if (Empty(((PurchaseOccurrence)this.GetSelectedDBRecord()).ListType))
 				{
-					oMenu.DisableItem(MenuIdCreateAdditionOrder);
+					oMenu.DisableItem(MenuIdEquipmentInRoom);
 				}
 				else
 				{
-					oMenu.EnableItem(MenuIdCreateAdditionOrder);
+					oMenu.EnableItem(MenuIdEquipmentInRoom);
 				}
 			}
 			// The menu can be empty here, so every following item update is guarded.
 			if (!Empty(oMenu))
 			{
-				oMenu.EnableItem(MenuIdGoToArticle);
+				oMenu.EnableItem(MenuIdNewPlacement);
 				if (this.SelectedCount == 0)
 				{
-					oMenu.DisableItem(MenuIdNewPlacement);
+					oMenu.DisableItem(MenuIdDelete);
 				}
 				else
 				{
-					oMenu.EnableItem(MenuIdNewPlacement);
+					oMenu.EnableItem(MenuIdDelete);
 				}
 				if (this.SelectedCount == 1)
 				{
-					oMenu.EnableItem(MenuIdCustomerProperties);
-					oMenu.EnableItem(MenuIdProjectProperties);
+					oMenu.EnableItem(MenuIdProperties);
+					oMenu.EnableItem(MenuIdChangeRoomPlacement);
 				}
 				else
 				{
-					oMenu.DisableItem(MenuIdCustomerProperties);
-					oMenu.DisableItem(MenuIdProjectProperties);
+					oMenu.DisableItem(MenuIdProperties);
+					oMenu.DisableItem(MenuIdChangeRoomPlacement);
 				}
 				if (IsInstanceOf(oMenu, "AGREEMENTOIRALTERNATIVEMENU"))
 				{
