@@ -98,13 +98,13 @@ namespace Frontend.Infrastructure.Data
                 header = Language.GetLang("LANG_INVALID_PASSWORD");
                 errorMessage = Language.GetLang("LANG_BAD_PASSWORD");
             }
-            else if (pge.SqlState == "3D000")
+            else if (pge.SqlState == PostgresErrorCodes.InvalidCatalogName)
             {
                 header = Language.GetLang("LANG_CONNECTION_ERROR_HEADER");
                 errorMessage = Language.GetLang("LANG_LOGIN_INVALID_DATABASE");
                 exDetails = pge.Message;
             }
-            else if (pge.SqlState == "28000")
+            else if (pge.SqlState == PostgresErrorCodes.InvalidAuthorizationSpecification)
             {
                 header = Language.GetLang("LANG_CONNECTION_ERROR_HEADER");
                 errorMessage = Language.GetLang("LANG_LOGIN_INVALID_PG_CONFIG");
