@@ -1,4 +1,5 @@
 using System.Data.Common;
+using System.Reflection;
 using Desktop.Common.Connection.Infrastructure;
 using Frontend.Infrastructure.Data;
 using Galtenix.Tests.Support;
@@ -63,6 +64,43 @@ public class SqlExecuterTests
         Assert.Equal(2, handler.Calls);
         // The connection is still usable after the handled error.
         Assert.Equal(1, executer.ExecuteScalar("SELECT 1", new ParamDictionary()));
+    }
+
+    private static bool ListensForContextChanges(SqlConnection connection)
+    {
+        var handlers = (Delegate?)typeof(LegacySqlContextAccessor).GetField("ContextChanged", BindingFlags.NonPublic | BindingFlags.Instance)!
+            .GetValue(LegacySqlContextAccessor.Instance);
+        return handlers != null && handlers.GetInvocationList().Any(h => ReferenceEquals(h.Target, connection));
+    }
+
+    /// <summary>A transaction's end only closes the connection; disposing it also drops its context handler.</summary>
+    [Fact]
+    public void A_disposed_connection_no_longer_listens_for_context_changes()
+    {
+        var connection = Connect();
+        connection.BeginTransaction().Commit();
+        Assert.True(ListensForContextChanges(connection));
+
+        connection.Dispose();
+        Assert.False(ListensForContextChanges(connection));
+    }
+
+    /// <summary>A transaction dropped by a context change, disposed later, leaves the one begun after it alone.</summary>
+    [Fact]
+    public void A_transaction_dropped_by_a_context_change_does_not_end_the_one_begun_after_it()
+    {
+        using var connection = Connect();
+        var dropped = connection.BeginTransaction();
+        typeof(SqlConnection).GetMethod("SqlContextChanged", BindingFlags.NonPublic | BindingFlags.Instance)!
+            .Invoke(connection, new object?[] { null, EventArgs.Empty });
+        var current = connection.BeginTransaction();
+        Assert.NotSame(dropped, current);
+
+        Record.Exception(dropped.Dispose);
+
+        Assert.True(connection.Connected);
+        Assert.Same(current, connection.BeginTransaction());
+        current.Commit();
     }
 }
 

@@ -106,7 +106,6 @@ namespace Desktop.Common.Connection.Infrastructure
 			{
 				Current.Disconnect();
 				Current.Dispose();
-				LegacySqlContextAccessor.Instance.ContextChanged -= Current.SqlContextChanged;
 				Current = null;
 			}
 			// Clears every pool, even when no current connection exists.
@@ -119,7 +118,6 @@ namespace Desktop.Common.Connection.Infrastructure
 			{
 				await Current.DisconnectAsync(cancellationToken);
 				Current.Dispose();
-				LegacySqlContextAccessor.Instance.ContextChanged -= Current.SqlContextChanged;
 				Current = null;
 			}
 			NpgsqlConnection.ClearAllPools();
@@ -271,10 +269,24 @@ namespace Desktop.Common.Connection.Infrastructure
 
 		public Task<bool> ReconnectAsync(CancellationToken cancellationToken = default) => OpenConnectionAsync(cancellationToken);
 
+		/// <summary>
+		/// Every teardown drops the context handler first, so a discarded connection is not
+		/// reopened by a later context change; dropping it twice is harmless.
+		/// </summary>
 		public void Dispose()
 		{
+			sqlContextAccessor.ContextChanged -= SqlContextChanged;
+			ReleaseConnection();
+		}
+
+		/// <summary>
+		/// Also what a transaction's completion callback calls: the connection stays in use, so
+		/// its context handler stays.
+		/// </summary>
+		private void ReleaseConnection()
+		{
 			// Skips closing while a transaction is live; the transaction's completion callback
-			// clears it and calls Dispose again.
+			// clears it and calls this again.
 			if (transaction != null)
 			{
 				return;
@@ -331,12 +343,19 @@ namespace Desktop.Common.Connection.Infrastructure
 				try
 				{
 					var trans = npgsqlConnection.BeginTransaction(System.Data.IsolationLevel.ReadCommitted);
-					// The callback clears the field before Dispose, or Dispose would see the
-					// transaction and leave the connection open.
-					transaction = new SqlTransaction(trans, () =>
+					// The callback clears the field before ReleaseConnection, or that would see the
+					// transaction and leave the connection open. It acts only while its own
+					// transaction is the current one: a transaction dropped by SqlContextChanged
+					// must not clear or close under the one begun after it.
+					SqlTransaction created = null;
+					created = transaction = new SqlTransaction(trans, () =>
 					{
+						if (!ReferenceEquals(transaction, created))
+						{
+							return;
+						}
 						transaction = null;
-						Dispose();
+						ReleaseConnection();
 					});
 					return transaction;
 				}
