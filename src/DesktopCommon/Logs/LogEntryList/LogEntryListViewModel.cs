@@ -180,6 +180,8 @@ namespace Desktop.Common.Logs.LogEntryList
 
         private void ClearLogList()
         {
+            // A new version makes any load still running drop its rows when it finishes.
+            loadVersion++;
             LogEntries.Clear();
         }
 
@@ -189,7 +191,7 @@ namespace Desktop.Common.Logs.LogEntryList
             // Cleared before loading, so if the load throws or is cancelled the list stays empty
             // instead of showing the previous product.
             ClearLogList();
-            int version = ++loadVersion;
+            int version = loadVersion;
 
             using (loadingMessageService.Show(View))
             {
