@@ -40,40 +40,11 @@ namespace Desktop.Common.Wcf {
 		public bool CadInstanceIsRunning() => WcfCadProcessInfo.GetCadProcesses(processName).Any();
 
 		public void SelectRoomById(int roomId) {
-			var channelFactory = new ChannelFactory<IDbToModelWcfProxy>(new NetNamedPipeBinding(), new EndpointAddress(baseAddress + "/" + EndPointSelectionManager));
-			var endPoint = channelFactory.CreateChannel();
-
-			try {
-				// The channel is created before this check; on an early return the finally block
-				// aborts the factory too.
-				if (!CheckSingleCadInstanceIsRunning()) return;
-				bool success = endPoint.SelectRoomById(roomId, out var errMsg);
-				// Closed with a one second timeout only after the remote call returns; on
-				// exceptions the factory is aborted in the finally block.
-				channelFactory.Close(new TimeSpan(0, 0, 0, 1));
-				if (success) {
-					SwitchToProcess();
-				} else {
-					// An empty error text means the room was not found and gets a linking hint as
-					// a warning; a non-empty text is appended after a blank line as an error.
-					MessageBox.Show(Language.GetLang("LANG_NO_SUCH_ROOM_IN_MODEL") + (string.IsNullOrWhiteSpace(errMsg) ? " " + Language.GetLang("LANG_CHECK_ROOM_IS_LINKED") : "\n\n" + errMsg),
-						Language.GetLang("LANG_ERROR"), MessageBoxButton.OK, string.IsNullOrWhiteSpace(errMsg) ? MessageBoxImage.Warning : MessageBoxImage.Error);
-				}
-			} catch (EndpointNotFoundException) {
-				MessageBox.Show(
-					notRunningErrorMsg,
-					Language.GetLang("LANG_ERROR"), MessageBoxButton.OK, MessageBoxImage.Exclamation);
-			} catch (FaultException) {
-				MessageBox.Show(
-					busyErrorMsg,
-					Language.GetLang("LANG_ERROR"), MessageBoxButton.OK, MessageBoxImage.Exclamation);
-			} catch (TimeoutException) {
-				MessageBox.Show(
-					busyErrorMsg,
-					Language.GetLang("LANG_ERROR"), MessageBoxButton.OK, MessageBoxImage.Exclamation);
-			} finally {
-				channelFactory.Abort();
-			}
+			string address = baseAddress + "/" + EndPointSelectionManager;
+			// An empty error text means the room was not found and gets a linking hint as a warning; a
+			// non-empty text is appended after a blank line as an error.
+			CallRemoteMethod<IDbToModelWcfProxy>(address, endPoint => Tuple.Create(endPoint.SelectRoomById(roomId, out string errMsg), errMsg),
+				errMsg => Language.GetLang("LANG_NO_SUCH_ROOM_IN_MODEL") + (string.IsNullOrWhiteSpace(errMsg) ? " " + Language.GetLang("LANG_CHECK_ROOM_IS_LINKED") : "\n\n" + errMsg));
 		}
 
 		public void SelectOccurrenceByIfcGuid(int? roomId, int articleId, IEnumerable<string> ifcGuids) {
@@ -84,34 +55,8 @@ namespace Desktop.Common.Wcf {
 		}
 
 		public void SelectOccurrenceByRoomAndArticle(int roomId, int articleId) {
-			var channelFactory = new ChannelFactory<IDbToModelWcfProxy>(new NetNamedPipeBinding(), new EndpointAddress(baseAddress + "/" + EndPointSelectionManager));
-			var endPoint = channelFactory.CreateChannel();
-			try {
-				if (!CheckSingleCadInstanceIsRunning()) return;
-				bool success = endPoint.SelectOccurrenceByRoomAndArticle(roomId, articleId, out var errMsg);
-				channelFactory.Close(new TimeSpan(0, 0, 0, 1));
-
-				if (success) {
-					SwitchToProcess();
-				} else {
-					MessageBox.Show(CreateOccurrenceNotFoundErrorMessage(errMsg),
-						Language.GetLang("LANG_ERROR"), MessageBoxButton.OK, string.IsNullOrWhiteSpace(errMsg) ? MessageBoxImage.Warning : MessageBoxImage.Error);
-				}
-			} catch (EndpointNotFoundException) {
-				MessageBox.Show(
-					notRunningErrorMsg,
-					Language.GetLang("LANG_ERROR"), MessageBoxButton.OK, MessageBoxImage.Exclamation);
-			} catch (TimeoutException) {
-				MessageBox.Show(
-					busyErrorMsg,
-					Language.GetLang("LANG_ERROR"), MessageBoxButton.OK, MessageBoxImage.Exclamation);
-			} catch (FaultException) {
-				MessageBox.Show(
-					busyErrorMsg,
-					Language.GetLang("LANG_ERROR"), MessageBoxButton.OK, MessageBoxImage.Exclamation);
-			} finally {
-				channelFactory.Abort();
-			}
+			string address = baseAddress + "/" + EndPointSelectionManager;
+			CallRemoteMethod<IDbToModelWcfProxy>(address, endPoint => Tuple.Create(endPoint.SelectOccurrenceByRoomAndArticle(roomId, articleId, out string errMsg), errMsg), CreateOccurrenceNotFoundErrorMessage);
 		}
 
 		/// <summary>
@@ -138,8 +83,12 @@ namespace Desktop.Common.Wcf {
 			var channelFactory = new ChannelFactory<TEndPoint>(new NetNamedPipeBinding(), new EndpointAddress(address));
 			var endPoint = channelFactory.CreateChannel();
 			try {
+				// The channel is created before this check; on an early return the finally block
+				// aborts the factory too.
 				if (!CheckSingleCadInstanceIsRunning()) return;
 				var (success, errorInformation) = remoteMethod.Invoke(endPoint);
+				// Closed with a one second timeout only after the remote call returns; on
+				// exceptions the factory is aborted in the finally block.
 				channelFactory.Close(new TimeSpan(0, 0, 0, 1));
 
 				if (success) {
