@@ -48,7 +48,7 @@ namespace Desktop.Common.Occurrences.ExternalComparison
             ItemPropertyMapperFactory = itemPropertyMapperFactory;
             // The same feature check as in ConnectedChanged applies from the start, so a source
             // without the PpId feature counts as disconnected.
-            IsConnected = externalDataSourceRegistry.IsConnected && externalDataSourceRegistry.GetCurrentDataSource()?.SupportsFeature(ExternalDataSourceFeatures.PpId) == true;
+            IsConnected = SourceIsConnected;
             SortingProvider = new OccurrenceComparisionListCustomSorterProvider();
             Items = new ObservableCollection<BaseRowViewModel>();
             // Subscribed once and never removed here, so the registry keeps this view model
@@ -122,6 +122,11 @@ namespace Desktop.Common.Occurrences.ExternalComparison
         protected IAsyncHelper AsyncHelper { get; }
         protected IItemPropertyMapperFactory ItemPropertyMapperFactory { get; }
         protected SelectionEventHandler SelectionEventHandler { get; set; }
+
+        /// <summary>
+        /// Connected and the current source supports the PpId feature.
+        /// </summary>
+        private bool SourceIsConnected => ExternalDataSourceRegistry.IsConnected && ExternalDataSourceRegistry.GetCurrentDataSource()?.SupportsFeature(ExternalDataSourceFeatures.PpId) == true;
 
 
         protected override ITitleBuilder CreateTitleController()
@@ -218,7 +223,7 @@ namespace Desktop.Common.Occurrences.ExternalComparison
         {
             // Connected alone is not enough: the current source must also support the PpId
             // feature, otherwise the pane treats it as disconnected and empties the list.
-            IsConnected = ExternalDataSourceRegistry.IsConnected && ExternalDataSourceRegistry.GetCurrentDataSource()?.SupportsFeature(ExternalDataSourceFeatures.PpId) == true;
+            IsConnected = SourceIsConnected;
             LoadData();
         }
 
