@@ -1008,10 +1008,6 @@ namespace Desktop.Common.AttributeConfiguration
                 var attributeDescriptor = ((IDescriptorAttribute)newSelection).AttributeDescriptor;
                 this.SelectedGaltenixAttributesNotLinked = this.ToAvailableGaltenixAttribute(attributeDescriptor);
             }
-
-            this.CreateExternalAttributeCommand.RaiseCanExecuteChanged();
-            this.LinkAttributeToGaltenixCommand.RaiseCanExecuteChanged();
-            this.LinkKeyAttributeCommand.RaiseCanExecuteChanged();
         }
 
         private void SaveConfiguration(AttributeConfigurationViewModel config)
