@@ -85,20 +85,18 @@ namespace Desktop.Common.Files
             // enumerate the source more than once.
             files = files.IgnoreNulls().AsList();
 
+            // Handlers of the old pane are detached before it is replaced or dropped, so the old
+            // pane gets no further events.
+            Scope.RemoveAllHandlersFor(PropertyPane);
+            module.Views.RemoveHandlersFor(PropertyPane);
+
             if (files.HasSingle())
             {
-                // Handlers of the old pane are detached before it is replaced, so the dropped pane
-                // gets no further events.
-                Scope.RemoveAllHandlersFor(PropertyPane);
-                module.Views.RemoveHandlersFor(PropertyPane);
                 PropertyPane = fileViewModelFactory.Create(files.First(), DialogContext.Pane);
             }
             else
             {
-                // Multiple or empty selection shows no pane; the handlers of the old pane are
-                // removed here.
-                Scope.RemoveAllHandlersFor(PropertyPane);
-                module.Views.RemoveHandlersFor(PropertyPane);
+                // Multiple or empty selection shows no pane.
                 PropertyPane = null;
             }
 
