@@ -214,16 +214,19 @@ namespace Desktop.Common.Property {
 		/// every other case they are detached and the connect message is shown.
 		/// </summary>
 		private void OnConnectionChanged() {
+			bool supportsElementProperties = false;
 			if (externalDataSourceRegistry.IsConnected) {
 				var externalDataSource = externalDataSourceRegistry.GetCurrentDataSource();
-				if ((externalDataSource != null) && externalDataSource.SupportsFeature(ExternalDataSourceFeatures.GET_ELEMENT_PROPERTIES)) {
-					UnsubscribeFromEvents();
-					SubscribeToEvents();
-					StatusMessage = null;
-					return;
-				}
+				supportsElementProperties = (externalDataSource != null) && externalDataSource.SupportsFeature(ExternalDataSourceFeatures.GET_ELEMENT_PROPERTIES);
 			}
+			// Detached on both paths, after the source has been asked, so a repeated connect
+			// does not subscribe twice.
 			UnsubscribeFromEvents();
+			if (supportsElementProperties) {
+				SubscribeToEvents();
+				StatusMessage = null;
+				return;
+			}
 			StatusMessage = Language.GetLang("LANG_CONNECT_TO_IFC");
 		}
 	}
