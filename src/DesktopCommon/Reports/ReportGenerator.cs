@@ -15,7 +15,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using Domain;
@@ -186,12 +185,12 @@ namespace Desktop.Common.Reports
                 servlet = BatchServlet;
                 // Replace changes every occurrence of the batch marker in options, not only the
                 // output-format value.
-                options = Regex.Replace(options, Regex.Escape(PdfBatch), ApplicationPdf, RegexOptions.IgnoreCase);
+                options = options.Replace(PdfBatch, ApplicationPdf, StringComparison.OrdinalIgnoreCase);
             }
             else if (options.Contains($"{OutputFormat}={FlatXml}", StringComparison.OrdinalIgnoreCase))
             {
                 servlet = XmlServlet;
-                options = Regex.Replace(options, Regex.Escape(FlatXml), ApplicationPdf, RegexOptions.IgnoreCase);
+                options = options.Replace(FlatXml, ApplicationPdf, StringComparison.OrdinalIgnoreCase);
                 options += $"&{DownloadAsFile}={GaltenixXml}&{FlatXmlLower}=true";
             }
             else
@@ -247,7 +246,6 @@ namespace Desktop.Common.Reports
             using (var reqStream = await request.GetRequestStreamAsync())
             {
                 await reqStream.WriteAsync(buff, 0, buff.Length);
-                reqStream.Close();
             }
 
             var parser = new ReportResultParser();
