@@ -58,11 +58,7 @@ namespace Desktop.Common.Specification.ViewModels
                 // filter back when UpdateViewFilter returns false.
                 viewFilters[viewFilter.Name] = viewFilter;
 
-                if (viewFilterService.UpdateViewFilter(originalViewFilter, viewFilter))
-                {
-                    viewFilters[viewFilter.Name] = viewFilter;
-                }
-                else
+                if (!viewFilterService.UpdateViewFilter(originalViewFilter, viewFilter))
                 {
                     viewFilters[viewFilter.Name] = originalViewFilter;
                 }
