@@ -75,10 +75,8 @@ namespace Desktop.Common.DynGui
         {
             var behavior = (DynGuiAttached)dependencyObject;
             behavior.Draw();
-            if (behavior.Items == null || !behavior.Items.Any())
-                behavior.dynUiViewModel?.Disable();
-            else
-                ItemsPropertyChanged(dependencyObject, new DependencyPropertyChangedEventArgs(ItemsProperty, behavior.Items, behavior.Items));
+            // With no items, ItemsPropertyChanged only disables the view model.
+            ItemsPropertyChanged(dependencyObject, new DependencyPropertyChangedEventArgs(ItemsProperty, behavior.Items, behavior.Items));
         }
         private static void ItemsPropertyChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs dependencyPropertyChangedEventArgs)
         {

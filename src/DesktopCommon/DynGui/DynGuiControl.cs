@@ -67,10 +67,8 @@ namespace Desktop.Common.DynGui
         {
             var control = (DynGuiControl) dependencyObject;
             control.Draw();
-            if (control.Items == null || !control.Items.Any())
-                control.dynUiViewModel?.Disable();
-            else
-                ItemsPropertyChanged(control, new DependencyPropertyChangedEventArgs(ItemsProperty, control.Items, control.Items));
+            // With no items, ItemsPropertyChanged only disables the view model.
+            ItemsPropertyChanged(control, new DependencyPropertyChangedEventArgs(ItemsProperty, control.Items, control.Items));
         }
         private static void ItemsPropertyChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs dependencyPropertyChangedEventArgs)
         {
