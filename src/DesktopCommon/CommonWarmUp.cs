@@ -1,11 +1,8 @@
 using System;
-using System.IO;
-using System.Runtime;
 using System.Windows.Threading;
 using Domain;
 using Frontend.Infrastructure;
 using Frontend.Infrastructure.DI;
-using Infrastructure;
 using Infrastructure.Data;
 using Infrastructure.Extensions;
 using Infrastructure.ORM;
@@ -56,32 +53,7 @@ namespace Desktop.Common
 
         public static void StartProfiling()
         {
-            // Resolved and created up front so the fallback folder exists if creating the temp
-            // folder fails.
-            var localApplicationData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
-            var profilingRoot = Path.Combine(Path.GetTempPath(), GaltenixInfo.ApplicationName());
-            try
-            {
-                Directory.CreateDirectory(profilingRoot);
-            }
-            catch (IOException)
-            {
-                // In case there is a lot of traffic to /tmp, the Directory.CreateDirectory may throw a exception 
-                // because the application folder in /tmp wasn't created yet when Directory.CreateDirectory call.
-                // In this case the `Environment.SpecialFolder.LocalApplicationData` will be used as a root
-                profilingRoot = localApplicationData;
-            }
-            catch (UnauthorizedAccessException)
-            {
-                profilingRoot = localApplicationData;
-            }
-
-            // SetProfileRoot must come before StartProfile, which writes the profile file under
-            // this root.
-            ProfileOptimization.SetProfileRoot(profilingRoot);
-            // The profile file name follows the build name, so each build records and reuses its
-            // own profile.
-            ProfileOptimization.StartProfile(GaltenixInfo.ApplicationBuildName() + ".Profile");
+            DesktopProfiler.StartProfiling();
         }
 
         /// <summary>

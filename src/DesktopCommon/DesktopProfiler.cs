@@ -17,9 +17,9 @@ namespace Desktop.Common {
 			string tempDir = Path.Combine(Path.GetTempPath(), GaltenixInfo.ApplicationName());
 			try {
 				Directory.CreateDirectory(tempDir);
-			} catch (IOException) {
-				tempDir = localAppData;
-			} catch (UnauthorizedAccessException) {
+			} catch (Exception e) when (e is IOException || e is UnauthorizedAccessException) {
+				// With a lot of traffic to TEMP, Directory.CreateDirectory may throw an IOException
+				// when the application folder there was not created yet.
 				tempDir = localAppData;
 			}
 			ProfileOptimization.SetProfileRoot(tempDir);
