@@ -302,7 +302,7 @@ namespace Desktop.Common.Multithreading
             if (currentTaskRunner is null)
                 return;
 
-            currentTaskRunner.Cancel();
+            // Dispose cancels the runner's job before it frees the token sources.
             currentTaskRunner.Dispose();
             // The reference is dropped right after cancelling, so a second Cancel or Restart does
             // nothing to the old runner, and Dispose no longer reaches it.
@@ -360,13 +360,9 @@ namespace Desktop.Common.Multithreading
 
         private void ReleaseOperationalWaitHandle()
         {
-            // The guard keeps the count at or below its maximum of 1, since SemaphoreSlim throws
-            // SemaphoreFullException beyond that. The finally blocks only run after the handle
-            // was acquired by the same call.
-            if (operationalHandle.CurrentCount == 0)
-            {
-                operationalHandle.Release();
-            }
+            // Needs no guard against SemaphoreFullException: every call is in a finally block that
+            // runs only after the same call acquired the handle, so the count is 0 here.
+            operationalHandle.Release();
         }
 
         private void ReleaseTaskHandle()
