@@ -129,7 +129,9 @@ namespace Desktop.Common.Files
             }
             else if (t.IsFaulted)
             {
-                ReportError(t.Exception?.GetBaseException().Message ?? string.Empty, t.Exception?.ToString() ?? string.Empty);
+                // A faulted task always has its Exception set; the ?? only covers an exception
+                // type whose Message returns null.
+                ReportError(t.Exception.GetBaseException().Message ?? string.Empty, t.Exception.ToString());
             }
         }
     }
