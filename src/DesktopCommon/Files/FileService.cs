@@ -535,8 +535,7 @@ namespace Desktop.Common.Files
                 // file is skipped and the loop continues.
                 if (persisterService.SaveFileToStorage(fileProgress))
                 {
-                    lastFileAdded = persisterService.SaveToDb();
-                    var savedFile = lastFileAdded;
+                    var savedFile = persisterService.SaveToDb();
 
                     // The add event is raised with the saved object; a file the database did not
                     // take raises none.
