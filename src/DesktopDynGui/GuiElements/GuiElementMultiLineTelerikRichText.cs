@@ -11,7 +11,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
 using Telerik.Windows.Documents.FormatProviders;
-using Frontend.WPF.Xml;
 using Telerik.Windows.Documents.FormatProviders.Html;
 using Telerik.Windows.Documents.Lists;
 using Telerik.Windows.Documents.Model;

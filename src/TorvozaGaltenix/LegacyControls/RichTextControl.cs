@@ -6,7 +6,6 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
 using Frontend.Controls.WPF.RichTextControl;
-using Frontend.WPF.Xml;
 using Telerik.Windows.Documents.FormatProviders.Html;
 using Telerik.Windows.Documents.Model;
 using Telerik.Windows.Documents.RichTextBoxCommands;
