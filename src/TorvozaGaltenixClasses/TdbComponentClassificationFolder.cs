@@ -138,10 +138,9 @@ namespace Torvoza.Galtenix.Classes
 				if (!component.Load(oQry))
 				{
 					new ErrorBox(__Usual._NIL, "ERROR: Unable to load component. ").Show();
-					// A failed load returns the components read so far, and oQry is closed on
-					// this path.
-					oQry.Close();
-					return theResult;
+					// A failed load stops the loop: the components read so far are returned,
+					// and oQry is closed after the loop.
+					break;
 				}
 				AAdd(theResult, component);
 				oQry.Skip(1);

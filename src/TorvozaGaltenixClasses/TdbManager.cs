@@ -687,8 +687,7 @@ namespace Torvoza.Galtenix.Classes
                 if (!oComponent.Load(oQuery))
                 {
                     new ErrorBox(__Usual._NIL, "ERROR: Unable to load component. ").Show();
-                    oQuery.Close();
-                    return components;
+                    break;
                 }
                 AAdd(components, oComponent);
                 oQuery.Skip();
@@ -802,8 +801,7 @@ namespace Torvoza.Galtenix.Classes
                 if (!oComponent.Load(oQuery))
                 {
                     new ErrorBox(__Usual._NIL, "ERROR: Unable to load component. ").Show();
-                    oQuery.Close();
-                    return components;
+                    break;
                 }
                 AAdd(components, oComponent);
                 oQuery.Skip();
@@ -867,8 +865,7 @@ namespace Torvoza.Galtenix.Classes
                 if (!oComponent.Load(oQuery))
                 {
                     new ErrorBox(__Usual._NIL, "ERROR: Unable to load component. ").Show();
-                    oQuery.Close();
-                    return components;
+                    break;
                 }
                 AAdd(components, oComponent);
                 oQuery.Skip();
@@ -1368,8 +1365,7 @@ namespace Torvoza.Galtenix.Classes
                 if (!oObj.Load(oQuery))
                 {
                     new ErrorBox(__Usual._NIL, "ERROR: Unable to load component. ").Show();
-                    oQuery.Close();
-                    return aReturn;
+                    break;
                 }
 
                 AAdd(aReturn, oObj);
@@ -1441,8 +1437,7 @@ namespace Torvoza.Galtenix.Classes
                 if (!oObj.Load(oQuery))
                 {
                     new ErrorBox(__Usual._NIL, "ERROR: Unable to load component. ").Show();
-                    oQuery.Close();
-                    return aReturn;
+                    break;
                 }
 
                 AAdd(aReturn, oObj);
@@ -1536,8 +1531,7 @@ namespace Torvoza.Galtenix.Classes
                 if (!oObj.Load(oQuery))
                 {
                     new ErrorBox(__Usual._NIL, "ERROR: Unable to load component. ").Show();
-                    oQuery.Close();
-                    return aReturn;
+                    break;
                 }
                 AAdd(aReturn, oObj);
                 oQuery.Skip();
@@ -1900,7 +1894,7 @@ namespace Torvoza.Galtenix.Classes
             if (!oQuery1.Success)
             {
                 oQuery1.Close();
-                componentToGuidsDictionary = null;
+                ClearIfcCache();
                 return;
             }
             RefreshIfcCacheWithQuery(oQuery1);
