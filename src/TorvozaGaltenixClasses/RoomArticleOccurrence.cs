@@ -682,7 +682,7 @@ namespace Torvoza.Galtenix.Classes
             if (lSaveOccurrenceData && !lDeleted && !XSharp.RT.Functions.Empty(OccurrenceFieldDataManager))
             {
                 SaveResult ret = OccurrenceFieldDataManager.SaveOptimized();
-                if (!(ret == 0 || ret == SaveResult.SAVE_SUCCESS))
+                if (!(ret == SaveResult.NO_CHANGES || ret == SaveResult.SAVE_SUCCESS))
                 {
                     return false;
                 }

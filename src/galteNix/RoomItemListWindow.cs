@@ -317,7 +317,7 @@ public partial class RoomItemListWindow : RoomListAndTabWindow
                     {
                         Room oRoom;
                         oRoom = (Room)__Usual.ToObject(aCache[0]);
-                        if (oRoom.RFPType == IRFPType.NOT_CREATED || oRoom.RoomSurfaceTreatmentType == 0)
+                        if (oRoom.RFPType == IRFPType.NOT_CREATED || oRoom.RoomSurfaceTreatmentType == IRoomSurfaceTreatmentType.NOT_CREATED)
                         {
                             lCanDoRoomRightsMenuItem = true;
                         }
