@@ -216,7 +216,7 @@ public class ListWindow : ListWindowCommon
 		try
 		{
 			// When no list header is set, the window caption is used as the sheet header.
-			oWriter.AppendHeader(Empty(cListHeader)?Caption:(__Usual)cListHeader, nHeaderStyle);
+			oWriter.AppendHeader(Empty(cListHeader) ? Caption : cListHeader, nHeaderStyle);
 			oWriter.FillGeneratedInfo();
 			oWriter.WriteListWindow(this, ListViewColumNames, ListViewColumType);
 		}

@@ -460,7 +460,7 @@ public class TreeWindow : FixedSplitWindow
 	[ClipperCallingConvention(new string[] { })]
 	public override __Usual SetFocus(params __Usual[] a)
 	{
-		return (oTreeView).SetFocus();
+		return oTreeView.SetFocus();
 	}
 
 	[ClipperCallingConvention(new string[] { "oTVME" })]

@@ -116,7 +116,7 @@ public class GUIElementCollection
     {
         // nRowIndex is 1-based, as in the other row methods; 1 inserts before the current first
         // row. An index outside 1 to Count + 1 raises from List.Insert.
-        this.oGUIElements.Insert(nRowIndex - 1, (aGUIElements).ToDotNetArray().ObjectArrayToList<GUIElement>());
+        this.oGUIElements.Insert(nRowIndex - 1, aGUIElements.ToDotNetArray().ObjectArrayToList<GUIElement>());
     }
 
     /// <summary>

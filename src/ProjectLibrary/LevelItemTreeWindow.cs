@@ -567,7 +567,7 @@ public class LevelItemTreeWindow : TreeWindow
 	public virtual __Array GetLevelItemsChecked(params __Usual[] args)
 	{
 		// IF NOT CHECKBOXES, THEN OPT OUT
-		if (!(oTreeView).HasStyle(TVS_CHECKBOXES))
+		if (!oTreeView.HasStyle(TVS_CHECKBOXES))
 		{
 			return null;
 		}
@@ -584,7 +584,7 @@ public class LevelItemTreeWindow : TreeWindow
 		Torvoza.Galtenix.Classes.LevelItem oLevelItem = GetSelectedLevelItem();
 		if (!RT.Empty((object)oLevelItem))
 		{
-			return (oLevelItem).ID;
+			return oLevelItem.ID;
 		}
 		return 0;
 	}

@@ -86,7 +86,7 @@ public class PartialLevelItemTreeWindow : LevelItemTreeWindow
 			// The dummy is removed from both the LevelItem and the tree before building, so the
 			// new children do not sit next to a stale placeholder.
 			oTreeView.DeleteItem(oChild);
-			LevelItemFactory oFactory = GetFactoryForExpandingItem((LevelItem)oTVI.Value);
+			LevelItemFactory oFactory = GetFactoryForExpandingItem(oParent);
 			if (! Empty(oFactory))
 			{
 				if (! _BuildLevelItems(oFactory))
