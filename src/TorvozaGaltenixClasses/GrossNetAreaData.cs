@@ -227,7 +227,7 @@ namespace Torvoza.Galtenix.Classes {
 			Load();
 			if (lContainsRoomLevel) {
 				oRoomLevelChangedEventHandler = new PropertyChangedEventHandler(RoomLevelPropertyChanged);
-                this.oAbstractLevel.PropertyChanged += oRoomLevelChangedEventHandler;
+				this.oAbstractLevel.PropertyChanged += oRoomLevelChangedEventHandler;
 			}
 		}
 

@@ -576,7 +576,7 @@ namespace Torvoza.Galtenix.Classes
 			// is already included in it.
 			SQLQuery oCountAlternatives = new SQLQuery(
 				@" SELECT count(*) FROM offered_article WHERE alternative_to=? ",
-                new __Array { nID },
+				new __Array { nID },
 				false);
 			// If counting fails, the new alternative is returned already saved but without an
 			// alternative number.
@@ -1593,9 +1593,9 @@ namespace Torvoza.Galtenix.Classes
 				oQuery.Close();
 
 				aParam = new __Array {
-                                    nID, nSupplierId, nTenderId, nArticleId, nPrice,Empty(cCurrency)?cAppDataDefaultCurrency:cCurrency,cModelNo, cName,
-                                    cModelName, cFabricate, cComment, cEvaluation, nPartOf, nAlternativeToId, cAlternativeToNo, cStatus, nManufacturerId
-                                };
+									nID, nSupplierId, nTenderId, nArticleId, nPrice,Empty(cCurrency)?cAppDataDefaultCurrency:cCurrency,cModelNo, cName,
+									cModelName, cFabricate, cComment, cEvaluation, nPartOf, nAlternativeToId, cAlternativeToNo, cStatus, nManufacturerId
+								};
 
 				oQuery = new SQLQuery(
 					@"INSERT INTO offered_article(offered_article_id, supplier_id, tender_id, article_id, price, currency,
@@ -1629,8 +1629,8 @@ namespace Torvoza.Galtenix.Classes
 				// fixed once the row is inserted. An empty currency is stored as the default
 				// currency, but cCurrency itself stays empty.
 				aParam = new __Array {nPrice, Empty(cCurrency)?cAppDataDefaultCurrency:cCurrency,
-                                                cModelNo, cName, cModelName, cFabricate, cComment, cEvaluation,nAlternativeToId, cAlternativeToNo,
-                                                cStatus, nManufacturerId, nID};
+												cModelNo, cName, cModelName, cFabricate, cComment, cEvaluation,nAlternativeToId, cAlternativeToNo,
+												cStatus, nManufacturerId, nID};
 
 				oQuery = new SQLQuery(
 					@"UPDATE offered_article SET price = ?, currency = ?, article_no=?, article_name = ?, article_model = ?, fabricate = ?, comment =  ? , evaluation = ?,
