@@ -49,15 +49,9 @@ namespace Torvoza.Galtenix.Classes
 				{
 					cNote = cNote_SET;
 					lHasChanged = true;
-					// Clearing the text marks the note for deletion on the next Save.
-					if (Empty(cNote))
-					{
-						lDeleted = true;
-					}
-					else
-					{
-						lDeleted = false;
-					}
+					// Clearing the text marks the note for deletion on the next Save; giving it text
+					// again unmarks it.
+					lDeleted = Empty(cNote);
 				}
 			}
 		}

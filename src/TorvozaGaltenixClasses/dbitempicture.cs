@@ -265,16 +265,16 @@ namespace Torvoza.Galtenix.Classes
 				{
 					FabPaintLib oOrgImage = new FabPaintLib();
 					IntPtr hBitmap = oMyBitmap.GetHbitmap();
-					if (!oOrgImage.CreateFromHBitmap((void*)hBitmap))
+					bool lCreated = oOrgImage.CreateFromHBitmap((void*)hBitmap);
+					// The handle and the bitmap are freed whether or not the picture was made of them.
+					VOWin32APILibrary.Functions.DeleteObject((void*)hBitmap);
+					oMyBitmap.Dispose();
+					if (!lCreated)
 					{
 						new ErrorBox(__Usual._NIL, "DBItemPicture:GetImage Invalid picture").Show();
-						VOWin32APILibrary.Functions.DeleteObject((void*)hBitmap);
-						oMyBitmap.Dispose();
 						oOrgImage.Destroy();
 						return null;
 					}
-					VOWin32APILibrary.Functions.DeleteObject((void*)hBitmap);
-					oMyBitmap.Dispose();
 
 					// Copying and then destroying the original leaves the caller with an object
 					// independent of the temporary HBITMAP conversion.

@@ -20,14 +20,11 @@ namespace Torvoza.Galtenix.AddOns.ArchiCAD.installer_parts.registry
         /// </summary>
         public Maybe<Locale> GetLocale(string acInstanceName)
         {
-            var acInstanceKey = productKey.OpenSubKey(acInstanceName);
-            if (acInstanceKey == null)
+            string localeKeyValue;
+            using (RegistryKey acInstanceKey = productKey.OpenSubKey(acInstanceName))
             {
-                return Maybe<Locale>.Nothing;
+                localeKeyValue = acInstanceKey == null ? null : acInstanceKey.GetValue(REG_VALUE_LANGUAGE) as string;
             }
-
-            string localeKeyValue = acInstanceKey.GetValue(REG_VALUE_LANGUAGE) as string;
-            acInstanceKey.Dispose();
             if (string.IsNullOrWhiteSpace(localeKeyValue))
             {
                 return Maybe<Locale>.Nothing;
