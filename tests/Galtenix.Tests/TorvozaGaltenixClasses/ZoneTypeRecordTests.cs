@@ -30,8 +30,12 @@ public class ZoneTypeRecordTests
             executer.ExecuteNonQuery("DELETE FROM zone_type WHERE name IN ('Office 030', 'Offices 030')", new ParamDictionary());
             var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>());
             var project = new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
-            var zoneType = new ZoneType(0, "Office 030", project) { IsNew = true };
+            var zoneType = new ZoneType(0, "Office 030", project) { IsNew = true, Description = "Wet benches" };
             Assert.True(zoneType.Save());
+
+            var inserted = new ZoneType(0, "Office 030", project);
+            Assert.True(inserted.Load(null));
+            Assert.Equal("Wet benches", inserted.Description);
 
             zoneType.Name = "Offices 030";
             zoneType.Description = "Desk areas";
@@ -41,35 +45,6 @@ public class ZoneTypeRecordTests
             Assert.True(loaded.Load(null));
             Assert.Equal("Desk areas", loaded.Description);
             Assert.Equal(0L, executer.ExecuteScalar("SELECT count(*) FROM zone_type WHERE name = 'Office 030'", new ParamDictionary()));
-        }
-        finally
-        {
-            kernel?.Unbind<ISqlExecuter>();
-            VoQueryLegacy.StaticExecuterDoNotEverUse = null;
-        }
-    }
-
-    [Fact]
-    public void A_new_zone_type_keeps_the_description_it_is_inserted_with()
-    {
-        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
-        var kernel = Container.NinjectInstance;
-        if (kernel != null)
-            kernel.Rebind<ISqlExecuter>().ToConstant(executer);
-        else
-            VoQueryLegacy.StaticExecuterDoNotEverUse = executer;
-        try
-        {
-            executer.ExecuteNonQuery("DELETE FROM zone_type WHERE name = 'Lab 030'", new ParamDictionary());
-            var user = new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>());
-            var project = new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
-            var zoneType = new ZoneType(0, "Lab 030", project) { IsNew = true };
-            zoneType.Description = "Wet benches";
-            Assert.True(zoneType.Save());
-
-            var loaded = new ZoneType(0, "Lab 030", project);
-            Assert.True(loaded.Load(null));
-            Assert.Equal("Wet benches", loaded.Description);
         }
         finally
         {
