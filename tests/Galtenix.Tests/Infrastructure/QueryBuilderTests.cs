@@ -18,6 +18,11 @@ public class QueryBuilderTests
     private static DbValueAttributeDefinition Column(string name, AttributeDataType type, string alias = "orm_product")
         => new(name, Empty, alias, name, false, true, new AttributeType(type));
 
+    private static RelatedItemDefinition<OrmSupplier> SupplierOf(string productAlias)
+        => new(new[] { Column("supplier_id", AttributeDataType.ForeignKeyId, productAlias) },
+            new[] { (DbValueAttributeDefinition)DbItemMapperManager.GetInstance<OrmSupplier>().GetKeys().Single() },
+            DbItemMapperManager.GetInstance<OrmSupplier>(), null, typeof(OrmProduct).GetProperty(nameof(OrmProduct.Supplier)), false);
+
     [Fact]
     public void Order_puts_empty_values_with_nulls_and_limit_without_pager_follows_the_order()
     {
@@ -76,10 +81,7 @@ public class QueryBuilderTests
     [Fact]
     public void Relation_aliases_longer_than_30_characters_are_renamed_in_every_clause()
     {
-        var foreignKey = Column("supplier_id", AttributeDataType.ForeignKeyId, "orm_product_with_a_long_alias");
-        var relation = new RelatedItemDefinition<OrmSupplier>(new[] { foreignKey },
-            new[] { (DbValueAttributeDefinition)DbItemMapperManager.GetInstance<OrmSupplier>().GetKeys().Single() },
-            DbItemMapperManager.GetInstance<OrmSupplier>(), null, typeof(OrmProduct).GetProperty(nameof(OrmProduct.Supplier)), false);
+        var relation = SupplierOf("orm_product_with_a_long_alias");
         var supplierName = relation.WrapAttributeDefinition(DbItemMapperManager.GetInstance<OrmSupplier>().GetProperty(s => s.Name));
         var parameters = new Dictionary<string, object>();
 
@@ -99,11 +101,8 @@ public class QueryBuilderTests
     [Fact]
     public void The_paging_WITH_selects_its_ids_under_the_aliases_its_FROM_gives_them()
     {
-        RelatedItemDefinition<OrmSupplier> Supplier(string productAlias) => new(new[] { Column("supplier_id", AttributeDataType.ForeignKeyId, productAlias) },
-            new[] { (DbValueAttributeDefinition)DbItemMapperManager.GetInstance<OrmSupplier>().GetKeys().Single() },
-            DbItemMapperManager.GetInstance<OrmSupplier>(), null, typeof(OrmProduct).GetProperty(nameof(OrmProduct.Supplier)), false);
-        var firstName = Supplier("orm_product_with_a_long_alias").WrapAttributeDefinition(DbItemMapperManager.GetInstance<OrmSupplier>().GetProperty(s => s.Name));
-        var secondId = Supplier("orm_product_with_b_long_alias").WrapAttributeDefinition(DbItemMapperManager.GetInstance<OrmSupplier>().GetKeys().Single());
+        var firstName = SupplierOf("orm_product_with_a_long_alias").WrapAttributeDefinition(DbItemMapperManager.GetInstance<OrmSupplier>().GetProperty(s => s.Name));
+        var secondId = SupplierOf("orm_product_with_b_long_alias").WrapAttributeDefinition(DbItemMapperManager.GetInstance<OrmSupplier>().GetKeys().Single());
 
         var query = new QueryBuilder(new[] { firstName, secondId }, null, "FROM orm_product", null,
             new[] { new OrderByAttribute(secondId, OrderByDirection.Ascending) }, new[] { secondId }, 2, 0, true, new Dictionary<string, object>());
