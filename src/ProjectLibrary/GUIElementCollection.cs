@@ -160,7 +160,7 @@ public class GUIElementCollection
         this.oGUIElements = new List<List<GUIElement>>();
         // aGUIElements must be an array of row arrays, each holding GUIElement objects; rows and
         // their element order are kept as given.
-        for (int i = 1; i <= (aGUIElements).ALen(); i++)
+        for (int i = 1; i <= aGUIElements.ALen(); i++)
         {
             var len = ((__Array)aGUIElements[i - 1]).ALen();
             var oNewList = new List<GUIElement>();

@@ -594,9 +594,9 @@ namespace Torvoza.Galtenix.Classes
                     if (lSaveOccurrenceData)
                     {
                         SaveResult ret = OccurrenceFieldDataManager.SaveOptimized();
-                        // A zero result counts as success together with SAVE_SUCCESS; any other
+                        // NO_CHANGES counts as success together with SAVE_SUCCESS; any other
                         // SaveResult makes this read-only branch report failure.
-                        lResult = ret == 0 || ret == SaveResult.SAVE_SUCCESS;
+                        lResult = ret == SaveResult.NO_CHANGES || ret == SaveResult.SAVE_SUCCESS;
                     }
 
                     return lResult;
