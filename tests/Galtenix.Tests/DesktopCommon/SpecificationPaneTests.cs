@@ -77,6 +77,27 @@ public sealed class SpecificationPaneTests : IDisposable
         Assert.Equal("P-1 Pump", specification.Label);
     }
 
+    /// <summary>A product of an article under a responsibility the user has the given rights over.</summary>
+    private Product ProductWithRights(PermissionLevel rights)
+    {
+        var article = Insert($"INSERT INTO responsibility (code) VALUES ('R{(int) rights}{{s}}'); INSERT INTO users (username) VALUES (current_user) ON CONFLICT DO NOTHING;" +
+            $" INSERT INTO user_responsibility VALUES (current_user, 'R{(int) rights}{{s}}', {(int) rights}); INSERT INTO article (no, responsibility) VALUES ('A', 'R{(int) rights}{{s}}') RETURNING article_id");
+        var product = Insert($"INSERT INTO offered_article (article_id, article_no) VALUES ({article}, 'P') RETURNING offered_article_id");
+        return new NpgsqlTestItemBuilderFactory(executer).Get<Product>().GetItem(product);
+    }
+
+    [Fact]
+    public void Products_can_be_edited_when_one_of_them_grants_the_user_more_than_read_permission()
+    {
+        var (read, write) = (ProductWithRights(PermissionLevel.Read), ProductWithRights(PermissionLevel.Write));
+        ProductSpecificationViewModel Of(params Product[] products) => new(new Mediator("articles"),
+            new User("tester", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()), products, null!, null!, executer, () => new Fields());
+
+        Assert.True(Of(read).IsReadOnly);
+        Assert.False(Of(read, write).IsReadOnly);
+        Assert.False(Of(write).IsReadOnly);
+    }
+
     [Fact]
     public void Several_articles_show_the_elements_all_their_view_types_show_and_articles_without_one_add_no_filter()
     {

@@ -44,12 +44,11 @@ namespace Desktop.Common.Specification.ViewModels
         {
             get
             {
-                // An empty selection is always read-only; otherwise so is a selection holding a
-                // product the user has less than read permission over (PermissionLevel: fewer
-                // rights compare higher).
+                // An empty selection is always read-only; otherwise editing is allowed if at least
+                // one product grants more than read-only permission.
                 if (!products.Empty())
                 {
-                    return products.Any(a => a.ProductUserPermission > PermissionLevel.Read);
+                    return !products.Any(a => a.ProductUserPermission.HasLimitedPermission());
                 }
                 return true;
             }
