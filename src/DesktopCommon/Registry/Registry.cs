@@ -127,8 +127,8 @@ namespace Desktop.Common.Registry
 			}
 
 			/// <summary>
-			/// Read once when ReportFavorites and ReportRecentlyUsed are created, so setting it
-			/// later does not change their path.
+			/// Read each time ReportFavorites or ReportRecentlyUsed is taken, so they follow its
+			/// latest value.
 			/// </summary>
 			public static string ProjectRegistryKeyPrefix { get; set; }
 			public static Key LastUsedRdsViewFilter { get; set; }
@@ -267,12 +267,11 @@ namespace Desktop.Common.Registry
 			public static readonly Key HideNestedFamilies = new Key("hide-nested-families");
 
 			/// <summary>
-			/// Uses ProjectRegistryKeyPrefix as the full path, which is still null at this point
-			/// unless assigned earlier.
+			/// Uses ProjectRegistryKeyPrefix, as it is when the key is taken, as the full path.
 			/// </summary>
-			public static readonly Key ReportFavorites = new Key("report_favorites", false, ProjectRegistryKeyPrefix);
+			public static Key ReportFavorites => new Key("report_favorites", false, ProjectRegistryKeyPrefix);
 
-			public static readonly Key ReportRecentlyUsed = new Key("report_Recently_used", false, ProjectRegistryKeyPrefix);
+			public static Key ReportRecentlyUsed => new Key("report_Recently_used", false, ProjectRegistryKeyPrefix);
 
 			/// <summary> Corresponds to the user name item on the ODBC provider page </summary>
 			public static readonly Key Username = new Key("Username", false, REGPATHODBC);
