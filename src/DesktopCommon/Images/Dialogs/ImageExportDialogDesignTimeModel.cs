@@ -8,7 +8,7 @@ namespace Desktop.Common.Images.Dialogs
     /// </summary>
     public class ImageExportDialogDesignTimeModel : ImageExportDialogViewModel<Article, ArticleImage>
     {
-        public ImageExportDialogDesignTimeModel() : base(null, null, null, null, null)
+        public ImageExportDialogDesignTimeModel() : base(null, null, null, null, () => new ImageExportPreferencesViewModel())
         {
         }
     }
