@@ -212,8 +212,8 @@ namespace Integration.Concepts.Syncing
 
         /// <summary>
         /// For a new external item, data is first pushed out only, then optionally pulled back in a
-        /// second pass. For an existing item, the key is written first, and no data is synced when
-        /// that fails, although true is still returned.
+        /// second pass. For an existing item, the key is written first, and when that fails no data
+        /// is synced and false is returned.
         /// </summary>
         public bool Link(TItem galtenixItem, IExternalItem externalItem, bool updateGaltenix, bool newExternalItem, bool newGaltenixItem)
         {
@@ -232,6 +232,10 @@ namespace Integration.Concepts.Syncing
             else if (WriteKeyData(galtenixItem, externalItem, null, null, true))
             {
                 return SyncItemData(galtenixItem, externalItem, updateGaltenix, newGaltenixItem, false);
+            }
+            else
+            {
+                return false;
             }
 
             return true;

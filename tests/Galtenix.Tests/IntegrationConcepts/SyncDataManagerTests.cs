@@ -102,6 +102,22 @@ public class SyncDataManagerTests
     }
 
     [Fact]
+    public void Linking_a_model_element_fails_when_the_supplier_has_no_key_to_write()
+    {
+        var manager = new Manager();
+        manager.SetExternalApplicationName("IFC");
+        manager.SetConfiguration(new Configuration(
+            Element("organization_no", "Tag", AttributeConfigurationElementDirection.Key),
+            Element("name", "Name", AttributeConfigurationElementDirection.ToGaltenix)));
+        var supplier = new OrmSupplier { Name = "Old name" };
+        var element = new ModelElement { Values = { ["Tag"] = null, ["Name"] = "Acme AS" } };
+
+        Assert.False(manager.Link(supplier, element, updateGaltenix: true, newExternalItem: false, newGaltenixItem: false));
+        Assert.Equal("Old name", supplier.Name);
+        Assert.Null(element.Values["Tag"]);
+    }
+
+    [Fact]
     public void Unlinking_without_a_database_update_keeps_a_key_that_has_no_model_attribute()
     {
         var manager = new Manager();
