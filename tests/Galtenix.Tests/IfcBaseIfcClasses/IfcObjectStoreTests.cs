@@ -69,6 +69,16 @@ public class IfcObjectStoreTests
     }
 
     [Fact]
+    public void TheCachedInstancesOfAClassAreAllThoseReadNotAFilteredQuerysList()
+    {
+        var store = NewStore();
+        store.GetAllWithSubtypes<IfcWall>(condition: "name = 'Wall A'");
+        store.GetAllWithSubtypes<IfcElement>();
+
+        Assert.Equal(new[] { "Wall A", "Wall C" }, store.GetCachedInstancesOfType<IfcWall>().Select(w => (string)w.Name).OrderBy(n => n));
+    }
+
+    [Fact]
     public void ASubtypeQueryReadsTheSubclassesOwnAttributesToo()
     {
         var elements = NewStore().GetAllWithSubtypes<IfcElement>();
