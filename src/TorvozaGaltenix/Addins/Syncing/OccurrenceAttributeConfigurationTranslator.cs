@@ -35,19 +35,19 @@ namespace Torvoza.Galtenix.Addins.Syncing
             // occurrence_data_1_2_3_4.
             foreach (var dynAttribute in this.windowCacheProvider.ArticleInstanceWindowCache.Flags.SelectMany(f => f.Groups).SelectMany(g => g.GroupElements).SelectMany(e => e.Fields).ToList())
             {
-                // Add throws if a key already exists. The key joins the numbers with no separator,
-                // so flag 1 and group 12 gives the same key as flag 11 and group 2.
-                idLookups.Add(
+                // The key joins the numbers with no separator, so flag 1 and group 12 gives the
+                // same key as flag 11 and group 2; the first field keeps it.
+                idLookups.TryAdd(
                     $"dyn_article_{dynAttribute.FlagNo}{dynAttribute.GroupNo}{dynAttribute.GroupElementNo}{dynAttribute.FieldNo}",
                     $"occurrence_data_{dynAttribute.FlagNo}_{dynAttribute.GroupNo}_{dynAttribute.GroupElementNo}_{dynAttribute.FieldNo}");
             }
 
             // Type fields use the same key pattern as the instance fields. If a key from the first
-            // loop appears again here, Add throws.
+            // loop appears again here, the instance field keeps it.
             foreach (var dynAttribute in this.windowCacheProvider.ArticleTypeWindowCache.Flags.SelectMany(f => f.Groups).SelectMany(g => g.GroupElements).SelectMany(e => e.Fields).ToList())
             {
                 // The mapped id keeps the joined numbers and adds the article_id prefix.
-                idLookups.Add(
+                idLookups.TryAdd(
                     $"dyn_article_{dynAttribute.FlagNo}{dynAttribute.GroupNo}{dynAttribute.GroupElementNo}{dynAttribute.FieldNo}",
                     $"article_id_dyn_article_{dynAttribute.FlagNo}{dynAttribute.GroupNo}{dynAttribute.GroupElementNo}{dynAttribute.FieldNo}");
             }
