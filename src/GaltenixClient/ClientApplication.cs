@@ -208,6 +208,11 @@ namespace Galtenix.Client
 					await Task.WhenAll(moduleInitializationTask, warmupTask);
 				}
 			}
+			else
+			{
+				// Completed ones are awaited too, so that a fault of theirs is not lost.
+				await Task.WhenAll(moduleInitializationTask, warmupTask);
+			}
 
 			// Published only after the modules are initialized, so their handlers can receive the
 			// event.
