@@ -77,6 +77,7 @@ namespace Desktop.Ifc.Articles
 
 		protected override void OnUnsubscribeFromEvents()
 		{
+			ExternalDataSourceRegistry.ConnectionChanged -= ExternalDataSourceRegistryConnectionChanged;
 			TearDownEventSubscription();
 		}
 

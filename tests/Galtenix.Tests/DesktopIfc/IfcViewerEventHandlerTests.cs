@@ -104,6 +104,44 @@ public sealed class IfcViewerEventHandlerTests : IDisposable
         public void SetAdornerText(string text) { }
     }
 
+    /// <summary>Stands in for the viewer (Octaga, WinForms), keeping what the handler asks of it.</summary>
+    private sealed class Viewer : IIfcViewerNavigationHandler
+    {
+        public List<string> Calls { get; } = new();
+        public event global::Integration.IfcViewer.OctagaViewerForm.ViewerReadyHandler ViewerReady { add { } remove { } }
+        public IfcViewerNavigationHandler.ViewType CurrentViewType => default;
+        public bool Isolate { get; set; }
+        public Dictionary<string, System.Drawing.Color> MarkedObjects { get; } = new();
+        public bool SpacesHidden => false;
+        public void ClearHighlightedAndColoredObjects() => Calls.Add("clear");
+        public void ColorObjects(System.Drawing.Color color, IEnumerable<string> guids) => Calls.Add("colour");
+        public void ReColorObjects() => Calls.Add("recolour");
+        public void Reset(IfcViewerNavigationHandler.ViewType resetViewType) => Calls.Add("reset");
+        public void SetOnlyTheseObjectsHighlighted(IEnumerable<string> guids, IfcViewerNavigationHandler.HighlightMode mode) => Calls.Add("highlight");
+        public void SetViewPoint(IfcViewerNavigationHandler.ViewPoints point) => Calls.Add("view point");
+        public void SetViewType(IfcViewerNavigationHandler.ViewType type, IEnumerable<string> filterGuids = null) => Calls.Add("view type");
+        public void ShowOnly(IEnumerable<string> guids) => Calls.Add("show only");
+        public void ToggleIsolate() => Calls.Add("isolate");
+        public void ToggleShowSpaces() => Calls.Add("spaces");
+        public void ZoomIn() => Calls.Add("zoom in");
+        public void ZoomInClip() => Calls.Add("zoom clip");
+        public void ZoomInTop() => Calls.Add("zoom top");
+        public void ZoomOut() => Calls.Add("zoom out");
+        public void ZoomInTopOnColoredObjects() => Calls.Add("zoom coloured");
+    }
+
+    /// <summary>
+    /// As Initialize gives the handler the viewer's navigation; Initialize itself also subscribes to
+    /// the viewer form's ready event, whose type (WinForms) does not load here.
+    /// </summary>
+    private static Viewer Initialize(BaseIfcViewerEventHandler handler)
+    {
+        var viewer = new Viewer();
+        typeof(BaseIfcViewerEventHandler).GetProperty("NavigationHandler", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!
+            .SetValue(handler, viewer);
+        return viewer;
+    }
+
     private sealed class Preferences(bool highlightOccurrences) : IUserPreferenceService
     {
         public object GetPreference(string key, object defaultValue) => key == "viewer-highlight-occurrences" ? highlightOccurrences : defaultValue;
@@ -134,6 +172,23 @@ public sealed class IfcViewerEventHandlerTests : IDisposable
         Assert.Equal(new[] { "viewer-guid-1", "viewer-guid-2" },
             kernel.Get<IArticleOccurrenceService>().GetGuidsForOccurrences(new[] { new Occurrence { Id = occurrenceId }, new Occurrence { Id = occurrenceId } }).OrderBy(g => g));
         handler.UnsubscribeFromEvents();
+    }
+
+    [Fact]
+    public void A_handler_unsubscribed_from_events_leaves_the_viewer_alone_after_a_reconnect()
+    {
+        kernel.Bind<IUserPreferenceService>().ToConstant(new Preferences(true));
+        var handler = kernel.Get<BaseIfcViewerEventHandler>();
+        var viewer = Initialize(handler);
+        handler.UnsubscribeFromEvents();
+
+        var dataSource = kernel.Get<IfcEngineDataSource>();
+        dataSource.Disconnect();
+        dataSource.Connect(TestDatabase.ConnectionString, "model 022 viewer");
+        scope.For<Article>().Selection.Highlight.FireAfter(new Article());
+
+        Assert.Empty(viewer.Calls);
+        GC.KeepAlive(handler);
     }
 
     [Fact]
