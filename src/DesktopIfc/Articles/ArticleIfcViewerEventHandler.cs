@@ -117,7 +117,7 @@ namespace Desktop.Ifc.Articles
 		{
 			SelectionEventHandler.Add<Article>(OnArticleSelectionChanged);
 			SelectionEventHandler.Add<Domain.System>(OnSystemSelectionChanged);
-			SelectionEventHandler.Add<Occurrence>(OnOccurrenceSelectionChanged);
+			SelectionEventHandler.Add<Occurrence>(occurrences => OnOccurrenceSelectionChanged(occurrences));
 			SelectionEventHandler.Add<IOccurrenceMatchResult>(OnOccurrenceMatchResultSelectionChanged);
 			SelectionEventHandler.Add<IExternalOccurrence>(OnExternalItemSelectionChanged);
 			SelectionEventHandler.Add<IExternalArticle>(OnExternalItemSelectionChanged);
@@ -206,7 +206,7 @@ namespace Desktop.Ifc.Articles
 				});
 		}
 
-		private void OnOccurrenceSelectionChanged(IList<Occurrence> occurrences)
+		private void OnOccurrenceSelectionChanged(IList<Occurrence> occurrences, Action afterColouring = null)
 		{
 			// The selection is copied once so the filtering and the background work all use the
 			// same snapshot of the list.
@@ -216,6 +216,7 @@ namespace Desktop.Ifc.Articles
 			// highlighting.
 			if (Scope.Focus.GetFocusedPaneViewModelType() == typeof(OccurrenceMatchListInArticlePerspectivePaneViewModel))
 			{
+				afterColouring?.Invoke();
 				return;
 			}
 
@@ -225,6 +226,7 @@ namespace Desktop.Ifc.Articles
 				NavigationHandler.SetOnlyTheseObjectsHighlighted(
 					new string[0],
 					IfcViewerNavigationHandler.HighlightMode.Mark);
+				afterColouring?.Invoke();
 				return;
 			}
 
@@ -296,6 +298,7 @@ namespace Desktop.Ifc.Articles
 							NavigationHandler.ColorObjects(ModelColor, modelObjectGuids);
 							NavigationHandler.ColorObjects(DbColor, galtenixItemGuids);
 							NavigationHandler.ColorObjects(SystemComponentColor, systemComponentGuids);
+							afterColouring?.Invoke();
 						});
 		}
 
@@ -410,10 +413,9 @@ namespace Desktop.Ifc.Articles
 
 		private void ZoomAndSelect(IReadOnlyCollection<Occurrence> occurrences)
 		{
-			// ZoomAndSelect re-runs the colouring synchronously before zooming, but the colouring
-			// itself finishes asynchronously, so the zoom may use the previous coloured set.
-			OnOccurrenceSelectionChanged(occurrences.ToList());
-			NavigationHandler.ZoomInTopOnColoredObjects();
+			// ZoomAndSelect re-runs the colouring; it finishes asynchronously, so the zoom runs once
+			// the new set is coloured.
+			OnOccurrenceSelectionChanged(occurrences.ToList(), NavigationHandler.ZoomInTopOnColoredObjects);
 		}
 		private List<string> GetSpacesInModelSystemGuids(IExternalDataSource externalSource, List<Domain.System> systems)
 		{
