@@ -331,13 +331,13 @@ namespace Torvoza.Galtenix.Classes {
 		}
 
 		/// <summary>
-		/// This node reloads first, then its ancestors, nearest first, so each ancestor sums
-		/// children that are already fresh.
+		/// The descendants reload first, then this node, then its ancestors, nearest first, so a
+		/// node that sums its children sums children that are already fresh.
 		/// </summary>
 		public virtual void Reload() {
+			ReloadDescendants();
 			ReloadData();
 			ReloadAncestors();
-			ReloadDescendants();
 		}
 
 		public virtual void RemoveChild(GrossNetAreaData oAreaData) {

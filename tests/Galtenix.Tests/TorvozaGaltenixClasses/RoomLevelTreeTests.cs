@@ -74,4 +74,20 @@ public class RoomLevelTreeTests
         Assert.Equal((100m, 1.25m), (factorLocked.FunctionPlannerGrossArea, factorLocked.FunctionPlannerGrossNetFactor));
         Assert.Equal((100m, 1.25m), (grossLocked.FunctionPlannerGrossArea, grossLocked.FunctionPlannerGrossNetFactor));
     }
+
+    [Fact]
+    public void Reloading_the_top_sums_its_levels_as_they_now_are()
+    {
+        var project = NewProject();
+        var top = new RoomLevelTopItem(0, "Rooms", project);
+        var building = new RoomLevel(1, "Building", project, "1", 0);
+        LevelItem.BuildParentChildRelations(new __Array(new __Usual[] { building, new RoomLevel(2, "Annex", project, "2", 0) }), top);
+        var manager = new GrossNetAreaManager();
+        manager.Load(top);
+
+        building.DesignedGrossArea = 70m;
+        manager.GetAreaData(0).Reload();
+
+        Assert.Equal(70m, manager.GetAreaData(0).DesignedGrossArea);
+    }
 }
