@@ -458,6 +458,7 @@ namespace Torvoza.Galtenix.Classes
 			nProgrammedSqm = FromDBToFloat(oQuery.FieldGetByName("programmed_sqm"));
 			cTemplateType = FromDBToString(oQuery.FieldGetByName("template_type"));
 			cNote = FromDBToString(oQuery.FieldGetByName("room_note"));
+			nEquipmentListTypeId = FromDBToInt(oQuery.FieldGetByName("equipment_list_type_id"));
 
 			if (lClose)
 			{
@@ -596,9 +597,9 @@ namespace Torvoza.Galtenix.Classes
 				return lOk;
 			}
 
-			oQuery = new SQLQuery("UPDATE standard_room SET name=?, description=?, programmed_sqm=?, template_type=?, room_func_no=?, room_note=? WHERE id=?",
-								new __Array(new __Usual[] { cName, cDescription, nProgrammedSqm, cTemplateType, cRoomFunctionNumber, cNote, nID }),
-								new __Array(new __Usual[] { true, true, false, true, false, true, false }));
+			oQuery = new SQLQuery("UPDATE standard_room SET name=?, description=?, programmed_sqm=?, template_type=?, room_func_no=?, room_note=?, equipment_list_type_id=? WHERE id=?",
+								new __Array(new __Usual[] { cName, cDescription, nProgrammedSqm, cTemplateType, cRoomFunctionNumber, cNote, nEquipmentListTypeId, nID }),
+								new __Array(new __Usual[] { true, true, false, true, false, true, true, false }));
 			if (!oQuery.Success)
 			{
 				oQuery.Close();

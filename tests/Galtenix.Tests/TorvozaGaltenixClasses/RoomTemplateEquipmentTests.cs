@@ -59,6 +59,35 @@ public class RoomTemplateEquipmentTests
         }
     }
 
+    [Fact]
+    public void A_changed_list_type_of_an_equipment_template_is_saved_and_read_back()
+    {
+        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+        int template = 0, furniture = 0, medical = 0;
+        try
+        {
+            furniture = (int)executer.ExecuteScalar("INSERT INTO equipment_list_type (name) VALUES ('Furniture-42') RETURNING id", new ParamDictionary());
+            medical = (int)executer.ExecuteScalar("INSERT INTO equipment_list_type (name) VALUES ('Medical-42') RETURNING id", new ParamDictionary());
+            template = (int)executer.ExecuteScalar($"INSERT INTO standard_room (id, room_func_no, name, template_type, equipment_list_type_id) VALUES (nextval('room_id_seq'), 'E-42', 'Ward', 'E', {furniture}) RETURNING id", new ParamDictionary());
+            var user = LegacyProject.Tester();
+            var project = LegacyProject.Open(executer, "42", user);
+            var room = new StandardRoom(template, project);
+
+            user.RoomRights = Domain.PermissionLevel.FullAccess;
+            room.EquipmentListTypeId = medical;
+
+            Assert.True(room.Save());
+            Assert.Equal(medical, new StandardRoom(template, project).EquipmentListTypeId);
+        }
+        finally
+        {
+            executer.ExecuteNonQuery($"DELETE FROM standard_room WHERE id = {template}", new ParamDictionary());
+            executer.ExecuteNonQuery($"DELETE FROM equipment_list_type WHERE id IN ({furniture}, {medical})", new ParamDictionary());
+            Frontend.Infrastructure.DI.Container.NinjectInstance?.Unbind<ISqlExecuter>();
+            VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
+        }
+    }
+
     // A room's row read from its purchase occurrences takes the furthest stage reached; one never ordered
     // (no orders, no consignments) is not delivered but stays at its tender or planned stage.
     [Theory]
