@@ -44,6 +44,16 @@ namespace Torvoza.Galtenix.Classes
         {
             if (this.AttributeMapIndex(sName) > 0)
             {
+                // A value queued again for the same attribute replaces the earlier one, as the
+                // UPDATE may set each column only once.
+                for (int i = 1, upper = (int)ALen(this.aAssignableValues); (i) <= (upper); ++ i)
+                {
+                    if ((__Symbol)this.aAssignableValues[i-1, 0] == sName)
+                    {
+                        this.aAssignableValues[i-1, 1] = uValue;
+                        return;
+                    }
+                }
                 AAdd(this.aAssignableValues, (__Usual)(new __Array { sName, uValue } ));
             }
             else

@@ -50,4 +50,32 @@ public class RoomAreaAndDescriptionTests
             VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
         }
     }
+
+    // The several-rooms detail dialog (RoomMulipleDBItemDetailDialog) hands each ticked field to a RoomCollection,
+    // which writes them in one UPDATE; a field handed twice is written once, with its last value.
+    [Fact]
+    public void A_field_given_twice_to_a_room_collection_is_saved_with_its_last_value()
+    {
+        using var executer = new NpgsqlTestExecuter(TestDatabase.Open());
+        int level = 0;
+        try
+        {
+            level = (int)executer.ExecuteScalar("INSERT INTO room_function_structure (project_id, no, name) VALUES ('43s', '1', 'Ward') RETURNING id", new ParamDictionary());
+            var id = (int)executer.ExecuteScalar($"INSERT INTO room (level, room_func_no, name) VALUES ({level}, '1.01', 'Lab') RETURNING id", new ParamDictionary());
+            var project = LegacyProject.Open(executer, "43s", LegacyProject.Tester());
+            var rooms = new RoomCollection(project) { Items = new XSharp.__Array(new XSharp.__Usual[] { new Room(id, project) }) };
+
+            rooms.AssignValue(new XSharp.__Symbol("NAME"), XSharp.__Usual._NIL, "Office");
+            rooms.AssignValue(new XSharp.__Symbol("NAME"), XSharp.__Usual._NIL, "Store");
+
+            Assert.True(rooms.Save());
+            Assert.Equal("Store", executer.ExecuteScalar($"SELECT name FROM room WHERE id = {id}", new ParamDictionary()));
+        }
+        finally
+        {
+            executer.ExecuteNonQuery($"DELETE FROM room WHERE level = {level}; DELETE FROM room_function_structure WHERE id = {level}", new ParamDictionary());
+            Frontend.Infrastructure.DI.Container.NinjectInstance?.Unbind<ISqlExecuter>();
+            VoQueryLegacy.StaticExecuterDoNotEverUse = QueryLegacy.StaticExecuterForTestsDoNotEverUse = null;
+        }
+    }
 }
