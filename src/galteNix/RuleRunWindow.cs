@@ -331,16 +331,18 @@ public partial class RuleRunWindow : ListWindow
 
 		// Only items whose id is above 2048 and that carry a hyper label are handled here; the
 		// room is read from the selected row, so the row must still be selected when the submenu
-		// item fires. Every event is then passed on to the base class.
+		// item fires (with none selected the item opens nothing). Every event is then passed on
+		// to the base class.
 		if (IVarGet(oEvent, "ItemId") > 2048 && !XSharp.RT.Functions.Empty(IVarGet(oEvent, "HyperLabel")))
 		{
 
 			var item = GetSelectedItem(); // better: item as method parameter since it isn't selected when the submenu appears
-			var nRoomIDBecauseRoomCoreIsFirstColumnInThisWindow = (int)Val(item.GetText(f._room_id));
+			var nRoomIDBecauseRoomCoreIsFirstColumnInThisWindow = XSharp.RT.Functions.Empty(item) ? 0 : (int)Val(item.GetText(f._room_id));
 
 
-			if (IVarGet(IVarGet(oEvent, "HyperLabel"), "NameSym") == f._multipleequipmentlistslisttype
-				|| IVarGet(IVarGet(oEvent, "HyperLabel"), "NameSym") == f._editequipmentinequipentroomlisttype)
+			if (!XSharp.RT.Functions.Empty(nRoomIDBecauseRoomCoreIsFirstColumnInThisWindow)
+				&& (IVarGet(IVarGet(oEvent, "HyperLabel"), "NameSym") == f._multipleequipmentlistslisttype
+				|| IVarGet(IVarGet(oEvent, "HyperLabel"), "NameSym") == f._editequipmentinequipentroomlisttype))
 			{
 				// The menu item's cargo is the equipment list type that was attached when the item was
 				// built, either by DoBuildSubMenu or by the single-list menu item.

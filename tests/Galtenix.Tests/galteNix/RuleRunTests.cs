@@ -133,6 +133,9 @@ public class RuleRunTests
                     window.MenuCommand(new __Usual(new VO.MenuCommandEvent(menu, menu.GetItemID("EDITRFP"), window)));
                     Assert.True(SpinWait.SpinUntil(() => { lock (requested) return requested.Count == 1; }, 5000));
                     Assert.Equal(lab, requested[0].RoomId);
+                    // The row no longer selected when the item fires: the command still ends.
+                    window.ListView.DeselectAll();
+                    window.MenuCommand(new __Usual(new VO.MenuCommandEvent(menu, menu.GetItemID("EDITRFP"), window)));
                 }
                 finally
                 {
