@@ -14,7 +14,7 @@ using static Library_XSharp.Functions;
 /// </summary>
 public class DynamicViewFilterAdminDetailWindow : VO.DialogWindow
 {
-	protected ComboBox oViewsCB;	// Listbox control
+	protected internal ComboBox oViewsCB;	// Listbox control
 	protected Torvoza.Galtenix.Classes.Project oProject;	// Project
 
 	protected DynamicViewFilterAdminWindow oViewWin;	// Window of the tree view

@@ -133,9 +133,15 @@ public class DynamicViewFilterAdminWindow : FixedSplitWindow, IVulcanDialog
 		// asks.
 		if (cToType != "")
 		{
-			// Cancelling the prompt keeps the current type loaded in the trees.
+			// Cancelling the prompt keeps the current type loaded in the trees, and the combo box
+			// shows that type again; after a rename its old name is gone and the combo box keeps
+			// the new name of the same filters.
 			if (!(bool)QueryClose(null))
 			{
+				if (oDetail.oViewsCB.FindItemValue(oTrees.oFilter.ViewType) != 0)
+				{
+					oDetail.oViewsCB.Value = oTrees.oFilter.ViewType;
+				}
 				return;
 			}
 		}

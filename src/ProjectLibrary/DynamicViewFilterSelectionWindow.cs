@@ -13,7 +13,7 @@ using Domain.DynGui;
 /// view filter manager.
 /// </summary>
 public class DynamicViewFilterSelectionWindow : DynamicGUIElemsTreeSelectionWindow {
-    protected DynamicCacheFilter oFilter;
+    protected internal DynamicCacheFilter oFilter;
     protected string cViewTable;
     protected string cTypeTable;
     private IViewFilterManager oViewFilterManager;
