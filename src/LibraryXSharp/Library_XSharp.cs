@@ -244,8 +244,9 @@ public class ListWindow : ListWindowCommon
 			}
 			else if (IsArray(aListViewColumFields[(int)n-1]))
 			{
-				// An array entry builds the column symbol from its elements 1 and 2 joined, e.g.
-				// {"A","B"} gives the symbol AB.
+				// An array entry ({form, access, field}, as DBRecordListWindow takes it) builds the
+				// column symbol from its second and third elements joined, e.g. {2,"A","B"} gives
+				// the symbol AB.
 				oCol.NameSym = String2Symbol(AsString(((__Array)aListViewColumFields[(int)n-1])[1])+AsString(((__Array)aListViewColumFields[(int)n-1])[2]));
 			}
 			oCol.Caption = aListViewColumNames[(int)n-1];
