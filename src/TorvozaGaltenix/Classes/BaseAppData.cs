@@ -222,9 +222,8 @@ namespace Torvoza.Galtenix.Classes
 
 		private void ClearCache(CacheClearEvent e)
 		{
-			// HasFlag needs both flags to be set. Database or Project on its own does not trigger
-			// a reload.
-			if (e.EventType.HasFlag(CacheClearEventTypes.Database | CacheClearEventTypes.Project))
+			// Either flag, Database or Project, triggers a reload.
+			if ((e.EventType & (CacheClearEventTypes.Database | CacheClearEventTypes.Project)) != 0)
 			{
 				Reload();
 			}
