@@ -430,9 +430,9 @@ namespace Torvoza.Galtenix.Library
         {
             var connectionSucceeded = false;
 
-            // Loops until a disconnect and a reconnect both succeed; there is no retry limit, so
-            // an unreachable server keeps this thread in the loop while holding the lock.
-            while (!connectionSucceeded)
+            // Tries a disconnect and a reconnect up to three times; if none succeeds, the check
+            // below throws, which releases the lock.
+            for (var attempt = 0; attempt < 3 && !connectionSucceeded; attempt++)
             {
                 //if we are disconnected correctly, but fail to re-connect, redo the disconnect attempt
                 if (dbConnection.Disconnect() && dbConnection.ReConnect())
