@@ -91,6 +91,7 @@ namespace Torvoza.Galtenix.Library
 
         public void GoTop()
         {
+            result?.Skip(-CurrentRowPosition);
             CurrentRowPosition = 0;
         }
 

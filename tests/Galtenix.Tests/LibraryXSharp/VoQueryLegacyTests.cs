@@ -97,4 +97,18 @@ public class VoQueryLegacyTests
             Assert.Equal(new DateTime(2024, 5, 6), Functions.FromDBToDate(Field("d1")).ToDateTime());
         });
     }
+
+    [Fact]
+    public void A_query_skipped_then_sent_to_the_top_reads_its_first_row_again()
+    {
+        WithExecuter(_ =>
+        {
+            var query = new SQLQuery("SELECT n FROM (VALUES (1), (2)) AS v (n) ORDER BY n");
+            query.Skip(1);
+            query.GoTop();
+
+            Assert.True(query.BOF);
+            Assert.Equal(1, query.FieldGetInt(1));
+        });
+    }
 }
