@@ -171,6 +171,8 @@ namespace Torvoza.Galtenix.Classes
 				SqlConnection.Current.Dispose();
 				SqlConnection.Current = null; ;
 			}
+			// A closed app data reads no preferences again on a later cache clear.
+			Messenger.GlobalMessenger.UnsubscribeFrom<CacheClearEvent>(this);
 			FileSystemHelper.ForceDeleteDirectory(FileSystemHelper.GetTempPath());
 		}
 
