@@ -17,7 +17,7 @@ namespace Desktop.Common.Connection.Infrastructure {
             : base(connection, errorHandler) {
         }
 
-        protected override SqlReaderResult CreateEmptyResult() => new SqlReaderResult(new DataTableReader(new DataTable()));
+        protected override SqlReaderResult CreateEmptyResult() => SqlReaderResult.Empty;
 
         protected override SqlReaderResult CreateErrorResult(DbException exception) => new SqlReaderResult(exception);
 

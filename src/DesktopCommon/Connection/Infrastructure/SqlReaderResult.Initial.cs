@@ -20,10 +20,9 @@ namespace Desktop.Common.Connection.Infrastructure {
         private readonly DbDataReader reader;
 
         /// <summary>
-        /// A single shared instance; disposing it disposes the shared reader for every later user
-        /// of Empty.
+        /// A new instance each time, as each user disposes its reader.
         /// </summary>
-        public static SqlReaderResult Empty { get; } = new SqlReaderResult(new DataTableReader(new DataTable()));
+        public static SqlReaderResult Empty => new SqlReaderResult(new DataTableReader(new DataTable()));
 
         public SqlReaderResult(DbDataReader reader)
             : base(reader.RecordsAffected) {
