@@ -40,23 +40,20 @@ namespace Desktop.Common.Wcf {
 		public bool CadInstanceIsRunning() => WcfCadProcessInfo.GetCadProcesses(processName).Any();
 
 		public void SelectRoomById(int roomId) {
-			string address = baseAddress + "/" + EndPointSelectionManager;
 			// An empty error text means the room was not found and gets a linking hint as a warning; a
 			// non-empty text is appended after a blank line as an error.
-			CallRemoteMethod<IDbToModelWcfProxy>(address, endPoint => Tuple.Create(endPoint.SelectRoomById(roomId, out string errMsg), errMsg),
+			CallRemoteMethod<IDbToModelWcfProxy>(endPoint => Tuple.Create(endPoint.SelectRoomById(roomId, out string errMsg), errMsg),
 				errMsg => Language.GetLang("LANG_NO_SUCH_ROOM_IN_MODEL") + (string.IsNullOrWhiteSpace(errMsg) ? " " + Language.GetLang("LANG_CHECK_ROOM_IS_LINKED") : "\n\n" + errMsg));
 		}
 
 		public void SelectOccurrenceByIfcGuid(int? roomId, int articleId, IEnumerable<string> ifcGuids) {
-			string address = baseAddress + "/" + EndPointSelectionManager;
 			// The out parameter is packed into a tuple so the shared handler can read success and
 			// error text together.
-			CallRemoteMethod<IDbToModelWcfProxy>(address, endPoint => Tuple.Create(endPoint.SelectOccurrenceByIfcGuid(roomId, articleId, ifcGuids, out string errMsg), errMsg), CreateOccurrenceNotFoundErrorMessage);
+			CallRemoteMethod<IDbToModelWcfProxy>(endPoint => Tuple.Create(endPoint.SelectOccurrenceByIfcGuid(roomId, articleId, ifcGuids, out string errMsg), errMsg), CreateOccurrenceNotFoundErrorMessage);
 		}
 
 		public void SelectOccurrenceByRoomAndArticle(int roomId, int articleId) {
-			string address = baseAddress + "/" + EndPointSelectionManager;
-			CallRemoteMethod<IDbToModelWcfProxy>(address, endPoint => Tuple.Create(endPoint.SelectOccurrenceByRoomAndArticle(roomId, articleId, out string errMsg), errMsg), CreateOccurrenceNotFoundErrorMessage);
+			CallRemoteMethod<IDbToModelWcfProxy>(endPoint => Tuple.Create(endPoint.SelectOccurrenceByRoomAndArticle(roomId, articleId, out string errMsg), errMsg), CreateOccurrenceNotFoundErrorMessage);
 		}
 
 		/// <summary>
@@ -79,8 +76,8 @@ namespace Desktop.Common.Wcf {
 		/// Generic form of the selection call flow: check single instance, invoke, close, then
 		/// switch window or show the decorated error.
 		/// </summary>
-		private void CallRemoteMethod<TEndPoint>(string address, Func<TEndPoint, Tuple<bool, string>> remoteMethod, Func<string, string> decorateErrorMessage) {
-			var channelFactory = new ChannelFactory<TEndPoint>(new NetNamedPipeBinding(), new EndpointAddress(address));
+		private void CallRemoteMethod<TEndPoint>(Func<TEndPoint, Tuple<bool, string>> remoteMethod, Func<string, string> decorateErrorMessage) {
+			var channelFactory = new ChannelFactory<TEndPoint>(new NetNamedPipeBinding(), new EndpointAddress(baseAddress + "/" + EndPointSelectionManager));
 			var endPoint = channelFactory.CreateChannel();
 			try {
 				// The channel is created before this check; on an early return the finally block
