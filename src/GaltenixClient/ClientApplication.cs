@@ -199,18 +199,11 @@ namespace Galtenix.Client
 
 			container.Get<IAppUpdater>().CheckAndDownloadUpdates();
 
-			// Only block GUI if warmups have not completed yet
-			if (!warmupTask.IsCompleted || !moduleInitializationTask.IsCompleted)
+			// Only block GUI if warmups have not completed yet; completed ones are awaited too, so
+			// that a fault of theirs is not lost.
+			using (!warmupTask.IsCompleted || !moduleInitializationTask.IsCompleted ? container.Get<BusyBlocker>().Block() : null)
 			{
-				using (container.Get<BusyBlocker>().Block())
-				{
-					// Wait for all warmups and wait modules being initialized
-					await Task.WhenAll(moduleInitializationTask, warmupTask);
-				}
-			}
-			else
-			{
-				// Completed ones are awaited too, so that a fault of theirs is not lost.
+				// Wait for all warmups and wait modules being initialized
 				await Task.WhenAll(moduleInitializationTask, warmupTask);
 			}
 
