@@ -46,13 +46,11 @@ namespace Torvoza.Galtenix.Classes
             {
                 // A value queued again for the same attribute replaces the earlier one, as the
                 // UPDATE may set each column only once.
-                for (int i = 1, upper = (int)ALen(this.aAssignableValues); (i) <= (upper); ++ i)
+                int n = (int)this.aAssignableValues.AScanExact(x => (__Symbol)x[0] == sName);
+                if (n > 0)
                 {
-                    if ((__Symbol)this.aAssignableValues[i-1, 0] == sName)
-                    {
-                        this.aAssignableValues[i-1, 1] = uValue;
-                        return;
-                    }
+                    this.aAssignableValues[n-1, 1] = uValue;
+                    return;
                 }
                 AAdd(this.aAssignableValues, (__Usual)(new __Array { sName, uValue } ));
             }
