@@ -99,14 +99,14 @@ namespace Ifc.Base
         {
             // Before giving the cache back, make sure it is complete and not partially loaded
             // (this can be the case if some instances of that type have been queried individually already)
-            var typeName = typeof(TInstanceType).Name;
+            var completeQueryPrefix = $"{typeof(TInstanceType).Name}|{typeof(TInstanceType).Name}|";
             foreach (var kvp in this.typeQueryCache)
             {
                 // Only a cached query of the type itself with no condition and no limit is complete
                 // (its key reads "[full|]type|type|attributes||0"); a filtered or limited one is not.
                 var query = kvp.Key.StartsWith("full|", StringComparison.OrdinalIgnoreCase) ? kvp.Key.Substring(5) : kvp.Key;
                 if (kvp.Value is IList<TInstanceType> cachedList && cachedList.Count > 0
-                    && query.StartsWith($"{typeName}|{typeName}|", StringComparison.OrdinalIgnoreCase) && query.EndsWith("||0"))
+                    && query.StartsWith(completeQueryPrefix, StringComparison.OrdinalIgnoreCase) && query.EndsWith("||0"))
                 {
                     return cachedList;
                 }
