@@ -57,16 +57,6 @@ namespace Desktop.Common.Multithreading
         public static BackgroundTaskRunner StartNew(Func<CancellationToken, Task> taskFactory, string name, IErrorHandler? errorHandler = null, CancellationToken cancellationToken = default)
             => new BackgroundTaskRunner(taskFactory, name, errorHandler, cancellationToken);
 
-        public void Cancel()
-        {
-            // A finished job needs no cancellation. Skipping it also keeps a completed run from
-            // later looking internally cancelled.
-            if (Task.IsCompleted)
-                return;
-
-            internalCancellationTokenSource.Cancel();
-        }
-
         public void Dispose()
         {
             internalCancellationTokenSource.Cancel();
