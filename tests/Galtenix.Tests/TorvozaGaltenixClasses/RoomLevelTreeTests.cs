@@ -17,6 +17,14 @@ public class RoomLevelTreeTests
         return new Project("", "1", "Project", new AppData(executer, "localhost", "galtenix_test", user), () => executer);
     }
 
+    private static GrossNetAreaManager LoadAreas(RoomLevelTopItem top, params __Usual[] levels)
+    {
+        LevelItem.BuildParentChildRelations(new __Array(levels), top);
+        var manager = new GrossNetAreaManager();
+        manager.Load(top);
+        return manager;
+    }
+
     [Fact]
     public void Loaded_levels_hang_under_their_parent_and_a_level_with_an_unknown_parent_under_the_top()
     {
@@ -42,9 +50,7 @@ public class RoomLevelTreeTests
         var building = new RoomLevel(1, "Building", project, "1", 0);
         var first = new RoomLevel(2, "First floor", project, "1.1", 1);
         var second = new RoomLevel(3, "Second floor", project, "1.2", 1);
-        LevelItem.BuildParentChildRelations(new __Array(new __Usual[] { building, first, second }), top);
-        var manager = new GrossNetAreaManager();
-        manager.Load(top);
+        var manager = LoadAreas(top, building, first, second);
 
         manager.GetAreaData(2).FunctionPlannerNetArea = 40m;
         manager.GetAreaData(3).FunctionPlannerNetArea = 60m;
@@ -59,9 +65,7 @@ public class RoomLevelTreeTests
     {
         var project = NewProject();
         var top = new RoomLevelTopItem(0, "Rooms", project);
-        LevelItem.BuildParentChildRelations(new __Array(new __Usual[] { new RoomLevel(1, "Building", project, "1", 0), new RoomLevel(2, "Floor", project, "2", 0) }), top);
-        var manager = new GrossNetAreaManager();
-        manager.Load(top);
+        var manager = LoadAreas(top, new RoomLevel(1, "Building", project, "1", 0), new RoomLevel(2, "Floor", project, "2", 0));
         var factorLocked = manager.GetAreaData(1);
         var grossLocked = manager.GetAreaData(2);
         factorLocked.ChangeFunctionPlannerGrossNetFactor(1.25m);
@@ -81,9 +85,7 @@ public class RoomLevelTreeTests
         var project = NewProject();
         var top = new RoomLevelTopItem(0, "Rooms", project);
         var building = new RoomLevel(1, "Building", project, "1", 0);
-        LevelItem.BuildParentChildRelations(new __Array(new __Usual[] { building, new RoomLevel(2, "Annex", project, "2", 0) }), top);
-        var manager = new GrossNetAreaManager();
-        manager.Load(top);
+        var manager = LoadAreas(top, building, new RoomLevel(2, "Annex", project, "2", 0));
 
         building.DesignedGrossArea = 70m;
         manager.GetAreaData(0).Reload();
