@@ -30,6 +30,8 @@ public sealed class FileLinkingTests : IDisposable
 
     private GenericFileService FileService() => new(new GenericFileTypeService(DbItemMapperFactory.Instance), new NpgsqlTestItemBuilderFactory(executer), DbItemMapperFactory.Instance);
 
+    private FilePersisterServiceFactory Persisters() => new(executer, DbItemMapperFactory.Instance, new Lazy<IUploadService>(() => throw new InvalidOperationException("no content to send")));
+
     private static User UserWith(PermissionLevel equipmentRights) =>
         new("anna", new Dictionary<string, PermissionLevel>(), new Dictionary<string, string>()) { EquipmentRights = equipmentRights };
 
@@ -48,8 +50,7 @@ public sealed class FileLinkingTests : IDisposable
         var chairArticle = new NpgsqlTestItemBuilderFactory(executer).Get<Article>().GetItem(chair);
         data.LinkTo(chairArticle);
         data.LinkTo(chairArticle);
-        var saved = new FilePersisterServiceFactory(executer, DbItemMapperFactory.Instance, new Lazy<IUploadService>(() => throw new InvalidOperationException("no content to send")))
-            .GetFor(picked, data).Save(null!);
+        var saved = Persisters().GetFor(picked, data).Save(null!);
 
         Assert.Equal(new[] { desk }, linkedBefore);
         Assert.IsType<ArticleFile>(saved);
@@ -71,8 +72,7 @@ public sealed class FileLinkingTests : IDisposable
         var fileId = Insert("INSERT INTO room_file (document_name) VALUES ('plan.pdf') RETURNING fileid", "file", "fileid");
         executer.ExecuteNonQuery($"INSERT INTO room_file_map (fileid, room_id) VALUES ({fileId}, {lab})", null!);
         var picked = new NpgsqlTestItemBuilderFactory(executer).Get<FileMeta>().GetItem(fileId);
-        var command = new RoomLinks(new Lazy<IGenericFileService>(FileService),
-            new FilePersisterServiceFactory(executer, DbItemMapperFactory.Instance, new Lazy<IUploadService>(() => throw new InvalidOperationException("no content to send"))));
+        var command = new RoomLinks(new Lazy<IGenericFileService>(FileService), Persisters());
 
         command.Picked(new[] { new Room { Id = lab }, new Room { Id = store } }, picked);
 
