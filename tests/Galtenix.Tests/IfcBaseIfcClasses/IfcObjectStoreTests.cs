@@ -139,14 +139,6 @@ public class IfcObjectStoreTests
     }
 
     [Fact]
-    public void WholeNumberMeasuresFromAnUnsetDoubleStayUnset()
-    {
-        Assert.Null((int?)new IfcNumericMeasure((double?)null));
-        Assert.Null((int?)new IfcCountMeasure((double?)null));
-        Assert.Equal(4, (int?)new IfcNumericMeasure(3.5));
-    }
-
-    [Fact]
     public void AnIdTheModelDoesNotHoldGivesNull()
     {
         Assert.Null(NewStore().Get(999));
@@ -156,5 +148,17 @@ public class IfcObjectStoreTests
     {
         using var command = new NpgsqlCommand(sql, connection);
         command.ExecuteNonQuery();
+    }
+}
+
+/// <summary>The whole-number measures the store reads and writes as int?; no database needed.</summary>
+public class IfcMeasureTests
+{
+    [Fact]
+    public void WholeNumberMeasuresFromAnUnsetDoubleStayUnset()
+    {
+        Assert.Null((int?)new IfcNumericMeasure((double?)null));
+        Assert.Null((int?)new IfcCountMeasure((double?)null));
+        Assert.Equal(4, (int?)new IfcNumericMeasure(3.5));
     }
 }
