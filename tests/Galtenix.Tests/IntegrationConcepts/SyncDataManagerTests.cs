@@ -81,15 +81,21 @@ public class SyncDataManagerTests
         return element;
     }
 
-    [Fact]
-    public void Values_move_each_in_its_direction_and_the_database_key_is_written_to_the_model()
+    private static Manager IfcManager(params IAttributeConfigurationElement[] elements)
     {
         var manager = new Manager();
         manager.SetExternalApplicationName("IFC");
-        manager.SetConfiguration(new Configuration(
+        manager.SetConfiguration(new Configuration(elements));
+        return manager;
+    }
+
+    [Fact]
+    public void Values_move_each_in_its_direction_and_the_database_key_is_written_to_the_model()
+    {
+        var manager = IfcManager(
             Element("organization_no", "Tag", AttributeConfigurationElementDirection.Key),
             Element("name", "Name", AttributeConfigurationElementDirection.ToGaltenix),
-            Element("organization_no", "Reference", AttributeConfigurationElementDirection.ToExternalApplication)));
+            Element("organization_no", "Reference", AttributeConfigurationElementDirection.ToExternalApplication));
         var supplier = new OrmSupplier { Name = "Old name", OrganizationNo = "987654321" };
         var element = new ModelElement { Values = { ["Tag"] = null, ["Name"] = "Acme AS", ["Reference"] = null } };
 
@@ -104,11 +110,9 @@ public class SyncDataManagerTests
     [Fact]
     public void Linking_a_model_element_fails_when_the_supplier_has_no_key_to_write()
     {
-        var manager = new Manager();
-        manager.SetExternalApplicationName("IFC");
-        manager.SetConfiguration(new Configuration(
+        var manager = IfcManager(
             Element("organization_no", "Tag", AttributeConfigurationElementDirection.Key),
-            Element("name", "Name", AttributeConfigurationElementDirection.ToGaltenix)));
+            Element("name", "Name", AttributeConfigurationElementDirection.ToGaltenix));
         var supplier = new OrmSupplier { Name = "Old name" };
         var element = new ModelElement { Values = { ["Tag"] = null, ["Name"] = "Acme AS" } };
 
