@@ -161,7 +161,8 @@ public class PurchaseTabArticleTests
             Assert.True(list.Load(fixture.Item<Agreement>("Agreement2931"), true));
 
             var headers = Enumerable.Range(1, list.ListView.ColumnCount).Select(n => ((VO.ListViewColumn)XSharp.__Usual.ToObject(list.ListView.GetColumn(n))).Caption).ToList();
-            string Under(string header) => FirstRow(list.ListView)[headers.IndexOf(global::Languages.Language.GetLang(header) + ":")].Trim();
+            var row = FirstRow(list.ListView);
+            string Under(string header) => row[headers.IndexOf(global::Languages.Language.GetLang(header) + ":")].Trim();
             Assert.Equal(("Seat", "B2931", "R2931"), (Under("LANG_SUPPLIERS_MODEL_NAME"), Under("LANG_BUDGETGROUP"), Under("LANG_RESPONSIBILITY")));
         }
         finally
