@@ -1,5 +1,4 @@
 using Torvoza.Galtenix.ProjectLibrary;
-using Library_XSharp;
 using System;
 using XSharp;
 using Languages;

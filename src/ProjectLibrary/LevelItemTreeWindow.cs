@@ -7,7 +7,6 @@ using System.Reflection;
 
 using XSharp;
 
-using Torvoza.Galtenix.Library;
 using Torvoza.Galtenix.Classes;
 using Library_XSharp;
 using VOWin32APILibrary;

@@ -1,4 +1,3 @@
-using Library;
 using Torvoza.Galtenix.Classes;
 using Library_XSharp;
 using Languages;

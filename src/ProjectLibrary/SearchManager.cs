@@ -6,7 +6,6 @@ using VO;
 using System.Runtime.InteropServices;
 
 using Torvoza.Galtenix.Classes;
-using Torvoza.Galtenix.Library;
 
 using XSharp.RDD.Support;
 using XSharp.RDD.Enums;

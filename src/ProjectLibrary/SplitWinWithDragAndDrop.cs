@@ -1,6 +1,5 @@
 #pragma warning disable 1591
 
-using System;
 using System.Runtime.CompilerServices;
 using VOWin32APILibrary;
 using Torvoza.Galtenix.Classes;

@@ -5,7 +5,6 @@ using VO;
 using Domain = Domain.DynGui;
 
 using Torvoza.Galtenix.Classes;
-using Torvoza.Galtenix.Library;
 
 using Functions = XSharp.RT.Functions;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using Torvoza.Galtenix.Classes;
-using Torvoza.Galtenix.Library;
 using XSharp;
 
 namespace Torvoza.Galtenix.Classes

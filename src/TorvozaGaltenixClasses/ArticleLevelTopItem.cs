@@ -1,7 +1,6 @@
 using System;
 using Torvoza.Galtenix.Classes;
 using Torvoza.Galtenix.Library;
-using Window = VO.Window;
 using XSharp;
 
 namespace Torvoza.Galtenix.Classes

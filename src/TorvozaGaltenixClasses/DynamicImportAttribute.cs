@@ -3,7 +3,6 @@ using XSharp;
 using XSharp.Internal;
 using System.ComponentModel;
 using System.IO;
-using Domain.DynGui;
 using Torvoza.Galtenix.Classes;
 using Infrastructure;
 

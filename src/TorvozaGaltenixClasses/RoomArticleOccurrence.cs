@@ -1,7 +1,6 @@
 using System;
 using XSharp;
 using Domain;
-using QueryLegacyResult = Torvoza.Galtenix.Library.QueryLegacyResult;
 
 namespace Torvoza.Galtenix.Classes
 {
