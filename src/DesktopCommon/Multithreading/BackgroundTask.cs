@@ -27,6 +27,8 @@ namespace Desktop.Common.Multithreading
 
         private BackgroundTaskRunner? currentTaskRunner;
 
+        private volatile bool disposed;
+
         public BackgroundTask(Func<CancellationToken, Task> taskFactory, IErrorHandler? errorHandler = null)
         {
             taskFactory.ThrowIfNull(nameof(taskFactory));
@@ -239,6 +241,8 @@ namespace Desktop.Common.Multithreading
 
         public void Dispose()
         {
+            disposed = true;
+
             // A runner already cleared by Cancel is not disposed here; only the one still
             // referenced is.
             currentTaskRunner?.Dispose();
@@ -368,8 +372,9 @@ namespace Desktop.Common.Multithreading
         private void ReleaseTaskHandle()
         {
             // The guard is needed because the handle can be released both by the job's finally
-            // block and by Wait or Cancel. A release while the count is already 1 would throw.
-            if (taskHandle.CurrentCount == 0)
+            // block and by Wait or Cancel. A release while the count is already 1 would throw, as
+            // would one after Dispose, when a cancelled job's finally block comes too late.
+            if (!disposed && taskHandle.CurrentCount == 0)
             {
                 taskHandle.Release();
             }
