@@ -43,10 +43,10 @@ namespace Torvoza.Galtenix.Classes
 			while (!oQuery.EOF)
 			{
 				oData = this.Create(oQuery);
-				// The key is the item ID followed by flag, group, group element and field numbers,
-				// with no separator. For item 12 and field parts 1,2,3,4 the key is "121234". Get
-				// and HasValue must build cFieldId the same way.
-				cKey = AsString(oQuery.FieldGetByName(cItemIdAttribute))+oData.FlagNo+oData.GroupNo+oData.GroupElementNo+oData.FieldNo;
+				// The key is the item ID and "_", followed by flag, group, group element and field
+				// numbers with no separator. For item 12 and field parts 1,2,3,4 the key is
+				// "12_1234". Get and HasValue must build cFieldId the same way.
+				cKey = AsString(oQuery.FieldGetByName(cItemIdAttribute))+"_"+oData.FlagNo+oData.GroupNo+oData.GroupElementNo+oData.FieldNo;
 				// The stored value is the 1-based row position, so 0 from FindValue can mean "not
 				// found".
 				oHash.AddKeyValuePair((uint)String2Symbol(cKey), (int)nI);
@@ -80,7 +80,7 @@ namespace Torvoza.Galtenix.Classes
 				return "";
 			}
 
-			cKey = AsString(oForItem.ID)+cFieldId;
+			cKey = AsString(oForItem.ID)+"_"+cFieldId;
 			nPos = (uint)oHash.FindValue((uint)String2Symbol(cKey));
 
 			if (nPos != 0)
@@ -108,7 +108,7 @@ namespace Torvoza.Galtenix.Classes
 				return "";
 			}
 
-			cKey = AsString(nId)+cFieldId;
+			cKey = AsString(nId)+"_"+cFieldId;
 			nPos = (uint)oHash.FindValue((uint)String2Symbol(cKey));
 
 			if (nPos != 0)
@@ -129,7 +129,7 @@ namespace Torvoza.Galtenix.Classes
 				return false;
 			}
 
-			cKey = AsString(oForItem.ID)+cFieldId;
+			cKey = AsString(oForItem.ID)+"_"+cFieldId;
 			if (oHash.FindValue((uint)String2Symbol(cKey)) != 0)
 			{
 				return true;

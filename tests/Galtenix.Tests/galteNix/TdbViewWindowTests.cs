@@ -780,4 +780,55 @@ public class TdbViewWindowTests
             }
         });
     }
+
+    /// <summary>
+    /// A view type chosen in the Midafen window's view filter adds a list column for each field of its elements; two
+    /// systems whose ids and field numbers run together alike (system n with flag 12994, system n1 with flag 2994)
+    /// each show their own value.
+    /// </summary>
+    [Fact]
+    public void A_view_type_chosen_in_the_view_filter_shows_each_system_s_own_value_in_the_system_list()
+    {
+        InMidafen("2994", (executer, project) =>
+        {
+            var cache = new Domain.DynGui.WindowCache("Midafen", true);
+            foreach (var (flagNo, label) in new[] { ("12994", "Supply"), ("2994", "Exhaust") })
+            {
+                var flag = cache.CreateFlag();
+                (flag.FlagNo, flag.Label, flag.Placement) = (flagNo, "Air", "system");
+                var group = flag.CreateGroup();
+                group.GroupNo = "1";
+                var element = group.CreateGroupElement();
+                (element.GroupElementNo, element.Label) = ("1", label);
+                var field = element.CreateField();
+                (field.FieldNo, field.Label, field.Type) = ("1", label, Infrastructure.FieldDataType.Text);
+                executer.ExecuteNonQuery("INSERT INTO tdb_flag (flag_no, placement) VALUES (@f, 'system'); INSERT INTO tdb_group (flag_no, group_no) VALUES (@f, '1'); " +
+                    "INSERT INTO tdb_group_element (flag_no, group_no, group_element_no) VALUES (@f, '1', '1'); INSERT INTO tdb_field (flag_no, group_no, group_element_no, field_no) VALUES (@f, '1', '1', '1'); " +
+                    "INSERT INTO tdb_user_view_type (type) VALUES ('Air2994') ON CONFLICT DO NOTHING; INSERT INTO tdb_user_view (flag_no, group_no, group_element_no, type) VALUES (@f, '1', '1', 'Air2994')", new ParamDictionary { { "f", flagNo } });
+            }
+            try
+            {
+                var classification = new TdbSystemClassification(0, "Ventilation", project) { Number = "2994" };
+                Assert.True(classification.Save());
+                var first = ((TdbManager)project.TdbManager).CreateNewSystem("Ventilation", classification, classification.ID);
+                var second = ((TdbManager)project.TdbManager).CreateNewSystem("Ventilation", classification, classification.ID);
+                executer.ExecuteNonQuery("UPDATE tdb_system SET id = @id * 10 + 1 WHERE id = @second; INSERT INTO tdb_data_system (system_id, flag_no, group_no, group_element_no, field_no, text_data) " +
+                    "VALUES (@id, '12994', '1', '1', '1', '2400 m3/h'), (@id * 10 + 1, '2994', '1', '1', '1', '1800 m3/h')", new ParamDictionary { { "id", first.ID }, { "second", second.ID } });
+                project.WindowCacheProvider = new NoWindowCaches { MidafenWindowCache = cache };
+                var (window, tree, list) = Start();
+                Assert.True(tree.TreeView.SelectItem(XSharp.RT.Functions.String2Symbol(first.ParentStrId)));
+                var box = Controls<VO.ComboBox>(window).Single(c => c.FindItem("Air2994", true) > 0);
+                box.CurrentItemNo = box.FindItem("Air2994", true);
+                window.ListBoxSelect(new VO.ControlEvent(box));
+
+                string Shown(TdbSystem system, string caption) => list.ListView.GetItemAttributes(Row(list.ListView, system.Number))
+                    .GetText(Enumerable.Range(1, list.ListView.ColumnCount).Select(n => list.ListView.GetColumn(n)).Single(c => c.Caption == caption).NameSym);
+                Assert.Equal(("2400 m3/h", "1800 m3/h"), (Shown(first, "Supply"), Shown(second, "Exhaust")));
+            }
+            finally
+            {
+                executer.ExecuteNonQuery("DELETE FROM tdb_user_view_type WHERE type = 'Air2994'; DELETE FROM tdb_data_system WHERE flag_no IN ('2994', '12994'); DELETE FROM tdb_flag WHERE flag_no IN ('2994', '12994')", new ParamDictionary());
+            }
+        });
+    }
 }
